@@ -1,0 +1,52 @@
+using com.game.data;
+using com.game.manager;
+using com.game.Public.Message;
+using UnityEngine;
+
+public class OpenLevelLimitManager : MonoBehaviour
+{
+	/// <summary>
+	/// Returns true when the feature is still locked, the reverse of CheckOpenState, and then
+	/// always shows the level error.
+	/// </summary>
+	public static bool checkLeveByGuideLimitID(int id, int playerLevel)
+	{
+		bool result = false;
+		SysGuideLimitVo dataById = BaseDataMgr.instance.GetDataById<SysGuideLimitVo>((uint)id);
+		if (dataById != null && dataById.ID == id && playerLevel < dataById.lvl)
+		{
+			result = true;
+			string word = LanguageManager.GetWord("OpenLevelLimitManager.levelLimit", string.Empty + dataById.lvl);
+			MessageManager.ShowError(word);
+		}
+		return result;
+	}
+
+	public static bool CheckOpenState(int id, bool isShowTips = false)
+	{
+		bool flag = false;
+		SysGuideLimitVo dataById = BaseDataMgr.instance.GetDataById<SysGuideLimitVo>((uint)id);
+		if (dataById != null && dataById.ID == id && com.game.vo.MeVo.instance.Level < dataById.lvl)
+		{
+			flag = true;
+			if (isShowTips)
+			{
+				string word = LanguageManager.GetWord("OpenLevelLimitManager.levelLimit", string.Empty + dataById.lvl);
+				MessageManager.ShowError(word);
+			}
+		}
+		// True means open; a missing row or a mismatched ID counts as open.
+		return !flag;
+	}
+
+	public static int GetOpenLevel(int id)
+	{
+		SysGuideLimitVo dataById = BaseDataMgr.instance.GetDataById<SysGuideLimitVo>((uint)id);
+		if (dataById != null && dataById.ID == id)
+		{
+			return dataById.lvl;
+		}
+		// No matching row gives 0.
+		return 0;
+	}
+}

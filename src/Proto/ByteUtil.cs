@@ -1,0 +1,64 @@
+using UnityEngine;
+
+namespace Proto
+{
+	public class ByteUtil : MonoBehaviour
+    {
+        /// <summary>
+        /// Each byte but the last is weighted by 256 times its distance from the end: {1,2} gives
+        /// 258 and {1,0,0} gives 512. An empty array throws.
+        /// </summary>
+        public static int Byte2Int(byte[] data)
+        {
+            int outByte = 0;
+            int cc = 0;
+            for (int i = 0; i < data.Length - 1; i++)
+            {
+                cc = data[i] * 256 * (data.Length - i - 1);
+                outByte += cc;
+            }
+            outByte += data[data.Length - 1];
+            return outByte;
+        }
+
+
+        /// <summary>
+        /// Big-endian decoding with shifts, for example {1,0,0} gives 65536. It holds for up to
+        /// four bytes, and an empty array throws.
+        /// </summary>
+        public static uint Byte2Int2(byte[] data)
+        {
+            uint outByte = 0;
+            uint cc = 0;
+            for (int i = 0; i < data.Length - 1; i++)
+            {
+                cc = data[i];
+                cc = cc << (8 * (data.Length - i - 1));
+                outByte += cc;
+            }
+            outByte += data[data.Length - 1];
+            return outByte;
+        }
+
+        /// <summary>
+        /// 将目标数据转化为字节数据
+        /// </summary>
+        /// <param name="src">目标数据</param>
+        /// <param name="len">字节长度</param>
+        /// <returns>转化后字节数组</returns>
+        public static byte[] Number2Bytes(uint src, int len)
+        {
+            // Writes big-endian and keeps only the low len bytes, for example 300 with len 2 gives
+            // {0x01,0x2C} and 70000 gives {0x11,0x70}.
+            byte[] ret = new byte[len];
+
+            for (short i = 0; i < len; ++i)
+            {
+                uint mod = (src % 256);
+                ret[len - i - 1] = (byte)((mod) & 0xFF);
+                src /= 256;
+            }
+            return ret;
+        }
+    }
+}

@@ -1,0 +1,36 @@
+namespace Proto
+{
+	using System.IO;
+	
+	
+	
+	/// <summary>
+	/// Carries the status code for a kick.
+	/// </summary>
+	public class PvpPkKickMsg_82_6
+	{
+		public ushort code;
+	
+	
+		
+		public PvpPkKickMsg_82_6()
+		{
+			
+		}
+		
+		
+		public static int getCode()
+		{
+			// The code is 82 * 256 + 6 = 20998, shared with PvpPkQuitMsg_82_6.
+			return 20998;
+		}
+		
+		
+		
+		public void read( MemoryStream msdata)
+		{
+			code = proto_util.readUShort(msdata);
+		}
+
+	}
+}

@@ -1,0 +1,257 @@
+using Assets.Scripts.com.game.consts;
+using com.game.data;
+using com.game.module.test;
+using UnityEngine;
+using System.Collections.Generic;
+using Proto;
+using com.game.manager;
+using com.game.module.Achievement;
+using Com.Game.Module.Manager;
+
+namespace com.game.module.Achievement
+{
+	/// <summary>
+	/// Category list on the left. The selected category's achievements are on the right.
+	/// </summary>
+	class AchievementOverview : BaseView<AchievementOverview>
+	{
+		#region 常规
+
+		public override ViewLayer layerType
+		{
+			get
+			{
+				return ViewLayer.NoneLayer;
+			}
+		}
+
+		public override bool isDestroy
+		{
+			get
+			{
+				return true;
+			}
+		}
+
+		private UIGrid leftGrid;
+		private UIGrid rightGrid;
+
+		protected override void Init()
+		{
+			leftGrid = FindInChild<UIGrid>("left/grid");
+			rightGrid = FindInChild<UIGrid>("right/grid");
+			// Each re-layout of the right grid scrolls the list back to its start.
+			rightGrid.onReposition = FindInChild<UIScrollView>("right").ResetPosition;
+		}
+
+		protected override void HandleAfterOpenView()
+		{
+			List<SysAchievementTypeVo> list = BaseDataMgr.instance.GetDataListByType<SysAchievementTypeVo>();
+			GameObject prefab = null;
+
+			// Rows are named by index so FindChild can reach them. Row 0 must already exist under
+			// left/grid, and each missing row is a copy of the last row found.
+			for (int i = 0; i < list.Count; i++)
+			{
+				GameObject obj = FindChild("left/grid/" + i);
+				if (obj == null)
+				{
+					obj = NGUITools.AddChild(leftGrid.gameObject, prefab);
+					obj.name = i.ToString();
+				}
+				else
+				{
+					prefab = obj;
+				}
+				InitAchievementType(obj, list[i]);
+			}
+			// Called once after all rows are added, so the layout covers the new rows.
+			leftGrid.Reposition();
+
+			SetLeftTips();
+		}
+
+		public override void RegisterUpdateHandler()
+		{
+			Singleton<AchievementMode>.Instance.dataUpdated += new DataUpateHandler(OnDataUpdated);
+		}
+
+		public override void CancelUpdateHandler()
+		{
+			Singleton<AchievementMode>.Instance.dataUpdated -= new DataUpateHandler(OnDataUpdated);
+		}
+
+		void OnDataUpdated(object sender, int code)
+		{
+			if (code == AchievementMode.UPDATE_ACHIEVE)
+			{
+				SetLeftTips();
+				ChangeRight(curType);
+			}
+		}
+		#endregion
+
+		#region 左边
+		private void InitAchievementType(GameObject obj, SysAchievementTypeVo vo)
+		{
+			UISprite icon = NGUITools.FindInChild<UISprite>(obj, "item/icon");
+			icon.SetItemIcon(vo.icon);
+
+			UILabel name = NGUITools.FindInChild<UILabel>(obj, "name");
+			name.text = vo.name;
+
+			UIToggle toggle = obj.GetComponent<UIToggle>();
+			// Copied to a local so each toggle's callback keeps its own category type.
+			int type = vo.type;
+			toggle.onStateChange = (o) =>
+			{
+				if (o)
+				{
+					ChangeRight(type);
+				}
+			};
+
+			// Turning on row 0 fires onStateChange, which fills the right side with the first
+			// category when the view opens.
+			if (obj.name.Equals("0"))
+			{
+				toggle.value = true;
+			}
+		}
+
+		private void SetLeftTips()
+		{
+            List<SysAchievementTypeVo> list = BaseDataMgr.instance.GetDataListByType<SysAchievementTypeVo>();
+            for (int i = 0; i < list.Count; i++)
+            {
+                GameObject tips = FindChild("left/grid/" + i + "/tips");
+                // The red dot shows when any entry of this category still has claimable ids.
+                tips.SetActive(Singleton<AchievementMode>.Instance.Info.list.FindIndex(ac => {
+                    return ac.type == list[i].type && ac.doList.Count > 0; 
+                }) >= 0);
+            }
+		}
+		#endregion
+		#region 右边
+
+
+		/// <summary>
+		/// Claimable achievements come first, then ascending id. If x is claimable and y is not,
+		/// false.CompareTo(true) gives -1, so x sorts ahead.
+		/// </summary>
+		private int ComparisonAchievement(SysAchievementVo x, SysAchievementVo y)
+		{
+			bool xdo = Singleton<AchievementMode>.Instance.Info.list
+			                                     .FindIndex(ac => ac.doList.Contains((uint)x.id)) >= 0;
+
+			bool ydo = Singleton<AchievementMode>.Instance.Info.list
+			                                     .FindIndex(ac => ac.doList.Contains((uint)y.id)) >= 0;
+			int value = ydo.CompareTo(xdo);
+			if (value == 0)
+			{
+				value = x.id.CompareTo(y.id);
+			}
+			return value;
+		}
+
+
+		int curType;
+		private void ChangeRight(int type)
+		{
+			// The grid is laid out again only when the category changes. Refreshing the same
+			// category after a claim keeps the scroll position.
+			bool isreset = curType != type;
+			curType = type;
+			List<SysAchievementVo> list = BaseDataMgr.instance.GetDataListByType<SysAchievementVo>().FindAll(vo => vo.type == type);
+			list.Sort(ComparisonAchievement);
+
+			GameObject prefab = null;
+
+			// Runs to the larger of the entry count and the existing rows, so rows left from a
+			// bigger category get hidden.
+			for (int i = 0; i < list.Count || i < rightGrid.transform.childCount; i++)
+			{
+				GameObject obj = FindChild("right/grid/" + i);
+				if (obj == null)
+				{
+					obj = NGUITools.AddChild(rightGrid.gameObject, prefab);
+					obj.name = i.ToString();
+				}
+				else
+				{
+					prefab = obj;
+				}
+
+				if (i < list.Count)
+				{
+					InitSysAchievementVo(obj, list[i]);
+				}
+				else
+				{
+					obj.SetActive(false);
+				}
+			}
+			if (isreset)
+			{
+				rightGrid.Reposition();
+			}
+		}
+
+		private void InitSysAchievementVo(GameObject obj, SysAchievementVo vo)
+		{
+			AchieveAchieveMsg_37_1 info = Singleton<AchievementMode>.Instance.Info;
+			uint vid = (uint)vo.id;
+			Proto.PCustomDataType.PAchieve achieveVo = info.list.Find(ac => ac.type == vo.type && ac.subtype == vo.subtype);
+
+			obj.SetActive(true);
+
+			UILabel nameLabel = NGUITools.FindInChild<UILabel>(obj, "name");
+			nameLabel.text = vo.name;
+
+			UILabel desc = NGUITools.FindInChild<UILabel>(obj, "desc");
+			desc.text = vo.dec;
+
+			bool isget = achieveVo.doneList.Contains(vid);
+			bool isdo = achieveVo.doList.Contains(vid);
+
+			GameObject isGetObj = NGUITools.FindChild(obj, "isGet");
+			isGetObj.SetActive(isget);
+
+			Button btnGet = NGUITools.FindInChild<Button>(obj, "btnGet");
+			btnGet.SetActive(!isget);
+			btnGet.SetActive(isdo);
+			btnGet.onClick = (o) => { GetReward(vid); };
+
+			UISlider slider = NGUITools.FindInChild<UISlider>(obj, "slider");
+			UILabel label = NGUITools.FindInChild<UILabel>(obj, "slider/label");
+
+			// Type 3 entries show only done or not done, as 0/1 or 1/1.
+			if (vo.type == 3)
+			{
+				label.text = isget || isdo ? "1/1" : "0/1";
+				slider.value = isget || isdo ? 1 : (byte)0;
+			}
+			else
+			{
+				// Claimed or claimable entries show the full condition. Otherwise the count is
+				// shown: n = 7 and condition 10 give "7/10" and 0.7.
+				label.text = (isget || isdo ? (uint)vo.condition : achieveVo.n) + "/" + vo.condition.ToString();
+                slider.value = (isget || isdo) ? 1 : (float)achieveVo.n / vo.condition;
+			}
+
+			UILabel reward = NGUITools.FindInChild<UILabel>(obj, "reward");
+			reward.text = vo.reward.ToString();
+			
+			UILabel attUI = NGUITools.FindInChild<UILabel>(obj, "att");
+			// attr[0] is the property id and attr[1] its value.
+			attUI.text = VoUtils.RoleAttrFormat((PropertyConst)vo.attr[0], (ulong)vo.attr[1], false, true, false, "+");
+			NGUITools.FindInChild<UISprite>(obj, "att/icon").atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
+		}
+
+		private void GetReward(uint id)
+		{
+			Singleton<AchievementControl>.Instance.GetReward((ushort)id);
+		}
+		#endregion
+	}
+}

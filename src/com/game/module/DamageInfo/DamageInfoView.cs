@@ -1,0 +1,176 @@
+using System;
+using com.game.module.fight.arpg;
+using com.game.module.test;
+using com.game.vo;
+using UnityEngine;
+
+namespace com.game.module.DamageInfo {
+    /// <summary>
+    /// Compares damage shares. DamageVos slots 0 to 2 hold the player's side (player, pet, second
+    /// pet) and slots 3 and 4 hold the enemy side.
+    /// </summary>
+    class DamageInfoView : BaseView<DamageInfoView> {
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        public DamageInfoView()
+        {
+            
+        }
+        public override ViewLayer layerType { get { return ViewLayer.TopUILabyer; } }
+        public override string url { get { return "UI/DamageInfo/DamageInfoView.assetbundle"; } }
+
+        public override bool isDestroy
+        {
+            get { return true; }
+        }
+
+
+
+        private UILabel lTitle;
+        private UILabel rTitle;
+        private UIToggle myToggle;
+        private UIToggle enemyToggle;
+        private GameObject[] lList;
+        private GameObject[] rList;
+
+
+        protected override void Init() {
+            lList = new GameObject[4];
+            rList = new GameObject[4];
+            for(int i = 0; i < 4; i++) {
+                lList[i] = FindChild("Left/list/" + i);
+                rList[i] = FindChild("Right/list/" + i);
+            }
+            lTitle = NGUITools.FindInChild<UILabel>(this.gameObject, "Left/title");
+            rTitle = NGUITools.FindInChild<UILabel>(this.gameObject, "Right/title");
+            NGUITools.FindInChild<Button>(this.gameObject, "btn_close").onClick = delegate (GameObject obj) {
+                CloseView();
+            };
+            myToggle = NGUITools.FindInChild<UIToggle>(this.gameObject, "function/my");
+            enemyToggle = NGUITools.FindInChild<UIToggle>(this.gameObject, "function/enemy");
+            myToggle.onStateChange = enemyToggle.onStateChange = OnStateChange;
+        }
+        void OnStateChange(bool state) {
+            if (!state) return;
+            if (UIToggle.current == myToggle) {
+                // Only the toggle that becomes checked triggers a refresh, so one click does not
+                // redraw twice.
+                UpdateValue(DamageVos[0], DamageVos[1],DamageVos[2]);
+            }
+            else {
+                // Slot 4 is passed as both pets, so the enemy side's second source counts its
+                // damage twice.
+                UpdateValue(DamageVos[3], DamageVos[4],DamageVos[4]);
+            }
+        }
+
+        protected override void HandleAfterOpenView() {
+            if(isMy) {
+                enemyToggle.SetActive(false);
+            }
+        }
+        protected override void HandleBeforeCloseView() {
+            if(callBack != null) {
+                callBack();
+            }
+        }
+        private void UpdateValue(CacheDamageVo player, CacheDamageVo pet,CacheDamageVo pet2) {
+            double d1 = player.DamageAll;
+            double _d1 = 0;
+            if(pet != null) {
+                // Works on a copy, so adding pet2 does not build up inside the shared static cache
+                // across refreshes.
+                var tmp = pet;
+                pet = new CacheDamageVo();
+                pet.Id = tmp.Id;
+                pet.Name = tmp.Name;
+                pet.DamageNormal = tmp.DamageNormal;
+                pet.DamageFire = tmp.DamageFire;
+                pet.DamageIce = tmp.DamageIce;
+                pet.DamageThunder = tmp.DamageThunder;
+                pet.DamageReal = tmp.DamageReal;
+                pet.AddValue(pet2);
+                _d1 = pet.DamageAll;
+            }
+            double d = d1 + _d1;
+            // Keeps percentages from dividing by zero when nobody did damage; every share then
+            // shows 0%.
+            if(d <= 0) d = 1;
+            lTitle.text = player.Name + " (" + Math.Round((d1 * 100) / d) + "%)";
+            // A pet that was never used shows a red placeholder title in place of a percentage.
+            if(pet != null && pet.IsBeUse) {
+                rTitle.text = LanguageManager.GetWord("DamageInfoView_400") + Math.Round((_d1 * 100) / d) + "%)";
+            }
+            else {
+                rTitle.text = LanguageManager.GetWord("DamageInfoView_200") + string.Format("[ff0000]{0}[-]", LanguageManager.GetWord("DamageInfoView_300")) + "）";
+            }
+            UpdateValue(lList[0], player.DamageNormal, d);
+            UpdateValue(rList[0], pet == null ? 0 : pet.DamageNormal, d);
+
+            UpdateValue(lList[1], player.DamageFire, d);
+            UpdateValue(rList[1], pet == null ? 0 : pet.DamageFire, d);
+
+            UpdateValue(lList[2], player.DamageThunder, d);
+            UpdateValue(rList[2], pet == null ? 0 : pet.DamageThunder, d);
+
+            UpdateValue(lList[3], player.DamageIce, d);
+            UpdateValue(rList[3], pet == null ? 0 : pet.DamageIce, d);
+        }
+        private void UpdateValue(GameObject obj, double value, double max) {
+            // Each bar shows its share of combined damage, not of its own total. For example, 300
+            // fire out of 1200 overall gives 0.25 and "300 (25%)".
+            float per = (float)(value / max);
+            ((UIProgressBar)obj.GetComponent<UISlider>()).value = per;
+            NGUITools.FindInChild<UILabel>(obj, "value").text = value == 0 ? "0" : (Math.Round(value) + " (" + Math.Round((per * 100)) + "%)");
+        }
+        private bool isMy;
+        private Callback callBack;
+        public void OpenView(bool isMy,Callback callBack=null) {
+            this.isMy = isMy;
+            this.callBack = callBack;
+            base.OpenView();
+        }
+
+
+
+        private static CacheDamageVo[] _DamageVos;
+
+        /// <summary>
+        /// Created lazily with six empty entries, so the slots are never null even before any
+        /// fight.
+        /// </summary>
+        public static CacheDamageVo[] DamageVos {
+            get {
+                if(_DamageVos == null) {
+                    _DamageVos = new CacheDamageVo[6];
+                    for(int i = 0; i < _DamageVos.Length; i++) {
+                        _DamageVos[i] = new CacheDamageVo();
+                    }
+                }
+                return _DamageVos;
+            }
+        }
+        public static void ClearCacheDamage() {
+            // The first call after NeedClear is set to false only re-arms the flag and keeps the
+            // data; the next call resets it.
+            if(NeedClear==false)
+            {
+                NeedClear = true;
+                return;
+            }
+            for(int i = 0; i < DamageVos.Length; i++) {
+                // DamageReal is not zeroed here.
+                DamageVos[i].IsBeUse = false;
+                DamageVos[i].DamageIce = 0;
+                DamageVos[i].DamageThunder = 0;
+                DamageVos[i].DamageFire = 0;
+                DamageVos[i].DamageNormal = 0;
+            }
+            Singleton<DamageInfoView>.Instance.CloseView();
+        }
+        public static  bool NeedClear=true;
+        //关闭回调
+        public delegate void Callback();
+    }
+}

@@ -1,0 +1,23 @@
+using com.game.module.test;
+using com.game.manager;
+using com.game.module.Notice;
+using com.game.module.Guide.Task;
+using Com.Game.Manager;
+using com.game.vo;
+using com.game.module.Guide.GuideCommandManager;
+using com.game.module.Guide.Element;
+using com.game.module.Pawnshop;
+using com.game.utils;
+namespace com.game.module.Guide.GuideLogic
+{
+    /// <summary>
+    /// This guide has no button step. It only asks GuideView to open its dialogue view if needed.
+    /// </summary>
+    public class GuideAuction:GuideBase
+    {
+        public override void BeginGuide()
+        {
+            Singleton<GuideView>.Instance.CheckOpenSayView();
+        }
+    }
+}

@@ -1,0 +1,459 @@
+using System.Collections.Generic;
+
+namespace com.game.module.JobDuel
+{
+	using com.game.consts;
+	using com.game.data;
+	using com.game.manager;
+	using com.game.module.test;
+	using com.game.Public.Confirm;
+	using com.game.Public.Rules;
+	using com.game.Public.UICommon;
+	using com.game.vo;
+	using Com.Game.Module.Manager;
+	using Com.Game.Module.Role;
+	using Com.Game.Module.Trump;
+	using Proto;
+	using System;
+	using UnityEngine;
+
+	/// <summary>
+	/// Main class duel screen. It shows rankings filtered by class and bracket, the player's own
+	/// points and rank, the four pet slots, and either the start-match button or the quick clear
+	/// button.
+	/// </summary>
+	internal class JobDuelView : BaseView<JobDuelView>
+	{
+		private UIGrid grid;
+
+		private GameObject itemMode;
+
+		private GameObject addMore;
+
+		private int selectedPos;
+
+		private Button btn_st;
+
+		private Button btnMopUp;
+
+		private Button btnSetpet;
+
+		private UILabel labMopupCost;
+
+		private GameObject matchOk;
+
+		private UISprite enemyHead;
+
+		private UILabel enemyName;
+
+		private UILabel labelMopup;
+
+		private UILabel myjf;
+
+		private UILabel mypm;
+
+		private GameObject group;
+
+		private PJobDuelRank currentPRank;
+
+		private byte curJob;
+
+		private byte curSection;
+
+		private bool isMySection;
+
+		private List<GameObject> rankInfoList = new List<GameObject>();
+
+		private List<TrumpContainer> FightTrumpObjs = new List<TrumpContainer>();
+
+		public override string url
+		{
+			get
+			{
+				return "UI/JobDuel/JobDuelView.assetbundle";
+			}
+		}
+
+		public override bool isDestroy
+		{
+			get
+			{
+				return true;
+			}
+		}
+
+		public override ViewLayer layerType
+		{
+			get
+			{
+				return ViewLayer.MiddleLayer;
+			}
+		}
+
+		public override int panelID
+		{
+			get
+			{
+				return 0xF8;
+			}
+		}
+
+		public override ViewType viewType
+		{
+			get
+			{
+				return ViewType.CityView;
+			}
+
+		}
+
+		protected override void Init()
+		{
+			FindInChild<Button>("btn_close").onClick = ((GameObject o) =>
+			{
+				CloseView();
+			});
+			FindInChild<UIWidgetContainer>("rule").onClick = ((GameObject o) =>
+			{
+				RulesView.instance.ShowWindow(panelID, null);
+			});
+			UITable table = FindInChild<UITable>("job");
+			Singleton<JobDuelMode>.Instance.InitHeadTab(table, new Action<byte>(OnSelectJob));
+			grid = FindInChild<UIGrid>("topList/container/oncenter");
+			itemMode = FindChild("topList/container/oncenter/0");
+			addMore = FindChild("topList/container/oncenter/z");
+			addMore.GetComponent<UIWidgetContainer>().onClick = AddMore;
+			// Exactly four pet slots, from "group/1" to "group/4". ShowTrumpInfo indexes the
+			// group's pet list by these slot positions, so that list must hold at least four
+			// entries.
+			for (int i = 0; i < 4; i++)
+			{
+				GameObject child = NGUITools.FindChild(gameObject, "group/" + (i + 1));
+				TrumpContainer trumpContainer = child.AddMissingComponent<TrumpContainer>().initContainer(0f);
+				trumpContainer.setTrumpVO(null, false);
+				FightTrumpObjs.Add(trumpContainer);
+			}
+			itemMode.SetActive(false);
+			group = FindChild("group");
+			FindInChild<Button>("btn_reward").onClick = ((GameObject o) =>
+			{
+				Singleton<JobDuelRankView>.Instance.OpenView();
+			});
+			btnSetpet = FindInChild<Button>("btn_setpet");
+			btnSetpet.onClick = ((GameObject obj) =>
+			{
+				Singleton<TrumpListView>.Instance.OpenToSelectPet(TRUMP_GROUP_TYPE.JobDuel, new System.Action(ShowTrumpInfo));
+			});
+			btn_st = FindInChild<Button>("btn_start");
+			// The start button is enabled once at Init from IsStartJD; updateBtnMopUp later only
+			// shows or hides it.
+			btn_st.isEnabled = Singleton<JobDuelMode>.Instance.IsStartJD;
+			btn_st.onClick = ((GameObject obj) =>
+			{
+				ApplyMatch();
+			});
+			btn_st.SetActive(true);
+			btnMopUp = FindInChild<Button>("btn_mopup");
+			btnMopUp.onClick = onBtnMopup;
+			btnMopUp.SetActive(false);
+			labMopupCost = FindInChild<UILabel>("btn_mopup/cost");
+			labelMopup = FindInChild<UILabel>("btn_mopup/label");
+			myjf = FindInChild<UILabel>("topList/myjf");
+			mypm = FindInChild<UILabel>("topList/mypm");
+			matchOk = FindChild("matchOk");
+			UISprite uISprite = FindInChild<UISprite>("matchOk/headMy");
+			enemyHead = FindInChild<UISprite>("matchOk/headEnemy");
+			enemyHead.atlas = (uISprite.atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon"));
+			uISprite.spriteName = Singleton<RoleMode>.Instance.GetPlayerHeadSpriteName(MeVo.instance.job);
+			enemyName = FindInChild<UILabel>("matchOk/headEnemy/name");
+			FindInChild<UILabel>("matchOk/headMy/name").text = MeVo.instance.Name;
+			matchOk.SetActive(false);
+			// The match panel is moved to the Viewport layer, so it renders with that layer's
+			// camera and not with the rest of the view.
+			NGUITools.SetLayer(matchOk, LayerMask.NameToLayer("Viewport"));
+			UIGrid tab = FindInChild<UIGrid>("function");
+			Singleton<JobDuelMode>.Instance.InitJobDuelTab(tab, new Action<byte>(OnSectionChange));
+		}
+
+		public void ApplyMatch()
+		{
+			matchOk.SetActive(false);
+			// The panel's tweens are rewound and re-enabled, so that when a match is found (code
+			// 4) the intro animation plays from the start again.
+			UITweener[] componentsInChildren = matchOk.GetComponentsInChildren<UITweener>(true);
+			UITweener[] array = componentsInChildren;
+			foreach (UITweener uITweener in array)
+			{
+				uITweener.ResetToBeginning();
+				uITweener.enabled = true;
+			}
+			Singleton<JobDuelControl>.Instance.ApplyMatch(true);
+		}
+
+		private void OnSectionChange(byte section)
+		{
+			curSection = section;
+			// Changing bracket resets paging to 0, and the rank list is requested only once a
+			// class has been chosen. OnSelectJob does the same the other way round, so the list
+			// loads when both are set.
+			Singleton<JobDuelMode>.Instance.Page = 0;
+			if (curJob > 0)
+			{
+				Singleton<JobDuelControl>.Instance.GetRankList(curJob, curSection);
+			}
+			isMySection = (curSection == Singleton<JobDuelMode>.Instance.MySection);
+			UpdateMyRank(null);
+			updateBtnMopUp();
+			group.SetActive(isMySection);
+			btnSetpet.SetActive(isMySection);
+		}
+
+		protected override void HandleAfterOpenView()
+		{
+			Singleton<JobDuelControl>.Instance.GetQualifyInfo();
+			// The quick clear price is the first diamond entry of price record 4804. onBtnMopup
+			// reads the same entry, so the label and the confirm text agree.
+			uint num = BaseDataMgr.instance.GetDataById<SysPriceVo>(4804u).diam[0];
+			labMopupCost.text = num.ToString();
+			ShowTrumpInfo();
+			updateBtnMopUp();
+		}
+
+		private void updateBtnMopUp()
+		{
+			// There are three states. If the quick clear was already done, the button shows a
+			// different text with no cost and the label centered. If a match can start, only the
+			// start button is shown. Otherwise the paid quick clear is offered, with the label
+			// moved 25 right to make room for the cost. Both buttons show only in the player's own
+			// bracket.
+			if (Singleton<JobDuelMode>.Instance.IsMopup)
+			{
+				btnMopUp.SetActive(isMySection);
+				btn_st.SetActive(false);
+				NGUITools.SetActive(labMopupCost, false);
+				labelMopup.text = LanguageManager.GetWord("PVPDuelView_800");
+				Vector3 localPosition = labelMopup.transform.localPosition;
+				localPosition.x = 0f;
+				labelMopup.transform.localPosition = localPosition;
+			}
+			else if (Singleton<JobDuelMode>.Instance.IsStartJD)
+			{
+				btnMopUp.SetActive(false);
+				btn_st.SetActive(isMySection);
+			}
+			else
+			{
+				btnMopUp.SetActive(isMySection);
+				btnMopUp.isEnabled = Singleton<JobDuelMode>.Instance.isCanMopuo;
+				btn_st.SetActive(false);
+				NGUITools.SetActive(labMopupCost, true);
+				labelMopup.text = LanguageManager.GetWord("PVPDuelView_700");
+				Vector3 localPosition2 = labelMopup.transform.localPosition;
+				localPosition2.x = 25f;
+				labelMopup.transform.localPosition = localPosition2;
+			}
+		}
+
+		private void onBtnMopup(GameObject go)
+		{
+			if (Singleton<JobDuelMode>.Instance.IsMopup)
+			{
+				// The argument to Mopup is 2 when a quick clear already exists and 1 for the paid
+				// version. The paid prompt shows the price from record 4804.
+				ConfirmMgr.Instance.ShowOkCancelAlert(LanguageManager.GetWord("JobDuelView_100"), "OK_CANCEL", delegate
+				{
+					Singleton<JobDuelControl>.Instance.Mopup(2);
+				}, NGUIText.Alignment.Automatic);
+			}
+			else
+			{
+				uint num = BaseDataMgr.instance.GetDataById<SysPriceVo>(4804u).diam[0];
+				ConfirmMgr.Instance.ShowOkCancelAlert(string.Format(LanguageManager.GetWord("JobDuelView_200"), num), "OK_CANCEL", delegate
+				{
+					Singleton<JobDuelControl>.Instance.Mopup(1);
+				}, NGUIText.Alignment.Automatic);
+			}
+		}
+
+		private void AddMore(GameObject go)
+		{
+			Singleton<JobDuelControl>.Instance.GetRankList(curJob, curSection);
+		}
+
+		private void OnSelectJob(byte job)
+		{
+			curJob = job;
+			UpdateMyRank(null);
+			Singleton<JobDuelMode>.Instance.Page = 0;
+			if (curSection > 0)
+			{
+				Singleton<JobDuelControl>.Instance.GetRankList(job, curSection);
+			}
+		}
+
+		private void SetRankInfo()
+		{
+			// The "more" entry stays visible while Page is below PageSum, and each click fetches
+			// the next page for the same class and bracket.
+			addMore.SetActive(Singleton<JobDuelMode>.Instance.Page < Singleton<JobDuelMode>.Instance.PageSum);
+			List<PJobDuelRank> rankList = Singleton<JobDuelMode>.Instance.rankList;
+			// Rows are refreshed from flashIndex on, so earlier rows are kept. Row objects are
+			// reused and created on demand. Extra rows beyond the list are hidden, not destroyed.
+			int num = Singleton<JobDuelMode>.Instance.flashIndex;
+			while (num < rankList.Count || num < rankInfoList.Count)
+			{
+				if (num >= rankInfoList.Count)
+				{
+					rankInfoList.Add(NGUITools.AddChild(grid.gameObject, itemMode));
+				}
+				if (num < rankList.Count)
+				{
+					// The zero-padded name, for example row 7 becomes "0007", makes the grid sort
+					// rows in list order.
+					rankInfoList[num].name = string.Format("{0:d4}", num);
+					setSingleRankInfo(rankInfoList[num], rankList[num], num);
+				}
+				else
+				{
+					rankInfoList[num].SetActive(false);
+				}
+				num++;
+			}
+			grid.Reposition();
+		}
+
+		private void setSingleRankInfo(GameObject obj, PJobDuelRank rank, int index)
+		{
+			UILabel uILabel = NGUITools.FindInChild<UILabel>(obj, "name");
+			uILabel.text = rank.name;
+			UILabel uILabel2 = NGUITools.FindInChild<UILabel>(obj, "zhanli");
+			uILabel2.text = rank.score.ToString();
+			UILabel uILabel3 = NGUITools.FindInChild<UILabel>(obj, "server");
+			uILabel3.text = "S" + rank.serverId;
+			UILabel uILabel4 = NGUITools.FindInChild<UILabel>(obj, "num");
+			UISprite uISprite = NGUITools.FindInChild<UISprite>(obj, "bg");
+			UISprite uISprite2 = NGUITools.FindInChild<UISprite>(obj, "background");
+			UISprite uISprite3 = NGUITools.FindInChild<UISprite>(obj, "vip");
+			uISprite3.spriteName = UIUtils.GetVipSpriteName(rank.vip);
+			NGUITools.SetActive(uISprite3, rank.vip > 0);
+			switch (index)
+			{
+				case 0:
+				case 1:
+				case 2:
+					// The top-three badge is set only when the background is still inactive and
+					// has no children, so it is assigned once and then left alone.
+					if (!uISprite2.gameObject.activeSelf && uISprite2.gameObject.gameObject.transform.childCount == 0)
+					{
+						uISprite2.spriteName = UIUtils.GetRankSpriteName((byte)(index + 1));
+						NGUITools.SetActive(uISprite2, true);
+					}
+					NGUITools.SetActive(uILabel4, false);
+					break;
+				default:
+					uILabel4.text = (index + 1).ToString();
+					NGUITools.SetActive(uILabel4, true);
+					NGUITools.SetActive(uISprite2, false);
+					break;
+			}
+			obj.SetActive(true);
+			if (rank.roleId == MeVo.instance.Id)
+			{
+				uILabel.color = ColorConst.Color1_color;
+				uILabel2.color = ColorConst.Color1_color;
+				uILabel4.color = ColorConst.Color1_color;
+				uISprite.spriteName = "liebiaodi3";
+			}
+			else
+			{
+				uILabel.color = ColorConst.Color2_color;
+				uILabel2.color = ColorConst.Color2_color;
+				uILabel4.color = ColorConst.Color2_color;
+				// Other players' rows alternate two backgrounds by index; the player's own row
+				// always uses the highlight background.
+				uISprite.spriteName = ((index % 2 == 0) ? "liebiaodi1" : "liebiaodi2");
+			}
+		}
+
+		private void ShowTrumpInfo()
+		{
+			LingBaoGroupVO lingBaoGroupVO = Singleton<LingBaoGroupMode>.Instance.groupDic[TRUMP_GROUP_TYPE.JobDuel];
+			List<LingBaoGroupItemVO> lingBaoVOList = lingBaoGroupVO.GetLingBaoVOList();
+			for (int i = 0; i < FightTrumpObjs.Count; i++)
+			{
+				TrumpVo trumpVoById = Singleton<TrumpChoiceMode>.Instance.getTrumpVoById(lingBaoVOList[i].lingbaoID, TRUMP_GROUP_TYPE.NORMAL);
+				TrumpContainer trumpContainer = FightTrumpObjs[i];
+				trumpContainer.setTrumpVO(trumpVoById, true);
+				trumpContainer.setTipsData(lingBaoVOList[i]);
+				// Tips are set first and then cleared for an empty slot, so an empty slot shows no
+				// tip.
+				if (trumpVoById == null)
+				{
+					trumpContainer.setTipsData(null);
+				}
+			}
+		}
+
+		public override void RegisterUpdateHandler()
+		{
+			Singleton<JobDuelMode>.Instance.dataUpdatedWithParam += new DataUpateHandlerWithParam(dataUpdatedWithParam);
+		}
+
+		public override void CancelUpdateHandler()
+		{
+			Singleton<JobDuelMode>.Instance.dataUpdatedWithParam -= new DataUpateHandlerWithParam(dataUpdatedWithParam);
+		}
+
+		private void UpdateMyRank(JobDuelQualifyInfoMsg_102_2 msg)
+		{
+			if (msg != null)
+			{
+				myjf.text = msg.score.ToString();
+				// A rank of 0 means unranked and shows a text in place of the number.
+				mypm.text = ((msg.myRank != 0) ? msg.myRank.ToString() : LanguageManager.GetWord("PVPDuelView_200"));
+			}
+			// Own points and rank show only in the player's own bracket while viewing the player's
+			// own class. Passing null just refreshes this visibility.
+			NGUITools.SetActive(myjf, isMySection && curJob == MeVo.instance.job);
+			NGUITools.SetActive(mypm, isMySection && curJob == MeVo.instance.job);
+		}
+
+		/// <summary>
+		/// Codes from JobDuelMode: 2 is qualify info, 1 is a match state change, 5 is a quick clear
+		/// state change, 4 is a match found, and 3 is a rank page loaded.
+		/// </summary>
+		private void dataUpdatedWithParam(object sender, int code, object param)
+		{
+			if (code == 2)
+			{
+				JobDuelQualifyInfoMsg_102_2 msg = (JobDuelQualifyInfoMsg_102_2)param;
+				UpdateMyRank(msg);
+				updateBtnMopUp();
+			}
+			else if (code == 1)
+			{
+				if (!Singleton<JobDuelMode>.Instance.IsStartJD)
+				{
+					Singleton<MatchingView>.Instance.CloseView();
+					matchOk.SetActive(false);
+				}
+				updateBtnMopUp();
+			}
+			else if (code == 5)
+			{
+				updateBtnMopUp();
+			}
+			else if (code == 4)
+			{
+				JobDuelMatchResultMsg_102_6 matchResult = (JobDuelMatchResultMsg_102_6)param;
+				matchOk.SetActive(true);
+				enemyHead.spriteName = Singleton<RoleMode>.Instance.GetPlayerHeadSpriteName(matchResult.job);
+				enemyName.text = matchResult.name;
+			}
+			else if (code == 3)
+			{
+				SetRankInfo();
+			}
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace com.game.module.Mall
+{
+    /// <summary>
+    /// Takes no arguments.
+    /// </summary>
+    public delegate void OpenShopViewCallBack();
+}

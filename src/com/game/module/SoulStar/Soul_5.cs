@@ -1,0 +1,18 @@
+using UnityEngine;
+namespace com.game.module.SoulStar
+{
+	public class Soul_5 : Soul_Button
+	{
+		public Soul_5()
+		{
+		}
+
+		public override void Init()
+		{
+			// Sets the level before base.Init, which reads it to load this piece's slot grids and
+			// positions.
+			level = 5;
+			base.Init();
+		}
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace Com.Game.Module.Trump
+{
+    public delegate void ResetPositionDelegate();
+}

@@ -1,0 +1,18 @@
+using com.game.data;
+using com.game.manager;
+using com.game.module.core;
+using com.game.module.test;
+using com.game.vo;
+using Com.Game.Module.Effect;
+using Com.Game.Utility;
+using UnityEngine;
+
+namespace Com.Game.Module.Trump
+{
+    /// <summary>
+    /// Empty type with no members.
+    /// </summary>
+    class TrumpUseExpItemView
+    {
+    }
+}

@@ -1,0 +1,19 @@
+using com.game.module.test;
+
+using Com.Game.Module.Battle;
+
+
+using UnityEngine;
+
+namespace com.game.module.battle
+{
+    /// <summary>
+    /// Controller singleton through BaseControl, with no members of its own.
+    /// </summary>
+    public class BattleControl : BaseControl<BattleControl>
+    {
+        public BattleControl()
+        {
+        }
+    }
+}
