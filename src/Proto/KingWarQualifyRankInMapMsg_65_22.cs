@@ -1,7 +1,6 @@
 using System.IO;
 using System.Collections.Generic;
 using UnityEngine;
-using obriro.net;
 
 namespace Proto {
 	/// <summary>

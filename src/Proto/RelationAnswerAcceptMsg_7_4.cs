@@ -1,6 +1,5 @@
 using System.IO;
 using UnityEngine;
-using obriro.net;
 
 namespace Proto {
 	/// <summary>
