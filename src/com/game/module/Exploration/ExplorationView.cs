@@ -10,7 +10,6 @@ using com.game.data;
 using com.game.manager;
 using Com.Game.Module.Dungeon;
 using Com.Game.Module.Waiting;
-using UnityEngine.Rendering;
 
 namespace Com.Game.Module.Exploration
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Proto;
 using Assets.Scripts.com.game.consts;
 using System.Collections.Generic;

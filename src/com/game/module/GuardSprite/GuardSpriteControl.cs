@@ -12,7 +12,6 @@ using com.game.Public;
 using com.game.data;
 using com.game.manager;
 using DG.Tweening;
-using UnityEngine.UI;
 using com.game.cmd;
 using Com.Game.Module.Welfare;
 using Com.Game.Module.Test;

@@ -9,7 +9,6 @@ using com.game.module.test;
 using com.game.mode.WorldChannel;
 using com.net;
 using Proto;
-using UnityEngine.Video;
 using com.game.module.ResourceFight;
 using Assets.Scripts.com.game.utils.Tile;
 using com.game.vo;

@@ -15,7 +15,6 @@ using UnityEngine;
 using com.game.Public.Message;
 using Com.Game.Module.Waiting;
 using PCustomDataType;
-using UnityEngine.Internal;
 using Assets.Scripts.com.game.module.Alchemy.Refine;
 using Assets.Scripts.com.game.module.Role.Equip;
 

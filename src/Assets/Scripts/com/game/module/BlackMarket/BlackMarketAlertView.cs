@@ -13,7 +13,6 @@ using com.u3d.bases.display.character;
 using System;
 using UnityEngine;
 using Proto;
-using UnityEngine.SocialPlatforms;
 using Com.Game.Module;
 using com.game.module.test;
 using Com.Game.Module.PackageSystem;

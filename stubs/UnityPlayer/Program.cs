@@ -1,0 +1,70 @@
+// Stands in for the Unity player (the engine's host): creates one GameObject with the start component,
+// then runs frames on the virtual clock as the commands say, one a line, from --script FILE or stdin:
+//   frames N | wait SECONDS | click PATH | type PATH TEXT | dump [PATH] | quit
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+static class Program
+{
+    static int Main(string[] args)
+    {
+        string start = null, script = null;
+        for (int i = 0; i + 1 < args.Length; i++)
+        {
+            if (args[i] == "--start") start = args[++i];
+            else if (args[i] == "--script") script = args[++i];
+        }
+        if (start == null)
+        {
+            Console.Error.WriteLine("usage: UnityPlayer --start TYPE [--script FILE]");
+            return 2;
+        }
+        Assembly game = Assembly.Load("Game");
+        Type type = game.GetType(start) ?? game.GetTypes().FirstOrDefault(t => t.Name == start);
+        if (type == null || !typeof(MonoBehaviour).IsAssignableFrom(type) || type.IsAbstract)
+        {
+            Console.Error.WriteLine("no MonoBehaviour named " + start + " in the game");
+            return 2;
+        }
+        new GameObject(type.Name).AddComponent(type);
+        TextReader input = script != null ? new StreamReader(script) : Console.In;
+        string line;
+        while (!EngineLoop.quitRequested && (line = input.ReadLine()) != null)
+        {
+            string[] w = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            if (w.Length == 0 || w[0].StartsWith("#")) continue;
+            try
+            {
+                if (!Run(w)) break;
+            }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine(line + ": " + e.Message);
+            }
+        }
+        return 0;
+    }
+
+    static bool Run(string[] w)
+    {
+        switch (w[0])
+        {
+            case "frames": EngineLoop.Frames(int.Parse(w[1])); return true;
+            case "wait": EngineLoop.Wait(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture)); return true;
+            case "click": EngineLoop.click(Find(w[1])); EngineLoop.Frame(); return true;
+            case "type":
+                if (EngineLoop.type == null) throw new InvalidOperationException("no input handler");
+                EngineLoop.type(Find(w[1]), w.Length > 2 ? w[2] : "");
+                EngineLoop.Frame();
+                return true;
+            case "dump": Console.Write(EngineLoop.Dump(w.Length > 1 ? w[1] : null)); return true;
+            case "quit": return false;
+            default: throw new ArgumentException("unknown command");
+        }
+    }
+
+    static GameObject Find(string path) => EngineLoop.Find(path) ?? throw new ArgumentException("no active object at " + path);
+}
