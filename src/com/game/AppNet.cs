@@ -1,8 +1,6 @@
 using com.game;
 using com.net;
 using com.net.interfaces;
-using com.net.StandLine;
-using com.net.web;
 using UnityEngine;
 using com.game.utils;
 
@@ -21,6 +19,26 @@ namespace com.game
         /*战斗网路连接
          * */
         public static ISocket gameNet;
+        public static string serverListUrl;
+
+        /// <summary>
+        /// Reads the settings file (key=value lines, '#' starts a comment): game_ip, game_port and
+        /// server_list_url set the fields above; every pair is returned for the caller's own keys.
+        /// </summary>
+        public static System.Collections.Generic.Dictionary<string, string> LoadSettings(string path)
+        {
+            var settings = new System.Collections.Generic.Dictionary<string, string>();
+            foreach (string line in System.IO.File.ReadAllLines(path))
+            {
+                int eq = line.IndexOf('=');
+                if (line.TrimStart().StartsWith("#") || eq < 0) continue;
+                settings[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Trim();
+            }
+            ip = settings["game_ip"];
+            port = int.Parse(settings["game_port"]);
+            serverListUrl = settings["server_list_url"];
+            return settings;
+        }
 
         public AppNet()
         {

@@ -1,6 +1,5 @@
 using com.net.interfaces;
 using com.game;
-using Assets.Scripts.script.Protol.Client.Protol;
 using System.IO;
 using Proto;
 

@@ -2,8 +2,6 @@ using com.game.manager;
 using com.game.module.login;
 using com.game.module.Mall;
 using com.game.module.test;
-using com.game.module.ui;
-using com.game.module.welfareSystem;
 using com.game.Public.LocalVar;
 using com.game.vo;
 
