@@ -1,0 +1,115 @@
+// Stand-in for the NGUI plug-in's event parts (UICamera, EventDelegate): a tap from the host (EngineLoop.click)
+// reaches the object as NGUI's tap does - OnPress(true), OnPress(false), OnClick - and then the global click
+// handler; typed text (EngineLoop.type) sets an input's value and submits it.
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+public class UICamera : MonoBehaviour
+{
+    public enum ClickNotification { None, Always, BasedOnDelta }
+
+    public class MouseOrTouch
+    {
+        public Vector2 pos;
+        public GameObject current;
+        public ClickNotification clickNotification = ClickNotification.Always;
+    }
+
+    public static MouseOrTouch currentTouch;
+    public static int currentTouchID = -100;
+    public static GameObject hoveredObject;
+    // Whether the last touch landed on a UI object (set while a tap is delivered).
+    public static bool isOverUI;
+    static UIWidgetContainer.VoidDelegate globalClick;
+
+    [ModuleInitializer]
+    internal static void Hook()
+    {
+        EngineLoop.click = Tap;
+        EngineLoop.type = Type;
+    }
+
+    // The handler runs once, for the next tap anywhere; the game sets it again when it needs more.
+    public static void SetUIGlobalClickHandler(UIWidgetContainer.VoidDelegate handler) => globalClick = handler;
+
+    public static UICamera FindCameraForLayer(int layer)
+    {
+        foreach (UICamera c in Object.FindObjectsOfType<UICamera>())
+            if (c.gameObject.layer == layer) return c;
+        return null;
+    }
+
+    public static void Tap(GameObject go)
+    {
+        if (go == null) return;
+        currentTouch = new MouseOrTouch { current = go };
+        currentTouchID = -1;
+        hoveredObject = go;
+        isOverUI = true;
+        go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+        go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+        if (currentTouch.clickNotification != ClickNotification.None) go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        UIWidgetContainer.VoidDelegate handler = globalClick;
+        globalClick = null;
+        handler?.Invoke(go);
+        currentTouch = null;
+        currentTouchID = -100;
+        isOverUI = false;
+    }
+
+    public static void Type(GameObject go, string text)
+    {
+        UIInput input = go.GetComponent<UIInput>();
+        if (input == null) return;
+        input.value = text;
+        input.Submit();
+    }
+}
+
+// A handler kept in a list (a widget's onChange, a tween's onFinished); oneShot ones are dropped after a run.
+public class EventDelegate
+{
+    public delegate void Callback();
+
+    readonly Callback mCallback;
+    public bool oneShot;
+
+    public EventDelegate(Callback call) { mCallback = call; }
+
+    public bool isValid => mCallback != null;
+
+    public void Execute() => mCallback?.Invoke();
+
+    public static void Execute(List<EventDelegate> list)
+    {
+        if (list == null) return;
+        foreach (EventDelegate del in list.ToArray())
+        {
+            if (del == null) continue;
+            if (del.oneShot) list.Remove(del);
+            del.Execute();
+        }
+    }
+
+    public static EventDelegate Add(List<EventDelegate> list, Callback callback) => Add(list, callback, false);
+
+    public static EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot)
+    {
+        foreach (EventDelegate d in list)
+            if (d != null && Equals(d.mCallback, callback)) return d;
+        var del = new EventDelegate(callback) { oneShot = oneShot };
+        list.Add(del);
+        return del;
+    }
+
+    public static void Add(List<EventDelegate> list, EventDelegate ev) => Add(list, ev, ev.oneShot);
+
+    public static void Add(List<EventDelegate> list, EventDelegate ev, bool oneShot)
+    {
+        foreach (EventDelegate d in list)
+            if (d != null && Equals(d.mCallback, ev.mCallback)) return;
+        ev.oneShot = oneShot;
+        list.Add(ev);
+    }
+}
