@@ -1,0 +1,6 @@
+namespace Assets.Scripts.com.game.utils.Tile
+{
+    public class MapTransferVo
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace com.game.autoroad
+{
+    public class RunPathVo
+    {
+    }
+}

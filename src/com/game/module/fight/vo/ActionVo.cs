@@ -1,0 +1,6 @@
+namespace com.game.module.fight.vo
+{
+    public class ActionVo
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace com.game.module.map
+{
+    public class PlayerMgr
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace com.u3d.bases.controller
+{
+    public class PlayerMoveController : MoveControllerBase
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace com.u3d.bases.controller
+{
+    public class SkillController : MonoBehaviour
+    {
+    }
+}

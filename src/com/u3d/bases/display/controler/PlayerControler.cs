@@ -1,0 +1,6 @@
+namespace com.u3d.bases.display.controler
+{
+    public class PlayerControler : ActionControler
+    {
+    }
+}
