@@ -6,7 +6,7 @@ using com.game.vo;
 using com.game.Main;
 using UnityEngine;
 using com.net;
-using Assets.Plugins;
+using SDKManager = Assets.Plugins.SDKManager;
 using com.game.module.test;
 using com.game.module.InvestPlan;
 

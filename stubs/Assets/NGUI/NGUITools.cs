@@ -121,7 +121,7 @@ public static class NGUITools
 
     public static Camera FindCameraForLayer(this int layer)
     {
-        foreach (Camera cam in Object.FindObjectsOfType<Camera>())
+        foreach (Camera cam in Object.FindObjectsOfType(typeof(Camera)))
             if (cam.gameObject.layer == layer) return cam;
         return null;
     }

@@ -35,7 +35,7 @@ public class UICamera : MonoBehaviour
 
     public static UICamera FindCameraForLayer(int layer)
     {
-        foreach (UICamera c in Object.FindObjectsOfType<UICamera>())
+        foreach (UICamera c in Object.FindObjectsOfType(typeof(UICamera)))
             if (c.gameObject.layer == layer) return c;
         return null;
     }

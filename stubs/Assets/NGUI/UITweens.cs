@@ -46,12 +46,12 @@ public abstract class UITweener : MonoBehaviour
         mFactor += mAmountPerDelta * dt;
         if (style == Style.Loop)
         {
-            if (mFactor > 1f) mFactor -= Mathf.Floor(mFactor);
+            if (mFactor > 1f) mFactor -= (float)System.Math.Floor(mFactor);
         }
         else if (style == Style.PingPong)
         {
-            if (mFactor > 1f) { mFactor = 1f - (mFactor - Mathf.Floor(mFactor)); mAmountPerDelta = -mAmountPerDelta; }
-            else if (mFactor < 0f) { mFactor = -mFactor; mFactor -= Mathf.Floor(mFactor); mAmountPerDelta = -mAmountPerDelta; }
+            if (mFactor > 1f) { mFactor = 1f - (mFactor - (float)System.Math.Floor(mFactor)); mAmountPerDelta = -mAmountPerDelta; }
+            else if (mFactor < 0f) { mFactor = -mFactor; mFactor -= (float)System.Math.Floor(mFactor); mAmountPerDelta = -mAmountPerDelta; }
         }
         if (style == Style.Once && (duration == 0f || mFactor > 1f || mFactor < 0f))
         {
@@ -81,6 +81,8 @@ public abstract class UITweener : MonoBehaviour
         }
         OnUpdate(val, isFinished);
     }
+
+    protected static float Lerp(float from, float to, float f) => from + (to - from) * f;
 
     static float Bounce(float val)
     {
@@ -183,7 +185,7 @@ public class TweenAlpha : UITweener
         get { UIRect r = cachedRect; return r != null ? r.alpha : 1f; }
         set { UIRect r = cachedRect; if (r != null) r.alpha = value; }
     }
-    protected override void OnUpdate(float f, bool isFinished) => value = Mathf.Lerp(from, to, f);
+    protected override void OnUpdate(float f, bool isFinished) => value = Lerp(from, to, f);
 
     public static TweenAlpha Begin(GameObject go, float duration, float alpha)
     {
@@ -199,7 +201,7 @@ public class TweenRotation : UITweener
 {
     public Vector3 from, to;
     protected override void OnUpdate(float f, bool isFinished) =>
-        transform.localRotation = Quaternion.Euler(new Vector3(Mathf.Lerp(from.x, to.x, f), Mathf.Lerp(from.y, to.y, f), Mathf.Lerp(from.z, to.z, f)));
+        transform.localRotation = Quaternion.Euler(new Vector3(Lerp(from.x, to.x, f), Lerp(from.y, to.y, f), Lerp(from.z, to.z, f)));
 }
 
 // Tweens the field of view of the camera on the object.
@@ -209,7 +211,7 @@ public class TweenFOV : UITweener
     protected override void OnUpdate(float f, bool isFinished)
     {
         Camera cam = GetComponent<Camera>();
-        if (cam != null) cam.fieldOfView = Mathf.Lerp(from, to, f);
+        if (cam != null) cam.fieldOfView = Lerp(from, to, f);
     }
 
     public static TweenFOV Begin(GameObject go, float duration, float fov)

@@ -48,9 +48,9 @@ public class UILabel : UIWidget
     public int maxLineCount;
     public Overflow overflowMethod;
     public NGUIText.Alignment alignment;
-    public Font trueTypeFont;
-    public Object bitmapFont;
-    public Object ambigiousFont { get => trueTypeFont != null ? trueTypeFont : bitmapFont; set { trueTypeFont = value as Font; if (trueTypeFont == null) bitmapFont = value; } }
+    public Object trueTypeFont;
+    public UIFont bitmapFont;
+    public Object ambigiousFont { get => bitmapFont != null ? bitmapFont : trueTypeFont; set { bitmapFont = value as UIFont; trueTypeFont = bitmapFont != null ? null : value; } }
     // The text as printed: colour and style markup taken out.
     public string processedText { get { NGUIText.fontScale = 1f; NGUIText.fontSize = fontSize; return NGUIText.StripSymbols(text); } }
     // Lays the text out again at once (nothing to lay out here).
@@ -85,6 +85,10 @@ public class UISpriteData
 {
     public string name;
     public int width, height;
+}
+
+public class UIFont : MonoBehaviour
+{
 }
 
 public class UIAtlas : MonoBehaviour

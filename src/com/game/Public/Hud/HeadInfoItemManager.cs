@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Assets.Scripts.com.game.consts;
-using Holoville.HOTween.Plugins;
 using com.game.module.task;
 using System.Linq;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using com.game;
 using com.game.manager;
-using AssemblyCSharp;
 using com.game.Public.Confirm;
 using com.game.vo;
 using com.net;

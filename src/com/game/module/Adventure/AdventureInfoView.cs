@@ -26,7 +26,6 @@ using com.game.module.RoleReborn;
 using Com.Game.Module.Black;
 using Com.Game.Module.Trump;
 
-using HighlightingSystem;
 using Com.Game.Module.Waiting;
 using PCustomDataType;
 

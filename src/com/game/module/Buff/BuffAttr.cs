@@ -16,7 +16,6 @@ using com.game.module.map;
 using com.game.module.skill;
 using Com.Game.Utils;
 using Com.Game.Module.Guild;
-using MuGame;
 using Com.Game;
 using com.game.vo.SpecialVo;
 using Com.Game.Module.Adventure;

@@ -13,7 +13,6 @@ using com.game.data;
 using Proto;
 using com.net.interfaces;
 using com.game.module.map;
-using enums;
 using com.u3d.bases.display.character;
 using com.u3d.bases.display;
 using com.game.vo;

@@ -4,7 +4,6 @@ using com.game.manager;
 using Proto;
 using Com.Game.Module.Guild;
 using Com.Game.Module.ClockTower;
-using GNE;
 using System.Collections;
 using System.Collections.Generic;
 using com.game.data;

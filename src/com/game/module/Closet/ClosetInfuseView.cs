@@ -18,7 +18,6 @@ using Com.Game.Module.Manager;
 using Com.Game.Module.Closet;
 using com.game.cmd;
 using UnityEngine;
-using Module.UI;
 using Com.Game.Module.Role;
 using com.game.utils;
 

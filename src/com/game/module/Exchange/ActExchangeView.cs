@@ -6,7 +6,6 @@ using com.game.module.core;
 using com.game.CMItem;
 using com.game.module.role;
 using com.game.vo;
-using MuGame;
 using UnityEngine;
 using com.game.module.fight.arpg;
 using com.game.module.UI;

@@ -5,7 +5,6 @@ using com.game.module.test;
 using com.net.interfaces;
 using Com.Game.Module.CommonNewItemsAlert;
 using Com.Game.Module.Waiting;
-using MuGame;
 using Proto;
 
 namespace Com.Game.Module.Exchange

@@ -4,7 +4,6 @@ using com.game.module.core;
 using com.game.module.test;
 using com.net.interfaces;
 using Proto;
-using MuGame;
 
 namespace com.game.module.Experience
 {

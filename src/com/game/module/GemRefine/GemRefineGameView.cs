@@ -3,7 +3,6 @@ namespace com.game.module.GemRefine
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using MuGame;
 using Com.Game.Manager;
 using Com.Game.Module.Manager;
 using Com.Game.Input;

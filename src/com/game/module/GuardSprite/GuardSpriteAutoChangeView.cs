@@ -21,7 +21,6 @@ using com.game.module.TreasureWin;
 using com.game.Public.RedPoint;
 using com.game.Public.Confirm;
 using com.game.module.grid;
-using MuGame;
 using Com.Game.Module.GuardShengZong;
 using com.game.module.test;
 using com.game.module.TianJiangCaiBao;

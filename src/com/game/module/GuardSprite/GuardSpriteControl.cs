@@ -11,11 +11,9 @@ using com.game.consts;
 using com.game.Public;
 using com.game.data;
 using com.game.manager;
-using DG.Tweening;
 using com.game.cmd;
 using Com.Game.Module.Welfare;
 using Com.Game.Module.Test;
-using MuGame;
 using com.game.module.core;
 using Proto;
 using PCustomDataType;
@@ -37,7 +35,6 @@ using Com.Game.Module.Guild;
 using com.game.module.map;
 using com.game.Public.UI;
 using Assets.Scripts.com.net.codec;
-using MuGame.Utils;
 
 namespace com.game.module.GuardSprite
 {

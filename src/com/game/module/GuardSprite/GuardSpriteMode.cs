@@ -21,7 +21,6 @@ using com.game.module.SoulBone;
 using com.game.module.effect;
 using com.game.module.fight.arpg;
 using com.game.Public.RedPoint;
-using MuGame;
 using UnityEngine;
 
 namespace com.game.module.GuardSprite

@@ -5,7 +5,6 @@ using PCustomDataType;
 using UnityEngine;
 using com.game.Public.Message;
 using com.game.utils;
-using LanguageEditor;
 using com.game.module.Mall;
 
 namespace com.game.module.InvestPlan

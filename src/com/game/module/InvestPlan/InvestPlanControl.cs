@@ -9,7 +9,6 @@ using System;
 using System.IO;
 using UnityEngine;
 using com.game.Public.Message;
-using LanguageEditor;
 using Com.Game.Module.CommonNewItemsAlert;
 
 namespace com.game.module.InvestPlan

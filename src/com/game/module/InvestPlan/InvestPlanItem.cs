@@ -5,7 +5,6 @@ using com.game.utils;
 using UnityEngine;
 using Com.Game.Module.Manager;
 using com.game.Public.Message;
-using LanguageEditor;
 
 namespace com.game.module.InvestPlan
 {

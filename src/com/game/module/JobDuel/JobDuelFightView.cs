@@ -22,7 +22,6 @@ using com.game.module.Role;
 using Com.Game.Module.Manager;
 using com.game.ui;
 
-using DG.Tweening;
 using com.game.module.GM;
 using com.game.module.Rank;
 using com.game.module.Experience;

@@ -4,8 +4,6 @@ using com.game.module.test;
 using Proto;
 using UnityEngine;
 using System.Collections.Generic;
-using CElement;
-using AppDynamicMVC;
 using com.game.data;
 using com.game.module.Mounts;
 using Com.Game.Module.ShenMa;

@@ -6,7 +6,6 @@ using com.game.data;
 using com.game.manager;
 using com.game.utils;
 using com.game.module.test;
-using PMessage;
 using Com.Game.Utils;
 using com.game.module.effect;
 using System;

@@ -9,8 +9,6 @@ using com.game.vo;
 using com.game.module.test;
 using com.game.utils;
 using com.game.module.map;
-using securitySDK;
-using CrypticNumber;
 using PCustomDataType;
 using com.game.module.effect;
 using com.game.data;

@@ -2,7 +2,6 @@ using com.net.interfaces;
 using UnityEngine;
 using Proto;
 using System.IO;
-using Cross;
 using com.game.vo;
 using Com.Game.Module.Waiting;
 using Com.Game.Module.Guild;

@@ -15,8 +15,6 @@ using com.game.Public.UICommon;
 using System.Collections.Generic;
 using com.game.module.map;
 using com.game.MapRoot;
-using TableDataName;
-using LuaInterface;
 using com.u3d.bases.display.character;
 using com.game.module.combat.vo;
 using com.game.Public.RedPointEvent;

@@ -15,8 +15,6 @@ using com.game.module.Pet;
 using com.game.module.core;
 using com.game.module.Guide.view;
 using com.game.consts;
-using LorlerixCore.LazyDoTween;
-using net;
 using com.net.interfaces;
 using System.IO;
 using Com.Game.Module.Waiting;

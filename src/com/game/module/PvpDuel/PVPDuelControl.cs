@@ -3,7 +3,6 @@ using Proto;
 using com.net.interfaces;
 using System.IO;
 using com.game.Public.Message;
-using net.assist.logging;
 using Com.Game.Module.Waiting;
 using com.game.module.battle;
 using Com.Game.Module.Copy;

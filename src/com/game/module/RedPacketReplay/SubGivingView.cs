@@ -1,6 +1,5 @@
 using System;
 
-using cmd;
 
 using com.game.Public.Confirm;
 using com.game.sound;

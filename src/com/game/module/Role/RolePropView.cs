@@ -8,7 +8,6 @@ using UnityEngine;
 using com.game.consts;
 using com.game.module.Role;
 using Com.Game.Module.Role;
-using MODEL;
 using Com.Game.Utils;
 using Assets.Scripts.com.game.consts;
 using com.game.module.Constellation;

@@ -5,7 +5,6 @@ using Com.Game.Module.Friend;
 using Com.Game.Module.Chat;
 using Com.Game.Module.Guild;
 using Assets.Scripts.com.game.module.Flower;
-using LuaInterface;
 using com.game.Public.Confirm;
 using com.game.manager;
 using com.game.Public.Message;

@@ -7,7 +7,6 @@ using com.game.vo;
 using com.u3d.bases.debug;
 using com.game.manager;
 using com.net;
-using vp_FPSTest;
 using com.game.test;
 using com.net.module;
 

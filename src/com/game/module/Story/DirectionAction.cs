@@ -6,7 +6,6 @@ using com.u3d.bases.display;
 using com.u3d.bases.display.character;
 using com.u3d.bases.character;
 using com.game.test;
-using vp_FPSTest;
 
 namespace Com.Game.Module.Story
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using com.game.vo;
 using com.u3d.bases.display;
 using com.game.test;
-using vp_FPSTest;
 using System.Collections.Generic;
 
 namespace Com.Game.Module.Story

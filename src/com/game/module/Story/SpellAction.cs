@@ -6,7 +6,6 @@ using com.u3d.bases.display;
 using com.u3d.bases.character;
 using com.game.test;
 using com.u3d.bases.display.character;
-using vp_FPSTest;
 using com.net.debug;
 
 namespace Com.Game.Module.Story

@@ -10,7 +10,6 @@ using com.game.module.test;
 using com.game.vo;
 using Com.Game.Module.Manager;
 using com.game.data;
-using plyr.animaction_state;
 using Proto;
 using UnityEngine;
 using Com.Game.Module.Update;

@@ -18,7 +18,6 @@ using com.game.vo;
 using Com.Ralvezo.Module.SystemSetting;
 using com.sdk;
 using LitJson;
-using Phantom;
 using Assets.Scripts.com.game.module.Love;
 using System.Collections.Generic;
 using com.game.module.LoginAward;

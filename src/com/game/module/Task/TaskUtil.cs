@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.game.module.NpcDialog;
-using LuaInterface;
 using com.game.vo;
 using com.game.data;
 using com.game.module.map;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using U3D_Render.Common;
 using UnityEngine;
 using Com.Game.Module.Select;
 using Proto;

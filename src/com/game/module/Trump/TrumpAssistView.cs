@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using com.game.module.test;
-using MuGame;
 using Assets.Scripts.com.game.consts;
 using com.game.module.core;
 using com.game.module.Backpack;

@@ -16,7 +16,6 @@ using com.game.module.General;
 using com.game.module.test;
 using com.game.utils;
 using com.game.vo;
-using Module.chat.Model;
 using UnityEngine;
 using Com.Game;
 using Com.Game.Module.Role;
@@ -24,7 +23,6 @@ using Com.Game.Module.Chat;
 using Com.Game.Module.Manager;
 using PCustomDataType;
 using Com.Game.Module.Waiting;
-using action.effect;
 
 namespace Com.Game.Module.Trump
 {

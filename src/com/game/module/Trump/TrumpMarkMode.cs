@@ -4,7 +4,6 @@ using com.game.module.test;
 using com.game.vo;
 using PCustomDataType;
 using Proto;
-using user;
 using com.game.consts;
 using com.game.utils;
 using Com.Game.Module.Role;

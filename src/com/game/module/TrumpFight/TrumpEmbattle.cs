@@ -17,7 +17,6 @@ using Proto;
 using com.game.manager;
 using com.u3d.bases.display.controler;
 using Com.Game.Module.TrumpFight;
-using SdkBridge;
 
 namespace Com.Game.Module.TrumpFight
 {

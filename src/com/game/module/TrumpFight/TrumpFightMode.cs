@@ -8,7 +8,6 @@ using com.game.module.Notify;
 using com.game.module.SystemData;
 using com.game.manager;
 using com.game.data;
-using vp_FPSCamera_Sample;
 using com.net;
 using Com.Game.Module.Trump;
 using com.game.module.Pet;

@@ -8,7 +8,6 @@ using com.game.vo;
 using com.u3d.bases.display.character;
 using UnityEngine;
 using System.Globalization;
-using Skill;
 using com.game.utils;
 
 namespace com.game.module.battle

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Assets.Plugins;
+using SDKManager = Assets.Plugins.SDKManager;
 using com.game.consts;
 using com.game.manager;
 using com.game.module.test;

@@ -34,7 +34,6 @@ using Assets.Scripts.com.game.module.VIP;
 using LitJson;
 using com.game.module.core.animation;
 using com.game.module.anima;
-using com.game.SDK;
 using com.game.Main;
 using com.game.module.AdventureIsland;
 using com.game.module.botPoint;

@@ -10,7 +10,6 @@ using Com.Game.Module.Guild;
 using Com.Game.Module.HUD;
 using Com.Game.Module.Wing;
 using com.game.utils;
-using strings;
 
 namespace com.game.module.main
 {

@@ -1,6 +1,5 @@
 using System;
 using Com.Game;
-using strings;
 using com.game.module.test;
 using UnityEngine;
 using Com.Game.Module.Role;

@@ -5,7 +5,6 @@ using com.game.manager;
 using com.game.module.test;
 using com.game.module.worldBoss;
 using com.game.utils;
-using strings;
 using UnityEngine;
 using com.game.module.shiying;
 using Assets.Scripts.com.game.module.Task;

@@ -7,7 +7,6 @@ using com.game.vo;
 using MONSTER_TYPE = global::MONSTER_TYPE;
 using COST_TYPE = global::COST_TYPE;
 using com.game.manager;
-using DataBase.Model;
 using com.game.manager;
 using com.game.data;
 using Com.Game.Module.Trump;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using PCustomDataType;
-using u3dFunctions;
 using UnityEngine;
 using com.u3d.bases.display.character;
 using com.game.data;
@@ -21,7 +20,6 @@ using com.game.OldTime_Mystery;
 using com.u3d.bases.display;
 using com.game.module.battle;
 using com.game.module.test;
-using Table;
 namespace com.u3d.bases.controller
 {
     /// <summary>

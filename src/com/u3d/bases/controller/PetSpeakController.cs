@@ -1,4 +1,3 @@
-using u3dFunctions;
 using UnityEngine;
 using com.game.vo;
 using com.game.data;

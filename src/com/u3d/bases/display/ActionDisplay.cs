@@ -20,8 +20,6 @@ using com.u3d.bases.display.state;
 using com.u3d.bases.loader;
 using com.u3d.bases.loader.resGameObject;
 using Holoville.HOTween;
-using LuaInterface;
-using Package;
 using UnityEngine;
 using Com.Game.Module.Role;
 using com.game.Public.Message;

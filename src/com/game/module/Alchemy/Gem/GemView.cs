@@ -19,7 +19,6 @@ using com.game.Public.Confirm;
 using com.game.Public.Cmd;
 using com.game.Public.Menu;
 using com.net;
-using Skill;
 using com.game.open;
 using com.game.module.Contract;
 using com.game.Public.Rules;

@@ -5,7 +5,6 @@ using com.game.module.test;
 using Com.Game.Utils;
 using System.Collections.Generic;
 using UnityEngine;
-using Module.Log;
 using System;
 using com.game.cmd;
 using com.game.consts;

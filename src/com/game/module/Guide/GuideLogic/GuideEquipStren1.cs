@@ -3,7 +3,7 @@ using Assets.Scripts.com.game.module.Role.Equip;
 using Assets.Scripts.com.game.module.Alchemy.Polish;
 using Assets.Scripts.com.game.module.Alchemy;
 using Assets.Scripts.com.game.module.Alchemy.Strengthen;
-using Assets.Plugins;
+using SDKManager = Assets.Plugins.SDKManager;
 
 namespace com.game.module.Guide.GuideLogic
 {

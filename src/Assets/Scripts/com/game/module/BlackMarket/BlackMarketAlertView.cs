@@ -20,7 +20,6 @@ using Com.Game.Module.Manager;
 using com.game.module.onekeycopy;
 using com.game.vo.copyMap;
 using game.ui;
-using Snapshot;
 using Assets.Scripts.Com.Game.Module.Bag;
 using Assets.Scripts.Com.Game.Module;
 using Com.Game.Module.Lottery.OneModel;

@@ -10,7 +10,6 @@ using com.game.UI;
 using com.game.utils;
 using UnityEngine;
 using Com.Game.Module.Role;
-using com.game.manager.SDK;
 using com.game.sound;
 using Com.Game.Utils;
 using PCustomDataType;

@@ -17,7 +17,6 @@ using Com.Game.Module.TeamCopy;
 using Assets.Scripts.Game.ModuleFunctionOpen;
 using Com.Game.Module.Chat;
 using Com.Game.Module.Waiting;
-using Common.Tip;
 using UnityEngine;
 
 namespace Assets.Scripts.com.game.module.Flower

@@ -11,7 +11,6 @@ using PCustomDataType;
 using UnityEngine;
 using com.game.utils;
 using com.game.Protocol;
-using LibTask;
 using Assets.Scripts.com.game.module.Flower;
 
 namespace Assets.Scripts.com.game.module.KingWar

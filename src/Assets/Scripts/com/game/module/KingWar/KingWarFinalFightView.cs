@@ -5,7 +5,6 @@ using com.game.module.test;
 using com.game.Public.Message;
 using com.game.vo;
 using UnityEngine;
-using vp_Utility;
 
 namespace Assets.Scripts.com.game.module.KingWar
 {

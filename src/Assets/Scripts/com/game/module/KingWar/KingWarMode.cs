@@ -5,7 +5,6 @@ using com.game.module.test;
 using com.game.Public.Message;
 using Proto;
 using PCustomDataType;
-using vp_Utility;
 
 namespace Assets.Scripts.com.game.module.KingWar
 {

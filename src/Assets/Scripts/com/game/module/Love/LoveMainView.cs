@@ -17,7 +17,6 @@ using com.game.module.marry;
 using com.game.module.Ping;
 using com.game.vo;
 using com.u3d.bases.loader;
-using log;
 using PCustomDataType;
 using Assets.Scripts.com.game.module.Joystick;
 using System;

@@ -6,7 +6,6 @@ using com.game.module.test;
 using UnityEngine;
 using com.game.manager;
 using com.game.data;
-using NGUI;
 using com.game.module.map;
 using Proto;
 using com.game.module.Baby;

@@ -12,7 +12,6 @@ using com.game.Public.Confirm;
 using com.game.sound;
 using Com.Game.Module.Chat;
 
-using DG.Tweening;
 
 using com.net.interfaces;
 using Com.Game.InOut;
@@ -24,7 +23,6 @@ using com.game.module.hero;
 using com.game.vo;
 using com.game.module.ArenaReward;
 using com.game.cmd;
-using msg;
 using com.game.Public.Rules;
 using com.game.module.gm;
 using com.game.module.test;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using com.game.module.test;
-using GameFramework;
 using com.game.module.General;
 using com.game.manager;
 using com.game.data;

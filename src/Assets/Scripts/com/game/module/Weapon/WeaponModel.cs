@@ -16,7 +16,6 @@ using com.game.utils;
 using com.game.vo;
 using Com.Game.Module.Manager;
 using Com.Game.Module.Role;
-using Google.ProtocolBuffers;
 using Proto;
 using System;
 using System.Collections.Generic;

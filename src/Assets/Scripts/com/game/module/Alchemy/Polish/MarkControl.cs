@@ -15,7 +15,6 @@ using com.game.Public.Confirm;
 using Com.Game.Module.Waiting;
 using com.game.Manager;
 using Com.Game.Manager;
-using Skill;
 using com.game.vo;
 
 namespace Assets.Scripts.com.game.module.Alchemy.Polish

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Module.Log;
 using com.game;
 using com.game.utils;
 using com.game.manager;
@@ -15,7 +14,6 @@ using com.game.module.Equip;
 using com.game.module.Bag;
 using Assets.Scripts.com.game.module.Role.Equip;
 using Assets.Scripts.com.game.consts;
-using  com.game.module.Alchemy.Polish;
 using com.game.consts;
 
 namespace Assets.Scripts.com.game.module.Alchemy.Polish

@@ -17,7 +17,6 @@ using com.game.vo;
 using com.u3d.bases.display.character;
 
 using Com.Scripts.Framework.GameElement.UI;
-using Mogo.Game;
 using Com.Game.Module.Waiting;
 using Com.Game.Module.Manager;
 using com.game.module.Mall;

@@ -4,7 +4,6 @@ using com.game.manager;
 using com.game.module.Bag;
 using com.game.module.test;
 using Com.Game.Module.Role;
-using DG.Tweening;
 namespace Assets.Scripts.com.game.module.Role.Goods {
 
     public class GoodsNumSetting : BaseView<GoodsNumSetting>
