@@ -27,7 +27,6 @@ using com.u3d.bases.debug;
 using com.game.module.core;
 using com.game.manager;
 using PCustomDataType;
-using com.net.u3d;
 
 namespace Com.Game.Module.Friend
 {

@@ -36,7 +36,6 @@ using com.game.module.TianJiangCaiBao;
 using Com.Game.Module.Guild;
 using com.game.module.map;
 using com.game.Public.UI;
-using Assets.Scripts.com.net.codec;
 using MuGame.Utils;
 
 namespace com.game.module.GuardSprite

@@ -9,7 +9,6 @@ using com.game.manager;
 using com.net;
 using vp_FPSTest;
 using com.game.test;
-using com.net.module;
 
 namespace Com.Game.Module.Story
 {

@@ -17,7 +17,6 @@ using Com.Game.Module.Manager;
 using com.game.module.map;
 using com.game.manager;
 using com.game.module.test;
-using com.net.datas;
 using Com.Game.Module.Role;
 using com.game.module.Pet;
 using com.game.module.fight.vo;

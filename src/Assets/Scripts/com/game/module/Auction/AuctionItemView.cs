@@ -4,7 +4,6 @@ using UnityEngine;
 using com.game.module.test;
 using com.game.consts;
 using Assets.Scripts.com.game.module.Role;
-using com.net.http;
 using PCustomDataType;
 using com.game.utils;
 using com.u3d.bases.display.controler;

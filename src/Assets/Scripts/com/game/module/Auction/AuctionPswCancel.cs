@@ -1,7 +1,6 @@
 using UnityEngine;
 using com.game.module.test;
 using com.game.Public.Message;
-using com.net.http;
 
 namespace Assets.Scripts.com.game.module.Auction
 {

@@ -5,7 +5,6 @@ using com.game.module.battle;
 using com.game.module.map;
 using com.game.module.test;
 using com.game.vo;
-using com.net.interp;
 using com.u3d.bases.display;
 using com.u3d.bases.display.character;
 using Com.Game.Module.Arena;

@@ -7,7 +7,6 @@ using com.game.module.test;
 using com.game.utils;
 using Com.Game.Module.Soul;
 using Com.Game.Module.Tips;
-using com.net.module;
 using Com.Proto;
 using Assets.Scripts.com.game.consts;
 using System.Collections.Generic;

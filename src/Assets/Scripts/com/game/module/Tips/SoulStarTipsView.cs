@@ -12,7 +12,6 @@ using Com.Game.Module;
 using Com.Game.Module.Motion;
 using Com.Game.Module.Soul;
 using com.net;
-using com.net.MiniSocket;
 using Com.Proto;
 using com.game.module.Soul;
 using Assets.Scripts.com.game.module.TaskGuide;

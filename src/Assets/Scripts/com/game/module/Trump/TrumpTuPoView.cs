@@ -10,7 +10,6 @@ using com.game.module.test;
 using com.game.module.Trump;
 using com.game.vo;
 using com.u3d.bases.consts;
-using com.net.u3d.utils;
 using Com.Game.Module.Trump;
 using Assets.Scripts.com.game.module.Role.Goods;
 
