@@ -3,7 +3,7 @@ using com.game.manager;
 using com.game.consts;
 using com.game.data;
 using com.game.vo;
-using com.game.Main;
+using MySDKManager = com.game.Main.MySDKManager;
 using UnityEngine;
 using com.net;
 using Assets.Plugins;

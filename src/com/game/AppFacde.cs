@@ -107,7 +107,7 @@ using Assets.Scripts.com.game.module.King;
 using Assets.Scripts.com.game.module.IndianaCraze;
 using com.game.module.GuildBattle;
 using Com.Game.Module.FiveRefine;
-using Main;
+using MySDKManager = com.game.Main.MySDKManager;
 using com.game.start;
 using com.game.module.Task;
 using com.game.module.login;

@@ -7,7 +7,6 @@ using LitJson;
 using System.IO;
 using Proto;
 using UnityEngine;
-using com.game.AppNet;
 using com.game.Public.Message;
 using Assets.Plugins;
 using com.game.start.native;

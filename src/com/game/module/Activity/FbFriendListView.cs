@@ -5,7 +5,7 @@ using System;
 using com.game.Public.Message;
 using System.Collections.Generic;
 using System.IO;
-using com.game.Main;
+using MySDKManager = com.game.Main.MySDKManager;
 
 namespace Com.Game.Module.Activity
 {

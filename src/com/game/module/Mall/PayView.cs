@@ -10,7 +10,6 @@ using com.game.module.login;
 using com.game.manager;
 using com.game.data;
 using com.game.module.SystemData;
-using com.game.AppNet;
 using com.game.module.test;
 using com.game.start;
 using Com.Game.Module.Manager;

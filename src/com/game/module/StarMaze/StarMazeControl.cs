@@ -1,5 +1,4 @@
 using System.IO;
-using com.game.AppNet;
 using Proto;
 using com.net;
 using com.net.interfaces;

@@ -23,7 +23,6 @@ using Assets.Scripts.com.game.module.Love;
 using System.Collections.Generic;
 using com.game.module.LoginAward;
 using com.game.start;
-using com.game.AppNet;
 using com.game.AppNet.core;
 using UnityEngine;
 using Com.Game.UnionBattle;

@@ -35,7 +35,7 @@ using LitJson;
 using com.game.module.core.animation;
 using com.game.module.anima;
 using com.game.SDK;
-using com.game.Main;
+using MySDKManager = com.game.Main.MySDKManager;
 using com.game.module.AdventureIsland;
 using com.game.module.botPoint;
 using com.game.module.richesNew;

@@ -1,4 +1,3 @@
-using Assets.Scripts.com.game.AppNet;
 using UnityEngine;
 using com.game;
 using com.game.manager;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Proto;
 using PCustomDataType;
 using Com.Game.Module.Waiting;
-using com.game.AppNet;
 using com.game.module.test;
 using com.game.Public.Message;
 using com.game.manager;
