@@ -34,7 +34,6 @@ using com.game.module.TianJiangCaiBao;
 using Com.Game.Module.Guild;
 using com.game.module.map;
 using com.game.Public.UI;
-using Assets.Scripts.com.net.codec;
 
 namespace com.game.module.GuardSprite
 {

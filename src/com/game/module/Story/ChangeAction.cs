@@ -8,7 +8,6 @@ using com.u3d.bases.debug;
 using com.game.manager;
 using com.net;
 using com.game.test;
-using com.net.module;
 
 namespace Com.Game.Module.Story
 {

@@ -34,7 +34,7 @@ using Assets.Scripts.com.game.module.VIP;
 using LitJson;
 using com.game.module.core.animation;
 using com.game.module.anima;
-using com.game.Main;
+using MySDKManager = com.game.Main.MySDKManager;
 using com.game.module.AdventureIsland;
 using com.game.module.botPoint;
 using com.game.module.richesNew;
