@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using com.game.module.test;
+
+namespace Com.Game.Module.Manager
+{
+    public enum AtlasName
+    {
+        CommonIcon
+    }
+
+    /// <summary>
+    /// The sprite atlases by name, each loaded once from UI/Atlas/NAME.assetbundle and kept.
+    /// </summary>
+    public class AtlasManager : Singleton<AtlasManager>
+    {
+        private readonly Dictionary<string, UIAtlas> atlases = new Dictionary<string, UIAtlas>();
+
+        public UIAtlas GetAtlas(AtlasName name)
+        {
+            return GetAtlas(name.ToString());
+        }
+
+        public UIAtlas GetAtlas(string name)
+        {
+            UIAtlas atlas;
+            if (!atlases.TryGetValue(name, out atlas))
+            {
+                ViewLoader.Load<UIAtlas>("UI/Atlas/" + name + ".assetbundle", loaded => atlas = loaded);
+                atlases[name] = atlas;
+            }
+            return atlas;
+        }
+    }
+}

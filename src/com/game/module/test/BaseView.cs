@@ -1,0 +1,342 @@
+using System;
+using com.game;
+using Com.Game.Module.Tips;
+using UnityEngine;
+
+namespace com.game.module.test
+{
+    /// <summary>
+    /// A window: OpenView loads the prefab at url once, places it under its layer and runs Init,
+    /// then shows it on top of that layer and runs the open hooks; CloseView runs the close hooks
+    /// and hides the window, or destroys it when isDestroy says so. Update runs every frame while
+    /// the window is open.
+    /// </summary>
+    public class BaseView<T> : Singleton<T>, IView where T : new()
+    {
+        private bool isOpened;
+        private bool pendingOpen;
+        private bool loading;
+        private GameObject initedObject;
+
+        /// <summary>
+        /// The window's object: the loaded prefab, or a child that a host window hands over.
+        /// </summary>
+        public GameObject gameObject { get; set; }
+
+        public Transform transform
+        {
+            get { return gameObject == null ? null : gameObject.transform; }
+        }
+
+        /// <summary>
+        /// Runs once after the next open, then is cleared (the guide uses it).
+        /// </summary>
+        public OpenViewGuideDelegate AfterOpenGuideDelegate;
+        /// <summary>
+        /// Views run it once after their next data refresh, then clear it.
+        /// </summary>
+        public OpenViewGuideDelegate updateCallback;
+        /// <summary>
+        /// The button that the guide points at, set by views that offer one.
+        /// </summary>
+        public Button guideButton;
+        /// <summary>
+        /// Set by a view while a guided step is closing it (the guide reads it).
+        /// </summary>
+        public bool IsGuideClose;
+        /// <summary>
+        /// How a tip was asked for: by the game or by the player's tap.
+        /// </summary>
+        protected PopupRule popupRule;
+        /// <summary>
+        /// Played after open when a view's AddOpenTween has set it.
+        /// </summary>
+        protected TweenPlay showTween;
+        private Vector3 clickWorldPos;
+
+        public virtual string url
+        {
+            get { return null; }
+        }
+
+        public virtual ViewLayer layerType
+        {
+            get { return ViewLayer.MiddleLayer; }
+        }
+
+        public virtual ViewType viewType
+        {
+            get { return ViewType.NormalView; }
+        }
+
+        /// <summary>
+        /// True: the window is destroyed on close and loaded again on the next open.
+        /// </summary>
+        public virtual bool isDestroy
+        {
+            get { return false; }
+        }
+
+        public virtual bool IsShowMoney
+        {
+            get { return false; }
+        }
+
+        public virtual bool IsFullUI
+        {
+            get { return false; }
+        }
+
+        public virtual int panelID
+        {
+            get { return 0; }
+        }
+
+        public virtual ShowTweenType isShowTween
+        {
+            get { return ShowTweenType.NONE; }
+        }
+
+        public virtual bool IsAdaptive
+        {
+            get { return false; }
+        }
+
+        public virtual bool waiting
+        {
+            get { return true; }
+        }
+
+        public virtual bool isFastestAssetBundleLoad
+        {
+            get { return true; }
+        }
+
+        public virtual bool MoneyViewChangePosition
+        {
+            get { return false; }
+        }
+
+        protected virtual bool FirstOpen
+        {
+            get { return false; }
+        }
+
+        public bool IsOpened
+        {
+            get { return isOpened; }
+        }
+
+        public virtual void OpenView()
+        {
+            if (gameObject == null)
+            {
+                pendingOpen = true;
+                if (!loading)
+                {
+                    loading = true;
+                    ViewLoader.Load<GameObject>(url, OnPrefabLoaded);
+                }
+                return;
+            }
+            pendingOpen = false;
+            if (initedObject != gameObject)
+            {
+                initedObject = gameObject;
+                gameObject.AddComponent<ViewUpdater>().tick = delegate
+                {
+                    if (isOpened)
+                    {
+                        Update();
+                    }
+                };
+                Init();
+            }
+            bool wasOpen = isOpened;
+            isOpened = true;
+            gameObject.SetActive(true);
+            if (gameObject.transform.parent == ViewTree.Layer(layerType))
+            {
+                gameObject.transform.SetAsLastSibling();
+            }
+            ViewManager.Opened(this);
+            if (!wasOpen)
+            {
+                RegisterUpdateHandler();
+                AddOpenTween();
+                if (showTween != null)
+                {
+                    showTween.PlayForward();
+                }
+            }
+            HandleAfterOpenView();
+            if (IsAdaptive)
+            {
+                SelfAdaptive();
+            }
+            if (AfterOpenGuideDelegate != null)
+            {
+                OpenViewGuideDelegate guide = AfterOpenGuideDelegate;
+                AfterOpenGuideDelegate = null;
+                guide();
+            }
+        }
+
+        public virtual void CloseView()
+        {
+            pendingOpen = false;
+            if (!isOpened)
+            {
+                return;
+            }
+            isOpened = false;
+            CancelUpdateHandler();
+            HandleBeforeCloseView();
+            ViewManager.Closed(this);
+            if (gameObject == null)
+            {
+                return;
+            }
+            if (isDestroy)
+            {
+                Destroy();
+                UnityEngine.Object.Destroy(gameObject);
+                gameObject = null;
+            }
+            else
+            {
+                gameObject.SetActive(false);
+            }
+        }
+
+        private void OnPrefabLoaded(GameObject prefab)
+        {
+            loading = false;
+            GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab, ViewTree.Layer(layerType));
+            go.name = prefab.name;
+            go.transform.localPosition = Vector3.zero;
+            go.transform.localScale = Vector3.one;
+            gameObject = go;
+            if (pendingOpen)
+            {
+                OpenView();
+            }
+            else
+            {
+                go.SetActive(false);
+            }
+        }
+
+        /// <summary>
+        /// The component at path under the window, or on the window itself for no path.
+        /// </summary>
+        public T1 FindInChild<T1>(string path = null) where T1 : Component
+        {
+            if (string.IsNullOrEmpty(path))
+            {
+                return gameObject.GetComponent<T1>();
+            }
+            Transform child = gameObject.transform.Find(path);
+            return child == null ? null : child.GetComponent<T1>();
+        }
+
+        public GameObject FindChild(string path)
+        {
+            Transform child = gameObject.transform.Find(path);
+            return child == null ? null : child.gameObject;
+        }
+
+        protected virtual void Init()
+        {
+        }
+
+        protected virtual void HandleAfterOpenView()
+        {
+        }
+
+        protected virtual void HandleBeforeCloseView()
+        {
+        }
+
+        protected virtual void AddOpenTween()
+        {
+        }
+
+        public virtual void RegisterUpdateHandler()
+        {
+        }
+
+        public virtual void CancelUpdateHandler()
+        {
+        }
+
+        public virtual void DataUpdated(object sender, int code)
+        {
+        }
+
+        public virtual void Update()
+        {
+        }
+
+        /// <summary>
+        /// Runs before an isDestroy window's object is destroyed.
+        /// </summary>
+        public virtual void Destroy()
+        {
+        }
+
+        public virtual void Clear()
+        {
+        }
+
+        public virtual void OnReConnect()
+        {
+        }
+
+        /// <summary>
+        /// Where the tap that asked for a tip was, in world space.
+        /// </summary>
+        protected void SetClickWorldPos(float x, float y)
+        {
+            clickWorldPos = new Vector3(x, y, 0f);
+        }
+
+        /// <summary>
+        /// Places an adaptive tip beside the tap, on the side towards the middle of the screen,
+        /// by the panel's width.
+        /// </summary>
+        public virtual void SelfAdaptive()
+        {
+            Vector3 at = transform.parent.InverseTransformPoint(clickWorldPos);
+            float half = GetPanelWidth() / 2f;
+            transform.localPosition = new Vector3(at.x > 0f ? at.x - half : at.x + half, at.y, 0f);
+        }
+
+        public virtual float GetPanelWidth()
+        {
+            return 0f;
+        }
+
+        public virtual float GetPanelHeight()
+        {
+            return 0f;
+        }
+
+        public virtual void DestroyTest()
+        {
+        }
+    }
+
+    /// <summary>
+    /// Sits on a window's object and runs the window's Update each frame while it is active.
+    /// </summary>
+    public class ViewUpdater : MonoBehaviour
+    {
+        public Action tick;
+
+        public void Update()
+        {
+            tick();
+        }
+    }
+}

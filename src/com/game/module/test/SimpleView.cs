@@ -1,0 +1,90 @@
+using UnityEngine;
+
+namespace com.game.module.test
+{
+    /// <summary>
+    /// A part of a window that the window builds over one of its children (buildView) and shows
+    /// or hides itself; OnRegiest and OnRemove subscribe and unsubscribe while it is shown.
+    /// </summary>
+    public class SimpleView
+    {
+        public GameObject gameObject;
+        protected bool isInit;
+        private bool registered;
+
+        public Transform transform
+        {
+            get { return gameObject == null ? null : gameObject.transform; }
+        }
+
+        public virtual ViewLayer layerType
+        {
+            get { return ViewLayer.NoneLayer; }
+        }
+
+        public void buildView(GameObject go)
+        {
+            gameObject = go;
+            if (!isInit)
+            {
+                Init();
+                isInit = true;
+            }
+        }
+
+        public virtual void Show()
+        {
+            if (gameObject == null)
+            {
+                return;
+            }
+            gameObject.SetActive(true);
+            if (!registered)
+            {
+                registered = true;
+                OnRegiest();
+            }
+        }
+
+        public void Hide()
+        {
+            if (registered)
+            {
+                registered = false;
+                OnRemove();
+            }
+            if (gameObject != null)
+            {
+                gameObject.SetActive(false);
+            }
+        }
+
+        public T FindInChild<T>(string path = null) where T : Component
+        {
+            if (string.IsNullOrEmpty(path))
+            {
+                return gameObject.GetComponent<T>();
+            }
+            Transform child = gameObject.transform.Find(path);
+            return child == null ? null : child.GetComponent<T>();
+        }
+
+        public GameObject FindChild(string path)
+        {
+            Transform child = gameObject.transform.Find(path);
+            return child == null ? null : child.gameObject;
+        }
+
+        protected virtual void Init()
+        {
+        }
+
+        protected virtual void OnRegiest()
+        {
+        }
+
+        protected virtual void OnRemove()
+        {
+        }
+    }
+}

@@ -1,0 +1,22 @@
+namespace com.game.module.test
+{
+    /// <summary>
+    /// One shared T per type, built on the first read of Instance.
+    /// </summary>
+    public class Singleton<T> where T : new()
+    {
+        private static T instance;
+
+        public static T Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    instance = new T();
+                }
+                return instance;
+            }
+        }
+    }
+}

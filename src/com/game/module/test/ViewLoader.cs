@@ -1,0 +1,16 @@
+using System;
+using UnityEngine;
+
+namespace com.game.module.test
+{
+    /// <summary>
+    /// The one place where the UI framework loads a prefab or atlas by its url.
+    /// </summary>
+    internal static class ViewLoader
+    {
+        internal static void Load<TAsset>(string url, Action<TAsset> done) where TAsset : UnityEngine.Object
+        {
+            done(Resources.Load<TAsset>(url));
+        }
+    }
+}

@@ -1,0 +1,71 @@
+using System.Collections.Generic;
+
+namespace com.game.module.test
+{
+    /// <summary>
+    /// Keeps the open windows in the order they were opened (the last is on top). A window that
+    /// a host window shows inside itself calls UnRegister and is left to that host.
+    /// </summary>
+    public static class ViewManager
+    {
+        public static List<IView> openViewList = new List<IView>();
+        private static readonly List<IView> hosted = new List<IView>();
+
+        internal static void Opened(IView view)
+        {
+            openViewList.Remove(view);
+            if (!hosted.Contains(view))
+            {
+                openViewList.Add(view);
+            }
+        }
+
+        internal static void Closed(IView view)
+        {
+            openViewList.Remove(view);
+        }
+
+        public static void UnRegister(IView view)
+        {
+            if (!hosted.Contains(view))
+            {
+                hosted.Add(view);
+            }
+            openViewList.Remove(view);
+        }
+
+        /// <summary>
+        /// Closes the open windows, newest first, but except; with closeAll false the windows of
+        /// NoneLayer (the main screen's parts) stay open.
+        /// </summary>
+        public static void CloseAllView(bool closeAll = true, IView except = null)
+        {
+            for (int i = openViewList.Count - 1; i >= 0; i--)
+            {
+                if (i >= openViewList.Count)
+                {
+                    continue;
+                }
+                IView view = openViewList[i];
+                if (view != except && (closeAll || view.layerType != ViewLayer.NoneLayer))
+                {
+                    view.CloseView();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Puts the open windows of each layer back in opening order, the newest on top.
+        /// </summary>
+        public static void resetAllDepth()
+        {
+            foreach (IView view in openViewList.ToArray())
+            {
+                if (view.gameObject != null)
+                {
+                    view.gameObject.transform.SetAsLastSibling();
+                }
+            }
+        }
+    }
+}
