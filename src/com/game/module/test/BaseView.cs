@@ -285,7 +285,7 @@ namespace com.game.module.test
         {
         }
 
-        public virtual void Clear()
+        public override void Clear()
         {
         }
 

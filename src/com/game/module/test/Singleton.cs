@@ -18,5 +18,12 @@ namespace com.game.module.test
                 return instance;
             }
         }
+
+        /// <summary>
+        /// Lets go of what the instance holds; the classes that keep state override it.
+        /// </summary>
+        public virtual void Clear()
+        {
+        }
     }
 }
