@@ -1,0 +1,29 @@
+namespace com.game.module.test
+{
+    /// <summary>
+    /// One shared T per type, built on the first read of Instance.
+    /// </summary>
+    public class Singleton<T> where T : new()
+    {
+        private static T instance;
+
+        public static T Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    instance = new T();
+                }
+                return instance;
+            }
+        }
+
+        /// <summary>
+        /// Lets go of what the instance holds; the classes that keep state override it.
+        /// </summary>
+        public virtual void Clear()
+        {
+        }
+    }
+}
