@@ -7,7 +7,6 @@ using UnityEngine;
 namespace com.game.data
 {//DataRead
 using Proto;
-using com.game.module.Data;	
 	/// <summary>
 	/// Decodes one static-configuration blob into a lookup of tables. The result is keyed by the
 	/// table name stored in the blob, and each table maps a row's unikey to its typed record, boxed

@@ -1,0 +1,10 @@
+namespace com.game.data
+{
+    public class SysDigger
+    {
+        public uint unikey;
+        public uint type;
+        public uint lvl;
+        public uint[] show;
+    }
+}

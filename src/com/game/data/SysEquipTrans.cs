@@ -1,0 +1,9 @@
+namespace com.game.data
+{
+    public class SysEquipTrans
+    {
+        public uint unikey;
+        public uint exp;
+        public int silver;
+    }
+}

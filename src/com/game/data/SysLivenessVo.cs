@@ -1,0 +1,8 @@
+namespace com.game.data
+{
+    public class SysLivenessVo
+    {
+        public uint unikey;
+        public string reward;
+    }
+}

@@ -1,0 +1,12 @@
+namespace com.game.data
+{
+    public class SysLoveBabyRrainVo
+    {
+        public uint unikey;
+        public uint id;
+        public uint type;
+        public uint price;
+        public uint exp;
+        public uint[] reward;
+    }
+}

@@ -1,0 +1,9 @@
+namespace com.game.data
+{
+    public class SysLoveFirstVo
+    {
+        public uint unikey;
+        public uint id;
+        public string desc;
+    }
+}

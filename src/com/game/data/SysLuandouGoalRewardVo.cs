@@ -1,0 +1,9 @@
+namespace com.game.data
+{
+    public class SysLuandouGoalRewardVo
+    {
+        public uint unikey;
+        public int id;
+        public string reward;
+    }
+}

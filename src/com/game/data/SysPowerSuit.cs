@@ -1,0 +1,12 @@
+namespace com.game.data
+{
+    public class SysPowerSuit
+    {
+        public uint unikey;
+        public int id;
+        public string name;
+        public string group;
+        public string effect;
+        public int fight_point;
+    }
+}

@@ -1,0 +1,8 @@
+namespace com.game.data
+{
+    public class SysResourceDomainReward
+    {
+        public uint unikey;
+        public uint[][] reward;
+    }
+}

@@ -1,0 +1,10 @@
+namespace com.game.data
+{
+    public class SysSoulExchange
+    {
+        public uint unikey;
+        public uint id;
+        public uint type;
+        public uint material;
+    }
+}

@@ -1,0 +1,14 @@
+namespace com.game.data
+{
+    public class SysTrumpMarkVo
+    {
+        public uint unikey;
+        public int id;
+        public int attr;
+        public string name;
+        public string value;
+        public int lvl_limit;
+        public int quality;
+        public int power;
+    }
+}

@@ -1,0 +1,10 @@
+namespace com.game.data
+{
+    public class SysVipDroitVo
+    {
+        public uint unikey;
+        public int type;
+        public int vip;
+        public string value;
+    }
+}

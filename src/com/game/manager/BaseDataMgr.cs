@@ -1,0 +1,229 @@
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using com.game.data;
+using UnityEngine;
+
+namespace com.game.manager
+{
+    /// <summary>
+    /// The config tables. The blob is loaded and read once, when the instance is made; each table
+    /// is filed under its record class name and maps a row's unikey to the record.
+    /// </summary>
+    public class BaseDataMgr
+    {
+        public static BaseDataMgr instance = new BaseDataMgr();
+
+        private readonly Dictionary<string, Dictionary<uint, object>> tables;
+
+        public BaseDataMgr()
+        {
+            TextAsset blob = Resources.Load<TextAsset>("Config/SysData");
+            tables = SysDataRead.Read(blob.bytes);
+        }
+
+        public Dictionary<uint, object> GetDicByType<T>()
+        {
+            Dictionary<uint, object> dic;
+            return tables.TryGetValue(typeof(T).Name, out dic) ? dic : new Dictionary<uint, object>();
+        }
+
+        public List<T> GetDataListByType<T>()
+        {
+            List<T> list = new List<T>();
+            foreach (object vo in GetDicByType<T>().Values) list.Add((T)vo);
+            return list;
+        }
+
+        public T GetDataById<T>(uint id) where T : class
+        {
+            object vo;
+            return GetDicByType<T>().TryGetValue(id, out vo) ? (T)vo : null;
+        }
+
+        public T GetDataById<T>(int id) where T : class
+        {
+            return GetDataById<T>((uint)id);
+        }
+
+        public T GetDataByTypeAndId<T>(string type, uint id) where T : class
+        {
+            Dictionary<uint, object> dic;
+            object vo;
+            return tables.TryGetValue(type, out dic) && dic.TryGetValue(id, out vo) ? (T)vo : null;
+        }
+
+        private T Find<T>(System.Predicate<T> match) where T : class
+        {
+            foreach (object vo in GetDicByType<T>().Values)
+                if (match((T)vo)) return (T)vo;
+            return null;
+        }
+
+        /// <summary>The numbers of a list cell such as "[1001,2]", in order.</summary>
+        private static List<int> Ints(string text)
+        {
+            List<int> list = new List<int>();
+            foreach (Match m in Regex.Matches(text, @"-?\d+")) list.Add(int.Parse(m.Value));
+            return list;
+        }
+
+        public SysItemVo getGoodsVo(uint id) { return GetDataById<SysItemVo>(id); }
+        public SysEquipVo getEquipVo(uint id) { return GetDataById<SysEquipVo>(id); }
+        public SysSkillBaseVo GetSysSkillBaseVo(uint id) { return GetDataById<SysSkillBaseVo>(id); }
+        public SysSkillActionVo GetSysSkillActionVo(uint id) { return GetDataById<SysSkillActionVo>(id); }
+        public SysMapVo GetMapVo(uint id) { return GetDataById<SysMapVo>(id); }
+        public SysNpcVo GetNpcVoById(ulong id) { return GetDataById<SysNpcVo>((uint)id); }
+        public SysPriceVo GetSysPriceVos(uint id) { return GetDataById<SysPriceVo>(id); }
+        public SysMonsterVo getSysMonsterVo(uint id) { return GetDataById<SysMonsterVo>(id); }
+        public SysMonsterAiVo getMonsterAiVo(uint id) { return GetDataById<SysMonsterAiVo>(id); }
+        public SysTrumpVo GetSysTrump(uint id) { return GetDataById<SysTrumpVo>(id); }
+        public SysColorVo getColorVo(uint color) { return GetDataById<SysColorVo>(color); }
+        public SysVipInfoVo GetVIPInfoVo(uint vip) { return Find<SysVipInfoVo>(vo => vo.vip == vip); }
+        public SysErrorCodeVo GetErrorCodeVo(uint code) { return GetDataById<SysErrorCodeVo>(code); }
+        public SysDungeonTreeVo GetSysDungeonTree(uint id) { return GetDataById<SysDungeonTreeVo>(id); }
+        public SysDungeonRewardVo GetSysDungeonReward(uint mapId) { return Find<SysDungeonRewardVo>(vo => vo.map_id == mapId); }
+        public SysDailyGoalVo GetDailyGoalVo(uint id) { return GetDataById<SysDailyGoalVo>(id); }
+        public List<SysDailyGoalVo> GetDailyGoalVoList() { return GetDataListByType<SysDailyGoalVo>(); }
+        public List<SysDailyNoticeVo> GetSysDailyNoticeVoList() { return GetDataListByType<SysDailyNoticeVo>(); }
+        public List<SysTianGongVo> GetSysTianGongVoList() { return GetDataListByType<SysTianGongVo>(); }
+        public List<SysTianGongSuitVo> GetTianGongSuitList() { return GetDataListByType<SysTianGongSuitVo>(); }
+        public Dictionary<uint, object> GetSysOpenFunction() { return GetDicByType<SysFunctionOpen>(); }
+        public SysFindBackVo GetRewardFind(uint id) { return GetDataById<SysFindBackVo>(id); }
+        public SysAdventure GetAdventure(uint id) { return GetDataById<SysAdventure>(id); }
+        public SysMultiDuelRankRewardVo GetCrossDuelRankRewardVo(uint rank) { return Find<SysMultiDuelRankRewardVo>(vo => vo.rank == rank); }
+        public SysRoleBaseInfoVo GetSysRoleBaseInfo(int job) { return Find<SysRoleBaseInfoVo>(vo => vo.JobId == job); }
+        public SysMedicineVo getMedicineVoList(uint type) { return GetDataById<SysMedicineVo>(type); }
+        public SysThroughVo GetTower(uint mapId) { return Find<SysThroughVo>(vo => vo.map_id == mapId); }
+        public List<SysThroughVo> GetTowerList() { return GetDataListByType<SysThroughVo>(); }
+
+        public SysBuffVo GetSysBuffVo(uint id, uint lvl = 1)
+        {
+            return Find<SysBuffVo>(vo => vo.id == id && vo.lvl == lvl);
+        }
+
+        public SysWingSendVo GetWingSendVo(uint type, byte lvl)
+        {
+            return Find<SysWingSendVo>(vo => vo.type == type && vo.lvl == lvl);
+        }
+
+        public SysWingAwakeVo GetWingAwakenVo(uint id, int lvl)
+        {
+            return Find<SysWingAwakeVo>(vo => vo.id == id && vo.lvl == lvl);
+        }
+
+        public SysSoulExp GetSoulExpVo(uint color, uint lvl)
+        {
+            return Find<SysSoulExp>(vo => vo.color == color && vo.lvl == lvl);
+        }
+
+        public SysContractVo GetContractVO(int type, int lvl)
+        {
+            return Find<SysContractVo>(vo => vo.type == type && vo.lvl == lvl);
+        }
+
+        /// <summary>The contracts of each type, in table order.</summary>
+        public Dictionary<ContractType, List<SysContractVo>> GetContractDic()
+        {
+            Dictionary<ContractType, List<SysContractVo>> dic = new Dictionary<ContractType, List<SysContractVo>>();
+            foreach (SysContractVo vo in GetDataListByType<SysContractVo>())
+            {
+                if (!dic.ContainsKey((ContractType)vo.type)) dic[(ContractType)vo.type] = new List<SysContractVo>();
+                dic[(ContractType)vo.type].Add(vo);
+            }
+            return dic;
+        }
+
+        public SysMagicLoopVo GetSysMagicLoopVo(uint id, uint node)
+        {
+            return Find<SysMagicLoopVo>(vo => vo.id == id && vo.node == node);
+        }
+
+        public SysStoresVo GetStoreVo(byte type, int lvl)
+        {
+            return Find<SysStoresVo>(vo => vo.type == type && vo.lvl == lvl);
+        }
+
+        public SysResourceDomainVo GetResourceDomainVo(byte id, byte type)
+        {
+            return Find<SysResourceDomainVo>(vo => vo.id == id && vo.type == type);
+        }
+
+        public SysPurify GetSysPurifyVoByStar(int star)
+        {
+            return Find<SysPurify>(vo => vo.star == star);
+        }
+
+        public int GetPurifyMaxLv()
+        {
+            int max = 0;
+            foreach (SysPurify vo in GetDataListByType<SysPurify>()) max = Mathf.Max(max, vo.star);
+            return max;
+        }
+
+        public int GetExtractionMaxLv()
+        {
+            int max = 0;
+            foreach (SysExtractionVo vo in GetDataListByType<SysExtractionVo>()) max = Mathf.Max(max, vo.star);
+            return max;
+        }
+
+        /// <summary>The gifts of one gift group (the id column), in table order.</summary>
+        public List<SysGiftVo> GetGiftListByID(int id)
+        {
+            return GetDataListByType<SysGiftVo>().FindAll(vo => vo.id == id);
+        }
+
+        public List<SysTitleVo> GetTitleListByType(int type)
+        {
+            return GetDataListByType<SysTitleVo>().FindAll(vo => vo.type == type);
+        }
+
+        /// <summary>The lowest VIP level that has the privilege; 0 when no level has it.</summary>
+        public int GetVIPLowestGrade(int type)
+        {
+            int lowest = 0;
+            foreach (SysVipDroitVo vo in GetDataListByType<SysVipDroitVo>())
+                if (vo.type == type && (lowest == 0 || vo.vip < lowest)) lowest = vo.vip;
+            return lowest;
+        }
+
+        /// <summary>The tiers of one suit, keyed by the number of pieces each tier needs.</summary>
+        public Dictionary<int, SysSuitAttrVo> getSuitAttrVo(int suitId)
+        {
+            Dictionary<int, SysSuitAttrVo> dic = new Dictionary<int, SysSuitAttrVo>();
+            foreach (SysSuitAttrVo vo in GetDataListByType<SysSuitAttrVo>())
+                if (vo.suit_id == suitId) dic[vo.need] = vo;
+            return dic;
+        }
+
+        /// <summary>The monsters of a map's monster list; with unique set, each id once.</summary>
+        public uint[] GetMapMonList(uint mapId, bool unique)
+        {
+            SysDungeonMon vo = Find<SysDungeonMon>(mon => mon.map_id == mapId);
+            List<uint> list = new List<uint>();
+            if (vo == null) return list.ToArray();
+            foreach (int id in Ints(vo.list))
+                if (!unique || !list.Contains((uint)id)) list.Add((uint)id);
+            return list.ToArray();
+        }
+
+        /// <summary>Material item id to the id of the item it is combined into, from the items'
+        /// formula (material id first, then the count). Fragments (type 20 subtype 1) name the
+        /// equipment they make there instead, so they are left out.</summary>
+        public Dictionary<uint, uint> getCompositeRelations()
+        {
+            Dictionary<uint, uint> dic = new Dictionary<uint, uint>();
+            foreach (SysItemVo vo in GetDataListByType<SysItemVo>())
+                if (!string.IsNullOrEmpty(vo.formula) && !(vo.type == 20 && vo.subtype == 1)) dic[(uint)Ints(vo.formula)[0]] = (uint)vo.id;
+            return dic;
+        }
+
+        public Dictionary<uint, uint> getCompositeRelations_power()
+        {
+            Dictionary<uint, uint> dic = new Dictionary<uint, uint>();
+            foreach (SysPower vo in GetDataListByType<SysPower>())
+                if (!string.IsNullOrEmpty(vo.formula)) dic[(uint)Ints(vo.formula)[0]] = (uint)vo.id;
+            return dic;
+        }
+    }
+}
