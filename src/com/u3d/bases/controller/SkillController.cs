@@ -1,8 +1,234 @@
+using System.Collections.Generic;
+using com.game;
+using com.game.data;
+using com.game.manager;
+using com.game.module.fight.vo;
+using com.game.vo;
+using com.u3d.bases.display;
+using com.u3d.bases.display.controler;
 using UnityEngine;
 
 namespace com.u3d.bases.controller
 {
+    /// <summary>
+    /// The skills of one role and their cooldowns. Slot i holds LearnedSkillList[i]; cooldowns are
+    /// in seconds and count down each frame.
+    /// </summary>
     public class SkillController : MonoBehaviour
     {
+        private const int SlotCount = 10;
+
+        public ActionControler MeController;
+        public List<uint> LearnedSkillList = new List<uint>();
+        public List<SkillWarnData> WarnSkillData = new List<SkillWarnData>();
+        public float[] TotalCdTimes = new float[SlotCount];
+        public float[] LeftCdTimes = new float[SlotCount];
+        public float[] LeftCdTimeRadio = new float[SlotCount];
+        /// <summary>What is left of each cooldown after the role's cooldown reductions, 1 for none.</summary>
+        public float[] TotalCdTimeRadio = new float[SlotCount];
+        public int[] SkillMpCost = new int[SlotCount];
+        public ActionDisplay LockEnemy;
+        /// <summary>The angle that the next skill is cast at.</summary>
+        public float moveAngle;
+        /// <summary>The role may walk while the current skill plays.</summary>
+        public bool SkillCanMove = true;
+
+        /// <summary>The slot whose cooldown ends first among the learned skills.</summary>
+        public int MinCDIndex
+        {
+            get
+            {
+                int index = 0;
+                for (int i = 1; i < LearnedSkillList.Count && i < SlotCount; i++)
+                {
+                    if (LearnedSkillList[i] != 0 && LeftCdTimes[i] < LeftCdTimes[index])
+                    {
+                        index = i;
+                    }
+                }
+                return index;
+            }
+        }
+
+        public void Init()
+        {
+            BaseRoleVo vo = MeController.Me.GetVo() as BaseRoleVo;
+            LearnedSkillList = vo != null ? new List<uint>(vo.skills) : new List<uint>();
+            WarnSkillData.Clear();
+            foreach (uint id in LearnedSkillList)
+            {
+                SysSkillBaseVo skillVo = BaseDataMgr.instance.GetSysSkillBaseVo(id);
+                WarnSkillData.Add(skillVo != null && skillVo.warn_eff > 0
+                    ? new SkillWarnData { effectId = skillVo.warn_eff.ToString(), scaleX = 1, scaleZ = 1, warnTime = skillVo.warn_time / 1000f }
+                    : null);
+            }
+            InitTotalCdTime();
+        }
+
+        /// <summary>Reads each slot's cooldown and mana cost from the skill table, less the role's reductions.</summary>
+        public void InitTotalCdTime()
+        {
+            BaseRoleVo vo = MeController.Me.GetVo() as BaseRoleVo;
+            uint[] cdRes = vo != null ? vo.SkillCdRes : null;
+            for (int i = 0; i < SlotCount; i++)
+            {
+                TotalCdTimes[i] = 0;
+                TotalCdTimeRadio[i] = 1;
+                SkillMpCost[i] = 0;
+                if (i >= LearnedSkillList.Count || LearnedSkillList[i] == 0)
+                {
+                    continue;
+                }
+                SysSkillBaseVo skillVo = BaseDataMgr.instance.GetSysSkillBaseVo(LearnedSkillList[i]);
+                if (skillVo == null)
+                {
+                    continue;
+                }
+                float cd = skillVo.cd / 1000f;
+                if (cdRes != null && i < cdRes.Length && cdRes[i] > 0 && cd > 0)
+                {
+                    float reduced = Mathf.Max(0, cd - cdRes[i] / 1000f);
+                    TotalCdTimeRadio[i] = reduced / cd;
+                }
+                TotalCdTimes[i] = cd;
+                SkillMpCost[i] = skillVo.need_type == 1 ? skillVo.need_value : 0;
+            }
+        }
+
+        public bool IsSkillCdReady(int index)
+        {
+            return index >= 0 && index < LearnedSkillList.Count && LearnedSkillList[index] != 0 && LeftCdTimes[index] <= 0;
+        }
+
+        /// <summary>Casts the skill of a slot when its cooldown is over; gives the cooldown started, 0 when nothing was cast.</summary>
+        public float RequestUseSkill(int index)
+        {
+            if (!IsSkillCdReady(index))
+            {
+                return 0;
+            }
+            float cd = TotalCdTimes[index] * TotalCdTimeRadio[index];
+            LeftCdTimes[index] = cd;
+            LeftCdTimeRadio[index] = cd > 0 ? 1 : 0;
+            if (MeController != null && MeController.ACTControler != null)
+            {
+                MeController.ACTControler.SetState(ActionState.ATTACK1 + (index < 4 ? index : 0));
+            }
+            return cd;
+        }
+
+        public void UseSkillById(uint skillId)
+        {
+            RequestUseSkill(LearnedSkillList.IndexOf(skillId));
+        }
+
+        /// <summary>A pet's skill is its first slot that is ready; with force the cooldown is ignored.</summary>
+        public void RequestUseTrumpSkill(bool force)
+        {
+            for (int i = 1; i < LearnedSkillList.Count && i < SlotCount; i++)
+            {
+                if (force)
+                {
+                    LeftCdTimes[i] = 0;
+                }
+                if (IsSkillCdReady(i))
+                {
+                    RequestUseSkill(i);
+                    return;
+                }
+            }
+        }
+
+        public void clearSkillCD(int index)
+        {
+            LeftCdTimes[index] = 0;
+            LeftCdTimeRadio[index] = 0;
+        }
+
+        public static bool IsBuffSkill(SysSkillBaseVo skillVo)
+        {
+            return skillVo != null && skillVo.buff_target != 0;
+        }
+
+        /// <summary>The enemies of this role standing on the map, alive.</summary>
+        public IList<ActionDisplay> GetEnemyDisplay(SysSkillBaseVo skillVo = null, bool includeHidden = false)
+        {
+            List<ActionDisplay> list = new List<ActionDisplay>();
+            BaseDisplay meDisplay = MeController.Me;
+            bool mine = meDisplay is com.u3d.bases.display.character.PlayerDisplay || meDisplay is com.u3d.bases.display.character.PetDisplay;
+            if (mine)
+            {
+                foreach (ActionDisplay monster in AppMap.Instance.monsterList)
+                {
+                    BaseRoleVo vo = monster.GetVo() as BaseRoleVo;
+                    if (vo != null && vo.CurHp > 0 && (includeHidden || !monster.NoBeFind))
+                    {
+                        list.Add(monster);
+                    }
+                }
+            }
+            else
+            {
+                foreach (ActionDisplay player in AppMap.Instance.playerList)
+                {
+                    BaseRoleVo vo = player.GetVo() as BaseRoleVo;
+                    if (vo != null && vo.CurHp > 0 && (includeHidden || !player.NoBeFind))
+                    {
+                        list.Add(player);
+                    }
+                }
+            }
+            return list;
+        }
+
+        /// <summary>The nearest enemy within distance (world units), or null.</summary>
+        public ActionDisplay FindNearestEnemy(float distance, SysSkillBaseVo skillVo)
+        {
+            ActionDisplay nearest = null;
+            float best = distance;
+            foreach (ActionDisplay enemy in GetEnemyDisplay(skillVo, false))
+            {
+                if (enemy.GoBase == null)
+                {
+                    continue;
+                }
+                float d = Vector3.Distance(enemy.GoBase.transform.position, transform.position);
+                if (d <= best)
+                {
+                    best = d;
+                    nearest = enemy;
+                }
+            }
+            return nearest;
+        }
+
+        /// <summary>Plays the skill's effect on the action's target point.</summary>
+        public void ShowSkillEffect(ActionVo actionVo, SysSkillBaseVo skillVo)
+        {
+            if (actionVo == null || skillVo == null)
+            {
+                return;
+            }
+            EffectMgr.Instance.CreateSkillEffect(new Effect
+            {
+                URL = "Effect/Skill/" + skillVo.id + ".assetbundle",
+                BasePosition = actionVo.TargetPoint,
+                Offset = Vector3.zero,
+                SkillController = this
+            });
+        }
+
+        private void Update()
+        {
+            for (int i = 0; i < SlotCount; i++)
+            {
+                if (LeftCdTimes[i] > 0)
+                {
+                    LeftCdTimes[i] = Mathf.Max(0, LeftCdTimes[i] - Time.deltaTime);
+                    float total = TotalCdTimes[i] * TotalCdTimeRadio[i];
+                    LeftCdTimeRadio[i] = total > 0 ? LeftCdTimes[i] / total : 0;
+                }
+            }
+        }
     }
 }

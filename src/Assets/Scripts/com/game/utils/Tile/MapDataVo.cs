@@ -1,6 +1,124 @@
+using System.Collections.Generic;
+using com.game.data;
+using com.game.manager;
+
 namespace Assets.Scripts.com.game.utils.Tile
 {
+    /// <summary>
+    /// The data of one map resource: its scene name, size, tile grid (tiles[row, col] holds
+    /// eTileType flags), elements, transfers and barriers.
+    /// </summary>
     public class MapDataVo
     {
+        public string name;
+        public float width;
+        public float height;
+        public int tileRow;
+        public int tileCol;
+        public int[,] tiles = new int[0, 0];
+        public MapElementVo[] elements = new MapElementVo[0];
+        public MapTransferVo[] transfers = new MapTransferVo[0];
+        public MapElementVo[] barriers = new MapElementVo[0];
+
+        private MapElementVo GetElement(ItemType type)
+        {
+            foreach (MapElementVo vo in elements)
+            {
+                if (vo.itemType == (int)type)
+                {
+                    return vo;
+                }
+            }
+            return null;
+        }
+
+        public MapElementVo getStartPointVo()
+        {
+            return GetElement(ItemType.START_POINT);
+        }
+
+        public MapElementVo getBornPointVo()
+        {
+            return GetElement(ItemType.BORN_POINT);
+        }
+
+        public MapElementVo getEndPointVo()
+        {
+            return GetElement(ItemType.END_POINT);
+        }
+
+        /// <summary>The first transfer to another map.</summary>
+        public MapTransferVo getTransPointVo()
+        {
+            foreach (MapTransferVo vo in transfers)
+            {
+                if (!vo.isCopyPoint)
+                {
+                    return vo;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>The dungeon entry of the map.</summary>
+        public MapTransferVo getCopyPointVo()
+        {
+            foreach (MapTransferVo vo in transfers)
+            {
+                if (vo.isCopyPoint)
+                {
+                    return vo;
+                }
+            }
+            return null;
+        }
+
+        public MapTransferVo getTransferVoById(int id)
+        {
+            foreach (MapTransferVo vo in transfers)
+            {
+                if (vo.id == id)
+                {
+                    return vo;
+                }
+            }
+            return null;
+        }
+
+        public List<MapElementVo> getMapBackGroundVos()
+        {
+            List<MapElementVo> list = new List<MapElementVo>();
+            foreach (MapElementVo vo in elements)
+            {
+                if (vo.itemType == (int)ItemType.BACKGROUND)
+                {
+                    list.Add(vo);
+                }
+            }
+            return list;
+        }
+
+        /// <summary>How many monsters the map places; with bossOnly only the bosses (quality 3).</summary>
+        public int getMonstersInMap(bool bossOnly)
+        {
+            int count = 0;
+            foreach (MapElementVo vo in elements)
+            {
+                if (vo.itemType != (int)ItemType.MONSTER)
+                {
+                    continue;
+                }
+                if (bossOnly)
+                {
+                    SysMonsterVo monster = BaseDataMgr.instance.GetDataById<SysMonsterVo>((uint)vo.id);
+                    if (monster == null || monster.quality != 3)
+                    {
+                        continue;
+                    }
+                }
+                count++;
+            }
+            return count;
+        }
     }
 }
