@@ -54,8 +54,11 @@ namespace UnityEngine
         public Shader shader;
         public Color color = Color.white;
         public Texture mainTexture;
+        readonly Dictionary<string, object> props = new Dictionary<string, object>();
         public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; name = source.name; }
+        public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; name = source.name; props = new Dictionary<string, object>(source.props); }
+        public void SetFloat(string name, float value) => props[name] = value;
+        public void SetTexture(string name, Texture value) { props[name] = value; if (name == "_MainTex") mainTexture = value; }
     }
 
     public class AudioClip : Object { }
@@ -184,6 +187,7 @@ namespace UnityEngine
 
         public bool isDone => task.IsCompleted;
         public float progress => isDone ? 1 : 0;
+        public float uploadProgress => isDone ? 1 : 0;
         void Finish()
         {
             if (!isDone) task.Wait();

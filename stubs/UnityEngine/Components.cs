@@ -19,10 +19,15 @@ namespace UnityEngine
             set { mat = value; copied = true; }
         }
         bool copied;
+        public Material[] materials { get => new[] { material }; set => material = value.Length > 0 ? value[0] : null; }
     }
 
     public class SkinnedMeshRenderer : Renderer { }
-    public class SpriteRenderer : Renderer { }
+
+    public class SpriteRenderer : Renderer
+    {
+        public Color color = Color.white;
+    }
 
     public enum CameraClearFlags { Skybox = 1, Color = 2, Depth = 3, Nothing = 4 }
 
@@ -109,11 +114,14 @@ namespace UnityEngine
             return true;
         }
         public void Stop() { foreach (AnimationState s in states) { s.enabled = false; s.time = 0; } }
-        public bool isPlaying => states.Any(s => s.enabled);
+        public bool IsPlaying(string name) => this[name]?.enabled == true;
+        public AnimationClip GetClip(string name) => this[name]?.clip;
     }
 
+    // Keys come from the editor, which is not here; a curve without keys evaluates to 0, as in Unity.
     public class AnimationCurve
     {
+        public float Evaluate(float time) => 0;
     }
 
     public class AudioListener : Behaviour { }

@@ -100,7 +100,21 @@ namespace UnityEngine
             Vector3 v = Quaternion.Inverse(localRotation) * (p - localPosition);
             return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
         }
+        public Vector3 InverseTransformPoint(float x, float y, float z) => InverseTransformPoint(new Vector3(x, y, z));
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
+        public Matrix4x4 worldToLocalMatrix
+        {
+            get
+            {
+                Vector3 o = InverseTransformPoint(Vector3.zero);
+                Vector4 Col(Vector3 v) => new Vector4(v.x, v.y, v.z, 0);
+                return new Matrix4x4
+                {
+                    c0 = Col(InverseTransformPoint(Vector3.right) - o), c1 = Col(InverseTransformPoint(Vector3.up) - o),
+                    c2 = Col(InverseTransformPoint(Vector3.forward) - o), c3 = new Vector4(o.x, o.y, o.z, 1)
+                };
+            }
+        }
 
         public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
         public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
