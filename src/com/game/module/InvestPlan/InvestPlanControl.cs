@@ -1,4 +1,3 @@
-using com.game.AppNet;
 using com.game.data;
 using com.game.manager;
 using com.game.module.test;
@@ -9,7 +8,6 @@ using System;
 using System.IO;
 using UnityEngine;
 using com.game.Public.Message;
-using LanguageEditor;
 using Com.Game.Module.CommonNewItemsAlert;
 
 namespace com.game.module.InvestPlan
