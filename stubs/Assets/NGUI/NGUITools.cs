@@ -41,6 +41,16 @@ public static class NGUITools
         return go;
     }
 
+    // A new child of parent holding a new T, named after T or as given.
+    public static T AddChild<T>(GameObject parent) where T : Component => AddChild<T>(parent, typeof(T).Name);
+
+    public static T AddChild<T>(GameObject parent, string name) where T : Component
+    {
+        GameObject go = AddChild(parent);
+        go.name = name;
+        return go.AddComponent<T>();
+    }
+
     // A copy of prefab under parent, at the parent's origin with scale one and the parent's layer.
     public static GameObject AddChild(GameObject parent, GameObject prefab)
     {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.game.data;
-using UIWidgetContainer = com.game.module.core.UIWidgetContainer;
 using com.game.CMD;
 using com.game.module.test;
 using com.game.manager;
