@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using com.game;
 using com.net;
 using Proto;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -15,26 +15,19 @@ namespace Game.Tests
     [Collection("AppNet")]
     public class NetTests
     {
-        private static void Call(Main main, string message)
-        {
-            typeof(Main).GetMethod(message, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, null);
-        }
-
         private static Main NewMain(int port)
         {
-            Main main = new Main();
-            Call(main, "Awake");
             AppNet.ip = "127.0.0.1";
             AppNet.port = port;
-            return main;
+            return new GameObject("Main").AddComponent<Main>();
         }
 
         /// <summary>Runs frames until done says so, for at most five seconds.</summary>
-        private static void Frames(Main main, Func<bool> done)
+        private static void Frames(Func<bool> done)
         {
             for (int i = 0; i < 500 && !done(); i++)
             {
-                Call(main, "Update");
+                EngineLoop.Frame();
                 Thread.Sleep(10);
             }
         }
@@ -52,17 +45,18 @@ namespace Game.Tests
                 main.addCMD("256", data => { heart = new LoginHeartMsg_1_0(); heart.read(data.GetMemoryStream()); });
                 List<string> statuses = new List<string>();
                 main.Connect(statuses.Add);
-                Frames(main, () => statuses.Count > 0);
+                Frames(() => statuses.Count > 0);
                 Assert.Equal(new[] { NetSocket.CONNECTED }, statuses);
 
                 AppNet.gameNet.send(new MemoryStream(), 1, 0);
-                Frames(main, () => heart != null);
+                Frames(() => heart != null);
                 Assert.Equal(1234567u, heart.serverTime);
                 Assert.Contains("request 1.0 (256)", log.ToString());
             }
             finally
             {
                 AppNet.gameNet.close();
+                UnityEngine.Object.Destroy(AppNet.main.gameObject);
                 server.Stop();
             }
         }
@@ -76,8 +70,8 @@ namespace Game.Tests
             {
                 using (TcpClient client = listener.AcceptTcpClient())
                 {
-                    // Reply 1.11 (zone 8) in three pieces, the first inside the length.
-                    foreach (byte[] piece in new[] { new byte[] { 0 }, new byte[] { 3, 1 }, new byte[] { 11, 8 } })
+                    // Reply 1.8 (code 2) in three pieces, the first inside the length.
+                    foreach (byte[] piece in new[] { new byte[] { 0 }, new byte[] { 3, 1 }, new byte[] { 8, 2 } })
                     {
                         client.GetStream().Write(piece, 0, piece.Length);
                         Thread.Sleep(100);
@@ -88,18 +82,19 @@ namespace Game.Tests
             try
             {
                 Main main = NewMain(((IPEndPoint)listener.LocalEndpoint).Port);
-                List<byte> zones = new List<byte>();
-                main.addCMD("267", data => { LoginTimeZoneMsg_1_11 msg = new LoginTimeZoneMsg_1_11(); msg.read(data.GetMemoryStream()); zones.Add(msg.zone); });
+                List<byte> codes = new List<byte>();
+                main.addCMD("264", data => { LoginCmAlarmMsg_1_8 msg = new LoginCmAlarmMsg_1_8(); msg.read(data.GetMemoryStream()); codes.Add(msg.code); });
                 List<string> statuses = new List<string>();
                 main.Connect(statuses.Add);
-                Frames(main, () => statuses.Count > 1);
-                Assert.Equal(new byte[] { 8 }, zones);
+                Frames(() => statuses.Count > 1);
+                Assert.Equal(new byte[] { 2 }, codes);
                 Assert.Equal(new[] { NetSocket.CONNECTED, NetSocket.CLOSED }, statuses);
                 Assert.False(main.connected);
             }
             finally
             {
                 peer.Join();
+                UnityEngine.Object.Destroy(AppNet.main.gameObject);
                 listener.Stop();
             }
         }
