@@ -113,3 +113,10 @@ public class EventDelegate
         list.Add(ev);
     }
 }
+
+// NGUI's clock that runs while the game is paused: here the engine's unscaled clock.
+public static class RealTime
+{
+    public static float time => Time.realtimeSinceStartup;
+    public static float deltaTime => EngineLoop.step;
+}

@@ -1,6 +1,7 @@
 // Stand-in for the NGUI plug-in's widgets (UIRect, UIWidget, UILabel, UIBasicSprite, UISprite, UITexture,
 // UIAtlas, UISpriteData, UIPanel, UIRQControl): plain components that keep what the game sets; nothing is
 // drawn. A dump shows a label's text and a sprite's name.
+using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class UIRect : MonoBehaviour
@@ -93,8 +94,9 @@ public class UIFont : MonoBehaviour
 
 public class UIAtlas : MonoBehaviour
 {
-    // There is no art: every named sprite is a blank one.
+    // There is no art: every named sprite is a blank one, and the atlas lists none.
     public UISpriteData GetSprite(string name) => string.IsNullOrEmpty(name) ? null : new UISpriteData { name = name };
+    public List<string> GetListOfSprites() => new List<string>();
 }
 
 public class UIPanel : UIRect
@@ -121,7 +123,8 @@ public class UIPanel : UIRect
     }
 }
 
-// Keeps an effect's render queue above the panel it sits in; with nothing drawn it only holds the setting.
+// Keeps an effect's render queue above the widget bg; with nothing drawn it only holds the setting.
 public class UIRQControl : MonoBehaviour
 {
+    public UIWidget bg;
 }

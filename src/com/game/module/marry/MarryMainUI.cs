@@ -2,7 +2,6 @@ using System;
 using com.game.data;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
-using com.game.Public.NGUIExtension;
 using com.game.manager;
 using UnityEngine;
 using com.u3d.bases.loader;
