@@ -119,8 +119,8 @@ public static class NGUITools
     public static void SetButtonEnabled(Component button, bool state)
     {
         if (button == null) return;
-        Collider col = button.GetComponent<Collider>();
-        if (col == null) col = button.gameObject.AddComponent<BoxCollider>();
+        Collider[] cols = button.GetComponents<Collider>();
+        Collider col = cols.Length > 0 ? cols[0] : button.gameObject.AddComponent<BoxCollider>();
         col.enabled = state;
     }
 

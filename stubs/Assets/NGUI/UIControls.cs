@@ -244,7 +244,8 @@ public class UIDragDropItem : MonoBehaviour
     protected virtual void Awake()
     {
         mTrans = transform;
-        mCollider = GetComponent<Collider>();
+        Collider[] cols = GetComponents<Collider>();
+        mCollider = cols.Length > 0 ? cols[0] : null;
     }
 
     protected virtual void OnDragDropStart()

@@ -1,6 +1,6 @@
-// Stand-in for the NGUI plug-in's event parts (UICamera, EventDelegate): a tap from the host (EngineLoop.click)
-// reaches the object as NGUI's tap does - OnPress(true), OnPress(false), OnClick - and then the global click
-// handler; typed text (EngineLoop.type) sets an input's value and submits it.
+// Stand-in for the NGUI plug-in's event parts (UICamera, EventDelegate, RealTime): a tap from the host
+// (EngineLoop.click) reaches the object as NGUI's tap does - OnPress(true), OnPress(false), OnClick - and then
+// the global click handler; typed text (EngineLoop.type) sets an input's value and submits it.
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using UnityEngine;
@@ -40,9 +40,12 @@ public class UICamera : MonoBehaviour
         return null;
     }
 
+    // A tap on an object whose collider is off hits nothing, as NGUI's ray would.
     public static void Tap(GameObject go)
     {
         if (go == null) return;
+        Collider[] cols = go.GetComponents<Collider>();
+        if (cols.Length > 0 && !cols[0].enabled) return;
         currentTouch = new MouseOrTouch { current = go };
         currentTouchID = -1;
         hoveredObject = go;

@@ -32,8 +32,7 @@ public class UIWidget : UIRect
     public virtual void MakePixelPerfect() { }
     public void ResizeCollider()
     {
-        BoxCollider box = GetComponent<BoxCollider>();
-        if (box != null) box.size = new Vector3(mWidth, mHeight, box.size.z);
+        foreach (BoxCollider box in GetComponents<BoxCollider>()) box.size = new Vector3(mWidth, mHeight, box.size.z);
     }
 }
 
