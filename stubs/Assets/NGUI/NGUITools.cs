@@ -146,7 +146,7 @@ public static class NGUIText
     public static int fontSize = 16;
 
     // Colour codes ([ff0000], [-]) and style codes ([b], [i], [u], [s], [sub], [sup], [url=...]) taken out.
-    public static string StripSymbols(string text)
+    internal static string StripSymbols(string text)
     {
         if (text == null) return "";
         var sb = new StringBuilder();

@@ -147,7 +147,6 @@ public class UIProgressBar : UIWidgetContainer
     public static UIProgressBar current;
     public Transform thumb;
     public UIWidget backgroundWidget;
-    public UIWidget foregroundWidget;
     public List<EventDelegate> onChange = new List<EventDelegate>();
     float mValue = 1f;
 

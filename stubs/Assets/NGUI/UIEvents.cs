@@ -12,7 +12,6 @@ public class UICamera : MonoBehaviour
     public class MouseOrTouch
     {
         public Vector2 pos;
-        public GameObject current;
         public ClickNotification clickNotification = ClickNotification.Always;
     }
 
@@ -46,7 +45,7 @@ public class UICamera : MonoBehaviour
         if (go == null) return;
         Collider[] cols = go.GetComponents<Collider>();
         if (cols.Length > 0 && !cols[0].enabled) return;
-        currentTouch = new MouseOrTouch { current = go };
+        currentTouch = new MouseOrTouch();
         currentTouchID = -1;
         hoveredObject = go;
         isOverUI = true;
@@ -76,11 +75,9 @@ public class EventDelegate
     public delegate void Callback();
 
     readonly Callback mCallback;
-    public bool oneShot;
+    bool oneShot;
 
     public EventDelegate(Callback call) { mCallback = call; }
-
-    public bool isValid => mCallback != null;
 
     public void Execute() => mCallback?.Invoke();
 

@@ -7,13 +7,9 @@ using UnityEngine;
 public class UIGrid : UIWidgetContainer
 {
     public delegate void OnReposition();
-    public enum Arrangement { Horizontal, Vertical }
-
-    public Arrangement arrangement;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
     public int maxPerLine;
-    public bool hideInactive = true;
     public bool repositionNow;
     public OnReposition onReposition;
 
@@ -26,15 +22,13 @@ public class UIGrid : UIWidgetContainer
         Reposition();
     }
 
-    // Places the active children in rows (or columns) of maxPerLine, in their order under the grid.
+    // Places the active children in rows of maxPerLine, in their order under the grid.
     public void Reposition()
     {
         int x = 0, y = 0;
-        foreach (Transform t in NGUITools.ChildList(transform, hideInactive))
+        foreach (Transform t in NGUITools.ChildList(transform, true))
         {
-            t.localPosition = arrangement == Arrangement.Horizontal
-                ? new Vector3(cellWidth * x, -cellHeight * y, t.localPosition.z)
-                : new Vector3(cellWidth * y, -cellHeight * x, t.localPosition.z);
+            t.localPosition = new Vector3(cellWidth * x, -cellHeight * y, t.localPosition.z);
             if (++x >= maxPerLine && maxPerLine > 0) { x = 0; ++y; }
         }
         onReposition?.Invoke();
@@ -47,7 +41,6 @@ public class UITable : UIWidgetContainer
 
     public int columns;
     public Vector2 padding;
-    public bool hideInactive = true;
     public bool repositionNow;
     public OnReposition onReposition;
 
@@ -64,7 +57,7 @@ public class UITable : UIWidgetContainer
     // its tallest widget.
     public void Reposition()
     {
-        List<Transform> children = NGUITools.ChildList(transform, hideInactive);
+        List<Transform> children = NGUITools.ChildList(transform, true);
         float y = 0f;
         int cols = columns > 0 ? columns : 1;
         for (int i = 0; i < children.Count; i += cols)
@@ -157,7 +150,7 @@ public class UICenterOnChild : MonoBehaviour
 {
     public delegate void OnCenterFinish();
 
-    public float springStrength = 8f;
+    const float springStrength = 8f;
     public OnCenterFinish onCenterFinish;
     public GameObject centeredObject;
 

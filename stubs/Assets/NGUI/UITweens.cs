@@ -30,8 +30,6 @@ public abstract class UITweener : MonoBehaviour
         }
     }
 
-    public float tweenFactor => mFactor;
-
     void Update()
     {
         if (!mStarted) { mStarted = true; mDelayLeft = delay; }
@@ -67,7 +65,7 @@ public abstract class UITweener : MonoBehaviour
         else Sample(mFactor, false);
     }
 
-    public void Sample(float factor, bool isFinished)
+    void Sample(float factor, bool isFinished)
     {
         float val = Mathf.Clamp01(factor);
         switch (method)

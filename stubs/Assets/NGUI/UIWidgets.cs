@@ -83,7 +83,6 @@ public class UITexture : UIBasicSprite
 
 public class UISpriteData
 {
-    public string name;
     public int width, height;
 }
 
@@ -94,7 +93,7 @@ public class UIFont : MonoBehaviour
 public class UIAtlas : MonoBehaviour
 {
     // There is no art: every named sprite is a blank one, and the atlas lists none.
-    public UISpriteData GetSprite(string name) => string.IsNullOrEmpty(name) ? null : new UISpriteData { name = name };
+    public UISpriteData GetSprite(string name) => string.IsNullOrEmpty(name) ? null : new UISpriteData();
     public List<string> GetListOfSprites() => new List<string>();
 }
 
