@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using com.game.module.test;
+using UnityEngine;
 
 namespace Com.Game.Module.Manager
 {
@@ -9,7 +10,8 @@ namespace Com.Game.Module.Manager
     }
 
     /// <summary>
-    /// The sprite atlases by name, each loaded once from UI/Atlas/NAME.assetbundle and kept.
+    /// The sprite atlases by name, each loaded once from UI/Atlas/NAME.assetbundle (at once, as callers use it
+    /// straight away) and kept.
     /// </summary>
     public class AtlasManager : Singleton<AtlasManager>
     {
@@ -25,7 +27,7 @@ namespace Com.Game.Module.Manager
             UIAtlas atlas;
             if (!atlases.TryGetValue(name, out atlas))
             {
-                ViewLoader.Load<UIAtlas>("UI/Atlas/" + name + ".assetbundle", loaded => atlas = loaded);
+                atlas = Resources.Load<UIAtlas>("UI/Atlas/" + name + ".assetbundle");
                 atlases[name] = atlas;
             }
             return atlas;

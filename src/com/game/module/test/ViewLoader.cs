@@ -1,5 +1,5 @@
 using System;
-using UnityEngine;
+using com.game.manager;
 
 namespace com.game.module.test
 {
@@ -10,7 +10,7 @@ namespace com.game.module.test
     {
         internal static void Load<TAsset>(string url, Action<TAsset> done) where TAsset : UnityEngine.Object
         {
-            done(Resources.Load<TAsset>(url));
+            AssetManager.Instance.LoadAsset<TAsset>(url, asset => done(asset));
         }
     }
 }

@@ -1,0 +1,78 @@
+using com.game;
+using com.game.module.DungeonEnter;
+using com.game.module.test;
+using com.game.Public.Confirm;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("AppNet")]
+    public class UiTests
+    {
+        private static GameObject Under(GameObject root, string path)
+        {
+            return root.transform.Find(path).gameObject;
+        }
+
+        [Fact]
+        public void ViewOpensFromItsPlaceholderPrefabShowsItsDataAndClosesOnClick()
+        {
+            bool cancelled = false;
+            DailyDoubleAward view = Singleton<DailyDoubleAward>.Instance;
+            view.OpenView("content", "title", null, () => cancelled = true, 50);
+            EngineLoop.Frames(5);
+
+            Assert.True(view.IsOpened);
+            Assert.Same(ViewTree.go.transform.Find("TopUILabyer"), view.transform.parent);
+            Assert.Equal("50", view.FindInChild<UILabel>("lab_diam").text);
+            Assert.Equal("title", view.FindInChild<UILabel>("lab_title").text);
+
+            GameObject go = view.gameObject;
+            EngineLoop.click(Under(go, "btn_quxiao"));
+            EngineLoop.Frames(1);
+            Assert.False(view.IsOpened);
+            Assert.True(cancelled);
+            Assert.Null(view.gameObject);
+            Assert.False(go);
+        }
+
+        [Fact]
+        public void AlertRunsOkOnOkAndCancelOnCancel()
+        {
+            int ok = 0, cancel = 0;
+            ConfirmView first = ConfirmMgr.Instance.ShowCommonAlert("tip", ConfirmMgr.OK_CANCEL, () => ok++, "", () => cancel++, "");
+            EngineLoop.Frames(5);
+            Assert.Equal("tip", first.labTips.text);
+            EngineLoop.click(first.btnOk.gameObject);
+            Assert.Equal((1, 0), (ok, cancel));
+            Assert.False(first.isOpen);
+
+            ConfirmView second = ConfirmMgr.Instance.ShowCommonAlert("tip", ConfirmMgr.OK_CANCEL, () => ok++, "", () => cancel++, "");
+            EngineLoop.Frames(1);
+            EngineLoop.click(second.btnCancel.gameObject);
+            Assert.Equal((1, 1), (ok, cancel));
+        }
+
+        [Fact]
+        public void TickedNotAgainPromptRunsOkAtOnceNextTime()
+        {
+            int ok = 0;
+            ConfirmView asked = ConfirmMgr.Instance.ShowOkCancelAlert2("tip", "UiTests_NotAgain", () => ok++);
+            EngineLoop.Frames(5);
+            Under(asked.gameObject, "tanchuang1/notTips/ckb_danxuan_gou").GetComponent<UIToggle>().value = true;
+            EngineLoop.click(asked.btnOk.gameObject);
+            Assert.Equal(1, ok);
+
+            ConfirmMgr.Instance.ShowOkCancelAlert2("tip", "UiTests_NotAgain", () => ok++);
+            Assert.Equal(2, ok);
+        }
+
+        [Fact]
+        public void MissingWordShowsItsKey()
+        {
+            Assert.Equal("UiTests_NoSuchWord", LanguageManager.GetWord("UiTests_NoSuchWord"));
+            Assert.False(LanguageManager.ContainsKey("UiTests_NoSuchWord"));
+        }
+    }
+}
