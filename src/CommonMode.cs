@@ -4,17 +4,13 @@ using Assets.Scripts.com.game.module.Role.Goods;
 using Assets.Scripts.com.game.module.VIP;
 using com.game;
 using com.game.consts;
-using com.game.Game.Message;
 using com.game.module.Bag;
-using com.game.module.cfg;
-using com.game.module.core;
 using com.game.module.Guide.GuideLogic;
 using com.game.module.Mall;
 using com.game.module.main;
 using com.game.module.test;
 using com.game.Public.Confirm;
 using com.game.vo;
-using Com.Game.Module.Battle;
 using System;
 using UnityEngine;
 

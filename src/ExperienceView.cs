@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using com.game.module.fight.data;
 using com.game.module.test;
 using com.game.module.Experience;
 using com.game.manager;

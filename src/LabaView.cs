@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.game.module.test;
-using Com.Game.Module.Main;
 using System.Collections.Generic;
 using Com.Game.Module.Manager;
 

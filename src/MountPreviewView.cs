@@ -5,7 +5,6 @@ using com.game.module.test;
 using com.game.data;
 using Com.Game.Module.Role;
 using com.game.vo;
-using com.game.module.Console.ScrollTable;
 using PCustomDataType;
 
 public class MountPreviewView : BaseView<MountPreviewView>

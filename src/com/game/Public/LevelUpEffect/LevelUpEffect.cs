@@ -1,5 +1,4 @@
 using UnityEngine;
-using com.game.module.core;
 using com.game.module.test;
 using com.game.module.effect;
 using com.game.manager;

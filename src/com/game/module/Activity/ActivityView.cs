@@ -16,10 +16,8 @@ using com.game.Public.Message;
 using LitJson;
 using com.net.interfaces;
 using com.game.manager;
-using com.game.manager.dot;
 using com.game.module.Activity;
 using Com.Game.Module.Activity;
-using Com.Game.msg;
 
 
 

@@ -1,12 +1,10 @@
 using System;
-using Com.Game.Module.Hint;
 using UnityEngine;
 using Com.Game.Module;
 using com.game;
 using com.game.module.test;
 using com.game.Public.Message;
 using Com.Game;
-using Com.Game.Manager;
 using com.game.utils;
 using com.game.manager;
 using com.game.data;
@@ -16,7 +14,6 @@ using com.game.module.map;
 using com.u3d.bases.display.character;
 using com.u3d.bases.display;
 using com.game.vo;
-using com.game.vo.SpecialVo;
 
 namespace Com.Game.Module.Buff
 {

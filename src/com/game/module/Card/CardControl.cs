@@ -2,7 +2,6 @@ using Assets.Scripts.com.game.module.Tips;
 using com.game.manager;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
-using com.game.Utils;
 using com.game.vo;
 using com.net;
 using com.net.interfaces;

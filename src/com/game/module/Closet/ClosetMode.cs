@@ -1,4 +1,3 @@
-using ProtoBuf;
 using System;
 using System.Collections.Generic;
 using Proto;
@@ -7,7 +6,6 @@ using com.game.manager;
 using Com.Game.Module.Role;
 using com.game.vo;
 using com.game.Public.Message;
-using com.game.module.bag;
 using com.game.data;
 
 using com.game.Public.Confirm;

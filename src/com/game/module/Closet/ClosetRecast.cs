@@ -16,7 +16,6 @@ using com.game.utils;
 using com.game.vo;
 using Com.Game.Module.Role;
 using Com.Game.Module.Closet;
-using com.evbebex;
 
 class Item : MonoBehaviour
 {

@@ -2,8 +2,6 @@ using com.game;
 using com.game.consts;
 using com.game.manager;
 using com.game.module.Bag;
-using com.game.module.Effect;
-using com.game.module.GM;
 using com.game.module.Mail;
 using com.game.module.test;
 using com.game.module.Tips;
@@ -15,11 +13,9 @@ using com.net;
 using com.net.interfaces;
 using Proto;
 using System.Collections.Generic;
-using Assets.Scripts.Game.TipsContainer;
 using Com.Game.Module.Role;
 using PCustomDataType;
 using Assets.Scripts.com.game.consts;
-using com.game.Public.Tips;
 using com.game.Public;
 
 namespace com.game.module.Contract

@@ -6,7 +6,6 @@ using com.game.manager;
 using com.game.utils;
 using com.game.Public.Confirm;
 using com.game.module.test;
-using com.game.module.Role.Equipment;
 using Com.Game.Module.Role;
 using Assets.Scripts.com.game.consts;
 using System.Collections.Generic;

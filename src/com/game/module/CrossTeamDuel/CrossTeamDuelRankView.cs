@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using com.game.data;
 using com.game.manager;
 using com.game.Public.UICommon;
-using com.game.Public.Utils;
 using com.game.module.test;
 using com.game.vo;
 using Proto;

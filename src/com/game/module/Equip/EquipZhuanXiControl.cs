@@ -10,21 +10,13 @@ using com.net.interfaces;
 using Proto;
 using Com.Game.Module.Waiting;
 using Com.Game.Module.Role;
-using com.game.module.Role.Prop;
-using com.game.unity.net;
 using com.game.module.Alchemy;
 using com.game.utils;
 using Com.Game.Module.Manager;
 using com.game.vo;
-using com.game.general;
-using Com.Game.Module.Patch;
 using com.game.manager;
-using com.game.module.core;
-using com.game.module.hud;
-using com.game.module.Notice;
 using UnityEngine;
 using com.game.module.effect;
-using com.game.module.Role.Goods;
 namespace Com.Game.Module.Equip
 {
 	/// <summary>

@@ -2,27 +2,16 @@ using System.Collections.Generic;
 using com.game.manager;
 using com.game.utils;
 using com.game.Public.Confirm;
-using com.game.module.core;
-using com.game.CMItem;
-using com.game.module.role;
 using com.game.vo;
 using UnityEngine;
 using com.game.module.fight.arpg;
-using com.game.module.UI;
 using com.game.module.effect;
 using com.game.module.map;
-using com.game.scene;
 using com.game.sound;
-using Assets.Scripts.com.game.module.Exchange;
-using Assets.Scripts.com.game.Editor;
-using Assets.Scripts.Framework.FileManager;
-using Com.Game.GuideHelper;
 using Proto;
 using com.game.consts;
 using Com.Game.Module.Waiting;
 using com.game.Public.Message;
-using com.game.module_cfg.capacity;
-using com.game.module_cfg;
 
 namespace Com.Game.Module.Exchange
 {

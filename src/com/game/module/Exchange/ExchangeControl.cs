@@ -1,6 +1,5 @@
 using com.game;
 using com.game.Public.Message;
-using com.game.module.core;
 using com.game.module.test;
 using com.net.interfaces;
 using Com.Game.Module.CommonNewItemsAlert;

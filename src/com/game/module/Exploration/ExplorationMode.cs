@@ -5,7 +5,6 @@ using com.game.data;
 using com.game.manager;
 using com.game.module.SystemData;
 using com.game.module.test;
-using com.game.module.UnLock;
 using Proto;
 
 namespace Com.Game.Module.Exploration

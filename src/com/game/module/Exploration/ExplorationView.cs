@@ -8,7 +8,6 @@ using UnityEngine;
 using Proto;
 using com.game.data;
 using com.game.manager;
-using Com.Game.Module.Dungeon;
 using Com.Game.Module.Waiting;
 
 namespace Com.Game.Module.Exploration

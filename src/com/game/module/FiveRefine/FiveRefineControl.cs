@@ -5,7 +5,6 @@ using com.net;
 using Proto;
 using com.game.Public.Message;
 using com.game.module.map;
-using com.game.scene;
 using Com.Game.Module.Waiting;
 
 namespace Com.Game.Module.FiveRefine

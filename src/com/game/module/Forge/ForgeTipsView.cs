@@ -4,7 +4,6 @@ using com.game.module.test;
 using com.game.data;
 using com.game.manager;
 using com.game.vo;
-using Com.Game.Module.Test;
 
 namespace com.game.module.Forge
 {

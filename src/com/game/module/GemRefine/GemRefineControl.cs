@@ -1,7 +1,3 @@
-using Com.Game.Module.Bag;
-using Com.Game.Module.RaceEnd;
-using Com.Game.Module.Talk;
-using Com.Game.Module.Task;
 using com.game;
 using com.game.module.test;
 

@@ -3,9 +3,7 @@ namespace com.game.module.GemRefine
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Com.Game.Manager;
 using Com.Game.Module.Manager;
-using Com.Game.Input;
 using Com.Game.Module.GemRefine;
 using com.game.Public.Confirm;
 using com.game.consts;
@@ -15,9 +13,7 @@ using com.game.data;
 using com.game.manager;
 using com.game.utils;
 using com.game.Public.Message;
-using com.game.module.Av;
 using com.game.module.effect;
-using com.u3d.bases.debug;
 
     public class GemRefineGameView : BaseView<GemRefineGameView>
     {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using com.game;
 using com.game.data;
-using com.game.enumerat;
 using com.game.manager;
 using com.game.module.GemRefine;
 using com.game.module.test;

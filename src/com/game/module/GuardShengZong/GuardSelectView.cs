@@ -5,8 +5,6 @@ using Assets.Scripts.com.game.consts;
 using com.game.consts;
 using com.game.data;
 using com.game.manager;
-using com.game.module.core;
-using com.game.module.RoleCustom;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
 using com.game.utils;

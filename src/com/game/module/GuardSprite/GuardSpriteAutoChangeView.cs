@@ -4,7 +4,6 @@ using Assets.Scripts.com.game.consts;
 using System.Collections.Generic;
 using com.game.Public.Message;
 using com.game.manager;
-using com.game.module.core;
 using com.game.utils;
 using com.game.data;
 using com.game.consts;
@@ -15,15 +14,9 @@ using com.game.Public.LocalVar;
 using com.game.module.effect;
 using com.game.module.fight.arpg;
 using com.game.module.map;
-using com.game.module.RoleCustom;
-using com.game.module.TipUseProp;
-using com.game.module.TreasureWin;
-using com.game.Public.RedPoint;
 using com.game.Public.Confirm;
-using com.game.module.grid;
 using Com.Game.Module.GuardShengZong;
 using com.game.module.test;
-using com.game.module.TianJiangCaiBao;
 
 namespace com.game.module.GuardSprite
 {

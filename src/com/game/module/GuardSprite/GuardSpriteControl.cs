@@ -12,28 +12,16 @@ using com.game.Public;
 using com.game.data;
 using com.game.manager;
 using com.game.cmd;
-using Com.Game.Module.Welfare;
-using Com.Game.Module.Test;
-using com.game.module.core;
 using Proto;
 using PCustomDataType;
 using com.game.module.effect;
 using com.game.vo;
-using com.game.module.RoleCustom;
-using com.game.Public.Effect;
-using com.game.module.grid;
 using com.game.Public.Confirm;
 
 using com.game.Public.LocalVar;
-using com.game.module.SoulBone;
-using com.game.module.TipUseProp;
-using com.game.module.TreasureWin;
-using com.game.module.DungeonDefend;
 using com.game.module.fight.arpg;
-using com.game.module.TianJiangCaiBao;
 using Com.Game.Module.Guild;
 using com.game.module.map;
-using com.game.Public.UI;
 
 namespace com.game.module.GuardSprite
 {

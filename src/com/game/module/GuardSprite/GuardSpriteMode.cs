@@ -5,7 +5,6 @@ using com.game.data;
 using com.game.Public.Confirm;
 using com.game.Public.LocalVar;
 using com.game.Public.Message;
-using com.game.Public.UI;
 using com.game.manager;
 using com.game.utils;
 using com.game.vo;
@@ -17,10 +16,8 @@ using com.net;
 using System.IO;
 using System.Linq;
 using com.game.Public;
-using com.game.module.SoulBone;
 using com.game.module.effect;
 using com.game.module.fight.arpg;
-using com.game.Public.RedPoint;
 using UnityEngine;
 
 namespace com.game.module.GuardSprite

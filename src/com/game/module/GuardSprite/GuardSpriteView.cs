@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.Tips;
-using Assets.Scripts.com.game.vo;
 using com.game;
 using com.game.consts;
 using com.game.data;

@@ -11,11 +11,9 @@ using com.game.Public.Message;
 using com.game.Public.Confirm;
 using com.game.utils;
 using com.game.consts;
-using com.game.module.core;
 using com.game.module.fight.vo;
 using com.u3d.bases.display.character;
 using com.game.module.map;
-using com.game.manager.Notification;
 using Proto;
 
 using Com.Game.Module.Tips;

@@ -9,7 +9,6 @@ using Proto;
 using com.game.Public.Message;
 using com.game.Public.Confirm;
 using com.game.module.Guild;
-using com.game.VO;
 using com.game.manager;
 using Com.Game.Module.Waiting;
 using UnityEngine;

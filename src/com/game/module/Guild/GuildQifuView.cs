@@ -5,7 +5,6 @@ using com.game.utils;
 using com.game.vo;
 using com.game.Public.Message;
 using com.game.data;
-using com.game.locale;
 using com.game.consts;
 using com.game.module.Guild;
 using Com.Game.Module.Manager;

@@ -7,7 +7,6 @@ using com.game.vo;
 using com.u3d.bases.display;
 using com.game.manager;
 using com.game.data;
-using com.game.Public.Color;
 using Com.Game.Module.Friend;
 using Com.Game.Module.Chat;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using com.game.manager;
-using Com.Game.Module.Home;
 using com.game.module.test;
 using Com.Game.Module.Manager;
 using com.game.vo;

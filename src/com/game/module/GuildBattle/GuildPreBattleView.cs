@@ -4,7 +4,6 @@ using com.game.data;
 using com.game.manager;
 using com.game.module.PVPLd;
 using com.game.module.test;
-using com.game.module.UI;
 using com.game.Public.Rules;
 using com.game.utils;
 using com.game.vo;

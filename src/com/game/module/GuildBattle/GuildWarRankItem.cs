@@ -1,6 +1,5 @@
 using com.game.data;
 using com.game.manager;
-using com.game.module.UI;
 using com.game.module.test;
 using com.game.utils;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Assets.Scripts.Common.DataCenter;
 using com.game.consts;
 using com.game.data;
 using com.game.manager;
@@ -12,7 +11,6 @@ using Proto;
 using UnityEngine;
 using com.game.vo;
 using Com.Game.Module.Manager;
-using com.game.module.General;
 using Assets.Scripts.com.game.consts;
 using Com.Game.Module.Waiting;
 using Com.Game.Module.Role;

@@ -1,7 +1,6 @@
 using com.game.data;
 using com.game.manager;
 using com.game.module.DailyGoal;
-using com.game.module.General;
 using com.game.module.test;
 using com.game.utils;
 using Proto;
@@ -13,7 +12,6 @@ using com.game.module.Bag;
 using System;
 using Com.Game.Module.Tips;
 using Assets.Scripts.com.game.consts;
-using Com.Game.Module.HomePanel;
 using Com.Game.Module.Waiting;
 using Com.Game.Module.CommonNewItemsAlert;
 using Com.Game.Module.Manager;

@@ -1,4 +1,3 @@
-using Assets.Scripts.com.game.module.Soar;
 using com.game.data;
 using com.game.manager;
 using com.game.module.test;

@@ -1,5 +1,4 @@
 using System; using System.Text;
-using Assets.Scripts.Game.City;
 using Com.Game.Module.Manager;
 using com.game.module.test;
 using Com.Game.Module.Role;

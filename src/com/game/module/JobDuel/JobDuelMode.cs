@@ -1,27 +1,20 @@
 using com.game;
-using Com.Game.Module.Resource;
 using com.game.module.test;
 using Proto;
 using UnityEngine;
 using System.Collections.Generic;
 using com.game.data;
-using com.game.module.Mounts;
-using Com.Game.Module.ShenMa;
 using System;
 using Com.Game.Module.Manager;
 using com.game.Public.Confirm;
 using com.game.manager;
 using com.game.module.login.rolecreate;
-using com.game.module.general;
 using PCustomDataType;
 using com.game.module.fight.vo;
 using com.game.vo;
 using com.u3d.bases.display.vo;
 using com.u3d.bases.display.character;
-using com.u3d.bases.debug;
-using com.game.module.AI;
 using com.game.module.Experience;
-using com.game.module.corpsFightAll;
 
 namespace com.game.module.JobDuel
 {

@@ -7,21 +7,14 @@ using com.game.module.SystemData;
 using com.game.data;
 using com.game.sound;
 using Com.Game.Module.Manager;
-using com.game.GM;
-using com.game.module.Resource;
 using com.game.vo;
-using com.game.basic;
 using com.game.Public.Message;
 using com.game.module.Role;
-using com.game.ui;
 using com.game.module.fight.arpg;
 using com.u3d.bases.display.vo;
 using com.game.module.fight.vo;
 using com.game.module.effect;
-using com.game.module.Effect;
-using com.game.module.Rank;
 using com.game.module.battle;
-using com.game.module.Spirit;
 using com.game.module.JobDuel;
 
 namespace com.game.module.JobDuel

@@ -4,7 +4,6 @@ using com.game.data;
 using com.game.manager;
 using com.game.Public.Confirm;
 using com.game.module.test;
-using com.game.Tips;
 namespace com.game.module.LoginAward
 {
     /// <summary>

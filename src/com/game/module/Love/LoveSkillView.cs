@@ -8,15 +8,10 @@ using com.game.module.RoleReborn;
 using com.game.manager;
 using com.game.data;
 using com.game.module.effect;
-using com.game.module.General;
 using com.game.Public.Message;
 using com.game.sound;
 using com.game.utils;
-using com.game.Public.UI;
-using com.u3d.bases.ui.gallop_progressbar;
-using com.game.Public.sound;
 using com.game.Public.UICommon;
-using com.game.module.demon;
 using com.game.module.Guide;
 using com.game.vo;
 

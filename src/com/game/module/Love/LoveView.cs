@@ -1,13 +1,10 @@
 using System.Collections.Generic;
-using Com.Game.Module.Effect;
 using UnityEngine;
 using com.game.data;
 using com.game.Public.core;
 using Com.Game.Module.Manager;
-using com.game.module.core;
 using com.game.module.test;
 using Assets.Scripts.com.game.module.Love;
-using game.main;
 using com.game.module.marry;
 using com.game.vo;
 using com.game.module.effect;

@@ -5,7 +5,6 @@ using com.game.data;
 using com.game.manager;
 using com.game.module.test;
 using com.game.Public.Message;
-using com.u3d.bases.debug;
 using Proto;
 
 namespace Com.Game.Module.MPAutomaticKill

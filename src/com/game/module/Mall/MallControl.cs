@@ -10,7 +10,6 @@ using com.game.manager;
 using com.game.consts;
 using com.game.Public.Confirm;
 using com.game;
-using com.game.module.DragonVale;
 using com.u3d.bases.display;
 
 namespace com.game.module.Mall

@@ -12,12 +12,9 @@ using com.game.module.map;
 using PCustomDataType;
 using com.game.module.effect;
 using com.game.data;
-using com.game.module.meilishop.view;
 using com.game.manager;
-using com.game.module.Player;
 using com.game;
 using com.game.module.login;
-using com.game.module.Player.view;
 
 
 namespace com.game.module.Mall

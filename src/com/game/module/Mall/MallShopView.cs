@@ -1,12 +1,10 @@
 using com.game.manager;
-using com.game.module.Vip;
 using com.game.vo;
 using UnityEngine;
 using Com.Game;
 using Com.Game.Utils;
 using com.game.module.test;
 using com.game.consts;
-using com.game.module.Notional;
 
 namespace com.game.module.Mall
 {

@@ -3,7 +3,6 @@ using UnityEngine;
 using Proto;
 using Com.Game.Module.Guild;
 using com.game.module.test;
-using com.game.module.loading;
 using com.game.manager;
 using com.game.Public.Message;
 using com.game.data;

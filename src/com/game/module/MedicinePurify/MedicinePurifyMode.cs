@@ -1,4 +1,3 @@
-using Assets.Scripts.com.game.module.Public.Confirm;
 using com.game.Public.Message;
 using com.game.vo;
 using com.game.manager;

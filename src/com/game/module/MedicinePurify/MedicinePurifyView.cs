@@ -8,7 +8,6 @@ using com.game.Public.Rules;
 using com.game.manager;
 using com.game.vo;
 using com.game.utils;
-using Com.Game.Manager;
 using com.game.consts;
 using Com.Game.Module.Role;
 using Com.Game.Module.Manager;

@@ -12,7 +12,6 @@ using com.net.interfaces;
 using Com.Game.Module.Manager;
 using PCustomDataType;
 using Proto;
-using Assets.Scripts.com.game.module.Public.Confirm;
 
 namespace com.game.module.Meditation
 {

@@ -5,7 +5,6 @@ using PCustomDataType;
 using Proto;
 using com.game.module.test;
 using System.IO;
-using com.game.Public.AlertView;
 using com.game.module.map;
 using com.game.manager;
 using Com.Game.Module.Chat;

@@ -2,8 +2,6 @@ using com.game.cmd;
 using com.game.data;
 using com.game.Public.Message;
 using com.game.module.test;
-using com.game.module.TimeLimitActivity;
-using com.game.module.HeroOrder.Cmd;
 using UnityEngine;
 using com.game.manager;
 using com.game.module.PVPLd;
@@ -14,14 +12,9 @@ using com.game.module.Experience;
 using com.game.Public.UICommon;
 using System.Collections.Generic;
 using com.game.module.map;
-using com.game.MapRoot;
 using com.u3d.bases.display.character;
-using com.game.module.combat.vo;
-using com.game.Public.RedPointEvent;
 using Com.Game.Module.Waiting;
-using com.game.core.net;
 using com.game;
-using com.game.module.map.gather;
 using PCustomDataType;
 
 namespace com.game.module.PVPLd

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Com.Game.Data;
 using com.game.manager;
-using Com.Game.Manager;
 using com.game.cmd;
 using com.net;
 using Proto;

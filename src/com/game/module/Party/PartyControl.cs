@@ -1,5 +1,4 @@
 using com.game.manager;
-using Com.Game.Manager;
 using com.net;
 using Proto;
 using com.game.module.test;

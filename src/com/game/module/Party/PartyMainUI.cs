@@ -1,8 +1,6 @@
 using UnityEngine;
 using Proto;
-using Com.Game.Data;
 using com.game.manager;
-using Com.Game.Manager;
 using Com.Game.Utils;
 using com.game.data;
 using com.game.Public.Confirm;
@@ -12,7 +10,6 @@ using com.game.module.PVPPK;
 using com.game.module.test;
 using com.game.Public.Message;
 using com.game.module.Bag;
-using Com.Game.Container;
 using com.game;
 using com.game.module.Experience;
 

@@ -3,7 +3,6 @@ using Proto;
 using System.IO;
 using Com.Game.Module.Waiting;
 using com.game.Public.Message;
-using Com.Game.Module.NetError;
 using com.game.manager;
 using com.game.Public.Confirm;
 using com.game.utils;

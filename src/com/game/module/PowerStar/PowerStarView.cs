@@ -6,7 +6,6 @@ using com.game.module.test;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
 using com.game.Public.Rules;
-using com.game.Public.Tips;
 using com.game.manager;
 using com.game.data;
 using com.game.utils;

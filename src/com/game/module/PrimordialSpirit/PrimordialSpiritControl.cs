@@ -1,24 +1,16 @@
 using System;
 using com.game.vo;
 using com.game.manager;
-using com.game.module.HUD;
 using com.game.module.test;
-using com.game.module.Effect;
-using com.game.module.phantarch;
 using com.game.utils;
 using Proto;
 using Random = UnityEngine.Random;
 using com.game;
 using com.game.Public.Message;
-using com.game.Public.UI;
-using com.game.module.Pet;
-using com.game.module.core;
-using com.game.module.Guide.view;
 using com.game.consts;
 using com.net.interfaces;
 using System.IO;
 using Com.Game.Module.Waiting;
-using Com.Game.Events;
 
 namespace com.game.module.PrimordialSpirit
 {

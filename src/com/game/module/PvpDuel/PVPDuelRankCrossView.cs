@@ -1,7 +1,5 @@
 using Com.Game.Module.Role;
 using com.game.Public.UICommon;
-using com.game.fantimodule.arena.vo;
-using com.game.module.hud;
 using com.game.module.test;
 using com.game.vo;
 using com.u3d.bases.display.character;

@@ -1,5 +1,4 @@
 using System.IO;
-using com.game.basic;
 using com.game.data;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
@@ -8,7 +7,6 @@ using com.game.module.test;
 using com.net;
 using com.net.interfaces;
 using Com.Game.Module.CommonNewItemsAlert;
-using Com.Game.Module.Setting;
 using PCustomDataType;
 using Proto;
 using UnityEngine;

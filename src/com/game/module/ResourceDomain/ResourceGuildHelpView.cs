@@ -2,7 +2,6 @@ using com.game.Public.Message;
 using com.game.utils;
 using UnityEngine;
 using com.game.module.test;
-using com.game.module.manualCountry;
 using com.game.vo;
 using com.game.module.ResourceDomain;
 using PCustomDataType;

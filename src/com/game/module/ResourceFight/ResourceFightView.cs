@@ -1,6 +1,5 @@
 using Assets.Scripts.com.game.module.Tips;
 using com.game.consts;
-using com.game.module.core;
 using Com.Game.Module.Tips;
 using com.game.vo;
 using com.u3d.bases.display;
@@ -17,7 +16,6 @@ using com.game.data;
 using com.game.Public.Rules;
 using com.game.manager;
 using com.game.module.Experience;
-using com.game.module.Vip;
 using com.game.utils;
 using com.game.autoroad;
 

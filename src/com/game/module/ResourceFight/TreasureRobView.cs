@@ -3,15 +3,12 @@ using UnityEngine;
 
 using com.game.consts;
 using com.game.manager;
-using com.game.module.core;
 using com.game.data;
 using com.game.module.test;
 using com.game.utils;
 using com.game.vo;
 using com.game.autoroad;
-using com.game.guide;
 using com.game.Public.Message;
-using com.game.module.Vip;
 
 using com.u3d.bases.display;
 

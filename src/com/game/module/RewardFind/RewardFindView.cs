@@ -2,7 +2,6 @@ namespace Com.Game.Module.RewardFind
 {
 	using com.game.consts;
 	using com.game.data;
-	using com.game.language;
 	using com.game.manager;
 	using com.game.module.test;
 	using Com.Game.Module.Manager;

@@ -3,7 +3,6 @@ using com.game;
 using com.game.manager;
 using com.game.module.test;
 using com.game.Public.Message;
-using com.game.Utils;
 using com.net;
 using com.net.interfaces;
 using Com.Game.Module.Waiting;

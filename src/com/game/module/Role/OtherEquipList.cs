@@ -6,7 +6,6 @@ using com.game.utils;
 using com.game.vo;
 using com.game.manager;
 using com.game.module.test;
-using com.game.module.bag;
 using com.game.module.Tips;
 using com.game.Public.UICommon;
 using Com.Game.Module.Manager;

@@ -7,7 +7,6 @@ using com.game.utils;
 using com.game.vo;
 using com.game.manager;
 using com.game.module.test;
-using Com.Game.Module.Team;
 using Com.Game.Module.Guild;
 using Com.Game.Module.Friend;
 using com.game.module.Love;

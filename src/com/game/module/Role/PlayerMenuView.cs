@@ -5,7 +5,6 @@ using Com.Game.Module.Friend;
 using Com.Game.Module.Chat;
 using Com.Game.Module.Guild;
 using Assets.Scripts.com.game.module.Flower;
-using Com.Game.Module.Team;
 using com.game.Public.Message;
 
 namespace Com.Game.Module.Role

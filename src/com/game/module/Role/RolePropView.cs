@@ -19,7 +19,6 @@ using Assets.Scripts.com.game.module.StateLevel;
 using Assets.Scripts.com.game.module.Power;
 using Assets.Scripts.com.game.module.Alchemy.Polish;
 using Com.Game.Module.Role.Equip;
-using Assets.Scripts.com.game.Handler;
 using com.game.module.PrimordialSpirit;
 using com.game.Public.Message;
 using com.game.utils;

@@ -1,13 +1,10 @@
 using Com.Game.Module.Closet;
 using Com.Game.Module.Friend;
-using Com.Game.Module.Master.Main;
 using Com.Game.Module.Role.Equip;
 using Com.Game.Module.Soul;
-using Com.Game.Module.View;
 using Com.Game.Utils;
 using Assets.Scripts.com.game.module.Alchemy.Wing;
 using Assets.Scripts.com.game.module.Flower;
-using Assets.Scripts.com.game.module.GuardSprite;
 using Assets.Scripts.com.game.module.Love;
 using Assets.Scripts.com.game.module.Role.Fame;
 using com.game.consts;

@@ -6,7 +6,6 @@ using com.game.utils;
 using com.game.module.test;
 using com.game.Public.Message;
 using com.game.module.effect;
-using Com.Game.Combat.NewSkillEvent;
 
 namespace com.game.module.RoleReborn
 {

@@ -8,7 +8,6 @@ using com.game.data;
 using com.game.module.Bag;
 using com.game.utils;
 using Assets.Scripts.com.game.consts;
-using com.game.module.General;
 
 namespace com.game.module.RoleReborn
 {

@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using com.game.module.test;
 using UnityEngine;
 using com.game.Public.Message;
-using Com.Game.Module.Guide;
 using com.game.module.Warehouse;
 using com.game.manager;
 using com.game.data;
-using com.game.module.General;
 namespace com.game.module.Ruin
 {
     class RuinPropView : BaseView<RuinPropView>

@@ -1,5 +1,4 @@
 using com.net.interfaces;
-using Com.Game.Module.HomeCity;
 using System.IO;
 using com.game;
 using Proto;

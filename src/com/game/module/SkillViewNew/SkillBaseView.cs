@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.game.consts;
-using Com.Game.Module.Bag;
 using com.game.data;
 using com.game.manager;
 using com.game.module.test;

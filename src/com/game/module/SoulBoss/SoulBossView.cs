@@ -1,4 +1,3 @@
-using Com.Game.Manager;
 using com.game.data;
 using com.game.manager;
 using com.game.module.test;

@@ -1,9 +1,6 @@
 using System;
-using Com.Game.Manager;
-using Com.Game.SWResLoad;
 using com.game.consts;
 using com.game.manager;
-using com.game.module.core;
 using com.game.module.map;
 using com.game.Public.Message;
 using com.game.module.test;
@@ -12,7 +9,6 @@ using Com.Game.Module.Manager;
 using com.game.data;
 using Proto;
 using UnityEngine;
-using Com.Game.Module.Update;
 
 namespace Com.Game.Module.SummonBoss
 {

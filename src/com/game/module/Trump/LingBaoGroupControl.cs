@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Com.Game.Module.Select;
 using Proto;
-using Com.Game.Module.Battle;
 using Com.Game.Module.Role;
 using com.game.vo;
 using com.game.utils;
@@ -14,7 +12,6 @@ using com.net.interfaces;
 using com.game.data;
 using Com.Game.Utils;
 using com.game.cmd;
-using com.game.Public.LocalData;
 using com.game.Public.Message;
 namespace Com.Game.Module.Trump
 {

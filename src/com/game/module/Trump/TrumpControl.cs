@@ -3,7 +3,6 @@ using System.IO;
 using Com.Game.Module.Chat;
 using Com.Game.Module.Role;
 using Com.Game.Module.Waiting;
-using Com.Game.Module.World;
 using com.game;
 using com.game.data;
 using com.game.Public.Message;

@@ -3,7 +3,6 @@ using com.game.data;
 using com.game.manager;
 using com.game.module.test;
 using com.game.Public.core;
-using Com.Game.Module.Pet;
 using com.game.module.effect;
 using com.game.sound;
 using com.game.utils;

@@ -8,11 +8,9 @@ using com.game.Public.UICommon;
 using com.game.vo;
 using com.game.consts;
 using Assets.Scripts.com.game.consts;
-using Assets.Scripts.com.game.Public.Language;
 using com.game.data;
 using com.game.utils;
 using com.game.manager;
-using Assets.Scripts.com.game.Public.Manager;
 
 namespace Com.Game.Module.Trump
 {

@@ -1,10 +1,8 @@
-using com.game.basic;
 using com.game.data;
 using com.game.module.test;
 using com.game.manager;
 using Com.Game.Module.Manager;
 using Com.Game.Module.Role;
-using com.game.module.view;
 using com.game.utils;
 using com.game.vo;
 using Assets.Scripts.com.game.module.Role.Goods;

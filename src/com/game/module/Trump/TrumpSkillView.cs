@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Com.Game.Module.Role;
-using Com.Game.Module.Fabao;
 using Com.Game.Utils;
 using Assets.Scripts.com.game.consts;
 using com.game.module.test;

@@ -1,11 +1,9 @@
 using com.game.Public.Confirm;
 using com.game.Public.Message;
 using com.game.consts;
-using com.game.module.core;
 using com.game.manager;
 using com.game.data;
 using com.game.module.test;
-using Com.Game.Utility;
 using Com.Game.Module.Trump;
 using UnityEngine;
 using Object = UnityEngine.Object;

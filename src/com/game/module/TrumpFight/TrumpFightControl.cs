@@ -1,18 +1,12 @@
 using System.Collections.Generic;
 using com.game;
-using com.game.module.Effect;
 using System.IO;
-using Com.Game.Module.Bag;
-using com.game.module.pet;
-using com.game.module.skill;
-using com.game.module.skill.pet;
 using com.game.module.test;
 using com.game.module.Trump;
 using com.game.Public.Message;
 using com.game.utils;
 using com.game.vo;
 using com.net.interfaces;
-using com.u3d.bases.debug;
 using Proto;
 using UnityEngine;
 

@@ -6,7 +6,6 @@ using com.game.Public.Rules;
 using com.game.vo;
 using com.game.Public.UICommon;
 using com.game.consts;
-using com.game.Utils;
 using PCustomDataType;
 using com.game.manager;
 using com.game.data;

@@ -4,16 +4,12 @@ using com.game.vo;
 using com.game.module.test;
 using Proto;
 using com.game.module.Activity;
-using com.game.module.Notify;
 using com.game.module.SystemData;
 using com.game.manager;
 using com.game.data;
 using com.net;
 using Com.Game.Module.Trump;
-using com.game.module.Pet;
-using com.game.Engine;
 using com.game;
-using com.game.mode.Net;
 using Assets.Scripts.com.game.module.TrumpFight;
 
 namespace Com.Game.Module.TrumpFight

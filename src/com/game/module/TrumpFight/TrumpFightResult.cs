@@ -11,12 +11,9 @@ using com.game.module.main;
 using com.game.module.map;
 using com.game.data;
 using com.game.module.effect;
-using com.game.vo.cache;
-using Com.Game.Module.Character;
 using com.game.module.RoleReborn;
 using Com.Game.Module.Copy;
 using Com.Game.Module.Manager;
-using com.game.module.RelatedSystems;
 
 namespace Com.Game.Module.TrumpFight
 {

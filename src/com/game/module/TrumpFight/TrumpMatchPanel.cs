@@ -4,7 +4,6 @@ using Proto;
 using com.game.data;
 using com.game.vo;
 using Com.Game.Module.Trump;
-using Com.Game.Module.Map;
 using Com.Game.Module.Manager;
 using com.game.manager;
 using com.game.module.test;

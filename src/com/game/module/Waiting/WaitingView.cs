@@ -1,5 +1,4 @@
 using UnityEngine;
-using com.game.module.core;
 using com.game.module.test;
 
 namespace Com.Game.Module.Waiting

@@ -1,6 +1,5 @@
 using com.game.module.effect;
 using com.game;
-using com.game.locale;
 using com.game.module.test;
 using UnityEngine;
 

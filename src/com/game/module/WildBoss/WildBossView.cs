@@ -5,12 +5,9 @@ using Proto;
 using com.game.Public.Message;
 using com.game.module.test;
 using com.game.module.map;
-using com.game.module.core;
 using com.game.utils;
-using com.game.module.BaseCostView;
 using com.game.manager;
 using com.game.vo;
-using com.game.CMD;
 using com.game.data;
 
 

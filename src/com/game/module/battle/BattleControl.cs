@@ -1,6 +1,5 @@
 using com.game.module.test;
 
-using Com.Game.Module.Battle;
 
 
 using UnityEngine;

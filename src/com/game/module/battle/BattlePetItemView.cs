@@ -3,19 +3,13 @@ using com.game.manager;
 using com.game.module.test;
 using com.game.utils;
 using UnityEngine;
-using com.game.utils.ImageUtil;
 using com.game.vo;
-using Com.Game.Manager;
-using Com.Game.Config;
 using Com.Game.Module.Trump;
-using com.game.module.roleCompose;
 using com.u3d.bases.display;
 using com.game.module.map;
 using com.u3d.bases.display.character;
 using com.game.module.effect;
 using com.game.Public.Message;
-using com.game.module.BaseManager;
-using com.game.ui;
 
 namespace com.game.module.battle
 {

@@ -1,10 +1,8 @@
 using com.game.module.test;
 using com.game.vo;
 using UnityEngine;
-using com.game.module.BaseManager;
 using System.Collections.Generic;
 using Com.Game;
-using Com.Game.Manager;
 using Com.Game.Module.Trump;
 using com.game.data;
 using com.game.manager;

@@ -1,6 +1,5 @@
 using System;
 using com.game.data;
-using com.game.locale;
 using com.game.manager;
 using com.game.module.map;
 using com.game.module.test;

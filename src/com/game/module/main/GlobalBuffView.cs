@@ -3,24 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using com.game.module.test;
 using UnityEngine;
-using Com.Game.Manager;
-using Com.Game.Module.Test;
-using com.game.module.core;
 using com.game.consts;
-using com.Game.Module.Test;
 using com.game.vo;
 using com.game.utils;
-using Com.Game.Events;
 using Com.Game.Module.Buff;
-using com.game.module.Events;
 using Com.Game.Module.Role;
 using com.game.data;
 using PCustomDataType;
-using Com.Game.Module.Item;
 using com.game.sound;
-using com.game.module.General;
-using Com.Game.Config;
-using com.game.module.task;
 using Assets.Scripts.com.game.module;
 
 namespace com.game.module.main

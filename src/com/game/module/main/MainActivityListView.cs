@@ -8,13 +8,11 @@ using com.game.manager;
 using com.game.module.Mail;
 using Com.Game.Module.Adventure;
 using Com.Game.Module.TopList;
-using com.game.module.Welfare;
 using com.game.sound;
 using com.game.utils;
 using UnityEngine;
 using com.game.data;
 using System.Collections.Generic;
-using com.game.module.guide;
 using Com.Game.Module.Exploration;
 
 namespace com.game.module.main

@@ -1,13 +1,10 @@
 using UnityEngine;
 using com.game.Public.Confirm;
-using com.game.module.global;
-using com.game.module.EquipMent;
 using com.game.manager;
 using com.game.sound;
 using com.game.data;
 using com.game.module.login;
 using com.game.module.test;
-using Com.Game.datatable;
 using com.game.vo;
 
 namespace com.game.module.main

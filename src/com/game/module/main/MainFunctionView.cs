@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.game.module.login;
-using com.game.module.global;
 using com.game.module.test;
 using com.game.manager;
 using com.game.data;

@@ -1,47 +1,25 @@
 using System;
 using System.Collections.Generic;
 using com.game.module.test;
-using com.game.module.Fitting;
-using com.game.module.core;
 using com.game.vo;
 using com.game.module.effect;
 using Com.Game.Module.Role;
-using com.game.module.discount;
-using com.game.module.limittime;
 using com.game.module.StateLevel;
 using UnityEngine;
 using com.game.utils;
 using com.game.manager;
 using Com.Game.Module.Tips;
 using com.game.module.login;
-using com.game.module.Tianti;
 using com.game.module.Task;
 using com.game.module.Bag;
 using Assets.Scripts.com.game.consts;
 using com.game.consts;
-using Com.Game.Manager;
-using com.game.module.fight.data.process;
-using Assets.Scripts.com.game.component;
-using com.game.protocol;
 using com.game.module.battle;
-using com.game.module.Reward;
-using com.game.module.GuideStar;
-using com.game.module.Fly;
-using com.game.Manager;
 using com.game.module.RoleReborn;
-using Assets.Scripts.com.game.manager;
 using Assets.Scripts.com.game.module.VIP;
 using LitJson;
-using com.game.module.core.animation;
-using com.game.module.anima;
 using MySDKManager = com.game.Main.MySDKManager;
-using com.game.module.AdventureIsland;
-using com.game.module.botPoint;
-using com.game.module.richesNew;
-using com.game.Utils;
 using com.u3d.bases.display;
-using com.game.module.mapAnnouncement;
-using Assets.Scripts.com.game.module.KnightTrials;
 
 namespace com.game.module.main
 {

@@ -2,13 +2,10 @@ using System.Collections.Generic;
 using UnityEngine;
 using com.game.manager;
 using com.game.module.effect;
-using com.game.module.Effect;
 using com.game.module.fight.arpg;
 using com.game.module.map;
 using com.game.module.test;
 using Com.Game.Module.Guild;
-using Com.Game.Module.HUD;
-using Com.Game.Module.Wing;
 using com.game.utils;
 
 namespace com.game.module.main

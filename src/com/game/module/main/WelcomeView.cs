@@ -1,12 +1,9 @@
 using System;
 using com.game.Public.Message;
-using com.game.Public.UI;
 using com.game.manager;
 using com.game.module.test;
-using com.game.module.worldBoss;
 using com.game.utils;
 using UnityEngine;
-using com.game.module.shiying;
 using Assets.Scripts.com.game.module.Task;
 
 namespace com.game.module.main

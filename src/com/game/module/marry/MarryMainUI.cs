@@ -2,19 +2,15 @@ using System;
 using com.game.data;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
-using com.game.Public.NGUIExtension;
 using com.game.manager;
 using UnityEngine;
 using com.u3d.bases.loader;
 using com.game.module.SystemData;
 using com.game.module.map;
-using com.game.module.Marry;
 using com.game.module.test;
 using com.game.utils;
 using com.game.vo;
 using Com.Game.Module.Copy;
-using Com.Game.Module.Team;
-using Com.Game.Module.UI;
 using Com.Game.Module.Manager;
 
 namespace com.game.module.marry

@@ -29,6 +29,14 @@ namespace com.game.module.test
             }
         }
 
+        /// <summary>
+        /// Stops what the host runs under that method name (only what was started by name).
+        /// </summary>
+        public static void StopCoroutine(string methodName)
+        {
+            Host.StopCoroutine(methodName);
+        }
+
         internal static MonoBehaviour Host
         {
             get

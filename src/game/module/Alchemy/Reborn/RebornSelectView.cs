@@ -1,8 +1,6 @@
 using UnityEngine;
 using Object = UnityEngine.Object;
 using com.game.module.test;
-using game.module.Forge;
-using com.game.module.Salon;
 using PCustomDataType;
 
 namespace game.module.Alchemy.Reborn

@@ -4,7 +4,6 @@ using Com.Game.Module.Role;
 
 using com.game;
 using com.game.data;
-using com.game.module.NewEquip;
 using com.game.Public.Message;
 using com.game.manager;
 using com.game.module.test;

@@ -9,7 +9,6 @@ using Com.Game.Module.Tips;
 using com.game.module.Tips;
 using com.game.Public.Message;
 using com.game.Public.Confirm;
-using Com.Game.Data.Proto.Res;
 using com.game.manager;
 using com.game.data;
 using com.game;

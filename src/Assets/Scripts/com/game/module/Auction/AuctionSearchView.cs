@@ -5,7 +5,6 @@ using com.game.data;
 using com.game.consts;
 using com.game.manager;
 using com.game.vo;
-using Com.Game.Module.FunctionOperation;
 using System.Linq;
 
 namespace Assets.Scripts.com.game.module.Auction

@@ -3,7 +3,6 @@ using Assets.Scripts.com.game.module.Auction;
 using com.game;
 using com.game.module.Guide;
 using com.game.module.Guide.GuideLogic;
-using com.game.module.Login;
 using com.game.module.test;
 using com.game.Public.Confirm;
 using com.game.Public.LocalVar;

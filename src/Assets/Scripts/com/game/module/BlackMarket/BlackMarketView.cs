@@ -1,12 +1,8 @@
 using Assets.Scripts.com.game.module.BlackMarket;
-using Assets.Scripts.Com.Game.Module;
-using Assets.Scripts.com.game.module.CopyMap.vo;
-using Assets.Scripts.Com.Game.Module.Manager;
 using com.game;
 using com.game.consts;
 using com.game.data;
 using com.game.manager;
-using com.game.module.core;
 using com.game.module.test;
 using com.game.Public.Confirm;
 using com.game.utils;

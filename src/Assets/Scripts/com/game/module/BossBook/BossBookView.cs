@@ -6,7 +6,6 @@ using com.game.data;
 using com.game.manager;
 using com.game.module.test;
 using com.game.Public;
-using com.game.UI;
 using com.game.utils;
 using UnityEngine;
 using Com.Game.Module.Role;

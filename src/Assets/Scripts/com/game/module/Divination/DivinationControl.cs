@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using com.game.module.Tip;
 using com.game.module.test;
 using com.game.utils;
 using com.game.vo;
@@ -10,7 +9,6 @@ using com.net.interfaces;
 using Proto;
 using com.game.Public.Message;
 using com.game.manager;
-using Com.Game.Module.ActivityDivine.View;
 using com.game.module.Tips;
 using com.game;
 using com.game.module.effect;

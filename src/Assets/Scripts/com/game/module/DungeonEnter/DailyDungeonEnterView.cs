@@ -9,7 +9,6 @@ namespace Assets.Scripts.com.game.module.DungeonEnter
     using global::com.game.manager;
     using global::com.game.module.map;
     using global::com.game.module.test;
-    using global::com.game.module.UI;
     using global::com.game.vo;
     using Com.Game.Module.Copy;
     using Com.Game.Module.Manager;

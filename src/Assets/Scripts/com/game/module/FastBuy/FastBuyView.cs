@@ -3,7 +3,6 @@ using System.Linq;
 using com.game.consts;
 using com.game.data;
 using com.game.manager;
-using com.game.module.Equip;
 using Com.Game.Module.Role;
 using com.game.module.test;
 using com.game.utils;

@@ -1,7 +1,6 @@
 using com.game.module.test;
 using Proto;
 using PCustomDataType;
-using com.game.module.TimeMgr;
 using com.game.manager;
 using com.game.data;
 

@@ -6,9 +6,7 @@ using com.game.Public.Confirm;
 using com.game.Public.Message;
 using com.game.utils;
 using UnityEngine;
-using com.game.open;
 using com.game.Public.Rules;
-using com.game.module.audio;
 
 /// <summary>
 /// Watches the ring scale every frame. Within 5 of the target the ring is drawn opaque and

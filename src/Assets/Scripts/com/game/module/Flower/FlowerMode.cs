@@ -4,7 +4,6 @@ using com.game.manager;
 using com.game.module.test;
 using Proto;
 using PCustomDataType;
-using Com.Game.Module.RedPoint;
 using UnityEngine;
 using com.game.data;
 

@@ -1,4 +1,3 @@
-using Assets.Scripts.com.game.module.SysFuncSwitch;
 using Com.Game.Module.Role;
 using com.game;
 using com.game.autoroad;

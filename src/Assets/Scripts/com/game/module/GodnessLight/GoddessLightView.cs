@@ -1,5 +1,4 @@
 using com.game.manager;
-using com.game.mode.ModeManager;
 using com.game.module.test;
 using com.game.Public.Message;
 using com.game.Public.Rules;

@@ -1,10 +1,7 @@
-using Assets.Scripts.Module.Login.Control;
 using com.game.data;
-using com.game.Message;
 using com.game.module.test;
 using com.game.Public.Message;
 using com.game.Public.UICommon;
-using com.game.Public.Utils;
 using com.game.sound;
 using com.game.utils;
 using PCustomDataType;

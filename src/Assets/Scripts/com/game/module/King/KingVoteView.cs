@@ -11,9 +11,6 @@ using com.game.data;
 using com.game.manager;
 using com.game.module.test;
 using com.game.utils;
-using com.game.Public.Utils;
-using com.game.Message;
-using com.game.module.General;
 
 namespace Assets.Scripts.com.game.module.King
 {

@@ -1,13 +1,9 @@
-using Assets.Scripts.Game.Activitys.MainViewActivity.arena1v1;
-using Assets.Scripts.Model;
 using com.game.manager;
 using Com.Game.Module.Manager;
 using com.game.data;
 using com.game.module.test;
 using com.game.Public.Message;
-using com.game.Public.RedPoint;
 using com.game.Public.UICommon;
-using com.game.Public.Utils;
 using com.game.sound;
 using com.game.utils;
 using PCustomDataType;

@@ -11,13 +11,10 @@ using Com.Game;
 using Proto;
 using com.game.utils;
 using com.u3d.bases.display.character;
-using com.game.module.hud;
 using Com.Game.Module.Manager;
 using Com.Game.Module.Role;
 using com.game.Public.Rules;
-using com.game.basic;
 using com.game.consts;
-using com.game.Tips;
 
 namespace Assets.Scripts.com.game.module.KingWar
 {

@@ -4,7 +4,6 @@ using UnityEngine;
 using com.game.module.test;
 using com.game.data;
 using com.game.manager;
-using com.game.basic;
 using com.u3d.bases.display;
 using com.game.vo;
 using Com.Game.Module.Role;

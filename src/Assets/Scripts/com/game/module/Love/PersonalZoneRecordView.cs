@@ -1,7 +1,5 @@
 using System;
-using Com.Game.Data;
 using com.game.module.test;
-using Com.Game.Protocol;
 using com.game.data;
 using com.game.utils;
 using UnityEngine;

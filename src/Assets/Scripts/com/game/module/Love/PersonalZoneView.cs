@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 using com.game.consts;
-using com.game.module.general;
 using com.game.module.main;
 using com.game.module.RoleReborn;
 using com.game.module.SkillViewNew;
 using com.game.module.takePhoto;
 using com.game.module.test;
-using com.game.module.Title;
-using com.game.module.UI;
 using com.game.module.Love;
 using com.game.Public.Confirm;
 using com.game.Public.Message;

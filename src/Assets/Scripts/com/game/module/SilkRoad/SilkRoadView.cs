@@ -1,14 +1,10 @@
-using Assets.Scripts.com.game.module.Role.Bag;
 using com.game;
 using com.game.consts;
 using com.game.vo;
 using Com.Game.Module.Role;
 using com.game.Public.Message;
 using com.game.Public.Rules;
-using Com.Game.Public.UI.Components.InfoTips;
-using com.game.Public.UI.Slide;
 using com.game.module.test;
-using Com.Game.Utils.Timer;
 using com.net.interfaces;
 using PCustomDataType;
 using Proto;

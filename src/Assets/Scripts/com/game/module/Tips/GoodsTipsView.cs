@@ -4,7 +4,6 @@ using com.game.module.test;
 using com.game.utils;
 using UnityEngine;
 using Com.Game.Module.Tips;
-using com.game.basic;
 using com.game.manager;
 
 namespace Assets.Scripts.com.game.module.Tips {

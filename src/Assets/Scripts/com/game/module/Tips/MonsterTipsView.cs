@@ -1,7 +1,6 @@
 using com.game.manager;
 using com.game.module.test;
 using Com.Game.Module.Manager;
-using com.u3d.bases.debug;
 using com.game.data;
 using com.game.consts;
 using UnityEngine;

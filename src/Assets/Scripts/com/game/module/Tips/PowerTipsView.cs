@@ -1,7 +1,6 @@
 using com.game.consts;
 using com.game.data;
 using com.game.manager;
-using com.game.module.core;
 using com.game.module.PowerStar;
 using com.game.module.test;
 using com.game.Public.Message;

@@ -2,7 +2,6 @@ using com.game.consts;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
 using com.game.vo;
-using Com.Game.Data;
 
 using Proto;
 using System;
@@ -12,7 +11,6 @@ using com.game.data;
 using com.game.utils;
 using com.game.module.map;
 using com.game.module.test;
-using com.game.utils.thirdparty;
 using Com.Game.Module.CommonNewItemsAlert;
 using Com.Game.Module.Role;
 using com.game.module.effect;

@@ -1,5 +1,4 @@
 using com.game.data;
-using Com.Game.Data;
 using com.game.manager;
 using Com.Game.Module.Role;
 using com.game.module.test;
@@ -19,7 +18,6 @@ using Com.Game.Module.CommonNewItemsAlert;
 using com.u3d.bases.display.controler;
 using Assets.Scripts.com.game.utils.Tile;
 using com.game.module.effect;
-using com.game.module.core;
 
 namespace Assets.Scripts.com.game.module.WaBao
 {

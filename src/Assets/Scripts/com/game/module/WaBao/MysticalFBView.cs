@@ -12,7 +12,6 @@ using com.game.module.map;
 using com.game.utils;
 using com.game.data;
 using com.game.manager;
-using com.game.module.core;
 using com.net;
 using com.game.module.test;
 using Com.Game.Module.Manager;

@@ -3,12 +3,10 @@ using com.net.interfaces;
 using com.game;
 using Proto;
 using com.game.module.test;
-using com.game.module.effect.playerEffect;
 using com.game.module.effect;
 using com.game.utils;
 using com.game.Public.Message;
 using Com.Game.Module.Waiting;
-using com.game.module.Fight;
 
 namespace Assets.Scripts.com.game.module.Weapon
 {

@@ -1,15 +1,11 @@
-using Assets.Scripts.Game.Module.Equip;
 using Assets.Scripts.com.game.consts;
-using com.game.basic;
 using com.game.cmd;
 using com.game.consts;
 using com.game.data;
 using com.game.manager;
 using com.game.module;
 using com.game.module.Bag;
-using com.game.module.core;
 using com.game.module.test;
-using com.game.module.TimeCardCmd;
 using com.game.Public.Message;
 using com.game.Public.UICommon;
 using com.game.utils;

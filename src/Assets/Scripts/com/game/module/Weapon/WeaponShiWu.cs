@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using PCustomDataType;
 using Com.Game.Module.Role;
 using Com.Game.Utils;
-using Com.Game.Cache;
 
 namespace Assets.Scripts.com.game.module.Weapon
 {

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Scripts.com.game.skill;
 using Assets.Scripts.com.game.utils.Tile;
-using Com.Game.Config;
 using Com.Game.Module.Guild;
 using com.game;
 using com.game.module.test;
@@ -11,13 +9,10 @@ using com.game.module.map;
 using com.game.utils;
 using Com.Game.Utils;
 using com.game.vo;
-using com.u3d.bases.debug;
 using com.game.module.battle;
 using com.game.manager;
 using com.game.module.effect;
-using com.game.utils.ImageUtil;
 using com.u3d.bases.loader;
-using com.u3d.bases.utils;
 using com.u3d.bases.display.character;
 using UnityEngine;
 

@@ -4,7 +4,6 @@ using com.game.manager;
 using com.game.module.main;
 using com.game.module.test;
 using com.game.Public.Message;
-using com.game.Public.UI;
 using com.game.sound;
 using com.game.vo;
 using Proto;
@@ -12,7 +11,6 @@ using PCustomDataType;
 using System.Collections.Generic;
 using Com.Game.Module.Waiting;
 using Com.Game.Module.SystemSetting;
-using Assets.Scripts.com.game.module.phone_codelock;
 using Com.Game.Module.Role;
 
 

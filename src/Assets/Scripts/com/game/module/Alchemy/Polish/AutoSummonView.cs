@@ -6,7 +6,6 @@ using com.game.vo;
 using com.game.module.test;
 using com.game.consts;
 using com.game.data;
-using com.game.Manager;
 using com.game.manager;
 using Com.Game.Module.Role;
 using UnityEngine;

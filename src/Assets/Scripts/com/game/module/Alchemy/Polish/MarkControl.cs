@@ -9,12 +9,9 @@ using com.net.interfaces;
 using com.game.utils;
 using com.game.Public.Message;
 using Com.Game.Module.Role;
-using Com.Game.Module.Map;
 using Com.Game.Module.Boss;
 using com.game.Public.Confirm;
 using Com.Game.Module.Waiting;
-using com.game.Manager;
-using Com.Game.Manager;
 using com.game.vo;
 
 namespace Assets.Scripts.com.game.module.Alchemy.Polish

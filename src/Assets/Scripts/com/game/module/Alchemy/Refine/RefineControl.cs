@@ -7,7 +7,6 @@ using com.game.module.test;
 using com.game.Public.Message;
 using com.game.manager;
 using com.game.data;
-using com.game.module.bag;
 using com.game.consts;
 using com.game.module.effect;
 using UnityEngine;

@@ -9,7 +9,6 @@ using Proto;
 using UnityEngine;
 using Com.Game.Module.Waiting;
 using System.IO;
-using Com.Game.Language;
 using Com.Game.Module.Role;
 using PCustomDataType;
 

@@ -1,9 +1,7 @@
 using com.game;
-using com.game.cfg.bean;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
 using com.game.utils;
-using com.evdevan.util;
 using com.net;
 using com.net.interfaces;
 using Com.Game.Module.Waiting;

@@ -16,8 +16,6 @@ using UnityEngine;
 using com.game.start;
 using com.u3d.bases.loader;
 using com.u3d.bases.display;
-using com.game.manager.DataKey;
-using Assets.Scripts.com.game.data;
 namespace Assets.Scripts.com.game.module.Alchemy.Wing
 {
     /// <summary>

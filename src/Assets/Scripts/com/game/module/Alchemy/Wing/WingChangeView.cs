@@ -5,7 +5,6 @@ using com.game.manager;
 using com.game.module.test;
 using com.game.utils;
 using com.game.Public.Confirm;
-using Com.Game.Module.Builds;
 using Com.Game.Module.Manager;
 using Com.Game.Module.Role;
 using Assets.Scripts.com.game.consts;

@@ -12,17 +12,12 @@ using com.game.data;
 using com.game.manager;
 using com.game.vo;
 using Com.Game.Module.Role;
-using Com.Game.Manager;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
-using Com.Game.Module.Effect;
-using Com.Game.Module.Mall;
 using Com.Game.Module.Waiting;
 using com.game.utils;
 using com.net.interfaces;
 using com.u3d.bases.consts;
-using com.u3d.bases.debug;
-using Com.Game.Module.HUD;
 
 namespace Assets.Scripts.com.game.module.Alchemy.Wing
 {

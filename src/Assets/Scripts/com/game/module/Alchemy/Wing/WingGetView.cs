@@ -1,11 +1,8 @@
 using Com.Game.Module.GoodsSend;
 using com.game.Public.Confirm;
 using com.game.module.Guide.GuideLogic;
-using Com.Game.Manager;
 using com.game.module.Guide;
-using Com.Game.Module.Guide.OpenGuide;
 using Com.Game.Module.Manager;
-using Com.Game.tips;
 using UnityEngine;
 using com.game.module.test;
 using com.game.manager;
@@ -16,12 +13,9 @@ using Proto;
 using com.game.vo;
 using com.game.utils;
 using Com.Game.Module.Tips;
-using Com.Game.Module.Builds;
 using PCustomDataType;
 using com.game.module.Mall;
-using Com.Game.Module.Effect;
 using Com.Game.Module.Waiting;
-using com.u3d.bases.debug;
 using Com.Game.Module.Role;
 
 

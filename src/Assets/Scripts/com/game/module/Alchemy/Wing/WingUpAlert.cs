@@ -5,12 +5,8 @@ using com.game.utils;
 using com.game.consts;
 using com.game.data;
 using com.game.vo;
-using com.game.module.view;
 using com.game.manager;
 using com.game.sound;
-using Com.Game.Module.Notify;
-using Com.Game.Module.Universal;
-using Assets.Scripts.Common.Utils;
 using Assets.Scripts.com.game.consts;
 
 namespace Assets.Scripts.com.game.module.Alchemy.Wing{

@@ -5,14 +5,12 @@ using Proto;
 using com.game.utils;
 using com.game.vo;
 using com.game.manager;
-using com.game.module.mainBottom;
 using Com.Game.Module.Closet;
 using PCustomDataType;
 using System.Collections.Generic;
 using System;
 using com.game.data;
 using com.game.consts;
-using com.game.uieffect;
 using Com.Game.Module.Manager;
 using com.game.Public.UICommon;
 

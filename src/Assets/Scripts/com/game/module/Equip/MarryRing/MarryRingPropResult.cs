@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.game.module.test;
-using Com.Game.Module.Equip.MarryRing;
 using Com.Game.Module.Role;
 
 namespace Assets.Scripts.com.game.module.Equip.MarryRing

@@ -3,7 +3,6 @@ using com.game;
 using com.game.data;
 using com.game.manager;
 using com.game.module.test;
-using Com.Game.Manager;
 using com.game.vo;
 using Proto;
 

@@ -4,7 +4,6 @@ namespace Assets.Scripts.com.game.module.StateLevel.Up
     using global::com.game.data;
     using global::com.game.manager;
     using global::com.game.module.effect;
-    using global::com.game.module.hud;
     using global::com.game.module.test;
     using global::com.game.sound;
     using global::com.game.utils;
