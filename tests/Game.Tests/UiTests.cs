@@ -27,6 +27,7 @@ namespace Game.Tests
             Assert.Same(ViewTree.go.transform.Find("TopUILabyer"), view.transform.parent);
             Assert.Equal("50", view.FindInChild<UILabel>("lab_diam").text);
             Assert.Equal("title", view.FindInChild<UILabel>("lab_title").text);
+            Assert.Contains("\"content\"", EngineLoop.Dump("ViewTree/TopUILabyer"));
 
             GameObject go = view.gameObject;
             EngineLoop.click(Under(go, "btn_quxiao"));

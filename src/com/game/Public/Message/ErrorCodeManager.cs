@@ -4,7 +4,6 @@ using Assets.Scripts.com.game.consts;
 using System.Globalization;
 using com.game.Public.Confirm;
 using com.game.module.test;
-using com.game.module.stars;
 
 namespace com.game.Public.Message
 {
