@@ -7,13 +7,10 @@ using UnityEngine;
 using com.u3d.bases.loader;
 using com.game.module.SystemData;
 using com.game.module.map;
-using com.game.module.Marry;
 using com.game.module.test;
 using com.game.utils;
 using com.game.vo;
 using Com.Game.Module.Copy;
-using Com.Game.Module.Team;
-using Com.Game.Module.UI;
 using Com.Game.Module.Manager;
 
 namespace com.game.module.marry
