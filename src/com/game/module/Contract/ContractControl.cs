@@ -2,7 +2,6 @@ using com.game;
 using com.game.consts;
 using com.game.manager;
 using com.game.module.Bag;
-using com.game.module.Effect;
 using com.game.module.GM;
 using com.game.module.Mail;
 using com.game.module.test;

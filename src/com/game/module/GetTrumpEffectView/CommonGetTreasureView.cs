@@ -18,7 +18,6 @@ using com.game.enumerat;
 using Holoville.HOTween;
 using com.u3d.bases.display;
 using com.u3d.bases.display.character;
-using com.u3d.bases.loader.atlasCache;
 
 namespace com.game.module.GetTrumpEffectView
 {

@@ -22,7 +22,6 @@ using PCustomDataType;
 using com.game.module.effect;
 using com.game.vo;
 using com.game.module.RoleCustom;
-using com.game.Public.Effect;
 using com.game.module.grid;
 using com.game.Public.Confirm;
 

@@ -8,8 +8,6 @@ using com.game;
 using com.game.manager;
 using com.game.data;
 using com.game.Public.Message;
-using com.game.module.Effect;
-using Com.Game.Module.Effect;
 using com.game.vo;
 using Assets.Scripts.com.game.module.Tips;
 using Com.Game.Module.Tips;

@@ -18,7 +18,6 @@ using com.game.module.fight.arpg;
 using com.u3d.bases.display.vo;
 using com.game.module.fight.vo;
 using com.game.module.effect;
-using com.game.module.Effect;
 using com.game.module.Rank;
 using com.game.module.battle;
 using com.game.module.Spirit;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Com.Game.Module.Effect;
 using UnityEngine;
 using com.game.data;
 using com.game.Public.core;

@@ -12,8 +12,6 @@ using com.net.interfaces;
 using com.u3d.bases.controller;
 using com.u3d.bases.display.character;
 using com.u3d.bases.loader;
-using com.u3d.bases.loader.resLoader;
-using com.u3d.bases.loader.zip;
 using com.u3d.bases.task;
 using com.u3d.bases.utils.system;
 using Proto;

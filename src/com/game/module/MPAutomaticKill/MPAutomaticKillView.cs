@@ -10,8 +10,6 @@ using com.net.interfaces;
 using com.u3d.bases.controller;
 using com.u3d.bases.display.character;
 using com.u3d.bases.loader;
-using com.u3d.bases.loader.resLoader;
-using com.u3d.bases.loader.zip;
 using com.game;
 using UnityEngine;
 using com.game.module.effect;

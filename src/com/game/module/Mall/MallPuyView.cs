@@ -10,7 +10,6 @@ using System.Linq;
 using com.game.Public.Message;
 using com.game.manager;
 using com.game.module.Vip;
-using GameResource;
 using PCustomDataType;
 using Assets.Scripts.com.game.utils;
 using Assets.Scripts.com.game.module.Preview;

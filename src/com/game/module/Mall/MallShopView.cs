@@ -2,7 +2,6 @@ using com.game.manager;
 using com.game.module.Vip;
 using com.game.vo;
 using UnityEngine;
-using GameResource;
 using Com.Game;
 using Com.Game.Utils;
 using com.game.module.test;

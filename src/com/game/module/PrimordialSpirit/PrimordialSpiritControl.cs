@@ -3,7 +3,6 @@ using com.game.vo;
 using com.game.manager;
 using com.game.module.HUD;
 using com.game.module.test;
-using com.game.module.Effect;
 using com.game.module.phantarch;
 using com.game.utils;
 using Proto;

@@ -8,7 +8,6 @@ using Proto;
 using UnityEngine;
 using com.u3d.bases.display;
 using com.u3d.bases.display.character;
-using Res.Loader;
 using Com.Game.Module.Soul;
 using Com.Game.Module.Manager;
 using com.game.Public.UICommon;

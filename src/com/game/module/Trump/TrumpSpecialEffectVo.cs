@@ -1,5 +1,4 @@
 using UnityEngine;
-using Com.Game.Module.Effect;
 using Com.Game.Utils;
 using Com.Game.Skill;
 using Com.Game.Module.Manager;

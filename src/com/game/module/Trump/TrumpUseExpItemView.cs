@@ -3,7 +3,6 @@ using com.game.manager;
 using com.game.module.core;
 using com.game.module.test;
 using com.game.vo;
-using Com.Game.Module.Effect;
 using Com.Game.Utility;
 using UnityEngine;
 

@@ -5,7 +5,6 @@ using com.game;
 using com.game.Public.Message;
 using com.game.consts;
 using com.game.data;
-using com.game.module.Effect;
 using com.game.module.test;
 using com.game.module.Bag;
 using Com.Game.Module.Manager;

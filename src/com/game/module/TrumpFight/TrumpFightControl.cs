@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using com.game;
-using com.game.module.Effect;
 using System.IO;
 using Com.Game.Module.Bag;
 using com.game.module.pet;

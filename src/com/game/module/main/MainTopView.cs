@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using com.game.manager;
 using com.game.module.effect;
-using com.game.module.Effect;
 using com.game.module.fight.arpg;
 using com.game.module.map;
 using com.game.module.test;

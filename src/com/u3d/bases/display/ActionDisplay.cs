@@ -18,7 +18,6 @@ using com.u3d.bases.display.controler;
 using com.u3d.bases.display.move;
 using com.u3d.bases.display.state;
 using com.u3d.bases.loader;
-using com.u3d.bases.loader.resGameObject;
 using Holoville.HOTween;
 using LuaInterface;
 using Package;

@@ -10,7 +10,6 @@ namespace Assets.Scripts.com.game.module.Preview
     using UnityEngine;
 
     using Object = UnityEngine.Object;
-    using global::com.game.module.Effect;
     using global::com.game.manager;
     using Com.Game.Module.Role;
     using Com.Game.Module.Trump;

@@ -7,8 +7,6 @@ using com.u3d.bases.display.character;
 using com.u3d.bases.display;
 using com.u3d.bases.loader;
 using Object = UnityEngine.Object;
-using Resources = com.u3d.bases.loader.Resources;
-using ResourceLib.com.game.u3d;
 using Assets.Scripts.Common.Manager;
 using com.game.module.General;
 using com.game.module.ResourceFight;

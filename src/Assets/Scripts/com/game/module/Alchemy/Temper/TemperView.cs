@@ -8,7 +8,6 @@ using com.game.consts.logConsts;
 using Com.Game.Module.UI;
 using com.game.module.Role;
 using Com.Game.Module.Role;
-using Com.Game.Module.Effect;
 using Com.Game.Events;
 using com.game.manager;
 using com.game.data;

@@ -15,7 +15,6 @@ using Com.Game.Module.Role;
 using Com.Game.Manager;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
-using Com.Game.Module.Effect;
 using Com.Game.Module.Mall;
 using Com.Game.Module.Waiting;
 using com.game.utils;

@@ -19,7 +19,6 @@ using Com.Game.Module.Tips;
 using Com.Game.Module.Builds;
 using PCustomDataType;
 using com.game.module.Mall;
-using Com.Game.Module.Effect;
 using Com.Game.Module.Waiting;
 using com.u3d.bases.debug;
 using Com.Game.Module.Role;
