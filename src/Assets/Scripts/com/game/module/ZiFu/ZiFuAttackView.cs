@@ -11,7 +11,6 @@ using Assets.Scripts.Common.Manager;
 using com.game.module.General;
 using com.game.module.ResourceFight;
 using Assets.Scripts.com.game.module.ZiFuShuiJing;
-using LuaInterface;
 using com.game.Public.Message;
 using Proto;
 using UnityEngine;
