@@ -10,7 +10,8 @@ the rows sysdata.txt gives it (none for the others). sysdata.txt holds sections:
     unikey  id  name ...      (a tab-separated header naming any of the table's fields)
     1001    1001  Potion ...  (one row a line; a field left out is 0, empty or false)
 Lists are written as JSON arrays ([1,2], [[1,2],[3,4]]); lines starting with # are comments.
-Numbers go big-endian; a string or a list starts with a ushort count (of UTF-8 bytes, of items).
+Numbers go big-endian as proto_util reads them: a string is a ushort count of UTF-8 bytes, a
+list a signed 16-bit count of items.
 """
 import json
 import os
@@ -64,7 +65,7 @@ def string(text):
 
 
 def loop(value, fmt, depth):
-    out = struct.pack(">H", len(value))
+    out = struct.pack(">h", len(value))
     for item in value:
         out += loop(item, fmt, depth - 1) if depth > 1 else struct.pack(fmt, item)
     return out
