@@ -1,6 +1,7 @@
 using UnityEngine;
 using com.game.module.test;
 using com.game.data;
+using com.game.manager;
 using Com.Game.Module.Manager;
 using Com.Game.Module.Tips;
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using com.game.data;
 using com.game.manager;
 using Com.Game.Module.Manager;
 using com.game.module.test;

@@ -1,3 +1,4 @@
+using com.game.data;
 using com.game.manager;
 using com.game.module.map;
 using com.game.module.test;

@@ -1,5 +1,6 @@
 using System;
 using com.game.consts;
+using com.game.data;
 using com.game.manager;
 using com.game.module.test;
 using com.game.Public.Confirm;
