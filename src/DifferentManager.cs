@@ -3,10 +3,10 @@ using com.game.manager;
 using com.game.consts;
 using com.game.data;
 using com.game.vo;
-using com.game.Main;
+using MySDKManager = com.game.Main.MySDKManager;
 using UnityEngine;
 using com.net;
-using Assets.Plugins;
+using SDKManager = Assets.Plugins.SDKManager;
 using com.game.module.test;
 using com.game.module.InvestPlan;
 

@@ -7,9 +7,7 @@ using com.game.vo;
 using com.u3d.bases.debug;
 using com.game.manager;
 using com.net;
-using vp_FPSTest;
 using com.game.test;
-using com.net.module;
 
 namespace Com.Game.Module.Story
 {
