@@ -78,7 +78,7 @@ namespace com.game.manager
         public SysMonsterAiVo getMonsterAiVo(uint id) { return GetDataById<SysMonsterAiVo>(id); }
         public SysTrumpVo GetSysTrump(uint id) { return GetDataById<SysTrumpVo>(id); }
         public SysColorVo getColorVo(uint color) { return GetDataById<SysColorVo>(color); }
-        public SysVipInfoVo GetVIPInfoVo(uint vip) { return Find<SysVipInfoVo>(vo => vo.vip == vip); }
+        public SysVipInfoVo GetVIPInfoVo(uint vip) { return GetDataById<SysVipInfoVo>(vip); }
         public SysErrorCodeVo GetErrorCodeVo(uint code) { return GetDataById<SysErrorCodeVo>(code); }
         public SysDungeonTreeVo GetSysDungeonTree(uint id) { return GetDataById<SysDungeonTreeVo>(id); }
         public SysDungeonRewardVo GetSysDungeonReward(uint mapId) { return Find<SysDungeonRewardVo>(vo => vo.map_id == mapId); }
@@ -93,7 +93,7 @@ namespace com.game.manager
         public SysMultiDuelRankRewardVo GetCrossDuelRankRewardVo(uint rank) { return Find<SysMultiDuelRankRewardVo>(vo => vo.rank == rank); }
         public SysRoleBaseInfoVo GetSysRoleBaseInfo(int job) { return Find<SysRoleBaseInfoVo>(vo => vo.JobId == job); }
         public SysMedicineVo getMedicineVoList(uint type) { return GetDataById<SysMedicineVo>(type); }
-        public SysThroughVo GetTower(uint mapId) { return Find<SysThroughVo>(vo => vo.map_id == mapId); }
+        public SysThroughVo GetTower(uint id) { return GetDataById<SysThroughVo>(id); }
         public List<SysThroughVo> GetTowerList() { return GetDataListByType<SysThroughVo>(); }
 
         public SysBuffVo GetSysBuffVo(uint id, uint lvl = 1)
@@ -101,9 +101,9 @@ namespace com.game.manager
             return Find<SysBuffVo>(vo => vo.id == id && vo.lvl == lvl);
         }
 
-        public SysWingSendVo GetWingSendVo(uint type, byte lvl)
+        public SysWingSendVo GetWingSendVo(uint type, byte id)
         {
-            return Find<SysWingSendVo>(vo => vo.type == type && vo.lvl == lvl);
+            return Find<SysWingSendVo>(vo => vo.type == type && vo.id == id);
         }
 
         public SysWingAwakeVo GetWingAwakenVo(uint id, int lvl)
@@ -178,13 +178,14 @@ namespace com.game.manager
             return GetDataListByType<SysTitleVo>().FindAll(vo => vo.type == type);
         }
 
-        /// <summary>The lowest VIP level that has the privilege; 0 when no level has it.</summary>
+        /// <summary>The lowest VIP level whose privilege of this type has a value other than 0;
+        /// 0 when no level has it.</summary>
         public int GetVIPLowestGrade(int type)
         {
-            int lowest = 0;
+            int lowest = -1;
             foreach (SysVipDroitVo vo in GetDataListByType<SysVipDroitVo>())
-                if (vo.type == type && (lowest == 0 || vo.vip < lowest)) lowest = vo.vip;
-            return lowest;
+                if (vo.type == type && !string.IsNullOrEmpty(vo.value) && vo.value != "0" && (lowest < 0 || vo.vip < lowest)) lowest = vo.vip;
+            return lowest < 0 ? 0 : lowest;
         }
 
         /// <summary>The tiers of one suit, keyed by the number of pieces each tier needs.</summary>
