@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
+using Assets.Scripts.com.game.utils.Tile;
 using com.game.data;
 using UnityEngine;
 
@@ -14,6 +15,7 @@ namespace com.game.manager
         public static BaseDataMgr instance = new BaseDataMgr();
 
         private readonly Dictionary<string, Dictionary<uint, object>> tables;
+        private readonly Dictionary<uint, MapDataVo> mapData = new Dictionary<uint, MapDataVo>();
 
         public BaseDataMgr()
         {
@@ -95,6 +97,15 @@ namespace com.game.manager
         public SysMedicineVo getMedicineVoList(uint type) { return GetDataById<SysMedicineVo>(type); }
         public SysThroughVo GetTower(uint id) { return GetDataById<SysThroughVo>(id); }
         public List<SysThroughVo> GetTowerList() { return GetDataListByType<SysThroughVo>(); }
+
+        /// <summary>The layout of a map resource, named by its id. Layouts come with a scene's art,
+        /// which res/ does not hold, so a layout has no elements, transfers or tiles.</summary>
+        public MapDataVo GetMapDataVo(uint id)
+        {
+            MapDataVo vo;
+            if (!mapData.TryGetValue(id, out vo)) mapData[id] = vo = new MapDataVo { name = id.ToString() };
+            return vo;
+        }
 
         public SysBuffVo GetSysBuffVo(uint id, uint lvl = 1)
         {
