@@ -216,6 +216,10 @@ namespace com.game.vo
                 }
             }
         }
+        public void DataUpdate(int code, object param)
+        {
+            DataUpdate(code);
+        }
         public virtual ulong CurHp
         {
             get

@@ -20,7 +20,7 @@ namespace com.game.vo
         public const int DataMyPetSummon = 105;
 
         /// <summary>Salt mixed into the guarded attribute values; fixed for the session.</summary>
-        public static int RandomNumber = new System.Random().Next(1, 1 << 16);
+        public static uint RandomNumber = (uint)UnityEngine.Random.Range(1, 1000);
 
         public event MeDataUpateHandler DataUpdated;
 
@@ -29,9 +29,9 @@ namespace com.game.vo
         public uint regTime;
         public uint qqZoneId;
         public string custom_icon = string.Empty;
-        public ulong gold;
-        public ulong diamond;
-        public ulong bindingDiamond;
+        public uint gold;
+        public uint diamond;
+        public uint bindingDiamond;
         public uint consumeDiam;
         public uint arenaCoin;
         public uint expedition;
@@ -46,7 +46,6 @@ namespace com.game.vo
         public uint MpBottle;
         public byte pkMode;
         public uint reviveTime;
-        public byte FameTitleId;
         public byte monWave;
         public uint Collect;
         public bool loveOnline;
@@ -65,9 +64,9 @@ namespace com.game.vo
         public bool IsMarry { get { return loveState == LoveState.Married; } }
 
         /// <summary>Raises the role's own handlers and then DataUpdated to every listener.</summary>
-        public void DataUpdate(int code, object param)
+        public new void DataUpdate(int code = 0, object param = null)
         {
-            DataUpdate(code);
+            base.DataUpdate(code);
             var handler = DataUpdated;
             if (handler != null)
             {
@@ -82,7 +81,7 @@ namespace com.game.vo
                 case StoreShopConst.MoneyType.Gold: return gold;
                 case StoreShopConst.MoneyType.Diamond: return diamond;
                 case StoreShopConst.MoneyType.Diam_Bind: return bindingDiamond;
-                case StoreShopConst.MoneyType.Diam_Bind_First: return diamond + bindingDiamond;
+                case StoreShopConst.MoneyType.Diam_Bind_First: return (ulong)diamond + bindingDiamond;
                 case StoreShopConst.MoneyType.ARENA: return arenaCoin;
                 case StoreShopConst.MoneyType.EXPEDITION: return expedition;
                 case StoreShopConst.MoneyType.Liveness: return livenessCoin;

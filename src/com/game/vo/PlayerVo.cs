@@ -22,11 +22,12 @@ namespace com.game.vo
         public uint medalID;
         public ushort stageLevel;
         public byte AchieveLvl;
+        public byte FameTitleId;
         public LoveState loveState;
         public ulong loveId;
         public string loveName = string.Empty;
         public GuardVo guardVO;
-        public PFightSpirit FightSpirit;
+        public PWorkFightSpirit FightSpirit;
         /// <summary>Set on robot players that the client drives itself; they are never hidden.</summary>
         public bool isMachine;
         /// <summary>A follower that walks behind its lover instead of standing alone.</summary>

@@ -44,7 +44,7 @@ namespace com.game.module.map
         {
             foreach (var id in ids)
             {
-                var display = AppMap.Instance.GetDisplay(id.ToString(), (ushort)BaseDisplay.EntityType.Elf);
+                var display = AppMap.Instance.GetDisplay(id.ToString(), (ushort)EntityType.EntityType_Elf);
                 AppMap.Instance.remove(display, true);
                 // Removing from both lists also cancels a spawn that has not happened yet;
                 // List.Remove on a null from Find does nothing.

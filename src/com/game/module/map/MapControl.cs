@@ -456,9 +456,9 @@ namespace com.game.module.map
         }
 
         /// <summary>The dungeon now ends seconds from now.</summary>
-        public void ChangeDungeonLeftTime(int seconds)
+        public void ChangeDungeonLeftTime(uint seconds)
         {
-            MapMode.EndTimestamp = ServerTime.Instance.Timestamp + seconds;
+            MapMode.EndTimestamp = ServerTime.Instance.Timestamp + (int)seconds;
         }
 
         /// <summary>A treasure's place on a map moved onto the nearest walkable tile of that map.</summary>

@@ -16,6 +16,8 @@ namespace com.u3d.bases.controller
         /// <summary>A skill was cast and the role waits before attacking again.</summary>
         protected bool HasUseSkill;
         protected float HasUseSkillTime;
+        /// <summary>The role that this AI drives.</summary>
+        protected BaseRoleVo BaseRoleVo;
 
         public virtual void Init()
         {

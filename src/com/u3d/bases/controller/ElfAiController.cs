@@ -3,7 +3,6 @@ using UnityEngine;
 using com.game;
 using com.game.vo;
 using com.game.module.map;
-using com.game.AppNet;
 using Proto;
 using com.u3d.bases.controller;
 using com.u3d.bases.display.controler;

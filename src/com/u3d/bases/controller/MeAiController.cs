@@ -142,9 +142,9 @@ namespace com.u3d.bases.controller
             if (MapParser.Instance.NeedSyn && Time.time > updateTime)
             {
                 updateTime = Time.time + 2f;
-                if (lastmp != vo.MeVo.instance.CurMp)
+                if (lastmp != MeVo.instance.CurMp)
                 {
-                    lastmp = vo.MeVo.instance.CurMp;
+                    lastmp = MeVo.instance.CurMp;
                     RoleMode.Instance.SyncMpChange();
                 }
             }
@@ -155,7 +155,7 @@ namespace com.u3d.bases.controller
                 SkillMode.Instance.SendMonHurt();
             }
             //沉睡后，进入打坐
-           if(Time.time - sleepTime >60 &&vo.MeVo.instance.Level>=24&& !MeditationMode.IsFull)
+           if(Time.time - sleepTime >60 &&MeVo.instance.Level>=24&& !MeditationMode.IsFull)
             {
                 ResetSleepTime();
                 //打坐入口

@@ -502,7 +502,7 @@ namespace com.u3d.bases.controller
                         // _attackValue is the buff id and _level its level; the trap is passed as
                         // the source.
                         SysBuffVo buffVo = BaseDataMgr.instance.GetSysBuffVo((uint)_attackValue, (uint)this._level);
-                        BuffMode.Instance.AddBuff(buffVo, AppMap.Instance.me, true, _centerController.Me);
+                        BuffMode.Instance.AddBuff(buffVo, AppMap.Instance.me, true, _centerController.Me, 0);
                     }
                 }
             }

@@ -370,7 +370,7 @@ namespace com.u3d.bases.controller
                 {
                     Singleton<BuffControl>.Instance.BuffUpdateHpMp(3, (uint)_trumpVo.Id, 1, (ulong)addHp);
                 }
-                if ((ulong)(_trumpVo.CurHp + addHp) < _trumpVo.Hp)
+                if ((ulong)(_trumpVo.CurHp + (ulong)addHp) < _trumpVo.Hp)
                 {
                     _trumpVo.CurHp += (ulong)addHp;
                 }
@@ -408,7 +408,7 @@ namespace com.u3d.bases.controller
                 {
                     Singleton<BuffControl>.Instance.BuffUpdateHpMp(2, 0, 1, (uint)addHp);
                 }
-                if ((ulong)(_masterVo.CurHp + addHp) < _masterVo.Hp)
+                if ((ulong)(_masterVo.CurHp + (ulong)addHp) < _masterVo.Hp)
                 {
                     _masterVo.CurHp += (ulong)addHp;
                 }
@@ -449,7 +449,7 @@ namespace com.u3d.bases.controller
                     {
                         Singleton<BuffControl>.Instance.BuffUpdateHpMp(2, 0, 1, (uint)addMasterHp);
                     }
-                    if ((ulong)(_masterVo.CurHp + addMasterHp) < _masterVo.Hp)
+                    if ((ulong)(_masterVo.CurHp + (ulong)addMasterHp) < _masterVo.Hp)
                     {
                         _masterVo.CurHp += (ulong)addMasterHp;
                     }
@@ -476,7 +476,7 @@ namespace com.u3d.bases.controller
                     {
                         Singleton<BuffControl>.Instance.BuffUpdateHpMp(3, (uint)_trumpVo.Id, 1, (uint)addHp);
                     }
-                    if ((ulong)(_trumpVo.CurHp + addHp) < _trumpVo.Hp)
+                    if ((ulong)(_trumpVo.CurHp + (ulong)addHp) < _trumpVo.Hp)
                     {
                         _trumpVo.CurHp += (ulong)addHp;
                     }
@@ -1411,7 +1411,7 @@ namespace com.u3d.bases.controller
                 {
                     int dec = Math.Min(custSpecVo.value, (int)cutHp);
                     custSpecVo.value -= dec;
-                    if ((ulong)(_trumpVo.CurHp + dec) < _trumpVo.Hp)
+                    if ((ulong)(_trumpVo.CurHp + (ulong)dec) < _trumpVo.Hp)
                     {
                         _trumpVo.CurHp += (ulong)dec;
                     }
@@ -1656,7 +1656,7 @@ namespace com.u3d.bases.controller
                     // The bonus is worked out on attack without the current bonus. Att 5200 with a
                     // bonus of 200 gives a base of 5000, and 600 points makes a bonus of 300.
                     // oldAdd is the change, 100 here, and it shows only when positive.
-                    int attAdd = (int)(_trumpVo.Att - _trumpVo.attackByHurt);
+                    int attAdd = (int)((long)_trumpVo.Att - _trumpVo.attackByHurt);
                     int addAtt = (int)Math.Ceiling(attAdd * addValuePer / 10000f);
                     int oldAdd = addAtt - _trumpVo.attackByHurt;
                     _trumpVo.attackByHurt = addAtt;

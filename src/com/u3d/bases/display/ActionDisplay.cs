@@ -34,6 +34,8 @@ namespace com.u3d.bases.display
     /// </summary>
     public abstract class ActionDisplay : BaseDisplay
     {
+        /// <summary>The action state a role goes back to when its hit-stiffness ends.</summary>
+        public const int STATE_STIFF_END = ActionState.IDLE;
         /// <summary>
         /// 碰撞(所有角色都可选中)
         /// </summary>

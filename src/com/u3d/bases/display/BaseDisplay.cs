@@ -216,6 +216,11 @@ namespace com.u3d.bases.display
             }
         }
 
+        public void Pos(float x, float z)
+        {
+            Pos(x, GoBase == null ? 0 : GoBase.transform.position.y, z);
+        }
+
         /// <summary>Turns the display to face one of the eight Directions.</summary>
         public void ChangeDire(int dire)
         {

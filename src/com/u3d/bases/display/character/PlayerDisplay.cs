@@ -41,6 +41,8 @@ namespace com.u3d.bases.display.character
         public PetDisplay ChangeBodyPet;
         public List<PetDisplay> PetList = new List<PetDisplay>();
         public GuardDisplay guardDisplay;
+        public GameObject GoFashionStrenEffect;
+        public GameObject GoWeaponStrenEffect;
 
         public const float InvincibleEffectTime = 0.5f;//闪白持续时间
 

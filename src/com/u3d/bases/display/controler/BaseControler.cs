@@ -645,7 +645,7 @@ namespace com.u3d.bases.display.controler
                 else if (this.Me.GetVo().ChangedBody && Me.GetVo().ChangedTargetType != 0)
                 {
                     DisplayCreater.SetMeVoNoChange(Me.GetMeVoByType<PlayerVo>());
-                    AppMap.Instance.me.ChangeBody(Me.GetMeVoByType<PlayerVo>());
+                    AppMap.Instance.me.ChangeBody(Me.GetMeVoByType<PlayerVo>(), false);
                     return;
                 }
                 else

@@ -17,6 +17,11 @@ namespace com.u3d.bases.display.vo
     /// </summary>
     public class DisplayVo
     {
+        public const int Player = EntityType.EntityType_Player;
+        public const int Npc = EntityType.EntityType_NPC;
+        public const int Pet = EntityType.EntityType_Pet;
+        public const int Mount = EntityType.EntityType_Mount;
+        public const int Elf = EntityType.EntityType_Elf;
         public Action UpdateWeaponFlow;//客户端自己制作流光的更新方法
 
         public ulong Id;
