@@ -343,7 +343,7 @@ namespace com.game.module.map
             {
                 return;
             }
-            Singleton<MapMode>.Instance.changeScene(transferVo.tar_Map, transferVo.isCopyPoint, transferVo.tx * TileWidth, transferVo.ty * TileWidth);
+            Singleton<MapMode>.Instance.changeScene(transferVo.tar_Map, transferVo.isCopyPoint, transferVo.tar_tx * TileWidth, transferVo.tar_ty * TileWidth);
         }
 
         /// <summary>A drop of item key falls from (fromX, fromZ) to (x, z); count is how many it holds.</summary>
@@ -402,6 +402,14 @@ namespace com.game.module.map
             MemoryStream stream = new MemoryStream();
             proto_util.writeUInt(stream, mapId);
             AppNet.gameNet.send(stream, 4, 21);
+        }
+
+        /// <summary>Buys the map's inspiration (a fight bonus) for this map.</summary>
+        public void RequestGuWu(uint mapId)
+        {
+            MemoryStream stream = new MemoryStream();
+            proto_util.writeUInt(stream, mapId);
+            AppNet.gameNet.send(stream, 4, 22);
         }
 
         /// <summary>Shows or hides the interface camera.</summary>

@@ -202,6 +202,22 @@ namespace com.u3d.bases.controller
             return nearest;
         }
 
+        /// <summary>
+        /// Whether a hit of damage lands on its target (damage.LockEnemy): a living enemy is
+        /// queued an injured action and true is given.
+        /// </summary>
+        public bool CheckDamage(Damage damage, int index = 0, bool isBullet = false, bool hasShowAttackedSound = false)
+        {
+            ActionDisplay enemy = damage.LockEnemy;
+            BaseRoleVo vo = enemy == null ? null : enemy.GetVo() as BaseRoleVo;
+            if (vo == null || vo.CurHp == 0 || enemy.Controller == null || enemy.Controller.AttackController == null)
+            {
+                return false;
+            }
+            enemy.Controller.AttackController.AddAttackList(new ActionVo { ActionType = "injured", TargetPoint = transform.position });
+            return true;
+        }
+
         /// <summary>Plays the skill's effect on the action's target point.</summary>
         public void ShowSkillEffect(ActionVo actionVo, SysSkillBaseVo skillVo)
         {

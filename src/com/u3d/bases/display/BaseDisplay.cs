@@ -30,6 +30,8 @@ namespace com.u3d.bases.display
         public bool cannotAutoPick;
         public bool cannotPick;
         public bool IsBorning;
+        /// <summary>The wing's effect plays (it stops during some actions).</summary>
+        public bool IsShowWingEffect = true;
         public int CurFaceDire = Directions.Right;
         public GameObject _footShadowGameObject;
         public SpriteRenderer _footShadowSpriteRender;
