@@ -1,3 +1,4 @@
+using PCustomDataType;
 using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.FastBuy;
 using Assets.Scripts.com.game.module.Role.Goods;

@@ -7,7 +7,6 @@ using com.game.vo;
 using com.game.data;
 using com.game.sound;
 using com.game.Public.Confirm;
-using PCustomDataType = com.welneza.ARPG.PCustomDataType;
 using com.game;
 using com.game.Public.Message;
 using com.game.module.test;

@@ -473,6 +473,10 @@ public class PManageInfo {
 /// </summary>
 [System.Serializable]
 public class PManor {
+  // status values the manor views compare with: 3 and 6 end the two wars (see ManorMap).
+  public const byte STATUS_SIDE = 4;
+  public const byte STATUS_WAR_OPEN = 5;
+  public const byte STATUS_WAR_FINISH = 6;
   public uint mapId;                                   //已开启庄园地图ID
   public byte star;                                    //关联地图星级
   public uint guildId;                                 //领主公会ID

@@ -7,6 +7,10 @@ namespace Proto
 	/// </summary>
 	public class Module_92
 	{
+		// Reply codes the controls register, module * 256 + message.
+		public const ushort CROSS_BOSS_START_92_1 = 92 * 256 + 1;
+		public const ushort CROSS_BOSS_END_92_2 = 92 * 256 + 2;
+
 		public Module_92()
 		{
 		}

@@ -49,7 +49,7 @@ namespace com.game.module.Achievement
 			SysAchievementVo vo = BaseDataMgr.instance.GetDataById<SysAchievementVo>(id);
 			if (vo != null)
 			{
-				Proto.PCustomDataType.PAchieve achieveVo = Info.list.Find(ac => ac.type == vo.type && ac.subtype == vo.subtype);
+				PCustomDataType.PAchieve achieveVo = Info.list.Find(ac => ac.type == vo.type && ac.subtype == vo.subtype);
 				achieveVo.doList.Remove(id);
 				achieveVo.doneList.Add(id);
 
@@ -60,7 +60,7 @@ namespace com.game.module.Achievement
 
 		public void UpdateAchieve(Proto.AchieveUpdateMsg_37_3 msg)
 		{
-			Proto.PCustomDataType.PAchieve achieveVo = Info.list.Find(ac => ac.type == msg.type && ac.subtype == msg.subtype);
+			PCustomDataType.PAchieve achieveVo = Info.list.Find(ac => ac.type == msg.type && ac.subtype == msg.subtype);
 			achieveVo.n = msg.n;
 			// The server list replaces the local one, and does not merge with it.
 			achieveVo.doList = msg.doList;

@@ -201,7 +201,7 @@ namespace com.game.module.Achievement
 		{
 			AchieveAchieveMsg_37_1 info = Singleton<AchievementMode>.Instance.Info;
 			uint vid = (uint)vo.id;
-			Proto.PCustomDataType.PAchieve achieveVo = info.list.Find(ac => ac.type == vo.type && ac.subtype == vo.subtype);
+			PCustomDataType.PAchieve achieveVo = info.list.Find(ac => ac.type == vo.type && ac.subtype == vo.subtype);
 
 			obj.SetActive(true);
 

@@ -126,7 +126,7 @@ namespace Com.Game.Module.Activity
         }
 
         //limitTime活动
-        public void SetLoginLimitTimeData(Com.Game.Module.Base.PCustomDataType.PLoginActivity data)
+        public void SetLoginLimitTimeData(PCustomDataType.PLoginActivity data)
         {
             if (isInit)
             {
@@ -171,7 +171,7 @@ namespace Com.Game.Module.Activity
         }
 
         //回归
-        public void SetReturnLandingData(Com.Game.Module.Base.PCustomDataType.PReturnLandingActivity data)
+        public void SetReturnLandingData(PCustomDataType.PReturnLandingActivity data)
         {
             if (isInit)
             {

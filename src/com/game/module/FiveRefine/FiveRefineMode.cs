@@ -6,7 +6,6 @@ using com.game.data;
 using Com.Game.Module.FiveRefine;
 using Com.Game.Module.Waiting;
 using Proto;
-using PCustomDataType = com.welneza.ARPG.PCustomDataType;
 using com.game;
 using System.IO;
 

@@ -3,7 +3,6 @@ using com.game.data;
 using com.game.Public.Message;
 using com.game.vo;
 using Com.Game.Module.FiveRefine;
-using PCustomDataType = com.welneza.ARPG.PCustomDataType;
 using com.game.manager;
 using com.game.consts;
 using System.Collections.Generic;

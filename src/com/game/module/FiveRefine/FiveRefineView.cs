@@ -4,7 +4,6 @@ using Com.Game.Module.FiveRefine;
 using com.game.vo;
 using com.game.consts;
 using com.game.Public.Message;
-using PCustomDataType = com.welneza.ARPG.PCustomDataType;
 using com.game.Public.Rules;
 using Com.Game.Module.Manager;
 using com.game.Public.Confirm;

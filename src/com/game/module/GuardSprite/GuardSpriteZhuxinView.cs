@@ -1,3 +1,4 @@
+using PCustomDataType;
 using System;
 using System.Collections.Generic;
 using Assets.Scripts.com.game.consts;

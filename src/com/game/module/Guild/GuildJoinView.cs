@@ -1,3 +1,4 @@
+using PCustomDataType;
 using System.Collections.Generic;
 using Proto;
 using com.game;

@@ -1,3 +1,4 @@
+using PCustomDataType;
 using System.Collections.Generic;
 
 namespace com.game.module.JobDuel

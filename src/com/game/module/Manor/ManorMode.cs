@@ -1,3 +1,4 @@
+using Proto;
 using com.game.module.effect;
 using com.game.Public.Confirm;
 using com.game.Public.Message;

@@ -1,3 +1,4 @@
+using PCustomDataType;
 using System.Collections.Generic;
 using com.game.data;
 using com.game.Public.Message;

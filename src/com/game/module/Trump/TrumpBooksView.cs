@@ -18,7 +18,6 @@ using Com.Game.Module.Role;
 using BagCategory = Com.Game.Module.Role.GoodsMode.BagCategory;
 using UnityEngine;
 using Assets.Scripts.com.game.module.Role.Goods;
-using PCustomDataType = Proto.PCustomDataType;
 
 namespace Com.Game.Module.Trump
 {

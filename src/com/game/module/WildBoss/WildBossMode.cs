@@ -1,3 +1,4 @@
+using PCustomDataType;
 using UnityEngine;
 using System.Collections.Generic;
 using com.game.module.test;

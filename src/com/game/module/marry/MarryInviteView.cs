@@ -12,7 +12,6 @@ using com.game.module.Marry;
 using com.game.utils;
 using com.u3d.bases.ui;
 using com.game.vo;
-using PCustomDataType=Proto.PCustomDataType;
 using Com.Game.Module.Copy;
 using Com.Game.Module.Friend;
 using Com.Game.Module.Guild;

@@ -157,7 +157,7 @@ namespace com.game.module.marry
 		{
             if(btn_sprinkle != null && btn_sprinkle.gameObject.activeInHierarchy)
             {
-                Proto.MarryCandyPriceInfoMsg_61_17 msg = Singleton<MarryMode>.Instance.MarryCandyPriceInfoMsg;
+                Proto.MarryCandyPriceInfoMsg_61_35 msg = Singleton<MarryMode>.Instance.MarryCandyPriceInfoMsg;
                 if (Singleton<MarryMode>.Instance.MarryCandyPriceInfoMsg == null) return;
 
                 int lastTimes = msg.totalTimes - msg.useTimes;

@@ -1,3 +1,4 @@
+using PCustomDataType;
 using System;
 using Proto;
 using com.net;

@@ -1,3 +1,4 @@
+using PCustomDataType;
 using UnityEngine;
 using com.game.module.battle;
 using com.game.module.map;

@@ -1,3 +1,5 @@
+using PCustomDataType;
+using Proto;
 using System;
 using com.game.consts;
 using com.game.data;

@@ -1,3 +1,4 @@
+using Proto;
 using com.game;
 using com.game.manager;
 using com.game.module.main;

@@ -303,9 +303,9 @@ namespace Assets.Scripts.com.game.module.ZiFu
 
         private void updateGrid()
         {
-            List<Proto.PCustomDataType.PZifuPos> posList = ZiFuMode.Instance.zifuInfo.posList;
+            List<PCustomDataType.PZifuPos> posList = ZiFuMode.Instance.zifuInfo.posList;
             ItemContainer item;
-            Proto.PCustomDataType.PZifuPos posData;
+            PCustomDataType.PZifuPos posData;
             int commonIndex = 0;
             int diamondIndex = 0;
 
@@ -533,7 +533,7 @@ namespace Assets.Scripts.com.game.module.ZiFu
 
         private void onDiamUnLockHole(GameObject go)
         {
-            List<Proto.PCustomDataType.PZifuPos> posList = ZiFuMode.Instance.zifuInfo.posList;
+            List<PCustomDataType.PZifuPos> posList = ZiFuMode.Instance.zifuInfo.posList;
             int commonHoleCount = 0;
             foreach (PCustomDataType.PZifuPos item in posList)
             {

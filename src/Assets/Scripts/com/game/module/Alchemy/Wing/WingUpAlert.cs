@@ -1,3 +1,4 @@
+using Proto;
 using UnityEngine;
 using com.game.module.test;
 using com.game.module.effect;

@@ -1,0 +1,50 @@
+// Written for the build: the fields its callers use, in the order of first use on the wire.
+using System.IO;
+using System.Collections.Generic;
+
+namespace PCustomDataType
+{
+	public class PAchieve
+	{
+		public byte type;
+		public byte subtype;
+		public List<ushort> doList = new List<ushort>();
+		public List<ushort> doneList = new List<ushort>();
+		public uint n;
+
+		public void read(MemoryStream msdata)
+		{
+			type = Proto.proto_util.readUByte(msdata);
+			subtype = Proto.proto_util.readUByte(msdata);
+			Proto.proto_util.readLoopUShort(msdata, doList);
+			Proto.proto_util.readLoopUShort(msdata, doneList);
+			n = Proto.proto_util.readUInt(msdata);
+		}
+
+		public void write(MemoryStream msdata)
+		{
+			Proto.proto_util.writeUByte(msdata, type);
+			Proto.proto_util.writeUByte(msdata, subtype);
+			Proto.proto_util.writeLoopUShort(msdata, doList);
+			Proto.proto_util.writeLoopUShort(msdata, doneList);
+			Proto.proto_util.writeUInt(msdata, n);
+		}
+
+		public static void readLoop(MemoryStream msdata, List<PAchieve> p)
+		{
+			short n = Proto.proto_util.readShort(msdata);
+			for (int i = 0; i < n; ++i)
+			{
+				PAchieve tmp = new PAchieve();
+				tmp.read(msdata);
+				p.Add(tmp);
+			}
+		}
+
+		public static void writeLoop(MemoryStream msdata, List<PAchieve> p)
+		{
+			Proto.proto_util.writeShort(msdata, (short)p.Count);
+			foreach (var item in p) item.write(msdata);
+		}
+	}
+}

@@ -1,0 +1,41 @@
+// Written for the build: the fields its callers use, in the order of first use on the wire.
+using System.IO;
+using System.Collections.Generic;
+
+namespace PCustomDataType
+{
+	public class PDungeonMapInfo
+	{
+		public uint mapid;
+		public int resetCount;
+
+		public void read(MemoryStream msdata)
+		{
+			mapid = Proto.proto_util.readUInt(msdata);
+			resetCount = Proto.proto_util.readInt(msdata);
+		}
+
+		public void write(MemoryStream msdata)
+		{
+			Proto.proto_util.writeUInt(msdata, mapid);
+			Proto.proto_util.writeInt(msdata, resetCount);
+		}
+
+		public static void readLoop(MemoryStream msdata, List<PDungeonMapInfo> p)
+		{
+			short n = Proto.proto_util.readShort(msdata);
+			for (int i = 0; i < n; ++i)
+			{
+				PDungeonMapInfo tmp = new PDungeonMapInfo();
+				tmp.read(msdata);
+				p.Add(tmp);
+			}
+		}
+
+		public static void writeLoop(MemoryStream msdata, List<PDungeonMapInfo> p)
+		{
+			Proto.proto_util.writeShort(msdata, (short)p.Count);
+			foreach (var item in p) item.write(msdata);
+		}
+	}
+}

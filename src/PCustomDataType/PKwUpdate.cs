@@ -1,0 +1,41 @@
+// Written for the build: the fields its callers use, in the order of first use on the wire.
+using System.IO;
+using System.Collections.Generic;
+
+namespace PCustomDataType
+{
+	public class PKwUpdate
+	{
+		public byte type;
+		public byte val;
+
+		public void read(MemoryStream msdata)
+		{
+			type = Proto.proto_util.readUByte(msdata);
+			val = Proto.proto_util.readUByte(msdata);
+		}
+
+		public void write(MemoryStream msdata)
+		{
+			Proto.proto_util.writeUByte(msdata, type);
+			Proto.proto_util.writeUByte(msdata, val);
+		}
+
+		public static void readLoop(MemoryStream msdata, List<PKwUpdate> p)
+		{
+			short n = Proto.proto_util.readShort(msdata);
+			for (int i = 0; i < n; ++i)
+			{
+				PKwUpdate tmp = new PKwUpdate();
+				tmp.read(msdata);
+				p.Add(tmp);
+			}
+		}
+
+		public static void writeLoop(MemoryStream msdata, List<PKwUpdate> p)
+		{
+			Proto.proto_util.writeShort(msdata, (short)p.Count);
+			foreach (var item in p) item.write(msdata);
+		}
+	}
+}

@@ -1,0 +1,53 @@
+// Written for the build: the fields its callers use, in the order of first use on the wire.
+using System.IO;
+using System.Collections.Generic;
+
+namespace PCustomDataType
+{
+	public class PPvpLdUpdate
+	{
+		public byte type;
+		public byte val;
+		public uint id;
+		public byte count;
+		public byte sum;
+		public uint free;
+
+		public void read(MemoryStream msdata)
+		{
+			type = Proto.proto_util.readUByte(msdata);
+			val = Proto.proto_util.readUByte(msdata);
+			id = Proto.proto_util.readUInt(msdata);
+			count = Proto.proto_util.readUByte(msdata);
+			sum = Proto.proto_util.readUByte(msdata);
+			free = Proto.proto_util.readUInt(msdata);
+		}
+
+		public void write(MemoryStream msdata)
+		{
+			Proto.proto_util.writeUByte(msdata, type);
+			Proto.proto_util.writeUByte(msdata, val);
+			Proto.proto_util.writeUInt(msdata, id);
+			Proto.proto_util.writeUByte(msdata, count);
+			Proto.proto_util.writeUByte(msdata, sum);
+			Proto.proto_util.writeUInt(msdata, free);
+		}
+
+		public static void readLoop(MemoryStream msdata, List<PPvpLdUpdate> p)
+		{
+			short n = Proto.proto_util.readShort(msdata);
+			for (int i = 0; i < n; ++i)
+			{
+				PPvpLdUpdate tmp = new PPvpLdUpdate();
+				tmp.read(msdata);
+				p.Add(tmp);
+			}
+		}
+
+		public static void writeLoop(MemoryStream msdata, List<PPvpLdUpdate> p)
+		{
+			Proto.proto_util.writeShort(msdata, (short)p.Count);
+			foreach (var item in p) item.write(msdata);
+		}
+	}
+}

@@ -1,0 +1,59 @@
+// Written for the build: the fields its callers use, in the order of first use on the wire.
+using System.IO;
+using System.Collections.Generic;
+
+namespace PCustomDataType
+{
+	public class PRelationInfo
+	{
+		public uint intimate;
+		public string name = string.Empty;
+		public ulong roleId;
+		public byte job;
+		public ushort lvl;
+		public uint isOnline;
+		public byte vip;
+		public ulong fightpoint;
+
+		public void read(MemoryStream msdata)
+		{
+			intimate = Proto.proto_util.readUInt(msdata);
+			name = Proto.proto_util.readString(msdata);
+			roleId = Proto.proto_util.readULong(msdata);
+			job = Proto.proto_util.readUByte(msdata);
+			lvl = Proto.proto_util.readUShort(msdata);
+			isOnline = Proto.proto_util.readUInt(msdata);
+			vip = Proto.proto_util.readUByte(msdata);
+			fightpoint = Proto.proto_util.readULong(msdata);
+		}
+
+		public void write(MemoryStream msdata)
+		{
+			Proto.proto_util.writeUInt(msdata, intimate);
+			Proto.proto_util.writeString(msdata, name);
+			Proto.proto_util.writeULong(msdata, roleId);
+			Proto.proto_util.writeUByte(msdata, job);
+			Proto.proto_util.writeUShort(msdata, lvl);
+			Proto.proto_util.writeUInt(msdata, isOnline);
+			Proto.proto_util.writeUByte(msdata, vip);
+			Proto.proto_util.writeULong(msdata, fightpoint);
+		}
+
+		public static void readLoop(MemoryStream msdata, List<PRelationInfo> p)
+		{
+			short n = Proto.proto_util.readShort(msdata);
+			for (int i = 0; i < n; ++i)
+			{
+				PRelationInfo tmp = new PRelationInfo();
+				tmp.read(msdata);
+				p.Add(tmp);
+			}
+		}
+
+		public static void writeLoop(MemoryStream msdata, List<PRelationInfo> p)
+		{
+			Proto.proto_util.writeShort(msdata, (short)p.Count);
+			foreach (var item in p) item.write(msdata);
+		}
+	}
+}

@@ -1,0 +1,52 @@
+// Written for the build: the fields its callers use, in the order of first use on the wire.
+using System.IO;
+using System.Collections.Generic;
+
+namespace Proto
+{
+	public class ZifuInfoMsg_60_1
+	{
+		public ushort lvl;
+		public uint exp;
+		public List<PCustomDataType.PMineSweepingPos> posList = new List<PCustomDataType.PMineSweepingPos>();
+		public uint expReward;
+		public uint goldReward;
+		public uint refineMax;
+		public uint refineNum;
+		public uint attackMax;
+		public uint attackNum;
+		public byte state;
+		public uint refreshCost;
+		public static int getCode() { return 15361; }
+
+		public void read(MemoryStream msdata)
+		{
+			lvl = proto_util.readUShort(msdata);
+			exp = proto_util.readUInt(msdata);
+			PCustomDataType.PMineSweepingPos.readLoop(msdata, posList);
+			expReward = proto_util.readUInt(msdata);
+			goldReward = proto_util.readUInt(msdata);
+			refineMax = proto_util.readUInt(msdata);
+			refineNum = proto_util.readUInt(msdata);
+			attackMax = proto_util.readUInt(msdata);
+			attackNum = proto_util.readUInt(msdata);
+			state = proto_util.readUByte(msdata);
+			refreshCost = proto_util.readUInt(msdata);
+		}
+	}
+
+	public class ZifuAttackListMsg_60_8
+	{
+		public List<PCustomDataType.PKeyValue> list = new List<PCustomDataType.PKeyValue>();
+		public uint attackMax;
+		public uint attackNum;
+		public static int getCode() { return 15368; }
+
+		public void read(MemoryStream msdata)
+		{
+			PCustomDataType.PKeyValue.readLoop(msdata, list);
+			attackMax = proto_util.readUInt(msdata);
+			attackNum = proto_util.readUInt(msdata);
+		}
+	}
+}

@@ -1,0 +1,26 @@
+// Written for the build: the fields its callers use, in the order of first use on the wire.
+using System.IO;
+using System.Collections.Generic;
+
+namespace Proto
+{
+	public class CrossBossStartMsg_92_1
+	{
+		public byte remainTime;
+		public static int getCode() { return 23553; }
+
+		public void read(MemoryStream msdata)
+		{
+			remainTime = proto_util.readUByte(msdata);
+		}
+	}
+
+	public class CrossBossEndMsg_92_2
+	{
+		public static int getCode() { return 23554; }
+
+		public void read(MemoryStream msdata)
+		{
+		}
+	}
+}
