@@ -86,7 +86,7 @@ namespace UnityEngine
         static void RunCoroutines(MonoBehaviour mb, bool endOfFrame)
         {
             foreach (Coroutine co in mb.coroutines.ToArray())
-                if (!co.done && !mb.destroyed && co.Ready(endOfFrame)) co.Step();
+                if (!co.done && !mb.destroyed && co.Ready(endOfFrame)) co.Step(endOfFrame);
         }
 
         internal static MethodInfo FindMethod(Type type, string name)

@@ -77,6 +77,10 @@ namespace UnityEngine
         internal object waitFor;
         internal double resumeAt;
         internal bool done;
+        // The frame of the last step, and whether it ran at the end of that frame: a yield waits at least
+        // until the next frame (or, for WaitForEndOfFrame, the end of this one).
+        int stepFrame = -1;
+        bool steppedAtEnd;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
@@ -91,9 +95,10 @@ namespace UnityEngine
         }
 
         // Runs until the next yield that has to wait.
-        internal void Step()
+        internal void Step(bool atEnd = false)
         {
             waitFor = null;
+            stepFrame = Time.frameCount; steppedAtEnd = atEnd;
             while (!done)
             {
                 IEnumerator top = stack.Peek();
@@ -118,6 +123,7 @@ namespace UnityEngine
 
         internal bool Ready(bool endOfFrame)
         {
+            if (stepFrame == Time.frameCount && (!(waitFor is WaitForEndOfFrame) || steppedAtEnd)) return false;
             switch (waitFor)
             {
                 case WaitForEndOfFrame _: return endOfFrame;
