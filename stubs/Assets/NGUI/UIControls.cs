@@ -147,7 +147,6 @@ public class UIProgressBar : UIWidgetContainer
     public static UIProgressBar current;
     public Transform thumb;
     public UIWidget backgroundWidget;
-    public UIWidget foregroundWidget;
     public List<EventDelegate> onChange = new List<EventDelegate>();
     float mValue = 1f;
 
@@ -244,7 +243,8 @@ public class UIDragDropItem : MonoBehaviour
     protected virtual void Awake()
     {
         mTrans = transform;
-        mCollider = GetComponent<Collider>();
+        Collider[] cols = GetComponents<Collider>();
+        mCollider = cols.Length > 0 ? cols[0] : null;
     }
 
     protected virtual void OnDragDropStart()

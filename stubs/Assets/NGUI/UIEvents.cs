@@ -1,6 +1,6 @@
-// Stand-in for the NGUI plug-in's event parts (UICamera, EventDelegate): a tap from the host (EngineLoop.click)
-// reaches the object as NGUI's tap does - OnPress(true), OnPress(false), OnClick - and then the global click
-// handler; typed text (EngineLoop.type) sets an input's value and submits it.
+// Stand-in for the NGUI plug-in's event parts (UICamera, EventDelegate, RealTime): a tap from the host
+// (EngineLoop.click) reaches the object as NGUI's tap does - OnPress(true), OnPress(false), OnClick - and then
+// the global click handler; typed text (EngineLoop.type) sets an input's value and submits it.
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using UnityEngine;
@@ -12,7 +12,6 @@ public class UICamera : MonoBehaviour
     public class MouseOrTouch
     {
         public Vector2 pos;
-        public GameObject current;
         public ClickNotification clickNotification = ClickNotification.Always;
     }
 
@@ -40,10 +39,13 @@ public class UICamera : MonoBehaviour
         return null;
     }
 
+    // A tap on an object whose collider is off hits nothing, as NGUI's ray would.
     public static void Tap(GameObject go)
     {
         if (go == null) return;
-        currentTouch = new MouseOrTouch { current = go };
+        Collider[] cols = go.GetComponents<Collider>();
+        if (cols.Length > 0 && !cols[0].enabled) return;
+        currentTouch = new MouseOrTouch();
         currentTouchID = -1;
         hoveredObject = go;
         isOverUI = true;
@@ -73,11 +75,9 @@ public class EventDelegate
     public delegate void Callback();
 
     readonly Callback mCallback;
-    public bool oneShot;
+    bool oneShot;
 
     public EventDelegate(Callback call) { mCallback = call; }
-
-    public bool isValid => mCallback != null;
 
     public void Execute() => mCallback?.Invoke();
 
@@ -112,4 +112,11 @@ public class EventDelegate
         ev.oneShot = oneShot;
         list.Add(ev);
     }
+}
+
+// NGUI's clock that runs while the game is paused: here the engine's unscaled clock.
+public static class RealTime
+{
+    public static float time => Time.realtimeSinceStartup;
+    public static float deltaTime => EngineLoop.step;
 }

@@ -343,7 +343,7 @@ namespace com.game.module.map
             {
                 return;
             }
-            Singleton<MapMode>.Instance.changeScene(transferVo.tar_Map, transferVo.isCopyPoint, transferVo.tx * TileWidth, transferVo.ty * TileWidth);
+            Singleton<MapMode>.Instance.changeScene(transferVo.tar_Map, transferVo.isCopyPoint, transferVo.tar_tx * TileWidth, transferVo.tar_ty * TileWidth);
         }
 
         /// <summary>A drop of item key falls from (fromX, fromZ) to (x, z); count is how many it holds.</summary>
@@ -404,6 +404,14 @@ namespace com.game.module.map
             AppNet.gameNet.send(stream, 4, 21);
         }
 
+        /// <summary>Buys the map's inspiration (a fight bonus) for this map.</summary>
+        public void RequestGuWu(uint mapId)
+        {
+            MemoryStream stream = new MemoryStream();
+            proto_util.writeUInt(stream, mapId);
+            AppNet.gameNet.send(stream, 4, 22);
+        }
+
         /// <summary>Shows or hides the interface camera.</summary>
         public void doUICamera(bool isEnable)
         {
@@ -456,9 +464,9 @@ namespace com.game.module.map
         }
 
         /// <summary>The dungeon now ends seconds from now.</summary>
-        public void ChangeDungeonLeftTime(int seconds)
+        public void ChangeDungeonLeftTime(uint seconds)
         {
-            MapMode.EndTimestamp = ServerTime.Instance.Timestamp + seconds;
+            MapMode.EndTimestamp = ServerTime.Instance.Timestamp + (int)seconds;
         }
 
         /// <summary>A treasure's place on a map moved onto the nearest walkable tile of that map.</summary>

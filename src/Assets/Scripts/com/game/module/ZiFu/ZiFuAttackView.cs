@@ -7,7 +7,6 @@ using com.u3d.bases.display.character;
 using com.u3d.bases.display;
 using com.u3d.bases.loader;
 using Object = UnityEngine.Object;
-using Resources = com.u3d.bases.loader.Resources;
 using Assets.Scripts.Common.Manager;
 using com.game.module.General;
 using com.game.module.ResourceFight;
