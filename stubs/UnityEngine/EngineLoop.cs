@@ -222,14 +222,14 @@ namespace UnityEngine
             foreach (GameObject g in AllObjects().Where(g => g.transform.parentField == null && !g.keptOnLoad).ToArray()) DestroyNow(g);
         }
 
-        // The object at a path of names from a root, '/' between.
+        // The object at a path of names from a root, '/' between (nothing is created on a placeholder).
         public static GameObject Find(string path)
         {
-            string[] parts = path.Trim('/').Split(new[] { '/' }, 2);
+            string[] parts = path.Trim('/').Split('/');
             foreach (GameObject root in AllObjects().Where(g => g.transform.parentField == null && g.name == parts[0]))
             {
-                if (parts.Length == 1) return root;
-                Transform t = root.transform.Find(parts[1]);
+                Transform t = root.transform;
+                for (int i = 1; i < parts.Length && t != null; i++) t = t.children.FirstOrDefault(c => !c.destroyed && c.name == parts[i]);
                 if (t != null) return t.gameObject;
             }
             return null;

@@ -54,11 +54,10 @@ static class Program
         {
             case "frames": EngineLoop.Frames(int.Parse(w[1])); return true;
             case "wait": EngineLoop.Wait(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture)); return true;
-            case "click": EngineLoop.click(Find(w[1])); EngineLoop.Frame(); return true;
+            case "click": EngineLoop.click(Find(w[1])); return true;
             case "type":
                 if (EngineLoop.type == null) throw new InvalidOperationException("no input handler");
                 EngineLoop.type(Find(w[1]), w.Length > 2 ? w[2] : "");
-                EngineLoop.Frame();
                 return true;
             case "dump": Console.Write(EngineLoop.Dump(w.Length > 1 ? w[1] : null)); return true;
             case "quit": return false;
@@ -66,5 +65,5 @@ static class Program
         }
     }
 
-    static GameObject Find(string path) => EngineLoop.Find(path) ?? throw new ArgumentException("no active object at " + path);
+    static GameObject Find(string path) => EngineLoop.Find(path) ?? throw new ArgumentException("no object at " + path);
 }
