@@ -140,8 +140,9 @@ namespace UnityEngine
         public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value));
     }
 
-    // A file (file://, or a path) is read from disk at once; http(s) only to 127.0.0.1 or localhost, in the
-    // background (isDone when the answer is in); any other host fails, as there is no network.
+    // A file (file://, or a path) is read from disk at once; http(s) only to 127.0.0.1 or localhost (any other
+    // host fails, as there is no network). The request runs in the background; the first look at it waits for
+    // the answer (at most the timeout), so that a run of frames on the virtual clock sees it done.
     public class WWW : YieldInstruction, IDisposable
     {
         static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
@@ -185,12 +186,12 @@ namespace UnityEngine
             catch (Exception e) { return (null, e.Message); }
         }
 
-        public bool isDone => task.IsCompleted;
+        public bool isDone { get { Finish(); return true; } }
         public float progress => isDone ? 1 : 0;
         public float uploadProgress => isDone ? 1 : 0;
         void Finish()
         {
-            if (!isDone) task.Wait();
+            task.Wait();
             (body, err) = task.Result;
         }
         public string error { get { Finish(); return err; } }
