@@ -86,7 +86,7 @@ namespace UnityEngine
         static void RunCoroutines(MonoBehaviour mb, bool endOfFrame)
         {
             foreach (Coroutine co in mb.coroutines.ToArray())
-                if (!co.done && !mb.destroyed && co.Ready(endOfFrame)) co.Step();
+                if (!co.done && !mb.destroyed && co.Ready(endOfFrame)) co.Step(endOfFrame);
         }
 
         internal static MethodInfo FindMethod(Type type, string name)
@@ -222,14 +222,14 @@ namespace UnityEngine
             foreach (GameObject g in AllObjects().Where(g => g.transform.parentField == null && !g.keptOnLoad).ToArray()) DestroyNow(g);
         }
 
-        // The object at a path of names from a root, '/' between.
+        // The object at a path of names from a root, '/' between (nothing is created on a placeholder).
         public static GameObject Find(string path)
         {
-            string[] parts = path.Trim('/').Split(new[] { '/' }, 2);
+            string[] parts = path.Trim('/').Split('/');
             foreach (GameObject root in AllObjects().Where(g => g.transform.parentField == null && g.name == parts[0]))
             {
-                if (parts.Length == 1) return root;
-                Transform t = root.transform.Find(parts[1]);
+                Transform t = root.transform;
+                for (int i = 1; i < parts.Length && t != null; i++) t = t.children.FirstOrDefault(c => !c.destroyed && c.name == parts[i]);
                 if (t != null) return t.gameObject;
             }
             return null;
