@@ -234,6 +234,8 @@ public class UIPlayTween : MonoBehaviour
 // Drag and drop of an item: the game's subclass overrides the start and release.
 public class UIDragDropItem : MonoBehaviour
 {
+    // Drag a copy and leave the item where it is.
+    public bool cloneOnDrag;
     protected Transform mTrans;
     protected Transform mParent;
     protected Collider mCollider;

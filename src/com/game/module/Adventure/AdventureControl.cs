@@ -2,7 +2,6 @@ using System;
 using com.game;
 using com.game.module.test;
 using Com.Game.Module.Adventure;
-using com.ixtator.platform;
 using Com.Game.Module.Waiting;
 using com.game.consts;
 using com.u3d.bases.display.character;

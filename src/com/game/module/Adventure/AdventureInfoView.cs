@@ -19,7 +19,6 @@ using com.game.data;
 using com.game.Public.Message;
 using Com.Game.Module.Push;
 using com.game.module.grow;
-using com.talbera.modulepublic;
 using Game.PaiHangBang;
 using Com.Game.Module.Arena;
 using com.game.module.RoleReborn;

@@ -15,8 +15,6 @@ using com.game.Public.Confirm;
 using com.game.Public.Message;
 using com.game.Utils;
 using com.game.vo;
-using Com.Ralvezo.Module.SystemSetting;
-using com.sdk;
 using LitJson;
 using Assets.Scripts.com.game.module.Love;
 using System.Collections.Generic;

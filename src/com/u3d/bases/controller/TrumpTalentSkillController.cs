@@ -15,7 +15,6 @@ using com.game.module.core;
 using com.game;
 using com.game.manager;
 using com.u3d.bases.controller;
-using com.ootii.Messages;
 using com.game.utils;
 using com.game.module.effect;
 using com.game.module.battle;

@@ -5,7 +5,6 @@ using Com.Game.Module.Role;
 using UnityEngine;
 using com.game.consts;
 using PCustomDataType;
-using ProtoBuf.Meta;
 using com.game.utils;
 using com.game.Public.Message;
 using com.game.data;
