@@ -20,10 +20,12 @@ namespace com.game
          * */
         public static ISocket gameNet;
         public static string serverListUrl;
+        public static string errorLogUrl;
 
         /// <summary>
-        /// Reads the settings file (key=value lines, '#' starts a comment): game_ip, game_port and
-        /// server_list_url set the fields above; every pair is returned for the caller's own keys.
+        /// Reads the settings file (key=value lines, '#' starts a comment): game_ip, game_port,
+        /// server_list_url and error_log_url set the fields above; every pair is returned for the
+        /// caller's own keys.
         /// </summary>
         public static System.Collections.Generic.Dictionary<string, string> LoadSettings(string path)
         {
@@ -37,6 +39,7 @@ namespace com.game
             ip = settings["game_ip"];
             port = int.Parse(settings["game_port"]);
             serverListUrl = settings["server_list_url"];
+            errorLogUrl = settings["error_log_url"];
             return settings;
         }
 

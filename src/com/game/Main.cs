@@ -93,38 +93,48 @@ namespace com.game
             }
         }
 
-        // The device services below belong to the publisher's SDK; the stand-in device has none.
+        // The device services below belong to the publisher's SDK: each goes to the SDK stand-in's
+        // record, and the stand-in device has no camera, recognizer or other app.
         public void Recognizer()
         {
+            SdkCalls.Add("Recognizer");
         }
 
         public void StopRecognizer(string path)
         {
+            SdkCalls.Add("StopRecognizer " + path);
         }
 
         public void OpenCamera(string type)
         {
+            SdkCalls.Add("OpenCamera " + type);
         }
 
         public void ReqDowloadAvatar(string roleId)
         {
+            SdkCalls.Add("ReqDowloadAvatar " + roleId);
         }
 
         public List<string> GetInstalledPackages()
         {
+            SdkCalls.Add("GetInstalledPackages");
             return new List<string>();
         }
 
         public void GoQQInvite(string url)
         {
+            SdkCalls.Add("GoQQInvite " + url);
         }
 
         public void DoCommitTecentMidInfo()
         {
+            SdkCalls.Add("DoCommitTecentMidInfo");
         }
 
+        /// <summary>info is the report as query parameters, each starting with '&amp;'.</summary>
         public void DoCommitErrorLog(string info)
         {
+            new WWW(AppNet.errorLogUrl + info);
         }
     }
 }
