@@ -6,7 +6,6 @@ using com.game.Public.LocalVar;
 using com.game.vo;
 
 using com.u3d.bases.loader;
-using com.u3d.bases.debug;
 
 using UnityEngine;
 using Com.Game.Module.GoodsSend;
