@@ -98,5 +98,28 @@ namespace Game.Tests
                 listener.Stop();
             }
         }
+
+        [Fact]
+        public void EveryHandlerOfACodeGetsTheReplyInTurn()
+        {
+            GameServer.Server server = new GameServer.Server(GameServer.Script.Parse("on 1.0\nreply 1.0 u32 5\n"), new StringWriter());
+            server.Start(0, 0);
+            try
+            {
+                Main main = NewMain(server.Port);
+                List<string> calls = new List<string>();
+                main.addCMD("256", data => calls.Add("first " + proto_util.readUInt(data.GetMemoryStream())));
+                main.addCMD("256", data => calls.Add("second " + proto_util.readUInt(data.GetMemoryStream())));
+                main.Connect(status => { if (status == NetSocket.CONNECTED) AppNet.gameNet.send(new MemoryStream(), 1, 0); });
+                Frames(() => calls.Count > 1);
+                Assert.Equal(new[] { "first 5", "second 5" }, calls);
+            }
+            finally
+            {
+                AppNet.gameNet.close();
+                UnityEngine.Object.Destroy(AppNet.main.gameObject);
+                server.Stop();
+            }
+        }
     }
 }
