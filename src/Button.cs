@@ -80,6 +80,16 @@ public class Button : UIWidgetContainer
         set { enabledState = value; }
     }
 
+    /// <summary>
+    /// Looks the label, background and highlight up again under the button.
+    /// </summary>
+    public void InitView()
+    {
+        labelWidget = FindInChild<UILabel>("label");
+        backgroundWidget = FindInChild<UISprite>("background");
+        highLightWidget = FindInChild<UISprite>("highlight");
+    }
+
     public void SetHighLightState(bool state)
     {
         if (highLight != null)

@@ -92,7 +92,7 @@ namespace Com.Game.Module.Trump
                 void Fun_38_54(INetData receiveData)
                 {
 
-                        WaitingView.main.CloseView();
+                        WaitingView.Instance.CloseView();
                         TrumpTrainMsg_38_54 data = new TrumpTrainMsg_38_54();
                         data.read(receiveData.GetMemoryStream());
                         if (data.code == 0)
@@ -120,7 +120,7 @@ namespace Com.Game.Module.Trump
                 /// </summary>
                 void Fun_38_55(INetData receiveData)
                 {
-                        WaitingView.main.CloseView();
+                        WaitingView.Instance.CloseView();
                         TrumpTrainUpgradeMsg_38_55 data = new TrumpTrainUpgradeMsg_38_55();
                         data.read(receiveData.GetMemoryStream());
                         if (data.code == 0)

@@ -12,6 +12,14 @@ namespace com.game.module.test
         protected bool isInit;
         private bool registered;
 
+        /// <summary>
+        /// The same object as gameObject; null once the screen it belongs to is gone.
+        /// </summary>
+        public GameObject view
+        {
+            get { return gameObject; }
+        }
+
         public Transform transform
         {
             get { return gameObject == null ? null : gameObject.transform; }

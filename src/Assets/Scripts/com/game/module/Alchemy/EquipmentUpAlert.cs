@@ -165,14 +165,14 @@ namespace Assets.Scripts.com.game.module.Alchemy
             itemContainOld.setTipsActive(false);
             itemContainOld.setGoods((uint)equipOld.id, 0, true);
             itemContainOld.updateGoodsSprite();
-            itemContainOld.FindInChild<UISprite>(global::com.game.Public.UICommon.ItemContainer.IC_COLOR_BORDER).spriteName = global::com.game.Public.UICommon.UIUtils.getItemFrameNameByColor(equipOld.color);
+            itemContainOld.FindInChild<UISprite>(global::ItemContainer.IC_COLOR_BORDER).spriteName = global::com.game.Public.UICommon.UIUtils.getItemFrameNameByColor(equipOld.color);
             itemContainOld.setItemCount(0, false);
 
             ItemContainer itemContainCur = NGUITools.AddMissingComponent<ItemContainer>(NGUITools.FindChild(gameObject, "info/2")).initContainer();
             itemContainCur.setTipsActive(false);
             itemContainCur.setGoods((uint)equipCur.id, 0, true);
             itemContainCur.updateGoodsSprite();
-            itemContainCur.FindInChild<UISprite>(global::com.game.Public.UICommon.ItemContainer.IC_COLOR_BORDER).spriteName = global::com.game.Public.UICommon.UIUtils.getItemFrameNameByColor(equipCur.color);
+            itemContainCur.FindInChild<UISprite>(global::ItemContainer.IC_COLOR_BORDER).spriteName = global::com.game.Public.UICommon.UIUtils.getItemFrameNameByColor(equipCur.color);
             itemContainCur.setItemCount(0, false);
 
             // This assumes stren_type parses to at least one id. An empty list would throw here.

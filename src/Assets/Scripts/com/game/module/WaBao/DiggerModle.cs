@@ -188,7 +188,7 @@ namespace Assets.Scripts.com.game.module.WaBao
         /// <param name="controler"></param>
         public void ShowDiggerIcon(BaseControler controler)
         {
-            MessageManager.Show(global::com.game.manager.LanguageManager.GetWord("DiggerModle_200"), MessageManager.ShowType.NORMAL);
+            MessageManager.Show(LanguageManager.GetWord("DiggerModle_200"), MessageManager.ShowType.NORMAL);
             _showIsWAbao = true;
         }
 
