@@ -159,7 +159,7 @@ namespace com.game.manager
             return Find<SysResourceDomainVo>(vo => vo.id == id && vo.type == type);
         }
 
-        public SysPurify GetSysPurifyVoByStar(int star)
+        public SysPurify GetSysPurifyVoByStar(uint star)
         {
             return Find<SysPurify>(vo => vo.star == star);
         }
