@@ -14,7 +14,6 @@ using com.u3d.bases.display.controler;
 using com.u3d.bases.display.move;
 using com.u3d.bases.display.state;
 using com.u3d.bases.loader;
-using com.u3d.bases.loader.resGameObject;
 using Holoville.HOTween;
 using UnityEngine;
 using Com.Game.Module.Role;
@@ -28,6 +27,8 @@ namespace com.u3d.bases.display
     /// </summary>
     public abstract class ActionDisplay : BaseDisplay
     {
+        /// <summary>The action state a role goes back to when its hit-stiffness ends.</summary>
+        public const int STATE_STIFF_END = ActionState.IDLE;
         /// <summary>
         /// 碰撞(所有角色都可选中)
         /// </summary>

@@ -30,6 +30,8 @@ namespace com.u3d.bases.display
         public bool cannotAutoPick;
         public bool cannotPick;
         public bool IsBorning;
+        /// <summary>The wing's effect plays (it stops during some actions).</summary>
+        public bool IsShowWingEffect = true;
         public int CurFaceDire = Directions.Right;
         public GameObject _footShadowGameObject;
         public SpriteRenderer _footShadowSpriteRender;
@@ -214,6 +216,11 @@ namespace com.u3d.bases.display
             {
                 GoBase.transform.position = new Vector3(x, y, z);
             }
+        }
+
+        public void Pos(float x, float z)
+        {
+            Pos(x, GoBase == null ? 0 : GoBase.transform.position.y, z);
         }
 
         /// <summary>Turns the display to face one of the eight Directions.</summary>
