@@ -155,7 +155,7 @@ namespace Com.Game.Module.Closet
         {
             SysFumoDebrisList = new List<SysItemVo>();
             SysClosetItemList = new List<SysItemVo>();
-            foreach (var item in BaseDataMgr.instance.GetDicByType<SysItemVo>().Values)
+            foreach (SysItemVo item in BaseDataMgr.instance.GetDicByType<SysItemVo>().Values)
             {
                 if (item.type == 20 && (item.subtype == 3 || item.subtype == 2) || item.id == 100086)
                 {
@@ -755,7 +755,7 @@ namespace Com.Game.Module.Closet
         public List<SysWardrobeSuit> GetActiveSuit()
         {
             List<SysWardrobeSuit> list = new List<SysWardrobeSuit>();
-            foreach (var item in BaseDataMgr.instance.GetDicByType<SysWardrobeSuit>().Values)
+            foreach (SysWardrobeSuit item in BaseDataMgr.instance.GetDicByType<SysWardrobeSuit>().Values)
             {
                 if (item.job != MeVo.instance.job)
                 {

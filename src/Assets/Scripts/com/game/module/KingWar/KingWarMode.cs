@@ -83,7 +83,7 @@ namespace Assets.Scripts.com.game.module.KingWar
                 if (_phaseNameDic == null)
                 {
                     _phaseNameDic = new Dictionary<byte, string>();
-                    foreach (var item in BaseDataMgr.instance.GetDicByType<SysKingwarRank>().Values)
+                    foreach (SysKingwarRank item in BaseDataMgr.instance.GetDicByType<SysKingwarRank>().Values)
                     {
                         _phaseNameDic.Add((byte)item.rank, item.name);
                     }
