@@ -8,7 +8,6 @@ using com.game.data;
 using com.game.manager;
 using com.game.module;
 using com.game.module.fight.arpg;
-using com.game.module.Title;
 using com.game.module.map;
 using com.game.module.test;
 using com.game.Public.Message;

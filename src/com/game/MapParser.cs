@@ -18,7 +18,6 @@ using com.game.module.Mount;
 using com.game.module.loading;
 using com.game.autoroad;
 using Com.Game.Module.Waiting;
-using Com.Game.Module.GameSetting;
 using Assets.Scripts.com.game.utils.Tile;
 using Assets.Scripts.com.game.module.King;
 using Assets.Scripts.com.game.module.Task;

@@ -1,5 +1,4 @@
 using System;
-using com.game.basic;
 using com.game.Public.Message;
 using com.game.Public.Confirm;
 using com.game.module.test;

@@ -12,7 +12,7 @@ namespace com.u3d.bases.controller
     {
         public ActionControler MeController;
         protected bool IsAi;
-        protected bool IsHalfAi;
+        public bool isHalfAi;
         /// <summary>A skill was cast and the role waits before attacking again.</summary>
         protected bool HasUseSkill;
         protected float HasUseSkillTime;
@@ -30,7 +30,7 @@ namespace com.u3d.bases.controller
 
         public virtual void SetHalfAi(bool value)
         {
-            IsHalfAi = value;
+            isHalfAi = value;
         }
 
         protected virtual bool CheckCanHalfAi()

@@ -7,7 +7,6 @@ using com.game.data;
 using com.u3d.bases.display.character;
 using com.u3d.bases.controller;
 using com.game.module.fight.arpg;
-using Com.Game.Module.AvatarBag;
 using com.game.sound;
 
 namespace com.u3d.bases.controller

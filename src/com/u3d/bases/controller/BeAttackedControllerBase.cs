@@ -9,7 +9,6 @@ using com.game.utils;
 using Com.Game.Module.SystemSetting;
 using com.game.module.test;
 using com.game.data;
-using com.game.module.core;
 using com.game.start;
 using com.u3d.bases.consts;
 

@@ -5,10 +5,8 @@ using com.game.module.effect;
 using com.u3d.bases.display.controler;
 using com.u3d.bases.loader;
 using com.game.module.map;
-using Com.Game.Module.AvatarBag;
 using com.game.vo;
 using com.game.manager;
-using com.game.module.Activty.WorldBoss;
 
 namespace com.u3d.bases.controller
 {

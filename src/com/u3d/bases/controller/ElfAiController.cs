@@ -6,7 +6,6 @@ using com.game.module.map;
 using Proto;
 using com.u3d.bases.controller;
 using com.u3d.bases.display.controler;
-using com.game.vip;
 using com.game.autoroad;
 using com.game.module.test;
 

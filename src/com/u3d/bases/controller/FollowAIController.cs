@@ -2,17 +2,9 @@ using com.game.module.map;
 using UnityEngine;
 using com.game.vo;
 using com.u3d.bases.display.controler;
-using com.game.configData;
 using com.game.module.fight.vo;
 using com.game.data;
-using Com.Game.Module.Battle;
 using com.game.Public.Hud;
-using com.game.Public.LocalDataPackLink;
-using com.game.locators;
-using com.game.exceptions;
-using com.game.enumType;
-using Com.Game.Module.SceneTransfer;
-using Com.Game.Module.Manual;
 
 namespace com.u3d.bases.controller
 {

@@ -5,10 +5,8 @@ using com.game.manager;
 using com.game.utils;
 using com.game.data;
 using com.game.module.fight.arpg;
-using com.game.module.vip;
 using com.u3d.bases.display.vo;
 using com.u3d.bases.display.character;
-using Com.Game.Module.AvatarBag;
 namespace com.u3d.bases.controller
 {
     /// <summary>

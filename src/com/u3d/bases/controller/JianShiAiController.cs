@@ -30,7 +30,7 @@ namespace com.u3d.bases.controller
             {
                 return;
             }
-            if (IsAi || (IsHalfAi && CheckCanHalfAi()))
+            if (IsAi || (isHalfAi && CheckCanHalfAi()))
             {
                 Fight();
             }

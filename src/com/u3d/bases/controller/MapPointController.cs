@@ -8,7 +8,6 @@ using com.game.module.test;
 using com.game.manager;
 
 using com.game;
-using com.game.module.SystemNotice;
 
 namespace com.u3d.bases.controller
 {

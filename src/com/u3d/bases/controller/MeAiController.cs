@@ -1,23 +1,13 @@
 using System.Collections.Generic;
-using Com.Game.Module.Dungeon;
-using Com.Game.Module.Login;
-using Com.Game.Module.Map;
 using Com.Game.Module.Role;
 using com.game.data;
 using com.game.manager;
-using com.game.module.aerc;
-using com.game.module.AIBack;
 using com.game.module.battle;
-using com.game.module.DataBuffer;
 using com.game.module.effect;
 using com.game.module.fight.vo;
 using com.game.module.Meditation;
 using com.game.module.map;
-using com.game.module.Newbie;
-using com.game.module.role;
-using com.game.module.SystemNotice;
 using com.game.module.test;
-using com.game.module.Waiting;
 using com.game.sound;
 using com.game.vo;
 using com.net;
@@ -25,13 +15,8 @@ using com.u3d.bases.display;
 using com.u3d.bases.display.character;
 using com.u3d.bases.display.controler;
 using com.u3d.bases.loader;
-using com.u3d.bases.pool;
-using com.u3d.bases.ui;
-using Com.Game.Module.UI;
-using com.u3d.bases.global;
 using Com.Game.Module.Role;
 using UnityEngine;
-using Com.Game.Module.Team;
 
 namespace com.u3d.bases.controller
 {

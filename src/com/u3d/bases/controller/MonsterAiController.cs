@@ -16,7 +16,6 @@ using com.game.module.copy;
 using com.game.module.effect;
 using com.game.module.Task;
 using System.Collections.Generic;
-using com.game.constant;
 using Com.Game.Module.Buff;
 using com.game.module.test;
 using Com.Game.Module.GuardShengZong;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using com.game.autoroad;
 using System.Collections.Generic;
-using com.game.move;
 using com.u3d.bases.display.controler;
 using com.game.vo;
 using com.game.Public.Message;

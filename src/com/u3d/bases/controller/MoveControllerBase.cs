@@ -155,7 +155,7 @@ namespace com.u3d.bases.controller
             // before it is reset to 0.
             if (MeController.ACTControler.State == (uint)SharedConst.skillState.floating && !_isDeathFloating)
             {
-                MeController.ACTControler.SetState((uint)SharedConst.skillState.stand);
+                MeController.ACTControler.SetState((int)SharedConst.skillState.stand);
             }
             this._isFloating = false;
             this._isDeathFloating = false;

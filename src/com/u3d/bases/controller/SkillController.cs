@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using com.game;
 using com.game.data;
 using com.game.manager;
+using com.game.module.effect;
+using com.game.utils;
 using com.game.module.fight.vo;
 using com.game.vo;
 using com.u3d.bases.display;
@@ -218,8 +220,8 @@ namespace com.u3d.bases.controller
             return true;
         }
 
-        /// <summary>Plays the skill's effect on the action's target point.</summary>
-        public void ShowSkillEffect(ActionVo actionVo, SysSkillBaseVo skillVo)
+        /// <summary>Plays a skill's effect where the role stands, as its action row shows it.</summary>
+        public void ShowSkillEffect(SysSkillActionVo actionVo, SysSkillBaseVo skillVo)
         {
             if (actionVo == null || skillVo == null)
             {
@@ -227,8 +229,8 @@ namespace com.u3d.bases.controller
             }
             EffectMgr.Instance.CreateSkillEffect(new Effect
             {
-                URL = "Effect/Skill/" + skillVo.id + ".assetbundle",
-                BasePosition = actionVo.TargetPoint,
+                URL = UrlUtils.GetSkillEffectUrl(skillVo.id.ToString()),
+                BasePosition = transform.position,
                 Offset = Vector3.zero,
                 SkillController = this
             });

@@ -1,10 +1,10 @@
 using com.game.manager;
+using com.game.module.test;
 using com.game.vo;
 using com.u3d.bases.consts;
 using com.u3d.bases.display.character;
 using com.u3d.bases.display.controler;
 using com.u3d.bases.display.vo;
-using com.u3d.bases.loader;
 using UnityEngine;
 
 namespace com.u3d.bases.display

@@ -11,23 +11,17 @@ using com.game.module.map;
 using com.game.module.test;
 using UnityEngine;
 using com.game.utils;
-using com.game.module.bag;
 using com.game.Public.Message;
-using Com.Proto;
-using com.u3d.bases.debugger;
 using Com.Game.Module.Buff;
 using Assets.Scripts.com.game.utils.Tile;
 using com.game.autoroad;
-using com.game.module.task;
 using Com.Game.Module;
-using com.game.Public.HUD;
 using com.u3d.bases.loader;
 using Assets.Scripts.com.game.module.King;
 using Com.Game.Module.Role;
 using com.u3d.bases.display.controler;
 using com.u3d.bases.display.vo;
 using com.u3d.bases.display.effect;
-using Com.Game.ConfigData;
 
 namespace com.u3d.bases.display.character
 {

@@ -9,7 +9,6 @@ using com.game.data;
 using com.game.manager;
 using com.u3d.bases.display.vo;
 using com.game.utils;
-using com.game.module.core;
 using IEnumerator = System.Collections.IEnumerator;
 using Random = UnityEngine.Random;
 using com.game.module.map;

@@ -6,7 +6,6 @@ using com.game.data;
 using com.game.manager;
 using com.game.utils;
 using PCustomDataType;
-using com.game.module.core;
 using com.game.module.map;
 using com.game.vo;
 

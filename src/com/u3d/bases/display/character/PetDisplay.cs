@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using com.game.basic;
 using com.u3d.bases.display;
 using com.u3d.bases.display.controler;
 using com.u3d.bases.controller;
@@ -9,7 +8,6 @@ using com.game.module.map;
 using com.game.module.Guide;
 using com.game.module.effect;
 using com.game.vo;
-using Com.Game.Module.Test;
 using Com.Game.Module.Role;
 using Com.Game.Module.Trump;
 

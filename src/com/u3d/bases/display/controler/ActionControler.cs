@@ -1,13 +1,11 @@
 using com.game;
 using com.game.autoroad;
-using com.game.Common.CustomType.PayLoadData;
 using com.game.data;
 using com.game.manager;
 using com.game.module.test;
 using com.game.utils;
 using com.game.vo;
 using com.u3d.bases.controller;
-using com.u3d.bases.debug;
 using com.u3d.bases.display.vo;
 using System;
 using System.Collections.Generic;
@@ -15,7 +13,6 @@ using UnityEngine;
 using com.game.module.main;
 using Com.Game.Module.Copy;
 using Assets.Scripts.com.game.module.WaBao;
-using com.game.module.sound;
 using com.game.module.map;
 using com.game.module.marry;
 

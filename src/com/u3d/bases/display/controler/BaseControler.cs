@@ -4,7 +4,6 @@ using com.game.manager;
 using System.Collections.Generic;
 using com.game.module.effect;
 using com.u3d.bases.display.character;
-using com.u3d.bases.debug;
 using com.game.vo;
 using com.game.sound;
 using PCustomDataType;

@@ -9,18 +9,15 @@ using com.game;
 using com.game.consts;
 using com.game.data;
 using com.game.manager;
-using com.game.module.hero;
 using com.game.module.map;
 using com.game.module.test;
 using com.game.Public.Confirm;
 using com.game.module.NpcDialog;
-using com.game.UI;
 using com.game.utils;
 using com.game.vo;
 using Com.Game.Module.Copy;
 using Com.Game.Module.Guild;
 using Com.Game.Module.Role;
-using Com.Game.utils;
 using UnityEngine;
 
 namespace com.u3d.bases.display.controler

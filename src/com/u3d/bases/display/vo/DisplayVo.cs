@@ -3,7 +3,6 @@ using UnityEngine;
 using com.game.data;
 using com.game.manager;
 using com.game.utils;
-using DSkill=com.game.module.skill.Skill;//屏蔽UI中Skill的命名空间
 using com.game.module.test;
 using com.game.vo;
 using com.u3d.bases.display.character;
