@@ -41,6 +41,16 @@ public static class NGUITools
         return go;
     }
 
+    // A new child of parent holding a new T, named after T or as given.
+    public static T AddChild<T>(GameObject parent) where T : Component => AddChild<T>(parent, typeof(T).Name);
+
+    public static T AddChild<T>(GameObject parent, string name) where T : Component
+    {
+        GameObject go = AddChild(parent);
+        go.name = name;
+        return go.AddComponent<T>();
+    }
+
     // A copy of prefab under parent, at the parent's origin with scale one and the parent's layer.
     public static GameObject AddChild(GameObject parent, GameObject prefab)
     {
@@ -109,8 +119,8 @@ public static class NGUITools
     public static void SetButtonEnabled(Component button, bool state)
     {
         if (button == null) return;
-        Collider col = button.GetComponent<Collider>();
-        if (col == null) col = button.gameObject.AddComponent<BoxCollider>();
+        Collider[] cols = button.GetComponents<Collider>();
+        Collider col = cols.Length > 0 ? cols[0] : button.gameObject.AddComponent<BoxCollider>();
         col.enabled = state;
     }
 
@@ -136,7 +146,7 @@ public static class NGUIText
     public static int fontSize = 16;
 
     // Colour codes ([ff0000], [-]) and style codes ([b], [i], [u], [s], [sub], [sup], [url=...]) taken out.
-    public static string StripSymbols(string text)
+    internal static string StripSymbols(string text)
     {
         if (text == null) return "";
         var sb = new StringBuilder();
