@@ -11,7 +11,6 @@ using com.game.module.map;
 using com.u3d.bases.display.character;
 using com.u3d.bases.display.controler;
 using com.game.module.fight.arpg;
-using com.game.module.core;
 using com.game;
 using com.game.manager;
 using com.u3d.bases.controller;

@@ -1,6 +1,5 @@
 using com.game;
 using com.game.data;
-using com.game.Enum;
 using com.game.manager;
 using com.game.module.test;
 using com.game.vo;
@@ -8,11 +7,8 @@ using com.game.module.map;
 using com.net.interfaces;
 using com.u3d.bases.controller;
 using com.u3d.bases.controller.cameraController;
-using com.u3d.bases.controller.functionController;
 using com.u3d.bases.display.character;
 using com.u3d.bases.display.controler;
-using com.u3d.bases.display.move;
-using com.u3d.bases.display.state;
 using com.u3d.bases.loader;
 using Holoville.HOTween;
 using UnityEngine;
