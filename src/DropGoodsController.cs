@@ -7,7 +7,6 @@ using com.game.data;
 using com.game.manager;
 using com.game.Public.Hud;
 using com.game.module.battle;
-using com.game.module.core;
 using com.game.module.effect;
 using com.game.module.map;
 using com.game.module.test;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 
 using com.game.vo;
-using Assets.Scripts.UI;
 using Object = UnityEngine.Object;
 
 /// <summary>

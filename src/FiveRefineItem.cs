@@ -14,11 +14,9 @@ using com.game.module.effect;
 using Com.Game.Module.Copy;
 using Com.Game.Module.Waiting;
 using Com.Game.Module.Manager;
-using com.u3d.bases.effect;
 using com.u3d.bases.display;
 using com.u3d.bases.display.character;
 using com.u3d.bases.controller;
-using com.utils;
 
 /// <summary>
 /// One card of the trial-dungeon screen; Init must run before SetInfo, since SetInfo and the click

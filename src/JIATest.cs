@@ -14,8 +14,6 @@ using Proto;
 using System.Collections.Generic;
 using PCustomDataType;
 using com.game.manager;
-using com.game.module.SystemWelfare;
-using com.game.module.Pay;
 using Aliyun.OSS;
 using com.game.Public.Message;
 using com.game.utils;

@@ -7,7 +7,6 @@ using com.game.vo;
 using com.u3d.bases.display.character;
 using Proto;
 using UnityEngine;
-using Com.Game.Data;
 using com.game.module.test;
 
 

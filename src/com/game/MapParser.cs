@@ -15,7 +15,6 @@ using com.u3d.bases.display.character;
 using com.u3d.bases.display.vo;
 using UnityEngine;
 using com.game.module.Mount;
-using com.game.module.loading;
 using com.game.autoroad;
 using Com.Game.Module.Waiting;
 using Assets.Scripts.com.game.utils.Tile;

@@ -9,7 +9,6 @@ using Proto;
 using UnityEngine;
 using com.game.Public.Message;
 using Assets.Plugins;
-using com.game.start.native;
 using com.game.module.test;
 using com.game.module.effect;
 using com.game.utils;

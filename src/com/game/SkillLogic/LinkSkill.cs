@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using com.game.module.core;
 using com.game.module.effect;
 using com.u3d.bases.controller;
 using com.u3d.bases.display;
@@ -12,9 +11,7 @@ using com.game.utils;
 using com.game.Public.Confirm;
 using com.game.module.map;
 using com.game.module.fight.arpg;
-using com.game.module.skill;
 using com.game.vo;
-using com.u3d.bases.debug;
 
 namespace com.game.SkillLogic
 {

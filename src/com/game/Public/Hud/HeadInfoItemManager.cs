@@ -1,20 +1,14 @@
 using System.Collections.Generic;
 using Assets.Scripts.com.game.consts;
-using com.game.module.task;
 using System.Linq;
 using UnityEngine;
-using com.u3d.bases.display.move;
 using com.game.manager;
 using Holoville.HOTween;
-using com.game.monster;
-using com.game.monster.skill;
 using System;
-using com.game.module.HUDText;
 using com.u3d.bases.display;
 using com.game.vo;
 using com.u3d.bases.display.character;
 using com.game.utils;
-using com.game.audio;
 using com.game.module.map;
 using com.game.module.effect;
 

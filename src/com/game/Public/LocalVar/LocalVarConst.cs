@@ -1,4 +1,3 @@
-using com.game.module.record;
 
 namespace com.game.Public.LocalVar
 {

@@ -1,5 +1,4 @@
 using com.game;
-using com.game.module.Public.LocalVar;
 using com.game.vo;
 using System.Collections.Generic;
 using UnityEngine;

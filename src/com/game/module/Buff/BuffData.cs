@@ -3,7 +3,6 @@ using com.game.manager;
 using com.game.module.test;
 using com.game.vo;
 using com.u3d.bases.display;
-using com.game.vo.SpecialVo;
 
 namespace Com.Game.Module.Buff
 {

@@ -7,14 +7,10 @@ using com.game.data;
 using UnityEngine;
 using com.u3d.bases.display;
 using com.u3d.bases.display.character;
-using Com.Game.Module.Skill;
 using com.game.module.map;
-using com.game.module.buff;
 using com.game.module.fight.arpg;
 using com.game.module.fight.vo;
 using com.game.utils;
-using Com.Game.Module.Test;
-using com.game.module.appraisal;
 using com.game.Public.Hud;
 using Assets.Scripts.com.game.consts;
 

@@ -1,5 +1,4 @@
 using Assets.Scripts.com.game.consts;
-using Assets.Scripts.com.game.vo;
 using com.game.manager;
 using com.game.module.test;
 using com.game.module.StateLevel;

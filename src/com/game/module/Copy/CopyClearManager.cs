@@ -1,7 +1,6 @@
 using UnityEngine;
 using com.game.manager;
 using com.game.utils;
-using Com.Game.Manager;
 using Com.Game.Module;
 using com.game;
 

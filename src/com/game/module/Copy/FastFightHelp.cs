@@ -1,4 +1,3 @@
-using com.u3d.bases.debug;
 using UnityEngine;
 using com.game.module.test;
 using com.game.manager;

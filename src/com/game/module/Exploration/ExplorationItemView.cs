@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using com.game.utils;
 using Com.Game.Module.Role;
 using com.game.Public.Confirm;
-using com.game.module.fight.data;
 using com.game.Public.Message;
 using com.game.module.SystemData;
 using com.game.module.map;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Assets.Scripts.com.game.module.Flower;
 using Com.Game;
-using Com.Game.Language;
 using Com.Game.Module.Chat;
 using Com.Game.Module.Manager;
 using Com.Game.Module.Role;
@@ -21,10 +20,7 @@ using com.game.utils;
 using com.game.sound;
 using com.game.vo;
 using Com.Game.Module.Waiting;
-using Com.Game.Module.Hero;
 using com.game.data;
-using com.u3d.bases.debug;
-using com.game.module.core;
 using com.game.manager;
 using PCustomDataType;
 

@@ -14,7 +14,6 @@ using com.game.data;
 using com.game.utils;
 using com.u3d.bases.display.character;
 using com.u3d.bases.display;
-using Com.Game.Manager;
 
 namespace com.game.module.GuardSprite
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using PCustomDataType;
 using com.game.Public.Message;
-using Com.Game.Module.Test;
 using com.game.module.test;
 using com.game.module.RoleReborn;
 using Assets.Scripts.com.game.consts;

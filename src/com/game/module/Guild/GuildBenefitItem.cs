@@ -1,7 +1,6 @@
 using PCustomDataType;
 using com.game.data;
 using com.game.Public.Confirm;
-using Com.Game.Module.Test;
 using com.game.module.test;
 using Com.Game.Module.Manager;
 using com.game.Public.UICommon;

@@ -4,7 +4,6 @@ using Com.Game.Module.Waiting;
 using com.game.module.RoleReborn;
 using Assets.Scripts.com.game.consts;
 using com.game.Public.UICommon;
-using Com.Game.Module.Test;
 using com.game.module.test;
 
 namespace Com.Game.Module.Guild

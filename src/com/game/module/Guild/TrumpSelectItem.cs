@@ -5,7 +5,6 @@ using com.game.vo;
 using Proto;
 using System.Collections.Generic;
 using UnityEngine;
-using com.game.module.core;
 using com.game.Public.UICommon;
 using com.game.utils;
 using com.game.module.test;

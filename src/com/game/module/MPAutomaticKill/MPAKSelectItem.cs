@@ -7,7 +7,6 @@ using com.game.module.battle;
 using com.game.module.map;
 using com.game.module.test;
 using com.game.Public.Message;
-using com.u3d.bases.debug;
 using Com.Game.Module.Friend;
 using Com.Game.Module.Manager;
 using Com.Game.Module.Role;

@@ -9,7 +9,6 @@ using com.game.module.test;
 using System.Linq;
 using com.game.Public.Message;
 using com.game.manager;
-using com.game.module.Vip;
 using PCustomDataType;
 using Assets.Scripts.com.game.utils;
 using Assets.Scripts.com.game.module.Preview;

@@ -2,7 +2,6 @@ using UnityEngine;
 using Proto;
 using Com.Game.Module;
 using com.game.manager;
-using com.game.module.Wallet;
 using com.game.vo;
 using com.game.module.test;
 using com.game.module.fight;

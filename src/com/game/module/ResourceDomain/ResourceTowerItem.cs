@@ -10,7 +10,6 @@ using com.game.manager;
 using UnityEngine;
 using com.game.module.test;
 using com.game.vo;
-using com.game.module.Common;
 using com.game.utils;
 
 namespace com.game.module.ResourceDomain

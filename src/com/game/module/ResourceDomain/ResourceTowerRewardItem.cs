@@ -3,7 +3,6 @@ using com.game.manager;
 using com.game.module.test;
 using PCustomDataType;
 using UnityEngine;
-using com.game.module.Common;
 using com.game.cmd;
 using com.game.data;
 using com.game.utils;

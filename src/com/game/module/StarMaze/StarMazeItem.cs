@@ -1,6 +1,5 @@
 using com.game.data;
 using com.game.manager;
-using com.game.module.core;
 using com.game.module.test;
 using PCustomDataType;
 using UnityEngine;

@@ -8,16 +8,12 @@ using com.game.vo;
 using Com.Game.Module.Manager;
 using com.game.Public.Message;
 using com.game.data;
-using Com.Game.Module.Dungeon;
 using com.game.Public.Confirm;
 using Com.Game.Module.Role;
 using Com.Game.Module.ClimbTower;
 using Com.Game.Module.Guild;
-using Com.Game.Module.Mission;
 using Com.Game.Module.PvpDuel;
-using com.game.basic;
 using com.game.module.Experience;
-using Com.Game.Protocol;
 using com.game.module.CrossTeamDuel;
 
 namespace com.game.module.Store

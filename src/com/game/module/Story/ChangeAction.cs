@@ -4,10 +4,8 @@ using UnityEngine;
 using com.u3d.bases.display;
 using com.game;
 using com.game.vo;
-using com.u3d.bases.debug;
 using com.game.manager;
 using com.net;
-using com.game.test;
 
 namespace Com.Game.Module.Story
 {

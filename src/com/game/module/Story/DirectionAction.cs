@@ -4,8 +4,6 @@ using com.game;
 using com.game.vo;
 using com.u3d.bases.display;
 using com.u3d.bases.display.character;
-using com.u3d.bases.character;
-using com.game.test;
 
 namespace Com.Game.Module.Story
 {

@@ -1,13 +1,7 @@
 using System;
 using com.game.module.test;
-using Com.Game.Module.Map;
 using com.game.module.map;
-using com.game.module.loading;
 using com.game.data;
-using com.game.utils.quest;
-using Com.Game.Module.God;
-using Com.Game.Module.Home;
-using Com.Game.Manager;
 using com.game.Public.Message;
 
 namespace Com.Game.Module.Story

@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.game.vo;
-using com.game.test;
 using com.u3d.bases.display.character;
 
 namespace Com.Game.Module.Story

@@ -1,7 +1,6 @@
 using UnityEngine;
 using com.game.vo;
 using com.u3d.bases.display;
-using com.game.test;
 using System.Collections.Generic;
 
 namespace Com.Game.Module.Story

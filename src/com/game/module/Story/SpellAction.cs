@@ -3,8 +3,6 @@ using UnityEngine;
 using com.game;
 using com.game.vo;
 using com.u3d.bases.display;
-using com.u3d.bases.character;
-using com.game.test;
 using com.u3d.bases.display.character;
 using com.net.debug;
 

@@ -3,7 +3,6 @@ using com.game;
 using com.game.vo;
 using com.u3d.bases.display;
 using System;
-using com.game.test;
 
 namespace Com.Game.Module.Story
 {

@@ -10,8 +10,6 @@ using com.game.module.SummonBoss;
 using com.game.module.map;
 using UnityEngine;
 using com.game.data;
-using com.game.module.Menu;
-using com.game.module.TFTask;
 using com.game.module.Task;
 using com.game.vo;
 

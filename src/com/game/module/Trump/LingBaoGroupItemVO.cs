@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Com.Game.Module.Select;
 using Proto;
 using com.game.module.test;
 using com.game.vo;

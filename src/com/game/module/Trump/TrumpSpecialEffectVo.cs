@@ -1,10 +1,7 @@
 using UnityEngine;
 using Com.Game.Utils;
-using Com.Game.Skill;
 using Com.Game.Module.Manager;
 using com.game.sound;
-using Com.Game.Manager;
-using Com.Game.Control.Crol.Type;
 
 namespace Com.Game.Module.Trump
 {

@@ -1,9 +1,7 @@
 using com.game.data;
 using com.game.manager;
-using com.game.module.core;
 using com.game.module.test;
 using com.game.vo;
-using Com.Game.Utility;
 using UnityEngine;
 
 namespace Com.Game.Module.Trump

@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.game.data;
-using com.game.CMD;
 using com.game.module.test;
 using com.game.manager;
 using com.game.Public.Message;

@@ -1,7 +1,5 @@
 using com.game.module.test;
 using UnityEngine;
-using Com.Game.Manager;
-using com.game.module.general;
 using Com.Game.Module.Role;
 using Com.Game.Module.Manager;
 using System.Collections;

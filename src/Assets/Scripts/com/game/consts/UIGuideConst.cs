@@ -99,7 +99,6 @@ using Assets.Scripts.com.game.module.King;
 using Assets.Scripts.com.game.module.KingWar;
 using Assets.Scripts.com.game.module.Love;
 using Assets.Scripts.com.game.module.MagicLoop;
-using Assets.Scripts.com.game.module.RecycleShop;
 using Assets.Scripts.com.game.module.RedPacket;
 using Assets.Scripts.com.game.module.RedTower;
 using Assets.Scripts.com.game.module.Shop;

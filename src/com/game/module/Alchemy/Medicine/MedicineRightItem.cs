@@ -1,4 +1,3 @@
-using com.game.transation;
 using UnityEngine;
 using com.game.Public.Message;
 using com.game.consts;
@@ -6,7 +5,6 @@ using com.net;
 using Proto;
 using com.game.module.test;
 using Com.Game.Module.Role;
-using com.game.module.colorfulStone;
 using Object = UnityEngine.Object;
 using Com.Game.Module.Manager;
 

@@ -1,6 +1,3 @@
-using Assets.Scripts.Com.Game.Module.ConfirmAlertView;
-using Assets.Scripts.com.game.module.CopyMap.vo;
-using Assets.Scripts.Com.Game.Module.PackageSystem.equipment;
 using com.game;
 using com.game.consts;
 using com.game.data;
@@ -15,16 +12,7 @@ using UnityEngine;
 using Proto;
 using Com.Game.Module;
 using com.game.module.test;
-using Com.Game.Module.PackageSystem;
 using Com.Game.Module.Manager;
-using com.game.module.onekeycopy;
-using com.game.vo.copyMap;
-using game.ui;
-using Assets.Scripts.Com.Game.Module.Bag;
-using Assets.Scripts.Com.Game.Module;
-using Com.Game.Module.Lottery.OneModel;
-using Com.Game.Module.EquipEvol;
-using Assets.Scripts.Com.Game.Utils;
 using Com.Game.Module.Role;
 using Com.Game.Module.CommonNewItemsAlert;
 

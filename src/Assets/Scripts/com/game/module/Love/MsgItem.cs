@@ -2,13 +2,10 @@ using Com.Game.Module.Manager;
 using Com.Game.Module.Role;
 using com.game.module.RoleReborn;
 using com.game.module.test;
-using com.game.Public.UI;
 using com.game.vo;
 using com.game.utils;
 using UnityEngine;
-using com.game.module.General;
 using com.game.Public.UICommon;
-using com.game.module.Fight.Arena;
 using com.game.Public.Message;
 
 namespace Assets.Scripts.com.game.module.Love

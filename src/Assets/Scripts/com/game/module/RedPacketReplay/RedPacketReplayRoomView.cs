@@ -7,24 +7,16 @@ using com.game.utils;
 using com.game.module.fight;
 using com.game.module.map;
 using com.game.manager;
-using com.game.module.WorldBoss;
 using com.game.Public.Confirm;
 using com.game.sound;
 using Com.Game.Module.Chat;
 
 
 using com.net.interfaces;
-using Com.Game.InOut;
-using com.game.drop;
 using com.u3d.bases.display;
-using com.game.module.activeness.DailyTask;
-using com.game.module.task;
-using com.game.module.hero;
 using com.game.vo;
-using com.game.module.ArenaReward;
 using com.game.cmd;
 using com.game.Public.Rules;
-using com.game.module.gm;
 using com.game.module.test;
 using com.game.module.RedPacketReplay;
 using Com.Game.Module.Manager;

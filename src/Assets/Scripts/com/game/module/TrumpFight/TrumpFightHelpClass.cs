@@ -9,9 +9,7 @@ using com.game.consts;
 using com.game.module.test;
 using com.game.module.map;
 using com.u3d.bases.controller;
-using com.game.module.Pet;
 using com.game.module.SystemData;
-using Com.Game.Module.Pet;
 
 namespace Assets.Scripts.com.game.module.TrumpFight
 {

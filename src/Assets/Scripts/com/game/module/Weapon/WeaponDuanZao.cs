@@ -4,7 +4,6 @@ namespace Assets.Scripts.com.game.module.Weapon
     using global::com.game.manager;
     using global::com.game.module.test;
     using com.game.consts;
-    using com.game.module.Role.Goods;
     using global::com.game.Public.Message;
     using global::com.game.Public.Rules;
     using global::com.game.utils;

@@ -1,4 +1,3 @@
-using com.game.Public.UI;
 using Assets.Scripts.com.game.consts;
 using com.game.data;
 using com.game.Public.UICommon;
