@@ -34,8 +34,6 @@ namespace UnityEngine
     {
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
         internal Texture2D() { }
-        // No image decoding: the bytes are kept, the size stays as it was.
-        public bool LoadImage(byte[] data) { raw = data; return data != null && data.Length > 0; }
         internal byte[] raw;
     }
 
@@ -74,7 +72,6 @@ namespace UnityEngine
             if (loaded.TryGetValue((path, type), out Object o) && o) return o;
             return loaded[(path, type)] = AssetFiles.Make(AssetFiles.Locate(path), Path.GetFileNameWithoutExtension(path), type);
         }
-        public static void UnloadUnusedAssets() { }
     }
 
     internal static class AssetFiles
@@ -111,7 +108,6 @@ namespace UnityEngine
     {
         internal byte[] data;
         readonly Dictionary<(string, Type), Object> loaded = new Dictionary<(string, Type), Object>();
-        public Object mainAsset => LoadAsset(name, typeof(Object));
         public static AssetBundle LoadFromFile(string path)
         {
             string file = AssetFiles.Locate(path);
@@ -134,12 +130,6 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WWWForm
-    {
-        internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
-        public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value));
-    }
-
     // A file (file://, or a path) is read from disk at once; http(s) only to 127.0.0.1 or localhost (any other
     // host fails, as there is no network). The request runs in the background; the first look at it waits for
     // the answer (at most the timeout), so that a run of frames on the virtual clock sees it done.
@@ -154,7 +144,6 @@ namespace UnityEngine
         public string url { get; }
 
         public WWW(string url) : this(url, (byte[])null) { }
-        public WWW(string url, WWWForm form) : this(url, Encoding.UTF8.GetBytes(string.Join("&", form.fields.Select(f => EscapeURL(f.Key) + "=" + EscapeURL(f.Value))))) { }
         public WWW(string url, byte[] postData)
         {
             this.url = url;

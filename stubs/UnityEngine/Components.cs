@@ -36,11 +36,11 @@ namespace UnityEngine
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         public Color backgroundColor = Color.black;
         public bool orthographic;
-        public float orthographicSize = 5, fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000, depth;
+        public float orthographicSize = 5, fieldOfView = 60, nearClipPlane = 0.3f, depth;
         public int cullingMask = -1;
 
         // The first enabled camera tagged MainCamera.
-        public static Camera main => Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera"));
+        public static Camera main => Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => c.tag == "MainCamera");
 
         float Aspect => (float)Screen.width / Screen.height;
         // Viewport (0..1 across the screen, z the distance in front of the camera) from a world point.
@@ -71,7 +71,6 @@ namespace UnityEngine
     {
         readonly Dictionary<string, int> ints = new Dictionary<string, int>();
         public void SetInteger(string name, int value) => ints[name] = value;
-        public int GetInteger(string name) => ints.TryGetValue(name, out int v) ? v : 0;
     }
 
     public enum AnimationCullingType { AlwaysAnimate, BasedOnRenderers }

@@ -27,8 +27,8 @@ namespace UnityEngine
 
         internal sealed class Invocation
         {
-            internal readonly string method; internal double at; internal readonly float rate;
-            internal Invocation(string method, double at, float rate) { this.method = method; this.at = at; this.rate = rate; }
+            internal readonly string method; internal readonly double at;
+            internal Invocation(string method, double at) { this.method = method; this.at = at; }
         }
 
         internal static IEnumerable<GameObject> AllObjects() => objects.ToArray().Where(g => !g.destroyed);
@@ -63,9 +63,8 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in Live()) if (mb.started && mb.isActiveAndEnabled) Call(mb, "FixedUpdate");
             foreach (MonoBehaviour mb in Live()) if (mb.started && mb.isActiveAndEnabled) Call(mb, "Update");
             foreach (MonoBehaviour mb in Live()) RunInvokes(mb);
-            foreach (MonoBehaviour mb in Live()) RunCoroutines(mb, false);
+            foreach (MonoBehaviour mb in Live()) RunCoroutines(mb);
             foreach (MonoBehaviour mb in Live()) if (mb.started && mb.isActiveAndEnabled) Call(mb, "LateUpdate");
-            foreach (MonoBehaviour mb in Live()) RunCoroutines(mb, true);
             foreach (var d in doomed.ToArray())
                 if (d.at <= Time.timeD + 1e-6) { doomed.Remove(d); DestroyNow(d.obj); }
         }
@@ -77,16 +76,15 @@ namespace UnityEngine
             foreach (Invocation inv in mb.invokes.ToArray())
             {
                 if (mb.destroyed || inv.at > Time.timeD + 1e-6 || !mb.invokes.Contains(inv)) continue;
-                if (inv.rate < 0) mb.invokes.Remove(inv);
-                else inv.at += Math.Max(inv.rate, step);
+                mb.invokes.Remove(inv);
                 if (!CallMessage(mb, inv.method, null)) Debug.LogError("Trying to Invoke method: " + mb.GetType().Name + "." + inv.method + " couldn't be called.");
             }
         }
 
-        static void RunCoroutines(MonoBehaviour mb, bool endOfFrame)
+        static void RunCoroutines(MonoBehaviour mb)
         {
             foreach (Coroutine co in mb.coroutines.ToArray())
-                if (!co.done && !mb.destroyed && co.Ready(endOfFrame)) co.Step(endOfFrame);
+                if (!co.done && !mb.destroyed && co.Ready()) co.Step();
         }
 
         internal static MethodInfo FindMethod(Type type, string name)

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.MonoBehaviour, coroutines and their yield instructions, ScriptableObject).
+// Stand-in for the Unity engine (UnityEngine.MonoBehaviour, coroutines and WaitForSeconds).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,35 +20,20 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine(this, routine, null);
+            var co = new Coroutine(this, routine);
             coroutines.Add(co);
             co.Step();
             return co;
         }
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            MethodInfo m = EngineLoop.FindMethod(GetType(), methodName);
-            if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
-            {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-                return null;
-            }
-            var routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
-            Coroutine co = StartCoroutine(routine);
-            if (co != null) co.methodName = methodName;
-            return co;
-        }
         public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in coroutines.ToArray()) if (c.root == routine) c.Stop(); }
         public void StopCoroutine(Coroutine routine) => routine?.Stop();
-        public void StopCoroutine(string methodName) { foreach (Coroutine c in coroutines.ToArray()) if (c.methodName == methodName) c.Stop(); }
+        // By name Unity stops only coroutines started by name, and nothing here starts one by name.
+        public void StopCoroutine(string methodName) { }
         public void StopAllCoroutines() { foreach (Coroutine c in coroutines.ToArray()) c.Stop(); }
 
-        public void Invoke(string methodName, float time) => invokes.Add(new EngineLoop.Invocation(methodName, Time.time + time, -1));
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => invokes.Add(new EngineLoop.Invocation(methodName, Time.time + time, repeatRate));
+        public void Invoke(string methodName, float time) => invokes.Add(new EngineLoop.Invocation(methodName, Time.timeD + time));
         public void CancelInvoke() => invokes.Clear();
         public void CancelInvoke(string methodName) => invokes.RemoveAll(i => i.method == methodName);
-        public bool IsInvoking(string methodName) => invokes.Exists(i => i.method == methodName);
 
         public static void print(object message) => Debug.Log(message);
     }
@@ -64,27 +49,22 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     // A running coroutine: a stack of enumerators (a yielded IEnumerator runs nested) stepped by the frame loop.
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
         internal readonly IEnumerator root;
-        internal string methodName;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waitFor;
         internal double resumeAt;
         internal bool done;
-        // The frame of the last step, and whether it ran at the end of that frame: a yield waits at least
-        // until the next frame (or, for WaitForEndOfFrame, the end of this one).
+        // The frame of the last step: a yield waits at least until the next frame.
         int stepFrame = -1;
-        bool steppedAtEnd;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            this.owner = owner; root = routine; this.methodName = methodName;
+            this.owner = owner; root = routine;
             stack.Push(routine);
         }
 
@@ -95,10 +75,10 @@ namespace UnityEngine
         }
 
         // Runs until the next yield that has to wait.
-        internal void Step(bool atEnd = false)
+        internal void Step()
         {
             waitFor = null;
-            stepFrame = Time.frameCount; steppedAtEnd = atEnd;
+            stepFrame = Time.frameCount;
             while (!done)
             {
                 IEnumerator top = stack.Peek();
@@ -121,23 +101,18 @@ namespace UnityEngine
             }
         }
 
-        internal bool Ready(bool endOfFrame)
+        internal bool Ready()
         {
-            if (stepFrame == Time.frameCount && (!(waitFor is WaitForEndOfFrame) || steppedAtEnd)) return false;
+            if (stepFrame == Time.frameCount) return false;
             switch (waitFor)
             {
-                case WaitForEndOfFrame _: return endOfFrame;
-                case WaitForSeconds _: return !endOfFrame && Time.timeD >= resumeAt - 1e-6;
-                case Coroutine c: return !endOfFrame && c.done;
-                case YieldInstruction yi: return !endOfFrame && !yi.KeepWaiting(this);
-                default: return !endOfFrame;
+                case WaitForSeconds _: return Time.timeD >= resumeAt - 1e-6;
+                case Coroutine c: return c.done;
+                case YieldInstruction yi: return !yi.KeepWaiting(this);
+                default: return true;
             }
         }
         internal override bool KeepWaiting(Coroutine co) => !done;
     }
 
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject => (T)Activator.CreateInstance(typeof(T), true);
-    }
 }
