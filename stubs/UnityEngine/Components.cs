@@ -98,12 +98,21 @@ namespace UnityEngine
         public float length => clip != null ? clip.length : 0;
     }
 
-    // Keeps its clips' states; Play marks the state playing and restarts its time, nothing moves.
+    // Keeps its clips' states; Play marks the state playing and restarts its time, nothing moves. On a
+    // placeholder model a clip it lacks is made blank (length 0) when asked for, as a missing child is.
     public class Animation : Behaviour, IEnumerable
     {
         readonly List<AnimationState> states = new List<AnimationState>();
         public AnimationCullingType cullingType;
-        public AnimationState this[string name] => states.FirstOrDefault(s => s.name == name);
+        public AnimationState this[string name]
+        {
+            get
+            {
+                AnimationState s = states.FirstOrDefault(x => x.name == name);
+                if (s == null && go.placeholder) states.Add(s = new AnimationState { name = name, clip = new AnimationClip { name = name } });
+                return s;
+            }
+        }
         public IEnumerator GetEnumerator() => states.ToArray().GetEnumerator();
         public bool Play(string animation)
         {

@@ -155,7 +155,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        bool enabledField = true;
+        internal bool enabledField = true;
         public bool enabled
         {
             get => enabledField;

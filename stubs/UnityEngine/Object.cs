@@ -85,7 +85,11 @@ namespace UnityEngine
             GameObject root = CopyTree(srcGo, map, pairs);
             root.name = srcGo.name + "(Clone)";
             foreach (var (src, dst) in pairs)
-                if (!(src is Transform)) CopyFields(src, dst, map, src.GetType().Assembly == typeof(Object).Assembly);
+                if (!(src is Transform))
+                {
+                    CopyFields(src, dst, map, src.GetType().Assembly == typeof(Object).Assembly);
+                    if (src is Behaviour b) ((Behaviour)dst).enabledField = b.enabledField;
+                }
             if (parent != null) root.transform.SetParent(parent, false);
             if (pos.HasValue) root.transform.position = pos.Value;
             if (rot.HasValue) root.transform.rotation = rot.Value;
@@ -121,8 +125,9 @@ namespace UnityEngine
 
         static bool Serialized(FieldInfo f, bool engine)
         {
-            if (f.IsStatic || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute))) return false;
+            if (f.IsStatic || f.IsDefined(typeof(NonSerializedAttribute))) return false;
             if (engine) return true;
+            if (f.IsInitOnly) return false;
             if (!f.IsPublic && !f.IsDefined(typeof(SerializeField))) return false;
             return Serializable(f.FieldType);
         }
@@ -147,6 +152,12 @@ namespace UnityEngine
         {
             if (v == null || v is string || v.GetType().IsPrimitive || v.GetType().IsEnum) return v;
             if (v is Object o) return map != null && map.TryGetValue(o, out object m) ? m : o;
+            if (engine && v is IDictionary d)
+            {
+                var c = (IDictionary)Activator.CreateInstance(v.GetType());
+                foreach (DictionaryEntry e in d) c[e.Key] = e.Value;
+                return c;
+            }
             if (engine && !(v is Array) && !(v is IList)) return v;
             if (v is Array a)
             {
