@@ -1,4 +1,4 @@
-// Written for the build: the fields its callers use, in the order of first use on the wire.
+// Written from the callers: only the fields they use; on the wire in the order declared here.
 using System.IO;
 using System.Collections.Generic;
 
@@ -6,7 +6,7 @@ namespace PCustomDataType
 {
 	public class PAdventureInfo
 	{
-		public int adventureId;
+		public ushort adventureId;
 		public byte rewardState;
 		public string name = string.Empty;
 		public byte status;
@@ -18,7 +18,7 @@ namespace PCustomDataType
 
 		public void read(MemoryStream msdata)
 		{
-			adventureId = Proto.proto_util.readInt(msdata);
+			adventureId = Proto.proto_util.readUShort(msdata);
 			rewardState = Proto.proto_util.readUByte(msdata);
 			name = Proto.proto_util.readString(msdata);
 			status = Proto.proto_util.readUByte(msdata);
@@ -31,7 +31,7 @@ namespace PCustomDataType
 
 		public void write(MemoryStream msdata)
 		{
-			Proto.proto_util.writeInt(msdata, adventureId);
+			Proto.proto_util.writeUShort(msdata, adventureId);
 			Proto.proto_util.writeUByte(msdata, rewardState);
 			Proto.proto_util.writeString(msdata, name);
 			Proto.proto_util.writeUByte(msdata, status);

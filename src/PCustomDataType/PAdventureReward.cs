@@ -1,4 +1,4 @@
-// Written for the build: the fields its callers use, in the order of first use on the wire.
+// Written from the callers: only the fields they use; on the wire in the order declared here.
 using System.IO;
 using System.Collections.Generic;
 
@@ -6,19 +6,19 @@ namespace PCustomDataType
 {
 	public class PAdventureReward
 	{
-		public uint num;
 		public uint goodsId;
+		public uint num;
 
 		public void read(MemoryStream msdata)
 		{
-			num = Proto.proto_util.readUInt(msdata);
 			goodsId = Proto.proto_util.readUInt(msdata);
+			num = Proto.proto_util.readUInt(msdata);
 		}
 
 		public void write(MemoryStream msdata)
 		{
-			Proto.proto_util.writeUInt(msdata, num);
 			Proto.proto_util.writeUInt(msdata, goodsId);
+			Proto.proto_util.writeUInt(msdata, num);
 		}
 
 		public static void readLoop(MemoryStream msdata, List<PAdventureReward> p)

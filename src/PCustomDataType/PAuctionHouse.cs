@@ -1,4 +1,4 @@
-// Written for the build: the fields its callers use, in the order of first use on the wire.
+// Written from the callers: only the fields they use; on the wire in the order declared here.
 using System.IO;
 using System.Collections.Generic;
 
@@ -10,7 +10,7 @@ namespace PCustomDataType
 		public List<PCustomDataType.PEquipAppraise> appraiseAttr = new List<PCustomDataType.PEquipAppraise>();
 		public List<PCustomDataType.PEquipAppraise> holyAppraiseAttr = new List<PCustomDataType.PEquipAppraise>();
 		public byte transLvl;
-		public int transExp;
+		public ushort transExp;
 		public uint price;
 		public byte remainTime;
 		public byte attentionNum;
@@ -24,7 +24,7 @@ namespace PCustomDataType
 			PCustomDataType.PEquipAppraise.readLoop(msdata, appraiseAttr);
 			PCustomDataType.PEquipAppraise.readLoop(msdata, holyAppraiseAttr);
 			transLvl = Proto.proto_util.readUByte(msdata);
-			transExp = Proto.proto_util.readInt(msdata);
+			transExp = Proto.proto_util.readUShort(msdata);
 			price = Proto.proto_util.readUInt(msdata);
 			remainTime = Proto.proto_util.readUByte(msdata);
 			attentionNum = Proto.proto_util.readUByte(msdata);
@@ -39,7 +39,7 @@ namespace PCustomDataType
 			PCustomDataType.PEquipAppraise.writeLoop(msdata, appraiseAttr);
 			PCustomDataType.PEquipAppraise.writeLoop(msdata, holyAppraiseAttr);
 			Proto.proto_util.writeUByte(msdata, transLvl);
-			Proto.proto_util.writeInt(msdata, transExp);
+			Proto.proto_util.writeUShort(msdata, transExp);
 			Proto.proto_util.writeUInt(msdata, price);
 			Proto.proto_util.writeUByte(msdata, remainTime);
 			Proto.proto_util.writeUByte(msdata, attentionNum);

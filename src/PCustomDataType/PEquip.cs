@@ -1,4 +1,4 @@
-// Written for the build: the fields its callers use, in the order of first use on the wire.
+// Written from the callers: only the fields they use; on the wire in the order declared here.
 using System.IO;
 using System.Collections.Generic;
 
@@ -12,7 +12,7 @@ namespace PCustomDataType
 		public List<PCustomDataType.PEquipAppraise> appraiseAttr = new List<PCustomDataType.PEquipAppraise>();
 		public byte pos;
 		public byte transLvl;
-		public int transExp;
+		public ushort transExp;
 		public ulong fightPoint;
 
 		public void read(MemoryStream msdata)
@@ -23,7 +23,7 @@ namespace PCustomDataType
 			PCustomDataType.PEquipAppraise.readLoop(msdata, appraiseAttr);
 			pos = Proto.proto_util.readUByte(msdata);
 			transLvl = Proto.proto_util.readUByte(msdata);
-			transExp = Proto.proto_util.readInt(msdata);
+			transExp = Proto.proto_util.readUShort(msdata);
 			fightPoint = Proto.proto_util.readULong(msdata);
 		}
 
@@ -35,7 +35,7 @@ namespace PCustomDataType
 			PCustomDataType.PEquipAppraise.writeLoop(msdata, appraiseAttr);
 			Proto.proto_util.writeUByte(msdata, pos);
 			Proto.proto_util.writeUByte(msdata, transLvl);
-			Proto.proto_util.writeInt(msdata, transExp);
+			Proto.proto_util.writeUShort(msdata, transExp);
 			Proto.proto_util.writeULong(msdata, fightPoint);
 		}
 

@@ -1,4 +1,4 @@
-// Written for the build: the fields its callers use, in the order of first use on the wire.
+// Written from the callers: only the fields they use; on the wire in the order declared here.
 using System.IO;
 using System.Collections.Generic;
 
@@ -12,7 +12,7 @@ namespace PCustomDataType
 		public byte type;
 		public uint free;
 		public byte sum;
-		public uint price;
+		public ushort price;
 		public byte limit;
 		public string name = string.Empty;
 		public uint startTime;
@@ -28,7 +28,7 @@ namespace PCustomDataType
 			type = Proto.proto_util.readUByte(msdata);
 			free = Proto.proto_util.readUInt(msdata);
 			sum = Proto.proto_util.readUByte(msdata);
-			price = Proto.proto_util.readUInt(msdata);
+			price = Proto.proto_util.readUShort(msdata);
 			limit = Proto.proto_util.readUByte(msdata);
 			name = Proto.proto_util.readString(msdata);
 			startTime = Proto.proto_util.readUInt(msdata);
@@ -45,7 +45,7 @@ namespace PCustomDataType
 			Proto.proto_util.writeUByte(msdata, type);
 			Proto.proto_util.writeUInt(msdata, free);
 			Proto.proto_util.writeUByte(msdata, sum);
-			Proto.proto_util.writeUInt(msdata, price);
+			Proto.proto_util.writeUShort(msdata, price);
 			Proto.proto_util.writeUByte(msdata, limit);
 			Proto.proto_util.writeString(msdata, name);
 			Proto.proto_util.writeUInt(msdata, startTime);

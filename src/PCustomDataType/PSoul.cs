@@ -1,4 +1,4 @@
-// Written for the build: the fields its callers use, in the order of first use on the wire.
+// Written from the callers: only the fields they use; on the wire in the order declared here.
 using System.IO;
 using System.Collections.Generic;
 
@@ -7,7 +7,7 @@ namespace PCustomDataType
 	public class PSoul
 	{
 		public uint soulId;
-		public int lvl;
+		public ushort lvl;
 		public uint id;
 		public byte pos;
 		public uint exp;
@@ -15,7 +15,7 @@ namespace PCustomDataType
 		public void read(MemoryStream msdata)
 		{
 			soulId = Proto.proto_util.readUInt(msdata);
-			lvl = Proto.proto_util.readInt(msdata);
+			lvl = Proto.proto_util.readUShort(msdata);
 			id = Proto.proto_util.readUInt(msdata);
 			pos = Proto.proto_util.readUByte(msdata);
 			exp = Proto.proto_util.readUInt(msdata);
@@ -24,7 +24,7 @@ namespace PCustomDataType
 		public void write(MemoryStream msdata)
 		{
 			Proto.proto_util.writeUInt(msdata, soulId);
-			Proto.proto_util.writeInt(msdata, lvl);
+			Proto.proto_util.writeUShort(msdata, lvl);
 			Proto.proto_util.writeUInt(msdata, id);
 			Proto.proto_util.writeUByte(msdata, pos);
 			Proto.proto_util.writeUInt(msdata, exp);

@@ -1,4 +1,4 @@
-// Written for the build: the fields its callers use, in the order of first use on the wire.
+// Written from the callers: only the fields they use; on the wire in the order declared here.
 using System.IO;
 using System.Collections.Generic;
 
@@ -41,13 +41,13 @@ namespace Proto
 	public class SmeltDestroyMsg_14_5
 	{
 		public ushort code;
-		public uint goods;
+		public List<PCustomDataType.PKeyValue> goods = new List<PCustomDataType.PKeyValue>();
 		public static int getCode() { return 3589; }
 
 		public void read(MemoryStream msdata)
 		{
 			code = proto_util.readUShort(msdata);
-			goods = proto_util.readUInt(msdata);
+			PCustomDataType.PKeyValue.readLoop(msdata, goods);
 		}
 	}
 

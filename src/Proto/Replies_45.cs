@@ -1,4 +1,4 @@
-// Written for the build: the fields its callers use, in the order of first use on the wire.
+// Written from the callers: only the fields they use; on the wire in the order declared here.
 using System.IO;
 using System.Collections.Generic;
 
@@ -28,14 +28,14 @@ namespace Proto
 
 	public class PayGioneePayOrderMsg_45_6
 	{
-		public uint order;
-		public uint submitTime;
+		public string order = string.Empty;
+		public string submitTime = string.Empty;
 		public static int getCode() { return 11526; }
 
 		public void read(MemoryStream msdata)
 		{
-			order = proto_util.readUInt(msdata);
-			submitTime = proto_util.readUInt(msdata);
+			order = proto_util.readString(msdata);
+			submitTime = proto_util.readString(msdata);
 		}
 	}
 

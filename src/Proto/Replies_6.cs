@@ -1,4 +1,4 @@
-// Written for the build: the fields its callers use, in the order of first use on the wire.
+// Written from the callers: only the fields they use; on the wire in the order declared here.
 using System.IO;
 using System.Collections.Generic;
 
@@ -6,13 +6,13 @@ namespace Proto
 {
 	public class TaskDrawRewardMsg_6_20
 	{
-		public List<PCustomDataType.PDrawReward> list = new List<PCustomDataType.PDrawReward>();
+		public List<PCustomDataType.PAdventureReward> list = new List<PCustomDataType.PAdventureReward>();
 		public byte type;
 		public static int getCode() { return 1556; }
 
 		public void read(MemoryStream msdata)
 		{
-			PCustomDataType.PDrawReward.readLoop(msdata, list);
+			PCustomDataType.PAdventureReward.readLoop(msdata, list);
 			type = proto_util.readUByte(msdata);
 		}
 	}

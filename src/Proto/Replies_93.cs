@@ -1,4 +1,4 @@
-// Written for the build: the fields its callers use, in the order of first use on the wire.
+// Written from the callers: only the fields they use; on the wire in the order declared here.
 using System.IO;
 using System.Collections.Generic;
 
@@ -31,15 +31,15 @@ namespace Proto
 	public class MultiDuelBattleResultMsg_93_8
 	{
 		public byte result;
-		public List<uint> up = new List<uint>();
-		public List<uint> down = new List<uint>();
+		public List<PCustomDataType.PMdResult> up = new List<PCustomDataType.PMdResult>();
+		public List<PCustomDataType.PMdResult> down = new List<PCustomDataType.PMdResult>();
 		public static int getCode() { return 23816; }
 
 		public void read(MemoryStream msdata)
 		{
 			result = proto_util.readUByte(msdata);
-			proto_util.readLoopUInt(msdata, up);
-			proto_util.readLoopUInt(msdata, down);
+			PCustomDataType.PMdResult.readLoop(msdata, up);
+			PCustomDataType.PMdResult.readLoop(msdata, down);
 		}
 	}
 }
