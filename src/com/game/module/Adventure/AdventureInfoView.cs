@@ -122,7 +122,7 @@ namespace Com.Game.Module.Adventure
                         TrumpContainer container = DefTrumpObjs[index];
 
                         TrumpVo tempVo = Com.Game.Module.Trump.TrumpLogic.CreateTrumpVo(tempData.petSnapshot.trumpId,
-							(int)tempData.petSnapshot.level, (byte)tempData.petSnapshot.evolution, (int)tempData.petSnapshot.quality);
+							(ushort)tempData.petSnapshot.level, (byte)tempData.petSnapshot.evolution, (byte)tempData.petSnapshot.quality);
 
                         container.setTrumpVO(tempVo, true);
 					}

@@ -194,7 +194,7 @@ namespace Com.Game.Module.Role
             roleVo = new BaseRoleVo();
             roleVo.setAttrByPBase(otherVo.attr, true);
 
-            avatarImg.SetInfo(otherVo.id, (int)otherVo.job, otherVo.customIcon, false);
+            avatarImg.SetInfo(otherVo.id, (byte)otherVo.job, otherVo.customIcon, false);
 
             // ShowProperty must run after roleVo is set, because every attribute line is formatted
             // from it.

@@ -585,7 +585,7 @@ namespace Com.Game.Module.Soul
 
             // A null entry for the next level means the best soul cannot level any further, so
             // feeding stops here.
-            SysSoulExp bestExp = BaseDataMgr.instance.GetSoulExpVo(bestData.color, best.lvl + 1);
+            SysSoulExp bestExp = BaseDataMgr.instance.GetSoulExpVo(bestData.color, best.lvl + 1u);
             if (bestExp == null)
             {
                 MessageManager.Show(LanguageManager.GetWord("SoulView_700"));

@@ -202,7 +202,7 @@ namespace Assets.Scripts.com.game.module.Alchemy
         public bool CheckEquiptRefineShowTip(PEquipPos equipPos)
         {
 
-            uint nextLvl = equipPos.refine + 1;
+            uint nextLvl = equipPos.refine + 1u;
             int costMoney = Singleton<RefineMode>.Instance.GetCostMoney(nextLvl);
             // 道具
             uint[] itemCost = Singleton<RefineMode>.Instance.GetItemCost(nextLvl); //道具Id,数量
