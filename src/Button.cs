@@ -33,7 +33,6 @@ public class Button : UIWidgetContainer
     private UILabel labelWidget;
     private UISprite backgroundWidget;
     private UISprite highLightWidget;
-    private bool enabledState = true;
 
     public UILabel label
     {
@@ -74,10 +73,25 @@ public class Button : UIWidgetContainer
         set { highLightWidget = value; }
     }
 
+    /// <summary>
+    /// Whether the button's collider takes taps (NGUITools.SetButtonEnabled sets the same).
+    /// </summary>
     public bool isEnabled
     {
-        get { return enabledState; }
-        set { enabledState = value; }
+        get
+        {
+            Collider collider = GetComponent<Collider>();
+            return collider == null || collider.enabled;
+        }
+        set
+        {
+            Collider collider = GetComponent<Collider>();
+            if (collider == null)
+            {
+                collider = gameObject.AddComponent<BoxCollider>();
+            }
+            collider.enabled = value;
+        }
     }
 
     /// <summary>
@@ -100,7 +114,7 @@ public class Button : UIWidgetContainer
 
     protected override void OnClick()
     {
-        if (!enabledState)
+        if (!isEnabled)
         {
             return;
         }
@@ -113,7 +127,7 @@ public class Button : UIWidgetContainer
 
     protected override void OnPress(bool isPressed)
     {
-        if (enabledState)
+        if (isEnabled)
         {
             base.OnPress(isPressed);
         }

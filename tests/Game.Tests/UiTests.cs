@@ -2,6 +2,7 @@ using com.game;
 using com.game.module.DungeonEnter;
 using com.game.module.test;
 using com.game.Public.Confirm;
+using Com.Game.Module.Waiting;
 using UnityEngine;
 using Xunit;
 
@@ -67,6 +68,24 @@ namespace Game.Tests
 
             ConfirmMgr.Instance.ShowOkCancelAlert2("tip", "UiTests_NotAgain", () => ok++);
             Assert.Equal(2, ok);
+        }
+
+        [Fact]
+        public void WaitingForAReplyBlocksTheButtonUntilTheWaitingViewCloses()
+        {
+            int taps = 0;
+            Button button = new GameObject("UiTests_Button").AddComponent<Button>();
+            button.onClick = go => taps++;
+            WaitingView waiting = Singleton<WaitingView>.Instance;
+            waiting.DelayOpenView(button);
+            EngineLoop.click(button.gameObject);
+            EngineLoop.Wait(0.6f);
+            Assert.True(waiting.IsOpened);
+            Assert.Equal(0, taps);
+
+            waiting.CloseView();
+            EngineLoop.click(button.gameObject);
+            Assert.Equal(1, taps);
         }
 
         [Fact]
