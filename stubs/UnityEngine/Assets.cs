@@ -54,8 +54,11 @@ namespace UnityEngine
         public Shader shader;
         public Color color = Color.white;
         public Texture mainTexture;
+        readonly Dictionary<string, object> props = new Dictionary<string, object>();
         public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; name = source.name; }
+        public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; name = source.name; props = new Dictionary<string, object>(source.props); }
+        public void SetFloat(string name, float value) => props[name] = value;
+        public void SetTexture(string name, Texture value) { props[name] = value; if (name == "_MainTex") mainTexture = value; }
     }
 
     public class AudioClip : Object { }
@@ -137,8 +140,9 @@ namespace UnityEngine
         public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value));
     }
 
-    // A file (file://, or a path) is read from disk at once; http(s) only to 127.0.0.1 or localhost, in the
-    // background (isDone when the answer is in); any other host fails, as there is no network.
+    // A file (file://, or a path) is read from disk at once; http(s) only to 127.0.0.1 or localhost (any other
+    // host fails, as there is no network). The request runs in the background; the first look at it waits for
+    // the answer (at most the timeout), so that a run of frames on the virtual clock sees it done.
     public class WWW : YieldInstruction, IDisposable
     {
         static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
@@ -182,11 +186,12 @@ namespace UnityEngine
             catch (Exception e) { return (null, e.Message); }
         }
 
-        public bool isDone => task.IsCompleted;
+        public bool isDone { get { Finish(); return true; } }
         public float progress => isDone ? 1 : 0;
+        public float uploadProgress => isDone ? 1 : 0;
         void Finish()
         {
-            if (!isDone) task.Wait();
+            task.Wait();
             (body, err) = task.Result;
         }
         public string error { get { Finish(); return err; } }

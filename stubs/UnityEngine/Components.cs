@@ -19,10 +19,15 @@ namespace UnityEngine
             set { mat = value; copied = true; }
         }
         bool copied;
+        public Material[] materials { get => new[] { material }; set => material = value.Length > 0 ? value[0] : null; }
     }
 
     public class SkinnedMeshRenderer : Renderer { }
-    public class SpriteRenderer : Renderer { }
+
+    public class SpriteRenderer : Renderer
+    {
+        public Color color = Color.white;
+    }
 
     public enum CameraClearFlags { Skybox = 1, Color = 2, Depth = 3, Nothing = 4 }
 
@@ -53,6 +58,7 @@ namespace UnityEngine
             return transform.position + transform.rotation * new Vector3((v.x - 0.5f) * 2 * h * Aspect, (v.y - 0.5f) * 2 * h, v.z);
         }
         public Vector3 WorldToScreenPoint(Vector3 p) { Vector3 v = WorldToViewportPoint(p); return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
+        public Vector3 ScreenToViewportPoint(Vector3 p) => new Vector3(p.x / Screen.width, p.y / Screen.height, p.z);
         public Vector3 ScreenToWorldPoint(Vector3 p) => ViewportToWorldPoint(new Vector3(p.x / Screen.width, p.y / Screen.height, p.z));
         public Ray ScreenPointToRay(Vector3 p)
         {
@@ -109,11 +115,14 @@ namespace UnityEngine
             return true;
         }
         public void Stop() { foreach (AnimationState s in states) { s.enabled = false; s.time = 0; } }
-        public bool isPlaying => states.Any(s => s.enabled);
+        public bool IsPlaying(string name) => this[name]?.enabled == true;
+        public AnimationClip GetClip(string name) => this[name]?.clip;
     }
 
+    // Keys come from the editor, which is not here; a curve without keys evaluates to 0, as in Unity.
     public class AnimationCurve
     {
+        public float Evaluate(float time) => 0;
     }
 
     public class AudioListener : Behaviour { }

@@ -147,7 +147,6 @@ public class UIProgressBar : UIWidgetContainer
     public static UIProgressBar current;
     public Transform thumb;
     public UIWidget backgroundWidget;
-    public UIWidget foregroundWidget;
     public List<EventDelegate> onChange = new List<EventDelegate>();
     float mValue = 1f;
 
@@ -235,6 +234,8 @@ public class UIPlayTween : MonoBehaviour
 // Drag and drop of an item: the game's subclass overrides the start and release.
 public class UIDragDropItem : MonoBehaviour
 {
+    // Drag a copy and leave the item where it is.
+    public bool cloneOnDrag;
     protected Transform mTrans;
     protected Transform mParent;
     protected Collider mCollider;
@@ -244,7 +245,8 @@ public class UIDragDropItem : MonoBehaviour
     protected virtual void Awake()
     {
         mTrans = transform;
-        mCollider = GetComponent<Collider>();
+        Collider[] cols = GetComponents<Collider>();
+        mCollider = cols.Length > 0 ? cols[0] : null;
     }
 
     protected virtual void OnDragDropStart()

@@ -1,6 +1,7 @@
 // Stand-in for the NGUI plug-in's widgets (UIRect, UIWidget, UILabel, UIBasicSprite, UISprite, UITexture,
 // UIAtlas, UISpriteData, UIPanel, UIRQControl): plain components that keep what the game sets; nothing is
 // drawn. A dump shows a label's text and a sprite's name.
+using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class UIRect : MonoBehaviour
@@ -31,8 +32,7 @@ public class UIWidget : UIRect
     public virtual void MakePixelPerfect() { }
     public void ResizeCollider()
     {
-        BoxCollider box = GetComponent<BoxCollider>();
-        if (box != null) box.size = new Vector3(mWidth, mHeight, box.size.z);
+        foreach (BoxCollider box in GetComponents<BoxCollider>()) box.size = new Vector3(mWidth, mHeight, box.size.z);
     }
 }
 
@@ -83,7 +83,6 @@ public class UITexture : UIBasicSprite
 
 public class UISpriteData
 {
-    public string name;
     public int width, height;
 }
 
@@ -93,8 +92,9 @@ public class UIFont : MonoBehaviour
 
 public class UIAtlas : MonoBehaviour
 {
-    // There is no art: every named sprite is a blank one.
-    public UISpriteData GetSprite(string name) => string.IsNullOrEmpty(name) ? null : new UISpriteData { name = name };
+    // There is no art: every named sprite is a blank one, and the atlas lists none.
+    public UISpriteData GetSprite(string name) => string.IsNullOrEmpty(name) ? null : new UISpriteData();
+    public List<string> GetListOfSprites() => new List<string>();
 }
 
 public class UIPanel : UIRect
@@ -121,7 +121,8 @@ public class UIPanel : UIRect
     }
 }
 
-// Keeps an effect's render queue above the panel it sits in; with nothing drawn it only holds the setting.
+// Keeps an effect's render queue above the widget bg; with nothing drawn it only holds the setting.
 public class UIRQControl : MonoBehaviour
 {
+    public UIWidget bg;
 }

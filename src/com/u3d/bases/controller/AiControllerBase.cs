@@ -12,10 +12,12 @@ namespace com.u3d.bases.controller
     {
         public ActionControler MeController;
         protected bool IsAi;
-        protected bool IsHalfAi;
+        public bool isHalfAi;
         /// <summary>A skill was cast and the role waits before attacking again.</summary>
         protected bool HasUseSkill;
         protected float HasUseSkillTime;
+        /// <summary>The role that this AI drives.</summary>
+        protected BaseRoleVo BaseRoleVo;
 
         public virtual void Init()
         {
@@ -28,7 +30,7 @@ namespace com.u3d.bases.controller
 
         public virtual void SetHalfAi(bool value)
         {
-            IsHalfAi = value;
+            isHalfAi = value;
         }
 
         protected virtual bool CheckCanHalfAi()

@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using com.game;
 using com.game.data;
 using com.game.manager;
+using com.game.module.effect;
+using com.game.utils;
 using com.game.module.fight.vo;
 using com.game.vo;
 using com.u3d.bases.display;
@@ -202,8 +204,24 @@ namespace com.u3d.bases.controller
             return nearest;
         }
 
-        /// <summary>Plays the skill's effect on the action's target point.</summary>
-        public void ShowSkillEffect(ActionVo actionVo, SysSkillBaseVo skillVo)
+        /// <summary>
+        /// Whether a hit of damage lands on its target (damage.LockEnemy): a living enemy is
+        /// queued an injured action and true is given.
+        /// </summary>
+        public bool CheckDamage(Damage damage, int index = 0, bool isBullet = false, bool hasShowAttackedSound = false)
+        {
+            ActionDisplay enemy = damage.LockEnemy;
+            BaseRoleVo vo = enemy == null ? null : enemy.GetVo() as BaseRoleVo;
+            if (vo == null || vo.CurHp == 0 || enemy.Controller == null || enemy.Controller.AttackController == null)
+            {
+                return false;
+            }
+            enemy.Controller.AttackController.AddAttackList(new ActionVo { ActionType = "injured", TargetPoint = transform.position });
+            return true;
+        }
+
+        /// <summary>Plays a skill's effect where the role stands, as its action row shows it.</summary>
+        public void ShowSkillEffect(SysSkillActionVo actionVo, SysSkillBaseVo skillVo)
         {
             if (actionVo == null || skillVo == null)
             {
@@ -211,8 +229,8 @@ namespace com.u3d.bases.controller
             }
             EffectMgr.Instance.CreateSkillEffect(new Effect
             {
-                URL = "Effect/Skill/" + skillVo.id + ".assetbundle",
-                BasePosition = actionVo.TargetPoint,
+                URL = UrlUtils.GetSkillEffectUrl(skillVo.id.ToString()),
+                BasePosition = transform.position,
                 Offset = Vector3.zero,
                 SkillController = this
             });

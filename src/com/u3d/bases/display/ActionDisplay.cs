@@ -1,6 +1,5 @@
 using com.game;
 using com.game.data;
-using com.game.Enum;
 using com.game.manager;
 using com.game.module.test;
 using com.game.vo;
@@ -8,13 +7,9 @@ using com.game.module.map;
 using com.net.interfaces;
 using com.u3d.bases.controller;
 using com.u3d.bases.controller.cameraController;
-using com.u3d.bases.controller.functionController;
 using com.u3d.bases.display.character;
 using com.u3d.bases.display.controler;
-using com.u3d.bases.display.move;
-using com.u3d.bases.display.state;
 using com.u3d.bases.loader;
-using com.u3d.bases.loader.resGameObject;
 using Holoville.HOTween;
 using UnityEngine;
 using Com.Game.Module.Role;
@@ -28,6 +23,8 @@ namespace com.u3d.bases.display
     /// </summary>
     public abstract class ActionDisplay : BaseDisplay
     {
+        /// <summary>The action state a role goes back to when its hit-stiffness ends.</summary>
+        public const int STATE_STIFF_END = ActionState.IDLE;
         /// <summary>
         /// 碰撞(所有角色都可选中)
         /// </summary>

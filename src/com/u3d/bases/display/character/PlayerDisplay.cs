@@ -4,7 +4,6 @@ using UnityEngine;
 using com.game;
 using com.game.utils;
 using com.game.module.effect;
-using com.u3d.bases.display.behaviour;
 using com.game.vo;
 using com.game.manager;
 using com.game.module.GuardSprite;
@@ -16,7 +15,6 @@ using com.game.data;
 using com.game.Public.Confirm;
 using Assets.Scripts.com.game.module.Love;
 using Assets.Scripts.com.game.module.TrumpFight;
-using Assets.Scripts.com.game.module.AchieveRank;
 using Com.Game.Module.Guild;
 using Com.Game.Module.Trump;
 using Com.Game.Module.Role;
@@ -41,6 +39,8 @@ namespace com.u3d.bases.display.character
         public PetDisplay ChangeBodyPet;
         public List<PetDisplay> PetList = new List<PetDisplay>();
         public GuardDisplay guardDisplay;
+        public GameObject GoFashionStrenEffect;
+        public GameObject GoWeaponStrenEffect;
 
         public const float InvincibleEffectTime = 0.5f;//闪白持续时间
 

@@ -4,7 +4,6 @@ using com.game.manager;
 using System.Collections.Generic;
 using com.game.module.effect;
 using com.u3d.bases.display.character;
-using com.u3d.bases.debug;
 using com.game.vo;
 using com.game.sound;
 using PCustomDataType;
@@ -645,7 +644,7 @@ namespace com.u3d.bases.display.controler
                 else if (this.Me.GetVo().ChangedBody && Me.GetVo().ChangedTargetType != 0)
                 {
                     DisplayCreater.SetMeVoNoChange(Me.GetMeVoByType<PlayerVo>());
-                    AppMap.Instance.me.ChangeBody(Me.GetMeVoByType<PlayerVo>());
+                    AppMap.Instance.me.ChangeBody(Me.GetMeVoByType<PlayerVo>(), false);
                     return;
                 }
                 else
