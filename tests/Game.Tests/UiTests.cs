@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    [Collection("AppNet")]
+    [Collection("Engine")]
     public class UiTests
     {
         private static GameObject Under(GameObject root, string path)
