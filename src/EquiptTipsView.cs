@@ -4,7 +4,6 @@ using Assets.Scripts.com.game.module.Identify;
 using Assets.Scripts.com.game.module.Role.Equip;
 using com.game.consts;
 using com.game.data;
-using com.game.LocalNotification;
 using com.game.manager;
 using com.game.module.Guide;
 using com.game.module.test;

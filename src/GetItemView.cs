@@ -4,7 +4,6 @@ using com.game.consts;
 using Com.Game.Module.Role;
 using com.game.module;
 using com.game.module.effect;
-using com.game.module.loading;
 using com.game.module.map;
 using com.game.module.ResourceFight;
 using com.game.module.test;

@@ -7,11 +7,8 @@ using com.game.module.test;
 using com.game.module.effect;
 using Com.Game.Module.Manager;
 using Com.Game.Module.Role;
-using com.game.enum1;
 using com.game.consts;
-using com.game.constants;
 using com.game.vo;
-using com.game.module.Player;
 using com.game.utils;
 
 

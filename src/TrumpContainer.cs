@@ -1,7 +1,5 @@
 using System;
-using Assets.Scripts.com.game.module.Game.View;
 using com.game.Public.UICommon;
-using Com.Game.Extend;
 using Com.Game.Module.Manager;
 using Com.Game.Module.Trump;
 using com.game.module.test;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Proto;
 using PCustomDataType;
-using Com.Game.Module.Task;
 using com.game.data;
 using com.game.vo;
 using System.IO;

@@ -1,7 +1,5 @@
 using UnityEngine;
 using com.game.module.test;
-using com.game.module.Dispatch;
-using Com.Game.Module.Task;
 using PCustomDataType;
 using Proto;
 namespace Com.Game.Module.Activity

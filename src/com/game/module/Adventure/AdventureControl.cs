@@ -5,34 +5,23 @@ using Com.Game.Module.Adventure;
 using Com.Game.Module.Waiting;
 using com.game.consts;
 using com.u3d.bases.display.character;
-using com.game.module.fight.args;
 using com.game.module.effect;
 using Proto;
 using System.Collections.Generic;
 using PCustomDataType;
 using com.game.module.map;
-using Com.Game.Module.Lineup;
 using Com.Game.Utils;
-using Com.Game.Enum;
 using UnityEngine;
-using com.game.module.general;
 using com.net;
-using Com.Game.Module.Task;
 using Com.Game.Module.Copy;
 using com.game.module.SystemData;
-using Com.Game.Manager;
 using com.game.manager;
 using com.game.vo;
 using Com.Game.Module.Trump;
 using com.game.module.RoleReborn;
-using Com.Game.Module.Home;
 using com.game.Public.Message;
-using com.game.search;
-using com.game.module.task;
 using com.game.module.Role;
-using com.game.enumType;
 using com.game.utils;
-using Com.Game.SoulPulse.Control;
 
 namespace Com.Game.Module.Adventure
 {

@@ -3,26 +3,19 @@ using System.Collections.Generic;
 using System;
 using com.game.manager;
 using com.game.sound;
-using Com.Game.Enum;
 using com.game.vo;
 
 using Random = UnityEngine.Random;
 using Com.Game.Module.Role;
 using Com.Game.Module.Manager;
-using com.game.module.general;
 using com.game.module.test;
 using Com.Game.Module.Guild;
-using com.game.module.fight.arg;
 using com.game.module.fight.vo;
 using com.game.Public.Confirm;
 using com.game.data;
 using com.game.Public.Message;
-using Com.Game.Module.Push;
-using com.game.module.grow;
-using Game.PaiHangBang;
 using Com.Game.Module.Arena;
 using com.game.module.RoleReborn;
-using Com.Game.Module.Black;
 using Com.Game.Module.Trump;
 
 using Com.Game.Module.Waiting;

@@ -5,7 +5,6 @@ using com.game;
 using com.game.vo;
 using UnityEngine;
 using com.game.module.test;
-using com.game.module.adventure;
 
 namespace Com.Game.Module.Adventure
 {

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using com.game.manager;
 using com.game.module.test;
 using com.game.Public.Message;
-using com.game.Utils;
-using Com.Game.Module.HUD;
 using PCustomDataType;
 using Proto;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using com.game.module.effect;
 using com.game.vo;
-using com.game.Utils;
 using UnityEngine;
 using System.Collections.Generic;
 using com.game.module.test;
@@ -9,8 +8,6 @@ using com.game.Public.Message;
 using PKeyValue = PCustomDataType.PKeyValue;
 using com.game.Public.Confirm;
 using Assets.Scripts.com.game.module.Tips;
-using com.game.tips;
-using Com.Game.Module.Bag;
 
 namespace Com.Game.Module.Card
 {

@@ -4,7 +4,6 @@ using com.game.consts;
 using com.game.data;
 using com.game.manager;
 using com.game.module.test;
-using com.game.module.test.view;
 using com.game.vo;
 using PCustomDataType;
 using Proto;

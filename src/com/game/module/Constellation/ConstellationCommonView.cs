@@ -3,7 +3,6 @@ using System.IO;
 using com.game.data;
 using com.game.manager;
 using com.game.module.Alchemy.SimpleBag;
-using com.game.module.AttributeTips;
 using com.game.module.Bag;
 using com.game.module.Constellation;
 using com.game.Public.Confirm;

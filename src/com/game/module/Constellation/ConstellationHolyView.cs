@@ -7,7 +7,6 @@ using com.game.Public.Confirm;
 using com.game.utils;
 using com.game.data;
 using com.game.manager;
-using Com.Game.Module.View;
 using Com.Game.Module.Role;
 using Proto;
 

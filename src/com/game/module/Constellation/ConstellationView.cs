@@ -10,7 +10,6 @@ using com.game.Public.Confirm;
 using com.game.Public.core;
 using Com.Game.Module.Role;
 using com.game.data;
-using Com.Game.Protocol;
 using com.game.module.Bag;
 using com.game.utils;
 using com.game.module.Alchemy.SimpleBag;

@@ -11,7 +11,6 @@ using Assets.Scripts.com.game.consts;
 using PCustomDataType;
 using com.game.data;
 using com.game.consts;
-using com.game.Public.Tips;
 using UnityEngine;
 
 namespace com.game.module.Contract

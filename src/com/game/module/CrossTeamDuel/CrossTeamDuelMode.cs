@@ -2,11 +2,9 @@ using com.game.module.test;
 using Proto;
 using com.game.module.SystemData;
 using Com.Game.Module.Role;
-using Com.Game.Module.Broadcast;
 using com.game.manager;
 using Com.Game.Module.Copy;
 using Com.Game.Module.TeamCopy;
-using Com.Game.Module.Scene;
 using com.game.module.Experience;
 
 namespace com.game.module.CrossTeamDuel

@@ -1,16 +1,12 @@
-using Com.Game.Module.Function;
 using com.game.consts;
 using com.game.manager;
-using com.game.module.core;
 using com.game.module.test;
 using com.game.module.Role;
 using Com.Game.Module.Role;
-using com.game.module.SysTime;
 using com.game.vo;
 using Proto;
 using PCustomDataType;
 using UnityEngine;
-using com.game.module.bag;
 using com.game.data;
 
 namespace Com.Game.Module.Equip

@@ -6,7 +6,6 @@ using com.game.manager;
 using Com.Game.Module.Manager;
 using com.game.module.Alchemy;
 using com.game.module.Alchemy.SimpleBag;
-using com.game.module.core;
 using com.game.module.test;
 using com.game.module.Role;
 using Com.Game.Module.Role;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using com.game;
-using com.game.module.core;
 using com.game.module.test;
 using com.game.vo;
 using System.IO;

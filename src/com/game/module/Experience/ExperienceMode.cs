@@ -8,7 +8,6 @@ using com.game.Public.Rules;
 using com.game.utils;
 using com.game.vo;
 using Com.Game.Module.ClimbTower;
-using Com.Game.Module.Common;
 using Com.Game.Module.CommonNewItemsAlert;
 using Com.Game.Module.FiveRefine;
 using Com.Game.Module.SummonBoss;
@@ -29,11 +28,9 @@ using com.game.module.ResourceFight;
 using Com.Game.Module.TeamCopy;
 using com.game.module.StarMaze;
 using Com.Game.Module.Guild;
-using Assets.Scripts.Game.universalTool;
 using Com.Game.Module.TrumpFight;
 using Assets.Scripts.com.game.module.Task;
 using Assets.Scripts.com.game.consts;
-using Com.Game.Module.Ques;
 using Assets.Scripts.com.game.module.Fishing;
 
 namespace com.game.module.Experience

@@ -4,9 +4,7 @@ using com.game.data;
 using com.game.manager;
 using com.game.Public.Message;
 using com.game.module.test;
-using Com.Game.Module.Evolution;
 using com.game.Public.Rules;
-using Com.Game.Module.View;
 using Com.Game.Module.Role;
 
 namespace com.game.module.Forge

@@ -11,7 +11,6 @@ using com.game.Public.core;
 using com.game.Public.Rules;
 using com.game.utils;
 using Com.Game.Module.Role;
-using com.u3d.bases.debug;
 using UnityEngine;
 
 namespace com.game.module.GuardSprite

@@ -6,7 +6,6 @@ using PCustomDataType;
 using com.game.module.GetTrumpEffectView;
 using Com.Game.Module.Trump;
 using Com.Game.Module.Tips;
-using Com.Game.Module.Utility;
 using com.game.vo;
 using com.game.consts;
 using com.game.module.main;

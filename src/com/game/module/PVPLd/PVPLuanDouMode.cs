@@ -1,7 +1,6 @@
 using com.game.module.copy;
 using com.game.module.map;
 using com.game.module.test;
-using com.game.module.Team;
 using com.game.vo;
 using Proto;
 using PCustomDataType;

@@ -9,7 +9,6 @@ using com.game.module.login.rolecreate;
 using com.game.Public.Message;
 using com.game;
 using com.u3d.bases.display.character;
-using com.game.vo.ai;
 
 namespace Com.Game.Module.PvpDuel
 {

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using com.game.data;
-using com.game.module.Battle;
 using com.game.utils;
 using com.game.consts;
 using com.game.manager;
-using com.game.module.core;
 using com.game.module.test;
 using PCustomDataType;
 using Proto;

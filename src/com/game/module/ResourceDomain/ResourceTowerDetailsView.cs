@@ -1,5 +1,4 @@
 using com.game.manager;
-using com.game.module.Common;
 using com.game.module.test;
 using PCustomDataType;
 using UnityEngine;

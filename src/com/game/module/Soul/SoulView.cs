@@ -13,7 +13,6 @@ using com.game.utils;
 using com.game.vo;
 using PCustomDataType;
 using Com.Game.Module.Role;
-using Com.Game.Module.Support;
 using Com.Game.Module.Waiting;
 
 using UnityEngine;

@@ -10,7 +10,6 @@ using com.game.module.test;
 using com.game.utils;
 using com.game.consts;
 using com.game.vo;
-using com.game.module.Equip;
 namespace com.game.module.SoulStar
 {
     public class SoulStarMode : BaseMode<SoulStarMode>

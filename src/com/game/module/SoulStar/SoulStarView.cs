@@ -1,6 +1,5 @@
 using System.Collections;
 using com.game.module.test;
-using com.game.client.engine;
 using System;
 using Assets.Scripts.com.game.module.SoulStar;
 using System.Collections.Generic;

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using com.game.data;
-using com.game.module.core;
-using com.game.module.skill;
 using com.game.module.test;
 using com.game.vo;
 using Proto;
@@ -11,7 +9,6 @@ using com.u3d.bases.display.character;
 using Com.Game.Module.Soul;
 using Com.Game.Module.Manager;
 using com.game.Public.UICommon;
-using Com.Game.Public.core;
 using com.game.manager;
 
 namespace Com.Game.Module.Trump

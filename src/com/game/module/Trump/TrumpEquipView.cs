@@ -1,10 +1,8 @@
-using Com.Game.Module.Contract;
 using Assets.Scripts.com.game.consts;
 using com.game.data;
 using com.game.manager;
 using com.game.module.Bag;
 using com.game.module.test;
-using Com.Game.Module.Consign;
 using com.game.Public.core;
 using com.game.Public.Confirm;
 using com.game.Public.Message;

@@ -7,7 +7,6 @@ using Proto;
 using com.game.consts;
 using com.game.utils;
 using Com.Game.Module.Role;
-using Com.Game.Module.VIP;
 
 namespace Com.Game.Module.Trump
 {

@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using com.game.module.test;
 using com.game.utils;
-using com.game.CMD;
 using com.game.module.SystemData;
 using com.game.manager;
 using com.game.data;

@@ -8,14 +8,11 @@ using UnityEngine;
 using com.game.module.test;
 using com.game.module.map;
 using com.game.module.SystemData;
-using com.game.module.Marry;
 using com.game.utils;
-using com.u3d.bases.ui;
 using com.game.vo;
 using Com.Game.Module.Copy;
 using Com.Game.Module.Friend;
 using Com.Game.Module.Guild;
-using Com.Game.Module.StateCalculate;
 using Com.Game.Module.Waiting;
 using Com.Game.Module.Manager;
 

@@ -11,7 +11,6 @@ using com.game.Public.Message;
 using com.game.vo;
 using com.game.consts;
 using com.game.module.Alchemy.SimpleBag;
-using Assets.Scripts.Public.Utils;
 using Com.Game.Module.Role;
 using com.game.module.Constellation;
 using com.game.Public.Rules;

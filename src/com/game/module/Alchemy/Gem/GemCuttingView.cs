@@ -4,7 +4,6 @@ using com.game.manager;
 using com.game.module.Alchemy.SimpleBag;
 using com.game.module.effect;
 using System;
-using Com.Game.Module.Common;
 using Assets.Scripts.com.game.module.Role.Goods;
 using com.game.module.Mall;
 using Com.Game.Module.Manager;

@@ -10,7 +10,6 @@ using Assets.Scripts.com.game.module.Alchemy.Polish;
 using com.game.module.Role;
 using com.game.module.effect;
 using com.game.manager;
-using Com.Game.Cache;
 using Com.Game.Module.Role;
 
 namespace com.game.module.Alchemy.Gem

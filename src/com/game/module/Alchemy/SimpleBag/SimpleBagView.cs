@@ -6,7 +6,6 @@ using com.game.module.test;
 using PCustomDataType;
 using UnityEngine;
 using Com.Game.Module.Tips;
-using com.game.module.drag;
 using com.game.module.Constellation;
 
 namespace com.game.module.Alchemy.SimpleBag

@@ -6,7 +6,6 @@ namespace com.game.module.Role.Equip
     using com.game.manager;
     using com.game.module.test;
     using com.game.module.Role;
-    using com.game.module.Role.Store;
     using com.game.utils;
     using Proto;
     using UnityEngine;

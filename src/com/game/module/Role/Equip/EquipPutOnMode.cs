@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Com.Game.Module.Role;
 using Com.Game.Module.Role.Equip;
 using Com.Game.Module.Equip;
-using Com.Game.Data.Proto.Res;
 using com.game.consts;
 using com.game.manager;
 using com.game.data;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Com.Game.Data.Proto.Res;
 using com.game.manager;
 using com.game.data;
 using com.game.utils;

@@ -13,7 +13,6 @@ using com.game.Public.UICommon;
 using com.game.vo;
 using com.game.utils;
 using com.game.sound;
-using com.game.module.RecommenView;
 
 namespace Assets.Scripts.com.game.module.Alchemy
 {

@@ -1,16 +1,13 @@
-using Assets.Scripts.Model.Chat;
 using Com.Game.Module.Manager;
 using Com.Game.Module.Role;
 using com.game.Public.Confirm;
 using com.game.data;
 using com.game.manager;
 using com.game.module.test;
-using com.game.module.UI;
 using com.game.Public.Message;
 using PCustomDataType;
 using UnityEngine;
 using com.game.utils;
-using com.game.Protocol;
 using Assets.Scripts.com.game.module.Flower;
 
 namespace Assets.Scripts.com.game.module.KingWar

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using com.game.module.test;
-using com.u3d.bases.debug;
 using com.game.data;
 using com.game.manager;
 using Com.Game.Module.Waiting;

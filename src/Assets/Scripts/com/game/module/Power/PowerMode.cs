@@ -1,7 +1,5 @@
-using com.game.basic;
 using com.game.data;
 using com.game.manager;
-using com.game.module.Equipment;
 using com.game.module.test;
 using com.game.utils;
 using PCustomDataType;

@@ -1,4 +1,3 @@
-using Assets.Scripts.com.game.module.Role.Bag;
 using com.game;
 using com.game.consts;
 using com.game.module.test;

@@ -8,7 +8,6 @@ using com.game.module.Mall;
 using com.game.module.test;
 using com.game.module.SoulStar;
 using com.game.utils;
-using Com.Game.Manager;
 using Proto;
 using UnityEngine;
 using Com.Game.Module.Role;

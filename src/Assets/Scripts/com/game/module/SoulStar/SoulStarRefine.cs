@@ -3,7 +3,6 @@ using UnityEngine;
 using com.game.consts;
 using com.game.data;
 using com.game.manager;
-using com.game.module.Core;
 using com.game.module.test;
 using com.game.module.Mall;
 using com.game.module.Role;

@@ -3,15 +3,12 @@ using System.Collections.Generic;
 using com.game.consts;
 using com.game.data;
 using com.game.manager;
-using com.game.module.Core;
 using com.game.module.test;
 using com.game.module.Mall;
-using com.game.module.Notify;
 using com.game.module.Role;
 using com.game.module.SoulStar;
 using com.game.Public.Message;
 using com.game.Public.Confirm;
-using com.ui.core;
 using UnityEngine;
 
 namespace Assets.Scripts.com.game.module.SoulStar

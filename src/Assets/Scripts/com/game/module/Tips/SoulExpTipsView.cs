@@ -1,13 +1,9 @@
 using com.game.data;
 using com.game.manager;
-using com.game.module.core;
-using com.game.module.LvfuSuggest;
-using com.game.module.Soul;
 using com.game.module.test;
 using com.game.utils;
 using Com.Game.Module.Soul;
 using Com.Game.Module.Tips;
-using Com.Proto;
 using Assets.Scripts.com.game.consts;
 using System.Collections.Generic;
 using UnityEngine;

@@ -10,7 +10,6 @@ using com.game.Public.Confirm;
 using com.game.Public.Message;
 using com.game.vo;
 using Com.Game.Module.Waiting;
-using com.game.module.Equip;
 using com.game.module.Bag;
 using Assets.Scripts.com.game.module.Role.Equip;
 using Assets.Scripts.com.game.consts;

@@ -16,7 +16,6 @@ using com.game.vo;
 using com.game.consts;
 using Assets.Scripts.com.game.module.Role.Goods;
 using Assets.Scripts.com.game.module.Role.Equip;
-using Assets.Scripts.com.game.module.Role.Skill;
 using Assets.Scripts.com.game.consts;
 namespace Assets.Scripts.com.game.module.Alchemy.Refine
 {

@@ -1,17 +1,13 @@
-using Com.Game.Module.Bag;
 using com.game.consts;
 using com.game.data;
 using com.game.manager;
 using com.game.module.test;
 using com.game.Public.Message;
-using com.game.Public.Message.Script.Message;
 using com.game.utils;
 using System.Collections.Generic;
 using Com.Game.Module.Role;
 using com.game.vo;
-using Com.Game.Module.Lineup;
 using System;
-using Com.Game.Manager;
 using com.game.cmd;
 using Assets.Scripts.com.game.consts;
 

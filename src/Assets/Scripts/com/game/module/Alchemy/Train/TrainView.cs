@@ -16,7 +16,6 @@ using com.game.module.Mall;
 using Com.Game.Module.Role;
 using PCustomDataType;
 using Assets.Scripts.com.game.module.Role.Equip;
-using com.game.msg;
 using Proto;
 using Assets.Scripts.com.game.module.Role.Goods;
 using com.game.module.Alchemy.Target;

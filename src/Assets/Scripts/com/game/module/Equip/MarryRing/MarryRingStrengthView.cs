@@ -1,13 +1,10 @@
 using UnityEngine;
 using com.game.module.test;
-using Com.Game.Module.Equip.MarryRing;
 using com.game.consts;
 using System;
-using protocol.constant;
 using System.Collections.Generic;
 using PCustomDataType;
 using com.game.Public.Message;
-using Com.Game.Manager;
 using Com.Game.Module.Manager;
 using com.game.Public.Confirm;
 using Com.Game.Module.Role;

@@ -8,11 +8,7 @@ using PCustomDataType;
 using com.game.manager;
 using Com.Game.Module.Equip;
 using com.game.Public.Message;
-using Com.Game.UI.MoneyBar;
 using Com.Game.Module.Role;
-using protocol.constant;
-using Com.Game.Manager;
-using Com.Game.Module.Equip.MarryRing;
 
 namespace Assets.Scripts.com.game.module.Equip.MarryRing
 {

@@ -4,7 +4,6 @@ using com.game.manager;
 using com.game.module.Bag;
 using com.game.module.test;
 using com.game.utils;
-using Com.Game.Manager;
 using Com.Game.Module.Manager;
 using Com.Game.Module.Role;
 using Com.Game.Module.Waiting;
