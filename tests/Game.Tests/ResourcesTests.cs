@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using com.game.manager;
 using UnityEngine;
 using Xunit;
@@ -42,6 +43,16 @@ namespace Game.Tests
             AssetManager.Instance.LoadAsset<GameObject>(url, obj => again = obj);
             EngineLoop.Frames(2);
             Assert.NotSame(first, again);
+        }
+
+        [Fact]
+        public void ABatchLoadFinishesOnceAllItsPartsHave()
+        {
+            int finished = 0;
+            BatchLoader.Load(new List<string> { "Model/ResTest/A.assetbundle", "Model/ResTest/B.assetbundle" }, () => finished++);
+            Assert.Equal(0, finished);
+            EngineLoop.Frames(3);
+            Assert.Equal(1, finished);
         }
     }
 }
