@@ -92,7 +92,6 @@ namespace com.game.manager
         public Dictionary<uint, object> GetSysOpenFunction() { return GetDicByType<SysFunctionOpen>(); }
         public SysFindBackVo GetRewardFind(uint id) { return GetDataById<SysFindBackVo>(id); }
         public SysAdventure GetAdventure(uint id) { return GetDataById<SysAdventure>(id); }
-        public SysMultiDuelRankRewardVo GetCrossDuelRankRewardVo(uint rank) { return Find<SysMultiDuelRankRewardVo>(vo => vo.rank == rank); }
         public SysRoleBaseInfoVo GetSysRoleBaseInfo(int job) { return Find<SysRoleBaseInfoVo>(vo => vo.JobId == job); }
         public SysMedicineVo getMedicineVoList(uint type) { return GetDataById<SysMedicineVo>(type); }
         public SysThroughVo GetTower(uint id) { return GetDataById<SysThroughVo>(id); }
@@ -105,6 +104,16 @@ namespace com.game.manager
             MapDataVo vo;
             if (!mapData.TryGetValue(id, out vo)) mapData[id] = vo = new MapDataVo { name = id.ToString() };
             return vo;
+        }
+
+        /// <summary>The reward of a rank: the row with the smallest rank limit at or above it; null
+        /// past the last limit.</summary>
+        public SysMultiDuelRankRewardVo GetCrossDuelRankRewardVo(uint rank)
+        {
+            SysMultiDuelRankRewardVo best = null;
+            foreach (SysMultiDuelRankRewardVo vo in GetDataListByType<SysMultiDuelRankRewardVo>())
+                if (vo.rank >= rank && (best == null || vo.rank < best.rank)) best = vo;
+            return best;
         }
 
         public SysBuffVo GetSysBuffVo(uint id, uint lvl = 1)
@@ -226,16 +235,21 @@ namespace com.game.manager
         {
             Dictionary<uint, uint> dic = new Dictionary<uint, uint>();
             foreach (SysItemVo vo in GetDataListByType<SysItemVo>())
-                if (!string.IsNullOrEmpty(vo.formula) && !(vo.type == 20 && vo.subtype == 1)) dic[(uint)Ints(vo.formula)[0]] = (uint)vo.id;
+                if (!(vo.type == 20 && vo.subtype == 1)) AddRelation(dic, vo.formula, vo.id);
             return dic;
         }
 
         public Dictionary<uint, uint> getCompositeRelations_power()
         {
             Dictionary<uint, uint> dic = new Dictionary<uint, uint>();
-            foreach (SysPower vo in GetDataListByType<SysPower>())
-                if (!string.IsNullOrEmpty(vo.formula)) dic[(uint)Ints(vo.formula)[0]] = (uint)vo.id;
+            foreach (SysPower vo in GetDataListByType<SysPower>()) AddRelation(dic, vo.formula, vo.id);
             return dic;
+        }
+
+        private static void AddRelation(Dictionary<uint, uint> dic, string formula, int id)
+        {
+            List<int> f = Ints(formula ?? "");
+            if (f.Count > 0) dic[(uint)f[0]] = (uint)id;
         }
     }
 }
