@@ -88,6 +88,10 @@ namespace com.game.module.map
             MeVo.instance.Y = ToWorld(proto_util.readUShort(stream));
             Singleton<MapMode>.Instance.IsChangingScene = true;
             _loadMapOk = false;
+            Singleton<NpcMgr>.Instance.stop();
+            Singleton<ElfMgr>.Instance.Stop();
+            Singleton<ElfMgr>.Instance.Clear();
+            Singleton<MapElemsMgr>.Instance.stop();
             MapParser.Instance.LoadMap(mapId, phase == 0 ? 1u : phase, null, LoadMapOk);
         }
 
@@ -302,6 +306,9 @@ namespace com.game.module.map
             }
             MyCamera.MeTransform = AppMap.Instance.me.GoBase.transform;
             CreateMapPoint(mapId);
+            Singleton<NpcMgr>.Instance.start();
+            Singleton<ElfMgr>.Instance.Start();
+            Singleton<MapElemsMgr>.Instance.start();
             TryCallLoadMapOk();
         }
 

@@ -3,6 +3,7 @@ using Com.Game.Module.Copy;
 using com.game;
 using com.game.data;
 using com.game.manager;
+using com.game.module.effect;
 using com.game.module.test;
 using com.game.sound;
 using com.game.utils;

@@ -1,3 +1,4 @@
+using com.game;
 using System.Collections.Generic;
 using Com.Game.Module.Role;
 using com.game.data;

@@ -1,3 +1,4 @@
+using com.game;
 using com.game.module.fight.vo;
 using Proto;
 using System.Collections;

@@ -1,3 +1,4 @@
+using com.game;
 using System.Collections;
 using System.Collections.Generic;
 using com.u3d.bases.display.controler;

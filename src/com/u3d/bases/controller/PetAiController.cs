@@ -172,7 +172,7 @@ namespace com.u3d.bases.controller
                 // 0.62225395 after; the two factors are inverse (1.6070609 × 0.62225395 ≈ 1).
                 Vector2 masterPos = new Vector2(_master.position.x * 1.6070609f,
                                                 _master.position.z * 1.6070609f);
-                Tile.Node findPos = AutoRoad.intance.GetAstar().checkNode(masterPos, 4);
+                Assets.Scripts.com.game.utils.Tile.Node findPos = AutoRoad.intance.GetAstar().checkNode(masterPos, 4);
                 if (findPos != null)
                 {
                     MeController.Me.Pos((float)(findPos.x) * 0.62225395f,

@@ -19,6 +19,8 @@ namespace com.u3d.bases.controller.cameraController
         private float _zoom = 1f;
         private float _zoomTarget = 1f;
         private float _zoomSpeed;
+        private float _shake;
+        private float _shakeLeft;
         private Vector3 _tweenTarget;
         private Action _tweenEnd;
 
@@ -26,6 +28,12 @@ namespace com.u3d.bases.controller.cameraController
         {
             _zoomTarget = zoom;
             _zoomSpeed = time > 0 ? Math.Abs(zoom - _zoom) / time : float.MaxValue;
+        }
+
+        public void Shake(float strength, float time)
+        {
+            _shake = strength;
+            _shakeLeft = time;
         }
 
         public void StartMoveToPointTween(Vector3 point, Action end)
@@ -78,6 +86,11 @@ namespace com.u3d.bases.controller.cameraController
                 return;
             }
             transform.position = focus + _offset * _zoom;
+            if (_shakeLeft > 0)
+            {
+                _shakeLeft -= Time.deltaTime;
+                transform.position += new Vector3(UnityEngine.Random.Range(-_shake, _shake), UnityEngine.Random.Range(-_shake, _shake), 0);
+            }
         }
     }
 }
