@@ -4,6 +4,7 @@ using com.game.manager;
 using com.u3d.bases.display.character;
 using PCustomDataType;
 using Com.Game.Module.Buff;
+using com.game.module.FightAwake;
 
 namespace com.game.vo
 {
@@ -64,15 +65,14 @@ namespace com.game.vo
             }
         }
 
-        /// <summary>A debuff ends the fight spirit's form: the display is rebuilt as the plain player.</summary>
+        /// <summary>A debuff on the player meets the talent of its fight spirit, which may end it at once.</summary>
         public void CheckFightSpiritBuff(BuffData buff)
         {
             if (FightSpirit == null)
             {
                 return;
             }
-            FightSpirit = null;
-            DisplayCreater.SetMeVoNoChange(this);
+            new FightSpiritTalentSkillAtts(this, FightSpirit.talentSkill).CheckBuff(buff);
         }
     }
 }
