@@ -72,10 +72,17 @@ namespace com.net
             catch (Exception)
             {
             }
-            if (isConnected)
+            if (Drop()) Report(CLOSED);
+        }
+
+        /// <summary>Marks the connection gone; true only for the first caller while it was up.</summary>
+        private bool Drop()
+        {
+            lock (received)
             {
+                bool was = isConnected;
                 isConnected = false;
-                Report(CLOSED);
+                return was;
             }
         }
 
@@ -123,8 +130,7 @@ namespace com.net
         /// <summary>Closing reports CLOSED once, as a lost connection does.</summary>
         public void close()
         {
-            bool was = isConnected;
-            isConnected = false;
+            bool was = Drop();
             if (client != null) client.Close();
             if (was) Report(CLOSED);
         }
