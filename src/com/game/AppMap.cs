@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using Assets.Scripts.com.game.utils.Tile;
-using com.bases.utils;
+using com.game.utils;
 using Com.Game.Module.SystemSetting;
 using com.game.data;
 using com.game.manager;
