@@ -22,7 +22,7 @@ namespace PCustomDataType
 		public ushort extractExp;
 		public uint strenRate;
 		public ushort trainLvl;
-		public byte polishLvl;
+		public ushort polishLvl;
 		public List<PCustomDataType.PTemper> temperAttrs = new List<PCustomDataType.PTemper>();
 		public List<uint> trainAttr = new List<uint>();
 
@@ -44,7 +44,7 @@ namespace PCustomDataType
 			extractExp = Proto.proto_util.readUShort(msdata);
 			strenRate = Proto.proto_util.readUInt(msdata);
 			trainLvl = Proto.proto_util.readUShort(msdata);
-			polishLvl = Proto.proto_util.readUByte(msdata);
+			polishLvl = Proto.proto_util.readUShort(msdata);
 			PCustomDataType.PTemper.readLoop(msdata, temperAttrs);
 			Proto.proto_util.readLoopUInt(msdata, trainAttr);
 		}
@@ -67,7 +67,7 @@ namespace PCustomDataType
 			Proto.proto_util.writeUShort(msdata, extractExp);
 			Proto.proto_util.writeUInt(msdata, strenRate);
 			Proto.proto_util.writeUShort(msdata, trainLvl);
-			Proto.proto_util.writeUByte(msdata, polishLvl);
+			Proto.proto_util.writeUShort(msdata, polishLvl);
 			PCustomDataType.PTemper.writeLoop(msdata, temperAttrs);
 			Proto.proto_util.writeLoopUInt(msdata, trainAttr);
 		}

@@ -20,7 +20,7 @@ namespace PCustomDataType
 		public uint saleType;
 		public uint subType;
 		public uint effect;
-		public uint tag;
+		public string tag = string.Empty;
 		public uint value;
 		public uint startTime;
 		public uint endTime;
@@ -41,7 +41,7 @@ namespace PCustomDataType
 			saleType = Proto.proto_util.readUInt(msdata);
 			subType = Proto.proto_util.readUInt(msdata);
 			effect = Proto.proto_util.readUInt(msdata);
-			tag = Proto.proto_util.readUInt(msdata);
+			tag = Proto.proto_util.readString(msdata);
 			value = Proto.proto_util.readUInt(msdata);
 			startTime = Proto.proto_util.readUInt(msdata);
 			endTime = Proto.proto_util.readUInt(msdata);
@@ -63,7 +63,7 @@ namespace PCustomDataType
 			Proto.proto_util.writeUInt(msdata, saleType);
 			Proto.proto_util.writeUInt(msdata, subType);
 			Proto.proto_util.writeUInt(msdata, effect);
-			Proto.proto_util.writeUInt(msdata, tag);
+			Proto.proto_util.writeString(msdata, tag);
 			Proto.proto_util.writeUInt(msdata, value);
 			Proto.proto_util.writeUInt(msdata, startTime);
 			Proto.proto_util.writeUInt(msdata, endTime);

@@ -8,23 +8,23 @@ namespace PCustomDataType
 	{
 		public uint time;
 		public uint id;
-		public uint param2;
-		public uint param1;
+		public string param2 = string.Empty;
+		public string param1 = string.Empty;
 
 		public void read(MemoryStream msdata)
 		{
 			time = Proto.proto_util.readUInt(msdata);
 			id = Proto.proto_util.readUInt(msdata);
-			param2 = Proto.proto_util.readUInt(msdata);
-			param1 = Proto.proto_util.readUInt(msdata);
+			param2 = Proto.proto_util.readString(msdata);
+			param1 = Proto.proto_util.readString(msdata);
 		}
 
 		public void write(MemoryStream msdata)
 		{
 			Proto.proto_util.writeUInt(msdata, time);
 			Proto.proto_util.writeUInt(msdata, id);
-			Proto.proto_util.writeUInt(msdata, param2);
-			Proto.proto_util.writeUInt(msdata, param1);
+			Proto.proto_util.writeString(msdata, param2);
+			Proto.proto_util.writeString(msdata, param1);
 		}
 
 		public static void readLoop(MemoryStream msdata, List<PLoveLog> p)

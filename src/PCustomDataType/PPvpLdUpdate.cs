@@ -8,29 +8,17 @@ namespace PCustomDataType
 	{
 		public byte type;
 		public byte val;
-		public uint id;
-		public byte count;
-		public byte sum;
-		public uint free;
 
 		public void read(MemoryStream msdata)
 		{
 			type = Proto.proto_util.readUByte(msdata);
 			val = Proto.proto_util.readUByte(msdata);
-			id = Proto.proto_util.readUInt(msdata);
-			count = Proto.proto_util.readUByte(msdata);
-			sum = Proto.proto_util.readUByte(msdata);
-			free = Proto.proto_util.readUInt(msdata);
 		}
 
 		public void write(MemoryStream msdata)
 		{
 			Proto.proto_util.writeUByte(msdata, type);
 			Proto.proto_util.writeUByte(msdata, val);
-			Proto.proto_util.writeUInt(msdata, id);
-			Proto.proto_util.writeUByte(msdata, count);
-			Proto.proto_util.writeUByte(msdata, sum);
-			Proto.proto_util.writeUInt(msdata, free);
 		}
 
 		public static void readLoop(MemoryStream msdata, List<PPvpLdUpdate> p)

@@ -14,7 +14,7 @@ namespace PCustomDataType
 		public byte curNum;
 		public byte maxNum;
 		public bool isPass;
-		public uint reward;
+		public List<uint> reward = new List<uint>();
 
 		public void read(MemoryStream msdata)
 		{
@@ -26,7 +26,7 @@ namespace PCustomDataType
 			curNum = Proto.proto_util.readUByte(msdata);
 			maxNum = Proto.proto_util.readUByte(msdata);
 			isPass = Proto.proto_util.readBool(msdata);
-			reward = Proto.proto_util.readUInt(msdata);
+			Proto.proto_util.readLoopUInt(msdata, reward);
 		}
 
 		public void write(MemoryStream msdata)
@@ -39,7 +39,7 @@ namespace PCustomDataType
 			Proto.proto_util.writeUByte(msdata, curNum);
 			Proto.proto_util.writeUByte(msdata, maxNum);
 			Proto.proto_util.writeBool(msdata, isPass);
-			Proto.proto_util.writeUInt(msdata, reward);
+			Proto.proto_util.writeLoopUInt(msdata, reward);
 		}
 
 		public static void readLoop(MemoryStream msdata, List<PStarMazeInfo> p)

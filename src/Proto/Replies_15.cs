@@ -57,12 +57,12 @@ namespace Proto
 
 	public class MallNoticeGiveMsg_15_4
 	{
-		public uint friendName;
+		public string friendName = string.Empty;
 		public static int getCode() { return 3844; }
 
 		public void read(MemoryStream msdata)
 		{
-			friendName = proto_util.readUInt(msdata);
+			friendName = proto_util.readString(msdata);
 		}
 	}
 }

@@ -195,12 +195,12 @@ namespace Proto
 
 	public class GiftLuckyRouletteUpdateMsg_29_35
 	{
-		public List<PCustomDataType.PPvpLdUpdate> info = new List<PCustomDataType.PPvpLdUpdate>();
+		public List<PCustomDataType.PLuckyRouletteUpdate> info = new List<PCustomDataType.PLuckyRouletteUpdate>();
 		public static int getCode() { return 7459; }
 
 		public void read(MemoryStream msdata)
 		{
-			PCustomDataType.PPvpLdUpdate.readLoop(msdata, info);
+			PCustomDataType.PLuckyRouletteUpdate.readLoop(msdata, info);
 		}
 	}
 

@@ -6,12 +6,12 @@ namespace Proto
 {
 	public class TrumpInfoMsg_38_1
 	{
-		public uint list;
+		public List<PCustomDataType.PTrump> list = new List<PCustomDataType.PTrump>();
 		public static int getCode() { return 9729; }
 
 		public void read(MemoryStream msdata)
 		{
-			list = proto_util.readUInt(msdata);
+			PCustomDataType.PTrump.readLoop(msdata, list);
 		}
 	}
 
@@ -91,12 +91,12 @@ namespace Proto
 
 	public class TrumpUpdateMsg_38_8
 	{
-		public uint updateList;
+		public List<PCustomDataType.PTrump> updateList = new List<PCustomDataType.PTrump>();
 		public static int getCode() { return 9736; }
 
 		public void read(MemoryStream msdata)
 		{
-			updateList = proto_util.readUInt(msdata);
+			PCustomDataType.PTrump.readLoop(msdata, updateList);
 		}
 	}
 

@@ -293,11 +293,11 @@ namespace Proto
 		public uint countdown;
 		public uint aId;
 		public uint bId;
-		public uint bName;
-		public uint aName;
+		public string bName = string.Empty;
+		public string aName = string.Empty;
 		public bool haveInvited;
-		public uint aJob;
-		public uint bJob;
+		public byte aJob;
+		public byte bJob;
 		public uint marrySeq;
 		public static int getCode() { return 15645; }
 
@@ -307,11 +307,11 @@ namespace Proto
 			countdown = proto_util.readUInt(msdata);
 			aId = proto_util.readUInt(msdata);
 			bId = proto_util.readUInt(msdata);
-			bName = proto_util.readUInt(msdata);
-			aName = proto_util.readUInt(msdata);
+			bName = proto_util.readString(msdata);
+			aName = proto_util.readString(msdata);
 			haveInvited = proto_util.readBool(msdata);
-			aJob = proto_util.readUInt(msdata);
-			bJob = proto_util.readUInt(msdata);
+			aJob = proto_util.readUByte(msdata);
+			bJob = proto_util.readUByte(msdata);
 			marrySeq = proto_util.readUInt(msdata);
 		}
 	}
@@ -406,14 +406,14 @@ namespace Proto
 
 	public class MarryInviteTipsMsg_61_38
 	{
-		public uint aName;
-		public uint bName;
+		public string aName = string.Empty;
+		public string bName = string.Empty;
 		public static int getCode() { return 15654; }
 
 		public void read(MemoryStream msdata)
 		{
-			aName = proto_util.readUInt(msdata);
-			bName = proto_util.readUInt(msdata);
+			aName = proto_util.readString(msdata);
+			bName = proto_util.readString(msdata);
 		}
 	}
 

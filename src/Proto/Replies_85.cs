@@ -127,7 +127,7 @@ namespace Proto
 	{
 		public ushort code;
 		public ulong roleId;
-		public uint name;
+		public string name = string.Empty;
 		public byte sex;
 		public byte job;
 		public ushort lvl;
@@ -138,7 +138,7 @@ namespace Proto
 		{
 			code = proto_util.readUShort(msdata);
 			roleId = proto_util.readULong(msdata);
-			name = proto_util.readUInt(msdata);
+			name = proto_util.readString(msdata);
 			sex = proto_util.readUByte(msdata);
 			job = proto_util.readUByte(msdata);
 			lvl = proto_util.readUShort(msdata);
@@ -159,12 +159,12 @@ namespace Proto
 
 	public class ConvoyFairyBeKilledMsg_85_13
 	{
-		public uint name;
+		public string name = string.Empty;
 		public static int getCode() { return 21773; }
 
 		public void read(MemoryStream msdata)
 		{
-			name = proto_util.readUInt(msdata);
+			name = proto_util.readString(msdata);
 		}
 	}
 

@@ -60,8 +60,8 @@ namespace Proto
 	{
 		public ushort code;
 		public ulong roleId;
-		public ushort roomId;
-		public uint name;
+		public uint roomId;
+		public string name = string.Empty;
 		public byte sex;
 		public byte job;
 		public ushort lvl;
@@ -72,8 +72,8 @@ namespace Proto
 		{
 			code = proto_util.readUShort(msdata);
 			roleId = proto_util.readULong(msdata);
-			roomId = proto_util.readUShort(msdata);
-			name = proto_util.readUInt(msdata);
+			roomId = proto_util.readUInt(msdata);
+			name = proto_util.readString(msdata);
 			sex = proto_util.readUByte(msdata);
 			job = proto_util.readUByte(msdata);
 			lvl = proto_util.readUShort(msdata);
@@ -173,14 +173,14 @@ namespace Proto
 	{
 		public ushort code;
 		public ulong rid;
-		public uint name;
+		public string name = string.Empty;
 		public static int getCode() { return 23308; }
 
 		public void read(MemoryStream msdata)
 		{
 			code = proto_util.readUShort(msdata);
 			rid = proto_util.readULong(msdata);
-			name = proto_util.readUInt(msdata);
+			name = proto_util.readString(msdata);
 		}
 	}
 
@@ -190,7 +190,7 @@ namespace Proto
 		public uint totalAmount;
 		public uint num;
 		public byte round;
-		public uint sendName;
+		public string sendName = string.Empty;
 		public ulong bestId;
 		public static int getCode() { return 23309; }
 
@@ -200,7 +200,7 @@ namespace Proto
 			totalAmount = proto_util.readUInt(msdata);
 			num = proto_util.readUInt(msdata);
 			round = proto_util.readUByte(msdata);
-			sendName = proto_util.readUInt(msdata);
+			sendName = proto_util.readString(msdata);
 			bestId = proto_util.readULong(msdata);
 		}
 	}
