@@ -6,19 +6,19 @@ namespace PCustomDataType
 {
 	public class PAdventureReward
 	{
-		public uint goodsId;
 		public uint num;
+		public uint goodsId;
 
 		public void read(MemoryStream msdata)
 		{
-			goodsId = Proto.proto_util.readUInt(msdata);
 			num = Proto.proto_util.readUInt(msdata);
+			goodsId = Proto.proto_util.readUInt(msdata);
 		}
 
 		public void write(MemoryStream msdata)
 		{
-			Proto.proto_util.writeUInt(msdata, goodsId);
 			Proto.proto_util.writeUInt(msdata, num);
+			Proto.proto_util.writeUInt(msdata, goodsId);
 		}
 
 		public static void readLoop(MemoryStream msdata, List<PAdventureReward> p)

@@ -11,7 +11,7 @@ namespace PCustomDataType
 		public byte count;
 		public byte type;
 		public uint free;
-		public byte sum;
+		public uint sum;
 		public ushort price;
 		public byte limit;
 		public string name = string.Empty;
@@ -27,7 +27,7 @@ namespace PCustomDataType
 			count = Proto.proto_util.readUByte(msdata);
 			type = Proto.proto_util.readUByte(msdata);
 			free = Proto.proto_util.readUInt(msdata);
-			sum = Proto.proto_util.readUByte(msdata);
+			sum = Proto.proto_util.readUInt(msdata);
 			price = Proto.proto_util.readUShort(msdata);
 			limit = Proto.proto_util.readUByte(msdata);
 			name = Proto.proto_util.readString(msdata);
@@ -44,7 +44,7 @@ namespace PCustomDataType
 			Proto.proto_util.writeUByte(msdata, count);
 			Proto.proto_util.writeUByte(msdata, type);
 			Proto.proto_util.writeUInt(msdata, free);
-			Proto.proto_util.writeUByte(msdata, sum);
+			Proto.proto_util.writeUInt(msdata, sum);
 			Proto.proto_util.writeUShort(msdata, price);
 			Proto.proto_util.writeUByte(msdata, limit);
 			Proto.proto_util.writeString(msdata, name);

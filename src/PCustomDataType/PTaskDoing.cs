@@ -8,7 +8,7 @@ namespace PCustomDataType
 	{
 		public uint taskId;
 		public byte state;
-		public List<PCustomDataType.PInviteCodeTarget> track = new List<PCustomDataType.PInviteCodeTarget>();
+		public List<PCustomDataType.PTaskTrack> track = new List<PCustomDataType.PTaskTrack>();
 		public uint npcInfo;
 		public byte remainTime;
 
@@ -16,7 +16,7 @@ namespace PCustomDataType
 		{
 			taskId = Proto.proto_util.readUInt(msdata);
 			state = Proto.proto_util.readUByte(msdata);
-			PCustomDataType.PInviteCodeTarget.readLoop(msdata, track);
+			PCustomDataType.PTaskTrack.readLoop(msdata, track);
 			npcInfo = Proto.proto_util.readUInt(msdata);
 			remainTime = Proto.proto_util.readUByte(msdata);
 		}
@@ -25,7 +25,7 @@ namespace PCustomDataType
 		{
 			Proto.proto_util.writeUInt(msdata, taskId);
 			Proto.proto_util.writeUByte(msdata, state);
-			PCustomDataType.PInviteCodeTarget.writeLoop(msdata, track);
+			PCustomDataType.PTaskTrack.writeLoop(msdata, track);
 			Proto.proto_util.writeUInt(msdata, npcInfo);
 			Proto.proto_util.writeUByte(msdata, remainTime);
 		}

@@ -160,7 +160,7 @@ namespace Proto
 		public ushort code;
 		public byte type;
 		public List<PCustomDataType.PTrumpSet> activeList = new List<PCustomDataType.PTrumpSet>();
-		public List<PCustomDataType.PKeyString> petHpInfo = new List<PCustomDataType.PKeyString>();
+		public List<PCustomDataType.PKeyValue> petHpInfo = new List<PCustomDataType.PKeyValue>();
 		public static int getCode() { return 9742; }
 
 		public void read(MemoryStream msdata)
@@ -168,7 +168,7 @@ namespace Proto
 			code = proto_util.readUShort(msdata);
 			type = proto_util.readUByte(msdata);
 			PCustomDataType.PTrumpSet.readLoop(msdata, activeList);
-			PCustomDataType.PKeyString.readLoop(msdata, petHpInfo);
+			PCustomDataType.PKeyValue.readLoop(msdata, petHpInfo);
 		}
 	}
 

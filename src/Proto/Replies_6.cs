@@ -6,13 +6,13 @@ namespace Proto
 {
 	public class TaskDrawRewardMsg_6_20
 	{
-		public List<PCustomDataType.PAdventureReward> list = new List<PCustomDataType.PAdventureReward>();
+		public List<PCustomDataType.PDrawReward> list = new List<PCustomDataType.PDrawReward>();
 		public byte type;
 		public static int getCode() { return 1556; }
 
 		public void read(MemoryStream msdata)
 		{
-			PCustomDataType.PAdventureReward.readLoop(msdata, list);
+			PCustomDataType.PDrawReward.readLoop(msdata, list);
 			type = proto_util.readUByte(msdata);
 		}
 	}

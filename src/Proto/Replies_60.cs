@@ -8,7 +8,7 @@ namespace Proto
 	{
 		public ushort lvl;
 		public uint exp;
-		public List<PCustomDataType.PMineSweepingPos> posList = new List<PCustomDataType.PMineSweepingPos>();
+		public List<PCustomDataType.PZifuPos> posList = new List<PCustomDataType.PZifuPos>();
 		public uint expReward;
 		public uint goldReward;
 		public uint refineMax;
@@ -23,7 +23,7 @@ namespace Proto
 		{
 			lvl = proto_util.readUShort(msdata);
 			exp = proto_util.readUInt(msdata);
-			PCustomDataType.PMineSweepingPos.readLoop(msdata, posList);
+			PCustomDataType.PZifuPos.readLoop(msdata, posList);
 			expReward = proto_util.readUInt(msdata);
 			goldReward = proto_util.readUInt(msdata);
 			refineMax = proto_util.readUInt(msdata);
@@ -37,14 +37,14 @@ namespace Proto
 
 	public class ZifuAttackListMsg_60_8
 	{
-		public List<PCustomDataType.PKeyValue> list = new List<PCustomDataType.PKeyValue>();
+		public List<PCustomDataType.PZifuAttack> list = new List<PCustomDataType.PZifuAttack>();
 		public uint attackMax;
 		public uint attackNum;
 		public static int getCode() { return 15368; }
 
 		public void read(MemoryStream msdata)
 		{
-			PCustomDataType.PKeyValue.readLoop(msdata, list);
+			PCustomDataType.PZifuAttack.readLoop(msdata, list);
 			attackMax = proto_util.readUInt(msdata);
 			attackNum = proto_util.readUInt(msdata);
 		}

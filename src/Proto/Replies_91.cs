@@ -186,20 +186,20 @@ namespace Proto
 
 	public class ChainRoundResultMsg_91_13
 	{
-		public List<PCustomDataType.PMedal> list = new List<PCustomDataType.PMedal>();
+		public List<PCustomDataType.PChainPlayer> list = new List<PCustomDataType.PChainPlayer>();
 		public uint totalAmount;
-		public uint num;
-		public byte round;
+		public byte num;
+		public ushort round;
 		public string sendName = string.Empty;
 		public ulong bestId;
 		public static int getCode() { return 23309; }
 
 		public void read(MemoryStream msdata)
 		{
-			PCustomDataType.PMedal.readLoop(msdata, list);
+			PCustomDataType.PChainPlayer.readLoop(msdata, list);
 			totalAmount = proto_util.readUInt(msdata);
-			num = proto_util.readUInt(msdata);
-			round = proto_util.readUByte(msdata);
+			num = proto_util.readUByte(msdata);
+			round = proto_util.readUShort(msdata);
 			sendName = proto_util.readString(msdata);
 			bestId = proto_util.readULong(msdata);
 		}
