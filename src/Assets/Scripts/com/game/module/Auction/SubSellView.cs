@@ -35,11 +35,11 @@ namespace Assets.Scripts.com.game.module.Auction
         // 无摊位项时的提示栏。
         GameObject goNoItem;
 
-        public override com.game.module.test.ViewLayer layerType
+        public override global::com.game.module.test.ViewLayer layerType
         {
             get
             {
-                return com.game.module.test.ViewLayer.NoneLayer;
+                return global::com.game.module.test.ViewLayer.NoneLayer;
             }
         }
         /// <summary>
