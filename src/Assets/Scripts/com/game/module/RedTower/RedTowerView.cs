@@ -71,7 +71,7 @@ namespace Assets.Scripts.com.game.module.RedTower
         {
             FindInChild<Button>("rule").onClick = (GameObject go) =>
             {
-                com.game.Public.Rules.RulesView.instance.ShowWindow(panelID, null);
+                global::com.game.Public.Rules.RulesView.instance.ShowWindow(panelID, null);
             };
             FindInChild<Button>("btn_close").onClick = (go) =>
             {
@@ -205,10 +205,10 @@ namespace Assets.Scripts.com.game.module.RedTower
                     Singleton<MapMode>.Instance.changeScene(98001);
                     break;
                 case 1:
-                    com.game.Public.Message.MessageManager.Show(LanguageManager.GetWord("RedTowerView_500"));
+                    global::com.game.Public.Message.MessageManager.Show(LanguageManager.GetWord("RedTowerView_500"));
                     break;
                 default:
-                    com.game.Public.Message.MessageManager.Show(LanguageManager.GetWord("RedTowerView_1100"));
+                    global::com.game.Public.Message.MessageManager.Show(LanguageManager.GetWord("RedTowerView_1100"));
                     break;
             }
         }
