@@ -6,6 +6,9 @@ namespace com.game.utils
     /// </summary>
     public static class UrlUtils
     {
+        /// <summary>The background texture of SDKLoginView, beside its prefab.</summary>
+        public const string SDKLoginBg = "UI/Login/SDKLoginBg.assetbundle";
+
         public static string GetUIEffectUrl(string id)
         {
             return "Effect/UI/" + id + ".assetbundle";
