@@ -6,13 +6,28 @@ namespace PCustomDataType
 {
 	public class PRole
 	{
+		public ulong id;
+		public string name = string.Empty;
+		public byte sex;
+		public ushort level;
+		public byte job;
 
 		public void read(MemoryStream msdata)
 		{
+			id = Proto.proto_util.readULong(msdata);
+			name = Proto.proto_util.readString(msdata);
+			sex = Proto.proto_util.readUByte(msdata);
+			level = Proto.proto_util.readUShort(msdata);
+			job = Proto.proto_util.readUByte(msdata);
 		}
 
 		public void write(MemoryStream msdata)
 		{
+			Proto.proto_util.writeULong(msdata, id);
+			Proto.proto_util.writeString(msdata, name);
+			Proto.proto_util.writeUByte(msdata, sex);
+			Proto.proto_util.writeUShort(msdata, level);
+			Proto.proto_util.writeUByte(msdata, job);
 		}
 
 		public static void readLoop(MemoryStream msdata, List<PRole> p)
