@@ -36,11 +36,11 @@ namespace UnityEngine
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         public Color backgroundColor = Color.black;
         public bool orthographic;
-        public float orthographicSize = 5, fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000, depth;
+        public float orthographicSize = 5, fieldOfView = 60, nearClipPlane = 0.3f, depth;
         public int cullingMask = -1;
 
         // The first enabled camera tagged MainCamera.
-        public static Camera main => Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera"));
+        public static Camera main => Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => c.tag == "MainCamera");
 
         float Aspect => (float)Screen.width / Screen.height;
         // Viewport (0..1 across the screen, z the distance in front of the camera) from a world point.
@@ -71,7 +71,6 @@ namespace UnityEngine
     {
         readonly Dictionary<string, int> ints = new Dictionary<string, int>();
         public void SetInteger(string name, int value) => ints[name] = value;
-        public int GetInteger(string name) => ints.TryGetValue(name, out int v) ? v : 0;
     }
 
     public enum AnimationCullingType { AlwaysAnimate, BasedOnRenderers }
@@ -99,12 +98,21 @@ namespace UnityEngine
         public float length => clip != null ? clip.length : 0;
     }
 
-    // Keeps its clips' states; Play marks the state playing and restarts its time, nothing moves.
+    // Keeps its clips' states; Play marks the state playing and restarts its time, nothing moves. On a
+    // placeholder model a clip it lacks is made blank (length 0) when asked for, as a missing child is.
     public class Animation : Behaviour, IEnumerable
     {
         readonly List<AnimationState> states = new List<AnimationState>();
         public AnimationCullingType cullingType;
-        public AnimationState this[string name] => states.FirstOrDefault(s => s.name == name);
+        public AnimationState this[string name]
+        {
+            get
+            {
+                AnimationState s = states.FirstOrDefault(x => x.name == name);
+                if (s == null && go.placeholder) states.Add(s = new AnimationState { name = name, clip = new AnimationClip { name = name } });
+                return s;
+            }
+        }
         public IEnumerator GetEnumerator() => states.ToArray().GetEnumerator();
         public bool Play(string animation)
         {
