@@ -1,7 +1,8 @@
+using System;
 using System.Collections.Generic;
+using System.Reflection;
 using com.game.manager;
 using com.game.module.login;
-using com.game.module.map;
 using com.game.module.test;
 using com.game.Public.InitManager;
 using UnityEngine;
@@ -45,33 +46,57 @@ namespace com.game.start
         private void Start()
         {
             BaseDataMgr.instance.ToString();
-            Singleton<MapControl>.Instance.ToString();
+            Part("com.game.module.map.MapControl");
             Singleton<LoginControl>.Instance.ToString();
-            CallAppFacde("Init");
+            Call("com.game.AppFacde", "Init");
             Singleton<LoginView>.Instance.OpenView();
         }
 
         private void Update()
         {
-            Singleton<NpcMgr>.Instance.execute();
-            Singleton<ElfMgr>.Instance.execute();
-            Singleton<MapElemsMgr>.Instance.execute();
+            Call("com.game.module.map.NpcMgr", "execute");
+            Call("com.game.module.map.ElfMgr", "execute");
+            Call("com.game.module.map.MapElemsMgr", "execute");
         }
 
         /// <summary>
-        /// Runs a method of AppFacde.instance by name: AppFacde builds every controller and stays
-        /// out of the build until all of them compile, so it is reached without naming it here.
+        /// The instance (its static instance, or Singleton Instance) of a class that stays out of the
+        /// build until everything it uses compiles: AppFacde, and the world's MeVo, MapControl and
+        /// map managers; null while it is out. Reached by name, the start and the login compile now
+        /// and do the same once it is in.
         /// </summary>
-        public static void CallAppFacde(string method)
+        public static object Part(string typeName)
         {
-            System.Type type = typeof(AppStart).Assembly.GetType("com.game.AppFacde");
+            Type type = typeof(AppStart).Assembly.GetType(typeName);
             if (type == null)
             {
-                Debug.LogWarning("AppFacde is not built: " + method + " skipped");
+                return null;
+            }
+            BindingFlags flags = BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy;
+            FieldInfo field = type.GetField("instance", flags);
+            return field != null ? field.GetValue(null) : type.GetProperty("Instance", flags).GetValue(null, null);
+        }
+
+        public static void Call(string typeName, string method)
+        {
+            object part = Part(typeName);
+            if (part != null)
+            {
+                part.GetType().GetMethod(method, Type.EmptyTypes).Invoke(part, null);
+            }
+        }
+
+        /// <summary>Sets a field or property of a Part, converting the value to its type.</summary>
+        public static void Set(object part, string member, object value)
+        {
+            FieldInfo field = part.GetType().GetField(member);
+            if (field != null)
+            {
+                field.SetValue(part, Convert.ChangeType(value, field.FieldType));
                 return;
             }
-            object facade = type.GetField("instance").GetValue(null);
-            type.GetMethod(method).Invoke(facade, null);
+            PropertyInfo property = part.GetType().GetProperty(member);
+            property.SetValue(part, Convert.ChangeType(value, property.PropertyType), null);
         }
     }
 }

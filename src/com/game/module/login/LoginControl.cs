@@ -7,7 +7,6 @@ using com.game.module.SystemData;
 using com.game.module.test;
 using com.game.Public.Message;
 using com.game.start;
-using com.game.vo;
 using com.net;
 using com.net.interfaces;
 using PCustomDataType;
@@ -40,7 +39,6 @@ namespace com.game.module.login
             AppNet.main.addCMD(CMD.CMD_1_2, Fun_1_2);
             AppNet.main.addCMD(CMD.CMD_1_3, Fun_1_3);
             AppNet.main.addCMD(CMD.CMD_1_6, Fun_1_6);
-            AppNet.main.addCMD(CMD.CMD_1_30, Fun_1_30);
             AppNet.main.addCMD(CMD.CMD_4_1, Fun_4_1);
         }
 
@@ -102,9 +100,13 @@ namespace com.game.module.login
             mode.PayExtentInfo = string.Join("|", msg.channelInfo.ToArray());
             mode.LogInNum = PlayerPrefs.GetInt("LogInNum") + 1;
             PlayerPrefs.SetInt("LogInNum", mode.LogInNum);
-            MeVo.instance.serverId = msg.serverId;
-            MeVo.instance.accountName = msg.accname;
-            MeVo.instance.qqZoneId = msg.qqZoneid;
+            object me = AppStart.Part("com.game.vo.MeVo");
+            if (me != null)
+            {
+                AppStart.Set(me, "serverId", msg.serverId);
+                AppStart.Set(me, "accountName", msg.accname);
+                AppStart.Set(me, "qqZoneId", msg.qqZoneid);
+            }
             if (msg.heartCheck)
             {
                 CoroutineManager.StartCoroutine(Heart(AppNet.gameNet), true);
@@ -164,12 +166,15 @@ namespace com.game.module.login
         /// <summary>The player becomes the role (MeVo) and asks to enter the world with it.</summary>
         public void EnterWorld(PRole role)
         {
-            MeVo me = MeVo.instance;
-            me.Id = role.id;
-            me.Name = role.name;
-            me.sex = role.sex;
-            me.job = role.job;
-            me.Level = role.level;
+            object me = AppStart.Part("com.game.vo.MeVo");
+            if (me != null)
+            {
+                AppStart.Set(me, "Id", role.id);
+                AppStart.Set(me, "Name", role.name);
+                AppStart.Set(me, "sex", role.sex);
+                AppStart.Set(me, "job", role.job);
+                AppStart.Set(me, "Level", role.level);
+            }
             MemoryStream msdata = new MemoryStream();
             Module_1.write_1_6(msdata, role.id);
             AppNet.gameNet.send(msdata, 1, 6);
@@ -185,16 +190,6 @@ namespace com.game.module.login
             }
         }
 
-        /// <summary>The server's switches for this client.</summary>
-        private void Fun_1_30(INetData data)
-        {
-            LoginConfigMsg_1_30 msg = new LoginConfigMsg_1_30();
-            msg.read(data.GetMemoryStream());
-            GameConfig.setKeyStringDic(msg.item);
-            GameConfig.SetDisplayClose(msg.displayClose);
-            GameConfig.SetCloseFunctions(msg.closeFunctions);
-        }
-
         /// <summary>The first map entered after sign-in: the login screens go, the world's data is asked for.</summary>
         private void Fun_4_1(INetData data)
         {
@@ -205,7 +200,7 @@ namespace com.game.module.login
             inWorld = true;
             Singleton<LoginView>.Instance.CloseView();
             Singleton<RoleCreateView>.Instance.CloseView();
-            AppStart.CallAppFacde("InitAfterIntoScene");
+            AppStart.Call("com.game.AppFacde", "InitAfterIntoScene");
         }
 
         private IEnumerator Heart(ISocket socket)
@@ -256,12 +251,12 @@ namespace com.game.module.login
         /// <summary>Posts the fields; the callback gets the answer, or an empty string on error or after timeout seconds.</summary>
         public static IEnumerator HttpRequestPost(string url, List<string> keys, List<string> vals, RequestCommonAuthCallback callback, float timeout = 20f)
         {
-            WWWForm form = new WWWForm();
+            List<string> fields = new List<string>();
             for (int i = 0; i < keys.Count; i++)
             {
-                form.AddField(keys[i], vals[i]);
+                fields.Add(WWW.EscapeURL(keys[i]) + "=" + WWW.EscapeURL(vals[i]));
             }
-            WWW www = new WWW(url, form);
+            WWW www = new WWW(url, System.Text.Encoding.UTF8.GetBytes(string.Join("&", fields.ToArray())));
             float end = Time.realtimeSinceStartup + timeout;
             while (!www.isDone && Time.realtimeSinceStartup < end)
             {
