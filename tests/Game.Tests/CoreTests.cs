@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
+using Assets.Scripts.com.game.consts;
 using com.game;
 using com.game.utils;
 using Com.Game.Module.Role;
@@ -78,6 +79,13 @@ namespace Game.Tests
             var effects = StringUtils.GetGetSingleKeyAndKeyPairArrayList("[[2,[[1,1250],[3,500]]],[4,[[5,100]]]]");
             Assert.Equal("4", effects[1].key);
             Assert.Equal(new KeyValuePair<string, string>("3", "500"), effects[0].kvList[1]);
+        }
+
+        [Fact]
+        public void RateAttributesShowAsPercentsOfHundredths()
+        {
+            Assert.EndsWith("12.5%", VoUtils.RoleAttrFormat(PropertyConst.crit_hurt, 1250, withColor: false));
+            Assert.EndsWith("：1250", VoUtils.RoleAttrFormat(PropertyConst.hp, 1250, withColor: false));
         }
 
         [Fact]

@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace com.game.utils
 {
-    public class ColorUtils
+    public static class ColorUtils
     {
         //装备和文字变化颜色 1,白 2,绿 3,蓝 4,紫 5,橙 6,红,7.粉色
 
@@ -106,7 +106,7 @@ namespace com.game.utils
             return content;
         }
 
-        public static String SetTextColor(String str1, String str2) //第二个是副标题 
+        public static String SetTextColor(this String str1, String str2) //第二个是副标题 
         {
             return String.Format("[8f602f]{0}[-]", str1) + String.Format("[4e321e]{0}[-]", str2);
         }
