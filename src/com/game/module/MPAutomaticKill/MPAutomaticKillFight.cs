@@ -13,7 +13,6 @@ using com.u3d.bases.controller;
 using com.u3d.bases.display.character;
 using com.u3d.bases.loader;
 using com.u3d.bases.task;
-using com.u3d.bases.utils.system;
 using Proto;
 using UnityEngine;
 using Com.Game.Module.Role;
@@ -21,7 +20,6 @@ using com.game.vo;
 using PCustomDataType;
 using com.game.module.Rank;
 using com.game.module.battle;
-using com.u3d.bases.utils.geom;
 
 namespace Com.Game.Module.MPAutomaticKill
 {

@@ -13,7 +13,6 @@ using com.game.module.test;
 using com.game.module.Vip;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
-using com.game.Utils;
 using com.game.vo;
 using LitJson;
 using Assets.Scripts.com.game.module.Love;

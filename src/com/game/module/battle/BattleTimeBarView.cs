@@ -5,7 +5,6 @@ using com.game.sound;
 using com.game.module.core;
 using com.game.module.map;
 using com.game.data;
-using Text = com.game.utils.Text;
 using com.game.vo;
 using com.game.module.battle;
 using com.game.module.copy;
