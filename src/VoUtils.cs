@@ -77,4 +77,41 @@ public static class VoUtils
     {
         return StoreShopConst.getMoneyNameByMoneyType((StoreShopConst.MoneyType)moneyType);
     }
+
+    /// <summary>An attribute pair [id, value], the name and value each in its format ("{0}") when one is given.</summary>
+    public static string convertAttr(uint[] prop, string gap, string leftFormat, string rightFormat)
+    {
+        PropertyConst type = (PropertyConst)(int)prop[0];
+        string value = isPercentAttr(type) ? GetAttrPercent(prop[1]) : prop[1].ToString();
+        string name = GetRoleAttr(prop[0]);
+        return (leftFormat == null ? name : string.Format(leftFormat, name)) + gap + (rightFormat == null ? value : string.Format(rightFormat, value));
+    }
+
+    /// <summary>An attribute pair [id, value] as RoleAttrFormat writes it.</summary>
+    public static string GetAttrStr(uint[] attr, bool withColor)
+    {
+        return RoleAttrFormat((PropertyConst)(int)attr[0], attr[1], false, withColor);
+    }
+
+    /// <summary>A value by its kind: fixed (a rate attribute as a rate), a percent, or so much a level.</summary>
+    public static string GetAttrValueStr(AttrAddType addType, double value, int level, PropertyConst type)
+    {
+        switch (addType)
+        {
+            case AttrAddType.Percent: return GetAttrPercent(value);
+            case AttrAddType.RatioLv: return (value * level).ToString();
+            default: return isPercentAttr(type) ? GetAttrPercent(value) : value.ToString();
+        }
+    }
+
+    public static uint GetEquiptSkillID(PGoods goods)
+    {
+        return (uint)GetEquiptVo(goods).equip_skill;
+    }
+
+    /// <summary>The name of the currency a price is paid in.</summary>
+    public static string GetName(SysPriceVo priceVo)
+    {
+        return GetMoneyType(priceVo.money);
+    }
 }

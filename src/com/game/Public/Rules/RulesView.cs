@@ -5,6 +5,8 @@ using com.game.module;
 
 namespace com.game.Public.Rules
 {
+    public delegate void ClosedCallback();
+
     /// <summary>
     /// A single shared popup (instance) that loads its own prefab. It keeps one GameObject and
     /// reuses it on every opening.
