@@ -94,5 +94,10 @@ namespace com.game.module.Guide
         /// </summary>
         public const int GuideClickHead = 187;//点击头像
         public const int GuideMedicine = 188;// 药品
+        /// <summary>
+        /// Names under which GuideSkillOpen starts the auto-fight and the pet talent guides.
+        /// </summary>
+        public const int GUIDE_HUNHUNGUAJI = GuideAutoFight;
+        public const int GUIDE_TALENT = GuidePetTalentSkill;
     }
 }

@@ -1,7 +1,6 @@
 using com.game.module.main;
 using com.game.module.test;
 using Com.Game.Module.Adventure;
-using com.game.module.Guide.Element;
 using com.game.utils;
 using com.game.vo;
 namespace com.game.module.Guide.GuideLogic

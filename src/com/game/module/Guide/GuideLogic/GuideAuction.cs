@@ -1,11 +1,8 @@
 using com.game.module.test;
 using com.game.manager;
 using com.game.module.Notice;
-using com.game.module.Guide.Task;
 using Com.Game.Manager;
 using com.game.vo;
-using com.game.module.Guide.GuideCommandManager;
-using com.game.module.Guide.Element;
 using com.game.module.Pawnshop;
 using com.game.utils;
 namespace com.game.module.Guide.GuideLogic

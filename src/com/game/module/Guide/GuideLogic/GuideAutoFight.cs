@@ -1,6 +1,5 @@
 using com.game.module.test;
 using com.game.module.battle;
-using com.game.module.Guide.Element;
 using com.game.utils;
 using com.game.vo;
 namespace com.game.module.Guide.GuideLogic
