@@ -4,8 +4,6 @@ using Proto;
 using PCustomDataType;
 using com.game.Public.Message;
 using com.game.vo;
-using MONSTER_TYPE = global::MONSTER_TYPE;
-using COST_TYPE = global::COST_TYPE;
 using com.game.manager;
 using com.game.manager;
 using com.game.data;

@@ -3,6 +3,7 @@ using com.game.module.test;
 using Com.Game.Module.Manager;
 using com.game.data;
 using com.game.consts;
+using Assets.Scripts.com.game.consts;
 using UnityEngine;
 using Com.Game.Module.Tips;
 

@@ -1,0 +1,267 @@
+using System;
+using System.Collections.Generic;
+using com.game.module.map;
+using com.game.module.SystemData;
+using com.game.module.test;
+using com.u3d.bases.controller;
+using UnityEngine;
+
+namespace com.game.module.battle
+{
+    /// <summary>
+    /// The fight screen: joystick, skills, pets, the half-auto (entrust) button, the top bar with
+    /// the dungeon's left time and the stop button, and the count of picked-up drops. On opening,
+    /// the first BattleViewNode whose TryOpen claims the map adds its own part.
+    /// </summary>
+    public class BattleView : BaseView<BattleView>
+    {
+        private static List<BattleViewNode> nodes;
+
+        public BattleSkillsView skillView;
+        public BattlePetView PetView;
+        public BattleTimeBarView timeBarView;
+        public Button btnJoystick;
+        public Button HalfEntrustBtn;
+        public Button _btnStop;
+        public Button _btnStop2;
+        public UILabel _topTimeLabel;
+        public UILabel _topTimeLabel2;
+        public GameObject guideText;
+        public Transform smallChatParent;
+        public int _guideStage;
+        public bool Stop;
+
+        private GameObject top;
+        private GameObject top2;
+        private GameObject dropItem;
+        private UISprite dropIcon;
+        private UILabel dropNumLabel;
+        private uint dropItemId;
+        private readonly Dictionary<uint, uint> dropNums = new Dictionary<uint, uint>();
+        private NGUIJoystick joystick;
+        private bool leftTimeRunning;
+        private bool entrust;
+        private float nextLeftTimeUpdate;
+
+        public override string url
+        {
+            get { return "UI/Battle/BattleView.assetbundle"; }
+        }
+
+        public override ViewLayer layerType
+        {
+            get { return ViewLayer.BaseLayer; }
+        }
+
+        public override ViewType viewType
+        {
+            get { return ViewType.BattleView; }
+        }
+
+        protected override void Init()
+        {
+            btnJoystick = FindInChild<Button>("joystick");
+            joystick = btnJoystick.gameObject.AddMissingComponent<NGUIJoystick>();
+            HalfEntrustBtn = FindInChild<Button>("btn_entrust");
+            HalfEntrustBtn.onClick = OnHalfEntrustClick;
+            top = FindChild("top");
+            top2 = FindChild("top2");
+            _btnStop = FindInChild<Button>("top/btn_stop");
+            _btnStop2 = FindInChild<Button>("top2/btn_stop");
+            _topTimeLabel = FindInChild<UILabel>("top/time");
+            _topTimeLabel2 = FindInChild<UILabel>("top2/time");
+            timeBarView = new BattleTimeBarView(FindChild("top/timebar"), FindChild("top2/timebar"));
+            guideText = FindChild("guidetext");
+            guideText.SetActive(false);
+            smallChatParent = FindChild("chat").transform;
+            dropItem = FindChild("dropitem");
+            dropIcon = FindInChild<UISprite>("dropitem/icon");
+            dropNumLabel = FindInChild<UILabel>("dropitem/num");
+            skillView = new BattleSkillsView();
+            skillView.buildView(FindChild("skills"));
+            PetView = new BattlePetView();
+            PetView.buildView(FindChild("pets"));
+        }
+
+        protected override void HandleAfterOpenView()
+        {
+            Stop = false;
+            dropNums.Clear();
+            dropItem.SetActive(false);
+            CloseTopView();
+            SetChatActive(true);
+            timeBarView.initData();
+            timeBarView.setEnble(true);
+            UpdateLeftTime();
+            skillView.Show();
+            skillView.HandleAfterOpenView();
+            PetView.Show();
+            HideHalfAiStatus();
+            foreach (BattleViewNode node in Nodes)
+            {
+                if (node.TryOpen(this))
+                {
+                    break;
+                }
+            }
+        }
+
+        protected override void HandleBeforeCloseView()
+        {
+            StopLeftTime();
+            skillView.Hide();
+            PetView.Hide();
+            foreach (BattleViewNode node in Nodes)
+            {
+                if (node.IsOpened)
+                {
+                    node.CloseView();
+                }
+            }
+        }
+
+        /// <summary>Every view that can add its part to the fight screen (each implementer's Singleton instance).</summary>
+        private static List<BattleViewNode> Nodes
+        {
+            get
+            {
+                if (nodes == null)
+                {
+                    nodes = new List<BattleViewNode>();
+                    foreach (Type t in typeof(BattleViewNode).Assembly.GetTypes())
+                    {
+                        if (!t.IsAbstract && !t.IsInterface && typeof(BattleViewNode).IsAssignableFrom(t))
+                        {
+                            nodes.Add((BattleViewNode)typeof(Singleton<>).MakeGenericType(t).GetProperty("Instance").GetValue(null));
+                        }
+                    }
+                }
+                return nodes;
+            }
+        }
+
+        public override void Update()
+        {
+            if (!IsOpened)
+            {
+                return;
+            }
+            skillView.Update();
+            PetView.Update();
+            if (leftTimeRunning && Time.time >= nextLeftTimeUpdate)
+            {
+                nextLeftTimeUpdate = Time.time + 1f;
+                int left = MapMode.EndTimestamp - ServerTime.Instance.Timestamp;
+                timeBarView.update(left);
+            }
+        }
+
+        public void OpenTopView()
+        {
+            top.SetActive(true);
+            top2.SetActive(false);
+        }
+
+        /// <summary>Hides the first top bar; with showSecond the second one (its own time and stop button) shows instead.</summary>
+        public void CloseTopView(bool showSecond = false)
+        {
+            top.SetActive(false);
+            top2.SetActive(showSecond);
+        }
+
+        public void SetChatActive(bool value)
+        {
+            smallChatParent.gameObject.SetActive(value);
+        }
+
+        /// <summary>The dungeon's left time counts down on the time bar again, once a second.</summary>
+        public void UpdateLeftTime()
+        {
+            leftTimeRunning = true;
+            nextLeftTimeUpdate = 0f;
+        }
+
+        public void StopLeftTime()
+        {
+            leftTimeRunning = false;
+        }
+
+        public void SetDropItemPos(Vector3 pos)
+        {
+            dropItem.transform.localPosition = pos;
+        }
+
+        /// <summary>The drop counter shows the item whose id is the icon's name.</summary>
+        public void SetDropItemIocn(string icon)
+        {
+            dropIcon.spriteName = icon;
+            dropItemId = uint.Parse(icon);
+            ShowDropNum();
+        }
+
+        /// <summary>Counts a picked-up drop; the counter shows the total of the item it was set to.</summary>
+        public void AddItemNum(uint goodsId, uint num)
+        {
+            uint old;
+            dropNums.TryGetValue(goodsId, out old);
+            dropNums[goodsId] = old + num;
+            if (goodsId == dropItemId)
+            {
+                ShowDropNum();
+            }
+        }
+
+        private void ShowDropNum()
+        {
+            uint num;
+            dropNums.TryGetValue(dropItemId, out num);
+            dropItem.SetActive(true);
+            dropNumLabel.text = num.ToString();
+        }
+
+        public Vector2 getJoystickPositon()
+        {
+            return joystick == null ? Vector2.zero : joystick.position;
+        }
+
+        /// <summary>The stop button pauses the fight (time stands still) and a second tap resumes it.</summary>
+        public void StopGame(GameObject go)
+        {
+            Stop = !Stop;
+            Time.timeScale = Stop ? 0f : 1f;
+        }
+
+        private void OnHalfEntrustClick(GameObject go)
+        {
+            AiControllerBase ai = AppMap.Instance.me.Controller.AiController;
+            entrust = !ai.isHalfAi;
+            ai.SetHalfAi(entrust);
+            HalfEntrustBtn.SetHighLightState(entrust);
+        }
+
+        public void HideHalfAiStatus()
+        {
+            HalfEntrustBtn.SetHighLightState(false);
+        }
+
+        /// <summary>After delay seconds, the hero's half-auto fight goes on again if the player had turned it on; with showStatus its button lights.</summary>
+        public void CheckContinueEntrust(bool showStatus = true, float delay = 0f)
+        {
+            vp_Timer.In(delay, () =>
+            {
+                if (AppMap.Instance.me == null || AppMap.Instance.me.Controller == null)
+                {
+                    return;
+                }
+                if (entrust)
+                {
+                    AppMap.Instance.me.Controller.AiController.SetHalfAi(true);
+                }
+                if (IsOpened)
+                {
+                    HalfEntrustBtn.SetHighLightState(showStatus && entrust);
+                }
+            });
+        }
+    }
+}
