@@ -6,7 +6,6 @@ using Com.Game.Utils;
 using com.game;
 using com.game.consts;
 using com.game.Manager;
-using com.game.module.Arena;
 using com.game.module.Authentication;
 using com.game.module.SevenDay;
 using com.game.module.test;

@@ -8,7 +8,6 @@ using com.game.manager;
 using com.game.manager;
 using com.game.data;
 using Com.Game.Module.Trump;
-using TABLE = DataBase.Model.TABLE;
 using com.game.utils;
 using com.game.module.test;
 

@@ -1,0 +1,52 @@
+using System.Collections.Generic;
+
+namespace Com.Game.Module.Trump
+{
+    /// <summary>
+    /// One formation of pets (a TRUMP_GROUP_TYPE): its groups of slots, the pets of the other side
+    /// shown in it, and the pets' hp by id.
+    /// </summary>
+    public class LingBaoGroupVO
+    {
+        public TRUMP_GROUP_TYPE groupType;
+        public List<List<LingBaoGroupItemVO>> group;
+        public Dictionary<uint, PCustomDataType.PTrump> theirTrumpDic;
+        public Dictionary<uint, uint> hpData;
+
+        /// <summary>Every slot, group by group.</summary>
+        public List<LingBaoGroupItemVO> GetLingBaoVOList()
+        {
+            List<LingBaoGroupItemVO> list = new List<LingBaoGroupItemVO>();
+            foreach (List<LingBaoGroupItemVO> g in group)
+            {
+                list.AddRange(g);
+            }
+            return list;
+        }
+
+        public bool CheckContainPetById(uint id)
+        {
+            foreach (LingBaoGroupItemVO item in GetLingBaoVOList())
+            {
+                if (item.lingbaoID == id)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>At least one slot holds a pet.</summary>
+        public bool CheckContainOnePet()
+        {
+            foreach (LingBaoGroupItemVO item in GetLingBaoVOList())
+            {
+                if (item.lingbaoID != 0)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+    }
+}
