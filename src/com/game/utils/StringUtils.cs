@@ -156,27 +156,22 @@ namespace com.game.utils
             return b < 0 ? s : s.Remove(a, b - a + 1);
         }
 
-        public static string formatFight(long fight)
+        public static string formatFight(decimal fight)
         {
             return fight.ToString();
         }
 
-        public static string formatFight(ulong fight)
-        {
-            return fight.ToString();
-        }
-
-        public static string GetUlongToString(ulong value)
+        public static string GetUlongToString(decimal value)
         {
             return value.ToString();
         }
 
-        public static string showRMB(long money)
+        public static string showRMB(decimal money)
         {
             return "￥" + money;
         }
 
-        public static string ShowMoney(long money)
+        public static string ShowMoney(decimal money)
         {
             return showRMB(money);
         }

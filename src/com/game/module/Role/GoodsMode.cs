@@ -131,7 +131,7 @@ namespace Com.Game.Module.Role
         }
 
         /// <summary>How many of a goods id the bag stores hold together.</summary>
-        public int getGoodsCountInBag(uint goodsId)
+        public int getGoodsCountInBag(long goodsId)
         {
             int count = 0;
             foreach (Dictionary<uint, PGoods> store in stores.Values)
@@ -144,17 +144,17 @@ namespace Com.Game.Module.Role
             return count;
         }
 
-        public PGoods GetPGoodsById(uint id)
+        public PGoods GetPGoodsById(long id)
         {
             foreach (Dictionary<uint, PGoods> store in stores.Values)
             {
                 PGoods goods;
-                if (store.TryGetValue(id, out goods)) return goods;
+                if (store.TryGetValue((uint)id, out goods)) return goods;
             }
             return null;
         }
 
-        public PGoods GetPGoodsByGoodsId(uint goodsId)
+        public PGoods GetPGoodsByGoodsId(long goodsId)
         {
             foreach (Dictionary<uint, PGoods> store in stores.Values)
             {
