@@ -1,9 +1,12 @@
 using System.Collections.Generic;
+using System.IO;
+using com.game;
 using com.game.data;
 using com.game.manager;
 using com.game.module.test;
 using com.game.vo;
 using PCustomDataType;
+using Proto;
 
 namespace Com.Game.Module.Role
 {
@@ -119,6 +122,24 @@ namespace Com.Game.Module.Role
         {
             if (MeVo.instance.Level >= WorldLv) return exp;
             return exp * (10000 + WorldLvExpAddPercent) / 10000;
+        }
+
+        public void RequestTitleList()
+        {
+            MemoryStream stream = new MemoryStream();
+            Module_42.write_42_1(stream);
+            AppNet.gameNet.send(stream, 42, 1);
+        }
+
+        /// <summary>Puts a title on (op 1) or takes it off (op 2).</summary>
+        public void PutOnTitle(uint titleId) { SendTitle(1, titleId); }
+        public void PutOffTitle(uint titleId) { SendTitle(2, titleId); }
+
+        private void SendTitle(byte op, uint titleId)
+        {
+            MemoryStream stream = new MemoryStream();
+            Module_42.write_42_2(stream, op, titleId);
+            AppNet.gameNet.send(stream, 42, 2);
         }
     }
 }
