@@ -39,6 +39,8 @@ namespace Com.Game.Module.Role
         public List<PGoods> equipList = new List<PGoods>();
         /// <summary>Enhancement, refining and luck of each equipment position.</summary>
         public List<PEquipPos> equipPos = new List<PEquipPos>();
+        /// <summary>Another player being looked at: the role (one entry), its equipment and positions.</summary>
+        public List<PRoleAttr> otherAttr = new List<PRoleAttr>();
         public List<PGoods> otherList = new List<PGoods>();
         public List<PEquipPos> otherEquipPos = new List<PEquipPos>();
         public List<uint> titleList = new List<uint>();
