@@ -129,5 +129,13 @@ namespace Com.Game.Module.Role
             Module_5.write_5_26(stream, goodsId, num);
             Send(stream, 26);
         }
+
+        /// <summary>Opens the choose-one gift (instance giftId), taking num of the goods chosen.</summary>
+        public void SelectGiftOpen(uint goodsId, uint giftId, uint num)
+        {
+            MemoryStream stream = new MemoryStream();
+            Module_5.write_5_25(stream, giftId, goodsId, num);
+            Send(stream, 25);
+        }
     }
 }
