@@ -13,6 +13,7 @@ namespace PCustomDataType
 		public byte pos;
 		public uint praise;
 		public uint expire;
+		public byte set;
 		public List<PCustomDataType.PStarSoul> starSoul = new List<PCustomDataType.PStarSoul>();
 		public uint auctionTime;
 
@@ -25,6 +26,7 @@ namespace PCustomDataType
 			pos = Proto.proto_util.readUByte(msdata);
 			praise = Proto.proto_util.readUInt(msdata);
 			expire = Proto.proto_util.readUInt(msdata);
+			set = Proto.proto_util.readUByte(msdata);
 			PCustomDataType.PStarSoul.readLoop(msdata, starSoul);
 			auctionTime = Proto.proto_util.readUInt(msdata);
 		}
@@ -38,6 +40,7 @@ namespace PCustomDataType
 			Proto.proto_util.writeUByte(msdata, pos);
 			Proto.proto_util.writeUInt(msdata, praise);
 			Proto.proto_util.writeUInt(msdata, expire);
+			Proto.proto_util.writeUByte(msdata, set);
 			PCustomDataType.PStarSoul.writeLoop(msdata, starSoul);
 			Proto.proto_util.writeUInt(msdata, auctionTime);
 		}
