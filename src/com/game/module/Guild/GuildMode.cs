@@ -46,6 +46,7 @@ namespace Com.Game.Module.Guild
         public readonly int UPDATE_CONTRIBUTION = 23;
         public readonly int UPDATE_MTASK_SCORE = 24;
         public readonly int UPDATE_MTASK_INFO = 25;
+        public readonly int UPDATE_ROBBER_INFO = 26;
 
         private readonly Dictionary<uint, GuildBasicInfoMsg_31_6> guildItems = new Dictionary<uint, GuildBasicInfoMsg_31_6>();
         private readonly Dictionary<uint, GuildMemberListMsg_31_7> guildMembers = new Dictionary<uint, GuildMemberListMsg_31_7>();
@@ -469,6 +470,7 @@ namespace Com.Game.Module.Guild
         public void UpdateRobberMapInfo(GuildRobberMapInfoMsg_31_56 msg)
         {
             robberInfos[msg.npc] = msg;
+            DataUpdate(UPDATE_ROBBER_INFO);
         }
 
         public void UpdateMTaskState(byte state, uint restTime)
