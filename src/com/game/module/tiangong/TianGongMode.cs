@@ -4,13 +4,10 @@ using Proto;
 using PCustomDataType;
 using com.game.Public.Message;
 using com.game.vo;
-using MONSTER_TYPE = global::MONSTER_TYPE;
-using COST_TYPE = global::COST_TYPE;
 using com.game.manager;
 using com.game.manager;
 using com.game.data;
 using Com.Game.Module.Trump;
-using TABLE = DataBase.Model.TABLE;
 using com.game.utils;
 using com.game.module.test;
 
