@@ -184,5 +184,34 @@ namespace com.game.module.GuildSlay
             Module_98.write_98_12(msdata, (byte)(Mode.Personal_Page + 1));
             Send(12, msdata);
         }
+
+        public void BuyRoundTimes()
+        {
+            MemoryStream msdata = new MemoryStream();
+            Module_98.write_98_5(msdata);
+            Send(5, msdata);
+        }
+
+        /// <summary>Attacks with the linked tiles, each as its x (key) and y (val).</summary>
+        public void Attack(System.Collections.Generic.List<PCustomDataType.PKeyValue> link)
+        {
+            MemoryStream msdata = new MemoryStream();
+            Module_98.write_98_7(msdata, link);
+            Send(7, msdata);
+        }
+
+        public void Stren()
+        {
+            MemoryStream msdata = new MemoryStream();
+            Module_98.write_98_10(msdata);
+            Send(10, msdata);
+        }
+
+        public void StartBattle()
+        {
+            MemoryStream msdata = new MemoryStream();
+            Module_98.write_98_11(msdata);
+            Send(11, msdata);
+        }
     }
 }
