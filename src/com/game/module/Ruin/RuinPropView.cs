@@ -171,7 +171,7 @@ namespace com.game.module.Ruin
                 || Singleton<com.game.module.TurnPlate.GiftLuckyRouletteView>.Instance.IsOpened
                 || Singleton<Com.Game.Module.LuckDraw.LuckDrawView>.Instance.IsOpened
                 || Singleton<com.game.module.ResourceFight.ResourceFightView>.Instance.IsOpened
-                || Singleton<com.game.module.loading.StartLoadingView>.Instance.IsOpened)
+                || Singleton<com.game.module.map.StartLoadingView>.Instance.IsOpened)
             {
                 items.Clear();
                 return;
