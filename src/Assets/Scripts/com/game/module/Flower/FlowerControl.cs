@@ -45,6 +45,14 @@ namespace Assets.Scripts.com.game.module.Flower
             AppNet.gameNet.send(msdata, 52, 4);
         }
 
+        /// <summary>Reads the next flower record received.</summary>
+        public void request6()
+        {
+            MemoryStream msdata = new MemoryStream();
+            Module_52.write_52_6(msdata);
+            AppNet.gameNet.send(msdata, 52, 6);
+        }
+
         /// <summary>Asks for the history of flowers given by everyone.</summary>
         public void request8()
         {
