@@ -164,7 +164,7 @@ public class GameConfig
     /// 是否指定功能是关闭
     /// </summary>
     /// <param name="func_id">功能id</param>
-    public static bool isFuncOpen(int func_id)
+    public static bool isFuncOpen(long func_id)
     {
         // A null list means no function is closed, so every id counts as open. The id is cast to
         // ushort, so larger ids wrap, for example 65537 becomes 1.

@@ -33,7 +33,7 @@ public class JIATest : MonoBehaviour
     private UInt64 ID_KEY = 520;
     private float createMonsterCD = 0.5f;
     uint[] monsterIDs = new uint[] { 930000, 930200, 930100, 910000, 809275 };
-    Tuple<HeadInfoItemType, string>[] HeadInfoDatas = new Tuple<HeadInfoItemType, string>[] { new Tuple<HeadInfoItemType, string>(HeadInfoItemType.HP, "-54164"), new Tuple<HeadInfoItemType, string>(HeadInfoItemType.Crit, "-91515") };
+    com.game.Public.core.Tuple<HeadInfoItemType, string>[] HeadInfoDatas = new com.game.Public.core.Tuple<HeadInfoItemType, string>[] { new com.game.Public.core.Tuple<HeadInfoItemType, string>(HeadInfoItemType.HP, "-54164"), new com.game.Public.core.Tuple<HeadInfoItemType, string>(HeadInfoItemType.Crit, "-91515") };
 
     public void AddRandomMonster()
     {
@@ -127,14 +127,14 @@ public class JIATest : MonoBehaviour
 
     private void TestTuple()
     {
-        Tuple<int, int> t = new Tuple<int, int>(1, 2);
+        com.game.Public.core.Tuple<int, int> t = new com.game.Public.core.Tuple<int, int>(1, 2);
         UnityEngine.Debug.Log("元组t：" + t.item1);
 
 
-        Tuple<string, float> t2 = new Tuple<string, float>("this tuple", 33.33f);
+        com.game.Public.core.Tuple<string, float> t2 = new com.game.Public.core.Tuple<string, float>("this tuple", 33.33f);
         UnityEngine.Debug.Log("元组t2：" + t2.item1);
 
-        Tuple<string, Tuple<int>> t3 = new Tuple<string, Tuple<int>>("this double tuple", new Tuple<int>(250));
+        com.game.Public.core.Tuple<string, com.game.Public.core.Tuple<int>> t3 = new com.game.Public.core.Tuple<string, com.game.Public.core.Tuple<int>>("this double tuple", new com.game.Public.core.Tuple<int>(250));
         UnityEngine.Debug.Log("元组t3：" + t3.item2.item1);
     }
 

@@ -22,7 +22,7 @@ public class OpenLevelLimitManager : MonoBehaviour
 		return result;
 	}
 
-	public static bool CheckOpenState(int id, bool isShowTips = false)
+	public static bool CheckOpenState(long id, bool isShowTips = false)
 	{
 		bool flag = false;
 		SysGuideLimitVo dataById = BaseDataMgr.instance.GetDataById<SysGuideLimitVo>((uint)id);

@@ -20,13 +20,13 @@ public static class NGUITools
 
     public static GameObject FindChild(this Component c, string path) => c == null ? null : FindChild(c.gameObject, path);
 
-    public static T FindInChild<T>(this GameObject go, string path) where T : Component
+    public static T FindInChild<T>(this GameObject go, string path = null) where T : Component
     {
         GameObject child = FindChild(go, path);
         return child != null ? child.GetComponent<T>() : null;
     }
 
-    public static T FindInChild<T>(this Component c, string path) where T : Component => c == null ? null : FindInChild<T>(c.gameObject, path);
+    public static T FindInChild<T>(this Component c, string path = null) where T : Component => c == null ? null : FindInChild<T>(c.gameObject, path);
 
     public static T AddMissingComponent<T>(this GameObject go) where T : Component
     {
@@ -52,7 +52,7 @@ public static class NGUITools
     }
 
     // A copy of prefab under parent, at the parent's origin with scale one and the parent's layer.
-    public static GameObject AddChild(GameObject parent, GameObject prefab)
+    public static GameObject AddChild(this GameObject parent, GameObject prefab)
     {
         GameObject go = Object.Instantiate(prefab);
         Attach(parent, go);
@@ -81,7 +81,7 @@ public static class NGUITools
         if (go != null) go.SetActive(state);
     }
 
-    public static void SetActive(this Component c, bool state)
+    public static void SetActive(this Component c, bool state = true)
     {
         if (c != null) c.gameObject.SetActive(state);
     }

@@ -12,6 +12,7 @@ using Assets.Plugins;
 using com.game.module.test;
 using com.game.module.effect;
 using com.game.utils;
+using static com.game.AppNet;
 
 namespace Assets.Plugins.SDKManager
 {

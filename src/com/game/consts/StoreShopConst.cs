@@ -17,7 +17,9 @@ namespace com.game.consts
 			SHOPTYPE_PVPDUEL,
 			SHOPTYPE_LIVENESS = 8,
 			SHOPTYPE_NPCSHOP,
-			SHOPTYPE_CTD
+			SHOPTYPE_CTD,
+			// Stores that callers pass only to name the mall page; ConversionView has no page for them.
+			Mall, Currency, SMELTING, STORE_TYPE_LIMIT
 		}
 
 		/// <summary>
@@ -39,6 +41,8 @@ namespace com.game.consts
 			Diam_Bind,
 			Diam_Bind_First
 		}
+
+		public const byte CONVERSION = (byte)StoreType.SHOPTYPE_ARENA;
 
 		public const int ITEMNUMBER_6 = 6;
 

@@ -23,7 +23,7 @@ namespace com.game.Public.Message
 		/// 显示错误码
 		/// </summary>
 		/// <param name="errorCode"></param>
-		public static void ShowError(ushort errorCode)
+		public static void ShowError(int errorCode)
 		{
 			// Codes 5 and 4 are handled before the table lookup, so table entries for them are
 			// never shown here.

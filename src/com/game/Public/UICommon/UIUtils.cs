@@ -426,12 +426,12 @@ namespace com.game.Public.UICommon
             return string.Empty;
         }
 
-        public static string GetVipSpriteName(byte vip)
+        public static string GetVipSpriteName(int vip)
         {
             return "Vip_ch_" + vip;
         }
 
-        public static void SetVipSprite(UISprite sprite, byte vipLevel)
+        public static void SetVipSprite(UISprite sprite, int vipLevel)
         {
             if (sprite == null)
             {

@@ -14,6 +14,7 @@ using com.game.Public.LocalVar;
 using com.game.Public.Message;
 using com.game.utils;
 using com.game.module.test;
+using static com.game.AppNet;
 namespace Com.Game.Module.Activity
 {
     /// <summary>

@@ -882,7 +882,7 @@ namespace Com.Game.Module.Closet
                 }
             }
             wardrobe.pourList = msg.pourList;
-            DataUpdateWithParam(UPDATE_INFUSE, new Tuple<uint, List<ushort>>()
+            DataUpdateWithParam(UPDATE_INFUSE, new com.game.Public.core.Tuple<uint, List<ushort>>()
             {
                 item1 = msg.id,
                 item2 = addlist,
@@ -906,7 +906,7 @@ namespace Com.Game.Module.Closet
                     wardrobe.pourList[i] += list[i];
                 }
             }
-            DataUpdateWithParam(UPDATE_INFUSE, new Tuple<uint, List<ushort>>()
+            DataUpdateWithParam(UPDATE_INFUSE, new com.game.Public.core.Tuple<uint, List<ushort>>()
             {
                 item1 = id,
                 item2 = list,

@@ -107,7 +107,7 @@ namespace com.game.module.copy
             if(_hasOvered || NotComputeData) return;
            
             // Kills are counted for every clear type, not only types 1 and 3.
-            if(type == CopyClearDataType.TYPE_KILL_MONSTERS)
+            if(type == CopyClearDataType.TYPE_KILL_MONSTER)
                 _killedMonsters++;
             var list = MapParser.Instance.ClearData;
             switch(MapParser.Instance.ClearType)
@@ -124,7 +124,7 @@ namespace com.game.module.copy
                 case 2:
                     // Type 2 treats value as a monster id. The goal is met when every entry
                     // reaches its num. An empty list clears on the first kill.
-                    if(type == CopyClearDataType.TYPE_KILL_MONSTERS)
+                    if(type == CopyClearDataType.TYPE_KILL_MONSTER)
                     {
                         for(int i=0;i<list.Count;i++)
                         {

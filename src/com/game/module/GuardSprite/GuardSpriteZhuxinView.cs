@@ -407,7 +407,7 @@ namespace com.game.module.GuardSprite
         {
             if (sender == Singleton<GuardSpriteMode>.Instance && code == 1008)
             {
-                Tuple<byte, byte, List<uint>> t = param as Tuple<byte, byte, List<uint>>;
+                com.game.Public.core.Tuple<byte, byte, List<uint>> t = param as com.game.Public.core.Tuple<byte, byte, List<uint>>;
                 if (t.item1 == _curGuardId && t.item2 == showPointIndex)
                 {
                     ShowAttrInfo(t.item3);

@@ -187,7 +187,7 @@ namespace com.game.module.Identify
       // the 3 in red.
       string color = (long) goodsCountInBag >= (long) itemCost ? "[279800]" : "[ff0000]";
       this.labelItemCost.text = ColorUtils.GetColorText(color, goodsCountInBag.ToString()) + "/" + (object) itemCost;
-      uint goldCost = Singleton<IdentifyMode>.Instance.GetGoldCost(GoodsConst.GetEquipPGoodsInfoById(this.equipId), this._isHoly ? IdentifyView.IdentifyViewType.性命交关 : IdentifyView.IdentifyViewType.智械危机);
+      uint goldCost = Singleton<IdentifyMode>.Instance.GetGoldCost(GoodsConst.GetEquipPGoodsInfoById(this.equipId), this._isHoly ? IdentifyView.IdentifyViewType.holy : IdentifyView.IdentifyViewType.again);
       color = MeVo.instance.gold >= goldCost ? "[279800]" : "[ff0000]";
       this.labelGoldCost.text = ColorUtils.GetColorText(color, goldCost.ToString());
     }
@@ -283,7 +283,7 @@ namespace com.game.module.Identify
       }
       else
       {
-        if (!GoodsConst.isGoldEnough((int) Singleton<IdentifyMode>.Instance.GetGoldCost(GoodsConst.GetEquipPGoodsInfoById(this.equipId), this._isHoly ? IdentifyView.IdentifyViewType.性命交关 : IdentifyView.IdentifyViewType.智械危机), null))
+        if (!GoodsConst.isGoldEnough((int) Singleton<IdentifyMode>.Instance.GetGoldCost(GoodsConst.GetEquipPGoodsInfoById(this.equipId), this._isHoly ? IdentifyView.IdentifyViewType.holy : IdentifyView.IdentifyViewType.again), null))
         {
           this.stopIdentify();
         }

@@ -9,6 +9,7 @@ using System.IO;
 using UnityEngine;
 using com.game.Public.Message;
 using Com.Game.Module.CommonNewItemsAlert;
+using static com.game.AppNet;
 
 namespace com.game.module.InvestPlan
 {

@@ -20,6 +20,7 @@ using com.game.vo;
 using com.game.consts;
 using Proto;
 using MySDKManager = com.game.Main.MySDKManager;
+using static com.game.AppNet;
 
 namespace com.game.module.Mall
 {

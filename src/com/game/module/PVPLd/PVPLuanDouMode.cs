@@ -19,6 +19,14 @@ namespace com.game.module.PVPLd
         public const int UPDATE_TITLE = 1004;
 
         public const int LUANDOU_EXIT = 1005;
+        // The control and the battle view name the codes this way.
+        public const int UpdateBattleInfo = UPDATE_BATTLE_INFO;
+        public const int UpdateTitle = UPDATE_TITLE;
+        public const int GameOver = 1006;
+        public const int UpdateReward = 1007;
+        public const int UpdateGold = 1008;
+        // Error code of a match request made before the cooldown ends.
+        public const int MsgCode_5903 = 5903;
 
         public int RankCurrPage;
         public int RankPageMax = 1;

@@ -19,6 +19,10 @@ namespace com.game.module.Ruin
         public const int UPDATE_RUIN_PROPERTY = 4;
         public const int UPDATE_RUIN_GOODS = 5;
         public const int UPDATE_RUIN_TIPS = 9;
+        // The codes by the names RuinView switches on.
+        public enum DATAUPDATA { RuinInfo = UPDATE_RUIN_INFO, RuinError = UPDATE_GOODS_MSG, RuinGrid = UPDATE_RUIN_GIRD, RuinAttr = UPDATE_RUIN_PROPERTY, RuinBag = UPDATE_RUIN_GOODS, RuinMonDamage = UPDATE_RUIN_TIPS }
+        // Ruin item types; a card (type 2, like item 20012) turns up a random item when used.
+        public enum RUIN_ITEM_TYPE { CARD = 2 }
         //是否 可以发送复活
         public bool isSendRevive = false;
 

@@ -78,7 +78,7 @@ namespace com.game.module.SurviveDungeon
             // On CONTINUE the next-level state is applied only after the player confirms the
             // popup.
             LevelState state = (LevelState)msg.state;
-            if (state == LevelState.CONTINUE)
+            if (state == LevelState.NEXT_LEVEL)
             {
                 int level = Singleton<SweepMode>.Instance.info.level;
                 ConfirmMgr.Instance.ShowOkAlert(string.Format(LanguageManager.GetWord("SweepControl_600"), level, level+1), "OK", () =>
@@ -239,7 +239,7 @@ namespace com.game.module.SurviveDungeon
             msg.read(obj.GetMemoryStream());
             LevelState state = (LevelState)msg.state;
             // The callback runs only on CONTINUE, and is cleared after either outcome.
-            if (state == LevelState.CONTINUE)
+            if (state == LevelState.NEXT_LEVEL)
             {
                 Singleton<SweepMode>.Instance.updateSweepInfo(msg);
                 if (callback != null)

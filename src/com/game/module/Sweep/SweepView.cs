@@ -536,7 +536,7 @@ namespace com.game.module.Sweep
             if (IsOpened)
             {
                 // A win fetches the next board state. Any other result only shows a prompt.
-                if (state == LevelState.BATTLE_WIN)
+                if (state == LevelState.VICTORY)
                 {
                     Singleton<SweepControl>.Instance.requestSweepInfo();
                 }

@@ -1,7 +1,7 @@
 namespace com.game.module.Task
 {
     /// <summary>
-    /// The values run 1 to 13 and then jump to 23, so the values are not contiguous.
+    /// The values run 1 to 14 and then jump to 23; Collection names the same value as cj, so the values are not contiguous.
     /// </summary>
     public enum TaskSubType
     {
@@ -18,6 +18,8 @@ namespace com.game.module.Task
         t = 11,
         sr = 12,
         tznpc = 13,
+        RiChang = 14,
+        Collection = cj,
         actexchange=23
     }
 }

@@ -13,7 +13,9 @@ namespace Com.Game.Module.Tips
         /// <summary>
         /// 手动弹出
         /// </summary>
-        B_ManualRule = 1
+        B_ManualRule = 1,
+        // Placements that callers name; the views treat them as automatic popups.
+        CLICK, InRight, B_NONE_STAND, AboutFrom_BOTTOM, ClickEmptyClose, STAND_OUT
     }
    
 }

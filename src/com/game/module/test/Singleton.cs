@@ -5,17 +5,19 @@ namespace com.game.module.test
     /// </summary>
     public class Singleton<T> where T : new()
     {
-        private static T instance;
+        private static T inst;
+
+        public static T instance => Instance;
 
         public static T Instance
         {
             get
             {
-                if (instance == null)
+                if (inst == null)
                 {
-                    instance = new T();
+                    inst = new T();
                 }
-                return instance;
+                return inst;
             }
         }
 

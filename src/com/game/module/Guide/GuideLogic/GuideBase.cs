@@ -30,7 +30,7 @@ namespace com.game.module.Guide.GuideLogic
         /// after. With once (the default) the hook is taken off by that tap; otherwise it stays for
         /// later taps too.
         /// </summary>
-        protected void SetCurrentGuideButton(Button btn, UIWidgetContainer.GuideDelegate before = null, UIWidgetContainer.GuideDelegate after = null, bool once = true)
+        protected void SetCurrentGuideButton(UIWidgetContainer btn, UIWidgetContainer.GuideDelegate before = null, UIWidgetContainer.GuideDelegate after = null, bool once = true)
         {
             CurrentGuideButton = btn;
             UIWidgetContainer.VoidDelegate original = btn.onClick;

@@ -290,7 +290,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
                         {
                             // Without auto-buy the player is only sent to the mall, and no awaken
                             // request is made.
-                            Singleton<MallShopView>.Instance.OpenView(MallShopView.OpenType.Item, (byte)4);////材料不足,请去商城购买
+                            Singleton<MallShopView>.Instance.OpenView(MallShopView.OpenType.Item, (byte)4, null);////材料不足,请去商城购买
                         }, NGUIText.Alignment.Automatic);
                     }
                     return;
