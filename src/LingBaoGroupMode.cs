@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Com.Game.Module.Select;
 using Proto;
 using com.game.module.test;
 using Com.Game.Module.Role;

@@ -79,6 +79,8 @@ namespace UnityEngine
     {
         public float time;
         public string functionName;
+        public int intParameter;
+        public string stringParameter;
     }
 
     public class AnimationClip : Object
@@ -151,7 +153,7 @@ namespace UnityEngine
         public bool isPlaying { get; private set; } = true;
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
-        public void Clear() { }
+        public void Clear(bool withChildren = true) { }
     }
 
     public static class Gizmos

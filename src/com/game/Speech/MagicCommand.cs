@@ -1,8 +1,6 @@
 using Com.Game.Module;
 using com.game.module.fight.arpg;
 using Com.Game.Utils;
-using Com.Game.Data;
-using com.u3d.bases.display.state;
 using com.game.vo;
 
 namespace Com.Game.Speech

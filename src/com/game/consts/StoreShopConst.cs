@@ -19,7 +19,9 @@ namespace com.game.consts
 			SHOPTYPE_NPCSHOP,
 			SHOPTYPE_CTD,
 			// Stores that callers pass only to name the mall page; ConversionView has no page for them.
-			Mall, Currency, SMELTING, STORE_TYPE_LIMIT
+			Mall, Currency, SMELTING, STORE_TYPE_LIMIT, MARRY, STAR_MAZE, HeavenTreasuerStore, LimitStore, type_climbtower,
+			// Other names of the stores above: arena, liveness (HY), CTD and guild (JZ).
+			ARENA = SHOPTYPE_ARENA, COLLECT = SHOPTYPE_LIVENESS, VIP_WAR = SHOPTYPE_CTD, GUIILD_DONATE = SHOPTYPE_GUILD
 		}
 
 		/// <summary>

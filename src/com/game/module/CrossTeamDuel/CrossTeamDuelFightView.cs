@@ -7,7 +7,6 @@ using com.game.module.map;
 using com.game.module.RoleReborn;
 using Com.Game.Module.Role;
 using Com.Game.Module.Manager;
-using com.game.Public.UI;
 using com.game.module.battle;
 using com.game.module.hud;
 

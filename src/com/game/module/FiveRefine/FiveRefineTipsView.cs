@@ -3,7 +3,6 @@ using com.game.vo;
 using Com.Game.Module.Copy;
 using com.game.module.test;
 using com.game.module.battle;
-using com.game.module.core;
 using com.game.Public.Message;
 
 namespace Com.Game.Module.FiveRefine

@@ -1,13 +1,10 @@
 using UnityEngine;
-using Com.Game.Module.UI;
 using com.game;
 using com.game.module.battle;
 using Com.Game.Module;
 using Com.Game.Utils;
 using com.game.module.test;
-using com.game.module.core;
 using Com.Game.Module.FiveRefine;
-using Com.Game.Manager;
 
 namespace Com.Game.Module.GuardShengZong
 {

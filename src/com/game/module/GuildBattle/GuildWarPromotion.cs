@@ -1,5 +1,4 @@
 using Assets.Scripts.com.game.module.KingWar;
-using com.game.module.UI;
 using com.game.Public.Message;
 using com.game.manager;
 using com.game.module.test;

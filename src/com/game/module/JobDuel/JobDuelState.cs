@@ -14,5 +14,7 @@ namespace com.game.module.JobDuel
         finalsCallIn = 5, //淘汰赛或者三甲赛登场
         finalsing = 6, //淘汰赛或则三甲赛开始
         finalsEnd =7, //淘汰赛或者三甲赛结束
+        // Names the callers use: before the duel, the end of the ranking (popularity) phase, the end.
+        rest = none, POPULARITY = rankingEnd, end = finalsEnd,
     }
 }

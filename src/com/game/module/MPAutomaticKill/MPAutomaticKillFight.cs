@@ -18,7 +18,6 @@ using UnityEngine;
 using Com.Game.Module.Role;
 using com.game.vo;
 using PCustomDataType;
-using com.game.module.Rank;
 using com.game.module.battle;
 
 namespace Com.Game.Module.MPAutomaticKill

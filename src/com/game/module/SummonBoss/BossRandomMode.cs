@@ -8,7 +8,6 @@ using com.game.data;
 using com.game.manager;
 using com.game.module.test;
 using com.game.module.SystemData;
-using Assets.Scripts.com.game.module.SummonBoss;
 using com.game.module.Experience;
 using System.Linq;
 

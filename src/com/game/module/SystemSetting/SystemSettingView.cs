@@ -1,15 +1,10 @@
 using System;
 using Com.Game.Module.Role;
 using Com.Game.Module.Waiting;
-using Com.Game.Public.Message;
 using Com.Game.Utils;
 using com.game;
 using com.game.consts;
-using com.game.Manager;
-using com.game.module.Authentication;
-using com.game.module.SevenDay;
 using com.game.module.test;
-using com.game.module.Vip;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
 using com.game.vo;
@@ -18,12 +13,9 @@ using Assets.Scripts.com.game.module.Love;
 using System.Collections.Generic;
 using com.game.module.LoginAward;
 using com.game.start;
-using com.game.AppNet.core;
 using UnityEngine;
-using Com.Game.UnionBattle;
 using com.game.module.login;
 using Assets.Scripts.com.game.module.SystemSetting;
-using com.message;
 
 namespace Com.Game.Module.SystemSetting
 {

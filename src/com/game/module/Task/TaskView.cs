@@ -5,18 +5,11 @@ using UnityEngine;
 using com.game.data;
 using com.game.module.test;
 using com.game.manager;
-using Com.Game.Module.Furnace;
-using com.u3d.bases.debug;
 using Com.Game.Module.Role;
-using com.game.mmo;
 using com.game.Public.Confirm;
-using Com.Game.Snap;
 using Com.Game.Utils;
-using Com.Game.Manager;
 using com.game.utils;
 using com.game.vo;
-using Com.Game.Module.Crops;
-using Com.Game.Module.VIP;
 
 
 namespace com.game.module.Task

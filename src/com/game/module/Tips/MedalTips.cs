@@ -6,13 +6,11 @@ using System.Collections.Generic;
 using Assets.Scripts.com.game.consts;
 using com.game.consts;
 using com.game.data;
-using com.game.module.ClimbTower;
 using com.game.manager;
 using com.game.module.effect;
 using com.game.module.test;
 using com.game.utils;
 using com.u3d.bases.consts;
-using com.game.basic;
 using UnityEngine;
 using Com.Game.Module.ClimbTower;
 

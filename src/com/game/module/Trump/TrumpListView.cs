@@ -1,4 +1,3 @@
-using com.game.basic;
 using com.game.consts;
 using UnityEngine;
 using System.Collections.Generic;

@@ -9,8 +9,6 @@ using com.game.module.test;
 using com.game.data;
 using com.game.vo;
 using com.game.manager;
-using com.game.module.Map;
-using com.game.module.Sprites;
 using com.game.module.tiangong;
 using com.game.utils;
 

@@ -2,7 +2,6 @@ using Assets.Scripts.com.game.module.King;
 using com.game.autoroad;
 using com.game.module.test;
 using com.game.vo;
-using com.u3d.bases.debug;
 using UnityEngine;
 using com.u3d.bases.display;
 using com.u3d.bases.display.character;

@@ -15,6 +15,7 @@ namespace com.u3d.bases.consts
         public const int RUN_SUPER_MONSTER = 7;     //水平追踪怪物
 		public const int COLLECTION_MONSTER = 8;	//采集物
         public const int CIRCLE_SHOOTER = 9;
+        public const int eMonsterExp = 10;          //经验怪, fades out when killed
         ////////////////////////////////////////////////
     }
 }

@@ -651,7 +651,7 @@ namespace Assets.Scripts.com.game.consts
                     // throws OverflowException. With null otherData the copy is chosen by CopyType
                     // rather than by ID.
                     if (null == otherData)
-                        Singleton<CopyControl>.Instance.RunAndOpenCopy(CopyType.normal);
+                        Singleton<CopyControl>.Instance.RunAndOpenCopy(CopyType.Common);
                     else
                         Singleton<CopyControl>.Instance.RunAndOpenCopy(System.Convert.ToUInt32(otherData), true, true);
                     break;
@@ -659,7 +659,7 @@ namespace Assets.Scripts.com.game.consts
                     Singleton<MapMode>.Instance.NeedGuideMainTask = true;
                     // Same otherData rule as the normal copy case.
                     if (null == otherData)
-                        Singleton<CopyControl>.Instance.RunAndOpenCopy(CopyType.elite);
+                        Singleton<CopyControl>.Instance.RunAndOpenCopy(CopyType.Elite);
                     else
                         Singleton<CopyControl>.Instance.RunAndOpenCopy(System.Convert.ToUInt32(otherData), true, true);
                     break;
@@ -667,7 +667,7 @@ namespace Assets.Scripts.com.game.consts
                     Singleton<MapMode>.Instance.NeedGuideMainTask = true;
                     // Same otherData rule as the normal copy case.
                     if (null == otherData)
-                        Singleton<CopyControl>.Instance.RunAndOpenCopy(CopyType.desc);
+                        Singleton<CopyControl>.Instance.RunAndOpenCopy(CopyType.Hard);
                     else
                         Singleton<CopyControl>.Instance.RunAndOpenCopy(System.Convert.ToUInt32(otherData), true, true);
                     break;
@@ -1151,7 +1151,7 @@ namespace Assets.Scripts.com.game.consts
                     // opens the bet view; POPULARITY and earlier states open the main duel view.
                     // Both UI_JOBDUEL and UI_JOBDUEL_BET are routed by this state, not by which ID
                     // was passed.
-                    if (Singleton<JobDuelMode>.Instance.state > JobDuelMode.JobDuelState.POPULARITY)
+                    if (Singleton<JobDuelMode>.Instance.state > JobDuelState.POPULARITY)
                     {
                         Singleton<JobDuelBetView>.Instance.OpenView();
                     }

@@ -1,9 +1,6 @@
 using com.game.module.test;
 using com.game.manager;
-using com.game.module.Notice;
-using Com.Game.Manager;
 using com.game.vo;
-using com.game.module.Pawnshop;
 using com.game.utils;
 namespace com.game.module.Guide.GuideLogic
 {

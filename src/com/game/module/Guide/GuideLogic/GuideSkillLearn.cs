@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.game.module.main;
-using com.game.config;
 using com.net.interfaces;
 using com.net;
 using com.game.module.test;

@@ -2,7 +2,6 @@ using UnityEngine;
 using com.game.module.test;
 using Com.Game.Module;
 using com.game.module.main;
-using Assets.Scripts.com.game.module.TeamCopyNew;
 using Com.Game.Module.TeamCopy;
 
 namespace com.game.module.Guide.GuideLogic

@@ -1,4 +1,3 @@
-using Com.Game.Manager;
 using Com.Game.Module.Trump;
 using Com.Game.Utils;
 using com.game.module.main;

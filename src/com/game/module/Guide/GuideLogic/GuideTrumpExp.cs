@@ -1,5 +1,4 @@
 using Assets.Scripts.com.game.module.Role.Goods;
-using Com.Game.Manager;
 using Com.Game.Module.Role;
 using Com.Game.Module.Trump;
 using com.game.module.map;

@@ -1,4 +1,3 @@
-using Com.Game.Manager;
 using Com.Game.Module.Trump;
 using com.game.module.main;
 using com.game.module.test;

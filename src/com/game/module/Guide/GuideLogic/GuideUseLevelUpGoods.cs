@@ -1,5 +1,4 @@
 using Assets.Scripts.com.game.module.Role.Goods;
-using Com.Game.Manager;
 using com.game.data;
 using com.game.manager;
 using com.game.module.Bag;

@@ -7,19 +7,13 @@ using com.game.data;
 using com.game.consts;
 using Assets.Scripts.com.game.module.WaBao;
 using com.game.module.test;
-using com.game.mode.WorldChannel;
 using com.net;
 using Proto;
 using com.game.module.ResourceFight;
 using Assets.Scripts.com.game.utils.Tile;
 using com.game.vo;
-using com.game.module.core;
-using com.game.module.General;
-using Assets.Scripts.com.game.module.Guide;
 using com.game.utils;
-using Assets.Scripts.com.game.module.TipsUI;
 using com.game.module.CrossBoss;
-using com.game.module.crown;
 
 
 namespace com.game.module.WildBoss.view

@@ -7,7 +7,7 @@ using com.game.manager;
 using com.game.utils;
 using PCustomDataType;
 using com.game.module.map;
-using com.game.vo;
+using com.u3d.bases.display.vo;
 
 
 namespace com.u3d.bases.display.character

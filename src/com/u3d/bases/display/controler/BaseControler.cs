@@ -15,6 +15,7 @@ using com.game.Public.Message;
 using System.Collections;
 using Com.Game.Module.Buff;
 using System.Globalization;
+using com.u3d.bases.consts;
 
 namespace com.u3d.bases.display.controler
 {
