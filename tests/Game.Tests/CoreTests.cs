@@ -19,7 +19,7 @@ namespace Game.Tests
         {
             // Goods 1001 x3 in slot 1 (instance 77), and goods 1002 x0: a count of 0 is gone.
             GameServer.Server server = new GameServer.Server(GameServer.Script.Parse(
-                "on 5.1\nreply 5.1 u8 1 [ u32 1001 u16 3 [ ] u32 77 u8 1 u32 0 u32 0 [ ] u32 0 | u32 1002 u16 0 [ ] u32 78 u8 2 u32 0 u32 0 [ ] u32 0 ]\n"),
+                "on 5.1\nreply 5.1 u8 1 [ u32 1001 u16 3 [ ] u32 77 u8 1 u32 0 u32 0 u8 0 [ ] u32 0 | u32 1002 u16 0 [ ] u32 78 u8 2 u32 0 u32 0 u8 0 [ ] u32 0 ]\n"),
                 new StringWriter());
             server.Start(0, 0);
             try
