@@ -2,7 +2,6 @@ using UnityEngine;
 using com.game.utils;
 using com.game;
 using com.game.sound;
-using com.game.module.core;
 using com.game.module.map;
 using com.game.data;
 using com.game.vo;

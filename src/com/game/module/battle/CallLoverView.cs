@@ -1,6 +1,4 @@
 using UnityEngine;
-using Com.Game.Protocol;
-using com.game.pb;
 using com.game.Public.Message;
 using com.game.utils;
 using com.game.module.test;

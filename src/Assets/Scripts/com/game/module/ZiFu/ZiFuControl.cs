@@ -85,6 +85,14 @@ namespace Assets.Scripts.com.game.module.ZiFu
             AppNet.gameNet.send(msdata, 60, 9);
         }
 
+        /// <summary>Attacks roleId's furnace with the given pets.</summary>
+        public void SendAttack(ulong roleId, List<PTrumpSet> trumpList)
+        {
+            MemoryStream msdata = new MemoryStream();
+            Module_60.write_60_10(msdata, roleId, trumpList);
+            AppNet.gameNet.send(msdata, 60, 10);
+        }
+
         public void BuyAttackNum()
         {
             MemoryStream msdata = new MemoryStream();
