@@ -8,9 +8,9 @@ namespace com.game.module.marry
         MarrySprinkle
     }
 
-    /// <summary>Maps named by the wedding screens.</summary>
+    /// <summary>Maps named by the wedding screens; the altar is the wedding map MarryMode sends the couple to.</summary>
     public enum EnumMapId : uint
     {
-        MARRY_MAP_ALTAR = 60001
+        MARRY_MAP_ALTAR = 41000
     }
 }
