@@ -992,7 +992,7 @@ public class EquiptTipsView : BaseView<EquiptTipsView>
         return str;
     }
 
-    public void OpenViewByVo(PCustomDataType.PGoods equip, EquiptTipsState state, PopupRule rule = PopupRule.A_AutoRule, GameObject container = null, 
+    public void OpenViewByVo(PCustomDataType.PGoods equip, EquiptTipsState state = EquiptTipsState.NoBtns, PopupRule rule = PopupRule.A_AutoRule, GameObject container = null, 
         ulong roleId = 0, bool isChatShow = false, PCustomDataType.PEquipPos equipPos = null)
     {
         // Reopening while the view is already open clears the previous item's state first,

@@ -9,7 +9,7 @@ using PCustomDataType;
 /// Texts and table rows for the game's value objects: attribute names and values, and the
 /// equipment row of a goods.
 /// </summary>
-public static class VoUtils
+public static partial class VoUtils
 {
     public static string GetRoleAttr(long attrId)
     {
@@ -55,6 +55,11 @@ public static class VoUtils
     {
         return BaseDataMgr.instance.GetDataById<T>(id);
     }
+
+    /// <summary>How a job attacks: the magic job (JobConst.magic) with magic, the others physically.</summary>
+    public static AttType getAttType(int job) => job == (int)com.u3d.bases.JobConst.magic ? AttType.mag : AttType.phy;
+
+    public static AttType getAttType(SysEquipVo equipVo) => getAttType(equipVo.job);
 
     public static SysEquipVo GetEquiptVo(PGoods goods)
     {

@@ -183,7 +183,7 @@ namespace Com.Game.Module.Closet
             }
         }
 
-        public void StopFumo(GameObject o)
+        public void StopFumo(GameObject o = null)
         {
             isStop = true;
             btn_stop.SetActive(false);

@@ -875,7 +875,7 @@ namespace Com.Game.Module.Friend
                 //清空消息面板
                 for (int i = MsgPannel.transform.childCount - 1; i >= 0; i--)
                 {
-                    Destroy(MsgPannel.transform.GetChild(i).gameObject);
+                    UnityEngine.Object.Destroy(MsgPannel.transform.GetChild(i).gameObject);
                 }
                 //清空本地消息记录
                 msgList.Clear();

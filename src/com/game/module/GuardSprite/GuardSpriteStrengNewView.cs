@@ -242,7 +242,7 @@ namespace com.game.module.GuardSprite
             // Level is read again from the model, not from the value passed in, so the count
             // matches the latest data.
             PGuard guard = Singleton<GuardSpriteMode>.Instance.guardInfo.activeList.Find((PGuard kv) => { return kv.id == curVo.id; });
-            uint currIndex = guard.lvl - 1;
+            uint currIndex = guard.lvl - 1u;
 
             int count = GoodsMode.Instance.getGoodsCountInBag(itemId);
             // lvlup_cost rows hold the item id at [0] and the needed count at [1].

@@ -203,7 +203,7 @@ namespace com.game.module.GuardSprite
         {
             // Reads the level again from the model so the shown count matches current data.
             PGuard guard = Singleton<GuardSpriteMode>.Instance.guardInfo.activeList.Find((PGuard kv) => { return kv.id == curVo.id; });
-            uint currIndex = guard.lvl - 1;
+            uint currIndex = guard.lvl - 1u;
 
             int count = GoodsMode.Instance.getGoodsCountInBag(itemId);
             // lvlup_cost rows hold item id at [0] and needed count at [1].

@@ -212,7 +212,7 @@ namespace Com.Game.Module.Guild
                 GuildDepotItem guildDepotItem = this.itemDic[Singleton<GuildMode>.Instance.DepotAuctionId];
                 guildDepotItem.SetMark();
                 guildDepotItem.pItem.auctionPrice = uint.Parse(this.inpBidValue.value);
-                guildDepotItem.pItem.auctionNum += 1u;
+                guildDepotItem.pItem.auctionNum += 1;
                 this.SetSelectItem();
             }
             else if (code == Singleton<GuildMode>.Instance.UPDATE_DEVOTION)

@@ -150,7 +150,7 @@ namespace com.game.module.GuildSlay
             }
         }
 
-        public void ShowBottom(bool isShow )
+        public void ShowBottom(bool isShow = true)
         {
             bottom.SetActive(isShow);
         }

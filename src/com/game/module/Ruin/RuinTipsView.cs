@@ -98,7 +98,7 @@ namespace com.game.module.Ruin
         /// Stores the layer, rule, id and click position before opening, because
         /// HandleAfterOpenView reads them.
         /// </summary>
-        public void OpenView(uint goodsID, PopupRule rule, float clickX = 0, float clickY = 0, ViewLayer layerType = ViewLayer.TopUILabyer)
+        public void OpenView(uint goodsID, PopupRule rule = PopupRule.A_AutoRule, float clickX = 0, float clickY = 0, ViewLayer layerType = ViewLayer.TopUILabyer)
         {
             _layerType = layerType;
             popupRule = rule;

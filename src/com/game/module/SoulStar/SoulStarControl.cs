@@ -118,7 +118,7 @@ namespace com.game.module.SoulStar
         /// </summary>
         /// <param name="id"></param>
         /// <param name="isAutoBuy"></param>
-        public void requestFumo(uint id, bool isAutoBuy, byte color)
+        public void requestFumo(uint id, bool isAutoBuy, byte color = 0)
         {
             // The position comes from SoulStarMode and is truncated to a byte for the message.
             byte pos = (byte)Singleton<SoulStarMode>.Instance.getPosById(id);

@@ -95,7 +95,7 @@ namespace Com.Game.Module.Tips
                 GoodsTipsView.Instance.openViewByGoodsId(goodsId, popupRule, clickx, clicky, null, string.Empty);
             }
         }
-        public void openTipsByGoodsId(uint goodsId, ItemContainer itemContainer, PopupRule popupRule, PCustomDataType.PGoods pgoods = null)
+        public void openTipsByGoodsId(uint goodsId, ItemContainer itemContainer, PopupRule popupRule = PopupRule.A_AutoRule, PCustomDataType.PGoods pgoods = null)
         {
             if (null == itemContainer)
             {

@@ -82,7 +82,7 @@ namespace Com.Game.Module.TrumpFight
                 {
                     myHead.SetInfo(
                         p.roleId,
-                        (int)p.job,
+                        (byte)p.job,
                         p.customIcon);
                     myLv.text = Singleton<RoleRebornMode>.Instance.GetRebornAndLv((int)p.lvl);
                     myName.text = p.name;
@@ -91,7 +91,7 @@ namespace Com.Game.Module.TrumpFight
                 {
                     enemyHead.SetInfo(
                         p.roleId,
-                        (int)p.job,
+                        (byte)p.job,
                         p.customIcon);
                     enemyLv.text = Singleton<RoleRebornMode>.Instance.GetRebornAndLv((int)p.lvl);
                     enemyName.text = p.name;

@@ -87,6 +87,11 @@ namespace com.game.module.test
         {
         }
 
+        /// <summary>Lets go of what the part holds when its window closes; parts that keep state override it.</summary>
+        public virtual void Clear()
+        {
+        }
+
         protected virtual void OnRegiest()
         {
         }

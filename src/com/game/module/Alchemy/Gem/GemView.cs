@@ -346,7 +346,7 @@ namespace com.game.module.Alchemy.Gem
             ulong cost = 0;
             // The list is built from the gems currently shown for this part, with 20 passed as a
             // limit; cost is filled with the gold total.
-            List<POneKeyGemUpgrade> list = ContractMode.GetGemUpgradeList(this.PGoodsList, 20, out cost, true);
+            List<POneKeyGemUpgrade> list = ContractMode.GetGemUpgradeList(this.PGoodsList, 20, ref cost, true);
 
             if (list.Count == 0 || currSelectEquip.count == 0)
             {

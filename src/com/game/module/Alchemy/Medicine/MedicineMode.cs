@@ -37,7 +37,7 @@ namespace com.game.module.Alchemy.Medicine
 		/// Looks up one comma-style value list from the growth table row for this level; -1 when
 		/// the row is missing, 0 for an unknown type or an index past the list.
 		/// </summary>
-		public int GetMedicineValueByIndex(uint level, byte type, int index)
+		public int GetMedicineValueByIndex(uint level, byte type, int index = MEDICINE_INDEX_ATTRVALUE)
 		{
 			var data = BaseDataMgr.instance.GetDataById<SysMedicineGrowUpVo>(level);
 			if (data == null)

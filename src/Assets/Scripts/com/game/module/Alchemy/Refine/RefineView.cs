@@ -599,7 +599,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
 
         private void updateGold()
         {
-            uint needMoney = Singleton<RefineMode>.Instance.GetCostMoney(curEquipPos.refine + 1u);
+            uint needMoney = (uint)Singleton<RefineMode>.Instance.GetCostMoney(curEquipPos.refine + 1u);
             gold.text = ColorUtils.GetColorText(needMoney > MeVo.instance.gold ? "[ff0000]" : "[FFFFFF]", needMoney.ToString());
         }
 

@@ -98,7 +98,7 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
             spendOne = FindInChild<UILabel>("spend1");
             spendTen = FindInChild<UILabel>("spendBatch");
 
-            SysPriceVo priceVo = BaseDataMgr.instance.GetDataById<SysPriceVo>(SysPriceVoConst.REBORN_4778);
+            SysPriceVo priceVo = BaseDataMgr.instance.GetDataById<SysPriceVo>((uint)SysPriceVoConst.REBORN_4778);
             // Only the first diamond price entry is shown; an empty diam array would throw here.
             spendDiam.text = priceVo.diam[0] + string.Empty;
 
