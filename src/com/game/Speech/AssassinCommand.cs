@@ -1,4 +1,3 @@
-using Com.Game.Module;
 using com.game.module.fight.arpg;
 using Com.Game.Utils;
 using com.game.vo;
