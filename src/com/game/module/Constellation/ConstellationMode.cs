@@ -115,9 +115,9 @@ namespace com.game.module.Constellation
             Singleton<RoleMode>.Instance.UpdateEquipSkillList();
         }
 
-        public Dictionary<PropertyConst, Tuple<int, uint>> GetPropertys(bool isHoly = false)
+        public Dictionary<PropertyConst, com.game.Public.core.Tuple<int, uint>> GetPropertys(bool isHoly = false)
         {
-            var all = new Dictionary<PropertyConst, Tuple<int, uint>>();
+            var all = new Dictionary<PropertyConst, com.game.Public.core.Tuple<int, uint>>();
             foreach (var goods in isHoly ? equipHolyList : equipList)
             {
                 // item1 sums flat values and item2 sums percentage values. Only equip[0] of each
@@ -129,7 +129,7 @@ namespace com.game.module.Constellation
             return all;
         }
 
-        private void AddProperty(Dictionary<PropertyConst, Tuple<int, uint>> all, Dictionary<PropertyConst, int> gp)
+        private void AddProperty(Dictionary<PropertyConst, com.game.Public.core.Tuple<int, uint>> all, Dictionary<PropertyConst, int> gp)
         {
             foreach (var type in gp.Keys)
             {
@@ -147,13 +147,13 @@ namespace com.game.module.Constellation
                 }
                 else
                 {
-                    all.Add(type, new Tuple<int, uint>(propertyVal, 0));
+                    all.Add(type, new com.game.Public.core.Tuple<int, uint>(propertyVal, 0));
                 }
 
             }
         }
 
-        private void AddProperty(Dictionary<PropertyConst, Tuple<int, uint>> all, List<PCustomDataType.PEquipAppraise> attrs)
+        private void AddProperty(Dictionary<PropertyConst, com.game.Public.core.Tuple<int, uint>> all, List<PCustomDataType.PEquipAppraise> attrs)
         {
             foreach (var type in attrs)
             {
@@ -176,7 +176,7 @@ namespace com.game.module.Constellation
                 }
                 else
                 {
-                    var data = new Tuple<int, uint>();
+                    var data = new com.game.Public.core.Tuple<int, uint>();
                     if (type.isPerc)
                     {
                         data.item2 = type.val;

@@ -100,14 +100,14 @@ namespace com.game.module.RedPacketReplay
 
         internal void UpdatePlayerState(ulong roleId, byte state)
         {
-            DataUpdateWithParam(UPDATE_PLAYER_STATE, new Tuple<ulong,byte>(roleId, state));
+            DataUpdateWithParam(UPDATE_PLAYER_STATE, new com.game.Public.core.Tuple<ulong,byte>(roleId, state));
         }
 
         
 
         internal void GivingRedPacket(ushort round, byte num, UInt32 ingot)
         {
-            DataUpdateWithParam(UPDATE_GIVING_RED_PACKET, new Tuple<ushort,byte,uint>(round, num, ingot));
+            DataUpdateWithParam(UPDATE_GIVING_RED_PACKET, new com.game.Public.core.Tuple<ushort,byte,uint>(round, num, ingot));
         }
 
         internal void UpdateWaitingInfo(ushort round, ulong roleId, string name ,UInt32 ingot)
@@ -118,28 +118,28 @@ namespace com.game.module.RedPacketReplay
                 ListRecord.Clear();
             }
 
-            DataUpdateWithParam(UPDATE_WAITING_INFO, new Tuple<ushort,ulong, string, uint>(round, roleId, name, ingot));
+            DataUpdateWithParam(UPDATE_WAITING_INFO, new com.game.Public.core.Tuple<ushort,ulong, string, uint>(round, roleId, name, ingot));
         }
 
         internal void UpdateRedPacketInfo(ulong roleId, string name, byte job, string words)
         {
-            DataUpdateWithParam(UPDATE_RED_PACKET_INFO, new Tuple<ulong, string, byte, string>(roleId, name, job, words));
+            DataUpdateWithParam(UPDATE_RED_PACKET_INFO, new com.game.Public.core.Tuple<ulong, string, byte, string>(roleId, name, job, words));
         }
 
-        public List<Tuple<ushort, string, UInt32, List<PChainPlayer>, ulong>> ListRecord = new List<Tuple<ushort, string, uint, List<PChainPlayer>, ulong>>();
+        public List<com.game.Public.core.Tuple<ushort, string, UInt32, List<PChainPlayer>, ulong>> ListRecord = new List<com.game.Public.core.Tuple<ushort, string, uint, List<PChainPlayer>, ulong>>();
         internal void UpdateRoundResult(ChainRoundResultMsg_91_13 msg)
         {
             // Only players whose id appears in the result list switch to the result screen.
             if (msg.list.Find(o=>o.id==MeVo.instance.Id)!=null)
             {
-                DataUpdateWithParam(UPDATE_ROUND_RESULT_INFO,new Tuple<UInt32,byte,List<PChainPlayer>>(msg.totalAmount,msg.num,msg.list));
+                DataUpdateWithParam(UPDATE_ROUND_RESULT_INFO,new com.game.Public.core.Tuple<UInt32,byte,List<PChainPlayer>>(msg.totalAmount,msg.num,msg.list));
             }
 
             // A round enters the history only once every packet is taken, that is when the number
             // of grabbers equals the packet count.
             if (msg.list.Count == msg.num)
             {
-                ListRecord.Add(new Tuple<ushort, string, uint, List<PChainPlayer>, ulong>(
+                ListRecord.Add(new com.game.Public.core.Tuple<ushort, string, uint, List<PChainPlayer>, ulong>(
                     msg.round,
                     msg.sendName,
                     msg.totalAmount,

@@ -103,7 +103,7 @@ namespace com.game.module.RedPacketReplay
             }
         }
 
-        internal void UpdateInfo(Tuple<ushort, byte, uint> tuple)
+        internal void UpdateInfo(com.game.Public.core.Tuple<ushort, byte, uint> tuple)
         {
             labelRound.text = string.Format(LanguageManager.GetWord("SubGivingView_400"), tuple.item1);
             labelNum.text = tuple.item2.ToString();

@@ -256,7 +256,7 @@ namespace Com.Game.Module.Trump
             var dic = GoodsMode.Instance.GetPGoodsByCategory(currentShowedCategory);
             for (int i = 0; i < PageItemNum; i++)
             {
-                Tuple<UIGrid, int, int, Dictionary<int, PCustomDataType.PGoods>, BagCategory> tuple = new Tuple<UIGrid, int, int, Dictionary<int, PCustomDataType.PGoods>, BagCategory>(grid.grid, i, page, dic, currentShowedCategory);
+                com.game.Public.core.Tuple<UIGrid, int, int, Dictionary<int, PCustomDataType.PGoods>, BagCategory> tuple = new com.game.Public.core.Tuple<UIGrid, int, int, Dictionary<int, PCustomDataType.PGoods>, BagCategory>(grid.grid, i, page, dic, currentShowedCategory);
                 if (isAsyn)
                 {
                     grid.AddAsyn<BagItemView>(OnAddComplete, tuple);
@@ -275,7 +275,7 @@ namespace Com.Game.Module.Trump
         /// </summary>
         void OnAddComplete(BagItemView itemView, object parm)
         {
-            Tuple<UIGrid, int, int, Dictionary<int, PCustomDataType.PGoods>, BagCategory> tuple = (Tuple<UIGrid, int, int, Dictionary<int, PCustomDataType.PGoods>, BagCategory>)parm;
+            com.game.Public.core.Tuple<UIGrid, int, int, Dictionary<int, PCustomDataType.PGoods>, BagCategory> tuple = (com.game.Public.core.Tuple<UIGrid, int, int, Dictionary<int, PCustomDataType.PGoods>, BagCategory>)parm;
             // Example: slot 7 with maxPerLine 5 and cellWidth 100 gives column 2, so x = 200 - 200
             // = 0, and row 1, so y = -cellHeight.
             float x = ((tuple.item2 % tuple.item1.maxPerLine) * tuple.item1.cellWidth) - (tuple.item1.cellWidth * tuple.item1.maxPerLine / 2.5f);

@@ -343,7 +343,7 @@ namespace Com.Game.Module.Trump
             ItemAsynCreater itemCreater = pageViewDic[page];
             for (int i = 0; i < PageItemNum; i++)
             {
-                Tuple<UIGrid, int, int> parm = new Tuple<UIGrid, int, int>(itemCreater.grid, i, page);
+                com.game.Public.core.Tuple<UIGrid, int, int> parm = new com.game.Public.core.Tuple<UIGrid, int, int>(itemCreater.grid, i, page);
                 if (isAsyn)
                 {
                     itemCreater.AddAsyn<BagItemView>(OnAddComplete, parm);
@@ -357,7 +357,7 @@ namespace Com.Game.Module.Trump
 
         void OnAddComplete(BagItemView itemView, object parm)
         {
-            Tuple<UIGrid, int, int> parmTable = (Tuple<UIGrid, int, int>)parm;
+            com.game.Public.core.Tuple<UIGrid, int, int> parmTable = (com.game.Public.core.Tuple<UIGrid, int, int>)parm;
             // Cells are laid out by hand: column = index % maxPerLine and row = index /
             // maxPerLine. The x is shifted left by cellWidth*maxPerLine/2.5 to roughly center the
             // row.

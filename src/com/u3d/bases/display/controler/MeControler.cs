@@ -833,6 +833,7 @@ namespace com.u3d.bases.display.controler
         }
         private const string WALK_SOUND = "1000";
         private uint addMP = 0;
+        private float AccuTime;
 
         protected override void Logic()
         {

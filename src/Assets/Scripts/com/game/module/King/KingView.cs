@@ -96,7 +96,7 @@ namespace Assets.Scripts.com.game.module.King
         /// </summary>
         private void RequestKingInfo()
         {
-            if (Singleton<KingMode>.Instance.CurKingState == KingState.NONE)
+            if (Singleton<KingMode>.Instance.CurKingState == KingState.none)
             {
                 Singleton<KingMode>.Instance.requestKingState();
             }
