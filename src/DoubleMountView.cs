@@ -204,7 +204,7 @@ internal class DoubleMountView : BaseView<DoubleMountView>
         if (this.RoleModel == null || this.RoleModel.GoBase == null)
         {
             this.RoleModel = new RoleDisplay();
-            this.RoleModel.CreateRole(MeVo.instance.job, 0u, 0, 0u, 0, 0u, 0, new ModelControl(this.LoadRoleCallBack), 1);
+            this.RoleModel.CreateRole(MeVo.instance.job, 0u, 0, 0u, 0, 0u, 0, this.LoadRoleCallBack, 1);
         }
     }
 

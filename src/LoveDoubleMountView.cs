@@ -195,7 +195,7 @@ internal class LoveDoubleMountView : BaseView<LoveDoubleMountView>
         if (this.RoleModel == null || this.RoleModel.GoBase == null)
         {
             this.RoleModel = new RoleDisplay();
-            this.RoleModel.CreateRole(MeVo.instance.job, 0u, 0, 0u, 0, 0u, 0, new ModelControl(this.LoadRoleCallBack), 1);
+            this.RoleModel.CreateRole(MeVo.instance.job, 0u, 0, 0u, 0, 0u, 0, this.LoadRoleCallBack, 1);
         }
     }
 

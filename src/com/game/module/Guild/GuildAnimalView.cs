@@ -139,7 +139,7 @@ namespace Com.Game.Module.Guild
             if (this.RoleModel == null || this.RoleModel.GoBase == null)
             {
                 this.RoleModel = new RoleDisplay();
-                this.RoleModel.CreateRole(MeVo.instance.job, 0u, 0, 0u, 0, 0u, 0, new ModelControl(this.LoadRoleCallBack), 1);
+                this.RoleModel.CreateRole(MeVo.instance.job, 0u, 0, 0u, 0, 0u, 0, this.LoadRoleCallBack, 1);
             }
         }
         public void LoadRoleCallBack(GameObject go)

@@ -117,28 +117,28 @@ namespace com.game.module.InvestPlan
         {
             MemoryStream stream = new MemoryStream();
             Module_29.write_29_16(stream, id, index);
-            gameNet.send(stream, (Int16)29, (Int16)16);
+            gameNet.send(stream, 29, 16);
         }
 
         public void RequestActivitiesInfo()
         {
             MemoryStream stream = new MemoryStream();
             Module_29.write_29_14(stream);
-            gameNet.send(stream, (Int16)29, (Int16)14);
+            gameNet.send(stream, 29, 14);
         }
 
         public void RequestInvestPlanInfo()
         {
             MemoryStream stream = new MemoryStream();
             Module_29.write_29_11(stream);
-            gameNet.send(stream, (Int16)29, (Int16)11);
+            gameNet.send(stream, 29, 11);
         }
 
         public void BuyInvestPlan(ushort id)
         {
             MemoryStream stream = new MemoryStream();
             Module_29.write_29_12(stream, id);
-            gameNet.send(stream, (Int16)29, (Int16)12);
+            gameNet.send(stream, 29, 12);
             // The name is stored after sending; the reply handler shows it, so overlapping
             // purchases show the later title.
             buyPlanName = BaseDataMgr.instance.GetDataById<SysInvestmentVo>(id).title;
@@ -148,14 +148,14 @@ namespace com.game.module.InvestPlan
         {
             MemoryStream stream = new MemoryStream();
             Module_29.write_29_13(stream, id);
-            gameNet.send(stream, (Int16)29, (Int16)13);
+            gameNet.send(stream, 29, 13);
         }
 
         public void RequestHaoliInfo()
         {
             MemoryStream stream = new MemoryStream();
             Module_29.write_29_30(stream);
-            gameNet.send(stream, (Int16)29, (Int16)30);
+            gameNet.send(stream, 29, 30);
         }
 
         public void GetHaoliReward(uint id, byte index)
@@ -163,7 +163,7 @@ namespace com.game.module.InvestPlan
             MemoryStream stream = new MemoryStream();
             // The index is the 1-based bundle index taken from PSuperGiftData.index.
             Module_29.write_29_32(stream, id, index);
-            gameNet.send(stream, (Int16)29, (Int16)32);
+            gameNet.send(stream, 29, 32);
         }
 
 
@@ -218,14 +218,14 @@ namespace com.game.module.InvestPlan
         {
             MemoryStream stream = new MemoryStream();
             Module_29.write_29_37(stream, type);
-            gameNet.send(stream, (Int16)29, (Int16)37);
+            gameNet.send(stream, 29, 37);
         }
 
         public void GetPayTopListInfo()
         {
             MemoryStream stream = new MemoryStream();
             Module_29.write_29_51(stream);
-            gameNet.send(stream, (Int16)29, (Int16)51);
+            gameNet.send(stream, 29, 51);
         }
     }//end class
 }

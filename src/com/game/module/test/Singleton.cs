@@ -9,6 +9,8 @@ namespace com.game.module.test
 
         public static T instance => Instance;
 
+        public static T main => Instance;
+
         public static T Instance
         {
             get
