@@ -93,6 +93,14 @@ namespace Assets.Scripts.com.game.module.ZiFu
             AppNet.gameNet.send(msdata, 60, 10);
         }
 
+        /// <summary>A page of the furnace's record of type (ZiFuLogType).</summary>
+        public void RequestLog(byte type, byte page)
+        {
+            MemoryStream msdata = new MemoryStream();
+            Module_60.write_60_12(msdata, type, page);
+            AppNet.gameNet.send(msdata, 60, 12);
+        }
+
         public void BuyAttackNum()
         {
             MemoryStream msdata = new MemoryStream();
