@@ -162,7 +162,7 @@ public class FiveRefineItem : MonoBehaviour
 		if (display == null)
 		{
 			MonsterVo monsterVo = new MonsterVo();
-			monsterVo.Type = 400u;
+			monsterVo.Type = 400;
 			monsterVo.monsterId = monsterId;
 			monsterVo.Name = "monster";
 			// The monster is display-only; type, name and HP are fixed values for the preview.

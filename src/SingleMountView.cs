@@ -574,7 +574,7 @@ internal class SingleMountView : BaseView<SingleMountView>
         }
         // The effect plays on the higher of the old and new star counts, and at least star 1, so
         // it never indexes stars[-1]. Effect 30063 is used when the star did not rise.
-        int index = (int)Math.Max(1, Math.Max(data.star, newStar));
+        int index = (int)Math.Max(1, (int)Math.Max(data.star, newStar));
 
         EffectMgr.Instance.CreateUIEffect(effectId.ToString(), stars[index - 1].transform.position);
     }

@@ -31,6 +31,12 @@ public static partial class VoUtils
         }
     }
 
+    /// <summary>The role's attribute of that property as the attribute panels show it.</summary>
+    public static string RoleAttrFormat(BaseRoleVo vo, PropertyConst type)
+    {
+        return RoleAttrFormat(type, GetAttrValueById(vo, (long)type));
+    }
+
     /// <summary>Whether the player's job may wear the equipment: one made for no job (0) or for his.</summary>
     public static bool IsJobCanEquip(PGoods goods)
     {

@@ -363,7 +363,7 @@ namespace com.game.module.GuardSprite
                 guardDisplay.Dispose();
             }
             GuardVo vo = new GuardVo();
-            vo.guardID = (uint)guardVO.id;
+            vo.guardID = (int)guardVO.id;
             vo.ModelLoadCallBack = LoadModelComplete;
             guardDisplay = DisplayCreater.CreateGuard( vo, false);
         }

@@ -253,7 +253,7 @@ namespace com.game.module.PVPLd
                 var item = rewardList.itemList[i].GetComponent<PVPLuanDouRewardItem>();
                 // A reward counts as claimed if its id is in rewardState. Otherwise it becomes
                 // claimable once the score reaches its id, because ids double as score thresholds.
-                if (Singleton<PVPLuanDouMode>.Instance.selfInfo.rewardState.IndexOf((ushort)item.vo.id) != -1)
+                if (Singleton<PVPLuanDouMode>.Instance.selfInfo.rewardState.IndexOf((byte)item.vo.id) != -1)
                 {// 已经领取
                     item.status = StatusReward.hadGet;
                 }

@@ -121,7 +121,7 @@ namespace com.game.module.PowerStar
             if (vo == null) return;
             if (state)
             {
-                Singleton<PowerStarTips>.Instance.openViewByStarID(vo.id, Com.Game.Module.Tips.PopupRule.InRight, go.transform.position.x, go.transform.position.y);
+                Singleton<PowerStarTips>.Instance.openViewByStarID((uint)vo.id, Com.Game.Module.Tips.PopupRule.InRight, go.transform.position.x, go.transform.position.y);
             }
             else
             {

@@ -46,7 +46,7 @@ namespace com.game.module.ShenMoDian
             Singleton<WaitingView>.Instance.CloseView();
             // The layer is capped at CHALLENGE_NUM_MAX * 5, which is 50. A reported 60 is stored
             // as 50.
-            msg.layer = (byte)Math.Min(msg.layer, ShenMoDianMode.CHALLENGE_NUM_MAX * 5);
+            msg.layer = (byte)Math.Min((int)msg.layer, ShenMoDianMode.CHALLENGE_NUM_MAX * 5);
             Singleton<ShenMoDianMode>.Instance.UpdateChallengeInfo(msg);
             Singleton<ShenMoDianMode>.Instance.DataUpdate(ShenMoDianMode.UPDATE_INFO);
         }

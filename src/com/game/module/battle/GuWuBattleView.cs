@@ -54,7 +54,7 @@ namespace com.game.module.battle
         {
             // The button and timer stay hidden until the server's boost info arrives (code 40005).
             ShowView(false);
-            Singleton<MapControl>.Instance.RequestGuWuInfo(MapParser.Instance.MapVo.id);
+            Singleton<MapControl>.Instance.RequestGuWuInfo((uint)MapParser.Instance.MapVo.id);
         }
 
         protected override void HandleBeforeCloseView()
@@ -80,7 +80,7 @@ namespace com.game.module.battle
             float add = strs[1] * strs[3] /100f;
             string tips = LanguageManager.GetWord("GuWuBattleView_100") + strs[0] + LanguageManager.GetWord("GuWuBattleView_200") + strs[1] / 100f + LanguageManager.GetWord("GuWuBattleView_800") + add +
                 LanguageManager.GetWord("GuWuBattleView_900") + strs[2] + LanguageManager.GetWord("GuWuBattleView_400");
-            ConfirmMgr.Instance.ShowCommonAlert(tips, "OK_CANCEL", () => { Singleton<MapControl>.Instance.RequestGuWu(MapParser.Instance.MapVo.id); }, LanguageManager.GetWord("GuWuBattleView_500"), null, LanguageManager.GetWord("GuWuBattleView_600"));
+            ConfirmMgr.Instance.ShowCommonAlert(tips, "OK_CANCEL", () => { Singleton<MapControl>.Instance.RequestGuWu((uint)MapParser.Instance.MapVo.id); }, LanguageManager.GetWord("GuWuBattleView_500"), null, LanguageManager.GetWord("GuWuBattleView_600"));
         }
 
         public override void Update()

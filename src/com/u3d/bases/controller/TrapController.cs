@@ -603,7 +603,7 @@ namespace com.u3d.bases.controller
                     // retried next frame. Collection traps count only while the task needs them,
                     // and nothing is collected while either player state is 11.
                     if ((_type == TrapVo.TrapVoIdType.TYPE_COLLECTION && 
-                        !TaskModel.Instance.IsCollection(trapVo.SysTrapVo.id))
+                        !TaskModel.Instance.IsCollection((uint)trapVo.SysTrapVo.id))
                         || MeVo.instance.Controller.ACTControler.State == 11
                         || MeVo.instance.Controller.ACTControler.TempState == 11)
                         return;

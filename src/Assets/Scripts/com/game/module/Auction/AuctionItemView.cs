@@ -102,7 +102,7 @@ namespace Assets.Scripts.com.game.module.Auction
         /// </summary>
         internal void AttentionChange()
         {
-            labelAttentionNum.text = Math.Min(data.attentionNum, 99).ToString();
+            labelAttentionNum.text = Math.Min((int)data.attentionNum, 99).ToString();
             v2ClipPos.y = Math.Min(-22f + 2.2f * data.attentionNum, 0);
             xin.clipOffset = v2ClipPos;
             NGUITools.SetActive(xin, data.attentionNum != 0);

@@ -329,7 +329,7 @@ namespace Assets.Scripts.com.game.module.WaBao
             {
                 ItemContainer container = goodsList[i];
                 Singleton<ItemManager>.Instance.InitItem(container, listReward[i].id,
-                    GoodsConst.IsEquip(listReward[i].id) ? ItemType.EQUIP : ItemType.BAGITEM);
+                    GoodsConst.IsEquip(listReward[i].id) ? ItemType.Equip : ItemType.BaseGoods);
 
                 // Types 2 and 3 keep the GoodsId set by InitItem. Types 4 to 6 show a fixed
                 // display item in place of the reward id, and any other type shows the reward id

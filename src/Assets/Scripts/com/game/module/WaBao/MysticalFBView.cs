@@ -186,7 +186,7 @@ namespace Assets.Scripts.com.game.module.WaBao
                     uint id = list[i].key;
                     bool isEquip = GoodsConst.IsEquip(id);
                     Singleton<ItemManager>.Instance.InitItem(container, id,
-                        isEquip ? ItemType.EQUIP : ItemType.BAGITEM);
+                        isEquip ? ItemType.Equip : ItemType.BaseGoods);
                     container.GoodsId = id;
 
                     if (isEquip)
