@@ -135,7 +135,7 @@ namespace Com.Game.Module.Chat
             {
                 var tempVo = ChatMode.Instance.smallChatVo;
                 // During guild war only guild messages are kept.
-                if (openType == ChatSmallViewType.guildWar && tempVo.chatType != ChatType.guild)
+                if (openType == ChatSmallViewType.guildWar && tempVo.chatType != (byte)ChatType.Guild)
                     return;
                 // Only the three newest messages are kept, and the oldest is dropped first.
                 if (RecMsgList.Count < 3)

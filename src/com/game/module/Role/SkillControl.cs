@@ -1,0 +1,198 @@
+using System.Collections.Generic;
+using System.IO;
+using com.game;
+using com.game.cmd;
+using com.game.data;
+using com.game.manager;
+using com.game.module.test;
+using com.game.Public.Message;
+using com.game.vo;
+using com.net.interfaces;
+using Proto;
+
+namespace Com.Game.Module.Role
+{
+	/// <summary>
+	/// Skill module (13): learning normal and refine skills and the mp bottle; the replies fill
+	/// MeVo and SkillMode. Built once the player is in the world, it asks for the skill and refine
+	/// lists.
+	/// </summary>
+	public class SkillControl : BaseControl<SkillControl>
+	{
+		public SkillControl()
+		{
+			Send(new MemoryStream(), 4);
+			Send(new MemoryStream(), 21);
+		}
+
+		protected override void NetListener()
+		{
+			AppNet.main.addCMD(CMD.CMD_13_3, Fun_13_3);
+			AppNet.main.addCMD(CMD.CMD_13_4, Fun_13_4);
+			AppNet.main.addCMD(CMD.CMD_13_5, Fun_13_5);
+			AppNet.main.addCMD(CMD.CMD_13_6, Fun_13_6);
+			AppNet.main.addCMD(CMD.CMD_13_21, Fun_13_21);
+			AppNet.main.addCMD(CMD.CMD_13_22, Fun_13_22);
+			AppNet.main.addCMD(CMD.CMD_13_23, Fun_13_23);
+			AppNet.main.addCMD(CMD.CMD_13_24, Fun_13_24);
+			AppNet.main.addCMD(CMD.CMD_13_25, Fun_13_25);
+			AppNet.main.addCMD(CMD.CMD_13_26, Fun_13_26);
+			AppNet.main.addCMD(CMD.CMD_13_27, Fun_13_27);
+		}
+
+		private void Send(MemoryStream ms, byte method)
+		{
+			AppNet.gameNet.send(ms, 13, method);
+		}
+
+		/// <summary>Raises the skill to its next level in the config.</summary>
+		public void LearnSkill(uint skillId)
+		{
+			SysSkillBaseVo vo = BaseDataMgr.instance.GetSysSkillBaseVo(skillId);
+			MemoryStream ms = new MemoryStream();
+			Module_13.write_13_5(ms, skillId, vo == null ? 0 : (uint)vo.next);
+			Send(ms, 5);
+		}
+
+		/// <summary>Raises the skill as far as gold and level allow.</summary>
+		public void OneKeyLearnSkill(uint skillId)
+		{
+			MemoryStream ms = new MemoryStream();
+			Module_13.write_13_6(ms, skillId);
+			Send(ms, 6);
+		}
+
+		public void UpgradeRefineSkill(uint refineId, bool autoBuyPoint)
+		{
+			MemoryStream ms = new MemoryStream();
+			Module_13.write_13_22(ms, refineId, autoBuyPoint);
+			Send(ms, 22);
+		}
+
+		public void ReqUseMpBottle(byte num)
+		{
+			MemoryStream ms = new MemoryStream();
+			Module_13.write_13_26(ms, num);
+			Send(ms, 26);
+		}
+
+		public void ReqBuyMpBottle(int num)
+		{
+			MemoryStream ms = new MemoryStream();
+			Module_13.write_13_27(ms, (byte)num);
+			Send(ms, 27);
+		}
+
+		private void Fun_13_3(INetData data)
+		{
+			SkillPointMsg_13_3 msg = new SkillPointMsg_13_3();
+			msg.read(data.GetMemoryStream());
+			SkillMode.Instance.petSkillPoint = msg.restPoint;
+			SkillMode.Instance.DataUpdateWithParam(SkillMode.UpdatePet);
+		}
+
+		private void Fun_13_4(INetData data)
+		{
+			SkillInfoMsg_13_4 msg = new SkillInfoMsg_13_4();
+			msg.read(data.GetMemoryStream());
+			SkillMode.Instance.petSkillPoint = msg.restPoint;
+			MeVo.instance.SetSkillList(msg.skillids);
+			SkillsChanged();
+		}
+
+		private void Fun_13_5(INetData data)
+		{
+			SkillStudyMsg_13_5 msg = new SkillStudyMsg_13_5();
+			msg.read(data.GetMemoryStream());
+			if (msg.code != 0) ErrorCodeManager.ShowError(msg.code);
+			else ReplaceSkill(msg.skillId, msg.nextId);
+		}
+
+		private void Fun_13_6(INetData data)
+		{
+			SkillOneKeyStudyMsg_13_6 msg = new SkillOneKeyStudyMsg_13_6();
+			msg.read(data.GetMemoryStream());
+			if (msg.code != 0) ErrorCodeManager.ShowError(msg.code);
+			else ReplaceSkill(msg.skillId, msg.newId);
+		}
+
+		private void ReplaceSkill(uint oldId, uint newId)
+		{
+			List<uint> skills = MeVo.instance.skills;
+			int i = skills.IndexOf(oldId);
+			if (i >= 0) skills[i] = newId;
+			else skills.Add(newId);
+			MeVo.instance.skills = skills;
+			SkillsChanged();
+		}
+
+		private void SkillsChanged()
+		{
+			SkillMode.Instance.DataUpdate(SkillMode.Instance.UPDATE_SKILL);
+			SkillMode.Instance.DataUpdateWithParam(SkillMode.LearnNormalSkill);
+		}
+
+		private void Fun_13_21(INetData data)
+		{
+			SkillRefineInfoMsg_13_21 msg = new SkillRefineInfoMsg_13_21();
+			msg.read(data.GetMemoryStream());
+			MeVo.instance.refineSkills = msg.list;
+			SkillMode.Instance.DataUpdateWithParam(SkillMode.LearnRefineSkill);
+		}
+
+		private void Fun_13_22(INetData data)
+		{
+			SkillUpgradeRefineMsg_13_22 msg = new SkillUpgradeRefineMsg_13_22();
+			msg.read(data.GetMemoryStream());
+			if (msg.code != 0)
+			{
+				ErrorCodeManager.ShowError(msg.code);
+				return;
+			}
+			List<uint> list = MeVo.instance.refineSkills;
+			int i = list.IndexOf(msg.refineId);
+			if (i >= 0) list[i] = msg.newRefineId;
+			else list.Add(msg.newRefineId);
+			MeVo.instance.refineSkills = list;
+			SkillMode.Instance.DataUpdateWithParam(SkillMode.LearnRefineSkill);
+		}
+
+		private void Fun_13_23(INetData data)
+		{
+			SkillRefinePointMsg_13_23 msg = new SkillRefinePointMsg_13_23();
+			msg.read(data.GetMemoryStream());
+			MeVo.instance.refinePoint = msg.point;
+			SkillMode.Instance.DataUpdateWithParam(SkillMode.RefinePointUpdate);
+		}
+
+		private void Fun_13_24(INetData data)
+		{
+			SkillBuyRefinePointMsg_13_24 msg = new SkillBuyRefinePointMsg_13_24();
+			msg.read(data.GetMemoryStream());
+			if (msg.code != 0) ErrorCodeManager.ShowError(msg.code);
+		}
+
+		private void Fun_13_25(INetData data)
+		{
+			SkillMpBottleInfoMsg_13_25 msg = new SkillMpBottleInfoMsg_13_25();
+			msg.read(data.GetMemoryStream());
+			MeVo.instance.MpBottle = msg.num;
+		}
+
+		private void Fun_13_26(INetData data)
+		{
+			SkillUseMpBottleMsg_13_26 msg = new SkillUseMpBottleMsg_13_26();
+			msg.read(data.GetMemoryStream());
+			if (msg.code != 0) ErrorCodeManager.ShowError(msg.code);
+			else MeVo.instance.MpBottle = msg.restNum;
+		}
+
+		private void Fun_13_27(INetData data)
+		{
+			SkillBuyMpBottleMsg_13_27 msg = new SkillBuyMpBottleMsg_13_27();
+			msg.read(data.GetMemoryStream());
+			if (msg.code != 0) ErrorCodeManager.ShowError(msg.code);
+			else MeVo.instance.MpBottle = msg.restNum;
+		}
+	}
+}
