@@ -2,6 +2,9 @@ using System.IO;
 using com.game;
 using com.game.cmd;
 using com.game.consts;
+using com.game.data;
+using com.game.manager;
+using com.game.module.main;
 using com.game.module.test;
 using com.game.Public.Message;
 using com.net.interfaces;
@@ -23,6 +26,7 @@ namespace Com.Game.Module.Chat
 			AppNet.main.addCMD(CMD.CMD_10_1, Fun_10_1);
 			AppNet.main.addCMD(CMD.CMD_10_2, Fun_10_2);
 			AppNet.main.addCMD(CMD.CMD_10_3, Fun_10_3);
+			AppNet.main.addCMD(CMD.CMD_10_6, Fun_10_6);
 			AppNet.main.addCMD(CMD.CMD_10_10, Fun_10_10);
 			AppNet.main.addCMD(CMD.CMD_10_22, Fun_10_22);
 			AppNet.main.addCMD(CMD.CMD_10_23, Fun_10_23);
@@ -136,6 +140,14 @@ namespace Com.Game.Module.Chat
 			Singleton<PrivateChatMode>.Instance.AddPrivChatMsg(msg);
 		}
 
+		/// <summary>A system announcement scrolls as a notice.</summary>
+		private void Fun_10_6(INetData data)
+		{
+			ChatSysAnounceMsg_10_6 msg = new ChatSysAnounceMsg_10_6();
+			msg.read(data.GetMemoryStream());
+			Singleton<com.game.module.Chat.NoticeMode>.Instance.AddNotice(NoticeType.Notice, msg.content);
+		}
+
 		private void Fun_10_10(INetData data)
 		{
 			ChatBasicInfoReqMsg_10_10 msg = new ChatBasicInfoReqMsg_10_10();
@@ -188,13 +200,18 @@ namespace Com.Game.Module.Chat
 			else ChatMode.Instance.blockList.Remove(msg.roleId);
 		}
 
-		/// <summary>A shown equipment or pet becomes a line on its channel; the goods id is its text.</summary>
+		/// <summary>A shown equipment becomes a line on its channel: its name (the goods id without a config).</summary>
 		private void Fun_10_50(INetData data)
 		{
 			ChatShowMsg_10_50 msg = new ChatShowMsg_10_50();
 			msg.read(data.GetMemoryStream());
-			if (msg.code != 0) ErrorCodeManager.ShowError(msg.code);
-			else ChatMode.Instance.AddMsg(msg.roleId, msg.name, msg.sex, msg.job, msg.lvl, msg.vip, msg.goodsId.ToString(), msg.chatType);
+			if (msg.code != 0)
+			{
+				ErrorCodeManager.ShowError(msg.code);
+				return;
+			}
+			SysEquipVo vo = BaseDataMgr.instance.getEquipVo(msg.goodsId);
+			ChatMode.Instance.AddMsg(msg.roleId, msg.name, msg.sex, msg.job, msg.lvl, msg.vip, vo == null ? msg.goodsId.ToString() : vo.name, msg.chatType);
 		}
 
 		private void Fun_10_52(INetData data)

@@ -44,7 +44,7 @@ namespace Com.Game.Module.Chat
 
 		/// <summary>
 		/// Keeps a message (the oldest goes past MSG_NUM_MAX) unless its sender is blocked, and shows
-		/// it in the chat and on the small overlay.
+		/// it in the chat and on the small overlay; a horn (LaBa) message also scrolls on LabaView.
 		/// </summary>
 		public void AddMsg(ulong roleId, string name, int sex, int job, int lvl, int vip, string content, int chatType)
 		{
@@ -61,6 +61,7 @@ namespace Com.Game.Module.Chat
 			chatList.Add(vo);
 			if (chatList.Count > ChatConfig.MSG_NUM_MAX) chatList.RemoveAt(0);
 			smallChatVo = vo;
+			if (vo.chatType == (byte)ChatType.LaBa) LabaView.INSTANCE.AddLabaMsg(vo);
 			DataUpdate(UPDATE_CHAT_CONTENT);
 			DataUpdate(UPDATE_MAIN_CHAT_CONTENT);
 		}
