@@ -9,6 +9,11 @@ namespace Com.Game.Module.Copy
         /// </summary>
         Common = 0,
         Elite = 1,
-        Hard=2
+        Hard=2,
+        /// <summary>Personal, guild and activity copies and the VIP copy: values chosen after Hard.</summary>
+        PERSON = 3,
+        GUILD = 4,
+        ACITIVE = 5,
+        TYPE_VIPCOPY = 6
     }
 }

@@ -1,0 +1,77 @@
+using com.game;
+using com.game.module.test;
+using com.game.Public.Message;
+using com.game.vo;
+using com.net.interfaces;
+using Proto;
+
+namespace Com.Game.Module.Copy
+{
+    /// <summary>
+    /// The copy replies of module 8 that fill CopyPointMode: the open copies, the grade of a
+    /// finished copy, the sweep and reset results; and the copy-lost screen.
+    /// </summary>
+    public class CopyControl : BaseControl<CopyControl>
+    {
+        protected override void NetListener()
+        {
+            AppNet.main.addCMD("2049", Fun_8_1);
+            AppNet.main.addCMD("2053", Fun_8_5);
+            AppNet.main.addCMD("2063", Fun_8_15);
+            AppNet.main.addCMD("2073", Fun_8_25);
+        }
+
+        private void Fun_8_1(INetData data)
+        {
+            DungeonWorldInfoMsg_8_1 msg = new DungeonWorldInfoMsg_8_1();
+            msg.read(data.GetMemoryStream());
+            Singleton<CopyPointMode>.Instance.UpdateOpened(msg.ids);
+        }
+
+        /// <summary>
+        /// The copy's result; AwardControl (built earlier) has compared the grade with the stars
+        /// kept, so the best grade is kept only now.
+        /// </summary>
+        private void Fun_8_5(INetData data)
+        {
+            DungeonRewardMsg_8_5 msg = new DungeonRewardMsg_8_5();
+            msg.read(data.GetMemoryStream());
+            Singleton<CopyPointMode>.Instance.UpdateStar(MeVo.instance.mapId, msg.grade);
+        }
+
+        private void Fun_8_15(INetData data)
+        {
+            DungeonMopUpMsg_8_15 msg = new DungeonMopUpMsg_8_15();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            Singleton<CopyPointMode>.Instance.DataUpdate(Singleton<CopyPointMode>.Instance.UPDATE_FAST_FIGHT);
+        }
+
+        private void Fun_8_25(INetData data)
+        {
+            DungeonResetDungeonCountMsg_8_25 msg = new DungeonResetDungeonCountMsg_8_25();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            Singleton<CopyPointMode>.Instance.DataUpdate(Singleton<CopyPointMode>.Instance.UPDATE_RESET_COUNT);
+        }
+
+        public bool IsCopyOpened(uint copyId)
+        {
+            return Singleton<CopyPointMode>.Instance.IsOpened(copyId);
+        }
+
+        /// <summary>The copy is lost (reason: CopyFailReason); the screen leads back to the city.</summary>
+        public void OpenCopyFailView(int reason, int param)
+        {
+            Singleton<CopyFailView>.Instance.OpenView();
+        }
+    }
+}
