@@ -3,6 +3,7 @@ using com.game;
 using com.game.vo;
 using com.game.module.test;
 using com.game.consts;
+using com.u3d.bases.consts;
 using com.game.data;
 using UnityEngine;
 using com.u3d.bases.display;

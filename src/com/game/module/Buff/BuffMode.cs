@@ -9,6 +9,7 @@ using com.u3d.bases.display.character;
 using com.game.module.map;
 using PCustomDataType;
 using com.game.consts;
+using com.u3d.bases.consts;
 using com.game.manager;
 using com.game.utils;
 using com.game.Public.Hud;

@@ -5,6 +5,7 @@ using Com.Game.Module.Role;
 using com.game.data;
 using com.game.manager;
 using com.game.utils;
+using com.game.consts;
 using com.game.module.test;
 using Com.Game.Utils;
 using com.game.module.effect;

@@ -1,0 +1,17 @@
+namespace com.game.module.NpcDialog
+{
+    /// <summary>The NPC functions (SysGuideLimitVo.ID) that the NPC dialog treats specially.</summary>
+    public enum FunctionOpenTypeEnum
+    {
+        female = 1,
+        citi = 2,
+        gmqianleibaiwu = 3,
+        toboss = 4,
+        finishXuanShang = 5,
+        finishShiMen = 6,
+        songyideng = 7,
+        starMaze = 8,
+        trial = 9,
+        hulixinmogueti = 10,
+    }
+}
