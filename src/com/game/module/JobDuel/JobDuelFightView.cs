@@ -1,4 +1,5 @@
 using com.game;
+using com.game.ui;
 using com.game.module.effect;
 using com.game.module.map;
 using com.game.module.test;

@@ -1,4 +1,5 @@
 using com.game.consts;
+using com.game.ui;
 using com.game.manager;
 using com.game.module.test;
 using com.game.utils;

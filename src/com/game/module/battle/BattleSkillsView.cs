@@ -1,4 +1,5 @@
 using System;
+using com.game.ui;
 using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
