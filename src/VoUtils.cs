@@ -84,7 +84,7 @@ public static partial class VoUtils
     }
 
     /// <summary>An attribute pair [id, value], the name and value each in its format ("{0}") when one is given.</summary>
-    public static string convertAttr(uint[] prop, string gap, string leftFormat, string rightFormat)
+    public static string convertAttr(uint[] prop, string gap, string leftFormat = null, string rightFormat = null)
     {
         PropertyConst type = (PropertyConst)(int)prop[0];
         string value = isPercentAttr(type) ? GetAttrPercent(prop[1]) : prop[1].ToString();

@@ -108,7 +108,7 @@ public static class NGUITools
         return list;
     }
 
-    public static void SetLayer(GameObject go, int layer)
+    public static void SetLayer(this GameObject go, int layer)
     {
         if (go == null) return;
         go.layer = layer;

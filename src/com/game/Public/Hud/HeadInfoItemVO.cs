@@ -16,7 +16,7 @@ namespace com.game.Public.Hud
         public int labelSize;
         public bool isCrit;
 
-        public HeadInfoItemVO(string value, Vector3 startPosition, int dir, HeadInfoItemType type, float totalShowTime, int labelSize, bool isCrit)
+        public HeadInfoItemVO(string value, Vector3 startPosition, int dir, HeadInfoItemType type, float totalShowTime, int labelSize, bool isCrit = false)
         {
             this.value = value;
             this.startPosition = startPosition;

@@ -308,7 +308,7 @@ namespace Com.Game.Module.CommonNewItemsAlert
 
                         lbl = NGUITools.FindInChild<UILabel>(itemBae.gameObject, "item_name_1");
                         lbl.text = itemBae.sysSoul.name;
-                        lbl.color = GoodsConst.ConvertColor(itemBae.sysSoul.color);
+                        lbl.color = GoodsConst.ConvertColor((int)itemBae.sysSoul.color);
                         gridW += 110;
                     }
                 }

@@ -17,6 +17,9 @@ namespace Com.Game.Module.Manager
         /// <summary>The goods id of an empty slot.</summary>
         public readonly uint EMPTY_ICON = 0;
 
+        /// <summary>The goods id a locked slot shows (its icon is the lock); the value is chosen here.</summary>
+        public readonly uint LOCK_ICON = 1;
+
         /// <summary>The atlases that hold goods icons, searched in this order.</summary>
         private static readonly string[] IconAtlases = { "CommonIcon", "CommonIcon1", "SkillIcon" };
 

@@ -85,7 +85,7 @@ class SoulTipsView : BaseView<SoulTipsView>{
 		/// </summary>
 		protected override void HandleAfterOpenView () {
 			btnClose.SetActive(popupRule == PopupRule.B_ManualRule);
-            txtName.text = ColorUtils.GetEquipColor(sysSoul.color, sysSoul.name);
+            txtName.text = ColorUtils.GetEquipColor((int)sysSoul.color, sysSoul.name);
             Dictionary<PropertyConst, int> dic = new Dictionary<PropertyConst, int>();
             int pre = 0;
             // Fills dic with the attribute values at the current level and sets pre, which
