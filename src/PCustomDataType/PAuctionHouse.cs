@@ -13,7 +13,7 @@ namespace PCustomDataType
 		public ushort transExp;
 		public uint price;
 		public byte remainTime;
-		public byte attentionNum;
+		public int attentionNum;
 		public byte status;
 		public uint id;
 		public bool isAttention;
@@ -27,7 +27,7 @@ namespace PCustomDataType
 			transExp = Proto.proto_util.readUShort(msdata);
 			price = Proto.proto_util.readUInt(msdata);
 			remainTime = Proto.proto_util.readUByte(msdata);
-			attentionNum = Proto.proto_util.readUByte(msdata);
+			attentionNum = Proto.proto_util.readInt(msdata);
 			status = Proto.proto_util.readUByte(msdata);
 			id = Proto.proto_util.readUInt(msdata);
 			isAttention = Proto.proto_util.readBool(msdata);
@@ -42,7 +42,7 @@ namespace PCustomDataType
 			Proto.proto_util.writeUShort(msdata, transExp);
 			Proto.proto_util.writeUInt(msdata, price);
 			Proto.proto_util.writeUByte(msdata, remainTime);
-			Proto.proto_util.writeUByte(msdata, attentionNum);
+			Proto.proto_util.writeInt(msdata, attentionNum);
 			Proto.proto_util.writeUByte(msdata, status);
 			Proto.proto_util.writeUInt(msdata, id);
 			Proto.proto_util.writeBool(msdata, isAttention);

@@ -199,13 +199,13 @@ namespace Proto
 	public class TrumpGetShowMsg_38_22
 	{
 		public ushort code;
-		public uint trumpInfo;
+		public PCustomDataType.PTrump trumpInfo = new PCustomDataType.PTrump();
 		public static int getCode() { return 9750; }
 
 		public void read(MemoryStream msdata)
 		{
 			code = proto_util.readUShort(msdata);
-			trumpInfo = proto_util.readUInt(msdata);
+			trumpInfo.read(msdata);
 		}
 	}
 
