@@ -5,6 +5,7 @@ using com.game.data;
 using com.game.manager;
 using com.game.module.test;
 using com.game.utils;
+using com.game.consts;
 using com.game.vo;
 using PCustomDataType;
 using com.game.Public.Message;

@@ -4,6 +4,7 @@ using com.game.manager;
 using Com.Game.Module.Manager;
 using com.game.module.test;
 using com.game.vo;
+using com.game.consts;
 using UnityEngine;
 
 namespace Com.Game.Module.Closet

@@ -1,5 +1,6 @@
 using com.game.module.test;
 using Proto;
+using com.game.vo;
 using com.game.module.SystemData;
 using Com.Game.Module.Role;
 using com.game.manager;

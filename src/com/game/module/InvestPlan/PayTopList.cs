@@ -2,6 +2,7 @@ using com.game.data;
 using com.game.manager;
 using com.game.module.test;
 using com.game.utils;
+using com.game.consts;
 using Proto;
 using System;
 using System.Linq;

@@ -17,6 +17,7 @@ using CommonGetTreasureView = com.game.module.GetTrumpEffectView.CommonGetTreasu
 using GoodsMode = Com.Game.Module.Role.GoodsMode;
 using GoodsControl = Com.Game.Module.Role.GoodsControl;
 using MainTopRightView = com.game.module.main.MainTopRightView;
+using LocalVar = com.game.Public.LocalVar;
 
 namespace com.game.module.Mall
 {

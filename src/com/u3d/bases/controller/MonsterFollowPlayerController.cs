@@ -3,6 +3,7 @@ using com.game.autoroad;
 using System.Collections.Generic;
 using com.u3d.bases.display.controler;
 using com.game.vo;
+using com.game;
 using com.game.Public.Message;
 using com.game.module.map;
 
