@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using com.game.consts;
+using Assets.Scripts.com.game.consts;
 using com.game.data;
 using com.game.manager;
 using com.game.module.effect;

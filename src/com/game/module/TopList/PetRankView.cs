@@ -9,6 +9,7 @@ using System;
 using com.game;
 using com.game.Public.UICommon;
 using com.game.utils;
+using com.game.consts;
 using System.Collections.Generic;
 using com.game.sound;
 using Com.Game.Module.SystemSetting;

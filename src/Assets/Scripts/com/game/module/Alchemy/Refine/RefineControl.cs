@@ -8,6 +8,7 @@ using com.game.Public.Message;
 using com.game.manager;
 using com.game.data;
 using com.game.consts;
+using com.game;
 using com.game.module.effect;
 using UnityEngine;
 using Assets.Scripts.com.game.module.Alchemy.Strengthen;

@@ -4,6 +4,7 @@ using System.Linq;
 
 using UnityEngine;
 using com.game.consts;
+using com.game.module.RoleReborn;
 using com.game.module.Role;
 using Com.Game.Module.Role;
 using com.game.manager;
