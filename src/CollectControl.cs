@@ -118,7 +118,7 @@ public class CollectControl : BaseControl<CollectControl>
                 string name;
                 string color;
                 GoodsConst.GetNameColor(msg.goods[i].key, out name, out color);
-                uint val = msg.goods[i].val;
+                ulong val = msg.goods[i].val;
                 // Goods key 900003 is passed through GetExpAdd before being shown.
                 if (msg.goods[i].key == 900003u) val = Singleton<RoleMode>.Instance.GetExpAdd(val);
                 item += ColorUtils.GetColorText(color, name + "×" + val);

@@ -8,16 +8,16 @@ namespace PCustomDataType
 	{
 		public byte type;
 		public byte subtype;
-		public List<ushort> doList = new List<ushort>();
-		public List<ushort> doneList = new List<ushort>();
+		public List<uint> doList = new List<uint>();
+		public List<uint> doneList = new List<uint>();
 		public uint n;
 
 		public void read(MemoryStream msdata)
 		{
 			type = Proto.proto_util.readUByte(msdata);
 			subtype = Proto.proto_util.readUByte(msdata);
-			Proto.proto_util.readLoopUShort(msdata, doList);
-			Proto.proto_util.readLoopUShort(msdata, doneList);
+			Proto.proto_util.readLoopUInt(msdata, doList);
+			Proto.proto_util.readLoopUInt(msdata, doneList);
 			n = Proto.proto_util.readUInt(msdata);
 		}
 
@@ -25,8 +25,8 @@ namespace PCustomDataType
 		{
 			Proto.proto_util.writeUByte(msdata, type);
 			Proto.proto_util.writeUByte(msdata, subtype);
-			Proto.proto_util.writeLoopUShort(msdata, doList);
-			Proto.proto_util.writeLoopUShort(msdata, doneList);
+			Proto.proto_util.writeLoopUInt(msdata, doList);
+			Proto.proto_util.writeLoopUInt(msdata, doneList);
 			Proto.proto_util.writeUInt(msdata, n);
 		}
 

@@ -8,7 +8,7 @@ namespace PCustomDataType
 	{
 		public ushort id;
 		public List<PCustomDataType.PKeyValue> reward = new List<PCustomDataType.PKeyValue>();
-		public byte count;
+		public uint count;
 		public byte type;
 		public uint free;
 		public uint sum;
@@ -24,7 +24,7 @@ namespace PCustomDataType
 		{
 			id = Proto.proto_util.readUShort(msdata);
 			PCustomDataType.PKeyValue.readLoop(msdata, reward);
-			count = Proto.proto_util.readUByte(msdata);
+			count = Proto.proto_util.readUInt(msdata);
 			type = Proto.proto_util.readUByte(msdata);
 			free = Proto.proto_util.readUInt(msdata);
 			sum = Proto.proto_util.readUInt(msdata);
@@ -41,7 +41,7 @@ namespace PCustomDataType
 		{
 			Proto.proto_util.writeUShort(msdata, id);
 			PCustomDataType.PKeyValue.writeLoop(msdata, reward);
-			Proto.proto_util.writeUByte(msdata, count);
+			Proto.proto_util.writeUInt(msdata, count);
 			Proto.proto_util.writeUByte(msdata, type);
 			Proto.proto_util.writeUInt(msdata, free);
 			Proto.proto_util.writeUInt(msdata, sum);

@@ -24,8 +24,8 @@ namespace PCustomDataType
 		public uint gotSkillGrid;
 		public uint rebirthSkill1;
 		public ushort trainLvl;
-		public List<uint> trainAttr = new List<uint>();
-		public List<uint> trainSumAttr = new List<uint>();
+		public List<ulong> trainAttr = new List<ulong>();
+		public List<ulong> trainSumAttr = new List<ulong>();
 		public uint praise;
 		public List<uint> normalSkills = new List<uint>();
 		public uint rebirthSkill2;
@@ -52,8 +52,8 @@ namespace PCustomDataType
 			gotSkillGrid = Proto.proto_util.readUInt(msdata);
 			rebirthSkill1 = Proto.proto_util.readUInt(msdata);
 			trainLvl = Proto.proto_util.readUShort(msdata);
-			Proto.proto_util.readLoopUInt(msdata, trainAttr);
-			Proto.proto_util.readLoopUInt(msdata, trainSumAttr);
+			Proto.proto_util.readLoopULong(msdata, trainAttr);
+			Proto.proto_util.readLoopULong(msdata, trainSumAttr);
 			praise = Proto.proto_util.readUInt(msdata);
 			Proto.proto_util.readLoopUInt(msdata, normalSkills);
 			rebirthSkill2 = Proto.proto_util.readUInt(msdata);
@@ -81,8 +81,8 @@ namespace PCustomDataType
 			Proto.proto_util.writeUInt(msdata, gotSkillGrid);
 			Proto.proto_util.writeUInt(msdata, rebirthSkill1);
 			Proto.proto_util.writeUShort(msdata, trainLvl);
-			Proto.proto_util.writeLoopUInt(msdata, trainAttr);
-			Proto.proto_util.writeLoopUInt(msdata, trainSumAttr);
+			Proto.proto_util.writeLoopULong(msdata, trainAttr);
+			Proto.proto_util.writeLoopULong(msdata, trainSumAttr);
 			Proto.proto_util.writeUInt(msdata, praise);
 			Proto.proto_util.writeLoopUInt(msdata, normalSkills);
 			Proto.proto_util.writeUInt(msdata, rebirthSkill2);

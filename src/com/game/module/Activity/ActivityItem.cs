@@ -251,7 +251,7 @@ namespace Com.Game.Module.Activity
             {
                 _status = value;
 
-                if (value == StatusReward.NONE)
+                if (value == StatusReward.canNotGet)
                 {
                     NGUITools.SetActive(ok, false);
                     btn_get.SetActive(true);

@@ -51,6 +51,16 @@ namespace Com.Game.Module.Activity
 
         public const byte UPDATE_LOGIN_LIMIT_TIME = 100;
         public const byte UPDATE_LOGIN_LIMIT_TIME2 = 200;
+        // The names ActivityView switches on, for the codes above.
+        public const byte APPLY_LOGIN_LIMIT_SUCEAATE = UPDATE_LOGIN_LIMIT_TIME, APPLY_LOGIN_LIMIT_REWARW = UPDATE_LOGIN_LIMIT_TIME2,
+            APPLY_LOGIN_SUCCESS = UPDATE_AWARD_INFO, APPLY_LOGIN_REWARD_SUCCESS = UPDATE_GET_AWARD,
+            GET_ONLINE_GIFT_LIST = ONLINE_GIFT_INFO, APPLY_ONLINE_GIFT_ADD_TIME_SUCCESS = ONLINE_GIFT_AWAR,
+            APPLY_LEVEL_SUCCESS = LEVEL_GIFT_INFO, APPLY_LEVEL_REWARD_SUCCESS = LEVEL_GIFT_AWAR,
+            APPLY_ZHANLI_SUCCESS = ZHANLI_GIFT_INFO, APPLY_ZHANLI_REWARD_SUCCESS = ZHANLI_GIFT_AWAR,
+            APPLY_BINDACT_SUCCESS = BIND_AWARDS, APPLY_FBINVITE_SUCCESS = UPDATE_FACEBOOK_INVITE,
+            APPLY_FBINVITE_REWARD_SUCCESS = UPDATE_FACEBOOK_INVITE_AWARD, APPLY_TAB_HPFL_SUCESS = UPDATE_HPFL,
+            GIFT_RETURN_TOG = UPDATE_GIFT_RETURN, APPLY_RETURN_LANDING_SUCCESS = UPDATE_RETURN_LANDING,
+            APPLY_RETURN_LANDING_REWARD_SUCCESS = UPDATE_GIFT_RETURN_LANDING;
 
 
 
@@ -184,7 +194,7 @@ namespace Com.Game.Module.Activity
 
         public List<PCustomDataType.PInviteCodeTarget> CodeTargets { get; private set; }
 
-        public BindAcountAwardType BindAccountRewardState = BindAcountAwardType.UnBind;
+        public BindAcountAwardType BindAccountRewardState = BindAcountAwardType.None;
       
 
         /// <summary>

@@ -7,6 +7,17 @@ namespace Com.Game.Module.Activity
 {
     public class ActivityRewardView : SimpleView
     {
+        // The gift list ids of the reward tabs; type holds one of them.
+        public enum infoType
+        {
+            LOGIN_REWARD = com.game.module.Activity.ActivityConstant.LOGIN_REWARD,
+            LEVEL_REWARD = com.game.module.Activity.ActivityConstant.LEVEL_REWARD,
+            ONLINE_REWARD = com.game.module.Activity.ActivityConstant.ONLINE_REWARD,
+            ZHANLI_REWARD = com.game.module.Activity.ActivityConstant.ZHANLI_REWARD,
+            BIND_REWARD = com.game.module.Activity.ActivityConstant.BIND_REWARD,
+            FbInvite_REWARD = com.game.module.Activity.ActivityConstant.FBINVITE_REWARD,
+            RETURN_LANDING_REWARD = com.game.module.Activity.ActivityConstant.RETURN_LANDING
+        }
         public int type;
         public ItemAsynCreater itemCreater;
         public GameObject itemTemplete;

@@ -39,5 +39,8 @@ namespace com.u3d.bases.consts
         /// 文本默认字体大小
         /// </summary>
         public const int DEFAULT_FONT_SIZE = 25;
+
+        /// <summary>Head text start height, as a ratio of the collider height (yRatio of ShowHeadInfoByTarget).</summary>
+        public const float FlyHeight = 1;
     }
 }
