@@ -5,6 +5,9 @@ using UnityEngine;
 
 public class OpenLevelLimitManager : MonoBehaviour
 {
+	/// <summary>Function ids of the experience-panel activities (UIGuideConst ids).</summary>
+	public enum ExpActIdx { PVPDUEL = 61 }
+
 	/// <summary>
 	/// Returns true when the feature is still locked, the reverse of CheckOpenState, and then
 	/// always shows the level error.

@@ -15,4 +15,5 @@ public  enum TRUMP_GROUP_TYPE
     ZiFuAttack = 6,//斗士进攻
     JobDuel = 7,  //作业切磋
     trumpFight = 9,//五灵之战
+    NONE = 8, // no formation; skipped where formations are searched
 }

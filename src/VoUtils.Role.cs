@@ -6,6 +6,30 @@ using com.game.data;
 // The part of VoUtils that reads the roles; it builds with the role vo's.
 public static partial class VoUtils
 {
+    /// <summary>A player vo of a robot's profile, filled as GuardMode fills a teammate's.</summary>
+    public static PlayerVo ToPlayerVo(this PRobot r)
+    {
+        PlayerVo vo = new PlayerVo();
+        vo.Id = r.userid;
+        vo.job = r.job;
+        vo.Name = r.name;
+        vo.sex = r.sex;
+        vo.Level = r.lvl;
+        vo.vip = r.vip;
+        vo.WeaponId = r.weapon;
+        vo.fashionId = r.fashion;
+        vo.WingId = r.wing;
+        vo.WeaponStar = r.weaponStar;
+        Com.Game.Module.Trump.TrumpLogic.AddOtherTrumpList(vo, r.trumpList);
+        vo.X = r.x;
+        vo.Y = r.y;
+        vo.SetSkillList(r.skills);
+        vo.refineSkills = r.skillRefine;
+        vo.setAttrByPBase(r.attr, true);
+        vo.FightPoint = r.fightpoint;
+        return vo;
+    }
+
     /// <summary>The role's attribute of a property id (PropertyConst), read as BaseRoleVo.SetAttrById writes it; 0 for others.</summary>
     public static ulong GetAttrValueById(BaseRoleVo vo, long id)
     {

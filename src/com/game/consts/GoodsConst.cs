@@ -142,6 +142,7 @@ namespace com.game.consts
 		public const int POS_GOD = 10;
 		public const int POS_FASHION = 11;
 		public const int POS_MEDAL = 99;
+		public const int EQUIP_TYPE1 = 1;//SysEquipVo.type of common equipment
 		public const int CommonEquipCount = 8;//普通装备数量（10）装备除去时装，神器
         
         public enum WingSubType

@@ -58,9 +58,9 @@ namespace com.game.module.RedPacketReplay
             }
             else
             {
-                // Toggles against the current state: a ready player sends NotReady, anyone else
+                // Toggles against the current state: a ready player sends Cancel, anyone else
                 // sends Ready.
-                Singleton<RedPacketReplayControl>.Instance.Ready(rType == ReadyType.Ready ? RedPacketReplayControl.OprReady.NotReady : RedPacketReplayControl.OprReady.Ready);
+                Singleton<RedPacketReplayControl>.Instance.Ready(rType == ReadyType.Ready ? RedPacketReplayControl.OprReady.Cancel : RedPacketReplayControl.OprReady.Ready);
             }
         }
 

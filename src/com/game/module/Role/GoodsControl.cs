@@ -15,6 +15,8 @@ namespace Com.Game.Module.Role
     public class GoodsControl : BaseControl<GoodsControl>
     {
         private const byte Store = 3;
+        /// <summary>True until the first bag list of goods (5_1) has been taken in, so that login's list shows no new-item notices.</summary>
+        public bool isFirstUpdateGoodsInfo = true;
 
         protected override void NetListener()
         {
@@ -31,6 +33,7 @@ namespace Com.Game.Module.Role
             if (GoodsMode.Instance.IsBagStore(msg.repos))
             {
                 GoodsMode.Instance.UpdateGoodsInfo(msg.repos, msg.goodsInfo);
+                isFirstUpdateGoodsInfo = false;
             }
         }
 

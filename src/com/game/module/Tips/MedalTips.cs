@@ -13,6 +13,7 @@ using com.game.utils;
 using com.u3d.bases.consts;
 using UnityEngine;
 using Com.Game.Module.ClimbTower;
+using Com.Game.Module.Tips;
 
 namespace com.game.module.Tips
 {

@@ -153,7 +153,7 @@ namespace Com.Game.Module.Tips
 		/// Null data clears the press handler; a Button gets it on its own onPress field rather
 		/// than the base container's.
 		/// </summary>
-		public void regisetTipsByTrump(object data,UIWidgetContainer container, PopupRule popupRule){
+		public void regisetTipsByTrump(object data,UIWidgetContainer container, PopupRule popupRule = PopupRule.A_AutoRule){
 			Button btn = container as Button;
 			if (null == data){
 				if (null != btn)

@@ -811,7 +811,7 @@ namespace com.game.module.battle
 			{
 				if (!Singleton<GuideSkillOpen>.Instance.IsSkillOpen(i))
 				{
-					Singleton<GuideSkillOpen>.Instance.SetSkillOpen(i, GuideSkillOpen.eSkillStatus.isShowed);
+					Singleton<GuideSkillOpen>.Instance.SetSkillOpen(i);
 					ShowSkillByGuide(GetSkillBtnByIndex(i), true, i);
 				}
 			}
@@ -820,7 +820,7 @@ namespace com.game.module.battle
 		// 技能按钮飞到指定位置
 		void ShowButtonFly(int index)
 		{
-			Singleton<GuideSkillOpen>.Instance.SetSkillOpen(index, GuideSkillOpen.eSkillStatus.isShowed);
+			Singleton<GuideSkillOpen>.Instance.SetSkillOpen(index);
 			if (_currentGuideSkillBtn == null)
 			{
 				return;
@@ -856,7 +856,7 @@ namespace com.game.module.battle
 		// 技能按钮飞行完成后回调
 		void ButtonFlyCallBack(int index)
 		{
-			Singleton<GuideSkillOpen>.Instance.SetSkillOpen(index, GuideSkillOpen.eSkillStatus.isShowed);
+			Singleton<GuideSkillOpen>.Instance.SetSkillOpen(index);
 			if (_currentGuideSkillBtn == null)
 			{
 				return;

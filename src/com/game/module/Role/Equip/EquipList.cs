@@ -443,7 +443,7 @@ namespace Com.Game.Module.Role.Equip
                     return;
                 }
                 
-                if (_openMode == OpenMode.RoleViewMode && equipedItem.GoodsInfo != null && equipedItem.GoodsInfo.pos == GoodsConst.MARRY_RING_POS && MarryRingMode.instance.MarryRingList.Count >= 1)
+                if (_openMode == OpenMode.RoleViewMode && equipedItem.GoodsInfo != null && equipedItem.GoodsInfo.pos == GoodsConst.POS_MARRY_RING && MarryRingMode.instance.MarryRingList.Count >= 1)
                 {
                     MarryRingView.instance.OpenView();
                     return;
@@ -457,7 +457,7 @@ namespace Com.Game.Module.Role.Equip
                     // In KingMode the tips only display the item; in role mode they offer the
                     // equip actions.
                     EquiptTipsView.instance.OpenViewByVo(equipedItem.GoodsInfo,
-                                (_openMode == OpenMode.KingMode ? EquiptTipsState.JUST_SHOW_TIPS : EquiptTipsState.EQUIPED_ITEM_OP), PopupRule.A_AutoRule, go);   
+                                (_openMode == OpenMode.KingMode ? EquiptTipsState.NoBtns : EquiptTipsState.EquipListShow), PopupRule.A_AutoRule, go);   
                 }
                 //勋章tips
                 else if(GoodsConst.IsMedal(equipedItem.GoodsId))

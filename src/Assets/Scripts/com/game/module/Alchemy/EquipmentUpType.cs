@@ -10,6 +10,7 @@ namespace Assets.Scripts.com.game.module.Alchemy
         /**强化<平级装备提升进阶界面/> 
         */
       Upgrade,
-        UpColor/**升级品质<平级装备返回Tips界面来*/
+        UpColor,/**升级品质<平级装备返回Tips界面来*/
+        Refine // 精炼
     }
 }

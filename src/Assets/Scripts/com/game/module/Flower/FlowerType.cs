@@ -9,6 +9,7 @@ namespace Assets.Scripts.com.game.module.Flower
         /// </summary>
         one =1,//第一幅图
         two = 2,
-        three=3
+        three=3,
+        four = 4 // the log tab of every other type
     }
 }

@@ -106,7 +106,7 @@ namespace Assets.Scripts.com.game.module.Love
         /// Delete mode shifts the time label 30 units left (233 to 203) to make room for the delete
         /// button.
         /// </summary>
-        public void SetMode(Mode mode)
+        public void SetMode(Mode mode = Mode.Normal)
         {
             Vector3 pos = labelTime.transform.localPosition;
             switch (mode)

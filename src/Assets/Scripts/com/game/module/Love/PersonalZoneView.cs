@@ -726,7 +726,7 @@ namespace Assets.Scripts.com.game.module.Love
 			selectSex = curSex = sex;
 
 			LoveState state = (LoveState)loveState;
-			if (state == LoveState.None)
+			if (state == LoveState.SingleDog)
 			{
 				labelTitleName.text = LanguageManager.GetWord("PersonalZoneView_800");
 				labelTitle.text = LanguageManager.GetWord("PersonalZoneView_900");

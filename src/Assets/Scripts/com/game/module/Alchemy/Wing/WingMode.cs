@@ -427,10 +427,10 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
             if (cfgGoods == null) {
                 return false;
             }
-            if (cfgGoods.subtype == (int)GoodsConst.GoodsSubtype.Wing) {
+            if (cfgGoods.subtype == (int)GoodsConst.WingSubType.Advanced) {
                 //Wing
                 return Singleton<WingMode>.Instance.FindOwnWing(wingId) != null;
-            } else if (cfgGoods.subtype == (int)GoodsConst.GoodsSubtype.A_WingRandom) {
+            } else if (cfgGoods.subtype == (int)GoodsConst.WingSubType.Transformation) {
                 //A_WingRandom
                 return wingInfo.changeList.Contains(wingId);
             }
@@ -444,9 +444,9 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
         public List<PKeyValue> GetWingGrowAttrs(uint lv = 0u)
         {
             SysWingGrowVo cfgWingLv = BaseDataMgr.instance.GetDataById<SysWingGrowVo>(lv);
-            PKeyValue att = new PKeyValue() { key = (uint)GoodsConst.AttrCode.att_max, val = (uint)cfgWingLv.att_max };
-            PKeyValue def_p = new PKeyValue() { key = (uint)GoodsConst.AttrCode.def_p, val = (uint)cfgWingLv.def_p };
-            PKeyValue def_m = new PKeyValue() { key = (uint)GoodsConst.AttrCode.def_m, val = (uint)cfgWingLv.def_m };
+            PKeyValue att = new PKeyValue() { key = (uint)PropertyConst.att_max, val = (uint)cfgWingLv.att_max };
+            PKeyValue def_p = new PKeyValue() { key = (uint)PropertyConst.def_p, val = (uint)cfgWingLv.def_p };
+            PKeyValue def_m = new PKeyValue() { key = (uint)PropertyConst.def_m, val = (uint)cfgWingLv.def_m };
 
             return new List<PKeyValue>() { att, def_p, def_m };
         }
@@ -459,7 +459,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
             PGoods data = new PGoods();
 
             data.goodsId = goodsId;
-            data.pos = (uint)GoodsConst.GoodsLocation.TI_WING_POS;
+            data.pos = (byte)GoodsConst.POS_WING;
             data.count = 1;
 
             PEquip equip = new PEquip();
