@@ -370,16 +370,16 @@ namespace Com.Game.Module.TeamCopy
             switch (code)
             {
                 case 2:
-                    Module.TeamCopy.MatchingView.Instance.OpenView(() =>
+                    global::MatchingView.Instance.OpenView(() =>
                     {
                         Module.TeamCopy.TeamCopyMode.Instance.CancelMatch();
-                        Module.TeamCopy.MatchingView.Instance.CloseView();
+                        global::MatchingView.Instance.CloseView();
                     });
-                    Module.TeamCopy.MatchingView.Instance.content = LanguageManager.GetWord("TeamCopyView_700");
+                    global::MatchingView.Instance.content = LanguageManager.GetWord("TeamCopyView_700");
                     break;
 
                 case 3:
-                    Module.TeamCopy.MatchingView.Instance.CloseView();
+                    global::MatchingView.Instance.CloseView();
                     break;
 
                 case 1:

@@ -229,30 +229,30 @@ namespace Assets.Scripts.com.game.module.RedPacketReplay
             {
                 if (code == RedPacketReplayMode.UPDATE_PLAYER_STATE)
                 {
-                    Singleton<SubReadyView>.Instance.UpdatePlayerState(param as com.game.Public.core.Tuple<ulong, byte>);
+                    Singleton<SubReadyView>.Instance.UpdatePlayerState(param as global::com.game.Public.core.Tuple<ulong, byte>);
                 }
                 else if (code == RedPacketReplayMode.UPDATE_GIVING_RED_PACKET)
                 {
                     show(ViewType.Giving);
 
-                    Singleton<SubGivingView>.Instance.UpdateInfo(param as com.game.Public.core.Tuple<UInt16, byte, UInt32>);
+                    Singleton<SubGivingView>.Instance.UpdateInfo(param as global::com.game.Public.core.Tuple<UInt16, byte, UInt32>);
                 }
                 else if (code == RedPacketReplayMode.UPDATE_WAITING_INFO)
                 {
 
                     show(ViewType.Waiting);
-                    Singleton<SubWaitingView>.Instance.UpdateInfo(param as com.game.Public.core.Tuple<UInt16, ulong , string,uint>);
+                    Singleton<SubWaitingView>.Instance.UpdateInfo(param as global::com.game.Public.core.Tuple<UInt16, ulong , string,uint>);
                 }
                 else if (code == RedPacketReplayMode.UPDATE_RED_PACKET_INFO)
                 {
                     show(ViewType.Robbing);
-                    Singleton<SubRobbingView>.Instance.UpdateInfo(param as com.game.Public.core.Tuple<ulong, string, byte, string>);
+                    Singleton<SubRobbingView>.Instance.UpdateInfo(param as global::com.game.Public.core.Tuple<ulong, string, byte, string>);
                 }
                 else if (code == RedPacketReplayMode.UPDATE_ROUND_RESULT_INFO)
                 {
                     show(ViewType.Result);
 
-                    Singleton<SubResultView>.Instance.UpdateInfo(param as com.game.Public.core.Tuple<UInt32,byte, List<PChainPlayer>>);
+                    Singleton<SubResultView>.Instance.UpdateInfo(param as global::com.game.Public.core.Tuple<UInt32,byte, List<PChainPlayer>>);
                 }
             }
         }
@@ -293,7 +293,7 @@ namespace Assets.Scripts.com.game.module.RedPacketReplay
         /// Existing rows are reused, new ones are cloned from the template, and extra rows are
         /// hidden rather than destroyed.
         /// </summary>
-        void updateRecord(List<com.game.Public.core.Tuple<ushort, string, uint, List<PChainPlayer>,ulong>> list)
+        void updateRecord(List<global::com.game.Public.core.Tuple<ushort, string, uint, List<PChainPlayer>,ulong>> list)
         {
             int listCountCache=list.Count;
             int childCountCache =grids.transform.childCount;
@@ -333,7 +333,7 @@ namespace Assets.Scripts.com.game.module.RedPacketReplay
             svRecords.MoveRelative(offset);
         }
 
-        void setRecordInfo(GameObject go,com.game.Public.core.Tuple<ushort, string, uint, List<PChainPlayer>,ulong> tuple)
+        void setRecordInfo(GameObject go,global::com.game.Public.core.Tuple<ushort, string, uint, List<PChainPlayer>,ulong> tuple)
         {
             //将本层设为可见
             go.SetActive(true);
