@@ -124,7 +124,7 @@ namespace Assets.Scripts.com.game.module.Auction
             go.GetComponent<UISprite>().spriteName = bg[index % 2];
             NGUITools.FindInChild<UILabel>(go, "name").text = vo.name;
             NGUITools.FindInChild<UILabel>(go, "price").text = vo.price.ToString();
-            NGUITools.FindInChild<UILabel>(go, "time").text = com.game.utils.TimeUtil.GetTimeYyyymmdd3(vo.time);
+            NGUITools.FindInChild<UILabel>(go, "time").text = global::com.game.utils.TimeUtil.GetTimeYyyymmdd3(vo.time);
         }
 
         void onBtnClear(GameObject go)

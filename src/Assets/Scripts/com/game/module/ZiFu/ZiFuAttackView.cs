@@ -144,7 +144,7 @@ namespace Assets.Scripts.com.game.module.ZiFu
             // Shows attacks left as attackMax minus attackNum.
             txtCount.text = (data.attackMax - data.attackNum).ToString();
             // Refresh cost is the first gold price of price row 4402.
-            txtFreshCost.text = com.game.manager.BaseDataMgr.instance.GetDataById<SysPriceVo>(4402).gold[0].ToString();
+            txtFreshCost.text = global::com.game.manager.BaseDataMgr.instance.GetDataById<SysPriceVo>(4402).gold[0].ToString();
         }
 
         void onBtnRefreshClick(GameObject go)

@@ -148,12 +148,12 @@ namespace Assets.Scripts.com.game.module.Role.Goods
               string name=string.Empty;
               if (bl)
               {
-                  com.game.data.SysEquipVo itemVo = (BaseDataMgr.instance.GetDataById<SysEquipVo>(currentClickGoodsItem.GoodsId));
+                  global::com.game.data.SysEquipVo itemVo = (BaseDataMgr.instance.GetDataById<SysEquipVo>(currentClickGoodsItem.GoodsId));
                   name = itemVo.name;
               }
               else
               {
-                  com.game.data.SysItemVo itemVo = (BaseDataMgr.instance.GetDataById<SysItemVo>(currentClickGoodsItem.GoodsId));
+                  global::com.game.data.SysItemVo itemVo = (BaseDataMgr.instance.GetDataById<SysItemVo>(currentClickGoodsItem.GoodsId));
                   name = itemVo.name;
               }
               ConfirmMgr.Instance.ShowOkCancelAlert(string.Format(LanguageManager.GetWord("SelectGiftView_100"), name), "OK_CANCEL", new ClickCallback(() =>
