@@ -5,6 +5,7 @@ using UnityEngine;
 using Com.Game.Module.Guild;
 using Com.Game.Module.Friend;
 using Com.Game.Module.Arena;
+using Com.Game.Module.GoldHit;
 using Com.Game.Module.Role;
 using Com.Game.Module.Chat;
 using Com.Game.Module.TopList;

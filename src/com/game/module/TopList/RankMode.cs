@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using com.game.data;
+using com.game.module.test;
+using Proto;
+
+namespace Com.Game.Module.TopList
+{
+    /// <summary>Rank pages from reply 20_1 by rank type, and the open-server rank activities.</summary>
+    public class RankMode : BaseMode<RankMode>
+    {
+        public const int UPDATE_RANK = 1;
+        /// <summary>Code the top-right menu listens for to refresh the open-server button.</summary>
+        public const int UPDATE_SHOW = 110;
+
+        /// <summary>Activities by type; no reply fills it yet, so it stays empty.</summary>
+        public Dictionary<uint, List<SysListActivityVo>> acitivitysDictionary = new Dictionary<uint, List<SysListActivityVo>>();
+        public Dictionary<ushort, RankInfoMsg_20_1> ranks = new Dictionary<ushort, RankInfoMsg_20_1>();
+
+        /// <summary>True while no open-server rank activity runs (the button is then hidden).</summary>
+        public bool IsShow { get { return acitivitysDictionary.Count == 0; } }
+
+        /// <summary>Seconds left of the activity of this rank type; no end time comes from the server, so 0.</summary>
+        public float CountdownTime(byte type)
+        {
+            return 0f;
+        }
+
+        public void SetRank(ushort type, RankInfoMsg_20_1 msg)
+        {
+            RankInfoMsg_20_1 old;
+            if (msg.page > 1 && ranks.TryGetValue(type, out old))
+            {
+                old.info.AddRange(msg.info);
+                old.pos = msg.pos;
+                old.page = msg.page;
+                old.pageSum = msg.pageSum;
+            }
+            else
+            {
+                ranks[type] = msg;
+            }
+            DataUpdate(UPDATE_RANK);
+        }
+    }
+}
