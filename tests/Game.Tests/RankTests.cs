@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using com.game;
+using com.game.module.test;
+using Com.Game.Module.TopList;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("AppNet")]
+    public class RankTests
+    {
+        [Fact]
+        public void RankPagesFromTheServerFillRankModeThroughItsControl()
+        {
+            // Each request for type 2 gets one rank (guild "g", value 900), own place 3, 2 pages.
+            GameServer.Server server = new GameServer.Server(GameServer.Script.Parse(
+                "on 20.1\nreply 20.1 [ [ ] str g [ u64 900 ] [ ] ] u8 3 u8 1 u8 2\n"), new StringWriter());
+            server.Start(0, 0);
+            try
+            {
+                AppNet.ip = "127.0.0.1";
+                AppNet.port = server.Port;
+                List<string> statuses = new List<string>();
+                new GameObject("Main").AddComponent<Main>().Connect(statuses.Add);
+                RankControl control = Singleton<RankControl>.Instance;
+                RankMode mode = Singleton<RankMode>.Instance;
+                List<int> codes = new List<int>();
+                mode.dataUpdated += (sender, code) => codes.Add(code);
+
+                Frames(() => statuses.Count > 0);
+                control.ReqRank(2, 1);
+                Frames(() => codes.Count > 0);
+
+                Assert.Equal(new[] { RankMode.UPDATE_RANK }, codes);
+                Proto.RankInfoMsg_20_1 msg = mode.ranks[2];
+                Assert.Equal(900ul, msg.info[0].data[0]);
+                Assert.Equal("g", msg.info[0].guildName);
+                Assert.Equal(3, msg.pos);
+
+                // A later page is added to the list kept for its type.
+                mode.SetRank(2, new Proto.RankInfoMsg_20_1 { page = 2, pageSum = 2, pos = 3, info = { new PCustomDataType.PRank() } });
+                Assert.Same(msg, mode.ranks[2]);
+                Assert.Equal(2, msg.info.Count);
+                Assert.Equal(2, msg.page);
+            }
+            finally
+            {
+                AppNet.gameNet.close();
+                UnityEngine.Object.Destroy(AppNet.main.gameObject);
+                server.Stop();
+            }
+        }
+
+        private static void Frames(Func<bool> done)
+        {
+            for (int i = 0; i < 500 && !done(); i++)
+            {
+                EngineLoop.Frame();
+                Thread.Sleep(10);
+            }
+        }
+    }
+}
