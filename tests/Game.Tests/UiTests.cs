@@ -1,5 +1,6 @@
 using com.game;
 using com.game.module.DungeonEnter;
+using com.game.module.login;
 using com.game.module.test;
 using com.game.Public.Confirm;
 using Com.Game.Module.Waiting;
@@ -37,6 +38,27 @@ namespace Game.Tests
             Assert.True(cancelled);
             Assert.Null(view.gameObject);
             Assert.False(go);
+        }
+
+        [Fact]
+        public void ServerListViewShowsWhatItsModeHoldsAndClosesOnItsCloseButton()
+        {
+            Singleton<SelectServerMode>.Instance.SetServerList("<root><server id=\"3\" show_id=\"12\" name=\"Far\" ip=\"127.0.0.1\" port=\"1\" state=\"4\" state_desc=\"\" open_time=\"\"/></root>");
+            SelectServerView view = Singleton<SelectServerView>.Instance;
+            view.OpenView();
+            EngineLoop.Frames(5);
+
+            Assert.True(view.IsOpened);
+            GameObject slot = Under(view.gameObject, "severList/0");
+            Assert.True(slot.activeSelf);
+            Assert.Equal("12", Under(slot, "id").GetComponent<UILabel>().text);
+            Assert.Equal("Far", Under(slot, "name").GetComponent<UILabel>().text);
+            Assert.Equal("icon_page_4", Under(slot, "icon").GetComponent<UISprite>().spriteName);
+            Assert.False(Under(view.gameObject, "severList/1").activeSelf);
+
+            EngineLoop.click(Under(view.gameObject, "btn_close"));
+            EngineLoop.Frames(1);
+            Assert.False(view.IsOpened);
         }
 
         [Fact]
