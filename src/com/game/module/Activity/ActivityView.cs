@@ -743,7 +743,7 @@ namespace Com.Game.Module.Activity
                         for (int i = 0; i < view.giftList.Count; i++)
                         {
                             // Each gift's type here is the combat power needed for that tier.
-                            if (view.giftList[i].type <= MeVo.instance.FightPoint)
+                            if ((ulong)view.giftList[i].type <= MeVo.instance.FightPoint)
                             {
                                 view.setItemStatus(i, StatusReward.Get);
                                 num++;

@@ -63,7 +63,7 @@ namespace com.game.module.BraveDuel
 
 		private void OnClick (byte id)
 		{
-			Singleton<BraveDuelMode>.Instance.UseItem (id);
+			Singleton<BraveDuelMode>.Instance.UseItem (id, true);
 			gameObject.SetActive (false);
 		}
 

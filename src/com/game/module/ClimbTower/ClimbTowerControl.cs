@@ -661,7 +661,7 @@ public class ClimbTowerItem : MonoBehaviour
             MeVo.instance.FashionStar,
             MeVo.instance.WingId,
             MeVo.instance.WingStar,
-            new ModelControl((GameObject go) =>
+            new Com.Game.Module.Role.ModelControl((GameObject go) =>
             {
                 if (Singleton<ClimbTowerView>.Instance.IsOpened)
                 {

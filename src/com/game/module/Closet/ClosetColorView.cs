@@ -205,7 +205,7 @@ namespace Com.Game.Module.Closet
 
                 this.RoleModel.CreateRole(MeVo.instance.job, MeVo.instance.WeaponId, MeVo.instance.WeaponStar, 
                     0, MeVo.instance.FashionStar, MeVo.instance.WingId, MeVo.instance.WingStar,
-                new Com.Game.Module.Role.ModelControl(LoadRoleCallBack, null, null), 1);
+                new Com.Game.Module.Role.ModelControl(LoadRoleCallBack), 1);
             }
         }
 

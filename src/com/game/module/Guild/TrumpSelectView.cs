@@ -85,7 +85,7 @@ namespace Com.Game.Module.Guild
         public void setTrumpList()
         {
             // Null means no data yet, and the list is left as it is.
-            List<TrumpVo> trumpVoList = Singleton<TrumpMode>.Instance.GetMyRentTrumps();
+            List<TrumpVo> trumpVoList = Singleton<TrumpMode>.Instance.GetMyRentTrumps(true);
             if (trumpVoList == null)
             {
                 return;

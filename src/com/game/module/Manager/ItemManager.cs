@@ -53,7 +53,7 @@ namespace Com.Game.Module.Manager
             return null;
         }
 
-        public void InitItem(ItemContainer item, uint goodsId, ItemType type, PGoods goodsInfo = null)
+        public void InitItem(ItemContainer item, uint goodsId, ItemType type = ItemType.BaseGoods, PGoods goodsInfo = null)
         {
             InitItem(item.gameObject, goodsId, type, goodsInfo);
         }
@@ -62,7 +62,7 @@ namespace Com.Game.Module.Manager
         /// Shows a goods in a slot: its icon from the table of its kind (equipment, pet, else item)
         /// and the colour frame of its quality; the empty goods id clears both.
         /// </summary>
-        public void InitItem(GameObject item, uint goodsId, ItemType type, PGoods goodsInfo = null)
+        public void InitItem(GameObject item, uint goodsId, ItemType type = ItemType.BaseGoods, PGoods goodsInfo = null)
         {
             UISprite icon = NGUITools.FindInChild<UISprite>(item, ItemContainer.IC_ICON);
             UISprite border = NGUITools.FindInChild<UISprite>(item, ItemContainer.IC_COLOR_BORDER);
@@ -95,6 +95,13 @@ namespace Com.Game.Module.Manager
                 border.gameObject.SetActive(color != 0);
                 if (color != 0) border.color = ColorUtils.colors[Mathf.Clamp(color, 1, ColorUtils.colors.Length) - 1];
             }
+        }
+
+        /// <summary>Shows an owned pet in a slot by its unique id (the pet's table id comes from TrumpMode); an unknown id clears the slot.</summary>
+        public void InitItemByUId(GameObject item, uint uid, ItemType type)
+        {
+            com.game.vo.TrumpVo vo = type == ItemType.Trump ? Singleton<Com.Game.Module.Trump.TrumpMode>.Instance.GetTrumpById(uid) : null;
+            InitItem(item, vo != null ? vo.pTrump.trumpId : EMPTY_ICON, type);
         }
     }
 }

@@ -73,7 +73,7 @@ namespace com.game.module.PVPPK
             {
                 roleID = info.id;
                 role = new RoleDisplay();
-                role.CreateRole(info.job, info.weapon, 0, info.fashion, 0, info.wing, 0, new ModelControl(OnModelLoadComplete),
+                role.CreateRole(info.job, info.weapon, 0, info.fashion, 0, info.wing, 0, new Com.Game.Module.Role.ModelControl(OnModelLoadComplete),
                     1
                     );
             }

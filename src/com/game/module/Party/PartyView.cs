@@ -98,7 +98,7 @@ namespace com.game.module.Party
             RoleModel = new RoleDisplay();
             uint fashionId = fashionIds[MeVo.instance.job - 1];
             uint wingId = WingIds[MeVo.instance.job - 1];
-            RoleModel.CreateRole(MeVo.instance.job, MeVo.instance.WeaponId, 0, fashionId, 0, wingId, 0, new ModelControl(LoadRoleCallBack), 1);
+            RoleModel.CreateRole(MeVo.instance.job, MeVo.instance.WeaponId, 0, fashionId, 0, wingId, 0, new Com.Game.Module.Role.ModelControl(LoadRoleCallBack), 1);
         }
 
         private void LoadRoleCallBack(GameObject go)

@@ -317,7 +317,7 @@ namespace Com.Game.Module.Role
 				eqi.setGoods (pGood.goodsId, pGood.id, true);
                 eqi.setEquipEffect(pos);
 				eqi.FindInChild<UILabel> ("pos").text = string.Empty;
-				Singleton<ItemManager>.Instance.InitItem(eqi as UIWidgetContainer,pGood.goodsId,ItemType.Equip);
+				Singleton<ItemManager>.Instance.InitItem(eqi,pGood.goodsId,ItemType.Equip);
 				UILabel stren = eqi.FindInChild<UILabel> ("stren");
 				// stren 5 gives "+5". A stren of 0, or no position record, leaves the label empty.
 				stren.text = (pos != null && pos.stren > 0) ? "+" + pos.stren : string.Empty;

@@ -97,7 +97,7 @@ namespace Com.Game.Module.Trump
             };
 
             // Init reads i_BookID, so OpenView must set it before the view is built.
-            SysItemVo itemVo = VoUtils.GetPGoodsVo<SysItemVo>(i_BookID);
+            SysItemVo itemVo = VoUtils.GetPGoodsVo<SysItemVo>(i_BookID.goodsId);
 
             m_UseBookObj = FindChild("userbook/icon");
             lab_UseName = FindInChild<UILabel>("userbook/lab_name");

@@ -74,7 +74,7 @@ namespace com.game.module.battle
             if (this.vo != null)
             {
                 NGUITools.SetActive(spriteIcon, true);
-                Singleton<Com.Game.Module.Manager.ItemManager>.Instance.InitItem(trumpGO.gameObject, vo.trumpId, ItemType.Trump, vo.pTrump);
+                Singleton<Com.Game.Module.Manager.ItemManager>.Instance.InitItem(trumpGO.gameObject, vo.trumpId, ItemType.Trump);
                 hp_bar.SetActive(true);
                 UpdateHp(this.vo);
             }

@@ -824,7 +824,7 @@ namespace Assets.Scripts.com.game.module.Auction
         {
             // The type index here starts at 1, so listTypeInfo[typeInde - 1] is used. The request
             // is for tag 1, no subtype, no filter, order 1, page 1.
-            Singleton<AuctionControl>.Instance.GetAuctionInfo(1, Singleton<AuctionMode>.Instance.listTypeInfo[typeInde - 1].type, NO_SUBTYPE, NO_FILTER, 1, 1);
+            Singleton<AuctionControl>.Instance.GetAuctionInfo(1, Singleton<AuctionMode>.Instance.listTypeInfo[typeInde - 1].type, (byte)NO_SUBTYPE, NO_FILTER, 1, 1);
         }
 
         void updateSubType(List<PCustomDataType.PAuctionHouseSubtype> list = null)

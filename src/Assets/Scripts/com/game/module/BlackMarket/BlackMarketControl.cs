@@ -44,7 +44,7 @@ namespace Assets.Scripts.com.game.module.BlackMarket
                 AppNet.gameNet.send(ms, 70, 1);
             }           
         }
-        private void Fun_70_1(com.net.interfaces.INetData data)
+        private void Fun_70_1(global::com.net.interfaces.INetData data)
         {
             BlackMarketBlackCoinMsg_70_1 _msg_70_1 = new BlackMarketBlackCoinMsg_70_1();
             _msg_70_1.read(data.GetMemoryStream());
@@ -61,7 +61,7 @@ namespace Assets.Scripts.com.game.module.BlackMarket
         }
 
 
-        private void Fun_70_2(com.net.interfaces.INetData data)
+        private void Fun_70_2(global::com.net.interfaces.INetData data)
         {
             BlackMarketInfoMsg_70_2 _msg_70_2 = new BlackMarketInfoMsg_70_2();
             _msg_70_2.read(data.GetMemoryStream());
@@ -79,7 +79,7 @@ namespace Assets.Scripts.com.game.module.BlackMarket
             AppNet.gameNet.send(ms, 70, 3);
         }
 
-        private void Fun_70_3(com.net.interfaces.INetData data)
+        private void Fun_70_3(global::com.net.interfaces.INetData data)
         {
             BlackMarketBuyMsg_70_3 _msg_70_3 = new BlackMarketBuyMsg_70_3();
             _msg_70_3.read(data.GetMemoryStream());
@@ -103,7 +103,7 @@ namespace Assets.Scripts.com.game.module.BlackMarket
             AppNet.gameNet.send(ms, 70, 4);
         }
 
-        private void Fun_70_4(com.net.interfaces.INetData data)
+        private void Fun_70_4(global::com.net.interfaces.INetData data)
         {
             BlackMarketRefreshMsg_70_4 _msg_70_4 = new BlackMarketRefreshMsg_70_4();
             _msg_70_4.read(data.GetMemoryStream());

@@ -442,7 +442,7 @@ namespace Assets.Scripts.com.game.module.Love
                 dicRoleMode[rewardid] = new RoleDisplay();
                 RoleDisplay roleMode = dicRoleMode[rewardid];
                 roleMode.CreateRole(MeVo.instance.job, WeaponId, 0, fashionId, 0, wingId, 0,
-                      new ModelControl(delegate(GameObject go)
+                      new Com.Game.Module.Role.ModelControl(delegate(GameObject go)
                       {
                           if (this.gameObject == null || IsOpened == false)
                           {
