@@ -255,6 +255,6 @@ namespace Com.Game.Module.Activity
         public byte index;
         public byte type;
         public float restTime;
-        public List<Module.Base.PCustomDataType.PKeyValue> reward;
+        public List<PCustomDataType.PKeyValue> reward;
     }
 }
