@@ -9,6 +9,8 @@ namespace com.game.utils
     {
         //装备和文字变化颜色 1,白 2,绿 3,蓝 4,紫 5,橙 6,红,7.粉色
 
+        /// <summary>Text colours: red (short of something) and the brown of plain text.</summary>
+        public const string RED = "[ff0000]", BLOWN = "[8f602f]";
         public static string[] ColorStrings = new string[] { "[FFFFFF]", "[279800]", "[1094e9]", "[da08f3]", "[ff7000]", "[ff0000]" ,"[ff6799]"};
         public static Color[] colors = new Color[] { ColorConst.WHITE_COLOR, ColorConst.GREEN_COLOR, ColorConst.BLUE_COLOR, ColorConst.PURPLE_COLOR, ColorConst.ORANGE_COLOR, ColorConst.RED_COLOR,ColorConst.PINK_COLOR };
 

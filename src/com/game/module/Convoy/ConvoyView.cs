@@ -226,26 +226,26 @@ namespace com.game.module.Convoy
 			{
 				switch (code)
 				{
-					case ConvoyMode.ALL:
+					case ConvoyMode.UPDATE_INFO:
 						updateAll();
 						break;
-					case ConvoyMode.FREE_TIMES:
+					case ConvoyMode.UPDATE_FREE_TIMES:
 						updateFreeTimes();
 						break;
-					case ConvoyMode.ELF:
+					case ConvoyMode.UPDATE_ELF:
 						updateElf();
 						updateRefreshCost();
 						break;
-					case ConvoyMode.CONVOY_TIMES:
+					case ConvoyMode.UPDATE_CONVOY_TIMES:
 						updateConvoyTimes();
 						break;
                     // The cart has departed, so the window closes itself.
-                    case ConvoyMode.CONVOY:
+                    case ConvoyMode.UPDATE_CONVOY_START:
                         CloseView();
                         break;
 				}
 			}
-            else if (sender == Singleton<VIPModel>.Instance && code == VIPModel.VIP_UPDATE)
+            else if (sender == Singleton<VIPModel>.Instance && code == VIPModel.UPDATE_VIP_INFO)
             {
                 updateBtnCall();
             }
