@@ -6,6 +6,7 @@ using com.u3d.bases.display.character;
 using PCustomDataType;
 using System.Collections.Generic;
 using UnityEngine;
+using com.game.module.hud;
 namespace Com.Game.Module.PvpDuel
 {
     /// <summary>

@@ -22,6 +22,7 @@ namespace com.game.module.RedPacketReplay
         UILabel labelRound;
         UILabel labelNum;
         UILabel labelIngot;
+        UILabel labelCd;
         #endregion UI
 
         #region Function
@@ -33,6 +34,7 @@ namespace com.game.module.RedPacketReplay
             labelRound = NGUITools.FindInChild<UILabel>(Go, "redpacket/round");
             labelNum = NGUITools.FindInChild<UILabel>(Go, "redpacket/num");
             labelIngot = NGUITools.FindInChild<UILabel>(Go, "redpacket/ingot");
+            labelCd = NGUITools.FindInChild<UILabel>(Go, "countDown");
 
             NGUITools.FindInChild<Button>(Go, "redpacket/btnGive").onClick=o=>
                 {

@@ -6,6 +6,7 @@ using com.game.vo;
 using PCustomDataType;
 using Com.Game.Module.Role;
 using Com.Game.Consts;
+using com.game.consts;
 using Assets.Scripts.com.game.module.Alchemy.Strengthen;
 using Assets.Scripts.com.game.module.Alchemy.Polish;
 using Assets.Scripts.com.game.module.Alchemy.Refine;

@@ -15,6 +15,7 @@ using Com.Game.Module.Manager;
 using Com.Game.Module.Role;
 using com.game.Public.Rules;
 using com.game.consts;
+using com.game.module.hud;
 
 namespace Assets.Scripts.com.game.module.KingWar
 {

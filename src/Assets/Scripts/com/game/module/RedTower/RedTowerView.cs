@@ -13,6 +13,7 @@ using com.u3d.bases.display.character;
 using Com.Game.Module.Manager;
 using Com.Game.Module.Role;
 using UnityEngine;
+using com.u3d.bases.consts;
 using Object = UnityEngine.Object;
 
 namespace Assets.Scripts.com.game.module.RedTower

@@ -11,6 +11,7 @@ namespace Assets.Scripts.com.game.module.Weapon
     using Com.Game.Module.Role;
     using Com.Game.Module.Waiting;
     using UnityEngine;
+    using Assets.Scripts.com.game.module.Role.Goods;
 
     /// <summary>
     /// Forging sub-screen of the weapon view: shows the weapon model, the current and next forge

@@ -10,6 +10,7 @@ namespace Assets.Scripts.com.game.module.StateLevel.Up
     using global::com.u3d.bases.display.character;
     using System;
     using UnityEngine;
+    using global::com.game.module.hud;
 
     /// <summary>
     /// Pop-up shown after a rank-up. It fills the title, power and two item rewards from the
