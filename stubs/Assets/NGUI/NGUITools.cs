@@ -70,7 +70,7 @@ public static class NGUITools
         go.layer = parent.layer;
     }
 
-    public static void RemoveComponent<T>(GameObject go) where T : Component
+    public static void RemoveComponent<T>(this GameObject go) where T : Component
     {
         T comp = go.GetComponent<T>();
         if (comp != null) Object.Destroy(comp);
