@@ -1280,6 +1280,13 @@ public class EquiptTipsView : BaseView<EquiptTipsView>
         base.CloseView();
     }
 
+    /// <summary>A compare view's own instance keeps its object when it closes; this destroys it.</summary>
+    public void DestoryHelp()
+    {
+        if (gameObject != null) GameObject.Destroy(gameObject);
+        gameObject = null;
+    }
+
     protected void SetToLayerTopUI()
     {
         NGUITools.SetLayer(this.gameObject, LayerMask.NameToLayer("TopUI"));

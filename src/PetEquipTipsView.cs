@@ -305,4 +305,11 @@ class PetEquipTipsView : BaseView<PetEquipTipsView>
     {
         base.CloseView();
     }
+
+    /// <summary>A compare view's own instance keeps its object when it closes; this destroys it.</summary>
+    public void DestoryHelp()
+    {
+        if (gameObject != null) GameObject.Destroy(gameObject);
+        gameObject = null;
+    }
 }

@@ -109,6 +109,15 @@ public static partial class VoUtils
         }
     }
 
+    /// <summary>
+    /// A buff of the whole world, not of a fight (the event buffs, from 110000, such as the
+    /// newcomer's exp buff 110001); the server ends it itself.
+    /// </summary>
+    public static bool IsGlobalBuff(PBuff buff)
+    {
+        return buff.id >= 110000;
+    }
+
     public static uint GetEquiptSkillID(PGoods goods)
     {
         return (uint)GetEquiptVo(goods).equip_skill;

@@ -234,6 +234,8 @@ namespace com.game.consts
 
 		public const int ShuiJingDunGroup = 231;
 
+		public const uint EffectID_Refine_ReduceAbsorb = 100010u;
+
 		/// <summary>
 		/// Maps each basic-attack group to its class's final-attack group, which GetSkillByGroup
 		/// resolves. For example, 102 maps to 104, which resolves to skill 10004. Job 2 has only

@@ -39,6 +39,12 @@ namespace com.game.vo
         public List<List<TrumpVo>> groupTrumpList = new List<List<TrumpVo>>();
         public int currTrumpGroup;
 
+        /// <summary>Told of this player's display once its model has loaded (robots get their AI so).</summary>
+        public System.Action<PlayerDisplay> CreateCallBack
+        {
+            set { ModelLoadCallBack += display => value(display as PlayerDisplay); }
+        }
+
         public SysRoleBaseInfoVo SysRoleBaseInfo
         {
             get { return BaseDataMgr.instance.GetSysRoleBaseInfo(job); }

@@ -15,7 +15,7 @@ using com.game.module.SystemData;
 using com.game.module.fight.arpg;
 using com.game.sound;
 using com.game.module.RoleReborn;
-using com.game.module.Role;
+using Com.Game.Module.Role;
 using Com.Game.Module.Manager;
 
 using com.game.module.Experience;

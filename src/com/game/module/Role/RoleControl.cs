@@ -1,19 +1,36 @@
+using System.IO;
 using com.game;
+using com.game.manager;
 using com.game.module.test;
+using com.game.Public.Confirm;
+using com.game.Public.Message;
+using com.game.Public.Rules;
+using com.game.vo;
 using com.net.interfaces;
+using Com.Game.Module.Copy;
 using Proto;
+using UnityEngine;
 
 namespace Com.Game.Module.Role
 {
-    /// <summary>The goods replies of the worn-equipment store (GoodsConst.REPOS_EQUIP) fill RoleMode.</summary>
+    /// <summary>
+    /// The goods replies of the worn-equipment store (GoodsConst.REPOS_EQUIP) fill RoleMode, with
+    /// the equipment positions, another player's role, the PK mode and the vigour bought.
+    /// </summary>
     public class RoleControl : BaseControl<RoleControl>
     {
         private const byte EquipStore = 2;
+        private RoleMode.BuyVigourFrom buyVigourFrom;
 
         protected override void NetListener()
         {
             AppNet.main.addCMD("1281", Fun_5_1);
             AppNet.main.addCMD("1282", Fun_5_2);
+            AppNet.main.addCMD("769", Fun_3_1);
+            AppNet.main.addCMD("808", Fun_3_40);
+            AppNet.main.addCMD("809", Fun_3_41);
+            AppNet.main.addCMD("821", Fun_3_53);
+            AppNet.main.addCMD("3586", Fun_14_2);
         }
 
         private void Fun_5_1(INetData data)
@@ -28,6 +45,83 @@ namespace Com.Game.Module.Role
             GoodsDeleteMsg_5_2 msg = new GoodsDeleteMsg_5_2();
             msg.read(data.GetMemoryStream());
             if (msg.repos == EquipStore) RoleMode.Instance.DeleteEquips(msg.id);
+        }
+
+        /// <summary>Asks for another player's role (3_1); its reply opens OtherInfoView.</summary>
+        public void RequestOtherInfo(ulong playerId)
+        {
+            MemoryStream stream = new MemoryStream();
+            proto_util.writeULong(stream, playerId);
+            AppNet.gameNet.send(stream, 3, 1);
+        }
+
+        private void Fun_3_1(INetData data)
+        {
+            RoleInfoMsg_3_1 msg = new RoleInfoMsg_3_1();
+            msg.read(data.GetMemoryStream());
+            RoleMode.Instance.otherAttr.Clear();
+            RoleMode.Instance.otherAttr.Add(msg.role);
+            RoleMode.Instance.DataUpdate(RoleMode.Instance.UPDATE_OTHER_INFO);
+            Singleton<OtherInfoView>.Instance.OpenView();
+        }
+
+        /// <summary>The rules of the role's attributes.</summary>
+        public void OpenDescView(GameObject go)
+        {
+            RulesView.instance.ShowWindow(LanguageManager.GetWord("RulesView_100"), 1, null);
+        }
+
+        /// <summary>The rules of the five element attributes.</summary>
+        public void OpenFivePropView(GameObject go)
+        {
+            RulesView.instance.ShowWindow(LanguageManager.GetWord("RulesView_100"), 2, null);
+        }
+
+        /// <summary>Offers 120 vigour for MeVo.DiamNeedForVigour diamonds (3_40); a fast fight that asked is tried again after.</summary>
+        public void OpenBuyVigourTips(RoleMode.BuyVigourFrom from)
+        {
+            buyVigourFrom = from;
+            ConfirmMgr.Instance.ShowCommonAlert(LanguageManager.GetWord("RoleControl_100", MeVo.instance.DiamNeedForVigour, 120), "BUY_VIGOUR",
+                delegate { AppNet.gameNet.send(new MemoryStream(), 3, 40); }, LanguageManager.GetWord("ConfirmView.BuyVigourButton"), null, LanguageManager.GetWord("ConfirmView.Cancel"));
+        }
+
+        private void Fun_3_40(INetData data)
+        {
+            RoleVigourBuyMsg_3_40 msg = new RoleVigourBuyMsg_3_40();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+                ErrorCodeManager.ShowError(msg.code);
+            else if (buyVigourFrom == RoleMode.BuyVigourFrom.FAST_FIGHT)
+                FastFightHelp.Instance.buyVigourFastFight();
+        }
+
+        private void Fun_3_41(INetData data)
+        {
+            RoleVigourInfoMsg_3_41 msg = new RoleVigourInfoMsg_3_41();
+            msg.read(data.GetMemoryStream());
+            MeVo.instance.vigour = msg.vigour;
+            MeVo.instance.vigourFull = msg.vigourFull;
+            MeVo.instance.DiamNeedForVigour = msg.diam;
+        }
+
+        private void Fun_3_53(INetData data)
+        {
+            RoleChangePkModeMsg_3_53 msg = new RoleChangePkModeMsg_3_53();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            MeVo.instance.pkMode = msg.pkMode;
+            RoleMode.Instance.DataUpdate(RoleMode.Instance.UPDATE_PK_MODE);
+        }
+
+        private void Fun_14_2(INetData data)
+        {
+            SmeltGetEquipInfoMsg_14_2 msg = new SmeltGetEquipInfoMsg_14_2();
+            msg.read(data.GetMemoryStream());
+            RoleMode.Instance.UpdateEquipPos(msg.info);
         }
     }
 }

@@ -3,10 +3,14 @@ using System.IO;
 using com.game;
 using com.game.data;
 using com.game.manager;
+using com.game.module.Constellation;
+using com.game.module.login;
 using com.game.module.test;
+using com.game.Public.LocalVar;
 using com.game.vo;
 using PCustomDataType;
 using Proto;
+using UnityEngine;
 
 namespace Com.Game.Module.Role
 {
@@ -34,6 +38,7 @@ namespace Com.Game.Module.Role
         public readonly int UPDATE_AVATAR_IMAGE = 9;
         public readonly int Update_AVATAR_UPLOAD = 10;
         public readonly int UPDATE_AVATAR_DELETE = 11;
+        public readonly int UPDATE_PK_MODE = 8888;
 
         /// <summary>The equipment worn, in every set (PGoods.set).</summary>
         public List<PGoods> equipList = new List<PGoods>();
@@ -142,6 +147,109 @@ namespace Com.Game.Module.Role
             MemoryStream stream = new MemoryStream();
             Module_42.write_42_2(stream, op, titleId);
             AppNet.gameNet.send(stream, 42, 2);
+        }
+
+        /// <summary>
+        /// Asks to come back to life (3_20): 4 when the countdown has run out on a map that revives
+        /// for free, 3 at the end of the death countdown of the king war's final, and by default 1,
+        /// at once for the map's item or cost.
+        /// </summary>
+        public void ReLife(int type = 1)
+        {
+            MemoryStream stream = new MemoryStream();
+            proto_util.writeUByte(stream, (byte)type);
+            AppNet.gameNet.send(stream, 3, 20);
+        }
+
+        /// <summary>The name of a server of the list by its id; the id itself for one the list lacks.</summary>
+        public string GetServerName(ushort serverId)
+        {
+            ServerInfo info = Singleton<SelectServerMode>.Instance.GetServerInfoByServerId(serverId);
+            return info == null ? serverId.ToString() : info.Name;
+        }
+
+        /// <summary>The number that the server list shows for a server (its ShowId); the id for one the list lacks.</summary>
+        public int GetServerIndex(ushort serverId)
+        {
+            ServerInfo info = Singleton<SelectServerMode>.Instance.GetServerInfoByServerId(serverId);
+            return info == null ? serverId : info.ShowId;
+        }
+
+        /// <summary>
+        /// Whether the account still has to be bound to a publisher's account: only an account that
+        /// signed in as the publisher's guest does, and no publisher's sign-in is present.
+        /// </summary>
+        public bool TwCheckNeedBind()
+        {
+            return false;
+        }
+
+        /// <summary>Hands the binding of the account to the publisher's SDK, with the tip it shows.</summary>
+        public void TwBindUser(string tip)
+        {
+            Main.MySDKManager.extFunc("bindUser", tip);
+        }
+
+        /// <summary>Where a player's downloaded picture is kept on the device.</summary>
+        public string GetAvatarImageFilePath(string roleId)
+        {
+            return AssetManager.persistentDataPath + "/Avatar/" + roleId;
+        }
+
+        /// <summary>Drops the player's own picture and its saved eTag; the heads fall back to the job's sprite.</summary>
+        public void DeleteMyAvatar()
+        {
+            string roleId = MeVo.instance.Id.ToString();
+            File.Delete(GetAvatarImageFilePath(roleId));
+            PlayerPrefs.DeleteKey(roleId + LocalVarConst.AVATAR_ETAG);
+            DataUpdateWithParam(UPDATE_AVATAR_DELETE, roleId);
+        }
+
+        /// <summary>Asks for a PK mode (3_53): 1 peace, 2 guild; RoleControl sets it when the server agrees.</summary>
+        public void SetPKMode(byte mode)
+        {
+            MemoryStream stream = new MemoryStream();
+            proto_util.writeUByte(stream, mode);
+            AppNet.gameNet.send(stream, 3, 53);
+        }
+
+        /// <summary>The skills of the equipment worn and of the holy constellations, which the passive skills read.</summary>
+        public void UpdateEquipSkillList()
+        {
+            List<uint> skills = new List<uint>();
+            List<PGoods> goodsList = GetCurEquipSetList();
+            goodsList.AddRange(Singleton<ConstellationMode>.Instance.equipHolyList);
+            foreach (PGoods goods in goodsList)
+            {
+                SysEquipVo vo = BaseDataMgr.instance.getEquipVo(goods.goodsId);
+                if (vo != null && vo.equip_skill > 0) skills.Add((uint)vo.equip_skill);
+            }
+            MeVo.instance.equipSkillList = skills;
+        }
+
+        /// <summary>Asks for the state of every equipment position (14_2, pos 0: all); RoleControl fills equipPos.</summary>
+        public void SGetEquipPosList()
+        {
+            MemoryStream stream = new MemoryStream();
+            Module_14.write_14_2(stream, 0);
+            AppNet.gameNet.send(stream, 14, 2);
+        }
+
+        public void UpdateEquipPos(List<PEquipPos> list)
+        {
+            foreach (PEquipPos pos in list)
+            {
+                equipPos.RemoveAll(p => p.pos == pos.pos);
+                equipPos.Add(pos);
+            }
+        }
+
+        /// <summary>Tells the server the player's mana (13_18).</summary>
+        public void SyncMpChange()
+        {
+            MemoryStream stream = new MemoryStream();
+            Module_13.write_13_18(stream, (ushort)MeVo.instance.CurMp);
+            AppNet.gameNet.send(stream, 13, 18);
         }
     }
 }
