@@ -41,7 +41,7 @@ namespace com.game.module.CrossBoss
         private void UpdateActBtnState(int type, bool isShow)
         {
             Singleton<com.game.module.Experience.ExperienceMode>.Instance.DataUpdateWithParam(
-                com.game.module.Experience.ExperienceMode.SINGLE_SLOT_UPDATE,
+                com.game.module.Experience.ExperienceMode.UPDATE_EXPERIENCE_BTN_STATE,
                 new com.game.module.Experience.ExperienceActBtnUpdateEvent(type, isShow));
         }
     }

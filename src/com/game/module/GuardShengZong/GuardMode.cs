@@ -530,6 +530,20 @@ namespace Com.Game.Module.GuardShengZong
             return this.refreshPointsPath[index];
         }
 
+        /// <summary>
+        /// A random grid cell one to three cells from the guarded centre (DEST_CENTER), on the side
+        /// that the route's end (x, z in world units) lies; destPoint is that cell's centre in world units.
+        /// </summary>
+        private Vector2 GetRandomDest(float x, float z, out Vector3 destPoint)
+        {
+            Vector2 center = new Vector2(DEST_CENTER_X, DEST_CENTER_Y);
+            Vector2 dir = (new Vector2(x, z) / 0.62225395f - new Vector2(0.5f, 0.5f) - center).normalized;
+            Vector2 dest = center + dir * UnityEngine.Random.Range(1, 4);
+            dest = new Vector2(Mathf.RoundToInt(dest.x), Mathf.RoundToInt(dest.y));
+            destPoint = new Vector3((dest.x + 0.5f) * 0.62225395f, 0f, (dest.y + 0.5f) * 0.62225395f);
+            return dest;
+        }
+
         public List<PCustomDataType.PPath> GetCacheMovePath(Vector3 bornPoint, out Vector3 destPoint)
         {
             PCustomDataType.PPath data;

@@ -252,7 +252,7 @@ public class PVPLuanDouBattleView : BaseView<PVPLuanDouBattleView> ,BattleViewNo
         {
             switch (code)
             {
-                case PVPPKMode.UpdatePKBattleInfo:
+                case PVPPKMode.UPDATE_BATTLE_INFO:
                     UpdatePKldBattleInfo();
                     break;
             }
@@ -261,13 +261,13 @@ public class PVPLuanDouBattleView : BaseView<PVPLuanDouBattleView> ,BattleViewNo
         {
             switch (code)
             {
-                case GuildBattleMode.UpdateRealGuildBattleInfo:
+                case GuildBattleMode.UPDATE_REAL_RECORD:
                     updateGuildBattleInfo();
                     break;
-                case GuildBattleMode.GameOver:
+                case GuildBattleMode.UPDATE_PRE_BATTLE_END:
                     gameOver();
                     break;
-                case GuildBattleMode.PreBattleTitle:
+                case GuildBattleMode.UPDATE_PRE_BATTLE_TITLE:
                     UpdateTitle(Singleton<GuildBattleMode>.Instance.PreBattleTitle);
                     break;
                 

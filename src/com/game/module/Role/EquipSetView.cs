@@ -468,7 +468,7 @@ namespace Com.Game.Module.Role
                 Singleton<EquiptTipsView>.Instance.AddFuncBtns(LanguageManager.GetWord("EquipSetView_100"), (ojj) =>
                 {
                     Singleton<EquiptTipsView>.Instance.CloseView();
-                    Singleton<Equip.Equip1Control>.Instance.requestTakeOffEquip(temp.Id, curEquipSet);
+                    Singleton<Com.Game.Module.Equip.Equip1Control>.Instance.requestTakeOffEquip(temp.Id, curEquipSet);
                 });
                 Singleton<EquiptTipsView>.Instance.OpenViewByVo(temp.GoodsInfo, EquiptTipsState.FuncBtns, PopupRule.A_AutoRule, go, 0, false);
             }

@@ -124,6 +124,8 @@ namespace com.game.module.marry
 		public byte job;
 		public string txt;
 		public byte state;		//0 未邀请 1已邀请 2已进入
+		public const byte ST_INVITE = 1;
+		public const byte ST_ENTERING = 2;
 		public ulong id;
 		public int lvl;
 		public bool isOnline;

@@ -378,11 +378,11 @@ namespace com.game.module.marry
             }
             else if (sender == Singleton<MarryMode>.Instance)
             {
-                if (code == MarryMode.UI_UPDATE_MARRY_GUESTS_LIST)
+                if (code == MarryMode.UPDATE_INVITEDATA)
                 {
                     UpdatePanel();
                 }
-                else if (code == MarryMode.UI_UPDATE_MARRY_INVITELIMIT)
+                else if (code == MarryMode.UPDATE_INVITENUM)
                 {
                     // Shows invitations used against the limit, then for each partner the
                     // invitations sent and the guests who entered.
@@ -390,7 +390,7 @@ namespace com.game.module.marry
                     myInvite.text = string.Format(LanguageManager.GetWord("MarryInviteView_700"), Singleton<MarryMode>.Instance.InviteNum, Singleton<MarryMode>.Instance.EnterNum);
                     loveInvite.text = string.Format(LanguageManager.GetWord("MarryInviteView_800"), Singleton<MarryMode>.Instance.LoveInviteNum, Singleton<MarryMode>.Instance.LoveEnterNum);
                 }
-                else if (code == MarryMode.UI_UPDATE_MARRY_WEDDING_STATE)
+                else if (code == MarryMode.UPDATE_MARRY_STATE)
                 {
                     SetOkBtnState();
                 }

@@ -199,11 +199,11 @@ namespace com.game.module.marry
 		}
 		private void UpdatedData(object sender, int code)
 		{
-			if (code == MarryMode.UI_UPD_FIREWORKS_INFO)
+			if (code == MarryMode.UPDATE_FIREWORKSINFO)
 			{
 				SetFireworksTimesSt();
 			}
-			else if (code == MarryMode.UI_UPD_SPRINKLE)
+			else if (code == MarryMode.UPDATE_SPRINKLETIME)
 			{
 				SetSprinkleTimeSt();
 			}

@@ -6,6 +6,7 @@ namespace com.u3d.bases.consts
     /// </summary>
     public class MonsterType
     {
+        public const int CHAT = 1;                  //a model shown in a view, no AI (RedTowerView)
         ///////////////////简单AI///////////////////////
         public const int NOAI_MONSTER = 2;           //不攻击怪物
         public const int TRANSPARENT_MONSTER = 3;    //不攻击带AI怪物

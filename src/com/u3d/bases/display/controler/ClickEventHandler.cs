@@ -331,7 +331,7 @@ namespace com.u3d.bases.display.controler
                     break;
                 case DisplayConsts.DISPLAY_USELESS://挂机点
                     {
-                        UIGuideConst.openByUIGuideID(UIGuideConst.UIGuideID215);
+                        UIGuideConst.openByUIGuideID(UIGuideConst.UI_GUILD_ANIMAL);
                     }
                     break;
                 default: break;

@@ -281,6 +281,11 @@ namespace Assets.Scripts.com.game.module.Auction
             Off = 3,
         }
 
+        public enum StallState : byte
+        {
+            AuctionSuccess = 4,
+        }
+
     }
 
     public class SellVo

@@ -28,6 +28,8 @@ namespace Assets.Scripts.com.game.module.WaBao
     class DiggerModle :BaseMode<DiggerModle>
     {
         public const int UPDATE_DIGGEREWARD = 1;
+        public const uint DiggerMonsterId = 670001;
+        public const uint DiggerBoxId = 670002;
         private bool _showIsWAbao = false;
 
         public List<PCustomDataType.PDiggerPos> listDiggerPos;
