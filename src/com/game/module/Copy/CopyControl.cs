@@ -68,6 +68,35 @@ namespace Com.Game.Module.Copy
             return Singleton<CopyPointMode>.Instance.IsOpened(copyId);
         }
 
+        /// <summary>
+        /// Opens the copy view on the copy copyId (and then its details when openDetails is set);
+        /// the views open before are closed unless keepViews is set (the guide keeps its own).
+        /// </summary>
+        public void RunAndOpenCopy(uint copyId, bool keepViews = false, bool openDetails = false)
+        {
+            if (!keepViews)
+            {
+                ViewManager.CloseAllView();
+            }
+            Singleton<CopyView>.Instance.OpenView(copyId);
+            if (openDetails)
+            {
+                OpenCopyDetailsView(copyId);
+            }
+        }
+
+        /// <summary>Opens the copy view on the copies of the type given.</summary>
+        public void RunAndOpenCopy(CopyType type)
+        {
+            Singleton<CopyView>.Instance.OpenView(type);
+        }
+
+        /// <summary>Opens the details of the copy copyId.</summary>
+        public void OpenCopyDetailsView(uint copyId)
+        {
+            Singleton<CopyDetailView>.Instance.Show(copyId);
+        }
+
         /// <summary>The copy is lost (reason: CopyFailReason); the screen leads back to the city.</summary>
         public void OpenCopyFailView(int reason, int param)
         {

@@ -13,6 +13,7 @@ using System;
 using com.game.vo;
 using com.game.Public.Message;
 using Com.Game.Module.Tips;
+using Assets.Scripts.com.game.module.Tips;
 using Assets.Scripts.com.game.module.VIP;
 using com.game.sound;
 using Com.Game.Module.Waiting;

@@ -18,7 +18,7 @@ namespace com.game.module.Mall
         /// OpenPushGoods casts the numeric values of these members from a page byte, so the values
         /// must stay stable.
         /// </summary>
-        public enum OpenType : int { Item = 1, Limit = 2, VIP = 3, Conversion = 4, BindDiamond = 5 }
+        public enum OpenType : int { NULL = 0, Item = 1, Limit = 2, VIP = 3, Conversion = 4, BindDiamond = 5 }
         private OpenType openType = OpenType.Item;
         private byte subType = 1;
         private UISprite bind_hhhd;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using com.game.module.test;
 using com.game.Public.LocalVar;
 
@@ -25,6 +26,33 @@ namespace Com.Game.Module.SystemSetting
         public bool GuildVoice = true;
         public bool TeamVoice = true;
         public bool PrivateVoice = true;
+
+        public readonly int UPDATE_MY_INSTANCE = 1;
+
+        /// <summary>The line (instance) of its map that the hero is on, and the lines of that map.</summary>
+        public uint My_instance;
+        public List<uint> MyMap_instance = new List<uint>();
+
+        /// <summary>The number the line id is shown with: its place in MyMap_instance from 1 (0: not listed).</summary>
+        public int getListNum(uint id)
+        {
+            return MyMap_instance.IndexOf(id) + 1;
+        }
+
+        /// <summary>
+        /// The protocol has no request for the lines, so the views are refreshed with the lines held.
+        /// </summary>
+        public void RequestMy_instance()
+        {
+            DataUpdate(UPDATE_MY_INSTANCE);
+        }
+
+        /// <summary>Moves to the line id of the map (no request for it either: the line chosen is kept).</summary>
+        public void RequestMyMap_instance(uint id)
+        {
+            My_instance = id;
+            DataUpdate(UPDATE_MY_INSTANCE);
+        }
 
         /// <summary>Other players are hidden in the map when the player chose to hide them.</summary>
         public bool HidePlayerInMap

@@ -13,6 +13,7 @@ using Assets.Scripts.com.game.module.Love;
 using System.Collections.Generic;
 using com.game.module.LoginAward;
 using com.game.start;
+using com.game.manager;
 using UnityEngine;
 using com.game.module.login;
 using Assets.Scripts.com.game.module.SystemSetting;
@@ -337,6 +338,22 @@ namespace Com.Game.Module.SystemSetting
             Singleton<SystemSettingMode>.Instance.SaveSystemSettingToLocal();
             Singleton<FenXianView>.Instance.CloseView();
             CheckCommitPush();
+        }
+
+        /// <summary>The Tencent channel's player has signed in by qq or wx; a change of account clears it.</summary>
+        public bool TecentLogined;
+
+        /// <summary>
+        /// Shows the SDK's sign-in screen to change account; with logout the SDK's player is signed
+        /// out first.
+        /// </summary>
+        public void ShowSDKLoginView(bool logout)
+        {
+            if (logout)
+            {
+                Main.MySDKManager.SDKLogout();
+            }
+            AssetManager.Instance.LoadAsset<GameObject>(SDKLoginView.Instance.url, SDKLoginView.Instance.openView);
         }
 
         private void ChangeAccountOnClick(GameObject go)

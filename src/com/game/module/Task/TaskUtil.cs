@@ -811,7 +811,7 @@ namespace com.game.module.Task
             // open.
             if (MeVo.instance.Level < 15)
                 return;
-            if (Singleton<Com.Game.Module.Guide.GuideModel>.Instance.IsShowGuide)//如果正在执行引导则返回，不进行任何操作
+            if (Singleton<com.game.module.Guide.GuideModel>.Instance.IsShowGuide)//如果正在执行引导则返回，不进行任何操作
                 return;
 
             TaskVo taskVo = Singleton<TaskModel>.Instance.GetTaskVoById(taskId);

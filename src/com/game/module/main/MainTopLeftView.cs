@@ -142,7 +142,7 @@ namespace com.game.module.main
         private void VipOnClick(GameObject go)
         {
             ViewManager.CloseAllView(false, null);
-            Singleton<VIPView>.Instance.OpenView(VIPView.TabType.VIP);
+            Singleton<VIPView>.Instance.OpenView(0);
         }
 
         private void HeadOnClick(GameObject go)

@@ -100,6 +100,7 @@ using Assets.Scripts.com.game.module.KingWar;
 using Assets.Scripts.com.game.module.Love;
 using Assets.Scripts.com.game.module.MagicLoop;
 using Assets.Scripts.com.game.module.RedPacket;
+using Assets.Scripts.com.game.module.RecycleShop;
 using Assets.Scripts.com.game.module.RedTower;
 using Assets.Scripts.com.game.module.Shop;
 using Assets.Scripts.com.game.module.SilkRoad;
