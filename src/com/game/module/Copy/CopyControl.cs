@@ -9,7 +9,7 @@ namespace Com.Game.Module.Copy
 {
     /// <summary>
     /// The copy replies of module 8 that fill CopyPointMode: the open copies, the grade of a
-    /// finished copy, the sweep and reset results; and the copy-lost screen.
+    /// finished copy, the sweep and reset results; and the copy screens it opens.
     /// </summary>
     public class CopyControl : BaseControl<CopyControl>
     {
@@ -78,10 +78,13 @@ namespace Com.Game.Module.Copy
             {
                 ViewManager.CloseAllView();
             }
-            Singleton<CopyView>.Instance.OpenView(copyId);
             if (openDetails)
             {
                 OpenCopyDetailsView(copyId);
+            }
+            else
+            {
+                Singleton<CopyView>.Instance.OpenView(copyId);
             }
         }
 
@@ -91,9 +94,10 @@ namespace Com.Game.Module.Copy
             Singleton<CopyView>.Instance.OpenView(type);
         }
 
-        /// <summary>Opens the details of the copy copyId.</summary>
+        /// <summary>Opens the copy view on the copy copyId with the copy's details over it.</summary>
         public void OpenCopyDetailsView(uint copyId)
         {
+            Singleton<CopyView>.Instance.OpenView(copyId);
             Singleton<CopyDetailView>.Instance.Show(copyId);
         }
 
