@@ -9,7 +9,7 @@ namespace Com.Game.Module.Copy
 {
     /// <summary>
     /// The copy replies of module 8 that fill CopyPointMode: the open copies, the grade of a
-    /// finished copy, the sweep and reset results; and the copy-lost screen.
+    /// finished copy, the sweep and reset results; and the copy screens it opens.
     /// </summary>
     public class CopyControl : BaseControl<CopyControl>
     {
@@ -66,6 +66,39 @@ namespace Com.Game.Module.Copy
         public bool IsCopyOpened(uint copyId)
         {
             return Singleton<CopyPointMode>.Instance.IsOpened(copyId);
+        }
+
+        /// <summary>
+        /// Opens the copy view on the copy copyId (and then its details when openDetails is set);
+        /// the views open before are closed unless keepViews is set (the guide keeps its own).
+        /// </summary>
+        public void RunAndOpenCopy(uint copyId, bool keepViews = false, bool openDetails = false)
+        {
+            if (!keepViews)
+            {
+                ViewManager.CloseAllView();
+            }
+            if (openDetails)
+            {
+                OpenCopyDetailsView(copyId);
+            }
+            else
+            {
+                Singleton<CopyView>.Instance.OpenView(copyId);
+            }
+        }
+
+        /// <summary>Opens the copy view on the copies of the type given.</summary>
+        public void RunAndOpenCopy(CopyType type)
+        {
+            Singleton<CopyView>.Instance.OpenView(type);
+        }
+
+        /// <summary>Opens the copy view on the copy copyId with the copy's details over it.</summary>
+        public void OpenCopyDetailsView(uint copyId)
+        {
+            Singleton<CopyView>.Instance.OpenView(copyId);
+            Singleton<CopyDetailView>.Instance.Show(copyId);
         }
 
         /// <summary>The copy is lost (reason: CopyFailReason); the screen leads back to the city.</summary>
