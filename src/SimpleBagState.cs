@@ -9,7 +9,11 @@ public enum SimpleBagState
 	BAG = 0,
 	BAG_BODY = 1,
 	BAG_STAR_BODY = 2,
-	BAG_BODY_GEM = 3
+	BAG_BODY_GEM = 3,
+	/// <summary>One tab: the bag.</summary>
+	OneSelect = BAG,
+	/// <summary>Two tabs: the bag and the worn equipment.</summary>
+	MultiSelect = BAG_BODY
 
 
 }

@@ -9,7 +9,7 @@ namespace PCustomDataType
 		public byte grade;
 		public byte stren;
 		public byte refine;
-		public List<ushort> attrs = new List<ushort>();
+		public List<uint> attrs = new List<uint>();
 		public byte pos;
 		public byte luck;
 		public uint luckExp;
@@ -31,7 +31,7 @@ namespace PCustomDataType
 			grade = Proto.proto_util.readUByte(msdata);
 			stren = Proto.proto_util.readUByte(msdata);
 			refine = Proto.proto_util.readUByte(msdata);
-			Proto.proto_util.readLoopUShort(msdata, attrs);
+			Proto.proto_util.readLoopUInt(msdata, attrs);
 			pos = Proto.proto_util.readUByte(msdata);
 			luck = Proto.proto_util.readUByte(msdata);
 			luckExp = Proto.proto_util.readUInt(msdata);
@@ -54,7 +54,7 @@ namespace PCustomDataType
 			Proto.proto_util.writeUByte(msdata, grade);
 			Proto.proto_util.writeUByte(msdata, stren);
 			Proto.proto_util.writeUByte(msdata, refine);
-			Proto.proto_util.writeLoopUShort(msdata, attrs);
+			Proto.proto_util.writeLoopUInt(msdata, attrs);
 			Proto.proto_util.writeUByte(msdata, pos);
 			Proto.proto_util.writeUByte(msdata, luck);
 			Proto.proto_util.writeUInt(msdata, luckExp);

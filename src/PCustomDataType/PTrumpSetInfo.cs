@@ -8,7 +8,7 @@ namespace PCustomDataType
 	{
 		public byte group;
 		public List<PCustomDataType.PTrump> petInfo = new List<PCustomDataType.PTrump>();
-		public uint petAttr;
+		public PBaseAttr petAttr = new PBaseAttr();
 		public byte set;
 		public uint hp;
 
@@ -16,7 +16,7 @@ namespace PCustomDataType
 		{
 			group = Proto.proto_util.readUByte(msdata);
 			PCustomDataType.PTrump.readLoop(msdata, petInfo);
-			petAttr = Proto.proto_util.readUInt(msdata);
+			petAttr.read(msdata);
 			set = Proto.proto_util.readUByte(msdata);
 			hp = Proto.proto_util.readUInt(msdata);
 		}
@@ -25,7 +25,7 @@ namespace PCustomDataType
 		{
 			Proto.proto_util.writeUByte(msdata, group);
 			PCustomDataType.PTrump.writeLoop(msdata, petInfo);
-			Proto.proto_util.writeUInt(msdata, petAttr);
+			petAttr.write(msdata);
 			Proto.proto_util.writeUByte(msdata, set);
 			Proto.proto_util.writeUInt(msdata, hp);
 		}

@@ -1211,7 +1211,7 @@ namespace com.game.consts
         /// <summary>
         /// 获取装备属性(整型)
         /// </summary>
-        public static Dictionary<PropertyConst, int> GetEquipPropertyInt(PCustomDataType.PGoods _pGoodsInfo, PCustomDataType.PEquipPos _pEquipPos)
+        public static Dictionary<PropertyConst, int> GetEquipPropertyInt(PCustomDataType.PGoods _pGoodsInfo, PCustomDataType.PEquipPos _pEquipPos = null)
         {
             Dictionary<PropertyConst, int> attrDic = new Dictionary<PropertyConst, int>();
 
@@ -1578,7 +1578,7 @@ namespace com.game.consts
         /// <param name="_pGoodsInfo"></param>
         /// <param name="_pEquipPos"></param>
         /// <returns></returns>
-        public static ulong CalcEquipFightPoint(PCustomDataType.PGoods _pGoodsInfo, PCustomDataType.PEquipPos _pEquipPos)
+        public static ulong CalcEquipFightPoint(PCustomDataType.PGoods _pGoodsInfo, PCustomDataType.PEquipPos _pEquipPos = null)
         {
             Dictionary<PropertyConst, long> attrDic = new Dictionary<PropertyConst, long>();
             SysEquipVo equipVo = VoUtils.GetEquiptVo(_pGoodsInfo);

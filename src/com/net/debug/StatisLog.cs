@@ -64,6 +64,12 @@ namespace com.net.debug
 		public const ushort S_10430 = 10430;//查看充值后是否弹出累计充值活动界面
 		public const ushort S_10440 = 10440;//完成经验时空或者金币时空副本
 
+		/// <summary>Steps sent by name; the value follows the last S_ step.</summary>
+		public enum NewbieStep
+		{
+			Strenghten_Upgrade = 10450,//equipment strengthen upgrade
+		}
+
 		#region 新手引导步骤计数控制
 		
 		/// <summary>

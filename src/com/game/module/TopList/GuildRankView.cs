@@ -171,7 +171,7 @@ namespace Com.Game.Module.TopList
             // For type 4, data[0] is an id in the SysLevelVo table and its lvl_name is shown.
             // Every other type formats data[0] with formatFight.
             if (type == 4) zhanli.text = BaseDataMgr.instance.GetDataById<SysLevelVo>((uint)rank.data[0]).lvl_name;
-            else zhanli.text = rank.data[0].formatFight();
+            else zhanli.text = StringUtils.formatFight(rank.data[0]);
 
             UILabel num = obj.FindInChild<UILabel>("num");
 

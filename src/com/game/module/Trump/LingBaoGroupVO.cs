@@ -48,5 +48,46 @@ namespace Com.Game.Module.Trump
             }
             return false;
         }
+
+        /// <summary>The pet sits in a slot, as its main pet or among its extra pets.</summary>
+        public bool CheckTrumpByID(uint id)
+        {
+            foreach (LingBaoGroupItemVO item in GetLingBaoVOList())
+            {
+                if (item.lingbaoID == id || item.trumpIDList.Contains(id))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>Takes the pet out of every slot of the formation.</summary>
+        public void RemoveTrumpID(uint id)
+        {
+            foreach (LingBaoGroupItemVO item in GetLingBaoVOList())
+            {
+                if (item.lingbaoID == id)
+                {
+                    item.lingbaoID = 0;
+                }
+                item.trumpIDList.Remove(id);
+            }
+        }
+
+        /// <summary>A copy whose slots can be edited without touching this formation.</summary>
+        public LingBaoGroupVO clone()
+        {
+            LingBaoGroupVO vo = new LingBaoGroupVO();
+            vo.groupType = groupType;
+            vo.group = new List<List<LingBaoGroupItemVO>>();
+            foreach (List<LingBaoGroupItemVO> g in group)
+            {
+                vo.group.Add(g.ConvertAll(item => item.clone()));
+            }
+            vo.theirTrumpDic = theirTrumpDic;
+            vo.hpData = hpData;
+            return vo;
+        }
     }
 }

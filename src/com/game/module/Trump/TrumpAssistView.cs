@@ -82,7 +82,7 @@ namespace Com.Game.Module.Trump
 
             FindInChild<UIWidgetContainer>("left/rule").onClick = delegate (GameObject o)
             {
-                Com.Game.Public.Rules.RulesView.instance.ShowWindow(panelID, null);
+                com.game.Public.Rules.RulesView.instance.ShowWindow(panelID, null);
             };
 
             this.scrollView = this.FindInChild<UIScrollView>("right/content");

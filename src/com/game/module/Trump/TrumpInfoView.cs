@@ -868,7 +868,7 @@ namespace Com.Game.Module.Trump
 
         private void OnBtnTransClick(GameObject go)
         {
-            if (Singleton<RoleRebornMode>.Instance.GetReborn(MeVo.instance.Level) > 0)
+            if (Singleton<com.game.module.RoleReborn.RoleRebornMode>.Instance.GetReborn(MeVo.instance.Level) > 0)
                 Singleton<TrumpRebirthView>.Instance.OpenView(currentTrumpVo.trumpId);
             else
                 ErrorCodeManager.ShowError(LanguageManager.GetWord("TrumpInfoView_400"));

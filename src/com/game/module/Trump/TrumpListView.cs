@@ -916,7 +916,7 @@ namespace Com.Game.Module.Trump {
 				stone.SetActive(true);
 				
 				int owner = GoodsMode.Instance.getGoodsCountInBag((uint)sysTrump.soul_id);
-				int need = TrumpLogic.GetNeedStone(sysTrump);
+				int need = TrumpLogic.GetNeedStone(sysTrump, 0, false);
 				// The fill is the shard count over the required count. For example, 12 held
 				// against 30 needed gives 0.4. A need of zero gives an infinite or NaN value.
 				stone.value = (float)owner / (float)need;

@@ -221,6 +221,13 @@ namespace Com.Game.Module.Trump
             return GeneralActiveTrumpVo(null, trumpList, petHp, isMine, isDead, mapId);
         }
 
+        public static TrumpVo GeneralActiveTrumpVo(List<PTrump> trumpList, PBaseAttr attr, ulong petHp = 0, bool isMine = true, bool isDead = false, uint mapId = 0)
+        {
+            TrumpVo trump = new TrumpVo();
+            trump.attr = attr;
+            return GeneralActiveTrumpVo(trump, trumpList, petHp, isMine, isDead, mapId);
+        }
+
         public static TrumpVo GeneralActiveTrumpVo(PTrumpBattle pTrumpBattle, PBaseAttr attr, ulong petHp = 0, bool isMine = true, bool isDead = false, uint mapId = 0)
         {
             TrumpVo trump = new TrumpVo();
@@ -555,7 +562,7 @@ namespace Com.Game.Module.Trump
 
         public static string GetPetQualityDesc(byte title)
         {
-            switch ((com.game.consts.PetTitleConst)title)
+            switch ((PetTitleConst)title)
             {
                 case PetTitleConst.PuTong:
                     return string.Format("[279800]{0}[-]", LanguageManager.GetWord("TrumpLogic_1000"));

@@ -510,7 +510,7 @@ namespace Com.Game.Module.Trump
         internal bool IsLegendPet(TrumpVo item)
         {
             var t = BaseDataMgr.instance.GetDataById<SysTrumpVo>(item.trumpId);
-            if (t.title >= (int)PetTitleConst.LEGEND)
+            if (t.title >= (int)PetTitleConst.ChuanShuo)
                 return true;
             return false;
         }

@@ -241,7 +241,7 @@ namespace Assets.Scripts.com.game.module.GodnessLight
                 // gold is indexed by the AddType value, so the row needs entries 0 to 4.
                 gold = vo.gold[(byte)at];
             }
-            return Singleton<RoleMode>.Instance.GetExpAdd(gold);
+            return (uint)Singleton<RoleMode>.Instance.GetExpAdd(gold);
         }
 
         internal bool IsBegin()

@@ -46,9 +46,9 @@ namespace Assets.Scripts.com.game.module.Identify
 
             if (msg.code == 0)
             {
-                // In the Common view type only the effect plays, and the mode updates in the
+                // In the first view type only the effect plays, and the mode updates in the
                 // effect's callback. In any other type the attributes are stored at once.
-                if (Singleton<IdentifyView>.Instance.identifyViewType == IdentifyView.IdentifyViewType.Common)
+                if (Singleton<IdentifyView>.Instance.identifyViewType == IdentifyView.IdentifyViewType.first)
                 {
                     EffectMgr.Instance.CreateUIEffect("30002", Vector3.zero, delegate ()
                     {

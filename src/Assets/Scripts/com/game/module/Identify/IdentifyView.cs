@@ -340,7 +340,7 @@ namespace Assets.Scripts.com.game.module.Identify {
         }
 
         protected override void HandleAfterOpenView() {
-            // First mode uses single-select in the bag. Again and holy use multi-select.
+            // First mode lists the bag only. Again and holy list the bag and the worn equipment.
             SimpleBagState state = (this.identifyViewType == IdentifyViewType.first) ? SimpleBagState.OneSelect : SimpleBagState.MultiSelect;
             Singleton<SimpleBagView>.Instance.OpenView(base.gameObject.GetComponent<UIPanel>(), state, new global::com.game.module.Alchemy.SimpleBag.SimpleBagView.SelectItemDelegate(this.selectEquip), new global::com.game.module.Alchemy.SimpleBag.SimpleBagView.ShowRule(this.showRule), false, new global::com.game.module.Alchemy.SimpleBag.SimpleBagView.HandleAfterOpen(this.selectOpenId), null, null, new Comparison<PGoods>(this.posSort));
             // The order matters. clear() resets the slot and costs first, selectOpenId then

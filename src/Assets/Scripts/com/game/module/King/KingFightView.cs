@@ -7,6 +7,7 @@ using System;
 using com.game.utils;
 
 using com.game.Public.Message;
+using com.game.module.Club;
 using com.game.Public.UICommon;
 using Com.Game.Module.Waiting;
 using Com.Game.Module.Manager;

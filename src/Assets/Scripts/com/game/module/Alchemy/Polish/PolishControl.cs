@@ -41,7 +41,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
         {
             var ms = new MemoryStream();
             Module_14.write_14_11(ms, pos, time,isautobuy);
-            AppNet.gameNet.send(ms, 14, (uint)SmeltCMD.CMD_SMELT_POLISH);
+            AppNet.gameNet.send(ms, 14, (int)SmeltCMD.CMD_SMELT_POLISH);
         }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
         {
             var ms = new MemoryStream();
             Module_14.write_14_12(ms, pos,isautobuy);
-            AppNet.gameNet.send(ms, 14, (uint)SmeltCMD.CMD_SMELT_UPGRADE);
+            AppNet.gameNet.send(ms, 14, (int)SmeltCMD.CMD_SMELT_UPGRADE);
         }
 
         /// <summary>

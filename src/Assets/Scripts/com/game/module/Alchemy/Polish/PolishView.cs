@@ -209,7 +209,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
                         curSelectEquipPos.polishLvl = Singleton<PolishMode>.Instance.polishLvl;
                         // The new level's range row is looked up at the level minus one, and after
                         // an upgrade all three attributes are shown at that row's maximum.
-                        var index = Singleton<PolishMode>.Instance.polishLvl - 1;
+                        var index = (uint)(Singleton<PolishMode>.Instance.polishLvl - 1);
                         var max = Singleton<PolishMode>.Instance.getPolishRange(index, Pos)[1];
                         curSelectEquipPos.attrs = new List<uint>() { max, max, max };
                         // The display index is reset so the three values just written are the ones

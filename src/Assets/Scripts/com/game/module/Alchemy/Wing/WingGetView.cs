@@ -353,7 +353,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
                0,
                 clothId,
                0,
-               wingId, 0, new ModelControl(LoadRoleCallBack));
+               wingId, 0, new Com.Game.Module.Role.ModelControl(LoadRoleCallBack));
         }
 
         private void LoadRoleCallBack(GameObject go)
