@@ -19,6 +19,7 @@ namespace UnityEngine
         public static Action<GameObject, string> type;
         // Set by Application.Quit.
         public static bool quitRequested { get; internal set; }
+        internal static bool placeholderLevel;
 
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();

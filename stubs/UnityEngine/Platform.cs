@@ -14,7 +14,7 @@ namespace UnityEngine
     {
         static void Write(string text, string stack, LogType type)
         {
-            (type == LogType.Log ? Console.Out : Console.Error).WriteLine((type == LogType.Log ? "" : type + ": ") + text);
+            (type == LogType.Log ? Console.Out : Console.Error).WriteLine((type == LogType.Log ? "" : type + ": ") + text + (type == LogType.Exception ? "\n" + stack : ""));
             Application.logCallback?.Invoke(text, stack ?? "", type);
         }
         public static void Log(object message) => Write(message?.ToString() ?? "Null", null, LogType.Log);
@@ -23,7 +23,7 @@ namespace UnityEngine
         public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Write(message?.ToString() ?? "Null", Environment.StackTrace, LogType.Error);
         public static void LogError(object message, Object context) => LogError(message);
-        public static void LogException(Exception e) => Write(e.GetType().Name + ": " + e.Message, e.StackTrace, LogType.Exception);
+        public static void LogException(Exception e) => Write(e.GetType().Name + ": " + e.Message + (e.InnerException == null ? "" : " ---> " + e.InnerException), e.StackTrace, LogType.Exception);
     }
 
     public static class Time
@@ -59,11 +59,12 @@ namespace UnityEngine
         public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
         public static void Quit() => EngineLoop.quitRequested = true;
         // Leaves the current scene: every root object not kept by DontDestroyOnLoad is destroyed. Scenes are
-        // not written, so nothing new is loaded.
+        // not written, so the level is a blank placeholder (see GameObject.Find).
         public static void LoadLevel(string name)
         {
             Debug.Log("LoadLevel " + name);
             EngineLoop.UnloadScene();
+            EngineLoop.placeholderLevel = true;
         }
     }
 

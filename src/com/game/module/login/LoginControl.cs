@@ -2,11 +2,12 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using com.game.cmd;
+using com.game.module.main;
 using com.game.module.rolecreate;
 using com.game.module.SystemData;
 using com.game.module.test;
 using com.game.Public.Message;
-using com.game.start;
+using com.game.vo;
 using com.net;
 using com.net.interfaces;
 using PCustomDataType;
@@ -100,13 +101,9 @@ namespace com.game.module.login
             mode.PayExtentInfo = string.Join("|", msg.channelInfo.ToArray());
             mode.LogInNum = PlayerPrefs.GetInt("LogInNum") + 1;
             PlayerPrefs.SetInt("LogInNum", mode.LogInNum);
-            object me = AppStart.Part("com.game.vo.MeVo");
-            if (me != null)
-            {
-                AppStart.Set(me, "serverId", msg.serverId);
-                AppStart.Set(me, "accountName", msg.accname);
-                AppStart.Set(me, "qqZoneId", msg.qqZoneid);
-            }
+            MeVo.instance.serverId = msg.serverId;
+            MeVo.instance.accountName = msg.accname;
+            MeVo.instance.qqZoneId = msg.qqZoneid;
             if (msg.heartCheck)
             {
                 CoroutineManager.StartCoroutine(Heart(AppNet.gameNet), true);
@@ -166,15 +163,11 @@ namespace com.game.module.login
         /// <summary>The player becomes the role (MeVo) and asks to enter the world with it.</summary>
         public void EnterWorld(PRole role)
         {
-            object me = AppStart.Part("com.game.vo.MeVo");
-            if (me != null)
-            {
-                AppStart.Set(me, "Id", role.id);
-                AppStart.Set(me, "Name", role.name);
-                AppStart.Set(me, "sex", role.sex);
-                AppStart.Set(me, "job", role.job);
-                AppStart.Set(me, "Level", role.level);
-            }
+            MeVo.instance.Id = role.id;
+            MeVo.instance.Name = role.name;
+            MeVo.instance.sex = role.sex;
+            MeVo.instance.job = role.job;
+            MeVo.instance.Level = role.level;
             MemoryStream msdata = new MemoryStream();
             Module_1.write_1_6(msdata, role.id);
             AppNet.gameNet.send(msdata, 1, 6);
@@ -190,7 +183,7 @@ namespace com.game.module.login
             }
         }
 
-        /// <summary>The first map entered after sign-in: the login screens go, the world's data is asked for.</summary>
+        /// <summary>The first map entered after sign-in: the login screens give way to the main screen, the world's data is asked for.</summary>
         private void Fun_4_1(INetData data)
         {
             if (inWorld)
@@ -200,7 +193,8 @@ namespace com.game.module.login
             inWorld = true;
             Singleton<LoginView>.Instance.CloseView();
             Singleton<RoleCreateView>.Instance.CloseView();
-            AppStart.Call("com.game.AppFacde", "InitAfterIntoScene");
+            Singleton<MainView>.Instance.OpenView();
+            AppFacde.instance.InitAfterIntoScene();
         }
 
         private IEnumerator Heart(ISocket socket)

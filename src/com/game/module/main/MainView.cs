@@ -40,13 +40,14 @@ namespace com.game.module.main
 
         protected override void HandleAfterOpenView()
         {
+            // The function list first: MainTopRightView hides its buttons when it opens.
+            Singleton<MainFunctionView>.Instance.OpenView();
             Singleton<MainTopLeftView>.Instance.OpenView();
             Singleton<MainTopView>.Instance.OpenView();
             Singleton<MainTopRightView>.Instance.OpenView();
             Singleton<MainLeftView>.Instance.OpenView();
             Singleton<MainBottomView>.Instance.OpenView();
             Singleton<MainBottomRightView>.Instance.OpenView();
-            Singleton<MainFunctionView>.Instance.OpenView();
         }
 
         protected override void HandleBeforeCloseView()
