@@ -4,6 +4,7 @@ using System.IO;
 using System.Threading;
 using Assets.Scripts.com.game.consts;
 using com.game;
+using com.game.module.test;
 using com.game.utils;
 using Com.Game.Module.Role;
 using UnityEngine;
@@ -18,23 +19,14 @@ namespace Game.Tests
         public void GoodsInfoFromTheServerFillsTheBagThroughGoodsControl()
         {
             // Goods 1001 x3 in slot 1 (instance 77), and goods 1002 x0: a count of 0 is gone.
-            GameServer.Server server = new GameServer.Server(GameServer.Script.Parse(
-                "on 5.1\nreply 5.1 u8 1 [ u32 1001 u16 3 [ ] u32 77 u8 1 u32 0 u32 0 u8 0 [ ] u32 0 | u32 1002 u16 0 [ ] u32 78 u8 2 u32 0 u32 0 u8 0 [ ] u32 0 ]\n"),
-                new StringWriter());
-            server.Start(0, 0);
+            GameServer.Server server = Client.Serve("on 5.1\nreply 5.1 u8 1 [ u32 1001 u16 3 [ ] u32 77 u8 1 u32 0 u32 0 u8 0 [ ] u32 0 | u32 1002 u16 0 [ ] u32 78 u8 2 u32 0 u32 0 u8 0 [ ] u32 0 ]\n");
             try
             {
-                AppNet.ip = "127.0.0.1";
-                AppNet.port = server.Port;
-                List<string> statuses = new List<string>();
-                new GameObject("Main").AddComponent<Main>().Connect(statuses.Add);
-                GoodsControl control = new GoodsControl();
+                Client.Connect();
                 List<int> codes = new List<int>();
                 GoodsMode.Instance.dataUpdated += (sender, code) => codes.Add(code);
-
-                Frames(() => statuses.Count > 0);
-                control.RequestGoodsInfo(1);
-                Frames(() => codes.Count > 0);
+                Singleton<GoodsControl>.Instance.RequestGoodsInfo(1);
+                Client.Frames(() => codes.Count > 0);
 
                 Assert.Equal(new[] { GoodsMode.Instance.UPDATE_GOODS }, codes);
                 Assert.Equal(3, GoodsMode.Instance.getGoodsCountInBag(1001));
@@ -43,18 +35,7 @@ namespace Game.Tests
             }
             finally
             {
-                AppNet.gameNet.close();
-                UnityEngine.Object.Destroy(AppNet.main.gameObject);
-                server.Stop();
-            }
-        }
-
-        private static void Frames(Func<bool> done)
-        {
-            for (int i = 0; i < 500 && !done(); i++)
-            {
-                EngineLoop.Frame();
-                Thread.Sleep(10);
+                Client.Stop(server);
             }
         }
 

@@ -17,22 +17,14 @@ namespace Game.Tests
         public void SignInfoFromTheServerFillsLoginAwardModeThroughItsControl()
         {
             // Sign record 5 reached, today's sign open (status 2).
-            GameServer.Server server = new GameServer.Server(GameServer.Script.Parse(
-                "on 29.3\nreply 29.3 u8 5 u8 2\n"), new StringWriter());
-            server.Start(0, 0);
+            GameServer.Server server = Client.Serve("on 29.3\nreply 29.3 u8 5 u8 2\n");
             try
             {
-                AppNet.ip = "127.0.0.1";
-                AppNet.port = server.Port;
-                List<string> statuses = new List<string>();
-                new GameObject("Main").AddComponent<Main>().Connect(statuses.Add);
-                LoginAwardControl control = new LoginAwardControl();
+                Client.Connect();
                 List<int> codes = new List<int>();
                 LoginAwardMode.Instance.dataUpdated += (sender, code) => codes.Add(code);
-
-                Frames(() => statuses.Count > 0);
                 LoginAwardMode.Instance.ApplySignInfo();
-                Frames(() => codes.Count > 0);
+                Client.Frames(() => codes.Count > 0);
 
                 Assert.Equal(new[] { LoginAwardMode.Instance.UPDATE_SIGN }, codes);
                 Assert.Equal(5, LoginAwardMode.Instance.signInfo.times);
@@ -46,18 +38,7 @@ namespace Game.Tests
             }
             finally
             {
-                AppNet.gameNet.close();
-                UnityEngine.Object.Destroy(AppNet.main.gameObject);
-                server.Stop();
-            }
-        }
-
-        private static void Frames(Func<bool> done)
-        {
-            for (int i = 0; i < 500 && !done(); i++)
-            {
-                EngineLoop.Frame();
-                Thread.Sleep(10);
+                Client.Stop(server);
             }
         }
     }

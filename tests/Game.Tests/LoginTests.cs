@@ -14,45 +14,18 @@ namespace Game.Tests
     [Collection("AppNet")]
     public class LoginTests
     {
-        /// <summary>
-        /// One dispatcher for these tests, as LoginControl registers its handlers once; it sleeps
-        /// between them so that it reads no other test's replies.
-        /// </summary>
-        private static Main main;
-
-        private static void UseMain()
-        {
-            if (main == null)
-            {
-                main = new GameObject("LoginMain").AddComponent<Main>();
-            }
-            main.gameObject.SetActive(true);
-            AppNet.main = main;
-        }
-
-        private static void Frames(Func<bool> done)
-        {
-            for (int i = 0; i < 500 && !done(); i++)
-            {
-                EngineLoop.Frame();
-                Thread.Sleep(10);
-            }
-        }
-
         [Fact]
         public void SignInWithARoleListedAsksToEnterTheWorldWithIt()
         {
             StringWriter log = new StringWriter();
-            GameServer.Server server = new GameServer.Server(GameServer.Script.Parse(
+            GameServer.Server server = Client.Serve(
                 "on 1.1\nreply 1.1 u16 0 bool false bool true bool false u32 7 str acc [ ] u32 0 [ ]\n" +
-                "reply 1.2 u16 0 str \"1.0\" u32 0 u32 0 [ u64 10001 str hero u8 1 u16 3 u8 2 ]\non 1.6\nreply 1.6 u16 0\n"), log);
-            server.Start(0, 0);
+                "reply 1.2 u16 0 str \"1.0\" u32 0 u32 0 [ u64 10001 str hero u8 1 u16 3 u8 2 ]\non 1.6\nreply 1.6 u16 0\n", log);
             try
             {
-                UseMain();
                 ServerInfo info = new ServerInfo { Id = 7, Name = "Local", IP = "127.0.0.1", Port = server.Port };
                 Singleton<LoginControl>.Instance.Login("acc", info);
-                Frames(() => log.ToString().Contains("reply 1.6"));
+                Client.Frames(() => log.ToString().Contains("reply 1.6"));
 
                 Assert.Contains("request 1.6 (262), 8 body bytes", log.ToString());
                 LoginMode mode = Singleton<LoginMode>.Instance;
@@ -63,9 +36,7 @@ namespace Game.Tests
             }
             finally
             {
-                AppNet.gameNet.close();
-                main.gameObject.SetActive(false);
-                server.Stop();
+                Client.Stop(server);
             }
         }
 
@@ -76,17 +47,15 @@ namespace Game.Tests
             free.Start();
             int httpPort = ((IPEndPoint)free.LocalEndpoint).Port;
             free.Stop();
-            GameServer.Server server = new GameServer.Server(GameServer.Script.Parse(
+            GameServer.Server server = Client.Serve(
                 "http /list\n<root>" + Server(1, 5) + Server(2, 1) + Server(3, 2) + Server(4, 1) + "</root>\nend\n" +
-                "http /old\n<root>" + Server(1, 5) + Server(2, 4) + "</root>\nend\n"), new StringWriter());
-            server.Start(0, httpPort);
+                "http /old\n<root>" + Server(1, 5) + Server(2, 4) + "</root>\nend\n", null, httpPort);
             try
             {
-                UseMain();
                 SelectServerMode mode = Singleton<SelectServerMode>.Instance;
                 AppNet.serverListUrl = "http://127.0.0.1:" + httpPort + "/list";
                 Singleton<LoginControl>.Instance.RequestServerList();
-                Frames(() => mode.serverIdList.Count > 0);
+                Client.Frames(() => mode.serverIdList.Count > 0);
 
                 Assert.Equal(new[] { 1, 2, 3, 4 }, mode.serverIdList);
                 Assert.Equal(3, mode.GetRecomServer().Id);
@@ -97,14 +66,13 @@ namespace Game.Tests
                 // Neither recommended nor new: the first listed is the default.
                 AppNet.serverListUrl = "http://127.0.0.1:" + httpPort + "/old";
                 Singleton<LoginControl>.Instance.RequestServerList();
-                Frames(() => mode.serverIdList.Count == 2);
+                Client.Frames(() => mode.serverIdList.Count == 2);
                 Assert.Null(mode.GetNewServer());
                 Assert.Equal(1, mode.GetDefaultServer().Id);
             }
             finally
             {
-                main.gameObject.SetActive(false);
-                server.Stop();
+                Client.Stop(server);
             }
         }
 

@@ -17,23 +17,15 @@ namespace Game.Tests
         public void RankPagesFromTheServerFillRankModeThroughItsControl()
         {
             // Each request for type 2 gets one rank (guild "g", value 900), own place 3, 2 pages.
-            GameServer.Server server = new GameServer.Server(GameServer.Script.Parse(
-                "on 20.1\nreply 20.1 [ [ ] str g [ u64 900 ] [ ] ] u8 3 u8 1 u8 2\n"), new StringWriter());
-            server.Start(0, 0);
+            GameServer.Server server = Client.Serve("on 20.1\nreply 20.1 [ [ ] str g [ u64 900 ] [ ] ] u8 3 u8 1 u8 2\n");
             try
             {
-                AppNet.ip = "127.0.0.1";
-                AppNet.port = server.Port;
-                List<string> statuses = new List<string>();
-                new GameObject("Main").AddComponent<Main>().Connect(statuses.Add);
-                RankControl control = Singleton<RankControl>.Instance;
+                Client.Connect();
                 RankMode mode = Singleton<RankMode>.Instance;
                 List<int> codes = new List<int>();
                 mode.dataUpdated += (sender, code) => codes.Add(code);
-
-                Frames(() => statuses.Count > 0);
-                control.ReqRank(2, 1);
-                Frames(() => codes.Count > 0);
+                Singleton<RankControl>.Instance.ReqRank(2, 1);
+                Client.Frames(() => codes.Count > 0);
 
                 Assert.Equal(new[] { RankMode.UPDATE_RANK }, codes);
                 Proto.RankInfoMsg_20_1 msg = mode.ranks[2];
@@ -49,18 +41,7 @@ namespace Game.Tests
             }
             finally
             {
-                AppNet.gameNet.close();
-                UnityEngine.Object.Destroy(AppNet.main.gameObject);
-                server.Stop();
-            }
-        }
-
-        private static void Frames(Func<bool> done)
-        {
-            for (int i = 0; i < 500 && !done(); i++)
-            {
-                EngineLoop.Frame();
-                Thread.Sleep(10);
+                Client.Stop(server);
             }
         }
     }

@@ -1,0 +1,82 @@
+using System;
+using System.IO;
+using System.Threading;
+using com.game;
+using com.game.module.login;
+using com.game.module.main;
+using com.game.module.test;
+using com.game.start;
+using com.net;
+using UnityEngine;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The client as the host starts it: AppStart on one object, once for all tests, so that every
+    /// control is built by AppFacde and registered with its dispatcher; and a stand-in server for
+    /// each test, from its own script. Between tests the client's object is inactive, so that a
+    /// test's own dispatcher is the only one reading the connection.
+    /// </summary>
+    public static class Client
+    {
+        /// <summary>Signs in with a role (10001 "hero") and enters map 10000; the rest is the test's.</summary>
+        public const string World =
+            "on 1.1\nreply 1.1 u16 0 bool false bool true bool false u32 1 str tester [ ] u32 0 [ ]\n" +
+            "reply 1.2 u16 0 str \"1.0\" u32 0 u32 0 [ u64 10001 str hero u8 1 u16 30 u8 2 ]\n" +
+            "on 1.6\nreply 1.6 u16 0\nreply 4.1 u32 10000 u8 1 u16 20 u16 20\n";
+
+        private static Main main;
+
+        public static GameServer.Server Serve(string script, TextWriter log = null, int httpPort = 0)
+        {
+            if (main == null)
+            {
+                Directory.SetCurrentDirectory(Path.GetDirectoryName(ResFolder.Path));
+                main = new GameObject("AppStart").AddComponent<AppStart>().GetComponent<Main>();
+                EngineLoop.Frame();
+            }
+            main.gameObject.SetActive(true);
+            AppNet.main = main;
+            GameServer.Server server = new GameServer.Server(GameServer.Script.Parse(script), log ?? new StringWriter());
+            server.Start(0, httpPort);
+            AppNet.ip = "127.0.0.1";
+            AppNet.port = server.Port;
+            return server;
+        }
+
+        /// <summary>Connects to the test's server, as a sign-in does first.</summary>
+        public static void Connect()
+        {
+            bool connected = false;
+            main.Connect(status => connected = status == NetSocket.CONNECTED);
+            Frames(() => connected);
+        }
+
+        /// <summary>Signs in as LoginView does and waits for the main screen and the player on the map.</summary>
+        public static void EnterWorld(GameServer.Server server)
+        {
+            ServerInfo info = new ServerInfo { Id = 1, Name = "Local", IP = "127.0.0.1", Port = server.Port };
+            Singleton<LoginControl>.Instance.Login("tester", info);
+            Frames(() => Singleton<MainView>.Instance.IsOpened && AppMap.Instance.me != null);
+        }
+
+        public static void Stop(GameServer.Server server)
+        {
+            if (AppNet.gameNet != null)
+            {
+                AppNet.gameNet.close();
+            }
+            server.Stop();
+            main.gameObject.SetActive(false);
+        }
+
+        public static void Frames(Func<bool> done)
+        {
+            for (int i = 0; i < 500 && !done(); i++)
+            {
+                EngineLoop.Frame();
+                Thread.Sleep(5);
+            }
+        }
+    }
+}
