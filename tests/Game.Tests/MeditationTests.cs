@@ -1,0 +1,38 @@
+using com.game;
+using com.game.module.main;
+using com.game.module.Meditation;
+using com.game.module.test;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("AppNet")]
+    public class MeditationTests
+    {
+        [Fact]
+        public void TheMeditationButtonOpensTheViewFilledWithTheServersMeditationInfo()
+        {
+            // 2 h (7200 s) meditated, 300 exp, 40 spirit.
+            GameServer.Server server = Client.Serve(Client.World + "on 83.1\nreply 83.1 u32 7200 u32 300 u32 40\n");
+            try
+            {
+                Client.EnterWorld(server);
+                MeditationView view = Singleton<MeditationView>.Instance;
+                EngineLoop.click(Singleton<MainFunctionView>.Instance.FindChild("function/nodes/grid/btn_meditation"));
+                Client.Frames(() => view.IsOpened && Singleton<MeditationMode>.Instance.MeditationInfo != null);
+
+                Assert.Equal(7200u, Singleton<MeditationMode>.Instance.MeditationInfo.time);
+                Assert.False(MeditationMode.IsFull);
+                Assert.Equal("40", view.FindInChild<UILabel>("big/item").text);
+                Assert.Equal("12", view.FindInChild<Button>("big/btnGold").label.text);
+                Assert.Equal(0.5f / 3f, view.FindInChild<UISlider>("big/slider").value, 3);
+                view.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+    }
+}
