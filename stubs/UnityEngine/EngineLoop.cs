@@ -58,6 +58,7 @@ namespace UnityEngine
 
         public static void Frame()
         {
+            DestroyDue(); // destroyed between frames: gone before this frame runs, as at the end of the last
             Time.Advance(step);
             foreach (MonoBehaviour mb in Live())
                 if (!mb.started && mb.isActiveAndEnabled) { mb.started = true; Call(mb, "Start"); }
@@ -66,6 +67,11 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in Live()) RunInvokes(mb);
             foreach (MonoBehaviour mb in Live()) RunCoroutines(mb);
             foreach (MonoBehaviour mb in Live()) if (mb.started && mb.isActiveAndEnabled) Call(mb, "LateUpdate");
+            DestroyDue();
+        }
+
+        static void DestroyDue()
+        {
             foreach (var d in doomed.ToArray())
                 if (d.at <= Time.timeD + 1e-6) { doomed.Remove(d); DestroyNow(d.obj); }
         }

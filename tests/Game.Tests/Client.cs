@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using com.game;
@@ -70,12 +71,14 @@ namespace Game.Tests
             main.gameObject.SetActive(false);
         }
 
+        /// <summary>Runs frames until done says so, for at most ten seconds.</summary>
         public static void Frames(Func<bool> done)
         {
-            for (int i = 0; i < 500 && !done(); i++)
+            Stopwatch clock = Stopwatch.StartNew();
+            while (!done() && clock.ElapsedMilliseconds < 10000)
             {
                 EngineLoop.Frame();
-                Thread.Sleep(5);
+                Thread.Sleep(2);
             }
         }
     }

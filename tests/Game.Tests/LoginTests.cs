@@ -27,7 +27,7 @@ namespace Game.Tests
                 Singleton<LoginControl>.Instance.Login("acc", info);
                 Client.Frames(() => log.ToString().Contains("reply 1.6"));
 
-                Assert.Contains("request 1.6 (262), 8 body bytes", log.ToString());
+                Assert.True(log.ToString().Contains("request 1.6 (262), 8 body bytes"), log.ToString());
                 LoginMode mode = Singleton<LoginMode>.Instance;
                 Assert.True(mode.PaymentOpened);
                 Assert.Equal(7, mode.serverId);
