@@ -10,7 +10,6 @@ namespace Com.Game.Module.TopList
     {
         public const int UPDATE_RANK = 1;
         /// <summary>Code the top-right menu listens for to refresh the open-server button.</summary>
-        public const int UPDATE_SHOW = 110;
 
         /// <summary>Activities by type; no reply fills it yet, so it stays empty.</summary>
         public Dictionary<uint, List<SysListActivityVo>> acitivitysDictionary = new Dictionary<uint, List<SysListActivityVo>>();

@@ -18,9 +18,6 @@ namespace com.game.module.map
     public class MapMode : BaseMode<MapMode>
     {
         public const int PET_OPERATION_MODE_FOLLOW = 1;
-        public const int PET_OPERATION_MODE_FIGHT = 2;
-        /// <summary>expire's value for a dungeon without a time limit.</summary>
-        public const int NO_EXPIRE = 999999;
 
         /// <summary>The monsters' AI is paused (during a story, say).</summary>
         public static bool AIPause;
