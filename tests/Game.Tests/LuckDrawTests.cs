@@ -1,3 +1,4 @@
+using com.game;
 using Com.Game.Module.LuckDraw;
 using com.game.module.main;
 using com.game.module.test;
@@ -17,6 +18,7 @@ namespace Game.Tests
             try
             {
                 Client.EnterWorld(server);
+                Client.Frames(() => AppNet.main.connected);
                 LuckDrawMode mode = Singleton<LuckDrawMode>.Instance;
                 mode.data = new Proto.ChoujiangInfoMsg_33_1();
                 mode.StartTips();

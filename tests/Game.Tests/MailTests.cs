@@ -1,3 +1,4 @@
+using com.game;
 using com.game.module.Mail;
 using com.game.module.main;
 using com.game.module.test;
@@ -18,6 +19,7 @@ namespace Game.Tests
             try
             {
                 Client.EnterWorld(server);
+                Client.Frames(() => AppNet.main.connected);
                 MailMode mode = Singleton<MailMode>.Instance;
                 mode.StartTips();
                 Client.Frames(() => mode.notices.Count > 0 && mode.normalCount == 2);

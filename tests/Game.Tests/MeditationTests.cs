@@ -18,6 +18,7 @@ namespace Game.Tests
             try
             {
                 Client.EnterWorld(server);
+                Client.Frames(() => AppNet.main.connected);
                 MeditationView view = Singleton<MeditationView>.Instance;
                 EngineLoop.click(Singleton<MainFunctionView>.Instance.FindChild("function/nodes/grid/btn_meditation"));
                 Client.Frames(() => view.IsOpened && Singleton<MeditationMode>.Instance.MeditationInfo != null);

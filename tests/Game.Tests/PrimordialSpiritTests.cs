@@ -1,3 +1,4 @@
+using com.game;
 using com.game.module.PrimordialSpirit;
 using com.game.module.test;
 using Xunit;
@@ -15,6 +16,7 @@ namespace Game.Tests
             try
             {
                 Client.EnterWorld(server);
+                Client.Frames(() => AppNet.main.connected);
                 PrimordialSpiritModel model = Singleton<PrimordialSpiritModel>.Instance;
                 Singleton<PracticeMainView>.Instance.OpenView(PracticeViewType.PrimordialSpirit);
                 PrimordialSpiritView view = PrimordialSpiritView.Instance;
