@@ -12,7 +12,7 @@ namespace Game.Tests
         [Fact]
         public void BossBookViewAsksForCardLevelsAndShowsEachCard()
         {
-            // Card 5001 at level 1; its next level needs 20 fragments (item 1001), none held.
+            // Card 5001 at level 1; its next level needs 20 of its fragment, none held.
             GameServer.Server server = Client.Serve(Client.World + "on 87.1\nreply 87.1 [ u32 5001 u32 1 ]\n");
             try
             {
