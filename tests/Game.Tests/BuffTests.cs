@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using com.game;
+using com.game.module.test;
+using com.game.vo;
+using Com.Game.Module.Buff;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("AppNet")]
+    public class BuffTests
+    {
+        [Fact]
+        public void OwnBuffsAskedOnEnteringGoToThePlayerWithTheirEndTime()
+        {
+            // One timed buff 110001 (type 1), 30 s left.
+            GameServer.Server server = Client.Serve(Client.World + "on 3.2\nreply 3.2 [ i32 1 u32 30 u32 110001 u8 1 u16 1 u32 0 i32 0 ]\n");
+            try
+            {
+                List<int> codes = new List<int>();
+                Singleton<BuffMode>.Instance.dataUpdated += (sender, code) => codes.Add(code);
+                Client.EnterWorld(server);
+                Client.Frames(() => codes.Contains(Singleton<BuffMode>.Instance.UPDATE_ME_BUFF));
+
+                BuffData buff = Assert.Single(MeVo.instance.Buffer);
+                Assert.Equal(110001u, buff.id);
+                // A timed buff's seconds become milliseconds, and its end is that far from now.
+                Assert.Equal(30000u, buff.pBuff.val);
+                Assert.InRange(buff.endTime - Time.realtimeSinceStartup, 29f, 30f);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+    }
+}
