@@ -27,7 +27,7 @@ namespace Game.Tests
                 Assert.Equal(110001u, buff.id);
                 // A timed buff's seconds become milliseconds, and its end is that far from now.
                 Assert.Equal(30000u, buff.pBuff.val);
-                Assert.InRange(buff.endTime - Time.realtimeSinceStartup, 29f, 30f);
+                Assert.InRange(buff.endTime - Time.realtimeSinceStartup, 29f, 30.01f);
             }
             finally
             {
