@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using com.game;
+using com.game.module.main;
 using com.game.module.Achievement;
 using com.game.module.test;
 using UnityEngine;
@@ -18,6 +19,8 @@ namespace Game.Tests
                 "on 37.2\nreply 37.2 u16 0 u16 101\n");
             try
             {
+                // The main screen stays open from an earlier test: closed, its opening again marks this entry.
+                Singleton<MainView>.Instance.CloseView();
                 Client.EnterWorld(server);
                 AchievementMode mode = Singleton<AchievementMode>.Instance;
                 Client.Frames(() => mode.Info != null && mode.MyPoint == 60);

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using com.game;
+using com.game.module.main;
+using com.game.module.test;
 using Com.Game.Module.Boss;
 using UnityEngine;
 using Xunit;
@@ -31,6 +33,35 @@ namespace Game.Tests
                 Assert.Equal(3, BossMode.Instance.RestTimes);
                 Assert.Equal("12:30", BossMode.Instance.ActivityTime.Split('-')[1]);
                 Assert.False(BossMode.Instance.ShowTips);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void BossViewAsksForTheBossAndShowsItsHpAndRespawnWhileDead()
+        {
+            // Boss dead, back in 125 s; 3 attempts left; 2500 of 10000 hp.
+            GameServer.Server server = Client.Serve(Client.World + "on 22.1\nreply 22.1 u32 125 u8 1 u16 0 u16 3 u32 2500 u32 10000 u32 20 str \"12:00-12:30\"\n");
+            try
+            {
+                // The main screen stays open from an earlier test: closed, its opening again marks this entry.
+                Singleton<MainView>.Instance.CloseView();
+                Client.EnterWorld(server);
+                BossView view = Singleton<BossView>.Instance;
+                view.OpenView();
+                Client.Frames(() => view.IsOpened && BossMode.Instance.bossHp == 10000);
+                EngineLoop.Frames(1);
+
+                Transform root = view.gameObject.transform;
+                Assert.Equal("2500/10000", root.Find("bar_hp/lab").GetComponent<UILabel>().text);
+                Assert.Equal(0.25f, root.Find("bar_hp").GetComponent<UIProgressBar>().value);
+                Assert.Equal("BossView_1003", root.Find("open/leftTime").GetComponent<UILabel>().text);
+                Assert.False(root.Find("open/btn_start").GetComponent<Button>().isEnabled);
+                Assert.EndsWith("02:04", root.Find("open/bossTime").GetComponent<UILabel>().text.Replace("[-]", ""));
+                view.CloseView();
             }
             finally
             {
