@@ -150,6 +150,7 @@ namespace com.game.module.test
                         Update();
                     }
                 };
+                gameObject.SetActive(true); // Init's widgets wake as in an open window
                 Init();
             }
             bool wasOpen = isOpened;

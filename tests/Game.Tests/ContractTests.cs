@@ -1,0 +1,40 @@
+using com.game.module.Contract;
+using com.game.module.main;
+using UnityEngine;
+using com.game.module.test;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("AppNet")]
+    public class ContractTests
+    {
+        [Fact]
+        public void OpeningContractsAsksForThemAndShowsEachTypesAttribute()
+        {
+            // Two items placed at level 1 of the attack contract (type 2), none elsewhere.
+            GameServer.Server server = Client.Serve(Client.World + "on 86.1\nreply 86.1 [ u8 2 u8 1 u8 2 ]\n");
+            try
+            {
+                Client.EnterWorld(server);
+                ContractMode mode = Singleton<ContractMode>.Instance;
+                ContractView view = Singleton<ContractView>.Instance;
+                MainTopGongNengView functions = Singleton<MainTopGongNengView>.Instance;
+                functions.OpenView();
+                EngineLoop.click(functions.FindChild("grid/btn_qiyue"));
+                Client.Frames(() => view.IsOpened && view.FindInChild<UILabel>("AttrGrid/ckb_atk/label").text != "");
+
+                Assert.Equal(2, mode.dic[ContractType.TYPE_ATK][1].n);
+                Assert.False(mode.dic.ContainsKey(ContractType.TYPE_HP));
+                Assert.EndsWith("[4e321e]20[-]", view.FindInChild<UILabel>("AttrGrid/ckb_atk/label").text);
+                Assert.EndsWith("[4e321e]0[-]", view.FindInChild<UILabel>("AttrGrid/ckb_hp/label").text);
+                EngineLoop.click(view.gameObject.transform.parent.Find("btn_close").gameObject);
+                functions.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+    }
+}
