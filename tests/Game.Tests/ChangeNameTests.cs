@@ -1,0 +1,43 @@
+using Assets.Scripts.com.game.consts;
+using com.game;
+using com.game.module.test;
+using com.game.Public.Confirm;
+using com.game.vo;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("AppNet")]
+    public class ChangeNameTests
+    {
+        [Fact]
+        public void ANameThatPassesTheCheckIsConfirmedAndRenamesThePlayer()
+        {
+            // 3.8 accepts the name; 3.7 renames role 10001.
+            GameServer.Server server = Client.Serve(Client.World + "on 3.8\nreply 3.8 u16 0\non 3.7\nreply 3.7 u16 0 u64 10001 str newhero\n");
+            try
+            {
+                Client.EnterWorld(server);
+                UIGuideConst.openByUIGuideID(UIGuideConst.UI_GUIDE_CHANGENAME);
+                Client.Frames(() => ViewTree.go.transform.Find("TopUILabyer/ChangeNameView") != null);
+                Transform view = ViewTree.go.transform.Find("TopUILabyer/ChangeNameView");
+                view.Find("input").GetComponent<UIInput>().value = "newhero";
+                EngineLoop.click(view.Find("btn_ok").gameObject);
+                Client.Frames(() => ConfirmMgr.Instance.CurrentConfirmView?.labTips != null);
+                Assert.Equal("ChangeNameControl_300", ConfirmMgr.Instance.CurrentConfirmView.labTips.text); // the word (with the name) is not shipped
+
+                EngineLoop.click(ConfirmMgr.Instance.CurrentConfirmView.btnOk.gameObject);
+                Client.Frames(() => MeVo.instance.Name == "newhero");
+                Assert.Equal("newhero", MeVo.instance.Name);
+                Assert.Equal("newhero", AppMap.Instance.me.GetVo().Name);
+                Assert.False(view.gameObject.activeInHierarchy);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+    }
+}
+
