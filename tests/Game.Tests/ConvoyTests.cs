@@ -23,6 +23,7 @@ namespace Game.Tests
                 UIGuideConst.openByUIGuideID(UIGuideConst.UI_CONVOY);
                 Client.Frames(() => ViewTree.go.transform.Find("MiddleLayer/ConvoyView") != null);
                 Transform view = ViewTree.go.transform.Find("MiddleLayer/ConvoyView");
+                Client.Frames(() => Text(view, "timesLeft") == "3");
                 Assert.Equal("3", Text(view, "timesLeft"));
                 Assert.Equal("4", Text(view, "robLeft"));
                 Assert.Equal("ConvoyView_2002", Text(view, "hasFree/freeTimes"));
