@@ -24,11 +24,11 @@ namespace Game.Tests
                 EngineLoop.click(functions.FindChild("grid/btnCard"));
                 Client.Frames(() => Singleton<CardView>.Instance.IsOpened);
                 EngineLoop.click(Singleton<CardView>.Instance.FindChild("function/btn1")); // the shop tab
-                Client.Frames(() => CardMode.Instance.cardInfo != null && ViewTree.go.transform.Find("MiddleLayer/CardView/cardShop/view2")?.gameObject.activeSelf == true);
+                Transform shop = Singleton<CardView>.Instance.gameObject.transform.Find("cardShop");
+                Client.Frames(() => CardMode.Instance.cardInfo != null && shop.Find("view2").gameObject.activeSelf);
 
                 Assert.Equal(7u, CardMode.Instance.cardInfo.drawTimes);
                 Assert.Equal(501u, CardMode.Instance.cardInfo.list[0].id);
-                Transform shop = ViewTree.go.transform.Find("MiddleLayer/CardView/cardShop");
                 Assert.Equal("7", shop.Find("view2/remainTime").GetComponent<UILabel>().text);
                 Assert.False(shop.Find("view1").gameObject.activeSelf);
                 Singleton<CardView>.Instance.CloseView();

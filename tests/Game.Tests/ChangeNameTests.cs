@@ -20,8 +20,7 @@ namespace Game.Tests
             {
                 Client.EnterWorld(server);
                 UIGuideConst.openByUIGuideID(UIGuideConst.UI_GUIDE_CHANGENAME);
-                Client.Frames(() => ViewTree.go.transform.Find("TopUILabyer/ChangeNameView") != null);
-                Transform view = ViewTree.go.transform.Find("TopUILabyer/ChangeNameView");
+                Transform view = Screen.Opened(ViewLayer.TopUILabyer, "ChangeNameView");
                 view.Find("input").GetComponent<UIInput>().value = "newhero";
                 EngineLoop.click(view.Find("btn_ok").gameObject);
                 Client.Frames(() => ConfirmMgr.Instance.CurrentConfirmView?.labTips != null);

@@ -1,5 +1,6 @@
 using Assets.Scripts.com.game.consts;
 using com.game;
+using com.game.module.test;
 using UnityEngine;
 using Xunit;
 
@@ -21,8 +22,7 @@ namespace Game.Tests
             {
                 Client.EnterWorld(server);
                 UIGuideConst.openByUIGuideID(UIGuideConst.UI_CONVOY);
-                Client.Frames(() => ViewTree.go.transform.Find("MiddleLayer/ConvoyView") != null);
-                Transform view = ViewTree.go.transform.Find("MiddleLayer/ConvoyView");
+                Transform view = Screen.Opened(ViewLayer.MiddleLayer, "ConvoyView");
                 Client.Frames(() => Text(view, "timesLeft") == "3");
                 Assert.Equal("3", Text(view, "timesLeft"));
                 Assert.Equal("4", Text(view, "robLeft"));

@@ -139,6 +139,12 @@ namespace com.game.module.test
                 }
                 return;
             }
+            OpenLoaded();
+        }
+
+        /// <summary>Opens the loaded window; a load finishing opens it through here, not through an override of OpenView.</summary>
+        private void OpenLoaded()
+        {
             pendingOpen = false;
             if (initedObject != gameObject)
             {
@@ -220,7 +226,7 @@ namespace com.game.module.test
             gameObject = go;
             if (pendingOpen)
             {
-                OpenView();
+                OpenLoaded();
             }
             else
             {

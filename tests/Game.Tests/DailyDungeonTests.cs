@@ -1,0 +1,40 @@
+using Assets.Scripts.com.game.consts;
+using com.game;
+using com.game.module.test;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("AppNet")]
+    public class DailyDungeonTests
+    {
+        [Fact]
+        public void TheTrialScreenAsksForItsCopiesAndShowsTimesAndStars()
+        {
+            // Trial copies (map subtype 5): 2 runs left, 1 bought, the normal copy cleared with 3 stars.
+            GameServer.Server server = Client.Serve(Client.World + "on 8.51\nreply 8.51 u32 5 u16 2 u16 1 [ u32 30101 u8 3 u8 1 ]\n");
+            try
+            {
+                Client.EnterWorld(server);
+                UIGuideConst.openByUIGuideID(UIGuideConst.UI_DAILY_DUNGEON_EXP);
+                Transform view = Screen.Opened(ViewLayer.MiddleLayer, "DailyDungeonEnterView");
+                UILabel times = view.Find("times").GetComponent<UILabel>();
+                Client.Frames(() => times.text != "");
+
+                Assert.Equal("2/4", times.text);
+                Assert.Equal("daily_136", view.Find("title").GetComponent<UILabel>().text);
+                Assert.Equal("star04", view.Find("starNormal/2").GetComponent<UISprite>().spriteName);
+                Assert.True(view.Find("btnEntrustNormal").gameObject.activeSelf);
+                // Level 30 is below the elite copy's 40: its stars are hidden.
+                Assert.False(view.Find("starElite").gameObject.activeSelf);
+                EngineLoop.click(view.Find("btnClose").gameObject);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+    }
+}
+
