@@ -1,0 +1,42 @@
+using com.game.module.test;
+using Com.Game.Module.Exploration;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("AppNet")]
+    public class ExplorationTests
+    {
+        [Fact]
+        public void ExplorationViewShowsThePushedDungeonsAndRefreshesThem()
+        {
+            // Entry: 3 entries used, refresh costs 20, dungeon 1 open; a refresh gives dungeon 2 for 30.
+            GameServer.Server server = Client.Serve(Client.World.Replace("on 1.6\nreply 1.6 u16 0\n", "on 1.6\nreply 1.6 u16 0\nreply 8.30 u8 3 u32 20 u16 0 [ u8 1 ]\n") +
+                "on 8.31\nreply 8.31 u16 0 u32 30 [ u8 2 ]\n");
+            try
+            {
+                Client.EnterWorld(server);
+                ExplorationMode mode = Singleton<ExplorationMode>.Instance;
+                Client.Frames(() => mode.data != null);
+                Singleton<ExplorationControl>.Instance.OpenView();
+                ExplorationView view = Singleton<ExplorationView>.Instance;
+                Client.Frames(() => view.IsOpened);
+                Assert.Equal("3/10", view.FindInChild<UILabel>("MianView/count").text);
+                Assert.Equal("20", view.FindInChild<UILabel>("MianView/jinbi/num").text);
+                Assert.Equal("exploration_1", view.FindInChild<UILabel>("MianView/copy_1/title").text);
+
+                EngineLoop.click(view.FindChild("MianView/btn_refresh"));
+                Client.Frames(() => mode.data.price == 30);
+                Assert.Equal(2, mode.data.id[0]);
+                Assert.Equal("30", view.FindInChild<UILabel>("MianView/jinbi/num").text);
+                Assert.Equal("exploration_2", view.FindInChild<UILabel>("MianView/copy_1/title").text);
+                view.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+    }
+}
