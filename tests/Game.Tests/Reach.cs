@@ -27,7 +27,8 @@ namespace Game.Tests
 
         public static object Call(object target, string method, params object[] args)
         {
-            return target.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
+            Type[] types = Array.ConvertAll(args, a => a.GetType());
+            return target.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, types, null).Invoke(target, args);
         }
     }
 }

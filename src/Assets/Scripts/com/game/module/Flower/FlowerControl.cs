@@ -103,6 +103,8 @@ namespace Assets.Scripts.com.game.module.Flower
             // request4 opened the waiting view.
             Singleton<WaitingView>.Instance.CloseView();
             Singleton<FlowerMode>.Instance.UpdateTargetFlowerInfo(msg);
+            // FlowerView.OpenView(roleId) asked for this; the view draws from it, so it opens now.
+            Singleton<FlowerView>.Instance.OpenView();
         }
 
         private void Fun_52_5(INetData data)
