@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
+using com.game;
 using com.game.module.test;
 
 namespace Game.Tests
@@ -23,6 +25,14 @@ namespace Game.Tests
             BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
             FieldInfo field = target.GetType().GetField(member, all);
             return field != null ? field.GetValue(target) : target.GetType().GetProperty(member, all).GetValue(target);
+        }
+
+        /// <summary>Collects the codes that an internal mode raises through dataUpdated.</summary>
+        public static List<int> Codes(object mode)
+        {
+            List<int> codes = new List<int>();
+            mode.GetType().GetEvent("dataUpdated").AddEventHandler(mode, new DataUpateHandler((sender, code) => codes.Add(code)));
+            return codes;
         }
 
         public static object Call(object target, string method, params object[] args)

@@ -1,0 +1,39 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using PCustomDataType;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("AppNet")]
+    public class ForgeTests
+    {
+        [Fact]
+        public void SmeltingAcceptedByTheServerTellsTheForgeScreenToReload()
+        {
+            // The smelt of goods 5 is accepted; the one-key smelt of item 1001 is refused (code 7).
+            StringWriter log = new StringWriter();
+            GameServer.Server server = Client.Serve(Client.World + "on 5.30\nreply 5.30 u16 0\non 5.31\nreply 5.31 u16 7\n", log);
+            try
+            {
+                Client.EnterWorld(server);
+                object control = Reach.Instance("com.game.module.Forge.ForgeControl");
+                List<int> codes = Reach.Codes(Reach.Instance("com.game.module.Forge.ForgeMode"));
+                Reach.Call(control, "Forge", new List<PKeyValue> { new PKeyValue { key = 5, val = 1 } });
+                Client.Frames(() => codes.Count > 0);
+                Assert.Equal(new[] { 0 }, codes);
+
+                // A refused smelt changes nothing on the screen.
+                Reach.Call(control, "Forge", 1001u, (ushort)2);
+                Client.Frames(() => { lock (log) return log.ToString().Contains("reply 5.31"); });
+                EngineLoop.Frames(5);
+                Assert.Single(codes);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+    }
+}
