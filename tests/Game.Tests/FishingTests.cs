@@ -1,4 +1,5 @@
 using Assets.Scripts.com.game.module.Fishing;
+using System.Collections.Generic;
 using com.game.module.test;
 using UnityEngine;
 using Xunit;
@@ -23,7 +24,10 @@ namespace Game.Tests
                 Client.Frames(() => view.IsOpened && mode.baitAmount == 7);
                 Assert.Equal("7", view.FindInChild<UILabel>("batiAmount").text);
 
+                List<int> codes = new List<int>();
+                mode.dataUpdated += (sender, code) => codes.Add(code);
                 EngineLoop.click(view.FindChild("btn1"));
+                Client.Frames(() => codes.Contains(FishingMode.START_FISHING));
                 EngineLoop.Wait(2f);
                 EngineLoop.click(view.FindChild("btn1"));
                 Client.Frames(() => mode.fishInfo != null);
