@@ -140,6 +140,9 @@ namespace com.game.module.test
                 return;
             }
             pendingOpen = false;
+            // Open already while Init runs: a view's Init may fill what it shows only when open.
+            bool wasOpen = isOpened;
+            isOpened = true;
             if (initedObject != gameObject)
             {
                 initedObject = gameObject;
@@ -152,8 +155,6 @@ namespace com.game.module.test
                 };
                 Init();
             }
-            bool wasOpen = isOpened;
-            isOpened = true;
             gameObject.SetActive(true);
             if (gameObject.transform.parent == ViewTree.Layer(layerType))
             {
