@@ -20,7 +20,7 @@ namespace Game.Tests
             {
                 Client.EnterWorld(server);
                 object mode = Reach.Instance("com.game.module.FightAwake.FightAwakeMode");
-                Client.Frames(() => Reach.Get(mode, "fightSpiritlist") != null);
+                Client.Frames(() => ((List<PFightSpirit>)Reach.Get(mode, "fightSpiritlist"))?.Count > 0);
                 PFightSpirit spirit = ((List<PFightSpirit>)Reach.Get(mode, "fightSpiritlist"))[0];
                 Assert.Equal(10004u, spirit.talentSkill);
 
