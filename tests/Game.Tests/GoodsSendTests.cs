@@ -1,0 +1,46 @@
+using Com.Game.Module.GoodsSend;
+using com.game.module.test;
+using PCustomDataType;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("AppNet")]
+    public class GoodsSendTests
+    {
+        [Fact]
+        public void BackMaterialsViewShowsTheReturnsAndClaimsOne()
+        {
+            // Wing return (5 steps) ready to claim, fashion and mount returns not open, none expiring.
+            const string back = "reply 78.3 [ u8 1 u8 5 u8 2 u32 0 [ u32 1001 u32 3 ] | u8 2 u8 0 u8 0 u32 0 [ u32 1002 u32 1 ] | u8 3 u8 0 u8 0 u32 0 [ u32 1001 u32 1 ] ]\n";
+            GameServer.Server server = Client.Serve(Client.World + "on 78.3\n" + back + "on 78.4\nreply 78.4 u16 0 u8 1\n");
+            try
+            {
+                Client.EnterWorld(server);
+                object mode = Reach.Instance("Com.Game.Module.GoodsSend.GoodsSendMode");
+                Client.Frames(() => Reach.Call(mode, "GetBackInfoByType", BackMaterialsType.mount) != null);
+                Assert.True((bool)Reach.Call(mode, "IsShowBackTips"));
+
+                BackMaterialsView view = Singleton<BackMaterialsView>.Instance;
+                view.RequestDataAfterOpenView();
+                Client.Frames(() => view.IsOpened);
+                Button get = view.FindInChild<Button>("1/btn_get");
+                Assert.True(get.isEnabled);
+                Assert.Equal("BackMaterialsView_1100", get.label.text);
+                Assert.Equal("BackMaterialsView_100", view.FindInChild<UILabel>("1/time").text);
+                Assert.Equal(1001u, view.FindInChild<ItemContainer>("1/reward").GoodsId);
+
+                EngineLoop.click(get.gameObject);
+                Client.Frames(() => ((PMaterialBack)Reach.Call(mode, "GetBackInfoByType", BackMaterialsType.wing)).state == 3);
+                Assert.False(get.isEnabled);
+                Assert.Equal("BackMaterialsView_1200", get.label.text);
+                view.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+    }
+}
