@@ -192,7 +192,8 @@ namespace Com.Game.Module.Role
             // The wing upgrade alert moves to the TopUI layer so it draws above the panel.
             NGUITools.SetLayer(Singleton<WingUpAlert>.Instance.gameObject, LayerMask.NameToLayer("TopUI"));
 
-            FindChild("GuardSpriteView").SetActive(false);
+            Singleton<GuardSpriteView>.Instance.gameObject = FindChild("GuardSpriteView");
+            Singleton<GuardSpriteView>.Instance.gameObject.SetActive(false);
             Singleton<SoulView>.Instance.gameObject = FindChild("Soul");
             Singleton<SoulView>.Instance.gameObject.SetActive(false);
 

@@ -1,0 +1,42 @@
+using com.game.module.GuardSprite;
+using Com.Game.Module.Role;
+using com.game.module.test;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("AppNet")]
+    public class GuardSpriteTests
+    {
+        [Fact]
+        public void GuardSpriteViewListsTheGuardsWithThoseThePlayerHas()
+        {
+            // Entry: guard 1 active (level 1) and equipped; guard 2 (after guard 1) not yet active.
+            GameServer.Server server = Client.Serve(Client.World.Replace("on 1.6\nreply 1.6 u16 0\n",
+                "on 1.6\nreply 1.6 u16 0\nreply 63.1 u8 1 [ u8 1 u8 1 u32 0 u8 0 [ ] ]\n"));
+            try
+            {
+                Client.EnterWorld(server);
+                GuardSpriteMode mode = Singleton<GuardSpriteMode>.Instance;
+                Client.Frames(() => mode.guardInfo != null && mode.guardInfo.equippedId == 1);
+                GuardSpriteView view = Singleton<GuardSpriteView>.Instance;
+                Singleton<RoleView>.Instance.OpenSprite();
+                Client.Frames(() => view.IsOpened && view.FindInChild<UILabel>("lab_activeNum").text != "");
+
+                Assert.Equal("GuardSpriteView_1001/2", view.FindInChild<UILabel>("lab_activeNum").text);
+                string titles = "";
+                foreach (Transform item in view.FindChild("panel/grid").transform)
+                    if (item.gameObject.activeSelf) titles += item.Find("lab_title").GetComponent<UILabel>().text + ";";
+                Assert.Equal("guard_1;guard_2;", titles);
+                Assert.NotEqual("GuardSpriteView_2000", view.FindInChild<UILabel>("lab_fightPoint").text);
+                Singleton<RoleView>.Instance.CloseView();
+                Assert.False(view.IsOpened);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+    }
+}
