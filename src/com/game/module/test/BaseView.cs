@@ -146,6 +146,9 @@ namespace com.game.module.test
         private void OpenLoaded()
         {
             pendingOpen = false;
+            // Open already while Init runs: a view's Init may fill what it shows only when open.
+            bool wasOpen = isOpened;
+            isOpened = true;
             if (initedObject != gameObject)
             {
                 initedObject = gameObject;
@@ -159,8 +162,6 @@ namespace com.game.module.test
                 gameObject.SetActive(true); // Init's widgets wake as in an open window
                 Init();
             }
-            bool wasOpen = isOpened;
-            isOpened = true;
             gameObject.SetActive(true);
             if (gameObject.transform.parent == ViewTree.Layer(layerType))
             {
