@@ -23,8 +23,8 @@ namespace com.game.module.PVPLd
         public const int UpdateBattleInfo = UPDATE_BATTLE_INFO;
         public const int UpdateTitle = UPDATE_TITLE;
         public const int GameOver = 1006;
-        public const int UpdateReward = 1007;
-        public const int UpdateGold = 1008;
+        public const int UpdateReward = UPDATE_RANK_LIST;
+        public const int UpdateGold = UPDATE_SELF_INFO;
         // Error code of a match request made before the cooldown ends.
         public const int MsgCode_5903 = 5903;
 
