@@ -129,6 +129,13 @@ namespace com.game.module.test
 
         public virtual void OpenView()
         {
+            Open();
+        }
+
+        // The prefab's arrival opens the view by this, not by the virtual OpenView, which a view
+        // may override with its own entry (SilkRoadBeginView.Open calls base.OpenView).
+        private void Open()
+        {
             if (gameObject == null)
             {
                 pendingOpen = true;
@@ -219,7 +226,7 @@ namespace com.game.module.test
             gameObject = go;
             if (pendingOpen)
             {
-                OpenView();
+                Open();
             }
             else
             {

@@ -1,0 +1,31 @@
+using Assets.Scripts.com.game.consts;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("AppNet")]
+    public class ResourceDomainTests
+    {
+        [Fact]
+        public void ResourceDomainViewShowsTheWorkersTheServerPushed()
+        {
+            // Pushed on entering: 3 of 5 workers busy.
+            GameServer.Server server = Client.Serve(Client.World + "reply 90.2 u8 3 u8 5\n");
+            const string view = "ViewTree/MiddleLayer/ResourceDomainView";
+            try
+            {
+                Client.EnterWorld(server);
+                UIGuideConst.openByUIGuideID(UIGuideConst.UI_RESOURCE_DOMAIN);
+                Client.Frames(() => EngineLoop.Find(view + "/Panel1/left/worker/txt")?.GetComponent<UILabel>().text == "3/5");
+
+                Assert.Equal("3/5", EngineLoop.Find(view + "/Panel1/left/worker/txt").GetComponent<UILabel>().text);
+            }
+            finally
+            {
+                EngineLoop.click(EngineLoop.Find(view + "/Panel1/btn_close"));
+                Client.Stop(server);
+            }
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using Assets.Scripts.com.game.consts;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("AppNet")]
+    public class ResourceFightTests
+    {
+        [Fact]
+        public void ResourceFightEntranceOpensTheViewWithTheDrawsLeft()
+        {
+            // Draw 1 with 2 draws left, no resource needed, no reward.
+            GameServer.Server server = Client.Serve(Client.World + "on 80.1\nreply 80.1 [ u8 1 u8 2 [ ] [ ] ]\n");
+            const string view = "ViewTree/MiddleLayer/ResourceFightView";
+            try
+            {
+                Client.EnterWorld(server);
+                UIGuideConst.openByUIGuideID(UIGuideConst.UI_RESOURCE_FIGHT);
+                Client.Frames(() => EngineLoop.Find(view + "/itemCount") != null);
+
+                Assert.Equal(LanguageManager.GetWord("ResourceFightView_700"), EngineLoop.Find(view + "/itemCount").GetComponent<UILabel>().text);
+            }
+            finally
+            {
+                EngineLoop.click(EngineLoop.Find(view + "/btnClose"));
+                Client.Stop(server);
+            }
+        }
+    }
+}

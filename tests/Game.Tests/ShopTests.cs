@@ -1,0 +1,34 @@
+using Assets.Scripts.com.game.consts;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("AppNet")]
+    public class ShopTests
+    {
+        [Fact]
+        public void ShopEntranceListsTheGoodsTheServerSells()
+        {
+            // Shop type 1 sells entry 3: item 1001 for 25 of money type 1.
+            GameServer.Server server = Client.Serve(Client.World + "on 5.18\nreply 5.18 u8 1 [ u16 3 u32 1001 u16 1 u8 1 u32 25 ]\n");
+            const string view = "ViewTree/MiddleLayer/ShopView";
+            const string row = view + "/duihuan/StoreView/mainView/right/goodsListContainer/grid/0";
+            try
+            {
+                Client.EnterWorld(server);
+                UIGuideConst.openByUIGuideID(UIGuideConst.UI_SHOP);
+                Client.Frames(() => EngineLoop.Find(row + "/price") != null && EngineLoop.Find(row + "/price").GetComponent<UILabel>().text != "");
+
+                Assert.Equal("25", EngineLoop.Find(row + "/price").GetComponent<UILabel>().text);
+                Assert.Equal("item_1001", EngineLoop.Find(row + "/mz").GetComponent<UILabel>().text);
+                Assert.False(EngineLoop.Find(row + "/task").activeSelf);
+            }
+            finally
+            {
+                EngineLoop.click(EngineLoop.Find(view + "/btn_close"));
+                Client.Stop(server);
+            }
+        }
+    }
+}

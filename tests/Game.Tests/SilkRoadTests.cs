@@ -1,0 +1,32 @@
+using Assets.Scripts.com.game.consts;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("AppNet")]
+    public class SilkRoadTests
+    {
+        [Fact]
+        public void SilkRoadEntranceAsksOwnCaravanAndShowsItReadyToLoad()
+        {
+            // Own caravan (10001) can start (status 1): five boxes of 10 items 1001, the first with 3 loaded.
+            GameServer.Server server = Client.Serve(Client.World + "on 73.1\nreply 73.1 u8 1 u64 10001 u8 1 u32 0 [ u8 0 u32 1001 u32 10 u32 3 u8 0 u32 1002 u32 5 | u8 1 u32 1001 u32 10 u32 0 u8 0 u32 1002 u32 5 | u8 2 u32 1001 u32 10 u32 0 u8 0 u32 1002 u32 5 | u8 3 u32 1001 u32 10 u32 0 u8 0 u32 1002 u32 5 | u8 4 u32 1001 u32 10 u32 0 u8 0 u32 1002 u32 5 ] [ ]\n");
+            const string view = "ViewTree/MiddleLayer/SilkRoadBeginView";
+            try
+            {
+                Client.EnterWorld(server);
+                UIGuideConst.openByUIGuideID(UIGuideConst.UI_SILK_ROAD);
+                Client.Frames(() => EngineLoop.Find(view + "/info1/Label") != null && EngineLoop.Find(view + "/info1/Label").GetComponent<UILabel>().text != "");
+
+                Assert.Equal(LanguageManager.GetWord("SilkRoadBeginView_200"), EngineLoop.Find(view + "/info1/Label").GetComponent<UILabel>().text);
+                Assert.True(EngineLoop.Find(view + "/btnOK").GetComponent<Button>().isEnabled);
+            }
+            finally
+            {
+                EngineLoop.click(EngineLoop.Find(view + "/btnClose"));
+                Client.Stop(server);
+            }
+        }
+    }
+}
