@@ -1,0 +1,40 @@
+using Assets.Scripts.com.game.consts;
+using com.game;
+using com.game.module.Experience;
+using com.game.module.test;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("AppNet")]
+    public class StarWarTests
+    {
+        [Fact]
+        public void TheStartedStarWarOpensFromItsGuideAndShowsTheTasksItAsksFor()
+        {
+            // The war runs 600 s more (pushed on entering); task 1 accepted (state 0), 3 done.
+            GameServer.Server server = Client.Serve(Client.World + "reply 112.1 u16 600\non 112.2\nreply 112.2 [ u32 1 u8 0 i32 3 u8 10 ]\n");
+            try
+            {
+                bool started = false;
+                Singleton<ExperienceMode>.Instance.dataUpdatedWithParam += (sender, code, param) =>
+                    started |= param is ExperienceActBtnUpdateEvent e && e.type == UIGuideConst.UI_STAR_WAR && e.state;
+                Client.EnterWorld(server);
+                Client.Frames(() => started);
+                UIGuideConst.openByUIGuideID(UIGuideConst.UI_STAR_WAR);
+                GameObject row = null;
+                Client.Frames(() => (row = EngineLoop.Find("ViewTree/MiddleLayer/StarWarView/reward/panel/grid/0")) != null
+                    && row.transform.Find("target").GetComponent<UILabel>().text != "");
+
+                Assert.Equal("starwar_1(3/10)", row.transform.Find("target").GetComponent<UILabel>().text);
+                Assert.False(row.transform.Find("btn").gameObject.activeSelf);
+                EngineLoop.click(EngineLoop.Find("ViewTree/MiddleLayer/StarWarView/btn_close"));
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+    }
+}

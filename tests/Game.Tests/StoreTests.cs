@@ -1,0 +1,43 @@
+using com.game;
+using com.game.consts;
+using com.game.module.Store;
+using com.game.module.test;
+using PCustomDataType;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("AppNet")]
+    public class StoreTests
+    {
+        [Fact]
+        public void OpeningTheNpcShopAsksForItsGoodsAndShowsEachWithItsPrice()
+        {
+            // NPC shop (type 9), 2 refreshes at 20 diamonds; slot 1: 5 of goods 1001, 3 of 5 left, 10 diamonds.
+            GameServer.Server server = Client.Serve(Client.World + "on 5.9\nreply 5.9 u8 9 u16 2 u8 1 u32 20 [ u8 1 u8 2 u32 1001 u16 5 u16 3 u16 5 u8 1 u32 10 ]\n");
+            try
+            {
+                Client.EnterWorld(server);
+                NPCShopView view = Singleton<NPCShopView>.Instance;
+                view.OpenView();
+                StoreMode mode = Singleton<StoreMode>.Instance;
+                Client.Frames(() => mode.GetStoreItems(StoreShopConst.StoreType.SHOPTYPE_NPCSHOP) != null);
+                EngineLoop.Frames(2);
+
+                PShopItem item = mode.GetStoreItems(StoreShopConst.StoreType.SHOPTYPE_NPCSHOP)[0];
+                Assert.Equal(1001u, item.goodsId);
+                Assert.Equal(20u, mode.GetRefreshInfo(StoreShopConst.StoreType.SHOPTYPE_NPCSHOP).money);
+                Transform slot = view.gameObject.transform.Find("duihuan/StoreView/mainView/right/goodsListContainer/grid/01");
+                Assert.Equal("item_1001×5", slot.Find("mz").GetComponent<UILabel>().text);
+                Assert.Equal("10", slot.Find("price").GetComponent<UILabel>().text);
+                Assert.True(slot.Find("allNum").gameObject.activeSelf);
+                view.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+    }
+}
