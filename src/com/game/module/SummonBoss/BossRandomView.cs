@@ -15,6 +15,7 @@ namespace Com.Game.Module.SummonBoss
     {
         private UIGrid leftGrid;
         private GameObject leftTemplate;
+        private List<GameObject> leftRows;
         private UIGrid rightGrid;
         private GameObject slotTemplate;
         private GameObject bossItemTemplate;
@@ -46,6 +47,7 @@ namespace Com.Game.Module.SummonBoss
             leftGrid = FindInChild<UIGrid>("left/grid");
             leftTemplate = FindChild("left/grid/0");
             leftTemplate.SetActive(false);
+            leftRows = new List<GameObject>();
             rightGrid = FindInChild<UIGrid>("right/grid");
             slotTemplate = FindChild("right/grid/0");
             slotTemplate.SetActive(false);
@@ -107,22 +109,17 @@ namespace Com.Game.Module.SummonBoss
         private void ShowLeft()
         {
             List<PRandomBoss> rounds = Mode.List_RandomBossInfo ?? new List<PRandomBoss>();
-            for (int i = 0; i < Mathf.Max(rounds.Count, leftGrid.transform.childCount); i++)
+            for (int i = 0; i < Mathf.Max(rounds.Count, leftRows.Count); i++)
             {
-                Transform row = leftGrid.transform.Find("row" + i);
-                if (row == null)
+                if (i == leftRows.Count)
                 {
-                    if (i >= rounds.Count)
-                    {
-                        continue;
-                    }
-                    row = NGUITools.AddChild(leftGrid.gameObject, leftTemplate).transform;
-                    row.name = "row" + i;
+                    leftRows.Add(NGUITools.AddChild(leftGrid.gameObject, leftTemplate));
+                    leftRows[i].name = "row" + i;
                 }
-                row.gameObject.SetActive(i < rounds.Count);
+                leftRows[i].SetActive(i < rounds.Count);
                 if (i < rounds.Count)
                 {
-                    new BossLeftItem(row.gameObject, rounds[i]).InitItemData(true);
+                    new BossLeftItem(leftRows[i], rounds[i]).InitItemData(true);
                 }
             }
             leftGrid.Reposition();
