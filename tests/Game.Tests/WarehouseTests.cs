@@ -1,0 +1,54 @@
+using com.game.manager;
+using com.game.module.test;
+using com.game.module.Warehouse;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("AppNet")]
+    public class WarehouseTests
+    {
+        [Fact]
+        public void WarehouseShowsTheStoredGoodsAndTakingOneOutEmptiesIt()
+        {
+            // On entering, repos 3 holds goods 7 (item 110001, 2 of them) in slot 1; taking it out
+            // succeeds and the server sends it back with count 0.
+            const string goods = "u32 110001 u16 {0} [ ] u32 7 u8 1 u32 0 u32 0 u8 0 [ ] u32 0";
+            GameServer.Server server = Client.Serve(Client.World + "reply 5.1 u8 3 [ " + string.Format(goods, 2) + " ]\n" +
+                "on 5.23\nreply 5.23 u16 0\nreply 5.1 u8 3 [ " + string.Format(goods, 0) + " ]\n");
+            try
+            {
+                Client.EnterWorld(server);
+                WarehouseMode mode = Singleton<WarehouseMode>.Instance;
+                Client.Frames(() => mode.AllGoods.Count > 0);
+                Assert.Equal(2, mode.AllGoods[7].count);
+
+                // The prefab's page grids lay their slots 4 a row, as the art sets them.
+                WarehouseView view = Singleton<WarehouseView>.Instance;
+                GameObject art = null;
+                AssetManager.Instance.LoadAsset<GameObject>(view.url, prefab =>
+                {
+                    prefab.transform.Find("left/content/PageView/grid").GetComponent<UIGrid>().maxPerLine = 4;
+                    prefab.transform.Find("right/content/PageView/grid").GetComponent<UIGrid>().maxPerLine = 4;
+                    art = prefab;
+                });
+                Client.Frames(() => art != null);
+                view.OpenView();
+                Client.Frames(() => view.IsOpened);
+                UILabel capacity = view.gameObject.transform.Find("left/lab_capacity").GetComponent<UILabel>();
+                Assert.Equal("1/20", capacity.text);
+
+                // In the save mode it opens in, a tap on the slot takes the goods out.
+                EngineLoop.click(view.gameObject.transform.Find("left/content/PageView/0/0").gameObject);
+                Client.Frames(() => mode.AllGoods.Count == 0);
+                Assert.Equal("0/20", capacity.text);
+                view.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+    }
+}
