@@ -27,6 +27,7 @@ namespace Game.Tests
                 Assert.Equal(2, MeVo.instance.vip);
                 Assert.Contains((byte)1, Singleton<VIPModel>.Instance.awardState);
                 Assert.Equal("2", view.gameObject.transform.Find("vip_exp_panel/vip_level").GetComponent<UILabel>().text);
+                Assert.Equal("vip_2_desc", view.gameObject.transform.Find("left/ScrollView").GetComponentInChildren<UILabel>().text);
                 view.CloseView();
             }
             finally
