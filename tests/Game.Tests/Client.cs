@@ -53,12 +53,19 @@ namespace Game.Tests
             Frames(() => connected);
         }
 
-        /// <summary>Signs in as LoginView does and waits for the main screen and the player on the map.</summary>
+        /// <summary>Signs in as LoginView does and waits for the main screen, the player on the map and the pushes of the entry.</summary>
         public static void EnterWorld(GameServer.Server server)
         {
             ServerInfo info = new ServerInfo { Id = 1, Name = "Local", IP = "127.0.0.1", Port = server.Port };
+            // The main screen of an earlier test's world closes: this sign-in's entry opens it again.
+            Singleton<MainView>.Instance.CloseView();
             Singleton<LoginControl>.Instance.Login("tester", info);
             Frames(() => Singleton<MainView>.Instance.IsOpened && AppMap.Instance.me != null);
+            for (int i = 0; i < 20; i++)
+            {
+                EngineLoop.Frame();
+                Thread.Sleep(2);
+            }
         }
 
         public static void Stop(GameServer.Server server)
