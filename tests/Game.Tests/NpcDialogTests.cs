@@ -1,0 +1,38 @@
+using com.game.module.NpcDialog;
+using com.game.module.test;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("AppNet")]
+    public class NpcDialogTests
+    {
+        [Fact]
+        public void ClickingAnNpcOpensItsDialogAndAnUnknownNpcClosesIt()
+        {
+            GameServer.Server server = Client.Serve(Client.World);
+            try
+            {
+                Client.EnterWorld(server);
+                // As a tap on NPC 100002 does (ClickEventHandler).
+                NpcDialogView view = Singleton<NpcDialogView>.Instance;
+                Singleton<NpcDialogModel>.Instance.CurrentNpcId = 100002;
+                view.OpenView();
+                Client.Frames(() => view.IsOpened);
+                Assert.Equal("npc_100002", view.FindInChild<UILabel>("name").text);
+                Assert.Equal("npc_100002_speak", view.FindInChild<UILabel>("talk").text);
+                view.CloseView();
+
+                Singleton<NpcDialogModel>.Instance.CurrentNpcId = 999;
+                view.OpenView();
+                EngineLoop.Frames(5);
+                Assert.False(view.IsOpened);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+    }
+}
