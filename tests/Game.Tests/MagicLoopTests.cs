@@ -1,5 +1,7 @@
 using Assets.Scripts.com.game.module.MagicLoop;
 using com.game.module.test;
+using PCustomDataType;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -28,6 +30,26 @@ namespace Game.Tests
                 Client.Frames(() => upgraded);
                 Assert.Equal(2, mode.GetMagicPointInfo(1, 2).lvl);
                 Assert.Equal(2, mode.GetMagicLoopInfo(1).pointList.Count);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void AFailedAwakeningShowsItsOwnMessageAndChangesNoPoint()
+        {
+            // The awakening of loop 1's point 1 is refused with code 10608.
+            GameServer.Server server = Client.Serve("on 106.4\nreply 106.4 u16 10608 u16 1 [ u8 1 u16 9 bool true ]\n");
+            try
+            {
+                Client.Connect();
+                Singleton<MagicLoopControl>.Instance.requestAwaken(1, 1, false);
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("觉醒失败！"));
+                Assert.Contains("觉醒失败！", EngineLoop.Dump("ViewTree/TopUILabyer"));
+                PMagicPoint point = Singleton<MagicLoopMode>.Instance.GetMagicPointInfo(1, 1);
+                Assert.True(point == null || point.lvl != 9);
             }
             finally
             {

@@ -35,5 +35,24 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void ARefusedStartShowsTheErrorAndLeavesMeditationOff()
+        {
+            // Starting is refused with code 77, which the error table lacks.
+            GameServer.Server server = Client.Serve("on 83.2\nreply 83.2 u16 77\n");
+            try
+            {
+                Client.Connect();
+                Singleton<MeditationControl>.Instance.CallStartMeditation();
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("Errorcode 77 is not defined"));
+                Assert.Contains("Errorcode 77 is not defined", EngineLoop.Dump("ViewTree/TopUILabyer"));
+                Assert.False(Singleton<MeditationMode>.Instance.IsOnMeditation);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
