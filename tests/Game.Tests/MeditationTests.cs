@@ -39,14 +39,14 @@ namespace Game.Tests
         [Fact]
         public void ARefusedStartShowsTheErrorAndLeavesMeditationOff()
         {
-            // Starting is refused with code 77, which the error table lacks.
-            GameServer.Server server = Client.Serve("on 83.2\nreply 83.2 u16 77\n");
+            // Starting is refused with code 8399, which the error table lacks.
+            GameServer.Server server = Client.Serve("on 83.2\nreply 83.2 u16 8399\n");
             try
             {
                 Client.Connect();
                 Singleton<MeditationControl>.Instance.CallStartMeditation();
-                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("Errorcode 77 is not defined"));
-                Assert.Contains("Errorcode 77 is not defined", EngineLoop.Dump("ViewTree/TopUILabyer"));
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("Errorcode 8399 is not defined"));
+                Assert.Contains("Errorcode 8399 is not defined", EngineLoop.Dump("ViewTree/TopUILabyer"));
                 Assert.False(Singleton<MeditationMode>.Instance.IsOnMeditation);
             }
             finally
