@@ -1,4 +1,5 @@
 using Assets.Scripts.com.game.module.BlackMarket;
+using System.Collections.Generic;
 using com.game;
 using com.game.module.main;
 using com.game.module.test;
@@ -43,6 +44,29 @@ namespace Game.Tests
                 Client.Frames(() => !mode.posInfo[0].canBuy);
                 Assert.False(mode.posInfo[0].canBuy);
                 view.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void ARefusedBuyShowsTheErrorAndLeavesTheOfferOnSale()
+        {
+            GameServer.Server server = Client.Serve(Client.World + "on 70.3\nreply 70.3 u16 7003 u8 4\n");
+            try
+            {
+                // The main screen stays open from an earlier test: closed, its opening again marks this entry.
+                Singleton<MainView>.Instance.CloseView();
+                Client.EnterWorld(server);
+                BlackMarketMode mode = Singleton<BlackMarketMode>.Instance;
+                mode.posInfo = new List<PCustomDataType.PBlackMarket> { new PCustomDataType.PBlackMarket { pos = 4, goodsId = 1001, num = 2, canBuy = true } };
+                Singleton<BlackMarketControl>.Instance.request3(4);
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("Errorcode 7003"));
+
+                Assert.Contains("Errorcode 7003 is not defined", EngineLoop.Dump("ViewTree/TopUILabyer"));
+                Assert.True(mode.posInfo[0].canBuy);
             }
             finally
             {
