@@ -2,7 +2,9 @@ using System.Collections.Generic;
 using Assets.Scripts.com.game.module.Alchemy.Strengthen;
 using com.game;
 using com.game.module.main;
+using com.game.module.Alchemy.Gem;
 using com.game.module.Alchemy.Medicine;
+using UnityEngine;
 using com.game.module.test;
 using Com.Game.Module.Role;
 using Xunit;
@@ -63,6 +65,28 @@ namespace Game.Tests
                 Assert.Equal(600u, mode.totalFightValue);
                 Assert.Equal(2, mode.GetMedicineByType(1).lvl);
                 Assert.Equal(1, mode.oldMedicine.lvl);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void CarvingAGemGivesTheNewGemsIdAndAToast()
+        {
+            // Carving stone 1001 into equipment 5 gives item 1002.
+            GameServer.Server server = Client.Serve("on 14.40\nreply 14.40 u16 0 u32 1002\n");
+            try
+            {
+                Client.Connect();
+                List<object> results = new List<object>();
+                Singleton<GemMode>.Instance.dataUpdatedWithParam += (sender, code, param) => results.Add(code + ":" + param);
+                Singleton<GemControl>.Instance.Cut(5, 1001, false);
+                Client.Frames(() => results.Count > 0);
+
+                Assert.Equal(new object[] { "1:1002" }, results);
+                Assert.Contains("GemControl_100", EngineLoop.Dump("ViewTree/TopUILabyer"));
             }
             finally
             {
