@@ -40,5 +40,31 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void ACoupleTaskDoneByBothLetsItsProgressRewardBeClaimedOnce()
+        {
+            // Task 1 done by both roles (asked on entering); the reward for 1 task is then claimed.
+            GameServer.Server server = Client.Serve(Client.World + "on 77.11\nreply 77.11 bool false [ u32 1 [ u32 10001 | u32 10002 ] ]\n" +
+                "on 77.21\nreply 77.21 u16 0 u8 1\n");
+            try
+            {
+                // The main screen stays open from an earlier test: closed, its opening again marks this entry.
+                Singleton<MainView>.Instance.CloseView();
+                Client.EnterWorld(server);
+                LoveMissionMode mode = Singleton<LoveMissionMode>.Instance;
+                Client.Frames(() => mode.LoveTasks != null);
+                Assert.True(mode.ShowTips);
+
+                Singleton<LoveMissionControl>.Instance.ReqGetReward(1);
+                Client.Frames(() => mode.propressRewardIds.Count > 0);
+                Assert.Equal(new byte[] { 1 }, mode.propressRewardIds);
+                Assert.False(mode.ShowTips);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
