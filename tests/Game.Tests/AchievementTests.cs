@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using com.game;
-using com.game.module.main;
 using com.game.module.Achievement;
 using com.game.module.test;
 using com.game.vo;
@@ -20,8 +19,6 @@ namespace Game.Tests
                 "on 37.2\nreply 37.2 u16 0 u16 101\n");
             try
             {
-                // The main screen stays open from an earlier test: closed, its opening again marks this entry.
-                Singleton<MainView>.Instance.CloseView();
                 Client.EnterWorld(server);
                 AchievementMode mode = Singleton<AchievementMode>.Instance;
                 Client.Frames(() => mode.Info != null && mode.MyPoint == 60);
@@ -56,8 +53,6 @@ namespace Game.Tests
                 "on 37.11\nreply 37.11 u16 0\nreply 37.12 u64 10001 u8 1\n");
             try
             {
-                // The main screen stays open from an earlier test: closed, its opening again marks this entry.
-                Singleton<MainView>.Instance.CloseView();
                 Client.EnterWorld(server);
                 AchievementMode mode = Singleton<AchievementMode>.Instance;
                 Client.Frames(() => mode.MyPoint == 70);

@@ -1,5 +1,4 @@
 using com.game;
-using com.game.module.main;
 using com.game.module.test;
 using Com.Game.Module.Activity;
 using Com.Game.Module.Waiting;
@@ -18,8 +17,6 @@ namespace Game.Tests
             GameServer.Server server = Client.Serve(Client.World + "on 29.5\nreply 29.5 u8 0 [ u8 1 ] u8 2\n");
             try
             {
-                // The main screen stays open from an earlier test: closed, its opening again marks this entry.
-                Singleton<MainView>.Instance.CloseView();
                 Client.EnterWorld(server);
                 ActivityView view = Singleton<ActivityView>.Instance;
                 view.OpenView();

@@ -19,8 +19,6 @@ namespace Game.Tests
                 "[ u16 1 u8 0 str foe u8 2 u8 1 u16 30 str g u8 1 [ ] | u16 2 u8 0 str far u8 1 u8 1 u16 40 str g u8 1 [ ] ] u16 30 u16 1 u32 0 u32 10000\n");
             try
             {
-                // The main screen stays open from an earlier test: closed, its opening again marks this entry.
-                Singleton<MainView>.Instance.CloseView();
                 Client.EnterWorld(server);
                 AdventureView view = Singleton<AdventureView>.Instance;
                 view.OpenView();

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Assets.Scripts.com.game.module.Alchemy.Strengthen;
 using com.game;
-using com.game.module.main;
 using com.game.module.Alchemy.Gem;
 using com.game.module.Alchemy.Medicine;
 using UnityEngine;
@@ -23,8 +22,6 @@ namespace Game.Tests
                 "on 14.1\nreply 14.1 u16 0 bool true u8 1 u32 300\n");
             try
             {
-                // The main screen stays open from an earlier test: closed, its opening again marks this entry.
-                Singleton<MainView>.Instance.CloseView();
                 Client.EnterWorld(server);
                 Client.Frames(() => Singleton<RoleMode>.Instance.GetEquipPos(1) != null);
                 Assert.Equal(100u, Singleton<RoleMode>.Instance.GetEquipPos(1).strenRate);
@@ -54,8 +51,6 @@ namespace Game.Tests
                 MedicineMode mode = Singleton<MedicineMode>.Instance;
                 List<int> codes = new List<int>();
                 mode.dataUpdated += (sender, code) => codes.Add(code);
-                // The main screen stays open from an earlier test: closed, its opening again marks this entry.
-                Singleton<MainView>.Instance.CloseView();
                 Client.EnterWorld(server);
                 Client.Frames(() => codes.Contains(mode.UPDATE_MEDICINE_LIST));
                 Assert.Equal(new byte[] { 1, 3 }, mode.medicineInfos.ConvertAll(m => m.type));

@@ -1,6 +1,5 @@
 using Assets.Scripts.com.game.module.Auction;
 using com.game;
-using com.game.module.main;
 using com.game.module.test;
 using Com.Game.Module.Waiting;
 using UnityEngine;
@@ -22,8 +21,6 @@ namespace Game.Tests
                 "on 71.1\nreply 71.1 u8 1 u8 2 [ u32 1001 [ ] [ ] u8 0 u16 0 u32 250 u8 10 i32 0 u8 0 u32 77 bool false ]\n");
             try
             {
-                // The main screen stays open from an earlier test: closed, its opening again marks this entry.
-                Singleton<MainView>.Instance.CloseView();
                 Client.EnterWorld(server);
                 AuctionView view = Singleton<AuctionView>.Instance;
                 view.OpenView(1);

@@ -1,5 +1,4 @@
 using com.game;
-using com.game.module.main;
 using com.game.module.test;
 using com.game.module.Baby;
 using UnityEngine;
@@ -17,8 +16,6 @@ namespace Game.Tests
             GameServer.Server server = Client.Serve(Client.World + "on 77.6\nreply 77.6 u8 2 u32 30 u8 1 u8 5 [ u8 1 ]\n");
             try
             {
-                // The main screen stays open from an earlier test: closed, its opening again marks this entry.
-                Singleton<MainView>.Instance.CloseView();
                 Client.EnterWorld(server);
                 BabyMode mode = Singleton<BabyMode>.Instance;
                 Client.Frames(() => mode.BabyInfo != null && mode.BabyInfo.level == 2);
@@ -49,8 +46,6 @@ namespace Game.Tests
                 "on 77.21\nreply 77.21 u16 0 u8 1\n");
             try
             {
-                // The main screen stays open from an earlier test: closed, its opening again marks this entry.
-                Singleton<MainView>.Instance.CloseView();
                 Client.EnterWorld(server);
                 LoveMissionMode mode = Singleton<LoveMissionMode>.Instance;
                 Client.Frames(() => mode.LoveTasks != null);

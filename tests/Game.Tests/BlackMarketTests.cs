@@ -1,7 +1,6 @@
 using Assets.Scripts.com.game.module.BlackMarket;
 using System.Collections.Generic;
 using com.game;
-using com.game.module.main;
 using com.game.module.test;
 using com.game.Public.Confirm;
 using UnityEngine;
@@ -20,8 +19,6 @@ namespace Game.Tests
                 "on 70.2\nreply 70.2 u16 3600 u16 1 u16 5 [ u8 4 u32 1001 u16 2 u32 100 bool true ]\non 70.3\nreply 70.3 u16 0 u8 4\n");
             try
             {
-                // The main screen stays open from an earlier test: closed, its opening again marks this entry.
-                Singleton<MainView>.Instance.CloseView();
                 Client.EnterWorld(server);
                 BlackMarketView view = Singleton<BlackMarketView>.Instance;
                 view.Show();
@@ -57,8 +54,6 @@ namespace Game.Tests
             GameServer.Server server = Client.Serve(Client.World + "on 70.3\nreply 70.3 u16 7003 u8 4\n");
             try
             {
-                // The main screen stays open from an earlier test: closed, its opening again marks this entry.
-                Singleton<MainView>.Instance.CloseView();
                 Client.EnterWorld(server);
                 BlackMarketMode mode = Singleton<BlackMarketMode>.Instance;
                 mode.posInfo = new List<PCustomDataType.PBlackMarket> { new PCustomDataType.PBlackMarket { pos = 4, goodsId = 1001, num = 2, canBuy = true } };

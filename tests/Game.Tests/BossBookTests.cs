@@ -1,6 +1,5 @@
 using Assets.Scripts.com.game.module.BossBook;
 using com.game;
-using com.game.module.main;
 using com.game.module.test;
 using UnityEngine;
 using Xunit;
@@ -17,8 +16,6 @@ namespace Game.Tests
             GameServer.Server server = Client.Serve(Client.World + "on 87.1\nreply 87.1 [ u32 5001 u32 1 ]\n");
             try
             {
-                // The main screen stays open from an earlier test: closed, its opening again marks this entry.
-                Singleton<MainView>.Instance.CloseView();
                 Client.EnterWorld(server);
                 BossBookView view = Singleton<BossBookView>.Instance;
                 view.OpenView();

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using com.game;
-using com.game.module.main;
 using com.game.module.test;
 using Com.Game.Module.Boss;
 using UnityEngine;
@@ -47,8 +46,6 @@ namespace Game.Tests
             GameServer.Server server = Client.Serve(Client.World + "on 22.1\nreply 22.1 u32 125 u8 1 u16 0 u16 3 u32 2500 u32 10000 u32 20 str \"12:00-12:30\"\n");
             try
             {
-                // The main screen stays open from an earlier test: closed, its opening again marks this entry.
-                Singleton<MainView>.Instance.CloseView();
                 Client.EnterWorld(server);
                 BossView view = Singleton<BossView>.Instance;
                 view.OpenView();

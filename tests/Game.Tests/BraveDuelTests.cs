@@ -1,5 +1,4 @@
 using com.game;
-using com.game.module.main;
 using com.game.module.test;
 using com.game.module.BraveDuel;
 using UnityEngine;
@@ -17,8 +16,6 @@ namespace Game.Tests
             GameServer.Server server = Client.Serve(Client.World + "on 111.2\nreply 111.2 u8 2 u16 3 u16 9 u64 50 u32 20 u32 4 u32 30 u32 7 u32 120 u8 1 [ ]\n");
             try
             {
-                // The main screen stays open from an earlier test: closed, its opening again marks this entry.
-                Singleton<MainView>.Instance.CloseView();
                 Client.EnterWorld(server);
                 BraveDuelView view = Singleton<BraveDuelView>.Instance;
                 view.OpenView();

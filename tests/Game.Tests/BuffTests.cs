@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using com.game;
-using com.game.module.main;
 using com.game.module.test;
 using com.game.vo;
 using Com.Game.Module.Buff;
@@ -21,8 +20,6 @@ namespace Game.Tests
             {
                 List<int> codes = new List<int>();
                 Singleton<BuffMode>.Instance.dataUpdated += (sender, code) => codes.Add(code);
-                // The main screen stays open from an earlier test: closed, its opening again marks this entry.
-                Singleton<MainView>.Instance.CloseView();
                 Client.EnterWorld(server);
                 Client.Frames(() => codes.Contains(Singleton<BuffMode>.Instance.UPDATE_ME_BUFF));
 
