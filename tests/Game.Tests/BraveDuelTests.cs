@@ -37,5 +37,35 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void StartAsksForAMatchAndTheFoundRivalShowsByName()
+        {
+            // The match starts and a rival "rival" (job 2) is found at once.
+            GameServer.Server server = Client.Serve(Client.World + "on 111.2\nreply 111.2 u8 1 u16 0 u16 0 u64 50 u32 20 u32 0 u32 0 u32 0 u32 0 u8 1 [ ]\n" +
+                "on 111.4\nreply 111.4 u16 0\nreply 111.6 u8 1 u64 77 u16 1 u8 2 str rival\n");
+            try
+            {
+                Client.EnterWorld(server);
+                BraveDuelView view = Singleton<BraveDuelView>.Instance;
+                view.OpenView();
+                Client.Frames(() => view.IsOpened);
+                EngineLoop.Frames(2);
+
+                EngineLoop.click(view.gameObject.transform.Find("btn_start").gameObject);
+                Client.Frames(() => Singleton<BraveDuelMode>.Instance.EnemyName == "rival");
+                EngineLoop.Frames(1);
+
+                Transform matchOk = view.gameObject.transform.Find("matchOk");
+                Assert.True(matchOk.gameObject.activeSelf);
+                Assert.Equal("rival", matchOk.Find("headEnemy/name").GetComponent<UILabel>().text);
+                Assert.False(Singleton<MatchingView>.Instance.IsOpened);
+                view.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
