@@ -19,7 +19,7 @@ namespace Game.Tests
                 Client.EnterWorld(server);
                 BraveDuelView view = Singleton<BraveDuelView>.Instance;
                 view.OpenView();
-                Client.Frames(() => view.IsOpened && Singleton<BraveDuelMode>.Instance.braveDuelInfo != null);
+                Client.Frames(() => view.IsOpened && Singleton<BraveDuelMode>.Instance.braveDuelInfo?.scoreSum == 120);
                 EngineLoop.Frames(2);
 
                 Assert.Equal(120u, Singleton<BraveDuelMode>.Instance.braveDuelInfo.scoreSum);
