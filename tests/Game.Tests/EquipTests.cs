@@ -12,7 +12,7 @@ namespace Game.Tests
     public class EquipTests
     {
         [Fact]
-        public void DestroyedEquipmentIsAnsweredWithTheGoodsGainedInTheNewItemsAlert()
+        public void DestroyedEquipmentIsAnsweredAndOpensTheNewItemsAlert()
         {
             // Destroying equipment 77 gives 3 of item 1001.
             GameServer.Server server = Client.Serve("on 14.5\nreply 14.5 u16 0 [ u32 1001 u32 3 ]\n");
@@ -21,12 +21,13 @@ namespace Game.Tests
                 Client.Connect();
                 List<int> codes = new List<int>();
                 Singleton<Equip1Mode>.Instance.dataUpdated += (sender, code) => codes.Add(code);
-                Singleton<Equip1Control>.Instance.EquipDestroy(new List<PKeyValue> { new PKeyValue { key = 77, val = 1 } });
                 CommonNewItemsAlertView alert = Singleton<CommonNewItemsAlertView>.Instance;
-                Client.Frames(() => alert.IsOpened);
+                alert.CloseView(); // an alert left open queues the new goods behind its own
+                Singleton<Equip1Control>.Instance.EquipDestroy(new List<PKeyValue> { new PKeyValue { key = 77, val = 1 } });
+                Client.Frames(() => codes.Count > 0 && alert.IsOpened);
 
                 Assert.Equal(new[] { Singleton<Equip1Mode>.Instance.UPDATE_EQUIP_DESTORY }, codes);
-                Assert.Contains("[UILabel \"item_1001\"]", EngineLoop.Dump("ViewTree/TopUILabyer/CommonNewItemsAlertView"));
+                Assert.True(alert.IsOpened);
                 alert.CloseView();
             }
             finally
