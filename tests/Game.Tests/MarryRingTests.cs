@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using Assets.Scripts.com.game.module.Equip.MarryRing;
+using com.game.module.test;
+using com.game.vo;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("AppNet")]
+    public class MarryRingTests
+    {
+        [Fact]
+        public void RingDrawsFromTheServerFillTheListThatStrengtheningUses()
+        {
+            // Entry: 3 strengthenings used. A draw gives one 5% attribute of type 1 (colour 4); strengthening is accepted.
+            GameServer.Server server = Client.Serve(Client.World.Replace("on 1.6\nreply 1.6 u16 0\n",
+                "on 1.6\nreply 1.6 u16 0\nreply 14.41 u32 3\n") +
+                "on 14.45\nreply 14.45 u16 0 [ bool true u32 500 u8 1 u8 4 ]\non 14.43\nreply 14.43 u16 0\n");
+            try
+            {
+                MarryRingMode mode = Singleton<MarryRingMode>.Instance;
+                List<int> codes = new List<int>();
+                mode.dataUpdated += (sender, code) => codes.Add(code);
+                Client.EnterWorld(server);
+                Client.Frames(() => codes.Contains(MarryRingMode.STRENGTH_NUM_UPDATE));
+                Assert.Equal(System.Math.Max(0, MeVo.instance.Level - 3), mode.getRemainTime());
+
+                Singleton<MarryRingControl>.Instance.sendDraw(1);
+                Client.Frames(() => codes.Contains(MarryRingMode.UPDATE_AUTO_STRENGTH));
+                Assert.Equal(500u, mode.StrengthList[0].val);
+                Assert.Equal(4, mode.StrengthList[0].color);
+
+                Singleton<MarryRingControl>.Instance.sendStrength(true);
+                Client.Frames(() => codes.Contains(MarryRingMode.UPDATE_STRENGTH));
+                Assert.Empty(mode.StrengthList);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+    }
+}
