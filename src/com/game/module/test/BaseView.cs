@@ -129,6 +129,13 @@ namespace com.game.module.test
 
         public virtual void OpenView()
         {
+            Open();
+        }
+
+        // The open that the prefab's arrival finishes: a view may override OpenView to be opened
+        // only through its own Open(args), which has run by then.
+        private void Open()
+        {
             if (gameObject == null)
             {
                 pendingOpen = true;
@@ -220,7 +227,7 @@ namespace com.game.module.test
             gameObject = go;
             if (pendingOpen)
             {
-                OpenView();
+                Open();
             }
             else
             {
