@@ -129,13 +129,6 @@ namespace com.game.module.test
 
         public virtual void OpenView()
         {
-            Open();
-        }
-
-        // The open that the prefab's arrival finishes: a view may override OpenView to be opened
-        // only through its own Open(args), which has run by then.
-        private void Open()
-        {
             if (gameObject == null)
             {
                 pendingOpen = true;
@@ -146,6 +139,12 @@ namespace com.game.module.test
                 }
                 return;
             }
+            OpenLoaded();
+        }
+
+        /// <summary>Opens the loaded window; a load finishing opens it through here, not through an override of OpenView.</summary>
+        private void OpenLoaded()
+        {
             pendingOpen = false;
             // Open already while Init runs: a view's Init may fill what it shows only when open.
             bool wasOpen = isOpened;
@@ -160,6 +159,7 @@ namespace com.game.module.test
                         Update();
                     }
                 };
+                gameObject.SetActive(true); // Init's widgets wake as in an open window
                 Init();
             }
             gameObject.SetActive(true);
@@ -227,7 +227,7 @@ namespace com.game.module.test
             gameObject = go;
             if (pendingOpen)
             {
-                Open();
+                OpenLoaded();
             }
             else
             {
