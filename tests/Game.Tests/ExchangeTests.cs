@@ -37,5 +37,32 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void OnlyAnAcceptedExchangeLowersTheCountLeft()
+        {
+            // Offer 7 has 4 left; to the exchange asked the server answers a refusal (code 77), then an accepted exchange of 2.
+            GameServer.Server server = Client.Serve(Client.World + "on 16.1\nreply 16.1 [ u32 60 str offer u8 1 u8 5 u32 1002 [ u32 1001 u32 3 ] u16 4 u32 2 u16 7 ]\n" +
+                "on 16.2\nreply 16.2 u16 77 u16 7 u16 1\nreply 16.2 u16 0 u16 7 u16 2\n");
+            try
+            {
+                Client.EnterWorld(server);
+                ExchangeMode mode = Singleton<ExchangeMode>.Instance;
+                List<int> codes = new List<int>();
+                mode.dataUpdated += (sender, code) => codes.Add(code);
+                mode.RequestActExchange();
+                Client.Frames(() => codes.Contains(ExchangeMode.UPDATE_ACT_EXCHANGE));
+                mode.DoExchange(7, 1);
+                Client.Frames(() => codes.Contains(ExchangeMode.UPDATE_DO_ACT_EXCHANGE));
+
+                Assert.Contains("Errorcode 77 is not defined", EngineLoop.Dump("ViewTree/TopUILabyer"));
+                Assert.Equal(2, mode.ActExchanges[0].count);
+                Assert.Equal(7, mode.DoActExchangeId);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }

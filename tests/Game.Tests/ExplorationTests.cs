@@ -38,5 +38,28 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void ARefusedRefreshKeepsTheDungeonsAndShowsTheError()
+        {
+            GameServer.Server server = Client.Serve(Client.World.Replace("on 1.6\nreply 1.6 u16 0\n", "on 1.6\nreply 1.6 u16 0\nreply 8.30 u8 3 u32 20 u16 0 [ u8 1 ]\n") +
+                "on 8.31\nreply 8.31 u16 78 u32 30 [ u8 2 ]\n");
+            try
+            {
+                Client.EnterWorld(server);
+                ExplorationMode mode = Singleton<ExplorationMode>.Instance;
+                Client.Frames(() => mode.data != null && mode.data.price == 20);
+                mode.ApplyExplorationRefresh();
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("Errorcode 78"));
+
+                Assert.Contains("Errorcode 78 is not defined", EngineLoop.Dump("ViewTree/TopUILabyer"));
+                Assert.Equal(20u, mode.data.price);
+                Assert.Equal(1, mode.data.id[0]);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
