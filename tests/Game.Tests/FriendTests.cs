@@ -40,5 +40,43 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void SearchingAPlayerListsWhomTheServerFindsAndWaitsBeforeTheNext()
+        {
+            // "roger" (30004), job 1, level 20, vip 0, fight point 500 is found.
+            GameServer.Server server = Client.Serve(Client.World + "on 7.1\nreply 7.1 [ ] [ ]\non 7.20\nreply 7.20 [ ]\n" +
+                "on 7.19\nreply 7.19 u16 0 [ u64 30004 str roger u8 1 u16 20 u8 0 u64 500 ]\n");
+            try
+            {
+                Client.EnterWorld(server);
+                FriendMode mode = Singleton<FriendMode>.Instance;
+                Singleton<FriendControl>.Instance.OpenView();
+                IView view = Reach.View("Com.Game.Module.Friend.FriendView");
+                Client.Frames(() => view.IsOpened && mode.IsFriendListInit);
+                Transform ui = view.gameObject.transform;
+                UIInput input = ui.Find("left/txt_found").GetComponent<UIInput>();
+                input.label = input.gameObject.AddComponent<UILabel>(); // the prefab's input has its label
+                input.value = "ro";
+                EngineLoop.click(ui.Find("left/btn_search").gameObject);
+                Client.Frames(() => mode.findSearchResult(30004) != null);
+                EngineLoop.Frames(2);
+
+                GameObject row = null;
+                foreach (Transform t in ui.Find("left/ScrollView/Grid"))
+                    if (t.name == "30004" && t.gameObject.activeSelf) row = t.gameObject;
+                Assert.Equal("[4e321e]roger[-]", row.transform.Find("name").GetComponent<UILabel>().text);
+                Assert.True(ui.Find("left/btn_back").gameObject.activeSelf);
+
+                // A second search within 3 s is refused with the seconds left.
+                EngineLoop.click(ui.Find("left/btn_search").gameObject);
+                Assert.Contains("FriendRecommendListView_500", EngineLoop.Dump("ViewTree/TopUILabyer"));
+                view.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
