@@ -129,6 +129,11 @@ namespace com.game.module.test
 
         public virtual void OpenView()
         {
+            Open();
+        }
+
+        private void Open()
+        {
             if (gameObject == null)
             {
                 pendingOpen = true;
@@ -220,6 +225,11 @@ namespace com.game.module.test
             if (pendingOpen)
             {
                 OpenView();
+                // A view whose OpenView() stands empty (it opens through an overload) opens here.
+                if (pendingOpen)
+                {
+                    Open();
+                }
             }
             else
             {
