@@ -1,0 +1,43 @@
+using com.game.module.main;
+using com.game.module.SkillViewNew;
+using com.game.module.test;
+using com.game.vo;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("AppNet")]
+    public class SkillViewNewTests
+    {
+        [Fact]
+        public void SkillButtonOpensTheSkillsLearnedAndLearningRaisesTheLevel()
+        {
+            // Pushed on entering: skill 10001 learned. Learning it gives 10002.
+            GameServer.Server server = Client.Serve(Client.World + "reply 13.4 [ u32 10001 ] u32 0\non 13.5\nreply 13.5 u16 0 u32 10001 u32 10002\n");
+            SkillNewView view = Singleton<SkillNewView>.Instance;
+            try
+            {
+                Client.EnterWorld(server);
+                Client.Frames(() => MeVo.instance.skills.Contains(10001));
+                EngineLoop.click(Singleton<MainView>.Instance.FindChild("bottomright/btn_jineng"));
+                Client.Frames(() => view.IsOpened && view.FindInChild<UILabel>("lab_skillName").text != "");
+
+                // The first learned skill is shown; its upgrade costs nothing and needs level 2.
+                Assert.EndsWith("skill_10001", view.FindInChild<UILabel>("lab_skillName").text);
+                Assert.EndsWith("skill_10001", view.FindInChild<UILabel>("rightBG/panel/gr_skillList/item(Clone)/gr_nameContainer/lab_skillName").text);
+                EngineLoop.click(view.FindChild("btnGrid/btn_upgrade"));
+                Client.Frames(() => MeVo.instance.skills.Contains(10002));
+
+                Assert.DoesNotContain(10001u, MeVo.instance.skills);
+                Client.Frames(() => view.FindInChild<UILabel>("lab_skillName").text.EndsWith("skill_10002"));
+                Assert.EndsWith("skill_10002", view.FindInChild<UILabel>("lab_skillName").text);
+            }
+            finally
+            {
+                view.CloseView();
+                Client.Stop(server);
+            }
+        }
+    }
+}
