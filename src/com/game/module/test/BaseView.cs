@@ -129,13 +129,6 @@ namespace com.game.module.test
 
         public virtual void OpenView()
         {
-            Open();
-        }
-
-        // The prefab's arrival opens the view by this, not by the virtual OpenView, which a view
-        // may override with its own entry (SilkRoadBeginView.Open calls base.OpenView).
-        private void Open()
-        {
             if (gameObject == null)
             {
                 pendingOpen = true;
@@ -146,7 +139,16 @@ namespace com.game.module.test
                 }
                 return;
             }
+            OpenLoaded();
+        }
+
+        /// <summary>Opens the loaded window; a load finishing opens it through here, not through an override of OpenView.</summary>
+        private void OpenLoaded()
+        {
             pendingOpen = false;
+            // Open already while Init runs: a view's Init may fill what it shows only when open.
+            bool wasOpen = isOpened;
+            isOpened = true;
             if (initedObject != gameObject)
             {
                 initedObject = gameObject;
@@ -157,10 +159,9 @@ namespace com.game.module.test
                         Update();
                     }
                 };
+                gameObject.SetActive(true); // Init's widgets wake as in an open window
                 Init();
             }
-            bool wasOpen = isOpened;
-            isOpened = true;
             gameObject.SetActive(true);
             if (gameObject.transform.parent == ViewTree.Layer(layerType))
             {
@@ -226,7 +227,7 @@ namespace com.game.module.test
             gameObject = go;
             if (pendingOpen)
             {
-                Open();
+                OpenLoaded();
             }
             else
             {
