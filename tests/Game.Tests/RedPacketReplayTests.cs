@@ -20,6 +20,8 @@ namespace Game.Tests
                 // The hall stays hidden until the room list comes.
                 Client.Frames(() => EngineLoop.Find(view) != null && EngineLoop.Find(view).activeSelf);
 
+                var rooms = (System.Collections.Generic.List<PCustomDataType.PChainRoom>)Reach.Get(Reach.Instance("com.game.module.RedPacketReplay.RedPacketReplayMode"), "ListRoom");
+                Assert.Equal(3, rooms[0].num);
                 Assert.True(EngineLoop.Find(view + "/rooms/grids/12").activeSelf);
                 Assert.True(EngineLoop.Find(view + "/rooms/grids/14").activeSelf);
                 Assert.Equal(2, EngineLoop.Find(view + "/rooms/grids").transform.childCount);

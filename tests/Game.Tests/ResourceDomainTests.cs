@@ -19,6 +19,7 @@ namespace Game.Tests
                 UIGuideConst.openByUIGuideID(UIGuideConst.UI_RESOURCE_DOMAIN);
                 Client.Frames(() => EngineLoop.Find(view + "/Panel1/left/worker/txt")?.GetComponent<UILabel>().text == "3/5");
 
+                Assert.Equal((byte)3, Reach.Get(Reach.Instance("com.game.module.ResourceDomain.ResourceDomainMode"), "workerNum"));
                 Assert.Equal("3/5", EngineLoop.Find(view + "/Panel1/left/worker/txt").GetComponent<UILabel>().text);
             }
             finally

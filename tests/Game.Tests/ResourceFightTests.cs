@@ -19,6 +19,7 @@ namespace Game.Tests
                 UIGuideConst.openByUIGuideID(UIGuideConst.UI_RESOURCE_FIGHT);
                 Client.Frames(() => EngineLoop.Find(view + "/itemCount") != null);
 
+                Assert.Equal(2, ((PCustomDataType.PResourceRob)Reach.Get(Reach.Instance("com.game.module.ResourceFight.ResourceFightMode"), "InfoVo")).count);
                 Assert.Equal(LanguageManager.GetWord("ResourceFightView_700"), EngineLoop.Find(view + "/itemCount").GetComponent<UILabel>().text);
             }
             finally

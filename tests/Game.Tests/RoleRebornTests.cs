@@ -1,4 +1,4 @@
-using System.IO;
+using System.Collections.Generic;
 using com.game.module.main;
 using com.game.module.test;
 using UnityEngine;
@@ -12,8 +12,7 @@ namespace Game.Tests
         [Fact]
         public void RoleRebornViewShowsWhatTheFirstRebirthNeedsAndAsksTheServerForIt()
         {
-            StringWriter log = new StringWriter();
-            GameServer.Server server = Client.Serve(Client.World + "on 3.54\nreply 3.54 u16 0\n", log);
+            GameServer.Server server = Client.Serve(Client.World + "on 3.54\nreply 3.54 u16 0\n");
             try
             {
                 Client.EnterWorld(server);
@@ -27,9 +26,11 @@ namespace Game.Tests
                 Assert.StartsWith("[", view.transform.Find("rebornNext").GetComponent<UILabel>().text);
                 Assert.Contains("1", view.transform.Find("rebornNext").GetComponent<UILabel>().text);
 
+                // The server grants it (code 0): the mode tells its listeners.
+                List<int> codes = Reach.Codes(Reach.Instance("com.game.module.RoleReborn.RoleRebornMode"));
                 EngineLoop.click(view.transform.Find("btnReborn").gameObject);
-                Client.Frames(() => log.ToString().Contains("reply 3.54"));
-                Assert.Contains("request 3.54", log.ToString());
+                Client.Frames(() => codes.Count > 0);
+                Assert.Equal(new[] { 1 }, codes);
             }
             finally
             {

@@ -20,6 +20,8 @@ namespace Game.Tests
                 UIGuideConst.openByUIGuideID(UIGuideConst.UI_SHOP);
                 Client.Frames(() => EngineLoop.Find(row + "/price") != null && EngineLoop.Find(row + "/price").GetComponent<UILabel>().text != "");
 
+                var infos = (System.Collections.Generic.List<PCustomDataType.PNpcShopGoods>)Reach.Get(Reach.Instance("Assets.Scripts.com.game.module.Shop.ShopMode"), "Infos");
+                Assert.Equal(3, infos[0].id);
                 Assert.Equal("25", EngineLoop.Find(row + "/price").GetComponent<UILabel>().text);
                 Assert.Equal("item_1001", EngineLoop.Find(row + "/mz").GetComponent<UILabel>().text);
                 Assert.False(EngineLoop.Find(row + "/task").activeSelf);

@@ -19,6 +19,9 @@ namespace Game.Tests
                 UIGuideConst.openByUIGuideID(UIGuideConst.UI_SILK_ROAD);
                 Client.Frames(() => EngineLoop.Find(view + "/info1/Label") != null && EngineLoop.Find(view + "/info1/Label").GetComponent<UILabel>().text != "");
 
+                var own = (PCustomDataType.PSilkRoads)Reach.Call(Reach.Instance("Assets.Scripts.com.game.module.SilkRoad.SilkRoadMode"), "GetInfo", 10001ul);
+                Assert.Equal(5, own.boxes.Count);
+                Assert.Equal(3u, own.boxes[0].nowNum);
                 Assert.Equal(LanguageManager.GetWord("SilkRoadBeginView_200"), EngineLoop.Find(view + "/info1/Label").GetComponent<UILabel>().text);
                 Assert.True(EngineLoop.Find(view + "/btnOK").GetComponent<Button>().isEnabled);
             }

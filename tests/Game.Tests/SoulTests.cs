@@ -26,6 +26,8 @@ namespace Game.Tests
                 EngineLoop.click(role.FindChild("left/ckb_soul"));
                 Client.Frames(() => EngineLoop.Find(cell + "/icon/lv")?.GetComponent<UILabel>().text == "Lv.3");
 
+                var souls = (System.Collections.Generic.Dictionary<Com.Game.Module.Soul.SoulRepos, System.Collections.Generic.List<PCustomDataType.PSoul>>)Reach.Get(Reach.Instance("Com.Game.Module.Soul.SoulMode"), "DicAllSoul");
+                Assert.Equal(901u, souls[Com.Game.Module.Soul.SoulRepos.bag][0].id);
                 Assert.Equal("Lv.3", EngineLoop.Find(cell + "/icon/lv").GetComponent<UILabel>().text);
                 Assert.Equal("", EngineLoop.Find("ViewTree/MiddleLayer/RoleView/Soul/right/Grid/2/icon/lv").GetComponent<UILabel>().text);
             }
