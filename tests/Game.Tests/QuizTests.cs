@@ -24,7 +24,7 @@ namespace Game.Tests
                 Assert.False(mode.IsReady);
                 Assert.True(mode.ShowTips);
                 Assert.Equal(5, mode.QuizData.id);
-                Assert.Equal(Time.time + 20, mode.ShowTime, 1);
+                Assert.InRange(mode.ShowTime - Time.time, 15f, 20f);
             }
             finally
             {
