@@ -37,5 +37,28 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void ARankPageBeyondTheLastIsDropped()
+        {
+            // Page 1 of 2 ("ace"), a page 3 of 2 ("late") that does not exist, then page 2 of 2 ("two").
+            GameServer.Server server = Client.Serve("on 59.2\nreply 59.2 u8 1 u8 2 [ i32 900 u8 1 str ace u32 12 ]\n" +
+                "reply 59.2 u8 3 u8 2 [ i32 10 u8 3 str late u32 0 ]\nreply 59.2 u8 2 u8 2 [ i32 50 u8 2 str two u32 1 ]\n");
+            PVPLuanDouMode mode = Singleton<PVPLuanDouMode>.Instance;
+            try
+            {
+                Client.Connect();
+                mode.RankCurrPage = 0;
+                Singleton<PVPLuanDouControl>.Instance.RequestRankList();
+                Client.Frames(() => mode.rankList.Exists(r => r.name == "two"));
+
+                Assert.Equal(new[] { "ace", "two" }, mode.rankList.ConvertAll(r => r.name));
+                Assert.Equal(2, mode.RankCurrPage);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }

@@ -33,5 +33,30 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void APacketTheServerRefusesToOpenWaitsNoMore()
+        {
+            // Packets 7 and 8 pushed on entering; opening 7 is refused (code 9).
+            GameServer.Server server = Client.Serve(Client.World + "reply 54.3 [ u32 7 | u32 8 ]\non 54.4\nreply 54.4 u16 9 str x\n");
+            RedPacketMode mode = Singleton<RedPacketMode>.Instance;
+            try
+            {
+                Client.EnterWorld(server);
+                Client.Frames(() => mode.RedPacketTipsIdList.Contains(8));
+                Assert.True(mode.ShowMainViewTips);
+
+                Singleton<RedPacketControl>.Instance.request4(7);
+                Client.Frames(() => !mode.RedPacketTipsIdList.Contains(7));
+
+                Assert.Equal(new[] { 8u }, mode.RedPacketTipsIdList);
+                Assert.Null(mode.PacketInfo);
+            }
+            finally
+            {
+                mode.RedPacketTipsIdList.Clear();
+                Client.Stop(server);
+            }
+        }
     }
 }

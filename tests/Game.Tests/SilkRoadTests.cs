@@ -31,5 +31,27 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void ACaravanCoolingDownCannotBeLoaded()
+        {
+            // Own caravan cooling down (status 3).
+            GameServer.Server server = Client.Serve(Client.World + "on 73.1\nreply 73.1 u8 1 u64 10001 u8 3 u32 0 [ u8 0 u32 1001 u32 10 u32 3 u8 0 u32 1002 u32 5 | u8 1 u32 1001 u32 10 u32 0 u8 0 u32 1002 u32 5 | u8 2 u32 1001 u32 10 u32 0 u8 0 u32 1002 u32 5 | u8 3 u32 1001 u32 10 u32 0 u8 0 u32 1002 u32 5 | u8 4 u32 1001 u32 10 u32 0 u8 0 u32 1002 u32 5 ] [ ]\n");
+            const string view = "ViewTree/MiddleLayer/SilkRoadBeginView";
+            try
+            {
+                Client.EnterWorld(server);
+                UIGuideConst.openByUIGuideID(UIGuideConst.UI_SILK_ROAD);
+                Client.Frames(() => EngineLoop.Find(view + "/info1/Label") != null && EngineLoop.Find(view + "/info1/Label").GetComponent<UILabel>().text != "");
+
+                Assert.Equal(LanguageManager.GetWord("SilkRoadBeginView_100"), EngineLoop.Find(view + "/info1/Label").GetComponent<UILabel>().text);
+                Assert.False(EngineLoop.Find(view + "/btnOK").GetComponent<Button>().isEnabled);
+            }
+            finally
+            {
+                EngineLoop.click(EngineLoop.Find(view + "/btnClose"));
+                Client.Stop(server);
+            }
+        }
     }
 }
