@@ -200,7 +200,7 @@ namespace Com.Game.Module.Role
         public void DeleteMyAvatar()
         {
             string roleId = MeVo.instance.Id.ToString();
-            File.Delete(GetAvatarImageFilePath(roleId));
+            if (File.Exists(GetAvatarImageFilePath(roleId))) File.Delete(GetAvatarImageFilePath(roleId));
             PlayerPrefs.DeleteKey(roleId + LocalVarConst.AVATAR_ETAG);
             DataUpdateWithParam(UPDATE_AVATAR_DELETE, roleId);
         }

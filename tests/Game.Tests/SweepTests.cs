@@ -1,0 +1,34 @@
+using Assets.Scripts.com.game.consts;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("AppNet")]
+    public class SweepTests
+    {
+        [Fact]
+        public void TheMineSweepOpensOnItsInfoAndShowsLifeMinesLevelAndFlags()
+        {
+            // Level 1 going on (state 0): 3 lives, 8 mines, 2 flags, no cell opened and no log yet.
+            GameServer.Server server = Client.Serve(Client.World + "on 100.2\nreply 100.2 u8 0 u8 1 u8 3 u8 8 u8 2 u8 0 [ ] [ ]\n");
+            try
+            {
+                Client.EnterWorld(server);
+                UIGuideConst.openByUIGuideID(UIGuideConst.UI_SWEEP);
+                GameObject view = null;
+                Client.Frames(() => (view = EngineLoop.Find("ViewTree/MiddleLayer/SweepView")) != null && view.activeSelf);
+
+                Assert.Equal("3", view.transform.Find("rightPanel/txt_life").GetComponent<UILabel>().text);
+                Assert.Equal("8", view.transform.Find("rightPanel/txt_remainBomb").GetComponent<UILabel>().text);
+                Assert.Equal("1", view.transform.Find("rightPanel/txt_level").GetComponent<UILabel>().text);
+                Assert.Equal("2", view.transform.Find("rightPanel/txt_flag").GetComponent<UILabel>().text);
+                EngineLoop.click(view.transform.Find("btn_close").gameObject);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+    }
+}
