@@ -1,0 +1,45 @@
+using com.game;
+using Com.Game.Module.TeamCopy;
+using com.game.module.test;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("AppNet")]
+    public class TeamCopyTests
+    {
+        [Fact]
+        public void TheTeamDungeonsListTheirRunsLeftAndASingleMatchWaitsForTheMatch()
+        {
+            // 2 of 6 runs used; dungeon 91001 run once of 3, 2 stars. A single match (type 1) is taken.
+            GameServer.Server server = Client.Serve(Client.World + "on 49.1\nreply 49.1 u8 2 u8 6 [ u32 91001 u8 1 u8 3 u8 2 ]\n" +
+                "on 49.2\nreply 49.2 u8 1 u32 91001 u16 0\non 49.3\nreply 49.3 u16 0\n");
+            try
+            {
+                Client.EnterWorld(server);
+                TeamCopyView view = Singleton<TeamCopyView>.Instance;
+                view.OpenView();
+                Client.Frames(() => view.selectCopyItem != null);
+
+                Assert.Equal(4, Singleton<TeamCopyMode>.Instance.remainTime);
+                Assert.Equal("TeamCopyView_5004/6[-]", view.gameObject.transform.Find("num").GetComponent<UILabel>().text);
+                Assert.Equal("map_91001", view.selectCopyItem.transform.Find("mapname").GetComponent<UILabel>().text);
+                Assert.Equal("TeamCopyItem_2002/3", view.selectCopyItem.transform.Find("time").GetComponent<UILabel>().text);
+
+                // Matching alone shows the waiting window until it is cancelled.
+                EngineLoop.click(view.btnSingleMatch.gameObject);
+                Client.Frames(() => MatchingView.Instance.IsOpened);
+                Assert.Equal("TeamCopyView_700", MatchingView.Instance.content);
+                Singleton<TeamCopyMode>.Instance.CancelMatch();
+                Client.Frames(() => !MatchingView.Instance.IsOpened);
+                Assert.False(MatchingView.Instance.IsOpened);
+                view.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+    }
+}
