@@ -1,6 +1,8 @@
+using System.Linq;
 using com.game;
 using com.game.module.SoulBoss;
 using com.game.module.test;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -24,6 +26,28 @@ namespace Game.Tests
                 Assert.Equal("25%", view.bla_hp.text);
                 Assert.Equal(0.25f, view.bar_hp.value);
                 view.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void ARefusedBossInfoShowsItsErrorAndKeepsTheBossHeld()
+        {
+            GameServer.Server server = Client.Serve(Client.World + "on 99.1\nreply 99.1 u16 77 u32 0 u32 0 u32 0\n");
+            try
+            {
+                Client.EnterWorld(server);
+                Proto.SoulBossInfoMsg_99_1 held = Singleton<SoulBossMode>.Instance.BossInfo;
+                Singleton<SoulBossMode>.Instance.SoulBossInfo();
+                Transform messages = EngineLoop.Find("ViewTree/TopUILabyer").transform;
+                string error = "[ff0000]Errorcode 77 is not defined[-]";
+                Client.Frames(() => messages.GetComponentsInChildren<UILabel>().Any(label => label.text == error));
+
+                Assert.Contains(messages.GetComponentsInChildren<UILabel>(), label => label.text == error);
+                Assert.Same(held, Singleton<SoulBossMode>.Instance.BossInfo);
             }
             finally
             {

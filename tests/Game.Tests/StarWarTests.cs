@@ -36,5 +36,29 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheStarWarGuideBeforeTheWarStartsShowsANoticeAndOpensNothing()
+        {
+            // The war is over (0 s left).
+            GameServer.Server server = Client.Serve(Client.World + "reply 112.1 u16 0\n");
+            try
+            {
+                bool stopped = false;
+                Singleton<ExperienceMode>.Instance.dataUpdatedWithParam += (sender, code, param) =>
+                    stopped |= param is ExperienceActBtnUpdateEvent e && e.type == UIGuideConst.UI_STAR_WAR && !e.state;
+                Client.EnterWorld(server);
+                Client.Frames(() => stopped);
+                UIGuideConst.openByUIGuideID(UIGuideConst.UI_STAR_WAR);
+                EngineLoop.Frames(5);
+
+                Assert.Null(EngineLoop.Find("ViewTree/MiddleLayer/StarWarView"));
+                Assert.Contains(EngineLoop.Find("ViewTree/TopUILabyer").transform.GetComponentsInChildren<UILabel>(), label => label.text == "[ff0000]UIGuideConst_300[-]");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }

@@ -1,6 +1,7 @@
 using com.game;
 using Com.Game.Module.TeamCopy;
 using com.game.module.test;
+using com.game.Public.Confirm;
 using UnityEngine;
 using Xunit;
 
@@ -34,6 +35,38 @@ namespace Game.Tests
                 Singleton<TeamCopyMode>.Instance.CancelMatch();
                 Client.Frames(() => !MatchingView.Instance.IsOpened);
                 Assert.False(MatchingView.Instance.IsOpened);
+                view.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void MatchingBelowTheDungeonsFightPowerAsksFirstAndMatchesOnOk()
+        {
+            // Dungeon 91002 asks for 100 fight power; the hero has none.
+            GameServer.Server server = Client.Serve(Client.World + "on 49.1\nreply 49.1 u8 0 u8 6 [ u32 91002 u8 0 u8 3 u8 0 ]\n" +
+                "on 49.2\nreply 49.2 u8 1 u32 91002 u16 0\non 49.3\nreply 49.3 u16 0\n");
+            try
+            {
+                Client.EnterWorld(server);
+                TeamCopyView view = Singleton<TeamCopyView>.Instance;
+                view.OpenView();
+                Client.Frames(() => view.selectCopyItem != null);
+
+                EngineLoop.click(view.btnSingleMatch.gameObject);
+                ConfirmView confirm = ConfirmMgr.Instance.CurrentConfirmView;
+                EngineLoop.Frames(2);
+                Assert.Equal("TeamCopyView_100", confirm.labTips.text);
+                Assert.False(MatchingView.Instance.IsOpened);
+
+                EngineLoop.click(confirm.btnOk.gameObject);
+                Client.Frames(() => MatchingView.Instance.IsOpened);
+                Assert.True(MatchingView.Instance.IsOpened);
+                Singleton<TeamCopyMode>.Instance.CancelMatch();
+                Client.Frames(() => !MatchingView.Instance.IsOpened);
                 view.CloseView();
             }
             finally
