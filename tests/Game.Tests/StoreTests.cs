@@ -12,10 +12,11 @@ namespace Game.Tests
     public class StoreTests
     {
         [Fact]
-        public void OpeningTheNpcShopAsksForItsGoodsAndShowsEachWithItsPrice()
+        public void TheNpcShopShowsItsGoodsWithTheirPricesAndABuyTakesOneFromTheStock()
         {
             // NPC shop (type 9), 2 refreshes at 20 diamonds; slot 1: 5 of goods 1001, 3 of 5 left, 10 diamonds.
-            GameServer.Server server = Client.Serve(Client.World + "on 5.9\nreply 5.9 u8 9 u16 2 u8 1 u32 20 [ u8 1 u8 2 u32 1001 u16 5 u16 3 u16 5 u8 1 u32 10 ]\n");
+            GameServer.Server server = Client.Serve(Client.World + "on 5.9\nreply 5.9 u8 9 u16 2 u8 1 u32 20 [ u8 1 u8 2 u32 1001 u16 5 u16 3 u16 5 u8 1 u32 10 ]\n" +
+                "on 5.10\nreply 5.10 u16 0 u8 9 u8 1\n");
             try
             {
                 Client.EnterWorld(server);
@@ -31,7 +32,14 @@ namespace Game.Tests
                 Transform slot = view.gameObject.transform.Find("duihuan/StoreView/mainView/right/goodsListContainer/grid/01");
                 Assert.Equal("item_1001×5", slot.Find("mz").GetComponent<UILabel>().text);
                 Assert.Equal("10", slot.Find("price").GetComponent<UILabel>().text);
-                Assert.True(slot.Find("allNum").gameObject.activeSelf);
+                Assert.Equal("NPCShopView_100[279800]3/5", slot.Find("allNum").GetComponent<UILabel>().text);
+
+                // Tapping the goods asks to buy them; the server's yes takes one from the stock.
+                EngineLoop.click(slot.gameObject);
+                EngineLoop.click(view.gameObject.transform.Find("duihuan/StoreView/alertView/btn_buy").gameObject);
+                Client.Frames(() => item.count < 3);
+                Assert.Equal(2, item.count);
+                Assert.Equal("NPCShopView_100[279800]2/5", slot.Find("allNum").GetComponent<UILabel>().text);
                 view.CloseView();
             }
             finally

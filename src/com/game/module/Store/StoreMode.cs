@@ -64,8 +64,8 @@ namespace com.game.module.Store
 
         public void UpdateStoreItems(StoreShopConst.StoreType shopType, List<PShopItem> items, byte refreshType, uint refreshMoney, ushort num)
         {
-            // The comparator reverses the usual order, so items end up sorted by pos from high to
-            // low.
+            // Only the parameter names are swapped: items end up sorted by pos from low to high,
+            // the order the views list them in.
             items.Sort((PShopItem rightVo, PShopItem leftVo) =>
             {
                 return rightVo.pos.CompareTo(leftVo.pos);
