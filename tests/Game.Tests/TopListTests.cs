@@ -13,10 +13,9 @@ namespace Game.Tests
         public void RankButtonOpensTheRoleRankAndShowsAnEmptyRankAsNone()
         {
             // The fighting-power rank (type 1) has nobody yet and the player is not placed.
-            GameServer.Server server = Client.Serve(Client.World + "on 20.1\nreply 20.1 [ ] u8 0 u8 1 u8 1\n");
+            GameServer.Server server = Entered.World(Client.World + "on 20.1\nreply 20.1 [ ] u8 0 u8 1 u8 1\n");
             try
             {
-                Client.EnterWorld(server);
                 TopListView view = Singleton<TopListView>.Instance;
                 EngineLoop.click(Singleton<MainFunctionView>.Instance.gameObject.transform.Find("function/nodes/grid/btn_paihang").gameObject);
                 Client.Frames(() => view.IsOpened && Singleton<RankMode>.Instance.ranks.ContainsKey(1));

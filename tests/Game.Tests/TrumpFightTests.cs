@@ -13,10 +13,9 @@ namespace Game.Tests
         public void PetArenaScreenShowsThePlayersPlaceFromTheServer()
         {
             // In area 2 with 1500 points, placed 7th.
-            GameServer.Server server = Client.Serve(Client.World + "on 105.2\nreply 105.2 u8 2 u32 1500 u16 7\n");
+            GameServer.Server server = Entered.World(Client.World + "on 105.2\nreply 105.2 u8 2 u32 1500 u16 7\n");
             try
             {
-                Client.EnterWorld(server);
                 TrumpFightInfoView view = Singleton<TrumpFightInfoView>.Instance;
                 // The pet arena's button on the main screen opens activity 262.
                 ExperienceMode.Instance.OpenExperieItem(262);

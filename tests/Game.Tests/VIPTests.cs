@@ -15,10 +15,9 @@ namespace Game.Tests
         public void VipButtonOpensTheVipViewWithTheLevelTheServerSends()
         {
             // VIP 2 with 150 exp, the level-1 pack claimed.
-            GameServer.Server server = Client.Serve(Client.World + "on 32.1\nreply 32.1 u8 2 u32 150 [ u8 1 ]\n");
+            GameServer.Server server = Entered.World(Client.World + "on 32.1\nreply 32.1 u8 2 u32 150 [ u8 1 ]\n");
             try
             {
-                Client.EnterWorld(server);
                 VIPView view = Singleton<VIPView>.Instance;
                 EngineLoop.click(Singleton<MainTopLeftView>.Instance.btn_vip.gameObject);
                 Client.Frames(() => view.IsOpened && Singleton<VIPModel>.Instance.vipLevel == 2);
@@ -40,10 +39,9 @@ namespace Game.Tests
         public void AClaimedVipRewardIsKeptOnceAndARefusalShowsItsError()
         {
             // A claim of level 3 is answered twice as claimed, then refused with code 77.
-            GameServer.Server server = Client.Serve(Client.World + "on 32.2\nreply 32.2 u16 0 u8 3\nreply 32.2 u16 0 u8 3\nreply 32.2 u16 77 u8 3\n");
+            GameServer.Server server = Entered.World(Client.World + "on 32.2\nreply 32.2 u16 0 u8 3\nreply 32.2 u16 0 u8 3\nreply 32.2 u16 77 u8 3\n");
             try
             {
-                Client.EnterWorld(server);
                 VIPModel model = Singleton<VIPModel>.Instance;
                 model.awardState.Remove(3);
                 Transform messages = GameObject.Find("ViewTree/TopUILabyer").transform;

@@ -14,11 +14,10 @@ namespace Game.Tests
         {
             // Level 1 with 150 exp, one common hole holding 5 of item 1002; 1 of 3 refinings and 2
             // of 5 robberies used; free, a refresh costs 10.
-            GameServer.Server server = Client.Serve(Client.World + "on 60.1\nreply 60.1 u16 1 u32 150 [ u8 1 u8 1 u8 0 [ u32 1002 u32 5 ] ] " +
+            GameServer.Server server = Entered.World(Client.World + "on 60.1\nreply 60.1 u16 1 u32 150 [ u8 1 u8 1 u8 0 [ u32 1002 u32 5 ] ] " +
                 "u32 100 u32 200 u32 3 u32 1 u32 5 u32 2 u8 0 u32 10\n");
             try
             {
-                Client.EnterWorld(server);
                 ZiFuView view = Singleton<ZiFuView>.Instance;
                 UIGuideConst.openByUIGuideID(UIGuideConst.UI_GUIDE_ZIFU);
                 Client.Frames(() => view.IsOpened && ZiFuMode.Instance.zifuInfo != null);
