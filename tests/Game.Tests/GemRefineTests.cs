@@ -1,6 +1,8 @@
 using com.game.module.GemRefine;
 using Com.Game.Module.GemRefine;
+using System.IO;
 using com.game.module.test;
+using com.game.Public.Confirm;
 using UnityEngine;
 using Xunit;
 
@@ -20,7 +22,7 @@ namespace Game.Tests
                 GemRefineMode mode = Singleton<GemRefineMode>.Instance;
                 GemRefineView view = Singleton<GemRefineView>.Instance;
                 view.OpenView();
-                Client.Frames(() => view.IsOpened && mode.m_GemRank != null);
+                Client.Frames(() => view.IsOpened && mode.m_GemRank != null && mode.m_GemRank.historyMaxScore == 1200);
 
                 Assert.Equal(1200u, mode.m_GemRank.historyMaxScore);
                 Assert.Equal("1200", view.FindInChild<UILabel>("body/right/lab_value").text);
@@ -30,6 +32,46 @@ namespace Game.Tests
                 Assert.Equal("rose", row.Find("name").GetComponent<UILabel>().text);
                 Assert.Equal("4", row.Find("top").GetComponent<UILabel>().text);
                 Assert.False(row.Find("icon1").gameObject.activeSelf);
+                view.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheBoardShowsScoreFreeStartsAndGemsAndAFreeStartOnlyAsksToConfirm()
+        {
+            // Score 150, gem level 2, 1 start used, not over; every cell a level 1 gem; no reward to claim.
+            StringWriter log = new StringWriter();
+            GameServer.Server server = Client.Serve(Client.World + "on 107.1\nreply 107.1 u32 0 u8 0 [ ]\n" +
+                "on 107.2\nreply 107.2 u32 150 u8 2 u8 1 bool false [ GEMS ] [ u8 0 ] [ u8 0 ]\non 107.3\nreply 107.3 u16 0\n".Replace("GEMS", "u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1"), log);
+            try
+            {
+                Client.EnterWorld(server);
+                GemRefineMode mode = Singleton<GemRefineMode>.Instance;
+                GemRefineView view = Singleton<GemRefineView>.Instance;
+                view.OpenView();
+                Client.Frames(() => view.IsOpened);
+                EngineLoop.click(view.FindChild("body/right/btn_start"));
+                GemRefineGameView game = Singleton<GemRefineGameView>.Instance;
+                Client.Frames(() => game.IsOpened && mode.m_GemInfo != null && game.lab_Score.text == "150");
+
+                Assert.Equal(16, mode.m_GemInfo.gemList.Count);
+                Assert.Equal("2", game.FindInChild<UILabel>("lab_free").text);
+                Assert.Equal("10", game.FindInChild<UILabel>("lab_bz").text);
+                Assert.StartsWith("2", game.FindInChild<UILabel>("right/lab_value").text);
+
+                // A free start only asks to confirm, then starts.
+                ConfirmMgr.Instance.CurrentConfirmView = null;
+                EngineLoop.click(game.FindChild("btn_start"));
+                Client.Frames(() => ConfirmMgr.Instance.CurrentConfirmView?.btnOk != null);
+                Assert.Equal("GemRefineGameView_100", ConfirmMgr.Instance.CurrentConfirmView.labTips.text);
+                EngineLoop.click(ConfirmMgr.Instance.CurrentConfirmView.btnOk.gameObject);
+                Client.Frames(() => { lock (log) return log.ToString().Contains("reply 107.3"); });
+                lock (log) Assert.Contains("request 107.3", log.ToString());
+                game.CloseView();
                 view.CloseView();
             }
             finally
