@@ -18,10 +18,13 @@ namespace Game.Tests
             {
                 Client.EnterWorld(server);
                 FriendMode mode = Singleton<FriendMode>.Instance;
-                Singleton<FriendControl>.Instance.OpenView();
                 IView view = Reach.View("Com.Game.Module.Friend.FriendView");
+                // The emoticons are set up once by a first open that closes at once (nothing in the tree asks for it yet).
+                Reach.Call(view, "InitEmotions");
+                Client.Frames(() => view.gameObject != null && !view.IsOpened);
+                Singleton<FriendControl>.Instance.OpenView();
                 Transform ui = null;
-                Client.Frames(() => view.IsOpened && mode.IsFriendListInit);
+                Client.Frames(() => view.IsOpened && mode.findFriend(30003) != null);
                 EngineLoop.Frames(2);
                 ui = view.gameObject.transform;
 
@@ -33,7 +36,8 @@ namespace Game.Tests
                 Assert.Equal("[4e321e]rose[-]", row.transform.Find("name").GetComponent<UILabel>().text);
                 Assert.False(row.transform.Find("btn_del").gameObject.activeSelf);
                 Assert.False(ui.Find("left/none").gameObject.activeSelf);
-                view.CloseView();
+                EngineLoop.click(ui.Find("btn_close").gameObject);
+                Assert.False(view.IsOpened);
             }
             finally
             {
@@ -51,8 +55,10 @@ namespace Game.Tests
             {
                 Client.EnterWorld(server);
                 FriendMode mode = Singleton<FriendMode>.Instance;
-                Singleton<FriendControl>.Instance.OpenView();
                 IView view = Reach.View("Com.Game.Module.Friend.FriendView");
+                Reach.Call(view, "InitEmotions");
+                Client.Frames(() => view.gameObject != null && !view.IsOpened);
+                Singleton<FriendControl>.Instance.OpenView();
                 Client.Frames(() => view.IsOpened && mode.IsFriendListInit);
                 Transform ui = view.gameObject.transform;
                 UIInput input = ui.Find("left/txt_found").GetComponent<UIInput>();

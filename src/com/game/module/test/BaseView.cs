@@ -161,6 +161,10 @@ namespace com.game.module.test
                 };
                 gameObject.SetActive(true); // Init's widgets wake as in an open window
                 Init();
+                if (!isOpened)
+                {
+                    return; // closed by its own Init (a first open that only sets the window up)
+                }
             }
             gameObject.SetActive(true);
             if (gameObject.transform.parent == ViewTree.Layer(layerType))
