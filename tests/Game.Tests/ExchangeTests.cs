@@ -1,0 +1,68 @@
+using System.Collections.Generic;
+using com.game;
+using com.game.module.test;
+using Com.Game.Module.Exchange;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("AppNet")]
+    public class ExchangeTests
+    {
+        [Fact]
+        public void ExchangeViewShowsTheOffersTheServerSends()
+        {
+            // One offer "offer" (day limit 5): 2 of item 1002 for 3 of item 1001, 4 left, id 7.
+            GameServer.Server server = Client.Serve(Client.World + "on 16.1\nreply 16.1 [ u32 60 str offer u8 1 u8 5 u32 1002 [ u32 1001 u32 3 ] u16 4 u32 2 u16 7 ]\n");
+            try
+            {
+                Client.EnterWorld(server);
+                ExchangeMode mode = Singleton<ExchangeMode>.Instance;
+                IView view = Reach.View("Com.Game.Module.Exchange.ActExchangeView");
+                Transform ui = null;
+                view.OpenView();
+                Client.Frames(() => view.IsOpened && mode.ActExchanges.Count > 0);
+                ui = view.gameObject.transform;
+
+                Assert.Equal(7, mode.ActExchanges[0].id);
+                Assert.Contains(1001u, mode.ExchangeGoodsIds);
+                Assert.Equal("1/1", ui.Find("all/page/page").GetComponent<UILabel>().text);
+                Assert.Equal("offer", ui.Find("all/scrollView/grid/item/name").GetComponent<UILabel>().text);
+                Assert.False(ui.Find("all/none").gameObject.activeSelf);
+                view.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void OnlyAnAcceptedExchangeLowersTheCountLeft()
+        {
+            // Offer 7 has 4 left; to the exchange asked the server answers a refusal (code 77), then an accepted exchange of 2.
+            GameServer.Server server = Client.Serve(Client.World + "on 16.1\nreply 16.1 [ u32 60 str offer u8 1 u8 5 u32 1002 [ u32 1001 u32 3 ] u16 4 u32 2 u16 7 ]\n" +
+                "on 16.2\nreply 16.2 u16 77 u16 7 u16 1\nreply 16.2 u16 0 u16 7 u16 2\n");
+            try
+            {
+                Client.EnterWorld(server);
+                ExchangeMode mode = Singleton<ExchangeMode>.Instance;
+                List<int> codes = new List<int>();
+                mode.dataUpdated += (sender, code) => codes.Add(code);
+                mode.RequestActExchange();
+                Client.Frames(() => codes.Contains(ExchangeMode.UPDATE_ACT_EXCHANGE));
+                mode.DoExchange(7, 1);
+                Client.Frames(() => codes.Contains(ExchangeMode.UPDATE_DO_ACT_EXCHANGE));
+
+                Assert.Contains("Errorcode 77 is not defined", EngineLoop.Dump("ViewTree/TopUILabyer"));
+                Assert.Equal(2, mode.ActExchanges[0].count);
+                Assert.Equal(7, mode.DoActExchangeId);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+    }
+}

@@ -1,0 +1,61 @@
+using Assets.Scripts.com.game.module.VIP;
+using com.game;
+using com.game.module.main;
+using com.game.module.test;
+using com.game.vo;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("AppNet")]
+    public class VIPTests
+    {
+        [Fact]
+        public void VipButtonOpensTheVipViewWithTheLevelTheServerSends()
+        {
+            // VIP 2 with 150 exp, the level-1 pack claimed.
+            GameServer.Server server = Entered.World(Client.World + "on 32.1\nreply 32.1 u8 2 u32 150 [ u8 1 ]\n");
+            try
+            {
+                VIPView view = Singleton<VIPView>.Instance;
+                EngineLoop.click(Singleton<MainTopLeftView>.Instance.btn_vip.gameObject);
+                Client.Frames(() => view.IsOpened && Singleton<VIPModel>.Instance.vipLevel == 2);
+
+                Assert.Equal(150u, Singleton<VIPModel>.Instance.exp);
+                Assert.Equal(2, MeVo.instance.vip);
+                Assert.Contains((byte)1, Singleton<VIPModel>.Instance.awardState);
+                Assert.Equal("2", view.gameObject.transform.Find("vip_exp_panel/vip_level").GetComponent<UILabel>().text);
+                Assert.Equal("vip_2_desc", view.gameObject.transform.Find("left/ScrollView").GetComponentInChildren<UILabel>().text);
+                view.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void AClaimedVipRewardIsKeptOnceAndARefusalShowsItsError()
+        {
+            // A claim of level 3 is answered twice as claimed, then refused with code 77.
+            GameServer.Server server = Entered.World(Client.World + "on 32.2\nreply 32.2 u16 0 u8 3\nreply 32.2 u16 0 u8 3\nreply 32.2 u16 77 u8 3\n");
+            try
+            {
+                VIPModel model = Singleton<VIPModel>.Instance;
+                model.awardState.Remove(3);
+                Transform messages = GameObject.Find("ViewTree/TopUILabyer").transform;
+                Singleton<VIPControl>.Instance.getReward(3);
+                const string refused = "[ff0000]Errorcode 77 is not defined[-]";
+                Client.Frames(() => System.Array.Exists(messages.GetComponentsInChildren<UILabel>(), label => label.text == refused));
+
+                Assert.Single(model.awardState.FindAll(level => level == 3));
+                Assert.Contains(messages.GetComponentsInChildren<UILabel>(), label => label.text == refused);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+    }
+}
