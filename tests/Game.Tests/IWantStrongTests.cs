@@ -2,6 +2,7 @@ using com.game;
 using com.game.module.IWantStrong;
 using com.game.module.main;
 using com.game.module.test;
+using Com.Game.Module.Role;
 using Assets.Scripts.com.game.module.BossBook;
 using UnityEngine;
 using Xunit;
@@ -14,12 +15,15 @@ namespace Game.Tests
         [Fact]
         public void StrongerButtonListsTheWaysForThePlayersLevelWithTheirProgress()
         {
-            // The fight points the view sums come from what the world entry brings: no boss cards, no mounts.
-            GameServer.Server server = Client.Serve(Client.World + "reply 87.1 [ ]\non 66.1\nreply 66.1 [ ]\n");
+            // The fight points the view sums come from what the world entry brings: no boss cards, no
+            // mounts, nothing worn (worn piece 601, if any, is taken off: count 0).
+            GameServer.Server server = Client.Serve(Client.World + "reply 87.1 [ ]\nreply 5.1 u8 2 [ u32 200001 u16 0 [ ] u32 601 u8 1 u32 0 u32 0 u8 0 [ ] u32 0 ]\n" +
+                "on 66.1\nreply 66.1 [ ]\n");
             try
             {
                 Client.EnterWorld(server);
-                Client.Frames(() => Singleton<MountMode>.Instance.MountList != null && Singleton<BossBookMode>.Instance.ListBossBooks != null);
+                Client.Frames(() => Singleton<MountMode>.Instance.MountList != null && Singleton<BossBookMode>.Instance.ListBossBooks != null
+                    && Singleton<RoleMode>.Instance.equipList.Count == 0);
                 EngineLoop.click(Singleton<MainTopLeftView>.Instance.gameObject.transform.Find("btn_bq").gameObject);
                 IWantStrongView view = Singleton<IWantStrongView>.Instance;
                 Client.Frames(() => view.IsOpened);
