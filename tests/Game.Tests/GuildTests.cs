@@ -70,5 +70,25 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void ARefusedGuildCreationShowsItsErrorAndLeavesThePlayerGuildless()
+        {
+            GameServer.Server server = Client.Serve(Client.World + "on 31.1\nreply 31.1 u16 77 u32 0\n");
+            try
+            {
+                Client.EnterWorld(server);
+                Singleton<GuildMode>.Instance.CreateGuild("newfam", 0);
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("Errorcode 77"));
+
+                Assert.Contains("Errorcode 77", EngineLoop.Dump("ViewTree/TopUILabyer"));
+                Assert.Equal(0u, MeVo.instance.guildId);
+                Assert.False(Singleton<GuildView>.Instance.IsOpened);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
