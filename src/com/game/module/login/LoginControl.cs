@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using com.game.cmd;
-using com.game.module.main;
 using com.game.module.rolecreate;
 using com.game.module.SystemData;
 using com.game.module.test;
@@ -183,7 +182,7 @@ namespace com.game.module.login
             }
         }
 
-        /// <summary>The first map entered after sign-in: the login screens give way to the main screen, the world's data is asked for.</summary>
+        /// <summary>The first map entered after sign-in: the login screens go, the world's data is asked for.</summary>
         private void Fun_4_1(INetData data)
         {
             if (inWorld)
@@ -193,7 +192,6 @@ namespace com.game.module.login
             inWorld = true;
             Singleton<LoginView>.Instance.CloseView();
             Singleton<RoleCreateView>.Instance.CloseView();
-            Singleton<MainView>.Instance.OpenView();
             AppFacde.instance.InitAfterIntoScene();
         }
 

@@ -8,6 +8,8 @@ using com.game.module.test;
 using com.game.cmd;
 using com.game.consts;
 using com.game.module.Guide;
+using com.game.module.battle;
+using com.game.module.main;
 using com.game.module.SystemData;
 using Com.Game.Module.GuardShengZong;
 using Assets.Scripts.com.game.module.GuildRift;
@@ -306,6 +308,17 @@ namespace com.game.module.map
             }
             MyCamera.MeTransform = AppMap.Instance.me.GoBase.transform;
             CreateMapPoint(mapId);
+            // A city shows the main screen, any other map the fight screen.
+            if (isCityMap)
+            {
+                Singleton<BattleView>.Instance.CloseView();
+                Singleton<MainView>.Instance.OpenView();
+            }
+            else
+            {
+                Singleton<MainView>.Instance.CloseView();
+                Singleton<BattleView>.Instance.OpenView();
+            }
             Singleton<NpcMgr>.Instance.start();
             Singleton<ElfMgr>.Instance.Start();
             Singleton<MapElemsMgr>.Instance.start();
