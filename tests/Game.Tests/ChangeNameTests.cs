@@ -41,8 +41,8 @@ namespace Game.Tests
         [Fact]
         public void ARefusedNameShowsTheErrorAndKeepsTheDialogOpen()
         {
-            // 3.8 refuses the name with code 77; no rename may follow.
-            GameServer.Server server = Client.Serve(Client.World + "on 3.8\nreply 3.8 u16 77\n");
+            // 3.8 refuses the name with code 301; no rename may follow.
+            GameServer.Server server = Client.Serve(Client.World + "on 3.8\nreply 3.8 u16 301\n");
             try
             {
                 Client.EnterWorld(server);
@@ -51,9 +51,9 @@ namespace Game.Tests
                 Transform view = Screen.Opened(ViewLayer.TopUILabyer, "ChangeNameView");
                 view.Find("input").GetComponent<UIInput>().value = "taken";
                 EngineLoop.click(view.Find("btn_ok").gameObject);
-                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("Errorcode 77"));
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("Errorcode 301"));
 
-                Assert.Contains("[ff0000]Errorcode 77 is not defined[-]", EngineLoop.Dump("ViewTree/TopUILabyer"));
+                Assert.Contains("[ff0000]Errorcode 301 is not defined[-]", EngineLoop.Dump("ViewTree/TopUILabyer"));
                 Assert.True(view.gameObject.activeInHierarchy);
                 Assert.Equal(nameBefore, MeVo.instance.Name);
                 EngineLoop.click(view.Find("btn_close").gameObject);

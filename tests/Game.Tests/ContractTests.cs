@@ -41,8 +41,8 @@ namespace Game.Tests
         public void APlacementAddsToItsLevelAndARefusedOneChangesNothing()
         {
             // The first 86.2 puts one item at level 1 of the physical defence contract (type 3);
-            // the second is refused with code 78.
-            GameServer.Server server = Client.Serve("on 86.2\nreply 86.2 u16 0 u8 3 u8 1 u8 1\nreply 86.2 u16 78 u8 3 u8 1 u8 2\n");
+            // the second is refused with code 8602.
+            GameServer.Server server = Client.Serve("on 86.2\nreply 86.2 u16 0 u8 3 u8 1 u8 1\nreply 86.2 u16 8602 u8 3 u8 1 u8 2\n");
             try
             {
                 Client.Connect();
@@ -52,11 +52,11 @@ namespace Game.Tests
                 mode.dataUpdatedWithParam += (sender, code, param) => updates++;
                 Singleton<ContractControl>.Instance.ReqContractDo(false, 3, 1);
                 Client.Frames(() => updates > 0);
-                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("Errorcode 78"));
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("Errorcode 8602"));
 
                 Assert.Equal(1, updates);
                 Assert.Equal(1, mode.dic[ContractType.TYPE_DEF_P][1].n);
-                Assert.Contains("Errorcode 78", EngineLoop.Dump("ViewTree/TopUILabyer"));
+                Assert.Contains("Errorcode 8602", EngineLoop.Dump("ViewTree/TopUILabyer"));
             }
             finally
             {
