@@ -8,10 +8,12 @@ namespace Game.Tests
     public class RedPacketReplayTests
     {
         [Fact]
-        public void RedPacketReplayHallShowsTheRoomsTheServerLists()
+        public void RedPacketReplayHallShowsTheRoomsTheServerListsAndJoinsOne()
         {
-            // Rooms 12 (3 of 5 players) and 14 (1 of 5).
-            GameServer.Server server = Client.Serve(Client.World + "on 91.3\nreply 91.3 [ u32 12 u8 3 u8 5 | u32 14 u8 1 u8 5 ]\n");
+            // 150 ingots pushed on entering; rooms 12 (3 of 5 players) and 14 (1 of 5); joining 12 puts "hero" in it.
+            GameServer.Server server = Client.Serve(Client.World + "reply 91.2 u32 150\non 91.3\nreply 91.3 [ u32 12 u8 3 u8 5 | u32 14 u8 1 u8 5 ]\n" +
+                "on 91.4\nreply 91.4 u16 0 u16 12 [ u64 10001 u8 2 str hero u8 0 u32 0 ]\n");
+            const string room = "ViewTree/MiddleLayer/RedPacketReplayRoomView";
             const string view = "ViewTree/MiddleLayer/RedPacketReplayEnterView";
             try
             {
@@ -25,10 +27,17 @@ namespace Game.Tests
                 Assert.True(EngineLoop.Find(view + "/rooms/grids/12").activeSelf);
                 Assert.True(EngineLoop.Find(view + "/rooms/grids/14").activeSelf);
                 Assert.Equal(2, EngineLoop.Find(view + "/rooms/grids").transform.childCount);
+
+                EngineLoop.click(EngineLoop.Find(view + "/rooms/grids/12/btn"));
+                Client.Frames(() => EngineLoop.Find(room) != null);
+                Assert.Equal((ushort)12, Reach.Get(Reach.Instance("com.game.module.RedPacketReplay.RedPacketReplayMode"), "RoomId"));
+                Assert.Null(EngineLoop.Find(view));
+                Assert.Equal("150", EngineLoop.Find(room + "/ingotNum").GetComponent<UILabel>().text);
             }
             finally
             {
-                EngineLoop.click(EngineLoop.Find(view + "/btn_close"));
+                Reach.View("Assets.Scripts.com.game.module.RedPacketReplay.RedPacketReplayRoomView").CloseView();
+                Reach.View("com.game.module.RedPacketReplay.RedPacketReplayEnterView").CloseView();
                 Client.Stop(server);
             }
         }
