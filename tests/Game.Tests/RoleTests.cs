@@ -31,6 +31,8 @@ namespace Game.Tests
             finally
             {
                 view.CloseView();
+                // Takes the pushed equipment off again, as a 5.2 removal does, for the tests after.
+                RoleMode.Instance.DeleteEquips(new System.Collections.Generic.List<uint> { 601 });
                 Client.Stop(server);
             }
         }
