@@ -1,9 +1,12 @@
 using System.Collections.Generic;
+using Assets.Scripts.com.game.consts;
 using com.game;
 using Com.Game.Module.Role;
 using com.game.module.SoulStar;
 using com.game.module.test;
+using com.game.vo;
 using PCustomDataType;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -12,24 +15,33 @@ namespace Game.Tests
     public class SoulStarTests
     {
         [Fact]
-        public void StrengtheningASlotsStarSoulSetsItsLevelAndExp()
+        public void StrengtheningTheStarSoulOfTheWornEquipmentShowsItsNewLevel()
         {
-            // Slot 1 strengthened with soul 5: level 3, exp 40.
-            GameServer.Server server = Client.Serve("on 14.52\nreply 14.52 u16 0 u8 1 u16 3 u32 40\n");
+            // The equipment worn at position 1 strengthened with soul 5: level 3, exp 40.
+            GameServer.Server server = Client.Serve(Client.World + "on 14.52\nreply 14.52 u16 0 u8 1 u16 3 u32 40\n");
             try
             {
-                Client.Connect();
+                Client.EnterWorld(server);
                 PEquipPos slot = new PEquipPos { pos = 1 };
+                Singleton<RoleMode>.Instance.UpdateEquipList(new List<PGoods> { new PGoods { id = 9, goodsId = 200001, count = 1, pos = 1, set = MeVo.instance.EquipSet, equip = { new PEquip { pos = 1 } } } });
                 Singleton<RoleMode>.Instance.UpdateEquipPos(new List<PEquipPos> { slot });
-                List<int> codes = new List<int>();
-                Singleton<SoulStarMode>.Instance.dataUpdatedWithParam += (sender, code, param) => codes.Add(code);
-                Singleton<SoulStarControl>.Instance.requestStren(1, new List<uint> { 5 });
-                Client.Frames(() => codes.Count > 0);
+                Singleton<SoulStarMode>.Instance.clearEquipInfos();
+                UIGuideConst.openByUIGuideID(UIGuideConst.UI_SOUL_STAR);
+                SoulStarView view = Singleton<SoulStarView>.Instance;
+                Client.Frames(() => view.IsOpened);
+                EngineLoop.Frames(1);
+                EngineLoop.click(view.gameObject.transform.Find("left/ckb_3").gameObject);
+                Transform stren = view.gameObject.transform.Find("panel3");
+                Assert.Equal("Lv.0", stren.Find("lvl1").GetComponent<UILabel>().text);
 
-                Assert.Equal(new[] { SoulStarMode.UPDATE_SOUL_STAR_VIEW }, codes);
-                Assert.Same(slot, Singleton<RoleMode>.Instance.GetEquipPos(1));
-                Assert.Equal(3u, slot.starSoulLvl);
+                Singleton<SoulStarControl>.Instance.requestStren(1, new List<uint> { 5 });
+                Client.Frames(() => slot.starSoulLvl == 3);
                 Assert.Equal(40u, slot.starSoulExp);
+                Assert.Equal("Lv.3", stren.Find("lvl1").GetComponent<UILabel>().text);
+                Assert.Equal("40/100", stren.Find("progress/value").GetComponent<UILabel>().text);
+                view.CloseView();
+                Singleton<RoleMode>.Instance.UpdateEquipList(new List<PGoods> { new PGoods { id = 9 } });
+                Singleton<RoleMode>.Instance.equipPos.Remove(slot);
             }
             finally
             {
