@@ -1,4 +1,6 @@
 using Assets.Scripts.com.game.consts;
+using System.IO;
+using com.game.Public.Confirm;
 using UnityEngine;
 using Xunit;
 
@@ -24,6 +26,32 @@ namespace Game.Tests
                 Assert.Equal("1", view.transform.Find("rightPanel/txt_level").GetComponent<UILabel>().text);
                 Assert.Equal("2", view.transform.Find("rightPanel/txt_flag").GetComponent<UILabel>().text);
                 EngineLoop.click(view.transform.Find("btn_close").gameObject);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void AGameOverOffersAResetThatOnlyGuildLeadersMayAsk()
+        {
+            // The sweep is over (state 2); the hero holds no guild post.
+            StringWriter log = new StringWriter();
+            GameServer.Server server = Client.Serve(Client.World + "on 100.2\nreply 100.2 u8 2 u8 1 u8 0 u8 8 u8 2 u8 0 [ ] [ ]\n", log);
+            try
+            {
+                Client.EnterWorld(server);
+                UIGuideConst.openByUIGuideID(UIGuideConst.UI_SWEEP);
+                Client.Frames(() => ConfirmMgr.Instance.CurrentConfirmView?.labTips?.text == "SweepControl_200");
+                ConfirmView confirm = ConfirmMgr.Instance.CurrentConfirmView;
+                Assert.Equal("SweepControl_200", confirm.labTips.text);
+                Assert.Null(EngineLoop.Find("ViewTree/MiddleLayer/SweepView"));
+
+                EngineLoop.click(confirm.btnOk.gameObject);
+                EngineLoop.Frames(5);
+                Assert.Contains(EngineLoop.Find("ViewTree/TopUILabyer").transform.GetComponentsInChildren<UILabel>(), label => label.text == "SweepControl_500");
+                Assert.DoesNotContain("request 100.13", log.ToString());
             }
             finally
             {
