@@ -1,4 +1,5 @@
 using com.game;
+using com.game.module.Experience;
 using com.game.module.StarMaze;
 using com.game.module.test;
 using UnityEngine;
@@ -28,6 +29,33 @@ namespace Game.Tests
                 Assert.Equal(1001u, item.GoodsId);
                 Assert.Equal("3", item.labelNumber.text);
                 view.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheOpenMazeActivityListsItsMazesWithTheirProgress()
+        {
+            // The maze activity is on (pushed on entering); one maze at NPC 100001 on map 10000, 2 of 5 levels, an hour left.
+            GameServer.Server server = Client.Serve(Client.World + "reply 74.7 u8 1\non 74.8\n" +
+                "reply 74.8 u32 3600 [ u32 10000 u16 5 u16 6 u32 7 u32 100001 u8 2 u8 5 bool false [ u32 1001 ] ]\n");
+            try
+            {
+                Client.EnterWorld(server);
+                Client.Frames(() => Singleton<StarMazeMode>.Instance.ShowTips);
+                Singleton<ExperienceMode>.Instance.OpenExperieItem(158);
+                Transform row = null;
+                Client.Frames(() => EngineLoop.Find("ViewTree/MiddleLayer/StarMazeActivityView/panel/grid") is GameObject grid
+                    && grid.GetComponent<ItemAsynCreater>().itemList.Count > 0 && (row = grid.GetComponent<ItemAsynCreater>().itemList[0].transform) != null);
+
+                Assert.Equal("npc_100001", row.Find("lab_name").GetComponent<UILabel>().text);
+                Assert.Equal("2/5", row.Find("lab_lv").GetComponent<UILabel>().text);
+                Assert.Equal("[u]map_10000[-]", row.Find("lab_map").GetComponent<UILabel>().text);
+                EngineLoop.click(EngineLoop.Find("ViewTree/MiddleLayer/StarMazeActivityView/btn_close"));
+                Singleton<StarMazeMode>.Instance.ShowTips = false;
             }
             finally
             {
