@@ -19,7 +19,7 @@ namespace Game.Tests
             {
                 Client.EnterWorld(server);
                 ExchangeMode mode = Singleton<ExchangeMode>.Instance;
-                IView view = Reach.View("Com.Game.Module.Exchange.ActExchangeView");
+                ActExchangeView view = Singleton<ActExchangeView>.Instance;
                 Transform ui = null;
                 view.OpenView();
                 Client.Frames(() => view.IsOpened && mode.ActExchanges.Count > 0);

@@ -25,7 +25,7 @@ namespace Game.Tests
 
                 List<int> codes = new List<int>();
                 mode.dataUpdated += (sender, code) => codes.Add(code);
-                Reach.Call(Reach.Instance("com.game.module.Experience.ExperienceControl"), "GetReward", (ushort)20);
+                Singleton<ExperienceControl>.Instance.GetReward(20);
                 Client.Frames(() => codes.Count > 0);
 
                 Assert.Equal(new[] { ExperienceMode.UPDATE_REWARD }, codes);

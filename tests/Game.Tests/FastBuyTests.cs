@@ -1,7 +1,7 @@
-using System;
 using com.game.consts;
 using com.game.module.test;
 using UnityEngine;
+using Assets.Scripts.com.game.module.FastBuy;
 using Xunit;
 
 namespace Game.Tests
@@ -14,10 +14,8 @@ namespace Game.Tests
         {
             // Up to 99 of item 1001 at 10 diamonds each, as the shop opens it; one more, then buy.
             ushort bought = 0;
-            Action<ushort> buy = n => bought = n;
-            IView view = Reach.View("Assets.Scripts.com.game.module.FastBuy.FastBuyView");
-            Delegate callBack = Delegate.CreateDelegate(view.GetType().GetNestedType("BuyCallBack"), buy.Target, buy.Method);
-            Reach.Call(view, "Open", 1001u, 99u, 10u, StoreShopConst.MoneyType.Diamond, callBack, (byte)0);
+            FastBuyView view = Singleton<FastBuyView>.Instance;
+            view.Open(1001, 99, 10, StoreShopConst.MoneyType.Diamond, n => bought = n);
             EngineLoop.Frames(5);
             Assert.True(view.IsOpened);
             Transform ui = view.gameObject.transform;

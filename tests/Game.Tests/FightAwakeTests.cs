@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using PCustomDataType;
 using com.game.module.test;
 using UnityEngine;
+using com.game.module.FightAwake;
 using Xunit;
 
 namespace Game.Tests
@@ -19,12 +20,12 @@ namespace Game.Tests
             try
             {
                 Client.EnterWorld(server);
-                object mode = Reach.Instance("com.game.module.FightAwake.FightAwakeMode");
-                Client.Frames(() => ((List<PFightSpirit>)Reach.Get(mode, "fightSpiritlist"))?.Count > 0);
-                PFightSpirit spirit = ((List<PFightSpirit>)Reach.Get(mode, "fightSpiritlist"))[0];
+                FightAwakeMode mode = Singleton<FightAwakeMode>.Instance;
+                Client.Frames(() => mode.fightSpiritlist?.Count > 0);
+                PFightSpirit spirit = mode.fightSpiritlist[0];
                 Assert.Equal(10004u, spirit.talentSkill);
 
-                IView view = Reach.View("com.game.module.FightAwake.FightAwakeView");
+                FightAwakeView view = Singleton<FightAwakeView>.Instance;
                 view.OpenView();
                 Client.Frames(() => view.IsOpened);
                 Transform ui = view.gameObject.transform;
@@ -57,15 +58,15 @@ namespace Game.Tests
             try
             {
                 Client.EnterWorld(server);
-                object mode = Reach.Instance("com.game.module.FightAwake.FightAwakeMode");
-                Client.Frames(() => ((List<PFightSpirit>)Reach.Get(mode, "fightSpiritlist"))?.Find(s => s.fsId == 1)?.skills[1] == 10001);
-                IView view = Reach.View("com.game.module.FightAwake.FightAwakeView");
+                FightAwakeMode mode = Singleton<FightAwakeMode>.Instance;
+                Client.Frames(() => mode.fightSpiritlist?.Find(s => s.fsId == 1)?.skills[1] == 10001);
+                FightAwakeView view = Singleton<FightAwakeView>.Instance;
                 view.OpenView();
                 Client.Frames(() => view.IsOpened);
                 Transform ui = view.gameObject.transform;
                 Client.Frames(() => ui.Find("talent/name").GetComponent<UILabel>().text != "");
                 EngineLoop.click(ui.Find("have/btn_skill").gameObject);
-                IView skills = Reach.View("com.game.module.FightAwake.FightAwakeSkillView");
+                FightAwakeSkillView skills = Singleton<FightAwakeSkillView>.Instance;
                 Client.Frames(() => skills.IsOpened && skills.gameObject.transform.Find("skillName").GetComponent<UILabel>().text != "");
                 Transform sui = skills.gameObject.transform;
                 Assert.Equal("skill_10001", sui.Find("skillName").GetComponent<UILabel>().text);
@@ -73,7 +74,7 @@ namespace Game.Tests
 
                 EngineLoop.click(sui.Find("btn_up").gameObject);
                 Client.Frames(() => sui.Find("skills/0/name").GetComponent<UILabel>().text == "skill_10002");
-                PFightSpirit spirit = ((List<PFightSpirit>)Reach.Get(mode, "fightSpiritlist")).Find(s => s.fsId == 1);
+                PFightSpirit spirit = mode.fightSpiritlist.Find(s => s.fsId == 1);
                 Assert.Equal(10002u, spirit.skills[1]);
                 Assert.Equal("skill_10002", sui.Find("skills/0/name").GetComponent<UILabel>().text);
                 skills.CloseView();

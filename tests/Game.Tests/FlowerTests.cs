@@ -1,6 +1,6 @@
-using Proto;
 using com.game.module.test;
 using UnityEngine;
+using Assets.Scripts.com.game.module.Flower;
 using Xunit;
 
 namespace Game.Tests
@@ -17,12 +17,12 @@ namespace Game.Tests
             try
             {
                 Client.EnterWorld(server);
-                object mode = Reach.Instance("Assets.Scripts.com.game.module.Flower.FlowerMode");
-                IView view = Reach.View("Assets.Scripts.com.game.module.Flower.FlowerView");
-                Assert.True((bool)Reach.Call(view, "OpenView", 20002ul));
-                Client.Frames(() => view.IsOpened && Reach.Get(mode, "GlobalFlowerHistory") != null);
+                FlowerMode mode = Singleton<FlowerMode>.Instance;
+                FlowerView view = Singleton<FlowerView>.Instance;
+                Assert.True(view.OpenView(20002));
+                Client.Frames(() => view.IsOpened && mode.GlobalFlowerHistory != null);
 
-                Assert.Equal(20002ul, ((FlowerRoleFlowerInfoMsg_52_4)Reach.Get(mode, "TargetFlowerInfo")).roleId);
+                Assert.Equal(20002ul, mode.TargetFlowerInfo.roleId);
                 Transform ui = view.gameObject.transform;
                 Assert.Equal("rose", ui.Find("left/name").GetComponent<UILabel>().text);
                 Assert.Equal("15", ui.Find("left/num").GetComponent<UILabel>().text);

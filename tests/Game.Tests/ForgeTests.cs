@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using PCustomDataType;
+using com.game.module.Forge;
+using com.game.module.test;
 using Xunit;
 
 namespace Game.Tests
@@ -18,14 +20,15 @@ namespace Game.Tests
             try
             {
                 Client.EnterWorld(server);
-                object control = Reach.Instance("com.game.module.Forge.ForgeControl");
-                List<int> codes = Reach.Codes(Reach.Instance("com.game.module.Forge.ForgeMode"));
-                Reach.Call(control, "Forge", new List<PKeyValue> { new PKeyValue { key = 5, val = 1 } });
+                ForgeControl control = Singleton<ForgeControl>.Instance;
+                List<int> codes = new List<int>();
+                Singleton<ForgeMode>.Instance.dataUpdated += (sender, code) => codes.Add(code);
+                control.Forge(new List<PKeyValue> { new PKeyValue { key = 5, val = 1 } });
                 Client.Frames(() => codes.Count > 0);
                 Assert.Equal(new[] { 0 }, codes);
 
                 // A refused smelt changes nothing on the screen.
-                Reach.Call(control, "Forge", 1001u, (ushort)2);
+                control.Forge(1001, 2);
                 Client.Frames(() => { lock (log) return log.ToString().Contains("reply 5.31"); });
                 EngineLoop.Frames(5);
                 Assert.Single(codes);

@@ -18,9 +18,9 @@ namespace Game.Tests
             {
                 Client.EnterWorld(server);
                 FriendMode mode = Singleton<FriendMode>.Instance;
-                IView view = Reach.View("Com.Game.Module.Friend.FriendView");
+                FriendView view = Singleton<FriendView>.Instance;
                 // The emoticons are set up once by a first open that closes at once (nothing in the tree asks for it yet).
-                Reach.Call(view, "InitEmotions");
+                view.InitEmotions();
                 Client.Frames(() => view.gameObject != null && !view.IsOpened);
                 Singleton<FriendControl>.Instance.OpenView();
                 Transform ui = null;
@@ -55,8 +55,8 @@ namespace Game.Tests
             {
                 Client.EnterWorld(server);
                 FriendMode mode = Singleton<FriendMode>.Instance;
-                IView view = Reach.View("Com.Game.Module.Friend.FriendView");
-                Reach.Call(view, "InitEmotions");
+                FriendView view = Singleton<FriendView>.Instance;
+                view.InitEmotions();
                 Client.Frames(() => view.gameObject != null && !view.IsOpened);
                 Singleton<FriendControl>.Instance.OpenView();
                 Client.Frames(() => view.IsOpened && mode.IsFriendListInit);

@@ -1,5 +1,6 @@
 using com.game.module.test;
 using UnityEngine;
+using Assets.Scripts.com.game.module.GodnessLight;
 using Xunit;
 
 namespace Game.Tests
@@ -20,9 +21,9 @@ namespace Game.Tests
             try
             {
                 Client.EnterWorld(server);
-                object mode = Reach.Instance("Assets.Scripts.com.game.module.GodnessLight.GoddessLightMode");
-                Client.Frames(() => (uint)Reach.Get(mode, "exp") == 500);
-                IView view = Reach.View("Assets.Scripts.com.game.module.GodnessLight.GoddessLightView");
+                GoddessLightMode mode = Singleton<GoddessLightMode>.Instance;
+                Client.Frames(() => mode.exp == 500);
+                GoddessLightView view = Singleton<GoddessLightView>.Instance;
                 view.OpenView();
                 Client.Frames(() => view.IsOpened);
                 Transform ui = view.gameObject.transform;
@@ -31,14 +32,14 @@ namespace Game.Tests
                 Assert.Equal("400", ui.Find("addCouple").GetComponent<UILabel>().text);
                 Assert.Equal("0", ui.Find("addMount").GetComponent<UILabel>().text);
 
-                Reach.Call(Reach.Instance("Assets.Scripts.com.game.module.GodnessLight.GoddessLightControl"), "BeginPray");
-                Client.Frames(() => (bool)Reach.Call(mode, "IsBlessBegin"));
+                Singleton<GoddessLightControl>.Instance.BeginPray();
+                Client.Frames(() => mode.IsBlessBegin());
                 EngineLoop.Wait(0.6f);
-                Assert.True((uint)Reach.Get(mode, "exp") > 500);
-                Assert.Equal("GoddessLightView_100" + Reach.Get(mode, "exp"), ui.Find("exp").GetComponent<UILabel>().text);
+                Assert.True(mode.exp > 500);
+                Assert.Equal("GoddessLightView_100" + mode.exp, ui.Find("exp").GetComponent<UILabel>().text);
                 view.CloseView();
                 // The blessing over, its timers stop.
-                Reach.Call(mode, "UpdateInfo", (byte)0, 0u, 0u, (byte)0, (byte)0);
+                mode.UpdateInfo(0, 0, 0, 0, 0);
             }
             finally
             {

@@ -18,9 +18,9 @@ namespace Game.Tests
             try
             {
                 Client.EnterWorld(server);
-                object mode = Reach.Instance("Com.Game.Module.GoodsSend.GoodsSendMode");
-                Client.Frames(() => Reach.Call(mode, "GetBackInfoByType", BackMaterialsType.mount) != null);
-                Assert.True((bool)Reach.Call(mode, "IsShowBackTips"));
+                GoodsSendMode mode = Singleton<GoodsSendMode>.Instance;
+                Client.Frames(() => mode.GetBackInfoByType(BackMaterialsType.mount) != null);
+                Assert.True(mode.IsShowBackTips());
 
                 BackMaterialsView view = Singleton<BackMaterialsView>.Instance;
                 view.RequestDataAfterOpenView();
@@ -32,7 +32,7 @@ namespace Game.Tests
                 Assert.Equal(1001u, view.FindInChild<ItemContainer>("1/reward").GoodsId);
 
                 EngineLoop.click(get.gameObject);
-                Client.Frames(() => ((PMaterialBack)Reach.Call(mode, "GetBackInfoByType", BackMaterialsType.wing)).state == 3);
+                Client.Frames(() => mode.GetBackInfoByType(BackMaterialsType.wing).state == 3);
                 Assert.False(get.isEnabled);
                 Assert.Equal("BackMaterialsView_1200", get.label.text);
                 view.CloseView();
