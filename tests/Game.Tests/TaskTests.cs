@@ -1,5 +1,8 @@
 using System.IO;
 using System.Linq;
+using com.game.module.main;
+using com.game.module.Task;
+using com.game.module.test;
 using UnityEngine;
 using Xunit;
 
@@ -35,6 +38,43 @@ namespace Game.Tests
                 EngineLoop.click(view.transform.Find("win/bottom/btn_close").gameObject);
                 EngineLoop.Frames(1);
                 Assert.False(view);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheTaskListFromTheServerFillsTheNavigatorWithTheMainTask()
+        {
+            // Main task 10010 under way (0 of 1 done, at NPC 100001), none to accept, one daily count; 6.4 answers its id.
+            StringWriter log = new StringWriter();
+            GameServer.Server server = Client.Serve(Client.World + "on 6.1\nreply 6.1 [ u32 10010 u8 0 [ u32 1 u8 1 u16 0 u16 1 ] u32 0 u8 0 ] [ ] [ u8 2 u16 1 u16 0 u16 10 ]\n" +
+                "on 6.4\nreply 6.4 u32 10010\n", log);
+            try
+            {
+                Client.EnterWorld(server);
+                // The navigator asks when the main screen is first built; a later entry asks as it does.
+                if (!log.ToString().Contains("request 6.1")) Singleton<TaskModel>.Instance.GetTaskInfo();
+                Client.Frames(() => Singleton<TaskModel>.Instance.CurrentMainTaskVo != null);
+                EngineLoop.Frames(15);
+
+                TaskVo task = Singleton<TaskModel>.Instance.CurrentMainTaskVo;
+                Assert.Equal(10010u, task.TaskId);
+                Assert.Equal(TaskStatu.StatuAccepted, task.Statu);
+                Assert.Equal(1, task.Sum);
+                Transform row = Singleton<MainTopRightView>.Instance.FindChild("task/ScrollView/Grid").transform.GetChild(0);
+                Assert.Equal("1", row.name);
+                Assert.True(row.gameObject.activeSelf);
+                Assert.Equal("TaskUtil_100 [ffff00]npc_100001[-]", row.Find("tips").GetComponent<UILabel>().text);
+                Assert.Equal("TaskUtil_2600TaskUtil_3400", row.Find("tips/tips").GetComponent<UILabel>().text);
+
+                // Given up, the task leaves the model and its row is hidden.
+                Singleton<TaskModel>.Instance.GiveUpTask(10010);
+                Client.Frames(() => !row.gameObject.activeSelf);
+                Assert.Null(Singleton<TaskModel>.Instance.CurrentMainTaskVo);
+                Assert.False(row.gameObject.activeSelf);
             }
             finally
             {

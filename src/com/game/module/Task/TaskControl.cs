@@ -1,14 +1,20 @@
+using System.Collections.Generic;
+using System.IO;
 using com.game.module.effect;
 using com.game.module.test;
 using com.net.interfaces;
+using PCustomDataType;
 using Proto;
 
 namespace com.game.module.Task
 {
     /// <summary>
-    /// The task replies of module 6 that the tree has (the task draw) and the level-up effect,
-    /// which waits while a task finish effect plays (IsFinishEfffectPlaying) and is then played
-    /// from hasLevelUp.
+    /// The task replies of module 6 and the level-up effect, which waits while a task finish
+    /// effect plays (IsFinishEfffectPlaying) and is then played from hasLevelUp. The tree has a
+    /// reply class for the task draw only; the others are read from the structs: 6.1 a PTaskDoing
+    /// list (tasks under way), a u32 list (ids that can be accepted), a PTaskCount list (the daily
+    /// counts); 6.2 one PTaskDoing (a task accepted or its progress); 6.3 and 6.4 the u32 id of
+    /// a task handed in or given up.
     /// </summary>
     public class TaskControl : BaseControl<TaskControl>
     {
@@ -20,7 +26,37 @@ namespace com.game.module.Task
 
         protected override void NetListener()
         {
+            AppNet.main.addCMD("1537", Fun_6_1);
+            AppNet.main.addCMD("1538", Fun_6_2);
+            AppNet.main.addCMD("1539", Fun_6_3);
+            AppNet.main.addCMD("1540", Fun_6_3);
             AppNet.main.addCMD("1556", Fun_6_20);
+        }
+
+        private void Fun_6_1(INetData data)
+        {
+            MemoryStream stream = data.GetMemoryStream();
+            List<PTaskDoing> doing = new List<PTaskDoing>();
+            List<uint> canTake = new List<uint>();
+            List<PTaskCount> counts = new List<PTaskCount>();
+            PTaskDoing.readLoop(stream, doing);
+            proto_util.readLoopUInt(stream, canTake);
+            PTaskCount.readLoop(stream, counts);
+            Singleton<TaskModel>.Instance.UpdateTaskList(doing, canTake);
+            Singleton<TaskModel>.Instance.UpdateTaskCount(counts);
+        }
+
+        private void Fun_6_2(INetData data)
+        {
+            PTaskDoing task = new PTaskDoing();
+            task.read(data.GetMemoryStream());
+            Singleton<TaskModel>.Instance.UpdateTask(task);
+        }
+
+        /// <summary>A task handed in (6.3) or given up (6.4).</summary>
+        private void Fun_6_3(INetData data)
+        {
+            Singleton<TaskModel>.Instance.RemoveTask(proto_util.readUInt(data.GetMemoryStream()));
         }
 
         private void Fun_6_20(INetData data)
