@@ -19,8 +19,7 @@ namespace Game.Tests
                 Client.EnterWorld(server);
                 FriendMode mode = Singleton<FriendMode>.Instance;
                 FriendView view = Singleton<FriendView>.Instance;
-                // The emoticons are set up once by a first open that closes at once (nothing in the tree asks for it yet).
-                view.InitEmotions();
+                // The emoticons were set up on entering by a first open that closes at once.
                 Client.Frames(() => view.gameObject != null && !view.IsOpened);
                 Singleton<FriendControl>.Instance.OpenView();
                 Transform ui = null;
@@ -56,7 +55,6 @@ namespace Game.Tests
                 Client.EnterWorld(server);
                 FriendMode mode = Singleton<FriendMode>.Instance;
                 FriendView view = Singleton<FriendView>.Instance;
-                view.InitEmotions();
                 Client.Frames(() => view.gameObject != null && !view.IsOpened);
                 Singleton<FriendControl>.Instance.OpenView();
                 Client.Frames(() => view.IsOpened && mode.IsFriendListInit);

@@ -236,6 +236,8 @@ namespace com.game
 		/// </summary>
 		public void InitAfterIntoScene()
 		{
+			// The friend window's first open only sets up its emoticons and closes again.
+			Singleton<FriendView>.Instance.InitEmotions();
 			//初始化炼体信息
 			Singleton<FightAwakeControl>.Instance.GetInfo();
 			//先查一次装备格子数
