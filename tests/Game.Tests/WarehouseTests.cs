@@ -1,5 +1,7 @@
 using com.game.manager;
+using com.game.module.Bag;
 using com.game.module.test;
+using com.game.Public.Confirm;
 using com.game.module.Warehouse;
 using UnityEngine;
 using Xunit;
@@ -50,5 +52,39 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
-    }
+    
+        [Fact]
+        public void TappingALockedSlotBuysEverySlotUpToItAtTheRisingPrice()
+        {
+            // Slots past the first 20 cost 10 diamonds plus 5 a slot beyond 20; the server opens 2.
+            GameServer.Server server = Entered.World(Client.World + "on 5.16\nreply 5.16 u16 0 u8 3 u8 22\n");
+            try
+            {
+                WarehouseView view = Singleton<WarehouseView>.Instance;
+                GameObject art = null;
+                AssetManager.Instance.LoadAsset<GameObject>(view.url, prefab => art = prefab);
+                Client.Frames(() => art != null);
+                art.transform.Find("left/content/PageView/grid").GetComponent<UIGrid>().maxPerLine = 4;
+                art.transform.Find("right/content/PageView/grid").GetComponent<UIGrid>().maxPerLine = 4;
+                view.OpenView();
+                // Slot 22 is on the second page, which is built a frame later: slots 21 and 22 cost 15 + 20.
+                BagItemView slot = null;
+                Client.Frames(() => view.IsOpened && (slot = System.Array.Find(view.gameObject.transform.Find("left").GetComponentsInChildren<BagItemView>(), cell => cell.pos == 22)) != null);
+                Assert.True(slot.isLock);
+                EngineLoop.click(slot.gameObject);
+                ConfirmView confirm = ConfirmMgr.Instance.CurrentConfirmView;
+                Client.Frames(() => confirm.labTips != null);
+                Assert.Contains("35", confirm.labTips.text);
+                EngineLoop.click(confirm.btnOk.gameObject);
+                Client.Frames(() => Singleton<WarehouseMode>.Instance.capacity == 22);
+                Assert.EndsWith("/22", view.gameObject.transform.Find("left/lab_capacity").GetComponent<UILabel>().text);
+                view.CloseView();
+            }
+            finally
+            {
+                Singleton<WarehouseMode>.Instance.capacity = WarehouseMode.CapacityStart;
+                Client.Stop(server);
+            }
+        }
+}
 }

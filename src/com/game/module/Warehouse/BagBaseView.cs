@@ -106,6 +106,8 @@ namespace com.game.module.Warehouse
         private void InitPage()
         {
             posDic.Clear();
+            pageViewDic.Clear();
+            gridInitedDic.Clear();
             for (int i = 0; i < PageNumMax; i++)
             {
                 GameObject go = NGUITools.AddChild(pageViewGrid.gameObject, gridGOTemplete);
