@@ -1,0 +1,64 @@
+using Assets.Scripts.com.game.consts;
+using com.game;
+using com.game.module.Experience;
+using com.game.module.test;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("AppNet")]
+    public class StarWarTests
+    {
+        [Fact]
+        public void TheStartedStarWarOpensFromItsGuideAndShowsTheTasksItAsksFor()
+        {
+            // The war runs 600 s more (pushed on entering); task 1 accepted (state 0), 3 done.
+            GameServer.Server server = Client.Serve(Client.World + "reply 112.1 u16 600\non 112.2\nreply 112.2 [ u32 1 u8 0 i32 3 u8 10 ]\n");
+            try
+            {
+                bool started = false;
+                Singleton<ExperienceMode>.Instance.dataUpdatedWithParam += (sender, code, param) =>
+                    started |= param is ExperienceActBtnUpdateEvent e && e.type == UIGuideConst.UI_STAR_WAR && e.state;
+                Client.EnterWorld(server);
+                Client.Frames(() => started);
+                UIGuideConst.openByUIGuideID(UIGuideConst.UI_STAR_WAR);
+                GameObject row = null;
+                Client.Frames(() => (row = EngineLoop.Find("ViewTree/MiddleLayer/StarWarView/reward/panel/grid/0")) != null
+                    && row.transform.Find("target").GetComponent<UILabel>().text != "");
+
+                Assert.Equal("starwar_1(3/10)", row.transform.Find("target").GetComponent<UILabel>().text);
+                Assert.False(row.transform.Find("btn").gameObject.activeSelf);
+                EngineLoop.click(EngineLoop.Find("ViewTree/MiddleLayer/StarWarView/btn_close"));
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheStarWarGuideBeforeTheWarStartsShowsANoticeAndOpensNothing()
+        {
+            // The war is over (0 s left).
+            GameServer.Server server = Client.Serve(Client.World + "reply 112.1 u16 0\n");
+            try
+            {
+                bool stopped = false;
+                Singleton<ExperienceMode>.Instance.dataUpdatedWithParam += (sender, code, param) =>
+                    stopped |= param is ExperienceActBtnUpdateEvent e && e.type == UIGuideConst.UI_STAR_WAR && !e.state;
+                Client.EnterWorld(server);
+                Client.Frames(() => stopped);
+                UIGuideConst.openByUIGuideID(UIGuideConst.UI_STAR_WAR);
+                EngineLoop.Frames(5);
+
+                Assert.Null(EngineLoop.Find("ViewTree/MiddleLayer/StarWarView"));
+                Assert.Contains(EngineLoop.Find("ViewTree/TopUILabyer").transform.GetComponentsInChildren<UILabel>(), label => label.text == "[ff0000]UIGuideConst_300[-]");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+    }
+}
