@@ -34,5 +34,33 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
-    }
+    
+        [Fact]
+        public void TappingAnAreaAsksItsRankingAndMarksThePlayersOwnRow()
+        {
+            // Area 3's first page of 2: "top" of server 3 with 2000, then the player (10001) with 1500.
+            GameServer.Server server = Entered.World(Client.World + "on 105.3\nreply 105.3 u8 1 u8 2 u8 3 " +
+                "[ u16 1 u64 5 str top u16 3 u32 2000 u32 9 | u16 2 u64 10001 str hero u16 1 u32 1500 u32 4 ]\n");
+            try
+            {
+                TrumpFightInfoView view = Singleton<TrumpFightInfoView>.Instance;
+                ExperienceMode.Instance.OpenExperieItem(262);
+                Client.Frames(() => view.IsOpened);
+                EngineLoop.click(view.gameObject.transform.Find("areaPanel/ckb_3").gameObject);
+                Client.Frames(() => Singleton<TrumpFightMode>.Instance.rankMsg != null);
+                EngineLoop.Frames(1);
+
+                Transform grid = view.gameObject.transform.Find("rankPanel/container/grid");
+                Assert.Equal("top", grid.Find("0000/name").GetComponent<UILabel>().text);
+                Assert.Equal("S3", grid.Find("0000/area").GetComponent<UILabel>().text);
+                Assert.Equal("liebiaodi3", grid.Find("0001/bg").GetComponent<UISprite>().spriteName);
+                Assert.NotEqual("liebiaodi3", grid.Find("0000/bg").GetComponent<UISprite>().spriteName);
+                view.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+}
 }
