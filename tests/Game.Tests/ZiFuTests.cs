@@ -36,5 +36,37 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
-    }
+    
+        [Fact]
+        public void RobButtonListsTheFurnacesToRobWithTheRobberiesLeft()
+        {
+            // One furnace to rob, "rival" (level 40, guild "g"); 2 of 5 robberies used; a new
+            // list costs 100 gold.
+            GameServer.Server server = Entered.World(Client.World + "on 60.1\nreply 60.1 u16 1 u32 0 [ ] u32 0 u32 0 u32 3 u32 0 u32 5 u32 2 u8 0 u32 10\n" +
+                "on 60.8\nreply 60.8 [ u64 20002 str rival u8 1 u16 40 str g [ ] [ ] ] u32 5 u32 2\n");
+            try
+            {
+                ZiFuView furnace = Singleton<ZiFuView>.Instance;
+                UIGuideConst.openByUIGuideID(UIGuideConst.UI_GUIDE_ZIFU);
+                Client.Frames(() => furnace.IsOpened);
+                EngineLoop.click(furnace.gameObject.transform.Find("right/btn_rob").gameObject);
+                ZiFuAttackView view = ZiFuAttackView.Instance;
+                Client.Frames(() => view.IsOpened && ZiFuMode.Instance.zifuAttackInfo != null);
+                EngineLoop.Frames(1);
+
+                Transform window = view.gameObject.transform.Find("window");
+                Assert.Equal("rival", window.Find("1/name").GetComponent<UILabel>().text);
+                Assert.Equal("Lv.40", window.Find("1/lvl").GetComponent<UILabel>().text);
+                Assert.Equal("3", window.Find("count").GetComponent<UILabel>().text);
+                Assert.Equal("100", window.Find("jinbi/num").GetComponent<UILabel>().text);
+                Assert.False(window.Find("none").gameObject.activeSelf);
+                view.CloseView();
+                furnace.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+}
 }
