@@ -96,6 +96,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ARefusedFeedShowsItsErrorAndLeavesTheMountAsItWas()
+        {
+            GameServer.Server server = Client.Serve(Client.World + "on 66.1\nreply 66.1 " + MountList() + "\non 66.4\nreply 66.4 u16 6604 u32 10001 u16 1 u32 90\n");
+            try
+            {
+                Client.EnterWorld(server);
+                Client.Frames(() => Singleton<MountMode>.Instance.MountList != null);
+                Singleton<MountControl>.Instance.request66_4(10001, new List<PKeyValue> { new PKeyValue { key = 1001, val = 5 } });
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("Errorcode 6604"));
+                Assert.Contains("[ff0000]Errorcode 6604 is not defined[-]", EngineLoop.Dump("ViewTree/TopUILabyer"));
+                Assert.Equal(40u, Singleton<MountMode>.Instance.MountList[0].exp);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TrainingTheMountShowsTheRolledTalentChangesOnTheTrainScreen()
         {
             GameServer.Server server = Client.Serve(Client.World + "on 66.1\nreply 66.1 " + MountList() + Replies +
