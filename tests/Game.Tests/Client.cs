@@ -68,6 +68,14 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>Serves the script and enters the world on it.</summary>
+        public static GameServer.Server EnterWorld(string script)
+        {
+            GameServer.Server server = Serve(script);
+            EnterWorld(server);
+            return server;
+        }
+
         public static void Stop(GameServer.Server server)
         {
             if (AppNet.gameNet != null)

@@ -13,7 +13,7 @@ namespace Game.Tests
         public void RankButtonOpensTheRoleRankAndShowsAnEmptyRankAsNone()
         {
             // The fighting-power rank (type 1) has nobody yet and the player is not placed.
-            GameServer.Server server = Entered.World(Client.World + "on 20.1\nreply 20.1 [ ] u8 0 u8 1 u8 1\n");
+            GameServer.Server server = Client.EnterWorld(Client.World + "on 20.1\nreply 20.1 [ ] u8 0 u8 1 u8 1\n");
             try
             {
                 TopListView view = Singleton<TopListView>.Instance;

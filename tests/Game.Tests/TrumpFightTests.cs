@@ -13,7 +13,7 @@ namespace Game.Tests
         public void PetArenaScreenShowsThePlayersPlaceFromTheServer()
         {
             // In area 2 with 1500 points, placed 7th.
-            GameServer.Server server = Entered.World(Client.World + "on 105.2\nreply 105.2 u8 2 u32 1500 u16 7\n");
+            GameServer.Server server = Client.EnterWorld(Client.World + "on 105.2\nreply 105.2 u8 2 u32 1500 u16 7\n");
             try
             {
                 TrumpFightInfoView view = Singleton<TrumpFightInfoView>.Instance;
@@ -39,7 +39,7 @@ namespace Game.Tests
         public void TappingAnAreaAsksItsRankingAndMarksThePlayersOwnRow()
         {
             // Area 3's first page of 2: "top" of server 3 with 2000, then the player (10001) with 1500.
-            GameServer.Server server = Entered.World(Client.World + "on 105.3\nreply 105.3 u8 1 u8 2 u8 3 " +
+            GameServer.Server server = Client.EnterWorld(Client.World + "on 105.3\nreply 105.3 u8 1 u8 2 u8 3 " +
                 "[ u16 1 u64 5 str top u16 3 u32 2000 u32 9 | u16 2 u64 10001 str hero u16 1 u32 1500 u32 4 ]\n");
             try
             {

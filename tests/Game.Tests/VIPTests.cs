@@ -15,7 +15,7 @@ namespace Game.Tests
         public void VipButtonOpensTheVipViewWithTheLevelTheServerSends()
         {
             // VIP 2 with 150 exp, the level-1 pack claimed.
-            GameServer.Server server = Entered.World(Client.World + "on 32.1\nreply 32.1 u8 2 u32 150 [ u8 1 ]\n");
+            GameServer.Server server = Client.EnterWorld(Client.World + "on 32.1\nreply 32.1 u8 2 u32 150 [ u8 1 ]\n");
             try
             {
                 VIPView view = Singleton<VIPView>.Instance;
@@ -39,7 +39,7 @@ namespace Game.Tests
         public void AClaimedVipRewardIsKeptOnceAndARefusalShowsItsError()
         {
             // A claim of level 3 is answered twice as claimed, then refused with code 77.
-            GameServer.Server server = Entered.World(Client.World + "on 32.2\nreply 32.2 u16 0 u8 3\nreply 32.2 u16 0 u8 3\nreply 32.2 u16 77 u8 3\n");
+            GameServer.Server server = Client.EnterWorld(Client.World + "on 32.2\nreply 32.2 u16 0 u8 3\nreply 32.2 u16 0 u8 3\nreply 32.2 u16 77 u8 3\n");
             try
             {
                 VIPModel model = Singleton<VIPModel>.Instance;

@@ -57,7 +57,7 @@ namespace Game.Tests
         public void TappingALockedSlotBuysEverySlotUpToItAtTheRisingPrice()
         {
             // Slots past the first 20 cost 10 diamonds plus 5 a slot beyond 20; the server opens 2.
-            GameServer.Server server = Entered.World(Client.World + "on 5.16\nreply 5.16 u16 0 u8 3 u8 22\n");
+            GameServer.Server server = Client.EnterWorld(Client.World + "on 5.16\nreply 5.16 u16 0 u8 3 u8 22\n");
             try
             {
                 WarehouseView view = Singleton<WarehouseView>.Instance;

@@ -13,7 +13,7 @@ namespace Game.Tests
         public void WeaponTreasuryOpensOnTheServersWeaponListAndListsTheJobsWeapons()
         {
             // The player owns weapon 1 at grade 2, forged to level 3, worn.
-            GameServer.Server server = Entered.World(Client.World + "on 95.1\nreply 95.1 [ u32 1 u8 2 u8 3 u32 40 u8 0 u8 1 [ ] ]\n");
+            GameServer.Server server = Client.EnterWorld(Client.World + "on 95.1\nreply 95.1 [ u32 1 u8 2 u8 3 u32 40 u8 0 u8 1 [ ] ]\n");
             try
             {
                 WeaponView view = Singleton<WeaponView>.Instance;

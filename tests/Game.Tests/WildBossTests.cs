@@ -13,7 +13,7 @@ namespace Game.Tests
         public void WildBossTabListsTheBossesAndMarksTheOneTheServerSaysIsDefeated()
         {
             // Boss 1 (monster 300001 on map 10000) is over: state 2.
-            GameServer.Server server = Entered.World(Client.World + "on 58.4\nreply 58.4 [ u32 1 u32 2 ]\n");
+            GameServer.Server server = Client.EnterWorld(Client.World + "on 58.4\nreply 58.4 [ u32 1 u32 2 ]\n");
             try
             {
                 // The experience screen binds the view to the "wildboss" child of its prefab and

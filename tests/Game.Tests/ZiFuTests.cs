@@ -14,7 +14,7 @@ namespace Game.Tests
         {
             // Level 1 with 150 exp, one common hole holding 5 of item 1002; 1 of 3 refinings and 2
             // of 5 robberies used; free, a refresh costs 10.
-            GameServer.Server server = Entered.World(Client.World + "on 60.1\nreply 60.1 u16 1 u32 150 [ u8 1 u8 1 u8 0 [ u32 1002 u32 5 ] ] " +
+            GameServer.Server server = Client.EnterWorld(Client.World + "on 60.1\nreply 60.1 u16 1 u32 150 [ u8 1 u8 1 u8 0 [ u32 1002 u32 5 ] ] " +
                 "u32 100 u32 200 u32 3 u32 1 u32 5 u32 2 u8 0 u32 10\n");
             try
             {
@@ -42,7 +42,7 @@ namespace Game.Tests
         {
             // One furnace to rob, "rival" (level 40, guild "g"); 2 of 5 robberies used; a new
             // list costs 100 gold.
-            GameServer.Server server = Entered.World(Client.World + "on 60.1\nreply 60.1 u16 1 u32 0 [ ] u32 0 u32 0 u32 3 u32 0 u32 5 u32 2 u8 0 u32 10\n" +
+            GameServer.Server server = Client.EnterWorld(Client.World + "on 60.1\nreply 60.1 u16 1 u32 0 [ ] u32 0 u32 0 u32 3 u32 0 u32 5 u32 2 u8 0 u32 10\n" +
                 "on 60.8\nreply 60.8 [ u64 20002 str rival u8 1 u16 40 str g [ ] [ ] ] u32 5 u32 2\n");
             try
             {
