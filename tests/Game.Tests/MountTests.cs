@@ -43,12 +43,13 @@ namespace Game.Tests
             return view.gameObject.transform.Find("single");
         }
 
-        private const string Replies = "\non 77.18\nreply 77.18 [ ]\n";
+        // The double-mount tab's list (77.18), which the window also waits for: none.
+        private const string DoubleMounts = "\non 77.18\nreply 77.18 [ ]\n";
 
         [Fact]
         public void MountListAskedOnEnteringTheWorldFillsTheModeAndTheMountWindowShowsIt()
         {
-            GameServer.Server server = Client.Serve(Client.World + "on 66.1\nreply 66.1 " + MountList() + Replies);
+            GameServer.Server server = Client.Serve(Client.World + "on 66.1\nreply 66.1 " + MountList() + DoubleMounts);
             try
             {
                 Transform single = OpenMountWindow(server);
@@ -70,7 +71,7 @@ namespace Game.Tests
         [Fact]
         public void FeedingTheMountUpdatesItsExpInTheModeTheFeedScreenAndTheMountWindow()
         {
-            GameServer.Server server = Client.Serve(Client.World + "on 66.1\nreply 66.1 " + MountList() + Replies +
+            GameServer.Server server = Client.Serve(Client.World + "on 66.1\nreply 66.1 " + MountList() + DoubleMounts +
                 "on 66.4\nreply 66.4 u16 0 u32 10001 u16 1 u32 90\n");
             try
             {
@@ -117,7 +118,7 @@ namespace Game.Tests
         [Fact]
         public void TrainingTheMountShowsTheRolledTalentChangesOnTheTrainScreen()
         {
-            GameServer.Server server = Client.Serve(Client.World + "on 66.1\nreply 66.1 " + MountList() + Replies +
+            GameServer.Server server = Client.Serve(Client.World + "on 66.1\nreply 66.1 " + MountList() + DoubleMounts +
                 "on 66.5\nreply 66.5 u16 0 u32 10001 bool false [ u32 1 u32 105 | u32 2 u32 97 | u32 3 u32 0 | u32 4 u32 0 ] [ ]\n");
             try
             {
@@ -146,7 +147,7 @@ namespace Game.Tests
         [Fact]
         public void RebornOfAMountWithFullTalentsRaisesItsStageAndClosesTheRebornScreen()
         {
-            GameServer.Server server = Client.Serve(Client.World + "on 66.1\nreply 66.1 " + MountList(200) + Replies +
+            GameServer.Server server = Client.Serve(Client.World + "on 66.1\nreply 66.1 " + MountList(200) + DoubleMounts +
                 "on 66.10\nreply 66.10 u16 0 u32 10001 u8 1 [ u32 1 u32 200 ]\n");
             try
             {
