@@ -97,4 +97,16 @@ namespace Game.Tests
             }
         }
     }
+
+    /// <summary>A server's log that a test reads while the server's threads write it (under lock).</summary>
+    public class ServerLog : StringWriter
+    {
+        public override string ToString()
+        {
+            lock (this)
+            {
+                return base.ToString();
+            }
+        }
+    }
 }

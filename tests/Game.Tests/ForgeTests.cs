@@ -15,7 +15,7 @@ namespace Game.Tests
         public void SmeltingAcceptedByTheServerTellsTheForgeScreenToReload()
         {
             // The smelt of goods 5 is accepted; the one-key smelt of item 1001 is refused (code 7).
-            StringWriter log = new StringWriter();
+            StringWriter log = new ServerLog();
             GameServer.Server server = Client.Serve(Client.World + "on 5.30\nreply 5.30 u16 0\non 5.31\nreply 5.31 u16 7\n", log);
             try
             {

@@ -44,7 +44,7 @@ namespace Game.Tests
         public void TheBoardShowsScoreFreeStartsAndGemsAndAFreeStartOnlyAsksToConfirm()
         {
             // Score 150, gem level 2, 1 start used, not over; every cell a level 1 gem; no reward to claim.
-            StringWriter log = new StringWriter();
+            StringWriter log = new ServerLog();
             GameServer.Server server = Client.Serve(Client.World + "on 107.1\nreply 107.1 u32 0 u8 0 [ ]\n" +
                 "on 107.2\nreply 107.2 u32 150 u8 2 u8 1 bool false [ GEMS ] [ u8 0 ] [ u8 0 ]\non 107.3\nreply 107.3 u16 0\n".Replace("GEMS", "u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1"), log);
             try

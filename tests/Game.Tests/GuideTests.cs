@@ -15,7 +15,7 @@ namespace Game.Tests
         public void DigGuidePointsAtTheDigTipUntilItIsTapped()
         {
             // Started as the main screen starts it the first time the dig tip shows; tapping the tip asks for the dig (67.2).
-            StringWriter log = new StringWriter();
+            StringWriter log = new ServerLog();
             GameServer.Server server = Client.Serve(Client.World, log);
             try
             {

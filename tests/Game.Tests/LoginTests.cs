@@ -17,7 +17,7 @@ namespace Game.Tests
         [Fact]
         public void SignInWithARoleListedAsksToEnterTheWorldWithIt()
         {
-            StringWriter log = new StringWriter();
+            StringWriter log = new ServerLog();
             GameServer.Server server = Client.Serve(
                 "on 1.1\nreply 1.1 u16 0 bool false bool true bool false u32 7 str acc [ ] u32 0 [ ]\n" +
                 "reply 1.2 u16 0 str \"1.0\" u32 0 u32 0 [ u64 10001 str hero u8 1 u16 3 u8 2 ]\non 1.6\nreply 1.6 u16 0\n", log);

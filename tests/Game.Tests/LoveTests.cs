@@ -16,7 +16,7 @@ namespace Game.Tests
         public void APushedConfessionShowsTheLoveTipAndAcceptingAnswersTheServer()
         {
             // Player 20002 "admirer" confesses (type 1) on entering the world; the answer (77.3) is accepted.
-            StringWriter log = new StringWriter();
+            StringWriter log = new ServerLog();
             GameServer.Server server = Client.Serve(Client.World + "reply 77.4 u8 1 u64 20002 str admirer\non 77.3\nreply 77.3 u16 0\n", log);
             try
             {

@@ -18,7 +18,7 @@ namespace Game.Tests
         [Fact]
         public void TheMallsLimitPageShowsTheServersGoodsAndABuyLowersWhatIsLeft()
         {
-            StringWriter log = new StringWriter();
+            StringWriter log = new ServerLog();
             GameServer.Server server = Client.Serve(Client.World + "on 15.2\nreply 15.2 u8 2 [ " + Goods + " ] [ ]\non 15.1\nreply 15.1 u16 0 u8 2 u32 7 u16 1\n", log);
             try
             {

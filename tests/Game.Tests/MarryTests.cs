@@ -16,7 +16,7 @@ namespace Game.Tests
         public void APushedRequestShowsTheMarryTipAndAgreeingAnswersTheServer()
         {
             // Player 20002 "lover" asks (type 2) on entering the world; the answer (61.3) is accepted.
-            StringWriter log = new StringWriter();
+            StringWriter log = new ServerLog();
             GameServer.Server server = Client.Serve(Client.World + "reply 61.4 u8 2 str lover u64 20002\non 61.3\nreply 61.3 u16 0\n", log);
             try
             {

@@ -35,7 +35,7 @@ namespace Game.Tests
         [Fact]
         public void RequestReachesTheStandInServerAndItsReplyReachesTheHandler()
         {
-            StringWriter log = new StringWriter();
+            StringWriter log = new ServerLog();
             GameServer.Server server = new GameServer.Server(GameServer.Script.Parse("on 1.0\nreply 1.0 u32 1234567\n"), log);
             server.Start(0, 0);
             try

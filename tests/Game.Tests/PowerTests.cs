@@ -13,7 +13,7 @@ namespace Game.Tests
         public void ThePowerBagAndTheSetPowersComeFromTheServerAndTheBagIsAskedForOnce()
         {
             // Bag: power 31 (config 5001) x2; set: power 32 (config 5002) in slot 2, hole 3, level 4.
-            StringWriter log = new StringWriter();
+            StringWriter log = new ServerLog();
             GameServer.Server server = Client.Serve("on 56.1\nreply 56.1 u8 1 [ u32 31 u32 5001 u32 2 u8 0 u8 0 u16 1 u32 0 u32 10 ]\n" +
                 "reply 56.1 u8 2 [ u32 32 u32 5002 u32 1 u8 2 u8 3 u16 4 u32 0 u32 20 ]\n", log);
             try

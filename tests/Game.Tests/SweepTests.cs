@@ -37,7 +37,7 @@ namespace Game.Tests
         public void AGameOverOffersAResetThatOnlyGuildLeadersMayAsk()
         {
             // The sweep is over (state 2); the hero holds no guild post.
-            StringWriter log = new StringWriter();
+            StringWriter log = new ServerLog();
             GameServer.Server server = Client.Serve(Client.World + "on 100.2\nreply 100.2 u8 2 u8 1 u8 0 u8 8 u8 2 u8 0 [ ] [ ]\n", log);
             try
             {

@@ -15,7 +15,7 @@ namespace Game.Tests
         public void ATaskDrawFromTheServerShowsItsAwardsAndTurningACardAsksForIt()
         {
             // A draw of type 1 pushed on entering: 2 of goods 1001, 1 of goods 1002, equipment 200001.
-            StringWriter log = new StringWriter();
+            StringWriter log = new ServerLog();
             GameServer.Server server = Client.Serve(Client.World + "reply 6.20 [ u32 1001 u32 2 | u32 1002 u32 1 | u32 200001 u32 1 ] u8 1\n", log);
             try
             {
@@ -49,7 +49,7 @@ namespace Game.Tests
         public void TheTaskListFromTheServerFillsTheNavigatorWithTheMainTask()
         {
             // Main task 10010 under way (0 of 1 done, at NPC 100001), none to accept, one daily count; 6.4 answers its id.
-            StringWriter log = new StringWriter();
+            StringWriter log = new ServerLog();
             GameServer.Server server = Client.Serve(Client.World + "on 6.1\nreply 6.1 [ u32 10010 u8 0 [ u32 1 u8 1 u16 0 u16 1 ] u32 0 u8 0 ] [ ] [ u8 2 u16 1 u16 0 u16 10 ]\n" +
                 "on 6.4\nreply 6.4 u32 10010\n", log);
             try
