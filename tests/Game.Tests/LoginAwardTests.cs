@@ -4,6 +4,8 @@ using System.IO;
 using System.Threading;
 using com.game;
 using com.game.module.LoginAward;
+using com.game.module.main;
+using com.game.module.test;
 using Proto;
 using UnityEngine;
 using Xunit;
@@ -35,6 +37,36 @@ namespace Game.Tests
                 LoginAwardMode.Instance.UpdateSignInfo(new GiftSignInfoMsg_29_3 { times = 6, status = 1 });
                 Assert.Equal(new[] { LoginAwardMode.Instance.UPDATE_GETSIGNREAWARD, LoginAwardMode.Instance.UPDATE_SIGN }, codes);
                 Assert.False(LoginAwardMode.Instance.ShowTips);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheSignButtonOpensTheSignScreenAndAClaimMovesItOn()
+        {
+            // Pushed on entering: sign record 5 (day 5) reached and day 6 open; claiming it (29.12)
+            // answers day 6 signed.
+            GameServer.Server server = Client.Serve(Client.World + "reply 29.3 u8 5 u8 2\non 29.3\nreply 29.3 u8 5 u8 2\non 29.12\nreply 29.3 u8 6 u8 1\n");
+            try
+            {
+                Client.EnterWorld(server);
+                EngineLoop.click(Singleton<MainTopRightView>.Instance.btnSign.gameObject);
+                LoginAwardView view = Singleton<LoginAwardView>.Instance;
+                UILabel days = null;
+                Client.Frames(() => view.IsOpened && (days = view.FindInChild<UILabel>("bottom/slider/label")).text == "5/28");
+                Assert.Equal("5/28", days.text);
+                GameObject day6 = view.FindChild("content/grid/05");
+                Assert.True(day6.transform.Find("outGlow").gameObject.activeSelf);
+                Assert.Equal(1002u, day6.GetComponent<ItemContainer>().GoodsId);
+
+                EngineLoop.click(day6);
+                Client.Frames(() => days.text == "6/28");
+                Assert.Equal(6, LoginAwardMode.Instance.signInfo.times);
+                Assert.Equal("6/28", days.text);
+                view.CloseView();
             }
             finally
             {

@@ -25,13 +25,13 @@ namespace com.game.module.LoginAward
         /// <summary>The goods the last activation code gave.</summary>
         public List<PKeyValue> MediaGiftGoodsList = new List<PKeyValue>();
 
-        /// <summary>The days signed: the time of the sign record reached.</summary>
+        /// <summary>The days signed: the day of the sign record reached.</summary>
         public byte SignDay
         {
             get
             {
                 SysSignVo record = BaseDataMgr.instance.GetDataById<SysSignVo>((uint)signInfo.times);
-                return record == null ? (byte)0 : (byte)record.time;
+                return record == null ? (byte)0 : (byte)record.day;
             }
         }
 
