@@ -32,6 +32,12 @@ namespace Game.Tests
                 Assert.Equal(5u, mode.BuyLimit);
                 Assert.Equal(2, mode.pageSum);
                 Assert.Equal("weapons", mode.listTypeInfo[0].name);
+                // The buy tab shows the first type's goods: page 1 of 2, not "no goods".
+                SubBuyView buy = Singleton<SubBuyView>.Instance;
+                Assert.True(buy.IsOpened);
+                Assert.Equal("1/2", buy.FindInChild<UILabel>("page/page").text);
+                Assert.False(buy.FindChild("noItem").activeSelf);
+                Assert.True(buy.FindChild("btnBuy").activeSelf);
                 view.CloseView();
             }
             finally

@@ -154,6 +154,17 @@ public class UICenterOnChild : MonoBehaviour
     public OnCenterFinish onCenterFinish;
     public GameObject centeredObject;
 
+    // On enable the child nearest the middle of the scroll view (or of this object) is centred.
+    void OnEnable()
+    {
+        UIScrollView sv = GetComponentInParent<UIScrollView>();
+        Vector3 mid = sv != null && sv.panel != null ? (sv.panel.worldCorners[2] + sv.panel.worldCorners[0]) * 0.5f : transform.position;
+        Transform nearest = null;
+        foreach (Transform child in transform)
+            if (child.gameObject.activeInHierarchy && (nearest == null || Vector3.Distance(child.position, mid) < Vector3.Distance(nearest.position, mid))) nearest = child;
+        if (nearest != null) CenterOn(nearest);
+    }
+
     public void CenterOn(Transform target)
     {
         centeredObject = target != null ? target.gameObject : null;

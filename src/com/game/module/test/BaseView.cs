@@ -18,10 +18,25 @@ namespace com.game.module.test
         private bool loading;
         private GameObject initedObject;
 
+        private GameObject viewObject;
+
         /// <summary>
-        /// The window's object: the loaded prefab, or a child that a host window hands over.
+        /// The window's object: the loaded prefab, or a child that a host window hands over. A
+        /// handed child is set up (Init) at once: hosts call into their sub views before opening
+        /// them (AuctionView sets SubBuyView's tab first).
         /// </summary>
-        public GameObject gameObject { get; set; }
+        public GameObject gameObject
+        {
+            get { return viewObject; }
+            set
+            {
+                viewObject = value;
+                if (value != null && !loading && initedObject != value)
+                {
+                    Setup();
+                }
+            }
+        }
 
         public Transform transform
         {
@@ -151,16 +166,8 @@ namespace com.game.module.test
             isOpened = true;
             if (initedObject != gameObject)
             {
-                initedObject = gameObject;
-                gameObject.AddComponent<ViewUpdater>().tick = delegate
-                {
-                    if (isOpened)
-                    {
-                        Update();
-                    }
-                };
                 gameObject.SetActive(true); // Init's widgets wake as in an open window
-                Init();
+                Setup();
                 if (!isOpened)
                 {
                     return; // closed by its own Init (a first open that only sets the window up)
@@ -194,6 +201,19 @@ namespace com.game.module.test
             }
         }
 
+        private void Setup()
+        {
+            initedObject = gameObject;
+            gameObject.AddComponent<ViewUpdater>().tick = delegate
+            {
+                if (isOpened)
+                {
+                    Update();
+                }
+            };
+            Init();
+        }
+
         public virtual void CloseView()
         {
             pendingOpen = false;
@@ -223,12 +243,12 @@ namespace com.game.module.test
 
         private void OnPrefabLoaded(GameObject prefab)
         {
-            loading = false;
             GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab, ViewTree.Layer(layerType));
             go.name = prefab.name;
             go.transform.localPosition = Vector3.zero;
             go.transform.localScale = Vector3.one;
-            gameObject = go;
+            gameObject = go; // still loading: Init runs at the open
+            loading = false;
             if (pendingOpen)
             {
                 OpenLoaded();
