@@ -219,6 +219,11 @@ namespace com.game.module.test
             pendingOpen = false;
             if (!isOpened)
             {
+                // A window a host handed over and never opened is hidden (GuildView's rule menu).
+                if (gameObject != null)
+                {
+                    gameObject.SetActive(false);
+                }
                 return;
             }
             isOpened = false;
