@@ -1,3 +1,4 @@
+using Com.Game.Module;
 using com.game.module.fight.arpg;
 using Com.Game.Utils;
 using com.game.vo;

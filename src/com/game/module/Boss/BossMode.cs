@@ -92,13 +92,6 @@ namespace Com.Game.Module.Boss
             }
         }
 
-        public void UpdateHurtRank(HurtRank rank)
-        {
-            hurtRank = rank;
-            DataUpdate(UPDATE_HURT_RANK);
-            DataUpdate(UPDATE_TIPS);
-        }
-
         public void UpdateReward(WorldBossRewardMsg_22_5 msg)
         {
             rewardMsg = msg;

@@ -79,12 +79,6 @@ namespace Com.Game.Module.Chat
 			AppNet.gameNet.send(new MemoryStream(), 10, 22);
 		}
 
-		/// <summary>10.36: u64 roleId.</summary>
-		public void ReqBlock(ulong roleId)
-		{
-			SendRole(36, roleId);
-		}
-
 		/// <summary>10.37: u64 roleId.</summary>
 		public void ReqCancelBlock(ulong roleId)
 		{

@@ -14,6 +14,7 @@ using com.game.utils;
 using Com.Game.Module.Manager;
 using com.game.vo;
 using com.game.manager;
+using com.game.module.hud;
 using UnityEngine;
 using com.game.module.effect;
 

@@ -10,6 +10,7 @@ using Com.Game.Module.Manager;
 using com.game.vo;
 using com.game.Public.Message;
 using com.game.module.Role;
+using com.game.ui;
 using com.game.module.fight.arpg;
 using com.u3d.bases.display.vo;
 using com.game.module.fight.vo;

@@ -6,6 +6,7 @@ using com.game.module.test;
 using com.game.data;
 using com.game.manager;
 using com.game.vo;
+using com.game.Public;
 using Confirm = com.game.Public.Confirm;
 using SDKPayData = Assets.Plugins.SDKManager.SDKPayData;
 using MySDKManager = com.game.Main.MySDKManager;

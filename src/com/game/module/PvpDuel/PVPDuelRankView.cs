@@ -2,6 +2,7 @@ using Com.Game.Module.Role;
 using com.game.Public.UICommon;
 using com.game.data;
 using com.game.manager;
+using com.game.module.hud;
 using com.game.module.test;
 using com.game.utils;
 using com.game.vo;

@@ -2,6 +2,7 @@ using UnityEngine;
 using com.u3d.bases.display.controler;
 using com.u3d.bases.controller;
 using com.game.vo;
+using com.game.vo;
 using com.game.data;
 using com.game.manager;
 using com.game.utils;
