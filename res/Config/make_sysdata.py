@@ -1,5 +1,6 @@
 #!/usr/bin/env python3
-"""Makes res/Config/SysData.bytes, the config blob, from res/Config/sysdata.txt.
+"""Makes res/Config/SysData.bytes, the config blob, from res/Config/sysdata.txt and the files of
+res/Config/sysdata/ (one a group of modules, read by name after sysdata.txt).
 
 Usage (from the repository root): python3 res/Config/make_sysdata.py
 
@@ -10,6 +11,7 @@ the rows sysdata.txt gives it (none for the others). sysdata.txt holds sections:
     unikey  id  name ...      (a tab-separated header naming any of the table's fields)
     1001    1001  Potion ...  (one row a line; a field left out is 0, empty or false)
 Lists are written as JSON arrays ([1,2], [[1,2],[3,4]]); lines starting with # are comments.
+A table may have sections in several files; a row's first cell (its key) stands once in a table.
 Numbers go big-endian as proto_util reads them: a string is a ushort count of UTF-8 bytes, a
 list a signed 16-bit count of items.
 """
@@ -41,21 +43,31 @@ def schema():
 
 
 def rows():
-    found, table, header = {}, None, None
-    for n, line in enumerate(open(os.path.join(HERE, "sysdata.txt"), encoding="utf-8"), 1):
-        line = line.rstrip("\r\n")
-        if not line.strip() or line.startswith("#"):
-            continue
-        if line.startswith("table "):
-            table, header = line.split()[1], None
-            found.setdefault(table, [])
-        elif header is None:
-            header = line.split("\t")
-        else:
-            cells = line.split("\t")
-            if len(cells) > len(header):
-                raise SystemExit(f"sysdata.txt:{n}: more cells than the header names")
-            found[table].append(dict(zip(header, cells)))
+    found, keys = {}, set()
+    folder = os.path.join(HERE, "sysdata")
+    files = [os.path.join(HERE, "sysdata.txt")]
+    if os.path.isdir(folder):
+        files += [os.path.join(folder, f) for f in sorted(os.listdir(folder)) if f.endswith(".txt")]
+    for path in files:
+        table, header = None, None
+        name = os.path.relpath(path, HERE)
+        for n, line in enumerate(open(path, encoding="utf-8"), 1):
+            line = line.rstrip("\r\n")
+            if not line.strip() or line.startswith("#"):
+                continue
+            if line.startswith("table "):
+                table, header = line.split()[1], None
+                found.setdefault(table, [])
+            elif header is None:
+                header = line.split("\t")
+            else:
+                cells = line.split("\t")
+                if len(cells) > len(header):
+                    raise SystemExit(f"{name}:{n}: more cells than the header names")
+                if (table, cells[0]) in keys:
+                    raise SystemExit(f"{name}:{n}: {table} has a row {cells[0]} already")
+                keys.add((table, cells[0]))
+                found[table].append(dict(zip(header, cells)))
     return found
 
 

@@ -25,7 +25,7 @@ namespace GameServer
                 if (!line.TrimStart().StartsWith("#") && eq > 0)
                     settings[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Trim();
             }
-            Server server = new Server(Script.Parse(File.ReadAllText(args[0])), Console.Out);
+            Server server = new Server(Script.Parse(Script.Read(args[0])), Console.Out);
             server.Start(int.Parse(settings["game_port"]), new Uri(settings["server_list_url"]).Port);
             System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
             return 0;

@@ -9,7 +9,10 @@ namespace GameServer
     /// <summary>
     /// A world script, one directive a line ('#' starts a comment line):
     ///   on M.N [login]     the reply lines after it answer request M.N (module M, method N);
-    ///                      with "login", the pushes follow the replies to it
+    ///                      with "login", the pushes follow the replies to it; a later "on" of
+    ///                      the same code takes the place of the earlier
+    ///   include PATH       the lines of another script (of each .txt in a folder, by name), PATH
+    ///                      from the including file's folder (read by Script.Read)
     ///   reply M.N VALUES   one reply frame with code M.N and the body VALUES
     ///   push M.N VALUES    a frame sent unasked after the login request's replies
     ///   http PATH          the lines up to "end" answer an HTTP request for PATH
@@ -42,8 +45,7 @@ namespace GameServer
                     {
                         case "on":
                             int code = Code(words[1]);
-                            if (!script.Replies.TryGetValue(code, out current))
-                                script.Replies[code] = current = new List<byte[]>();
+                            script.Replies[code] = current = new List<byte[]>();
                             if (words.Count > 2 && words[2] == "login") script.LoginCode = code;
                             break;
                         case "reply":
@@ -68,6 +70,26 @@ namespace GameServer
                 }
             }
             return script;
+        }
+
+        /// <summary>The text of the script in a file, each include replaced by the lines it names.</summary>
+        public static string Read(string file)
+        {
+            StringBuilder text = new StringBuilder();
+            foreach (string line in File.ReadAllLines(file))
+            {
+                List<string> words = Split(line);
+                if (words.Count != 2 || words[0] != "include")
+                {
+                    text.Append(line).Append('\n');
+                    continue;
+                }
+                string path = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(file)), words[1]);
+                string[] files = Directory.Exists(path) ? Directory.GetFiles(path, "*.txt") : new[] { path };
+                Array.Sort(files, StringComparer.Ordinal);
+                foreach (string f in files) text.Append(Read(f));
+            }
+            return text.ToString();
         }
 
         /// <summary>"M.N" gives M*256+N.</summary>

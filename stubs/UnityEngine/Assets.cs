@@ -87,17 +87,19 @@ namespace UnityEngine
         }
 
         // The asset of the wanted type made from a file (or from nothing): text and bytes become a TextAsset;
-        // art has no file here, so a GameObject (or any Object) is a blank placeholder and a texture,
-        // clip or material is blank.
-        internal static Object Make(string file, string name, Type type)
+        // art has no file here, so a GameObject (or any Object) is built from its description (Prefab.cs)
+        // or else is a blank placeholder, and a texture, clip or material is blank.
+        internal static Object Make(string file, string name, Type type) => Make(file, name, type, file == null ? null : File.ReadAllBytes(file));
+        // The same from a file's bytes; a GameObject whose bytes describe a prefab is built from them (Prefab.cs).
+        internal static Object Make(string file, string name, Type type, byte[] data)
         {
-            if (type == typeof(TextAsset)) return file == null ? null : new TextAsset(File.ReadAllBytes(file)) { name = name };
-            if (type == typeof(GameObject) || type == typeof(Object)) return EngineLoop.NewPlaceholderAsset(name);
-            if (type == typeof(Texture) || type == typeof(Texture2D)) return new Texture2D { name = name, raw = file == null ? null : File.ReadAllBytes(file) };
+            if (type == typeof(TextAsset)) return data == null ? null : new TextAsset(data) { name = name };
+            if (type == typeof(GameObject) || type == typeof(Object)) return Prefab.IsDescription(data) ? Prefab.Build(name, data) : EngineLoop.NewPlaceholderAsset(name);
+            if (type == typeof(Texture) || type == typeof(Texture2D)) return new Texture2D { name = name, raw = data };
             if (type == typeof(Material)) return new Material((Shader)null) { name = name };
             if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract && !typeof(Component).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
                 return (Object)Activator.CreateInstance(type);
-            if (typeof(Component).IsAssignableFrom(type)) return EngineLoop.NewPlaceholderAsset(name).GetComponent(type);
+            if (typeof(Component).IsAssignableFrom(type)) return ((GameObject)Make(file, name, typeof(GameObject), data)).GetComponent(type);
             return null;
         }
     }
@@ -119,7 +121,7 @@ namespace UnityEngine
         {
             if (loaded.TryGetValue((name, type), out Object o) && o) return o;
             if (type == typeof(TextAsset)) o = data == null ? null : new TextAsset(data) { name = name };
-            else o = AssetFiles.Make(null, name, type);
+            else o = AssetFiles.Make(null, name, type, data);
             return loaded[(name, type)] = o;
         }
         public void Unload(bool unloadAllLoadedObjects)

@@ -116,6 +116,7 @@ namespace UnityEngine
             }
         }
         public IEnumerator GetEnumerator() => states.ToArray().GetEnumerator();
+        public void AddClip(AnimationClip clip, string newName) => states.Add(new AnimationState { name = newName, clip = clip });
         public bool Play(string animation)
         {
             AnimationState s = this[animation];

@@ -14,7 +14,14 @@ namespace UnityEngine
         // Game time that each frame advances (seconds).
         public static float step = 0.02f;
         // Sends a tap's OnClick to an object; a UI stand-in may replace it to reach its own handlers too.
-        public static Action<GameObject> click = go => go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        public static Action<GameObject> onClick = go => go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        // A tap on an object: only what is shown can be tapped, as a player taps.
+        public static void click(GameObject go)
+        {
+            if (go == null || !go.activeInHierarchy) throw new InvalidOperationException("not shown, so not tapped: " + (go == null ? "nothing" : PathOf(go)));
+            onClick(go);
+        }
+        static string PathOf(GameObject go) => go.transform.parentField == null ? go.name : PathOf(go.transform.parentField.go) + "/" + go.name;
         // Sets an input's text and submits it; filled by the UI stand-in.
         public static Action<GameObject, string> type;
         // Set by Application.Quit.

@@ -16,6 +16,8 @@ namespace UnityEngine
         // A blank placeholder for a prefab or model that res/ lacks: lookups of a child path it lacks create
         // that path, and GetComponent of a component it lacks adds it.
         internal bool placeholder;
+        // Of a prefab described in res/ (Prefab.cs): its children are only those that the description names.
+        internal bool only;
         // In the scene (not a loaded prefab asset): its behaviours get Awake, Update and the rest.
         internal bool inScene;
         public int layer;

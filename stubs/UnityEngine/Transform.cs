@@ -39,7 +39,7 @@ namespace UnityEngine
         public int childCount => children.Count;
         public Transform GetChild(int index)
         {
-            while (go.placeholder && index >= children.Count) EngineLoop.NewPlaceholder(children.Count.ToString(), this);
+            while (go.placeholder && !go.only && index >= children.Count) EngineLoop.NewPlaceholder(children.Count.ToString(), this);
             return children[index];
         }
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
@@ -52,7 +52,7 @@ namespace UnityEngine
             {
                 Transform next = null;
                 foreach (Transform c in t.children) if (c.name == part && !c.destroyed) { next = c; break; }
-                if (next == null && t.go.placeholder) next = EngineLoop.NewPlaceholder(part, t);
+                if (next == null && t.go.placeholder && !t.go.only) next = EngineLoop.NewPlaceholder(part, t);
                 if (next == null) return null;
                 t = next;
             }

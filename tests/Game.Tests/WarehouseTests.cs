@@ -26,16 +26,7 @@ namespace Game.Tests
                 Client.Frames(() => mode.AllGoods.Count > 0);
                 Assert.Equal(2, mode.AllGoods[7].count);
 
-                // The prefab's page grids lay their slots 4 a row, as the art sets them.
                 WarehouseView view = Singleton<WarehouseView>.Instance;
-                GameObject art = null;
-                AssetManager.Instance.LoadAsset<GameObject>(view.url, prefab =>
-                {
-                    prefab.transform.Find("left/content/PageView/grid").GetComponent<UIGrid>().maxPerLine = 4;
-                    prefab.transform.Find("right/content/PageView/grid").GetComponent<UIGrid>().maxPerLine = 4;
-                    art = prefab;
-                });
-                Client.Frames(() => art != null);
                 view.OpenView();
                 Client.Frames(() => view.IsOpened);
                 UILabel capacity = view.gameObject.transform.Find("left/lab_capacity").GetComponent<UILabel>();
@@ -61,11 +52,6 @@ namespace Game.Tests
             try
             {
                 WarehouseView view = Singleton<WarehouseView>.Instance;
-                GameObject art = null;
-                AssetManager.Instance.LoadAsset<GameObject>(view.url, prefab => art = prefab);
-                Client.Frames(() => art != null);
-                art.transform.Find("left/content/PageView/grid").GetComponent<UIGrid>().maxPerLine = 4;
-                art.transform.Find("right/content/PageView/grid").GetComponent<UIGrid>().maxPerLine = 4;
                 view.OpenView();
                 // Slot 22 is on the second page, which is built a frame later: slots 21 and 22 cost 15 + 20.
                 BagItemView slot = null;

@@ -1,5 +1,5 @@
 // Stand-in for the NGUI plug-in's event parts (UICamera, EventDelegate, RealTime): a tap from the host
-// (EngineLoop.click) reaches the object as NGUI's tap does - OnPress(true), OnPress(false), OnClick - and then
+// (EngineLoop.click, through EngineLoop.onClick) reaches the object as NGUI's tap does - OnPress(true), OnPress(false), OnClick - and then
 // the global click handler; typed text (EngineLoop.type) sets an input's value and submits it.
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -25,7 +25,7 @@ public class UICamera : MonoBehaviour
     [ModuleInitializer]
     internal static void Hook()
     {
-        EngineLoop.click = Tap;
+        EngineLoop.onClick = Tap;
         EngineLoop.type = Type;
     }
 
