@@ -80,6 +80,12 @@ namespace Game.Tests
             return server;
         }
 
+        /// <summary>Taps the object at path (from the root) as a player does: it must be shown.</summary>
+        public static void Tap(string path)
+        {
+            EngineLoop.click(EngineLoop.Find(path) ?? throw new InvalidOperationException("no object at " + path));
+        }
+
         public static void Stop(GameServer.Server server)
         {
             if (AppNet.gameNet != null)
