@@ -6,7 +6,7 @@ namespace com.game
     /// <summary>
     /// The root of the UI: one holder per window layer under go, in layer order so that a higher
     /// layer draws over a lower one, plus the UI and model cameras and the city holder. Built on
-    /// first use.
+    /// first use; it outlives a change of map (a level load).
     /// </summary>
     public static class ViewTree
     {
@@ -23,6 +23,7 @@ namespace com.game
                 if (root == null)
                 {
                     root = new GameObject("ViewTree");
+                    Object.DontDestroyOnLoad(root);
                     ui = new GameObject("UICamera").AddComponent<Camera>();
                     ui.transform.parent = root.transform;
                     model = new GameObject("ModelCamera").AddComponent<Camera>();

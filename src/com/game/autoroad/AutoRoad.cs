@@ -80,13 +80,14 @@ namespace com.game.autoroad
             return true;
         }
 
-        /// <summary>Walks the local player to a display of the map.</summary>
+        /// <summary>Walks the local player to a display of the map; arriving there hits it (ClickEventHandler).</summary>
         public void moveTo(BaseDisplay display)
         {
             if (display == null || display.GoBase == null || AppMap.Instance.me == null)
             {
                 return;
             }
+            ClickEventHandler.SaveClicker(display);
             moveTo(AppMap.Instance.me.Controller as ActionControler, display.GoBase.transform.position, 1);
         }
 

@@ -97,12 +97,17 @@ namespace com.game.manager
         public SysThroughVo GetTower(uint id) { return GetDataById<SysThroughVo>(id); }
         public List<SysThroughVo> GetTowerList() { return GetDataListByType<SysThroughVo>(); }
 
-        /// <summary>The layout of a map resource, named by its id. Layouts come with a scene's art,
-        /// which res/ does not hold, so a layout has no elements, transfers or tiles.</summary>
+        /// <summary>The layout of a map resource, named by its id: read from Map/ID (MapDataVo.Read) where
+        /// res/ has it; else, as a scene's art is missing, with no elements, transfers or tiles.</summary>
         public MapDataVo GetMapDataVo(uint id)
         {
             MapDataVo vo;
-            if (!mapData.TryGetValue(id, out vo)) mapData[id] = vo = new MapDataVo { name = id.ToString() };
+            if (!mapData.TryGetValue(id, out vo))
+            {
+                mapData[id] = vo = new MapDataVo { name = id.ToString() };
+                TextAsset layout = Resources.Load<TextAsset>("Map/" + id);
+                if (layout != null) vo.Read(layout.text);
+            }
             return vo;
         }
 

@@ -41,6 +41,7 @@ namespace com.game.module.map
         public bool CanChangeBody = true;
         public CameraController MyCamera;
         private bool _loadMapOk;
+        private ulong _monsterKey;
         private bool _welcomeShown;
 
         public static bool isCityMap
@@ -72,6 +73,8 @@ namespace com.game.module.map
             AppNet.main.addCMD(CMD.CMD_4_10, Fun_4_10);
             AppNet.main.addCMD(CMD.CMD_4_13, Fun_4_13);
             AppNet.main.addCMD(CMD.CMD_4_41, Fun_4_41);
+            AppNet.main.addCMD(CMD.CMD_8_44, Fun_8_44);
+            AppNet.main.addCMD(CMD.CMD_8_45, Fun_8_45);
         }
 
         private static float ToWorld(ushort tile)
@@ -242,6 +245,43 @@ namespace com.game.module.map
             }
         }
 
+        /// <summary>
+        /// The monsters of the current wave may be born (the answer to CopyMode.StartCopyMonsterBorn):
+        /// those that the map's layout places in that wave wait in waitMonList and come onto the
+        /// map; on the first guide map the skill guide brings them (BattleSkillsView.CheckShowGuide).
+        /// </summary>
+        private void Fun_8_44(INetData data)
+        {
+            new DungeonRefreshMonMsg_8_44().read(data.GetMemoryStream());
+            foreach (MapElementVo elem in MapParser.Instance.mapDataVo.elements)
+            {
+                if (elem.itemType != (int)Assets.Scripts.com.game.utils.Tile.ItemType.MONSTER || elem.monsterBarrierGroup != MeVo.instance.monWave)
+                {
+                    continue;
+                }
+                SysMonsterVo sys = BaseDataMgr.instance.getSysMonsterVo((uint)elem.id);
+                MonsterVo vo = new MonsterVo { Id = ++_monsterKey, monsterId = (uint)elem.id, Name = sys.name, Level = sys.lvl, X = elem.x, Y = elem.z };
+                vo.Hp = vo.CurHp = (ulong)sys.hp;
+                vo.AttPMin = (ulong)sys.att_p_min;
+                vo.AttPMax = (ulong)sys.att_p_max;
+                vo.DefP = (ulong)sys.def_p;
+                Singleton<MapMode>.Instance.waitMonList.Add(vo);
+            }
+            if (!isBeginnersCopy(MapParser.Instance.MapId))
+            {
+                RefreshMonster();
+            }
+        }
+
+        /// <summary>A wave of monsters is passed: the next wave's barrier and monsters follow (MapElemsMgr).</summary>
+        private void Fun_8_45(INetData data)
+        {
+            DungeonPassMonWaveMsg_8_45 msg = new DungeonPassMonWaveMsg_8_45();
+            msg.read(data.GetMemoryStream());
+            MeVo.instance.monWave = (byte)(msg.wave + 1);
+            Singleton<MapElemsMgr>.Instance.DoBarriersLogic();
+        }
+
         /// <summary>A player of the map as its role data shows it.</summary>
         public static PlayerVo GetPlayerVo(PMapRole role)
         {
@@ -291,6 +331,7 @@ namespace com.game.module.map
                 me.X = MapParser.Instance.bronPointVo.x;
                 me.Y = MapParser.Instance.bronPointVo.z;
             }
+            DisplayCreater.InitMeVoChange(me);
             if (AppMap.Instance.me == null)
             {
                 DisplayCreater.CreateMe(me);
@@ -322,6 +363,10 @@ namespace com.game.module.map
             Singleton<NpcMgr>.Instance.start();
             Singleton<ElfMgr>.Instance.Start();
             Singleton<MapElemsMgr>.Instance.start();
+            if (!isCityMap)
+            {
+                Singleton<MapElemsMgr>.Instance.DoBarriersLogic();
+            }
             TryCallLoadMapOk();
         }
 

@@ -5,6 +5,10 @@ using com.game.manager;
 using com.game.module.effect;
 using com.game.utils;
 using com.game.module.fight.vo;
+using com.game.module.fight.arpg;
+using com.game.module.test;
+using Com.Game.Module.Role;
+using PCustomDataType;
 using com.game.vo;
 using com.u3d.bases.display;
 using com.u3d.bases.display.controler;
@@ -54,8 +58,22 @@ namespace com.u3d.bases.controller
 
         public void Init()
         {
+            InitTotalCdTime();
+        }
+
+        /// <summary>
+        /// The slots from the role's skills: a player's slots 0 to 3 are the combo of its normal
+        /// attack (its first skill), slots 4 on its other skills (the skill buttons, BattleSkillsView);
+        /// any other role's slot i is its skill i.
+        /// </summary>
+        private void InitSlots()
+        {
             BaseRoleVo vo = MeController.Me.GetVo() as BaseRoleVo;
             LearnedSkillList = vo != null ? new List<uint>(vo.skills) : new List<uint>();
+            if (MeController.Me is com.u3d.bases.display.character.PlayerDisplay && LearnedSkillList.Count > 0)
+            {
+                LearnedSkillList.InsertRange(0, new uint[] { LearnedSkillList[0], LearnedSkillList[0], LearnedSkillList[0] });
+            }
             WarnSkillData.Clear();
             foreach (uint id in LearnedSkillList)
             {
@@ -64,12 +82,12 @@ namespace com.u3d.bases.controller
                     ? new SkillWarnData { effectId = skillVo.warn_eff.ToString(), scaleX = 1, scaleZ = 1, warnTime = skillVo.warn_time / 1000f }
                     : null);
             }
-            InitTotalCdTime();
         }
 
-        /// <summary>Reads each slot's cooldown and mana cost from the skill table, less the role's reductions.</summary>
+        /// <summary>Reads each slot (its learned skill) and its cooldown and mana cost from the skill table, less the role's reductions.</summary>
         public void InitTotalCdTime()
         {
+            InitSlots();
             BaseRoleVo vo = MeController.Me.GetVo() as BaseRoleVo;
             uint[] cdRes = vo != null ? vo.SkillCdRes : null;
             for (int i = 0; i < SlotCount; i++)
@@ -116,7 +134,48 @@ namespace com.u3d.bases.controller
             {
                 MeController.ACTControler.SetState(ActionState.ATTACK1 + (index < 4 ? index : 0));
             }
+            Hit(BaseDataMgr.instance.GetSysSkillBaseVo(LearnedSkillList[index]));
             return cd;
+        }
+
+        /// <summary>
+        /// A skill's hit: each living enemy that it reaches (cover_height, DamageCheck) loses the
+        /// caster's attack times the skill's data_per percent, less its defence, at least 1; one
+        /// left with none dies (its attack controller plays the death). On a map that the server
+        /// syncs, the local player's hits are reported (13.12).
+        /// </summary>
+        private void Hit(SysSkillBaseVo skillVo)
+        {
+            BaseRoleVo me = MeController.Me.GetVo() as BaseRoleVo;
+            if (skillVo == null || me == null)
+            {
+                return;
+            }
+            Damage damage = new Damage { skillVo = skillVo, ownerPoint = transform.position };
+            List<PHurt> hurts = new List<PHurt>();
+            foreach (ActionDisplay enemy in GetEnemyDisplay(skillVo))
+            {
+                if (!DamageCheck.Instance.IsSkillCovered(damage, transform, enemy, true))
+                {
+                    continue;
+                }
+                BaseRoleVo vo = enemy.GetVo() as BaseRoleVo;
+                ulong att = me.Att * (ulong)skillVo.data_per / 100;
+                ulong hurt = att > vo.DefP + 1 ? att - vo.DefP : 1;
+                hurts.Add(DamageCheck.Instance.GetSkillPDamage(vo, MeController.Me as ActionDisplay, hurt, (uint)skillVo.id));
+                if (hurt >= vo.CurHp)
+                {
+                    DamageCheck.Instance.OtherDead(vo, enemy, transform, vo.CurHp);
+                }
+                else
+                {
+                    DamageCheck.Instance.OtherReduceHp(vo, enemy, transform, hurt, vo.CurHp);
+                }
+            }
+            if (hurts.Count > 0 && MapParser.Instance.NeedSyn && MeController.Me == AppMap.Instance.me)
+            {
+                Singleton<SkillMode>.Instance.SendHeroSkillDamageList(hurts);
+            }
         }
 
         public void UseSkillById(uint skillId)

@@ -20,6 +20,37 @@ namespace Assets.Scripts.com.game.utils.Tile
         public MapTransferVo[] transfers = new MapTransferVo[0];
         public MapElementVo[] barriers = new MapElementVo[0];
 
+        /// <summary>
+        /// Reads a layout's text, one directive a line ("#" starts a comment): "size COLS ROWS" makes
+        /// every tile walkable; "element TYPE ID X Z [GROUP]" places an element (ItemType) at world
+        /// x, z, GROUP being the monster wave (or barrier group) it belongs to.
+        /// </summary>
+        public void Read(string text)
+        {
+            List<MapElementVo> list = new List<MapElementVo>();
+            foreach (string line in text.Replace("\r", "").Split('\n'))
+            {
+                string[] w = line.Split('#')[0].Split(new[] { ' ', '\t' }, System.StringSplitOptions.RemoveEmptyEntries);
+                if (w.Length >= 3 && w[0] == "size")
+                {
+                    tileCol = int.Parse(w[1]);
+                    tileRow = int.Parse(w[2]);
+                    tiles = new int[tileRow, tileCol];
+                    for (int y = 0; y < tileRow; y++)
+                        for (int x = 0; x < tileCol; x++)
+                            tiles[y, x] = eTileType.WALKABLE;
+                    width = tileCol / Astar.ToTile;
+                    height = tileRow / Astar.ToTile;
+                }
+                else if (w.Length >= 5 && w[0] == "element")
+                {
+                    var inv = System.Globalization.CultureInfo.InvariantCulture;
+                    list.Add(new MapElementVo { itemType = int.Parse(w[1]), id = int.Parse(w[2]), x = float.Parse(w[3], inv), z = float.Parse(w[4], inv), monsterBarrierGroup = w.Length > 5 ? int.Parse(w[5]) : 0 });
+                }
+            }
+            elements = list.ToArray();
+        }
+
         private MapElementVo GetElement(ItemType type)
         {
             foreach (MapElementVo vo in elements)
