@@ -1,8 +1,12 @@
 using System.Collections.Generic;
+using System.IO;
 using Assets.Scripts.com.game.utils.Tile;
 using com.game;
 using com.game.module.map;
+using com.game.module.NpcDialog;
+using com.game.module.Task;
 using com.game.module.test;
+using com.game.vo;
 using PCustomDataType;
 using UnityEngine;
 using Xunit;
@@ -12,27 +16,94 @@ namespace Game.Tests
     [Collection("AppNet")]
     public class WorldTests
     {
-        // PMapRole of player 20002 "visitor" (level 12, job 1) at tile 22, 20, with every list empty.
-        private const string Visitor = "u64 20002 str visitor u8 1 u16 12 u8 1 u32 10000 u16 22 u16 20 u64 100 u64 100 [ ] u32 0 u32 0 [ ] " +
-            "u8 0 u8 0 u64 50 u32 0 u8 0 u8 0 u32 0 u8 0 [ ] [ ] u8 0 u8 0 u64 0 str \"\" u32 0 u8 0 u32 0 str \"\" u8 0 u16 0 u16 0 u8 0 " +
-            "[ ] u8 0 u32 0 u32 0 u32 0 u8 0 u8 0 u16 1 u8 0 u32 0 [ ]";
+        private const string TaskRow = "ViewTree/BaseLayer/MainView/topright/task/ScrollView/Grid/1/btn_renwu";
+
+        /// <summary>Taps the main task's row and waits for its NPC's dialog.</summary>
+        private static NpcDialogView WalkToTheTasksNpc()
+        {
+            Client.Tap(TaskRow);
+            NpcDialogView view = Singleton<NpcDialogView>.Instance;
+            Client.Frames(() => view.IsOpened);
+            return view;
+        }
 
         [Fact]
-        public void APlayerComingIntoSightGetsADisplayOnTheMapAndLeavingTakesItAway()
+        public void ATaskTapWalksThePlayerToItsNpcWhoseDialogHandsTheTaskIn()
         {
-            // Entering the map brings 4.2 with the visitor; the player's next move (4.4) brings 4.3.
-            GameServer.Server server = Client.Serve(Client.World + "reply 4.2 [ " + Visitor + " ]\non 4.4\nreply 4.3 [ u64 20002 ]\n");
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
             try
             {
                 Client.EnterWorld(server);
-                Client.Frames(() => AppMap.Instance.GetPlayer("20002") != null);
+                Assert.NotNull(AppMap.Instance.me.Controller.ACTControler);
+                NpcDialogView view = WalkToTheTasksNpc();
+
+                Vector3 npc = AppMap.Instance.GetNpcDisplay(100001).GoBase.transform.position;
+                Assert.InRange(Vector3.Distance(AppMap.Instance.me.GoBase.transform.position, npc), 0f, 1.3f);
+                Assert.Equal("npc_100001", view.FindInChild<UILabel>("name").text);
+                Assert.Equal("task_10010_com", view.FindInChild<UILabel>("talk").text);
+
+                // Handed in (6.3), main task 10020 follows (6.2) and its row leads into the story copy.
+                Client.Tap("ViewTree/MiddleLayer/NpcDialogView/btn_task");
+                Client.Frames(() => Singleton<TaskModel>.Instance.CurrentMainTaskVo?.TaskId == 10020);
+                Assert.False(view.IsOpened);
+                Assert.Contains("request 6.3", log.ToString());
+                Assert.Equal("TaskUtil_2400 [00ff00]map_20011[-]", EngineLoop.Find(TaskRow).transform.parent.Find("tips").GetComponent<UILabel>().text);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void OnTheFightMapAMonsterAppearsASkillTapKillsItAndTheMainScreenComesBack()
+        {
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            try
+            {
+                Client.EnterWorld(server);
+                WalkToTheTasksNpc();
+                Client.Tap("ViewTree/MiddleLayer/NpcDialogView/btn_task");
+                Client.Frames(() => Singleton<TaskModel>.Instance.CurrentMainTaskVo?.TaskId == 10020);
+                Client.Tap(TaskRow);
+                // The monster is up once its controllers are (one a frame, MonsterDisplay.YieldAddScript).
+                Client.Frames(() => AppMap.Instance.monsterList.Count > 0 && AppMap.Instance.monsterList[0].Controller?.AiController != null && EngineLoop.Find("ViewTree/BaseLayer/BattleView/skills/jineng/btn_jineng1") != null);
+
+                Assert.Equal(20011u, MapParser.Instance.MapId);
+                MonsterVo monster = (MonsterVo)AppMap.Instance.monsterList[0].GetVo();
+                Assert.Equal(300002u, monster.monsterId);
+                Client.Tap("ViewTree/BaseLayer/BattleView/skills/jineng/btn_jineng1");
+                Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<com.game.module.main.MainView>.Instance.IsOpened);
+
+                Assert.Equal(0ul, monster.CurHp);
+                Assert.Contains("request 4.19", log.ToString());
+                Assert.False(Singleton<com.game.module.battle.BattleView>.Instance.IsOpened);
+                Assert.True(EngineLoop.Find(TaskRow).activeInHierarchy);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void APlayerSentAmongTheEntrysRepliesAppearsAndWalksHisPath()
+        {
+            // The shipped entry pushes visitor 20002; a move of the player brings his path to 30.00, 12.76.
+            GameServer.Server server = Client.Serve(Client.Shipped + "on 4.4\nreply 4.4 u64 20002 [ u16 3000 u16 1276 ]\n");
+            try
+            {
+                Client.EnterWorld(server);
+                Client.Frames(() => AppMap.Instance.GetPlayer("20002")?.Controller != null);
                 Assert.Equal("visitor", PlayerMgr.instance.getPlayer(20002).Name);
-                Assert.NotNull(AppMap.Instance.me);
+                Transform visitor = AppMap.Instance.GetPlayer("20002").GoBase.transform;
+                float x = visitor.position.x;
 
                 Singleton<MapMode>.Instance.SendRoleMovePath(new List<PPath>());
-                Client.Frames(() => AppMap.Instance.GetPlayer("20002") == null);
-                Assert.Null(AppMap.Instance.GetPlayer("20002"));
-                Assert.Null(PlayerMgr.instance.getPlayer(20002));
+                Client.Frames(() => visitor.position.x > x + 1);
+                Assert.True(visitor.position.x > x + 1);
             }
             finally
             {

@@ -31,6 +31,19 @@ namespace Com.Game.Module.Role
             AppNet.main.addCMD("809", Fun_3_41);
             AppNet.main.addCMD("821", Fun_3_53);
             AppNet.main.addCMD("3586", Fun_14_2);
+            AppNet.main.addCMD("788", Fun_3_20);
+        }
+
+        /// <summary>A player revives (3_20) at tile x, y with full HP.</summary>
+        private void Fun_3_20(INetData data)
+        {
+            RoleReviveMsg_3_20 msg = new RoleReviveMsg_3_20();
+            msg.read(data.GetMemoryStream());
+            com.u3d.bases.display.character.PlayerDisplay player = AppMap.Instance.GetPlayer(msg.id.ToString());
+            if (msg.code != 0 || player == null) return;
+            player.GetVo().CurHp = player.GetVo().Hp;
+            player.Pos((msg.x + 0.5f) * 0.62225395f, (msg.y + 0.5f) * 0.62225395f);
+            player.Relive();
         }
 
         private void Fun_5_1(INetData data)

@@ -1,3 +1,4 @@
+using Assets.Scripts.com.game.module.Joystick;
 using com.game.module.test;
 using UnityEngine;
 
@@ -40,6 +41,8 @@ namespace com.game.module.main
 
         protected override void HandleAfterOpenView()
         {
+            // The city's joystick, under the bottom-left corner as LoveMainView places it.
+            Singleton<JoystickView>.Instance.OpenView(FindChild("bottomleft").transform, new Vector3(150, 100));
             // The function list first: MainTopRightView hides its buttons when it opens.
             Singleton<MainFunctionView>.Instance.OpenView();
             Singleton<MainTopLeftView>.Instance.OpenView();
@@ -52,6 +55,7 @@ namespace com.game.module.main
 
         protected override void HandleBeforeCloseView()
         {
+            Singleton<JoystickView>.Instance.CloseView();
             Singleton<MainTopLeftView>.Instance.CloseView();
             Singleton<MainTopView>.Instance.CloseView();
             Singleton<MainTopRightView>.Instance.CloseView();

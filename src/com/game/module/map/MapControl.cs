@@ -42,6 +42,7 @@ namespace com.game.module.map
         public CameraController MyCamera;
         private bool _loadMapOk;
         private ulong _monsterKey;
+        private readonly List<PlayerVo> _waitPlayers = new List<PlayerVo>();
         private bool _welcomeShown;
 
         public static bool isCityMap
@@ -93,6 +94,7 @@ namespace com.game.module.map
             MeVo.instance.Y = ToWorld(proto_util.readUShort(stream));
             Singleton<MapMode>.Instance.IsChangingScene = true;
             _loadMapOk = false;
+            _waitPlayers.Clear();
             Singleton<NpcMgr>.Instance.stop();
             Singleton<ElfMgr>.Instance.Stop();
             Singleton<ElfMgr>.Instance.Clear();
@@ -100,16 +102,24 @@ namespace com.game.module.map
             MapParser.Instance.LoadMap(mapId, phase == 0 ? 1u : phase, null, LoadMapOk);
         }
 
-        /// <summary>Players come into sight.</summary>
+        /// <summary>Players come into sight; while a map loads they wait for it (LoadMapOk).</summary>
         private void Fun_4_2(INetData data)
         {
             List<PMapRole> roles = new List<PMapRole>();
             PMapRole.readLoop(data.GetMemoryStream(), roles);
             foreach (PMapRole role in roles)
             {
-                if (role.id != MeVo.instance.Id)
+                if (role.id == MeVo.instance.Id)
+                {
+                    continue;
+                }
+                if (_loadMapOk)
                 {
                     PlayerMgr.instance.addPlayer(GetPlayerVo(role));
+                }
+                else
+                {
+                    _waitPlayers.Add(GetPlayerVo(role));
                 }
             }
         }
@@ -348,6 +358,11 @@ namespace com.game.module.map
                 MyCamera.MainCamera = go.AddComponent<Camera>();
             }
             MyCamera.MeTransform = AppMap.Instance.me.GoBase.transform;
+            foreach (PlayerVo vo in _waitPlayers)
+            {
+                PlayerMgr.instance.addPlayer(vo);
+            }
+            _waitPlayers.Clear();
             CreateMapPoint(mapId);
             // A city shows the main screen, any other map the fight screen.
             if (isCityMap)
