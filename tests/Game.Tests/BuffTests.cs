@@ -14,8 +14,8 @@ namespace Game.Tests
         [Fact]
         public void OwnBuffsAskedOnEnteringGoToThePlayerWithTheirEndTime()
         {
-            // One timed buff 110001 (type 1), 30 s left.
-            GameServer.Server server = Client.Serve(Client.World + "on 3.2\nreply 3.2 [ i32 1 u32 30 u32 110001 u8 1 u16 1 u32 0 i32 0 ]\n");
+            // The shipped timed buff 110001 (type 1), 30 s left.
+            GameServer.Server server = Client.Serve(Client.Shipped);
             try
             {
                 List<int> codes = new List<int>();

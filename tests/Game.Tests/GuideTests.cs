@@ -14,14 +14,15 @@ namespace Game.Tests
         [Fact]
         public void DigGuidePointsAtTheDigTipUntilItIsTapped()
         {
-            // Started as the main screen starts it the first time the dig tip shows; tapping the tip asks for the dig (67.2).
+            // The shipped dig site by the entry shows the dig tip; the guide starts as the main screen starts it the
+            // first time the tip shows; tapping the tip asks for the dig (67.2).
             StringWriter log = new ServerLog();
-            GameServer.Server server = Client.Serve(Client.World, log);
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
             try
             {
                 Client.EnterWorld(server);
                 Button tip = Singleton<MainBottomRightView>.Instance.btn_wabao;
-                tip.SetActive(true);
+                Client.Frames(() => tip.gameObject.activeInHierarchy);
                 GuideManager.Instance.CurrentGuideType = 112;
                 GuideManager.Instance.GetGuideLogic(112).BeginGuide();
                 GuideView view = Singleton<GuideView>.Instance;
@@ -36,7 +37,6 @@ namespace Game.Tests
                 Assert.False(view.IsOpened);
                 Client.Frames(() => { lock (log) return log.ToString().Contains("request 67.2"); });
                 lock (log) Assert.Contains("request 67.2", log.ToString());
-                tip.SetActive(false);
             }
             finally
             {

@@ -10,20 +10,18 @@ namespace Game.Tests
     public class JoystickTests
     {
         [Fact]
-        public void StickOpensUnderTheScreenThatAsksForItAndFollowsADragWhilePressed()
+        public void TheCityScreensStickFollowsADragWhilePressed()
         {
-            GameServer.Server server = Client.Serve(Client.World);
+            GameServer.Server server = Client.Serve(Client.Shipped);
             try
             {
                 Client.EnterWorld(server);
+                // The city screen opens it under its bottom-left corner, at 150, 100.
                 JoystickView view = Singleton<JoystickView>.Instance;
-                GameObject parent = new GameObject("JoystickTests_Parent");
-                // As LoveMainView opens it: under its bottom-left corner, at 150, 100.
-                view.OpenView(parent.transform, new Vector3(150, 100));
                 Client.Frames(() => view.IsOpened);
 
                 Transform root = view.gameObject.transform;
-                Assert.Same(parent.transform, root.parent);
+                Assert.Same(Singleton<com.game.module.main.MainView>.Instance.FindChild("bottomleft").transform, root.parent);
                 Assert.Equal(new Vector3(150, 100), root.localPosition);
                 NGUIJoystick stick = root.Find("joystick/button").GetComponent<NGUIJoystick>();
                 root.Find("joystick/button").gameObject.SendMessage("OnPress", true);
@@ -31,8 +29,6 @@ namespace Game.Tests
                 Assert.Equal(new Vector2(0, 0.5f), stick.position);
                 root.Find("joystick/button").gameObject.SendMessage("OnPress", false);
                 Assert.Equal(Vector2.zero, stick.position);
-                view.CloseView();
-                Object.Destroy(parent);
             }
             finally
             {

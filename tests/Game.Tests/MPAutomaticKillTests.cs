@@ -11,7 +11,7 @@ namespace Game.Tests
         public void AnInviteToATeamHangingDungeonIsKeptAndEnteringItLearnsWhoseDungeonItIs()
         {
             // Player 20002 "leader" invites on entering the world; entering (8.54) lands in the leader's dungeon (8.55 isSelf 0).
-            GameServer.Server server = Client.Serve(Client.World + "reply 8.53 u64 20002 str leader\non 8.54\nreply 8.54 u16 0\nreply 8.55 u8 0\n");
+            GameServer.Server server = Client.Serve(Client.Shipped + "push 8.53 u64 20002 str leader\n");
             try
             {
                 Client.EnterWorld(server);

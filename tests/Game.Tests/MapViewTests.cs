@@ -13,8 +13,8 @@ namespace Game.Tests
         [Fact]
         public void TheMapButtonShowsWhoHoldsTheCurrentMapsTerritory()
         {
-            // Map 10000 is held by guild 7 "Owls" (104.1, asked for when the map opens); the current-map tab shows it.
-            GameServer.Server server = Client.Serve(Client.World + "on 104.1\nreply 104.1 [ u32 10000 u8 2 u32 7 str Owls u8 0 u32 0 u32 0 [ ] u32 0 u32 0 ]\n");
+            // The shipped map 10000 is held by guild 7 "Owls" (104.1, asked for when the map opens); the current-map tab shows it.
+            GameServer.Server server = Client.Serve(Client.Shipped);
             try
             {
                 Client.EnterWorld(server);

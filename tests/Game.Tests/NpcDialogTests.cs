@@ -11,7 +11,7 @@ namespace Game.Tests
         [Fact]
         public void ClickingAnNpcOpensItsDialogAndAnUnknownNpcClosesIt()
         {
-            GameServer.Server server = Client.Serve(Client.World);
+            GameServer.Server server = Client.Serve(Client.Shipped);
             try
             {
                 Client.EnterWorld(server);

@@ -13,8 +13,8 @@ namespace Game.Tests
         [Fact]
         public void SkillButtonOpensTheSkillsLearnedAndLearningRaisesTheLevel()
         {
-            // Pushed on entering: skill 10001 learned. Learning it gives 10002.
-            GameServer.Server server = Client.Serve(Client.World + "reply 13.4 [ u32 10001 ] u32 0\non 13.5\nreply 13.5 u16 0 u32 10001 u32 10002\n");
+            // The shipped skills: 10001 (and 10004) learned. Learning it gives 10002.
+            GameServer.Server server = Client.Serve(Client.Shipped + "on 13.5\nreply 13.5 u16 0 u32 10001 u32 10002\n");
             SkillNewView view = Singleton<SkillNewView>.Instance;
             try
             {

@@ -48,10 +48,9 @@ namespace Game.Tests
         [Fact]
         public void TheTaskListFromTheServerFillsTheNavigatorWithTheMainTask()
         {
-            // Main task 10010 under way (0 of 1 done, at NPC 100001), none to accept, one daily count; 6.4 answers its id.
+            // The shipped main task 10010, done and to hand in at NPC 100001; 6.4 answers its id.
             StringWriter log = new ServerLog();
-            GameServer.Server server = Client.Serve(Client.World + "on 6.1\nreply 6.1 [ u32 10010 u8 0 [ u32 1 u8 1 u16 0 u16 1 ] u32 0 u8 0 ] [ ] [ u8 2 u16 1 u16 0 u16 10 ]\n" +
-                "on 6.4\nreply 6.4 u32 10010\n", log);
+            GameServer.Server server = Client.Serve(Client.Shipped + "on 6.4\nreply 6.4 u32 10010\n", log);
             try
             {
                 Client.EnterWorld(server);
@@ -63,6 +62,7 @@ namespace Game.Tests
                 TaskVo task = Singleton<TaskModel>.Instance.CurrentMainTaskVo;
                 Assert.Equal(10010u, task.TaskId);
                 Assert.Equal(TaskStatu.StatuAccepted, task.Statu);
+                Assert.True(task.CanCommit);
                 Assert.Equal(1, task.Sum);
                 Transform row = Singleton<MainTopRightView>.Instance.FindChild("task/ScrollView/Grid").transform.GetChild(0);
                 Assert.Equal("1", row.name);

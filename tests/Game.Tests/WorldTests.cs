@@ -49,6 +49,9 @@ namespace Game.Tests
                 Assert.False(view.IsOpened);
                 Assert.Contains("request 6.3", log.ToString());
                 Assert.Equal("TaskUtil_2400 [00ff00]map_20011[-]", EngineLoop.Find(TaskRow).transform.parent.Find("tips").GetComponent<UILabel>().text);
+                // The new main task goes on by itself (MainTopRightView): into the story copy 20011.
+                Client.Frames(() => MapParser.Instance.MapId == 20011);
+                Assert.Equal(20011u, MapParser.Instance.MapId);
             }
             finally
             {
@@ -67,7 +70,7 @@ namespace Game.Tests
                 WalkToTheTasksNpc();
                 Client.Tap("ViewTree/MiddleLayer/NpcDialogView/btn_task");
                 Client.Frames(() => Singleton<TaskModel>.Instance.CurrentMainTaskVo?.TaskId == 10020);
-                Client.Tap(TaskRow);
+                // The new main task goes on by itself into the story copy (MainTopRightView), as a tap on its row does.
                 // The monster is up once its controllers are (one a frame, MonsterDisplay.YieldAddScript).
                 Client.Frames(() => AppMap.Instance.monsterList.Count > 0 && AppMap.Instance.monsterList[0].Controller?.AiController != null && EngineLoop.Find("ViewTree/BaseLayer/BattleView/skills/jineng/btn_jineng1") != null);
 
