@@ -28,7 +28,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ATaskTapWalksThePlayerToItsNpcWhoseDialogHandsTheTaskIn()
+        public void ATaskTapWalksThePlayerToItsNpcWhoseDialogOffersTheHandIn()
         {
             StringWriter log = new ServerLog();
             GameServer.Server server = Client.Serve(Client.Shipped, log);
@@ -43,15 +43,8 @@ namespace Game.Tests
                 Assert.Equal("npc_100001", view.FindInChild<UILabel>("name").text);
                 Assert.Equal("task_10010_com", view.FindInChild<UILabel>("talk").text);
 
-                // Handed in (6.3), main task 10020 follows (6.2) and its row leads into the story copy.
-                Client.Tap("ViewTree/MiddleLayer/NpcDialogView/btn_task");
-                Client.Frames(() => Singleton<TaskModel>.Instance.CurrentMainTaskVo?.TaskId == 10020);
-                Assert.False(view.IsOpened);
-                Assert.Contains("request 6.3", log.ToString());
-                Assert.Equal("TaskUtil_2400 [00ff00]map_20011[-]", EngineLoop.Find(TaskRow).transform.parent.Find("tips").GetComponent<UILabel>().text);
-                // The new main task goes on by itself (MainTopRightView): into the story copy 20011.
-                Client.Frames(() => MapParser.Instance.MapId == 20011);
-                Assert.Equal(20011u, MapParser.Instance.MapId);
+                Assert.True(view.FindChild("btn_task").activeInHierarchy);
+                view.CloseView();
             }
             finally
             {
@@ -68,8 +61,11 @@ namespace Game.Tests
             {
                 Client.EnterWorld(server);
                 WalkToTheTasksNpc();
+                // Handed in (6.3), main task 10020 follows (6.2); its row leads into the story copy.
                 Client.Tap("ViewTree/MiddleLayer/NpcDialogView/btn_task");
                 Client.Frames(() => Singleton<TaskModel>.Instance.CurrentMainTaskVo?.TaskId == 10020);
+                Assert.Contains("request 6.3", log.ToString());
+                Assert.Equal("TaskUtil_2400 [00ff00]map_20011[-]", EngineLoop.Find(TaskRow).transform.parent.Find("tips").GetComponent<UILabel>().text);
                 // The new main task goes on by itself into the story copy (MainTopRightView), as a tap on its row does.
                 // The monster is up once its controllers are (one a frame, MonsterDisplay.YieldAddScript).
                 Client.Frames(() => AppMap.Instance.monsterList.Count > 0 && AppMap.Instance.monsterList[0].Controller?.AiController != null && EngineLoop.Find("ViewTree/BaseLayer/BattleView/skills/jineng/btn_jineng1") != null);
