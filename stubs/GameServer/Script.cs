@@ -20,7 +20,8 @@ namespace GameServer
     /// spaces is quoted), and counted lists "[ VALUES | VALUES ... ]" of items (a u16 count, then
     /// each item's values); "[ ]" is an empty list. Numbers are big-endian, a str is its u16 UTF-8
     /// byte count and the bytes. "check" right after the code puts before the body the u32 checksum
-    /// of the body that proto_util.IsChecksumValid expects (c = c * 31 + byte, from 0).
+    /// of the body that proto_util.IsChecksumValid expects (c = c * 31 + byte, from 0); "check"
+    /// among the values (outside a list) puts there the checksum of the values after it.
     /// </summary>
     public class Script
     {
@@ -132,6 +133,18 @@ namespace GameServer
             {
                 string type = words[at];
                 if (inList && (type == "|" || type == "]")) return;
+                if (type == "check" && !inList)
+                {
+                    // The checksum of the rest of the body, which a struct read checks (PBaseAttr).
+                    at++;
+                    MemoryStream rest = new MemoryStream();
+                    Values(words, ref at, rest, false);
+                    uint sum = 0;
+                    foreach (byte b in rest.ToArray()) sum = sum * 31 + b;
+                    Number(ms, sum, 4);
+                    rest.WriteTo(ms);
+                    continue;
+                }
                 if (type == "[")
                 {
                     at++;

@@ -58,7 +58,7 @@ namespace com.game.vo
         public string DiamStr { get { return gold.ToString(); } }
         public string DiamondStr { get { return diamond.ToString(); } }
         public string BindingDiamondStr { get { return bindingDiamond.ToString(); } }
-        public string FightPointStr { get { return fightPoint.ToString(); } }
+        public string FightPointStr { get { return FightPoint.ToString(); } }
 
         public bool IsSingleDog { get { return loveState == LoveState.SingleDog; } }
         public bool IsMarry { get { return loveState == LoveState.Married; } }

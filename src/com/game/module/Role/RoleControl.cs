@@ -15,7 +15,8 @@ namespace Com.Game.Module.Role
 {
     /// <summary>
     /// The goods replies of the worn-equipment store (GoodsConst.REPOS_EQUIP) fill RoleMode, with
-    /// the equipment positions, another player's role, the PK mode and the vigour bought.
+    /// the equipment positions, another player's role, the PK mode and the vigour bought; the
+    /// player's attributes, money, experience, level and the world level fill MeVo and RoleMode.
     /// </summary>
     public class RoleControl : BaseControl<RoleControl>
     {
@@ -27,6 +28,12 @@ namespace Com.Game.Module.Role
             AppNet.main.addCMD("1281", Fun_5_1);
             AppNet.main.addCMD("1282", Fun_5_2);
             AppNet.main.addCMD("769", Fun_3_1);
+            AppNet.main.addCMD("772", Fun_3_4);
+            AppNet.main.addCMD("773", Fun_3_5);
+            AppNet.main.addCMD("774", Fun_3_6);
+            AppNet.main.addCMD("778", Fun_3_10);
+            AppNet.main.addCMD("779", Fun_3_11);
+            AppNet.main.addCMD("820", Fun_3_52);
             AppNet.main.addCMD("808", Fun_3_40);
             AppNet.main.addCMD("809", Fun_3_41);
             AppNet.main.addCMD("821", Fun_3_53);
@@ -63,6 +70,71 @@ namespace Com.Game.Module.Role
             RoleMode.Instance.otherAttr.Add(msg.role);
             RoleMode.Instance.DataUpdate(RoleMode.Instance.UPDATE_OTHER_INFO);
             Singleton<OtherInfoView>.Instance.OpenView();
+        }
+
+        /// <summary>The player's attributes: the role screen and the main screen show them, a gain floats up.</summary>
+        private void Fun_3_4(INetData data)
+        {
+            RoleAttrMsg_3_4 msg = new RoleAttrMsg_3_4();
+            msg.read(data.GetMemoryStream());
+            if (msg.id != MeVo.instance.Id) return;
+            MeVo.instance.setAttrByPBase(msg.attr);
+            RoleMode.Instance.DataUpdate(RoleMode.Instance.UPDATE_ROLE_ATTR);
+            Singleton<AttributeTipsView>.Instance.UpdateMeAttribute();
+        }
+
+        /// <summary>The player's money, experience and the other values of RoleFortuneMsg_3_5.</summary>
+        private void Fun_3_5(INetData data)
+        {
+            RoleFortuneMsg_3_5 msg = new RoleFortuneMsg_3_5();
+            msg.read(data.GetMemoryStream());
+            MeVo me = MeVo.instance;
+            me.gold = msg.gold;
+            me.diamond = msg.diamond;
+            me.bindingDiamond = msg.bindingDiamond;
+            me.consumeDiam = msg.consumeDiam;
+            me.arenaCoin = msg.arenaCoin;
+            me.expedition = msg.expedition;
+            me.exp = msg.exp;
+            me.expFull = msg.expFull;
+            me.regTime = msg.regTime;
+            me.custom_icon = msg.customIcon;
+            RoleMode.Instance.DataUpdate(RoleMode.Instance.UPDATE_FORTUNE);
+        }
+
+        private void Fun_3_6(INetData data)
+        {
+            new RoleHpMpChangeMsg_3_6().read(data.GetMemoryStream());
+            MeVo.instance.DataUpdate(MeVo.DataHpMpUpdate);
+        }
+
+        private void Fun_3_10(INetData data)
+        {
+            RoleExpIncMsg_3_10 msg = new RoleExpIncMsg_3_10();
+            msg.read(data.GetMemoryStream());
+            MeVo.instance.exp += msg.inc;
+        }
+
+        /// <summary>A level-up: the new level and experience; the screens lay out what opens with it, the functions new at this level are told.</summary>
+        private void Fun_3_11(INetData data)
+        {
+            RoleUpgradeMsg_3_11 msg = new RoleUpgradeMsg_3_11();
+            msg.read(data.GetMemoryStream());
+            int oldLevel = MeVo.instance.Level;
+            MeVo.instance.Level = msg.lvl;
+            MeVo.instance.exp = msg.exp;
+            MeVo.instance.expFull = msg.expFull;
+            RoleMode.Instance.DataUpdate(RoleMode.Instance.PLAYER_UPGRADE_INFO);
+            Singleton<com.game.module.Role.Equip.RoleUpgradeTip>.Instance.CheckAndOpenTip(oldLevel, msg.lvl);
+        }
+
+        /// <summary>The world level and the exp bonus of a player below it (the world-level buff, RoleMode.GetExpAdd).</summary>
+        private void Fun_3_52(INetData data)
+        {
+            RoleExpBuffMsg_3_52 msg = new RoleExpBuffMsg_3_52();
+            msg.read(data.GetMemoryStream());
+            RoleMode.Instance.WorldLv = msg.worldLvl;
+            RoleMode.Instance.WorldLvExpAddPercent = msg.addPercent;
         }
 
         /// <summary>The rules of the role's attributes.</summary>

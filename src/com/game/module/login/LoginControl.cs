@@ -6,6 +6,7 @@ using com.game.module.rolecreate;
 using com.game.module.SystemData;
 using com.game.module.test;
 using com.game.Public.Message;
+using com.game.utils;
 using com.game.vo;
 using com.net;
 using com.net.interfaces;
@@ -17,7 +18,8 @@ namespace com.game.module.login
 {
     /// <summary>
     /// Module 1: the server list, sign-in on the chosen server, the role list, making a role and
-    /// entering the world with it; then the heartbeat.
+    /// entering the world with it; then the heartbeat. The server also tells why it refuses or
+    /// stops the game, the login queue and its configuration (GameConfig).
     /// </summary>
     public class LoginControl : BaseControl<LoginControl>
     {
@@ -38,7 +40,15 @@ namespace com.game.module.login
             AppNet.main.addCMD(CMD.CMD_1_1, Fun_1_1);
             AppNet.main.addCMD(CMD.CMD_1_2, Fun_1_2);
             AppNet.main.addCMD(CMD.CMD_1_3, Fun_1_3);
+            AppNet.main.addCMD(CMD.CMD_1_4, Fun_1_4);
+            AppNet.main.addCMD(CMD.CMD_1_5, Fun_1_5);
             AppNet.main.addCMD(CMD.CMD_1_6, Fun_1_6);
+            AppNet.main.addCMD(CMD.CMD_1_7, Fun_1_7);
+            AppNet.main.addCMD(CMD.CMD_1_8, Fun_1_8);
+            AppNet.main.addCMD(CMD.CMD_1_9, Fun_1_9);
+            AppNet.main.addCMD(CMD.CMD_1_20, Fun_1_20);
+            AppNet.main.addCMD(CMD.CMD_1_21, Fun_1_21);
+            AppNet.main.addCMD(CMD.CMD_1_30, Fun_1_30);
             AppNet.main.addCMD(CMD.CMD_4_1, Fun_4_1);
         }
 
@@ -180,6 +190,72 @@ namespace com.game.module.login
             {
                 MessageManager.Show(LanguageManager.GetWord("LoginControl_60" + msg.code));
             }
+        }
+
+        /// <summary>Refused: 1 the code expired, 2 the client's version does not match, 3 the money is below 0.</summary>
+        private void Fun_1_4(INetData data)
+        {
+            LoginRejectMsg_1_4 msg = new LoginRejectMsg_1_4();
+            msg.read(data.GetMemoryStream());
+            MessageManager.Show(LanguageManager.GetWord("LoginControl_70" + msg.code));
+        }
+
+        /// <summary>The game stops at the time given.</summary>
+        private void Fun_1_5(INetData data)
+        {
+            LoginStopMsg_1_5 msg = new LoginStopMsg_1_5();
+            msg.read(data.GetMemoryStream());
+            MessageManager.Show(LanguageManager.GetWord("LoginControl_1200", TimeUtil.GetTimeYyyymmddHhmm(msg.time)));
+        }
+
+        /// <summary>The newbie step (SendNewbieStep) is taken; the answer carries nothing.</summary>
+        private void Fun_1_7(INetData data)
+        {
+            new LoginStepMsg_1_7().read(data.GetMemoryStream());
+        }
+
+        /// <summary>The server turns the player away: 0 and 2 it is full, 1 the address is not allowed, 3 and 4 too many are online.</summary>
+        private void Fun_1_8(INetData data)
+        {
+            LoginCmAlarmMsg_1_8 msg = new LoginCmAlarmMsg_1_8();
+            msg.read(data.GetMemoryStream());
+            MessageManager.Show(LanguageManager.GetWord("LoginControl_80" + msg.code));
+        }
+
+        /// <summary>Whether the player has to wait in the login queue.</summary>
+        private void Fun_1_9(INetData data)
+        {
+            LoginKeyIndexMsg_1_9 msg = new LoginKeyIndexMsg_1_9();
+            msg.read(data.GetMemoryStream());
+            if (msg.needQueue)
+            {
+                MessageManager.Show(LanguageManager.GetWord("LoginControl_900"));
+            }
+        }
+
+        /// <summary>The place in the login queue: how many wait before the player, and for how long.</summary>
+        private void Fun_1_20(INetData data)
+        {
+            LoginQueueLenMsg_1_20 msg = new LoginQueueLenMsg_1_20();
+            msg.read(data.GetMemoryStream());
+            MessageManager.Show(LanguageManager.GetWord("LoginControl_1000", msg.n, msg.time));
+        }
+
+        /// <summary>The wait in the login queue is over.</summary>
+        private void Fun_1_21(INetData data)
+        {
+            new LoginQueueOkMsg_1_21().read(data.GetMemoryStream());
+            MessageManager.Show(LanguageManager.GetWord("LoginControl_1100"));
+        }
+
+        /// <summary>The server's configuration: the client switches, the displays and the functions it closes.</summary>
+        private void Fun_1_30(INetData data)
+        {
+            LoginConfigMsg_1_30 msg = new LoginConfigMsg_1_30();
+            msg.read(data.GetMemoryStream());
+            GameConfig.setKeyStringDic(msg.item);
+            GameConfig.SetDisplayClose(msg.displayClose);
+            GameConfig.SetCloseFunctions(msg.closeFunctions);
         }
 
         /// <summary>The first map entered after sign-in: the login screens go, the world's data is asked for.</summary>

@@ -1,5 +1,6 @@
 using System;
 using com.game.module.login;
+using com.game.module.login.rolecreate;
 using com.game.module.test;
 using UnityEngine;
 
@@ -7,7 +8,8 @@ namespace com.game.module.rolecreate
 {
     /// <summary>
     /// Making the account's first role on a server: a job (1-3, shown by RoleCreateJobInfo), a sex
-    /// and a name; the create button asks LoginControl for it.
+    /// and a name, a random one of that sex (RoleRandomNameMode) until the player types another;
+    /// the create button checks the name and asks LoginControl for the role.
     /// </summary>
     public class RoleCreateView : BaseView<RoleCreateView>
     {
@@ -55,7 +57,7 @@ namespace com.game.module.rolecreate
             for (int i = 1; i <= 2; i++)
             {
                 byte value = (byte)i;
-                FindInChild<Button>("sex/" + i).onClick = (obj) => { sex = value; };
+                FindInChild<Button>("sex/" + i).onClick = (obj) => { sex = value; RandomName(); };
             }
             FindInChild<Button>("btn_create").onClick = CreateOnClick;
         }
@@ -63,6 +65,7 @@ namespace com.game.module.rolecreate
         protected override void HandleAfterOpenView()
         {
             SetJob(job);
+            Singleton<RoleRandomNameMode>.Instance.LoadRandomNameData(RandomName);
             if (opened != null)
             {
                 Action callback = opened;
@@ -77,9 +80,14 @@ namespace com.game.module.rolecreate
             jobInfo.SetJob(job);
         }
 
+        private void RandomName()
+        {
+            inpName.value = Singleton<RoleRandomNameMode>.Instance.getRandomName(sex);
+        }
+
         private void CreateOnClick(GameObject obj)
         {
-            string name = inpName.value.Trim();
+            string name = Singleton<RoleRandomNameMode>.Instance.CheckName(inpName.value.Trim());
             if (name == string.Empty)
             {
                 return;
