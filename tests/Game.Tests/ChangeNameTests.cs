@@ -14,8 +14,8 @@ namespace Game.Tests
         [Fact]
         public void ANameThatPassesTheCheckIsConfirmedAndRenamesThePlayer()
         {
-            // 3.8 accepts the name; 3.7 renames role 10001.
-            GameServer.Server server = Client.Serve(Client.World + "on 3.8\nreply 3.8 u16 0\non 3.7\nreply 3.7 u16 0 u64 10001 str newhero\n");
+            // The world's 3.8 accepts the name; its 3.7 renames role 10001.
+            GameServer.Server server = Client.Serve(Client.Shipped);
             try
             {
                 Client.EnterWorld(server);
@@ -42,7 +42,7 @@ namespace Game.Tests
         public void ARefusedNameShowsTheErrorAndKeepsTheDialogOpen()
         {
             // 3.8 refuses the name with code 301; no rename may follow.
-            GameServer.Server server = Client.Serve(Client.World + "on 3.8\nreply 3.8 u16 301\n");
+            GameServer.Server server = Client.Serve(Client.Shipped + "on 3.8\nreply 3.8 u16 301\n");
             try
             {
                 Client.EnterWorld(server);

@@ -5,7 +5,9 @@ using System.Net.Sockets;
 using System.Threading;
 using com.game;
 using com.game.module.login;
+using com.game.module.main;
 using com.game.module.test;
+using com.game.vo;
 using UnityEngine;
 using Xunit;
 
@@ -18,21 +20,86 @@ namespace Game.Tests
         public void SignInWithARoleListedAsksToEnterTheWorldWithIt()
         {
             StringWriter log = new ServerLog();
-            GameServer.Server server = Client.Serve(
-                "on 1.1\nreply 1.1 u16 0 bool false bool true bool false u32 7 str acc [ ] u32 0 [ ]\n" +
-                "reply 1.2 u16 0 str \"1.0\" u32 0 u32 0 [ u64 10001 str hero u8 1 u16 3 u8 2 ]\non 1.6\nreply 1.6 u16 0\n", log);
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
             try
             {
-                ServerInfo info = new ServerInfo { Id = 7, Name = "Local", IP = "127.0.0.1", Port = server.Port };
-                Singleton<LoginControl>.Instance.Login("acc", info);
+                ServerInfo info = new ServerInfo { Id = 1, Name = "Local", IP = "127.0.0.1", Port = server.Port };
+                Singleton<LoginControl>.Instance.Login("tester", info);
                 Client.Frames(() => log.ToString().Contains("reply 1.6"));
 
                 Assert.True(log.ToString().Contains("request 1.6 (262), 8 body bytes"), log.ToString());
                 LoginMode mode = Singleton<LoginMode>.Instance;
-                Assert.True(mode.PaymentOpened);
-                Assert.Equal(7, mode.serverId);
+                Assert.False(mode.PaymentOpened);
+                Assert.Equal(1, mode.serverId);
                 Assert.Equal("hero", Assert.Single(mode.roles).name);
                 Assert.Equal(10001UL, mode.roles[0].id);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheRoleMakerNamesAtRandomForTheSexChosenAndMakesTheRoleWithTheName()
+        {
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(GameServer.Script.Read(Path.Combine(ResFolder.Path, "newrole.txt")), log);
+            const string maker = "ViewTree/MiddleLayer/RoleCreateView/";
+            try
+            {
+                Singleton<MainView>.Instance.CloseView();
+                Singleton<LoginControl>.Instance.Login("tester", new ServerInfo { Id = 1, Name = "Local", IP = "127.0.0.1", Port = server.Port });
+                UIInput name = null;
+                Client.Frames(() => (name = EngineLoop.Find(maker + "name")?.GetComponent<UIInput>()) != null && name.value != "");
+                // The parts of res/Xml/RandomName: t shared, ms/md/mf a man's, ws/wd/wf a woman's.
+                Assert.Matches("^(t\\d|ms\\d|md\\d|mf\\dRoleCreateView.NameSplit)+$", name.value);
+                Client.Tap(maker + "sex/2");
+                Assert.Matches("^(t\\d|ws\\d|wd\\d|wf\\dRoleCreateView.NameSplit)+$", name.value);
+
+                string chosen = name.value;
+                Client.Tap(maker + "btn_create");
+                Client.Frames(() => Singleton<MainView>.Instance.IsOpened);
+                Assert.Contains("request 1.3 (259), " + (chosen.Length + 4) + " body bytes", log.ToString());
+                Assert.Equal(chosen, MeVo.instance.Name);
+                Assert.Equal(2, MeVo.instance.sex);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void AFunctionThatTheServersConfigurationClosesLeavesTheFunctionGrid()
+        {
+            // 1.30 closes function 185 (the boss book, CfgUnLockConst.BossBook).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "push 1.30 [ ] [ ] [ u16 185 ]\n");
+            const string grid = "ViewTree/BaseLayer/MainView/gongneng/grid/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
+                Client.Frames(() => EngineLoop.Find(grid + "btn_qiyue").activeInHierarchy);
+                Assert.True(EngineLoop.Find(grid + "btn_qiyue").activeInHierarchy);
+                Assert.False(EngineLoop.Find(grid + "btn_bosstj").activeInHierarchy);
+            }
+            finally
+            {
+                GameConfig.SetCloseFunctions(null);
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheServerTellsWhyItTurnsThePlayerAwayOrStopsAndHowLongTheQueueIs()
+        {
+            // Full (1.8 code 2), a client of another version (1.4 code 2), the queue (1.9, 1.20: 3 wait, 40 s; 1.21 done).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "push 1.8 u8 2\npush 1.4 u8 2\npush 1.9 bool true\npush 1.20 u16 3 u16 40\npush 1.21\n");
+            try
+            {
+                string shown = EngineLoop.Dump("ViewTree/TopUILabyer");
+                foreach (string key in new[] { "LoginControl_802", "LoginControl_702", "LoginControl_900", "LoginControl_1000", "LoginControl_1100" })
+                    Assert.Contains(key, shown);
             }
             finally
             {

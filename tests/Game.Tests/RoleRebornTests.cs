@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using com.game.module.main;
 using com.game.module.test;
 using UnityEngine;
 using Xunit;
@@ -10,31 +9,34 @@ namespace Game.Tests
     public class RoleRebornTests
     {
         [Fact]
-        public void RoleRebornViewShowsWhatTheFirstRebirthNeedsAndAsksTheServerForIt()
+        public void AtLevel150TheRebornButtonShowsWhatTheFirstRebirthNeedsAndTheRebirthMovesTheLevelOn()
         {
-            GameServer.Server server = Client.Serve(Client.World + "on 3.54\nreply 3.54 u16 0\n");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string button = "ViewTree/BaseLayer/MainView/topright/horizontal/btn_roleReborn";
             try
             {
-                Client.EnterWorld(server);
-                EngineLoop.click(Singleton<MainView>.Instance.FindChild("topright/horizontal/btn_roleReborn"));
-                GameObject view = null;
-                Client.Frames(() => (view = EngineLoop.Find("ViewTree/MiddleLayer/RoleRebornView")) != null);
+                server.Push("3.11 u16 150 u64 0 u64 20000");
+                Client.Frames(() => EngineLoop.Find(button).activeInHierarchy);
+                Client.Tap(button);
+                Transform view = Screen.Opened(ViewLayer.MiddleLayer, "RoleRebornView");
 
-                // Level 30 of the 150 and none of the 2000 gold that rebirth 0 -> 1 needs: both in red.
-                Assert.Equal("[ff0000]150[-]", view.transform.Find("needLv").GetComponent<UILabel>().text);
-                Assert.Equal("[ff0000]2000[-]", view.transform.Find("cost").GetComponent<UILabel>().text);
-                Assert.StartsWith("[", view.transform.Find("rebornNext").GetComponent<UILabel>().text);
-                Assert.Contains("1", view.transform.Find("rebornNext").GetComponent<UILabel>().text);
+                // Level 150 and 5000 gold meet the 150 and 2000 that rebirth 0 -> 1 needs: both green.
+                Assert.Equal("[279800]150[-]", view.Find("needLv").GetComponent<UILabel>().text);
+                Assert.Equal("[279800]2000[-]", view.Find("cost").GetComponent<UILabel>().text);
+                Assert.Contains("1", view.Find("rebornNext").GetComponent<UILabel>().text);
 
-                // The server grants it (code 0): the mode tells its listeners.
+                // Granted: level 151 (rebirth 1, level 1) and 3000 gold; the next rebirth needs 300 and 4000.
                 List<int> codes = Reach.Codes(Reach.Instance("com.game.module.RoleReborn.RoleRebornMode"));
-                EngineLoop.click(view.transform.Find("btnReborn").gameObject);
+                Client.Tap("ViewTree/MiddleLayer/RoleRebornView/btnReborn");
                 Client.Frames(() => codes.Count > 0);
                 Assert.Equal(new[] { 1 }, codes);
+                Assert.Equal("[ff0000]4000[-]", view.Find("cost").GetComponent<UILabel>().text);
+                Assert.Equal("1RoleRebornMode_1001 hero", EngineLoop.Find("ViewTree/BaseLayer/MainView/topleft/juese/name").GetComponent<UILabel>().text);
+                Assert.False(EngineLoop.Find(button).activeInHierarchy);
+                Client.Tap("ViewTree/MiddleLayer/RoleRebornView/btn_close");
             }
             finally
             {
-                EngineLoop.click(EngineLoop.Find("ViewTree/MiddleLayer/RoleRebornView/btn_close"));
                 Client.Stop(server);
             }
         }

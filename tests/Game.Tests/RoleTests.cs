@@ -8,31 +8,66 @@ namespace Game.Tests
     [Collection("AppNet")]
     public class RoleTests
     {
+        private const string Main = "ViewTree/BaseLayer/MainView/";
+
         [Fact]
-        public void EquipmentPushedOnEnteringFillsTheRoleViewsSlots()
+        public void TheWorldsPushesShowOnTheMainScreenAndTheRoleScreen()
         {
-            // Pushed on entering: the worn store (2) holds equipment 200001 (goods 601), whose position is 1.
-            GameServer.Server server = Client.Serve(Client.World + "reply 5.1 u8 2 [ u32 200001 u16 1 [ ] u32 601 u8 1 u32 0 u32 0 u8 0 [ ] u32 0 ]\n");
-            RoleView view = Singleton<RoleView>.Instance;
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
-                Client.Frames(() => RoleMode.Instance.GetCurEquipSetList(0).Count > 0);
-                view.OpenProView();
-                const string slots = "ViewTree/MiddleLayer/RoleView/Property/EquipList/Background/left/";
-                Client.Frames(() => EngineLoop.Find(slots + "1")?.GetComponent<ItemContainer>()?.GoodsInfo != null);
+                // Level from the role list, money and experience from 3.5, combat power from 3.4.
+                Assert.Equal("80 hero", EngineLoop.Find(Main + "topleft/juese/name").GetComponent<UILabel>().text);
+                Assert.Equal("5000", EngineLoop.Find(Main + "topleft/money/huangjin/value").GetComponent<UILabel>().text);
+                Assert.Equal("1200", EngineLoop.Find(Main + "topleft/money/lingshi/value").GetComponent<UILabel>().text);
+                Assert.Equal("123456", EngineLoop.Find(Main + "topleft/juese/zhanli").GetComponent<UILabel>().text);
+                Client.Frames(() => EngineLoop.Find(Main + "bottomright/exp/Label").GetComponent<UILabel>().text != "");
+                Assert.Equal("3500/10000", EngineLoop.Find(Main + "bottomright/exp/Label").GetComponent<UILabel>().text);
 
-                Assert.Equal(0, GoodsMode.Instance.getGoodsCountInBag(200001));
+                // The role screen opens on its attributes tab with 3.4's values and the worn equipment of 5.1.
+                Client.Tap(Main + "bottomright/btn_renwu");
+                const string view = "ViewTree/MiddleLayer/RoleView/";
+                const string slots = view + "Property/EquipList/Background/left/";
+                Client.Frames(() => EngineLoop.Find(slots + "1")?.GetComponent<ItemContainer>()?.GoodsInfo != null);
+                Assert.Equal("on", EngineLoop.Find(view + "left/ckb_shuxing").GetComponent<UIToggle>().DumpState());
+                string attrs = EngineLoop.Find(view + "Property/right/baseAttr/1").GetComponent<UILabel>().text;
+                Assert.Contains("[4e321e]52000[-]", attrs);
+                Assert.Contains("：1800-2200", attrs);
                 Assert.Equal(601u, EngineLoop.Find(slots + "1").GetComponent<ItemContainer>().GoodsInfo.id);
                 Assert.Equal("", EngineLoop.Find(slots + "1/pos").GetComponent<UILabel>().text);
-                Assert.Equal(LanguageManager.GetWord("Equip.Pos2"), EngineLoop.Find(slots + "2/pos").GetComponent<UILabel>().text);
-                Assert.Equal("30 hero", view.FindInChild<UILabel>("Property/EquipList/Background/rname").text);
+                Assert.Equal("Equip.Pos2", EngineLoop.Find(slots + "2/pos").GetComponent<UILabel>().text);
+                Assert.Equal("3500/10000", EngineLoop.Find(view + "Property/EquipList/Background/sld_jy/label").GetComponent<UILabel>().text);
+                Client.Tap(view + "btn_close");
             }
             finally
             {
-                view.CloseView();
-                // Takes the pushed equipment off again, as a 5.2 removal does, for the tests after.
-                RoleMode.Instance.DeleteEquips(new System.Collections.Generic.List<uint> { 601 });
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void ALevelUpMovesTheLevelAndLaysTheMainScreensButtonsOutAgain()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            GameObject reborn = EngineLoop.Find(Main + "topright/horizontal/btn_roleReborn");
+            try
+            {
+                Assert.False(reborn.activeInHierarchy);
+
+                // Level 150, the top of the first rebirth: the rebirth button takes its place, and
+                // the function that level 120 opens is told.
+                server.Push("3.11 u16 150 u64 0 u64 20000");
+                Client.Frames(() => reborn.activeInHierarchy);
+                Assert.True(reborn.activeInHierarchy);
+                Assert.Equal("150 hero", EngineLoop.Find(Main + "topleft/juese/name").GetComponent<UILabel>().text);
+                Transform tip = Screen.Opened(ViewLayer.TopUILabyer, "RoleUpgradeTip");
+                Assert.Equal("func_open_2", tip.Find("anchor/name").GetComponent<UILabel>().text);
+                Client.Tap("ViewTree/TopUILabyer/RoleUpgradeTip/anchor/btn_know");
+                Client.Frames(() => EngineLoop.Find(Main + "bottomright/exp/Label").GetComponent<UILabel>().text == "0/20000");
+                Assert.Equal("0/20000", EngineLoop.Find(Main + "bottomright/exp/Label").GetComponent<UILabel>().text);
+            }
+            finally
+            {
                 Client.Stop(server);
             }
         }

@@ -19,7 +19,8 @@ namespace Game.Tests
                 Client.EnterWorld(server);
                 RoleView role = Singleton<RoleView>.Instance;
                 role.OpenProView();
-                Client.Frames(() => role.IsOpened);
+                // Open when its first tab (the attributes) is up, as a player sees it.
+                Client.Frames(() => Singleton<RolePropView>.Instance.IsOpened);
                 // The soul tab clones the first cell of its role ring, monster list and bag, which
                 // the prefab holds and a placeholder lacks until looked for.
                 foreach (string first in new[] { "left/role/0", "right/type/0", "right/Grid/1" }) role.FindChild("Soul/" + first);
