@@ -46,7 +46,7 @@ namespace Game.Tests
         [Fact]
         public void MatchingBelowTheDungeonsFightPowerAsksFirstAndMatchesOnOk()
         {
-            // Dungeon 91002 asks for 100 fight power; the hero has none.
+            // Dungeon 91002 asks for 200000 fight power, more than the hero has.
             GameServer.Server server = Client.Serve(Client.World + "on 49.1\nreply 49.1 u8 0 u8 6 [ u32 91002 u8 0 u8 3 u8 0 ]\n" +
                 "on 49.2\nreply 49.2 u8 1 u32 91002 u16 0\non 49.3\nreply 49.3 u16 0\n");
             try
