@@ -6,6 +6,7 @@ using com.game.module.map;
 using com.game.module.NpcDialog;
 using com.game.module.Task;
 using com.game.module.test;
+using com.game.Public.Revive;
 using com.game.vo;
 using PCustomDataType;
 using UnityEngine;
@@ -80,6 +81,34 @@ namespace Game.Tests
                 Assert.Contains("request 4.19", log.ToString());
                 Assert.False(Singleton<com.game.module.battle.BattleView>.Instance.IsOpened);
                 Assert.True(EngineLoop.Find(TaskRow).activeInHierarchy);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheFightMapsMonsterFellsAWeakPlayerWhoRevivesFromTheReviveScreen()
+        {
+            // The hero enters with 1 HP of 52000: on the fight map the dummy's skill fells him; the revive
+            // screen's tap asks 3.20 and he stands again with full HP.
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped.Replace("check u64 52000 u64 52000", "check u64 1 u64 52000"), log);
+            try
+            {
+                Client.EnterWorld(server);
+                WalkToTheTasksNpc();
+                Client.Tap("ViewTree/MiddleLayer/NpcDialogView/btn_task");
+                ReviveView view = Singleton<ReviveView>.Instance;
+                Client.Frames(() => view.IsOpened);
+
+                Assert.Equal(20011u, MapParser.Instance.MapId);
+                Assert.Equal(0ul, MeVo.instance.CurHp);
+                Client.Tap("ViewTree/MiddleLayer/ReviveView/btn_queding");
+                Client.Frames(() => !view.IsOpened);
+                Assert.Contains("request 3.20", log.ToString());
+                Assert.Equal(52000ul, MeVo.instance.CurHp);
             }
             finally
             {

@@ -41,7 +41,7 @@ namespace Com.Game.Module.Role
             AppNet.main.addCMD("788", Fun_3_20);
         }
 
-        /// <summary>A player revives (3_20) at tile x, y with full HP.</summary>
+        /// <summary>A player revives (3_20) at tile x, y with full HP; the local player's revive screen closes.</summary>
         private void Fun_3_20(INetData data)
         {
             RoleReviveMsg_3_20 msg = new RoleReviveMsg_3_20();
@@ -51,6 +51,7 @@ namespace Com.Game.Module.Role
             player.GetVo().CurHp = player.GetVo().Hp;
             player.Pos((msg.x + 0.5f) * 0.62225395f, (msg.y + 0.5f) * 0.62225395f);
             player.Relive();
+            if (player == AppMap.Instance.me) Singleton<com.game.Public.Revive.ReviveView>.Instance.CloseView();
         }
 
         private void Fun_5_1(INetData data)

@@ -257,8 +257,8 @@ namespace com.game.module.map
 
         /// <summary>
         /// The monsters of the current wave may be born (the answer to CopyMode.StartCopyMonsterBorn):
-        /// those that the map's layout places in that wave wait in waitMonList and come onto the
-        /// map; on the first guide map the skill guide brings them (BattleSkillsView.CheckShowGuide).
+        /// those that the map's layout places in that wave wait in waitMonList (with the values and
+        /// skills of their rows) and come onto the map; on the first guide map the skill guide brings them (BattleSkillsView.CheckShowGuide).
         /// </summary>
         private void Fun_8_44(INetData data)
         {
@@ -275,6 +275,8 @@ namespace com.game.module.map
                 vo.AttPMin = (ulong)sys.att_p_min;
                 vo.AttPMax = (ulong)sys.att_p_max;
                 vo.DefP = (ulong)sys.def_p;
+                // Its skills are the ids of the row's skill_ids ([skill, weight] each, the weight for AI_PROBABILITY).
+                vo.SetSkillList(new List<int[]>(com.game.utils.StringUtils.GetArrayStringToInt2(sys.skill_ids ?? "")).ConvertAll(s => (uint)s[0]));
                 Singleton<MapMode>.Instance.waitMonList.Add(vo);
             }
             if (!isBeginnersCopy(MapParser.Instance.MapId))
@@ -507,6 +509,8 @@ namespace com.game.module.map
             List<MonsterVo> list = Singleton<MapMode>.Instance.waitMonList;
             foreach (MonsterVo vo in list)
             {
+                // Its AI starts when its model is in and its born show is over.
+                vo.ModelLoadCallBack += display => (display as MonsterDisplay).ReadyToUseAi(vo.MonsterVO.born_show_time / 1000f);
                 MonsterDisplay monster = DisplayCreater.CreateMonster(vo);
                 if (monster != null)
                 {

@@ -669,6 +669,11 @@ namespace com.u3d.bases.display.controler
                 PlayerVo vo = Me.GetMeVoByType<PlayerVo>();
                 // This resets all state flags on the dead player.
                 vo.StateFlag = 0;
+                // The local player felled on a map that lets him revive is offered it (ReviveView).
+                if (Me == AppMap.Instance.me && MapParser.Instance.MapVo.can_revive != 0)
+                {
+                    Singleton<com.game.Public.Revive.ReviveView>.Instance.OpenView();
+                }
             }
 
 
