@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using com.game;
+using com.game.module.main;
 using com.game.module.test;
 using com.game.vo;
 using Com.Game.Module.Buff;
@@ -28,6 +29,9 @@ namespace Game.Tests
                 // A timed buff's seconds become milliseconds, and its end is that far from now.
                 Assert.Equal(30000u, buff.pBuff.val);
                 Assert.InRange(buff.endTime - Time.realtimeSinceStartup, 29f, 30.01f);
+                // A buff of the whole game (id 110000 on): the main screen's buff icon lists it.
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/buff/buffIcon");
+                Assert.Equal("[279800]buff_110001[-]", Singleton<GlobalBuffView>.Instance.FindInChild<ItemAsynCreater>("list/panel/grid").itemList[0].transform.Find("lab_name").GetComponent<UILabel>().text);
             }
             finally
             {

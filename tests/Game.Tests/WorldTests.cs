@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using Assets.Scripts.com.game.utils.Tile;
 using com.game;
+using com.game.module.effect;
 using com.game.module.map;
 using com.game.module.NpcDialog;
 using com.game.module.Task;
@@ -74,6 +75,12 @@ namespace Game.Tests
                 Assert.Equal(20011u, MapParser.Instance.MapId);
                 MonsterVo monster = (MonsterVo)AppMap.Instance.monsterList[0].GetVo();
                 Assert.Equal(300002u, monster.monsterId);
+                // Its AI up, it hits the player: he loses HP and its buff 300001 shows on his figure (35.2 goes out).
+                Client.Frames(() => EffectMgr.Instance.GetMainEffectGameObject("300001") != null && log.ToString().Contains("request 35.2"));
+                Assert.NotNull(MeVo.instance.GetBuffForBuffId(300001));
+                Assert.True(MeVo.instance.CurHp < MeVo.instance.Hp);
+                Assert.Same(AppMap.Instance.me.GoCloth, EffectMgr.Instance.GetMainEffectGameObject("300001").GetComponent<EffectControler>().Effect.Target);
+                Assert.Contains("request 35.2", log.ToString());
                 Client.Tap("ViewTree/BaseLayer/BattleView/skills/jineng/btn_jineng1");
                 Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<com.game.module.main.MainView>.Instance.IsOpened);
 

@@ -32,6 +32,9 @@ namespace Com.Game.Module.Buff
             AppNet.main.addCMD("770", ReceiveMeBuffInfo);
             AppNet.main.addCMD("8965", BuffUpdateState);
 			AppNet.main.addCMD ("3342", AddBuffForPet);
+            AppNet.main.addCMD("8962", BuffAdded);
+            AppNet.main.addCMD("8964", BuffRemoved);
+            AppNet.main.addCMD("8967", BuffHpMpDiffed);
 
             // Buff config is loaded when the listeners are registered.
             BuffMode.Instance.InitConfig();
@@ -49,6 +52,24 @@ namespace Com.Game.Module.Buff
             BuffUpdateStateMsg_35_5 msg = new BuffUpdateStateMsg_35_5();
             msg.read(data.GetMemoryStream());
             Singleton<BuffMode>.Instance.UpdateStateFlag(msg.type, msg.objectId, msg.state);
+        }
+
+        /// <summary>The server took the buff added (AddBuff, 35_2).</summary>
+        private void BuffAdded(INetData data)
+        {
+            new BuffAddMsg_35_2().read(data.GetMemoryStream());
+        }
+
+        /// <summary>The server took the buff removed (RemoveBuff, 35_4).</summary>
+        private void BuffRemoved(INetData data)
+        {
+            new BuffRemoveMsg_35_4().read(data.GetMemoryStream());
+        }
+
+        /// <summary>The server took the HP or mana a buff gave or cost (BuffUpdateHpMp, 35_7).</summary>
+        private void BuffHpMpDiffed(INetData data)
+        {
+            new BuffHpMpDiffMsg_35_7().read(data.GetMemoryStream());
         }
 
         public void AddBuffForPet(INetData data)

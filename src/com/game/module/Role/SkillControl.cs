@@ -38,6 +38,12 @@ namespace Com.Game.Module.Role
 			AppNet.main.addCMD(CMD.CMD_13_25, Fun_13_25);
 			AppNet.main.addCMD(CMD.CMD_13_26, Fun_13_26);
 			AppNet.main.addCMD(CMD.CMD_13_27, Fun_13_27);
+			AppNet.main.addCMD(CMD.CMD_13_12, Fun_13_12);
+			AppNet.main.addCMD(CMD.CMD_13_15, Fun_13_15);
+			AppNet.main.addCMD(CMD.CMD_13_17, Fun_13_17);
+			AppNet.main.addCMD(CMD.CMD_13_18, Fun_13_18);
+			AppNet.main.addCMD(CMD.CMD_13_19, Fun_13_19);
+			AppNet.main.addCMD(CMD.CMD_13_28, Fun_13_28);
 		}
 
 		private void Send(MemoryStream ms, byte method)
@@ -193,6 +199,54 @@ namespace Com.Game.Module.Role
 			msg.read(data.GetMemoryStream());
 			if (msg.code != 0) ErrorCodeManager.ShowError(msg.code);
 			else MeVo.instance.MpBottle = msg.restNum;
+		}
+
+		/// <summary>The hits the player reported (SendHeroSkillDamageList) are taken.</summary>
+		private void Fun_13_12(INetData data)
+		{
+			new SkillHurtMsg_13_12().read(data.GetMemoryStream());
+		}
+
+		/// <summary>Another player (type 2, rid) or pet (type 3, petId) drew addHp (SendAbsorbHp); the player's own were drawn already.</summary>
+		private void Fun_13_15(INetData data)
+		{
+			SkillAbsorbHpMsg_13_15 msg = new SkillAbsorbHpMsg_13_15();
+			msg.read(data.GetMemoryStream());
+			if (msg.rid == MeVo.instance.Id) return;
+			com.u3d.bases.display.BaseDisplay role = msg.type == (byte)SkillSynType.Pet ? (com.u3d.bases.display.BaseDisplay)AppMap.Instance.GetPet(msg.petId.ToString()) : AppMap.Instance.GetPlayer(msg.rid.ToString());
+			BaseRoleVo vo = role == null ? null : role.GetMeVoByType<BaseRoleVo>();
+			if (vo != null) vo.CurHp = System.Math.Min(vo.Hp, vo.CurHp + msg.addHp);
+		}
+
+		/// <summary>The player's crystal shield is gone (RemoveCrystalShield).</summary>
+		private void Fun_13_17(INetData data)
+		{
+			new SkillRemoveShieldMsg_13_17().read(data.GetMemoryStream());
+		}
+
+		/// <summary>Another player's mana (SyncMpChange).</summary>
+		private void Fun_13_18(INetData data)
+		{
+			SkillSyncMpMsg_13_18 msg = new SkillSyncMpMsg_13_18();
+			msg.read(data.GetMemoryStream());
+			PlayerVo vo = msg.id == MeVo.instance.Id ? null : com.game.module.map.PlayerMgr.instance.getPlayer(msg.id);
+			if (vo != null) vo.CurMp = msg.mp;
+		}
+
+		/// <summary>Another's skill took mp of the player's mana (op 1, SendChangeOtherMp).</summary>
+		private void Fun_13_19(INetData data)
+		{
+			SkillChangeOtherMpMsg_13_19 msg = new SkillChangeOtherMpMsg_13_19();
+			msg.read(data.GetMemoryStream());
+			if (msg.rid != MeVo.instance.Id || msg.op != 1) return;
+			MeVo.instance.CurMp = MeVo.instance.CurMp > msg.mp ? MeVo.instance.CurMp - msg.mp : 0;
+			MeVo.instance.DataUpdate(MeVo.DataHpMpUpdate);
+		}
+
+		/// <summary>The monsters' losses the player reported (SendMonHurt) are taken.</summary>
+		private void Fun_13_28(INetData data)
+		{
+			new SkillMonHurtToMeMsg_13_28().read(data.GetMemoryStream());
 		}
 	}
 }

@@ -67,6 +67,8 @@ namespace com.game.module.main
         protected override void Init()
         {
             Singleton<AttributeTipsView>.Instance.OpenView();
+            // The buff icon beside the upgrade button (MainTopGongNengView hides both).
+            Singleton<GlobalBuffView>.Instance.gameObject = FindChild("buff");
             btn_vip = FindInChild<Button>("btn_vip");
             btn_head = FindInChild<Button>("juese/btn_head");
             labVip = FindInChild<UILabel>("btn_vip/Label");
@@ -361,6 +363,7 @@ namespace com.game.module.main
             updateVigour();
             updateWealth();
             Singleton<AttributeTipsView>.Instance.Start();
+            Singleton<GlobalBuffView>.Instance.OpenView();
 
             // The panel is refreshed first and then hidden on type 7 maps and party maps. Both
             // checks can hide it, and neither shows it again.

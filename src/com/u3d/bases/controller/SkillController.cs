@@ -141,8 +141,9 @@ namespace com.u3d.bases.controller
         /// <summary>
         /// A skill's hit: each living enemy that it reaches (cover_height, DamageCheck) loses the
         /// caster's attack times the skill's data_per percent, less its defence, at least 1; one
-        /// left with none dies (its attack controller plays the death). On a map that the server
-        /// syncs, the local player's hits are reported (13.12).
+        /// left with none dies (its attack controller plays the death). The skill's buff goes on each
+        /// enemy that outlives the hit (buff_target 5) or on the caster (1). On a map that the server syncs, the local
+        /// player's hits are reported (13.12).
         /// </summary>
         private void Hit(SysSkillBaseVo skillVo)
         {
@@ -170,8 +171,10 @@ namespace com.u3d.bases.controller
                 else
                 {
                     DamageCheck.Instance.OtherReduceHp(vo, enemy, transform, hurt, vo.CurHp);
+                    DamageCheck.Instance.DoSkillBuff(skillVo, enemy, MapParser.Instance.NeedSyn, 5, MeController.Me);
                 }
             }
+            DamageCheck.Instance.DoSkillBuff(skillVo, MeController.Me as ActionDisplay, MapParser.Instance.NeedSyn, 1, MeController.Me);
             if (hurts.Count > 0 && MapParser.Instance.NeedSyn && MeController.Me == AppMap.Instance.me)
             {
                 Singleton<SkillMode>.Instance.SendHeroSkillDamageList(hurts);

@@ -610,6 +610,8 @@ namespace com.u3d.bases.display.character
             SetStandClothGoPosition();
 
             this.GetMeVoByType<PlayerVo>().Controller = Controller as com.u3d.bases.display.controler.ActionControler;
+            // The buffs the player carries show on the figure that now stands for him.
+            Controller.ShowBuffEffect();
             var vo = Vo as PlayerVo;
             // Subscribed here and unsubscribed in Dispose. AddScript returns early when a
             // PlayerControler already exists, so it is never subscribed twice.
