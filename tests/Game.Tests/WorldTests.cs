@@ -75,11 +75,11 @@ namespace Game.Tests
                 Assert.Equal(20011u, MapParser.Instance.MapId);
                 MonsterVo monster = (MonsterVo)AppMap.Instance.monsterList[0].GetVo();
                 Assert.Equal(300002u, monster.monsterId);
-                // Its AI up, it hits the player: he loses HP and its buff 300001 shows on his figure (35.2 goes out).
-                Client.Frames(() => EffectMgr.Instance.GetMainEffectGameObject("300001") != null && log.ToString().Contains("request 35.2"));
-                Assert.NotNull(MeVo.instance.GetBuffForBuffId(300001));
+                // Its AI up, it hits the player: he loses HP and its buff 100201 shows on his figure (35.2 goes out).
+                Client.Frames(() => EffectMgr.Instance.GetMainEffectGameObject("100201") != null && log.ToString().Contains("request 35.2"));
+                Assert.NotNull(MeVo.instance.GetBuffForBuffId(100201));
                 Assert.True(MeVo.instance.CurHp < MeVo.instance.Hp);
-                Assert.Same(AppMap.Instance.me.GoCloth, EffectMgr.Instance.GetMainEffectGameObject("300001").GetComponent<EffectControler>().Effect.Target);
+                Assert.Same(AppMap.Instance.me.GoCloth, EffectMgr.Instance.GetMainEffectGameObject("100201").GetComponent<EffectControler>().Effect.Target);
                 Assert.Contains("request 35.2", log.ToString());
                 Client.Tap("ViewTree/BaseLayer/BattleView/skills/jineng/btn_jineng1");
                 Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<com.game.module.main.MainView>.Instance.IsOpened);
@@ -88,6 +88,9 @@ namespace Game.Tests
                 Assert.Contains("request 4.19", log.ToString());
                 Assert.False(Singleton<com.game.module.battle.BattleView>.Instance.IsOpened);
                 Assert.True(EngineLoop.Find(TaskRow).activeInHierarchy);
+                // The dummy's buff runs out (3 s) and goes (35.4).
+                Client.Frames(() => log.ToString().Contains("request 35.4"));
+                Assert.Null(MeVo.instance.GetBuffForBuffId(100201));
             }
             finally
             {

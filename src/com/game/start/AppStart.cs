@@ -12,7 +12,7 @@ namespace com.game.start
     /// <summary>
     /// The start component of the first scene: reads the settings, puts the dispatcher (Main) and
     /// InitManager on its object, makes the main camera, loads the config tables, builds the
-    /// controllers, hands the map's registry (AppMap) to MapParser and opens the login screen; each frame it runs the map managers.
+    /// controllers, hands the map's registry (AppMap) to MapParser and opens the login screen; each frame it runs the map managers and the buffs' clock.
     /// </summary>
     public class AppStart : MonoBehaviour
     {
@@ -56,6 +56,7 @@ namespace com.game.start
             Singleton<NpcMgr>.Instance.execute();
             Singleton<ElfMgr>.Instance.execute();
             Singleton<MapElemsMgr>.Instance.execute();
+            Singleton<Com.Game.Module.Buff.BuffMode>.Instance.Update();
         }
     }
 }
