@@ -269,6 +269,7 @@ namespace com.game
 			Singleton<GoddessLightControl>.Instance.ToString();
 			Singleton<WildBossControl>.Instance.ToString();
 			Singleton<ConvoyControl>.Instance.ToString();
+			Singleton<Assets.Scripts.com.game.module.GuildRift.GuildRiftControl>.Instance.ToString();
 			Singleton<BossBookControl>.Instance.ToString();
 			Singleton<ContractControl>.Instance.ToString();
 			Singleton<MPAutomaticKillControl>.Instance.ToString();

@@ -25,24 +25,33 @@ namespace Com.Game.Module.Guild
             AppNet.main.addCMD("7942", Fun_31_6);
             AppNet.main.addCMD("7943", Fun_31_7);
             AppNet.main.addCMD("7944", Fun_31_8);
+            AppNet.main.addCMD("7945", Fun_31_9);
+            AppNet.main.addCMD("7946", Fun_31_10);
             AppNet.main.addCMD("7947", Fun_31_11);
             AppNet.main.addCMD("7948", Fun_31_12);
             AppNet.main.addCMD("7949", Fun_31_13);
             AppNet.main.addCMD("7951", Fun_31_15);
             AppNet.main.addCMD("7952", Fun_31_16);
+            AppNet.main.addCMD("7953", Fun_31_17);
             AppNet.main.addCMD("7956", Fun_31_20);
+            AppNet.main.addCMD("7957", Fun_31_21);
             AppNet.main.addCMD("7958", Fun_31_22);
             AppNet.main.addCMD("7966", Fun_31_30);
+            AppNet.main.addCMD("7970", Fun_31_34);
+            AppNet.main.addCMD("7971", Fun_31_35);
             AppNet.main.addCMD("7972", Fun_31_36);
             AppNet.main.addCMD("7973", Fun_31_37);
             AppNet.main.addCMD("7974", Fun_31_38);
             AppNet.main.addCMD("7975", Fun_31_39);
             AppNet.main.addCMD("7976", Fun_31_40);
             AppNet.main.addCMD("7977", Fun_31_41);
+            AppNet.main.addCMD("7978", Fun_31_42);
             AppNet.main.addCMD("7979", Fun_31_43);
             AppNet.main.addCMD("7980", Fun_31_44);
             AppNet.main.addCMD("7981", Fun_31_45);
+            AppNet.main.addCMD("7982", Fun_31_46);
             AppNet.main.addCMD("7983", Fun_31_47);
+            AppNet.main.addCMD("7984", Fun_31_48);
             AppNet.main.addCMD("7985", Fun_31_49);
             AppNet.main.addCMD("7986", Fun_31_50);
             AppNet.main.addCMD("7987", Fun_31_51);
@@ -51,6 +60,7 @@ namespace Com.Game.Module.Guild
             AppNet.main.addCMD("7990", Fun_31_54);
             AppNet.main.addCMD("7992", Fun_31_56);
             AppNet.main.addCMD("7993", Fun_31_57);
+            AppNet.main.addCMD("7994", Fun_31_58);
             AppNet.main.addCMD("7995", Fun_31_59);
             AppNet.main.addCMD("7996", Fun_31_60);
             AppNet.main.addCMD("7997", Fun_31_61);
@@ -147,6 +157,27 @@ namespace Com.Game.Module.Guild
             }
         }
 
+        /// <summary>The guilds found by name (31.9) or by their head's name (31.10), as a search by id.</summary>
+        private void Fun_31_9(INetData data)
+        {
+            GuildSearchByNameMsg_31_9 msg = new GuildSearchByNameMsg_31_9();
+            msg.read(data.GetMemoryStream());
+            if (!Failed(msg.code))
+            {
+                Mode.UpdateFindGuild(msg.list);
+            }
+        }
+
+        private void Fun_31_10(INetData data)
+        {
+            GuildSearchByOwenerMsg_31_10 msg = new GuildSearchByOwenerMsg_31_10();
+            msg.read(data.GetMemoryStream());
+            if (!Failed(msg.code))
+            {
+                Mode.UpdateFindGuild(msg.list);
+            }
+        }
+
         private void Fun_31_11(INetData data)
         {
             GuildApproveListMsg_31_11 msg = new GuildApproveListMsg_31_11();
@@ -190,6 +221,12 @@ namespace Com.Game.Module.Guild
             Mode.UpdateGuildId(msg.guildId);
         }
 
+        /// <summary>The settings were stored in the guild's info before they were sent; the reply carries nothing.</summary>
+        private void Fun_31_17(INetData data)
+        {
+            new GuildSettingMsg_31_17().read(data.GetMemoryStream());
+        }
+
         private void Fun_31_20(INetData data)
         {
             GuildSearchByIdMsg_31_20 msg = new GuildSearchByIdMsg_31_20();
@@ -198,6 +235,13 @@ namespace Com.Game.Module.Guild
             {
                 Mode.UpdateFindGuild(new System.Collections.Generic.List<PCustomDataType.PGuildBase> { msg.guildInfo });
             }
+        }
+
+        private void Fun_31_21(INetData data)
+        {
+            GuildWorshipMsg_31_21 msg = new GuildWorshipMsg_31_21();
+            msg.read(data.GetMemoryStream());
+            Failed((ushort)msg.code);
         }
 
         private void Fun_31_22(INetData data)
@@ -212,6 +256,20 @@ namespace Com.Game.Module.Guild
             GuildContributionMsg_31_30 msg = new GuildContributionMsg_31_30();
             msg.read(data.GetMemoryStream());
             Mode.UpdateContribution(msg.contribution);
+        }
+
+        private void Fun_31_34(INetData data)
+        {
+            GuildMemberJoinMsg_31_34 msg = new GuildMemberJoinMsg_31_34();
+            msg.read(data.GetMemoryStream());
+            Mode.UpdateMemberJoin(msg.list);
+        }
+
+        private void Fun_31_35(INetData data)
+        {
+            GuildMemberLeaveMsg_31_35 msg = new GuildMemberLeaveMsg_31_35();
+            msg.read(data.GetMemoryStream());
+            Mode.UpdateMemberLeave(msg.list);
         }
 
         private void Fun_31_36(INetData data)
@@ -266,6 +324,14 @@ namespace Com.Game.Module.Guild
             }
         }
 
+        /// <summary>The mails left after one was sent.</summary>
+        private void Fun_31_42(INetData data)
+        {
+            GuildSendMailTimeMsg_31_42 msg = new GuildSendMailTimeMsg_31_42();
+            msg.read(data.GetMemoryStream());
+            Mode.UpdateHiring(msg.remainTime, Mode.hiringCost);
+        }
+
         private void Fun_31_43(INetData data)
         {
             GuildUpdateDevotionMsg_31_43 msg = new GuildUpdateDevotionMsg_31_43();
@@ -290,11 +356,31 @@ namespace Com.Game.Module.Guild
             Mode.UpdateGiftInfo(msg);
         }
 
+        private void Fun_31_46(INetData data)
+        {
+            GuildGetGiftMsg_31_46 msg = new GuildGetGiftMsg_31_46();
+            msg.read(data.GetMemoryStream());
+            if (!Failed(msg.code))
+            {
+                Mode.UpdateGetGift(msg.count);
+            }
+        }
+
         private void Fun_31_47(INetData data)
         {
             GuildShakeInfoMsg_31_47 msg = new GuildShakeInfoMsg_31_47();
             msg.read(data.GetMemoryStream());
             Mode.UpdateLuckDice(msg);
+        }
+
+        private void Fun_31_48(INetData data)
+        {
+            GuildShakeMsg_31_48 msg = new GuildShakeMsg_31_48();
+            msg.read(data.GetMemoryStream());
+            if (!Failed(msg.code))
+            {
+                Mode.UpdateShake(msg.count);
+            }
         }
 
         private void Fun_31_49(INetData data)
@@ -363,6 +449,13 @@ namespace Com.Game.Module.Guild
             GuildRobberStateMsg_31_57 msg = new GuildRobberStateMsg_31_57();
             msg.read(data.GetMemoryStream());
             Mode.RobberIsOpen = msg.state != 0;
+        }
+
+        private void Fun_31_58(INetData data)
+        {
+            GuildRobberInvitationMsg_31_58 msg = new GuildRobberInvitationMsg_31_58();
+            msg.read(data.GetMemoryStream());
+            Failed(msg.code);
         }
 
         private void Fun_31_59(INetData data)

@@ -244,6 +244,27 @@ namespace Com.Game.Module.Guild
             DataUpdate(UPDATE_GUILD_MEMBERS);
         }
 
+        /// <summary>Members who joined the own guild go to the end of its member list.</summary>
+        public void UpdateMemberJoin(List<PGuildMember> list)
+        {
+            GuildMemberListMsg_31_7 members = GetGuildMembersList(MeVo.instance.guildId);
+            if (members != null)
+            {
+                members.list.AddRange(list);
+            }
+            DataUpdate(UPDATE_GUILD_MEMBERS);
+        }
+
+        public void UpdateMemberLeave(List<ulong> ids)
+        {
+            GuildMemberListMsg_31_7 members = GetGuildMembersList(MeVo.instance.guildId);
+            if (members != null)
+            {
+                members.list.RemoveAll(m => ids.Contains(m.id));
+            }
+            DataUpdate(UPDATE_GUILD_MEMBERS);
+        }
+
         public void UpdateMemberList(GuildBoxRoleMsg_31_53 msg)
         {
             GuildBoxRoleMsg_31_53 old = GetGuildMembers(msg.type);
@@ -359,6 +380,17 @@ namespace Com.Game.Module.Guild
             DataUpdate(UPDATE_GIFT_INFO);
         }
 
+        /// <summary>The gift taken: count gifts are left, and none more to take until the next info.</summary>
+        public void UpdateGetGift(byte count)
+        {
+            if (GiftInfo != null)
+            {
+                GiftInfo.giftCount = count;
+                GiftInfo.canGetGift = false;
+            }
+            DataUpdate(UPDATE_GIFT_INFO);
+        }
+
         public void UpdatePresentBox(ulong roleId, byte restBoxCount)
         {
             GrantRoles.Add(roleId);
@@ -372,6 +404,16 @@ namespace Com.Game.Module.Guild
         public void UpdateLuckDice(GuildShakeInfoMsg_31_47 msg)
         {
             LuckDiceInfo = msg;
+            DataUpdate(UPDATE_LUCK_DICE);
+        }
+
+        /// <summary>A roll of the dice leaves count rolls.</summary>
+        public void UpdateShake(byte count)
+        {
+            if (LuckDiceInfo != null)
+            {
+                LuckDiceInfo.count = count;
+            }
             DataUpdate(UPDATE_LUCK_DICE);
         }
 

@@ -93,6 +93,8 @@ namespace Assets.Scripts.com.game.module.GuildRift
 		public void UpdateActTime(ushort time)
 		{
 			RemainActTime = time;
+			// The activity button (284) shows while the rift is open.
+			Singleton<global::com.game.module.Experience.ExperienceMode>.Instance.UpdateActBtn(284, IsStart);
 			DataUpdate(UPDATE_ACT_CHANGE);
 		}
 
