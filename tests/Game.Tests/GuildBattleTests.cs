@@ -1,5 +1,3 @@
-using com.game;
-using com.game.module.GuildBattle;
 using com.game.module.test;
 using UnityEngine;
 using Xunit;
@@ -10,32 +8,25 @@ namespace Game.Tests
     public class GuildBattleTests
     {
         [Fact]
-        public void PreBattleViewShowsOwnScoreRewardsAndTheGuildRanking()
+        public void TheBattlesButtonOpensThePreliminaryRoundWithOwnScoreAndTheGuildRanking()
         {
-            // The preliminary round is on (state 1, 600 s) on entering; own score 150, nothing
-            // claimed; own guild 2nd with 900 points and 4 kills, "fam" first.
-            GameServer.Server server = Client.Serve(Client.World + "reply 55.1 u8 1 u16 600 u8 0 bool true\n" +
-                "on 55.7\nreply 55.7 u32 150 [ ]\non 55.6\nreply 55.6 u8 2 u32 900 u32 4 u8 1 u8 1 [ u8 1 u32 55 str fam u32 1200 u32 9 ]\n");
+            // Shipped: the preliminary round on for 600 s, the player may join; own score 150;
+            // the own guild 2nd with 900 points and 4 kills, "fam" first.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string button = "ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_guildBattle";
             try
             {
-                Client.EnterWorld(server);
-                Client.Frames(() => GuildBattleMode.IsPreBattleStart);
-                GuildBattleMode mode = Singleton<GuildBattleMode>.Instance;
-                GuildPreBattleView view = Singleton<GuildPreBattleView>.Instance;
-                view.OpenView();
-                Client.Frames(() => view.IsOpened);
-                // The bars' thumbs are wired in the prefab, which the placeholder lacks.
-                Transform root = view.gameObject.transform;
-                foreach (string bar in new[] { "bar_count", "bar_count2" })
-                    root.Find(bar).GetComponent<UIProgressBar>().thumb = root.Find(bar + "/thumb");
-                Client.Frames(() => mode.Score == 150 && mode.GuildScore == 900 && root.Find("RankNone").gameObject.activeSelf == false);
+                Client.Frames(() => EngineLoop.Find(button)?.activeInHierarchy == true);
+                Client.Tap(button);
+                Transform root = Screen.Opened(ViewLayer.MiddleLayer, "GuildPreBattleView");
+                Client.Frames(() => root.Find("bar_count/lab_num").GetComponent<UILabel>().text == "150" && root.Find("MyRankItem/lab_count").GetComponent<UILabel>().text != "");
 
                 Assert.True(root.Find("btn_startFight").GetComponent<Button>().isEnabled);
-                Assert.Equal("150", root.Find("bar_count/lab_num").GetComponent<UILabel>().text);
-                Assert.Equal("fam", mode.ListRankInfo[0].name);
+                Assert.True(root.Find("bar_count/thumb").gameObject.activeSelf);
                 Assert.Contains("900", root.Find("MyRankItem/lab_count").GetComponent<UILabel>().text);
+                Assert.Contains("fam", root.Find("panel/rankGrid/rankItem/lab_name").GetComponent<UILabel>().text);
                 Assert.False(root.Find("RankNone").gameObject.activeSelf);
-                view.CloseView();
+                Client.Tap("ViewTree/MiddleLayer/GuildPreBattleView/btn_close");
             }
             finally
             {

@@ -1,4 +1,3 @@
-using com.game;
 using com.game.module.GuildSlay;
 using com.game.module.test;
 using UnityEngine;
@@ -10,33 +9,29 @@ namespace Game.Tests
     public class GuildSlayTests
     {
         [Fact]
-        public void SlayViewOpensOnTheFightTabAndShowsBattleBossAndOwnRank()
+        public void TheGuildsSlayRowOpensTheFightTabWithItsBoardBossAndOwnRank()
         {
-            // 2 of 5 attacks, 800 damage, 3 stars; 2 rounds left; boss at 250/1000; guild rank 6.
-            GameServer.Server server = Client.Serve(Client.World +
-                "on 98.6\nreply 98.6 u16 2 u16 5 u32 800 u32 3 u8 0 bool false [ ]\n" +
-                "on 98.2\nreply 98.2 u16 2 u32 30 u16 0\non 98.4\nreply 98.4 u32 250 u32 1000\n" +
-                "on 98.3\nreply 98.3 u16 6 u32 800 u8 1 u16 9 u32 800\n");
+            // Shipped: 2 of 5 attacks, 800 damage, 3 stars; the boss at 250/1000; the guild 6th; a
+            // board row of two tiles of type 1 and one of type 2.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
-                GuildSlayMode mode = Singleton<GuildSlayMode>.Instance;
-                GuildSlayView view = Singleton<GuildSlayView>.Instance;
-                view.OpenView();
-                Transform fight = null;
-                Client.Frames(() => mode.MyRank != null && mode.AvailRoundTimes == 2 && (fight = view.gameObject?.transform.Find("fight")) != null
-                    && fight.Find("boss/sld_hp/value").GetComponent<UILabel>().text != "" && fight.Find("times").GetComponent<UILabel>().text != "");
+                GuildTests.OpenActivity("0003_16");
+                Transform root = Screen.Opened(ViewLayer.MiddleLayer, "GuildSlayView");
+                Transform fight = root.Find("fight");
+                Client.Frames(() => fight.Find("boss/sld_hp/value").GetComponent<UILabel>().text != "" && fight.Find("times").GetComponent<UILabel>().text != "");
 
-                Assert.Equal(6, mode.MyRank.rank);
-                Assert.True(Singleton<GuildSlayFightView>.Instance.IsOpened);
+                Assert.True(root.Find("function/ckb_fight").GetComponent<UIToggle>().value);
                 Assert.Equal("2/5", fight.Find("times").GetComponent<UILabel>().text);
-                Assert.Equal("800", fight.Find("damage").GetComponent<UILabel>().text);
                 Assert.Equal("250/1000", fight.Find("boss/sld_hp/value").GetComponent<UILabel>().text);
-                Assert.Equal("6", view.gameObject.transform.Find("bottom/rank").GetComponent<UILabel>().text);
-                view.CloseView();
+                Assert.Equal("6", root.Find("bottom/rank").GetComponent<UILabel>().text);
+                Assert.Equal("10001", fight.Find("skill/10/icon").GetComponent<UISprite>().spriteName);
+                Assert.Equal("10004", fight.Find("skill/20/icon").GetComponent<UISprite>().spriteName);
+                Singleton<GuildSlayView>.Instance.CloseView();
             }
             finally
             {
+                GuildTests.Leave();
                 Client.Stop(server);
             }
         }

@@ -1,7 +1,6 @@
-using com.game;
 using com.game.vo;
-using com.game.module.test;
 using Com.Game.Module.Guild;
+using com.game.module.test;
 using UnityEngine;
 using Xunit;
 
@@ -10,63 +9,94 @@ namespace Game.Tests
     [Collection("AppNet")]
     public class GuildTests
     {
-        // Guild 55 "fam" (level 1, 18 members, owner "boss"), not applied to.
-        private const string Fam = "u32 55 u64 900 str fam str notice str boss u8 18 bool false u16 1";
+        private const string Join = "ViewTree/MiddleLayer/GuildJoinView/";
+        public const string Window = "ViewTree/MiddleLayer/GuildNewView/";
+
+        private static string Text(string path) => EngineLoop.Find(path).GetComponent<UILabel>().text;
+
+        /// <summary>The guild button on the main screen lists the guilds.</summary>
+        public static void OpenList()
+        {
+            Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_zongpai");
+            Client.Frames(() => EngineLoop.Find(Join + "guildlist/ScrolView/grid/item_0001") != null);
+        }
+
+        /// <summary>From the main screen: the player creates "newfam" by the list's form.</summary>
+        public static void CreateGuild(bool listed = false)
+        {
+            if (!listed) OpenList();
+            Client.Tap(Join + "btn_create");
+            EngineLoop.type(EngineLoop.Find(Join + "create/inp_zongpaimingcheng"), "newfam");
+            Client.Tap(Join + "create/btn_create");
+            Client.Frames(() => EngineLoop.Find("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding") != null);
+            Client.Tap("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
+            Client.Frames(() => EngineLoop.Find(Window + "info/info/guildname/value")?.GetComponent<UILabel>().text == "newfam");
+        }
+
+        /// <summary>Opens the guild window's activity tab and the row of the guide id (its place in the shipped rows).</summary>
+        public static void OpenActivity(string row)
+        {
+            CreateGuild();
+            Client.Tap(Window + "function/ckb_activity");
+            Client.Frames(() => EngineLoop.Find(Window + "activity/ScrolView/grid/" + row) != null);
+            Client.Tap(Window + "activity/ScrolView/grid/" + row + "/btn_open");
+        }
+
+        public static void Leave()
+        {
+            Singleton<GuildView>.Instance.CloseView();
+            MeVo.instance.guildId = 0;
+            MeVo.instance.guildPosition = 0;
+        }
 
         [Fact]
-        public void JoinViewListsTheGuildsTheServerSends()
+        public void TheGuildButtonListsTheGuildsAndCreatingOneOpensItsWindow()
         {
-            GameServer.Server server = Client.Serve(Client.World + "on 31.8\nreply 31.8 u16 0 u16 1 u16 1 [ " + Fam + " ]\n");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
-                GuildJoinView view = Singleton<GuildJoinView>.Instance;
-                view.OpenView();
-                Client.Frames(() => view.IsOpened && Singleton<GuildMode>.Instance.GuildOtherList?.list.Count > 0);
+                OpenList();
+                Assert.Equal("fam", Text(Join + "guildlist/ScrolView/grid/item_0000/fmlname"));
+                Assert.Equal("18/40", Text(Join + "guildlist/ScrolView/grid/item_0000/num"));
+                Assert.Equal("grey", Text(Join + "guildlist/ScrolView/grid/item_0001/owner"));
 
-                Assert.Equal("fam", Singleton<GuildMode>.Instance.GuildOtherList.list[0].name);
-                Transform row = view.gameObject.transform.Find("guildlist/ScrolView/grid/item_0000");
-                Assert.Equal("fam", row.Find("fmlname").GetComponent<UILabel>().text);
-                Assert.Equal("18/30", row.Find("num").GetComponent<UILabel>().text);
-                Assert.Equal("boss", row.Find("owner").GetComponent<UILabel>().text);
-                Assert.False(view.gameObject.transform.Find("guildlist/none").gameObject.activeSelf);
-                view.CloseView();
+                CreateGuild(true);
+                Assert.Equal(77u, MeVo.instance.guildId);
+                Assert.Equal((byte)GuildPosition.President, MeVo.instance.guildPosition);
+                Assert.Null(EngineLoop.Find(Join));
+                Assert.Equal("2/30", Text(Window + "info/info/membernum/value"));
+
+                Client.Tap(Window + "function/ckb_member");
+                Client.Frames(() => EngineLoop.Find(Window + "member/memberlist/ScrolView/grid/item_0001/rolename")?.GetComponent<UILabel>().text == "ann");
+                Assert.False(EngineLoop.Find(Window + "info").activeSelf);
+                Assert.Equal("ann", Text(Window + "member/memberlist/ScrolView/grid/item_0001/rolename"));
             }
             finally
             {
+                Leave();
                 Client.Stop(server);
             }
         }
 
         [Fact]
-        public void CreatingAGuildMakesThePlayerItsHeadAndOpensTheGuildView()
+        public void MembersWhoJoinAndLeaveChangeTheMemberList()
         {
-            // The new guild 77 "newfam", 1 member; its info comes when the guild view asks for it.
-            string info = "u16 0 u32 77 u64 10001 str newfam str hi str hero u8 1 bool false u16 1 " +
-                "u32 100 u32 0 u32 5 u8 0 u8 0 u8 0 u8 1 u8 0 u8 0 str hero";
-            GameServer.Server server = Client.Serve(Client.World + "on 31.8\nreply 31.8 u16 0 u16 1 u16 0 [ ]\n" +
-                "on 31.1\nreply 31.1 u16 0 u32 77\non 31.6\nreply 31.6 " + info + "\n");
+            // After the member list: "bo" joins (31.34) and "ann" leaves (31.35).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 31.7\n" +
+                "reply 31.7 u16 0 u32 77 u8 1 u8 1 [ u64 10001 str hero u16 80 u8 1 u8 0 u8 1 u32 10 u32 10 u32 0 u8 0 | u64 10002 str ann u16 60 u8 2 u8 0 u8 5 u32 4 u32 4 u32 0 u8 0 ]\n" +
+                "reply 31.34 [ u64 10005 str bo u16 40 u8 3 u8 0 u8 5 u32 0 u32 0 u32 0 u8 0 ]\nreply 31.35 [ u64 10002 ]\n");
             try
             {
-                Client.EnterWorld(server);
-                Singleton<GuildJoinView>.Instance.OpenView();
-                Client.Frames(() => Singleton<GuildJoinView>.Instance.IsOpened);
-                // What the create dialog's OK sends.
-                Singleton<GuildMode>.Instance.CreateGuild("newfam", 0);
-                GuildView view = Singleton<GuildView>.Instance;
-                Client.Frames(() => Singleton<GuildMode>.Instance.GetGuildItem(77) != null && view.IsOpened);
+                CreateGuild();
+                Client.Tap(Window + "function/ckb_member");
+                Client.Frames(() => EngineLoop.Find(Window + "member/memberlist/ScrolView/grid/item_0001/rolename")?.GetComponent<UILabel>().text == "bo");
 
-                Assert.Equal(77u, MeVo.instance.guildId);
-                Assert.Equal((byte)GuildPosition.President, MeVo.instance.guildPosition);
-                Assert.False(Singleton<GuildJoinView>.Instance.IsOpened);
-                Assert.Equal("newfam", view.gameObject.transform.Find("info/info/guildname/value").GetComponent<UILabel>().text);
-                Assert.Equal("1/30", view.gameObject.transform.Find("info/info/membernum/value").GetComponent<UILabel>().text);
-                view.CloseView();
+                Assert.Equal(new[] { "hero", "bo" }, Singleton<GuildMode>.Instance.GetGuildMembersList(77).list.ConvertAll(m => m.name));
+                Assert.Equal("bo", Text(Window + "member/memberlist/ScrolView/grid/item_0001/rolename"));
             }
             finally
             {
-                MeVo.instance.guildId = 0;
-                MeVo.instance.guildPosition = 0;
+                Leave();
                 Client.Stop(server);
             }
         }
@@ -74,19 +104,24 @@ namespace Game.Tests
         [Fact]
         public void ARefusedGuildCreationShowsItsErrorAndLeavesThePlayerGuildless()
         {
-            GameServer.Server server = Client.Serve(Client.World + "on 31.1\nreply 31.1 u16 77 u32 0\n");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 31.1\nreply 31.1 u16 77 u32 0\n");
             try
             {
-                Client.EnterWorld(server);
-                Singleton<GuildMode>.Instance.CreateGuild("newfam", 0);
+                OpenList();
+                Client.Tap(Join + "btn_create");
+                EngineLoop.type(EngineLoop.Find(Join + "create/inp_zongpaimingcheng"), "newfam");
+                Client.Tap(Join + "create/btn_create");
+                Client.Tap("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
                 Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("Errorcode 77"));
 
                 Assert.Contains("Errorcode 77", EngineLoop.Dump("ViewTree/TopUILabyer"));
                 Assert.Equal(0u, MeVo.instance.guildId);
+                Assert.NotNull(EngineLoop.Find(Join));
                 Assert.False(Singleton<GuildView>.Instance.IsOpened);
             }
             finally
             {
+                Singleton<GuildJoinView>.Instance.CloseView();
                 Client.Stop(server);
             }
         }
