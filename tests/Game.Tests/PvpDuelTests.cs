@@ -1,6 +1,4 @@
-using System.Collections.Generic;
-using Com.Game.Module.PvpDuel;
-using com.game.module.test;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -8,22 +6,55 @@ namespace Game.Tests
     [Collection("AppNet")]
     public class PvpDuelTests
     {
+        private const string View = "ViewTree/MiddleLayer/PVPDuelView/";
+
+        private static string Text(string path) => EngineLoop.Find(View + path).GetComponent<UILabel>().text;
+
         [Fact]
-        public void DuelPanelInfoFromTheServerFillsPVPDuelModeThroughItsControl()
+        public void TheDuelsButtonShowsThePlayersRanksAndMatchingFindsAnOpponent()
         {
-            // Score 1200, own rank 4, fight rank 9, no rank entries.
-            GameServer.Server server = Client.Serve("on 36.1\nreply 36.1 u32 1200 u16 4 u16 9 [ ]\n");
+            // Shipped: the duel open; score 1200, rank 4, combat-power rank 9; 5 dragon cards; the
+            // match finds "rival".
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string button = "ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_61";
             try
             {
-                Client.Connect();
-                List<int> codes = new List<int>();
-                PVPDuelMode.Instance.dataUpdated += (sender, code) => codes.Add(code);
-                PVPDuelMode.Instance.ApplyMyPVPInfo();
-                Client.Frames(() => codes.Count > 0);
+                Client.Frames(() => EngineLoop.Find(button)?.activeInHierarchy == true);
+                Client.Tap(button);
+                Client.Frames(() => EngineLoop.Find(View + "topList/myjf")?.GetComponent<UILabel>().text == "1200");
+                Assert.Equal("4", Text("topList/mypm"));
+                Assert.Equal("9", Text("topList/myzl"));
+                Assert.Equal("5", Text("dragoncard/value"));
+                Assert.False(EngineLoop.Find(View + "matchOk").activeSelf);
 
-                Assert.Equal(new[] { PVPDuelMode.UPDATE_MY_PVP }, codes);
-                Assert.Equal(1200u, PVPDuelMode.Instance.MyInfo.score);
-                Assert.Equal(9, PVPDuelMode.Instance.MyInfo.fightRank);
+                Client.Tap(View + "btn_start");
+                Client.Frames(() => EngineLoop.Find(View + "matchOk").activeSelf);
+                Assert.Equal("rival", Text("matchOk/headEnemy/name"));
+                Client.Tap(View + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void AnUnrankedPlayerSeesTheUnrankedTextAndARefusedMatchShowsItsError()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 36.1\nreply 36.1 u32 0 u16 0 u16 0 [ ]\non 36.5\nreply 36.5 u16 44 u16 0\n");
+            const string button = "ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_61";
+            try
+            {
+                Client.Frames(() => EngineLoop.Find(button)?.activeInHierarchy == true);
+                Client.Tap(button);
+                Client.Frames(() => EngineLoop.Find(View + "topList/myjf")?.GetComponent<UILabel>().text == "0");
+                Assert.Equal("PVPDuelView_200", Text("topList/mypm"));
+
+                Client.Tap(View + "btn_start");
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("Errorcode 44"));
+                Assert.Contains("Errorcode 44", EngineLoop.Dump("ViewTree/TopUILabyer"));
+                Assert.False(EngineLoop.Find(View + "matchOk").activeSelf);
+                Client.Tap(View + "btn_close");
             }
             finally
             {
