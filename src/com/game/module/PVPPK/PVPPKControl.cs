@@ -50,6 +50,8 @@ namespace com.game.module.PVPPK
 			AppNet.main.addCMD("21023", CMD_82_31);
 			//獒皇之战战报
 			AppNet.main.addCMD("21024", CMD_82_32);
+			//獒皇之战战况更新
+			AppNet.main.addCMD("21025", CMD_82_33);
 		}
 
 		/// <summary>
@@ -61,6 +63,27 @@ namespace com.game.module.PVPPK
 			var msg = new PvpPkLdRealRecordMsg_82_32();
 			msg.read(data.GetMemoryStream());
 			Singleton<PVPPKMode>.Instance.battleInfo = msg;
+			Singleton<PVPPKMode>.Instance.DataUpdate(PVPPKMode.UPDATE_BATTLE_INFO);
+		}
+
+		/// <summary>
+		/// Changes to the battle report, as the free-for-all's 59_6 gives them: 1 kills, 4 players
+		/// left. Without a report from 82_32 they are thrown away.
+		/// </summary>
+		private void CMD_82_33(INetData data)
+		{
+			var msg = new PvpPkLdRecordUpdateMsg_82_33();
+			msg.read(data.GetMemoryStream());
+			PvpPkLdRealRecordMsg_82_32 battleInfo = Singleton<PVPPKMode>.Instance.battleInfo;
+			if (battleInfo == null)
+				return;
+			foreach (PPvpLdUpdate info in msg.info)
+			{
+				if (info.type == 1)
+					battleInfo.kill = info.val;
+				else if (info.type == 4)
+					battleInfo.roleNum = info.val;
+			}
 			Singleton<PVPPKMode>.Instance.DataUpdate(PVPPKMode.UPDATE_BATTLE_INFO);
 		}
 
