@@ -8,32 +8,32 @@ namespace Game.Tests
     [Collection("AppNet")]
     public class PVPLdTests
     {
+        private const string Button = "ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_daluandou";
+        private const string View = "ViewTree/MiddleLayer/PVPLDView/";
+
+        private static string Text(string path) => EngineLoop.Find(View + path).GetComponent<UILabel>().text;
+
         [Fact]
-        public void LuanDouViewShowsTheRankListAndOwnScoreFromTheServer()
+        public void TheFreeForAllsButtonShowsTheRankListAndOwnScore()
         {
-            // One page of ranks: "ace" first with 900 points and 12 kills; own place 2, 150 points, 3 kills.
-            GameServer.Server server = Client.Serve(Client.World +
-                "on 59.2\nreply 59.2 u8 1 u8 1 [ i32 900 u8 1 str ace u32 12 ]\n" +
-                "on 59.3\nreply 59.3 [ ] u8 2 i32 150 u32 3\n");
-            PVPLuanDouView view = Singleton<PVPLuanDouView>.Instance;
-            PVPLuanDouMode mode = Singleton<PVPLuanDouMode>.Instance;
+            // Shipped: open; "ace" first with 900 points and 12 kills, "hero" 2nd; own place 2, 150
+            // points, 3 kills.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
-                mode.selfInfo = null;
-                view.OpenView();
-                Client.Frames(() => mode.selfInfo != null && mode.rankList.Count > 0);
+                Client.Frames(() => EngineLoop.Find(Button)?.activeInHierarchy == true);
+                Client.Tap(Button);
+                Client.Frames(() => EngineLoop.Find(View + "panel/rankGrid/01") != null && EngineLoop.Find(View + "MyRankItem/lab_count")?.GetComponent<UILabel>().text.Contains("150") == true);
 
-                Assert.Equal("ace", mode.rankList[0].name);
-                Assert.Equal(150, mode.selfInfo.score);
-                Assert.Contains("ace", view.FindInChild<UILabel>("panel/rankGrid/00/lab_name").text);
-                Assert.Contains("12", view.FindInChild<UILabel>("panel/rankGrid/00/lab_kill").text);
-                Assert.False(view.FindChild("RankNone").activeSelf);
-                Assert.Contains("150", view.FindInChild<UILabel>("MyRankItem/lab_count").text);
+                Assert.Contains("ace", Text("panel/rankGrid/00/lab_name"));
+                Assert.Contains("12", Text("panel/rankGrid/00/lab_kill"));
+                Assert.Contains("hero", Text("panel/rankGrid/01/lab_name"));
+                Assert.False(EngineLoop.Find(View + "RankNone").activeSelf);
+                Assert.Contains("3", Text("MyRankItem/lab_kill"));
+                Client.Tap(View + "btn_close");
             }
             finally
             {
-                view.CloseView();
                 Client.Stop(server);
             }
         }
@@ -41,19 +41,20 @@ namespace Game.Tests
         [Fact]
         public void ARankPageBeyondTheLastIsDropped()
         {
-            // Page 1 of 2 ("ace"), a page 3 of 2 ("late") that does not exist, then page 2 of 2 ("two").
-            GameServer.Server server = Client.Serve("on 59.2\nreply 59.2 u8 1 u8 2 [ i32 900 u8 1 str ace u32 12 ]\n" +
+            // The first page asked for brings page 1 of 2 ("ace"), a page 3 of 2 ("late") that does
+            // not exist, then page 2 of 2 ("two").
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 59.2\nreply 59.2 u8 1 u8 2 [ i32 900 u8 1 str ace u32 12 ]\n" +
                 "reply 59.2 u8 3 u8 2 [ i32 10 u8 3 str late u32 0 ]\nreply 59.2 u8 2 u8 2 [ i32 50 u8 2 str two u32 1 ]\n");
             PVPLuanDouMode mode = Singleton<PVPLuanDouMode>.Instance;
             try
             {
-                Client.Connect();
-                mode.RankCurrPage = 0;
-                Singleton<PVPLuanDouControl>.Instance.RequestRankList();
+                Client.Frames(() => EngineLoop.Find(Button)?.activeInHierarchy == true);
+                Client.Tap(Button);
                 Client.Frames(() => mode.rankList.Exists(r => r.name == "two"));
 
                 Assert.Equal(new[] { "ace", "two" }, mode.rankList.ConvertAll(r => r.name));
                 Assert.Equal(2, mode.RankCurrPage);
+                Client.Tap(View + "btn_close");
             }
             finally
             {

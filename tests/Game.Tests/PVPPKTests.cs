@@ -1,3 +1,4 @@
+using Assets.Scripts.com.game.consts;
 using com.game.module.PVPPK;
 using com.game.module.test;
 using UnityEngine;
@@ -11,15 +12,16 @@ namespace Game.Tests
         [Fact]
         public void PkRoomListFromTheServerFillsThePVPPKView()
         {
-            // One open room (7) of "host" with 3000 fight points.
-            GameServer.Server server = Client.Serve(Client.World + "on 82.1\nreply 82.1 [ u32 7 str host u64 3000 ]\n");
+            // Shipped: the open rooms 7 of "host" with 3000 fight points and 8 of "ann". The rooms
+            // open by their guide id (183), as a row of the experience screen does.
+            GameServer.Server server = Client.Serve(Client.Shipped);
             PVPPKView view = Singleton<PVPPKView>.Instance;
             PVPPKMode mode = Singleton<PVPPKMode>.Instance;
             try
             {
                 Client.EnterWorld(server);
-                mode.OpenView();
-                Client.Frames(() => mode.roomList.Count > 0);
+                UIGuideConst.openByUIGuideID(UIGuideConst.UI_PVPPK);
+                Client.Frames(() => mode.roomList.Count > 1 && view.IsOpened);
 
                 Assert.True(view.IsOpened);
                 Assert.Equal("host", mode.roomList[0].name);
@@ -28,12 +30,34 @@ namespace Game.Tests
                 Assert.Equal(8, rooms.Count);
                 Assert.Contains("host", NGUITools.FindInChild<UILabel>(rooms[0], "state_pk/lab_owner").text);
                 Assert.Contains("3000", NGUITools.FindInChild<UILabel>(rooms[0], "state_pk/lab_fight").text);
+                Assert.Contains("ann", NGUITools.FindInChild<UILabel>(rooms[1], "state_pk/lab_owner").text);
                 Assert.False(NGUITools.FindChild(rooms[0], "btn_createRoom").activeSelf);
-                Assert.True(NGUITools.FindChild(rooms[1], "btn_createRoom").activeSelf);
+                Assert.True(NGUITools.FindChild(rooms[2], "btn_createRoom").activeSelf);
             }
             finally
             {
                 view.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheFreeForAllsRecordTakesTheChangesThatFollowIt()
+        {
+            // With the room asked for on entering come the battle report (82.32: 5 players, 1 kill)
+            // and its changes (82.33: kills 3, players 4, an unknown kind 9).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 82.2\nreply 82.2 u32 0 [ ]\nreply 82.32 u8 5 u16 1\n" +
+                "reply 82.33 [ u8 1 u8 3 | u8 4 u8 4 | u8 9 u8 7 ]\n");
+            PVPPKMode mode = Singleton<PVPPKMode>.Instance;
+            try
+            {
+                Client.Frames(() => mode.battleInfo?.kill == 3);
+
+                Assert.Equal(4, mode.battleInfo.roleNum);
+            }
+            finally
+            {
+                mode.battleInfo = null;
                 Client.Stop(server);
             }
         }
