@@ -12,7 +12,11 @@ using UnityEngine;
 
 namespace com.game.module.Quiz
 {
-    class QuizFightView : BaseView<QuizFightView>
+    /// <summary>
+    /// The quiz's part of the fight screen on its map (40003, which the quiz's activity entry
+    /// enters): the question, its answers' markers and the way out.
+    /// </summary>
+    class QuizFightView : BaseView<QuizFightView>, BattleViewNode
     {
         public override ViewLayer layerType
         {
@@ -364,6 +368,17 @@ namespace com.game.module.Quiz
             Singleton<QuizMode>.Instance.QuizData = null;
             UnityEngine.Object.Destroy(item20000);
             UnityEngine.Object.Destroy(item20001);
+        }
+
+        public bool TryOpen(com.game.module.battle.BattleView battle)
+        {
+            if (MapParser.Instance.MapId == 40003)
+            {
+                OpenView();
+                return true;
+            }
+            CloseView();
+            return false;
         }
     }
 }

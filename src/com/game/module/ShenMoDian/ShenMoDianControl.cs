@@ -28,6 +28,7 @@ namespace com.game.module.ShenMoDian
             AppNet.main.addCMD("16385", Fun_64_1);
             AppNet.main.addCMD("16386", Fun_64_2);
             AppNet.main.addCMD("16387", Fun_64_3);
+            AppNet.main.addCMD("16388", Fun_64_4);
         }
 
         public void ReqInfo(int layer = 0)
@@ -113,6 +114,12 @@ namespace com.game.module.ShenMoDian
             MemoryStream stream = new MemoryStream();
             Module_64.write_64_3(stream);
             AppNet.gameNet.send(stream, 64, 3);
+        }
+
+        /// <summary>The answer to the hp sent (ShenMoDianMode): it carries nothing.</summary>
+        private void Fun_64_4(INetData data)
+        {
+            new ChallengeGodSyncHpMsg_64_4().read(data.GetMemoryStream());
         }
 
         private void Fun_64_3(INetData data)

@@ -8,8 +8,10 @@ using Proto;
 namespace Assets.Scripts.com.game.module.RedPacket
 {
     /// <summary>
-    /// Client side of protocol module 54 (red packets): the player's totals, new packets, a
-    /// packet's info and grabs go to RedPacketMode; sends packets and opens them.
+    /// Client side of protocol module 54 (red packets): the game's and the player's totals, new
+    /// packets, a packet's info, grabs and the records of sent and received packets go to
+    /// RedPacketMode; sends packets, opens them (the red packet screen shows the one opened) and
+    /// grabs them.
     /// </summary>
     public class RedPacketControl : BaseControl<RedPacketControl>
     {
@@ -17,11 +19,15 @@ namespace Assets.Scripts.com.game.module.RedPacket
 
         protected override void NetListener()
         {
+            AppNet.main.addCMD("13824", Fun_54_0);
             AppNet.main.addCMD("13825", Fun_54_1);
             AppNet.main.addCMD("13826", Fun_54_2);
             AppNet.main.addCMD("13827", Fun_54_3);
             AppNet.main.addCMD("13828", Fun_54_4);
+            AppNet.main.addCMD("13831", Fun_54_7);
+            AppNet.main.addCMD("13832", Fun_54_8);
             AppNet.main.addCMD("13833", Fun_54_9);
+            AppNet.main.addCMD("13834", Fun_54_10);
         }
 
         /// <summary>Asks for the player's red packet totals.</summary>
@@ -47,6 +53,32 @@ namespace Assets.Scripts.com.game.module.RedPacket
             MemoryStream msdata = new MemoryStream();
             Module_54.write_54_4(msdata, packetId);
             AppNet.gameNet.send(msdata, 54, 4);
+        }
+
+        /// <summary>Asks for a page of the packets the player sent (7) or received (8).</summary>
+        public void requestRecords(byte page)
+        {
+            MemoryStream msdata = new MemoryStream();
+            Module_54.write_54_7(msdata, page);
+            AppNet.gameNet.send(msdata, 54, 7);
+            msdata = new MemoryStream();
+            Module_54.write_54_8(msdata, page);
+            AppNet.gameNet.send(msdata, 54, 8);
+        }
+
+        /// <summary>Grabs the packet.</summary>
+        public void request9(uint packetId)
+        {
+            MemoryStream msdata = new MemoryStream();
+            Module_54.write_54_9(msdata, packetId);
+            AppNet.gameNet.send(msdata, 54, 9);
+        }
+
+        private void Fun_54_0(INetData data)
+        {
+            RedPacketMoneyMsg_54_0 msg = new RedPacketMoneyMsg_54_0();
+            msg.read(data.GetMemoryStream());
+            Singleton<RedPacketMode>.Instance.UpdateMoney(msg.packetMoney);
         }
 
         private void Fun_54_1(INetData data)
@@ -85,6 +117,7 @@ namespace Assets.Scripts.com.game.module.RedPacket
             if (msg.code == 0)
             {
                 Singleton<RedPacketMode>.Instance.UpdatePacketInfo(openingPacketId, msg);
+                Singleton<RedPacketView>.Instance.OpenView();
             }
             else
             {
@@ -92,6 +125,20 @@ namespace Assets.Scripts.com.game.module.RedPacket
                 Singleton<RedPacketMode>.Instance.RedPacketTipsIdList.Remove(openingPacketId);
                 ErrorCodeManager.ShowError(msg.code);
             }
+        }
+
+        private void Fun_54_7(INetData data)
+        {
+            RedPacketSendInfoMsg_54_7 msg = new RedPacketSendInfoMsg_54_7();
+            msg.read(data.GetMemoryStream());
+            Singleton<RedPacketMode>.Instance.UpdateSendRecords(msg);
+        }
+
+        private void Fun_54_8(INetData data)
+        {
+            RedPacketRecvInfoMsg_54_8 msg = new RedPacketRecvInfoMsg_54_8();
+            msg.read(data.GetMemoryStream());
+            Singleton<RedPacketMode>.Instance.UpdateRecvRecords(msg);
         }
 
         private void Fun_54_9(INetData data)
@@ -106,6 +153,14 @@ namespace Assets.Scripts.com.game.module.RedPacket
             {
                 ErrorCodeManager.ShowError(msg.code);
             }
+        }
+
+        /// <summary>Someone grabbed a packet: who, and how many diamonds.</summary>
+        private void Fun_54_10(INetData data)
+        {
+            RedPacketNotifyGrabedMsg_54_10 msg = new RedPacketNotifyGrabedMsg_54_10();
+            msg.read(data.GetMemoryStream());
+            MessageManager.Show(string.Format(LanguageManager.GetWord("RedPacketControl_100"), msg.name, msg.diam));
         }
     }
 }
