@@ -11,20 +11,16 @@ namespace Game.Tests
         [Fact]
         public void GoddessLightShowsItsBonusesAndPrayingAddsExperience()
         {
-            // Pushed while the world's data is asked for (here with the answer to 108.1): the normal
-            // blessing runs for 600 s; 500 exp so far, not praying, couple bonus on.
-            // Praying is accepted and the server says the blessing has begun.
-            const string info = "reply 75.2 u8 1 u32 300 u32 500 u8 {0} u8 1\n";
-            GameServer.Server server = Client.Serve(Client.World +
-                "on 108.1\nreply 108.1 [ ]\nreply 75.1 u8 1 u32 600\n" + string.Format(info, 0) +
-                "on 75.3\nreply 75.3 u16 0\n" + string.Format(info, 1));
+            // Shipped: the normal blessing runs for 600 s; 500 exp so far, not praying, couple
+            // bonus on. Praying is accepted and the server says the blessing has begun.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string button = "ViewTree/BaseLayer/MainView/topright/horizontal/btn_godnessLight";
             try
             {
-                Client.EnterWorld(server);
                 GoddessLightMode mode = Singleton<GoddessLightMode>.Instance;
-                Client.Frames(() => mode.exp == 500);
+                Client.Frames(() => mode.exp == 500 && EngineLoop.Find(button)?.activeInHierarchy == true);
+                Client.Tap(button);
                 GoddessLightView view = Singleton<GoddessLightView>.Instance;
-                view.OpenView();
                 Client.Frames(() => view.IsOpened);
                 Transform ui = view.gameObject.transform;
                 Assert.Equal("GoddessLightView_100500", ui.Find("exp").GetComponent<UILabel>().text);
@@ -32,6 +28,7 @@ namespace Game.Tests
                 Assert.Equal("400", ui.Find("addCouple").GetComponent<UILabel>().text);
                 Assert.Equal("0", ui.Find("addMount").GetComponent<UILabel>().text);
 
+                // What walking into the blessing's area does.
                 Singleton<GoddessLightControl>.Instance.BeginPray();
                 Client.Frames(() => mode.IsBlessBegin());
                 EngineLoop.Wait(0.6f);
