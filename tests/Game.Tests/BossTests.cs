@@ -1,4 +1,5 @@
 using System;
+using Assets.Scripts.com.game.consts;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
@@ -42,13 +43,13 @@ namespace Game.Tests
         [Fact]
         public void BossViewAsksForTheBossAndShowsItsHpAndRespawnWhileDead()
         {
-            // Boss dead, back in 125 s; 3 attempts left; 2500 of 10000 hp.
-            GameServer.Server server = Client.Serve(Client.World + "on 22.1\nreply 22.1 u32 125 u8 1 u16 0 u16 3 u32 2500 u32 10000 u32 20 str \"12:00-12:30\"\n");
+            // Shipped: boss dead, back in 125 s; 3 attempts left; 2500 of 10000 hp. The screen
+            // opens by its guide id (45), as the experience screen's row does.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 BossView view = Singleton<BossView>.Instance;
-                view.OpenView();
+                UIGuideConst.openByUIGuideID(UIGuideConst.UI_GUIDE_WORLDBOSS);
                 Client.Frames(() => view.IsOpened && BossMode.Instance.bossHp == 10000);
                 EngineLoop.Frames(1);
 

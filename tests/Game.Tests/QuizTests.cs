@@ -11,14 +11,14 @@ namespace Game.Tests
         [Fact]
         public void QuizPushesFromTheServerStartTheQuizAndSetItsQuestion()
         {
-            // On entering: the quiz gets ready (30 s), starts (600 s left), and question 1 (id 5) comes, 20 s to answer.
-            GameServer.Server server = Client.Serve(Client.World + "reply 46.10 u8 30\nreply 46.11 u16 600\nreply 46.1 u8 1 u16 5 u8 20\n");
+            // Shipped: on entering the quiz gets ready (30 s), starts (600 s left), and question 1
+            // (id 5) comes, 20 s to answer; its activity button shows.
             QuizMode mode = Singleton<QuizMode>.Instance;
+            mode.QuizData = null;
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                mode.QuizData = null;
-                Client.EnterWorld(server);
-                Client.Frames(() => mode.QuizData != null);
+                Client.Frames(() => mode.QuizData != null && EngineLoop.Find("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_49")?.activeInHierarchy == true);
 
                 Assert.True(mode.IsStart);
                 Assert.False(mode.IsReady);

@@ -10,9 +10,9 @@ namespace Game.Tests
         [Fact]
         public void RedPacketReplayHallShowsTheRoomsTheServerListsAndJoinsOne()
         {
-            // 150 ingots pushed on entering; rooms 12 (3 of 5 players) and 14 (1 of 5); joining 12 puts "hero" in it.
-            GameServer.Server server = Client.Serve(Client.World + "reply 91.2 u32 150\non 91.3\nreply 91.3 [ u32 12 u8 3 u8 5 | u32 14 u8 1 u8 5 ]\n" +
-                "on 91.4\nreply 91.4 u16 0 u16 12 [ u64 10001 u8 2 str hero u8 0 u32 0 ]\n");
+            // Shipped: 150 ingots on entering; rooms 12 (3 of 5 players) and 14 (1 of 5); joining 12
+            // puts "hero" in it. The hall opens by its guide id (196), as the rows that lead to it do.
+            GameServer.Server server = Client.Serve(Client.Shipped);
             const string room = "ViewTree/MiddleLayer/RedPacketReplayRoomView";
             const string view = "ViewTree/MiddleLayer/RedPacketReplayEnterView";
             try

@@ -1,3 +1,4 @@
+using Assets.Scripts.com.game.consts;
 using com.game.module.ShenMoDian;
 using com.game.module.test;
 using UnityEngine;
@@ -11,13 +12,14 @@ namespace Game.Tests
         [Fact]
         public void ShenMoDianViewShowsTheFloorTheServerReports()
         {
-            // Floor 60 reported (more than the 50 there are) and open, 2 of 5 attempts used, +12.5%, 7 passed, no defender.
-            GameServer.Server server = Client.Serve(Client.World + "on 64.1\nreply 64.1 check u16 0 u8 60 u8 50 u8 2 u8 5 u16 1250 u16 7 [ ] [ ]\n");
+            // Shipped: floor 60 reported (more than the 50 there are) and open, 2 of 5 attempts
+            // used, +12.5%, 7 passed, no defender. The hall opens by its guide id, as the rows that
+            // lead to it do.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             ShenMoDianView view = Singleton<ShenMoDianView>.Instance;
             try
             {
-                Client.EnterWorld(server);
-                view.OpenView();
+                UIGuideConst.openByUIGuideID(UIGuideConst.UI_SHEN_MO_DIAN);
                 Client.Frames(() => Singleton<ShenMoDianMode>.Instance.infoMsg != null);
 
                 Assert.Equal(50, Singleton<ShenMoDianMode>.Instance.infoMsg.layer);

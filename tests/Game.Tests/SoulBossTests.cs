@@ -1,4 +1,5 @@
 using System.Linq;
+using Assets.Scripts.com.game.consts;
 using com.game;
 using com.game.module.SoulBoss;
 using com.game.module.test;
@@ -13,13 +14,13 @@ namespace Game.Tests
         [Fact]
         public void OpeningTheSoulBossScreenAsksForTheBossAndShowsItsHealth()
         {
-            // Boss 300001 at 250 of 1000 hp.
-            GameServer.Server server = Client.Serve(Client.World + "on 99.1\nreply 99.1 u16 0 u32 300001 u32 250 u32 1000\n");
+            // Shipped: boss 300001 at 250 of 1000 hp. The screen opens by its guide id (239), as the
+            // rows that lead to it do.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 SoulBossView view = Singleton<SoulBossView>.Instance;
-                view.OpenView();
+                UIGuideConst.openByUIGuideID(UIGuideConst.UI_SOUL_BOSS);
                 Client.Frames(() => Singleton<SoulBossMode>.Instance.BossInfo != null);
 
                 Assert.Equal(300001u, Singleton<SoulBossMode>.Instance.BossInfo.bossId);
@@ -36,10 +37,9 @@ namespace Game.Tests
         [Fact]
         public void ARefusedBossInfoShowsItsErrorAndKeepsTheBossHeld()
         {
-            GameServer.Server server = Client.Serve(Client.World + "on 99.1\nreply 99.1 u16 77 u32 0 u32 0 u32 0\n");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 99.1\nreply 99.1 u16 77 u32 0 u32 0 u32 0\n");
             try
             {
-                Client.EnterWorld(server);
                 Proto.SoulBossInfoMsg_99_1 held = Singleton<SoulBossMode>.Instance.BossInfo;
                 Singleton<SoulBossMode>.Instance.SoulBossInfo();
                 Transform messages = EngineLoop.Find("ViewTree/TopUILabyer").transform;

@@ -17,11 +17,10 @@ namespace Game.Tests
         [Fact]
         public void StrengtheningTheStarSoulOfTheWornEquipmentShowsItsNewLevel()
         {
-            // The equipment worn at position 1 strengthened with soul 5: level 3, exp 40.
-            GameServer.Server server = Client.Serve(Client.World + "on 14.52\nreply 14.52 u16 0 u8 1 u16 3 u32 40\n");
+            // Shipped: the equipment worn at position 1 strengthened with soul 5: level 3, exp 40.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 PEquipPos slot = new PEquipPos { pos = 1 };
                 Singleton<RoleMode>.Instance.UpdateEquipList(new List<PGoods> { new PGoods { id = 9, goodsId = 200001, count = 1, pos = 1, set = MeVo.instance.EquipSet, equip = { new PEquip { pos = 1 } } } });
                 Singleton<RoleMode>.Instance.UpdateEquipPos(new List<PEquipPos> { slot });

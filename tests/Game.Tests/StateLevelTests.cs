@@ -1,3 +1,4 @@
+using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.StateLevel;
 using com.game;
 using com.game.module.StateLevel;
@@ -12,18 +13,18 @@ namespace Game.Tests
         [Fact]
         public void EnteringTheWorldAsksForTheRealmLevelAndItsMenuOpensOnTheRealmTab()
         {
-            // Realm level 5 with task progress 7.
-            GameServer.Server server = Client.Serve(Client.World + "on 43.1\nreply 43.1 u32 5 u32 7\n");
+            // Shipped: realm level 5 with task progress 7. The menu opens by its guide id, as the
+            // rows that lead to it do.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 StateLevelModel model = Singleton<StateLevelModel>.Instance;
                 Client.Frames(() => model.stateLevelId != 0);
                 Assert.Equal(5u, model.stateLevelId);
                 Assert.Equal(7u, model.typeInfo);
 
                 StateLevelMenuView menu = Singleton<StateLevelMenuView>.Instance;
-                menu.OpenViewStateLevel();
+                UIGuideConst.openByUIGuideID(UIGuideConst.UI_GUIDE_LEVEL_INFO);
                 Client.Frames(() => Singleton<StateLevelView>.Instance.IsOpened);
                 Assert.True(Singleton<StateLevelView>.Instance.IsOpened);
                 Assert.True(menu.ckb_stateLevel.value);

@@ -12,11 +12,11 @@ namespace Game.Tests
         [Fact]
         public void TheWorkshopListFromTheServerFillsTheModeAndSumsItsFightPoints()
         {
-            // Slot 1 at level 3 (120 fight points), slot 2 at level 1 (30).
-            GameServer.Server server = Client.Serve("on 50.1\nreply 50.1 [ u8 1 u16 3 u32 10 u32 0 u32 120 | u8 2 u16 1 u32 0 u32 0 u32 30 ]\n");
+            // Shipped: slot 1 at level 3 (120 fight points), slot 2 at level 1 (30). The workshop's
+            // screen is reached by nothing (README), so its list is asked for as the screen would.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.Connect();
                 TianGongMode mode = Singleton<TianGongMode>.Instance;
                 List<int> codes = new List<int>();
                 mode.dataUpdated += (sender, code) => codes.Add(code);

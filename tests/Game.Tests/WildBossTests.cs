@@ -12,12 +12,12 @@ namespace Game.Tests
         [Fact]
         public void WildBossTabListsTheBossesAndMarksTheOneTheServerSaysIsDefeated()
         {
-            // Boss 1 (monster 300001 on map 10000) is over: state 2.
-            GameServer.Server server = Client.EnterWorld(Client.World + "on 58.4\nreply 58.4 [ u32 1 u32 2 ]\n");
+            // Shipped: boss 1 (monster 300001 on map 10000) is over (state 2), boss 2 alive.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                // The experience screen binds the view to the "wildboss" child of its prefab and
-                // opens it on its wild boss tab.
+                // The wild bosses' button (117) opens the experience screen on its wild boss tab,
+                // which binds the view to the "wildboss" child of its prefab; here the child alone.
                 GameObject screen = null;
                 AssetManager.Instance.LoadAsset<GameObject>(Singleton<ExperienceView>.Instance.url, prefab => screen = Object.Instantiate(prefab));
                 Client.Frames(() => screen != null);
@@ -25,7 +25,7 @@ namespace Game.Tests
                 view.gameObject = screen.transform.Find("wildboss").gameObject;
                 view.OpenView();
                 WildBossMode mode = Singleton<WildBossMode>.Instance;
-                Client.Frames(() => mode.bossStateDic.Count > 0);
+                Client.Frames(() => mode.bossStateDic.Count > 1);
 
                 Assert.Equal(2u, mode.bossStateDic[1]);
                 Transform row = view.gameObject.GetComponentInChildren<WildBossItem>().transform;
