@@ -60,7 +60,7 @@ namespace Com.Game.Module.Manager
 
         /// <summary>
         /// Shows a goods in a slot: its icon from the table of its kind (equipment, pet, else item)
-        /// and the colour frame of its quality; the empty goods id clears both.
+        /// and the colour frame of its quality; the empty goods id clears both and the count.
         /// </summary>
         public void InitItem(GameObject item, uint goodsId, ItemType type = ItemType.BaseGoods, PGoods goodsInfo = null)
         {
@@ -94,6 +94,10 @@ namespace Com.Game.Module.Manager
             {
                 border.gameObject.SetActive(color != 0);
                 if (color != 0) border.color = ColorUtils.colors[Mathf.Clamp(color, 1, ColorUtils.colors.Length) - 1];
+            }
+            if (goodsId == EMPTY_ICON)
+            {
+                NGUITools.SetActive(NGUITools.FindInChild<UILabel>(item, ItemContainer.IC_NUM), false);
             }
         }
 

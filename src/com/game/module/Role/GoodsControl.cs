@@ -1,15 +1,23 @@
+using System.Collections.Generic;
 using System.IO;
+using Assets.Scripts.com.game.module.Role.Goods;
 using com.game;
 using com.game.module.test;
 using com.game.module.Warehouse;
+using com.game.Public.Message;
 using com.net.interfaces;
+using Com.Game.Module.CommonNewItemsAlert;
+using Com.Game.Module.Waiting;
+using PCustomDataType;
 using Proto;
 
 namespace Com.Game.Module.Role
 {
     /// <summary>
     /// The goods requests of the bag, and the replies that fill GoodsMode: goods info (5_1) and
-    /// deletes (5_2) of the bag stores, opened slots (5_16) and attribute pills (5_28). The
+    /// deletes (5_2) of the bag stores, opened slots (5_16) and attribute pills (5_27, 5_28); the
+    /// results of using (5_3, 5_4), selling (5_5), combining (5_8), tidying (5_17) and the gifts
+    /// (5_21, 5_25, 5_26): a refusal shows its error, goods given show in the new-items alert. The
     /// warehouse's replies go to WarehouseMode; other stores belong to their own controls.
     /// </summary>
     public class GoodsControl : BaseControl<GoodsControl>
@@ -24,6 +32,116 @@ namespace Com.Game.Module.Role
             AppNet.main.addCMD("1282", Fun_5_2);
             AppNet.main.addCMD("1296", Fun_5_16);
             AppNet.main.addCMD("1308", Fun_5_28);
+            AppNet.main.addCMD("1283", Fun_5_3);
+            AppNet.main.addCMD("1284", Fun_5_4);
+            AppNet.main.addCMD("1285", Fun_5_5);
+            AppNet.main.addCMD("1288", Fun_5_8);
+            AppNet.main.addCMD("1297", Fun_5_17);
+            AppNet.main.addCMD("1301", Fun_5_21);
+            AppNet.main.addCMD("1305", Fun_5_25);
+            AppNet.main.addCMD("1306", Fun_5_26);
+            AppNet.main.addCMD("1307", Fun_5_27);
+        }
+
+        /// <summary>A reply ends the wait of its request; a refusal shows its error.</summary>
+        private static bool Failed(ushort code)
+        {
+            Singleton<WaitingView>.Instance.CloseView();
+            if (code != 0)
+            {
+                ErrorCodeManager.ShowError(code);
+            }
+            return code != 0;
+        }
+
+        private static void ShowNewGoods(List<PKeyValue> goods)
+        {
+            if (goods.Count == 0) return;
+            Singleton<CommonNewItemsAlertView>.Instance.addPKeyValueList(goods);
+            Singleton<CommonNewItemsAlertView>.Instance.addComplete();
+        }
+
+        /// <summary>The goods used: the detail window closes; what the use gave shows.</summary>
+        private void Fun_5_3(INetData data)
+        {
+            GoodsUseMsg_5_3 msg = new GoodsUseMsg_5_3();
+            msg.read(data.GetMemoryStream());
+            if (Failed(msg.code)) return;
+            Singleton<GoodsDetailView>.Instance.CloseView();
+            ShowNewGoods(msg.rewardGoods);
+        }
+
+        private void Fun_5_4(INetData data)
+        {
+            GoodsBatchUseMsg_5_4 msg = new GoodsBatchUseMsg_5_4();
+            msg.read(data.GetMemoryStream());
+            if (Failed(msg.code)) return;
+            Singleton<GoodsDetailView>.Instance.CloseView();
+            ShowNewGoods(msg.rewardGoods);
+        }
+
+        /// <summary>The goods sold: the detail window closes (the bag's count comes with 5_1).</summary>
+        private void Fun_5_5(INetData data)
+        {
+            GoodsSaleMsg_5_5 msg = new GoodsSaleMsg_5_5();
+            msg.read(data.GetMemoryStream());
+            if (Failed(msg.code)) return;
+            Singleton<GoodsDetailView>.Instance.CloseView();
+        }
+
+        /// <summary>The goods combined: the combine window closes and the new goods show.</summary>
+        private void Fun_5_8(INetData data)
+        {
+            GoodsCombineMsg_5_8 msg = new GoodsCombineMsg_5_8();
+            msg.read(data.GetMemoryStream());
+            if (Failed(msg.code)) return;
+            Singleton<GoodsComposeView>.Instance.CloseView();
+            ShowNewGoods(new List<PKeyValue> { new PKeyValue { key = msg.goodsId, val = msg.num } });
+        }
+
+        /// <summary>Tidied: the goods in their new slots come with 5_1.</summary>
+        private void Fun_5_17(INetData data)
+        {
+            GoodsTidyMsg_5_17 msg = new GoodsTidyMsg_5_17();
+            msg.read(data.GetMemoryStream());
+            Failed(msg.code);
+        }
+
+        /// <summary>Goods that the server gives with a popup.</summary>
+        private void Fun_5_21(INetData data)
+        {
+            GoodsRewardPopUpMsg_5_21 msg = new GoodsRewardPopUpMsg_5_21();
+            msg.read(data.GetMemoryStream());
+            foreach (PKeyValue64 goods in msg.reward)
+            {
+                Singleton<CommonNewItemsAlertView>.Instance.addOneGoods(goods.key, goods.val);
+            }
+            Singleton<CommonNewItemsAlertView>.Instance.addComplete();
+        }
+
+        /// <summary>The choose-one gift opened: its window closes.</summary>
+        private void Fun_5_25(INetData data)
+        {
+            GoodsOpenAsOneWishGiftMsg_5_25 msg = new GoodsOpenAsOneWishGiftMsg_5_25();
+            msg.read(data.GetMemoryStream());
+            if (Failed(msg.code)) return;
+            Singleton<SelectGiftView>.Instance.CloseView();
+        }
+
+        /// <summary>What a choose-one gift offers: its window opens with them.</summary>
+        private void Fun_5_26(INetData data)
+        {
+            GoodsShowWishGiftGoodsMsg_5_26 msg = new GoodsShowWishGiftGoodsMsg_5_26();
+            msg.read(data.GetMemoryStream());
+            if (Failed(msg.code)) return;
+            Singleton<SelectGiftView>.Instance.OpenView(msg.list);
+        }
+
+        private void Fun_5_27(INetData data)
+        {
+            GoodsAttrFruitMsg_5_27 msg = new GoodsAttrFruitMsg_5_27();
+            msg.read(data.GetMemoryStream());
+            GoodsMode.Instance.UpdateAttrFruit(msg.list);
         }
 
         private void Fun_5_1(INetData data)
