@@ -4,20 +4,33 @@ using System.Collections.Generic;
 
 namespace Proto
 {
+	/// <summary>A line said on a channel (ChatType): a private line to this player, or a public one.</summary>
 	public class ChatContentPushMsg_10_3
 	{
-		public byte soundLen;
-		public string soundId = string.Empty;
+		public byte chatType;
+		public ulong senderId;
+		public string senderName = string.Empty;
+		public byte sex;
+		public byte job;
+		public ushort lvl;
+		public byte vip;
 		public string content = string.Empty;
-		public uint senderId;
+		public string soundId = string.Empty;
+		public byte soundLen;
 		public static int getCode() { return 2563; }
 
 		public void read(MemoryStream msdata)
 		{
-			soundLen = proto_util.readUByte(msdata);
-			soundId = proto_util.readString(msdata);
+			chatType = proto_util.readUByte(msdata);
+			senderId = proto_util.readULong(msdata);
+			senderName = proto_util.readString(msdata);
+			sex = proto_util.readUByte(msdata);
+			job = proto_util.readUByte(msdata);
+			lvl = proto_util.readUShort(msdata);
+			vip = proto_util.readUByte(msdata);
 			content = proto_util.readString(msdata);
-			senderId = proto_util.readUInt(msdata);
+			soundId = proto_util.readString(msdata);
+			soundLen = proto_util.readUByte(msdata);
 		}
 	}
 

@@ -10,13 +10,14 @@ using com.game.Public.Message;
 using com.net.interfaces;
 using Com.Game.Module.Friend;
 using Com.Game.Module.Trump;
+using Com.Game.Module.Waiting;
 using Proto;
 
 namespace Com.Game.Module.Chat
 {
 	/// <summary>
 	/// Chat module (10): sends messages, shows, praises and block changes, and fills ChatMode and
-	/// PrivateChatMode from the replies. Requests are written here field by field (no Module_10 in
+	/// PrivateChatMode from the replies (a line said, 10.3, to the private chats or the channel's). Requests are written here field by field (no Module_10 in
 	/// the tree); each lists its fields in wire order.
 	/// </summary>
 	public class ChatControl : BaseControl<ChatControl>
@@ -41,7 +42,7 @@ namespace Com.Game.Module.Chat
 		/// <summary>Opens the private chats when unread private lines wait, else the public chat.</summary>
 		public void OpenChatUI(bool privateChat)
 		{
-			if (privateChat) Singleton<FriendView>.Instance.OpenView();
+			if (privateChat) Singleton<FriendControl>.Instance.OpenView();
 			else Singleton<ChatView>.Instance.OpenView();
 		}
 
@@ -123,6 +124,7 @@ namespace Com.Game.Module.Chat
 		{
 			ChatPrivateChatMsg_10_2 msg = new ChatPrivateChatMsg_10_2();
 			msg.read(data.GetMemoryStream());
+			Singleton<WaitingView>.Instance.CloseView();
 			if (msg.code != 0) ErrorCodeManager.ShowError(msg.code);
 			else Singleton<PrivateChatMode>.Instance.AddPrivChatMsg(msg);
 		}
@@ -131,7 +133,8 @@ namespace Com.Game.Module.Chat
 		{
 			ChatContentPushMsg_10_3 msg = new ChatContentPushMsg_10_3();
 			msg.read(data.GetMemoryStream());
-			Singleton<PrivateChatMode>.Instance.AddPrivChatMsg(msg);
+			if (msg.chatType == (byte)ChatType.SiLiao) Singleton<PrivateChatMode>.Instance.AddPrivChatMsg(msg);
+			else ChatMode.Instance.AddMsg(msg.senderId, msg.senderName, msg.sex, msg.job, msg.lvl, msg.vip, msg.content, msg.chatType);
 		}
 
 		/// <summary>A system announcement scrolls as a notice.</summary>

@@ -194,7 +194,7 @@ namespace com.game.module.main
 
         private void onBtnFriend(GameObject go)
         {
-            Singleton<FriendView>.Instance.OpenView();
+            Singleton<FriendControl>.Instance.OpenView();
         }
 
         private void onBtnHide(GameObject go)
