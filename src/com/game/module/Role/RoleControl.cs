@@ -15,7 +15,8 @@ namespace Com.Game.Module.Role
 {
     /// <summary>
     /// The goods replies of the worn-equipment store (GoodsConst.REPOS_EQUIP) fill RoleMode, with
-    /// the equipment positions, another player's role, the PK mode and the vigour bought.
+    /// the equipment positions, another player's role, the PK mode, the vigour bought and the
+    /// titles (42.1, 42.2).
     /// </summary>
     public class RoleControl : BaseControl<RoleControl>
     {
@@ -31,6 +32,34 @@ namespace Com.Game.Module.Role
             AppNet.main.addCMD("809", Fun_3_41);
             AppNet.main.addCMD("821", Fun_3_53);
             AppNet.main.addCMD("3586", Fun_14_2);
+            AppNet.main.addCMD("10753", Fun_42_1);
+            AppNet.main.addCMD("10754", Fun_42_2);
+        }
+
+        /// <summary>The titles the player has (asked by the title window).</summary>
+        private void Fun_42_1(INetData data)
+        {
+            TitleListMsg_42_1 msg = new TitleListMsg_42_1();
+            msg.read(data.GetMemoryStream());
+            RoleMode.Instance.titleList = msg.titleList;
+            RoleMode.Instance.titleTimeInfo = msg.titleTimeInfo;
+            RoleMode.Instance.DataUpdate(RoleMode.Instance.UPDATE_TITLE_LIST);
+        }
+
+        /// <summary>A title put on or taken off: the titles shown over the player change.</summary>
+        private void Fun_42_2(INetData data)
+        {
+            TitleOperateMsg_42_2 msg = new TitleOperateMsg_42_2();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            MeVo.instance.titleList.Remove(msg.titleId);
+            if (msg.op == 1) MeVo.instance.titleList.Add(msg.titleId);
+            MeVo.instance.UpdateTitleInfo();
+            RoleMode.Instance.DataUpdate(RoleMode.Instance.UPDATE_TITLE);
         }
 
         private void Fun_5_1(INetData data)

@@ -140,7 +140,7 @@ namespace com.game.module.Task
         public void OpenView(TaskTogView type = TaskTogView.taken)
         {
             togType = type;
-            OpenView();
+            base.OpenView();
         }
 
         protected override void HandleAfterOpenView()
