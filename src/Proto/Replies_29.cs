@@ -30,6 +30,20 @@ namespace Proto
 		}
 	}
 
+	/// <summary>An activation code used (29.2): the goods it gave (LoginAwardMode.MediaGiftGoodsList).</summary>
+	public class GiftActivationCodeMsg_29_2
+	{
+		public ushort code;
+		public List<PCustomDataType.PKeyValue> list = new List<PCustomDataType.PKeyValue>();
+		public static int getCode() { return 7426; }
+
+		public void read(MemoryStream msdata)
+		{
+			code = proto_util.readUShort(msdata);
+			PCustomDataType.PKeyValue.readLoop(msdata, list);
+		}
+	}
+
 	public class GiftOnlineGiftMsg_29_5
 	{
 		public byte remainTime;

@@ -16,6 +16,15 @@ namespace com.game.module.Experience
 			AppNet.main.addCMD("13569", LivenessInfo);
 			AppNet.main.addCMD("13570", UpdateLivenessInfo);
 			AppNet.main.addCMD("13571", RewardCallback);
+			AppNet.main.addCMD("13568", LivenessCoin);
+		}
+
+		/// <summary>The player's liveness coins (53_0).</summary>
+		private void LivenessCoin(INetData data)
+		{
+			LivenessCoinMsg_53_0 msg = new LivenessCoinMsg_53_0();
+			msg.read(data.GetMemoryStream());
+			Singleton<ExperienceMode>.Instance.UpdateMoney(msg.value);
 		}
 
 		private void SummonBossNextTime(INetData data)
