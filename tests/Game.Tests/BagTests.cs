@@ -1,6 +1,7 @@
 using com.game;
 using com.game.module.Bag;
 using com.game.module.test;
+using Com.Game.Module.CommonNewItemsAlert;
 using UnityEngine;
 using Xunit;
 
@@ -9,6 +10,78 @@ namespace Game.Tests
     [Collection("AppNet")]
     public class BagTests
     {
+        private const string Bag = "ViewTree/MiddleLayer/BagView/";
+
+        private static string Count(string slot)
+        {
+            GameObject num = EngineLoop.Find(Bag + "content/PageView/0/" + slot + "/num");
+            return num != null && num.activeInHierarchy ? num.GetComponent<UILabel>().text : null;
+        }
+
+        [Fact]
+        public void TheBagListsTheServersGoodsAndUsesSellsAndTidiesThem()
+        {
+            // The shipped world: 5 of item 400027 in slot 1, 20 of item 100001 in slot 3, an
+            // equipment in slot 4 (GoodsView lays its 20 slots 5 a row, from its description).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_beibao");
+                Client.Frames(() => Count("2") == "20");
+                EngineLoop.Frames(5); // the item tab's toggle starts on
+                Assert.Equal("5", Count("0"));
+                Assert.True(EngineLoop.Find(Bag + "content/PageView/0/3/identify").activeSelf);
+
+                // Use uses all 5 (5.4): the slot empties and what they gave shows.
+                Client.Tap(Bag + "content/PageView/0/0");
+                Client.TapShown("ViewTree/HighLayer/GoodsDetailView/background/btn_use");
+                Client.Frames(() => Count("0") == null && Singleton<CommonNewItemsAlertView>.Instance.IsOpened);
+                Assert.Equal("10", Count("1"));
+                Assert.True(Singleton<CommonNewItemsAlertView>.Instance.IsOpened);
+                Singleton<CommonNewItemsAlertView>.Instance.CloseView();
+
+                // Sell one of item 100001 (5.5).
+                Client.Tap(Bag + "content/PageView/0/2");
+                Client.TapShown("ViewTree/HighLayer/GoodsDetailView/background/btn_sell");
+                Client.TapShown("ViewTree/MiddleLayer/GoodsSellView/btn_sell");
+                Client.Frames(() => Count("2") == "19");
+                Assert.Equal("19", Count("2"));
+
+                // Tidy (5.17): the equipment moves up from slot 4 to slot 3.
+                Client.Tap(Bag + "btn_sort");
+                Client.Frames(() => !EngineLoop.Find(Bag + "content/PageView/0/3/identify").activeSelf);
+                Assert.True(EngineLoop.Find(Bag + "content/PageView/0/2/identify").activeSelf);
+                Client.Tap(Bag + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void ARefusedUseShowsItsErrorAndLeavesTheGoods()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 5.4\nreply 5.4 u16 77 u32 101 u16 5 [ ]\n");
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_beibao");
+                Client.Frames(() => Count("0") == "5");
+                EngineLoop.Frames(5);
+                Client.Tap(Bag + "content/PageView/0/0");
+                Client.TapShown("ViewTree/HighLayer/GoodsDetailView/background/btn_use");
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("Errorcode 77"));
+                Assert.Contains("Errorcode 77 is not defined", EngineLoop.Dump("ViewTree/TopUILabyer"));
+                Assert.Equal("5", Count("0"));
+                Assert.True(EngineLoop.Find("ViewTree/HighLayer/GoodsDetailView").activeSelf);
+                Client.Tap(Bag + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
         [Fact]
         public void GoodsSourceListsTheStagesOfThePanelsKindThatDropTheGoods()
         {

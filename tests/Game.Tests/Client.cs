@@ -86,6 +86,13 @@ namespace Game.Tests
             EngineLoop.click(EngineLoop.Find(path) ?? throw new InvalidOperationException("no object at " + path));
         }
 
+        /// <summary>Taps the object at path once it is shown (the frames run till then, as a window loads).</summary>
+        public static void TapShown(string path)
+        {
+            Frames(() => EngineLoop.Find(path)?.activeInHierarchy == true);
+            Tap(path);
+        }
+
         public static void Stop(GameServer.Server server)
         {
             if (AppNet.gameNet != null)

@@ -287,7 +287,11 @@ namespace Com.Game.Module.Role
         //初始化分页组件
         private void InitPage()
         {
+            // A bag opened again has new pages (the window is destroyed on close).
             posDic.Clear();
+            pageViewDic.Clear();
+            gridInitedDic.Clear();
+            firstLockItem = null;
 
             for (int i = 0; i < PageNumMax; i++)
             {
