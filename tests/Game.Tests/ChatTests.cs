@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using Com.Game.Module.Chat;
+using Com.Game.Module.Friend;
 using com.game.module.test;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -9,23 +11,57 @@ namespace Game.Tests
     public class ChatTests
     {
         [Fact]
-        public void APrivateLineIsKeptAsReadAndTheAnswerAsUnread()
+        public void TheChatButtonOpensTheChatWhereALineSaidComesBackWithTheAnswer()
         {
-            // The server takes the line to 30003 and the partner answers at once (10.3).
-            GameServer.Server server = Client.Serve("on 10.2\nreply 10.2 u16 0 u64 30003 str stranger str hi str \"\" u8 0\n" +
-                "reply 10.3 u8 0 str \"\" str hello u32 30003\n");
+            // The shipped world: rose's world line pushed on entering; a line said (10.1) comes
+            // back as the hero's with rose's answer (10.3).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            ChatView view = Singleton<ChatView>.Instance;
             try
             {
-                Client.Connect();
-                PrivateChatMode mode = Singleton<PrivateChatMode>.Instance;
-                mode.PrivChatRecordDic.Remove(30003);
-                Singleton<ChatControl>.Instance.ReqPrivateChat(30003, "hi", string.Empty, 0);
-                Client.Frames(() => mode.PrivChatRecordDic.ContainsKey(30003) && mode.PrivChatRecordDic[30003].contentList.Count == 2);
+                // Friend requests and private lines unread (of earlier tests) send the chat button to the friends.
+                Singleton<FriendMode>.Instance.askList.Clear();
+                foreach (PrivChatVo vo in Singleton<PrivateChatMode>.Instance.PrivChatRecordDic.Values) Singleton<PrivateChatMode>.Instance.markMsgRead(vo);
+                EngineLoop.Wait(21f); // the main screen's small chat shows a line 20 s, then the chat button again
+                Client.TapShown("ViewTree/BaseLayer/MainView/left/btn_liaotian");
+                Client.Frames(() => view.IsOpened);
+                UILabel content = view.gameObject.transform.Find("content").GetComponent<UILabel>();
+                Assert.Contains("[url=30003]rose[/url]: chat_welcome", content.text);
 
-                List<PrivChatRecord> lines = mode.PrivChatRecordDic[30003].contentList;
-                Assert.Equal(("hi", true, true), (lines[0].content, lines[0].isSelf, lines[0].isRead));
-                Assert.Equal(("hello", false, false), (lines[1].content, lines[1].isSelf, lines[1].isRead));
-                Assert.Equal(30003ul, mode.PrivChatEventRoleId);
+                EngineLoop.type(view.gameObject.transform.Find("input").gameObject, "chat_hello");
+                Client.Tap("ViewTree/MiddleLayer/ChatView/btn_send");
+                Client.Frames(() => content.text.Contains("chat_answer"));
+                Assert.Contains("[url=10001]hero[/url]: chat_hello\n[url=30003]rose[/url]: chat_answer", content.text.Replace("\r", ""));
+                Assert.Equal("", view.gameObject.transform.Find("input").GetComponent<UIInput>().value);
+            }
+            finally
+            {
+                view.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void APrivateLineToAFriendShowsInTheFriendWindowWithTheAnswer()
+        {
+            // The shipped world takes the line to rose (10.2) and she answers at once (10.3, channel 7).
+            const string view = "ViewTree/MiddleLayer/FriendView/";
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_friend");
+                Client.Frames(() => EngineLoop.Find(view + "left/ScrollView/Grid/30003")?.activeInHierarchy == true);
+                Client.Tap(view + "left/ScrollView/Grid/30003");
+                EngineLoop.type(EngineLoop.Find(view + "right/bottom/inp_msg"), "chat_hello");
+                Client.Tap(view + "right/bottom/btn_send");
+                List<PrivChatRecord> lines = null;
+                Client.Frames(() => (lines = Singleton<PrivateChatMode>.Instance.findPrivChat(30003)?.contentList) != null && lines[lines.Count - 1].content == "chat_answer");
+
+                PrivChatRecord said = lines[lines.Count - 2], answer = lines[lines.Count - 1];
+                Assert.Equal(("chat_hello", true, true), (said.content, said.isSelf, said.isRead));
+                Assert.False(answer.isSelf);
+                Assert.Contains("[UILabel \"chat_answer\"]", EngineLoop.Dump(view + "right/TXT"));
+                Singleton<FriendView>.Instance.CloseView();
             }
             finally
             {

@@ -8,35 +8,34 @@ namespace Game.Tests
     [Collection("AppNet")]
     public class FriendTests
     {
-        [Fact]
-        public void FriendViewListsTheFriendsTheServerSends()
+        private const string View = "ViewTree/MiddleLayer/FriendView/";
+
+        private static GameObject Row(string id)
         {
-            // One friend: "rose" (30003), job 2, level 40, online, vip 1, fight point 900; no requests.
-            GameServer.Server server = Client.Serve(Client.World +
-                "on 7.1\nreply 7.1 [ u32 5 str rose u64 30003 u8 2 u16 40 u32 1 u8 1 u64 900 ] [ ]\non 7.20\nreply 7.20 [ ]\n");
+            foreach (Transform t in EngineLoop.Find(View + "left/ScrollView/Grid").transform)
+                if (t.name == id && t.gameObject.activeSelf) return t.gameObject;
+            return null;
+        }
+
+        [Fact]
+        public void TheFriendButtonAsksForTheFriendsOnOpeningAndListsThem()
+        {
+            // The shipped world's friends (7.1): rose (30003, online) and lily (30005).
+            ServerLog log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
             try
             {
                 Client.EnterWorld(server);
-                FriendMode mode = Singleton<FriendMode>.Instance;
-                FriendView view = Singleton<FriendView>.Instance;
-                // The emoticons were set up on entering by a first open that closes at once.
-                Client.Frames(() => view.gameObject != null && !view.IsOpened);
-                Singleton<FriendControl>.Instance.OpenView();
-                Transform ui = null;
-                Client.Frames(() => view.IsOpened && mode.findFriend(30003) != null);
-                EngineLoop.Frames(2);
-                ui = view.gameObject.transform;
-
-                Assert.Equal("rose", mode.findFriend(30003).name);
-                GameObject row = null;
-                foreach (Transform t in ui.Find("left/ScrollView/Grid"))
-                    if (t.name == "30003") row = t.gameObject;
-                Assert.True(row.activeSelf);
-                Assert.Equal("[4e321e]rose[-]", row.transform.Find("name").GetComponent<UILabel>().text);
-                Assert.False(row.transform.Find("btn_del").gameObject.activeSelf);
-                Assert.False(ui.Find("left/none").gameObject.activeSelf);
-                EngineLoop.click(ui.Find("btn_close").gameObject);
-                Assert.False(view.IsOpened);
+                Assert.DoesNotContain("request 7.1 ", log.ToString());
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_friend");
+                Client.Frames(() => EngineLoop.Find(View + "left/ScrollView/Grid") != null && Row("30005") != null);
+                Assert.Contains("request 7.1 ", log.ToString());
+                Assert.Contains("request 7.20 ", log.ToString());
+                Assert.Equal("[4e321e]rose[-]", Row("30003").transform.Find("name").GetComponent<UILabel>().text);
+                Assert.Equal("[7c7c7c]lily[-]", Row("30005").transform.Find("name").GetComponent<UILabel>().text);
+                Assert.False(EngineLoop.Find(View + "left/none").activeSelf);
+                Client.Tap(View + "btn_close");
+                Assert.False(Singleton<FriendView>.Instance.IsOpened);
             }
             finally
             {
@@ -47,35 +46,25 @@ namespace Game.Tests
         [Fact]
         public void SearchingAPlayerListsWhomTheServerFindsAndWaitsBeforeTheNext()
         {
-            // "roger" (30004), job 1, level 20, vip 0, fight point 500 is found.
-            GameServer.Server server = Client.Serve(Client.World + "on 7.1\nreply 7.1 [ ] [ ]\non 7.20\nreply 7.20 [ ]\n" +
-                "on 7.19\nreply 7.19 u16 0 [ u64 30004 str roger u8 1 u16 20 u8 0 u64 500 ]\n");
+            // The shipped search (7.19) finds jack (30006) and jane (30007).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
-                FriendMode mode = Singleton<FriendMode>.Instance;
-                FriendView view = Singleton<FriendView>.Instance;
-                Client.Frames(() => view.gameObject != null && !view.IsOpened);
-                Singleton<FriendControl>.Instance.OpenView();
-                Client.Frames(() => view.IsOpened && mode.IsFriendListInit);
-                Transform ui = view.gameObject.transform;
-                UIInput input = ui.Find("left/txt_found").GetComponent<UIInput>();
-                input.label = input.gameObject.AddComponent<UILabel>(); // the prefab's input has its label
-                input.value = "ro";
-                EngineLoop.click(ui.Find("left/btn_search").gameObject);
-                Client.Frames(() => mode.findSearchResult(30004) != null);
-                EngineLoop.Frames(2);
-
-                GameObject row = null;
-                foreach (Transform t in ui.Find("left/ScrollView/Grid"))
-                    if (t.name == "30004" && t.gameObject.activeSelf) row = t.gameObject;
-                Assert.Equal("[4e321e]roger[-]", row.transform.Find("name").GetComponent<UILabel>().text);
-                Assert.True(ui.Find("left/btn_back").gameObject.activeSelf);
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_friend");
+                Client.Frames(() => Singleton<FriendMode>.Instance.IsFriendListInit && EngineLoop.Find(View + "left/btn_search")?.activeInHierarchy == true);
+                EngineLoop.type(EngineLoop.Find(View + "left/txt_found"), "ja");
+                Client.Tap(View + "left/btn_search");
+                Client.Frames(() => Row("30007") != null);
+                Assert.Equal("[4e321e]jack[-]", Row("30006").transform.Find("name").GetComponent<UILabel>().text);
+                Assert.Null(Row("30003"));
+                Assert.True(EngineLoop.Find(View + "left/btn_back").activeSelf);
 
                 // A second search within 3 s is refused with the seconds left.
-                EngineLoop.click(ui.Find("left/btn_search").gameObject);
+                Client.Tap(View + "left/btn_back");
+                EngineLoop.type(EngineLoop.Find(View + "left/txt_found"), "ja");
+                Client.Tap(View + "left/btn_search");
                 Assert.Contains("FriendRecommendListView_500", EngineLoop.Dump("ViewTree/TopUILabyer"));
-                view.CloseView();
+                Singleton<FriendView>.Instance.CloseView();
             }
             finally
             {

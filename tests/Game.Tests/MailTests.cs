@@ -1,6 +1,5 @@
 using com.game;
 using com.game.module.Mail;
-using com.game.module.main;
 using com.game.module.test;
 using UnityEngine;
 using Xunit;
@@ -10,31 +9,69 @@ namespace Game.Tests
     [Collection("AppNet")]
     public class MailTests
     {
+        private const string View = "ViewTree/MiddleLayer/MailView/";
+
         [Fact]
-        public void TheMailButtonShowsThePushedNoticeAndFetchesItsContent()
+        public void TheMailboxListsTheMailsAndTakesAnAttachmentAndDeletesAMail()
         {
-            // Notice 5 pushed on entering the world; the count request that the main screen sends (12.6) finds 2 unread mails.
-            GameServer.Server server = Client.Serve(Client.World + "reply 12.9 [ u32 5 str Welcome str \"\" ]\n" +
-                "on 12.6\nreply 12.6 u16 0 u8 2 u8 0\non 12.10\nreply 12.10 u32 5 str \"Hello all\"\n");
+            // The shipped mailbox (12.1): mail 201 with 2 goods attached, mail 202, the guild's 203.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            MailView view = Singleton<MailView>.Instance;
             try
             {
-                Client.EnterWorld(server);
-                Client.Frames(() => AppNet.main.connected);
-                MailMode mode = Singleton<MailMode>.Instance;
-                mode.StartTips();
-                Client.Frames(() => mode.notices.Count > 0 && mode.normalCount == 2);
-                Assert.True(mode.ShowTips);
+                Client.Tap("ViewTree/BaseLayer/MainView/function/function/nodes/grid/btn_youjian");
+                Client.TapShown(View + "tab/ckb_mail");
+                Client.Frames(() => EngineLoop.Find(View + "mail/grid/202")?.activeSelf == true);
+                Assert.Equal("mail_201", EngineLoop.Find(View + "mail/grid/201/title").GetComponent<UILabel>().text);
+                Assert.Null(EngineLoop.Find(View + "mail/grid/203"));
+                // The first mail is read: its text and its 2 attachments.
+                Assert.Equal("mail_201_text", EngineLoop.Find(View + "mail/detail/content").GetComponent<UILabel>().text);
+                Assert.Equal("5", EngineLoop.Find(View + "mail/detail/items/1/num").GetComponent<UILabel>().text);
+                Assert.False(EngineLoop.Find(View + "mail/detail/items/2").activeSelf);
 
-                MailView view = Singleton<MailView>.Instance;
-                EngineLoop.click(Singleton<MainFunctionView>.Instance.FindChild("function/nodes/grid/btn_youjian"));
-                Client.Frames(() => mode.noticeContents.ContainsKey(5));
-                Assert.True(view.IsOpened);
-                Assert.Equal("Welcome", view.FindInChild<UILabel>("list/grid/5/title").text);
-                Assert.Equal("Hello all", view.FindInChild<UILabel>("content").text);
-                view.CloseView();
+                // Taking the attachment (12.4) marks it taken; deleting (12.3) removes the mail.
+                Client.Tap(View + "mail/detail/btn_take");
+                Client.Frames(() => !EngineLoop.Find(View + "mail/detail/btn_take").activeSelf);
+                Assert.False(EngineLoop.Find(View + "mail/grid/201/attach").activeSelf);
+                Client.Tap(View + "mail/detail/btn_del");
+                Client.Frames(() => !EngineLoop.Find(View + "mail/grid/201").activeSelf);
+                Assert.Equal("mail_202_text", EngineLoop.Find(View + "mail/detail/content").GetComponent<UILabel>().text);
+
+                // The guild's tab lists the guild's mail.
+                Client.Tap(View + "tab/ckb_guild");
+                Assert.True(EngineLoop.Find(View + "mail/grid/203").activeSelf);
+                Assert.False(EngineLoop.Find(View + "mail/grid/202").activeSelf);
             }
             finally
             {
+                view.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheAnnouncementTabShowsTheNoticesAndFetchesTheChosenOnesText()
+        {
+            // Announcements 5 and 6 (12.9), the text of 5 (12.10); 2 unread mails (12.6) light the mail button.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            MailView view = Singleton<MailView>.Instance;
+            try
+            {
+                MailMode mode = Singleton<MailMode>.Instance;
+                Client.Frames(() => mode.notices.Count > 0 && mode.normalCount == 2);
+                Assert.True(mode.ShowTips);
+
+                Client.Tap("ViewTree/BaseLayer/MainView/function/function/nodes/grid/btn_youjian");
+                Client.TapShown(View + "tab/ckb_notice");
+                Client.Frames(() => EngineLoop.Find(View + "content")?.GetComponent<UILabel>().text == "notice_5_text");
+                Assert.Equal("notice_5", EngineLoop.Find(View + "list/grid/5/title").GetComponent<UILabel>().text);
+                Assert.Equal("notice_6", EngineLoop.Find(View + "list/grid/6/title").GetComponent<UILabel>().text);
+                Assert.Equal("notice_5_text", EngineLoop.Find(View + "content").GetComponent<UILabel>().text);
+                Assert.False(EngineLoop.Find(View + "mail").activeSelf);
+            }
+            finally
+            {
+                view.CloseView();
                 Client.Stop(server);
             }
         }

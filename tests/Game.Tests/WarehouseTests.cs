@@ -12,30 +12,27 @@ namespace Game.Tests
     public class WarehouseTests
     {
         [Fact]
-        public void WarehouseShowsTheStoredGoodsAndTakingOneOutEmptiesIt()
+        public void TheBagsStoreTabShowsTheStoredGoodsAndTakingOneOutEmptiesIt()
         {
-            // On entering, repos 3 holds goods 7 (item 110001, 2 of them) in slot 1; taking it out
-            // succeeds and the server sends it back with count 0.
-            const string goods = "u32 110001 u16 {0} [ ] u32 7 u8 1 u32 0 u32 0 u8 0 [ ] u32 0";
-            GameServer.Server server = Client.Serve(Client.World + "reply 5.1 u8 3 [ " + string.Format(goods, 2) + " ]\n" +
-                "on 5.23\nreply 5.23 u16 0\nreply 5.1 u8 3 [ " + string.Format(goods, 0) + " ]\n");
+            // The shipped world: VIP 5, 2 of item 1001 (id 7) and 3 of item 1002 in the warehouse;
+            // taking goods 7 out moves it to the bag.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 WarehouseMode mode = Singleton<WarehouseMode>.Instance;
-                Client.Frames(() => mode.AllGoods.Count > 0);
-                Assert.Equal(2, mode.AllGoods[7].count);
-
+                Client.Frames(() => mode.AllGoods.ContainsKey(7) && com.game.vo.MeVo.instance.vip == 5);
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_beibao");
+                EngineLoop.Frames(5); // the bag's tabs start
+                Client.Tap("ViewTree/MiddleLayer/BagView/function/ckb_store");
                 WarehouseView view = Singleton<WarehouseView>.Instance;
-                view.OpenView();
                 Client.Frames(() => view.IsOpened);
                 UILabel capacity = view.gameObject.transform.Find("left/lab_capacity").GetComponent<UILabel>();
-                Assert.Equal("1/20", capacity.text);
+                Assert.Equal("2/20", capacity.text);
 
                 // In the save mode it opens in, a tap on the slot takes the goods out.
-                EngineLoop.click(view.gameObject.transform.Find("left/content/PageView/0/0").gameObject);
-                Client.Frames(() => mode.AllGoods.Count == 0);
-                Assert.Equal("0/20", capacity.text);
+                Client.Tap("ViewTree/MiddleLayer/WarehouseView/left/content/PageView/0/0");
+                Client.Frames(() => !mode.AllGoods.ContainsKey(7));
+                Assert.Equal("1/20", capacity.text);
                 view.CloseView();
             }
             finally
@@ -43,12 +40,12 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
-    
+
         [Fact]
         public void TappingALockedSlotBuysEverySlotUpToItAtTheRisingPrice()
         {
-            // Slots past the first 20 cost 10 diamonds plus 5 a slot beyond 20; the server opens 2.
-            GameServer.Server server = Client.EnterWorld(Client.World + "on 5.16\nreply 5.16 u16 0 u8 3 u8 22\n");
+            // Slots past the first 20 cost 10 diamonds plus 5 a slot beyond 20; the shipped world opens 2.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
                 WarehouseView view = Singleton<WarehouseView>.Instance;
@@ -72,5 +69,5 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
-}
+    }
 }
