@@ -14,8 +14,8 @@ namespace Game.Tests
         [Fact]
         public void DestroyedEquipmentIsAnsweredAndOpensTheNewItemsAlert()
         {
-            // Destroying equipment 77 gives 3 of item 1001.
-            GameServer.Server server = Client.Serve("on 14.5\nreply 14.5 u16 0 [ u32 1001 u32 3 ]\n");
+            // Destroying equipment 77 gives 3 of item 1001 and 1 of item 100001 (the shipped 14.5).
+            GameServer.Server server = Client.Serve(Client.Shipped);
             try
             {
                 Client.Connect();

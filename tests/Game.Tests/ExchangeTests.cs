@@ -13,8 +13,8 @@ namespace Game.Tests
         [Fact]
         public void ExchangeViewShowsTheOffersTheServerSends()
         {
-            // One offer "offer" (day limit 5): 2 of item 1002 for 3 of item 1001, 4 left, id 7.
-            GameServer.Server server = Client.Serve(Client.World + "on 16.1\nreply 16.1 [ u32 60 str offer u8 1 u8 5 u32 1002 [ u32 1001 u32 3 ] u16 4 u32 2 u16 7 ]\n");
+            // The shipped offers: "offer_7" (day limit 5), 2 of item 1002 for 3 of item 1001, 4 left; and offer 8.
+            GameServer.Server server = Client.Serve(Client.Shipped);
             try
             {
                 Client.EnterWorld(server);
@@ -28,7 +28,7 @@ namespace Game.Tests
                 Assert.Equal(7, mode.ActExchanges[0].id);
                 Assert.Contains(1001u, mode.ExchangeGoodsIds);
                 Assert.Equal("1/1", ui.Find("all/page/page").GetComponent<UILabel>().text);
-                Assert.Equal("offer", ui.Find("all/scrollView/grid/item/name").GetComponent<UILabel>().text);
+                Assert.Equal("offer_7", ui.Find("all/scrollView/grid/item/name").GetComponent<UILabel>().text);
                 Assert.False(ui.Find("all/none").gameObject.activeSelf);
                 view.CloseView();
             }
@@ -42,8 +42,7 @@ namespace Game.Tests
         public void OnlyAnAcceptedExchangeLowersTheCountLeft()
         {
             // Offer 7 has 4 left; to the exchange asked the server answers a refusal (code 77), then an accepted exchange of 2.
-            GameServer.Server server = Client.Serve(Client.World + "on 16.1\nreply 16.1 [ u32 60 str offer u8 1 u8 5 u32 1002 [ u32 1001 u32 3 ] u16 4 u32 2 u16 7 ]\n" +
-                "on 16.2\nreply 16.2 u16 77 u16 7 u16 1\nreply 16.2 u16 0 u16 7 u16 2\n");
+            GameServer.Server server = Client.Serve(Client.Shipped + "on 16.2\nreply 16.2 u16 77 u16 7 u16 1\nreply 16.2 u16 0 u16 7 u16 2\n");
             try
             {
                 Client.EnterWorld(server);

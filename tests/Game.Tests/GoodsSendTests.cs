@@ -12,9 +12,8 @@ namespace Game.Tests
         [Fact]
         public void BackMaterialsViewShowsTheReturnsAndClaimsOne()
         {
-            // Wing return (5 steps) ready to claim, fashion and mount returns not open, none expiring.
-            const string back = "reply 78.3 [ u8 1 u8 5 u8 2 u32 0 [ u32 1001 u32 3 ] | u8 2 u8 0 u8 0 u32 0 [ u32 1002 u32 1 ] | u8 3 u8 0 u8 0 u32 0 [ u32 1001 u32 1 ] ]\n";
-            GameServer.Server server = Client.Serve(Client.World + "on 78.3\n" + back + "on 78.4\nreply 78.4 u16 0 u8 1\n");
+            // The shipped returns: the wing's (5 steps) ready to claim, the fashion's and mount's not open.
+            GameServer.Server server = Client.Serve(Client.Shipped);
             try
             {
                 Client.EnterWorld(server);

@@ -19,7 +19,7 @@ namespace Game.Tests
         public void SignInfoFromTheServerFillsLoginAwardModeThroughItsControl()
         {
             // Sign record 5 reached, today's sign open (status 2).
-            GameServer.Server server = Client.Serve("on 29.3\nreply 29.3 u8 5 u8 2\n");
+            GameServer.Server server = Client.Serve(Client.Shipped);
             try
             {
                 Client.Connect();
@@ -47,9 +47,9 @@ namespace Game.Tests
         [Fact]
         public void TheSignButtonOpensTheSignScreenAndAClaimMovesItOn()
         {
-            // Pushed on entering: sign record 5 (day 5) reached and day 6 open; claiming it (29.12)
-            // answers day 6 signed.
-            GameServer.Server server = Client.Serve(Client.World + "reply 29.3 u8 5 u8 2\non 29.3\nreply 29.3 u8 5 u8 2\non 29.12\nreply 29.3 u8 6 u8 1\n");
+            // The shipped sign-in, pushed on entering: sign record 5 (day 5) reached and day 6 open;
+            // claiming it (29.12) answers day 6 signed.
+            GameServer.Server server = Client.Serve(Client.Shipped);
             try
             {
                 Client.EnterWorld(server);

@@ -11,7 +11,7 @@ namespace Game.Tests
         [Fact]
         public void RecycleShopViewShowsTheQuoteTheServerGives()
         {
-            GameServer.Server server = Client.Serve(Client.World + "on 5.13\nreply 5.13 u32 250 [ ]\n");
+            GameServer.Server server = Client.Serve(Client.Shipped);
             RecycleShopView view = Singleton<RecycleShopView>.Instance;
             try
             {

@@ -10,8 +10,8 @@ namespace Game.Tests
         [Fact]
         public void ShopEntranceListsTheGoodsTheServerSells()
         {
-            // Shop type 1 sells entry 3: item 1001 for 25 of money type 1.
-            GameServer.Server server = Client.Serve(Client.World + "on 5.18\nreply 5.18 u8 1 [ u16 3 u32 1001 u16 1 u8 1 u32 25 ]\n");
+            // The shipped shop type 1 sells entry 3: item 1001 for 25 of money type 1 (and entry 4).
+            GameServer.Server server = Client.Serve(Client.Shipped);
             const string view = "ViewTree/MiddleLayer/ShopView";
             const string row = view + "/duihuan/StoreView/mainView/right/goodsListContainer/grid/0";
             try

@@ -14,9 +14,8 @@ namespace Game.Tests
         [Fact]
         public void TheNpcShopShowsItsGoodsWithTheirPricesAndABuyTakesOneFromTheStock()
         {
-            // NPC shop (type 9), 2 refreshes at 20 diamonds; slot 1: 5 of goods 1001, 3 of 5 left, 10 diamonds.
-            GameServer.Server server = Client.Serve(Client.World + "on 5.9\nreply 5.9 u8 9 u16 2 u8 1 u32 20 [ u8 1 u8 2 u32 1001 u16 5 u16 3 u16 5 u8 1 u32 10 ]\n" +
-                "on 5.10\nreply 5.10 u16 0 u8 9 u8 1\n");
+            // The shipped NPC shop (type 9), 2 refreshes at 20 diamonds; slot 1: 5 of goods 1001, 3 of 5 left, 10 diamonds.
+            GameServer.Server server = Client.Serve(Client.Shipped);
             try
             {
                 Client.EnterWorld(server);

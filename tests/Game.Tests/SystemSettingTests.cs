@@ -13,7 +13,7 @@ namespace Game.Tests
         [Fact]
         public void TheSettingsButtonOpensTheSettingsAndAChangedSettingIsKeptOnClose()
         {
-            GameServer.Server server = Client.Serve(Client.World);
+            GameServer.Server server = Client.Serve(Client.Shipped);
             try
             {
                 Client.EnterWorld(server);

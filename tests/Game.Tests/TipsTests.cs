@@ -10,16 +10,17 @@ namespace Game.Tests
     public class TipsTests
     {
         [Fact]
-        public void PressingAnItemShowsItsTipsAndLettingGoClosesThem()
+        public void PressingAMailsAttachmentShowsItsTipsAndLettingGoClosesThem()
         {
-            GameServer.Server server = Client.Serve(Client.World);
+            GameServer.Server server = Client.Serve(Client.Shipped);
             try
             {
                 Client.EnterWorld(server);
-                // An item slot as the screens make it, showing item 1001, with its tips registered.
-                ItemContainer slot = new GameObject("TipsTests_slot").AddComponent<ItemContainer>().initContainer();
-                slot.setGoods(1001);
-                Singleton<TipsManager>.Instance.openTipsByGoodsId(1001, slot);
+                // The first shipped mail's first attachment, item 1001, held down.
+                Client.Tap("ViewTree/BaseLayer/MainView/function/function/nodes/grid/btn_youjian");
+                Client.TapShown("ViewTree/MiddleLayer/MailView/tab/ckb_mail");
+                Client.Frames(() => EngineLoop.Find("ViewTree/MiddleLayer/MailView/mail/detail/items/0")?.activeInHierarchy == true);
+                ItemContainer slot = EngineLoop.Find("ViewTree/MiddleLayer/MailView/mail/detail/items/0").GetComponent<ItemContainer>();
                 GoodsTipsView view = GoodsTipsView.Instance;
 
                 slot.onPress(slot.gameObject, true);
@@ -30,7 +31,7 @@ namespace Game.Tests
 
                 slot.onPress(slot.gameObject, false);
                 Assert.False(view.IsOpened);
-                Object.Destroy(slot.gameObject);
+                Singleton<com.game.module.Mail.MailView>.Instance.CloseView();
             }
             finally
             {

@@ -14,19 +14,19 @@ namespace Game.Tests
         [Fact]
         public void VipButtonOpensTheVipViewWithTheLevelTheServerSends()
         {
-            // VIP 2 with 150 exp, the level-1 pack claimed.
-            GameServer.Server server = Client.EnterWorld(Client.World + "on 32.1\nreply 32.1 u8 2 u32 150 [ u8 1 ]\n");
+            // The shipped VIP state: VIP 5 with 2000 exp, the packs of levels 1 and 2 claimed.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
                 VIPView view = Singleton<VIPView>.Instance;
                 EngineLoop.click(Singleton<MainTopLeftView>.Instance.btn_vip.gameObject);
-                Client.Frames(() => view.IsOpened && Singleton<VIPModel>.Instance.vipLevel == 2);
+                Client.Frames(() => view.IsOpened && Singleton<VIPModel>.Instance.vipLevel == 5);
 
-                Assert.Equal(150u, Singleton<VIPModel>.Instance.exp);
-                Assert.Equal(2, MeVo.instance.vip);
+                Assert.Equal(2000u, Singleton<VIPModel>.Instance.exp);
+                Assert.Equal(5, MeVo.instance.vip);
                 Assert.Contains((byte)1, Singleton<VIPModel>.Instance.awardState);
-                Assert.Equal("2", view.gameObject.transform.Find("vip_exp_panel/vip_level").GetComponent<UILabel>().text);
-                Assert.Equal("vip_2_desc", view.gameObject.transform.Find("left/ScrollView").GetComponentInChildren<UILabel>().text);
+                Assert.Equal("5", view.gameObject.transform.Find("vip_exp_panel/vip_level").GetComponent<UILabel>().text);
+                Assert.Equal("vip_5_desc", view.gameObject.transform.Find("left/ScrollView").GetComponentInChildren<UILabel>().text);
                 view.CloseView();
             }
             finally
@@ -39,7 +39,7 @@ namespace Game.Tests
         public void AClaimedVipRewardIsKeptOnceAndARefusalShowsItsError()
         {
             // A claim of level 3 is answered twice as claimed, then refused with code 77.
-            GameServer.Server server = Client.EnterWorld(Client.World + "on 32.2\nreply 32.2 u16 0 u8 3\nreply 32.2 u16 0 u8 3\nreply 32.2 u16 77 u8 3\n");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 32.2\nreply 32.2 u16 0 u8 3\nreply 32.2 u16 0 u8 3\nreply 32.2 u16 77 u8 3\n");
             try
             {
                 VIPModel model = Singleton<VIPModel>.Instance;
