@@ -2,6 +2,7 @@ using com.game;
 using com.game.module.Bag;
 using com.game.module.test;
 using Com.Game.Module.CommonNewItemsAlert;
+using Com.Game.Module.Role;
 using UnityEngine;
 using Xunit;
 
@@ -18,11 +19,18 @@ namespace Game.Tests
             return num != null && num.activeInHierarchy ? num.GetComponent<UILabel>().text : null;
         }
 
+        /// <summary>The goods of earlier tests' worlds go (one client for all tests): the bag is the shipped world's.</summary>
+        private static void EmptyBag()
+        {
+            GoodsMode.Instance.DeleteGoods(1, new System.Collections.Generic.List<uint>(GoodsMode.Instance.AllDic.Keys));
+        }
+
         [Fact]
         public void TheBagListsTheServersGoodsAndUsesSellsAndTidiesThem()
         {
             // The shipped world: 5 of item 400027 in slot 1, 20 of item 100001 in slot 3, an
             // equipment in slot 4 (GoodsView lays its 20 slots 5 a row, from its description).
+            EmptyBag();
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
@@ -62,6 +70,7 @@ namespace Game.Tests
         [Fact]
         public void ARefusedUseShowsItsErrorAndLeavesTheGoods()
         {
+            EmptyBag();
             GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 5.4\nreply 5.4 u16 77 u32 101 u16 5 [ ]\n");
             try
             {

@@ -50,6 +50,7 @@ namespace Game.Tests
             try
             {
                 Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_friend");
+                Client.TapShown(view + "left/btn_my_friend"); // friend requests waiting open the strangers' tab
                 Client.Frames(() => EngineLoop.Find(view + "left/ScrollView/Grid/30003")?.activeInHierarchy == true);
                 Client.Tap(view + "left/ScrollView/Grid/30003");
                 EngineLoop.type(EngineLoop.Find(view + "right/bottom/inp_msg"), "chat_hello");
@@ -57,6 +58,7 @@ namespace Game.Tests
                 List<PrivChatRecord> lines = null;
                 Client.Frames(() => (lines = Singleton<PrivateChatMode>.Instance.findPrivChat(30003)?.contentList) != null && lines[lines.Count - 1].content == "chat_answer");
 
+                Client.Frames(() => EngineLoop.Dump(view + "right/TXT").Contains("chat_answer"));
                 PrivChatRecord said = lines[lines.Count - 2], answer = lines[lines.Count - 1];
                 Assert.Equal(("chat_hello", true, true), (said.content, said.isSelf, said.isRead));
                 Assert.False(answer.isSelf);

@@ -29,7 +29,7 @@ namespace Game.Tests
                 Client.Frames(() => codes.Count > 0);
 
                 Assert.Equal(new[] { GoodsMode.Instance.UPDATE_GOODS }, codes);
-                Assert.Equal(3, GoodsMode.Instance.getGoodsCountInBag(1001));
+                Assert.Equal(3, GoodsMode.Instance.GetPGoodsById(77).count);
                 Assert.Equal(77u, GoodsMode.Instance.goodsPosDic[1].id);
                 Assert.Null(GoodsMode.Instance.GetPGoodsById(78));
             }

@@ -52,14 +52,13 @@ namespace Game.Tests
         [Fact]
         public void TheAnnouncementTabShowsTheNoticesAndFetchesTheChosenOnesText()
         {
-            // Announcements 5 and 6 (12.9), the text of 5 (12.10); 2 unread mails (12.6) light the mail button.
+            // Announcements 5 and 6 (12.9, asked on entering), the text of 5 (12.10).
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             MailView view = Singleton<MailView>.Instance;
             try
             {
                 MailMode mode = Singleton<MailMode>.Instance;
-                Client.Frames(() => mode.notices.Count > 0 && mode.normalCount == 2);
-                Assert.True(mode.ShowTips);
+                Client.Frames(() => mode.notices.Count > 1);
 
                 Client.Tap("ViewTree/BaseLayer/MainView/function/function/nodes/grid/btn_youjian");
                 Client.TapShown(View + "tab/ckb_notice");

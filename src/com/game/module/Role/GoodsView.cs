@@ -235,6 +235,8 @@ namespace Com.Game.Module.Role
 
         public override void RegisterUpdateHandler()
         {
+            // Init registers too, before the open does: once is enough, as one close cancels it.
+            Singleton<GoodsMode>.Instance.dataUpdated -= UpdateGoodsHandler;
             Singleton<GoodsMode>.Instance.dataUpdated += UpdateGoodsHandler;
         }
 

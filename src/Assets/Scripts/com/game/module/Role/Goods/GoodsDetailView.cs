@@ -184,6 +184,8 @@ namespace Assets.Scripts.com.game.module.Role.Goods
         public override void RegisterUpdateHandler()
         {
             base.RegisterUpdateHandler();
+            // GoodsView's Init registers it too, before it opens: once is enough, as one close cancels it.
+            Singleton<GoodsMode>.Instance.dataUpdated -= DataUpdated;
             Singleton<GoodsMode>.Instance.dataUpdated += DataUpdated;
         }
 
