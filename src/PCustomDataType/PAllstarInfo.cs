@@ -6,13 +6,19 @@ namespace PCustomDataType
 {
 	public class PAllstarInfo
 	{
+		public uint groupid;
+		public byte type;
 
 		public void read(MemoryStream msdata)
 		{
+			groupid = Proto.proto_util.readUInt(msdata);
+			type = Proto.proto_util.readUByte(msdata);
 		}
 
 		public void write(MemoryStream msdata)
 		{
+			Proto.proto_util.writeUInt(msdata, groupid);
+			Proto.proto_util.writeUByte(msdata, type);
 		}
 
 		public static void readLoop(MemoryStream msdata, List<PAllstarInfo> p)

@@ -8,17 +8,20 @@ namespace PCustomDataType
 	{
 		public uint mapid;
 		public int resetCount;
+		public byte grade;
 
 		public void read(MemoryStream msdata)
 		{
 			mapid = Proto.proto_util.readUInt(msdata);
 			resetCount = Proto.proto_util.readInt(msdata);
+			grade = Proto.proto_util.readUByte(msdata);
 		}
 
 		public void write(MemoryStream msdata)
 		{
 			Proto.proto_util.writeUInt(msdata, mapid);
 			Proto.proto_util.writeInt(msdata, resetCount);
+			Proto.proto_util.writeUByte(msdata, grade);
 		}
 
 		public static void readLoop(MemoryStream msdata, List<PDungeonMapInfo> p)

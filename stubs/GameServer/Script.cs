@@ -11,6 +11,8 @@ namespace GameServer
     ///   on M.N [login]     the reply lines after it answer request M.N (module M, method N);
     ///                      with "login", the pushes follow the replies to it; a later "on" of
     ///                      the same code takes the place of the earlier
+    ///   on M.N VALUES      the same for a request M.N whose body starts with VALUES (a map id,
+    ///                      say); it goes before a plain "on M.N", a later one before an earlier
     ///   include PATH       the lines of another script (of each .txt in a folder, by name), PATH
     ///                      from the including file's folder (read by Script.Read)
     ///   reply M.N VALUES   one reply frame with code M.N and the body VALUES
@@ -25,6 +27,7 @@ namespace GameServer
     public class Script
     {
         public readonly Dictionary<int, List<byte[]>> Replies = new Dictionary<int, List<byte[]>>();
+        public readonly List<(int code, byte[] body, List<byte[]> replies)> BodyReplies = new List<(int, byte[], List<byte[]>)>();
         public readonly List<byte[]> Pushes = new List<byte[]>();
         public readonly Dictionary<string, string> Http = new Dictionary<string, string>();
         public int LoginCode = -1;
@@ -45,7 +48,16 @@ namespace GameServer
                     {
                         case "on":
                             int code = Code(words[1]);
-                            script.Replies[code] = current = new List<byte[]>();
+                            current = new List<byte[]>();
+                            if (words.Count > 2 && words[2] != "login")
+                            {
+                                int at = 2;
+                                MemoryStream start = new MemoryStream();
+                                Values(words, ref at, start, false);
+                                script.BodyReplies.Insert(0, (code, start.ToArray(), current));
+                                break;
+                            }
+                            script.Replies[code] = current;
                             if (words.Count > 2 && words[2] == "login") script.LoginCode = code;
                             break;
                         case "reply":
@@ -90,6 +102,15 @@ namespace GameServer
                 foreach (string f in files) text.Append(Read(f));
             }
             return text.ToString();
+        }
+
+        /// <summary>The replies to request code with body: those of the latest "on" whose VALUES start the body, else of the plain "on".</summary>
+        public List<byte[]> RepliesTo(int code, byte[] body)
+        {
+            foreach (var on in BodyReplies)
+                if (on.code == code && on.body.Length <= body.Length && on.body.AsSpan().SequenceEqual(body.AsSpan(0, on.body.Length))) return on.replies;
+            List<byte[]> replies;
+            return Replies.TryGetValue(code, out replies) ? replies : null;
         }
 
         /// <summary>"M.N" gives M*256+N.</summary>

@@ -87,8 +87,8 @@ namespace GameServer
                         if (data.Length < 8 || !ReadFull(stream, data)) break;
                         int code = (data[6] << 8) + data[7];
                         Log("request " + Script.Name(code) + " (" + code + "), " + (data.Length - 8) + " body bytes");
-                        System.Collections.Generic.List<byte[]> replies;
-                        if (script.Replies.TryGetValue(code, out replies))
+                        System.Collections.Generic.List<byte[]> replies = script.RepliesTo(code, data.AsSpan(8).ToArray());
+                        if (replies != null)
                             foreach (byte[] reply in replies) Send(stream, reply, "reply");
                         if (code == script.LoginCode)
                             foreach (byte[] push in script.Pushes) Send(stream, push, "push");

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Assets.Scripts.com.game.consts;
 using com.game;
 using com.game.data;
 using com.game.manager;
@@ -12,8 +13,9 @@ namespace Com.Game.Module.Copy
 {
     /// <summary>
     /// The player's side of a dungeon (copy): asks the server to leave it, to spawn the next
-    /// monster wave, for the result, and tells it of gold picked up; remembers the panel to open
-    /// after leaving and whether the hero is running to a copy's entrance.
+    /// monster wave, for the result, and tells it of gold picked up; keeps the gold got and the
+    /// money tree's state; remembers the panel to open after leaving (opened once the map left to
+    /// has loaded) and whether the hero is running to a copy's entrance.
     /// </summary>
     public class CopyMode : BaseMode<CopyMode>
     {
@@ -23,10 +25,46 @@ namespace Com.Game.Module.Copy
         /// <summary>The panel to open once the player is out of the copy (PanelId 0: none).</summary>
         public AfterExitCopyOpenPanel AfterExitPanel;
 
+        public readonly int UPDATE_GOLD = 1;
+
+        /// <summary>The money tree (8_11): shakes left, seconds of its cooldown, diamonds to clear it.</summary>
+        public byte GoldTreeTimes;
+        public uint GoldTreeRemainTime;
+        public ushort GoldTreeDiam;
+
+        /// <summary>The gold got in the copy (8_14).</summary>
+        public uint Gold;
+
         public void SetAfterExitCopyOpenPanel(int panelId, object panelData = null)
         {
             AfterExitPanel.PanelId = panelId;
             AfterExitPanel.PanelData = panelData;
+        }
+
+        /// <summary>Opens the panel asked for on leaving the copy (a UIGuideConst id), once.</summary>
+        public void OpenAfterExitPanel()
+        {
+            AfterExitCopyOpenPanel panel = AfterExitPanel;
+            AfterExitPanel = new AfterExitCopyOpenPanel();
+            Gold = 0;
+            if (panel.PanelId != 0)
+            {
+                UIGuideConst.openByUIGuideID(panel.PanelId, panel.PanelData);
+            }
+        }
+
+        public void UpdateGoldTree(byte times, uint remainTime, ushort diam)
+        {
+            GoldTreeTimes = times;
+            GoldTreeRemainTime = remainTime;
+            GoldTreeDiam = diam;
+            DataUpdate(UPDATE_GOLD);
+        }
+
+        public void AddGold(uint gold)
+        {
+            Gold += gold;
+            DataUpdate(UPDATE_GOLD);
         }
 
         /// <summary>Asks to leave the copy (8_4, no fields).</summary>

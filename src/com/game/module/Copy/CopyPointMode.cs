@@ -1,20 +1,30 @@
 using System.Collections.Generic;
 using System.IO;
 using com.game;
+using com.game.data;
+using com.game.manager;
 using com.game.module.test;
+using com.game.utils;
+using PCustomDataType;
 using Proto;
 
 namespace Com.Game.Module.Copy
 {
     /// <summary>
     /// The player's copy points: which copies are open (8_1), the best star grade of each copy
-    /// finished, and the sweep (mop-up) and reset requests.
+    /// finished, and the sweep (mop-up) and reset requests. The copy tree (SysDungeonTreeVo) holds
+    /// the chapters (worlds, type 1), their groups (type 2: the common copies first, then the
+    /// elite ones) and the copies (type 3, by map id); a chapter's allstars are its three star
+    /// boxes ([stars, goods, count] each).
     /// </summary>
     public class CopyPointMode : BaseMode<CopyPointMode>
     {
         public readonly int UPDATE_COPY_INFO = 1;
         public readonly int UPDATE_FAST_FIGHT = 2;
         public readonly int UPDATE_RESET_COUNT = 3;
+        public readonly int UPDATE_STAR_REWARD = 4;
+
+        private const int TREE_WORLD = 1;
 
         /// <summary>The open copies have come (8_1).</summary>
         public bool bCopyInfoComplete;
@@ -22,14 +32,33 @@ namespace Com.Game.Module.Copy
         /// <summary>The number of sweeps asked by the last fast fight.</summary>
         public int fightNum;
 
+        /// <summary>The elite and hard copies' entries left today (8_13).</summary>
+        public ushort superRemain;
+        public ushort hardRemain;
+
+        /// <summary>The chapter, group and copy that the copy screen shows.</summary>
+        public readonly CopyMapInfo copyMapInfo = new CopyMapInfo();
+        public readonly SelectedWorldInfo selectedWorld = new SelectedWorldInfo();
+        public readonly SelectedCopyPoint selectedCopyPoint = new SelectedCopyPoint();
+
+        private WorldMapInfo worldMapInfo;
         private readonly HashSet<uint> openedIds = new HashSet<uint>();
         private readonly Dictionary<uint, int> stars = new Dictionary<uint, int>();
+        private readonly Dictionary<uint, PDungeonMapInfo> mapInfos = new Dictionary<uint, PDungeonMapInfo>();
+        private readonly List<StarRewardVo> starRewards = new List<StarRewardVo>();
 
         public void UpdateOpened(List<uint> ids)
         {
             openedIds.Clear();
             openedIds.UnionWith(ids);
             bCopyInfoComplete = true;
+            DataUpdate(UPDATE_COPY_INFO);
+        }
+
+        /// <summary>A copy has opened (8_10).</summary>
+        public void AddOpened(uint mapId)
+        {
+            openedIds.Add(mapId);
             DataUpdate(UPDATE_COPY_INFO);
         }
 
@@ -51,6 +80,145 @@ namespace Com.Game.Module.Copy
         {
             int star;
             return stars.TryGetValue(mapId, out star) ? star : 0;
+        }
+
+        /// <summary>The copies' own data (8_2, 8_3): the grade reached and the resets bought today.</summary>
+        public void UpdateMapInfo(List<PDungeonMapInfo> infos)
+        {
+            foreach (PDungeonMapInfo info in infos)
+            {
+                mapInfos[info.mapid] = info;
+                UpdateStar(info.mapid, info.grade);
+            }
+            DataUpdate(UPDATE_COPY_INFO);
+        }
+
+        public PDungeonMapInfo GetMapInfo(uint mapId)
+        {
+            PDungeonMapInfo info;
+            return mapInfos.TryGetValue(mapId, out info) ? info : new PDungeonMapInfo { mapid = mapId };
+        }
+
+        /// <summary>The chapters of the copy tree, in id order.</summary>
+        public WorldMapInfo GetWorldMapInfo()
+        {
+            if (worldMapInfo == null)
+            {
+                worldMapInfo = new WorldMapInfo();
+                foreach (SysDungeonTreeVo vo in BaseDataMgr.instance.GetDataListByType<SysDungeonTreeVo>())
+                {
+                    if (vo.type == TREE_WORLD)
+                    {
+                        worldMapInfo.WorldPointInfoList.Add(new CopyVo { mapId = (uint)vo.id, unikey = vo.unikey, subIdlist = vo.list, parentId = vo.parentId, name = vo.name, icon = vo.icon, anim = vo.anim, remark = vo.remark });
+                    }
+                }
+                worldMapInfo.WorldPointInfoList.Sort((a, b) => a.mapId.CompareTo(b.mapId));
+            }
+            return worldMapInfo;
+        }
+
+        /// <summary>The chapter (two steps up the tree) of a copy.</summary>
+        public uint GetWorldId(uint mapId)
+        {
+            SysDungeonTreeVo group = BaseDataMgr.instance.GetSysDungeonTree((uint)BaseDataMgr.instance.GetSysDungeonTree(mapId).parentId);
+            return (uint)group.parentId;
+        }
+
+        /// <summary>The chapter's common (elite false) or elite group; 0 when it has none.</summary>
+        public uint GetGroupId(uint worldId, bool elite)
+        {
+            int[] groups = StringUtils.GetArrayStringToInt(BaseDataMgr.instance.GetSysDungeonTree(worldId).list);
+            int index = elite ? 1 : 0;
+            return index < groups.Length ? (uint)groups[index] : 0;
+        }
+
+        /// <summary>The copies of a group with their cost, rewards shown and whether they are open.</summary>
+        public List<CopyGroupPointVo> GetGroupPoints(uint groupId)
+        {
+            List<CopyGroupPointVo> points = new List<CopyGroupPointVo>();
+            if (groupId == 0)
+            {
+                return points;
+            }
+            foreach (int id in StringUtils.GetArrayStringToInt(BaseDataMgr.instance.GetSysDungeonTree(groupId).list))
+            {
+                CopyGroupPointVo point = new CopyGroupPointVo();
+                point.MapId = (uint)id;
+                point.icon = BaseDataMgr.instance.GetSysDungeonTree(point.MapId).icon;
+                point.needVigour = BaseDataMgr.instance.GetMapVo(point.MapId).vigour;
+                point.unLock = IsOpened(point.MapId);
+                point.hasBox = GetStarNum(point.MapId) >= CopyConstVo.GET_REWARD_NEED_STAR_NUM;
+                SysDungeonRewardVo reward = BaseDataMgr.instance.GetSysDungeonReward(point.MapId);
+                if (reward != null)
+                {
+                    foreach (int goods in StringUtils.GetArrayStringToInt(reward.show))
+                    {
+                        point.rewardGoodsIdList.Add((uint)goods);
+                    }
+                }
+                points.Add(point);
+            }
+            return points;
+        }
+
+        /// <summary>The open copies of the chapter's common or elite group: the copy list's rows.</summary>
+        public List<CopyPointVo> GetOpenCopyPoints(uint worldId, bool elite)
+        {
+            List<CopyPointVo> list = new List<CopyPointVo>();
+            foreach (CopyGroupPointVo point in GetGroupPoints(GetGroupId(worldId, elite)))
+            {
+                if (point.unLock)
+                {
+                    list.Add(new CopyPointVo { id = point.MapId, icon = point.icon, name = BaseDataMgr.instance.GetMapVo(point.MapId).name });
+                }
+            }
+            return list;
+        }
+
+        /// <summary>The stars reached in all copies of a chapter.</summary>
+        public int GetWorldStars(uint worldId)
+        {
+            int sum = 0;
+            foreach (int group in StringUtils.GetArrayStringToInt(BaseDataMgr.instance.GetSysDungeonTree(worldId).list))
+            {
+                foreach (CopyGroupPointVo point in GetGroupPoints((uint)group))
+                {
+                    sum += GetStarNum(point.MapId);
+                }
+            }
+            return sum;
+        }
+
+        /// <summary>The chapter's star boxes: [stars needed, goods, count] each.</summary>
+        public int[][] GetWorldBoxes(uint worldId)
+        {
+            return StringUtils.GetArrayStringToInt2(BaseDataMgr.instance.GetSysDungeonTree(worldId).allstars ?? "");
+        }
+
+        public CopyBoxAwardStatus GetBoxStatus(uint worldId, int index)
+        {
+            int[][] boxes = GetWorldBoxes(worldId);
+            if (starRewards.Exists(vo => vo.groupId == worldId && vo.grade == boxes[index][0] && vo.IsGetReward))
+            {
+                return CopyBoxAwardStatus.Get;
+            }
+            return GetWorldStars(worldId) >= boxes[index][0] ? CopyBoxAwardStatus.Enough : CopyBoxAwardStatus.NotEnough;
+        }
+
+        /// <summary>A box taken (8_28, 8_26): a chapter (groupid) and its box (type), kept with the stars it needs.</summary>
+        public void UpdateStarReward(uint groupId, byte type)
+        {
+            starRewards.Add(new StarRewardVo { groupId = groupId, grade = (ushort)GetWorldBoxes(groupId)[type][0], IsGetReward = true });
+            DataUpdate(UPDATE_STAR_REWARD);
+        }
+
+        /// <summary>Takes a chapter's star box (8_26: chapter id, box).</summary>
+        public void ApplyStarReward(uint worldId, byte index)
+        {
+            MemoryStream msdata = new MemoryStream();
+            proto_util.writeUInt(msdata, worldId);
+            proto_util.writeUByte(msdata, index);
+            AppNet.gameNet.send(msdata, 8, 26);
         }
 
         /// <summary>Sweeps the copy num times (8_15: map id, count).</summary>
