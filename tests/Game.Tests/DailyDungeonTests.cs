@@ -12,11 +12,10 @@ namespace Game.Tests
         [Fact]
         public void TheTrialScreenAsksForItsCopiesAndShowsTimesAndStars()
         {
-            // Trial copies (map subtype 5): 2 runs left, 1 bought, the normal copy cleared with 3 stars.
-            GameServer.Server server = Client.Serve(Client.World + "on 8.51\nreply 8.51 u32 5 u16 2 u16 1 [ u32 30101 u8 3 u8 1 ]\n");
+            // The shipped trial copies (map subtype 5): 2 runs left, 1 bought, the normal copy cleared with 3 stars.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 UIGuideConst.openByUIGuideID(UIGuideConst.UI_DAILY_DUNGEON_EXP);
                 Transform view = Screen.Opened(ViewLayer.MiddleLayer, "DailyDungeonEnterView");
                 UILabel times = view.Find("times").GetComponent<UILabel>();
@@ -26,8 +25,8 @@ namespace Game.Tests
                 Assert.Equal("daily_136", view.Find("title").GetComponent<UILabel>().text);
                 Assert.Equal("star04", view.Find("starNormal/2").GetComponent<UISprite>().spriteName);
                 Assert.True(view.Find("btnEntrustNormal").gameObject.activeSelf);
-                // Level 30 is below the elite copy's 40: its stars are hidden.
-                Assert.False(view.Find("starElite").gameObject.activeSelf);
+                // The hero's level 80 reaches the elite copy's 40: its stars show.
+                Assert.True(view.Find("starElite").gameObject.activeSelf);
                 EngineLoop.click(view.Find("btnClose").gameObject);
             }
             finally

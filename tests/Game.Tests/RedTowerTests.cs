@@ -13,11 +13,10 @@ namespace Game.Tests
         public void RedTowerViewAsksTheTowerStateAndCountsDownTheOpening()
         {
             // Entered the tower once today (liveness of panel 189); not open yet (state 0), opens in 100 s.
-            GameServer.Server server = Client.Serve(Client.World + "reply 53.1 u16 0 [ ] [ u8 1 i32 0 u32 189 ]\non 88.1\nreply 88.1 u32 100 u8 0\n");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             RedTowerView view = Singleton<RedTowerView>.Instance;
             try
             {
-                Client.EnterWorld(server);
                 Client.Frames(() => Singleton<ExperienceMode>.Instance.Infos != null);
                 view.OpenView();
                 Client.Frames(() => Singleton<RedTowerMode>.Instance.time == 100);

@@ -11,11 +11,10 @@ namespace Game.Tests
         public void ResourceDomainViewShowsTheWorkersTheServerPushed()
         {
             // Pushed on entering: 3 of 5 workers busy.
-            GameServer.Server server = Client.Serve(Client.World + "reply 90.2 u8 3 u8 5\n");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string view = "ViewTree/MiddleLayer/ResourceDomainView";
             try
             {
-                Client.EnterWorld(server);
                 UIGuideConst.openByUIGuideID(UIGuideConst.UI_RESOURCE_DOMAIN);
                 Client.Frames(() => EngineLoop.Find(view + "/Panel1/left/worker/txt")?.GetComponent<UILabel>().text == "3/5");
 

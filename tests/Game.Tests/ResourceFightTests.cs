@@ -11,11 +11,10 @@ namespace Game.Tests
         public void ResourceFightEntranceOpensTheViewWithTheDrawsLeft()
         {
             // Draw 1 with 2 draws left, no resource needed, no reward.
-            GameServer.Server server = Client.Serve(Client.World + "on 80.1\nreply 80.1 [ u8 1 u8 2 [ ] [ ] ]\n");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string view = "ViewTree/MiddleLayer/ResourceFightView";
             try
             {
-                Client.EnterWorld(server);
                 UIGuideConst.openByUIGuideID(UIGuideConst.UI_RESOURCE_FIGHT);
                 Client.Frames(() => EngineLoop.Find(view + "/itemCount") != null);
 

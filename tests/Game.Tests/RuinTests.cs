@@ -12,12 +12,11 @@ namespace Game.Tests
         [Fact]
         public void RuinButtonOpensRuinViewWithTheFloorTheServerReports()
         {
-            // Floor 3, energy 40, rank 12, 5 floors deeper than before, hp 800, fight 1500, 66 coins, 2 tries; nothing turned yet.
-            GameServer.Server server = Client.Serve(Client.World + "on 109.1\nreply 109.1 u32 3 u32 40 u16 12 u32 5 u32 800 u32 1500 u32 66 u8 2 [ ] [ ]\n");
+            // The shipped ruin (res/world/ruin.txt): floor 3, energy 40, rank 12, hp 800, 2 tries.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             RuinView view = Singleton<RuinView>.Instance;
             try
             {
-                Client.EnterWorld(server);
                 // The head opens the grid of functions, whose ruin button opens the ruin.
                 EngineLoop.click(Singleton<MainView>.Instance.FindChild("topleft/juese/btn_head"));
                 EngineLoop.click(Singleton<MainView>.Instance.FindChild("gongneng/grid/btn_ruin"));
@@ -32,7 +31,6 @@ namespace Game.Tests
             finally
             {
                 view.CloseView();
-                EngineLoop.click(Singleton<MainView>.Instance.FindChild("topleft/juese/btn_head"));
                 Client.Stop(server);
             }
         }

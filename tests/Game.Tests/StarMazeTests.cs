@@ -14,10 +14,9 @@ namespace Game.Tests
         public void OpeningTheStarExchangeAsksForItsGoodsAndListsThem()
         {
             // One exchange: 3 of goods 1001.
-            GameServer.Server server = Client.Serve(Client.World + "on 74.4\nreply 74.4 [ u32 1001 u32 3 ]\n");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 StarExchangeView view = Singleton<StarExchangeView>.Instance;
                 view.OpenView();
                 Client.Frames(() => Singleton<StarMazeMode>.Instance.exchangeGoodsList.Count > 0);
@@ -40,11 +39,9 @@ namespace Game.Tests
         public void TheOpenMazeActivityListsItsMazesWithTheirProgress()
         {
             // The maze activity is on (pushed on entering); one maze at NPC 100001 on map 10000, 2 of 5 levels, an hour left.
-            GameServer.Server server = Client.Serve(Client.World + "reply 74.7 u8 1\non 74.8\n" +
-                "reply 74.8 u32 3600 [ u32 10000 u16 5 u16 6 u32 7 u32 100001 u8 2 u8 5 bool false [ u32 1001 ] ]\n");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 Client.Frames(() => Singleton<StarMazeMode>.Instance.ShowTips);
                 Singleton<ExperienceMode>.Instance.OpenExperieItem(158);
                 Transform row = null;

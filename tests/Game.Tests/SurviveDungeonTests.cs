@@ -11,10 +11,9 @@ namespace Game.Tests
         public void TheSurviveDungeonEntryShowsTheBestTimeEntriesLeftAndTheRanking()
         {
             // 1 entry used (the map allows 3 free), best 45 s; first place "ace" with 30 s.
-            GameServer.Server server = Client.Serve(Client.World + "on 8.56\nreply 8.56 u32 1 u16 45\non 8.57\nreply 8.57 [ u8 1 str ace u16 30 ]\n");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 UIGuideConst.openByUIGuideID(UIGuideConst.UI_SURVIVE_COPY);
                 GameObject view = null;
                 Client.Frames(() => (view = EngineLoop.Find("ViewTree/MiddleLayer/SurviveDungeonEnterView")) != null && view.activeSelf);

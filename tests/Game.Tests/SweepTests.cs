@@ -13,10 +13,9 @@ namespace Game.Tests
         public void TheMineSweepOpensOnItsInfoAndShowsLifeMinesLevelAndFlags()
         {
             // Level 1 going on (state 0): 3 lives, 8 mines, 2 flags, no cell opened and no log yet.
-            GameServer.Server server = Client.Serve(Client.World + "on 100.2\nreply 100.2 u8 0 u8 1 u8 3 u8 8 u8 2 u8 0 [ ] [ ]\n");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 UIGuideConst.openByUIGuideID(UIGuideConst.UI_SWEEP);
                 GameObject view = null;
                 Client.Frames(() => (view = EngineLoop.Find("ViewTree/MiddleLayer/SweepView")) != null && view.activeSelf);
@@ -38,7 +37,7 @@ namespace Game.Tests
         {
             // The sweep is over (state 2); the hero holds no guild post.
             StringWriter log = new ServerLog();
-            GameServer.Server server = Client.Serve(Client.World + "on 100.2\nreply 100.2 u8 2 u8 1 u8 0 u8 8 u8 2 u8 0 [ ] [ ]\n", log);
+            GameServer.Server server = Client.Serve(Client.Shipped + "on 100.2\nreply 100.2 u8 2 u8 1 u8 0 u8 8 u8 2 u8 0 [ ] [ ]\n", log);
             try
             {
                 Client.EnterWorld(server);

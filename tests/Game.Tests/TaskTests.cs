@@ -22,7 +22,7 @@ namespace Game.Tests
                 Client.EnterWorld(server);
                 GameObject view = null;
                 Client.Frames(() => (view = EngineLoop.Find("ViewTree/MiddleLayer/TaskDrawView")) != null && view.activeSelf);
-                EngineLoop.Frames(30);
+                EngineLoop.Frames(60);
 
                 string[] names = Enumerable.Range(1, 3).Select(i => view.transform.Find("cards/" + i + "/kapai/itemName").GetComponent<UILabel>().text).ToArray();
                 Assert.Equal(new[] { "equip_200001", "item_1001", "item_1002" }, names.OrderBy(n => n));

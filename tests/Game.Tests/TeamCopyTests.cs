@@ -14,11 +14,9 @@ namespace Game.Tests
         public void TheTeamDungeonsListTheirRunsLeftAndASingleMatchWaitsForTheMatch()
         {
             // 2 of 6 runs used; dungeon 91001 run once of 3, 2 stars. A single match (type 1) is taken.
-            GameServer.Server server = Client.Serve(Client.World + "on 49.1\nreply 49.1 u8 2 u8 6 [ u32 91001 u8 1 u8 3 u8 2 ]\n" +
-                "on 49.2\nreply 49.2 u8 1 u32 91001 u16 0\non 49.3\nreply 49.3 u16 0\n");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 TeamCopyView view = Singleton<TeamCopyView>.Instance;
                 view.OpenView();
                 Client.Frames(() => view.selectCopyItem != null);
@@ -47,11 +45,9 @@ namespace Game.Tests
         public void MatchingBelowTheDungeonsFightPowerAsksFirstAndMatchesOnOk()
         {
             // Dungeon 91002 asks for 100 fight power; the hero has none.
-            GameServer.Server server = Client.Serve(Client.World + "on 49.1\nreply 49.1 u8 0 u8 6 [ u32 91002 u8 0 u8 3 u8 0 ]\n" +
-                "on 49.2\nreply 49.2 u8 1 u32 91002 u16 0\non 49.3\nreply 49.3 u16 0\n");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 49.1\nreply 49.1 u8 0 u8 6 [ u32 91002 u8 0 u8 3 u8 0 ]\n");
             try
             {
-                Client.EnterWorld(server);
                 TeamCopyView view = Singleton<TeamCopyView>.Instance;
                 view.OpenView();
                 Client.Frames(() => view.selectCopyItem != null);

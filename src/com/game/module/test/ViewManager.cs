@@ -36,7 +36,8 @@ namespace com.game.module.test
 
         /// <summary>
         /// Closes the open windows, newest first, but except; with closeAll false the windows of
-        /// NoneLayer (the main screen's parts) stay open.
+        /// NoneLayer (the main screen's parts) stay open. The screens of the base layer (the main
+        /// screen, the fight screen) and the parts they show are the map's own and stay open.
         /// </summary>
         public static void CloseAllView(bool closeAll = true, IView except = null)
         {
@@ -47,11 +48,23 @@ namespace com.game.module.test
                     continue;
                 }
                 IView view = openViewList[i];
-                if (view != except && (closeAll || view.layerType != ViewLayer.NoneLayer))
+                if (view != except && (closeAll || view.layerType != ViewLayer.NoneLayer) && !OnBaseLayer(view))
                 {
                     view.CloseView();
                 }
             }
+        }
+
+        private static bool OnBaseLayer(IView view)
+        {
+            for (UnityEngine.Transform t = view.gameObject == null ? null : view.gameObject.transform; t != null; t = t.parent)
+            {
+                if (t == com.game.ViewTree.Layer(ViewLayer.BaseLayer))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         /// <summary>
