@@ -1,4 +1,7 @@
 using System.IO;
+using com.game;
+using com.game.module.battle;
+using com.game.module.main;
 using com.game.module.test;
 using com.game.vo;
 using UnityEngine;
@@ -54,6 +57,53 @@ namespace Game.Tests
                 Assert.Equal(20101u, MeVo.instance.mapId);
                 Assert.Contains("request 4.1 (1025), 12 body bytes", log.ToString());
                 Assert.False(EngineLoop.Find("ViewTree/MiddleLayer/CopyView").activeSelf);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void ACopyFromTheListIsFoughtAwardedAndLeftForTheCityWithTheMainScreen()
+        {
+            // Copy 20101 holds two dummies; killed, the copy asks for its result (8.5: 3 stars, two
+            // of 1001 and 30 silver dropped), whose award adds the copy's 50 silver (its reward row).
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            try
+            {
+                Client.EnterWorld(server);
+                Client.Tap("ViewTree/BaseLayer/MainView/left/btn_fuben");
+                Screen.Opened(ViewLayer.MiddleLayer, "CopyPointView");
+                Client.Tap(Points + "points/grid/20101");
+                Client.Tap(Points + "btn_ok");
+                const string skill = "ViewTree/BaseLayer/BattleView/skills/jineng/btn_jineng1";
+                Client.Frames(() => AppMap.Instance.monsterList.Count == 2 && AppMap.Instance.monsterList.TrueForAll(m => m.Controller?.AiController != null) && EngineLoop.Find(skill) != null);
+                Assert.Equal(20101u, MapParser.Instance.MapId);
+
+                Client.Tap(skill);
+                const string award = "ViewTree/MiddleLayer/CopyAwardView/win/";
+                Client.Frames(() => EngineLoop.Find(award + "bottom/btn_close")?.activeInHierarchy == true);
+                Assert.Contains("request 8.5", log.ToString());
+                Assert.True(EngineLoop.Find(award + "top/stars/3").activeSelf);
+                Assert.Equal("2", Label(award + "awardItems/drogScrollView/grid/1001/num"));
+                Assert.Equal("80", Label(award + "awardItems/drogScrollView/grid/900002/num"));
+
+                // The damage screen opens on the player's own tab, with his hits.
+                Client.Tap(award + "bottom/btn_damage");
+                Transform damage = Screen.Opened(ViewLayer.TopUILabyer, "DamageInfoView");
+                Client.Frames(() => damage.Find("Left/title").GetComponent<UILabel>().text != "");
+                Assert.True(damage.Find("function/my").GetComponent<UIToggle>().value);
+                Assert.StartsWith("hero (100%)", damage.Find("Left/title").GetComponent<UILabel>().text);
+                Client.Tap("ViewTree/TopUILabyer/DamageInfoView/btn_close");
+
+                Client.Tap(award + "bottom/btn_close");
+                Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<MainView>.Instance.IsOpened);
+                Assert.Contains("request 8.24", log.ToString());
+                Assert.Contains("request 8.4", log.ToString());
+                Assert.True(EngineLoop.Find("ViewTree/BaseLayer/MainView/left/btn_fuben").activeInHierarchy);
+                Assert.False(Singleton<BattleView>.Instance.IsOpened);
             }
             finally
             {

@@ -3,12 +3,14 @@ using com.game.manager;
 using com.game.utils;
 using Com.Game.Module;
 using com.game;
+using com.game.module.test;
+using Com.Game.Module.Copy;
 
 namespace com.game.module.copy
 {
     /// <summary>
-    /// Lazily created singleton that tracks the dungeon clear goal. Once the goal is met, further
-    /// counts are ignored until clearCopyClearData is called.
+    /// Lazily created singleton that tracks the dungeon clear goal. Once the goal is met, the
+    /// copy's result is asked for and further counts are ignored until clearCopyClearData is called.
     /// </summary>
     public class CopyClearManager
     {
@@ -197,6 +199,11 @@ namespace com.game.module.copy
                     }
                     break;
             }         
+            // 完成副本要求 请求结算
+            if(_hasOvered)
+            {
+                Singleton<CopyMode>.Instance.RequestResult(0);
+            }
         }
     }
 }

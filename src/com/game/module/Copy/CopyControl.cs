@@ -1,6 +1,7 @@
 using com.game;
 using com.game.module.battle;
 using com.game.module.copy;
+using com.game.module.DamageInfo;
 using com.game.module.map;
 using com.game.module.test;
 using com.game.Public.Message;
@@ -113,8 +114,8 @@ namespace Com.Game.Module.Copy
         }
 
         /// <summary>
-        /// The copy just entered: its time (seconds) and its traps start; when the time is out
-        /// and the copy is not cleared, it is lost.
+        /// The copy just entered: its time (seconds), its traps and the player's damage count start;
+        /// when the time is out and the copy is not cleared, it is lost.
         /// </summary>
         private void Fun_8_8(INetData data)
         {
@@ -123,6 +124,8 @@ namespace Com.Game.Module.Copy
             MapMode.expire = (int)msg.expire;
             Singleton<MapControl>.Instance.ChangeDungeonLeftTime(msg.expire);
             TrapSpawnMgr.instance.start();
+            DamageInfoView.ClearCacheDamage();
+            DamageInfoView.DamageVos[0].Name = MeVo.instance.Name;
             uint mapId = MeVo.instance.mapId;
             vp_Timer.In(msg.expire, () =>
             {

@@ -7,6 +7,7 @@ using com.game.utils;
 using com.game.module.fight.vo;
 using com.game.module.fight.arpg;
 using com.game.module.test;
+using com.game.module.DamageInfo;
 using Com.Game.Module.Role;
 using PCustomDataType;
 using com.game.vo;
@@ -141,8 +142,9 @@ namespace com.u3d.bases.controller
         /// <summary>
         /// A skill's hit: each living enemy that it reaches (cover_height, DamageCheck) loses the
         /// caster's attack times the skill's data_per percent, less its defence, at least 1; one
-        /// left with none dies (its attack controller plays the death). On a map that the server
-        /// syncs, the local player's hits are reported (13.12).
+        /// left with none dies (its attack controller plays the death). The local player's hits add
+        /// to his damage of the fight (DamageInfoView); on a map that the server syncs, they are
+        /// reported (13.12).
         /// </summary>
         private void Hit(SysSkillBaseVo skillVo)
         {
@@ -163,6 +165,10 @@ namespace com.u3d.bases.controller
                 ulong att = me.Att * (ulong)skillVo.data_per / 100;
                 ulong hurt = att > vo.DefP + 1 ? att - vo.DefP : 1;
                 hurts.Add(DamageCheck.Instance.GetSkillPDamage(vo, MeController.Me as ActionDisplay, hurt, (uint)skillVo.id));
+                if (MeController.Me == AppMap.Instance.me)
+                {
+                    DamageInfoView.DamageVos[0].AddValue(hurt, 0, 0, 0);
+                }
                 if (hurt >= vo.CurHp)
                 {
                     DamageCheck.Instance.OtherDead(vo, enemy, transform, vo.CurHp);

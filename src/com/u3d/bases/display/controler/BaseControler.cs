@@ -8,6 +8,7 @@ using com.game.vo;
 using com.game.sound;
 using PCustomDataType;
 using com.game.module.test;
+using com.game.module.copy;
 using com.game.module.map;
 using com.game.data;
 using com.u3d.bases.controller;
@@ -496,6 +497,7 @@ namespace com.u3d.bases.display.controler
                     }
                 }
                 MonsterVo mvo = this.Me.GetMeVoByType<MonsterVo>();
+                CopyClearManager.Instance.addCopyClearData(CopyClearDataType.TYPE_KILL_MONSTER, mvo.monsterId);
                 Singleton<BuffMode>.Instance.RemoveAllBuff(this.Me as ActionDisplay, Singleton<BuffMode>.Instance.BUFF_ALL, int.MaxValue);
 
                 // The boom config must have exactly 7 fields to trigger an explosion. In order
