@@ -16,7 +16,7 @@ namespace Game.Tests
             // Spirit 1 owned (state 2), talent 10004, five skills; set to work, it comes back working.
             GameServer.Server server = Client.Serve(Client.World +
                 "on 108.1\nreply 108.1 [ u32 1 u8 2 u32 10004 [ u32 10004 | u32 10001 | u32 10002 | u32 10004 | u32 10004 ] ]\n" +
-                "on 108.3\nreply 108.3 u16 0 u32 1 u8 1 [ u32 1 u32 10004 [ ] ]\n");
+                "on 108.3\nreply 108.3 u16 0 u32 1 u8 1 [ u32 1 u32 10004 [ u32 10004 | u32 10001 ] ]\n");
             try
             {
                 Client.EnterWorld(server);

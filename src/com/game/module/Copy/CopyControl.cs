@@ -114,14 +114,15 @@ namespace Com.Game.Module.Copy
         }
 
         /// <summary>
-        /// The copy just entered: its time (seconds), its traps and the player's damage count start;
-        /// when the time is out and the copy is not cleared, it is lost.
+        /// The copy just entered: its time (seconds), its traps, its first monster wave and the
+        /// player's damage count start; when the time is out and the copy is not cleared, it is lost.
         /// </summary>
         private void Fun_8_8(INetData data)
         {
             DungeonInfoMsg_8_8 msg = new DungeonInfoMsg_8_8();
             msg.read(data.GetMemoryStream());
             MapMode.expire = (int)msg.expire;
+            MeVo.instance.monWave = 0;
             Singleton<MapControl>.Instance.ChangeDungeonLeftTime(msg.expire);
             TrapSpawnMgr.instance.start();
             DamageInfoView.ClearCacheDamage();
