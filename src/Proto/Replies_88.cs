@@ -19,12 +19,12 @@ namespace Proto
 
 	public class CastleRoleNumMsg_88_2
 	{
-		public uint num;
+		public byte num;
 		public static int getCode() { return 22530; }
 
 		public void read(MemoryStream msdata)
 		{
-			num = proto_util.readUInt(msdata);
+			num = proto_util.readUByte(msdata);
 		}
 	}
 

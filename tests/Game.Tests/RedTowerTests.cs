@@ -1,4 +1,6 @@
+using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.RedTower;
+using com.game;
 using com.game.module.Experience;
 using com.game.module.test;
 using UnityEngine;
@@ -18,20 +20,44 @@ namespace Game.Tests
             try
             {
                 Client.Frames(() => Singleton<ExperienceMode>.Instance.Infos != null);
-                view.OpenView();
-                Client.Frames(() => Singleton<RedTowerMode>.Instance.time == 100);
+                UIGuideConst.openByUIGuideID(UIGuideConst.UI_REDTOWER);
+                string minutes = "01" + LanguageManager.GetWord("RedTowerView_900");
+                Client.Frames(() => view.IsOpened && view.FindInChild<UILabel>("item/time").text.Contains(minutes + "39"));
 
                 Assert.Equal(0, Singleton<RedTowerMode>.Instance.TowerState);
+                Assert.Equal(100u, Singleton<RedTowerMode>.Instance.time);
                 Assert.Equal("1/3", view.FindInChild<UILabel>("item/count").text);
-                string minutes = "01" + LanguageManager.GetWord("RedTowerView_900");
-                EngineLoop.Frame();
                 Assert.Contains(minutes + "39", view.FindInChild<UILabel>("item/time").text);
-                EngineLoop.Wait(1f);
+                EngineLoop.Wait(1.05f);
                 Assert.Contains(minutes + "38", view.FindInChild<UILabel>("item/time").text);
             }
             finally
             {
                 view.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void JoiningTakesThePlayerToTheTowerWhoseFightPartShowsItsPlayersAndTime()
+        {
+            // The shipped tower is joinable (state 0); its map 98001 reports 5 players.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                UIGuideConst.openByUIGuideID(UIGuideConst.UI_REDTOWER);
+                Screen.Opened(ViewLayer.MiddleLayer, "RedTowerView");
+                Client.Frames(() => Singleton<RedTowerMode>.Instance.TowerState == 0);
+                Client.Tap("ViewTree/MiddleLayer/RedTowerView/item/btn_join");
+                RedTowerFightView fight = Singleton<RedTowerFightView>.Instance;
+                Client.Frames(() => MapParser.Instance.isRedTower && fight.IsOpened && fight.FindInChild<UILabel>("txt1").text != "");
+
+                Assert.Equal(LanguageManager.GetWord("RedTowerFightView_100") + 5, fight.FindInChild<UILabel>("txt1").text);
+                Assert.Equal(LanguageManager.GetWord("RedTowerFightView_300") + 0, fight.FindInChild<UILabel>("txt2").text);
+            }
+            finally
+            {
+                Singleton<RedTowerView>.Instance.CloseView();
                 Client.Stop(server);
             }
         }

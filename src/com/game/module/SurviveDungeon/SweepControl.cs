@@ -28,6 +28,8 @@ namespace com.game.module.SurviveDungeon
             AppNet.main.addCMD("25603", Fun_100_3);
             AppNet.main.addCMD("25604", Fun_100_4);
             AppNet.main.addCMD("25605", Fun_100_5);
+            AppNet.main.addCMD("25610", Fun_100_10);
+            AppNet.main.addCMD("25611", Fun_100_11);
             AppNet.main.addCMD("25612", Fun_100_12);
             AppNet.main.addCMD("25613", Fun_100_13);
         }
@@ -142,6 +144,18 @@ namespace com.game.module.SurviveDungeon
             MemoryStream stream = new MemoryStream();
             Module_100.write_100_11(stream);
             AppNet.gameNet.send(stream, 100, 11);
+        }
+
+        /// <summary>The server has taken the player's entering of the sweep screen (noticeEnter); nothing comes with it.</summary>
+        private void Fun_100_10(INetData obj)
+        {
+            new MineSweepingEnterMsg_100_10().read(obj.GetMemoryStream());
+        }
+
+        /// <summary>The server has taken the player's leaving of the sweep screen (noticeExit).</summary>
+        private void Fun_100_11(INetData obj)
+        {
+            new MineSweepingQuitMsg_100_11().read(obj.GetMemoryStream());
         }
 
         /// <summary>

@@ -43,6 +43,8 @@ namespace Com.Game.Module.TeamCopy
             AppNet.main.addCMD("12561", CMD_49_17);
             AppNet.main.addCMD("12562", CMD_49_18);
             AppNet.main.addCMD("12563", Fun_49_19);
+            AppNet.main.addCMD("12564", Fun_49_20);
+            AppNet.main.addCMD("12565", Fun_49_21);
 
             //跨服副本
             AppNet.main.addCMD("12566", Fun_49_22);
@@ -204,6 +206,19 @@ namespace Com.Game.Module.TeamCopy
         {
             TeamDungeonKickOtherMsg_49_10 message = new TeamDungeonKickOtherMsg_49_10();
             message.read(data.GetMemoryStream());            
+        }
+
+        /// <summary>The team of robots is all dead (TeamCopyMode's 49_20): the copy is lost.</summary>
+        private void Fun_49_20(INetData data)
+        {
+            new TeamDungeonResultMsg_49_20().read(data.GetMemoryStream());
+            Singleton<Com.Game.Module.Copy.CopyControl>.Instance.OpenCopyFailView((int)Com.Game.Module.Copy.CopyFailReason.DEATH, 0);
+        }
+
+        /// <summary>The damage of the player and his robots is taken (TeamCopyMode's 49_21).</summary>
+        private void Fun_49_21(INetData data)
+        {
+            new TeamDungeonDamageRankMsg_49_21().read(data.GetMemoryStream());
         }
 
         private void CMD_49_11(INetData data)

@@ -11,7 +11,7 @@ namespace Assets.Scripts.com.game.module.RedTower
 {
     /// <summary>
     /// In-battle overlay for the tower map: player count or kill target, score, and a countdown
-    /// driven once a second from Update.
+    /// driven once a second from Update. The fight screen opens it on the tower map (TryOpen).
     /// </summary>
     public class RedTowerFightView : BaseView<RedTowerFightView>, BattleViewNode
     {
@@ -24,6 +24,11 @@ namespace Assets.Scripts.com.game.module.RedTower
 
         private string startStr = LanguageManager.GetWord("RedTowerFightView_500");
         private string str2 = LanguageManager.GetWord("RedTowerFightView_600");
+
+        public override string url
+        {
+            get { return "UI/RedTower/RedTowerFightView.assetbundle"; }
+        }
 
         public override ViewLayer layerType
         {
