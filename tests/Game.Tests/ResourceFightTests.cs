@@ -8,18 +8,21 @@ namespace Game.Tests
     public class ResourceFightTests
     {
         [Fact]
-        public void ResourceFightEntranceOpensTheViewWithTheDrawsLeft()
+        public void ResourceFightEntranceOpensTheViewWithItsTenRewardSlotsAndTheMonsterToCollect()
         {
-            // Draw 1 with 2 draws left, no resource needed, no reward.
+            // The shipped draw (res/world/resource.txt): 2 draws left, 2 of trap 501001 to collect,
+            // ten rewards, the last 5 of goods 1002.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string view = "ViewTree/MiddleLayer/ResourceFightView";
             try
             {
                 UIGuideConst.openByUIGuideID(UIGuideConst.UI_RESOURCE_FIGHT);
-                Client.Frames(() => EngineLoop.Find(view + "/itemCount") != null);
+                Client.Frames(() => EngineLoop.Find(view + "/items/9")?.GetComponent<ItemContainer>().GoodsId == 1002);
 
                 Assert.Equal(2, ((PCustomDataType.PResourceRob)Reach.Get(Reach.Instance("com.game.module.ResourceFight.ResourceFightMode"), "InfoVo")).count);
                 Assert.Equal(LanguageManager.GetWord("ResourceFightView_700"), EngineLoop.Find(view + "/itemCount").GetComponent<UILabel>().text);
+                Assert.Equal(1001u, EngineLoop.Find(view + "/items/0").GetComponent<ItemContainer>().GoodsId);
+                Assert.Equal("trap_501001:2", EngineLoop.Find(view + "/model0/name").GetComponent<UILabel>().text);
             }
             finally
             {

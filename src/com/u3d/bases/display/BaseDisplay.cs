@@ -49,6 +49,12 @@ namespace com.u3d.bases.display
 
         public string Key { get { return Vo.Key; } }
 
+        /// <summary>The base object is there from the start (a caller may place it before SetVo).</summary>
+        public BaseDisplay()
+        {
+            GoBase = new GameObject("BaseDisplay");
+        }
+
         public DisplayVo GetVo()
         {
             return Vo;
@@ -71,6 +77,7 @@ namespace com.u3d.bases.display
             {
                 GoBase = new GameObject(vo.Key);
             }
+            GoBase.name = vo.Key;
             GoBase.transform.position = new Vector3(vo.X, 0, vo.Y);
             CreateMode(vo.ClothUrl);
         }
