@@ -112,6 +112,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ACopyNotClearedInItsTimeIsLostAndItsScreenLeadsBackToTheCity()
+        {
+            // This copy lasts 2 seconds (8.8).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 4.1 u32 20102\nreply 4.1 u32 20102 u8 1 u16 10 u16 10\nreply 8.8 u32 2\n");
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/left/btn_fuben");
+                Screen.Opened(ViewLayer.MiddleLayer, "CopyPointView");
+                Client.Tap(Points + "points/grid/20102");
+                Client.Tap(Points + "btn_ok");
+                Screen.Opened(ViewLayer.MiddleLayer, "CopyFailView");
+                Assert.Equal(20102u, MapParser.Instance.MapId);
+
+                Client.Tap("ViewTree/MiddleLayer/CopyFailView/btn_return");
+                Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<MainView>.Instance.IsOpened);
+                Assert.True(Singleton<MainView>.Instance.IsOpened);
+                Assert.Null(EngineLoop.Find("ViewTree/MiddleLayer/CopyFailView"));
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void AChaptersBoxOpensAtItsStarsAndIsTakenOnATap()
         {
             // 20102 was cleared with 3 stars too: chapter 1 has 6 stars, enough for its second box.

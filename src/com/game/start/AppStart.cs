@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using com.game.manager;
 using com.game.module.map;
+using Com.Game.Module.Copy;
 using com.game.module.login;
 using com.game.module.test;
 using com.game.Public.InitManager;
@@ -56,6 +57,7 @@ namespace com.game.start
             Singleton<NpcMgr>.Instance.execute();
             Singleton<ElfMgr>.Instance.execute();
             Singleton<MapElemsMgr>.Instance.execute();
+            TrapSpawnMgr.instance.execute();
         }
     }
 }
