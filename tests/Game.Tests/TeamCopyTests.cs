@@ -44,7 +44,7 @@ namespace Game.Tests
         [Fact]
         public void MatchingBelowTheDungeonsFightPowerAsksFirstAndMatchesOnOk()
         {
-            // Dungeon 91002 asks for 100 fight power; the hero has none.
+            // Dungeon 91002 asks for 200000 fight power, more than the hero has.
             GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 49.1\nreply 49.1 u8 0 u8 6 [ u32 91002 u8 0 u8 3 u8 0 ]\n");
             try
             {

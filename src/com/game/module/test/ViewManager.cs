@@ -36,8 +36,9 @@ namespace com.game.module.test
 
         /// <summary>
         /// Closes the open windows, newest first, but except; with closeAll false the windows of
-        /// NoneLayer (the main screen's parts) stay open. The screens of the base layer (the main
-        /// screen, the fight screen) and the parts they show are the map's own and stay open.
+        /// BaseLayer (the main screen, the fight screens) and NoneLayer (their parts) stay open.
+        /// The base layer's screens and the parts they show stay open with closeAll too: they are
+        /// the map's own, and a window opened from the main screen closes back to it.
         /// </summary>
         public static void CloseAllView(bool closeAll = true, IView except = null)
         {
@@ -48,7 +49,7 @@ namespace com.game.module.test
                     continue;
                 }
                 IView view = openViewList[i];
-                if (view != except && (closeAll || view.layerType != ViewLayer.NoneLayer) && !OnBaseLayer(view))
+                if (view != except && (closeAll || view.layerType != ViewLayer.NoneLayer && view.layerType != ViewLayer.BaseLayer) && !OnBaseLayer(view))
                 {
                     view.CloseView();
                 }
