@@ -137,6 +137,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AWeakPlayerFelledInACopyWithoutReviveLosesIt()
+        {
+            // The hero enters with 1 HP; copy 20101's dummies fell him and the copy gives no revive.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped.Replace("check u64 52000 u64 52000", "check u64 1 u64 52000"));
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/left/btn_fuben");
+                Screen.Opened(ViewLayer.MiddleLayer, "CopyPointView");
+                Client.Tap(Points + "points/grid/20101");
+                Client.Tap(Points + "btn_ok");
+                Screen.Opened(ViewLayer.MiddleLayer, "CopyFailView");
+
+                Assert.Equal(20101u, MapParser.Instance.MapId);
+                Assert.Equal(0ul, MeVo.instance.CurHp);
+                Assert.False(Singleton<com.game.Public.Revive.ReviveView>.Instance.IsOpened);
+                Client.Tap("ViewTree/MiddleLayer/CopyFailView/btn_return");
+                Client.Frames(() => MapParser.Instance.MapId == 10000);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void AChaptersBoxOpensAtItsStarsAndIsTakenOnATap()
         {
             // 20102 was cleared with 3 stars too: chapter 1 has 6 stars, enough for its second box.

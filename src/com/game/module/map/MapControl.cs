@@ -350,6 +350,12 @@ namespace com.game.module.map
             }
             else
             {
+                // A walk of the map left ends there (its end callback is dropped).
+                ActionControler walker = AppMap.Instance.me.Controller as ActionControler;
+                if (walker != null)
+                {
+                    walker.StopWalk(false);
+                }
                 AppMap.Instance.me.Pos(me.X, 0, me.Y);
             }
             if (MyCamera == null)

@@ -676,6 +676,11 @@ namespace com.u3d.bases.display.controler
                 {
                     Singleton<com.game.Public.Revive.ReviveView>.Instance.OpenView();
                 }
+                // In a copy that gives no revive, the copy is lost.
+                else if (Me == AppMap.Instance.me && Com.Game.Module.Copy.CopyMode.isCopyMap(MapParser.Instance.MapVo))
+                {
+                    Singleton<Com.Game.Module.Copy.CopyControl>.Instance.OpenCopyFailView((int)Com.Game.Module.Copy.CopyFailReason.DEATH, 0);
+                }
             }
 
 
