@@ -142,15 +142,10 @@ namespace com.u3d.bases.controller
         /// <summary>
         /// A skill's hit: each living enemy that it reaches (cover_height, DamageCheck) loses the
         /// caster's attack times the skill's data_per percent, less its defence, at least 1; one
-<<<<<<< HEAD
-        /// left with none dies (its attack controller plays the death). The local player's hits add
-        /// to his damage of the fight (DamageInfoView); on a map that the server syncs, they are
-        /// reported (13.12).
-=======
         /// left with none dies (its attack controller plays the death). The skill's buff goes on each
-        /// enemy that outlives the hit (buff_target 5) or on the caster (1). On a map that the server syncs, the local
-        /// player's hits are reported (13.12).
->>>>>>> map
+        /// enemy that outlives the hit (buff_target 5) or on the caster (1). The local player's hits
+        /// add to his damage of the fight (DamageInfoView); on a map that the server syncs, they are
+        /// reported (13.12).
         /// </summary>
         private void Hit(SysSkillBaseVo skillVo)
         {
