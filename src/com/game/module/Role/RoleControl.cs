@@ -41,6 +41,7 @@ namespace Com.Game.Module.Role
             AppNet.main.addCMD("3586", Fun_14_2);
             AppNet.main.addCMD("10753", Fun_42_1);
             AppNet.main.addCMD("10754", Fun_42_2);
+            AppNet.main.addCMD("788", Fun_3_20);
         }
 
         /// <summary>The titles the player has (asked by the title window).</summary>
@@ -67,6 +68,19 @@ namespace Com.Game.Module.Role
             if (msg.op == 1) MeVo.instance.titleList.Add(msg.titleId);
             MeVo.instance.UpdateTitleInfo();
             RoleMode.Instance.DataUpdate(RoleMode.Instance.UPDATE_TITLE);
+        }
+
+        /// <summary>A player revives (3_20) at tile x, y with full HP; the local player's revive screen closes.</summary>
+        private void Fun_3_20(INetData data)
+        {
+            RoleReviveMsg_3_20 msg = new RoleReviveMsg_3_20();
+            msg.read(data.GetMemoryStream());
+            com.u3d.bases.display.character.PlayerDisplay player = AppMap.Instance.GetPlayer(msg.id.ToString());
+            if (msg.code != 0 || player == null) return;
+            player.GetVo().CurHp = player.GetVo().Hp;
+            player.Pos((msg.x + 0.5f) * 0.62225395f, (msg.y + 0.5f) * 0.62225395f);
+            player.Relive();
+            if (player == AppMap.Instance.me) Singleton<com.game.Public.Revive.ReviveView>.Instance.CloseView();
         }
 
         private void Fun_5_1(INetData data)

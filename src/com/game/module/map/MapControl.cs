@@ -41,6 +41,8 @@ namespace com.game.module.map
         public bool CanChangeBody = true;
         public CameraController MyCamera;
         private bool _loadMapOk;
+        private ulong _monsterKey;
+        private readonly List<PlayerVo> _waitPlayers = new List<PlayerVo>();
         private bool _welcomeShown;
 
         public static bool isCityMap
@@ -72,6 +74,8 @@ namespace com.game.module.map
             AppNet.main.addCMD(CMD.CMD_4_10, Fun_4_10);
             AppNet.main.addCMD(CMD.CMD_4_13, Fun_4_13);
             AppNet.main.addCMD(CMD.CMD_4_41, Fun_4_41);
+            AppNet.main.addCMD(CMD.CMD_8_44, Fun_8_44);
+            AppNet.main.addCMD(CMD.CMD_8_45, Fun_8_45);
         }
 
         private static float ToWorld(ushort tile)
@@ -90,6 +94,7 @@ namespace com.game.module.map
             MeVo.instance.Y = ToWorld(proto_util.readUShort(stream));
             Singleton<MapMode>.Instance.IsChangingScene = true;
             _loadMapOk = false;
+            _waitPlayers.Clear();
             Singleton<NpcMgr>.Instance.stop();
             Singleton<ElfMgr>.Instance.Stop();
             Singleton<ElfMgr>.Instance.Clear();
@@ -97,16 +102,24 @@ namespace com.game.module.map
             MapParser.Instance.LoadMap(mapId, phase == 0 ? 1u : phase, null, LoadMapOk);
         }
 
-        /// <summary>Players come into sight.</summary>
+        /// <summary>Players come into sight; while a map loads they wait for it (LoadMapOk).</summary>
         private void Fun_4_2(INetData data)
         {
             List<PMapRole> roles = new List<PMapRole>();
             PMapRole.readLoop(data.GetMemoryStream(), roles);
             foreach (PMapRole role in roles)
             {
-                if (role.id != MeVo.instance.Id)
+                if (role.id == MeVo.instance.Id)
+                {
+                    continue;
+                }
+                if (_loadMapOk)
                 {
                     PlayerMgr.instance.addPlayer(GetPlayerVo(role));
+                }
+                else
+                {
+                    _waitPlayers.Add(GetPlayerVo(role));
                 }
             }
         }
@@ -242,6 +255,45 @@ namespace com.game.module.map
             }
         }
 
+        /// <summary>
+        /// The monsters of the current wave may be born (the answer to CopyMode.StartCopyMonsterBorn):
+        /// those that the map's layout places in that wave wait in waitMonList (with the values and
+        /// skills of their rows) and come onto the map; on the first guide map the skill guide brings them (BattleSkillsView.CheckShowGuide).
+        /// </summary>
+        private void Fun_8_44(INetData data)
+        {
+            new DungeonRefreshMonMsg_8_44().read(data.GetMemoryStream());
+            foreach (MapElementVo elem in MapParser.Instance.mapDataVo.elements)
+            {
+                if (elem.itemType != (int)Assets.Scripts.com.game.utils.Tile.ItemType.MONSTER || elem.monsterBarrierGroup != MeVo.instance.monWave)
+                {
+                    continue;
+                }
+                SysMonsterVo sys = BaseDataMgr.instance.getSysMonsterVo((uint)elem.id);
+                MonsterVo vo = new MonsterVo { Id = ++_monsterKey, monsterId = (uint)elem.id, Name = sys.name, Level = sys.lvl, X = elem.x, Y = elem.z };
+                vo.Hp = vo.CurHp = (ulong)sys.hp;
+                vo.AttPMin = (ulong)sys.att_p_min;
+                vo.AttPMax = (ulong)sys.att_p_max;
+                vo.DefP = (ulong)sys.def_p;
+                // Its skills are the ids of the row's skill_ids ([skill, weight] each, the weight for AI_PROBABILITY).
+                vo.SetSkillList(new List<int[]>(com.game.utils.StringUtils.GetArrayStringToInt2(sys.skill_ids ?? "")).ConvertAll(s => (uint)s[0]));
+                Singleton<MapMode>.Instance.waitMonList.Add(vo);
+            }
+            if (!isBeginnersCopy(MapParser.Instance.MapId))
+            {
+                RefreshMonster();
+            }
+        }
+
+        /// <summary>A wave of monsters is passed: the next wave's barrier and monsters follow (MapElemsMgr).</summary>
+        private void Fun_8_45(INetData data)
+        {
+            DungeonPassMonWaveMsg_8_45 msg = new DungeonPassMonWaveMsg_8_45();
+            msg.read(data.GetMemoryStream());
+            MeVo.instance.monWave = (byte)(msg.wave + 1);
+            Singleton<MapElemsMgr>.Instance.DoBarriersLogic();
+        }
+
         /// <summary>A player of the map as its role data shows it.</summary>
         public static PlayerVo GetPlayerVo(PMapRole role)
         {
@@ -291,12 +343,19 @@ namespace com.game.module.map
                 me.X = MapParser.Instance.bronPointVo.x;
                 me.Y = MapParser.Instance.bronPointVo.z;
             }
+            DisplayCreater.InitMeVoChange(me);
             if (AppMap.Instance.me == null)
             {
                 DisplayCreater.CreateMe(me);
             }
             else
             {
+                // A walk of the map left ends there (its end callback is dropped).
+                ActionControler walker = AppMap.Instance.me.Controller as ActionControler;
+                if (walker != null)
+                {
+                    walker.StopWalk(false);
+                }
                 AppMap.Instance.me.Pos(me.X, 0, me.Y);
             }
             if (MyCamera == null)
@@ -307,6 +366,11 @@ namespace com.game.module.map
                 MyCamera.MainCamera = go.AddComponent<Camera>();
             }
             MyCamera.MeTransform = AppMap.Instance.me.GoBase.transform;
+            foreach (PlayerVo vo in _waitPlayers)
+            {
+                PlayerMgr.instance.addPlayer(vo);
+            }
+            _waitPlayers.Clear();
             CreateMapPoint(mapId);
             // A city shows the main screen, any other map the fight screen.
             if (isCityMap)
@@ -322,6 +386,10 @@ namespace com.game.module.map
             Singleton<NpcMgr>.Instance.start();
             Singleton<ElfMgr>.Instance.Start();
             Singleton<MapElemsMgr>.Instance.start();
+            if (!isCityMap)
+            {
+                Singleton<MapElemsMgr>.Instance.DoBarriersLogic();
+            }
             TryCallLoadMapOk();
         }
 
@@ -447,6 +515,8 @@ namespace com.game.module.map
             List<MonsterVo> list = Singleton<MapMode>.Instance.waitMonList;
             foreach (MonsterVo vo in list)
             {
+                // Its AI starts when its model is in and its born show is over.
+                vo.ModelLoadCallBack += display => (display as MonsterDisplay).ReadyToUseAi(vo.MonsterVO.born_show_time / 1000f);
                 MonsterDisplay monster = DisplayCreater.CreateMonster(vo);
                 if (monster != null)
                 {

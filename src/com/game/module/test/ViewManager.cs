@@ -35,9 +35,10 @@ namespace com.game.module.test
         }
 
         /// <summary>
-        /// Closes the open windows, newest first, but except. The screen under them, BaseLayer (the
-        /// main screen, the fight screens) and NoneLayer (their parts), stays open either way: the
-        /// main screen's own buttons call this before opening their window.
+        /// Closes the open windows, newest first, but except; with closeAll false the windows of
+        /// BaseLayer (the main screen, the fight screens) and NoneLayer (their parts) stay open.
+        /// The base layer's screens and the parts they show stay open with closeAll too: they are
+        /// the map's own, and a window opened from the main screen closes back to it.
         /// </summary>
         public static void CloseAllView(bool closeAll = true, IView except = null)
         {
@@ -48,11 +49,23 @@ namespace com.game.module.test
                     continue;
                 }
                 IView view = openViewList[i];
-                if (view != except && view.layerType != ViewLayer.NoneLayer && view.layerType != ViewLayer.BaseLayer)
+                if (view != except && (closeAll || view.layerType != ViewLayer.NoneLayer && view.layerType != ViewLayer.BaseLayer) && !OnBaseLayer(view))
                 {
                     view.CloseView();
                 }
             }
+        }
+
+        private static bool OnBaseLayer(IView view)
+        {
+            for (UnityEngine.Transform t = view.gameObject == null ? null : view.gameObject.transform; t != null; t = t.parent)
+            {
+                if (t == com.game.ViewTree.Layer(ViewLayer.BaseLayer))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         /// <summary>
