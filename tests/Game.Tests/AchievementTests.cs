@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using com.game;
 using com.game.module.Achievement;
 using com.game.module.test;
 using com.game.vo;
@@ -11,33 +9,38 @@ namespace Game.Tests
     [Collection("AppNet")]
     public class AchievementTests
     {
+        private const string View = "ViewTree/MiddleLayer/AchievementView/";
+
+        /// <summary>From the main screen: the head button opens the functions, whose achievement button opens the window.</summary>
+        private static void OpenAchievements()
+        {
+            Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
+            EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/gongneng/grid/btn_achievement"));
+        }
+
         [Fact]
         public void AchievementsPushedOnEnteringShowInTheirViewAndAClaimMovesOneToClaimed()
         {
-            // Achievement 101 (type 1, subtype 1) claimable with 3 counted; claiming it succeeds.
-            GameServer.Server server = Client.Serve(Client.World + "reply 37.1 [ u8 1 u8 1 [ u32 101 ] [ ] u32 3 ]\nreply 37.10 u32 60\n" +
-                "on 37.2\nreply 37.2 u16 0 u16 101\n");
+            // The shipped world: achievement 101 claimable, 102 at 12 of 20.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 AchievementMode mode = Singleton<AchievementMode>.Instance;
-                Client.Frames(() => mode.Info != null && mode.MyPoint == 60);
+                Client.Frames(() => mode.ShowTips);
                 Assert.True(mode.ShowTips);
+                OpenAchievements();
+                Transform row = Client.Shown(View + "overview/right/grid/0").transform;
+                Assert.Equal("achieve_101", row.Find("name").GetComponent<UILabel>().text);
+                Assert.Equal("10/10", row.Find("slider/label").GetComponent<UILabel>().text);
+                Assert.Equal("12/20", row.parent.Find("1/slider/label").GetComponent<UILabel>().text);
 
-                AchievementView view = Singleton<AchievementView>.Instance;
-                view.OpenView();
-                EngineLoop.Frames(3);
-                GameObject row = view.gameObject.transform.Find("overview/right/grid/0").gameObject;
-                Assert.Equal("achieve_101", row.transform.Find("name").GetComponent<UILabel>().text);
-                Assert.Equal("10/10", row.transform.Find("slider/label").GetComponent<UILabel>().text);
-                Assert.True(row.transform.Find("btnGet").gameObject.activeSelf);
-
-                EngineLoop.click(row.transform.Find("btnGet").gameObject);
+                EngineLoop.click(row.Find("btnGet").gameObject);
                 Client.Frames(() => mode.Info.list[0].doneList.Count > 0);
-                Assert.Equal(new List<uint> { 101 }, mode.Info.list[0].doneList);
+                Assert.Equal(new uint[] { 101 }, mode.Info.list[0].doneList);
                 Assert.Empty(mode.Info.list[0].doList);
-                Assert.True(row.transform.Find("isGet").gameObject.activeSelf);
-                view.CloseView();
+                Assert.True(row.Find("isGet").gameObject.activeSelf);
+                Assert.False(row.Find("btnGet").gameObject.activeSelf);
+                Client.Tap(View + "btn_close");
             }
             finally
             {
@@ -48,28 +51,24 @@ namespace Game.Tests
         [Fact]
         public void EnoughPointsLetTheTitleGoUpAndTheServersTitleUpdateSetsIt()
         {
-            // 70 points, title 1 needs 50; the upgrade is accepted and the new title pushed.
-            GameServer.Server server = Client.Serve(Client.World + "reply 37.1 [ ]\nreply 37.10 u32 70\n" +
-                "on 37.11\nreply 37.11 u16 0\nreply 37.12 u64 10001 u8 1\n");
+            // The shipped world: 70 points, title 1 needs 50; the upgrade is accepted and the new title pushed.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 AchievementMode mode = Singleton<AchievementMode>.Instance;
-                Client.Frames(() => mode.MyPoint == 70);
+                Client.Frames(() => mode.isTitleTips);
                 Assert.True(mode.isTitleTips);
-
-                AchievementView view = Singleton<AchievementView>.Instance;
-                view.OpenView();
-                EngineLoop.Frames(3);
-                Transform top = view.gameObject.transform.Find("title/top");
+                OpenAchievements();
+                EngineLoop.click(Client.Shown(View + "menu/tog_title"));
+                Transform top = Client.Shown(View + "title/top").transform;
                 Assert.Equal("70/50", top.Find("exp_progress/value").GetComponent<UILabel>().text);
                 Assert.True(top.Find("btn_up").GetComponent<Button>().isEnabled);
 
                 EngineLoop.click(top.Find("btn_up").gameObject);
-                Client.Frames(() => MeVo.instance.AchieveLvl == 1);
+                Client.Frames(() => !mode.isTitleTips);
                 Assert.Equal(1, MeVo.instance.AchieveLvl);
-                Assert.False(mode.isTitleTips);
-                view.CloseView();
+                Assert.Equal("[FFFFFF]title_1[-]", top.Find("titleIcon").GetComponent<UILabel>().text);
+                Client.Tap(View + "btn_close");
             }
             finally
             {

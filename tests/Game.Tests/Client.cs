@@ -86,6 +86,13 @@ namespace Game.Tests
             EngineLoop.click(EngineLoop.Find(path) ?? throw new InvalidOperationException("no object at " + path));
         }
 
+        /// <summary>The object at path (from the root) once it is shown: the frames run till then, at most ten seconds.</summary>
+        public static GameObject Shown(string path)
+        {
+            Frames(() => EngineLoop.Find(path)?.activeInHierarchy == true);
+            return EngineLoop.Find(path) ?? throw new InvalidOperationException("no object at " + path);
+        }
+
         public static void Stop(GameServer.Server server)
         {
             if (AppNet.gameNet != null)

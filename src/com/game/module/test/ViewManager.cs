@@ -36,7 +36,8 @@ namespace com.game.module.test
 
         /// <summary>
         /// Closes the open windows, newest first, but except; with closeAll false the windows of
-        /// NoneLayer (the main screen's parts) stay open.
+        /// NoneLayer (the main screen's parts) stay open; the main screen (BaseLayer, with the parts
+        /// under it) stays open in either case.
         /// </summary>
         public static void CloseAllView(bool closeAll = true, IView except = null)
         {
@@ -47,7 +48,7 @@ namespace com.game.module.test
                     continue;
                 }
                 IView view = openViewList[i];
-                if (view != except && (closeAll || view.layerType != ViewLayer.NoneLayer))
+                if (view != except && (closeAll || view.layerType != ViewLayer.NoneLayer) && (view.gameObject == null || !view.gameObject.transform.IsChildOf(ViewTree.Layer(ViewLayer.BaseLayer))))
                 {
                     view.CloseView();
                 }
