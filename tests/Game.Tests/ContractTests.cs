@@ -1,5 +1,4 @@
 using com.game.module.Contract;
-using com.game.module.main;
 using UnityEngine;
 using com.game.module.test;
 using Xunit;
@@ -12,16 +11,14 @@ namespace Game.Tests
         [Fact]
         public void OpeningContractsAsksForThemAndShowsEachTypesAttribute()
         {
-            // Two items placed at level 1 of the attack contract (type 2), none elsewhere.
-            GameServer.Server server = Client.Serve(Client.World + "on 86.1\nreply 86.1 [ u8 2 u8 1 u8 2 ]\n");
+            // The shipped world: two items placed at level 1 of the attack contract (type 2), one of the magic defence (4).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 ContractMode mode = Singleton<ContractMode>.Instance;
                 ContractView view = Singleton<ContractView>.Instance;
-                MainTopGongNengView functions = Singleton<MainTopGongNengView>.Instance;
-                functions.OpenView();
-                EngineLoop.click(functions.FindChild("grid/btn_qiyue"));
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
+                EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/gongneng/grid/btn_qiyue"));
                 Client.Frames(() => view.IsOpened && view.FindInChild<UILabel>("AttrGrid/ckb_atk/label").text != "");
 
                 Assert.Equal(2, mode.dic[ContractType.TYPE_ATK][1].n);
@@ -29,7 +26,6 @@ namespace Game.Tests
                 Assert.EndsWith("[4e321e]20[-]", view.FindInChild<UILabel>("AttrGrid/ckb_atk/label").text);
                 Assert.EndsWith("[4e321e]0[-]", view.FindInChild<UILabel>("AttrGrid/ckb_hp/label").text);
                 EngineLoop.click(view.gameObject.transform.parent.Find("btn_close").gameObject);
-                functions.CloseView();
             }
             finally
             {
@@ -42,12 +38,11 @@ namespace Game.Tests
         {
             // The first 86.2 puts one item at level 1 of the physical defence contract (type 3);
             // the second is refused with code 8602.
-            GameServer.Server server = Client.Serve("on 86.2\nreply 86.2 u16 0 u8 3 u8 1 u8 1\nreply 86.2 u16 8602 u8 3 u8 1 u8 2\n");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 86.2\nreply 86.2 u16 0 u8 3 u8 1 u8 1\nreply 86.2 u16 8602 u8 3 u8 1 u8 2\n");
             try
             {
-                Client.Connect();
                 ContractMode mode = Singleton<ContractMode>.Instance;
-                mode.dic.Remove(ContractType.TYPE_DEF_P);
+                Client.Frames(() => mode.dic.ContainsKey(ContractType.TYPE_ATK));
                 int updates = 0;
                 mode.dataUpdatedWithParam += (sender, code, param) => updates++;
                 Singleton<ContractControl>.Instance.ReqContractDo(false, 3, 1);
