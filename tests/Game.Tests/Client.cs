@@ -86,10 +86,11 @@ namespace Game.Tests
             EngineLoop.click(EngineLoop.Find(path) ?? throw new InvalidOperationException("no object at " + path));
         }
 
-        /// <summary>The object at path (from the root) once it is shown: the frames run till then, at most ten seconds.</summary>
+        /// <summary>The object at path (from the root) once it is shown: the frames run till then (at most ten seconds) and one more, as a player sees it before a tap.</summary>
         public static GameObject Shown(string path)
         {
             Frames(() => EngineLoop.Find(path)?.activeInHierarchy == true);
+            EngineLoop.Frame();
             return EngineLoop.Find(path) ?? throw new InvalidOperationException("no object at " + path);
         }
 

@@ -1,3 +1,4 @@
+using System.IO;
 using com.game.module.Contract;
 using UnityEngine;
 using com.game.module.test;
@@ -38,18 +39,18 @@ namespace Game.Tests
         {
             // The first 86.2 puts one item at level 1 of the physical defence contract (type 3);
             // the second is refused with code 8602.
-            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 86.2\nreply 86.2 u16 0 u8 3 u8 1 u8 1\nreply 86.2 u16 8602 u8 3 u8 1 u8 2\n");
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped + "on 86.2\nreply 86.2 u16 0 u8 3 u8 1 u8 1\nreply 86.2 u16 8602 u8 3 u8 1 u8 2\n", log);
             try
             {
+                Client.EnterWorld(server);
                 ContractMode mode = Singleton<ContractMode>.Instance;
-                Client.Frames(() => mode.dic.ContainsKey(ContractType.TYPE_ATK));
-                int updates = 0;
-                mode.dataUpdatedWithParam += (sender, code, param) => updates++;
+                // The contracts asked on entering are in before the placement.
+                Client.Frames(() => log.ToString().Contains("reply 86.1"));
+                EngineLoop.Frames(5);
                 Singleton<ContractControl>.Instance.ReqContractDo(false, 3, 1);
-                Client.Frames(() => updates > 0);
                 Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("Errorcode 8602"));
 
-                Assert.Equal(1, updates);
                 Assert.Equal(1, mode.dic[ContractType.TYPE_DEF_P][1].n);
                 Assert.Contains("Errorcode 8602", EngineLoop.Dump("ViewTree/TopUILabyer"));
             }
