@@ -1,4 +1,3 @@
-using com.game;
 using com.game.module.test;
 using Com.Game.Module.Activity;
 using Com.Game.Module.Waiting;
@@ -13,14 +12,13 @@ namespace Game.Tests
         [Fact]
         public void ActivityViewShowsOnceTheOnlineGiftsArriveWithTheClaimableOneMarked()
         {
-            // Online gift 1 taken, gifts up to 2 reached: gift 2 can be claimed.
-            GameServer.Server server = Client.Serve(Client.World + "on 29.5\nreply 29.5 u8 0 [ u8 1 ] u8 2\n");
+            // The shipped world: online gift 1 taken, gifts up to 2 reached: gift 2 can be claimed.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_denglujiangli");
                 ActivityView view = Singleton<ActivityView>.Instance;
-                view.OpenView();
-                Client.Frames(() => view.gameObject != null && view.gameObject.activeSelf);
+                Client.Shown("ViewTree/MiddleLayer/ActivityView/left/grid/904tab_zx/hhhd");
 
                 ActivityMode mode = Singleton<ActivityMode>.Instance;
                 Assert.Equal(new byte[] { 1 }, mode.OnlineGiftList);
@@ -29,7 +27,8 @@ namespace Game.Tests
                 Transform tab = view.gameObject.transform.Find("left/grid/904tab_zx");
                 Assert.True(tab.gameObject.activeSelf);
                 Assert.True(tab.Find("hhhd").gameObject.activeSelf);
-                view.CloseView();
+                Assert.Equal("ActivityItem_1000", view.gameObject.transform.Find("right_zx/grid/10002/btn_get/label").GetComponent<UILabel>().text);
+                Client.Tap("ViewTree/MiddleLayer/ActivityView/btn_close");
             }
             finally
             {

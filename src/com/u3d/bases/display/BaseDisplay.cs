@@ -115,11 +115,22 @@ namespace com.u3d.bases.display
             MonsterDisplay monster = this as MonsterDisplay;
             if (monster != null)
             {
-                CoroutineManager.StartCoroutine(monster.YieldAddScript(GoBase));
+                // A monster's controllers come a frame at a time; the vo hears of the model once
+                // they are all there (its callers reach the controller and take its AI off).
+                CoroutineManager.StartCoroutine(CallBackAfter(monster.YieldAddScript(GoBase)));
             }
             CreateWeapon(Vo.weaponUrl, Vo.weaponEffectUrl);
             addOthersAfterLoadModel();
-            if (Vo.ModelLoadCallBack != null)
+            if (Vo.ModelLoadCallBack != null && monster == null)
+            {
+                Vo.ModelLoadCallBack(this);
+            }
+        }
+
+        private System.Collections.IEnumerator CallBackAfter(System.Collections.IEnumerator addScripts)
+        {
+            yield return addScripts;
+            if (GoBase != null && Vo.ModelLoadCallBack != null)
             {
                 Vo.ModelLoadCallBack(this);
             }
