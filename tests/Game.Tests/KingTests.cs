@@ -1,6 +1,4 @@
 using Assets.Scripts.com.game.module.King;
-using com.game;
-using com.game.module.main;
 using com.game.module.test;
 using UnityEngine;
 using Xunit;
@@ -11,24 +9,23 @@ namespace Game.Tests
     public class KingTests
     {
         [Fact]
-        public void KingButtonAsksThePhaseThenItsDataAndShowsThePhasePage()
+        public void InTheVotePhaseTheKingButtonOpensTheVotePageWithTheCandidatesAndRanking()
         {
-            // Phase 1 (show) and no king yet: the info page shows its "none" panel.
-            GameServer.Server server = Client.Serve(Client.World + "on 103.1\nreply 103.1 u8 1\non 103.2\nreply 103.2 [ ]\n");
+            // The shipped world: the vote phase (3); "visitor" with 4 votes and "rival" with 2; the ranking with its rewards.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
-                Singleton<KingMode>.Instance.CurKingState = KingState.none;
-                EngineLoop.click(Singleton<MainTopRightView>.Instance.btn_kingvote.gameObject);
-                KingView view = Singleton<KingView>.Instance;
-                Client.Frames(() => Singleton<KingInfoView>.Instance.IsOpened);
+                Client.Frames(() => Singleton<KingMode>.Instance.CurKingState == KingState.vote);
+                EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_kingvote"));
+                Transform vote = Client.Shown("ViewTree/MiddleLayer/KingView/Vote/right/rank/ScrollView/Grid/0002").transform.parent.parent.parent.parent.parent;
 
-                Assert.Equal(KingState.show, Singleton<KingMode>.Instance.CurKingState);
-                Assert.Null(Singleton<KingMode>.Instance.KingInfo);
-                Assert.True(view.gameObject.activeSelf);
-                Assert.True(view.gameObject.transform.Find("Info/none").gameObject.activeSelf);
-                Assert.False(view.gameObject.transform.Find("Info/left").gameObject.activeSelf);
-                view.CloseView();
+                Assert.Equal("visitor", vote.Find("left/Heroes/1/name").GetComponent<UILabel>().text);
+                Assert.Equal("rival", vote.Find("left/Heroes/2/name").GetComponent<UILabel>().text);
+                Assert.Equal("2", vote.Find("left/Heroes/2/curvote").GetComponent<UILabel>().text);
+                Transform rank = vote.Find("right/rank/ScrollView/Grid/0001");
+                Assert.Equal("104", rank.Find("txt3").GetComponent<UILabel>().text);
+                Assert.Equal(1002u, rank.Find("item").GetComponent<ItemContainer>().GoodsId);
+                Client.Tap("ViewTree/MiddleLayer/KingView/btn_close");
             }
             finally
             {
@@ -39,21 +36,15 @@ namespace Game.Tests
         [Fact]
         public void InTheVotePhaseAFreeVoteForACandidateCountsOnTheScreen()
         {
-            // Phase 3 (vote): candidate 20002 "visitor" with 4 votes; none of the 3 votes used yet.
-            GameServer.Server server = Client.Serve(Client.World + "on 103.1\nreply 103.1 u8 3\n" +
-                "on 103.9\nreply 103.9 [ u64 20002 str visitor u16 12 u8 1 str \"\" u32 4 u8 0 ]\non 103.10\nreply 103.10 u8 0 u8 3\n" +
-                "on 103.8\nreply 103.8 [ ]\non 103.11\nreply 103.11 u16 0 u64 20002 u8 1\n");
+            // The shipped world: none of the 3 votes used yet; a vote for "visitor" is accepted.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 KingMode mode = Singleton<KingMode>.Instance;
-                mode.CurKingState = KingState.none;
-                Singleton<KingView>.Instance.OpenView();
-                KingVoteView vote = Singleton<KingVoteView>.Instance;
-                Client.Frames(() => vote.IsOpened && mode.VoteInfo != null);
-
-                Transform hero = vote.gameObject.transform.Find("left/Heroes/1");
-                Assert.Equal("visitor", hero.Find("name").GetComponent<UILabel>().text);
+                Client.Frames(() => mode.CurKingState == KingState.vote);
+                EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_kingvote"));
+                Transform hero = Client.Shown("ViewTree/MiddleLayer/KingView/Vote/left/Heroes/1/btn_vote").transform.parent;
+                Client.Frames(() => mode.VoteInfo != null);
                 Assert.Equal("4", hero.Find("curvote").GetComponent<UILabel>().text);
                 EngineLoop.click(hero.Find("btn_vote").gameObject);
                 Client.Frames(() => mode.VoteInfo.voteCount == 1);
@@ -61,7 +52,7 @@ namespace Game.Tests
                 Assert.Equal(5u, mode.VoteRoles[0].voteNum);
                 Assert.Equal("5", hero.Find("curvote").GetComponent<UILabel>().text);
                 Assert.Equal("1", hero.Find("myvote").GetComponent<UILabel>().text);
-                Singleton<KingView>.Instance.CloseView();
+                Client.Tap("ViewTree/MiddleLayer/KingView/btn_close");
             }
             finally
             {
