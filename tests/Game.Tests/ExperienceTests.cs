@@ -1,6 +1,6 @@
-using System.Collections.Generic;
 using com.game.module.test;
 using com.game.module.Experience;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -8,29 +8,43 @@ namespace Game.Tests
     [Collection("AppNet")]
     public class ExperienceTests
     {
-        [Fact]
-        public void LivenessPushedOnEntryAndAClaimedRewardFillExperienceMode()
+        private const string View = "ViewTree/MiddleLayer/ExperienceView/";
+
+        /// <summary>The titles of the shown rows of the experience screen's grid, in order.</summary>
+        private static string Titles()
         {
-            // Entry: liveness 60, reward 10 claimed, event 3 done once for 5 points; claiming 20 succeeds.
-            GameServer.Server server = Client.Serve(Client.World.Replace("on 1.6\nreply 1.6 u16 0\n", "on 1.6\nreply 1.6 u16 0\nreply 53.1 u16 60 [ u16 10 ] [ u8 1 i32 5 u32 3 ]\n") +
-                "on 53.3\nreply 53.3 u16 0 u16 20\n");
+            string titles = "";
+            foreach (Transform row in EngineLoop.Find(View + "activitys/right/Grid").transform)
+                if (row.gameObject.activeSelf) titles += row.Find("title").GetComponent<UILabel>().text + ";";
+            return titles;
+        }
+
+        [Fact]
+        public void TheExperienceButtonListsTheActivitiesWithTheirCountsAndAChestIsClaimed()
+        {
+            // The shipped world: liveness 60, chest 20 claimed, the tower run once for 5 points and
+            // adventure twice (its limit); the 60 chest is claimed.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 ExperienceMode mode = Singleton<ExperienceMode>.Instance;
-                Client.Frames(() => mode.Infos != null);
-                Assert.Equal(60, mode.CurLivenessValue);
-                Assert.Equal(5, mode.Infos[3].value);
-                Assert.True(mode.RewardInfo.ContainsKey(10));
+                Client.Frames(() => mode.CurLivenessValue == 60);
+                Client.Tap("ViewTree/BaseLayer/MainView/left/btn_lilian");
+                Client.Shown(View + "activitys/right/Grid/0");
+                // Open before closed and finished last, then by order.
+                Assert.Equal("daily_19;daily_40;daily_47;daily_53;daily_136;daily_137;daily_240;daily_20;", Titles());
+                Transform tower = EngineLoop.Find(View + "activitys/right/Grid/0").transform;
+                Assert.Equal("daily_times: [FED600]1/3[-]", tower.Find("v0").GetComponent<UILabel>().text);
+                Assert.Equal("ExperienceItem_400[FED600]5/20[-]", tower.Find("v1").GetComponent<UILabel>().text);
 
-                List<int> codes = new List<int>();
-                mode.dataUpdated += (sender, code) => codes.Add(code);
-                Singleton<ExperienceControl>.Instance.GetReward(20);
-                Client.Frames(() => codes.Count > 0);
+                Client.Tap(View + "left/ckb_xshd");
+                Assert.Equal("daily_45;daily_195;daily_219;daily_248;daily_276;", Titles());
 
-                Assert.Equal(new[] { ExperienceMode.UPDATE_REWARD }, codes);
-                Assert.Equal(20, mode.GetRewardId);
-                Assert.True(mode.RewardInfo.ContainsKey(20));
+                EngineLoop.click(EngineLoop.Find(View + "activitys/liveness/slider/items/60"));
+                Client.Frames(() => mode.RewardInfo.ContainsKey(60));
+                Assert.Equal(60, mode.GetRewardId);
+                Assert.False(mode.IsShowTips);
+                Client.Tap(View + "btn_close");
             }
             finally
             {

@@ -1,9 +1,5 @@
-using com.game;
 using com.game.module.IWantStrong;
-using com.game.module.main;
 using com.game.module.test;
-using Com.Game.Module.Role;
-using Assets.Scripts.com.game.module.BossBook;
 using UnityEngine;
 using Xunit;
 
@@ -12,29 +8,34 @@ namespace Game.Tests
     [Collection("AppNet")]
     public class IWantStrongTests
     {
-        [Fact]
-        public void StrongerButtonListsTheWaysForThePlayersLevelWithTheirProgress()
+        private const string View = "ViewTree/MiddleLayer/IWantStrong/";
+
+        /// <summary>The names that the shown rows of "get stronger"'s grid carry, in order.</summary>
+        private static string Names()
         {
-            // The fight points the view sums come from what the world entry brings: no boss cards, no
-            // mounts, nothing worn (worn piece 601, if any, is taken off: count 0).
-            GameServer.Server server = Client.Serve(Client.World + "reply 87.1 [ ]\nreply 5.1 u8 2 [ u32 200001 u16 0 [ ] u32 601 u8 1 u32 0 u32 0 u8 0 [ ] u32 0 ]\n" +
-                "on 66.1\nreply 66.1 [ ]\n");
+            string names = "";
+            foreach (Transform row in EngineLoop.Find(View + "Container/grid").transform)
+                if (row.gameObject.activeSelf) names += row.Find("name").GetComponent<UILabel>().text + ";";
+            return names;
+        }
+
+        [Fact]
+        public void StrongerButtonListsTheWaysForThePlayersLevelAndWhereALevelComesFrom()
+        {
+            // The shipped world: the level-80 ways with their fight-point targets; the level page's sources.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
-                Client.Frames(() => Singleton<MountMode>.Instance.MountList != null && Singleton<BossBookMode>.Instance.ListBossBooks != null
-                    && Singleton<RoleMode>.Instance.equipList.Count == 0);
-                EngineLoop.click(Singleton<MainTopLeftView>.Instance.gameObject.transform.Find("btn_bq").gameObject);
-                IWantStrongView view = Singleton<IWantStrongView>.Instance;
-                Client.Frames(() => view.IsOpened);
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/btn_bq");
+                Transform first = Client.Shown(View + "Container/grid/0").transform;
+                Assert.Equal("stronger_52;stronger_2;stronger_125;stronger_186;stronger_221;stronger_114;", Names());
+                Assert.EndsWith("/5000", first.Find("slider/label").GetComponent<UILabel>().text);
 
-                // The level-30 row (gems, id 52): no gems worn, so 0 of its 1200 target.
-                Transform row = view.gameObject.transform.Find("Container/grid/0");
-                Assert.Equal("stronger_52", row.Find("name").GetComponent<UILabel>().text);
-                Assert.Equal("0/1200", row.Find("slider/label").GetComponent<UILabel>().text);
-                Assert.Equal(0f, row.Find("slider").GetComponent<UISlider>().value);
-                Assert.False(view.gameObject.transform.Find("Container/grid/showMsg").gameObject.activeSelf);
-                view.CloseView();
+                Client.Tap(View + "function/chb_2");
+                Assert.Equal("guide_246;guide_220;guide_239;guide_191;guide_121;", Names());
+                Assert.Equal("Lv.40", EngineLoop.Find(View + "Container/grid/showMsg(Clone)/lvl").GetComponent<UILabel>().text);
+                Client.Tap(View + "btn_close");
+                Assert.False(Singleton<IWantStrongView>.Instance.IsOpened);
             }
             finally
             {

@@ -1,4 +1,3 @@
-using com.game;
 using com.game.module.InvestPlan;
 using com.game.module.test;
 using UnityEngine;
@@ -12,17 +11,19 @@ namespace Game.Tests
         [Fact]
         public void InvestViewOpensThePlansAndTheServersPlanInfoMarksTheClaimableOne()
         {
-            // The pay ranking list comes unasked on entering; plan 1001 (config) has one entry ready
-            // to claim (state 1).
-            GameServer.Server server = Client.Serve(Client.World + "reply 29.51 [ ]\non 29.11\nreply 29.11 bool true [ u16 1001 u16 1 u8 1 ]\n");
+            // The shipped world: the pay rankings come unasked on entering; plan 1001 has one entry ready
+            // to claim (state 1). "Get stronger"'s gold page leads to the plans (the invest button is
+            // hidden while payment is closed).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 InvestPlanMode mode = Singleton<InvestPlanMode>.Instance;
                 Client.Frames(() => mode.ListPayRank != null);
-                // The invest button (hidden while payment is closed) opens the plans so.
-                Singleton<InvestPlanMainView>.Instance.OpenView(InvestPlanMainView.OpenType.Investplan);
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/btn_bq");
+                EngineLoop.click(Client.Shown("ViewTree/MiddleLayer/IWantStrong/function/chb_3"));
+                EngineLoop.click(Client.Shown("ViewTree/MiddleLayer/IWantStrong/Container/grid/showMsg(Clone)/btn_go"));
                 InvestPlanMainView view = Singleton<InvestPlanMainView>.Instance;
+                EngineLoop.click(Client.Shown("ViewTree/MiddleLayer/InvestPlanView/function/grid/1001"));
                 Client.Frames(() => Singleton<InvestPlanView>.Instance.IsOpened && mode.HasInvestPlanReward(1001));
 
                 Assert.True(view.IsOpened);
@@ -32,7 +33,7 @@ namespace Game.Tests
                 Assert.True(tab.Find("hhhd").gameObject.activeSelf);
                 // The selected plan's page shows its price.
                 Assert.Equal("10", Singleton<InvestPlanView>.Instance.gameObject.transform.Find("head/lingshi").GetComponent<UILabel>().text);
-                view.CloseView();
+                Client.Tap("ViewTree/MiddleLayer/InvestPlanView/btn_close");
             }
             finally
             {

@@ -166,6 +166,15 @@ namespace com.game.module.IWantStrong
         }
 
         /// <summary>
+        /// The window is destroyed on close: the cells pooled from it go with it.
+        /// </summary>
+        public override void Destroy()
+        {
+            superItems.Clear();
+            lvlandGoldItems.Clear();
+        }
+
+        /// <summary>
         /// The icon falls back from the CommonIcon atlas to the SkillIcon atlas when the sprite
         /// name is missing, and icon[1] picks the frame colour.
         /// </summary>
