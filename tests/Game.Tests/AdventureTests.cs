@@ -1,5 +1,3 @@
-using com.game;
-using com.game.module.main;
 using com.game.module.test;
 using Com.Game.Module.Adventure;
 using Com.Game.Module.Waiting;
@@ -14,26 +12,26 @@ namespace Game.Tests
         [Fact]
         public void AdventureViewAsksForItsStagesAndShowsThem()
         {
-            // 2 tries left; stage 1 open against "foe", stage 2 closed; reset costs 30.
-            GameServer.Server server = Client.Serve(Client.World + "on 40.1\nreply 40.1 u16 0 u32 600 u8 2 u8 1 " +
-                "[ u16 1 u8 0 str foe u8 2 u8 1 u16 30 str g u8 1 [ ] | u16 2 u8 0 str far u8 1 u8 1 u16 40 str g u8 1 [ ] ] u16 30 u16 1 u32 0 u32 10000\n");
+            // The shipped world: 2 tries left; stage 1 beaten, stage 2 open against "foe", stage 3 closed; reset costs 30.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
-                AdventureView view = Singleton<AdventureView>.Instance;
-                view.OpenView();
-                Client.Frames(() => Singleton<AdventureMode>.Instance.ActiveAdventures?.Count == 2);
-
+                ExperienceTests.Join(20);
                 AdventureMode mode = Singleton<AdventureMode>.Instance;
+                Client.Frames(() => mode.ActiveAdventures?.Count == 3);
+                Transform main = Client.Shown("ViewTree/MiddleLayer/AdventureView/MainView/copys/grid/jtl").transform.parent.parent.parent;
+
                 Assert.Equal(2, mode.RestTimes);
                 Assert.Equal(30, mode.Price);
-                Assert.Equal("foe", mode.ActiveAdventures[0].name);
+                Assert.Equal("foe", mode.ActiveAdventures[1].name);
                 Assert.False(Singleton<WaitingView>.Instance.IsOpened);
-                GameObject main = Singleton<AdventureMainView>.Instance.gameObject;
-                Assert.EndsWith("2", main.transform.Find("Background/restTimes").GetComponent<UILabel>().text);
-                Assert.True(main.transform.Find("copys/grid/jtl").gameObject.activeSelf);
-                Assert.True(main.transform.Find("copys/grid/1").GetComponent<Button>().isEnabled);
-                Singleton<AdventureControl>.Instance.CloseAdventureView();
+                Assert.EndsWith("2", main.Find("Background/restTimes").GetComponent<UILabel>().text);
+                Assert.True(main.Find("copys/grid/jtl").gameObject.activeSelf);
+                // The beaten stage's closed chest comes before the next stage.
+                Assert.True(main.Find("copys/grid/1/chest").GetComponent<Button>().isEnabled);
+                Assert.False(main.Find("copys/grid/2").GetComponent<Button>().isEnabled);
+                Client.Tap("ViewTree/MiddleLayer/AdventureView/MainView/btn_close");
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
             }
             finally
             {
@@ -42,19 +40,16 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AFinishedStagesChestOpensOnceAndShowsItsRewards()
+        public void ABeatenStagesChestOpensOnceAndShowsItsRewards()
         {
-            // Stage 1 finished with its chest unclaimed; the chest gives 300 gold, 20 expedition, 2 of item 1001.
-            GameServer.Server server = Client.Serve(Client.World + "on 40.1\nreply 40.1 u16 0 u32 600 u8 2 u8 1 " +
-                "[ u16 1 u8 0 str foe u8 3 u8 1 u16 30 str g u8 1 [ ] ] u16 30 u16 1 u32 0 u32 10000\n" +
-                "on 40.5\nreply 40.5 u16 0 u32 1 u32 300 u32 20 [ u32 2 u32 1001 ]\n");
+            // The shipped world: stage 1 beaten with its chest closed; the chest gives 300 gold, 20 points, 2 of item 1001.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
+                ExperienceTests.Join(20);
                 AdventureMode mode = Singleton<AdventureMode>.Instance;
-                Singleton<AdventureView>.Instance.OpenView();
-                Client.Frames(() => mode.ActiveAdventures != null && mode.ActiveAdventures[0].status == 3);
-                GameObject chest = Singleton<AdventureMainView>.Instance.gameObject.transform.Find("copys/grid/1/chest").gameObject;
+                Client.Frames(() => mode.ActiveAdventures?.Count == 3);
+                GameObject chest = Client.Shown("ViewTree/MiddleLayer/AdventureView/MainView/copys/grid/1/chest");
                 Assert.Equal("boxclose2", chest.GetComponent<Button>().background.spriteName);
 
                 EngineLoop.click(chest);
@@ -64,7 +59,8 @@ namespace Game.Tests
                 GameObject shown = Singleton<AdventureShowChestView>.Instance.gameObject;
                 Assert.Equal("300", shown.transform.Find("gold/num").GetComponent<UILabel>().text);
                 Assert.Equal("x 2", shown.transform.Find("good/num").GetComponent<UILabel>().text);
-                Singleton<AdventureControl>.Instance.CloseAdventureView();
+                Client.Tap("ViewTree/MiddleLayer/AdventureView/MainView/btn_close");
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
             }
             finally
             {

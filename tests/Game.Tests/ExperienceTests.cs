@@ -19,6 +19,21 @@ namespace Game.Tests
             return titles;
         }
 
+        /// <summary>From the main screen: the experience button, the tab (ckb_rchd daily, ckb_xshd limited), then the join button of activity id's row.</summary>
+        public static void Join(int id, string tab = "ckb_rchd")
+        {
+            Client.Tap("ViewTree/BaseLayer/MainView/left/btn_lilian");
+            EngineLoop.click(Client.Shown(View + "left/" + tab));
+            EngineLoop.Frame();
+            foreach (Transform row in EngineLoop.Find(View + "activitys/right/Grid").transform)
+                if (row.gameObject.activeSelf && row.Find("title").GetComponent<UILabel>().text == "daily_" + id)
+                {
+                    EngineLoop.click(row.Find("join").gameObject);
+                    return;
+                }
+            throw new System.InvalidOperationException("no row daily_" + id);
+        }
+
         [Fact]
         public void TheExperienceButtonListsTheActivitiesWithTheirCountsAndAChestIsClaimed()
         {

@@ -11,17 +11,15 @@ namespace Game.Tests
         [Fact]
         public void ExplorationViewShowsThePushedDungeonsAndRefreshesThem()
         {
-            // Entry: 3 entries used, refresh costs 20, dungeon 1 open; a refresh gives dungeon 2 for 30.
-            GameServer.Server server = Client.Serve(Client.World.Replace("on 1.6\nreply 1.6 u16 0\n", "on 1.6\nreply 1.6 u16 0\nreply 8.30 u8 3 u32 20 u16 0 [ u8 1 ]\n") +
-                "on 8.31\nreply 8.31 u16 0 u32 30 [ u8 2 ]\n");
+            // The shipped world: 3 entries used, refresh costs 20, dungeons 1 and 2; a refresh gives dungeons 2 and 1 for 30.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 ExplorationMode mode = Singleton<ExplorationMode>.Instance;
                 Client.Frames(() => mode.data != null);
-                Singleton<ExplorationControl>.Instance.OpenView();
+                ExperienceTests.Join(40);
                 ExplorationView view = Singleton<ExplorationView>.Instance;
-                Client.Frames(() => view.IsOpened);
+                Client.Shown("ViewTree/MiddleLayer/ExplorationView/MianView/count");
                 Assert.Equal("3/10", view.FindInChild<UILabel>("MianView/count").text);
                 Assert.Equal("20", view.FindInChild<UILabel>("MianView/jinbi/num").text);
                 Assert.Equal("exploration_1", view.FindInChild<UILabel>("MianView/copy_1/title").text);
@@ -31,7 +29,8 @@ namespace Game.Tests
                 Assert.Equal(2, mode.data.id[0]);
                 Assert.Equal("30", view.FindInChild<UILabel>("MianView/jinbi/num").text);
                 Assert.Equal("exploration_2", view.FindInChild<UILabel>("MianView/copy_1/title").text);
-                view.CloseView();
+                Client.Tap("ViewTree/MiddleLayer/ExplorationView/MianView/btn_close");
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
             }
             finally
             {
@@ -42,8 +41,7 @@ namespace Game.Tests
         [Fact]
         public void ARefusedRefreshKeepsTheDungeonsAndShowsTheError()
         {
-            GameServer.Server server = Client.Serve(Client.World.Replace("on 1.6\nreply 1.6 u16 0\n", "on 1.6\nreply 1.6 u16 0\nreply 8.30 u8 3 u32 20 u16 0 [ u8 1 ]\n") +
-                "on 8.31\nreply 8.31 u16 78 u32 30 [ u8 2 ]\n");
+            GameServer.Server server = Client.Serve(Client.Shipped + "on 8.31\nreply 8.31 u16 78 u32 30 [ u8 2 ]\n");
             try
             {
                 Client.EnterWorld(server);
@@ -54,7 +52,7 @@ namespace Game.Tests
 
                 Assert.Contains("Errorcode 78 is not defined", EngineLoop.Dump("ViewTree/TopUILabyer"));
                 Assert.Equal(20u, mode.data.price);
-                Assert.Equal(1, mode.data.id[0]);
+                Assert.Equal(new byte[] { 1, 2 }, mode.data.id);
             }
             finally
             {

@@ -13,16 +13,15 @@ namespace Game.Tests
         [Fact]
         public void FishingViewShowsBaitThenCastsAndLandsAFish()
         {
-            // 7 baits; the cast is accepted; the catch is fish 1 with 1 of item 1001, 6 baits left.
-            GameServer.Server server = Client.Serve(Client.World + "on 96.1\nreply 96.1 u32 7 u8 0 u8 0\n" +
-                "on 96.4\nreply 96.4 u16 0\non 96.5\nreply 96.5 u16 0 u32 6 u16 1 [ u32 1001 u32 1 ]\n");
+            // The shipped world: 7 baits; the cast is accepted; the catch is fish 1 with 1 of item 1001, 6 baits left.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 FishingMode mode = Singleton<FishingMode>.Instance;
                 FishingView view = Singleton<FishingView>.Instance;
-                view.OpenView();
+                ExperienceTests.Join(240);
                 Client.Frames(() => view.IsOpened && mode.baitAmount == 7);
+                Client.Shown("ViewTree/MiddleLayer/FishingView/btn1");
                 Assert.Equal("7", view.FindInChild<UILabel>("batiAmount").text);
 
                 List<int> codes = new List<int>();
@@ -38,7 +37,8 @@ namespace Game.Tests
                 Assert.True(view.FindChild("fishing").activeSelf);
                 Assert.True(view.FindChild("fishing/window/fish1").activeSelf);
                 Assert.False(view.FindChild("fishing/window/fish2").activeSelf);
-                view.CloseView();
+                Client.Tap("ViewTree/MiddleLayer/FishingView/btn_close");
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
             }
             finally
             {
@@ -50,12 +50,11 @@ namespace Game.Tests
         public void CastingWithoutBaitOffersToBuyBait()
         {
             // No bait: the cast is refused with code 9602; the player agrees to buy bait.
-            GameServer.Server server = Client.Serve(Client.World + "on 96.1\nreply 96.1 u32 0 u8 0 u8 0\non 96.4\nreply 96.4 u16 9602\n");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 96.1\nreply 96.1 u32 0 u8 0 u8 0\non 96.4\nreply 96.4 u16 9602\n");
             try
             {
-                Client.EnterWorld(server);
                 FishingView view = Singleton<FishingView>.Instance;
-                view.OpenView();
+                ExperienceTests.Join(240);
                 Client.Frames(() => view.IsOpened && view.FindInChild<UILabel>("batiAmount").text == "0");
                 ConfirmMgr.Instance.CurrentConfirmView = null;
                 EngineLoop.click(view.FindChild("btn1"));
@@ -68,7 +67,8 @@ namespace Game.Tests
                 Assert.True(view.FindChild("buyMall").activeSelf);
                 Assert.Equal("bait_111129", view.FindInChild<UILabel>("buyMall/window/name").text);
                 Assert.Equal("20", view.FindInChild<UILabel>("buyMall/window/need/value").text);
-                view.CloseView();
+                Client.Tap("ViewTree/MiddleLayer/FishingView/btn_close");
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
             }
             finally
             {

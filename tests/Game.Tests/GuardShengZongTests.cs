@@ -11,11 +11,11 @@ namespace Game.Tests
         [Fact]
         public void GuardViewShowsTheTimesUsedAndAsksForTeammates()
         {
-            // 1 of 3 guard runs used; the one page of teammates is empty.
-            GameServer.Server server = Client.Serve(Client.World + "on 8.33\nreply 8.33 u8 1 u8 3\non 8.34\nreply 8.34 u16 0 u8 1 u8 1 [ ]\n");
+            // The shipped world: 1 of 3 guard runs used; the one page of teammates holds "rose" and "rival".
+            // A player in a guild opens it from the experience screen's row 47 (the shipped role has none).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 GuardMode mode = Singleton<GuardMode>.Instance;
                 GuardMainView view = Singleton<GuardMainView>.Instance;
                 view.OpenView();
@@ -26,6 +26,24 @@ namespace Game.Tests
                 Assert.Contains("1/3", view.FindInChild<UILabel>("all/time").text);
                 Assert.StartsWith("GuardMainView_300", view.FindInChild<UILabel>("all/time").text);
                 view.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void WithoutAGuildTheExperienceScreensGuardRowOnlySaysSo()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                ExperienceTests.Join(47);
+                EngineLoop.Frames(2);
+                Assert.Contains("ExperienceMode_100", EngineLoop.Dump("ViewTree/TopUILabyer"));
+                Assert.False(Singleton<GuardMainView>.Instance.IsOpened);
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
             }
             finally
             {
