@@ -47,13 +47,13 @@ namespace Game.Tests
                 Client.Tap("ViewTree/BaseLayer/MainView/left/btn_lilian");
                 Client.Shown(View + "activitys/right/Grid/0");
                 // Open before closed and finished last, then by order.
-                Assert.Equal("daily_19;daily_40;daily_47;daily_53;daily_136;daily_137;daily_240;daily_20;", Titles());
+                Assert.Equal("daily_19;daily_40;daily_47;daily_53;daily_136;daily_137;daily_240;daily_129;daily_142;daily_266;daily_285;daily_20;", Titles());
                 Transform tower = EngineLoop.Find(View + "activitys/right/Grid/0").transform;
                 Assert.Equal("daily_times: [FED600]1/3[-]", tower.Find("v0").GetComponent<UILabel>().text);
                 Assert.Equal("ExperienceItem_400[FED600]5/20[-]", tower.Find("v1").GetComponent<UILabel>().text);
 
                 Client.Tap(View + "left/ckb_xshd");
-                Assert.Equal("daily_45;daily_195;daily_219;daily_248;daily_276;", Titles());
+                Assert.Equal("daily_122;daily_45;daily_195;daily_219;daily_248;daily_276;daily_198;daily_199;", Titles());
 
                 EngineLoop.click(EngineLoop.Find(View + "activitys/liveness/slider/items/60"));
                 Client.Frames(() => mode.RewardInfo.ContainsKey(60));
