@@ -1,6 +1,4 @@
 using Assets.Scripts.com.game.module.BlackMarket;
-using System.Collections.Generic;
-using com.game;
 using com.game.module.test;
 using com.game.Public.Confirm;
 using UnityEngine;
@@ -14,15 +12,14 @@ namespace Game.Tests
         [Fact]
         public void BlackMarketOpensWithTheServersOffersAndABuyMarksTheOfferSoldOut()
         {
-            // 500 coins; one offer at slot 4: 2 of item 1001 for 100; buying slot 4 succeeds.
-            GameServer.Server server = Client.Serve(Client.World + "on 70.1\nreply 70.1 u32 500\n" +
-                "on 70.2\nreply 70.2 u16 3600 u16 1 u16 5 [ u8 4 u32 1001 u16 2 u32 100 bool true ]\non 70.3\nreply 70.3 u16 0 u8 4\n");
+            // The shipped world: 500 coins; offers at slot 4 (2 of item 1001 for 100) and 5; buying slot 4 succeeds.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 BlackMarketView view = Singleton<BlackMarketView>.Instance;
-                view.Show();
+                ExperienceTests.Join(129);
                 Client.Frames(() => view.IsOpened && Singleton<BlackMarketMode>.Instance.coin == 500);
+                Client.Shown("ViewTree/MiddleLayer/BlackMarketView/window/part1/ScrollView/Grid/0");
 
                 BlackMarketMode mode = Singleton<BlackMarketMode>.Instance;
                 Assert.Equal(4, mode.posInfo[0].pos);
@@ -40,7 +37,8 @@ namespace Game.Tests
                 EngineLoop.click(alert.btnOk.gameObject);
                 Client.Frames(() => !mode.posInfo[0].canBuy);
                 Assert.False(mode.posInfo[0].canBuy);
-                view.CloseView();
+                Client.Tap("ViewTree/MiddleLayer/BlackMarketView/window/btn_close");
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
             }
             finally
             {
@@ -51,17 +49,20 @@ namespace Game.Tests
         [Fact]
         public void ARefusedBuyShowsTheErrorAndLeavesTheOfferOnSale()
         {
-            GameServer.Server server = Client.Serve(Client.World + "on 70.3\nreply 70.3 u16 7003 u8 4\n");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 70.3\nreply 70.3 u16 7003 u8 4\n");
             try
             {
-                Client.EnterWorld(server);
                 BlackMarketMode mode = Singleton<BlackMarketMode>.Instance;
-                mode.posInfo = new List<PCustomDataType.PBlackMarket> { new PCustomDataType.PBlackMarket { pos = 4, goodsId = 1001, num = 2, canBuy = true } };
-                Singleton<BlackMarketControl>.Instance.request3(4);
+                ExperienceTests.Join(129);
+                EngineLoop.click(Client.Shown("ViewTree/MiddleLayer/BlackMarketView/window/part1/ScrollView/Grid/0"));
+                EngineLoop.Frames(2);
+                EngineLoop.click(ConfirmMgr.Instance.CurrentConfirmView.btnOk.gameObject);
                 Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("Errorcode 7003"));
 
                 Assert.Contains("Errorcode 7003 is not defined", EngineLoop.Dump("ViewTree/TopUILabyer"));
                 Assert.True(mode.posInfo[0].canBuy);
+                Client.Tap("ViewTree/MiddleLayer/BlackMarketView/window/btn_close");
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
             }
             finally
             {

@@ -1,5 +1,6 @@
 using com.game.module.main;
 using com.game.module.test;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -10,14 +11,17 @@ namespace Game.Tests
         [Fact]
         public void TheCrossServerBossStartingPutsItsButtonOnTheMainScreen()
         {
-            // Entering the world while the event runs (300 s left) pushes 92.1.
-            GameServer.Server server = Client.Serve(Client.World + "reply 92.1 u16 300\n");
+            // The shipped world: entering while the event runs pushes 92.1; its button opens the boss of the
+            // player's tier (level 80: the level 40 tier) with the goods it shows.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 MainTopRightView top = Singleton<MainTopRightView>.Instance;
-                Client.Frames(() => top.btn_crossBoss.gameObject.activeSelf);
-                Assert.True(top.btn_crossBoss.gameObject.activeSelf);
+                EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_crossBoss"));
+                Transform view = Client.Shown("ViewTree/MiddleLayer/CrossBossView/bossName").transform.parent;
+                Assert.Equal("monster_950001", view.Find("bossName").GetComponent<UILabel>().text);
+                Assert.Equal(1002u, view.Find("item2").GetComponent<ItemContainer>().GoodsId);
+                Client.Tap("ViewTree/MiddleLayer/CrossBossView/btn_close");
             }
             finally
             {

@@ -14,15 +14,14 @@ namespace Game.Tests
         [Fact]
         public void GemRefineViewShowsTheRankTheServerSends()
         {
-            // Best score 1200, 2 plays left; 4th place "rose" scored 900 with a level 1 gem.
-            GameServer.Server server = Client.Serve(Client.World + "on 107.1\nreply 107.1 u32 1200 u8 2 [ u16 4 u64 20002 str rose u32 900 u8 1 ]\n");
+            // The shipped world: best score 1200, 2 plays left; 4th place "rose" scored 900 with a level 1 gem.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 GemRefineMode mode = Singleton<GemRefineMode>.Instance;
                 GemRefineView view = Singleton<GemRefineView>.Instance;
-                view.OpenView();
-                Client.Frames(() => view.IsOpened && mode.m_GemRank != null && mode.m_GemRank.historyMaxScore == 1200);
+                ExperienceTests.Join(266);
+                Client.Frames(() => EngineLoop.Find("ViewTree/MiddleLayer/GemRefineView/body/right/lab_value")?.GetComponent<UILabel>().text == "1200");
 
                 Assert.Equal(1200u, mode.m_GemRank.historyMaxScore);
                 Assert.Equal("1200", view.FindInChild<UILabel>("body/right/lab_value").text);
@@ -32,7 +31,8 @@ namespace Game.Tests
                 Assert.Equal("rose", row.Find("name").GetComponent<UILabel>().text);
                 Assert.Equal("4", row.Find("top").GetComponent<UILabel>().text);
                 Assert.False(row.Find("icon1").gameObject.activeSelf);
-                view.CloseView();
+                Client.Tap("ViewTree/MiddleLayer/GemRefineView/btn_close");
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
             }
             finally
             {
@@ -43,17 +43,16 @@ namespace Game.Tests
         [Fact]
         public void TheBoardShowsScoreFreeStartsAndGemsAndAFreeStartOnlyAsksToConfirm()
         {
-            // Score 150, gem level 2, 1 start used, not over; every cell a level 1 gem; no reward to claim.
+            // The shipped world: score 150, gem level 2, 1 start used, not over; every cell a level 1 gem; no reward to claim.
             StringWriter log = new ServerLog();
-            GameServer.Server server = Client.Serve(Client.World + "on 107.1\nreply 107.1 u32 0 u8 0 [ ]\n" +
-                "on 107.2\nreply 107.2 u32 150 u8 2 u8 1 bool false [ GEMS ] [ u8 0 ] [ u8 0 ]\non 107.3\nreply 107.3 u16 0\n".Replace("GEMS", "u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1"), log);
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
             try
             {
                 Client.EnterWorld(server);
                 GemRefineMode mode = Singleton<GemRefineMode>.Instance;
                 GemRefineView view = Singleton<GemRefineView>.Instance;
-                view.OpenView();
-                Client.Frames(() => view.IsOpened);
+                ExperienceTests.Join(266);
+                Client.Shown("ViewTree/MiddleLayer/GemRefineView/body/right/btn_start");
                 EngineLoop.click(view.FindChild("body/right/btn_start"));
                 GemRefineGameView game = Singleton<GemRefineGameView>.Instance;
                 Client.Frames(() => game.IsOpened && mode.m_GemInfo != null && game.lab_Score.text == "150");
@@ -72,7 +71,8 @@ namespace Game.Tests
                 Client.Frames(() => { lock (log) return log.ToString().Contains("reply 107.3"); });
                 lock (log) Assert.Contains("request 107.3", log.ToString());
                 game.CloseView();
-                view.CloseView();
+                Client.Tap("ViewTree/MiddleLayer/GemRefineView/btn_close");
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
             }
             finally
             {

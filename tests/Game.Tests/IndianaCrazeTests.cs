@@ -1,5 +1,4 @@
 using Assets.Scripts.com.game.module.IndianaCraze;
-using com.game;
 using com.game.module.test;
 using UnityEngine;
 using Xunit;
@@ -12,16 +11,15 @@ namespace Game.Tests
         [Fact]
         public void GoldRushViewAsksItsInfoAndShowsTheChestsAndUnlockedLevels()
         {
-            // Two levels unlocked; one chest (id 7, box kind 1) ready to start (state 0).
-            GameServer.Server server = Client.Serve(Client.World + "on 114.1\nreply 114.1 [ u8 1 | u8 2 ] [ u32 7 u8 1 u32 0 u8 0 ]\n");
+            // The shipped world: two levels unlocked; chests 7 (box kind 1) and 8 (kind 2) ready to start (state 0).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 IndianaCrazeMode mode = Singleton<IndianaCrazeMode>.Instance;
-                mode.RushInfo = null;
                 IndianaCrazeView view = Singleton<IndianaCrazeView>.Instance;
-                view.OpenView();
-                Client.Frames(() => mode.RushInfo != null);
+                ExperienceTests.Join(285);
+                Client.Frames(() => mode.RushInfo != null && view.IsOpened);
+                Client.Shown("ViewTree/MiddleLayer/IndianaCrazeView/right/item2/name");
 
                 Assert.Equal(2, mode.openedlvl);
                 Assert.Equal(7u, mode.chest[0].id);
@@ -29,10 +27,12 @@ namespace Game.Tests
                 Assert.True(root.Find("right/item1").gameObject.activeSelf);
                 Assert.Equal("rushbox_1", root.Find("right/item1/name").GetComponent<UILabel>().text);
                 Assert.Equal("10:00", root.Find("right/item1/time").GetComponent<UILabel>().text);
-                Assert.False(root.Find("right/item2").gameObject.activeSelf);
+                Assert.Equal("rushbox_2", root.Find("right/item2/name").GetComponent<UILabel>().text);
+                Assert.Equal("20:00", root.Find("right/item2/time").GetComponent<UILabel>().text);
                 Assert.False(root.Find("left/normal/suo").gameObject.activeSelf);
                 Assert.True(root.Find("left/hard/suo").gameObject.activeSelf);
-                view.CloseView();
+                Client.Tap("ViewTree/MiddleLayer/IndianaCrazeView/btn_close");
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
             }
             finally
             {

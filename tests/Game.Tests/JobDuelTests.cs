@@ -1,4 +1,3 @@
-using com.game;
 using com.game.module.JobDuel;
 using com.game.module.test;
 using UnityEngine;
@@ -12,17 +11,17 @@ namespace Game.Tests
         [Fact]
         public void JobDuelViewAsksTheQualifyInfoAndShowsTheMopUpPrice()
         {
-            // The duel's (empty) pet formation, type 7, comes on entering; rank 3 with 500 points, no
-            // quick clear yet.
-            GameServer.Server server = Client.Serve(Client.World + "reply 38.14 u16 0 u8 7 [ ] [ ]\non 102.2\nreply 102.2 u16 3 u32 500 u8 0\n");
+            // The shipped world: the duel's pet formation, type 7, comes on entering with the qualifier
+            // running, so its button shows; rank 3 with 500 points, no quick clear yet.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 Client.Frames(() => LingBaoGroupMode.Instance.groupDic.ContainsKey(TRUMP_GROUP_TYPE.JobDuel));
                 JobDuelMode mode = Singleton<JobDuelMode>.Instance;
                 JobDuelView view = Singleton<JobDuelView>.Instance;
-                view.OpenView();
+                EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_jobduel"));
                 Client.Frames(() => mode.MyInfo != null);
+                Client.Shown("ViewTree/MiddleLayer/JobDuelView/topList/myjf");
 
                 Assert.Equal(500u, mode.MyInfo.score);
                 Assert.Equal(3, mode.MyInfo.myRank);
@@ -31,7 +30,15 @@ namespace Game.Tests
                 Assert.Equal("500", top.Find("myjf").GetComponent<UILabel>().text);
                 Assert.Equal("3", top.Find("mypm").GetComponent<UILabel>().text);
                 Assert.Equal("30", view.gameObject.transform.Find("btn_mopup/cost").GetComponent<UILabel>().text);
-                view.CloseView();
+                // The rewards of the player's section (2) list its two ranks.
+                EngineLoop.click(Client.Shown("ViewTree/MiddleLayer/JobDuelView/btn_reward"));
+                Transform ranks = Client.Shown("ViewTree/TopLayer/JobDuelRankView/panel/grid/rankItem(Clone)").transform.parent;
+                string shown = "";
+                foreach (Transform row in ranks)
+                    if (row.gameObject.activeSelf) shown += row.Find("label").GetComponent<UILabel>().text + ";";
+                Assert.Equal("10;1;", shown);
+                Client.Tap("ViewTree/TopLayer/JobDuelRankView/btn_close");
+                Client.Tap("ViewTree/MiddleLayer/JobDuelView/btn_close");
             }
             finally
             {

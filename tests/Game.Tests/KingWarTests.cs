@@ -1,6 +1,6 @@
 using Assets.Scripts.com.game.module.KingWar;
-using com.game;
 using com.game.module.test;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -11,23 +11,23 @@ namespace Game.Tests
         [Fact]
         public void InTheQualifierTheKingWarScreenShowsMyGradeAndRecordFromTheServer()
         {
-            // The qualifier is on (state 2); grade 3 with 1200 points, 3 wins and 1 loss; rank 5 on page 1 of 1.
-            GameServer.Server server = Client.Serve(Client.World + "reply 65.1 u8 2\non 65.2\nreply 65.2 u8 3 u32 1200 u16 3 u16 1 u16 0 u32 300 u16 0\n" +
-                "on 65.3\nreply 65.3 u8 1 u8 1 u16 5 [ ]\n");
+            // The shipped world: the qualifier is on (state 2); grade 3 with 1200 points, 3 wins and 1 loss; rank 5.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 KingWarMode mode = Singleton<KingWarMode>.Instance;
                 Client.Frames(() => mode.state == KingWarState.ranking);
-
+                // While the qualifier runs, its button shows on the main screen (and its row on the experience screen).
+                EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_122"));
                 KingWarView view = Singleton<KingWarView>.Instance;
-                view.OpenView();
-                Client.Frames(() => mode.MyPrimaryInfo.score == 1200 && mode.PrimaryRankInfo.myRank == 5);
+                Client.Frames(() => mode.MyPrimaryInfo?.score == 1200 && mode.PrimaryRankInfo?.myRank == 5);
+                Client.Shown("ViewTree/MiddleLayer/KingWarView/right_1/txts/score");
                 Assert.Equal(3, mode.MyPrimaryInfo.win);
                 Assert.Equal("1200", view.FindInChild<UILabel>("right_1/txts/score").text);
                 Assert.Equal("kingwar_rank_3", view.FindInChild<UILabel>("right_1/txts/duanwei").text);
                 Assert.Equal(string.Format("{0:P1}", 0.75f), view.FindInChild<UILabel>("right_1/txts/ratio").text);
-                view.CloseView();
+                Assert.Equal("kingwar_rank_4", view.FindInChild<UILabel>("left/rank/ScrollView/Grid/000/txt1").text);
+                Client.Tap("ViewTree/MiddleLayer/KingWarView/btn_close");
             }
             finally
             {
