@@ -12,11 +12,11 @@ namespace Game.Tests
         [Fact]
         public void BabyInfoAskedOnEnteringShowsInTheBabyView()
         {
-            // Level 2 with 30 exp; fed once of 5 today; the level 1 reward is taken.
-            GameServer.Server server = Client.Serve(Client.World + "on 77.6\nreply 77.6 u8 2 u32 30 u8 1 u8 5 [ u8 1 ]\n");
+            // The shipped world: level 2 with 30 exp; fed once of 5 today; the level 1 reward is taken.
+            // Only the couple's home (LoveMainView) opens the baby, and nothing opens the home.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 BabyMode mode = Singleton<BabyMode>.Instance;
                 Client.Frames(() => mode.BabyInfo != null && mode.BabyInfo.level == 2);
                 Assert.Equal(new byte[] { 1 }, mode.BabyInfo.awardLevels);
@@ -41,12 +41,11 @@ namespace Game.Tests
         [Fact]
         public void ACoupleTaskDoneByBothLetsItsProgressRewardBeClaimedOnce()
         {
-            // Task 1 done by both roles (asked on entering); the reward for 1 task is then claimed.
-            GameServer.Server server = Client.Serve(Client.World + "on 77.11\nreply 77.11 bool false [ u32 1 [ u32 10001 | u32 10002 ] ]\n" +
-                "on 77.21\nreply 77.21 u16 0 u8 1\n");
+            // The shipped world: task 1 done by both roles (asked on entering); the reward for 1 task is
+            // then claimed. The love window's task tab shows only for a player with a partner.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 LoveMissionMode mode = Singleton<LoveMissionMode>.Instance;
                 Client.Frames(() => mode.LoveTasks != null);
                 Assert.True(mode.ShowTips);

@@ -1,6 +1,6 @@
-using System.Collections.Generic;
 using com.game.module.DailyGoal;
 using com.game.module.test;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -11,27 +11,27 @@ namespace Game.Tests
         [Fact]
         public void DailyGoalsFromTheServerShowATipUntilTheRewardIsClaimed()
         {
-            // Goal 5 done and claimable (state 1), goal 6 claimed (2); claiming 5 succeeds.
-            GameServer.Server server = Client.Serve("on 44.1\nreply 44.1 [ u8 5 u8 1 u32 3 | u8 6 u8 2 u32 1 ]\n" +
-                "on 44.3\nreply 44.3 u16 0 u8 5\n");
+            // The shipped world: goal 5 done and claimable (state 1), goal 6 claimed (2); claiming 5 succeeds.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.Connect();
                 DailyGoalMode mode = Singleton<DailyGoalMode>.Instance;
-                List<int> codes = new List<int>();
-                mode.dataUpdated += (sender, code) => codes.Add(code);
-                mode.GetInfoFromSever();
-                Client.Frames(() => codes.Count > 0);
-
-                Assert.Equal(new[] { (int)DailyGoalMode.UPDATE_INFO }, codes);
+                Client.Frames(() => mode.GetPDailyGoal(5)?.state == 1);
                 Assert.Equal(3u, mode.GetPDailyGoal(5).value);
                 Assert.True(mode.ShowTipsDaily);
 
-                mode.GetReward(5);
-                Client.Frames(() => codes.Count > 1);
-                Assert.Equal(DailyGoalMode.UPDATE_DG, codes[1]);
-                Assert.Equal(2, mode.GetPDailyGoal(5).state);
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_richang");
+                Transform row = Client.Shown("ViewTree/MiddleLayer/DailyGoalView/contents/grid/1005").transform;
+                Assert.Equal("dailygoal_5", row.Find("name").GetComponent<UILabel>().text);
+                Assert.Null(row.parent.Find("1006"));
+                EngineLoop.click(row.Find("btn_join").gameObject);
+                Client.Frames(() => mode.GetPDailyGoal(5).state == 2);
                 Assert.False(mode.ShowTipsDaily);
+
+                // The growth tab lists the growth tasks: task 1 to claim, task 2 under way.
+                Client.Tap("ViewTree/MiddleLayer/DailyGoalView/BG/function/chb_menu_grow");
+                Assert.Equal("3/2", Client.Shown("ViewTree/MiddleLayer/DailyGoalView/contents/grid/2000002/numlabel").GetComponent<UILabel>().text);
+                Client.Tap("ViewTree/MiddleLayer/DailyGoalView/btn_close");
             }
             finally
             {

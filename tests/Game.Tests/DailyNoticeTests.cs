@@ -1,6 +1,6 @@
-using Assets.Scripts.com.game.consts;
 using com.game.module.DailyNotice;
 using com.game.module.test;
+using com.game.Public.LocalVar;
 using UnityEngine;
 using Xunit;
 
@@ -10,20 +10,28 @@ namespace Game.Tests
     public class DailyNoticeTests
     {
         [Fact]
-        public void TheDailyNoticeShowsTodaysLinesAndSkipsEmptyOnes()
+        public void TheDaysFirstEntryShowsTheDailyNoticeWithTodaysLinesAndSkipsEmptyOnes()
         {
+            // A new day (no day stored yet): the notice opens by itself on entering the shipped world.
             // Row 1 has a line every day; row 2 has none.
-            UIGuideConst.openByUIGuideID(UIGuideConst.UI_DAILY_NOTICE);
-            DailyNoticeView view = Singleton<DailyNoticeView>.Instance;
-            Client.Frames(() => view.IsOpened);
-
-            Transform grid = view.FindChild("contents/grid").transform;
-            Assert.Equal(3, grid.childCount);
-            Assert.Equal("[8f602f]notice_1[-]", grid.GetChild(1).Find("notice").GetComponent<UILabel>().text);
-            Assert.True(grid.GetChild(1).gameObject.activeSelf);
-            Assert.False(grid.GetChild(2).gameObject.activeSelf);
-            EngineLoop.click(view.btnClose.gameObject);
-            Assert.False(view.IsOpened);
+            LocalVarManager.SetString("firstDayTime", "0000");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                DailyNoticeView view = Singleton<DailyNoticeView>.Instance;
+                Client.Frames(() => view.IsOpened);
+                Transform grid = Client.Shown("ViewTree/HighLayer/DailyNoticeView/contents/grid").transform;
+                Assert.Equal(3, grid.childCount);
+                Assert.Equal("[8f602f]notice_1[-]", grid.GetChild(1).Find("notice").GetComponent<UILabel>().text);
+                Assert.True(grid.GetChild(1).gameObject.activeSelf);
+                Assert.False(grid.GetChild(2).gameObject.activeSelf);
+                Client.Tap("ViewTree/HighLayer/DailyNoticeView/btn_close");
+                Assert.False(view.IsOpened);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
         }
     }
 }

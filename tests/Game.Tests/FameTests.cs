@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Assets.Scripts.com.game.consts;
 using com.game.module.test;
 using Assets.Scripts.com.game.module.Role.Fame;
 using UnityEngine;
@@ -13,14 +12,15 @@ namespace Game.Tests
         [Fact]
         public void FamePointsPushedOnEnteringShowOnTheFameTabAndLetItRise()
         {
-            // Pushed on entering: 150 fame points, more than the 100 that rank 1 needs; rising is granted.
-            GameServer.Server server = Client.Serve(Client.World + "reply 84.1 u32 150\non 84.2\nreply 84.2 u16 0\n");
+            // The shipped world: 150 fame points on entering, more than the 100 that rank 1 needs; rising
+            // is granted. The role button, then the role window's fame tab.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string top = "ViewTree/MiddleLayer/RoleView/Fame/top/";
             try
             {
-                Client.EnterWorld(server);
                 Client.Frames(() => Singleton<FameModel>.Instance.MyPoint == 150);
-                UIGuideConst.openByUIGuideID(UIGuideConst.UI_FAME);
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_renwu");
+                EngineLoop.click(Client.Shown("ViewTree/MiddleLayer/RoleView/left/ckb_fame"));
                 Client.Frames(() => EngineLoop.Find(top + "fameValue")?.GetComponent<UILabel>().text == "150");
 
                 Assert.Equal("150/100", EngineLoop.Find(top + "exp_progress/value").GetComponent<UILabel>().text);

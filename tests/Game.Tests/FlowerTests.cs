@@ -11,18 +11,18 @@ namespace Game.Tests
         [Fact]
         public void FlowerViewOpensForAnotherPlayerWithWhatTheServerSaysOfThem()
         {
-            // Player 20002 "rose" (job 2, level 40) has 15 flowers; nobody has sent flowers yet.
-            GameServer.Server server = Client.Serve(Client.World +
-                "on 52.4\nreply 52.4 u16 0 u64 20002 u8 2 u8 1 u16 40 str rose u32 15\non 52.8\nreply 52.8 [ ]\n");
+            // The shipped world: friend 30003 "rose" (job 2, level 40) has 15 flowers. A player opens it
+            // with the friends' flower button (the friend list is the friends' world).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 FlowerMode mode = Singleton<FlowerMode>.Instance;
                 FlowerView view = Singleton<FlowerView>.Instance;
-                Assert.True(view.OpenView(20002));
+                Assert.True(view.OpenView(30003));
                 Client.Frames(() => view.IsOpened && mode.GlobalFlowerHistory != null);
 
-                Assert.Equal(20002ul, mode.TargetFlowerInfo.roleId);
+                Assert.Equal(30003ul, mode.TargetFlowerInfo.roleId);
+                Assert.Equal(2, mode.GlobalFlowerHistory.list.Count);
                 Transform ui = view.gameObject.transform;
                 Assert.Equal("rose", ui.Find("left/name").GetComponent<UILabel>().text);
                 Assert.Equal("15", ui.Find("left/num").GetComponent<UILabel>().text);
