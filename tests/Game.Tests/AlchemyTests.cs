@@ -16,13 +16,11 @@ namespace Game.Tests
         [Fact]
         public void StrengtheningAnEquipPositionStoresItsNewRateAndTellsTheView()
         {
-            // Position 1 (asked on entering) at rate 100; strengthening it succeeds with rate 300.
-            GameServer.Server server = Client.Serve(Client.World +
-                "on 14.2\nreply 14.2 [ u8 1 u8 3 u8 0 [ ] u8 1 u8 0 u32 0 u8 0 [ ] [ ] u32 0 u32 0 [ ] u16 0 u32 100 u16 0 u16 0 [ ] [ ] ]\n" +
-                "on 14.1\nreply 14.1 u16 0 bool true u8 1 u32 300\n");
+            // The shipped world: position 1 (asked on entering) at rate 100; strengthening it succeeds with
+            // rate 300. (The alchemy button's equipment page strengthens the worn piece chosen there.)
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 Client.Frames(() => Singleton<RoleMode>.Instance.GetEquipPos(1) != null);
                 Assert.Equal(100u, Singleton<RoleMode>.Instance.GetEquipPos(1).strenRate);
 
@@ -70,11 +68,10 @@ namespace Game.Tests
         [Fact]
         public void CarvingAGemGivesTheNewGemsIdAndAToast()
         {
-            // Carving stone 1001 into equipment 5 gives item 1002.
-            GameServer.Server server = Client.Serve("on 14.40\nreply 14.40 u16 0 u32 1002\n");
+            // The shipped world: carving stone 1001 into equipment 5 gives item 1002.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.Connect();
                 List<object> results = new List<object>();
                 Singleton<GemMode>.Instance.dataUpdatedWithParam += (sender, code, param) => results.Add(code + ":" + param);
                 Singleton<GemControl>.Instance.Cut(5, 1001, false);

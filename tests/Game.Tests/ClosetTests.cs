@@ -1,4 +1,3 @@
-using Assets.Scripts.com.game.consts;
 using com.game.module.test;
 using Com.Game.Module.Closet;
 using UnityEngine;
@@ -9,18 +8,18 @@ namespace Game.Tests
     [Collection("AppNet")]
     public class ClosetTests
     {
-        // A PWardrobe: id, fashion (type 2), worn or not, no expiry, every level and list empty.
-        private static string Wardrobe(uint id, bool worn) => "u32 " + id + " u8 2 bool " + (worn ? "true" : "false") + " u32 0 u8 0 u32 0 [ ] [ ] u16 0 u32 0 [ ] u8 0";
-
         [Fact]
         public void TheWardrobeAskedOnEnteringListsTheOwnedFashionFirstAndWorn()
         {
-            // Entering asks for the whole wardrobe (72.1 type 0): fashion 601 is owned and worn; 602 is not owned.
-            GameServer.Server server = Client.Serve(Client.World + "on 72.1\nreply 72.1 u8 0 [ " + Wardrobe(601, true) + " ]\n");
+            // The shipped world: entering asks for the whole wardrobe (72.1 type 0): fashion 601 owned and
+            // worn, 602 owned. The role button, its wing page's closet button, then the fashions' tab.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
-                UIGuideConst.openByUIGuideID(UIGuideConst.UI_CLOSET_HUANHUA);
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_renwu");
+                EngineLoop.click(Client.Shown("ViewTree/MiddleLayer/RoleView/left/ckb_wing"));
+                EngineLoop.click(Client.Shown("ViewTree/MiddleLayer/RoleView/Wing/left/btn_closet"));
+                EngineLoop.click(Client.Shown("ViewTree/MiddleLayer/ClosetView/1/panel/right/function/3"));
                 ClosetView view = Singleton<ClosetView>.Instance;
                 Client.Frames(() => view.IsOpened);
                 Transform grid = view.FindChild("1/panel/right/body/ScrollView/Grid").transform;
@@ -32,7 +31,7 @@ namespace Game.Tests
                 Assert.Equal("[8f602f]ClosetView_3600[-]", owned.Find("status").GetComponent<UILabel>().text);
                 Assert.Equal("602", grid.GetChild(1).name);
                 Assert.False(grid.GetChild(1).Find("item/equiped").gameObject.activeSelf);
-                view.CloseView();
+                Client.Tap("ViewTree/MiddleLayer/ClosetView/1/panel/btn_close");
             }
             finally
             {

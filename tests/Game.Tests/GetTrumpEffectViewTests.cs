@@ -9,22 +9,30 @@ namespace Game.Tests
     public class GetTrumpEffectViewTests
     {
         [Fact]
-        public void TreasureViewShowsADrawnItemAndCallsBackWhenClosed()
+        public void TheTreasureDrawsFreeDrawShowsItsPrizeUntilTapped()
         {
-            // 3 of item 1001 from a draw, with its description, as the draw's reward view opens it.
-            bool done = false;
-            CommonGetTreasureView view = Singleton<CommonGetTreasureView>.Instance;
-            view.OpenGetSpecialFromChoujiang(1001, 3, () => done = true, true);
-            EngineLoop.Frames(5);
-            Assert.True(view.IsOpened);
-            Assert.Equal("item_1001", view.FindInChild<UILabel>("info/name").text);
-            Assert.Equal("item_1001_desc", view.FindInChild<UILabel>("info/desc").text);
-            Assert.Equal(1001u, view.FindInChild<ItemContainer>("info/trump").GoodsId);
+            // The shipped world: the treasure button's free gold draw wins 3 of item 1001, which the
+            // prize view shows until it is tapped away.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_zhenbaoge");
+                EngineLoop.click(Client.Shown("ViewTree/TopLayer/LuckDraw/part1/btn_one"));
+                CommonGetTreasureView view = Singleton<CommonGetTreasureView>.Instance;
+                Client.Frames(() => view.IsOpened);
+                Client.Shown("ViewTree/TopLayer/CommonGetTreasureView/info/name");
+                Assert.Equal("item_1001", view.FindInChild<UILabel>("info/name").text);
+                Assert.Equal(1001u, view.FindInChild<ItemContainer>("info/trump").GoodsId);
+                Assert.Equal("3", view.FindInChild<UILabel>("info/trump/num").text);
 
-            EngineLoop.click(view.FindChild("mask"));
-            Assert.False(view.IsOpened);
-            EngineLoop.Wait(0.6f);
-            Assert.True(done);
+                EngineLoop.click(view.FindChild("mask"));
+                Assert.False(view.IsOpened);
+                Client.Tap("ViewTree/TopLayer/LuckDraw/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
         }
     }
 }
