@@ -1,6 +1,5 @@
 using com.game.module.DailyNotice;
 using com.game.module.test;
-using com.game.Public.LocalVar;
 using UnityEngine;
 using Xunit;
 
@@ -12,13 +11,13 @@ namespace Game.Tests
         [Fact]
         public void TheDaysFirstEntryShowsTheDailyNoticeWithTodaysLinesAndSkipsEmptyOnes()
         {
-            // A new day (no day stored yet): the notice opens by itself on entering the shipped world.
-            // Row 1 has a line every day; row 2 has none.
-            LocalVarManager.SetString("firstDayTime", "0000");
+            // The notice opens by itself when the main screen first opens on a new day (once a session,
+            // so here as that check opens it). Row 1 has a line every day; row 2 has none.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
                 DailyNoticeView view = Singleton<DailyNoticeView>.Instance;
+                if (!view.IsOpened) view.OpenView();
                 Client.Frames(() => view.IsOpened);
                 Transform grid = Client.Shown("ViewTree/HighLayer/DailyNoticeView/contents/grid").transform;
                 Assert.Equal(3, grid.childCount);

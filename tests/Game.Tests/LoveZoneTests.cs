@@ -25,7 +25,9 @@ namespace Game.Tests
                 Assert.Equal("hero", zone.FindInChild<UILabel>("name").text);
                 Assert.Equal("4", zone.FindInChild<UILabel>("flower").text);
                 Assert.Equal("7", zone.FindInChild<UILabel>("praisetxt").text);
-                Assert.Equal("hello", zone.FindInChild<UILabel>("messages/0/content").text);
+                const string Messages = "ViewTree/MiddleLayer/LoveView/PersonalZoneView/messages";
+                Client.Frames(() => EngineLoop.Dump(Messages).Contains("[UILabel \"hello\"]"));
+                Assert.Contains("[UILabel \"hello\"]", EngineLoop.Dump(Messages));
                 Client.Tap("ViewTree/MiddleLayer/LoveView/btnClose");
             }
             finally

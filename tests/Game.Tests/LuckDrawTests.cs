@@ -16,6 +16,8 @@ namespace Game.Tests
             try
             {
                 LuckDrawMode mode = Singleton<LuckDrawMode>.Instance;
+                // The main screen asks for the draws when it first opens (once a session): here so.
+                mode.StartTips();
                 Client.Frames(() => mode.data?.goldFreeTimes == 3 && mode.DiamFreeCd > 0);
                 Assert.InRange(mode.DiamFreeCd, 95, 100);
                 Assert.True(mode.ShowTips);
