@@ -36,7 +36,7 @@ namespace com.game.module.test
 
         /// <summary>
         /// Closes the open windows, newest first, but except; with closeAll false the windows of
-        /// NoneLayer (the main screen's parts) stay open.
+        /// NoneLayer and BaseLayer (the main screen and its parts) stay open.
         /// </summary>
         public static void CloseAllView(bool closeAll = true, IView except = null)
         {
@@ -47,7 +47,7 @@ namespace com.game.module.test
                     continue;
                 }
                 IView view = openViewList[i];
-                if (view != except && (closeAll || view.layerType != ViewLayer.NoneLayer))
+                if (view != except && (closeAll || view.layerType != ViewLayer.NoneLayer && view.layerType != ViewLayer.BaseLayer))
                 {
                     view.CloseView();
                 }
