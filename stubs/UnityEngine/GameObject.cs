@@ -18,6 +18,8 @@ namespace UnityEngine
         internal bool placeholder;
         // Of a prefab described in res/ (Prefab.cs): its children are only those that the description names.
         internal bool only;
+        // Of a prefab described in res/: its components are only those that the description names.
+        internal bool bare;
         // In the scene (not a loaded prefab asset): its behaviours get Awake, Update and the rest.
         internal bool inScene;
         public int layer;
@@ -66,7 +68,7 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             Component c = Lookup(type);
-            if (c == null && placeholder && !type.IsAbstract && !type.IsInterface && typeof(Component).IsAssignableFrom(type)) c = AddComponent(type);
+            if (c == null && placeholder && !bare && !type.IsAbstract && !type.IsInterface && typeof(Component).IsAssignableFrom(type)) c = AddComponent(type);
             return c;
         }
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));

@@ -101,7 +101,7 @@ namespace UnityEngine
         {
             var dst = new GameObject(src.name, false);
             map[src] = dst;
-            dst.tag = src.tag; dst.layer = src.layer; dst.activeSelfField = src.activeSelf; dst.placeholder = src.placeholder; dst.only = src.only;
+            dst.tag = src.tag; dst.layer = src.layer; dst.activeSelfField = src.activeSelf; dst.placeholder = src.placeholder; dst.only = src.only; dst.bare = src.bare;
             Transform st = src.transform, dt = dst.transform;
             map[st] = dt;
             dt.localPosition = st.localPosition; dt.localRotation = st.localRotation; dt.localScale = st.localScale;

@@ -1,14 +1,15 @@
 // Stand-in for the Unity engine's prefabs: a prefab or model whose art is missing is built from a plain
 // description file in res/ at the path that the code loads (PLAN.md "Missing art and prefabs"). The file
 // starts with the line "prefab"; then one object a line:
-//   PATH [only] [Component ...] [Component.member=value ...]
+//   PATH [only] [bare] [Component ...] [Component.member=value ...]
 // PATH is the object's path below the prefab's root ("." for the root itself); each Component is
 // added to it (a game or plug-in type, by name); Component.member=value sets a field or property of
 // that component (added if not named before): a number, true/false, an enum's name, a text (quoted
 // when it has spaces), x,y[,z] for a vector, or @PATH for another object of the prefab (its
 // component of the member's type). Animation.clips=idle:1.2,run lists an Animation's clips (with
 // their length in seconds). "only": the object's children are those that the description names, so
-// a lookup of another child finds nothing. Everything else stays a blank placeholder.
+// a lookup of another child finds nothing; "bare": its components are those named, so GetComponent of
+// another finds nothing (a component that the code adds itself). Everything else stays a blank placeholder.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -37,6 +38,7 @@ namespace UnityEngine
                     foreach (string w in words.Skip(1))
                     {
                         if (w == "only") { go.only = true; continue; }
+                        if (w == "bare") { go.bare = true; continue; }
                         int eq = w.IndexOf('='), dot = eq < 0 ? -1 : w.LastIndexOf('.', eq);
                         Component c = Component(go, eq < 0 ? w : w.Substring(0, dot));
                         if (eq < 0) continue;
