@@ -1,7 +1,3 @@
-using System.IO;
-using System.Text.RegularExpressions;
-using com.game;
-using com.game.consts;
 using com.game.module.Mall;
 using com.game.module.test;
 using UnityEngine;
@@ -12,33 +8,63 @@ namespace Game.Tests
     [Collection("AppNet")]
     public class MallTests
     {
-        // Limited goods 7 (order 1, sub-page 1): 5 left of 10, two of item 1001 for 100 diamonds.
-        private const string Goods = "u32 5 u32 100 u32 10 [ u32 1001 u32 2 ] u8 1 str pack str \"\" i32 0 u32 7 u32 1 u32 0 u32 2 u32 1 u32 0 str \"\" u32 0 u32 0 u32 0";
+        private const string Main = "ViewTree/BaseLayer/MainView/";
 
         [Fact]
-        public void TheMallsLimitPageShowsTheServersGoodsAndABuyLowersWhatIsLeft()
+        public void TheMallButtonListsTheServersLimitedGoodsAndABuyLowersWhatIsLeft()
         {
-            StringWriter log = new ServerLog();
-            GameServer.Server server = Client.Serve(Client.World + "on 15.2\nreply 15.2 u8 2 [ " + Goods + " ] [ ]\non 15.1\nreply 15.1 u16 0 u8 2 u32 7 u16 1\n", log);
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
-                Client.Frames(() => AppNet.main.connected);
-                MallView view = Singleton<MallView>.Instance;
-                Singleton<MallShopView>.Instance.OpenView(MallShopView.OpenType.Limit, StoreShopConst.StoreType.Mall);
-                Client.Frames(() => view.gameObject != null && view.gameObject.activeSelf && Singleton<MallMode>.Instance.limit.ContainsKey(2));
-                // The pages asked for on entering the world and by the view are all answered before buying.
-                Client.Frames(() => Regex.Matches(log.ToString(), "reply 15.2").Count == Regex.Matches(log.ToString(), "request 15.2").Count);
-                EngineLoop.Frames(3);
-                Assert.Equal(5u, Singleton<MallMode>.Instance.GetLimitGoods(2, 7).count);
-                bool shown = false;
-                foreach (Transform row in view.FindChild("scrollView/grid").transform) shown |= row.name == "1:7" && row.gameObject.activeSelf;
-                Assert.True(shown);
+                Client.Tap(Main + "bottomright/btn_shangcheng");
+                Transform shop = Screen.Opened(ViewLayer.TopLayer, "MallShopView");
+                GameObject found = null;
+                Client.Frames(() => (found = EngineLoop.Find("ViewTree/TopLayer/MallShopView/mall/scrollView/grid/1:7")) != null);
+                Transform row = found.transform;
+                // Goods 7 of the limit page: 5 left of 10, two of item 1001.
+                Assert.Equal("mall_7", row.Find("name").GetComponent<UILabel>().text);
+                Assert.Equal("2", row.Find("item/num").GetComponent<UILabel>().text);
+                Assert.EndsWith("[279800]5/10[-]", row.Find("desc").GetComponent<UILabel>().text);
+                Assert.True(shop.Find("mall/scrollView/grid/2:8").gameObject.activeSelf);
 
-                Singleton<MallMode>.Instance.ApplyBuyGoods(2, 7, 1);
+                Client.Tap("ViewTree/TopLayer/MallShopView/mall/scrollView/grid/1:7");
+                Client.Tap("ViewTree/TopLayer/MallShopView/mall/buyMall/window/btn_buy");
                 Client.Frames(() => Singleton<MallMode>.Instance.GetLimitGoods(2, 7).count == 4);
-                Assert.Equal(4u, Singleton<MallMode>.Instance.GetLimitGoods(2, 7).count);
+                Assert.EndsWith("[279800]4/10[-]", row.Find("desc").GetComponent<UILabel>().text);
                 Singleton<MallShopView>.Instance.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheDiamondsAddButtonOpensThePayTabWithItsPackagesAndTheFirstPayTabWithItsGift()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.Tap(Main + "topleft/money/lingshi/btn_add");
+                Transform mall = Screen.Opened(ViewLayer.MiddleLayer, "MallView");
+                Client.Frames(() => EngineLoop.Find("ViewTree/MiddleLayer/MallView/pay/scrollView/grid/0_25") != null);
+                Transform grid = mall.Find("pay/scrollView/grid");
+                // The packages of pay mode 0: 6 (bought already, so no double), 30 and the month card.
+                Assert.Equal(new[] { "0_6", "0_30", "0_25" }, new[] { grid.GetChild(0).name, grid.GetChild(1).name, grid.GetChild(2).name });
+                Assert.Equal("PayView_2700600", grid.Find("0_30/grid/count").GetComponent<UILabel>().text);
+                Assert.Equal("PayView_2700120", grid.Find("0_6/grid/count").GetComponent<UILabel>().text);
+                // VIP 3 with 400 exp of the 1000 that level 4 needs.
+                Assert.Equal("400/1000", mall.Find("pay/vip/exp_progress_bar/progress_value").GetComponent<UILabel>().text);
+
+                Client.Tap("ViewTree/MiddleLayer/MallView/function/grid/0btn_menu_firstpay");
+                Assert.False(mall.Find("function/grid/1btn_menu_chongzhi").GetComponent<UIToggle>().value);
+                // Not paid yet: the first-pay gift (VIP gift 0, pet 192) with the two items of goods 610301.
+                Client.Frames(() => mall.Find("firstpay/left/name").GetComponent<UILabel>().text != "");
+                Assert.Equal("trump_192", mall.Find("firstpay/left/name").GetComponent<UILabel>().text);
+                Assert.Equal("2", mall.Find("firstpay/right/items/item1/num").GetComponent<UILabel>().text);
+                Assert.True(mall.Find("firstpay/right/items/item2").gameObject.activeSelf);
+                Assert.False(mall.Find("firstpay/right/items/item3").gameObject.activeSelf);
+                Singleton<MallMainView>.Instance.CloseView();
             }
             finally
             {
