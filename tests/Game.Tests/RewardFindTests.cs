@@ -1,5 +1,4 @@
 using Com.Game.Module.RewardFind;
-using com.game.module.main;
 using com.game.module.test;
 using UnityEngine;
 using Xunit;
@@ -10,21 +9,22 @@ namespace Game.Tests
     public class RewardFindTests
     {
         [Fact]
-        public void RewardFindTabListsTheRewardsTheServerOffersToFindBack()
+        public void TheFindBackButtonOpensOnTheFirstCategoryWithTheRewardsTheServerOffers()
         {
-            // Category 1: find-back entry 1, twice, 100 gold / 5 bound / 10 diamonds.
-            GameServer.Server server = Client.Serve(Client.World + "on 101.1\nreply 101.1 u16 0 [ u8 1 u8 2 u32 100 u32 5 u32 10 [ ] ]\n");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             RewardFindView view = Singleton<RewardFindView>.Instance;
             try
             {
-                Client.EnterWorld(server);
-                EngineLoop.click(Singleton<MainView>.Instance.FindChild("topright/horizontal/btn_find"));
-                Client.Frames(() => view.IsOpened);
-                EngineLoop.click(view.FindChild("tab/ckb_rw"));
-                Client.Frames(() => view.FindChild("right/grid/1").activeSelf);
+                // The find-back button shows once the server says there is something to find back.
+                Client.Frames(() => EngineLoop.Find("ViewTree/BaseLayer/MainView/topright/horizontal/btn_find") != null);
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_find");
+                Client.Frames(() => EngineLoop.Find("ViewTree/MiddleLayer/RewardFindView/right/grid/1(Clone)") != null);
 
+                // Entry 1 twice, entry 2 once.
+                Assert.True(view.FindInChild<UIToggle>("tab/ckb_rw").value);
                 Assert.Equal("findback_1", view.FindInChild<UILabel>("right/grid/1/lab_title").text);
                 Assert.EndsWith("2", view.FindInChild<UILabel>("right/grid/1/lab_num").text);
+                Assert.Equal("findback_2", view.FindInChild<UILabel>("right/grid/1(Clone)/lab_title").text);
                 Assert.False(view.FindChild("lab_No").activeSelf);
             }
             finally
