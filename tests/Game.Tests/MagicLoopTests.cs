@@ -10,11 +10,40 @@ namespace Game.Tests
     public class MagicLoopTests
     {
         [Fact]
+        public void TheRingButtonOpensTheRingWindowOnTheServersRingsAndItsPoints()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string view = "ViewTree/MiddleLayer/MagicLoopView/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
+                Client.Tap("ViewTree/BaseLayer/MainView/gongneng/grid/btnMagicLoop");
+                Client.Frames(() => EngineLoop.Find(view + "right/info/progress/value")?.GetComponent<UILabel>().text == "10/10");
+
+                // Ring 1: point 1 at its top level and awakened, point 2 at level 4; its points 1 to 3 shown.
+                Assert.Equal("magicloop_1", EngineLoop.Find(view + "right/name").GetComponent<UILabel>().text);
+                Assert.False(EngineLoop.Find(view + "right/info/awaken/used").activeSelf);
+                Assert.Null(EngineLoop.Find(view + "left/circle/points/4"));
+                Client.Tap(view + "left/circle/points/2");
+                Assert.Equal("4/10", EngineLoop.Find(view + "right/info/progress/value").GetComponent<UILabel>().text);
+                Assert.Equal("[ff0000]0[-][8f602f]/5[-]", EngineLoop.Find(view + "right/info/costs/1/lab_cost").GetComponent<UILabel>().text);
+
+                // Ring 2 is not opened: its unlock panel with its price.
+                Client.Tap(view + "left/btnRight");
+                Assert.Equal("2000", EngineLoop.Find(view + "right/unlock/jb/moneyValue").GetComponent<UILabel>().text);
+                Assert.False(EngineLoop.Find(view + "right/info").activeSelf);
+                Singleton<MagicLoopView>.Instance.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void MagicLoopInfoAndAnUpgradeFromTheServerFillMagicLoopMode()
         {
-            // Loop 1 has point 1 at level 3 (awake) and point 2 at level 1; the upgrade raises point 2 to level 2.
-            GameServer.Server server = Client.Serve("on 106.1\nreply 106.1 [ u16 1 [ u8 1 u16 3 bool true | u8 2 u16 1 bool false ] ]\n" +
-                "on 106.2\nreply 106.2 u16 0 u16 1 [ u8 2 u16 2 bool false ]\n");
+            GameServer.Server server = Client.Serve(Client.Shipped);
             try
             {
                 Client.Connect();
@@ -22,13 +51,13 @@ namespace Game.Tests
                 Singleton<MagicLoopControl>.Instance.requestMagicLoopInfo();
                 Client.Frames(() => mode.GetMagicLoopInfo(1) != null);
                 Assert.True(mode.isAwaken(1, 1));
-                Assert.Equal(1, mode.GetMagicPointInfo(1, 2).lvl);
+                Assert.Equal(4, mode.GetMagicPointInfo(1, 2).lvl);
 
                 bool upgraded = false;
                 mode.dataUpdated += (sender, code) => upgraded |= code == MagicLoopMode.UPDATE_MAGICLOOP_UPGRADE;
                 Singleton<MagicLoopControl>.Instance.requestMagicLoopUpgrade(1, 2, new System.Collections.Generic.List<uint>());
                 Client.Frames(() => upgraded);
-                Assert.Equal(2, mode.GetMagicPointInfo(1, 2).lvl);
+                Assert.Equal(5, mode.GetMagicPointInfo(1, 2).lvl);
                 Assert.Equal(2, mode.GetMagicLoopInfo(1).pointList.Count);
             }
             finally
@@ -41,7 +70,7 @@ namespace Game.Tests
         public void AFailedAwakeningShowsItsOwnMessageAndChangesNoPoint()
         {
             // The awakening of loop 1's point 1 is refused with code 10608.
-            GameServer.Server server = Client.Serve("on 106.4\nreply 106.4 u16 10608 u16 1 [ u8 1 u16 9 bool true ]\n");
+            GameServer.Server server = Client.Serve(Client.Shipped + "on 106.4\nreply 106.4 u16 10608 u16 1 [ u8 1 u16 9 bool true ]\n");
             try
             {
                 Client.Connect();

@@ -16,7 +16,7 @@ namespace Game.Tests
             try
             {
                 // The find-back button shows once the server says there is something to find back.
-                Client.Frames(() => EngineLoop.Find("ViewTree/BaseLayer/MainView/topright/horizontal/btn_find") != null);
+                Client.Frames(() => EngineLoop.Find("ViewTree/BaseLayer/MainView/topright/horizontal/btn_find").activeInHierarchy);
                 Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_find");
                 Client.Frames(() => EngineLoop.Find("ViewTree/MiddleLayer/RewardFindView/right/grid/1(Clone)") != null);
 

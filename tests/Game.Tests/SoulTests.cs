@@ -9,31 +9,30 @@ namespace Game.Tests
     public class SoulTests
     {
         [Fact]
-        public void SoulTabAsksTheSoulsAndShowsTheBagTheServerGives()
+        public void TheSoulButtonOpensTheSoulTabWithTheBagAndTheRingTheServerGives()
         {
-            // The bag (area 1) holds soul 50001 at level 3 (instance 901) in cell 1.
-            GameServer.Server server = Client.Serve(Client.World + "on 81.1\nreply 81.1 bool false u8 1 [ u32 50001 u16 3 u32 901 u8 1 u32 0 ]\n");
-            const string cell = "ViewTree/MiddleLayer/RoleView/Soul/right/Grid/1";
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string soul = "ViewTree/MiddleLayer/RoleView/Soul/";
             try
             {
-                Client.EnterWorld(server);
-                RoleView role = Singleton<RoleView>.Instance;
-                role.OpenProView();
-                Client.Frames(() => role.IsOpened);
-                // The soul tab clones the first cell of its role ring, monster list and bag, which
-                // the prefab holds and a placeholder lacks until looked for.
-                foreach (string first in new[] { "left/role/0", "right/type/0", "right/Grid/1" }) role.FindChild("Soul/" + first);
-                EngineLoop.click(role.FindChild("left/ckb_soul"));
-                Client.Frames(() => EngineLoop.Find(cell + "/icon/lv")?.GetComponent<UILabel>().text == "Lv.3");
+                // The function grid behind the head, then its soul button.
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
+                Client.Tap("ViewTree/BaseLayer/MainView/gongneng/grid/btnSoul");
+                Client.Frames(() => EngineLoop.Find(soul + "right/Grid/2/icon/lv")?.GetComponent<UILabel>().text == "Lv.1");
 
+                // The bag: soul 50001 at level 3, 50002 at level 1; the ring: 50002 at level 2 in hole 1.
                 var souls = (System.Collections.Generic.Dictionary<Com.Game.Module.Soul.SoulRepos, System.Collections.Generic.List<PCustomDataType.PSoul>>)Reach.Get(Reach.Instance("Com.Game.Module.Soul.SoulMode"), "DicAllSoul");
                 Assert.Equal(901u, souls[Com.Game.Module.Soul.SoulRepos.bag][0].id);
-                Assert.Equal("Lv.3", EngineLoop.Find(cell + "/icon/lv").GetComponent<UILabel>().text);
-                Assert.Equal("", EngineLoop.Find("ViewTree/MiddleLayer/RoleView/Soul/right/Grid/2/icon/lv").GetComponent<UILabel>().text);
+                Assert.Equal("Lv.3", EngineLoop.Find(soul + "right/Grid/1/icon/lv").GetComponent<UILabel>().text);
+                Assert.Equal("", EngineLoop.Find(soul + "right/Grid/3/icon/lv").GetComponent<UILabel>().text);
+                Assert.Equal("Lv.2", EngineLoop.Find(soul + "left/role/1/icon/lv").GetComponent<UILabel>().text);
+                Assert.Equal("", EngineLoop.Find(soul + "left/role/2/icon/lv").GetComponent<UILabel>().text);
+                Assert.Equal("1200", EngineLoop.Find(soul + "left/curentOwn/count").GetComponent<UILabel>().text);
+                Assert.True(Singleton<RoleView>.Instance.FindInChild<UIToggle>("left/ckb_soul").value);
             }
             finally
             {
-                EngineLoop.click(EngineLoop.Find("ViewTree/MiddleLayer/RoleView/btn_close"));
+                Singleton<RoleView>.Instance.CloseView();
                 Client.Stop(server);
             }
         }
