@@ -23,7 +23,7 @@ namespace Game.Tests
                 // Ring 1: point 1 at its top level and awakened, point 2 at level 4; its points 1 to 3 shown.
                 Assert.Equal("magicloop_1", EngineLoop.Find(view + "right/name").GetComponent<UILabel>().text);
                 Assert.False(EngineLoop.Find(view + "right/info/awaken/used").activeSelf);
-                Assert.Null(EngineLoop.Find(view + "left/circle/points/4"));
+                Assert.False(EngineLoop.Find(view + "left/circle/points/4").activeSelf);
                 Client.Tap(view + "left/circle/points/2");
                 Assert.Equal("4/10", EngineLoop.Find(view + "right/info/progress/value").GetComponent<UILabel>().text);
                 Assert.Equal("[ff0000]0[-][8f602f]/5[-]", EngineLoop.Find(view + "right/info/costs/1/lab_cost").GetComponent<UILabel>().text);
