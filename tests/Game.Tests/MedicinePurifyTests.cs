@@ -1,6 +1,7 @@
 using com.game;
 using com.game.module.Alchemy.Medicine;
 using com.game.module.MedicinePurify;
+using com.game.module.PrimordialSpirit;
 using com.game.module.test;
 using UnityEngine;
 using Xunit;
@@ -13,20 +14,17 @@ namespace Game.Tests
         [Fact]
         public void ThePurifyScreenShowsTheMedicineAndAPurifyFromTheServerMovesItOn()
         {
-            // Medicine type 1 at level 5, purify level 1 with 30 exp; the purify (39.4) raises it to purify level 2 and the fight point to 900.
-            GameServer.Server server = Client.Serve(Client.World + "on 39.1\nreply 39.1 u32 800 [ u8 1 u16 5 u32 0 u8 1 u32 30 ]\n" +
-                "on 39.4\nreply 39.4 u16 0 u32 900 [ u8 1 u16 5 u32 0 u8 2 u32 10 ]\n");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
-                Client.Frames(() => AppNet.main.connected);
                 MedicineMode mode = Singleton<MedicineMode>.Instance;
-                mode.medicineInfos = null;
-                Singleton<MedicineControl>.Instance.medicineList();
-                Client.Frames(() => mode.medicineInfos != null);
-                // As the medicine screen's purify button opens it.
+                // The function grid's medicine button opens the practice window's medicine tab,
+                // whose purify button opens the purify window on the first medicine.
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
+                Client.Tap("ViewTree/BaseLayer/MainView/gongneng/grid/btn_medicine");
+                Client.Frames(() => EngineLoop.Find("ViewTree/MiddleLayer/PrimordialSpiritView/Medicine/right/btn_purify")?.activeInHierarchy == true);
+                Client.Tap("ViewTree/MiddleLayer/PrimordialSpiritView/Medicine/right/btn_purify");
                 MedicinePurifyView view = Singleton<MedicinePurifyView>.Instance;
-                view.OpenView(1);
                 Client.Frames(() => view.IsOpened && view.FindInChild<UILabel>("name").text != "");
                 Assert.Equal("medicine_1", view.FindInChild<UILabel>("name").text);
                 Assert.Equal("30/120", view.FindInChild<UILabel>("slider/value").text);
@@ -41,8 +39,11 @@ namespace Game.Tests
                 Assert.Equal(900u, mode.totalFightValue);
                 Assert.Equal(2, mode.GetMedicineByType(1).purifyLvl);
                 Assert.Equal(1, mode.oldMedicine.purifyLvl);
-                Assert.Equal("-", view.FindInChild<UILabel>("gold").text);
+                // Purify level 3 comes next.
+                Assert.Equal("10/200", view.FindInChild<UILabel>("slider/value").text);
+                Assert.Equal("400", view.FindInChild<UILabel>("gold").text);
                 view.CloseView();
+                Singleton<PracticeMainView>.Instance.CloseView();
             }
             finally
             {
