@@ -1,6 +1,6 @@
-using com.game;
 using com.game.module.PowerStar;
 using com.game.module.test;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -9,33 +9,38 @@ namespace Game.Tests
     public class PowerStarTests
     {
         [Fact]
-        public void TheStarScreenShowsTheServersStarsAndAHitMovesThem()
+        public void TheCrystalBagsCollectButtonOpensTheStarsAndAHitOnTheRecommendedStarMovesThem()
         {
-            // 7 free hits left, stars 1 and 2 shown, order [2], 1 refresh made, 3 buys left; the hit leaves 6 and star 1 alone.
-            GameServer.Server server = Client.Serve(Client.World + "on 56.1\nreply 56.1 u8 1 [ ]\n" +
-                "on 57.1\nreply 57.1 u32 7 [ u16 1 | u16 2 ] [ u16 2 ] u8 0 i32 1 u32 3\n" +
-                "on 57.2\nreply 57.2 u16 0 u32 6 [ u16 1 ] [ u16 2 ] u8 1\n");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string window = "ViewTree/MiddleLayer/PrimordialSpiritView/";
             try
             {
-                Client.EnterWorld(server);
-                Client.Frames(() => AppNet.main.connected);
+                // The practice window's power tab, its crystal bag, the bag's collect button.
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
+                Client.Tap("ViewTree/BaseLayer/MainView/gongneng/grid/btn_medicine");
+                Client.Frames(() => EngineLoop.Find(window + "Medicine")?.activeInHierarchy == true);
+                Client.Tap(window + "tab/ckb_power");
+                Client.Frames(() => EngineLoop.Find(window + "Power/middle/btn_bag")?.activeInHierarchy == true);
+                Client.Tap(window + "Power/middle/btn_bag");
+                Client.Frames(() => EngineLoop.Find("ViewTree/MiddleLayer/PowerBagView/bag/btn_goto_collect")?.activeInHierarchy == true);
+                Client.Tap("ViewTree/MiddleLayer/PowerBagView/bag/btn_goto_collect");
                 PowerStarMode mode = Singleton<PowerStarMode>.Instance;
-                mode.info = null;
-                // As the star button of the power bag opens it.
                 PowerStarView view = Singleton<PowerStarView>.Instance;
-                view.OpenView();
-                Client.Frames(() => mode.info != null && view.IsOpened);
+                Client.Frames(() => mode.info != null && view.IsOpened && view.FindInChild<UILabel>("worldPos/item2/name").text != "");
+
+                // 7 free hits left, stars 1 and 2 shown, star 2 recommended.
                 Assert.Equal(new ushort[] { 1, 2 }, mode.info.showList);
                 Assert.Equal("PowerStarView_2007/10", view.FindInChild<UILabel>("leftTop/lab_freeNum").text);
                 Assert.Equal("20", view.FindInChild<UILabel>("xh_val").text);
                 Assert.Equal("star_2", view.FindInChild<UILabel>("worldPos/item2/name").text);
                 Assert.Equal("500", view.FindInChild<UILabel>("worldPos/item1/value").text);
 
-                Singleton<PowerStarControl>.Instance.StarHit(2);
+                Client.Tap("ViewTree/MiddleLayer/PowerStar/worldPos/item2");
                 Client.Frames(() => mode.info.remTimes == 6);
                 Assert.Equal(1, mode.info.recoIndex);
                 Assert.Equal("PowerStarView_2006/10", view.FindInChild<UILabel>("leftTop/lab_freeNum").text);
                 view.CloseView();
+                Singleton<com.game.module.PrimordialSpirit.PracticeMainView>.Instance.CloseView();
             }
             finally
             {

@@ -1,7 +1,9 @@
 using System.IO;
 using System.Text.RegularExpressions;
 using Assets.Scripts.com.game.module.Power;
+using com.game.module.PrimordialSpirit;
 using com.game.module.test;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -10,20 +12,52 @@ namespace Game.Tests
     public class PowerTests
     {
         [Fact]
+        public void ThePowerTabShowsTheCrystalsSetInAPartAndItsBagListsTheServersCrystals()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string window = "ViewTree/MiddleLayer/PrimordialSpiritView/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
+                Client.Tap("ViewTree/BaseLayer/MainView/gongneng/grid/btn_medicine");
+                Client.Frames(() => EngineLoop.Find(window + "Medicine")?.activeInHierarchy == true);
+                Client.Tap(window + "tab/ckb_power");
+                Client.Frames(() => EngineLoop.Find(window + "Power/left/holeList/1/lv")?.activeInHierarchy == true);
+
+                // Part 1: crystal 5002 at level 4 in hole 1, 5001 at level 1 in hole 2, a two-piece suit.
+                Assert.Equal("[1094e9]power_5002[-]", EngineLoop.Find(window + "Power/left/holeList/1/name").GetComponent<UILabel>().text);
+                Assert.Equal("+4", EngineLoop.Find(window + "Power/left/holeList/1/lv").GetComponent<UILabel>().text);
+                Assert.Equal("[279800]power_5001[-]", EngineLoop.Find(window + "Power/left/holeList/2/name").GetComponent<UILabel>().text);
+                Assert.Equal("powersuit_1", EngineLoop.Find(window + "Power/middle/suitAttr/suit1/name").GetComponent<UILabel>().text);
+
+                // The bag's first kind: two of 5001, one of 5002.
+                Client.Tap(window + "Power/middle/btn_bag");
+                Client.Frames(() => EngineLoop.Find("ViewTree/MiddleLayer/PowerBagView/bag/ScrollView/Grid/0001")?.activeInHierarchy == true);
+                Assert.True(EngineLoop.Find("ViewTree/MiddleLayer/PowerBagView/bag/function/1").GetComponent<UIToggle>().value);
+                Assert.Equal(2, Singleton<PowerMode>.Instance.bagList.Count);
+                Assert.Equal("2", EngineLoop.Find("ViewTree/MiddleLayer/PowerBagView/bag/ScrollView/Grid/0001/num").GetComponent<UILabel>().text);
+                Singleton<PowerBagView>.Instance.CloseView();
+                Singleton<PracticeMainView>.Instance.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void ThePowerBagAndTheSetPowersComeFromTheServerAndTheBagIsAskedForOnce()
         {
-            // Bag: power 31 (config 5001) x2; set: power 32 (config 5002) in slot 2, hole 3, level 4.
             StringWriter log = new ServerLog();
-            GameServer.Server server = Client.Serve("on 56.1\nreply 56.1 u8 1 [ u32 31 u32 5001 u32 2 u8 0 u8 0 u16 1 u32 0 u32 10 ]\n" +
-                "reply 56.1 u8 2 [ u32 32 u32 5002 u32 1 u8 2 u8 3 u16 4 u32 0 u32 20 ]\n", log);
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
             try
             {
                 Client.Connect();
                 PowerMode mode = Singleton<PowerMode>.Instance;
                 Singleton<PowerControl>.Instance.request1(1, true);
-                Client.Frames(() => mode.bagList != null && mode.bagList.Count == 1 && mode.booldPowerDic[2][2] != null);
-                Assert.Equal(2u, mode.bagList[0].count);
-                Assert.Equal(4, mode.booldPowerDic[2][2].level);
+                Client.Frames(() => mode.bagList != null && mode.bagList.Count == 2 && mode.booldPowerDic[1][0] != null);
+                Assert.Equal(2u, mode.bagList.Find(p => p.powerId == 5001).count);
+                Assert.Equal(4, mode.booldPowerDic[1][0].level);
 
                 // The bag, once received, is given again from the mode without asking the server.
                 bool updated = false;

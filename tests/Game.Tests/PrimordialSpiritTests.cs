@@ -1,6 +1,6 @@
-using com.game;
 using com.game.module.PrimordialSpirit;
 using com.game.module.test;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -9,24 +9,29 @@ namespace Game.Tests
     public class PrimordialSpiritTests
     {
         [Fact]
-        public void ThePracticeScreenShowsTheServersSpiritPointsAndAnUpgradeMovesTheSpirit()
+        public void ThePracticeWindowsSpiritTabShowsTheServersSpiritAndItsUpgradeButtonMovesIt()
         {
-            // Spirit 3 with 250 points; the upgrade moves it to spirit 4.
-            GameServer.Server server = Client.Serve(Client.World + "on 41.1\nreply 41.1 u32 3\non 41.3\nreply 41.3 u32 250\non 41.2\nreply 41.2 u16 0 u32 4\n");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string spirit = "ViewTree/MiddleLayer/PrimordialSpiritView/PrimordialSpirit/";
             try
             {
-                Client.EnterWorld(server);
-                Client.Frames(() => AppNet.main.connected);
-                PrimordialSpiritModel model = Singleton<PrimordialSpiritModel>.Instance;
-                Singleton<PracticeMainView>.Instance.OpenView(PracticeViewType.PrimordialSpirit);
-                PrimordialSpiritView view = PrimordialSpiritView.Instance;
-                Client.Frames(() => model.spiritPoint == 250 && view.gameObject != null && view.gameObject.activeSelf);
-                Assert.Equal(3u, model.currentSpiritId);
-                Assert.Equal("250", view.FindInChild<UILabel>("lingshi/spirit_point_value").text);
+                // The function grid's medicine button opens the practice window; its spirit tab.
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
+                Client.Tap("ViewTree/BaseLayer/MainView/gongneng/grid/btn_medicine");
+                Client.Frames(() => EngineLoop.Find("ViewTree/MiddleLayer/PrimordialSpiritView/Medicine")?.activeInHierarchy == true);
+                Client.Tap("ViewTree/MiddleLayer/PrimordialSpiritView/tab/ckb_primordial");
+                Client.Frames(() => EngineLoop.Find(spirit + "slider/num")?.activeInHierarchy == true);
 
-                Singleton<PrimordialSpiritControl>.Instance.requestUpgrade();
+                // Spirit 3 (step 1's third point) with 250 points.
+                PrimordialSpiritModel model = Singleton<PrimordialSpiritModel>.Instance;
+                Assert.Equal(3u, model.currentSpiritId);
+                Assert.Equal("250", EngineLoop.Find(spirit + "lingshi/spirit_point_value").GetComponent<UILabel>().text);
+                Assert.Equal("3/64", EngineLoop.Find(spirit + "slider/num").GetComponent<UILabel>().text);
+                Assert.Equal("[279800]PropertyConst.def_m + 20[-]", EngineLoop.Find(spirit + "points/3/label").GetComponent<UILabel>().text);
+
+                Client.Tap(spirit + "btn_upgrade");
                 Client.Frames(() => model.currentSpiritId == 4);
-                Assert.Equal(4u, model.currentSpiritId);
+                Assert.Equal("4/64", EngineLoop.Find(spirit + "slider/num").GetComponent<UILabel>().text);
                 Singleton<PracticeMainView>.Instance.CloseView();
             }
             finally
