@@ -1,5 +1,4 @@
 using com.game;
-using com.game.module.main;
 using com.game.module.Meditation;
 using com.game.module.test;
 using UnityEngine;
@@ -13,15 +12,13 @@ namespace Game.Tests
         [Fact]
         public void TheMeditationButtonOpensTheViewFilledWithTheServersMeditationInfo()
         {
-            // 2 h (7200 s) meditated, 300 exp, 40 spirit.
-            GameServer.Server server = Client.Serve(Client.World + "on 83.1\nreply 83.1 u32 7200 u32 300 u32 40\n");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
-                Client.Frames(() => AppNet.main.connected);
                 MeditationView view = Singleton<MeditationView>.Instance;
-                EngineLoop.click(Singleton<MainFunctionView>.Instance.FindChild("function/nodes/grid/btn_meditation"));
+                Client.Tap("ViewTree/BaseLayer/MainView/function/function/nodes/grid/btn_meditation");
                 Client.Frames(() => view.IsOpened && Singleton<MeditationMode>.Instance.MeditationInfo != null);
+                // 2 h (7200 s) meditated, 300 exp, 40 spirit.
 
                 Assert.Equal(7200u, Singleton<MeditationMode>.Instance.MeditationInfo.time);
                 Assert.False(MeditationMode.IsFull);
@@ -40,7 +37,7 @@ namespace Game.Tests
         public void ARefusedStartShowsTheErrorAndLeavesMeditationOff()
         {
             // Starting is refused with code 8399, which the error table lacks.
-            GameServer.Server server = Client.Serve("on 83.2\nreply 83.2 u16 8399\n");
+            GameServer.Server server = Client.Serve(Client.Shipped + "on 83.2\nreply 83.2 u16 8399\n");
             try
             {
                 Client.Connect();

@@ -16,8 +16,8 @@ namespace Game.Tests
         [Fact]
         public void RankPagesFromTheServerFillRankModeThroughItsControl()
         {
-            // Each request for type 2 gets one rank (guild "g", value 900), own place 3, 2 pages.
-            GameServer.Server server = Client.Serve("on 20.1\nreply 20.1 [ [ ] str g [ u64 900 ] [ ] ] u8 3 u8 1 u8 2\n");
+            // Each request gets "rival" (guild_1, 1500) and the player (guild_2, 1200), own place 2, one page.
+            GameServer.Server server = Client.Serve(Client.Shipped);
             try
             {
                 Client.Connect();
@@ -29,14 +29,15 @@ namespace Game.Tests
 
                 Assert.Equal(new[] { RankMode.UPDATE_RANK }, codes);
                 Proto.RankInfoMsg_20_1 msg = mode.ranks[2];
-                Assert.Equal(900ul, msg.info[0].data[0]);
-                Assert.Equal("g", msg.info[0].guildName);
-                Assert.Equal(3, msg.pos);
+                Assert.Equal(1500ul, msg.info[0].data[0]);
+                Assert.Equal("guild_1", msg.info[0].guildName);
+                Assert.Equal("rival", msg.info[0].role[0].name);
+                Assert.Equal(2, msg.pos);
 
                 // A later page is added to the list kept for its type.
                 mode.SetRank(2, new Proto.RankInfoMsg_20_1 { page = 2, pageSum = 2, pos = 3, info = { new PCustomDataType.PRank() } });
                 Assert.Same(msg, mode.ranks[2]);
-                Assert.Equal(2, msg.info.Count);
+                Assert.Equal(3, msg.info.Count);
                 Assert.Equal(2, msg.page);
             }
             finally

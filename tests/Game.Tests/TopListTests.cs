@@ -1,4 +1,3 @@
-using com.game.module.main;
 using com.game.module.test;
 using Com.Game.Module.TopList;
 using UnityEngine;
@@ -9,15 +8,42 @@ namespace Game.Tests
     [Collection("AppNet")]
     public class TopListTests
     {
+        private const string Button = "ViewTree/BaseLayer/MainView/function/function/nodes/grid/btn_paihang";
+
         [Fact]
-        public void RankButtonOpensTheRoleRankAndShowsAnEmptyRankAsNone()
+        public void RankButtonOpensTheRoleRankWithTheServersRolesAndThePlayersPlace()
         {
-            // The fighting-power rank (type 1) has nobody yet and the player is not placed.
-            GameServer.Server server = Client.EnterWorld(Client.World + "on 20.1\nreply 20.1 [ ] u8 0 u8 1 u8 1\n");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
                 TopListView view = Singleton<TopListView>.Instance;
-                EngineLoop.click(Singleton<MainFunctionView>.Instance.gameObject.transform.Find("function/nodes/grid/btn_paihang").gameObject);
+                Client.Tap(Button);
+                Client.Frames(() => EngineLoop.Find("ViewTree/MiddleLayer/TopListView/role/right/container/oncenter/0001") != null);
+
+                // "rival" first with 1500, the player second, marked as the player's own row.
+                Transform rows = view.gameObject.transform.Find("role/right/container/oncenter");
+                Assert.Equal("[u]rival[-]", rows.Find("0000/name").GetComponent<UILabel>().text);
+                Assert.Equal("1500", rows.Find("0000/zhanli").GetComponent<UILabel>().text);
+                Assert.Equal("liebiaodi3", rows.Find("0001/bg").GetComponent<UISprite>().spriteName);
+                Assert.Equal("2", view.gameObject.transform.Find("role/right/self/numvalue").GetComponent<UILabel>().text);
+                Assert.False(view.noneObj.activeSelf);
+                view.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void AnEmptyRankShowsNoneAndThePlayerOutOfIt()
+        {
+            // The fighting-power rank (type 1) has nobody yet and the player is not placed.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 20.1\nreply 20.1 [ ] u8 0 u8 1 u8 1\n");
+            try
+            {
+                TopListView view = Singleton<TopListView>.Instance;
+                Client.Tap(Button);
                 Client.Frames(() => view.IsOpened && Singleton<RankMode>.Instance.ranks.ContainsKey(1));
                 EngineLoop.Frames(1);
 
