@@ -83,11 +83,12 @@ public static partial class VoUtils
         return StoreShopConst.getMoneyNameByMoneyType((StoreShopConst.MoneyType)moneyType);
     }
 
-    /// <summary>An attribute pair [id, value], the name and value each in its format ("{0}") when one is given.</summary>
+    /// <summary>An attribute [id, value] or [id, kind, value] (the weapon's grades and refines), the name and value each in its format ("{0}") when one is given.</summary>
     public static string convertAttr(uint[] prop, string gap, string leftFormat = null, string rightFormat = null)
     {
         PropertyConst type = (PropertyConst)(int)prop[0];
-        string value = isPercentAttr(type) ? GetAttrPercent(prop[1]) : prop[1].ToString();
+        uint amount = prop[prop.Length - 1];
+        string value = isPercentAttr(type) ? GetAttrPercent(amount) : amount.ToString();
         string name = GetRoleAttr(prop[0]);
         return (leftFormat == null ? name : string.Format(leftFormat, name)) + gap + (rightFormat == null ? value : string.Format(rightFormat, value));
     }

@@ -1,4 +1,3 @@
-using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.Weapon;
 using com.game.module.test;
 using UnityEngine;
@@ -10,23 +9,30 @@ namespace Game.Tests
     public class WeaponTests
     {
         [Fact]
-        public void WeaponTreasuryOpensOnTheServersWeaponListAndListsTheJobsWeapons()
+        public void TheWeaponButtonOpensTheSummoningTabOnTheJobsWeaponsAndTheServersWeapons()
         {
-            // The player owns weapon 1 at grade 2, forged to level 3, worn.
-            GameServer.Server server = Client.EnterWorld(Client.World + "on 95.1\nreply 95.1 [ u32 1 u8 2 u8 3 u32 40 u8 0 u8 1 [ ] ]\n");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
                 WeaponView view = Singleton<WeaponView>.Instance;
-                UIGuideConst.openByUIGuideID(UIGuideConst.UI_WEAPON);
-                Client.Frames(() => view.IsOpened);
-                // The summoning tab, which the prefab starts on.
-                EngineLoop.click(view.gameObject.transform.Find("left/ckb_huanwu").gameObject);
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
+                Client.Tap("ViewTree/BaseLayer/MainView/gongneng/grid/btn_Weapon");
+                Client.Frames(() => view.IsOpened && view.gameObject.transform.Find("rightList/grid").childCount == 3);
                 EngineLoop.Frames(1);
 
-                Assert.Equal(2, Singleton<WeaponModel>.Instance.getPWeaponById(1).grade);
-                Transform row = view.gameObject.transform.Find("rightList/grid").GetChild(1);
-                Assert.Equal("weapon_1", row.Find("name").GetComponent<UILabel>().text);
-                Assert.False(row.Find("lock").gameObject.activeSelf);
+                // The summoning tab, which the window starts on, alone on.
+                Transform left = view.gameObject.transform.Find("left");
+                Assert.True(left.Find("ckb_huanwu").GetComponent<UIToggle>().value);
+                Assert.False(left.Find("ckb_duanzao").GetComponent<UIToggle>().value);
+                // Job 1's weapons 2 (owned at grade 2, worn) and 3; the first picked.
+                Assert.Equal(2, Singleton<WeaponModel>.Instance.getPWeaponById(2).grade);
+                Transform grid = view.gameObject.transform.Find("rightList/grid");
+                Assert.Equal("weapon_2", grid.GetChild(1).Find("name").GetComponent<UILabel>().text);
+                Assert.Equal("weapon_3", grid.GetChild(2).Find("name").GetComponent<UILabel>().text);
+                Assert.Equal("WeaponView_600", view.gameObject.transform.Find("huanwu/btn_huanwu/label").GetComponent<UILabel>().text);
+
+                Client.Tap("ViewTree/MiddleLayer/WeaponView/left/ckb_duanzao");
+                Assert.False(left.Find("ckb_huanwu").GetComponent<UIToggle>().value);
                 view.CloseView();
             }
             finally
