@@ -11,25 +11,24 @@ namespace Game.Tests
     public class TrumpTests
     {
         [Fact]
-        public void PetListFromTheServerShowsInThePetWindow()
+        public void ThePetButtonOpensThePetWindowWithThePetsPushedOnEnteringTheWorld()
         {
-            // Pushed on entering the world: the (empty) normal pet group, and pet 7 of kind 192,
-            // named "Fluffy", quality 0, level 12.
-            GameServer.Server server = Client.EnterWorld(Client.World + "reply 38.14 u16 0 u8 1 [ ] [ ]\nreply 38.1 [ u32 7 u8 0 u16 12 i32 0 [ ] " +
-                "u32 192 u32 0 u16 0 u32 0 str Fluffy u64 3000 u16 0 [ ] [ ] [ ] u32 0 u32 0 u16 0 [ ] [ ] u32 0 [ ] u32 0 [ ] [ ] ]\n");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 1);
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 2);
                 Assert.Equal("Fluffy", TrumpMode.Instance.GetTrumpByTrumpId(192).Name);
 
                 TrumpView view = Singleton<TrumpView>.Instance;
-                // The pet button of the main screen's bottom right.
-                view.OpenView();
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
                 Client.Frames(() => view.IsOpened);
                 EngineLoop.Frames(2);
-                GameObject item = GameObject.Find(view.gameObject.name + "/trumplist/panel/right/container/192");
-                Assert.Equal("[00d124]Fluffy[-]", item.transform.Find("name").GetComponent<UILabel>().text);
-                Assert.Equal("12", item.transform.Find("level/label").GetComponent<UILabel>().text);
+                // Pet 7 of kind 192 "Fluffy" at level 12, pet 8 of kind 203 "Spot" of quality 1 at level 5.
+                Transform list = view.gameObject.transform.Find("trumplist/panel/right/container");
+                Assert.Equal("[00d124]Fluffy[-]", list.Find("192/name").GetComponent<UILabel>().text);
+                Assert.Equal("12", list.Find("192/level/label").GetComponent<UILabel>().text);
+                Assert.Equal("[00d124]Spot+1[-]", list.Find("203/name").GetComponent<UILabel>().text);
+                Assert.True(view.gameObject.transform.Find("trumplist/panel/function/pet").GetComponent<UIToggle>().value);
                 view.CloseView();
             }
             finally
