@@ -1,4 +1,3 @@
-using com.game;
 using com.game.module.Manor;
 using com.game.module.test;
 using UnityEngine;
@@ -9,28 +8,22 @@ namespace Game.Tests
     [Collection("AppNet")]
     public class ManorTests
     {
-        // Territory MAP, 2 stars, held by guild 7 "Owls", with status STATUS, 600 s to its next state, bid PRICE.
-        private static string Manor(int map, int status, int price)
-        {
-            return "u32 " + map + " u8 2 u32 7 str Owls u8 " + status + " u32 600 u32 " + price + " [ u32 7 ] u32 0 u32 0";
-        }
-
         [Fact]
-        public void TheTerritoryScreenListsTheServersTerritoriesAndOpensTheBidOnTheBiddingOne()
+        public void TheTerritoryButtonListsTheServersTerritoriesAndOpensTheBidOnTheBiddingOne()
         {
-            // 10000 is not yet open for bids (status 0); 20011 takes bids (status 1) and has none yet.
-            GameServer.Server server = Client.Serve(Client.World + "on 104.1\nreply 104.1 [ " + Manor(10000, 0, 0) + " | " + Manor(20011, 1, 0) + " ]\n");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
-                Client.Frames(() => AppNet.main.connected);
                 ManorView view = Singleton<ManorView>.Instance;
                 bool listed = false;
                 DataUpateHandlerWithParam handler = (sender, code, param) => listed |= code == ManorMode.UPDATE_INFO;
                 Singleton<ManorMode>.Instance.dataUpdatedWithParam += handler;
-                view.OpenView();
+                // The territory button shows while the war takes bids.
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_manor");
                 Client.Frames(() => listed);
                 Singleton<ManorMode>.Instance.dataUpdatedWithParam -= handler;
+
+                // 10000 is not yet open for bids; 20011 takes bids and has none yet.
                 GameObject bid = view.FindChild("xiazhu");
                 Assert.Equal("map_10000", view.FindInChild<UILabel>("mapList/grid/10000/name").text);
                 Assert.Equal("manor_20011", view.FindInChild<UISprite>("mapList/grid/20011/icon").spriteName);

@@ -8,23 +8,23 @@ namespace Game.Tests
     public class PartyTests
     {
         [Fact]
-        public void ThePartyStatePushedOnEnteringTheWorldOpensItsEntryOnThePartyScreen()
+        public void ThePartyStatePushedOnEnteringTheWorldShowsItsButtonAndOpensItsEntry()
         {
-            // The party is on (state 1), round 3, 60 s left.
-            GameServer.Server server = Client.Serve(Client.World + "reply 94.1 u8 1 u8 3 u32 60\n");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
+                // The party is on (state 1), round 3, 60 s left.
                 PartyMode mode = Singleton<PartyMode>.Instance;
                 Client.Frames(() => mode.IsStart);
                 Assert.Equal(3, mode.State.round);
                 Assert.InRange(mode.Countdown, 50f, 60f);
 
                 PartyView view = Singleton<PartyView>.Instance;
-                view.OpenView();
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_party");
                 Client.Frames(() => view.IsOpened);
                 Assert.True(view.FindInChild<Button>("btn_go").isEnabled);
                 Assert.Equal("PartyView_300", view.FindInChild<UILabel>("startTime").text);
+                Assert.Equal("0/1", view.FindInChild<UILabel>("need").text);
                 view.CloseView();
             }
             finally

@@ -14,7 +14,7 @@ namespace Game.Tests
         public void TheStartedStarWarOpensFromItsGuideAndShowsTheTasksItAsksFor()
         {
             // The war runs 600 s more (pushed on entering); task 1 accepted (state 0), 3 done.
-            GameServer.Server server = Client.Serve(Client.World + "reply 112.1 u16 600\non 112.2\nreply 112.2 [ u32 1 u8 0 i32 3 u8 10 ]\n");
+            GameServer.Server server = Client.Serve(Client.Shipped);
             try
             {
                 bool started = false;
@@ -22,13 +22,14 @@ namespace Game.Tests
                     started |= param is ExperienceActBtnUpdateEvent e && e.type == UIGuideConst.UI_STAR_WAR && e.state;
                 Client.EnterWorld(server);
                 Client.Frames(() => started);
-                UIGuideConst.openByUIGuideID(UIGuideConst.UI_STAR_WAR);
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_starwar");
                 GameObject row = null;
                 Client.Frames(() => (row = EngineLoop.Find("ViewTree/MiddleLayer/StarWarView/reward/panel/grid/0")) != null
                     && row.transform.Find("target").GetComponent<UILabel>().text != "");
 
                 Assert.Equal("starwar_1(3/10)", row.transform.Find("target").GetComponent<UILabel>().text);
                 Assert.False(row.transform.Find("btn").gameObject.activeSelf);
+                Assert.Equal("starwar_2", EngineLoop.Find("ViewTree/MiddleLayer/StarWarView/reward/panel/grid/1/name").GetComponent<UILabel>().text);
                 EngineLoop.click(EngineLoop.Find("ViewTree/MiddleLayer/StarWarView/btn_close"));
             }
             finally
@@ -40,8 +41,8 @@ namespace Game.Tests
         [Fact]
         public void TheStarWarGuideBeforeTheWarStartsShowsANoticeAndOpensNothing()
         {
-            // The war is over (0 s left).
-            GameServer.Server server = Client.Serve(Client.World + "reply 112.1 u16 0\n");
+            // The war is over (0 s left): pushed after the shipped state.
+            GameServer.Server server = Client.Serve(Client.Shipped + "push 112.1 u16 0\n");
             try
             {
                 bool stopped = false;
