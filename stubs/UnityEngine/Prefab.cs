@@ -8,8 +8,8 @@
 // when it has spaces), x,y[,z] for a vector, or @PATH for another object of the prefab (its
 // component of the member's type). Animation.clips=idle:1.2,run lists an Animation's clips (with
 // their length in seconds). "only": the object's children are those that the description names, so
-// a lookup of another child finds nothing; "bare": its components are those named, so GetComponent of
-// another finds nothing (a component that the code adds itself). Everything else stays a blank placeholder.
+// a lookup of another child finds nothing. "bare": the object's components are those named, so a
+// GetComponent of another finds nothing. Everything else stays a blank placeholder.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

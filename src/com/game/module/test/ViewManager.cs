@@ -36,7 +36,7 @@ namespace com.game.module.test
 
         /// <summary>
         /// Closes the open windows, newest first, but except; with closeAll false the windows of
-        /// NoneLayer and BaseLayer (the main screen and its parts) stay open.
+        /// BaseLayer (the main screen, the fight screens) and NoneLayer (their parts) stay open.
         /// </summary>
         public static void CloseAllView(bool closeAll = true, IView except = null)
         {
