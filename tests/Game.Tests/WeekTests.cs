@@ -13,17 +13,15 @@ namespace Game.Tests
         [Fact]
         public void WeekTabShowsTheTimetableAndMarksTodaysColumn()
         {
-            GameServer.Server server = Client.Serve(Client.World);
+            GameServer.Server server = Client.Serve(Client.Shipped);
             try
             {
                 Client.EnterWorld(server);
-                // The experience screen binds the view to its "week" child; the row template of
-                // the art has a time column and one column a weekday.
+                // The experience screen binds the view to its "week" child.
                 GameObject screen = null;
                 AssetManager.Instance.LoadAsset<GameObject>(Singleton<ExperienceView>.Instance.url, prefab => screen = Object.Instantiate(prefab));
                 Client.Frames(() => screen != null);
                 Transform template = screen.transform.Find("week/items/item");
-                for (int i = 0; i < 8; i++) template.Find(i + "/Label");
                 WeekView view = Singleton<WeekView>.Instance;
                 view.gameObject = screen.transform.Find("week").gameObject;
                 view.OpenView();
