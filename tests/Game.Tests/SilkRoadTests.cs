@@ -11,7 +11,8 @@ namespace Game.Tests
         public void SilkRoadEntranceAsksOwnCaravanAndShowsItReadyToLoad()
         {
             // Own caravan (10001) can start (status 1): five boxes of 10 items 1001, the first with 3 loaded.
-            GameServer.Server server = Client.Serve(Client.World + "on 73.1\nreply 73.1 u8 1 u64 10001 u8 1 u32 0 [ u8 0 u32 1001 u32 10 u32 3 u8 0 u32 1002 u32 5 | u8 1 u32 1001 u32 10 u32 0 u8 0 u32 1002 u32 5 | u8 2 u32 1001 u32 10 u32 0 u8 0 u32 1002 u32 5 | u8 3 u32 1001 u32 10 u32 0 u8 0 u32 1002 u32 5 | u8 4 u32 1001 u32 10 u32 0 u8 0 u32 1002 u32 5 ] [ ]\n");
+            // The experience screen's caravan row opens it by its guide id.
+            GameServer.Server server = Client.Serve(Client.Shipped);
             const string view = "ViewTree/MiddleLayer/SilkRoadBeginView";
             try
             {
@@ -36,7 +37,7 @@ namespace Game.Tests
         public void ACaravanCoolingDownCannotBeLoaded()
         {
             // Own caravan cooling down (status 3).
-            GameServer.Server server = Client.Serve(Client.World + "on 73.1\nreply 73.1 u8 1 u64 10001 u8 3 u32 0 [ u8 0 u32 1001 u32 10 u32 3 u8 0 u32 1002 u32 5 | u8 1 u32 1001 u32 10 u32 0 u8 0 u32 1002 u32 5 | u8 2 u32 1001 u32 10 u32 0 u8 0 u32 1002 u32 5 | u8 3 u32 1001 u32 10 u32 0 u8 0 u32 1002 u32 5 | u8 4 u32 1001 u32 10 u32 0 u8 0 u32 1002 u32 5 ] [ ]\n");
+            GameServer.Server server = Client.Serve(Client.Shipped + "on 73.1\nreply 73.1 u8 1 u64 10001 u8 3 u32 0 [ u8 0 u32 1001 u32 10 u32 3 u8 0 u32 1002 u32 5 | u8 1 u32 1001 u32 10 u32 0 u8 0 u32 1002 u32 5 | u8 2 u32 1001 u32 10 u32 0 u8 0 u32 1002 u32 5 | u8 3 u32 1001 u32 10 u32 0 u8 0 u32 1002 u32 5 | u8 4 u32 1001 u32 10 u32 0 u8 0 u32 1002 u32 5 ] [ ]\n");
             const string view = "ViewTree/MiddleLayer/SilkRoadBeginView";
             try
             {

@@ -12,10 +12,10 @@ namespace Game.Tests
         [Fact]
         public void FurnaceScreenShowsTheFurnaceTheServerSends()
         {
-            // Level 1 with 150 exp, one common hole holding 5 of item 1002; 1 of 3 refinings and 2
-            // of 5 robberies used; free, a refresh costs 10.
-            GameServer.Server server = Client.EnterWorld(Client.World + "on 60.1\nreply 60.1 u16 1 u32 150 [ u8 1 u8 1 u8 0 [ u32 1002 u32 5 ] ] " +
-                "u32 100 u32 200 u32 3 u32 1 u32 5 u32 2 u8 0 u32 10\n");
+            // Level 1 with 150 exp, hole 1 holding 5 of item 1002, hole 2 empty; 1 of 3 refinings
+            // and 2 of 5 robberies used; free, a refresh costs 10. The experience screen's furnace
+            // row opens it by its guide id.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
                 ZiFuView view = Singleton<ZiFuView>.Instance;
@@ -28,7 +28,7 @@ namespace Game.Tests
                 Transform left = view.gameObject.transform.Find("left");
                 Assert.Equal("150/600", left.Find("slider/num").GetComponent<UILabel>().text);
                 Assert.Equal("10", left.Find("refresh/num").GetComponent<UILabel>().text);
-                Assert.EndsWith("（1/1）：", left.Find("title").GetComponent<UILabel>().text);
+                Assert.EndsWith("（1/2）：", left.Find("title").GetComponent<UILabel>().text);
                 view.CloseView();
             }
             finally
@@ -40,10 +40,9 @@ namespace Game.Tests
         [Fact]
         public void RobButtonListsTheFurnacesToRobWithTheRobberiesLeft()
         {
-            // One furnace to rob, "rival" (level 40, guild "g"); 2 of 5 robberies used; a new
-            // list costs 100 gold.
-            GameServer.Server server = Client.EnterWorld(Client.World + "on 60.1\nreply 60.1 u16 1 u32 0 [ ] u32 0 u32 0 u32 3 u32 0 u32 5 u32 2 u8 0 u32 10\n" +
-                "on 60.8\nreply 60.8 [ u64 20002 str rival u8 1 u16 40 str g [ ] [ ] ] u32 5 u32 2\n");
+            // Furnaces to rob: "rival" (level 40, guild "g") and "thief"; 2 of 5 robberies used; a
+            // new list costs 100 gold.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
                 ZiFuView furnace = Singleton<ZiFuView>.Instance;
@@ -57,6 +56,7 @@ namespace Game.Tests
                 Transform window = view.gameObject.transform.Find("window");
                 Assert.Equal("rival", window.Find("1/name").GetComponent<UILabel>().text);
                 Assert.Equal("Lv.40", window.Find("1/lvl").GetComponent<UILabel>().text);
+                Assert.Equal("thief", window.Find("1(Clone)/name").GetComponent<UILabel>().text);
                 Assert.Equal("3", window.Find("count").GetComponent<UILabel>().text);
                 Assert.Equal("100", window.Find("jinbi/num").GetComponent<UILabel>().text);
                 Assert.False(window.Find("none").gameObject.activeSelf);
