@@ -13,25 +13,28 @@ namespace Game.Tests
         [Fact]
         public void RouletteButtonOpensTheWheelOnceItsWinnersLogArrives()
         {
-            // Roulette 1 "wheel" pushed on entering; its log: "lucky" won 3 of item 1001.
-            GameServer.Server server = Client.Serve(Client.World +
-                "reply 29.34 [ u16 1 [ u32 1001 u32 1 ] u32 20 u8 1 u32 0 u32 30 u16 10 u8 1 str wheel u32 0 u32 0 str d str s ]\n" +
-                "on 29.45\nreply 29.45 u32 1 [ str lucky u32 1001 u32 3 ]\n");
+            // Roulettes 1 "wheel" and 2 "disc" pushed on entering; the wheel's log: "rose" won 2 of item 1002.
+            GameServer.Server server = Client.Serve(Client.Shipped);
             try
             {
                 Client.EnterWorld(server);
                 GiftLuckyRouletteMode mode = Singleton<GiftLuckyRouletteMode>.Instance;
                 Client.Frames(() => mode.infoList.Count > 0);
                 GiftLuckyRouletteView view = Singleton<GiftLuckyRouletteView>.Instance;
-                EngineLoop.click(Singleton<MainTopRightView>.Instance.btn_roulette.gameObject);
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_roulette");
                 Client.Frames(() => view.IsOpened && view.gameObject.activeSelf);
-                // The wheel's tab, chosen at the start, asks for its log again and fills the rows.
+                // The window opens on the second roulette; the wheel's tab asks for its log and fills the rows.
+                Client.Frames(() => view.gameObject.transform.Find("menu_grid").GetChild(2).GetComponent<UIToggle>().value);
+                EngineLoop.Frames(2);
+                Client.Tap("ViewTree/MiddleLayer/GiftLuckyRoulette/menu_grid/btn_menu(Clone)");
+                Assert.False(view.gameObject.transform.Find("menu_grid").GetChild(2).GetComponent<UIToggle>().value);
                 UILabel winner = view.gameObject.transform.Find("right_up/logGrid").GetChild(1).Find("name").GetComponent<UILabel>();
                 Client.Frames(() => winner.text != "");
 
-                Assert.Equal("lucky", mode.dicLog[1][0].name);
+                Assert.Equal("rose", mode.dicLog[1][0].name);
                 Assert.Equal("wheel", view.gameObject.transform.Find("menu_grid").GetChild(1).Find("background/label").GetComponent<UILabel>().text);
-                Assert.Equal("[8f602f]lucky", winner.text);
+                Assert.Equal("disc", view.gameObject.transform.Find("menu_grid").GetChild(2).Find("background/label").GetComponent<UILabel>().text);
+                Assert.Equal("[8f602f]rose", winner.text);
                 view.CloseView();
             }
             finally
