@@ -17,7 +17,7 @@ namespace Game.Tests
         {
             // Player 20002 "lover" asks (type 2) on entering the world; the answer (61.3) is accepted.
             StringWriter log = new ServerLog();
-            GameServer.Server server = Client.Serve(Client.World + "reply 61.4 u8 2 str lover u64 20002\non 61.3\nreply 61.3 u16 0\n", log);
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
             try
             {
                 Client.EnterWorld(server);
@@ -27,11 +27,12 @@ namespace Game.Tests
                 EngineLoop.Wait(2.1f);
                 Assert.True(tip.activeSelf);
 
-                EngineLoop.click(tip);
+                Client.Tap("ViewTree/BaseLayer/MainView/bottom/tips/marryTips");
                 ConfirmView alert = ConfirmMgr.Instance.CurrentConfirmView;
                 Assert.True(alert.isOpen);
                 Assert.False(mode.IsShowRequestTips);
                 Client.Frames(() => alert.btnOk != null);
+                Assert.Contains("lover", EngineLoop.Dump("ViewTree/TopLayer"));
                 EngineLoop.click(alert.btnOk.gameObject);
                 Client.Frames(() => log.ToString().Contains("reply 61.3"));
                 Assert.Contains("request 61.3 (15619), 10 body bytes", log.ToString());
