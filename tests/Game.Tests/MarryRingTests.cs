@@ -12,10 +12,9 @@ namespace Game.Tests
         [Fact]
         public void RingDrawsFromTheServerFillTheListThatStrengtheningUses()
         {
-            // Entry: 3 strengthenings used. A draw gives one 5% attribute of type 1 (colour 4); strengthening is accepted.
-            GameServer.Server server = Client.Serve(Client.World.Replace("on 1.6\nreply 1.6 u16 0\n",
-                "on 1.6\nreply 1.6 u16 0\nreply 14.41 u32 3\n") +
-                "on 14.45\nreply 14.45 u16 0 [ bool true u32 500 u8 1 u8 4 ]\non 14.43\nreply 14.43 u16 0\n");
+            // Entry: 3 strengthenings used. A draw gives a 5% attribute of type 1 (colour 4) and a 3% of
+            // type 3; strengthening is accepted.
+            GameServer.Server server = Client.Serve(Client.Shipped);
             try
             {
                 MarryRingMode mode = Singleton<MarryRingMode>.Instance;
@@ -29,6 +28,7 @@ namespace Game.Tests
                 Client.Frames(() => codes.Contains(MarryRingMode.UPDATE_AUTO_STRENGTH));
                 Assert.Equal(500u, mode.StrengthList[0].val);
                 Assert.Equal(4, mode.StrengthList[0].color);
+                Assert.Equal(2, mode.StrengthList.Count);
 
                 Singleton<MarryRingControl>.Instance.sendStrength(true);
                 Client.Frames(() => codes.Contains(MarryRingMode.UPDATE_STRENGTH));
