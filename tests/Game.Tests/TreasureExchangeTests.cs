@@ -14,8 +14,9 @@ namespace Game.Tests
         [Fact]
         public void TheExchangeScreenListsTheServersGoodsPricedAgainstMyScore()
         {
-            // Exchange 1: three of item 1001 for 100 points; my draw score is 150 (33.6).
-            GameServer.Server server = Client.Serve(Client.World + "on 33.7\nreply 33.7 [ u16 1 u32 1001 u16 3 u32 100 ]\nreply 33.6 u32 150\n");
+            // Exchange 1: three of item 1001 for 100 points, exchange 2 one of 1002 for 300; my draw
+            // score is 150 (33.6, pushed on entering).
+            GameServer.Server server = Client.Serve(Client.Shipped);
             try
             {
                 Client.EnterWorld(server);
@@ -25,12 +26,13 @@ namespace Game.Tests
                 // As the treasure screen's exchange button does.
                 TreasureExchangeView view = Singleton<TreasureExchangeView>.Instance;
                 view.OpenView();
-                Client.Frames(() => mode.listExchangeInfo.Count == 1 && mode.ChoujiangScore == 150);
+                Client.Frames(() => mode.listExchangeInfo.Count == 2 && mode.ChoujiangScore == 150);
                 Assert.Equal(1001u, mode.listExchangeInfo[0].goodsId);
                 UILabel cost = view.FindInChild<UILabel>("items/0/cost");
                 Assert.Equal("100", cost.text);
                 Assert.Equal(ColorConst.GREEN_COLOR, cost.color);
                 Assert.Contains("150", view.FindInChild<UILabel>("myScore").text);
+                Assert.Equal(ColorConst.RED_COLOR, view.FindInChild<UILabel>("items/1/cost").color);
                 view.CloseView();
             }
             finally
