@@ -12,7 +12,7 @@ namespace Game.Tests
         [Fact]
         public void TheWeddingStoryWithNoStoryScriptShippedEndsAtOnceAndRunsItsEnd()
         {
-            GameServer.Server server = Client.Serve(Client.World);
+            GameServer.Server server = Client.Serve(Client.Shipped);
             try
             {
                 Client.EnterWorld(server);

@@ -13,10 +13,11 @@ namespace Game.Tests
         [Fact]
         public void TheAvatarChoiceOpensTheCameraOrDeletesTheAvatarAndCloses()
         {
-            GameServer.Server server = Client.Serve(Client.World);
+            GameServer.Server server = Client.Serve(Client.Shipped);
             try
             {
                 Client.EnterWorld(server);
+                // As the personal zone's avatar button opens it (the love window's zone tab).
                 AvatarSelectView view = Singleton<AvatarSelectView>.Instance;
                 view.OpenView();
                 Client.Frames(() => view.IsOpened);

@@ -18,17 +18,18 @@ namespace Game.Tests
             free.Start();
             int httpPort = ((IPEndPoint)free.LocalEndpoint).Port;
             free.Stop();
-            GameServer.Server server = Client.Serve("http /announce\nNew version\nLine one\nend\n", null, httpPort);
+            GameServer.Server server = Client.Serve(Client.Shipped, null, httpPort);
             string listUrl = AppNet.serverListUrl;
             try
             {
                 AppNet.serverListUrl = "http://127.0.0.1:" + httpPort + "/list";
                 PlayerPrefs.DeleteKey("UpdateAnnounce");
                 UpdateAnnounceView view = Singleton<UpdateAnnounceView>.Instance;
+                // As the login screen asks for it beside the server list.
                 Singleton<UpdateAnnounceControl>.Instance.GetAnnounce();
                 Client.Frames(() => view.IsOpened);
-                Assert.Equal("New version", view.gameObject.transform.Find("title").GetComponent<UILabel>().text);
-                Assert.Equal("Line one", view.gameObject.transform.Find("content").GetComponent<UILabel>().text);
+                Assert.Equal("announce_title", view.gameObject.transform.Find("title").GetComponent<UILabel>().text);
+                Assert.Equal("announce_line_1\nannounce_line_2", view.gameObject.transform.Find("content").GetComponent<UILabel>().text);
                 EngineLoop.click(view.gameObject.transform.Find("btn_close").gameObject);
                 Assert.False(view.IsOpened);
 

@@ -42,6 +42,7 @@ namespace com.game.module.login
             if (Singleton<SelectServerMode>.Instance.serverIdList.Count == 0)
             {
                 Singleton<LoginControl>.Instance.RequestServerList();
+                Singleton<Com.Game.Module.UpdateAnnounce.UpdateAnnounceControl>.Instance.GetAnnounce();
             }
             SetCurrentServerInfo();
         }
