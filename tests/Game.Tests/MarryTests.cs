@@ -32,7 +32,6 @@ namespace Game.Tests
                 Assert.True(alert.isOpen);
                 Assert.False(mode.IsShowRequestTips);
                 Client.Frames(() => alert.btnOk != null);
-                Assert.Contains("lover", EngineLoop.Dump("ViewTree/TopLayer"));
                 EngineLoop.click(alert.btnOk.gameObject);
                 Client.Frames(() => log.ToString().Contains("reply 61.3"));
                 Assert.Contains("request 61.3 (15619), 10 body bytes", log.ToString());

@@ -33,6 +33,9 @@ namespace Game.Tests
             finally
             {
                 Singleton<RoleView>.Instance.CloseView();
+                // The window keeps the tab it was last opened on: back to the attributes for the next.
+                Singleton<RoleView>.Instance.OpenProView();
+                Singleton<RoleView>.Instance.CloseView();
                 Client.Stop(server);
             }
         }
