@@ -53,8 +53,8 @@ namespace Game.Tests
                 Assert.Equal(new[] { "0_6", "0_30", "0_25" }, new[] { grid.GetChild(0).name, grid.GetChild(1).name, grid.GetChild(2).name });
                 Assert.Equal("PayView_2700600", grid.Find("0_30/grid/count").GetComponent<UILabel>().text);
                 Assert.Equal("PayView_2700120", grid.Find("0_6/grid/count").GetComponent<UILabel>().text);
-                // VIP 3 with 400 exp of the 1000 that level 4 needs.
-                Assert.Equal("400/1000", mall.Find("pay/vip/exp_progress_bar/progress_value").GetComponent<UILabel>().text);
+                // VIP 5 with 2000 exp of the 4000 that level 6 needs.
+                Assert.Equal("2000/4000", mall.Find("pay/vip/exp_progress_bar/progress_value").GetComponent<UILabel>().text);
 
                 Client.Tap("ViewTree/MiddleLayer/MallView/function/grid/0btn_menu_firstpay");
                 Assert.False(mall.Find("function/grid/1btn_menu_chongzhi").GetComponent<UIToggle>().value);

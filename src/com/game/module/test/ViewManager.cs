@@ -35,8 +35,9 @@ namespace com.game.module.test
         }
 
         /// <summary>
-        /// Closes the open windows, newest first, but except; with closeAll false the windows of
-        /// BaseLayer (the main screen, the fight screens) and NoneLayer (their parts) stay open.
+        /// Closes the open windows, newest first, but except. The screen under them, BaseLayer (the
+        /// main screen, the fight screens) and NoneLayer (their parts), stays open either way: the
+        /// main screen's own buttons call this before opening their window.
         /// </summary>
         public static void CloseAllView(bool closeAll = true, IView except = null)
         {
@@ -47,7 +48,7 @@ namespace com.game.module.test
                     continue;
                 }
                 IView view = openViewList[i];
-                if (view != except && (closeAll || view.layerType != ViewLayer.NoneLayer && view.layerType != ViewLayer.BaseLayer))
+                if (view != except && view.layerType != ViewLayer.NoneLayer && view.layerType != ViewLayer.BaseLayer)
                 {
                     view.CloseView();
                 }
