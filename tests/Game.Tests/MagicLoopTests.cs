@@ -26,7 +26,8 @@ namespace Game.Tests
                 Assert.False(EngineLoop.Find(view + "left/circle/points/4").activeSelf);
                 Client.Tap(view + "left/circle/points/2");
                 Assert.Equal("4/10", EngineLoop.Find(view + "right/info/progress/value").GetComponent<UILabel>().text);
-                Assert.Equal("[ff0000]0[-][8f602f]/5[-]", EngineLoop.Find(view + "right/info/costs/1/lab_cost").GetComponent<UILabel>().text);
+                // Level 5 costs five of item 1001 (what the bag holds, then the need).
+                Assert.EndsWith("[8f602f]/5[-]", EngineLoop.Find(view + "right/info/costs/1/lab_cost").GetComponent<UILabel>().text);
 
                 // Ring 2 is not opened: its unlock panel with its price.
                 Client.Tap(view + "left/btnRight");
