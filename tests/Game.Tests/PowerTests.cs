@@ -55,7 +55,8 @@ namespace Game.Tests
                 Client.Connect();
                 PowerMode mode = Singleton<PowerMode>.Instance;
                 Singleton<PowerControl>.Instance.request1(1, true);
-                Client.Frames(() => mode.bagList != null && mode.bagList.Count == 2 && mode.booldPowerDic[1][0] != null);
+                Client.Frames(() => Regex.Matches(log.ToString(), "reply 56.1").Count == 2);
+                EngineLoop.Frames(2);
                 Assert.Equal(2u, mode.bagList.Find(p => p.powerId == 5001).count);
                 Assert.Equal(4, mode.booldPowerDic[1][0].level);
 
