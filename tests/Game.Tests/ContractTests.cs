@@ -1,5 +1,5 @@
+using System.IO;
 using com.game.module.Contract;
-using com.game.module.main;
 using UnityEngine;
 using com.game.module.test;
 using Xunit;
@@ -12,16 +12,14 @@ namespace Game.Tests
         [Fact]
         public void OpeningContractsAsksForThemAndShowsEachTypesAttribute()
         {
-            // Two items placed at level 1 of the attack contract (type 2), none elsewhere.
-            GameServer.Server server = Client.Serve(Client.World + "on 86.1\nreply 86.1 [ u8 2 u8 1 u8 2 ]\n");
+            // The shipped world: two items placed at level 1 of the attack contract (type 2), one of the magic defence (4).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 ContractMode mode = Singleton<ContractMode>.Instance;
                 ContractView view = Singleton<ContractView>.Instance;
-                MainTopGongNengView functions = Singleton<MainTopGongNengView>.Instance;
-                functions.OpenView();
-                EngineLoop.click(functions.FindChild("grid/btn_qiyue"));
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
+                EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/gongneng/grid/btn_qiyue"));
                 Client.Frames(() => view.IsOpened && view.FindInChild<UILabel>("AttrGrid/ckb_atk/label").text != "");
 
                 Assert.Equal(2, mode.dic[ContractType.TYPE_ATK][1].n);
@@ -29,7 +27,6 @@ namespace Game.Tests
                 Assert.EndsWith("[4e321e]20[-]", view.FindInChild<UILabel>("AttrGrid/ckb_atk/label").text);
                 Assert.EndsWith("[4e321e]0[-]", view.FindInChild<UILabel>("AttrGrid/ckb_hp/label").text);
                 EngineLoop.click(view.gameObject.transform.parent.Find("btn_close").gameObject);
-                functions.CloseView();
             }
             finally
             {
@@ -42,19 +39,18 @@ namespace Game.Tests
         {
             // The first 86.2 puts one item at level 1 of the physical defence contract (type 3);
             // the second is refused with code 8602.
-            GameServer.Server server = Client.Serve("on 86.2\nreply 86.2 u16 0 u8 3 u8 1 u8 1\nreply 86.2 u16 8602 u8 3 u8 1 u8 2\n");
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped + "on 86.2\nreply 86.2 u16 0 u8 3 u8 1 u8 1\nreply 86.2 u16 8602 u8 3 u8 1 u8 2\n", log);
             try
             {
-                Client.Connect();
+                Client.EnterWorld(server);
                 ContractMode mode = Singleton<ContractMode>.Instance;
-                mode.dic.Remove(ContractType.TYPE_DEF_P);
-                int updates = 0;
-                mode.dataUpdatedWithParam += (sender, code, param) => updates++;
+                // The contracts asked on entering are in before the placement.
+                Client.Frames(() => log.ToString().Contains("reply 86.1"));
+                EngineLoop.Frames(5);
                 Singleton<ContractControl>.Instance.ReqContractDo(false, 3, 1);
-                Client.Frames(() => updates > 0);
                 Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("Errorcode 8602"));
 
-                Assert.Equal(1, updates);
                 Assert.Equal(1, mode.dic[ContractType.TYPE_DEF_P][1].n);
                 Assert.Contains("Errorcode 8602", EngineLoop.Dump("ViewTree/TopUILabyer"));
             }

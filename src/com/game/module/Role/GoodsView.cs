@@ -235,6 +235,8 @@ namespace Com.Game.Module.Role
 
         public override void RegisterUpdateHandler()
         {
+            // Init registers too, before the open does: once is enough, as one close cancels it.
+            Singleton<GoodsMode>.Instance.dataUpdated -= UpdateGoodsHandler;
             Singleton<GoodsMode>.Instance.dataUpdated += UpdateGoodsHandler;
         }
 
@@ -287,7 +289,11 @@ namespace Com.Game.Module.Role
         //初始化分页组件
         private void InitPage()
         {
+            // A bag opened again has new pages (the window is destroyed on close).
             posDic.Clear();
+            pageViewDic.Clear();
+            gridInitedDic.Clear();
+            firstLockItem = null;
 
             for (int i = 0; i < PageNumMax; i++)
             {

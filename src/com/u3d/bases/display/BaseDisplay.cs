@@ -49,6 +49,12 @@ namespace com.u3d.bases.display
 
         public string Key { get { return Vo.Key; } }
 
+        /// <summary>The base object is there from the start (a caller may place it before SetVo).</summary>
+        public BaseDisplay()
+        {
+            GoBase = new GameObject("BaseDisplay");
+        }
+
         public DisplayVo GetVo()
         {
             return Vo;
@@ -71,6 +77,7 @@ namespace com.u3d.bases.display
             {
                 GoBase = new GameObject(vo.Key);
             }
+            GoBase.name = vo.Key;
             GoBase.transform.position = new Vector3(vo.X, 0, vo.Y);
             CreateMode(vo.ClothUrl);
         }
@@ -115,11 +122,22 @@ namespace com.u3d.bases.display
             MonsterDisplay monster = this as MonsterDisplay;
             if (monster != null)
             {
-                CoroutineManager.StartCoroutine(monster.YieldAddScript(GoBase));
+                // A monster's controllers come a frame at a time; the vo hears of the model once
+                // they are all there (its callers reach the controller and take its AI off).
+                CoroutineManager.StartCoroutine(CallBackAfter(monster.YieldAddScript(GoBase)));
             }
             CreateWeapon(Vo.weaponUrl, Vo.weaponEffectUrl);
             addOthersAfterLoadModel();
-            if (Vo.ModelLoadCallBack != null)
+            if (Vo.ModelLoadCallBack != null && monster == null)
+            {
+                Vo.ModelLoadCallBack(this);
+            }
+        }
+
+        private System.Collections.IEnumerator CallBackAfter(System.Collections.IEnumerator addScripts)
+        {
+            yield return addScripts;
+            if (GoBase != null && Vo.ModelLoadCallBack != null)
             {
                 Vo.ModelLoadCallBack(this);
             }

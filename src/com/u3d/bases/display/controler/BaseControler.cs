@@ -8,6 +8,7 @@ using com.game.vo;
 using com.game.sound;
 using PCustomDataType;
 using com.game.module.test;
+using com.game.module.copy;
 using com.game.module.map;
 using com.game.data;
 using com.u3d.bases.controller;
@@ -496,6 +497,7 @@ namespace com.u3d.bases.display.controler
                     }
                 }
                 MonsterVo mvo = this.Me.GetMeVoByType<MonsterVo>();
+                CopyClearManager.Instance.addCopyClearData(CopyClearDataType.TYPE_KILL_MONSTER, mvo.monsterId);
                 Singleton<BuffMode>.Instance.RemoveAllBuff(this.Me as ActionDisplay, Singleton<BuffMode>.Instance.BUFF_ALL, int.MaxValue);
 
                 // The boom config must have exactly 7 fields to trigger an explosion. In order
@@ -673,6 +675,11 @@ namespace com.u3d.bases.display.controler
                 if (Me == AppMap.Instance.me && MapParser.Instance.MapVo.can_revive != 0)
                 {
                     Singleton<com.game.Public.Revive.ReviveView>.Instance.OpenView();
+                }
+                // In a copy that gives no revive, the copy is lost.
+                else if (Me == AppMap.Instance.me && Com.Game.Module.Copy.CopyMode.isCopyMap(MapParser.Instance.MapVo))
+                {
+                    Singleton<Com.Game.Module.Copy.CopyControl>.Instance.OpenCopyFailView((int)Com.Game.Module.Copy.CopyFailReason.DEATH, 0);
                 }
             }
 
