@@ -19,7 +19,6 @@ namespace GameServer
         private readonly TextWriter log;
         private TcpListener listener;
         private HttpListener http;
-        private NetworkStream connection;
 
         public Server(Script script, TextWriter log)
         {
@@ -47,12 +46,6 @@ namespace GameServer
                 new Thread(HttpLoop) { IsBackground = true }.Start();
             }
             Log("listening on 127.0.0.1:" + Port + (httpPort > 0 ? ", http on 127.0.0.1:" + httpPort : ""));
-        }
-
-        /// <summary>Sends the client a frame unasked now, as a server does: "M.N VALUES" as in a push line.</summary>
-        public void Push(string line)
-        {
-            Send(connection, Script.Parse("push " + line).Pushes[0], "push");
         }
 
         public void Stop()
@@ -87,7 +80,6 @@ namespace GameServer
                 using (client)
                 {
                     NetworkStream stream = client.GetStream();
-                    connection = stream;
                     byte[] head = new byte[2];
                     while (ReadFull(stream, head))
                     {
@@ -115,7 +107,7 @@ namespace GameServer
             bytes[0] = (byte)(frame.Length >> 8);
             bytes[1] = (byte)frame.Length;
             frame.CopyTo(bytes, 2);
-            lock (stream) stream.Write(bytes, 0, bytes.Length);
+            stream.Write(bytes, 0, bytes.Length);
         }
 
         private static bool ReadFull(Stream stream, byte[] buffer)

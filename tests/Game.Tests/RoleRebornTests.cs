@@ -15,7 +15,7 @@ namespace Game.Tests
             const string button = "ViewTree/BaseLayer/MainView/topright/horizontal/btn_roleReborn";
             try
             {
-                server.Push("3.11 u16 150 u64 0 u64 20000");
+                RoleTests.UseTheLevelUpPotion();
                 Client.Frames(() => EngineLoop.Find(button).activeInHierarchy);
                 Client.Tap(button);
                 Transform view = Screen.Opened(ViewLayer.MiddleLayer, "RoleRebornView");

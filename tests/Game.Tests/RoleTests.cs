@@ -45,6 +45,18 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>Uses the level-up potion (slot 7 of the bag): the world raises the role to level 150.</summary>
+        internal static void UseTheLevelUpPotion()
+        {
+            const string slot = "ViewTree/MiddleLayer/BagView/content/PageView/0/6";
+            Client.Tap(Main + "bottomright/btn_beibao");
+            Client.Frames(() => EngineLoop.Find(slot)?.GetComponent<ItemContainer>().GoodsId == 900166);
+            EngineLoop.Frames(5); // the item tab's toggle starts on
+            Client.Tap(slot);
+            Client.TapShown("ViewTree/HighLayer/GoodsDetailView/background/btn_use");
+            Client.Tap("ViewTree/MiddleLayer/BagView/btn_close");
+        }
+
         [Fact]
         public void ALevelUpMovesTheLevelAndLaysTheMainScreensButtonsOutAgain()
         {
@@ -54,9 +66,9 @@ namespace Game.Tests
             {
                 Assert.False(reborn.activeInHierarchy);
 
-                // Level 150, the top of the first rebirth: the rebirth button takes its place, and
-                // the function that level 120 opens is told.
-                server.Push("3.11 u16 150 u64 0 u64 20000");
+                // The level-up potion raises the role to level 150, the top of the first rebirth: the
+                // rebirth button takes its place, and the function that level 120 opens is told.
+                UseTheLevelUpPotion();
                 Client.Frames(() => reborn.activeInHierarchy);
                 Assert.True(reborn.activeInHierarchy);
                 Assert.Equal("150 hero", EngineLoop.Find(Main + "topleft/juese/name").GetComponent<UILabel>().text);

@@ -14,13 +14,16 @@ namespace Game.Tests
         [Fact]
         public void ATaskDrawFromTheServerShowsItsAwardsAndTurningACardAsksForIt()
         {
-            // A draw of type 1 pushed in the world: 2 of goods 1001, 1 of goods 1002, equipment 200001.
+            // No shipped task draws (no code names the kind that does): here the hand-in of main task
+            // 10010 brings a draw of type 1 (2 of goods 1001, 1 of goods 1002, equipment 200001) and
+            // no next task, whose going on would take the player off into its copy.
             StringWriter log = new ServerLog();
-            GameServer.Server server = Client.Serve(Client.World, log);
+            GameServer.Server server = Client.Serve(Client.Shipped + "on 6.3\nreply 6.3 u32 10010\nreply 6.20 [ u32 1001 u32 2 | u32 1002 u32 1 | u32 200001 u32 1 ] u8 1\n", log);
             try
             {
                 Client.EnterWorld(server);
-                server.Push("6.20 [ u32 1001 u32 2 | u32 1002 u32 1 | u32 200001 u32 1 ] u8 1");
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/task/ScrollView/Grid/1/btn_renwu");
+                Client.TapShown("ViewTree/MiddleLayer/NpcDialogView/btn_task");
                 GameObject view = null;
                 // The cards show the awards, then come in (their tween) before they can be turned over.
                 Client.Frames(() => (view = EngineLoop.Find("ViewTree/MiddleLayer/TaskDrawView")) != null && view.transform.Find("cards/1/kapai/itemName").GetComponent<UILabel>().text != ""
