@@ -234,14 +234,15 @@ namespace UnityEngine
             foreach (GameObject g in AllObjects().Where(g => g.transform.parentField == null && !g.keptOnLoad).ToArray()) DestroyNow(g);
         }
 
-        // The object at a path of names from a root, '/' between (nothing is created on a placeholder).
+        // The object at a path of names from a root, '/' between (nothing is created on a placeholder);
+        // NAME#N is the Nth (from 0) of the children so named (a list's rows that share a name).
         public static GameObject Find(string path)
         {
             string[] parts = path.Trim('/').Split('/');
             foreach (GameObject root in AllObjects().Where(g => g.transform.parentField == null && g.name == parts[0]))
             {
                 Transform t = root.transform;
-                for (int i = 1; i < parts.Length && t != null; i++) t = t.children.FirstOrDefault(c => !c.destroyed && c.name == parts[i]);
+                for (int i = 1; i < parts.Length && t != null; i++) t = t.children.Where(c => !c.destroyed && c.name == parts[i].Split('#')[0]).Skip(parts[i].Contains('#') ? int.Parse(parts[i].Split('#')[1]) : 0).FirstOrDefault();
                 if (t != null) return t.gameObject;
             }
             return null;

@@ -1,9 +1,10 @@
 using System;
-using Assets.Scripts.com.game.consts;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using com.game;
+using com.game.module.main;
+using com.game.module.map;
 using com.game.module.test;
 using Com.Game.Module.Boss;
 using UnityEngine;
@@ -41,28 +42,34 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BossViewAsksForTheBossAndShowsItsHpAndRespawnWhileDead()
+        public void ThePeakBossRowOpensTheBossWhoseStartEntersItsMapForAFightOfTheServersTime()
         {
-            // Shipped: boss dead, back in 125 s; 3 attempts left; 2500 of 10000 hp. The screen
-            // opens by its guide id (45), as the experience screen's row does.
+            // Shipped: the boss alive, 3 attempts, 2500 of 10000 hp; its map 40001, a fight of 60 s
+            // (8.8), lost in its time.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string view = "ViewTree/MiddleLayer/WorldBossView/";
             try
             {
-                BossView view = Singleton<BossView>.Instance;
-                UIGuideConst.openByUIGuideID(UIGuideConst.UI_GUIDE_WORLDBOSS);
-                Client.Frames(() => view.IsOpened && BossMode.Instance.bossHp == 10000);
-                EngineLoop.Frames(1);
+                ExperienceTests.Join(45, "ckb_xshd");
+                Client.Frames(() => EngineLoop.Find(view + "bar_hp/lab")?.GetComponent<UILabel>().text == "2500/10000");
+                Assert.True(EngineLoop.Find(view + "open/btn_start").GetComponent<Button>().isEnabled);
+                Client.Tap(view + "open/btn_start");
+                Client.Shown("ViewTree/BaseLayer/BattleView/BossTipsView");
+                Assert.Equal(40001u, MapParser.Instance.MapId);
+                Assert.Equal("BossTipsView_100", EngineLoop.Find("ViewTree/BaseLayer/BattleView/BossTipsView/my/rank").GetComponent<UILabel>().text);
+                Assert.Equal(60, MapMode.expire);
+                Assert.Matches("^[0-9]{2}:[0-9]{2}$", EngineLoop.Find("ViewTree/BaseLayer/BattleView/top/timebar/dik/time").GetComponent<UILabel>().text);
 
-                Transform root = view.gameObject.transform;
-                Assert.Equal("2500/10000", root.Find("bar_hp/lab").GetComponent<UILabel>().text);
-                Assert.Equal(0.25f, root.Find("bar_hp").GetComponent<UIProgressBar>().value);
-                Assert.Equal("BossView_1003", root.Find("open/leftTime").GetComponent<UILabel>().text);
-                Assert.False(root.Find("open/btn_start").GetComponent<Button>().isEnabled);
-                Assert.EndsWith("02:04", root.Find("open/bossTime").GetComponent<UILabel>().text.Replace("[-]", ""));
-                view.CloseView();
+                EngineLoop.Wait(61);
+                Client.TapShown("ViewTree/MiddleLayer/CopyFailView/btn_return");
+                Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<MainView>.Instance.IsOpened);
+                Assert.True(Singleton<MainView>.Instance.IsOpened);
+                Assert.False(Singleton<BossTipsView>.Instance.IsOpened);
             }
             finally
             {
+                Singleton<BossView>.Instance.CloseView();
+                Singleton<ExperienceView>.Instance.CloseView();
                 Client.Stop(server);
             }
         }

@@ -1,6 +1,7 @@
 using System.Linq;
-using Assets.Scripts.com.game.consts;
 using com.game;
+using com.game.module.main;
+using com.game.module.map;
 using com.game.module.SoulBoss;
 using com.game.module.test;
 using UnityEngine;
@@ -12,24 +13,33 @@ namespace Game.Tests
     public class SoulBossTests
     {
         [Fact]
-        public void OpeningTheSoulBossScreenAsksForTheBossAndShowsItsHealth()
+        public void GetStrongersSoulBossRowOpensTheBossWhoseChallengeEntersItsMapForAFightOfTheServersTime()
         {
-            // Shipped: boss 300001 at 250 of 1000 hp. The screen opens by its guide id (239), as the
-            // rows that lead to it do.
+            // Shipped: boss 300001 at 250 of 1000 hp; a challenge takes the player to map 95021, a
+            // fight of 60 s (8.8), lost in its time.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                SoulBossView view = Singleton<SoulBossView>.Instance;
-                UIGuideConst.openByUIGuideID(UIGuideConst.UI_SOUL_BOSS);
-                Client.Frames(() => Singleton<SoulBossMode>.Instance.BossInfo != null);
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/btn_bq");
+                Client.TapShown("ViewTree/MiddleLayer/IWantStrong/function/chb_2");
+                Client.TapShown("ViewTree/MiddleLayer/IWantStrong/Container/grid/showMsg(Clone)#2/btn_go");
+                Client.Frames(() => EngineLoop.Find("ViewTree/MiddleLayer/SoulBossView/bar_hp/lab")?.GetComponent<UILabel>().text == "25%");
+                Assert.Equal(0.25f, Singleton<SoulBossView>.Instance.bar_hp.value);
+                Client.Tap("ViewTree/MiddleLayer/SoulBossView/btn_ok");
+                Client.Shown("ViewTree/BaseLayer/BattleView/SoulBossTipsView");
+                Assert.True(MapParser.Instance.IsSoulBoss);
+                Assert.Equal(60, MapMode.expire);
+                Assert.Matches("^[0-9]{2}:[0-9]{2}$", EngineLoop.Find("ViewTree/BaseLayer/BattleView/top/timebar/dik/time").GetComponent<UILabel>().text);
 
-                Assert.Equal(300001u, Singleton<SoulBossMode>.Instance.BossInfo.bossId);
-                Assert.Equal("25%", view.bla_hp.text);
-                Assert.Equal(0.25f, view.bar_hp.value);
-                view.CloseView();
+                EngineLoop.Wait(61);
+                Client.TapShown("ViewTree/MiddleLayer/CopyFailView/btn_return");
+                Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<MainView>.Instance.IsOpened);
+                Assert.True(Singleton<MainView>.Instance.IsOpened);
+                Assert.False(Singleton<SoulBossTipsView>.Instance.IsOpened);
             }
             finally
             {
+                Singleton<SoulBossView>.Instance.CloseView();
                 Client.Stop(server);
             }
         }

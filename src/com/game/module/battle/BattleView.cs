@@ -81,6 +81,11 @@ namespace com.game.module.battle
             skillView.buildView(FindChild("skills"));
             PetView = new BattlePetView();
             PetView.buildView(FindChild("pets"));
+            // The bosses' parts load no prefab of their own: they sit in the fight screen's, hidden till their map.
+            Singleton<Com.Game.Module.Boss.BossTipsView>.Instance.gameObject = FindChild("BossTipsView");
+            Singleton<Com.Game.Module.Boss.BossTipsView>.Instance.CloseView();
+            Singleton<com.game.module.SoulBoss.SoulBossTipsView>.Instance.gameObject = FindChild("SoulBossTipsView");
+            Singleton<com.game.module.SoulBoss.SoulBossTipsView>.Instance.CloseView();
         }
 
         protected override void HandleAfterOpenView()
