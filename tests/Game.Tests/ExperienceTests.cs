@@ -1,3 +1,4 @@
+using Assets.Scripts.com.game.module.ZiFu;
 using com.game.module.test;
 using com.game.module.Experience;
 using UnityEngine;
@@ -38,17 +39,17 @@ namespace Game.Tests
         public void TheExperienceButtonListsTheActivitiesWithTheirCountsAndAChestIsClaimed()
         {
             // The shipped world: liveness 60, chest 20 claimed, the tower run once for 5 points and
-            // adventure twice (its limit); the 60 chest is claimed.
+            // adventure twice (its limit), the furnace with refinings left; the 60 chest is claimed.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
                 ExperienceMode mode = Singleton<ExperienceMode>.Instance;
-                Client.Frames(() => mode.CurLivenessValue == 60);
+                Client.Frames(() => mode.CurLivenessValue == 60 && ZiFuMode.Instance.zifuInfo != null);
                 Client.Tap("ViewTree/BaseLayer/MainView/left/btn_lilian");
                 Client.Shown(View + "activitys/right/Grid/0");
                 // Open before closed and finished last, then by order.
-                Assert.Equal("daily_19;daily_40;daily_47;daily_53;daily_136;daily_137;daily_240;daily_129;daily_142;daily_266;daily_285;daily_20;", Titles());
-                Transform tower = EngineLoop.Find(View + "activitys/right/Grid/0").transform;
+                Assert.Equal("daily_108;daily_19;daily_40;daily_47;daily_53;daily_136;daily_137;daily_240;daily_129;daily_142;daily_266;daily_285;daily_141;daily_20;", Titles());
+                Transform tower = EngineLoop.Find(View + "activitys/right/Grid/1").transform;
                 Assert.Equal("daily_times: [FED600]1/3[-]", tower.Find("v0").GetComponent<UILabel>().text);
                 Assert.Equal("ExperienceItem_400[FED600]5/20[-]", tower.Find("v1").GetComponent<UILabel>().text);
 

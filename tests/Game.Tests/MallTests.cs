@@ -18,9 +18,8 @@ namespace Game.Tests
             {
                 Client.Tap(Main + "bottomright/btn_shangcheng");
                 Transform shop = Screen.Opened(ViewLayer.TopLayer, "MallShopView");
-                GameObject found = null;
-                Client.Frames(() => (found = EngineLoop.Find("ViewTree/TopLayer/MallShopView/mall/scrollView/grid/1:7")) != null);
-                Transform row = found.transform;
+                // The rows are drawn at once from the pages cached on entering; the page shows once the server answers.
+                Transform row = Client.Shown("ViewTree/TopLayer/MallShopView/mall/scrollView/grid/1:7").transform;
                 // Goods 7 of the limit page: 5 left of 10, two of item 1001.
                 Assert.Equal("mall_7", row.Find("name").GetComponent<UILabel>().text);
                 Assert.Equal("2", row.Find("item/num").GetComponent<UILabel>().text);
