@@ -22,7 +22,7 @@ namespace Game.Tests
             try
             {
                 PEquipPos slot = new PEquipPos { pos = 1 };
-                Singleton<RoleMode>.Instance.UpdateEquipList(new List<PGoods> { new PGoods { id = 9, goodsId = 200001, count = 1, pos = 1, set = MeVo.instance.EquipSet, equip = { new PEquip { pos = 1 } } } });
+                Singleton<RoleMode>.Instance.UpdateEquipList(new List<PGoods> { new PGoods { id = 9, goodsId = 21001, count = 1, pos = 1, set = MeVo.instance.EquipSet, equip = { new PEquip { pos = 1 } } } });
                 Singleton<RoleMode>.Instance.UpdateEquipPos(new List<PEquipPos> { slot });
                 Singleton<SoulStarMode>.Instance.clearEquipInfos();
                 UIGuideConst.openByUIGuideID(UIGuideConst.UI_SOUL_STAR);

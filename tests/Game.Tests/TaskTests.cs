@@ -14,20 +14,20 @@ namespace Game.Tests
         [Fact]
         public void ATaskDrawFromTheServerShowsItsAwardsAndTurningACardAsksForIt()
         {
-            // A draw of type 1 pushed in the world: 2 of goods 1001, 1 of goods 1002, equipment 200001.
+            // A draw of type 1 pushed in the world: 2 of goods 1001, 1 of goods 1002, equipment 21001.
             StringWriter log = new ServerLog();
             GameServer.Server server = Client.Serve(Client.World, log);
             try
             {
                 Client.EnterWorld(server);
-                server.Push("6.20 [ u32 1001 u32 2 | u32 1002 u32 1 | u32 200001 u32 1 ] u8 1");
+                server.Push("6.20 [ u32 1001 u32 2 | u32 1002 u32 1 | u32 21001 u32 1 ] u8 1");
                 GameObject view = null;
                 // The cards show the awards, then come in (their tween) before they can be turned over.
                 Client.Frames(() => (view = EngineLoop.Find("ViewTree/MiddleLayer/TaskDrawView")) != null && view.transform.Find("cards/1/kapai/itemName").GetComponent<UILabel>().text != ""
                     && view.transform.Find("win/bottom/btn_turnover").gameObject.activeInHierarchy);
 
                 string[] names = Enumerable.Range(1, 3).Select(i => view.transform.Find("cards/" + i + "/kapai/itemName").GetComponent<UILabel>().text).ToArray();
-                Assert.Equal(new[] { "equip_200001", "item_1001", "item_1002" }, names.OrderBy(n => n));
+                Assert.Equal(new[] { "equip_21001", "item_1001", "item_1002" }, names.OrderBy(n => n));
                 Assert.False(view.transform.Find("win/bottom/btn_close").gameObject.activeSelf);
 
                 // Shuffled, the first card turned is free and asks for its award; the others cost 20.

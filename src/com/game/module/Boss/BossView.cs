@@ -123,6 +123,8 @@ namespace Com.Game.Module.Boss
 
         protected override void HandleBeforeCloseView()
         {
+            // The respawn countdown goes with the window, whose widgets it writes.
+            vp_Timer.CancelAll("UpdateBossTime");
             Singleton<BossTopListView>.Instance.CloseView();
         }
 

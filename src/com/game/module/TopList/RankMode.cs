@@ -15,8 +15,8 @@ namespace Com.Game.Module.TopList
         public Dictionary<uint, List<SysListActivityVo>> acitivitysDictionary = new Dictionary<uint, List<SysListActivityVo>>();
         public Dictionary<ushort, RankInfoMsg_20_1> ranks = new Dictionary<ushort, RankInfoMsg_20_1>();
 
-        /// <summary>True while no open-server rank activity runs (the button is then hidden).</summary>
-        public bool IsShow { get { return acitivitysDictionary.Count == 0; } }
+        /// <summary>True while an open-server rank activity runs (the button shows; hidden without one).</summary>
+        public bool IsShow { get { return acitivitysDictionary.Count > 0; } }
 
         /// <summary>Seconds left of the activity of this rank type; no end time comes from the server, so 0.</summary>
         public float CountdownTime(byte type)
