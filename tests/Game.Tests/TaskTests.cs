@@ -15,10 +15,10 @@ namespace Game.Tests
         public void ATaskDrawFromTheServerShowsItsAwardsAndTurningACardAsksForIt()
         {
             // No shipped task draws (no code names the kind that does): here the hand-in of main task
-            // 10010 brings a draw of type 1 (2 of goods 1001, 1 of goods 1002, equipment 200001) and
+            // 10010 brings a draw of type 1 (2 of goods 1001, 1 of goods 1002, equipment 21001) and
             // no next task, whose going on would take the player off into its copy.
             StringWriter log = new ServerLog();
-            GameServer.Server server = Client.Serve(Client.Shipped + "on 6.3\nreply 6.3 u32 10010\nreply 6.20 [ u32 1001 u32 2 | u32 1002 u32 1 | u32 200001 u32 1 ] u8 1\n", log);
+            GameServer.Server server = Client.Serve(Client.Shipped + "on 6.3\nreply 6.3 u32 10010\nreply 6.20 [ u32 1001 u32 2 | u32 1002 u32 1 | u32 21001 u32 1 ] u8 1\n", log);
             try
             {
                 Client.EnterWorld(server);
@@ -30,7 +30,7 @@ namespace Game.Tests
                     && view.transform.Find("win/bottom/btn_turnover").gameObject.activeInHierarchy);
 
                 string[] names = Enumerable.Range(1, 3).Select(i => view.transform.Find("cards/" + i + "/kapai/itemName").GetComponent<UILabel>().text).ToArray();
-                Assert.Equal(new[] { "equip_200001", "item_1001", "item_1002" }, names.OrderBy(n => n));
+                Assert.Equal(new[] { "equip_21001", "item_1001", "item_1002" }, names.OrderBy(n => n));
                 Assert.False(view.transform.Find("win/bottom/btn_close").gameObject.activeSelf);
 
                 // Shuffled, the first card turned is free and asks for its award; the others cost 20.
