@@ -1,3 +1,5 @@
+using System.IO;
+using System.Text.RegularExpressions;
 using com.game.module.test;
 using Com.Game.Module.Activity;
 using Com.Game.Module.Waiting;
@@ -29,6 +31,42 @@ namespace Game.Tests
                 Assert.True(tab.Find("hhhd").gameObject.activeSelf);
                 Assert.Equal("ActivityItem_1000", view.gameObject.transform.Find("right_zx/grid/10002/btn_get/label").GetComponent<UILabel>().text);
                 Client.Tap("ViewTree/MiddleLayer/ActivityView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void EachGiftCodeTapSendsTheTypedCodeOnceAndTheGoodsGivenShow()
+        {
+            // The shipped world: login gifts (29.0) day 2 reached, day 1 claimed; a code (29.2) gives
+            // 2 of item 1001 and 1 of 400027.
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            try
+            {
+                Client.EnterWorld(server);
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_denglujiangli");
+                string window = "ViewTree/MiddleLayer/ActivityView/";
+                Client.TapShown(window + "left/grid/901tab_dl");
+                Assert.Equal("ActivityItem_1000", Client.Shown(window + "right_dl/grid/10002/btn_get/label").GetComponent<UILabel>().text);
+
+                Client.Tap(window + "left/grid/907tab_cdkey");
+                for (int code = 1; code <= 2; code++)
+                {
+                    // Each code's goods show in the alert; a tap on its mask closes it (its object goes).
+                    EngineLoop.type(Client.Shown(window + "right_cdkey/inp_cdkey"), "CODE" + code);
+                    Client.Tap(window + "right_cdkey/btn_queding");
+                    string alert = "";
+                    Client.Frames(() => (alert = EngineLoop.Dump("ViewTree/TopUILabyer")).Contains("item_400027"));
+                    Assert.Contains("item_1001", alert);
+                    Assert.Equal(code, Regex.Matches(log.ToString(), @"request 29\.2 ").Count);
+                    Client.Tap("ViewTree/TopUILabyer/CommonNewItemsAlertView/mask");
+                }
+                Client.Tap(window + "btn_close");
+                Assert.True(EngineLoop.Find("ViewTree/BaseLayer/MainView").activeInHierarchy);
             }
             finally
             {

@@ -163,9 +163,17 @@ namespace Com.Game.Module.CommonNewItemsAlert
             };
         }
 
+        /// <summary>The window's object goes (isDestroy), and with it the pooled widgets.</summary>
+        public override void Destroy()
+        {
+            base.Destroy();
+            itemContainerList.Clear();
+            soulContainerList.Clear();
+        }
+
         /// <summary>
         /// Hands out pooled item widgets in order, cloning the template only when the pool runs
-        /// short. The pool only grows.
+        /// short. The pool only grows while the window's object lives.
         /// </summary>
         private ItemContainer getItem()
         {
