@@ -1,5 +1,7 @@
+using System.IO;
 using Com.Game.Module.MPAutomaticKill;
 using com.game.module.test;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -8,26 +10,22 @@ namespace Game.Tests
     public class MPAutomaticKillTests
     {
         [Fact]
-        public void AnInviteToATeamHangingDungeonIsKeptAndEnteringItLearnsWhoseDungeonItIs()
+        public void AnInviteOnEnteringShowsItsTipWhoseConfirmEntersTheLeadersDungeon()
         {
-            // Player 20002 "leader" invites on entering the world; entering (8.54) lands in the leader's dungeon (8.55 isSelf 0).
-            GameServer.Server server = Client.Serve(Client.Shipped + "push 8.53 u64 20002 str leader\n");
+            // Shipped: "leader" (20002) invites on entering; entering (8.54) lands in the leader's dungeon (8.55 isSelf 0).
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            const string tip = "ViewTree/BaseLayer/MainView/bottom/tips/mpakTips";
             try
             {
                 Client.EnterWorld(server);
-                MPAutomaticKillMode mode = Singleton<MPAutomaticKillMode>.Instance;
-                Client.Frames(() => mode.BeInvite);
-                Assert.Equal(20002ul, mode.inviteId);
-                Assert.Equal("leader", mode.inviteName);
-
-                object own = null;
-                DataUpateHandlerWithParam handler = (sender, code, param) => own = param;
-                mode.dataUpdatedWithParam += handler;
-                Singleton<MPAutomaticKillControl>.Instance.SendEnter();
-                Client.Frames(() => own != null);
-                mode.dataUpdatedWithParam -= handler;
-                Assert.False((bool)own);
-                Assert.False(mode.isMyCopyMap);
+                Client.TapShown(tip);
+                Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
+                Client.Frames(() => log.ToString().Contains("reply 8.55"));
+                Assert.Contains("request 8.54 (2102), 8 body bytes", log.ToString());
+                Assert.Equal(20002ul, Singleton<MPAutomaticKillMode>.Instance.inviteId);
+                EngineLoop.Wait(2.1f);
+                Assert.False(EngineLoop.Find(tip).activeSelf);
             }
             finally
             {

@@ -10,7 +10,7 @@ namespace Game.Tests
     public class MagicLoopTests
     {
         [Fact]
-        public void TheRingButtonOpensTheRingWindowOnTheServersRingsAndItsPoints()
+        public void TheRingButtonOpensTheRingWindowOnTheServersRingsWhereAPointIsCharged()
         {
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string view = "ViewTree/MiddleLayer/MagicLoopView/";
@@ -26,40 +26,17 @@ namespace Game.Tests
                 Assert.False(EngineLoop.Find(view + "left/circle/points/4").activeSelf);
                 Client.Tap(view + "left/circle/points/2");
                 Assert.Equal("4/10", EngineLoop.Find(view + "right/info/progress/value").GetComponent<UILabel>().text);
-                // Level 5 costs five of item 1001 (what the bag holds, then the need).
-                Assert.EndsWith("[8f602f]/5[-]", EngineLoop.Find(view + "right/info/costs/1/lab_cost").GetComponent<UILabel>().text);
+                // Level 5 costs five of item 100001, of which the bag holds 20: charged (106.2) to level 5.
+                Assert.Equal("[279800]20[-][8f602f]/5[-]", EngineLoop.Find(view + "right/info/costs/1/lab_cost").GetComponent<UILabel>().text);
+                Client.Tap(view + "right/info/btn_upgrade");
+                Client.Frames(() => EngineLoop.Find(view + "right/info/progress/value").GetComponent<UILabel>().text == "5/10");
+                Assert.Equal("5/10", EngineLoop.Find(view + "right/info/progress/value").GetComponent<UILabel>().text);
 
                 // Ring 2 is not opened: its unlock panel with its price.
                 Client.Tap(view + "left/btnRight");
                 Assert.Equal("2000", EngineLoop.Find(view + "right/unlock/jb/moneyValue").GetComponent<UILabel>().text);
                 Assert.False(EngineLoop.Find(view + "right/info").activeSelf);
                 Singleton<MagicLoopView>.Instance.CloseView();
-            }
-            finally
-            {
-                Client.Stop(server);
-            }
-        }
-
-        [Fact]
-        public void MagicLoopInfoAndAnUpgradeFromTheServerFillMagicLoopMode()
-        {
-            GameServer.Server server = Client.Serve(Client.Shipped);
-            try
-            {
-                Client.Connect();
-                MagicLoopMode mode = Singleton<MagicLoopMode>.Instance;
-                Singleton<MagicLoopControl>.Instance.requestMagicLoopInfo();
-                Client.Frames(() => mode.GetMagicLoopInfo(1) != null);
-                Assert.True(mode.isAwaken(1, 1));
-                Assert.Equal(4, mode.GetMagicPointInfo(1, 2).lvl);
-
-                bool upgraded = false;
-                mode.dataUpdated += (sender, code) => upgraded |= code == MagicLoopMode.UPDATE_MAGICLOOP_UPGRADE;
-                Singleton<MagicLoopControl>.Instance.requestMagicLoopUpgrade(1, 2, new System.Collections.Generic.List<uint>());
-                Client.Frames(() => upgraded);
-                Assert.Equal(5, mode.GetMagicPointInfo(1, 2).lvl);
-                Assert.Equal(2, mode.GetMagicLoopInfo(1).pointList.Count);
             }
             finally
             {

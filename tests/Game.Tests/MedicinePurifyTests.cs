@@ -33,7 +33,8 @@ namespace Game.Tests
                 bool updated = false;
                 DataUpateHandler handler = (sender, code) => updated |= code == mode.UPDATE_MEDICINE;
                 mode.dataUpdated += handler;
-                Singleton<MedicinePurifyControl>.Instance.CallPurify(1, 1, false);
+                // A purify takes one of item 100001 from the bag and 300 gold.
+                Client.Tap("ViewTree/MiddleLayer/MedicinePurifyView/btnPurify");
                 Client.Frames(() => updated);
                 mode.dataUpdated -= handler;
                 Assert.Equal(900u, mode.totalFightValue);

@@ -61,8 +61,9 @@ namespace Game.Tests
                 Client.Frames(() => feed.IsOpened);
                 Assert.Equal("40/100", feed.gameObject.transform.Find("main/top/slider/hh").GetComponent<UILabel>().text);
 
-                // What the feed button sends once goods are picked.
-                Singleton<MountControl>.Instance.request66_4(10001, new List<PKeyValue> { new PKeyValue { key = 1001, val = 5 } });
+                // The bag's five feeds (10 exp each) picked, then fed (66.4).
+                Client.TapShown("ViewTree/TopUILabyer/MountFeedView/main/ScrollView/Grid/0000");
+                Client.Tap("ViewTree/TopUILabyer/MountFeedView/main/bottom/btn_feed");
                 Client.Frames(() => Singleton<MountMode>.Instance.MountExp == 90);
                 Assert.Equal(90u, Singleton<MountMode>.Instance.MountList[0].exp);
                 Assert.Equal("90/100", feed.gameObject.transform.Find("main/top/slider/hh").GetComponent<UILabel>().text);
@@ -85,7 +86,7 @@ namespace Game.Tests
             {
                 Client.EnterWorld(server);
                 Client.Frames(() => Singleton<MountMode>.Instance.MountList != null);
-                Singleton<MountControl>.Instance.request66_4(10001, new List<PKeyValue> { new PKeyValue { key = 1001, val = 5 } });
+                Singleton<MountControl>.Instance.request66_4(10001, new List<PKeyValue> { new PKeyValue { key = 100067, val = 5 } });
                 Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("Errorcode 6604"));
                 Assert.Contains("[ff0000]Errorcode 6604 is not defined[-]", EngineLoop.Dump("ViewTree/TopUILabyer"));
                 Assert.Equal(40u, Singleton<MountMode>.Instance.MountList[0].exp);
@@ -109,8 +110,8 @@ namespace Game.Tests
                 Transform rows = train.gameObject.transform.Find("train/property");
                 Assert.Equal("150/200", rows.Find("0/slider/hh").GetComponent<UILabel>().text);
 
-                // What the train button sends while the soul item is in the bag.
-                Singleton<MountControl>.Instance.request66_5(10001, false);
+                // The mount's soul is in the bag: trained (66.5).
+                Client.Tap("ViewTree/HighLayer/MountTrainView/train/btn_train");
                 Client.Frames(() => Singleton<MountMode>.Instance.listTrain.Count == 4);
                 Assert.Same(Singleton<MountMode>.Instance.listTrain, Singleton<MountMode>.Instance.MountList[0].talentTmp);
                 Assert.Equal("[279800]+5[-]", rows.Find("0/add").GetComponent<UILabel>().text);
