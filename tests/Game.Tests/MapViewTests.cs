@@ -1,6 +1,4 @@
 using Assets.Scripts.com.game.module.MapView;
-using com.game;
-using com.game.module.main;
 using com.game.module.test;
 using UnityEngine;
 using Xunit;
@@ -14,20 +12,16 @@ namespace Game.Tests
         public void TheMapButtonShowsWhoHoldsTheCurrentMapsTerritory()
         {
             // The shipped map 10000 is held by guild 7 "Owls" (104.1, asked for when the map opens); the current-map tab shows it.
-            GameServer.Server server = Client.Serve(Client.Shipped);
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
-                Client.Frames(() => AppNet.main.connected);
-                MapView view = Singleton<MapView>.Instance;
                 SubCurMapView current = Singleton<SubCurMapView>.Instance;
-                EngineLoop.click(Singleton<MainTopRightView>.Instance.FindChild("btn_map"));
-                Client.Frames(() => view.IsOpened);
-                EngineLoop.click(view.FindChild("toggleCur"));
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/btn_map");
+                Client.TapShown("ViewTree/MiddleLayer/MapView/toggleCur");
                 UILabel holder = null;
                 Client.Frames(() => current.IsOpened && (holder = current.FindInChild<UILabel>("mapElement/guildName")).text != "");
                 Assert.Equal("SubCurMapView_100Owls", holder.text);
-                view.CloseView();
+                Singleton<MapView>.Instance.CloseView();
             }
             finally
             {

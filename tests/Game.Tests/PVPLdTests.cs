@@ -13,9 +13,6 @@ namespace Game.Tests
 
         private static string Text(string path) => EngineLoop.Find(View + path).GetComponent<UILabel>().text;
 
-        /// <summary>The control asks the state once, when it starts: in these tests, in an earlier test's world.</summary>
-        private static void AskState() => Singleton<PVPLuanDouControl>.Instance.RequestActivityState();
-
         [Fact]
         public void TheFreeForAllsButtonShowsTheRankListAndOwnScore()
         {
@@ -24,7 +21,6 @@ namespace Game.Tests
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                AskState();
                 Client.Frames(() => EngineLoop.Find(Button)?.activeInHierarchy == true);
                 Client.Tap(Button);
                 Client.Frames(() => EngineLoop.Find(View + "panel/rankGrid/01") != null && EngineLoop.Find(View + "MyRankItem/lab_count")?.GetComponent<UILabel>().text.Contains("150") == true);
@@ -52,7 +48,6 @@ namespace Game.Tests
             PVPLuanDouMode mode = Singleton<PVPLuanDouMode>.Instance;
             try
             {
-                AskState();
                 Client.Frames(() => EngineLoop.Find(Button)?.activeInHierarchy == true);
                 Client.Tap(Button);
                 Client.Frames(() => mode.rankList.Exists(r => r.name == "two"));

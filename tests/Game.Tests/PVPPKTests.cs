@@ -1,4 +1,3 @@
-using Assets.Scripts.com.game.consts;
 using com.game.module.PVPPK;
 using com.game.module.test;
 using UnityEngine;
@@ -12,15 +11,15 @@ namespace Game.Tests
         [Fact]
         public void PkRoomListFromTheServerFillsThePVPPKView()
         {
-            // Shipped: the open rooms 7 of "host" with 3000 fight points and 8 of "ann". The rooms
-            // open by their guide id (183), as a row of the experience screen does.
+            // Shipped: the open rooms 7 of "host" with 3000 fight points and 8 of "ann"; the experience
+            // screen's third tab lists the rooms (183).
             GameServer.Server server = Client.Serve(Client.Shipped);
             PVPPKView view = Singleton<PVPPKView>.Instance;
             PVPPKMode mode = Singleton<PVPPKMode>.Instance;
             try
             {
                 Client.EnterWorld(server);
-                UIGuideConst.openByUIGuideID(UIGuideConst.UI_PVPPK);
+                ExperienceTests.Join(183, "ckb_jjkq");
                 Client.Frames(() => mode.roomList.Count > 1 && view.IsOpened);
 
                 Assert.True(view.IsOpened);

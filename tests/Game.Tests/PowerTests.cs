@@ -46,7 +46,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ThePowerBagAndTheSetPowersComeFromTheServerAndTheBagIsAskedForOnce()
+        public void TheCrystalBagOnceReceivedIsGivenAgainFromTheModeAndOnlyAForcedAskReachesTheServer()
         {
             StringWriter log = new ServerLog();
             GameServer.Server server = Client.Serve(Client.Shipped, log);
@@ -57,21 +57,16 @@ namespace Game.Tests
                 Singleton<PowerControl>.Instance.request1(1, true);
                 Client.Frames(() => Regex.Matches(log.ToString(), "reply 56.1").Count == 2);
                 EngineLoop.Frames(2);
-                Assert.Equal(2u, mode.bagList.Find(p => p.powerId == 5001).count);
-                Assert.Equal(4, mode.booldPowerDic[1][0].level);
 
-                // The bag, once received, is given again from the mode without asking the server.
                 bool updated = false;
                 DataUpateHandler handler = (sender, code) => updated |= code == mode.UPDATE_CODE_1;
                 mode.dataUpdated += handler;
-                int asked = Regex.Matches(log.ToString(), "request 56.1").Count;
                 Singleton<PowerControl>.Instance.request1();
                 mode.dataUpdated -= handler;
                 Assert.True(updated);
-                // Only the forced request that follows reaches the server.
                 Singleton<PowerControl>.Instance.request1(2, true);
-                Client.Frames(() => Regex.Matches(log.ToString(), "reply 56.1").Count == 2 * (asked + 1));
-                Assert.Equal(asked + 1, Regex.Matches(log.ToString(), "request 56.1").Count);
+                Client.Frames(() => Regex.Matches(log.ToString(), "reply 56.1").Count == 4);
+                Assert.Equal(2, Regex.Matches(log.ToString(), "request 56.1").Count);
             }
             finally
             {

@@ -77,11 +77,15 @@ namespace Assets.Scripts.com.game.module.MapView
             Singleton<MapMode>.Instance.dataUpdated -= DataUpdated;
         }
 
+        // The territories last told; a reply that comes before the tab opens is shown when it opens.
+        private List<PCustomDataType.PManor> manors;
+
         public void DataUpdated_Manor(object sender, int code, object param)
         {
             if (code == 1)
             {
-                var list = (List<PCustomDataType.PManor>)param;
+                var list = manors = (List<PCustomDataType.PManor>)param;
+                if (!IsOpened) return;
                 // Only the entry for the map currently shown is used; no entry or an empty guild
                 // name hides the label.
                 var vo = list.Find(m => m.mapId == mapId);
@@ -116,6 +120,7 @@ namespace Assets.Scripts.com.game.module.MapView
             setTransferInfo();
             setTitle();
             setDiggerInfo();
+            if (manors != null) DataUpdated_Manor(this, 1, manors);
         }
 
         private void setDiggerInfo()
