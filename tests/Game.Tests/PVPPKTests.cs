@@ -36,6 +36,7 @@ namespace Game.Tests
             finally
             {
                 view.CloseView();
+                Singleton<ExperienceView>.Instance.CloseView();
                 Client.Stop(server);
             }
         }
@@ -57,6 +58,7 @@ namespace Game.Tests
             finally
             {
                 mode.battleInfo = null;
+                Singleton<ExperienceView>.Instance.CloseView();
                 Client.Stop(server);
             }
         }

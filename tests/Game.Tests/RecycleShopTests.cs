@@ -16,7 +16,10 @@ namespace Game.Tests
             try
             {
                 Client.EnterWorld(server);
-                view.OpenView();
+                // Get stronger's bag room page: its second row, recycling (118).
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/btn_bq");
+                Client.TapShown("ViewTree/MiddleLayer/IWantStrong/function/chb_4");
+                Client.TapShown("ViewTree/MiddleLayer/IWantStrong/Container/grid/showMsg(Clone)#1/btn_go");
                 UILabel price = null;
                 Client.Frames(() => view.IsOpened && (price = view.FindInChild<UILabel>("price")).text == "250");
 

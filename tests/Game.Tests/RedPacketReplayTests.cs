@@ -1,4 +1,4 @@
-using Assets.Scripts.com.game.consts;
+using com.game.module.test;
 using UnityEngine;
 using Xunit;
 
@@ -11,14 +11,14 @@ namespace Game.Tests
         public void RedPacketReplayHallShowsTheRoomsTheServerListsAndJoinsOne()
         {
             // Shipped: 150 ingots on entering; rooms 12 (3 of 5 players) and 14 (1 of 5); joining 12
-            // puts "hero" in it. The hall opens by its guide id (196), as the rows that lead to it do.
+            // puts "hero" in it. The experience screen's third tab lists the hall (196).
             GameServer.Server server = Client.Serve(Client.Shipped);
             const string room = "ViewTree/MiddleLayer/RedPacketReplayRoomView";
             const string view = "ViewTree/MiddleLayer/RedPacketReplayEnterView";
             try
             {
                 Client.EnterWorld(server);
-                UIGuideConst.openByUIGuideID(UIGuideConst.UI_RED_PACKET_REPLAY_ENTER);
+                ExperienceTests.Join(196, "ckb_jjkq");
                 // The hall stays hidden until the room list comes.
                 Client.Frames(() => EngineLoop.Find(view) != null && EngineLoop.Find(view).activeSelf);
 
@@ -38,6 +38,7 @@ namespace Game.Tests
             {
                 Reach.View("Assets.Scripts.com.game.module.RedPacketReplay.RedPacketReplayRoomView").CloseView();
                 Reach.View("com.game.module.RedPacketReplay.RedPacketReplayEnterView").CloseView();
+                Singleton<ExperienceView>.Instance.CloseView();
                 Client.Stop(server);
             }
         }

@@ -1,4 +1,3 @@
-using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.RedTower;
 using com.game;
 using com.game.module.Experience;
@@ -20,7 +19,7 @@ namespace Game.Tests
             try
             {
                 Client.Frames(() => Singleton<ExperienceMode>.Instance.Infos != null);
-                UIGuideConst.openByUIGuideID(UIGuideConst.UI_REDTOWER);
+                Client.TapShown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_189");
                 string minutes = "01" + LanguageManager.GetWord("RedTowerView_900");
                 Client.Frames(() => view.IsOpened && view.FindInChild<UILabel>("item/time").text.Contains(minutes + "39"));
 
@@ -45,7 +44,7 @@ namespace Game.Tests
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                UIGuideConst.openByUIGuideID(UIGuideConst.UI_REDTOWER);
+                Client.TapShown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_189");
                 Screen.Opened(ViewLayer.MiddleLayer, "RedTowerView");
                 Client.Frames(() => Singleton<RedTowerMode>.Instance.TowerState == 0);
                 Client.Tap("ViewTree/MiddleLayer/RedTowerView/item/btn_join");

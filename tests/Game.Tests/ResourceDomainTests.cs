@@ -1,4 +1,3 @@
-using Assets.Scripts.com.game.consts;
 using UnityEngine;
 using Xunit;
 
@@ -15,7 +14,10 @@ namespace Game.Tests
             const string view = "ViewTree/MiddleLayer/ResourceDomainView";
             try
             {
-                UIGuideConst.openByUIGuideID(UIGuideConst.UI_RESOURCE_DOMAIN);
+                // Get stronger's level page: its fourth row, the resource domain (191).
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/btn_bq");
+                Client.TapShown("ViewTree/MiddleLayer/IWantStrong/function/chb_2");
+                Client.TapShown("ViewTree/MiddleLayer/IWantStrong/Container/grid/showMsg(Clone)#3/btn_go");
                 Client.Frames(() => EngineLoop.Find(view + "/Panel1/left/worker/txt")?.GetComponent<UILabel>().text == "3/5");
 
                 Assert.Equal((byte)3, Reach.Get(Reach.Instance("com.game.module.ResourceDomain.ResourceDomainMode"), "workerNum"));

@@ -1,4 +1,3 @@
-using Assets.Scripts.com.game.consts;
 using UnityEngine;
 using Xunit;
 
@@ -11,12 +10,12 @@ namespace Game.Tests
         public void ResourceFightEntranceOpensTheViewWithItsTenRewardSlotsAndTheMonsterToCollect()
         {
             // The shipped draw (res/world/resource.txt): 2 draws left, 2 of trap 501001 to collect,
-            // ten rewards, the last 5 of goods 1002.
+            // ten rewards, the last 5 of goods 1002. The fight runs (80.10 pushed), so its button shows.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string view = "ViewTree/MiddleLayer/ResourceFightView";
             try
             {
-                UIGuideConst.openByUIGuideID(UIGuideConst.UI_RESOURCE_FIGHT);
+                Client.TapShown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_171");
                 Client.Frames(() => EngineLoop.Find(view + "/items/9")?.GetComponent<ItemContainer>().GoodsId == 1002);
 
                 Assert.Equal(2, ((PCustomDataType.PResourceRob)Reach.Get(Reach.Instance("com.game.module.ResourceFight.ResourceFightMode"), "InfoVo")).count);

@@ -1,4 +1,3 @@
-using Assets.Scripts.com.game.consts;
 using com.game.module.ShenMoDian;
 using com.game.module.test;
 using UnityEngine;
@@ -13,13 +12,14 @@ namespace Game.Tests
         public void ShenMoDianViewShowsTheFloorTheServerReports()
         {
             // Shipped: floor 60 reported (more than the 50 there are) and open, 2 of 5 attempts
-            // used, +12.5%, 7 passed, no defender. The hall opens by its guide id, as the rows that
-            // lead to it do.
+            // used, +12.5%, 7 passed, no defender. Get stronger's level page lists the hall (121) last.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             ShenMoDianView view = Singleton<ShenMoDianView>.Instance;
             try
             {
-                UIGuideConst.openByUIGuideID(UIGuideConst.UI_SHEN_MO_DIAN);
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/btn_bq");
+                Client.TapShown("ViewTree/MiddleLayer/IWantStrong/function/chb_2");
+                Client.TapShown("ViewTree/MiddleLayer/IWantStrong/Container/grid/showMsg(Clone)#4/btn_go");
                 Client.Frames(() => Singleton<ShenMoDianMode>.Instance.infoMsg != null);
 
                 Assert.Equal(50, Singleton<ShenMoDianMode>.Instance.infoMsg.layer);

@@ -1,4 +1,4 @@
-using Assets.Scripts.com.game.consts;
+using com.game.module.test;
 using UnityEngine;
 using Xunit;
 
@@ -10,14 +10,15 @@ namespace Game.Tests
         [Fact]
         public void ShopEntranceListsTheGoodsTheServerSells()
         {
-            // The shipped shop type 1 sells entry 3: item 1001 for 25 of money type 1 (and entry 4).
+            // The shipped shop type 1 sells entry 3: item 1001 for 25 of money type 1 (and entry 4); the
+            // experience screen's third tab lists the points shop (155).
             GameServer.Server server = Client.Serve(Client.Shipped);
             const string view = "ViewTree/MiddleLayer/ShopView";
             const string row = view + "/duihuan/StoreView/mainView/right/goodsListContainer/grid/0";
             try
             {
                 Client.EnterWorld(server);
-                UIGuideConst.openByUIGuideID(UIGuideConst.UI_SHOP);
+                ExperienceTests.Join(155, "ckb_jjkq");
                 Client.Frames(() => EngineLoop.Find(row + "/price") != null && EngineLoop.Find(row + "/price").GetComponent<UILabel>().text != "");
 
                 var infos = (System.Collections.Generic.List<PCustomDataType.PNpcShopGoods>)Reach.Get(Reach.Instance("Assets.Scripts.com.game.module.Shop.ShopMode"), "Infos");
@@ -29,6 +30,7 @@ namespace Game.Tests
             finally
             {
                 EngineLoop.click(EngineLoop.Find(view + "/btn_close"));
+                Singleton<ExperienceView>.Instance.CloseView();
                 Client.Stop(server);
             }
         }

@@ -1,4 +1,5 @@
 using Assets.Scripts.com.game.consts;
+using com.game.module.test;
 using UnityEngine;
 using Xunit;
 
@@ -11,13 +12,13 @@ namespace Game.Tests
         public void SilkRoadEntranceAsksOwnCaravanAndShowsItReadyToLoad()
         {
             // Own caravan (10001) can start (status 1): five boxes of 10 items 1001, the first with 3 loaded.
-            // The experience screen's caravan row opens it by its guide id.
+            // The experience screen's caravan row opens it.
             GameServer.Server server = Client.Serve(Client.Shipped);
             const string view = "ViewTree/MiddleLayer/SilkRoadBeginView";
             try
             {
                 Client.EnterWorld(server);
-                UIGuideConst.openByUIGuideID(UIGuideConst.UI_SILK_ROAD);
+                ExperienceTests.Join(141);
                 Client.Frames(() => EngineLoop.Find(view + "/info1/Label") != null && EngineLoop.Find(view + "/info1/Label").GetComponent<UILabel>().text != "");
 
                 var own = (PCustomDataType.PSilkRoads)Reach.Call(Reach.Instance("Assets.Scripts.com.game.module.SilkRoad.SilkRoadMode"), "GetInfo", 10001ul);
@@ -29,6 +30,7 @@ namespace Game.Tests
             finally
             {
                 EngineLoop.click(EngineLoop.Find(view + "/btnClose"));
+                Singleton<ExperienceView>.Instance.CloseView();
                 Client.Stop(server);
             }
         }
@@ -51,6 +53,7 @@ namespace Game.Tests
             finally
             {
                 EngineLoop.click(EngineLoop.Find(view + "/btnClose"));
+                Singleton<ExperienceView>.Instance.CloseView();
                 Client.Stop(server);
             }
         }

@@ -1,4 +1,3 @@
-using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.StateLevel;
 using com.game;
 using com.game.module.StateLevel;
@@ -13,8 +12,8 @@ namespace Game.Tests
         [Fact]
         public void EnteringTheWorldAsksForTheRealmLevelAndItsMenuOpensOnTheRealmTab()
         {
-            // Shipped: realm level 5 with task progress 7. The menu opens by its guide id, as the
-            // rows that lead to it do.
+            // Shipped: realm level 5 with task progress 7; the experience screen's third tab lists the
+            // realm (5).
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
@@ -24,7 +23,7 @@ namespace Game.Tests
                 Assert.Equal(7u, model.typeInfo);
 
                 StateLevelMenuView menu = Singleton<StateLevelMenuView>.Instance;
-                UIGuideConst.openByUIGuideID(UIGuideConst.UI_GUIDE_LEVEL_INFO);
+                ExperienceTests.Join(5, "ckb_jjkq");
                 Client.Frames(() => Singleton<StateLevelView>.Instance.IsOpened);
                 Assert.True(Singleton<StateLevelView>.Instance.IsOpened);
                 Assert.True(menu.ckb_stateLevel.value);
@@ -32,6 +31,7 @@ namespace Game.Tests
             }
             finally
             {
+                Singleton<ExperienceView>.Instance.CloseView();
                 Client.Stop(server);
             }
         }

@@ -14,15 +14,16 @@ namespace Game.Tests
         [Fact]
         public void TheNpcShopShowsItsGoodsWithTheirPricesAndABuyTakesOneFromTheStock()
         {
-            // The shipped NPC shop (type 9), 2 refreshes at 20 diamonds; slot 1: 5 of goods 1001, 3 of 5 left, 10 diamonds.
+            // The shipped NPC shop (type 9), 2 refreshes at 20 diamonds; slot 1: 5 of goods 1001, 3 of 5 left,
+            // 10 diamonds. The experience screen's third tab lists the shop (85).
             GameServer.Server server = Client.Serve(Client.Shipped);
             try
             {
                 Client.EnterWorld(server);
                 NPCShopView view = Singleton<NPCShopView>.Instance;
-                view.OpenView();
+                ExperienceTests.Join(85, "ckb_jjkq");
                 StoreMode mode = Singleton<StoreMode>.Instance;
-                Client.Frames(() => mode.GetStoreItems(StoreShopConst.StoreType.SHOPTYPE_NPCSHOP) != null);
+                Client.Frames(() => view.IsOpened && mode.GetStoreItems(StoreShopConst.StoreType.SHOPTYPE_NPCSHOP) != null);
                 EngineLoop.Frames(2);
 
                 PShopItem item = mode.GetStoreItems(StoreShopConst.StoreType.SHOPTYPE_NPCSHOP)[0];
@@ -43,6 +44,7 @@ namespace Game.Tests
             }
             finally
             {
+                Singleton<ExperienceView>.Instance.CloseView();
                 Client.Stop(server);
             }
         }

@@ -1,4 +1,3 @@
-using Assets.Scripts.com.game.consts;
 using UnityEngine;
 using Xunit;
 
@@ -14,7 +13,10 @@ namespace Game.Tests
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                UIGuideConst.openByUIGuideID(UIGuideConst.UI_SURVIVE_COPY);
+                // Get stronger's level page: its second row, the survive copy (220).
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/btn_bq");
+                Client.TapShown("ViewTree/MiddleLayer/IWantStrong/function/chb_2");
+                Client.TapShown("ViewTree/MiddleLayer/IWantStrong/Container/grid/showMsg(Clone)#1/btn_go");
                 GameObject view = null;
                 Client.Frames(() => (view = EngineLoop.Find("ViewTree/MiddleLayer/SurviveDungeonEnterView")) != null && view.activeSelf);
 

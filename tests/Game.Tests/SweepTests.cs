@@ -16,7 +16,10 @@ namespace Game.Tests
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                UIGuideConst.openByUIGuideID(UIGuideConst.UI_SWEEP);
+                // Get stronger's level page: its first row, the mine sweep (246).
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/btn_bq");
+                Client.TapShown("ViewTree/MiddleLayer/IWantStrong/function/chb_2");
+                Client.TapShown("ViewTree/MiddleLayer/IWantStrong/Container/grid/showMsg(Clone)#0/btn_go");
                 GameObject view = null;
                 Client.Frames(() => (view = EngineLoop.Find("ViewTree/MiddleLayer/SweepView")) != null && view.activeSelf);
 

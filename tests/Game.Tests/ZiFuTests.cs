@@ -1,5 +1,4 @@
 using Assets.Scripts.com.game.module.ZiFu;
-using Assets.Scripts.com.game.consts;
 using com.game.module.test;
 using UnityEngine;
 using Xunit;
@@ -13,13 +12,12 @@ namespace Game.Tests
         public void FurnaceScreenShowsTheFurnaceTheServerSends()
         {
             // Level 1 with 150 exp, hole 1 holding 5 of item 1002, hole 2 empty; 1 of 3 refinings
-            // and 2 of 5 robberies used; free, a refresh costs 10. The experience screen's furnace
-            // row opens it by its guide id.
+            // and 2 of 5 robberies used; free, a refresh costs 10. The experience screen's furnace row.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
                 ZiFuView view = Singleton<ZiFuView>.Instance;
-                UIGuideConst.openByUIGuideID(UIGuideConst.UI_GUIDE_ZIFU);
+                ExperienceTests.Join(108);
                 Client.Frames(() => view.IsOpened && ZiFuMode.Instance.zifuInfo != null);
                 EngineLoop.Frames(1);
 
@@ -33,6 +31,7 @@ namespace Game.Tests
             }
             finally
             {
+                Singleton<ExperienceView>.Instance.CloseView();
                 Client.Stop(server);
             }
         }
@@ -46,7 +45,7 @@ namespace Game.Tests
             try
             {
                 ZiFuView furnace = Singleton<ZiFuView>.Instance;
-                UIGuideConst.openByUIGuideID(UIGuideConst.UI_GUIDE_ZIFU);
+                ExperienceTests.Join(108);
                 Client.Frames(() => furnace.IsOpened);
                 EngineLoop.click(furnace.gameObject.transform.Find("right/btn_rob").gameObject);
                 ZiFuAttackView view = ZiFuAttackView.Instance;
@@ -65,6 +64,7 @@ namespace Game.Tests
             }
             finally
             {
+                Singleton<ExperienceView>.Instance.CloseView();
                 Client.Stop(server);
             }
         }
