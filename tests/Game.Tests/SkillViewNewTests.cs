@@ -1,4 +1,3 @@
-using com.game.module.main;
 using com.game.module.SkillViewNew;
 using com.game.module.test;
 using com.game.vo;
@@ -14,19 +13,19 @@ namespace Game.Tests
         public void SkillButtonOpensTheSkillsLearnedAndLearningRaisesTheLevel()
         {
             // The shipped skills: 10001 (and 10004) learned. Learning it gives 10002.
-            GameServer.Server server = Client.Serve(Client.Shipped + "on 13.5\nreply 13.5 u16 0 u32 10001 u32 10002\n");
+            GameServer.Server server = Client.Serve(Client.Shipped);
             SkillNewView view = Singleton<SkillNewView>.Instance;
             try
             {
                 Client.EnterWorld(server);
                 Client.Frames(() => MeVo.instance.skills.Contains(10001));
-                EngineLoop.click(Singleton<MainView>.Instance.FindChild("bottomright/btn_jineng"));
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_jineng");
                 Client.Frames(() => view.IsOpened && view.FindInChild<UILabel>("lab_skillName").text != "");
 
                 // The first learned skill is shown; its upgrade costs nothing and needs level 2.
                 Assert.EndsWith("skill_10001", view.FindInChild<UILabel>("lab_skillName").text);
                 Assert.EndsWith("skill_10001", view.FindInChild<UILabel>("rightBG/panel/gr_skillList/item(Clone)/gr_nameContainer/lab_skillName").text);
-                EngineLoop.click(view.FindChild("btnGrid/btn_upgrade"));
+                Client.Tap("ViewTree/MiddleLayer/SkillView/btnGrid/btn_upgrade");
                 Client.Frames(() => MeVo.instance.skills.Contains(10002));
 
                 Assert.DoesNotContain(10001u, MeVo.instance.skills);

@@ -1,11 +1,6 @@
 using System.Collections.Generic;
-using Assets.Scripts.com.game.consts;
-using com.game;
-using Com.Game.Module.Role;
 using com.game.module.SoulStar;
 using com.game.module.test;
-using com.game.vo;
-using PCustomDataType;
 using UnityEngine;
 using Xunit;
 
@@ -15,35 +10,28 @@ namespace Game.Tests
     public class SoulStarTests
     {
         [Fact]
-        public void StrengtheningTheStarSoulOfTheWornEquipmentShowsItsNewLevel()
+        public void TheStarSoulsStrengthTabShowsTheWornEquipmentAndAStrengtheningItsNewLevel()
         {
-            // Shipped: the equipment worn at position 1 strengthened with soul 5: level 3, exp 40.
+            // Shipped: equipment 21001 worn at position 1 (5.1 store 2, 14.2); the experience screen's
+            // third tab lists the star souls (256). The souls fed come from the star souls' bag, which
+            // nothing fills (README), so the strengthening (14.52: level 3, exp 40) is asked here.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string stren = "ViewTree/MiddleLayer/SoulStarView/panel3/";
             try
             {
-                PEquipPos slot = new PEquipPos { pos = 1 };
-                Singleton<RoleMode>.Instance.UpdateEquipList(new List<PGoods> { new PGoods { id = 9, goodsId = 21001, count = 1, pos = 1, set = MeVo.instance.EquipSet, equip = { new PEquip { pos = 1 } } } });
-                Singleton<RoleMode>.Instance.UpdateEquipPos(new List<PEquipPos> { slot });
-                Singleton<SoulStarMode>.Instance.clearEquipInfos();
-                UIGuideConst.openByUIGuideID(UIGuideConst.UI_SOUL_STAR);
-                SoulStarView view = Singleton<SoulStarView>.Instance;
-                Client.Frames(() => view.IsOpened);
-                EngineLoop.Frames(1);
-                EngineLoop.click(view.gameObject.transform.Find("left/ckb_3").gameObject);
-                Transform stren = view.gameObject.transform.Find("panel3");
-                Assert.Equal("Lv.0", stren.Find("lvl1").GetComponent<UILabel>().text);
+                ExperienceTests.Join(256, "ckb_jjkq");
+                Client.TapShown("ViewTree/MiddleLayer/SoulStarView/left/ckb_3");
+                Assert.Equal("Lv.0", Client.Shown(stren + "lvl1").GetComponent<UILabel>().text);
 
                 Singleton<SoulStarControl>.Instance.requestStren(1, new List<uint> { 5 });
-                Client.Frames(() => slot.starSoulLvl == 3);
-                Assert.Equal(40u, slot.starSoulExp);
-                Assert.Equal("Lv.3", stren.Find("lvl1").GetComponent<UILabel>().text);
-                Assert.Equal("40/100", stren.Find("progress/value").GetComponent<UILabel>().text);
-                view.CloseView();
-                Singleton<RoleMode>.Instance.UpdateEquipList(new List<PGoods> { new PGoods { id = 9 } });
-                Singleton<RoleMode>.Instance.equipPos.Remove(slot);
+                Client.Frames(() => EngineLoop.Find(stren + "lvl1").GetComponent<UILabel>().text == "Lv.3");
+                Assert.Equal("Lv.3", EngineLoop.Find(stren + "lvl1").GetComponent<UILabel>().text);
+                Assert.Equal("40/100", EngineLoop.Find(stren + "progress/value").GetComponent<UILabel>().text);
             }
             finally
             {
+                Singleton<SoulStarView>.Instance.CloseView();
+                Singleton<ExperienceView>.Instance.CloseView();
                 Client.Stop(server);
             }
         }

@@ -1,4 +1,3 @@
-using com.game;
 using com.game.module.takePhoto;
 using Com.Game.Module.Role;
 using com.game.module.test;
@@ -11,27 +10,30 @@ namespace Game.Tests
     public class TakePhotoTests
     {
         [Fact]
-        public void TheAvatarChoiceOpensTheCameraOrDeletesTheAvatarAndCloses()
+        public void TheZonesAvatarButtonOffersTheCameraOrDeletingTheAvatar()
         {
-            GameServer.Server server = Client.Serve(Client.Shipped);
+            // The love window's zone tab, its avatar button (level 80): the camera is the SDK's; deleting asks the role's.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string avatar = "ViewTree/MiddleLayer/LoveView/PersonalZoneView/btn_AvatarOption";
             try
             {
-                Client.EnterWorld(server);
-                // As the personal zone's avatar button opens it (the love window's zone tab).
                 AvatarSelectView view = Singleton<AvatarSelectView>.Instance;
-                view.OpenView();
-                Client.Frames(() => view.IsOpened);
-                EngineLoop.click(view.gameObject.transform.Find("grid/btn_photo").gameObject);
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_personalZone");
+                Client.TapShown("ViewTree/MiddleLayer/LoveView/tabs/tab_zone");
+                Client.TapShown(avatar);
+                Client.TapShown("ViewTree/MiddleLayer/AvatarSelectPanel/grid/btn_photo");
                 Assert.Equal("OpenCamera TakePhoto", SdkCalls.log[SdkCalls.log.Count - 1]);
                 Assert.False(view.IsOpened);
 
                 object deleted = null;
-                Singleton<RoleMode>.Instance.dataUpdatedWithParam += (sender, code, param) => deleted = code == Singleton<RoleMode>.Instance.UPDATE_AVATAR_DELETE ? param : deleted;
-                view.OpenView();
-                Client.Frames(() => view.IsOpened);
-                EngineLoop.click(view.gameObject.transform.Find("grid/btn_delete").gameObject);
+                DataUpateHandlerWithParam handler = (sender, code, param) => deleted = code == Singleton<RoleMode>.Instance.UPDATE_AVATAR_DELETE ? param : deleted;
+                Singleton<RoleMode>.Instance.dataUpdatedWithParam += handler;
+                Client.Tap(avatar);
+                Client.TapShown("ViewTree/MiddleLayer/AvatarSelectPanel/grid/btn_delete");
+                Singleton<RoleMode>.Instance.dataUpdatedWithParam -= handler;
                 Assert.Equal("10001", deleted);
                 Assert.False(view.IsOpened);
+                Client.Tap("ViewTree/MiddleLayer/LoveView/btnClose");
             }
             finally
             {

@@ -13,12 +13,13 @@ namespace Game.Tests
         [Fact]
         public void TheTeamDungeonsListTheirRunsLeftAndASingleMatchWaitsForTheMatch()
         {
-            // 2 of 6 runs used; dungeon 91001 run once of 3, 2 stars. A single match (type 1) is taken.
+            // 2 of 6 runs used; dungeon 91001 run once of 3, 2 stars; the activity on, so its button
+            // shows. A single match (type 1) is taken.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
                 TeamCopyView view = Singleton<TeamCopyView>.Instance;
-                view.OpenView();
+                Client.TapShown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_62");
                 Client.Frames(() => view.selectCopyItem != null);
 
                 Assert.Equal(4, Singleton<TeamCopyMode>.Instance.remainTime);
@@ -30,7 +31,7 @@ namespace Game.Tests
                 EngineLoop.click(view.btnSingleMatch.gameObject);
                 Client.Frames(() => MatchingView.Instance.IsOpened);
                 Assert.Equal("TeamCopyView_700", MatchingView.Instance.content);
-                Singleton<TeamCopyMode>.Instance.CancelMatch();
+                Client.Tap("ViewTree/TopUILabyer/MatchingView/btn_cel");
                 Client.Frames(() => !MatchingView.Instance.IsOpened);
                 Assert.False(MatchingView.Instance.IsOpened);
                 view.CloseView();
@@ -45,11 +46,11 @@ namespace Game.Tests
         public void MatchingBelowTheDungeonsFightPowerAsksFirstAndMatchesOnOk()
         {
             // Dungeon 91002 asks for 200000 fight power, more than the hero has.
-            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 49.1\nreply 49.1 u8 0 u8 6 [ u32 91002 u8 0 u8 3 u8 0 ]\n");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 49.1\nreply 49.1 u8 0 u8 6 [ u32 91002 u8 0 u8 3 u8 0 ]\nreply 49.13 u8 1\n");
             try
             {
                 TeamCopyView view = Singleton<TeamCopyView>.Instance;
-                view.OpenView();
+                Client.TapShown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_62");
                 Client.Frames(() => view.selectCopyItem != null);
 
                 EngineLoop.click(view.btnSingleMatch.gameObject);
@@ -61,7 +62,7 @@ namespace Game.Tests
                 EngineLoop.click(confirm.btnOk.gameObject);
                 Client.Frames(() => MatchingView.Instance.IsOpened);
                 Assert.True(MatchingView.Instance.IsOpened);
-                Singleton<TeamCopyMode>.Instance.CancelMatch();
+                Client.Tap("ViewTree/TopUILabyer/MatchingView/btn_cel");
                 Client.Frames(() => !MatchingView.Instance.IsOpened);
                 view.CloseView();
             }
