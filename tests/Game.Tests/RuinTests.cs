@@ -1,4 +1,3 @@
-using com.game.module.main;
 using com.game.module.Ruin;
 using com.game.module.test;
 using UnityEngine;
@@ -18,8 +17,8 @@ namespace Game.Tests
             try
             {
                 // The head opens the grid of functions, whose ruin button opens the ruin.
-                EngineLoop.click(Singleton<MainView>.Instance.FindChild("topleft/juese/btn_head"));
-                EngineLoop.click(Singleton<MainView>.Instance.FindChild("gongneng/grid/btn_ruin"));
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
+                Client.Tap("ViewTree/BaseLayer/MainView/gongneng/grid/btn_ruin");
                 Client.Frames(() => view.IsOpened && view.FindInChild<UILabel>("left/lab_current").text == "3");
 
                 Assert.Equal("3", view.FindInChild<UILabel>("left/lab_current").text);

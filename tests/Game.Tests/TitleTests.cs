@@ -1,4 +1,3 @@
-using com.game.module.main;
 using com.game.module.test;
 using com.game.Module.Title;
 using UnityEngine;
@@ -17,7 +16,7 @@ namespace Game.Tests
             {
                 Client.EnterWorld(server);
                 TitleView view = Singleton<TitleView>.Instance;
-                EngineLoop.click(Singleton<MainFunctionView>.Instance.gameObject.transform.Find("function/nodes/grid/btn_title").gameObject);
+                Client.Tap("ViewTree/BaseLayer/MainView/function/function/nodes/grid/btn_title");
                 // The titles the hero has (42.1) make the first one's button live.
                 Client.Frames(() => view.IsOpened && Com.Game.Module.Role.RoleMode.Instance.titleList.Contains(801));
                 EngineLoop.Frames(2);

@@ -1,6 +1,5 @@
 using Assets.Scripts.com.game.module.VIP;
 using com.game;
-using com.game.module.main;
 using com.game.module.test;
 using com.game.vo;
 using UnityEngine;
@@ -19,7 +18,7 @@ namespace Game.Tests
             try
             {
                 VIPView view = Singleton<VIPView>.Instance;
-                EngineLoop.click(Singleton<MainTopLeftView>.Instance.btn_vip.gameObject);
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/btn_vip");
                 Client.Frames(() => view.IsOpened && Singleton<VIPModel>.Instance.vipLevel == 5);
 
                 Assert.Equal(2000u, Singleton<VIPModel>.Instance.exp);

@@ -49,7 +49,9 @@ namespace Game.Tests
             try
             {
                 WarehouseView view = Singleton<WarehouseView>.Instance;
-                view.OpenView();
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_beibao");
+                EngineLoop.Frames(5); // the bag's tabs start
+                Client.Tap("ViewTree/MiddleLayer/BagView/function/ckb_store");
                 // Slot 22 is on the second page, which is built a frame later: slots 21 and 22 cost 15 + 20.
                 BagItemView slot = null;
                 Client.Frames(() => view.IsOpened && (slot = System.Array.Find(view.gameObject.transform.Find("left").GetComponentsInChildren<BagItemView>(), cell => cell.pos == 22)) != null);

@@ -1,7 +1,4 @@
 using System.Linq;
-using Assets.Scripts.com.game.module.Week;
-using com.game.manager;
-using com.game.module.test;
 using UnityEngine;
 using Xunit;
 
@@ -11,30 +8,22 @@ namespace Game.Tests
     public class WeekTests
     {
         [Fact]
-        public void WeekTabShowsTheTimetableAndMarksTodaysColumn()
+        public void TheExperienceScreensWeekTabShowsTheTimetableAndMarksTodaysColumn()
         {
-            GameServer.Server server = Client.Serve(Client.Shipped);
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
-                // The experience screen binds the view to its "week" child.
-                GameObject screen = null;
-                AssetManager.Instance.LoadAsset<GameObject>(Singleton<ExperienceView>.Instance.url, prefab => screen = Object.Instantiate(prefab));
-                Client.Frames(() => screen != null);
-                Transform template = screen.transform.Find("week/items/item");
-                WeekView view = Singleton<WeekView>.Instance;
-                view.gameObject = screen.transform.Find("week").gameObject;
-                view.OpenView();
-                EngineLoop.Frames(1);
-
-                Transform first = template, second = template.parent.GetChild(1);
+                Client.Tap("ViewTree/BaseLayer/MainView/left/btn_lilian");
+                Client.TapShown("ViewTree/MiddleLayer/ExperienceView/left/ckb_week");
+                Transform items = Client.Shown("ViewTree/MiddleLayer/ExperienceView/week/items").transform;
+                Client.Frames(() => items.childCount > 1);
+                Transform first = items.GetChild(0), second = items.GetChild(1);
                 Assert.Equal("week_mon_0", first.Find("1/Label").GetComponent<UILabel>().text);
                 Assert.Equal("week_sun_12", second.Find("7/Label").GetComponent<UILabel>().text);
                 string[] sprites = Enumerable.Range(0, 8).Select(i => first.Find(i.ToString()).GetComponent<UISprite>().spriteName).ToArray();
                 Assert.Equal("liebiaodi1", sprites[0]);
                 Assert.Single(sprites, "liebiaodi3");
-                view.CloseView();
-                Object.Destroy(screen);
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
             }
             finally
             {
