@@ -54,13 +54,10 @@ namespace Game.Tests
         public void TheTaskListFromTheServerFillsTheNavigatorWithTheMainTask()
         {
             // The shipped main task 10010, done and to hand in at NPC 100001; 6.4 answers its id.
-            StringWriter log = new ServerLog();
-            GameServer.Server server = Client.Serve(Client.Shipped + "on 6.4\nreply 6.4 u32 10010\n", log);
+            GameServer.Server server = Client.Serve(Client.Shipped + "on 6.4\nreply 6.4 u32 10010\n");
             try
             {
                 Client.EnterWorld(server);
-                // The navigator asks when the main screen is first built; a later entry asks as it does.
-                if (!log.ToString().Contains("request 6.1")) Singleton<TaskModel>.Instance.GetTaskInfo();
                 Client.Frames(() => Singleton<TaskModel>.Instance.CurrentMainTaskVo != null);
                 EngineLoop.Frames(15);
 
@@ -75,7 +72,8 @@ namespace Game.Tests
                 Assert.Equal("TaskUtil_100 [ffff00]npc_100001[-]", row.Find("tips").GetComponent<UILabel>().text);
                 Assert.Equal("TaskUtil_2600TaskUtil_3400", row.Find("tips/tips").GetComponent<UILabel>().text);
 
-                // Given up, the task leaves the model and its row is hidden.
+                // Given up (a rule: the task window offers it for other tasks than the main), the task
+                // leaves the model and its row is hidden.
                 Singleton<TaskModel>.Instance.GiveUpTask(10010);
                 Client.Frames(() => !row.gameObject.activeSelf);
                 Assert.Null(Singleton<TaskModel>.Instance.CurrentMainTaskVo);
