@@ -1,7 +1,5 @@
-using System.Collections.Generic;
-using Com.Game.Module.ClimbTower;
-using com.game.module.Experience;
 using com.game.module.test;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -10,26 +8,22 @@ namespace Game.Tests
     public class ClimbTowerTests
     {
         [Fact]
-        public void TheTowerScreenAsksForTheTowerAndFillsClimbTowerMode()
+        public void TheExperienceScreensTowerRowShowsTheServersFloorResetsAndHp()
         {
-            // The shipped tower (res/world/copy.txt): last map 30005 of stage 1, 40 spirit, 2 resets
-            // left, 900 hp, the floor's chest open.
+            // The shipped tower (res/world/copy.txt, 8.20): last map 30005 of stage 1, so floor 30006 next;
+            // 2 resets left, 900 hp.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                ClimbTowerMode mode = Singleton<ClimbTowerMode>.Instance;
-                List<int> codes = new List<int>();
-                mode.dataUpdated += (sender, code) => codes.Add(code);
-                Singleton<ExperienceMode>.Instance.OpenExperieItem(19);
-                Client.Frames(() => codes.Contains(mode.UPDATE_RESET_TIMES));
-
-                Assert.Equal(30005u, mode.LastMapId);
-                Assert.Equal(1, mode.CurStage);
-                Assert.Equal(40u, mode.SpiritPointCanUse);
-                Assert.Equal(2, mode.ResetTimes);
-                Assert.Equal(900ul, mode.Hp);
-                Assert.True(mode.IsBoxOpen);
-                Singleton<ClimbTowerView>.Instance.CloseView();
+                const string Main = "ViewTree/MiddleLayer/ClimbTowerView/Main/";
+                ExperienceTests.Join(19);
+                UILabel hp = Client.Shown(Main + "hp/txt").GetComponent<UILabel>();
+                Client.Frames(() => hp.text == "900/52000");
+                Assert.Equal("900/52000", hp.text);
+                Assert.Equal("ClimbTowerMainView_8002", EngineLoop.Find(Main + "remain").GetComponent<UILabel>().text);
+                Assert.StartsWith("tower_30006", EngineLoop.Find(Main + "curLayer/label").GetComponent<UILabel>().text);
+                Client.Tap(Main + "btn_close");
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
             }
             finally
             {

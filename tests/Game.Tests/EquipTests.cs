@@ -1,8 +1,5 @@
-using System.Collections.Generic;
 using com.game.module.test;
 using Com.Game.Module.CommonNewItemsAlert;
-using Com.Game.Module.Equip;
-using PCustomDataType;
 using UnityEngine;
 using Xunit;
 
@@ -12,23 +9,26 @@ namespace Game.Tests
     public class EquipTests
     {
         [Fact]
-        public void DestroyedEquipmentIsAnsweredAndOpensTheNewItemsAlert()
+        public void TheBagsBreakingUpListsTheEquipmentAndDestroyingItShowsTheGoodsGiven()
         {
-            // Destroying equipment 77 gives 3 of item 1001 and 1 of item 100001 (the shipped 14.5).
-            GameServer.Server server = Client.Serve(Client.Shipped);
+            // The shipped bag's equipment 20001 breaks up (its row's destroy); the shipped 14.5 gives 3 of
+            // item 1001 and 1 of item 100001.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string Window = "ViewTree/MiddleLayer/EquipDestoryView/window/";
             try
             {
-                Client.Connect();
-                List<int> codes = new List<int>();
-                Singleton<Equip1Mode>.Instance.dataUpdated += (sender, code) => codes.Add(code);
-                CommonNewItemsAlertView alert = Singleton<CommonNewItemsAlertView>.Instance;
-                alert.CloseView(); // an alert left open queues the new goods behind its own
-                Singleton<Equip1Control>.Instance.EquipDestroy(new List<PKeyValue> { new PKeyValue { key = 77, val = 1 } });
-                Client.Frames(() => codes.Count > 0 && alert.IsOpened);
-
-                Assert.Equal(new[] { Singleton<Equip1Mode>.Instance.UPDATE_EQUIP_DESTORY }, codes);
-                Assert.True(alert.IsOpened);
-                alert.CloseView();
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_beibao");
+                Client.TapShown("ViewTree/MiddleLayer/BagView/btn_breakingup");
+                Client.TapShown(Window + "part1/ScrollView/grid/0000");
+                Assert.True(EngineLoop.Find(Window + "part1/ScrollView/grid/0000/yes").activeSelf);
+                Client.Tap(Window + "bottom/btn_destory");
+                const string Alert = "ViewTree/TopUILabyer/CommonNewItemsAlertView/grid";
+                Client.Frames(() => EngineLoop.Find(Alert) != null && EngineLoop.Dump(Alert).Contains("item_100001"));
+                Assert.Contains("item_name_1 [UILabel \"item_1001\"]", EngineLoop.Dump(Alert));
+                Assert.Contains("num [UILabel \"3\"]", EngineLoop.Dump(Alert));
+                Singleton<CommonNewItemsAlertView>.Instance.CloseView();
+                Client.Tap(Window + "btn_close");
+                Client.TapShown("ViewTree/MiddleLayer/BagView/btn_close");
             }
             finally
             {

@@ -1,8 +1,4 @@
-using System.Collections.Generic;
-using Assets.Scripts.com.game.module.Identify;
-using com.game;
 using com.game.module.test;
-using Com.Game.Module.Role;
 using UnityEngine;
 using Xunit;
 
@@ -12,25 +8,24 @@ namespace Game.Tests
     public class IdentifyTests
     {
         [Fact]
-        public void IdentifyingAnEquipmentIsAnsweredAndTheModeAnnouncesIt()
+        public void TheBagEquipmentsTipsOpenTheIdentifyWindowWhoseIdentifyShowsTheIdentifiedTips()
         {
-            // The shipped bag: equipment 20001 (instance 103, not yet identified); identifying it (14.20) is answered.
-            GameServer.Server server = Client.Serve(Client.Shipped);
+            // The shipped bag: equipment 20001 (instance 103, not yet identified) in slot 4; its first
+            // identify (14.20) is answered, and the window shows its tips.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
-                Client.Frames(() => Singleton<GoodsMode>.Instance.GetPGoodsById(103) != null);
-                Assert.True(IdentifyPGoods.CanIdentify(Singleton<GoodsMode>.Instance.GetPGoodsById(103)));
-                Assert.False(IdentifyPGoods.IsIdentify(Singleton<GoodsMode>.Instance.GetPGoodsById(103)));
-
-                // What the identify view's button sends for the chosen bag equipment (a first identify).
-                List<uint> done = new List<uint>();
-                DataUpateHandlerWithParam onDone = (sender, code, param) => { if (code == IdentifyMode.UPDATE_IDENTIFY_SUCC) done.Add((uint)param); };
-                Singleton<IdentifyMode>.Instance.dataUpdatedWithParam += onDone;
-                Singleton<IdentifyControl>.Instance.Identify(1, 103, false, false);
-                Client.Frames(() => done.Count > 0);
-                Singleton<IdentifyMode>.Instance.dataUpdatedWithParam -= onDone;
-                Assert.Equal(new[] { 103u }, done);
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_beibao");
+                Client.TapShown("ViewTree/MiddleLayer/BagView/content/PageView/0/3");
+                Client.TapShown("ViewTree/TopUILabyer/EquiptTipsCompareView/left/EquiptTipsView/btnGrid/btn_identify");
+                UILabel stones = Client.Shown("ViewTree/MiddleLayer/Identify/identify/left/item/num").GetComponent<UILabel>();
+                Client.Frames(() => stones.text == "5/1");
+                Assert.Equal("5/1", stones.text);
+                Client.Tap("ViewTree/MiddleLayer/Identify/identify/left/btn");
+                Transform tips = Client.Shown("ViewTree/TopUILabyer/EquiptTipsView").transform;
+                Assert.Contains("equip_20001", tips.Find("lab_name").GetComponent<UILabel>().text);
+                Client.Tap("ViewTree/TopUILabyer/EquiptTipsView/btn_close");
+                Client.Tap("ViewTree/MiddleLayer/Identify/btn_close");
             }
             finally
             {
