@@ -1,4 +1,3 @@
-using Assets.Scripts.com.game.consts;
 using com.game;
 using com.game.module.test;
 using UnityEngine;
@@ -12,11 +11,11 @@ namespace Game.Tests
         [Fact]
         public void TheTrialScreenAsksForItsCopiesAndShowsTimesAndStars()
         {
-            // The shipped trial copies (map subtype 5): 2 runs left, 1 bought, the normal copy cleared with 3 stars.
+            // The experience screen's trial row opens the shipped trial copies (map subtype 5): 2 runs left, 1 bought, the normal copy cleared with 3 stars.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                UIGuideConst.openByUIGuideID(UIGuideConst.UI_DAILY_DUNGEON_EXP);
+                ExperienceTests.Join(136);
                 Transform view = Screen.Opened(ViewLayer.MiddleLayer, "DailyDungeonEnterView");
                 UILabel times = view.Find("times").GetComponent<UILabel>();
                 Client.Frames(() => times.text != "");
@@ -27,7 +26,8 @@ namespace Game.Tests
                 Assert.True(view.Find("btnEntrustNormal").gameObject.activeSelf);
                 // The hero's level 80 reaches the elite copy's 40: its stars show.
                 Assert.True(view.Find("starElite").gameObject.activeSelf);
-                EngineLoop.click(view.Find("btnClose").gameObject);
+                Client.Tap("ViewTree/MiddleLayer/DailyDungeonEnterView/btnClose");
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
             }
             finally
             {

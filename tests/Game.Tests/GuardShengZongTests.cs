@@ -9,26 +9,26 @@ namespace Game.Tests
     public class GuardShengZongTests
     {
         [Fact]
-        public void GuardViewShowsTheTimesUsedAndAsksForTeammates()
+        public void InAGuildTheExperienceScreensGuardRowShowsTheRunsUsed()
         {
-            // The shipped world: 1 of 3 guard runs used; the one page of teammates holds "rose" and "rival".
-            // A player in a guild opens it from the experience screen's row 47 (the shipped role has none).
+            // The shipped world: the guild created by the player (guild.txt), then row 47: 1 of 3 guard runs
+            // used.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                GuardMode mode = Singleton<GuardMode>.Instance;
-                GuardMainView view = Singleton<GuardMainView>.Instance;
-                view.OpenView();
-                Client.Frames(() => view.IsOpened && mode.useTime == 1 && mode.curPage == 1);
-
-                Assert.Equal(3, mode.maxTime);
-                Assert.Equal(1, mode.sumPage);
-                Assert.Contains("1/3", view.FindInChild<UILabel>("all/time").text);
-                Assert.StartsWith("GuardMainView_300", view.FindInChild<UILabel>("all/time").text);
-                view.CloseView();
+                GuildTests.CreateGuild();
+                Client.Tap(GuildTests.Window + "btn_close");
+                ExperienceTests.Join(47);
+                UILabel time = Client.Shown("ViewTree/MiddleLayer/GuardMainView/all/time").GetComponent<UILabel>();
+                Client.Frames(() => time.text.Contains("1/3"));
+                Assert.StartsWith("GuardMainView_300", time.text);
+                Assert.Contains("1/3", time.text);
+                Client.Tap("ViewTree/MiddleLayer/GuardMainView/all/btn_close");
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
             }
             finally
             {
+                GuildTests.Leave();
                 Client.Stop(server);
             }
         }

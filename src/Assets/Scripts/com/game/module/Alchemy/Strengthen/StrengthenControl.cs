@@ -28,10 +28,8 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
         {
             SmeltStrenMsg_14_1 msg = new SmeltStrenMsg_14_1();
             msg.read(data.GetMemoryStream());
-            // The waiting overlay is closed and the mode told the outcome before any effect, so
-            // failure also unblocks the UI.
+            // The waiting overlay is closed first, so failure also unblocks the UI.
             Singleton<WaitingView>.Instance.CloseView();
-            Singleton<StrengthenMode>.Instance.OnStren(msg.code == 0);
             if (msg.code == 0)
             {
                 // On success, result chooses between the two effects; the stored rate for the slot
@@ -55,6 +53,8 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
             {
                 ErrorCodeManager.ShowError(msg.code);
             }
+            // The mode is told the outcome once the slot's rate is stored, so the view shows it.
+            Singleton<StrengthenMode>.Instance.OnStren(msg.code == 0);
         }
         //装备强化升级返回
         private void Fun_14_6(INetData data)
