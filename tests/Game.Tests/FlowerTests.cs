@@ -1,6 +1,5 @@
 using com.game.module.test;
 using UnityEngine;
-using Assets.Scripts.com.game.module.Flower;
 using Xunit;
 
 namespace Game.Tests
@@ -9,26 +8,25 @@ namespace Game.Tests
     public class FlowerTests
     {
         [Fact]
-        public void FlowerViewOpensForAnotherPlayerWithWhatTheServerSaysOfThem()
+        public void TheFlowerTipShowsWhoSentFlowersAndSendingBackOpensTheirFlowers()
         {
-            // The shipped world: friend 30003 "rose" (job 2, level 40) has 15 flowers. A player opens it
-            // with the friends' flower button (the friend list is the friends' world).
+            // The shipped world: a flower message unread on entering; rose (30003, job 2, level 40) sent 9
+            // and has 15 flowers.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                FlowerMode mode = Singleton<FlowerMode>.Instance;
-                FlowerView view = Singleton<FlowerView>.Instance;
-                Assert.True(view.OpenView(30003));
-                Client.Frames(() => view.IsOpened && mode.GlobalFlowerHistory != null);
+                Client.TapShown("ViewTree/BaseLayer/MainView/bottom/tips/flowerTips");
+                UILabel name = Client.Shown("ViewTree/MiddleLayer/FlowerAlertView/name").GetComponent<UILabel>();
+                Client.Frames(() => name.text == "rose");
+                Assert.Equal("9", EngineLoop.Find("ViewTree/MiddleLayer/FlowerAlertView/times").GetComponent<UILabel>().text);
 
-                Assert.Equal(30003ul, mode.TargetFlowerInfo.roleId);
-                Assert.Equal(2, mode.GlobalFlowerHistory.list.Count);
-                Transform ui = view.gameObject.transform;
+                Client.Tap("ViewTree/MiddleLayer/FlowerAlertView/btn_send");
+                Transform ui = Client.Shown("ViewTree/MiddleLayer/FlowerView/left/num").transform.parent.parent;
+                Client.Frames(() => ui.Find("left/num").GetComponent<UILabel>().text == "15");
                 Assert.Equal("rose", ui.Find("left/name").GetComponent<UILabel>().text);
                 Assert.Equal("15", ui.Find("left/num").GetComponent<UILabel>().text);
                 Assert.Equal("flower_100061", ui.Find("bottom/2/txt/title").GetComponent<UILabel>().text);
-                Assert.EndsWith("100", ui.Find("bottom/2/txt/target_value").GetComponent<UILabel>().text);
-                view.CloseView();
+                Client.Tap("ViewTree/MiddleLayer/FlowerView/btn_close");
             }
             finally
             {

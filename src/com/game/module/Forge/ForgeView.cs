@@ -120,6 +120,8 @@ namespace com.game.module.Forge
             
             
 			Transform items = FindInChild<Transform> ("items");
+			// The window is destroyed on close, so the slots of an earlier opening go.
+			listItemsTarget.Clear();
 			foreach (Transform t in items) {
                 ItemContainer container = NGUITools.AddMissingComponent<ItemContainer>(t.gameObject).initContainer();
 				container.setTipsActive (false);
