@@ -1,7 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.IO;
-using System.Threading;
 using com.game;
 using com.game.module.main;
 using com.game.module.map;
@@ -16,24 +12,20 @@ namespace Game.Tests
     public class BossTests
     {
         [Fact]
-        public void WorldBossInfoFromTheServerFillsBossModeThroughBossControl()
+        public void ADeadBossDisablesTheStartAndCountsDownToItsReturn()
         {
-            // Boss dead (state 1), back in 30 s; 2 boosts, 3 attempts, 500/1000 hp, boost costs 20.
-            GameServer.Server server = Client.Serve("on 22.1\nreply 22.1 u32 30 u8 1 u16 2 u16 3 u32 500 u32 1000 u32 20 str \"12:00-12:30\"\n");
+            // The boss dead (state 1), back in 30 s; 3 attempts, 500/1000 hp.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 22.1\nreply 22.1 u32 30 u8 1 u16 2 u16 3 u32 500 u32 1000 u32 20 str \"12:00-12:30\"\n");
+            const string view = "ViewTree/MiddleLayer/WorldBossView/";
             try
             {
-                Client.Connect();
-                List<int> codes = new List<int>();
-                BossMode.Instance.dataUpdated += (sender, code) => codes.Add(code);
-                BossMode.Instance.GetInfo();
-                Client.Frames(() => codes.Count > 0);
-
-                Assert.Equal(BossMode.Instance.UPDATE_START, codes[0]);
-                Assert.True(BossMode.Instance.isDie);
-                Assert.Equal(30u, BossMode.Instance.countdownTime);
-                Assert.Equal(3, BossMode.Instance.RestTimes);
-                Assert.Equal("12:30", BossMode.Instance.ActivityTime.Split('-')[1]);
-                Assert.False(BossMode.Instance.ShowTips);
+                ExperienceTests.Join(45, "ckb_xshd");
+                Client.Frames(() => EngineLoop.Find(view + "bar_hp/lab")?.GetComponent<UILabel>().text == "500/1000");
+                Assert.False(EngineLoop.Find(view + "open/btn_start").GetComponent<Button>().isEnabled);
+                Assert.EndsWith("BossView_1003", EngineLoop.Find(view + "open/leftTime").GetComponent<UILabel>().text);
+                Assert.Contains("00:2", EngineLoop.Find(view + "open/bossTime").GetComponent<UILabel>().text);
+                Client.Tap(view + "btn_close");
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
             }
             finally
             {

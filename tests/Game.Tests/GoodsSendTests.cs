@@ -1,6 +1,4 @@
-using Com.Game.Module.GoodsSend;
 using com.game.module.test;
-using PCustomDataType;
 using UnityEngine;
 using Xunit;
 
@@ -10,31 +8,25 @@ namespace Game.Tests
     public class GoodsSendTests
     {
         [Fact]
-        public void BackMaterialsViewShowsTheReturnsAndClaimsOne()
+        public void TheReturnsButtonShowsTheReturnsAndClaimsOne()
         {
-            // The shipped returns: the wing's (5 steps) ready to claim, the fashion's and mount's not open.
-            GameServer.Server server = Client.Serve(Client.Shipped);
+            // The shipped returns: the wing's (5 steps) ready to claim with 3 of item 1001, the fashion's
+            // and mount's not open.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string View = "ViewTree/MiddleLayer/BackMaterialsView/";
             try
             {
-                Client.EnterWorld(server);
-                GoodsSendMode mode = Singleton<GoodsSendMode>.Instance;
-                Client.Frames(() => mode.GetBackInfoByType(BackMaterialsType.mount) != null);
-                Assert.True(mode.IsShowBackTips());
+                Client.TapShown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_fancailiao");
+                Button get = Client.Shown(View + "1/btn_get").GetComponent<Button>();
+                Client.Frames(() => get.isEnabled && get.label.text == "BackMaterialsView_1100");
+                Assert.Equal("BackMaterialsView_100", EngineLoop.Find(View + "1/time").GetComponent<UILabel>().text);
+                Assert.Equal(1001u, EngineLoop.Find(View + "1/reward").GetComponent<ItemContainer>().GoodsId);
 
-                BackMaterialsView view = Singleton<BackMaterialsView>.Instance;
-                view.RequestDataAfterOpenView();
-                Client.Frames(() => view.IsOpened);
-                Button get = view.FindInChild<Button>("1/btn_get");
-                Assert.True(get.isEnabled);
-                Assert.Equal("BackMaterialsView_1100", get.label.text);
-                Assert.Equal("BackMaterialsView_100", view.FindInChild<UILabel>("1/time").text);
-                Assert.Equal(1001u, view.FindInChild<ItemContainer>("1/reward").GoodsId);
-
-                EngineLoop.click(get.gameObject);
-                Client.Frames(() => mode.GetBackInfoByType(BackMaterialsType.wing).state == 3);
+                Client.Tap(View + "1/btn_get");
+                Client.Frames(() => get.label.text == "BackMaterialsView_1200");
                 Assert.False(get.isEnabled);
                 Assert.Equal("BackMaterialsView_1200", get.label.text);
-                view.CloseView();
+                Client.Tap(View + "btn_close");
             }
             finally
             {
