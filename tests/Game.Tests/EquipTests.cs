@@ -17,6 +17,7 @@ namespace Game.Tests
             const string Window = "ViewTree/MiddleLayer/EquipDestoryView/window/";
             try
             {
+                Singleton<CommonNewItemsAlertView>.Instance.CloseView(); // one an earlier test left open would queue these goods
                 Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_beibao");
                 Client.TapShown("ViewTree/MiddleLayer/BagView/btn_breakingup");
                 Client.TapShown(Window + "part1/ScrollView/grid/0000");
