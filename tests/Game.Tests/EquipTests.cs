@@ -1,5 +1,3 @@
-using com.game.module.test;
-using Com.Game.Module.CommonNewItemsAlert;
 using UnityEngine;
 using Xunit;
 
@@ -17,7 +15,6 @@ namespace Game.Tests
             const string Window = "ViewTree/MiddleLayer/EquipDestoryView/window/";
             try
             {
-                Singleton<CommonNewItemsAlertView>.Instance.CloseView(); // one an earlier test left open would queue these goods
                 Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_beibao");
                 Client.TapShown("ViewTree/MiddleLayer/BagView/btn_breakingup");
                 Client.TapShown(Window + "part1/ScrollView/grid/0000");
@@ -27,7 +24,7 @@ namespace Game.Tests
                 Client.Frames(() => EngineLoop.Find(Alert) != null && EngineLoop.Dump(Alert).Contains("item_100001"));
                 Assert.Contains("item_name_1 [UILabel \"item_1001\"]", EngineLoop.Dump(Alert));
                 Assert.Contains("num [UILabel \"3\"]", EngineLoop.Dump(Alert));
-                Singleton<CommonNewItemsAlertView>.Instance.CloseView();
+                Client.Tap("ViewTree/TopUILabyer/CommonNewItemsAlertView/mask");
                 Client.Tap(Window + "btn_close");
                 Client.TapShown("ViewTree/MiddleLayer/BagView/btn_close");
             }

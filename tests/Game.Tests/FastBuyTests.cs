@@ -10,16 +10,33 @@ namespace Game.Tests
     public class FastBuyTests
     {
         [Fact]
-        public void FastBuyViewShowsTheGoodsAndBuysTheCountChosen()
+        public void TheGoldButtonOpensTheQuickBuyOfTheGoldBoxWithTheCountHeld()
+        {
+            // The shipped bag holds 5 of the gold box 400027 that the gold button's quick buy offers.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/money/huangjin/btn_add");
+                Transform window = Client.Shown("ViewTree/TopUILabyer/FastBuyView/window").transform;
+                Assert.Equal("item_400027", window.Find("name").GetComponent<UILabel>().text);
+                Assert.Equal("MallPuyView_100[279800]5[-]MallPuyView_200", window.Find("hav").GetComponent<UILabel>().text);
+                Client.Tap("ViewTree/TopUILabyer/FastBuyView/window/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheQuickBuyCountsThePriceOfTheCountChosenAndBuysIt()
         {
             // Up to 99 of item 1001 at 10 diamonds each, as the shop opens it; one more, then buy.
             ushort bought = 0;
             FastBuyView view = Singleton<FastBuyView>.Instance;
             view.Open(1001, 99, 10, StoreShopConst.MoneyType.Diamond, n => bought = n);
             EngineLoop.Frames(5);
-            Assert.True(view.IsOpened);
             Transform ui = view.gameObject.transform;
-            Assert.Equal("item_1001", ui.Find("window/name").GetComponent<UILabel>().text);
             Assert.Equal("10", ui.Find("window/price/value").GetComponent<UILabel>().text);
 
             EngineLoop.click(ui.Find("window/num/btn_a").gameObject);

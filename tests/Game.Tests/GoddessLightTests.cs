@@ -28,13 +28,15 @@ namespace Game.Tests
                 Assert.Equal("400", ui.Find("addCouple").GetComponent<UILabel>().text);
                 Assert.Equal("0", ui.Find("addMount").GetComponent<UILabel>().text);
 
-                // What walking into the blessing's area does.
-                Singleton<GoddessLightControl>.Instance.BeginPray();
+                // Pray walks the player into the blessing's area, where the blessing begins.
+                Client.Tap("ViewTree/MiddleLayer/GodnessLightView/btnPray");
                 Client.Frames(() => mode.IsBlessBegin());
                 EngineLoop.Wait(0.6f);
-                Assert.True(mode.exp > 500);
-                Assert.Equal("GoddessLightView_100" + mode.exp, ui.Find("exp").GetComponent<UILabel>().text);
-                view.CloseView();
+                Client.Tap(button);
+                UILabel exp = Client.Shown("ViewTree/MiddleLayer/GodnessLightView/exp").GetComponent<UILabel>();
+                Client.Frames(() => exp.text != "");
+                Assert.True(int.Parse(exp.text.Substring("GoddessLightView_100".Length)) > 500);
+                Client.Tap("ViewTree/MiddleLayer/GodnessLightView/btnClose");
                 // The blessing over, its timers stop.
                 mode.UpdateInfo(0, 0, 0, 0, 0);
             }

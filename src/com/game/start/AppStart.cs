@@ -13,7 +13,7 @@ namespace com.game.start
     /// <summary>
     /// The start component of the first scene: reads the settings, puts the dispatcher (Main) and
     /// InitManager on its object, makes the main camera, loads the config tables, builds the
-    /// controllers, hands the map's registry (AppMap) to MapParser and opens the login screen; each frame it runs the map managers and the buffs' clock.
+    /// controllers, hands the map's registry (AppMap) to MapParser and opens the login screen; each frame it runs the map managers, the buffs' clock and the player's place checks (transfer points, the goddess's light).
     /// </summary>
     public class AppStart : MonoBehaviour
     {
@@ -59,6 +59,7 @@ namespace com.game.start
             Singleton<MapElemsMgr>.Instance.execute();
             TrapSpawnMgr.instance.execute();
             Singleton<Com.Game.Module.Buff.BuffMode>.Instance.Update();
+            com.u3d.bases.display.controler.ClickEventHandler.Update();
         }
     }
 }

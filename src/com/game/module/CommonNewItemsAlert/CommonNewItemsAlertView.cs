@@ -119,6 +119,9 @@ namespace Com.Game.Module.CommonNewItemsAlert
             soulTemplate = FindChild("grid/2");
             itemTemplate.SetActive(false);
             soulTemplate.SetActive(false);
+            // The window is destroyed on close, so the pooled widgets of an earlier opening go.
+            itemContainerList.Clear();
+            soulContainerList.Clear();
 
             // A mask click has three outcomes: the next page of this batch, the next queued batch,
             // or closing and firing updateCallback once.
