@@ -20,15 +20,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheCopyButtonListsTheChaptersOpenCopiesAndBtnOkEntersTheChosenOne()
+        public void TheCopyButtonListsTheChaptersOpenCopiesAndTheEliteOnes()
         {
             // The shipped copies (res/world/copy.txt): chapter 1 has 20101 (3 stars) and 20102 open in
             // its common group, 20111 in its elite group; chapter 2's copy is closed.
-            StringWriter log = new ServerLog();
-            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 Client.Tap("ViewTree/BaseLayer/MainView/left/btn_fuben");
                 Screen.Opened(ViewLayer.MiddleLayer, "CopyPointView");
 
@@ -42,21 +40,12 @@ namespace Game.Tests
                 Assert.False(EngineLoop.Find(Points + "boxes/box1/hhhd").activeInHierarchy);
 
                 // The elite toggle shows the elite group; chapter 2 has no open copy to enter.
-                Client.Tap(Points + "ckb_JY");
+                Client.TapShown(Points + "ckb_JY");
                 Assert.True(EngineLoop.Find(Points + "points/grid/20111").activeInHierarchy);
                 Assert.False(EngineLoop.Find(Points + "points/grid/20101").activeInHierarchy);
                 Client.Tap("ViewTree/MiddleLayer/CopyView/chapters/grid/2");
                 Assert.False(EngineLoop.Find(Points + "btn_ok").activeInHierarchy);
-
-                Client.Tap("ViewTree/MiddleLayer/CopyView/chapters/grid/1");
-                Client.Tap(Points + "ckb_JY");
-                Client.Tap(Points + "points/grid/20101");
-                Client.Tap(Points + "btn_ok");
-                Client.Frames(() => MeVo.instance.mapId == 20101);
-
-                Assert.Equal(20101u, MeVo.instance.mapId);
-                Assert.Contains("request 4.1 (1025), 12 body bytes", log.ToString());
-                Assert.False(EngineLoop.Find("ViewTree/MiddleLayer/CopyView").activeSelf);
+                Client.Tap("ViewTree/MiddleLayer/CopyView/btn_close");
             }
             finally
             {

@@ -1,4 +1,3 @@
-using com.game.module.main;
 using com.game.module.test;
 using UnityEngine;
 using Xunit;
@@ -16,7 +15,6 @@ namespace Game.Tests
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                MainTopRightView top = Singleton<MainTopRightView>.Instance;
                 EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_crossBoss"));
                 Transform view = Client.Shown("ViewTree/MiddleLayer/CrossBossView/bossName").transform.parent;
                 Assert.Equal("monster_950001", view.Find("bossName").GetComponent<UILabel>().text);

@@ -41,18 +41,19 @@ namespace Game.Tests
         [Fact]
         public void ARefusedRefreshKeepsTheDungeonsAndShowsTheError()
         {
-            GameServer.Server server = Client.Serve(Client.Shipped + "on 8.31\nreply 8.31 u16 78 u32 30 [ u8 2 ]\n");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 8.31\nreply 8.31 u16 78 u32 30 [ u8 2 ]\n");
             try
             {
-                Client.EnterWorld(server);
-                ExplorationMode mode = Singleton<ExplorationMode>.Instance;
-                Client.Frames(() => mode.data != null && mode.data.price == 20);
-                mode.ApplyExplorationRefresh();
+                ExperienceTests.Join(40);
+                Client.TapShown("ViewTree/MiddleLayer/ExplorationView/MianView/btn_refresh");
                 Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("Errorcode 78"));
 
                 Assert.Contains("Errorcode 78 is not defined", EngineLoop.Dump("ViewTree/TopUILabyer"));
-                Assert.Equal(20u, mode.data.price);
-                Assert.Equal(new byte[] { 1, 2 }, mode.data.id);
+                ExplorationView view = Singleton<ExplorationView>.Instance;
+                Assert.Equal("20", view.FindInChild<UILabel>("MianView/jinbi/num").text);
+                Assert.Equal("exploration_1", view.FindInChild<UILabel>("MianView/copy_1/title").text);
+                Client.Tap("ViewTree/MiddleLayer/ExplorationView/MianView/btn_close");
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
             }
             finally
             {
