@@ -36,6 +36,33 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheMedicineTabAbsorbsTheBagsMedicineAndShowsTheServersUpgrade()
+        {
+            // The shipped world: the medicines pushed on entering (39.1: fight points 800, medicine 1 at
+            // level 5); the bag's 2 of medicine 300101; absorbing them (39.3) gives 850 and level 6.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string Medicine = "ViewTree/MiddleLayer/PrimordialSpiritView/Medicine/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
+                Client.TapShown("ViewTree/BaseLayer/MainView/gongneng/grid/btn_medicine");
+                UILabel fight = Client.Shown(Medicine + "right/txt1").GetComponent<UILabel>();
+                Client.Frames(() => fight.text == "MedicineView_100800" && EngineLoop.Find(Medicine + "right/content/grid/item1(Clone)") != null);
+                Assert.Equal("item_300101", EngineLoop.Find(Medicine + "right/content/grid/item1(Clone)/name").GetComponent<UILabel>().text);
+
+                Client.Tap(Medicine + "right/btn_absorb");
+                Client.Frames(() => fight.text == "MedicineView_100850");
+                Assert.Equal("MedicineView_100850", fight.text);
+                Assert.Equal("medicine_1    Lv. 6/80", EngineLoop.Find(Medicine + "left/content/grid/icon1(Clone)/lable_name").GetComponent<UILabel>().text);
+                Client.Tap("ViewTree/MiddleLayer/PrimordialSpiritView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void CarvingAGemGivesTheNewGemsIdAndAToast()
         {
             // The shipped 14.40: carving stone 1001 into equipment 5 gives item 1002. (The carving screen's

@@ -50,6 +50,9 @@ namespace com.game.module.Alchemy.Medicine
 
         protected override void Init()
         {
+            // The practice window is destroyed on close, so the rows of an earlier opening go.
+            medicineList = null;
+            itemList = null;
             //左侧
             medicineItemLeft = FindChild("left/content/grid/icon1");
             medicineItemLeft.SetActive(false);
