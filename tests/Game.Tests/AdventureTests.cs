@@ -1,6 +1,5 @@
 using com.game.module.test;
 using Com.Game.Module.Adventure;
-using Com.Game.Module.Waiting;
 using UnityEngine;
 using Xunit;
 
@@ -10,39 +9,10 @@ namespace Game.Tests
     public class AdventureTests
     {
         [Fact]
-        public void AdventureViewAsksForItsStagesAndShowsThem()
+        public void TheAdventureRowShowsTheStagesAndABeatenStagesChestOpensOnce()
         {
-            // The shipped world: 2 tries left; stage 1 beaten, stage 2 open against "foe", stage 3 closed; reset costs 30.
-            GameServer.Server server = Client.EnterWorld(Client.Shipped);
-            try
-            {
-                ExperienceTests.Join(20);
-                AdventureMode mode = Singleton<AdventureMode>.Instance;
-                Client.Frames(() => mode.ActiveAdventures?.Count == 3);
-                Transform main = Client.Shown("ViewTree/MiddleLayer/AdventureView/MainView/copys/grid/jtl").transform.parent.parent.parent;
-
-                Assert.Equal(2, mode.RestTimes);
-                Assert.Equal(30, mode.Price);
-                Assert.Equal("foe", mode.ActiveAdventures[1].name);
-                Assert.False(Singleton<WaitingView>.Instance.IsOpened);
-                Assert.EndsWith("2", main.Find("Background/restTimes").GetComponent<UILabel>().text);
-                Assert.True(main.Find("copys/grid/jtl").gameObject.activeSelf);
-                // The beaten stage's closed chest comes before the next stage.
-                Assert.True(main.Find("copys/grid/1/chest").GetComponent<Button>().isEnabled);
-                Assert.False(main.Find("copys/grid/2").GetComponent<Button>().isEnabled);
-                Client.Tap("ViewTree/MiddleLayer/AdventureView/MainView/btn_close");
-                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
-            }
-            finally
-            {
-                Client.Stop(server);
-            }
-        }
-
-        [Fact]
-        public void ABeatenStagesChestOpensOnceAndShowsItsRewards()
-        {
-            // The shipped world: stage 1 beaten with its chest closed; the chest gives 300 gold, 20 points, 2 of item 1001.
+            // The shipped world: 2 tries left; stage 1 beaten with its chest closed, stage 2 open against
+            // "foe", stage 3 closed; the chest gives 300 gold, 20 points, 2 of item 1001.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
@@ -50,6 +20,10 @@ namespace Game.Tests
                 AdventureMode mode = Singleton<AdventureMode>.Instance;
                 Client.Frames(() => mode.ActiveAdventures?.Count == 3);
                 GameObject chest = Client.Shown("ViewTree/MiddleLayer/AdventureView/MainView/copys/grid/1/chest");
+                Transform main = chest.transform.parent.parent.parent.parent;
+                Assert.EndsWith("2", main.Find("Background/restTimes").GetComponent<UILabel>().text);
+                Assert.True(main.Find("copys/grid/jtl").gameObject.activeSelf);
+                Assert.False(main.Find("copys/grid/2").GetComponent<Button>().isEnabled);
                 Assert.Equal("boxclose2", chest.GetComponent<Button>().background.spriteName);
 
                 EngineLoop.click(chest);

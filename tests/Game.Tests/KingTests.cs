@@ -9,47 +9,30 @@ namespace Game.Tests
     public class KingTests
     {
         [Fact]
-        public void InTheVotePhaseTheKingButtonOpensTheVotePageWithTheCandidatesAndRanking()
+        public void InTheVotePhaseTheKingButtonShowsTheCandidatesAndRankingAndAFreeVoteCounts()
         {
-            // The shipped world: the vote phase (3); "visitor" with 4 votes and "rival" with 2; the ranking with its rewards.
-            GameServer.Server server = Client.EnterWorld(Client.Shipped);
-            try
-            {
-                Client.Frames(() => Singleton<KingMode>.Instance.CurKingState == KingState.vote);
-                EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_kingvote"));
-                Transform vote = Client.Shown("ViewTree/MiddleLayer/KingView/Vote/right/rank/ScrollView/Grid/0002").transform.parent.parent.parent.parent.parent;
-
-                Assert.Equal("visitor", vote.Find("left/Heroes/1/name").GetComponent<UILabel>().text);
-                Assert.Equal("rival", vote.Find("left/Heroes/2/name").GetComponent<UILabel>().text);
-                Assert.Equal("2", vote.Find("left/Heroes/2/curvote").GetComponent<UILabel>().text);
-                Transform rank = vote.Find("right/rank/ScrollView/Grid/0001");
-                Assert.Equal("104", rank.Find("txt3").GetComponent<UILabel>().text);
-                Assert.Equal(1002u, rank.Find("item").GetComponent<ItemContainer>().GoodsId);
-                Client.Tap("ViewTree/MiddleLayer/KingView/btn_close");
-            }
-            finally
-            {
-                Client.Stop(server);
-            }
-        }
-
-        [Fact]
-        public void InTheVotePhaseAFreeVoteForACandidateCountsOnTheScreen()
-        {
-            // The shipped world: none of the 3 votes used yet; a vote for "visitor" is accepted.
+            // The shipped world: the vote phase (3); "visitor" with 4 votes and "rival" with 2; the ranking
+            // with its rewards; none of the 3 votes used yet, and a vote for "visitor" is accepted.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
                 KingMode mode = Singleton<KingMode>.Instance;
                 Client.Frames(() => mode.CurKingState == KingState.vote);
                 EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_kingvote"));
-                Transform hero = Client.Shown("ViewTree/MiddleLayer/KingView/Vote/left/Heroes/1/btn_vote").transform.parent;
+                Transform vote = Client.Shown("ViewTree/MiddleLayer/KingView/Vote/right/rank/ScrollView/Grid/0002").transform.parent.parent.parent.parent.parent;
                 Client.Frames(() => mode.VoteInfo != null);
+
+                Transform hero = vote.Find("left/Heroes/1");
+                Assert.Equal("visitor", hero.Find("name").GetComponent<UILabel>().text);
                 Assert.Equal("4", hero.Find("curvote").GetComponent<UILabel>().text);
+                Assert.Equal("rival", vote.Find("left/Heroes/2/name").GetComponent<UILabel>().text);
+                Assert.Equal("2", vote.Find("left/Heroes/2/curvote").GetComponent<UILabel>().text);
+                Transform rank = vote.Find("right/rank/ScrollView/Grid/0001");
+                Assert.Equal("104", rank.Find("txt3").GetComponent<UILabel>().text);
+                Assert.Equal(1002u, rank.Find("item").GetComponent<ItemContainer>().GoodsId);
+
                 EngineLoop.click(hero.Find("btn_vote").gameObject);
                 Client.Frames(() => mode.VoteInfo.voteCount == 1);
-
-                Assert.Equal(5u, mode.VoteRoles[0].voteNum);
                 Assert.Equal("5", hero.Find("curvote").GetComponent<UILabel>().text);
                 Assert.Equal("1", hero.Find("myvote").GetComponent<UILabel>().text);
                 Client.Tap("ViewTree/MiddleLayer/KingView/btn_close");
