@@ -119,9 +119,6 @@ namespace Com.Game.Module.CommonNewItemsAlert
             soulTemplate = FindChild("grid/2");
             itemTemplate.SetActive(false);
             soulTemplate.SetActive(false);
-            // The window is destroyed on close, so the pooled widgets of an earlier opening go.
-            itemContainerList.Clear();
-            soulContainerList.Clear();
 
             // A mask click has three outcomes: the next page of this batch, the next queued batch,
             // or closing and firing updateCallback once.
@@ -166,9 +163,17 @@ namespace Com.Game.Module.CommonNewItemsAlert
             };
         }
 
+        /// <summary>The window's object goes (isDestroy), and with it the pooled widgets.</summary>
+        public override void Destroy()
+        {
+            base.Destroy();
+            itemContainerList.Clear();
+            soulContainerList.Clear();
+        }
+
         /// <summary>
         /// Hands out pooled item widgets in order, cloning the template only when the pool runs
-        /// short. The pool only grows.
+        /// short. The pool only grows while the window's object lives.
         /// </summary>
         private ItemContainer getItem()
         {
