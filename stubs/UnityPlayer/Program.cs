@@ -52,8 +52,8 @@ static class Program
     {
         switch (w[0])
         {
-            case "frames": EngineLoop.Frames(int.Parse(w[1])); return true;
-            case "wait": EngineLoop.Wait(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture)); return true;
+            case "frames": Frames(int.Parse(w[1])); return true;
+            case "wait": Frames(Math.Max(1, (int)Math.Ceiling(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture) / EngineLoop.step - 1e-4))); return true;
             case "click": EngineLoop.click(Find(w[1])); return true;
             case "type":
                 if (EngineLoop.type == null) throw new InvalidOperationException("no input handler");
@@ -62,6 +62,17 @@ static class Program
             case "dump": Console.Write(EngineLoop.Dump(w.Length > 1 ? w[1] : null)); return true;
             case "quit": return false;
             default: throw new ArgumentException("unknown command");
+        }
+    }
+
+    // Frames on the virtual clock, each given a little real time (as a device's frame takes), so that the
+    // socket's replies come in while they run, as the tests run theirs.
+    static void Frames(int n)
+    {
+        for (int i = 0; i < n; i++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(2);
         }
     }
 
