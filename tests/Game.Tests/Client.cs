@@ -20,13 +20,6 @@ namespace Game.Tests
     /// </summary>
     public static class Client
     {
-        /// <summary>Signs in with a role (10001 "hero") and enters map 10000; the rest is the test's.</summary>
-        public const string World =
-            "on 1.1\nreply 1.1 u16 0 bool false bool true bool false u32 1 str tester [ ] u32 0 [ ]\n" +
-            "reply 1.2 u16 0 str \"1.0\" u32 0 u32 0 [ u64 10001 str hero u8 1 u16 30 u8 2 ]\n" +
-            "on 1.6\nreply 1.6 u16 0\nreply 4.1 u32 10000 u8 1 u16 20 u16 20\n" +
-            "reply 6.1 [ u32 10010 u8 0 [ u32 1 u8 1 u16 0 u16 1 ] u32 0 u8 0 ] [ ] [ u8 2 u16 1 u16 0 u16 10 ]\n";
-
         /// <summary>The shipped world that a player plays: res/world.txt with the files of res/world/.</summary>
         public static string Shipped => GameServer.Script.Read(Path.Combine(ResFolder.Path, "world.txt"));
 
