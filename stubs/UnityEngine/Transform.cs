@@ -36,7 +36,6 @@ namespace UnityEngine
         static float Div(float a, float b) => b == 0 ? a : a / b;
 
         public Transform root { get { Transform t = this; while (t.parentField != null) t = t.parentField; return t; } }
-        public bool IsChildOf(Transform parent) { for (Transform t = this; t != null; t = t.parentField) if (t == parent) return true; return false; }
         public int childCount => children.Count;
         public Transform GetChild(int index)
         {

@@ -13,9 +13,9 @@ using Proto;
 namespace Com.Game.Module.Copy
 {
     /// <summary>
-    /// The copy replies of module 8 that fill CopyPointMode: the open copies, the copies' grades
-    /// and resets, the grade of a finished copy, the sweep and reset results, the chapters' star
-    /// boxes; those of CopyMode: leaving, the copy's time, pause and resume, the money tree; and
+    /// The copy replies of module 8 that fill CopyPointMode: the open copies, the copies' grades,
+    /// the grade of a finished copy, the sweep and reset results, the chapters' star
+    /// boxes; those of CopyMode: leaving, the copy's time, pause and resume, the gold got; and
     /// the copy screens it opens.
     /// </summary>
     public class CopyControl : BaseControl<CopyControl>
@@ -31,9 +31,6 @@ namespace Com.Game.Module.Copy
             AppNet.main.addCMD("2055", Fun_8_7);
             AppNet.main.addCMD("2056", Fun_8_8);
             AppNet.main.addCMD("2058", Fun_8_10);
-            AppNet.main.addCMD("2059", Fun_8_11);
-            AppNet.main.addCMD("2060", Fun_8_12);
-            AppNet.main.addCMD("2061", Fun_8_13);
             AppNet.main.addCMD("2062", Fun_8_14);
             AppNet.main.addCMD("2063", Fun_8_15);
             AppNet.main.addCMD("2064", Fun_8_16);
@@ -143,38 +140,6 @@ namespace Com.Game.Module.Copy
             DungeonNoticeNewMsg_8_10 msg = new DungeonNoticeNewMsg_8_10();
             msg.read(data.GetMemoryStream());
             Singleton<CopyPointMode>.Instance.AddOpened(msg.mapid);
-        }
-
-        /// <summary>The money tree: shakes left, its cooldown and the price to clear it.</summary>
-        private void Fun_8_11(INetData data)
-        {
-            DungeonGoldTreeInfoMsg_8_11 msg = new DungeonGoldTreeInfoMsg_8_11();
-            msg.read(data.GetMemoryStream());
-            Singleton<CopyMode>.Instance.UpdateGoldTree(msg.times, msg.remainTime, msg.diam);
-        }
-
-        private void Fun_8_12(INetData data)
-        {
-            DungeonGoldTreeClearCdMsg_8_12 msg = new DungeonGoldTreeClearCdMsg_8_12();
-            msg.read(data.GetMemoryStream());
-            if (msg.code != 0)
-            {
-                ErrorCodeManager.ShowError(msg.code);
-                return;
-            }
-            CopyMode mode = Singleton<CopyMode>.Instance;
-            mode.UpdateGoldTree(mode.GoldTreeTimes, 0, mode.GoldTreeDiam);
-        }
-
-        /// <summary>The elite and hard copies' entries left today.</summary>
-        private void Fun_8_13(INetData data)
-        {
-            DungeonSuperHardCountMsg_8_13 msg = new DungeonSuperHardCountMsg_8_13();
-            msg.read(data.GetMemoryStream());
-            CopyPointMode mode = Singleton<CopyPointMode>.Instance;
-            mode.superRemain = msg.superRemain;
-            mode.hardRemain = msg.hardRemain;
-            mode.DataUpdate(mode.UPDATE_COPY_INFO);
         }
 
         /// <summary>The gold that a monster or a picked item of the gold copy gave (the answer to CopyMode's 8_14).</summary>

@@ -13,9 +13,9 @@ namespace Com.Game.Module.Copy
 {
     /// <summary>
     /// The player's side of a dungeon (copy): asks the server to leave it, to spawn the next
-    /// monster wave, for the result, and tells it of gold picked up; keeps the gold got and the
-    /// money tree's state; remembers the panel to open after leaving (opened once the map left to
-    /// has loaded) and whether the hero is running to a copy's entrance.
+    /// monster wave, for the result, and tells it of gold picked up; keeps the gold got;
+    /// remembers the panel to open after leaving (opened once the map left to has loaded) and
+    /// whether the hero is running to a copy's entrance.
     /// </summary>
     public class CopyMode : BaseMode<CopyMode>
     {
@@ -26,11 +26,6 @@ namespace Com.Game.Module.Copy
         public AfterExitCopyOpenPanel AfterExitPanel;
 
         public readonly int UPDATE_GOLD = 1;
-
-        /// <summary>The money tree (8_11): shakes left, seconds of its cooldown, diamonds to clear it.</summary>
-        public byte GoldTreeTimes;
-        public uint GoldTreeRemainTime;
-        public ushort GoldTreeDiam;
 
         /// <summary>The gold got in the copy (8_14).</summary>
         public uint Gold;
@@ -51,14 +46,6 @@ namespace Com.Game.Module.Copy
             {
                 UIGuideConst.openByUIGuideID(panel.PanelId, panel.PanelData);
             }
-        }
-
-        public void UpdateGoldTree(byte times, uint remainTime, ushort diam)
-        {
-            GoldTreeTimes = times;
-            GoldTreeRemainTime = remainTime;
-            GoldTreeDiam = diam;
-            DataUpdate(UPDATE_GOLD);
         }
 
         public void AddGold(uint gold)

@@ -32,19 +32,13 @@ namespace Com.Game.Module.Copy
         /// <summary>The number of sweeps asked by the last fast fight.</summary>
         public int fightNum;
 
-        /// <summary>The elite and hard copies' entries left today (8_13).</summary>
-        public ushort superRemain;
-        public ushort hardRemain;
-
-        /// <summary>The chapter, group and copy that the copy screen shows.</summary>
+        /// <summary>The chapter and copy that the copy screen shows.</summary>
         public readonly CopyMapInfo copyMapInfo = new CopyMapInfo();
-        public readonly SelectedWorldInfo selectedWorld = new SelectedWorldInfo();
         public readonly SelectedCopyPoint selectedCopyPoint = new SelectedCopyPoint();
 
         private WorldMapInfo worldMapInfo;
         private readonly HashSet<uint> openedIds = new HashSet<uint>();
         private readonly Dictionary<uint, int> stars = new Dictionary<uint, int>();
-        private readonly Dictionary<uint, PDungeonMapInfo> mapInfos = new Dictionary<uint, PDungeonMapInfo>();
         private readonly List<StarRewardVo> starRewards = new List<StarRewardVo>();
 
         public void UpdateOpened(List<uint> ids)
@@ -82,21 +76,14 @@ namespace Com.Game.Module.Copy
             return stars.TryGetValue(mapId, out star) ? star : 0;
         }
 
-        /// <summary>The copies' own data (8_2, 8_3): the grade reached and the resets bought today.</summary>
+        /// <summary>The copies' own data (8_2, 8_3): the grade reached.</summary>
         public void UpdateMapInfo(List<PDungeonMapInfo> infos)
         {
             foreach (PDungeonMapInfo info in infos)
             {
-                mapInfos[info.mapid] = info;
                 UpdateStar(info.mapid, info.grade);
             }
             DataUpdate(UPDATE_COPY_INFO);
-        }
-
-        public PDungeonMapInfo GetMapInfo(uint mapId)
-        {
-            PDungeonMapInfo info;
-            return mapInfos.TryGetValue(mapId, out info) ? info : new PDungeonMapInfo { mapid = mapId };
         }
 
         /// <summary>The chapters of the copy tree, in id order.</summary>
@@ -109,7 +96,7 @@ namespace Com.Game.Module.Copy
                 {
                     if (vo.type == TREE_WORLD)
                     {
-                        worldMapInfo.WorldPointInfoList.Add(new CopyVo { mapId = (uint)vo.id, unikey = vo.unikey, subIdlist = vo.list, parentId = vo.parentId, name = vo.name, icon = vo.icon, anim = vo.anim, remark = vo.remark });
+                        worldMapInfo.WorldPointInfoList.Add(new CopyVo { mapId = (uint)vo.id, name = vo.name });
                     }
                 }
                 worldMapInfo.WorldPointInfoList.Sort((a, b) => a.mapId.CompareTo(b.mapId));
@@ -132,7 +119,7 @@ namespace Com.Game.Module.Copy
             return index < groups.Length ? (uint)groups[index] : 0;
         }
 
-        /// <summary>The copies of a group with their cost, rewards shown and whether they are open.</summary>
+        /// <summary>The copies of a group and whether they are open.</summary>
         public List<CopyGroupPointVo> GetGroupPoints(uint groupId)
         {
             List<CopyGroupPointVo> points = new List<CopyGroupPointVo>();
@@ -144,18 +131,7 @@ namespace Com.Game.Module.Copy
             {
                 CopyGroupPointVo point = new CopyGroupPointVo();
                 point.MapId = (uint)id;
-                point.icon = BaseDataMgr.instance.GetSysDungeonTree(point.MapId).icon;
-                point.needVigour = BaseDataMgr.instance.GetMapVo(point.MapId).vigour;
                 point.unLock = IsOpened(point.MapId);
-                point.hasBox = GetStarNum(point.MapId) >= CopyConstVo.GET_REWARD_NEED_STAR_NUM;
-                SysDungeonRewardVo reward = BaseDataMgr.instance.GetSysDungeonReward(point.MapId);
-                if (reward != null)
-                {
-                    foreach (int goods in StringUtils.GetArrayStringToInt(reward.show))
-                    {
-                        point.rewardGoodsIdList.Add((uint)goods);
-                    }
-                }
                 points.Add(point);
             }
             return points;
@@ -169,7 +145,7 @@ namespace Com.Game.Module.Copy
             {
                 if (point.unLock)
                 {
-                    list.Add(new CopyPointVo { id = point.MapId, icon = point.icon, name = BaseDataMgr.instance.GetMapVo(point.MapId).name });
+                    list.Add(new CopyPointVo { id = point.MapId, name = BaseDataMgr.instance.GetMapVo(point.MapId).name });
                 }
             }
             return list;

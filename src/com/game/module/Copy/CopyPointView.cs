@@ -84,15 +84,11 @@ namespace Com.Game.Module.Copy
             }
             CopyPointMode mode = Singleton<CopyPointMode>.Instance;
             uint worldId = mode.copyMapInfo.curWorldId;
-            mode.copyMapInfo.curGroupId = worldId == 0 ? 0 : mode.GetGroupId(worldId, ckb_JY.value);
             List<CopyPointVo> points = worldId == 0 ? new List<CopyPointVo>() : mode.GetOpenCopyPoints(worldId, ckb_JY.value);
             if (!points.Exists(p => p.id == mode.selectedCopyPoint.mapId))
             {
                 mode.selectedCopyPoint.mapId = points.Count > 0 ? points[points.Count - 1].id : 0;
             }
-            mode.selectedCopyPoint.copyType = ckb_JY.value ? (int)CopyType.Elite : (int)CopyType.Common;
-            mode.selectedCopyPoint.isFirst = mode.GetStarNum(mode.selectedCopyPoint.mapId) == 0;
-            mode.copyMapInfo.curSubworldId = mode.selectedCopyPoint.mapId;
             foreach (Transform row in grid.transform)
             {
                 if (row.gameObject != pointItem)

@@ -108,9 +108,6 @@ namespace Com.Game.Module.Copy
         {
             CopyPointMode mode = Singleton<CopyPointMode>.Instance;
             mode.copyMapInfo.curWorldId = worldId;
-            mode.selectedWorld.worldId = worldId;
-            CopyVo world = mode.GetWorldMapInfo().WorldPointInfoList.Find(vo => vo.mapId == worldId);
-            mode.selectedWorld.name = world == null ? null : world.name;
         }
     }
 }
