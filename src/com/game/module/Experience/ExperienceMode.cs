@@ -380,6 +380,11 @@ namespace com.game.module.Experience
                     else
                         RulesView.instance.ShowWindow(type);
                     break;
+                case 181://主城大盗
+                    Singleton<com.game.module.ResourceFight.TreasureRobView>.Instance.OpenView(181, () => {
+                        Singleton<MapMode>.Instance.changeScene(17001, true, 0, 0);
+                    });
+                    break;
                 case 188:
                     Singleton<com.game.module.ResourceFight.TreasureRobView>.Instance.OpenView(188, () =>
                     {

@@ -349,6 +349,8 @@ namespace com.game.module.main
             setExperienceActBtn(btn_wildBoss, 117);
             setExperienceActBtn(btn_skyDropItem, 179);
             setExperienceActBtn(btn_convoy, 181);
+            // The convoy's button opens the convoy (guide 181); the experience screen's row 181 is the city thief.
+            btn_convoy.onClick = go => Assets.Scripts.com.game.consts.UIGuideConst.openByUIGuideID(Assets.Scripts.com.game.consts.UIGuideConst.UI_CONVOY);
             setExperienceActBtn(btn_mTask, 188);
             setExperienceActBtn(btn_ctd, 219);
             setExperienceActBtn(btn_party, 230);
