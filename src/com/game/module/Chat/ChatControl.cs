@@ -17,8 +17,9 @@ namespace Com.Game.Module.Chat
 {
 	/// <summary>
 	/// Chat module (10): sends messages, shows, praises and block changes, and fills ChatMode and
-	/// PrivateChatMode from the replies (a line said, 10.3, to the private chats or the channel's). Requests are written here field by field (no Module_10 in
-	/// the tree); each lists its fields in wire order.
+	/// PrivateChatMode from the replies (a line said, 10.3, to the private chats or the channel's).
+	/// Requests are written here field by field (no Module_10 in the tree); each lists its fields
+	/// in wire order.
 	/// </summary>
 	public class ChatControl : BaseControl<ChatControl>
 	{

@@ -199,7 +199,7 @@ namespace com.game.module.copy
                     }
                     break;
             }         
-            // 完成副本要求 请求结算
+            // The goal met, the copy's result is asked for.
             if(_hasOvered)
             {
                 Singleton<CopyMode>.Instance.RequestResult(0);
