@@ -86,6 +86,17 @@ namespace com.game.module.battle
             Singleton<Com.Game.Module.Boss.BossTipsView>.Instance.CloseView();
             Singleton<com.game.module.SoulBoss.SoulBossTipsView>.Instance.gameObject = FindChild("SoulBossTipsView");
             Singleton<com.game.module.SoulBoss.SoulBossTipsView>.Instance.CloseView();
+            // So do the parts of the guild rift, the star war, five refine, the duel rooms' brawl and the cross-server boss.
+            Singleton<Assets.Scripts.com.game.module.GuildRift.GuildRiftFightView>.Instance.gameObject = FindChild("GuildRiftFightView");
+            Singleton<Assets.Scripts.com.game.module.GuildRift.GuildRiftFightView>.Instance.CloseView();
+            Singleton<com.game.module.StarWar.StarWarFightView>.Instance.gameObject = FindChild("StarWarFightView");
+            Singleton<com.game.module.StarWar.StarWarFightView>.Instance.CloseView();
+            Singleton<Com.Game.Module.FiveRefine.FiveRefineTipsView>.Instance.gameObject = FindChild("FiveRefineTipsView");
+            Singleton<Com.Game.Module.FiveRefine.FiveRefineTipsView>.Instance.CloseView();
+            Singleton<com.game.module.PVPLd.PVPLuanDouBattleView>.Instance.gameObject = FindChild("PVPLuanDouBattleView");
+            Singleton<com.game.module.PVPLd.PVPLuanDouBattleView>.Instance.CloseView();
+            Singleton<com.game.module.WildBoss.view.WildBossBattleView>.Instance.gameObject = FindChild("WildBossBattleView");
+            Singleton<com.game.module.WildBoss.view.WildBossBattleView>.Instance.CloseView();
         }
 
         protected override void HandleAfterOpenView()
