@@ -48,7 +48,7 @@ namespace Game.Tests
                 Client.Tap("ViewTree/BaseLayer/MainView/left/btn_lilian");
                 Client.Shown(View + "activitys/right/Grid/0");
                 // Open before closed and finished last, then by order.
-                Assert.Equal("daily_108;daily_19;daily_40;daily_47;daily_53;daily_136;daily_137;daily_240;daily_129;daily_142;daily_266;daily_285;daily_141;daily_20;", Titles());
+                Assert.Equal("daily_108;daily_19;daily_40;daily_181;daily_47;daily_53;daily_136;daily_137;daily_240;daily_129;daily_142;daily_266;daily_285;daily_141;daily_20;", Titles());
                 Transform tower = EngineLoop.Find(View + "activitys/right/Grid/1").transform;
                 Assert.Equal("daily_times: [FED600]1/3[-]", tower.Find("v0").GetComponent<UILabel>().text);
                 Assert.Equal("ExperienceItem_400[FED600]5/20[-]", tower.Find("v1").GetComponent<UILabel>().text);

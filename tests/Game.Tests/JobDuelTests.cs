@@ -39,6 +39,8 @@ namespace Game.Tests
                 Assert.Equal("10;1;", shown);
                 Client.Tap("ViewTree/TopLayer/JobDuelRankView/btn_close");
                 Client.Tap("ViewTree/MiddleLayer/JobDuelView/btn_close");
+                // My duel of the finals came ready with 102.2: its alert asks to enter it.
+                Client.Tap("ViewTree/ConfirmView(Clone)/tanchuang1/btn_quxiao");
             }
             finally
             {

@@ -24,7 +24,7 @@ namespace Game.Tests
                 Client.Frames(() => view.IsOpened);
                 Assert.True(view.FindInChild<Button>("btn_go").isEnabled);
                 Assert.Equal("PartyView_300", view.FindInChild<UILabel>("startTime").text);
-                Assert.Equal("0/1", view.FindInChild<UILabel>("need").text);
+                Assert.Equal("1/1", view.FindInChild<UILabel>("need").text);
                 view.CloseView();
             }
             finally

@@ -86,7 +86,7 @@ namespace com.game.module.battle
             Singleton<Com.Game.Module.Boss.BossTipsView>.Instance.CloseView();
             Singleton<com.game.module.SoulBoss.SoulBossTipsView>.Instance.gameObject = FindChild("SoulBossTipsView");
             Singleton<com.game.module.SoulBoss.SoulBossTipsView>.Instance.CloseView();
-            // So do the parts of the guild rift, the star war, five refine, the duel rooms' brawl and the cross-server boss.
+            // So do the parts of the guild rift, the star war, five refine, the duel rooms' brawl, the cross-server boss and the job duel.
             Singleton<Assets.Scripts.com.game.module.GuildRift.GuildRiftFightView>.Instance.gameObject = FindChild("GuildRiftFightView");
             Singleton<Assets.Scripts.com.game.module.GuildRift.GuildRiftFightView>.Instance.CloseView();
             Singleton<com.game.module.StarWar.StarWarFightView>.Instance.gameObject = FindChild("StarWarFightView");
@@ -97,6 +97,8 @@ namespace com.game.module.battle
             Singleton<com.game.module.PVPLd.PVPLuanDouBattleView>.Instance.CloseView();
             Singleton<com.game.module.WildBoss.view.WildBossBattleView>.Instance.gameObject = FindChild("WildBossBattleView");
             Singleton<com.game.module.WildBoss.view.WildBossBattleView>.Instance.CloseView();
+            Singleton<com.game.module.JobDuel.JobDuelFightView>.Instance.gameObject = FindChild("JobDuelFightView");
+            Singleton<com.game.module.JobDuel.JobDuelFightView>.Instance.CloseView();
         }
 
         protected override void HandleAfterOpenView()
