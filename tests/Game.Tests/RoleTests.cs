@@ -45,6 +45,26 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void TheVigoursTapBuysVigourForDiamonds()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                // The confirm sends 3.40; the world fills the vigour (3.41) and takes 20 diamonds (3.5).
+                Client.Tap(Main + "topleft/juese/tili");
+                Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
+                UILabel diamonds = EngineLoop.Find(Main + "topleft/money/lingshi/value").GetComponent<UILabel>();
+                Client.Frames(() => diamonds.text == "1180");
+                Assert.Equal("1180", diamonds.text);
+                Assert.Equal(120u, com.game.vo.MeVo.instance.vigour);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
         /// <summary>Uses the level-up potion (slot 7 of the bag): the world raises the role to level 150.</summary>
         internal static void UseTheLevelUpPotion()
         {
