@@ -57,7 +57,7 @@ namespace Game.Tests
                 UILabel diamonds = EngineLoop.Find(Main + "topleft/money/lingshi/value").GetComponent<UILabel>();
                 Client.Frames(() => diamonds.text == "1180");
                 Assert.Equal("1180", diamonds.text);
-                Assert.Equal(120u, com.game.vo.MeVo.instance.vigour);
+                Assert.Equal("120/120", EngineLoop.Find(Main + "topleft/juese/tili").GetComponent<UILabel>().text);
             }
             finally
             {

@@ -217,6 +217,7 @@ namespace Com.Game.Module.Role
             MeVo.instance.vigour = msg.vigour;
             MeVo.instance.vigourFull = msg.vigourFull;
             MeVo.instance.DiamNeedForVigour = msg.diam;
+            RoleMode.Instance.DataUpdate(RoleMode.Instance.UPDATE_VIGOUR);
         }
 
         private void Fun_3_53(INetData data)

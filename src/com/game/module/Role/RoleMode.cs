@@ -27,7 +27,8 @@ namespace Com.Game.Module.Role
             FAST_FIGHT,
         }
 
-        public readonly int UPDATE_ROLE_ATTR = 1;
+        public readonly int UPDATE_VIGOUR = 1;
+        public readonly int UPDATE_ROLE_ATTR = 12;
         public readonly int UPDATE_EQUIP = 2;
         public readonly int UPDATE_FORTUNE = 3;
         public readonly int PLAYER_UPGRADE_INFO = 4;
