@@ -102,13 +102,29 @@ namespace Assets.Scripts.com.game.module.WaBao
         }
 
         /// <summary>
-        /// Setting isPlaying starts the light in Update. No timing fields are reset here, so this
-        /// relies on the view being destroyed when it closes (isDestroy is true).
+        /// Setting isPlaying starts the light in Update. No timing fields are reset here: Destroy
+        /// resets them as the view closes (isDestroy is true).
         /// </summary>
         protected override void HandleAfterOpenView()
         {
             isPlaying = true;
             updateItemIcon();
+        }
+
+        /// <summary>The window's object goes (isDestroy), and with it the slots and the light's run.</summary>
+        public override void Destroy()
+        {
+            base.Destroy();
+            goodsList.Clear();
+            speed = 0.12f;
+            tempSpeed = 0.2f;
+            timer = 0;
+            timeSum = 0;
+            index = 0;
+            isStop = false;
+            isStop2 = false;
+            isAuto = false;
+            L = 0;
         }
 
         public override void RegisterUpdateHandler()
