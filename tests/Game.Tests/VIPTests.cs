@@ -35,6 +35,34 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheVipWindowsButtonBuysThePackOfThePlayersLevel()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                VIPView view = Singleton<VIPView>.Instance;
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/btn_vip");
+                Client.Frames(() => view.IsOpened && view.gameObject.transform.Find("right/price/old_price").GetComponent<UILabel>().text != "");
+                Transform right = view.gameObject.transform.Find("right");
+                UILabel price = right.Find("price/old_price").GetComponent<UILabel>();
+                // VIP 5's pack (the VIP page's fifth): 30 of 1001 and 30 of 1002 for 800.
+                Assert.Equal("800", price.text);
+                Assert.True(right.Find("btn_get").gameObject.activeInHierarchy);
+                Assert.Equal("30", right.Find("item0/num").GetComponent<UILabel>().text);
+
+                Client.Tap("ViewTree/MiddleLayer/VIPView/right/btn_get");
+                var pack = Singleton<com.game.module.Mall.MallMode>.Instance.getPlimitgoods(3)[4];
+                Client.Frames(() => pack.count == 0);
+                Assert.False(right.Find("btn_get").gameObject.activeInHierarchy);
+                view.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void AClaimedVipRewardIsKeptOnceAndARefusalShowsItsError()
         {
             // A claim of level 3 is answered twice as claimed, then refused with code 77.
