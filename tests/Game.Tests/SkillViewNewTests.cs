@@ -38,5 +38,32 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void ThePracticeTabShowsTheRefinedSkillAndItsUpgradeRaisesIt()
+        {
+            // The shipped refined skill 7001 (13.21) with 30 refine points (13.23); 13.22 gives 7002.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            SkillNewView view = Singleton<SkillNewView>.Instance;
+            try
+            {
+                Client.Frames(() => MeVo.instance.refineSkills.Contains(7001) && MeVo.instance.refinePoint == 30);
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_jineng");
+                Client.Frames(() => view.IsOpened);
+                Client.Tap("ViewTree/MiddleLayer/SkillView/function/chb_practiceSkill");
+                Client.Frames(() => view.FindInChild<UILabel>("lab_skillName").text != "");
+                Assert.Equal("Lv.1 refine_7001", view.FindInChild<UILabel>("lab_skillName").text);
+
+                Client.Tap("ViewTree/MiddleLayer/SkillView/btnGrid/btn_upgrade");
+                Client.Frames(() => view.FindInChild<UILabel>("lab_skillName").text == "Lv.2 refine_7002");
+                Assert.Equal("Lv.2 refine_7002", view.FindInChild<UILabel>("lab_skillName").text);
+                Assert.Equal(new[] { 7002u }, MeVo.instance.refineSkills);
+            }
+            finally
+            {
+                view.CloseView();
+                Client.Stop(server);
+            }
+        }
     }
 }
