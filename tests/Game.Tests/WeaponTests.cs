@@ -40,5 +40,33 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheForgeTabForgesThePickedWeapon()
+        {
+            // Weapon 2 forged to level 3 with 40 exp; the forge answers (95.3) with 50 exp.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                WeaponView view = Singleton<WeaponView>.Instance;
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
+                Client.Tap("ViewTree/BaseLayer/MainView/gongneng/grid/btn_Weapon");
+                Client.Frames(() => view.IsOpened && view.gameObject.transform.Find("rightList/grid").childCount == 3);
+                Client.Tap("ViewTree/MiddleLayer/WeaponView/left/ckb_duanzao");
+                UILabel exp = view.gameObject.transform.Find("duanzao/bottom/progress/value").GetComponent<UILabel>();
+                Client.Frames(() => exp.text != "");
+                Assert.Equal("40/100", exp.text);
+
+                Client.Tap("ViewTree/MiddleLayer/WeaponView/duanzao/bottom/btn_duanzao");
+                Client.Frames(() => exp.text == "50/100");
+                Assert.Equal("50/100", exp.text);
+                Assert.Equal(50u, Singleton<WeaponModel>.Instance.getPWeaponById(2).forgeExp);
+                view.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
