@@ -31,11 +31,11 @@ namespace Game.Tests
                 Transform[] slots = Screen.Opened(ViewLayer.MiddleLayer, "DiggerView").Find("content/grid").Cast<Transform>()
                     .Where(slot => slot.gameObject.activeSelf).ToArray();
                 Assert.Equal(18, slots.Length);
-                Transform prize = slots.Single(slot => slot.Find("num").GetComponent<UILabel>().text == "2");
-                Assert.Equal("[8f602f]item_100001[-]", prize.Find("name").GetComponent<UILabel>().text);
                 Assert.Equal("[8f602f]item_1001[-]", slots.Single(slot => slot.GetComponent<ItemContainer>().GoodsId == 1001).Find("name").GetComponent<UILabel>().text);
 
                 Client.Frames(() => !(bool)Reach.Get(Singleton<DiggerView>.Instance, "isPlaying"));
+                Transform prize = slots.Single(slot => slot.Find("num").GetComponent<UILabel>().text == "2"); // a dig's slots are laid out anew by each 67.2
+                Assert.Equal("[8f602f]item_100001[-]", prize.Find("name").GetComponent<UILabel>().text);
                 Assert.True(prize.Find("hightlight").gameObject.activeSelf);
                 Transform alert = Screen.Opened(ViewLayer.TopUILabyer, "CommonNewItemsAlertView");
                 Assert.Equal("item_100001", alert.Find("grid/1(Clone)/item_name_1").GetComponent<UILabel>().text);
