@@ -36,6 +36,37 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheTemperTabBreaksThroughTempersAndSavesAsTheServersEquipmentPositionsSay()
+        {
+            // The shipped world: position 1's temper slot 2 not broken through; the breakthrough (14.66),
+            // a temper (14.64: lines 3 and 4 rolled) and the save (14.65) each come with position 1 anew (14.2).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string Left = "ViewTree/MiddleLayer/Alchemy/Temper/left/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_lianbaolu");
+                Client.TapShown("ViewTree/MiddleLayer/Alchemy/function/chb_menu_temper");
+                Client.TapShown(Left + "btn_up");
+                Client.TapShown(Left + "btnxl/btn_polish");
+                UILabel kept = EngineLoop.Find(Left + "equipInfo/attribute/xilian/lock0/attribute1").GetComponent<UILabel>();
+                UILabel rolled = EngineLoop.Find(Left + "equipInfo/attribute/xilian/lock0/attribute2").GetComponent<UILabel>();
+                Client.Frames(() => rolled.text != "");
+                Assert.Equal("[1094e9]PropertyConst.att_p_min : 2%(6星)", rolled.text);
+                Assert.Equal("", kept.text);
+
+                Client.Tap(Left + "btnxl/btn_polish_save");
+                Client.Frames(() => kept.text != "");
+                Assert.Equal("[1094e9]PropertyConst.att_p_min : 2%(6星)", kept.text);
+                Assert.Equal("", rolled.text);
+                Client.Tap("ViewTree/MiddleLayer/Alchemy/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheMedicineTabAbsorbsTheBagsMedicineAndShowsTheServersUpgrade()
         {
             // The shipped world: the medicines pushed on entering (39.1: fight points 800, medicine 1 at

@@ -20,7 +20,7 @@ namespace Game.Tests
                 Client.Tap(button);
                 Transform view = Screen.Opened(ViewLayer.MiddleLayer, "RoleRebornView");
 
-                // Level 150 and 5000 gold meet the 150 and 2000 that rebirth 0 -> 1 needs: both green.
+                // Level 150 and 10000 gold meet the 150 and 2000 that rebirth 0 -> 1 needs: both green.
                 Assert.Equal("[279800]150[-]", view.Find("needLv").GetComponent<UILabel>().text);
                 Assert.Equal("[279800]2000[-]", view.Find("cost").GetComponent<UILabel>().text);
                 Assert.Contains("1", view.Find("rebornNext").GetComponent<UILabel>().text);

@@ -18,7 +18,7 @@ namespace Game.Tests
             {
                 // Level from the role list, money and experience from 3.5, combat power from 3.4.
                 Assert.Equal("80 hero", EngineLoop.Find(Main + "topleft/juese/name").GetComponent<UILabel>().text);
-                Assert.Equal("5000", EngineLoop.Find(Main + "topleft/money/huangjin/value").GetComponent<UILabel>().text);
+                Assert.Equal("10000", EngineLoop.Find(Main + "topleft/money/huangjin/value").GetComponent<UILabel>().text);
                 Assert.Equal("1200", EngineLoop.Find(Main + "topleft/money/lingshi/value").GetComponent<UILabel>().text);
                 Assert.Equal("123456", EngineLoop.Find(Main + "topleft/juese/zhanli").GetComponent<UILabel>().text);
                 Client.Frames(() => EngineLoop.Find(Main + "bottomright/exp/Label").GetComponent<UILabel>().text != "");

@@ -236,13 +236,17 @@ namespace Com.Game.Module.Role
             AppNet.gameNet.send(stream, 14, 2);
         }
 
+        /// <summary>A position held takes the new values in place, as the open views keep the one
+        /// they show (the temper tab reads its tempers), and they redraw.</summary>
         public void UpdateEquipPos(List<PEquipPos> list)
         {
             foreach (PEquipPos pos in list)
             {
-                equipPos.RemoveAll(p => p.pos == pos.pos);
-                equipPos.Add(pos);
+                PEquipPos held = GetEquipPos(pos.pos);
+                if (held == null) equipPos.Add(pos);
+                else foreach (System.Reflection.FieldInfo field in typeof(PEquipPos).GetFields()) field.SetValue(held, field.GetValue(pos));
             }
+            DataUpdate(UPDATE_EQUIP);
         }
 
         /// <summary>Tells the server the player's mana (13_18).</summary>
