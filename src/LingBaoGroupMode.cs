@@ -91,9 +91,10 @@ public class LingBaoGroupMode : BaseMode<LingBaoGroupMode>
 		group [0].Add (new LingBaoGroupItemVO ((TRUMP_GROUP_TYPE)msg.type, 1, 2));
 		group [1].Add (new LingBaoGroupItemVO ((TRUMP_GROUP_TYPE)msg.type, 2, 1));
 		group [1].Add (new LingBaoGroupItemVO ((TRUMP_GROUP_TYPE)msg.type, 2, 2));
-		if (msg.type == (int)TRUMP_GROUP_TYPE.NORMAL)
+		if (msg.type == (int)TRUMP_GROUP_TYPE.trumpFight)
 		{
-			// NORMAL formations get a third slot in group 1, which has no config in groupConfig.
+			// The pet arena's formation holds three pets in group 1 (TrumpEmbattle's head1..head3);
+			// its screens read no config, so its third slot needs none in groupConfig.
 			group[0].Add (new LingBaoGroupItemVO ((TRUMP_GROUP_TYPE)msg.type, 1, 3));
 		}
 		vo.group = group;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Com.Game.Module.Trump;
 using com.game.module.test;
 using PCustomDataType;
@@ -30,6 +31,42 @@ namespace Game.Tests
                 Assert.Equal("[00d124]Spot+1[-]", list.Find("203/name").GetComponent<UILabel>().text);
                 Assert.True(view.gameObject.transform.Find("trumplist/panel/function/pet").GetComponent<UIToggle>().value);
                 view.CloseView();
+            }
+            finally
+            {
+                TrumpMode.Instance.SetTrumpList(new List<PTrump>());
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void ThePetWindowShowsThePetsSkillsFormationAndChatLineFromTheServer()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 2);
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+                string list = "ViewTree/MiddleLayer/TrumpView/trumplist/panel/";
+                Client.TapShown(list + "left_1/btn_details");
+                // Pet 7's learned skills (38.1) in its operation window's skill part.
+                Transform grid = Client.Shown("ViewTree/HighLayer/TrumpOperationView/trumpOperation/trumpinfo/right/ScrollView/learnSkill/grid/1").transform.parent;
+                Assert.Equal("380010", grid.Find("1/icon").GetComponent<UISprite>().spriteName);
+                Assert.Equal("380011", grid.Find("2/icon").GetComponent<UISprite>().spriteName);
+                Client.Tap("ViewTree/HighLayer/TrumpOperationView/trumpOperation/btn_close");
+                // Shown in chat (38.21; once in 5 s): the hero's line on the main screen's chat.
+                Client.Frames(() => Time.time - TrumpControl.Instance.prevSendTime > 5f);
+                Client.TapShown(list + "left_1/top/btn_zs");
+                Transform chat = Client.Shown("ViewTree/BaseLayer/MainView/left/MainChat/ChatSmallView/TXT").transform;
+                System.Func<bool> said = () => chat.GetComponentsInChildren<UILabel>(false).Any(l => l.text == "[url=10001]hero[/url]: TrumpControl_400");
+                Client.Frames(said);
+                Assert.True(said());
+                // The formation tab: pets 7 and 8 in group 1 (38.14), all four slots open (38.23): group 2's unlocked.
+                Client.TapShown(list + "function/lingbao");
+                Assert.Equal(7ul, Client.Shown(list + "left_2/1/head1").GetComponent<TrumpContainer>().trumpVo.Id);
+                Assert.Equal(8ul, Client.Shown(list + "left_2/1/head2").GetComponent<TrumpContainer>().trumpVo.Id);
+                Assert.False(EngineLoop.Find(list + "left_2/2/head2/lock").activeSelf);
+                Singleton<TrumpView>.Instance.CloseView();
             }
             finally
             {
