@@ -44,6 +44,33 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EquippingAnActiveGuardShowsItEquippedWithoutAnException()
+        {
+            // The shipped world: equipping guard 2 (63.3) is accepted and the list comes again with it equipped;
+            // the reply starts the player's guard skill controller anew.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            System.IO.TextWriter stderr = System.Console.Error;
+            System.IO.StringWriter log = new System.IO.StringWriter();
+            try
+            {
+                GuardSpriteView view = OpenSprites();
+                System.Console.SetError(log);
+                Client.Tap("ViewTree/MiddleLayer/GuardSpriteNewView/GuardSpriteView/panel/grid/GuardItem(Clone)#1/btn_state");
+                Transform first = view.FindChild("panel/grid").transform.Find("GuardItem(Clone)");
+                Client.Frames(() => first.Find("btn_state").gameObject.activeSelf);
+
+                Assert.Equal("[1094e9]GuardSpriteItem_1400[-]", Client.Shown("ViewTree/MiddleLayer/GuardSpriteNewView/GuardSpriteView/panel/grid/GuardItem(Clone)#1/lab_desc").GetComponent<UILabel>().text);
+                Assert.DoesNotContain("Exception", log.ToString());
+                Client.Tap("ViewTree/MiddleLayer/GuardSpriteNewView/btn_close");
+            }
+            finally
+            {
+                System.Console.SetError(stderr);
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void ActivatingTheNextGuardAsksToConfirmAndCountsItActive()
         {
             // The shipped world: activating guard 3 is accepted and the server sends the new guard list.

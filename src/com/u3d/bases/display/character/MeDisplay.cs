@@ -34,6 +34,9 @@ namespace com.u3d.bases.display.character
             Controller.DeathController.MeController = controler;
             Controller.AiController = go.AddComponent<MeAiController>();
             Controller.AiController.MeController = controler;
+            Controller.m_GuardSkillController = go.AddComponent<GuardSkillController>();
+            Controller.m_GuardSkillController.baseControler = controler;
+            Controller.m_GuardSkillController.Me = this;
 
             BoxCollider = GoCloth.GetComponent<BoxCollider>();
             SetStandClothGoPosition();
