@@ -98,5 +98,36 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheStarTabRefinesWithTheBagsStoneAndTheCastingWindowCastsTheRefinedAttributes()
+        {
+            // The shipped world: the bag's star stone 100506 pays the refine (63.5: four attributes, 4 stones
+            // left); the casting window (63.8 its costs) casts them with its first cost (63.7: 1.50% on the first).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                OpenSprites();
+                string star = "ViewTree/MiddleLayer/GuardSpriteNewView/SpriteStar/";
+                Client.Tap("ViewTree/MiddleLayer/GuardSpriteNewView/tab/ckb_star");
+                Client.TapShown(star + "btn_up");
+                UILabel attr = Client.Shown(star + "attrs/item3/attrname").GetComponent<UILabel>();
+                Client.Frames(() => attr.text != "GuardSpriteStarView_200");
+                Assert.Equal("PropertyConst.att_p_max", attr.text);
+                Assert.Equal("4/1", Client.Shown(star + "goods/lab_star").GetComponent<UILabel>().text);
+
+                Client.Tap(star + "btn_zhuxin");
+                string cast = "ViewTree/HighLayer/GuardSpriteZhuxinView/";
+                Client.TapShown(cast + "middle/toggles/1");
+                Client.Tap(cast + "middle/btnZhuxin");
+                UILabel rate = Client.Shown(cast + "left/property/0/rate").GetComponent<UILabel>();
+                Client.Frames(() => rate.text != "[ff0000]0[-]");
+                Assert.Equal("[279800]1.50%[-]", rate.text);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
