@@ -16,7 +16,7 @@ namespace Game.Tests
             Dictionary<string, Dictionary<uint, object>> tables = SysDataRead.Read(blob);
 
             Assert.Equal(230, tables.Count);
-            Assert.Empty(tables["SysAdventure"]);
+            Assert.Empty(tables["SysChouJiangReward"]);
             SysItemVo item = (SysItemVo)tables["SysItemVo"][1001];
             Assert.Equal("item_1001", item.name);
             Assert.Equal(99, item.max_stack);

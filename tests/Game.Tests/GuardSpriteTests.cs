@@ -112,9 +112,10 @@ namespace Game.Tests
                 Client.Tap("ViewTree/MiddleLayer/GuardSpriteNewView/tab/ckb_star");
                 Client.TapShown(star + "btn_up");
                 UILabel attr = Client.Shown(star + "attrs/item3/attrname").GetComponent<UILabel>();
-                Client.Frames(() => attr.text != "GuardSpriteStarView_200");
+                UILabel stones = Client.Shown(star + "goods/lab_star").GetComponent<UILabel>();
+                Client.Frames(() => attr.text != "GuardSpriteStarView_200" && stones.text != "5/1");
                 Assert.Equal("PropertyConst.att_p_max", attr.text);
-                Assert.Equal("4/1", Client.Shown(star + "goods/lab_star").GetComponent<UILabel>().text);
+                Assert.Equal("4/1", stones.text);
 
                 Client.Tap(star + "btn_zhuxin");
                 string cast = "ViewTree/HighLayer/GuardSpriteZhuxinView/";
