@@ -237,6 +237,7 @@ namespace com.game.module.test
             if (isDestroy)
             {
                 Destroy();
+                Clear();
                 UnityEngine.Object.Destroy(gameObject);
                 gameObject = null;
             }
@@ -322,6 +323,10 @@ namespace com.game.module.test
         {
         }
 
+        /// <summary>
+        /// Runs after Destroy, as an isDestroy window's object goes: the window lets go of what it
+        /// built in Init (its slot lists), which the next open builds again.
+        /// </summary>
         public override void Clear()
         {
         }
