@@ -102,6 +102,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnAcceptedApplicantJoinsTheMemberList()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                CreateGuild();
+                Client.Tap(Window + "function/ckb_member");
+                Client.Tap(Window + "member/memu/btn_apply");
+                Client.Frames(() => EngineLoop.Find(Window + "member/applylist/ScrolView/grid/item_0000/btn_accept") != null);
+                Client.Tap(Window + "member/applylist/ScrolView/grid/item_0000/btn_accept");
+                Client.Frames(() => Singleton<GuildMode>.Instance.VerifyList.Count == 1);
+                Client.Tap(Window + "member/memu/btn_member");
+                Client.Frames(() => EngineLoop.Find(Window + "member/memberlist/ScrolView/grid/item_0002/rolename")?.GetComponent<UILabel>().text == "cid");
+
+                Assert.Equal("dan", Singleton<GuildMode>.Instance.VerifyList[0].name);
+                Assert.Equal("cid", Text(Window + "member/memberlist/ScrolView/grid/item_0002/rolename"));
+            }
+            finally
+            {
+                Leave();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void ARefusedGuildCreationShowsItsErrorAndLeavesThePlayerGuildless()
         {
             GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 31.1\nreply 31.1 u16 77 u32 0\n");
