@@ -1006,6 +1006,7 @@ namespace Com.Game.Module.Activity
                 {
                     gongGaoObj.SetActive(false);
                     descObj.SetActive(false);
+                    invitationCode.Show();
 
                 }
                 else if (curTab == tab_zx)
