@@ -73,5 +73,29 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void InvitationTabShowsThePushedCodeAndTheFriendBoundByATypedOne()
+        {
+            // The shipped world: the player's code HERO80 pushed (89.1); binding a code (89.4) brings
+            // 89.1 again with the friend "rose".
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_denglujiangli");
+                string tab = "ViewTree/MiddleLayer/ActivityView/right_yq/";
+                Client.TapShown("ViewTree/MiddleLayer/ActivityView/left/grid/999_yq");
+                Assert.Equal("HERO80", Client.Shown(tab + "code").GetComponent<UILabel>().text);
+                EngineLoop.type(Client.Shown(tab + "input"), "ROSE01");
+                Client.Tap(tab + "input/btnOk");
+                Assert.Equal("rose", Client.Shown(tab + "name").GetComponent<UILabel>().text);
+                Assert.False(EngineLoop.Find(tab + "input").activeInHierarchy);
+                Client.Tap("ViewTree/MiddleLayer/ActivityView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
