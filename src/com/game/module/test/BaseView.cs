@@ -189,6 +189,10 @@ namespace com.game.module.test
                 }
             }
             HandleAfterOpenView();
+            if (IsShowMoney)
+            {
+                Singleton<com.game.module.main.MoneyView>.Instance.OpenView(gameObject); // the money bar over the window
+            }
             if (IsAdaptive)
             {
                 SelfAdaptive();
@@ -230,6 +234,10 @@ namespace com.game.module.test
             CancelUpdateHandler();
             HandleBeforeCloseView();
             ViewManager.Closed(this);
+            if (IsShowMoney)
+            {
+                Singleton<com.game.module.main.MoneyView>.Instance.CloseView();
+            }
             if (gameObject == null)
             {
                 return;
