@@ -37,7 +37,7 @@ namespace Game.Tests
                 // once is taken.
                 Client.Tap("ViewTree/MiddleLayer/BossRandomView/left/grid/row0");
                 Transform rightGrid = view.gameObject.transform.Find("right/grid");
-                Client.Frames(() => mode.rightInfo != null && rightGrid.childCount > 1);
+                Client.Frames(() => mode.rightInfo?.id == 1 && rightGrid.childCount > 1);
                 Transform card = rightGrid.GetChild(1).Find("bossItem(Clone)");
                 Assert.Equal("monster_300001", card.Find("bossname").GetComponent<UILabel>().text);
                 Client.Tap("ViewTree/MiddleLayer/BossRandomView/right/grid/" + card.parent.name + "/bossItem(Clone)");
