@@ -8,7 +8,7 @@ namespace Game.Tests
     public class GuildBattleTests
     {
         [Fact]
-        public void TheBattlesButtonOpensThePreliminaryRoundWithOwnScoreAndTheGuildRanking()
+        public void TheBattlesButtonOpensThePreliminaryRoundWithOwnScoreAndTheGuildRankingAndItsStartQueues()
         {
             // Shipped: the preliminary round on for 600 s, the player may join; own score 150;
             // the own guild 2nd with 900 points and 4 kills, "fam" first.
@@ -26,6 +26,12 @@ namespace Game.Tests
                 Assert.Contains("900", root.Find("MyRankItem/lab_count").GetComponent<UILabel>().text);
                 Assert.Contains("fam", root.Find("panel/rankGrid/rankItem/lab_name").GetComponent<UILabel>().text);
                 Assert.False(root.Find("RankNone").gameObject.activeSelf);
+                // btn_startFight queues (55.4): the matching screen, whose btn_cel leaves the queue (55.5).
+                Client.Tap("ViewTree/MiddleLayer/GuildPreBattleView/btn_startFight");
+                Screen.Opened(ViewLayer.TopUILabyer, "MatchingView");
+                Client.Tap("ViewTree/TopUILabyer/MatchingView/btn_cel");
+                Client.Frames(() => EngineLoop.Find("ViewTree/TopUILabyer/MatchingView") == null);
+                Assert.Null(EngineLoop.Find("ViewTree/TopUILabyer/MatchingView"));
                 Client.Tap("ViewTree/MiddleLayer/GuildPreBattleView/btn_close");
             }
             finally
