@@ -271,8 +271,6 @@ namespace Assets.Scripts.com.game.module.Love
 			FindInChild<UIWidgetContainer>("giftIcon").onPress = delegate(GameObject a, bool b){
 				goGiftTips.SetActive(b);
 			};
-			// A window made again (its host's was destroyed) starts its message rows afresh.
-			listMsgItems.Clear();
 			MsgItem mini = new MsgItem();
 			mini.GameObject = FindChild("messages/0");
 			mini.SetActive(false);

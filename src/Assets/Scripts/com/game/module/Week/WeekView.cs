@@ -34,8 +34,6 @@ namespace Assets.Scripts.com.game.module.Week
 
         protected override void Init()
         {
-            // A window made again (the experience screen's was destroyed) starts its rows afresh.
-            Clear();
             // Table data is loaded only once per view instance and kept across Clear.
             listVos = listVos ?? BaseDataMgr.instance.GetDataListByType<SysWeekActivityVo>();
 
