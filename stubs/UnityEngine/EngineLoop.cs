@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's player loop: the frame loop on a virtual clock, the MonoBehaviour
 // lifecycle called by reflection, coroutines, Invoke, Destroy at the end of the frame, and the hooks
-// that the host (stubs/UnityPlayer) and tests use to run frames, click, type and dump the screen.
+// that the host (stubs/UnityPlayer) and tests use to run frames, click, press, drag, type and dump the screen.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,6 +20,16 @@ namespace UnityEngine
         {
             if (go == null || !go.activeInHierarchy) throw new InvalidOperationException("not shown, so not tapped: " + (go == null ? "nothing" : PathOf(go)));
             onClick(go);
+        }
+        // A finger put down on a shown object and held over frames until release, and its drags by a
+        // screen delta; filled by the UI stand-in.
+        public static Action<GameObject> onPress;
+        public static Action<Vector2> drag;
+        public static Action release;
+        public static void press(GameObject go)
+        {
+            if (go == null || !go.activeInHierarchy) throw new InvalidOperationException("not shown, so not pressed: " + (go == null ? "nothing" : PathOf(go)));
+            onPress(go);
         }
         static string PathOf(GameObject go) => go.transform.parentField == null ? go.name : PathOf(go.transform.parentField.go) + "/" + go.name;
         // Sets an input's text and submits it; filled by the UI stand-in.

@@ -1,6 +1,6 @@
 // Stands in for the Unity player (the engine's host): creates one GameObject with the start component,
 // then runs frames on the virtual clock as the commands say, one a line, from --script FILE or stdin:
-//   frames N | wait SECONDS | click PATH | type PATH TEXT | dump [PATH] | quit
+//   frames N | wait SECONDS | click PATH | press PATH | drag DX DY | release | type PATH TEXT | dump [PATH] | quit
 using System;
 using System.IO;
 using System.Linq;
@@ -53,8 +53,11 @@ static class Program
         switch (w[0])
         {
             case "frames": Frames(int.Parse(w[1])); return true;
-            case "wait": Frames(Math.Max(1, (int)Math.Ceiling(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture) / EngineLoop.step - 1e-4))); return true;
+            case "wait": Frames(Math.Max(1, (int)Math.Ceiling(Number(w[1]) / EngineLoop.step - 1e-4))); return true;
             case "click": EngineLoop.click(Find(w[1])); return true;
+            case "press": EngineLoop.press(Find(w[1])); return true;
+            case "drag": EngineLoop.drag(new Vector2(Number(w[1]), Number(w[2]))); return true;
+            case "release": EngineLoop.release(); return true;
             case "type":
                 if (EngineLoop.type == null) throw new InvalidOperationException("no input handler");
                 EngineLoop.type(Find(w[1]), w.Length > 2 ? w[2] : "");
@@ -75,6 +78,8 @@ static class Program
             System.Threading.Thread.Sleep(2);
         }
     }
+
+    static float Number(string text) => float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
 
     static GameObject Find(string path) => EngineLoop.Find(path) ?? throw new ArgumentException("no object at " + path);
 }

@@ -30,6 +30,9 @@ namespace Game.Tests
                 Client.Frames(() => MeVo.instance.Name == "newhero");
                 Assert.Equal("newhero", MeVo.instance.Name);
                 Assert.Equal("newhero", AppMap.Instance.me.GetVo().Name);
+                // The figure's name over his head, and through it the top left's.
+                Assert.Equal("newhero", NGUITools.FindInChild<UILabel>(AppMap.Instance.me.Controller.GoName, "obj/label").text);
+                Assert.EndsWith(" newhero", EngineLoop.Find("ViewTree/BaseLayer/MainView/topleft/juese/name").GetComponent<UILabel>().text);
                 Assert.False(view.gameObject.activeInHierarchy);
             }
             finally

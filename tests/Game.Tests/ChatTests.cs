@@ -14,11 +14,13 @@ namespace Game.Tests
         public void TheChatButtonOpensTheChatWhereALineSaidComesBackWithTheAnswer()
         {
             // The shipped world: rose's world line pushed on entering; a line said (10.1) comes
-            // back as the hero's with rose's answer (10.3).
-            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            // back as the hero's with rose's answer (10.3); a line of spaces is not said.
+            ServerLog log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
             ChatView view = Singleton<ChatView>.Instance;
             try
             {
+                Client.EnterWorld(server);
                 // Friend requests and private lines unread (of earlier tests) send the chat button to the friends.
                 Singleton<FriendMode>.Instance.askList.Clear();
                 foreach (PrivChatVo vo in Singleton<PrivateChatMode>.Instance.PrivChatRecordDic.Values) Singleton<PrivateChatMode>.Instance.markMsgRead(vo);
@@ -28,11 +30,14 @@ namespace Game.Tests
                 UILabel content = view.gameObject.transform.Find("content").GetComponent<UILabel>();
                 Assert.Contains("[url=30003]rose[/url]: chat_welcome", content.text);
 
+                EngineLoop.type(view.gameObject.transform.Find("input").gameObject, "  ");
+                Client.Tap("ViewTree/MiddleLayer/ChatView/btn_send");
                 EngineLoop.type(view.gameObject.transform.Find("input").gameObject, "chat_hello");
                 Client.Tap("ViewTree/MiddleLayer/ChatView/btn_send");
                 Client.Frames(() => content.text.Contains("chat_answer"));
                 Assert.Contains("[url=10001]hero[/url]: chat_hello\n[url=30003]rose[/url]: chat_answer", content.text.Replace("\r", ""));
                 Assert.Equal("", view.gameObject.transform.Find("input").GetComponent<UIInput>().value);
+                Assert.Single(System.Text.RegularExpressions.Regex.Matches(log.ToString(), "request 10\\.1 "));
             }
             finally
             {

@@ -23,13 +23,13 @@ namespace Game.Tests
                 ItemContainer slot = EngineLoop.Find("ViewTree/MiddleLayer/MailView/mail/detail/items/0").GetComponent<ItemContainer>();
                 GoodsTipsView view = GoodsTipsView.Instance;
 
-                slot.onPress(slot.gameObject, true);
+                EngineLoop.press(slot.gameObject); // held, as a finger does
                 Client.Frames(() => view.IsOpened);
                 EngineLoop.Frames(1);
                 Assert.Contains("item_1001", view.gameObject.transform.Find("background/label_goods_name_value").GetComponent<UILabel>().text);
                 Assert.Equal("item_1001_desc", view.gameObject.transform.Find("background/label_goods_tip").GetComponent<UILabel>().text);
 
-                slot.onPress(slot.gameObject, false);
+                EngineLoop.release();
                 Assert.False(view.IsOpened);
                 Singleton<com.game.module.Mail.MailView>.Instance.CloseView();
             }

@@ -1,6 +1,7 @@
 // Stand-in for the NGUI plug-in's event parts (UICamera, EventDelegate, RealTime): a tap from the host
 // (EngineLoop.click, through EngineLoop.onClick) reaches the object as NGUI's tap does - OnPress(true), OnPress(false), OnClick - and then
-// the global click handler; typed text (EngineLoop.type) sets an input's value and submits it.
+// the global click handler; a press (EngineLoop.press) is held over frames, its drags (EngineLoop.drag) send OnDrag, and its
+// release (EngineLoop.release) ends it as a tap does; typed text (EngineLoop.type) sets an input's value and submits it.
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using UnityEngine;
@@ -26,6 +27,9 @@ public class UICamera : MonoBehaviour
     internal static void Hook()
     {
         EngineLoop.onClick = Tap;
+        EngineLoop.onPress = Press;
+        EngineLoop.drag = Drag;
+        EngineLoop.release = Release;
         EngineLoop.type = Type;
     }
 
@@ -42,22 +46,72 @@ public class UICamera : MonoBehaviour
     // A tap on an object whose collider is off hits nothing, as NGUI's ray would.
     public static void Tap(GameObject go)
     {
-        if (go == null) return;
+        if (go != null && Hit(go)) Lift(new MouseOrTouch(), go, true);
+    }
+
+    // The finger held down (null when none is) and the object it pressed; a tap is a touch of its own.
+    static MouseOrTouch held;
+    static GameObject pressed;
+
+    static bool Hit(GameObject go)
+    {
         Collider[] cols = go.GetComponents<Collider>();
-        if (cols.Length > 0 && !cols[0].enabled) return;
-        currentTouch = new MouseOrTouch();
+        return cols.Length == 0 || cols[0].enabled;
+    }
+
+    // A finger put down on an object and held: OnPress(true); a finger held before lifts first.
+    public static void Press(GameObject go)
+    {
+        Release();
+        if (go == null || !Hit(go)) return;
+        held = new MouseOrTouch();
+        pressed = go;
+        Send(held, go, "OnPress", true);
+    }
+
+    // The held finger moves by delta (screen pixels): the pressed object gets OnDrag, and lifting it clicks no more.
+    public static void Drag(Vector2 delta)
+    {
+        if (held == null) throw new System.InvalidOperationException("nothing pressed");
+        held.pos += delta;
+        held.clickNotification = ClickNotification.None;
+        Send(held, pressed, "OnDrag", delta);
+    }
+
+    public static void Release()
+    {
+        MouseOrTouch touch = held;
+        held = null;
+        if (touch != null) Lift(touch, pressed, false);
+    }
+
+    // The finger (put down first unless held) lifts: OnPress(false), OnClick unless it dragged, then the global click handler.
+    static void Lift(MouseOrTouch touch, GameObject go, bool down)
+    {
+        if (down) Send(touch, go, "OnPress", true);
+        Send(touch, go, "OnPress", false);
+        if (touch.clickNotification != ClickNotification.None) Send(touch, go, "OnClick", null);
+        currentTouch = touch;
         currentTouchID = -1;
-        hoveredObject = go;
-        isOverUI = true;
-        go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-        go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-        if (currentTouch.clickNotification != ClickNotification.None) go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
         UIWidgetContainer.VoidDelegate handler = globalClick;
         globalClick = null;
         handler?.Invoke(go);
         currentTouch = null;
         currentTouchID = -100;
         isOverUI = false;
+    }
+
+    // An event to the touched object, with the touch current while it runs.
+    static void Send(MouseOrTouch touch, GameObject go, string message, object arg)
+    {
+        currentTouch = touch;
+        currentTouchID = -1;
+        hoveredObject = go;
+        isOverUI = true;
+        if (arg == null) go.SendMessage(message, SendMessageOptions.DontRequireReceiver);
+        else go.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
+        currentTouch = null;
+        currentTouchID = -100;
     }
 
     public static void Type(GameObject go, string text)

@@ -37,7 +37,7 @@ namespace Com.Game.Module.Chat
 			input = FindInChild<UIInput>("input");
 			content = FindInChild<UILabel>("content");
 			gnView = FindChild("gn");
-			FindInChild<Button>("btn_send").onClick = go => { sendMessage.sendChatType = (byte)channel; DoSend(FilterContent(input.value)); input.value = string.Empty; };
+			FindInChild<Button>("btn_send").onClick = go => { string text = input.value.Trim(); input.value = string.Empty; if (text == string.Empty) return; sendMessage.sendChatType = (byte)channel; DoSend(FilterContent(text)); };
 			FindInChild<Button>("btn_close").onClick = go => CloseView();
 		}
 

@@ -346,6 +346,7 @@ namespace com.game.module.map
             DisplayCreater.InitMeVoChange(me);
             if (AppMap.Instance.me == null)
             {
+                me.ModelLoadCallBack = display => PlayerMgr.InitPlayerHud(display as PlayerDisplay);
                 DisplayCreater.CreateMe(me);
             }
             else
@@ -364,6 +365,7 @@ namespace com.game.module.map
                 Object.DontDestroyOnLoad(go);
                 MyCamera = go.AddComponent<CameraController>();
                 MyCamera.MainCamera = go.AddComponent<Camera>();
+                MyCamera.UiCamera = ViewTree.uiCamera;
             }
             MyCamera.MeTransform = AppMap.Instance.me.GoBase.transform;
             foreach (PlayerVo vo in _waitPlayers)
