@@ -10,7 +10,7 @@ namespace Game.Tests
     public class JoystickTests
     {
         [Fact]
-        public void TheCityScreensStickFollowsADragWhilePressed()
+        public void TheCityScreensStickPressedAndDraggedWalksThePlayerTillReleased()
         {
             GameServer.Server server = Client.Serve(Client.Shipped);
             try
