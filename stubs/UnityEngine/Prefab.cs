@@ -6,10 +6,11 @@
 // added to it (a game or plug-in type, by name); Component.member=value sets a field or property of
 // that component (added if not named before): a number, true/false, an enum's name, a text (quoted
 // when it has spaces), x,y[,z] for a vector, or @PATH for another object of the prefab (its
-// component of the member's type). Animation.clips=idle:1.2,run lists an Animation's clips (with
-// their length in seconds). "only": the object's children are those that the description names, so
-// a lookup of another child finds nothing. "bare": the object's components are those named, so a
-// GetComponent of another finds nothing. Everything else stays a blank placeholder.
+// component of the member's type; a list member gets it added, once a word).
+// Animation.clips=idle:1.2,run lists an Animation's clips (with their length in seconds). "only": the
+// object's children are those that the description names, so a lookup of another child finds nothing.
+// "bare": the object's components are those named, so a GetComponent of another finds nothing.
+// Everything else stays a blank placeholder.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -67,8 +68,9 @@ namespace UnityEngine
             foreach (var (c, m, path) in refs)
             {
                 GameObject target = path == "." ? root : root.transform.Find(path)?.gameObject;
-                Type t = TypeOf(m);
-                Set(c, m, target == null ? null : t == typeof(GameObject) ? target : t == typeof(Transform) ? target.transform : (object)target.GetComponent(t));
+                Type t = TypeOf(m), e = t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : t;
+                object v = target == null ? null : e == typeof(GameObject) ? target : e == typeof(Transform) ? target.transform : (object)target.GetComponent(e);
+                if (e != t) ((System.Collections.IList)(m is FieldInfo f ? f.GetValue(c) : ((PropertyInfo)m).GetValue(c))).Add(v); else Set(c, m, v);
             }
             return root;
         }
