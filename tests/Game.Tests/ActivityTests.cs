@@ -97,5 +97,28 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+    
+
+        [Fact]
+        public void ATabShowsItsOwnPanelAndHidesTheOthers()
+        {
+            // The level gifts' tab shows their rows (29.0: levels 10 and 30); the online gifts' panel hides.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string view = "ViewTree/MiddleLayer/ActivityView/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_denglujiangli");
+                Client.Frames(() => EngineLoop.Find(view + "left/grid/904tab_zx")?.GetComponent<UIToggle>().value == true);
+                Client.TapShown(view + "left/grid/902tab_dj");
+                Assert.True(Client.Shown(view + "right_dj/grid/10030").activeInHierarchy);
+                Assert.False(EngineLoop.Find(view + "right_zx").activeSelf);
+                Assert.False(EngineLoop.Find(view + "right_dl").activeSelf);
+                Client.Tap(view + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }

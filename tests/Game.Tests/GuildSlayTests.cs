@@ -35,5 +35,30 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+    
+
+        [Fact]
+        public void TheRankTabListsTheGuildsRanks()
+        {
+            // Shipped (98.9): "fam" first with 5000, the player's "newfam" 6th with 800.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string rank = "ViewTree/MiddleLayer/GuildSlayView/rank/tb/";
+            try
+            {
+                GuildTests.OpenActivity("0003_16");
+                Client.TapShown("ViewTree/MiddleLayer/GuildSlayView/function/ckb_rank");
+                Client.Frames(() => EngineLoop.Find(rank + "00005/name") != null);
+                Assert.Equal("fam", EngineLoop.Find(rank + "00000/name").GetComponent<UILabel>().text);
+                Assert.Equal("5000", EngineLoop.Find(rank + "00000/hurt").GetComponent<UILabel>().text);
+                Assert.Equal("newfam", EngineLoop.Find(rank + "00005/name").GetComponent<UILabel>().text);
+                Assert.Equal("6", EngineLoop.Find(rank + "00005/num").GetComponent<UILabel>().text);
+                Singleton<GuildSlayView>.Instance.CloseView();
+            }
+            finally
+            {
+                GuildTests.Leave();
+                Client.Stop(server);
+            }
+        }
     }
 }

@@ -61,5 +61,30 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+    
+
+        [Fact]
+        public void TheRankButtonListsTheCrossServerRanking()
+        {
+            // Shipped (36.13): "rival" first with 1500 on server 2, the player 4th with 1200.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string grid = "ViewTree/TopLayer/PVPDuelRankCrossView/panel/grid/";
+            try
+            {
+                Client.TapShown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_61");
+                Client.TapShown(View + "btn_rank");
+                Client.Frames(() => EngineLoop.Find(grid + "004/name") != null);
+                Assert.Equal("rival", EngineLoop.Find(grid + "001/name").GetComponent<UILabel>().text);
+                Assert.Equal("1500", EngineLoop.Find(grid + "001/jifen").GetComponent<UILabel>().text);
+                Assert.Equal("4", EngineLoop.Find(grid + "004/rank").GetComponent<UILabel>().text);
+                Assert.Equal("hero", EngineLoop.Find(grid + "004/name").GetComponent<UILabel>().text);
+                Client.Tap("ViewTree/TopLayer/PVPDuelRankCrossView/btn_close");
+                Client.Tap(View + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }

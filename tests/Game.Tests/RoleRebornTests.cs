@@ -24,6 +24,9 @@ namespace Game.Tests
                 Assert.Equal("[279800]150[-]", view.Find("needLv").GetComponent<UILabel>().text);
                 Assert.Equal("[279800]2000[-]", view.Find("cost").GetComponent<UILabel>().text);
                 Assert.Contains("1", view.Find("rebornNext").GetComponent<UILabel>().text);
+                // The attributes of rebirth 0 and of rebirth 1, a row each (SysRoleRebirthVo).
+                Assert.Equal("[8f602f]PropertyConst.hp+[-][4e321e]1000[-]", view.Find("attrsCur/0").GetComponent<UILabel>().text);
+                Assert.Equal("[8f602f]PropertyConst.def_p+[-][4e321e]200[-]", view.Find("attrsReborn/1").GetComponent<UILabel>().text);
 
                 // Granted: level 151 (rebirth 1, level 1) and 3000 gold; the next rebirth needs 300 and 4000.
                 List<int> codes = Reach.Codes(Reach.Instance("com.game.module.RoleReborn.RoleRebornMode"));

@@ -65,6 +65,31 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void TheSetsTabShowsTheSetsSlotsAndTurnsTheOtherTabOff()
+        {
+            // The role screen's sets: set 2's tab (the first clone of tab 0) shows its eleven slots by place.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string view = "ViewTree/MiddleLayer/EquipSetView/";
+            try
+            {
+                Client.Tap(Main + "bottomright/btn_renwu");
+                Client.TapShown("ViewTree/MiddleLayer/RoleView/Property/btn_set");
+                Client.TapShown(view + "tab/grid/0(Clone)");
+                Client.Frames(() => EngineLoop.Find(view + "equipList/11/pos") != null);
+                Assert.Equal("Equip.Pos1", EngineLoop.Find(view + "equipList/1/pos").GetComponent<UILabel>().text);
+                Assert.Equal("Equip.Pos13", EngineLoop.Find(view + "equipList/11/pos").GetComponent<UILabel>().text);
+                Assert.Equal("on", EngineLoop.Find(view + "tab/grid/0(Clone)").GetComponent<UIToggle>().DumpState());
+                Assert.Equal("off", EngineLoop.Find(view + "tab/grid/0").GetComponent<UIToggle>().DumpState());
+                Client.Tap(view + "btn_close");
+                Client.TapShown("ViewTree/MiddleLayer/RoleView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
         /// <summary>Uses the level-up potion (slot 7 of the bag): the world raises the role to level 150.</summary>
         internal static void UseTheLevelUpPotion()
         {

@@ -49,10 +49,11 @@ namespace Game.Tests
             {
                 Client.Frames(() => MeVo.instance.refineSkills.Contains(7001) && MeVo.instance.refinePoint == 30);
                 Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_jineng");
-                Client.Frames(() => view.IsOpened);
+                Client.Frames(() => view.IsOpened && view.FindInChild<UILabel>("lab_skillName").text != "");
                 Client.Tap("ViewTree/MiddleLayer/SkillView/function/chb_practiceSkill");
-                Client.Frames(() => view.FindInChild<UILabel>("lab_skillName").text != "");
+                Client.Frames(() => view.FindInChild<UILabel>("lab_skillName").text.Contains("refine"));
                 Assert.Equal("Lv.1 refine_7001", view.FindInChild<UILabel>("lab_skillName").text);
+                Assert.Equal("off", view.FindInChild<UIToggle>("function/chb_normalSkill").DumpState());
 
                 Client.Tap("ViewTree/MiddleLayer/SkillView/btnGrid/btn_upgrade");
                 Client.Frames(() => view.FindInChild<UILabel>("lab_skillName").text == "Lv.2 refine_7002");

@@ -84,5 +84,27 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+    
+
+        [Fact]
+        public void TheTaskWindowsTabToTakeTurnsTheTakenTabOffAndShowsNoneToTake()
+        {
+            // The shipped task list (6.1) has no task to accept.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string view = "ViewTree/MiddleLayer/TaskView/window/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/task/btnTask");
+                Client.TapShown(view + "function/cantake");
+                Client.Frames(() => EngineLoop.Find(view + "left/none").activeSelf);
+                Assert.True(EngineLoop.Find(view + "left/none").activeSelf);
+                Assert.Equal("off", EngineLoop.Find(view + "function/cur").GetComponent<UIToggle>().DumpState());
+                Client.Tap(view + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
