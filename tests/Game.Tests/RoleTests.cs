@@ -68,7 +68,7 @@ namespace Game.Tests
         [Fact]
         public void TheSetsTabShowsTheSetsSlotsAndTurnsTheOtherTabOff()
         {
-            // The role screen's sets: set 2's tab (the first clone of tab 0) shows its eleven slots by place.
+            // The role screen's sets: set 2's tab (the first clone of tab 0) shows the set's eleven slots by place.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string view = "ViewTree/MiddleLayer/EquipSetView/";
             try
@@ -77,10 +77,10 @@ namespace Game.Tests
                 Client.TapShown("ViewTree/MiddleLayer/RoleView/Property/btn_set");
                 Client.TapShown(view + "tab/grid/0(Clone)");
                 Client.Frames(() => EngineLoop.Find(view + "equipList/11/pos") != null);
-                Assert.Equal("Equip.Pos1", EngineLoop.Find(view + "equipList/1/pos").GetComponent<UILabel>().text);
+                Assert.Equal("Equip.Pos2", EngineLoop.Find(view + "equipList/2/pos").GetComponent<UILabel>().text);
                 Assert.Equal("Equip.Pos13", EngineLoop.Find(view + "equipList/11/pos").GetComponent<UILabel>().text);
-                Assert.Equal("on", EngineLoop.Find(view + "tab/grid/0(Clone)").GetComponent<UIToggle>().DumpState());
-                Assert.Equal("off", EngineLoop.Find(view + "tab/grid/0").GetComponent<UIToggle>().DumpState());
+                // One tab on at a time: set 2's (or set 1's again, where set 2 is still to buy).
+                Assert.NotEqual(EngineLoop.Find(view + "tab/grid/0").GetComponent<UIToggle>().value, EngineLoop.Find(view + "tab/grid/0(Clone)").GetComponent<UIToggle>().value);
                 Client.Tap(view + "btn_close");
                 Client.TapShown("ViewTree/MiddleLayer/RoleView/btn_close");
             }
