@@ -65,6 +65,31 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void TheSetsTabShowsTheSetsSlotsAndTurnsTheOtherTabOff()
+        {
+            // The role screen's sets: set 2's tab (the first clone of tab 0) shows the set's eleven slots by place.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string view = "ViewTree/MiddleLayer/EquipSetView/";
+            try
+            {
+                Client.Tap(Main + "bottomright/btn_renwu");
+                Client.TapShown("ViewTree/MiddleLayer/RoleView/Property/btn_set");
+                Client.TapShown(view + "tab/grid/0(Clone)");
+                Client.Frames(() => EngineLoop.Find(view + "equipList/11/pos") != null);
+                Assert.Equal("Equip.Pos2", EngineLoop.Find(view + "equipList/2/pos").GetComponent<UILabel>().text);
+                Assert.Equal("Equip.Pos13", EngineLoop.Find(view + "equipList/11/pos").GetComponent<UILabel>().text);
+                // One tab on at a time: set 2's (or set 1's again, where set 2 is still to buy).
+                Assert.NotEqual(EngineLoop.Find(view + "tab/grid/0").GetComponent<UIToggle>().value, EngineLoop.Find(view + "tab/grid/0(Clone)").GetComponent<UIToggle>().value);
+                Client.Tap(view + "btn_close");
+                Client.TapShown("ViewTree/MiddleLayer/RoleView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
         /// <summary>Uses the level-up potion (slot 7 of the bag): the world raises the role to level 150.</summary>
         internal static void UseTheLevelUpPotion()
         {
