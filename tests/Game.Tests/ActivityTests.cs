@@ -39,6 +39,33 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ATimeLimitedDayAndAReturningPlayersDayAreClaimedByTheirIdsDigits()
+        {
+            // The shipped world: activity 8001's day 2 (1 of item 1002) is claimed by 29.44 (a four-digit id);
+            // the returning player's 90001, day 1's landing goods by 29.60 (five digits).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string window = "ViewTree/MiddleLayer/ActivityView/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_denglujiangli");
+                Client.TapShown(window + "left/grid/800#0");
+                Client.TapShown(window + "right_xsdl(Clone)/grid/10002/btn_get");
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("item_1002"));
+                Assert.False(EngineLoop.Find(window + "right_xsdl(Clone)/grid/10002")?.activeInHierarchy == true);
+                Client.Tap("ViewTree/TopUILabyer/CommonNewItemsAlertView/mask");
+                Client.Tap(window + "left/grid/901tab_hg");
+                Client.TapShown(window + "right_hg/grid/10001#0/btn_get");
+                Client.Frames(() => !EngineLoop.Find(window + "left/grid/901tab_hg/hhhd").activeSelf);
+                Assert.DoesNotContain("\"ActivityItem_1000\"", EngineLoop.Dump(window + "right_hg"));
+                Client.Tap(window + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void EachGiftCodeTapSendsTheTypedCodeOnceAndTheGoodsGivenShow()
         {
             // The shipped world: login gifts (29.0) day 2 reached, day 1 claimed; a code (29.2) gives

@@ -7,10 +7,10 @@ namespace Game.Tests
     public class BossBookTests
     {
         [Fact]
-        public void TheFunctionsBossBookButtonShowsEachCardAtItsLevel()
+        public void TheFunctionsBossBookButtonShowsEachCardAtItsLevelAndItsUpgradeTheServersLevel()
         {
             // The shipped world (87.1, asked on entering): card 5001 at level 1; its next level needs 20 of
-            // its fragment, none held.
+            // its fragment, none held. The card's panel's upgrade (87.2) brings it to level 2.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
@@ -24,6 +24,11 @@ namespace Game.Tests
                 Assert.Equal("0/20", card.Find("exp_progress/value").GetComponent<UILabel>().text);
                 Assert.True(card.Find("btn_add").gameObject.activeSelf);
                 Assert.False(card.Find("btn_up").gameObject.activeSelf);
+                EngineLoop.click(card.gameObject);
+                Client.TapShown("ViewTree/MiddleLayer/BossBookView/lvlUp/btn_see");
+                Client.Frames(() => card.Find("lvl").GetComponent<UILabel>().text.Contains("Lv.2"));
+                Assert.Contains("Lv.2", card.Find("lvl").GetComponent<UILabel>().text);
+                Assert.Equal("0/30", card.Find("exp_progress/value").GetComponent<UILabel>().text);
                 Client.Tap("ViewTree/MiddleLayer/BossBookView/btn_close");
             }
             finally

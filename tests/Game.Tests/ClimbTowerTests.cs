@@ -1,4 +1,5 @@
 using com.game.module.test;
+using com.game.Public.Confirm;
 using UnityEngine;
 using Xunit;
 
@@ -22,6 +23,33 @@ namespace Game.Tests
                 Assert.Equal("900/52000", hp.text);
                 Assert.Equal("ClimbTowerMainView_8002", EngineLoop.Find(Main + "remain").GetComponent<UILabel>().text);
                 Assert.StartsWith("tower_30006", EngineLoop.Find(Main + "curLayer/label").GetComponent<UILabel>().text);
+                Client.Tap(Main + "btn_close");
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheSweptTowerIsResetToItsStart()
+        {
+            // The shipped tower: the sweep (8.27) clears to the best floor 30008, which offers the reset;
+            // its confirm (8.22) takes the tower back to its first floor with 1 reset left.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                const string Main = "ViewTree/MiddleLayer/ClimbTowerView/Main/";
+                ExperienceTests.Join(19);
+                Client.TapShown(Main + "btn_yjsd");
+                Client.TapShown(Main + "btn_cxks");
+                Client.Frames(() => ConfirmMgr.Instance.CurrentConfirmView?.btnOk != null);
+                EngineLoop.click(ConfirmMgr.Instance.CurrentConfirmView.btnOk.gameObject);
+                UILabel remain = EngineLoop.Find(Main + "remain").GetComponent<UILabel>();
+                Client.Frames(() => remain.text == "ClimbTowerMainView_8001");
+                Assert.Equal("ClimbTowerMainView_8001", remain.text);
+                Assert.StartsWith("tower_30001", EngineLoop.Find(Main + "curLayer/label").GetComponent<UILabel>().text);
                 Client.Tap(Main + "btn_close");
                 Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
             }

@@ -31,5 +31,40 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void AWornPieceIsTakenOffAndPutBackAndALockedPlaceOpens()
+        {
+            // The shipped world: place 1 holds equipment 20001 (store 11, its hp 30); its tips' button
+            // takes it off into the bag (5.20), the bag's tips put it back on; place 12's confirm opens it
+            // (5.16, then 5.24: one extra place).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string View = "ViewTree/MiddleLayer/ConstellationView/";
+            const string Button = "ViewTree/TopUILabyer/EquiptTipsView/btnGrid/btn_temp(Clone)";
+            try
+            {
+                ExperienceTests.Join(142);
+                UILabel attr = Client.Shown(View + "scrollView/attrs/0").GetComponent<UILabel>();
+                Assert.Contains("30", attr.text);
+                Client.Tap(View + "common/svGrid/grid/0/0");
+                Client.TapShown(Button);
+                Client.Shown(View + "common/svGrid/grid/0/0/name");
+                Assert.False(attr.gameObject.activeSelf);
+                Client.TapShown(View + "SimpleBag/equipList/0");
+                Client.TapShown(Button);
+                Client.Frames(() => attr.gameObject.activeSelf);
+                Assert.False(EngineLoop.Find(View + "common/svGrid/grid/0/0/name").activeSelf);
+                Client.Tap(View + "common/svGrid/grid/0/12");
+                EngineLoop.click(Client.Shown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding"));
+                Client.Frames(() => !EngineLoop.Find(View + "common/svGrid/grid/0/12/lock").activeSelf);
+                Assert.True(EngineLoop.Find(View + "common/svGrid/grid/0/13/lock").activeSelf);
+                Client.Tap("ViewTree/MiddleLayer/ConstellationView/btn_close");
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }

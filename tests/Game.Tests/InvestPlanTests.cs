@@ -9,11 +9,11 @@ namespace Game.Tests
     public class InvestPlanTests
     {
         [Fact]
-        public void InvestViewOpensThePlansAndTheServersPlanInfoMarksTheClaimableOne()
+        public void InvestViewOpensThePlansAndTheServersPlanInfoMarksTheClaimableOneUntilClaimed()
         {
             // The shipped world: the pay rankings come unasked on entering; plan 1001 has one entry ready
-            // to claim (state 1). "Get stronger"'s gold page leads to the plans (the invest button is
-            // hidden while payment is closed).
+            // to claim (state 1), which its row's button claims (29.13). "Get stronger"'s gold page leads
+            // to the plans (the invest button is hidden while payment is closed).
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
@@ -33,6 +33,11 @@ namespace Game.Tests
                 Assert.True(tab.Find("hhhd").gameObject.activeSelf);
                 // The selected plan's page shows its price.
                 Assert.Equal("10", Singleton<InvestPlanView>.Instance.gameObject.transform.Find("head/lingshi").GetComponent<UILabel>().text);
+                string row = "ViewTree/MiddleLayer/InvestPlanView/investplan/scrollView/grid/item/";
+                Client.Tap(row + "btn_quxiao");
+                Client.Shown(row + "hasget");
+                Assert.False(EngineLoop.Find(row + "btn_quxiao").activeSelf);
+                Assert.False(tab.Find("hhhd").gameObject.activeSelf);
                 Client.Tap("ViewTree/MiddleLayer/InvestPlanView/btn_close");
             }
             finally

@@ -1,3 +1,4 @@
+using System.IO;
 using com.game;
 using com.game.module.Meditation;
 using com.game.module.test;
@@ -25,6 +26,36 @@ namespace Game.Tests
                 Assert.Equal("40", view.FindInChild<UILabel>("big/item").text);
                 Assert.Equal("12", view.FindInChild<Button>("big/btnGold").label.text);
                 Assert.Equal(0.5f / 3f, view.FindInChild<UISlider>("big/slider").value, 3);
+                view.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void SixtySecondsIdleInTheCityMeditateAndTheWindowShowsTheInfoThatCameWithTheStart()
+        {
+            // The shipped world: the start (83.2, sent by the hero's AI after 60 s idle) brings the
+            // meditation info (83.1): 2 h, 300 exp, 40 spirit; the window, opened while meditating, asks none.
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            try
+            {
+                Client.EnterWorld(server);
+                EngineLoop.Frames(3000);
+                Client.Frames(() => log.ToString().Contains("reply 83.1"));
+                Assert.Contains("request 83.2", log.ToString());
+                Client.Tap("ViewTree/BaseLayer/MainView/function/function/nodes/grid/btn_meditation");
+                MeditationView view = Singleton<MeditationView>.Instance;
+                Client.Frames(() => view.IsOpened);
+                Assert.Equal("02:00", view.FindInChild<UILabel>("big/slider/time").text);
+                Assert.Equal("300", view.FindInChild<UILabel>("big/exp").text);
+                Assert.DoesNotContain("request 83.1", log.ToString());
+                // The window's stop ends it (83.3).
+                Client.Tap("ViewTree/LowLayer/MeditationView/big/btnStop");
+                Client.Frames(() => !Singleton<MeditationMode>.Instance.IsOnMeditation);
                 view.CloseView();
             }
             finally

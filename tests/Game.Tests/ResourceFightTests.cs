@@ -1,3 +1,5 @@
+using Com.Game.Module.Waiting;
+using com.game.module.test;
 using UnityEngine;
 using Xunit;
 
@@ -7,10 +9,11 @@ namespace Game.Tests
     public class ResourceFightTests
     {
         [Fact]
-        public void ResourceFightEntranceOpensTheViewWithItsTenRewardSlotsAndTheMonsterToCollect()
+        public void ResourceFightEntranceShowsItsTenRewardSlotsAndADrawGivesTheServersGoods()
         {
             // The shipped draw (res/world/resource.txt): 2 draws left, 2 of trap 501001 to collect,
             // ten rewards, the last 5 of goods 1002. The fight runs (80.10 pushed), so its button shows.
+            // btnDraw (80.2) draws those 5 of 1002: one trap spent, the goods shown once the frame stops.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string view = "ViewTree/MiddleLayer/ResourceFightView";
             try
@@ -22,6 +25,11 @@ namespace Game.Tests
                 Assert.Equal(LanguageManager.GetWord("ResourceFightView_700"), EngineLoop.Find(view + "/itemCount").GetComponent<UILabel>().text);
                 Assert.Equal(1001u, EngineLoop.Find(view + "/items/0").GetComponent<ItemContainer>().GoodsId);
                 Assert.Equal("trap_501001:2", EngineLoop.Find(view + "/model0/name").GetComponent<UILabel>().text);
+                Client.Tap(view + "/btnDraw");
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("item_1002"));
+                Assert.Equal("trap_501001:1", EngineLoop.Find(view + "/model0/name").GetComponent<UILabel>().text);
+                Assert.False(Singleton<WaitingView>.Instance.IsOpened);
+                Client.Tap("ViewTree/TopUILabyer/CommonNewItemsAlertView/mask");
             }
             finally
             {

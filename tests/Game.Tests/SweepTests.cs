@@ -10,9 +10,10 @@ namespace Game.Tests
     public class SweepTests
     {
         [Fact]
-        public void TheMineSweepOpensOnItsInfoAndShowsLifeMinesLevelAndFlags()
+        public void TheMineSweepOpensOnItsInfoAndACellOpenedShowsItsNumberAndGoods()
         {
-            // Level 1 going on (state 0): 3 lives, 8 mines, 2 flags, no cell opened and no log yet.
+            // Level 1 going on (state 0): 3 lives, 8 mines, 2 flags, no cell opened and no log yet;
+            // 10 operations left (100.1). The first cell opened (100.3) gives 2 of 100001 and shows 1 (100.4).
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
@@ -27,6 +28,14 @@ namespace Game.Tests
                 Assert.Equal("8", view.transform.Find("rightPanel/txt_remainBomb").GetComponent<UILabel>().text);
                 Assert.Equal("1", view.transform.Find("rightPanel/txt_level").GetComponent<UILabel>().text);
                 Assert.Equal("2", view.transform.Find("rightPanel/txt_flag").GetComponent<UILabel>().text);
+                UILabel ops = view.transform.Find("rightPanel/txt_time").GetComponent<UILabel>();
+                Client.Frames(() => ops.text == "10");
+                Assert.Equal("10", ops.text);
+                Client.Tap("ViewTree/MiddleLayer/SweepView/rightPanel/Grid/item");
+                Client.TapShown("ViewTree/MiddleLayer/SweepView/operatePanel/btn_open");
+                Client.Frames(() => EngineLoop.Find("ViewTree/MiddleLayer/SweepView/rightPanel/Grid/item/number")?.activeInHierarchy == true);
+                Assert.Equal("1", view.transform.Find("rightPanel/Grid/item/number").GetComponent<UILabel>().text);
+                Assert.Contains("item_100001+2", EngineLoop.Dump("ViewTree/TopUILabyer"));
                 EngineLoop.click(view.transform.Find("btn_close").gameObject);
             }
             finally
