@@ -7,10 +7,10 @@ namespace Game.Tests
     public class BossBookTests
     {
         [Fact]
-        public void TheFunctionsBossBookButtonShowsEachCardAtItsLevelAndItsUpgradeTheServersLevel()
+        public void TheFunctionsBossBookButtonShowsEachCardAtItsLevel()
         {
             // The shipped world (87.1, asked on entering): card 5001 at level 1; its next level needs 20 of
-            // its fragment, none held. The card's panel's upgrade (87.2) brings it to level 2.
+            // its fragment, none held.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
@@ -24,6 +24,24 @@ namespace Game.Tests
                 Assert.Equal("0/20", card.Find("exp_progress/value").GetComponent<UILabel>().text);
                 Assert.True(card.Find("btn_add").gameObject.activeSelf);
                 Assert.False(card.Find("btn_up").gameObject.activeSelf);
+                Client.Tap("ViewTree/MiddleLayer/BossBookView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void ACardsPanelUpgradesItToTheServersLevel()
+        {
+            // The shipped world: card 5001's panel (a tap on its row) asks its upgrade (87.2): level 2.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
+                Client.TapShown("ViewTree/BaseLayer/MainView/gongneng/grid/btn_bosstj");
+                Transform card = Client.Shown("ViewTree/MiddleLayer/BossBookView/list/grid/5001").transform;
                 EngineLoop.click(card.gameObject);
                 Client.TapShown("ViewTree/MiddleLayer/BossBookView/lvlUp/btn_see");
                 Client.Frames(() => card.Find("lvl").GetComponent<UILabel>().text.Contains("Lv.2"));

@@ -1,5 +1,4 @@
 using com.game.module.test;
-using com.game.Public.Confirm;
 using UnityEngine;
 using Xunit;
 
@@ -44,8 +43,8 @@ namespace Game.Tests
                 ExperienceTests.Join(19);
                 Client.TapShown(Main + "btn_yjsd");
                 Client.TapShown(Main + "btn_cxks");
-                Client.Frames(() => ConfirmMgr.Instance.CurrentConfirmView?.btnOk != null);
-                EngineLoop.click(ConfirmMgr.Instance.CurrentConfirmView.btnOk.gameObject);
+                Client.Frames(() => com.game.Public.Confirm.ConfirmMgr.Instance.CurrentConfirmView?.btnOk != null);
+                EngineLoop.click(com.game.Public.Confirm.ConfirmMgr.Instance.CurrentConfirmView.btnOk.gameObject);
                 UILabel remain = EngineLoop.Find(Main + "remain").GetComponent<UILabel>();
                 Client.Frames(() => remain.text == "ClimbTowerMainView_8001");
                 Assert.Equal("ClimbTowerMainView_8001", remain.text);
