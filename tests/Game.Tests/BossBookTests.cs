@@ -31,5 +31,28 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void ACardsPanelUpgradesItToTheServersLevel()
+        {
+            // The shipped world: card 5001's panel (a tap on its row) asks its upgrade (87.2): level 2.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
+                Client.TapShown("ViewTree/BaseLayer/MainView/gongneng/grid/btn_bosstj");
+                Transform card = Client.Shown("ViewTree/MiddleLayer/BossBookView/list/grid/5001").transform;
+                EngineLoop.click(card.gameObject);
+                Client.TapShown("ViewTree/MiddleLayer/BossBookView/lvlUp/btn_see");
+                Client.Frames(() => card.Find("lvl").GetComponent<UILabel>().text.Contains("Lv.2"));
+                Assert.Contains("Lv.2", card.Find("lvl").GetComponent<UILabel>().text);
+                Assert.Equal("0/30", card.Find("exp_progress/value").GetComponent<UILabel>().text);
+                Client.Tap("ViewTree/MiddleLayer/BossBookView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }

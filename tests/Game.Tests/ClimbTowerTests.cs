@@ -30,5 +30,32 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheSweptTowerIsResetToItsStart()
+        {
+            // The shipped tower: the sweep (8.27) clears to the best floor 30008, which offers the reset;
+            // its confirm (8.22) takes the tower back to its first floor with 1 reset left.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                const string Main = "ViewTree/MiddleLayer/ClimbTowerView/Main/";
+                ExperienceTests.Join(19);
+                Client.TapShown(Main + "btn_yjsd");
+                Client.TapShown(Main + "btn_cxks");
+                Client.Frames(() => com.game.Public.Confirm.ConfirmMgr.Instance.CurrentConfirmView?.btnOk != null);
+                EngineLoop.click(com.game.Public.Confirm.ConfirmMgr.Instance.CurrentConfirmView.btnOk.gameObject);
+                UILabel remain = EngineLoop.Find(Main + "remain").GetComponent<UILabel>();
+                Client.Frames(() => remain.text == "ClimbTowerMainView_8001");
+                Assert.Equal("ClimbTowerMainView_8001", remain.text);
+                Assert.StartsWith("tower_30001", EngineLoop.Find(Main + "curLayer/label").GetComponent<UILabel>().text);
+                Client.Tap(Main + "btn_close");
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
