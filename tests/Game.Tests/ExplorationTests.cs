@@ -1,4 +1,5 @@
 using com.game.module.test;
+using com.game.Public.Confirm;
 using Com.Game.Module.Exploration;
 using UnityEngine;
 using Xunit;
@@ -29,6 +30,35 @@ namespace Game.Tests
                 Assert.Equal(2, mode.data.id[0]);
                 Assert.Equal("30", view.FindInChild<UILabel>("MianView/jinbi/num").text);
                 Assert.Equal("exploration_2", view.FindInChild<UILabel>("MianView/copy_1/title").text);
+                Client.Tap("ViewTree/MiddleLayer/ExplorationView/MianView/btn_close");
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void ADungeonsSweepShowsItsRewards()
+        {
+            // The shipped 8.15 of dungeon 31001: 3 of item 1001 a run, 1 of item 100001 over.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                ExperienceTests.Join(40);
+                Client.TapShown("ViewTree/MiddleLayer/ExplorationView/MianView/copy_1/btn_sd");
+                for (int i = 0; i < 2; i++) // the sweep's confirm, then the diamonds' for the tickets lacking
+                {
+                    Client.Frames(() => ConfirmMgr.Instance.CurrentConfirmView?.btnOk?.gameObject.activeInHierarchy == true);
+                    EngineLoop.click(ConfirmMgr.Instance.CurrentConfirmView.btnOk.gameObject);
+                    EngineLoop.Frames(2);
+                }
+                const string Alert = "ViewTree/TopUILabyer/CommonNewItemsAlertView/grid";
+                Client.Frames(() => EngineLoop.Find(Alert) != null && EngineLoop.Dump(Alert).Contains("item_100001"));
+                Assert.Contains("item_name_1 [UILabel \"item_1001\"]", EngineLoop.Dump(Alert));
+                Assert.Contains("num [UILabel \"3\"]", EngineLoop.Dump(Alert));
+                Client.Tap("ViewTree/TopUILabyer/CommonNewItemsAlertView/mask");
                 Client.Tap("ViewTree/MiddleLayer/ExplorationView/MianView/btn_close");
                 Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
             }

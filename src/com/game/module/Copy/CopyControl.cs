@@ -7,6 +7,8 @@ using com.game.module.test;
 using com.game.Public.Message;
 using com.game.vo;
 using com.net.interfaces;
+using Com.Game.Module.Exploration;
+using Com.Game.Module.GuardShengZong;
 using PCustomDataType;
 using Proto;
 
@@ -160,6 +162,8 @@ namespace Com.Game.Module.Copy
                 return;
             }
             Singleton<CopyPointMode>.Instance.DataUpdate(Singleton<CopyPointMode>.Instance.UPDATE_FAST_FIGHT);
+            Singleton<ExplorationMode>.Instance.updateSweep(msg);
+            Singleton<GuardMode>.Instance.UpdateSweep(msg);
         }
 
         private void Fun_8_25(INetData data)
