@@ -2,6 +2,8 @@ using Assets.Scripts.com.game.module.StateLevel;
 using com.game;
 using com.game.module.StateLevel;
 using com.game.module.test;
+using System.IO;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -10,27 +12,37 @@ namespace Game.Tests
     public class StateLevelTests
     {
         [Fact]
-        public void EnteringTheWorldAsksForTheRealmLevelAndItsMenuOpensOnTheRealmTab()
+        public void TheRealmTabShowsTheLevelAndItsProgressAndItsRewardButtonTakesAReward()
         {
-            // Shipped: realm level 5 with task progress 7; the experience screen's third tab lists the
-            // realm (5).
-            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            // Shipped: realm level 5 with task progress 7 (the first three kinds done); the experience
+            // screen's third tab lists the realm (5); 43.3 of kind 1 answers it got.
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            const string Tab = "ViewTree/MiddleLayer/StateLevelMenu/StateLevelView/";
             try
             {
+                Client.EnterWorld(server);
                 StateLevelModel model = Singleton<StateLevelModel>.Instance;
                 Client.Frames(() => model.stateLevelId != 0);
-                Assert.Equal(5u, model.stateLevelId);
-                Assert.Equal(7u, model.typeInfo);
-
-                StateLevelMenuView menu = Singleton<StateLevelMenuView>.Instance;
                 ExperienceTests.Join(5, "ckb_jjkq");
                 Client.Frames(() => Singleton<StateLevelView>.Instance.IsOpened);
-                Assert.True(Singleton<StateLevelView>.Instance.IsOpened);
-                Assert.True(menu.ckb_stateLevel.value);
-                menu.CloseView();
+                Assert.True(Singleton<StateLevelMenuView>.Instance.ckb_stateLevel.value);
+                Assert.Equal("level_5", EngineLoop.Find(Tab + "info/txt_title").GetComponent<UILabel>().text);
+                Assert.Equal("4", EngineLoop.Find(Tab + "tasks/3/num").GetComponent<UILabel>().text);
+                Assert.True(EngineLoop.Find(Tab + "tasks/3/done").activeSelf);
+                Assert.False(EngineLoop.Find(Tab + "tasks/4/done").activeSelf);
+                Assert.False(EngineLoop.Find(Tab + "tasks/1/get").activeSelf);
+
+                Client.Tap(Tab + "btn_reward");
+                Client.Frames(() => model.rewardType == 1);
+                Assert.Contains("request 43.3", log.ToString());
+                Assert.True(EngineLoop.Find(Tab + "tasks/1/get").activeSelf);
+                Assert.False(EngineLoop.Find(Tab + "tasks/2/get").activeSelf);
+                Assert.Same(Singleton<StateLevelView>.Instance.GetGuideReward(), EngineLoop.Find(Tab + "btn_reward").GetComponent<Button>()); // kind 2 waits
             }
             finally
             {
+                Singleton<StateLevelMenuView>.Instance.CloseView();
                 Singleton<ExperienceView>.Instance.CloseView();
                 Client.Stop(server);
             }

@@ -5,7 +5,7 @@ namespace Assets.Scripts.com.game.module.StateLevel
 {
     /// <summary>
     /// The player's realm level (43_1): its id (a SysLevelVo row) and typeInfo, the progress of
-    /// its kinds of tasks (43_2 updates only that); the reward states got by kind (43_3). A new
+    /// its kinds of tasks (a bit a kind done; 43_2 updates only that); the rewards got (43_3). A new
     /// higher level asks for the level-up screen (needOpenUpView). DevilMeBaseAttrVo is the
     /// player's base attributes in the realm's trial map.
     /// </summary>
@@ -18,7 +18,7 @@ namespace Assets.Scripts.com.game.module.StateLevel
         public uint typeInfo;
         public bool needOpenUpView;
         public PlayerVo DevilMeBaseAttrVo;
-        /// <summary>The state of the last reward got and its kind.</summary>
+        /// <summary>The rewards got (a bit a kind, as typeInfo) and the kind last got.</summary>
         public byte rewardState;
         public byte rewardType;
 
