@@ -1,4 +1,6 @@
 using com.game;
+using Assets.Scripts.com.game.module.DungeonEnter;
+using com.game.module.battle;
 using com.game.module.test;
 using UnityEngine;
 using Xunit;
@@ -28,6 +30,28 @@ namespace Game.Tests
                 Assert.True(view.Find("starElite").gameObject.activeSelf);
                 Client.Tap("ViewTree/MiddleLayer/DailyDungeonEnterView/btnClose");
                 Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheTrialCopysFightShowsNoCityWindowOverIt()
+        {
+            // btnFightNormal enters the shipped normal copy 30101 (4.1 by its map): the experience screen and the
+            // trial screen, opened in the city, close with it.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                ExperienceTests.Join(136);
+                Client.TapShown("ViewTree/MiddleLayer/DailyDungeonEnterView/btnFightNormal");
+                Client.Frames(() => MapParser.Instance.MapId == 30101 && Singleton<BattleView>.Instance.IsOpened);
+
+                Assert.False(Singleton<ExperienceView>.Instance.IsOpened);
+                Assert.False(Singleton<DailyDungeonEnterView>.Instance.IsOpened);
+                Assert.Equal("MiddleLayer", EngineLoop.Dump("ViewTree/MiddleLayer").Trim()); // nothing shown over the fight
             }
             finally
             {

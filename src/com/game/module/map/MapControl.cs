@@ -372,7 +372,8 @@ namespace com.game.module.map
             }
             _waitPlayers.Clear();
             CreateMapPoint(mapId);
-            // A city shows the main screen, any other map the fight screen.
+            // A city shows the main screen, any other map the fight screen; leaving the city (its
+            // main screen open) closes the windows opened over it.
             if (isCityMap)
             {
                 Singleton<BattleView>.Instance.CloseView();
@@ -380,6 +381,10 @@ namespace com.game.module.map
             }
             else
             {
+                if (Singleton<MainView>.Instance.IsOpened)
+                {
+                    ViewManager.CloseAllView(false);
+                }
                 Singleton<MainView>.Instance.CloseView();
                 Singleton<BattleView>.Instance.OpenView();
             }
