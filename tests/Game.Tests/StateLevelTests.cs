@@ -38,7 +38,32 @@ namespace Game.Tests
                 Assert.Contains("request 43.3", log.ToString());
                 Assert.True(EngineLoop.Find(Tab + "tasks/1/get").activeSelf);
                 Assert.False(EngineLoop.Find(Tab + "tasks/2/get").activeSelf);
-                Assert.Same(Singleton<StateLevelView>.Instance.GetGuideReward(), EngineLoop.Find(Tab + "btn_reward").GetComponent<Button>()); // kind 2 waits
+                Assert.True(EngineLoop.Find(Tab + "btn_reward").GetComponent<Button>().isEnabled); // kind 2's waits
+            }
+            finally
+            {
+                Singleton<StateLevelMenuView>.Instance.CloseView();
+                Singleton<ExperienceView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void ARefusedRewardShowsTheErrorAndLeavesItNotGot()
+        {
+            // Refused for the first kind or, after the shipped one was taken, the second.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 43.3 u8 1\nreply 43.3 u16 4301 u8 1 u8 1\non 43.3 u8 2\nreply 43.3 u16 4301 u8 3 u8 2\n");
+            const string Tab = "ViewTree/MiddleLayer/StateLevelMenu/StateLevelView/";
+            try
+            {
+                ExperienceTests.Join(5, "ckb_jjkq");
+                byte got = Singleton<StateLevelModel>.Instance.rewardState;
+                Client.TapShown(Tab + "btn_reward");
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("Errorcode 4301"));
+
+                Assert.Contains("Errorcode 4301 is not defined", EngineLoop.Dump("ViewTree/TopUILabyer"));
+                Assert.Equal(got, Singleton<StateLevelModel>.Instance.rewardState);
+                Assert.False(EngineLoop.Find(Tab + "tasks/" + (got + 1) + "/get").activeSelf);
             }
             finally
             {

@@ -131,8 +131,12 @@ namespace com.game.module.StateLevel
 
         public override void Clear()
         {
-            // Closes the child view first because it lives inside this view's object.
+            // Closes the child view first because it lives inside this view's object; the tabs
+            // are built again by the next open's Init.
             Singleton<StateLevelView>.Instance.CloseView();
+            viewDic.Clear();
+            currView = null;
+            curr = null;
             base.Clear();
         }
     }
