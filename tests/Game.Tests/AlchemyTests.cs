@@ -67,6 +67,35 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheTrainingTabShowsTheWornPiecesRollAndItsSave()
+        {
+            // The shipped world: 14.55 keys the worn piece's roll by its own id 601 (first attribute at 1);
+            // a train (14.56) rolls it to 6, the save (14.57) comes with position 1 trained to 6 (14.2).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string Info = "ViewTree/MiddleLayer/Alchemy/Train/info/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_lianbaolu");
+                Client.TapShown("ViewTree/MiddleLayer/Alchemy/function/chb_refine_train");
+                UILabel num = Client.Shown(Info + "equipInfo/progress0/num").GetComponent<UILabel>();
+                Client.Frames(() => num.text != "0%");
+                Assert.Equal("0%[279800]（+1%）[-]", num.text);
+
+                Client.Tap(Info + "btn_train");
+                Client.TapShown("ViewTree/ConfirmView2(Clone)/tanchuang1/btn_queding");
+                Client.Frames(() => num.text.Contains("+6%"));
+                Client.Tap(Info + "btn_save");
+                Client.Frames(() => num.text == "6%");
+                Assert.Equal("6%", num.text);
+                Client.Tap("ViewTree/MiddleLayer/Alchemy/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheMedicineTabAbsorbsTheBagsMedicineAndShowsTheServersUpgrade()
         {
             // The shipped world: the medicines pushed on entering (39.1: fight points 800, medicine 1 at
