@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using com.game.module.test;
 using Assets.Scripts.com.game.module.Role.Fame;
 using UnityEngine;
@@ -13,7 +12,7 @@ namespace Game.Tests
         public void FamePointsPushedOnEnteringShowOnTheFameTabAndLetItRise()
         {
             // The shipped world: 150 fame points on entering, more than the 100 that rank 1 needs; rising
-            // is granted. The role button, then the role window's fame tab.
+            // is granted, to rank 1. The role button, then the role window's fame tab.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string top = "ViewTree/MiddleLayer/RoleView/Fame/top/";
             try
@@ -26,11 +25,12 @@ namespace Game.Tests
                 Assert.Equal("150/100", EngineLoop.Find(top + "exp_progress/value").GetComponent<UILabel>().text);
                 Assert.True(EngineLoop.Find(top + "btn_up").GetComponent<Button>().isEnabled);
 
-                List<int> codes = new List<int>();
-                Singleton<FameModel>.Instance.dataUpdated += (sender, code) => codes.Add(code);
+                UILabel next = EngineLoop.Find(top + "nextTxt").GetComponent<UILabel>();
+                Assert.Equal("fame_1", next.text);
                 EngineLoop.click(EngineLoop.Find(top + "btn_up"));
-                Client.Frames(() => codes.Count > 0);
-                Assert.Equal(new[] { FameModel.UPDATE_lvl }, codes);
+                Client.Frames(() => next.text != "fame_1");
+                Assert.Equal("fame_2", next.text); // rank 1 now (84.3), rank 2 next
+                Assert.Equal("1", EngineLoop.Find(top + "titleIcon").GetComponent<UISprite>().spriteName);
             }
             finally
             {
