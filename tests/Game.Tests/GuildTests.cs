@@ -79,6 +79,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheInfoTabsRenameShowsTheServersNewName()
+        {
+            // The shipped world: the rename (31.16) comes with the guild's info anew (31.6) named "bigfam".
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                CreateGuild();
+                Client.TapShown(Window + "info/info/guildname/changename");
+                EngineLoop.type(Client.Shown(Window + "info/info/create/inp_zongpaimingcheng"), "bigfam");
+                Client.Tap(Window + "info/info/create/btn_create");
+                Client.Frames(() => Text(Window + "info/info/guildname/value") == "bigfam");
+                Assert.Equal("bigfam", Text(Window + "info/info/guildname/value"));
+            }
+            finally
+            {
+                Leave();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void MembersWhoJoinAndLeaveChangeTheMemberList()
         {
             // After the member list: "bo" joins (31.34) and "ann" leaves (31.35).
