@@ -32,9 +32,16 @@ namespace Game.Tests
                 Assert.Contains("ann", NGUITools.FindInChild<UILabel>(rooms[1], "state_pk/lab_owner").text);
                 Assert.False(NGUITools.FindChild(rooms[0], "btn_createRoom").activeSelf);
                 Assert.True(NGUITools.FindChild(rooms[2], "btn_createRoom").activeSelf);
+
+                // The first room's challenge (82.4) joins room 7: its slots show "host" and the player (82.2).
+                EngineLoop.click(NGUITools.FindChild(rooms[0], "state_pk/btn_challenge"));
+                Client.Frames(() => EngineLoop.Find("ViewTree/MiddleLayer/PKRoom/grid/item(Clone)#1") != null);
+                Assert.Equal("80 host", EngineLoop.Find("ViewTree/MiddleLayer/PKRoom/grid/item(Clone)#0/lab_title").GetComponent<UILabel>().text);
+                Assert.Equal("80 hero", EngineLoop.Find("ViewTree/MiddleLayer/PKRoom/grid/item(Clone)#1/lab_title").GetComponent<UILabel>().text);
             }
             finally
             {
+                Singleton<PVPPKRoom>.Instance.CloseView();
                 view.CloseView();
                 Singleton<ExperienceView>.Instance.CloseView();
                 Client.Stop(server);
