@@ -28,6 +28,12 @@ namespace Game.Tests
                 const string Messages = "ViewTree/MiddleLayer/LoveView/PersonalZoneView/messages";
                 Client.Frames(() => EngineLoop.Dump(Messages).Contains("[UILabel \"hello\"]"));
                 Assert.Contains("[UILabel \"hello\"]", EngineLoop.Dump(Messages));
+
+                // The signature typed is sent (76.4); the input shows the one the server kept.
+                UIInput sign = EngineLoop.Find("ViewTree/MiddleLayer/LoveView/PersonalZoneView/signInput").GetComponent<UIInput>();
+                EngineLoop.type(sign.gameObject, "my sign");
+                Client.Frames(() => sign.value != "my sign");
+                Assert.Equal("glad to meet you", sign.value);
                 Client.Tap("ViewTree/MiddleLayer/LoveView/btnClose");
             }
             finally
