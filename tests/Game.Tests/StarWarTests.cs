@@ -13,7 +13,7 @@ namespace Game.Tests
         [Fact]
         public void TheStartedStarWarOpensFromItsGuideAndShowsTheTasksItAsksFor()
         {
-            // The war runs 600 s more (pushed on entering); task 1 accepted (state 0), 3 done.
+            // The war runs 600 s more (pushed on entering); task 1 done (state 1), 10 of 10; task 2 not listed.
             GameServer.Server server = Client.Serve(Client.Shipped);
             try
             {
@@ -27,9 +27,14 @@ namespace Game.Tests
                 Client.Frames(() => (row = EngineLoop.Find("ViewTree/MiddleLayer/StarWarView/reward/panel/grid/0")) != null
                     && row.transform.Find("target").GetComponent<UILabel>().text != "");
 
-                Assert.Equal("starwar_1(3/10)", row.transform.Find("target").GetComponent<UILabel>().text);
-                Assert.False(row.transform.Find("btn").gameObject.activeSelf);
-                Assert.Equal("starwar_2", EngineLoop.Find("ViewTree/MiddleLayer/StarWarView/reward/panel/grid/1/name").GetComponent<UILabel>().text);
+                Assert.Equal("starwar_1(10/10)", row.transform.Find("target").GetComponent<UILabel>().text);
+                Assert.True(row.transform.Find("btn").gameObject.activeSelf);
+                // Task 2, not listed, is offered to accept (112.4); the server's change (112.3) accepts it, 0 of 5.
+                const string Row1 = "ViewTree/MiddleLayer/StarWarView/reward/panel/grid/1/";
+                Assert.Equal("starwar_2", EngineLoop.Find(Row1 + "name").GetComponent<UILabel>().text);
+                Client.Tap(Row1 + "btn");
+                Client.Frames(() => !EngineLoop.Find(Row1 + "btn").activeSelf);
+                Assert.Equal("starwar_2(0/5)", EngineLoop.Find(Row1 + "target").GetComponent<UILabel>().text);
                 EngineLoop.click(EngineLoop.Find("ViewTree/MiddleLayer/StarWarView/btn_close"));
             }
             finally
