@@ -17,24 +17,25 @@ namespace Game.Tests
             Client.TapShown("ViewTree/BaseLayer/MainView/gongneng/grid/btn_qiyue");
             UILabel atk = Client.Shown(View + "AttrGrid/ckb_atk/label").GetComponent<UILabel>();
             Client.Frames(() => atk.text.EndsWith("[4e321e]20[-]"));
-            Assert.EndsWith("[4e321e]0[-]", EngineLoop.Find(View + "AttrGrid/ckb_hp/label").GetComponent<UILabel>().text);
+            UILabel hp = EngineLoop.Find(View + "AttrGrid/ckb_hp/label").GetComponent<UILabel>();
+            Assert.EndsWith("[4e321e]0[-]", hp.text);
             Client.TapShown(View + "panel/list/item(Clone)/boxGrid/item(Clone)");
             Client.TapShown("ViewTree/TopUILabyer/ContractTipsView/btnMenu/btn_sign");
-            return atk;
+            return hp;
         }
 
         [Fact]
         public void TheContractsShowEachTypesAttributeAndASignAddsToItsLevel()
         {
             // The shipped world: two items placed at level 1 of the attack contract (type 2), one of the
-            // magic defence (4); the sign is answered with three at the attack's level 1.
+            // magic defence (4); the sign (the hp contract's first open slot) is answered with one at the hp's level 1.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                UILabel atk = OpenAndSign();
-                Client.Frames(() => atk.text.EndsWith("[4e321e]30[-]"));
-                Assert.Equal(3, Singleton<ContractMode>.Instance.dic[ContractType.TYPE_ATK][1].n);
-                Assert.EndsWith("[4e321e]30[-]", atk.text);
+                UILabel hp = OpenAndSign();
+                Client.Frames(() => hp.text.EndsWith("[4e321e]10[-]"));
+                Assert.Equal(1, Singleton<ContractMode>.Instance.dic[ContractType.TYPE_HP][1].n);
+                Assert.EndsWith("[4e321e]10[-]", hp.text);
                 Client.Tap("ViewTree/MiddleLayer/PrimordialSpiritView/btn_close");
             }
             finally
@@ -46,14 +47,14 @@ namespace Game.Tests
         [Fact]
         public void ARefusedSignShowsItsErrorAndChangesNothing()
         {
-            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 86.2\nreply 86.2 u16 8602 u8 2 u8 1 u8 3\n");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 86.2\nreply 86.2 u16 8602 u8 1 u8 1 u8 1\n");
             try
             {
-                UILabel atk = OpenAndSign();
+                UILabel hp = OpenAndSign();
                 Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("Errorcode 8602"));
                 Assert.Contains("Errorcode 8602", EngineLoop.Dump("ViewTree/TopUILabyer"));
-                Assert.Equal(2, Singleton<ContractMode>.Instance.dic[ContractType.TYPE_ATK][1].n);
-                Assert.EndsWith("[4e321e]20[-]", atk.text);
+                Assert.False(Singleton<ContractMode>.Instance.dic.ContainsKey(ContractType.TYPE_HP));
+                Assert.EndsWith("[4e321e]0[-]", hp.text);
                 Client.Tap("ViewTree/MiddleLayer/PrimordialSpiritView/btn_close");
             }
             finally
