@@ -46,6 +46,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheEquipmentSetsShowTheSetsOwnedAndWornOnEntering()
+        {
+            // The shipped world: set 1 owned (5.33) and worn (5.32) on entering; set 2 costs 100 diamonds.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.Tap(Main + "bottomright/btn_renwu");
+                Client.TapShown("ViewTree/MiddleLayer/RoleView/Property/btn_set");
+                Transform tabs = Client.Shown("ViewTree/MiddleLayer/EquipSetView/tab/grid").transform;
+                Client.Frames(() => tabs.childCount > 1);
+                Assert.Equal("on", tabs.GetChild(0).GetComponent<UIToggle>().DumpState());
+                Assert.False(tabs.GetChild(0).Find("price").gameObject.activeSelf);
+                Assert.Equal("100", tabs.GetChild(1).Find("price").GetComponent<UILabel>().text);
+                Assert.True(tabs.GetChild(1).Find("price").gameObject.activeSelf);
+                Client.Tap("ViewTree/MiddleLayer/EquipSetView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheVigoursTapBuysVigourForDiamonds()
         {
             GameServer.Server server = Client.EnterWorld(Client.Shipped);

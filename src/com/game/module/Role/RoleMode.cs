@@ -84,7 +84,7 @@ namespace Com.Game.Module.Role
 
         public List<PGoods> GetCurEquipSetList(int set = -1)
         {
-            byte current = set < 0 ? MeVo.instance.EquipSet : (byte)set;
+            byte current = set <= 0 ? MeVo.instance.EquipSet : (byte)set;
             return equipList.FindAll(g => g.set == current);
         }
 

@@ -192,7 +192,7 @@ namespace Assets.Scripts.com.game.module.Role.Equip
 
         private void updateEquip()
         {
-            // Set 0 is requested here, whatever set is currently active.
+            // 0 asks for the set that is worn.
             List<PCustomDataType.PGoods> eList = RoleMode.Instance.GetCurEquipSetList(0);
             // Nine entries so goods.pos can index it directly; position 0 stays unused.
             bool[] posList = new bool[9];
