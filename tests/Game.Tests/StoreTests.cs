@@ -48,5 +48,29 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheMallsArenaStoreShowsItsGoodsPricedInArenaCoins()
+        {
+            // The shipped arena store (shop 2): slot 1, 2 of goods 1001, 4 of 5 left, 30 arena coins (money type 3).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string Mall = "ViewTree/TopLayer/MallShopView/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_shangcheng");
+                Client.TapShown(Mall + "function/grid/3btn_menu_duihuan");
+                Client.TapShown(Mall + "duihuan/tab/scrollview/Grid/toggle1");
+                Transform slot = Client.Shown(Mall + "duihuan/StoreView/mainView/right/goodsListContainer/grid/01").transform;
+                Client.Frames(() => slot.Find("price").GetComponent<UILabel>().text == "30");
+                Assert.Equal("30", slot.Find("price").GetComponent<UILabel>().text);
+                Assert.Equal("900007", slot.Find("jb").GetComponent<UISprite>().spriteName);
+                Assert.Equal("StoreShopView_200[279800]4/5", slot.Find("allNum").GetComponent<UILabel>().text);
+                Client.Tap(Mall + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
