@@ -1,3 +1,8 @@
+using com.game;
+using com.game.module.main;
+using com.game.module.test;
+using com.game.vo;
+using Com.Game.Module.PvpDuel;
 using UnityEngine;
 using Xunit;
 
@@ -26,14 +31,49 @@ namespace Game.Tests
                 Assert.Equal("9", Text("topList/myzl"));
                 Assert.Equal("5", Text("dragoncard/value"));
                 Assert.False(EngineLoop.Find(View + "matchOk").activeSelf);
-
-                Client.Tap(View + "btn_start");
-                Client.Frames(() => EngineLoop.Find(View + "matchOk").activeSelf);
-                Assert.Equal("rival", Text("matchOk/headEnemy/name"));
                 Client.Tap(View + "btn_close");
             }
             finally
             {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheRivalFoundIsFoughtOnTheDuelsMapAndFelledBySkillTheWinsResultShowsThenTheCity()
+        {
+            // Shipped: the match finds "rival"; the fight (36.10) brings him as a robot on map 40006
+            // with a 3 s countdown; the win (36.16 u8 1) brings the result: won, 6 fights, +12, 2
+            // dragon cards and 2 of 1001.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string button = "ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_61";
+            const string result = "ViewTree/MiddleLayer/PVPDuelResultView/";
+            try
+            {
+                Client.Frames(() => EngineLoop.Find(button)?.activeInHierarchy == true);
+                Client.Tap(button);
+                Client.TapShown(View + "btn_start");
+                Client.Frames(() => MapParser.Instance.MapId == 40006 && AppMap.Instance.GetPlayer("20001")?.Controller != null);
+                Assert.Equal("rival", PVPDuelMode.Instance.EnemyName);
+                Assert.True(MapParser.Instance.IsPVPMap);
+                EngineLoop.Wait(4);
+
+                Client.TapShown("ViewTree/BaseLayer/BattleView/skills/jineng/btn_jineng1");
+                Client.Shown(result + "title");
+                Assert.Equal(0ul, AppMap.Instance.GetPlayer("20001").GetMeVoByType<PlayerVo>().CurHp);
+                Assert.Equal("PvPDuelResultView_100", EngineLoop.Find(result + "title").GetComponent<UILabel>().text);
+                Assert.Equal("[279800]+12", EngineLoop.Find(result + "jifen").GetComponent<UILabel>().text);
+                Assert.Equal("6", EngineLoop.Find(result + "times").GetComponent<UILabel>().text);
+                Assert.Equal(2, EngineLoop.Find(result + "grid").transform.childCount - 1);
+
+                Client.Tap(result + "AutoGoCity/btn_back");
+                Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<MainView>.Instance.IsOpened);
+                Assert.False(Singleton<PvPDuelResultView>.Instance.IsOpened);
+                Assert.Null(AppMap.Instance.GetPlayer("20001"));
+            }
+            finally
+            {
+                Singleton<PVPDuelView>.Instance.CloseView();
                 Client.Stop(server);
             }
         }

@@ -92,6 +92,8 @@ namespace Com.Game.Module.PvpDuel
                     matchOk.SetActive(true);
                     enemyHead.spriteName = Singleton<RoleMode>.Instance.GetPlayerHeadSpriteName(PVPDuelMode.Instance.EnemyJob);
                     enemyName.text = PVPDuelMode.Instance.EnemyName;
+                    // The rival found, the fight is asked for (36.10); its start comes as 36.11.
+                    PVPDuelMode.Instance.ApplyFight();
                     break;
                 case PVPDuelMode.UPDATE_DRAGONCARD:
                     labDragonCard.text = PVPDuelMode.Instance.DragonCard.ToString();

@@ -371,12 +371,21 @@ namespace com.game.module.map
                 PlayerMgr.instance.addPlayer(vo);
             }
             _waitPlayers.Clear();
+            // The robots that a duel or a team copy sent for this map come with it (their AI through their callback).
+            PlayerRobotMgr.Instance.CreateRobot();
             CreateMapPoint(mapId);
             // A city shows the main screen, any other map the fight screen.
             if (isCityMap)
             {
                 Singleton<BattleView>.Instance.CloseView();
                 Singleton<MainView>.Instance.OpenView();
+                // Back in the city, a duel played to its result queues the next match.
+                Singleton<Com.Game.Module.PvpDuel.PVPDuelMode>.Instance.OnEnterCity();
+                Singleton<com.game.module.JobDuel.JobDuelMode>.Instance.OnEnterCity();
+                Singleton<com.game.module.BraveDuel.BraveDuelMode>.Instance.OnEnterCity();
+                Singleton<com.game.module.CrossTeamDuel.CrossTeamDuelMode>.Instance.OnEnterCity();
+                Singleton<Assets.Scripts.com.game.module.KingWar.KingWarMode>.Instance.OnEnterCity();
+                Singleton<Com.Game.Module.TrumpFight.TrumpFightMode>.Instance.OnEnterCity();
             }
             else
             {

@@ -1,7 +1,51 @@
+using com.game;
+using com.game.module.BraveDuel;
+using com.game.module.JobDuel;
+using com.game.module.test;
+using com.u3d.bases.display.character;
+using Com.Game.Module.PvpDuel;
+using Com.Game.Module.TeamCopy;
+
 namespace com.u3d.bases.controller
 {
     /// <summary>A player's death, as DeathController plays it for any role.</summary>
     public class PlayerDeathController : DeathController
     {
+        private bool dead;
+
+        /// <summary>
+        /// A player whose HP is gone lies in the death state (which the modules read), and his fall is
+        /// told once to the fight of the map: the duel's, the job duel's or the brave duel's result, a
+        /// team copy's robot team.
+        /// </summary>
+        protected override void CheckDeath()
+        {
+            if (MeBaseRoleVo == null || dead == (MeBaseRoleVo.CurHp == 0))
+            {
+                return;
+            }
+            dead = !dead;
+            if (!dead)
+            {
+                return;
+            }
+            MeController.ACTControler.SetImmediately(ActionState.NAME_DEATH);
+            if (MapParser.Instance.IsPVPMap)
+            {
+                Singleton<PVPDuelControl>.Instance.PlayerDeath(MeController.Me as PlayerDisplay);
+            }
+            if (MapParser.Instance.IsJobDuel)
+            {
+                Singleton<JobDuelControl>.Instance.PlayerDeath(MeController.Me as PlayerDisplay);
+            }
+            if (MapParser.Instance.isBraveDuel)
+            {
+                Singleton<BraveDuelControl>.Instance.PlayerDeath(MeController.Me as PlayerDisplay);
+            }
+            if (Singleton<TeamCopyMode>.Instance.IsTeamCopyMap())
+            {
+                Singleton<TeamCopyMode>.Instance.PlayerDeath(MeController.Me);
+            }
+        }
     }
 }
