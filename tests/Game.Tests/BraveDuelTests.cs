@@ -1,6 +1,7 @@
 using com.game;
 using com.game.module.test;
 using com.game.module.BraveDuel;
+using com.game.module.main;
 using UnityEngine;
 using Xunit;
 
@@ -39,10 +40,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void StartAsksForAMatchAndTheFoundRivalShowsByName()
+        public void TheFoundRivalIsFoughtOnTheBraveDuelsMapAndFelledBySkillTheResultShowsThenTheCity()
         {
-            // The shipped world: the match starts and a rival "rival" (job 2) is found at once.
+            // The shipped world: the match finds "rival" (job 2) at once and takes the player to map
+            // 60006 with him as a robot; his fall told (111.8 u8 1) brings the win: 5 wins, 3 and 2
+            // points, 1 of 1001.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string result = "ViewTree/MiddleLayer/BraveDuelResultView/";
             try
             {
                 BraveDuelView view = Singleton<BraveDuelView>.Instance;
@@ -51,18 +55,26 @@ namespace Game.Tests
                 EngineLoop.Frames(2);
 
                 EngineLoop.click(Client.Shown("ViewTree/MiddleLayer/BraveDuelView/btn_start"));
-                Client.Frames(() => Singleton<BraveDuelMode>.Instance.EnemyName == "rival");
-                EngineLoop.Frames(1);
-
-                Transform matchOk = view.gameObject.transform.Find("matchOk");
-                Assert.True(matchOk.gameObject.activeSelf);
-                Assert.Equal("rival", matchOk.Find("headEnemy/name").GetComponent<UILabel>().text);
+                Client.Frames(() => MapParser.Instance.MapId == 60006 && AppMap.Instance.GetPlayer("77")?.Controller != null);
+                Assert.Equal("rival", Singleton<BraveDuelMode>.Instance.EnemyName);
+                Assert.True(MapParser.Instance.isBraveDuel);
                 Assert.False(Singleton<MatchingView>.Instance.IsOpened);
-                Client.Tap("ViewTree/MiddleLayer/BraveDuelView/btn_close");
-                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
+                EngineLoop.Wait(4);
+
+                Client.TapShown("ViewTree/BaseLayer/BattleView/skills/jineng/btn_jineng1");
+                Client.Shown(result + "title");
+                Assert.Equal("PvPDuelResultView_100", EngineLoop.Find(result + "title").GetComponent<UILabel>().text);
+                Assert.Equal("5", EngineLoop.Find(result + "jifen").GetComponent<UILabel>().text);
+                Assert.Equal("BraveDuelResultView_100", EngineLoop.Find(result + "phase").GetComponent<UILabel>().text);
+
+                Client.Tap(result + "AutoGoCity/btn_back");
+                Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<MainView>.Instance.IsOpened);
+                Assert.False(Singleton<BraveDuelResultView>.Instance.IsOpened);
             }
             finally
             {
+                Singleton<BraveDuelView>.Instance.CloseView();
+                Singleton<ExperienceView>.Instance.CloseView();
                 Client.Stop(server);
             }
         }
