@@ -1,5 +1,8 @@
 using Assets.Scripts.com.game.module.KingWar;
 using com.game.module.test;
+using com.game;
+using com.game.module.main;
+using com.game.vo;
 using UnityEngine;
 using Xunit;
 
@@ -31,6 +34,42 @@ namespace Game.Tests
             }
             finally
             {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheRivalFoundIsFoughtOnTheQualifiersMapTheServerFellsHimOnTheHitAndTheResultShowsThenTheCity()
+        {
+            // The shipped world: the match finds "rival" (20003), whom the server shows on map 96201;
+            // the hit (13.12) brings his fall (4.13) and the win: 4 of 5, +30, 1 of 1001.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string result = "ViewTree/MiddleLayer/KingWarResultView/";
+            try
+            {
+                KingWarMode mode = Singleton<KingWarMode>.Instance;
+                Client.Frames(() => mode.state == KingWarState.ranking);
+                EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_122"));
+                Client.TapShown("ViewTree/MiddleLayer/KingWarView/left/btn_fight");
+                Client.Frames(() => MapParser.Instance.MapId == 96201 && AppMap.Instance.GetPlayer("20003")?.Controller != null);
+                Assert.Equal("rival", mode.EnemyName);
+                Assert.True(MapParser.Instance.IsKingWarRank);
+                EngineLoop.Wait(4);
+
+                Client.TapShown("ViewTree/BaseLayer/BattleView/skills/jineng/btn_jineng1");
+                Client.Shown(result + "title");
+                Assert.Equal(0ul, AppMap.Instance.GetPlayer("20003").GetMeVoByType<PlayerVo>().CurHp);
+                Assert.Equal("PvPDuelResultView_100", EngineLoop.Find(result + "title").GetComponent<UILabel>().text);
+                Assert.Equal("[279800]+30", EngineLoop.Find(result + "jifen").GetComponent<UILabel>().text);
+                Assert.Equal("4/5", EngineLoop.Find(result + "phase").GetComponent<UILabel>().text);
+
+                Client.Tap(result + "AutoGoCity/btn_back");
+                Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<MainView>.Instance.IsOpened);
+                Assert.False(Singleton<KingWarResultView>.Instance.IsOpened);
+            }
+            finally
+            {
+                Singleton<KingWarView>.Instance.CloseView();
                 Client.Stop(server);
             }
         }
