@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using com.game;
 using com.game.module.main;
 using com.game.module.test;
@@ -98,6 +99,37 @@ namespace Game.Tests
             }
             finally
             {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void APlayerFelledByTheRivalTellsHisLossAndTheLostResultTakesHimBackToTheCity()
+        {
+            // The rival's robot hits for 9000000 with skill 10001: the player's fall goes out as his
+            // loss (36.16 u8 0), whose result is lost, 8 points down.
+            string robot = Regex.Match(Client.Shipped, "reply 36.15 .*").Value.Replace("u32 4067590277 ", "u32 1121582857 ")
+                .Replace("u64 1800 u64 2200", "u64 9000000 u64 9000000").Replace("[ ] [ ] [ ] [ ] ]", "[ u32 10001 ] [ ] [ ] [ ] ]");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 36.10\n" + robot + "\nreply 4.1 u32 40006 u8 1 u16 10 u16 10\n");
+            const string button = "ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_61";
+            const string result = "ViewTree/MiddleLayer/PVPDuelResultView/";
+            try
+            {
+                Client.Frames(() => EngineLoop.Find(button)?.activeInHierarchy == true);
+                Client.Tap(button);
+                Client.TapShown(View + "btn_start");
+                Client.Shown(result + "title");
+                Assert.Equal(0ul, MeVo.instance.CurHp);
+                Assert.Equal("PvPDuelResultView_200", EngineLoop.Find(result + "title").GetComponent<UILabel>().text);
+                Assert.Equal("[279800]-8", EngineLoop.Find(result + "jifen").GetComponent<UILabel>().text);
+
+                Client.Tap(result + "AutoGoCity/btn_back");
+                Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<MainView>.Instance.IsOpened);
+                Assert.False(Singleton<PvPDuelResultView>.Instance.IsOpened);
+            }
+            finally
+            {
+                Singleton<PVPDuelView>.Instance.CloseView();
                 Client.Stop(server);
             }
         }
