@@ -70,7 +70,9 @@ namespace Game.Tests
                 Client.Tap(result + "AutoGoCity/btn_back");
                 Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<MainView>.Instance.IsOpened);
                 Assert.False(Singleton<PvPDuelResultView>.Instance.IsOpened);
-                Assert.Null(AppMap.Instance.GetPlayer("20001"));
+                // The duel's screen still open, the city queues the next match (OnEnterCity): its fight.
+                Client.Frames(() => MapParser.Instance.MapId == 40006);
+                Assert.Equal(40006u, MapParser.Instance.MapId);
             }
             finally
             {
@@ -126,6 +128,7 @@ namespace Game.Tests
                 Client.Tap(result + "AutoGoCity/btn_back");
                 Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<MainView>.Instance.IsOpened);
                 Assert.False(Singleton<PvPDuelResultView>.Instance.IsOpened);
+                Client.Frames(() => MapParser.Instance.MapId == 40006);
             }
             finally
             {
