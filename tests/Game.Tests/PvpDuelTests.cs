@@ -17,10 +17,9 @@ namespace Game.Tests
         private static string Text(string path) => EngineLoop.Find(View + path).GetComponent<UILabel>().text;
 
         [Fact]
-        public void TheDuelsButtonShowsThePlayersRanksAndMatchingFindsAnOpponent()
+        public void TheDuelsButtonShowsThePlayersRanks()
         {
-            // Shipped: the duel open; score 1200, rank 4, combat-power rank 9; 5 dragon cards; the
-            // match finds "rival".
+            // Shipped: the duel open; score 1200, rank 4, combat-power rank 9; 5 dragon cards.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string button = "ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_61";
             try
