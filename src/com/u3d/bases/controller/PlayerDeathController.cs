@@ -14,9 +14,9 @@ namespace com.u3d.bases.controller
         private bool dead;
 
         /// <summary>
-        /// A player whose HP is gone lies in the death state (which the modules read), and his fall is
-        /// told once to the fight of the map: the duel's, the job duel's or the brave duel's result, a
-        /// team copy's robot team.
+        /// A player whose HP is gone lies in the death state (which the modules read) till he stands
+        /// again, and his fall is told once to the fight of the map: the duel's, the job duel's or the
+        /// brave duel's result, a team copy's robot team.
         /// </summary>
         protected override void CheckDeath()
         {
@@ -25,11 +25,11 @@ namespace com.u3d.bases.controller
                 return;
             }
             dead = !dead;
+            MeController.ACTControler?.SetImmediately(dead ? ActionState.NAME_DEATH : ActionState.NAME_IDLE);
             if (!dead)
             {
                 return;
             }
-            MeController.ACTControler.SetImmediately(ActionState.NAME_DEATH);
             if (MapParser.Instance.IsPVPMap)
             {
                 Singleton<PVPDuelControl>.Instance.PlayerDeath(MeController.Me as PlayerDisplay);
