@@ -1,3 +1,9 @@
+using System.Text.RegularExpressions;
+using com.game;
+using com.game.module.main;
+using com.game.module.test;
+using com.game.vo;
+using Com.Game.Module.PvpDuel;
 using UnityEngine;
 using Xunit;
 
@@ -11,10 +17,9 @@ namespace Game.Tests
         private static string Text(string path) => EngineLoop.Find(View + path).GetComponent<UILabel>().text;
 
         [Fact]
-        public void TheDuelsButtonShowsThePlayersRanksAndMatchingFindsAnOpponent()
+        public void TheDuelsButtonShowsThePlayersRanks()
         {
-            // Shipped: the duel open; score 1200, rank 4, combat-power rank 9; 5 dragon cards; the
-            // match finds "rival".
+            // Shipped: the duel open; score 1200, rank 4, combat-power rank 9; 5 dragon cards.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string button = "ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_61";
             try
@@ -26,14 +31,51 @@ namespace Game.Tests
                 Assert.Equal("9", Text("topList/myzl"));
                 Assert.Equal("5", Text("dragoncard/value"));
                 Assert.False(EngineLoop.Find(View + "matchOk").activeSelf);
-
-                Client.Tap(View + "btn_start");
-                Client.Frames(() => EngineLoop.Find(View + "matchOk").activeSelf);
-                Assert.Equal("rival", Text("matchOk/headEnemy/name"));
                 Client.Tap(View + "btn_close");
             }
             finally
             {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheRivalFoundIsFoughtOnTheDuelsMapAndFelledBySkillTheWinsResultShowsThenTheCity()
+        {
+            // Shipped: the match finds "rival"; the fight (36.10) brings him as a robot on map 40006
+            // with a 3 s countdown; the win (36.16 u8 1) brings the result: won, 6 fights, +12, 2
+            // dragon cards and 2 of 1001.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string button = "ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_61";
+            const string result = "ViewTree/MiddleLayer/PVPDuelResultView/";
+            try
+            {
+                Client.Frames(() => EngineLoop.Find(button)?.activeInHierarchy == true);
+                Client.Tap(button);
+                Client.TapShown(View + "btn_start");
+                Client.Frames(() => MapParser.Instance.MapId == 40006 && AppMap.Instance.GetPlayer("20001")?.Controller != null);
+                Assert.Equal("rival", PVPDuelMode.Instance.EnemyName);
+                Assert.True(MapParser.Instance.IsPVPMap);
+                EngineLoop.Wait(4);
+
+                Client.TapShown("ViewTree/BaseLayer/BattleView/skills/jineng/btn_jineng1");
+                Client.Shown(result + "title");
+                Assert.Equal(0ul, AppMap.Instance.GetPlayer("20001").GetMeVoByType<PlayerVo>().CurHp);
+                Assert.Equal("PvPDuelResultView_100", EngineLoop.Find(result + "title").GetComponent<UILabel>().text);
+                Assert.Equal("[279800]+12", EngineLoop.Find(result + "jifen").GetComponent<UILabel>().text);
+                Assert.Equal("6", EngineLoop.Find(result + "times").GetComponent<UILabel>().text);
+                Assert.Equal(2, EngineLoop.Find(result + "grid").transform.childCount - 1);
+
+                Client.Tap(result + "AutoGoCity/btn_back");
+                Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<MainView>.Instance.IsOpened);
+                Assert.False(Singleton<PvPDuelResultView>.Instance.IsOpened);
+                // The duel's screen still open, the city queues the next match (OnEnterCity): its fight.
+                Client.Frames(() => MapParser.Instance.MapId == 40006);
+                Assert.Equal(40006u, MapParser.Instance.MapId);
+            }
+            finally
+            {
+                Singleton<PVPDuelView>.Instance.CloseView();
                 Client.Stop(server);
             }
         }
@@ -61,7 +103,6 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
-    
 
         [Fact]
         public void TheRankButtonListsTheCrossServerRanking()
@@ -83,6 +124,38 @@ namespace Game.Tests
             }
             finally
             {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void APlayerFelledByTheRivalTellsHisLossAndTheLostResultTakesHimBackToTheCity()
+        {
+            // The rival's robot hits for 9000000 with skill 10001: the player's fall goes out as his
+            // loss (36.16 u8 0), whose result is lost, 8 points down.
+            string robot = Regex.Match(Client.Shipped, "reply 36.15 .*").Value.Replace("u32 4067590277 ", "u32 1121582857 ")
+                .Replace("u64 1800 u64 2200", "u64 9000000 u64 9000000").Replace("[ ] [ ] [ ] [ ] ]", "[ u32 10001 ] [ ] [ ] [ ] ]");
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 36.10\n" + robot + "\nreply 4.1 u32 40006 u8 1 u16 10 u16 10\n");
+            const string button = "ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_61";
+            const string result = "ViewTree/MiddleLayer/PVPDuelResultView/";
+            try
+            {
+                Client.Frames(() => EngineLoop.Find(button)?.activeInHierarchy == true);
+                Client.Tap(button);
+                Client.TapShown(View + "btn_start");
+                Client.Shown(result + "title");
+                Assert.Equal(0ul, MeVo.instance.CurHp);
+                Assert.Equal("PvPDuelResultView_200", EngineLoop.Find(result + "title").GetComponent<UILabel>().text);
+                Assert.Equal("[279800]-8", EngineLoop.Find(result + "jifen").GetComponent<UILabel>().text);
+
+                Client.Tap(result + "AutoGoCity/btn_back");
+                Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<MainView>.Instance.IsOpened);
+                Assert.False(Singleton<PvPDuelResultView>.Instance.IsOpened);
+                Client.Frames(() => MapParser.Instance.MapId == 40006);
+            }
+            finally
+            {
+                Singleton<PVPDuelView>.Instance.CloseView();
                 Client.Stop(server);
             }
         }
