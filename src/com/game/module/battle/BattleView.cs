@@ -86,7 +86,7 @@ namespace com.game.module.battle
             Singleton<Com.Game.Module.Boss.BossTipsView>.Instance.CloseView();
             Singleton<com.game.module.SoulBoss.SoulBossTipsView>.Instance.gameObject = FindChild("SoulBossTipsView");
             Singleton<com.game.module.SoulBoss.SoulBossTipsView>.Instance.CloseView();
-            // So do the parts of the guild rift, the star war, five refine, the duel rooms' brawl, the cross-server boss and the job duel.
+            // So do the parts of the guild rift, the star war, five refine, the duel rooms' brawl, the cross-server boss, the job duel and the team copy.
             Singleton<Assets.Scripts.com.game.module.GuildRift.GuildRiftFightView>.Instance.gameObject = FindChild("GuildRiftFightView");
             Singleton<Assets.Scripts.com.game.module.GuildRift.GuildRiftFightView>.Instance.CloseView();
             Singleton<com.game.module.StarWar.StarWarFightView>.Instance.gameObject = FindChild("StarWarFightView");
@@ -99,6 +99,8 @@ namespace com.game.module.battle
             Singleton<com.game.module.WildBoss.view.WildBossBattleView>.Instance.CloseView();
             Singleton<com.game.module.JobDuel.JobDuelFightView>.Instance.gameObject = FindChild("JobDuelFightView");
             Singleton<com.game.module.JobDuel.JobDuelFightView>.Instance.CloseView();
+            Singleton<Com.Game.Module.TeamCopy.TeamCopyTipsView>.Instance.gameObject = FindChild("TeamCopyTipsView");
+            Singleton<Com.Game.Module.TeamCopy.TeamCopyTipsView>.Instance.CloseView();
         }
 
         protected override void HandleAfterOpenView()

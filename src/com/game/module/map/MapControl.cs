@@ -274,6 +274,9 @@ namespace com.game.module.map
                 vo.Hp = vo.CurHp = (ulong)sys.hp;
                 vo.AttPMin = (ulong)sys.att_p_min;
                 vo.AttPMax = (ulong)sys.att_p_max;
+                // A monster has no attack type (not physical), so its hits read its magic attack.
+                vo.AttMMin = (ulong)sys.att_m_min;
+                vo.AttMMax = (ulong)sys.att_m_max;
                 vo.DefP = (ulong)sys.def_p;
                 // Its skills are the ids of the row's skill_ids ([skill, weight] each, the weight for AI_PROBABILITY).
                 vo.SetSkillList(new List<int[]>(com.game.utils.StringUtils.GetArrayStringToInt2(sys.skill_ids ?? "")).ConvertAll(s => (uint)s[0]));
@@ -371,6 +374,8 @@ namespace com.game.module.map
                 PlayerMgr.instance.addPlayer(vo);
             }
             _waitPlayers.Clear();
+            // The robots that a duel or a team copy sent for this map come with it (their AI through their callback).
+            PlayerRobotMgr.Instance.CreateRobot();
             CreateMapPoint(mapId);
             // A city shows the main screen, any other map the fight screen.
             if (isCityMap)

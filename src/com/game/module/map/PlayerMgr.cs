@@ -62,7 +62,11 @@ namespace com.game.module.map
         {
             foreach (PlayerVo vo in _players.Values)
             {
-                return vo;
+                // Those of an earlier map are still known here, but not on this one.
+                if (AppMap.Instance.GetPlayer(vo.Id.ToString()) != null)
+                {
+                    return vo;
+                }
             }
             return null;
         }

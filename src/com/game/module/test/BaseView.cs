@@ -17,6 +17,7 @@ namespace com.game.module.test
         private bool pendingOpen;
         private bool loading;
         private GameObject initedObject;
+        private ViewUpdater updater;
 
         private GameObject viewObject;
 
@@ -208,7 +209,14 @@ namespace com.game.module.test
         private void Setup()
         {
             initedObject = gameObject;
-            gameObject.AddComponent<ViewUpdater>().tick = delegate
+            // It ticks from the window's holder, so that a window hiding its own object while open (a fight
+            // part waiting for its rival) still updates; the one of an earlier object goes.
+            if (updater != null)
+            {
+                UnityEngine.Object.Destroy(updater);
+            }
+            updater = (gameObject.transform.parent != null ? gameObject.transform.parent.gameObject : gameObject).AddComponent<ViewUpdater>();
+            updater.tick = delegate
             {
                 if (isOpened)
                 {

@@ -1,7 +1,40 @@
+using com.game;
+using com.game.module.JobDuel;
+using com.game.module.test;
+using com.u3d.bases.display.character;
+using Com.Game.Module.TeamCopy;
+
 namespace com.u3d.bases.controller
 {
     /// <summary>A player's death, as DeathController plays it for any role.</summary>
     public class PlayerDeathController : DeathController
     {
+        private bool dead;
+
+        /// <summary>
+        /// A player whose HP is gone lies in the death state (which the modules read) till he stands again, and his fall is
+        /// told once to the fight of the map: the job duel's result, a team copy's robot team.
+        /// </summary>
+        protected override void CheckDeath()
+        {
+            if (MeBaseRoleVo == null || dead == (MeBaseRoleVo.CurHp == 0))
+            {
+                return;
+            }
+            dead = !dead;
+            MeController.ACTControler.SetImmediately(dead ? ActionState.NAME_DEATH : ActionState.NAME_IDLE);
+            if (!dead)
+            {
+                return;
+            }
+            if (MapParser.Instance.IsJobDuel)
+            {
+                Singleton<JobDuelControl>.Instance.PlayerDeath(MeController.Me as PlayerDisplay);
+            }
+            if (Singleton<TeamCopyMode>.Instance.IsTeamCopyMap())
+            {
+                Singleton<TeamCopyMode>.Instance.PlayerDeath(MeController.Me);
+            }
+        }
     }
 }

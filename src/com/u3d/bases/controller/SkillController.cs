@@ -237,15 +237,14 @@ namespace com.u3d.bases.controller
                     }
                 }
             }
-            else
+            // A player's (or his pet's) enemies are also the players of another fight camp (a duel's rival).
+            PlayerVo camp = meDisplay.GetVo() as PlayerVo ?? (meDisplay.GetVo() is TrumpVo ? ((TrumpVo)meDisplay.GetVo()).MasterVo : null);
+            foreach (ActionDisplay player in AppMap.Instance.playerList)
             {
-                foreach (ActionDisplay player in AppMap.Instance.playerList)
+                PlayerVo vo = player.GetVo() as PlayerVo;
+                if (vo != null && vo.CurHp > 0 && (includeHidden || !player.NoBeFind) && (!mine || camp != null && vo.fightCamp != camp.fightCamp))
                 {
-                    BaseRoleVo vo = player.GetVo() as BaseRoleVo;
-                    if (vo != null && vo.CurHp > 0 && (includeHidden || !player.NoBeFind))
-                    {
-                        list.Add(player);
-                    }
+                    list.Add(player);
                 }
             }
             return list;
