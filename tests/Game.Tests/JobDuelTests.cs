@@ -1,5 +1,9 @@
+using com.game;
 using com.game.module.JobDuel;
+using com.game.module.main;
+using com.game.module.map;
 using com.game.module.test;
+using com.game.vo;
 using UnityEngine;
 using Xunit;
 
@@ -8,6 +12,105 @@ namespace Game.Tests
     [Collection("AppNet")]
     public class JobDuelTests
     {
+        private const string Part = "ViewTree/BaseLayer/BattleView/JobDuelFightView/";
+        private const string Result = "ViewTree/MiddleLayer/JobDuelResultView/";
+
+        private static string Label(string path) => EngineLoop.Find(path).GetComponent<UILabel>().text;
+
+        /// <summary>Opens the duel's window; with finals its alert's OK enters my finals' duel, else btn_start matches.</summary>
+        private static void Fight(bool finals)
+        {
+            Client.Frames(() => LingBaoGroupMode.Instance.groupDic.ContainsKey(TRUMP_GROUP_TYPE.JobDuel));
+            Client.TapShown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_jobduel");
+            Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/" + (finals ? "btn_queding" : "btn_quxiao"));
+            if (!finals) Client.TapShown("ViewTree/MiddleLayer/JobDuelView/btn_start");
+            // The duel's part shows once the rival stands on map 60003; the fight starts 3 s later (102.11),
+            // with the first skill's cooldown (5 s) over.
+            Client.Frames(() => EngineLoop.Find(Part + "sld_hp/hp")?.activeInHierarchy == true && !MapMode.DisableInput
+                && AppMap.Instance.me.Controller.SkillController.IsSkillCdReady(4));
+            Assert.Equal(60003u, MapParser.Instance.MapId);
+            Assert.Equal("2000/2000", Label(Part + "sld_hp/hp"));
+        }
+
+        /// <summary>The result view's back button leaves the duel: the player is back in the city, where he closes the duel's window.</summary>
+        private static void Leave()
+        {
+            Client.Tap(Result + "AutoGoCity/btn_back");
+            Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<MainView>.Instance.IsOpened);
+            Assert.True(Singleton<MainView>.Instance.IsOpened);
+            Client.Tap("ViewTree/MiddleLayer/JobDuelView/btn_close");
+        }
+
+        [Fact]
+        public void AMatchedRobotFallsToTheSkillAndTheWorldsResultShowsThenTheCity()
+        {
+            // Shipped: the match brings the robot "rival" (102.9: 2000 HP) with its AI; the first skill
+            // fells it, 102.10 tells the win (1) and the world's result shows: +20 points, 3 wins, 2 of 1001.
+            ServerLog log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            try
+            {
+                Client.EnterWorld(server);
+                Fight(false);
+                Client.Tap("ViewTree/BaseLayer/BattleView/skills/jineng/btn_jineng1");
+                Client.Shown(Result + "jifen");
+                Assert.Contains("request 102.10", log.ToString());
+                Assert.Equal("PvPDuelResultView_100", Label(Result + "title"));
+                Assert.Equal("[279800]+20", Label(Result + "jifen"));
+                Assert.Equal("3", Label(Result + "times"));
+                Assert.Equal("2", Label(Result + "grid/item(Clone)/num"));
+                Leave();
+                Assert.Contains("request 8.4", log.ToString());
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void ThePlayerFelledByTheRobotsAiLosesAndLeavesDead()
+        {
+            // No tap: the robot's AI (skill 10001, attack 1500) fells the player; his own fall tells the
+            // loss (102.10 with 0), which the world answers with the lost result (-10 points).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Fight(false);
+                Client.Shown(Result + "title");
+                Assert.Equal(0ul, MeVo.instance.CurHp);
+                Assert.Equal("PvPDuelResultView_200", Label(Result + "title"));
+                Assert.Equal("[279800]-10", Label(Result + "jifen"));
+                Leave();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void MyFinalsDuelOnMap60003ShowsTheRivalInTheDuelsPartTillHeFalls()
+        {
+            // My finals' duel (102.15, ready): the alert's OK enters map 60003, where the rival (4.2: camp 1,
+            // level 80, job 2) stands and the duel's part follows his HP down to his fall.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Fight(true);
+                Assert.Equal("[FFFFFF]80[-]", Label(Part + "noReborn/lv"));
+                Assert.Equal("1002", EngineLoop.Find(Part + "icon_touxiang").GetComponent<UISprite>().spriteName);
+                Client.Tap("ViewTree/BaseLayer/BattleView/skills/jineng/btn_jineng1");
+                Client.Shown(Result + "jifen");
+                Assert.Equal("0/2000", Label(Part + "sld_hp/hp"));
+                Leave();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
         [Fact]
         public void JobDuelViewAsksTheQualifyInfoAndShowsTheMopUpPrice()
         {
@@ -40,7 +143,7 @@ namespace Game.Tests
                 Client.Tap("ViewTree/TopLayer/JobDuelRankView/btn_close");
                 Client.Tap("ViewTree/MiddleLayer/JobDuelView/btn_close");
                 // My duel of the finals came ready with 102.2: its alert asks to enter it.
-                Client.Tap("ViewTree/ConfirmView(Clone)/tanchuang1/btn_quxiao");
+                Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_quxiao");
             }
             finally
             {

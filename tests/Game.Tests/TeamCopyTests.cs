@@ -2,6 +2,8 @@ using com.game;
 using Com.Game.Module.TeamCopy;
 using com.game.module.test;
 using com.game.Public.Confirm;
+using com.game.module.main;
+using com.game.vo;
 using UnityEngine;
 using Xunit;
 
@@ -65,6 +67,40 @@ namespace Game.Tests
                 Client.Tap("ViewTree/TopUILabyer/MatchingView/btn_cel");
                 Client.Frames(() => !MatchingView.Instance.IsOpened);
                 view.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void ARobotTeamAllFelledByTheGuardLosesTheCopy()
+        {
+            // The team's btn_match (49.2 type 2) brings robots "ally1" and "ally2" (49.19) with the player
+            // to map 91001, whose guard 300003 fells them all: the loss (49.20) shows CopyFailView.
+            ServerLog log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            try
+            {
+                Client.EnterWorld(server);
+                Client.TapShown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_62");
+                Client.TapShown("ViewTree/MiddleLayer/TeamCopyView/btn_MultiMatch");
+                Client.TapShown("ViewTree/MiddleLayer/TeamCopyMatchView/btn_match");
+                // The copy's part lists the team's damage, the most first (a refresh a second).
+                const string list = "ViewTree/BaseLayer/BattleView/TeamCopyTipsView/list/";
+                Client.Frames(() => MapParser.Instance.MapId == 91001 && EngineLoop.Find(list + "1/name")?.GetComponent<UILabel>().text != null);
+                string[] names = new string[3];
+                for (int i = 0; i < 3; i++) names[i] = EngineLoop.Find(list + (i + 1) + "/name").GetComponent<UILabel>().text;
+                System.Array.Sort(names);
+                Assert.Equal(new[] { "ally1", "ally2", "hero" }, names);
+
+                Client.Shown("ViewTree/MiddleLayer/CopyFailView/btn_return");
+                Assert.Contains("request 49.20", log.ToString());
+                Assert.Equal(0ul, MeVo.instance.CurHp);
+                Client.Tap("ViewTree/MiddleLayer/CopyFailView/btn_return");
+                Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<MainView>.Instance.IsOpened);
+                Assert.True(Singleton<MainView>.Instance.IsOpened);
             }
             finally
             {

@@ -122,6 +122,8 @@ namespace com.game.module.map
                     _waitPlayers.Add(GetPlayerVo(role));
                 }
             }
+            // Those waiting for a rival look again (JobDuelFightView).
+            Singleton<MapMode>.Instance.DataUpdate(40004);
         }
 
         /// <summary>Players leave sight.</summary>

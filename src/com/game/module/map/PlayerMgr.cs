@@ -60,12 +60,12 @@ namespace com.game.module.map
         /// <summary>Any one player of the map (an opponent where there is one), or null.</summary>
         public PlayerVo getOnePlayer()
         {
-            foreach (PlayerVo vo in _players.Values)
+            // Those standing on the map: the ones of an earlier map are still known here.
+            foreach (PlayerDisplay player in AppMap.Instance.playerList)
             {
-                // Those of an earlier map are still known here, but not on this one.
-                if (AppMap.Instance.GetPlayer(vo.Id.ToString()) != null)
+                if (player != AppMap.Instance.me)
                 {
-                    return vo;
+                    return player.GetMeVoByType<PlayerVo>();
                 }
             }
             return null;
