@@ -12,8 +12,9 @@ namespace com.u3d.bases.controller
         private bool dead;
 
         /// <summary>
-        /// A player whose HP is gone lies in the death state (which the modules read) till he stands again, and his fall is
-        /// told once to the fight of the map: the job duel's result, a team copy's robot team.
+        /// A player whose HP is gone lies in the death state (which the modules read) till he stands
+        /// again, and his fall is told once to the fight of the map: the job duel's result, a team
+        /// copy's robot team.
         /// </summary>
         protected override void CheckDeath()
         {
@@ -22,7 +23,7 @@ namespace com.u3d.bases.controller
                 return;
             }
             dead = !dead;
-            MeController.ACTControler.SetImmediately(dead ? ActionState.NAME_DEATH : ActionState.NAME_IDLE);
+            MeController.ACTControler?.SetImmediately(dead ? ActionState.NAME_DEATH : ActionState.NAME_IDLE);
             if (!dead)
             {
                 return;
