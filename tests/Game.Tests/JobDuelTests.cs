@@ -39,6 +39,8 @@ namespace Game.Tests
             Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<MainView>.Instance.IsOpened);
             Assert.True(Singleton<MainView>.Instance.IsOpened);
             Client.Tap("ViewTree/MiddleLayer/JobDuelView/btn_close");
+            // The skill's cooldown runs out in the city, as the next fight (another test's) expects.
+            Client.Frames(() => AppMap.Instance.me.Controller.SkillController.IsSkillCdReady(4));
         }
 
         [Fact]
