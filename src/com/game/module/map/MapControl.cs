@@ -122,6 +122,8 @@ namespace com.game.module.map
                     _waitPlayers.Add(GetPlayerVo(role));
                 }
             }
+            // Those waiting for a rival look again (JobDuelFightView).
+            Singleton<MapMode>.Instance.DataUpdate(40004);
         }
 
         /// <summary>Players leave sight.</summary>
@@ -274,6 +276,9 @@ namespace com.game.module.map
                 vo.Hp = vo.CurHp = (ulong)sys.hp;
                 vo.AttPMin = (ulong)sys.att_p_min;
                 vo.AttPMax = (ulong)sys.att_p_max;
+                // A monster has no attack type (not physical), so its hits read its magic attack.
+                vo.AttMMin = (ulong)sys.att_m_min;
+                vo.AttMMax = (ulong)sys.att_m_max;
                 vo.DefP = (ulong)sys.def_p;
                 // Its skills are the ids of the row's skill_ids ([skill, weight] each, the weight for AI_PROBABILITY).
                 vo.SetSkillList(new List<int[]>(com.game.utils.StringUtils.GetArrayStringToInt2(sys.skill_ids ?? "")).ConvertAll(s => (uint)s[0]));

@@ -60,9 +60,13 @@ namespace com.game.module.map
         /// <summary>Any one player of the map (an opponent where there is one), or null.</summary>
         public PlayerVo getOnePlayer()
         {
-            foreach (PlayerVo vo in _players.Values)
+            // Those standing on the map: the ones of an earlier map are still known here.
+            foreach (PlayerDisplay player in AppMap.Instance.playerList)
             {
-                return vo;
+                if (player != AppMap.Instance.me)
+                {
+                    return player.GetMeVoByType<PlayerVo>();
+                }
             }
             return null;
         }
