@@ -43,6 +43,7 @@ namespace com.game.module.map
         private bool _loadMapOk;
         private ulong _monsterKey;
         private readonly List<PlayerVo> _waitPlayers = new List<PlayerVo>();
+        private readonly List<IView> _cityViews = new List<IView>();
         private bool _welcomeShown;
 
         public static bool isCityMap
@@ -382,11 +383,17 @@ namespace com.game.module.map
             PlayerRobotMgr.Instance.CreateRobot();
             CreateMapPoint(mapId);
             // A city shows the main screen, any other map the fight screen; leaving the city (its
-            // main screen open) closes the windows opened over it.
+            // main screen open) closes the windows opened over it, and the city's own windows
+            // (ViewType.CityView) open again on the return.
             if (isCityMap)
             {
                 Singleton<BattleView>.Instance.CloseView();
                 Singleton<MainView>.Instance.OpenView();
+                foreach (IView view in _cityViews)
+                {
+                    view.OpenView();
+                }
+                _cityViews.Clear();
                 // Back in the city, a duel played to its result queues the next match.
                 Singleton<Com.Game.Module.PvpDuel.PVPDuelMode>.Instance.OnEnterCity();
                 Singleton<com.game.module.JobDuel.JobDuelMode>.Instance.OnEnterCity();
@@ -399,6 +406,7 @@ namespace com.game.module.map
             {
                 if (Singleton<MainView>.Instance.IsOpened)
                 {
+                    _cityViews.AddRange(ViewManager.openViewList.FindAll(view => view.viewType == ViewType.CityView && view.layerType != ViewLayer.BaseLayer));
                     ViewManager.CloseAllView(false);
                 }
                 Singleton<MainView>.Instance.CloseView();

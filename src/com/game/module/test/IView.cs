@@ -7,6 +7,7 @@ namespace com.game.module.test
     {
         UnityEngine.GameObject gameObject { get; }
         ViewLayer layerType { get; }
+        ViewType viewType { get; }
         bool IsOpened { get; }
         void OpenView();
         void CloseView();
