@@ -1,4 +1,6 @@
 using com.game.module.test;
+using com.game.vo;
+using com.u3d.bases.display;
 using UnityEngine;
 using Xunit;
 
@@ -11,7 +13,7 @@ namespace Game.Tests
         public void TheExperienceScreensTowerRowShowsTheServersFloorResetsAndHp()
         {
             // The shipped tower (res/world/copy.txt, 8.20): last map 30005 of stage 1, so floor 30006 next;
-            // 2 resets left, 900 hp.
+            // 2 resets left, 900 hp, the chest not opened.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
@@ -22,6 +24,10 @@ namespace Game.Tests
                 Assert.Equal("900/52000", hp.text);
                 Assert.Equal("ClimbTowerMainView_8002", EngineLoop.Find(Main + "remain").GetComponent<UILabel>().text);
                 Assert.StartsWith("tower_30006", EngineLoop.Find(Main + "curLayer/label").GetComponent<UILabel>().text);
+                // The chest not opened (8.20) stands in the last slot as monster 980003, shut while floors are left.
+                ClimbTowerItem chest = EngineLoop.Find(Main + "Items/Grid/10").GetComponent<ClimbTowerItem>();
+                Assert.True(chest.IsBaoXiang && !chest.CanOpenBox);
+                Assert.Equal(980003u, ((BaseDisplay)Reach.Get(chest, "display")).GetMeVoByType<MonsterVo>().monsterId);
                 Client.Tap(Main + "btn_close");
                 Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
             }

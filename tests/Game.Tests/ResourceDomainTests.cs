@@ -22,6 +22,12 @@ namespace Game.Tests
 
                 Assert.Equal((byte)3, Reach.Get(Reach.Instance("com.game.module.ResourceDomain.ResourceDomainMode"), "workerNum"));
                 Assert.Equal("3/5", EngineLoop.Find(view + "/Panel1/left/worker/txt").GetComponent<UILabel>().text);
+
+                // The hire at price 4761's diamonds: its confirm's OK asks 90.3, and the workers come anew (90.2: 3 of 6).
+                Client.Tap(view + "/Panel1/left/worker/add");
+                Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
+                Client.Frames(() => EngineLoop.Find(view + "/Panel1/left/worker/txt").GetComponent<UILabel>().text == "3/6");
+                Assert.Equal("3/6", EngineLoop.Find(view + "/Panel1/left/worker/txt").GetComponent<UILabel>().text);
             }
             finally
             {
