@@ -24,6 +24,13 @@ namespace Game.Tests
                 Assert.Equal("0/20", card.Find("exp_progress/value").GetComponent<UILabel>().text);
                 Assert.True(card.Find("btn_add").gameObject.activeSelf);
                 Assert.False(card.Find("btn_up").gameObject.activeSelf);
+
+                // btn_add shows where fragment 5001 comes from: no copy drops it, so its use_tips.
+                EngineLoop.click(card.Find("btn_add").gameObject);
+                const string source = "ViewTree/TopLayer/TrumpSource/info/";
+                Assert.Equal("item_5001", Client.Shown(source + "top/name").GetComponent<UILabel>().text);
+                Assert.Equal("item_5001_tips", Client.Shown(source + "fb/tips").GetComponent<UILabel>().text);
+                Client.Tap("ViewTree/TopLayer/TrumpSource/mask");
                 Client.Tap("ViewTree/MiddleLayer/BossBookView/btn_close");
             }
             finally

@@ -41,5 +41,34 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheLoveWindowsProposalToAFriendCostsItsPriceAndIsSent()
+        {
+            // The friends (7.1) fill the proposal's list; price row 4501 gives 520 diamonds; 61.1 is taken.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string love = "ViewTree/MiddleLayer/LoveView/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_friend");
+                Client.Shown("ViewTree/MiddleLayer/FriendView/left/ScrollView/Grid/30003");
+                Client.Tap("ViewTree/MiddleLayer/FriendView/btn_close");
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_personalZone");
+                Client.TapShown(love + "tabs/tab_marry");
+                Client.TapShown(love + "MarryPropose/btn_list");
+                Client.TapShown("ViewTree/MiddleLayer/MarryNameList/list/grid/0");
+                Client.Tap(love + "MarryPropose/btn_propose");
+                Client.Frames(() => ConfirmMgr.Instance.CurrentConfirmView?.labTips != null);
+                Assert.Equal("MarryProposeView_100", ConfirmMgr.Instance.CurrentConfirmView.labTips.text); // the word (name, price) is not shipped
+                EngineLoop.click(ConfirmMgr.Instance.CurrentConfirmView.btnOk.gameObject);
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("MarryProposeView_300"));
+                Assert.Contains("MarryProposeView_300", EngineLoop.Dump("ViewTree/TopUILabyer"));
+            }
+            finally
+            {
+                EngineLoop.click(EngineLoop.Find(love + "btnClose"));
+                Client.Stop(server);
+            }
+        }
     }
 }
