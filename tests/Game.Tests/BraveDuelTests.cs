@@ -66,5 +66,30 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheRewardButtonListsTheTiersOfThePlayersSection()
+        {
+            // Section 2 (111.2): its two tiers of type 2 (SysBraveDuelRankVo 3, 4), 5 and 2 of goods 1002.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string grid = "ViewTree/MiddleLayer/BraveDuelRewardView/reward/panel/grid/";
+            try
+            {
+                ExperienceTests.Join(276, "ckb_xshd");
+                Client.TapShown("ViewTree/MiddleLayer/BraveDuelView/btn_reward");
+                ItemContainer first = Client.Shown(grid + "0/items/0").GetComponent<ItemContainer>();
+                ItemContainer second = Client.Shown(grid + "1/items/0").GetComponent<ItemContainer>();
+                Assert.Equal((1002u, "5"), (first.GoodsId, first.transform.Find("num").GetComponent<UILabel>().text));
+                Assert.Equal((1002u, "2"), (second.GoodsId, second.transform.Find("num").GetComponent<UILabel>().text));
+                Assert.Null(EngineLoop.Find(grid + "2"));
+                Client.Tap("ViewTree/MiddleLayer/BraveDuelRewardView/btn_close");
+                Client.Tap("ViewTree/MiddleLayer/BraveDuelView/btn_close");
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }

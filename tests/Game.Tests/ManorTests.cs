@@ -30,6 +30,13 @@ namespace Game.Tests
                 Assert.True(bid.activeSelf);
                 Assert.False(view.FindChild("desc").activeSelf);
                 Assert.True(view.FindInChild<Button>("btn_ok").isEnabled);
+
+                // A territory's icon shows its holder and the daily gift of its stars (SysRewardTerritoryWarVo 2: item 1001).
+                Client.Tap("ViewTree/HighLayer/ManorView/mapList/grid/10000/icon");
+                const string info = "ViewTree/HighLayer/ManorInfoView/";
+                Assert.Equal("Owls", Client.Shown(info + "guildName").GetComponent<UILabel>().text);
+                Assert.Contains("item_1001", EngineLoop.Find(info + "tip1/giftName").GetComponent<UILabel>().text);
+                Client.Tap(info + "btn_close");
                 view.CloseView();
             }
             finally
