@@ -1,4 +1,5 @@
 using com.game.consts;
+using com.game.module.Mall;
 using com.game.module.test;
 using UnityEngine;
 using Assets.Scripts.com.game.module.FastBuy;
@@ -20,7 +21,11 @@ namespace Game.Tests
                 Transform window = Client.Shown("ViewTree/TopUILabyer/FastBuyView/window").transform;
                 Assert.Equal("item_400027", window.Find("name").GetComponent<UILabel>().text);
                 Assert.Equal("MallPuyView_100[279800]5[-]MallPuyView_200", window.Find("hav").GetComponent<UILabel>().text);
-                Client.Tap("ViewTree/TopUILabyer/FastBuyView/window/btn_close");
+                // The limit page's goods 429 (15.2): 10 left at 20; one is bought (15.1: 9 left).
+                Assert.Equal(("20", "1/10"), (window.Find("price/value").GetComponent<UILabel>().text, window.Find("num/input").GetComponent<UILabel>().text));
+                Client.Tap("ViewTree/TopUILabyer/FastBuyView/window/btn_buy");
+                Client.Frames(() => Singleton<MallMode>.Instance.GetLimitGoods(2, 429).count == 9);
+                Assert.Equal(9u, Singleton<MallMode>.Instance.GetLimitGoods(2, 429).count);
             }
             finally
             {
