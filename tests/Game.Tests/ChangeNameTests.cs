@@ -14,12 +14,15 @@ namespace Game.Tests
         [Fact]
         public void ANameThatPassesTheCheckIsConfirmedAndRenamesThePlayer()
         {
-            // The world's 3.8 accepts the name; its 3.7 renames role 10001.
+            // The bag's rename card 100088 (slot 18) opens the rename (its row's direction 88); the world's 3.8
+            // accepts the name; its 3.7 renames role 10001.
             GameServer.Server server = Client.Serve(Client.Shipped);
             try
             {
                 Client.EnterWorld(server);
-                UIGuideConst.openByUIGuideID(UIGuideConst.UI_GUIDE_CHANGENAME);
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_beibao");
+                Client.TapShown("ViewTree/MiddleLayer/BagView/content/PageView/0/17");
+                Client.TapShown("ViewTree/HighLayer/GoodsDetailView/background/btn_use");
                 Transform view = Screen.Opened(ViewLayer.TopUILabyer, "ChangeNameView");
                 view.Find("input").GetComponent<UIInput>().value = "newhero";
                 EngineLoop.click(view.Find("btn_ok").gameObject);
@@ -31,6 +34,7 @@ namespace Game.Tests
                 Assert.Equal("newhero", MeVo.instance.Name);
                 Assert.Equal("newhero", AppMap.Instance.me.GetVo().Name);
                 Assert.False(view.gameObject.activeInHierarchy);
+                Client.Tap("ViewTree/MiddleLayer/BagView/btn_close");
             }
             finally
             {

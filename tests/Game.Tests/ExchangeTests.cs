@@ -21,7 +21,8 @@ namespace Game.Tests
                 ExchangeMode mode = Singleton<ExchangeMode>.Instance;
                 ActExchangeView view = Singleton<ActExchangeView>.Instance;
                 Transform ui = null;
-                view.OpenView();
+                // The experience screen's third tab: row 97 opens the exchange by its guide id.
+                ExperienceTests.Join(97, "ckb_jjkq");
                 Client.Frames(() => view.IsOpened && mode.ActExchanges.Count > 0);
                 ui = view.gameObject.transform;
 
@@ -30,7 +31,8 @@ namespace Game.Tests
                 Assert.Equal("1/1", ui.Find("all/page/page").GetComponent<UILabel>().text);
                 Assert.Equal("offer_7", ui.Find("all/scrollView/grid/item/name").GetComponent<UILabel>().text);
                 Assert.False(ui.Find("all/none").gameObject.activeSelf);
-                view.CloseView();
+                Client.Tap("ViewTree/MiddleLayer/ActExchangeView/all/btn_close");
+                Singleton<ExperienceView>.Instance.CloseView();
             }
             finally
             {
