@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using com.game.module.Alchemy.Gem;
 using com.game.module.test;
 using UnityEngine;
 using Xunit;
@@ -94,20 +92,28 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CarvingAGemGivesTheNewGemsIdAndAToast()
+        public void TheGemTabsCarvingCutsTheBagsGemPickedFromItsTips()
         {
-            // The shipped 14.40: carving stone 1001 into equipment 5 gives item 1002. (The carving screen's
-            // bag lists no gem in the shipped world, so this calls its request.)
+            // The bag's gem 300007 (slot 17) shows first on the carving's bag tab; its tips' button picks it: one of
+            // item 100001 a cut (SysGemCarve 7). The world's 14.40 makes the perfect gem 300008, which leaves the slot.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string cutting = "ViewTree/MiddleLayer/GemCuttingView/";
             try
             {
-                List<object> results = new List<object>();
-                Singleton<GemMode>.Instance.dataUpdatedWithParam += (sender, code, param) => results.Add(code + ":" + param);
-                Singleton<GemControl>.Instance.Cut(5, 1001, false);
-                Client.Frames(() => results.Count > 0);
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_lianbaolu");
+                Client.TapShown("ViewTree/MiddleLayer/Alchemy/function/chb_menu_Fuwen");
+                Client.TapShown("ViewTree/MiddleLayer/Alchemy/GemView/btnCut");
+                Client.TapShown(cutting + "SimpleBag/tab/onbag");
+                Client.TapShown("ViewTree/TopUILabyer/EquiptTipsView/btnGrid/btn_temp(Clone)");
+                ItemContainer gem = EngineLoop.Find(cutting + "itemBefore").GetComponent<ItemContainer>();
+                Assert.Equal(300007u, gem.GoodsId);
+                Assert.Equal("[4e321e]item_100001 [279800]20[-]/1[-]", EngineLoop.Find(cutting + "itemInfo").GetComponent<UILabel>().text);
 
-                Assert.Equal(new object[] { "1:1002" }, results);
+                Client.Tap(cutting + "btnCut");
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("GemControl_100"));
                 Assert.Contains("GemControl_100", EngineLoop.Dump("ViewTree/TopUILabyer"));
+                Assert.Equal(0u, gem.GoodsId);
+                Client.Tap(cutting + "btnClose");
             }
             finally
             {
