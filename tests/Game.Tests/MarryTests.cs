@@ -66,7 +66,7 @@ namespace Game.Tests
             }
             finally
             {
-                EngineLoop.click(EngineLoop.Find(love + "btnClose"));
+                Singleton<com.game.module.Love.LoveView>.Instance.CloseView();
                 Client.Stop(server);
             }
         }
