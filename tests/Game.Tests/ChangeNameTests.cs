@@ -1,4 +1,3 @@
-using Assets.Scripts.com.game.consts;
 using com.game;
 using com.game.module.test;
 using com.game.Public.Confirm;
@@ -51,7 +50,9 @@ namespace Game.Tests
             {
                 Client.EnterWorld(server);
                 string nameBefore = MeVo.instance.Name;
-                UIGuideConst.openByUIGuideID(UIGuideConst.UI_GUIDE_CHANGENAME);
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_beibao");
+                Client.TapShown("ViewTree/MiddleLayer/BagView/content/PageView/0/17");
+                Client.TapShown("ViewTree/HighLayer/GoodsDetailView/background/btn_use");
                 Transform view = Screen.Opened(ViewLayer.TopUILabyer, "ChangeNameView");
                 view.Find("input").GetComponent<UIInput>().value = "taken";
                 EngineLoop.click(view.Find("btn_ok").gameObject);
@@ -61,6 +62,7 @@ namespace Game.Tests
                 Assert.True(view.gameObject.activeInHierarchy);
                 Assert.Equal(nameBefore, MeVo.instance.Name);
                 EngineLoop.click(view.Find("btn_close").gameObject);
+                Client.Tap("ViewTree/MiddleLayer/BagView/btn_close");
             }
             finally
             {
