@@ -1,4 +1,3 @@
-using Assets.Scripts.com.game.consts;
 using com.game;
 using com.game.module.test;
 using com.game.Public.Confirm;
@@ -14,12 +13,15 @@ namespace Game.Tests
         [Fact]
         public void ANameThatPassesTheCheckIsConfirmedAndRenamesThePlayer()
         {
-            // The world's 3.8 accepts the name; its 3.7 renames role 10001.
+            // The bag's rename card 100088 (slot 18) opens the rename (its row's direction 88); the world's 3.8
+            // accepts the name; its 3.7 renames role 10001.
             GameServer.Server server = Client.Serve(Client.Shipped);
             try
             {
                 Client.EnterWorld(server);
-                UIGuideConst.openByUIGuideID(UIGuideConst.UI_GUIDE_CHANGENAME);
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_beibao");
+                Client.TapShown("ViewTree/MiddleLayer/BagView/content/PageView/0/17");
+                Client.TapShown("ViewTree/HighLayer/GoodsDetailView/background/btn_use");
                 Transform view = Screen.Opened(ViewLayer.TopUILabyer, "ChangeNameView");
                 view.Find("input").GetComponent<UIInput>().value = "newhero";
                 EngineLoop.click(view.Find("btn_ok").gameObject);
@@ -34,6 +36,7 @@ namespace Game.Tests
                 Assert.Equal("newhero", NGUITools.FindInChild<UILabel>(AppMap.Instance.me.Controller.GoName, "obj/label").text);
                 Assert.EndsWith(" newhero", EngineLoop.Find("ViewTree/BaseLayer/MainView/topleft/juese/name").GetComponent<UILabel>().text);
                 Assert.False(view.gameObject.activeInHierarchy);
+                Client.Tap("ViewTree/MiddleLayer/BagView/btn_close");
             }
             finally
             {
@@ -50,7 +53,9 @@ namespace Game.Tests
             {
                 Client.EnterWorld(server);
                 string nameBefore = MeVo.instance.Name;
-                UIGuideConst.openByUIGuideID(UIGuideConst.UI_GUIDE_CHANGENAME);
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_beibao");
+                Client.TapShown("ViewTree/MiddleLayer/BagView/content/PageView/0/17");
+                Client.TapShown("ViewTree/HighLayer/GoodsDetailView/background/btn_use");
                 Transform view = Screen.Opened(ViewLayer.TopUILabyer, "ChangeNameView");
                 view.Find("input").GetComponent<UIInput>().value = "taken";
                 EngineLoop.click(view.Find("btn_ok").gameObject);
@@ -60,6 +65,7 @@ namespace Game.Tests
                 Assert.True(view.gameObject.activeInHierarchy);
                 Assert.Equal(nameBefore, MeVo.instance.Name);
                 EngineLoop.click(view.Find("btn_close").gameObject);
+                Client.Tap("ViewTree/MiddleLayer/BagView/btn_close");
             }
             finally
             {
