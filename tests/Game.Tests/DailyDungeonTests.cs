@@ -51,7 +51,7 @@ namespace Game.Tests
 
                 Assert.False(Singleton<ExperienceView>.Instance.IsOpened);
                 Assert.False(Singleton<DailyDungeonEnterView>.Instance.IsOpened);
-                Assert.Equal("MiddleLayer", EngineLoop.Dump("ViewTree/MiddleLayer").Trim()); // nothing shown over the fight
+                Assert.DoesNotContain("\n", EngineLoop.Dump("ViewTree/MiddleLayer").Trim()); // nothing shown over the fight
             }
             finally
             {

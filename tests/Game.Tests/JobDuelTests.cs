@@ -32,14 +32,20 @@ namespace Game.Tests
             Assert.Equal("2000/2000", Label(Part + "sld_hp/hp"));
         }
 
-        /// <summary>The result view's back button leaves the duel: the player is back in the city, where he closes the duel's window.</summary>
+        /// <summary>
+        /// The result view's back button leaves the duel: the player is back in the city, where the duel's
+        /// window opens again (it would queue the next match a second later, OnEnterCity); he closes it.
+        /// The city and the window each ask 102.2, whose answers offer the finals: he cancels both.
+        /// </summary>
         private static void Leave()
         {
             Client.Tap(Result + "AutoGoCity/btn_back");
             Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<MainView>.Instance.IsOpened);
-            Assert.True(Singleton<MainView>.Instance.IsOpened);
-            Client.Tap("ViewTree/MiddleLayer/JobDuelView/btn_close");
-            // The skill's cooldown runs out in the city, as the next fight (another test's) expects.
+            Client.TapShown("ViewTree/MiddleLayer/JobDuelView/btn_close");
+            Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_quxiao");
+            Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_quxiao");
+            Singleton<JobDuelMode>.Instance.AutoMatchNext = false; // no later test's city queues it
+            // The skill's cooldown runs out, as the next fight (another test's) expects.
             Client.Frames(() => AppMap.Instance.me.Controller.SkillController.IsSkillCdReady(4));
         }
 

@@ -61,6 +61,7 @@ namespace Game.Tests
                 Assert.Equal("100", tabs.GetChild(1).Find("price").GetComponent<UILabel>().text);
                 Assert.True(tabs.GetChild(1).Find("price").gameObject.activeSelf);
                 Client.Tap("ViewTree/MiddleLayer/EquipSetView/btn_close");
+                Client.TapShown("ViewTree/MiddleLayer/RoleView/btn_close");
             }
             finally
             {
@@ -99,10 +100,11 @@ namespace Game.Tests
                 Client.Tap(Main + "bottomright/btn_renwu");
                 Client.TapShown("ViewTree/MiddleLayer/RoleView/Property/btn_set");
                 Client.TapShown(view + "tab/grid/0(Clone)");
+                Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_quxiao"); // set 2 is to buy: not now
                 Client.Frames(() => EngineLoop.Find(view + "equipList/11/pos") != null);
                 Assert.Equal("Equip.Pos2", EngineLoop.Find(view + "equipList/2/pos").GetComponent<UILabel>().text);
                 Assert.Equal("Equip.Pos13", EngineLoop.Find(view + "equipList/11/pos").GetComponent<UILabel>().text);
-                // One tab on at a time: set 2's (or set 1's again, where set 2 is still to buy).
+                // One tab on at a time: set 1's again, as set 2 is still to buy.
                 Assert.NotEqual(EngineLoop.Find(view + "tab/grid/0").GetComponent<UIToggle>().value, EngineLoop.Find(view + "tab/grid/0(Clone)").GetComponent<UIToggle>().value);
                 Client.Tap(view + "btn_close");
                 Client.TapShown("ViewTree/MiddleLayer/RoleView/btn_close");
