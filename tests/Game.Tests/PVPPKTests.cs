@@ -49,6 +49,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheDuelRoomsWindowOpenedAgainBuildsItsBrawlPartOnItsNewObject()
+        {
+            // PVPPKView is destroyed on its close; opened again, its brawl part (luan) is set up anew.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                ExperienceTests.Join(183, "ckb_jjkq");
+                Client.TapShown("ViewTree/MiddleLayer/PKView/btn_close");
+                ExperienceTests.Join(183, "ckb_jjkq");
+                Client.Shown("ViewTree/MiddleLayer/PKView/luan/btn_start");
+            }
+            finally
+            {
+                Singleton<PVPPKView>.Instance.CloseView();
+                Singleton<ExperienceView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheFreeForAllsRecordTakesTheChangesThatFollowIt()
         {
             // With the room asked for on entering come the battle report (82.32: 5 players, 1 kill)

@@ -32,9 +32,10 @@ namespace com.game.module.test
 
         public void buildView(GameObject go)
         {
-            gameObject = go;
-            if (!isInit)
+            // A new object (its window built again after a close that destroyed it) is set up anew.
+            if (!isInit || go != gameObject)
             {
+                gameObject = go;
                 Init();
                 isInit = true;
             }
