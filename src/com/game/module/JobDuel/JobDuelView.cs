@@ -126,7 +126,9 @@ namespace com.game.module.JobDuel
 			addMore.GetComponent<UIWidgetContainer>().onClick = AddMore;
 			// Exactly four pet slots, from "group/1" to "group/4". ShowTrumpInfo indexes the
 			// group's pet list by these slot positions, so that list must hold at least four
-			// entries.
+			// entries. A window loaded again (it is destroyed on close) builds its slots and rows anew.
+			FightTrumpObjs.Clear();
+			rankInfoList.Clear();
 			for (int i = 0; i < 4; i++)
 			{
 				GameObject child = NGUITools.FindChild(gameObject, "group/" + (i + 1));
