@@ -41,6 +41,8 @@ namespace Game.Tests
         {
             Client.Tap(Result + "AutoGoCity/btn_back");
             Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<MainView>.Instance.IsOpened);
+            // The window loaded again builds its rank rows anew (102.3's first row, "rose").
+            Assert.Equal("rose", Client.Shown("ViewTree/MiddleLayer/JobDuelView/topList/container/oncenter/0000/name").GetComponent<UILabel>().text);
             Client.TapShown("ViewTree/MiddleLayer/JobDuelView/btn_close");
             Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_quxiao");
             Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_quxiao");
