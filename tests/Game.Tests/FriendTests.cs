@@ -54,7 +54,7 @@ namespace Game.Tests
                 Client.Frames(() => Singleton<FriendMode>.Instance.IsFriendListInit && EngineLoop.Find(View + "left/btn_search")?.activeInHierarchy == true);
                 EngineLoop.type(EngineLoop.Find(View + "left/txt_found"), "ja");
                 Client.Tap(View + "left/btn_search");
-                Client.Frames(() => Row("30007") != null);
+                Client.Frames(() => Row("30007") != null && EngineLoop.Find(View + "left/btn_back").activeSelf);
                 Assert.Equal("[4e321e]jack[-]", Row("30006").transform.Find("name").GetComponent<UILabel>().text);
                 Assert.Null(Row("30003"));
                 Assert.True(EngineLoop.Find(View + "left/btn_back").activeSelf);
