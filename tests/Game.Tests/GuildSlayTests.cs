@@ -52,6 +52,7 @@ namespace Game.Tests
                 Assert.Equal("5000", EngineLoop.Find(rank + "00000/hurt").GetComponent<UILabel>().text);
                 Assert.Equal("newfam", EngineLoop.Find(rank + "00005/name").GetComponent<UILabel>().text);
                 Assert.Equal("6", EngineLoop.Find(rank + "00005/num").GetComponent<UILabel>().text);
+                Assert.Equal("newfam", EngineLoop.Find("ViewTree/MiddleLayer/GuildSlayView/bottom/guildName").GetComponent<UILabel>().text); // 31.16 on creating
                 Singleton<GuildSlayView>.Instance.CloseView();
             }
             finally
