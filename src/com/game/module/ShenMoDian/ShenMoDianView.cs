@@ -494,6 +494,7 @@ namespace com.game.module.ShenMoDian
 				this.role.Dispose();
 				this.role = null;
 			}
+			petList.Clear();
 			base.Clear();
 		}
 	}

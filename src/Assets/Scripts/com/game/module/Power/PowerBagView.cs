@@ -63,6 +63,7 @@ namespace Assets.Scripts.com.game.module.Power
 
         protected override void Init()
         {
+            icList.Clear();
             togList = new UIToggle[5];
             for (int i = 1; i <= 5; i++)
             {
