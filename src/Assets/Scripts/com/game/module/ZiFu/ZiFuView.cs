@@ -76,6 +76,7 @@ namespace Assets.Scripts.com.game.module.ZiFu
 
         protected override void Init()
         {
+            holeGoList.Clear();
             //点击 关闭窗口按钮
             FindInChild<Button>("btn_close").onClick = (go1) =>
             {
