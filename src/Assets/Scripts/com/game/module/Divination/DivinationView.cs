@@ -110,6 +110,7 @@ namespace Assets.Scripts.com.game.module.Divination
         /// </summary>
         protected override void Init()
         {
+            isFirstUpdate = true;
             FindInChild<Button>("btn_close").onClick = (GameObject o) => { CloseView(); };
             
             FindInChild<UIWidgetContainer>("rule").onClick = delegate(GameObject o) {
