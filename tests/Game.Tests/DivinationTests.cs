@@ -36,5 +36,29 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void DivinationOpenedAgainShowsItsBoardOnTheAnswer()
+        {
+            // Destroyed on close: the window loaded again shows itself on its 79.1 answer as the first did.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string view = "ViewTree/MiddleLayer/DivinationView/";
+            try
+            {
+                EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_zb"));
+                Client.TapShown(view + "btn_close");
+                EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_zb"));
+
+                UILabel pool = Client.Shown(view + "left/num").GetComponent<UILabel>();
+                Client.Frames(() => pool.text == "500");
+                Assert.True(pool.gameObject.activeInHierarchy);
+                Assert.Equal("500", pool.text);
+            }
+            finally
+            {
+                Singleton<DivinationView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
     }
 }
