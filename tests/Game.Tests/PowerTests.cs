@@ -46,6 +46,42 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheCrystalsTipUpgradesItWithTheFeedChosenAndShowsTheExpTheServerGives()
+        {
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            const string window = "ViewTree/MiddleLayer/PrimordialSpiritView/";
+            const string up = "ViewTree/MiddleLayer/PowerUpView/";
+            try
+            {
+                Client.EnterWorld(server);
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
+                Client.Tap("ViewTree/BaseLayer/MainView/gongneng/grid/btn_medicine");
+                Client.TapShown(window + "tab/ckb_power");
+                Client.TapShown(window + "Power/left/holeList/1");
+                Client.TapShown("ViewTree/MiddleLayer/PowerBagView/left/PowerTipsView/power_item/btn_up");
+
+                // The feed list: the bag's two of 5001 first; fed to part 1's 5002, the server's 56.2 gives it 20 exp
+                // and its 56.3 takes them from the bag (the list's first is then the one 5002).
+                Assert.Equal("2", Client.Shown(up + "right/ScrollView/Grid/0000/num").GetComponent<UILabel>().text);
+                Client.Tap(up + "right/ScrollView/Grid/0000");
+                Client.Tap(up + "right/btn_eat");
+                Client.Frames(() => log.ToString().Contains("reply 56.3"));
+                EngineLoop.Frames(2);
+                Assert.Contains("request 56.6", log.ToString());
+                Assert.Equal("20/400", EngineLoop.Find(up + "left/top/exp/txt").GetComponent<UILabel>().text);
+                Assert.Equal("", EngineLoop.Find(up + "right/ScrollView/Grid/0000/num").GetComponent<UILabel>().text);
+                Singleton<PowerUpView>.Instance.CloseView();
+                Singleton<PowerBagView>.Instance.CloseView();
+                Singleton<PracticeMainView>.Instance.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheCrystalBagOnceReceivedIsGivenAgainFromTheModeAndOnlyAForcedAskReachesTheServer()
         {
             StringWriter log = new ServerLog();
