@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using com.game;
 using com.game.module.test;
 using Com.Game.Module.Exchange;
@@ -31,6 +32,32 @@ namespace Game.Tests
                 Assert.Equal("1/1", ui.Find("all/page/page").GetComponent<UILabel>().text);
                 Assert.Equal("offer_7", ui.Find("all/scrollView/grid/item/name").GetComponent<UILabel>().text);
                 Assert.False(ui.Find("all/none").gameObject.activeSelf);
+                Client.Tap("ViewTree/MiddleLayer/ActExchangeView/all/btn_close");
+                Singleton<ExperienceView>.Instance.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void OneExchangeOfOfferSevenShowsTheTwoItGives()
+        {
+            // Offer 7 gives 2 of item 1002 an exchange; the window asks one, and the shipped 16.2 answers the count exchanged.
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            try
+            {
+                Client.EnterWorld(server);
+                ExperienceTests.Join(97, "ckb_jjkq");
+                Client.TapShown("ViewTree/MiddleLayer/ActExchangeView/all/scrollView/grid/item/btn_exchange");
+                Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
+                Client.Frames(() => log.ToString().Contains("reply 16.2"));
+
+                Assert.Equal("item_1002", Client.Shown("ViewTree/TopUILabyer/CommonNewItemsAlertView/grid/1(Clone)/item_name_1").GetComponent<UILabel>().text);
+                Assert.Equal("2", EngineLoop.Find("ViewTree/TopUILabyer/CommonNewItemsAlertView/grid/1(Clone)/num").GetComponent<UILabel>().text);
+                Client.Tap("ViewTree/TopUILabyer/CommonNewItemsAlertView/mask");
                 Client.Tap("ViewTree/MiddleLayer/ActExchangeView/all/btn_close");
                 Singleton<ExperienceView>.Instance.CloseView();
             }
