@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's prefabs: a prefab or model whose art is missing is built from a plain
 // description file in res/ at the path that the code loads (PLAN.md "Missing art and prefabs"). The file
 // starts with the line "prefab"; then one object a line:
-//   PATH [only] [bare] [Component ...] [Component.member=value ...]
+//   PATH [only] [bare] [hidden] [Component ...] [Component.member=value ...]
 // PATH is the object's path below the prefab's root ("." for the root itself); each Component is
 // added to it (a game or plug-in type, by name); Component.member=value sets a field or property of
 // that component (added if not named before): a number, true/false, an enum's name, a text (quoted
@@ -10,6 +10,7 @@
 // Animation.clips=idle:1.2,run lists an Animation's clips (with their length in seconds). "only": the
 // object's children are those that the description names, so a lookup of another child finds nothing.
 // "bare": the object's components are those named, so a GetComponent of another finds nothing.
+// "hidden": the object starts inactive, as a prefab saved with it so.
 // Everything else stays a blank placeholder.
 using System;
 using System.Collections.Generic;
@@ -40,6 +41,7 @@ namespace UnityEngine
                     {
                         if (w == "only") { go.only = true; continue; }
                         if (w == "bare") { go.bare = true; continue; }
+                        if (w == "hidden") { go.activeSelfField = false; continue; }
                         int eq = w.IndexOf('='), dot = eq < 0 ? -1 : w.LastIndexOf('.', eq);
                         Component c = Component(go, eq < 0 ? w : w.Substring(0, dot));
                         if (eq < 0) continue;

@@ -39,6 +39,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheBindAndInvitePanelsStayHiddenUnderTheTabsShown()
+        {
+            // The shipped world hides the bind and invite tabs; their panels show under no other tab.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string window = "ViewTree/MiddleLayer/ActivityView/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_denglujiangli");
+                Client.Shown(window + "right_zx");
+                Assert.False(EngineLoop.Find(window + "right_bind").activeInHierarchy || EngineLoop.Find(window + "right_fbinvite").activeInHierarchy);
+                Client.Tap(window + "left/grid/902tab_dj");
+                Client.Shown(window + "right_dj");
+                Assert.False(EngineLoop.Find(window + "right_bind").activeInHierarchy || EngineLoop.Find(window + "right_fbinvite").activeInHierarchy);
+                Client.Tap(window + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void ATimeLimitedDayAndAReturningPlayersDayAreClaimedByTheirIdsDigits()
         {
             // The shipped world: activity 8001's day 2 (1 of item 1002) is claimed by 29.44 (a four-digit id);
