@@ -1,3 +1,4 @@
+using System.IO;
 using com.game.module.test;
 using com.game.vo;
 using com.u3d.bases.display;
@@ -38,9 +39,40 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheChestOpenedWithEveryFloorClearedLeavesTheTower()
+        {
+            // The shipped tower: the sweep (8.27) clears every floor, to the best 30009, where the player stands and
+            // the chest opens; 8.29 opens it and the world's 8.20 tells it opened: the chest's model goes.
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            try
+            {
+                const string Main = "ViewTree/MiddleLayer/ClimbTowerView/Main/";
+                Client.EnterWorld(server);
+                ExperienceTests.Join(19);
+                Client.TapShown(Main + "btn_yjsd");
+                Client.Shown(Main + "btn_cxks");
+                Assert.StartsWith("tower_30009", EngineLoop.Find(Main + "curLayer/label").GetComponent<UILabel>().text);
+                ClimbTowerItem chest = EngineLoop.Find(Main + "Items/Grid/10").GetComponent<ClimbTowerItem>();
+                Assert.True(chest.CanOpenBox);
+                Client.Tap(Main + "Items/Grid/10");
+                Client.Frames(() => Reach.Get(chest, "display") == null);
+
+                Assert.Contains("request 8.29", log.ToString());
+                Assert.Null(Reach.Get(chest, "display"));
+                Client.Tap(Main + "btn_close");
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheSweptTowerIsResetToItsStart()
         {
-            // The shipped tower: the sweep (8.27) clears to the best floor 30008, which offers the reset;
+            // The shipped tower: the sweep (8.27) clears to the best floor 30009, which offers the reset;
             // its confirm (8.22) takes the tower back to its first floor with 1 reset left.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
