@@ -1,3 +1,4 @@
+using System.IO;
 using System.Text.RegularExpressions;
 using com.game;
 using com.game.module.main;
@@ -132,14 +133,17 @@ namespace Game.Tests
         public void APlayerFelledByTheRivalTellsHisLossAndTheLostResultTakesHimBackToTheCity()
         {
             // The rival's robot hits for 9000000 with skill 10001: the player's fall goes out as his
-            // loss (36.16 u8 0), whose result is lost, 8 points down.
+            // loss (36.16 u8 0), whose result is lost, 8 points down; back to life (3.20) in the city,
+            // he falls again in the next duel and tells that loss too.
             string robot = Regex.Match(Client.Shipped, "reply 36.15 .*").Value.Replace("u32 4067590277 ", "u32 1121582857 ")
                 .Replace("u64 1800 u64 2200", "u64 9000000 u64 9000000").Replace("[ ] [ ] [ ] [ ] ]", "[ u32 10001 ] [ ] [ ] [ ] ]");
-            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 36.10\n" + robot + "\nreply 4.1 u32 40006 u8 1 u16 10 u16 10\n");
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped + "on 36.10\n" + robot + "\nreply 4.1 u32 40006 u8 1 u16 10 u16 10\n", log);
             const string button = "ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_61";
             const string result = "ViewTree/MiddleLayer/PVPDuelResultView/";
             try
             {
+                Client.EnterWorld(server);
                 Client.Frames(() => EngineLoop.Find(button)?.activeInHierarchy == true);
                 Client.Tap(button);
                 Client.TapShown(View + "btn_start");
@@ -151,10 +155,13 @@ namespace Game.Tests
                 Client.Tap(result + "AutoGoCity/btn_back");
                 Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<MainView>.Instance.IsOpened);
                 Assert.False(Singleton<PvPDuelResultView>.Instance.IsOpened);
-                Client.Frames(() => MapParser.Instance.MapId == 40006);
+                Assert.Contains("request 3.20", log.ToString());
+                Client.Frames(() => Regex.Matches(log.ToString(), @"request 36\.16 ").Count == 2);
+                Assert.Equal(2, Regex.Matches(log.ToString(), @"request 36\.16 ").Count);
             }
             finally
             {
+                Singleton<PvPDuelResultView>.Instance.CloseView();
                 Singleton<PVPDuelView>.Instance.CloseView();
                 Client.Stop(server);
             }

@@ -36,6 +36,7 @@ namespace Com.Game.Module.Copy
             {
                 CloseView();
             }
+            Singleton<Com.Game.Module.Role.RoleMode>.Instance.ReLife();
             Singleton<CopyMode>.Instance.ApplyQuitCopy();
         }
     }
