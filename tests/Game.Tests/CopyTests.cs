@@ -151,6 +151,33 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheThreeStarCopysSweepIsAnsweredAndItsWaitingGoes()
+        {
+            // 20101 has 3 stars: its ten sweeps, paid in diamonds for the tickets lacking, ask 8.15.
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            try
+            {
+                Client.EnterWorld(server);
+                Client.Tap("ViewTree/BaseLayer/MainView/left/btn_fuben");
+                Screen.Opened(ViewLayer.MiddleLayer, "CopyPointView");
+                Client.Tap(Points + "points/grid/20101");
+                Client.Tap(Points + "btn_threestar");
+                Client.TapShown("ViewTree/MiddleLayer/CopyDetailView/btn_fast_fight1");
+                Client.TapShown("ViewTree/ConfirmView2(Clone)/tanchuang1/btn_queding");
+                Client.Frames(() => log.ToString().Contains("reply 8.15"));
+                EngineLoop.Wait(1);
+                Assert.False(Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.IsOpened);
+                Client.Tap("ViewTree/MiddleLayer/CopyDetailView/btn_close");
+                Client.Tap("ViewTree/MiddleLayer/CopyView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void AChaptersBoxOpensAtItsStarsAndIsTakenOnATap()
         {
             // 20102 was cleared with 3 stars too: chapter 1 has 6 stars, enough for its second box.

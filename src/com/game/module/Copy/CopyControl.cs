@@ -9,6 +9,7 @@ using com.game.vo;
 using com.net.interfaces;
 using Com.Game.Module.Exploration;
 using Com.Game.Module.GuardShengZong;
+using Com.Game.Module.Waiting;
 using PCustomDataType;
 using Proto;
 
@@ -156,6 +157,7 @@ namespace Com.Game.Module.Copy
         {
             DungeonMopUpMsg_8_15 msg = new DungeonMopUpMsg_8_15();
             msg.read(data.GetMemoryStream());
+            Singleton<WaitingView>.Instance.CloseView();
             if (msg.code != 0)
             {
                 ErrorCodeManager.ShowError(msg.code);
@@ -183,6 +185,7 @@ namespace Com.Game.Module.Copy
         {
             DungeonGetMopUpRewardMsg_8_16 msg = new DungeonGetMopUpRewardMsg_8_16();
             msg.read(data.GetMemoryStream());
+            Singleton<WaitingView>.Instance.CloseView();
             if (msg.code != 0)
             {
                 ErrorCodeManager.ShowError(msg.code);
