@@ -45,18 +45,19 @@ namespace Game.Tests
         {
             // Shipped: the match finds "rival"; the fight (36.10) brings him as a robot on map 40006
             // with a 3 s countdown; the win (36.16 u8 1) brings the result: won, 6 fights, +12, 2
-            // dragon cards and 2 of 1001.
+            // dragon cards and 2 of 1001. The city's "visitor" and his name stay behind.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string button = "ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_61";
             const string result = "ViewTree/MiddleLayer/PVPDuelResultView/";
             try
             {
-                Client.Frames(() => EngineLoop.Find(button)?.activeInHierarchy == true);
+                Client.Frames(() => EngineLoop.Find(button)?.activeInHierarchy == true && EngineLoop.Dump("HudView").Contains("\"visitor\""));
                 Client.Tap(button);
                 Client.TapShown(View + "btn_start");
                 Client.Frames(() => MapParser.Instance.MapId == 40006 && AppMap.Instance.GetPlayer("20001")?.Controller != null);
                 Assert.Equal("rival", PVPDuelMode.Instance.EnemyName);
                 Assert.True(MapParser.Instance.IsPVPMap);
+                Assert.DoesNotContain("\"visitor\"", EngineLoop.Dump("HudView"));
                 EngineLoop.Wait(4);
 
                 Client.TapShown("ViewTree/BaseLayer/BattleView/skills/jineng/btn_jineng1");

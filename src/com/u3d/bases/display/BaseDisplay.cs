@@ -332,6 +332,10 @@ namespace com.u3d.bases.display
             GoMount = null;
             GoWeapon = null;
             _footShadowGameObject = null;
+            if (Controller != null)
+            {
+                Controller.DisposeHudView();
+            }
             Controller = null;
         }
     }
