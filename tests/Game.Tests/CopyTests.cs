@@ -92,6 +92,7 @@ namespace Game.Tests
                 Assert.Contains("request 8.24", log.ToString());
                 Assert.Contains("request 8.4", log.ToString());
                 Assert.True(EngineLoop.Find("ViewTree/BaseLayer/MainView/left/btn_fuben").activeInHierarchy);
+                Assert.True(EngineLoop.Find("ViewTree/BaseLayer/MainView/left/btn_liaotian").activeInHierarchy);
                 Assert.False(Singleton<BattleView>.Instance.IsOpened);
             }
             finally
