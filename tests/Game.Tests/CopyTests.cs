@@ -92,6 +92,7 @@ namespace Game.Tests
                 Assert.Contains("request 8.24", log.ToString());
                 Assert.Contains("request 8.4", log.ToString());
                 Assert.True(EngineLoop.Find("ViewTree/BaseLayer/MainView/left/btn_fuben").activeInHierarchy);
+                Assert.True(EngineLoop.Find("ViewTree/BaseLayer/MainView/left/btn_liaotian").activeInHierarchy);
                 Assert.False(Singleton<BattleView>.Instance.IsOpened);
             }
             finally
@@ -143,6 +144,33 @@ namespace Game.Tests
                 Assert.False(Singleton<com.game.Public.Revive.ReviveView>.Instance.IsOpened);
                 Client.Tap("ViewTree/MiddleLayer/CopyFailView/btn_return");
                 Client.Frames(() => MapParser.Instance.MapId == 10000);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheThreeStarCopysSweepIsAnsweredAndItsWaitingGoes()
+        {
+            // 20101 has 3 stars: its ten sweeps, paid in diamonds for the tickets lacking, ask 8.15.
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            try
+            {
+                Client.EnterWorld(server);
+                Client.Tap("ViewTree/BaseLayer/MainView/left/btn_fuben");
+                Screen.Opened(ViewLayer.MiddleLayer, "CopyPointView");
+                Client.Tap(Points + "points/grid/20101");
+                Client.Tap(Points + "btn_threestar");
+                Client.TapShown("ViewTree/MiddleLayer/CopyDetailView/btn_fast_fight1");
+                Client.TapShown("ViewTree/ConfirmView2(Clone)/tanchuang1/btn_queding");
+                Client.Frames(() => log.ToString().Contains("reply 8.15"));
+                EngineLoop.Wait(1);
+                Assert.False(Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.IsOpened);
+                Client.Tap("ViewTree/MiddleLayer/CopyDetailView/btn_close");
+                Client.Tap("ViewTree/MiddleLayer/CopyView/btn_close");
             }
             finally
             {

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Text.RegularExpressions;
 using com.game;
 using com.game.module.main;
@@ -44,18 +45,19 @@ namespace Game.Tests
         {
             // Shipped: the match finds "rival"; the fight (36.10) brings him as a robot on map 40006
             // with a 3 s countdown; the win (36.16 u8 1) brings the result: won, 6 fights, +12, 2
-            // dragon cards and 2 of 1001.
+            // dragon cards and 2 of 1001. The city's "visitor" and his name stay behind.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string button = "ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_61";
             const string result = "ViewTree/MiddleLayer/PVPDuelResultView/";
             try
             {
-                Client.Frames(() => EngineLoop.Find(button)?.activeInHierarchy == true);
+                Client.Frames(() => EngineLoop.Find(button)?.activeInHierarchy == true && EngineLoop.Dump("HudView").Contains("\"visitor\""));
                 Client.Tap(button);
                 Client.TapShown(View + "btn_start");
                 Client.Frames(() => MapParser.Instance.MapId == 40006 && AppMap.Instance.GetPlayer("20001")?.Controller != null);
                 Assert.Equal("rival", PVPDuelMode.Instance.EnemyName);
                 Assert.True(MapParser.Instance.IsPVPMap);
+                Assert.DoesNotContain("\"visitor\"", EngineLoop.Dump("HudView"));
                 EngineLoop.Wait(4);
 
                 Client.TapShown("ViewTree/BaseLayer/BattleView/skills/jineng/btn_jineng1");
@@ -132,14 +134,17 @@ namespace Game.Tests
         public void APlayerFelledByTheRivalTellsHisLossAndTheLostResultTakesHimBackToTheCity()
         {
             // The rival's robot hits for 9000000 with skill 10001: the player's fall goes out as his
-            // loss (36.16 u8 0), whose result is lost, 8 points down.
+            // loss (36.16 u8 0), whose result is lost, 8 points down; back to life (3.20) in the city,
+            // he falls again in the next duel and tells that loss too.
             string robot = Regex.Match(Client.Shipped, "reply 36.15 .*").Value.Replace("u32 4067590277 ", "u32 1121582857 ")
                 .Replace("u64 1800 u64 2200", "u64 9000000 u64 9000000").Replace("[ ] [ ] [ ] [ ] ]", "[ u32 10001 ] [ ] [ ] [ ] ]");
-            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 36.10\n" + robot + "\nreply 4.1 u32 40006 u8 1 u16 10 u16 10\n");
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped + "on 36.10\n" + robot + "\nreply 4.1 u32 40006 u8 1 u16 10 u16 10\n", log);
             const string button = "ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_61";
             const string result = "ViewTree/MiddleLayer/PVPDuelResultView/";
             try
             {
+                Client.EnterWorld(server);
                 Client.Frames(() => EngineLoop.Find(button)?.activeInHierarchy == true);
                 Client.Tap(button);
                 Client.TapShown(View + "btn_start");
@@ -151,10 +156,13 @@ namespace Game.Tests
                 Client.Tap(result + "AutoGoCity/btn_back");
                 Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<MainView>.Instance.IsOpened);
                 Assert.False(Singleton<PvPDuelResultView>.Instance.IsOpened);
-                Client.Frames(() => MapParser.Instance.MapId == 40006);
+                Assert.Contains("request 3.20", log.ToString());
+                Client.Frames(() => Regex.Matches(log.ToString(), @"request 36\.16 ").Count == 2);
+                Assert.Equal(2, Regex.Matches(log.ToString(), @"request 36\.16 ").Count);
             }
             finally
             {
+                Singleton<PvPDuelResultView>.Instance.CloseView();
                 Singleton<PVPDuelView>.Instance.CloseView();
                 Client.Stop(server);
             }
