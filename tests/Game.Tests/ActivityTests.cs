@@ -1,7 +1,9 @@
+using System.Collections;
 using System.IO;
 using System.Text.RegularExpressions;
 using com.game.module.test;
 using Com.Game.Module.Activity;
+using Com.Game.Module.CommonNewItemsAlert;
 using Com.Game.Module.Waiting;
 using UnityEngine;
 using Xunit;
@@ -94,6 +96,40 @@ namespace Game.Tests
                 }
                 Client.Tap(window + "btn_close");
                 Assert.True(EngineLoop.Find("ViewTree/BaseLayer/MainView").activeInHierarchy);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void ACodesGoodsGivenWhileAClaimsAlertShowsComeOnTheAlertsNextTap()
+        {
+            // The shipped world: a time-limited day's claim (29.44) shows 1 of item 1002; a code typed
+            // meanwhile (29.2) gives 2 of 1001 and 1 of 400027, which the alert's mask shows next.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string window = "ViewTree/MiddleLayer/ActivityView/";
+            const string alert = "ViewTree/TopUILabyer/CommonNewItemsAlertView";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_denglujiangli");
+                Client.TapShown(window + "left/grid/800#0");
+                Client.TapShown(window + "right_xsdl(Clone)/grid/10002/btn_get");
+                Client.Frames(() => EngineLoop.Dump(alert).Contains("item_1002"));
+                Client.Tap(window + "left/grid/907tab_cdkey");
+                EngineLoop.type(Client.Shown(window + "right_cdkey/inp_cdkey"), "CODE1");
+                Client.Tap(window + "right_cdkey/btn_queding");
+                // The code's goods wait behind the claim's in the alert's queue.
+                Client.Frames(() => ((ICollection)Reach.Get(Singleton<CommonNewItemsAlertView>.Instance, "needLoadItemQueue")).Count == 1);
+
+                Client.Tap(alert + "/mask");
+                string shown = EngineLoop.Dump(alert);
+                Assert.Contains("item_400027", shown);
+                Assert.DoesNotContain("item_1002", shown);
+                Client.Tap(alert + "/mask");
+                Assert.False(Singleton<CommonNewItemsAlertView>.Instance.IsOpened);
+                Client.Tap(window + "btn_close");
             }
             finally
             {

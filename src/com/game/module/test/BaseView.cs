@@ -314,6 +314,11 @@ namespace com.game.module.test
 
         protected virtual void AddOpenTween()
         {
+            if (isShowTween != ShowTweenType.NONE)
+            {
+                com.game.core.TweenOpenView.AddTween(gameObject, isShowTween);
+                showTween = gameObject.AddMissingComponent<TweenPlay>();
+            }
         }
 
         public virtual void RegisterUpdateHandler()
