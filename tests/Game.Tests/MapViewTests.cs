@@ -1,4 +1,6 @@
 using Assets.Scripts.com.game.module.MapView;
+using com.game;
+using com.game.module.map;
 using com.game.module.test;
 using UnityEngine;
 using Xunit;
@@ -22,6 +24,31 @@ namespace Game.Tests
                 Client.Frames(() => current.IsOpened && (holder = current.FindInChild<UILabel>("mapElement/guildName")).text != "");
                 Assert.Equal("SubCurMapView_100Owls", holder.text);
                 Singleton<MapView>.Instance.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void ACityReachedThroughTheWorldMapClosesTheMatchingScreenLeftOpen()
+        {
+            // The free-for-all's btn_startFight queues (59.10) and its matching screen shows; its window
+            // closed, the world map's city 10001 is reached (4.1), whose change closes the matching (40000).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.TapShown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_daluandou");
+                Client.TapShown("ViewTree/MiddleLayer/PVPLDView/btn_startFight");
+                Client.Shown("ViewTree/TopUILabyer/MatchingView/btn_cel");
+                Client.Tap("ViewTree/MiddleLayer/PVPLDView/btn_close");
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/btn_map");
+                EngineLoop.press(Client.Shown("ViewTree/MiddleLayer/MapView/worldMap/1"));
+                EngineLoop.release();
+                Client.Frames(() => MapParser.Instance.MapId == 10001 && !Singleton<MapMode>.Instance.IsChangingScene);
+                Assert.Equal(10001u, MapParser.Instance.MapId);
+                Assert.False(Singleton<MatchingView>.Instance.IsOpened);
             }
             finally
             {

@@ -99,6 +99,33 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AMapChangeTellsThoseWaitingItsStartItsTimeLeftAndItsEnd()
+        {
+            // Copy 20101 from the copy list: its 4.1 begins the change (40000: the matching and map
+            // windows close on it), its time (8.8: 300 s) is the time left (2: the fight parts show
+            // it), and its load ends the change (40010: a result held during it shows then).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            List<int> codes = new List<int>();
+            DataUpateHandler listen = (sender, code) => codes.Add(code);
+            Singleton<MapMode>.Instance.dataUpdated += listen;
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/left/btn_fuben");
+                Client.TapShown("ViewTree/MiddleLayer/CopyPointView/points/grid/20101");
+                Client.Tap("ViewTree/MiddleLayer/CopyPointView/btn_ok");
+                Client.Frames(() => codes.Contains(40010) && codes.Contains(2));
+                Assert.Equal(20101u, MapParser.Instance.MapId);
+                Assert.Equal(0, codes.IndexOf(40000));
+                Assert.True(codes.IndexOf(2) > 0 && codes.IndexOf(40010) > 0);
+            }
+            finally
+            {
+                Singleton<MapMode>.Instance.dataUpdated -= listen;
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheFightMapsMonsterFellsAWeakPlayerWhoRevivesFromTheReviveScreen()
         {
             // The hero enters with 1 HP of 52000: on the fight map the dummy's skill fells him; the revive

@@ -94,6 +94,8 @@ namespace com.game.module.map
             MeVo.instance.X = ToWorld(proto_util.readUShort(stream));
             MeVo.instance.Y = ToWorld(proto_util.readUShort(stream));
             Singleton<MapMode>.Instance.IsChangingScene = true;
+            // The change begins: the windows that wait for it close (MatchingView, MapView).
+            Singleton<MapMode>.Instance.DataUpdate(40000);
             _loadMapOk = false;
             _waitPlayers.Clear();
             Singleton<NpcMgr>.Instance.stop();
@@ -582,10 +584,11 @@ namespace com.game.module.map
             }
         }
 
-        /// <summary>The dungeon now ends seconds from now.</summary>
+        /// <summary>The dungeon now ends seconds from now (2: the fight parts show the time left).</summary>
         public void ChangeDungeonLeftTime(uint seconds)
         {
             MapMode.EndTimestamp = ServerTime.Instance.Timestamp + (int)seconds;
+            Singleton<MapMode>.Instance.DataUpdate(2);
         }
 
         /// <summary>A treasure's place on a map moved onto the nearest walkable tile of that map.</summary>

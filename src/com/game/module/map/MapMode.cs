@@ -66,10 +66,11 @@ namespace com.game.module.map
             AppNet.gameNet.send(stream, 4, 1);
         }
 
-        /// <summary>The map has loaded: the change is over and its callback runs.</summary>
+        /// <summary>The map has loaded: the change is over (40010) and its callback runs.</summary>
         public void ChangeSceneEnd()
         {
             IsChangingScene = false;
+            DataUpdate(40010);
             Action func = changeMapFunc;
             changeMapFunc = null;
             if (func != null)
