@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Assets.Scripts.com.game.module.KingWar;
 using com.game.module.test;
 using com.game;
@@ -42,11 +43,14 @@ namespace Game.Tests
         public void TheRivalFoundIsFoughtOnTheQualifiersMapTheServerFellsHimOnTheHitAndTheResultShowsThenTheCity()
         {
             // The shipped world: the match finds "rival" (20003), whom the server shows on map 96201;
-            // the hit (13.12) brings his fall (4.13) and the win: 4 of 5, +30, 1 of 1001.
-            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            // the hit (13.12) brings his fall (4.13) and the win: 4 of 5, +30, 1 of 1001. Back in the
+            // city, the window open again queues the next match (65.5) a second later.
+            ServerLog log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
             const string result = "ViewTree/MiddleLayer/KingWarResultView/";
             try
             {
+                Client.EnterWorld(server);
                 KingWarMode mode = Singleton<KingWarMode>.Instance;
                 Client.Frames(() => mode.state == KingWarState.ranking);
                 EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_122"));
@@ -66,6 +70,8 @@ namespace Game.Tests
                 Client.Tap(result + "AutoGoCity/btn_back");
                 Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<MainView>.Instance.IsOpened);
                 Assert.False(Singleton<KingWarResultView>.Instance.IsOpened);
+                Client.Frames(() => Regex.Matches(log.ToString(), @"request 65\.5 ").Count == 2);
+                Assert.Equal(2, Regex.Matches(log.ToString(), @"request 65\.5 ").Count);
             }
             finally
             {
