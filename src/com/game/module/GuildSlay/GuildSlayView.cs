@@ -67,13 +67,14 @@ namespace com.game.module.GuildSlay
             Singleton<GuildSlayControl>.Instance.GetBattleInfo();
             Singleton<GuildSlayControl>.Instance.GetInfo();
             guildName.text = MeVo.instance.guildName;
+            nextUpdateTime = 0;
         }
 
         private float nextUpdateTime = 0;
         public override void Update()
         {
             // Boss HP is polled on real time, so a paused timescale does not stop it;
-            // nextUpdateTime starts at 0, so the first poll runs on the first frame.
+            // nextUpdateTime is 0 on each open, so the first poll runs on the first frame.
             if (Time.realtimeSinceStartup > this.nextUpdateTime)
             {
                 // One request per 60 seconds, e.g. an open at t=5 polls at once and then again
