@@ -56,6 +56,8 @@ namespace Game.Tests
             ServerInfo info = new ServerInfo { Id = 1, Name = "Local", IP = "127.0.0.1", Port = server.Port };
             // The main screen of an earlier test's world closes: this sign-in's entry opens it again.
             Singleton<MainView>.Instance.CloseView();
+            // An earlier test left out of the city: its city windows wait to open again on the return, not this sign-in's.
+            ((System.Collections.IList)Reach.Get(Singleton<com.game.module.map.MapControl>.Instance, "_cityViews")).Clear();
             Singleton<LoginControl>.Instance.Login("tester", info);
             Frames(() => Singleton<MainView>.Instance.IsOpened && AppMap.Instance.me != null);
             for (int i = 0; i < 20; i++)
