@@ -58,6 +58,8 @@ namespace Game.Tests
             Singleton<MainView>.Instance.CloseView();
             // An earlier test left out of the city: its city windows wait to open again on the return, not this sign-in's.
             ((System.Collections.IList)Reach.Get(Singleton<com.game.module.map.MapControl>.Instance, "_cityViews")).Clear();
+            // Its floating messages (2 s) go too: "Errorcode 77" of one test's refusal is not another's.
+            foreach (Transform shown in ViewTree.go.transform.Find("TopUILabyer")) if (shown.name == "Message") UnityEngine.Object.Destroy(shown.gameObject);
             Singleton<LoginControl>.Instance.Login("tester", info);
             Frames(() => Singleton<MainView>.Instance.IsOpened && AppMap.Instance.me != null);
             for (int i = 0; i < 20; i++)
