@@ -21,6 +21,7 @@ namespace Game.Tests
             try
             {
                 TeamCopyView view = Singleton<TeamCopyView>.Instance;
+                view.selectCopyItem = null; // an earlier opening's row: wait for this one's list
                 Client.TapShown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_62");
                 Client.Frames(() => view.selectCopyItem != null);
 
@@ -52,6 +53,7 @@ namespace Game.Tests
             try
             {
                 TeamCopyView view = Singleton<TeamCopyView>.Instance;
+                view.selectCopyItem = null; // an earlier opening's row: wait for this one's list
                 Client.TapShown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_62");
                 Client.Frames(() => view.selectCopyItem != null);
 
@@ -84,7 +86,9 @@ namespace Game.Tests
             try
             {
                 Client.EnterWorld(server);
+                Singleton<TeamCopyView>.Instance.selectCopyItem = null; // an earlier opening's row: wait for this one's list
                 Client.TapShown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_62");
+                Client.Frames(() => Singleton<TeamCopyView>.Instance.selectCopyItem != null);
                 Client.TapShown("ViewTree/MiddleLayer/TeamCopyView/btn_MultiMatch");
                 Client.TapShown("ViewTree/MiddleLayer/TeamCopyMatchView/btn_match");
                 // The copy's part lists the team's damage, the most first (a refresh a second).
