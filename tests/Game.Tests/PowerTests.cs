@@ -54,9 +54,11 @@ namespace Game.Tests
             {
                 Client.Connect();
                 PowerMode mode = Singleton<PowerMode>.Instance;
+                // Built on a world's entry, the control asks for both bags: built here first (no earlier world), its two asks come too.
+                int asked = typeof(Singleton<PowerControl>).GetField("inst", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null) == null ? 2 : 0;
                 Singleton<PowerControl>.Instance.request1(1, true);
-                Client.Frames(() => Regex.Matches(log.ToString(), "reply 56.1").Count == 2);
-                EngineLoop.Frames(2);
+                Client.Frames(() => Regex.Matches(log.ToString(), "reply 56.1").Count == 2 * asked + 2);
+                Client.Frames(() => mode.bagList.Count == 2); // the reply taken (logged before it is sent)
 
                 bool updated = false;
                 DataUpateHandler handler = (sender, code) => updated |= code == mode.UPDATE_CODE_1;
@@ -65,8 +67,8 @@ namespace Game.Tests
                 mode.dataUpdated -= handler;
                 Assert.True(updated);
                 Singleton<PowerControl>.Instance.request1(2, true);
-                Client.Frames(() => Regex.Matches(log.ToString(), "reply 56.1").Count == 4);
-                Assert.Equal(2, Regex.Matches(log.ToString(), "request 56.1").Count);
+                Client.Frames(() => Regex.Matches(log.ToString(), "reply 56.1").Count == 2 * asked + 4);
+                Assert.Equal(asked + 2, Regex.Matches(log.ToString(), "request 56.1").Count);
             }
             finally
             {
