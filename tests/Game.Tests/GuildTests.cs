@@ -157,7 +157,7 @@ namespace Game.Tests
                 Client.Tap(Join + "btn_create");
                 EngineLoop.type(EngineLoop.Find(Join + "create/inp_zongpaimingcheng"), "newfam");
                 Client.Tap(Join + "create/btn_create");
-                Client.Tap("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
+                Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding"); // loaded on the first confirm
                 Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("Errorcode 77"));
 
                 Assert.Contains("Errorcode 77", EngineLoop.Dump("ViewTree/TopUILabyer"));
