@@ -44,10 +44,11 @@ namespace Game.Tests
             try
             {
                 Client.EnterWorld(server);
+                object info = Singleton<MeditationMode>.Instance.MeditationInfo; // an earlier test's
                 EngineLoop.Frames(3000);
-                Client.Frames(() => log.ToString().Contains("reply 83.1"));
+                Client.Frames(() => Singleton<MeditationMode>.Instance.MeditationInfo != info); // the start's 83.1 taken, not only logged (before it is sent)
                 Assert.Contains("request 83.2", log.ToString());
-                Client.Tap("ViewTree/BaseLayer/MainView/function/function/nodes/grid/btn_meditation");
+                Client.TapShown("ViewTree/BaseLayer/MainView/function/function/nodes/grid/btn_meditation");
                 MeditationView view = Singleton<MeditationView>.Instance;
                 Client.Frames(() => view.IsOpened);
                 Assert.Equal("02:00", view.FindInChild<UILabel>("big/slider/time").text);
