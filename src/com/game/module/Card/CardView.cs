@@ -435,6 +435,7 @@ namespace Com.Game.Module.Card
         {
             base.Destroy();
             DestroyRole();
+            items.Clear();
         }
 
         public void DestroyRole()
