@@ -161,6 +161,10 @@ namespace com.game.module.SoulStar
 
         protected override void Init()
         {
+            this.items.Clear();
+            soulPool.Clear();
+            curSouls.Clear();
+            curSelectItem = null;
             goScreeningTips = FindChild("rightList/screeningTips");
             gridScreening = FindInChild<UIGrid>("rightList/screeningTips/items");
             goScreeningItem = FindChild("rightList/screeningTips/items/0");
