@@ -542,6 +542,8 @@ namespace com.game.module.TurnPlate
         public override void Destroy()
         {
             toggleDic.Clear();
+            logItemList.Clear();
+            _pvo = null;
         }
 
         private void Pay(GameObject go)
