@@ -81,6 +81,7 @@ namespace Com.Game.Module.Soul
         {
             GuideFunc = null;
             destoryModel();
+            soulMonsterList = null;
           base.Clear();
         }
 
@@ -359,7 +360,7 @@ namespace Com.Game.Module.Soul
 
         private void BuildSoulMonsterListUI()
         {
-            // Built only once. The view is never destroyed, so later opens reuse the same items.
+            // Built once for each panel; Clear lets it go with the role window's destroyed panel.
             if (soulMonsterList != null)
                 return;
             soulMonsterList = new List<SoulMonsterItem>();
