@@ -76,6 +76,9 @@ namespace Com.Game.Module.Trump
 
         protected override void Init()
         {
+            assists.Clear();
+            pageViewDic.Clear();
+            gridInitedDic.Clear();
             this.propScrollView = this.FindInChild<UIScrollView>("attr/baseAttr");
             this.leftProp = this.FindInChild<UILabel>("attr/baseAttr/1");
             this.rightProp = this.FindInChild<UILabel>("attr/baseAttr/2");

@@ -305,6 +305,8 @@ namespace Com.Game.Module.Trump
         private void InitPage()
         {
             posDic.Clear();
+            pageViewDic.Clear();
+            gridInitedDic.Clear();
             for (int i = 0; i < 2; i++)
             {
                 GameObject go = NGUITools.AddChild(pageViewGrid.gameObject, gridGOTemplete);
