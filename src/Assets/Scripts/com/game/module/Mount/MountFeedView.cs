@@ -83,6 +83,7 @@ namespace Assets.Scripts.com.game.module.Mount
 
         protected override void Init()
         {
+            icList.Clear();
             Button btn = FindInChild<Button>("btn_close");
             btn.onClick = delegate(GameObject click) { CloseView(); };
 
@@ -496,6 +497,7 @@ namespace Assets.Scripts.com.game.module.Mount
 
         private void getFeedList()
         {
+            listCanFeeds.Clear();
             Dictionary<uint, PGoods> dic = Singleton<GoodsMode>.Instance.AllDic;
             foreach (PGoods good in dic.Values)
             {
