@@ -408,7 +408,12 @@ namespace com.game.module.PowerStar
             }
         }
         public override void Destroy()
-        { }
+        {
+            worldIconList.Clear();
+            posList.Clear();
+            bagItemList.Clear();
+            isFirst = true;
+        }
 
         /// <summary>
         /// Guide hook; it needs Init to have built posList.
