@@ -33,5 +33,29 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheCardWindowOpenedAgainShowsItsShop()
+        {
+            // Destroyed on close: the window loaded again builds its bag cells anew and fills its shop.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
+                EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/gongneng/grid/btnCard"));
+                Client.TapShown("ViewTree/MiddleLayer/CardView/btn_close");
+                EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/gongneng/grid/btnCard"));
+                Client.Frames(() => CardView.Instance.IsOpened);
+                UILabel left = Client.Shown("ViewTree/MiddleLayer/CardView/cardShop/view2/remainTime").GetComponent<UILabel>();
+                Client.Frames(() => left.text == "7");
+                Assert.Equal("7", left.text);
+                Assert.Equal("1/1", EngineLoop.Find("ViewTree/MiddleLayer/CardView/right/page").GetComponent<UILabel>().text);
+            }
+            finally
+            {
+                CardView.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
     }
 }

@@ -40,5 +40,29 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheRouletteWindowOpenedAgainShowsItsRoulette()
+        {
+            // Destroyed on close: the window loaded again selects its roulette and fills six log rows of its own.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string view = "ViewTree/MiddleLayer/GiftLuckyRoulette/";
+            try
+            {
+                Client.Frames(() => Singleton<GiftLuckyRouletteMode>.Instance.infoList.Count == 2);
+                EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_roulette"));
+                Client.TapShown(view + "btn_close");
+                EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_roulette"));
+                Client.Frames(() => Singleton<com.game.module.TurnPlate.GiftLuckyRouletteView>.Instance.IsOpened);
+                Assert.Equal("d2", Client.Shown(view + "right_bottom/lab_activity_explain").GetComponent<UILabel>().text);
+                Assert.Equal("GiftLuckyRouletteView_300", EngineLoop.Find(view + "lab_surplus").GetComponent<UILabel>().text);
+                Assert.Equal(7, EngineLoop.Find(view + "right_up/logGrid").transform.childCount);
+            }
+            finally
+            {
+                Singleton<com.game.module.TurnPlate.GiftLuckyRouletteView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
     }
 }

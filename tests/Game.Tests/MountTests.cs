@@ -149,5 +149,28 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheFeedWindowOpenedAgainListsTheBagsFeedsOnce()
+        {
+            // Destroyed on close: the feed window loaded again builds its cells anew and lists the feed once.
+            GameServer.Server server = Client.Serve(Client.Shipped);
+            try
+            {
+                Transform single = OpenMountWindow(server, "mount_10001");
+                EngineLoop.click(single.Find("have/feed").gameObject);
+                Client.TapShown("ViewTree/TopUILabyer/MountFeedView/btn_close");
+                EngineLoop.click(single.Find("have/feed").gameObject);
+                Client.Frames(() => Singleton<MountFeedView>.Instance.IsOpened);
+                Assert.Equal("0/5", Client.Shown("ViewTree/TopUILabyer/MountFeedView/main/ScrollView/Grid/0000/num").GetComponent<UILabel>().text);
+                Assert.Equal("", EngineLoop.Find("ViewTree/TopUILabyer/MountFeedView/main/ScrollView/Grid/0001/num").GetComponent<UILabel>().text);
+            }
+            finally
+            {
+                Singleton<MountFeedView>.Instance.CloseView();
+                Singleton<MountView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
     }
 }

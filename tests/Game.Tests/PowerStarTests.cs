@@ -47,5 +47,35 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheStarsWindowOpenedAgainShowsItsStarsAndBag()
+        {
+            // Destroyed on close: the stars' window loaded again builds its star slots and bag cells anew.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string window = "ViewTree/MiddleLayer/PrimordialSpiritView/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
+                Client.Tap("ViewTree/BaseLayer/MainView/gongneng/grid/btn_medicine");
+                Client.TapShown(window + "tab/ckb_power");
+                Client.TapShown(window + "Power/middle/btn_bag");
+                Client.TapShown("ViewTree/MiddleLayer/PowerBagView/bag/btn_goto_collect");
+                Client.TapShown("ViewTree/MiddleLayer/PowerStar/btn_close");
+                Client.TapShown(window + "Power/middle/btn_bag");
+                Client.TapShown("ViewTree/MiddleLayer/PowerBagView/bag/btn_goto_collect");
+                Client.Frames(() => Singleton<PowerStarView>.Instance.IsOpened);
+                UILabel star = Client.Shown("ViewTree/MiddleLayer/PowerStar/worldPos/item2/name").GetComponent<UILabel>();
+                Client.Frames(() => star.text == "star_2");
+                Assert.Equal("star_2", star.text);
+                Assert.Equal("2", EngineLoop.Find("ViewTree/MiddleLayer/PowerStar/bagPanel/bag/01/num").GetComponent<UILabel>().text);
+            }
+            finally
+            {
+                Singleton<PowerStarView>.Instance.CloseView();
+                Singleton<com.game.module.PrimordialSpirit.PracticeMainView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
     }
 }

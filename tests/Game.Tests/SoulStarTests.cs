@@ -35,5 +35,31 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheStarSoulsWindowOpenedAgainShowsAStrengtheningsNewLevel()
+        {
+            // Destroyed on close: the window loaded again builds its bag cells anew and takes the 14.52 answer.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string stren = "ViewTree/MiddleLayer/SoulStarView/panel3/";
+            try
+            {
+                ExperienceTests.Join(256, "ckb_jjkq");
+                Client.TapShown("ViewTree/MiddleLayer/SoulStarView/btn_close");
+                Singleton<ExperienceView>.Instance.CloseView();
+                EngineLoop.Frame();
+                ExperienceTests.Join(256, "ckb_jjkq");
+                Client.TapShown("ViewTree/MiddleLayer/SoulStarView/left/ckb_3");
+                Singleton<SoulStarControl>.Instance.requestStren(1, new List<uint> { 5 });
+                Client.Frames(() => EngineLoop.Find(stren + "lvl1").GetComponent<UILabel>().text == "Lv.3");
+                Assert.Equal("Lv.3", EngineLoop.Find(stren + "lvl1").GetComponent<UILabel>().text);
+            }
+            finally
+            {
+                Singleton<SoulStarView>.Instance.CloseView();
+                Singleton<ExperienceView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
     }
 }

@@ -39,5 +39,28 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheSoulTabOpenedAgainShowsItsHuntRow()
+        {
+            // The role window is destroyed on close: opened again, the soul tab builds its hunt row anew.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
+                Client.Tap("ViewTree/BaseLayer/MainView/gongneng/grid/btnSoul");
+                Client.TapShown("ViewTree/MiddleLayer/RoleView/btn_close");
+                Client.Tap("ViewTree/BaseLayer/MainView/gongneng/grid/btnSoul");
+                Client.Frames(() => Singleton<RoleView>.Instance.IsOpened);
+                Assert.Equal("20", Client.Shown("ViewTree/MiddleLayer/RoleView/Soul/right/type/2/price").GetComponent<UILabel>().text);
+            }
+            finally
+            {
+                Singleton<RoleView>.Instance.CloseView();
+                Singleton<RoleView>.Instance.OpenProView();
+                Singleton<RoleView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
     }
 }

@@ -74,5 +74,33 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void ThePetsEquipmentAndAssistTabsOpenedAgainShowTheirBags()
+        {
+            // The operation window is destroyed on close: opened again, its equipment and assist tabs build their pages anew.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string op = "ViewTree/HighLayer/TrumpOperationView/trumpOperation/";
+            try
+            {
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 2);
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+                Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/left_1/btn_details");
+                Client.TapShown(op + "btn_close");
+                Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/left_1/btn_details");
+                Client.Frames(() => TrumpOperationView.Instance.IsOpened);
+                Client.TapShown(op + "function/equip");
+                Client.Shown(op + "equip/right/content/PageView/0/24");
+                Assert.Equal("0/50", EngineLoop.Find(op + "equip/right/lab_capacity").GetComponent<UILabel>().text);
+                Client.TapShown(op + "function/yuhun");
+                Assert.NotNull(Client.Shown(op + "yuhun/right/content/PageView/0").GetComponent<ItemAsynCreater>());
+            }
+            finally
+            {
+                TrumpOperationView.Instance.CloseView();
+                TrumpView.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
     }
 }
