@@ -222,6 +222,8 @@ namespace Com.Game.Module.Trump
         private void InitPage()
         {
             posDic.Clear();
+            pageViewDic.Clear();
+            gridInitedDic.Clear();
             for (int i = 0; i < PageNumMax; i++)
             {
                 GameObject page = NGUITools.AddChild(pageViewGrid.gameObject, gridGOTemplete);
