@@ -46,6 +46,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheEquipmentSetsOpenedAgainShowTheWornSet()
+        {
+            // Destroyed on close: the sets' window loaded again fills its new slots with the worn set.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.Tap(Main + "bottomright/btn_renwu");
+                Client.TapShown("ViewTree/MiddleLayer/RoleView/Property/btn_set");
+                Client.TapShown("ViewTree/MiddleLayer/EquipSetView/btn_close");
+                Client.TapShown("ViewTree/MiddleLayer/RoleView/Property/btn_set");
+                Client.Frames(() => Singleton<EquipSetView>.Instance.IsOpened);
+                Assert.Equal("+3", Client.Shown("ViewTree/MiddleLayer/EquipSetView/equipList/1/stren").GetComponent<UILabel>().text);
+                Client.Tap("ViewTree/MiddleLayer/EquipSetView/btn_close");
+                Client.TapShown("ViewTree/MiddleLayer/RoleView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheEquipmentSetsShowTheSetsOwnedAndWornOnEntering()
         {
             // The shipped world: set 1 owned (5.33) and worn (5.32) on entering; set 2 costs 100 diamonds.

@@ -74,6 +74,7 @@ namespace Com.Game.Module.Role
             // Each child of "equipList" becomes one slot; UpdateEquipList indexes this list by
             // EquipVoPos2Index, so child order must match that mapping.
             var grid = FindChild("equipList");
+            equipList.Clear();
             foreach (Transform item in grid.transform)
             {
                 equipList.Add(NGUITools.AddMissingComponent<ItemContainer>(item.gameObject).initContainer());
