@@ -64,5 +64,35 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheRewardsWindowOpenedAgainShowsTheNextTenSpins()
+        {
+            // Destroyed on its ok: the rewards' window loaded again shows the next ten rewards in its new cells.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string view = "ViewTree/MiddleLayer/GiftLuckyRoulette/";
+            try
+            {
+                GiftLuckyRouletteMode mode = Singleton<GiftLuckyRouletteMode>.Instance;
+                Client.Frames(() => mode.infoList.Count == 2);
+                EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_roulette"));
+                EngineLoop.click(Client.Shown(view + "menu_grid/btn_menu(Clone)"));
+                Client.Frames(() => mode.rewardLogDic.ContainsKey(1));
+                GiftLuckyRouletteRewardView rewards = Singleton<GiftLuckyRouletteRewardView>.Instance;
+                EngineLoop.click(Client.Shown(view + "btn_openOne"));
+                Client.Frames(() => rewards.IsOpened && rewards.FindChild("icon/0").activeSelf);
+                EngineLoop.click(rewards.FindChild("btn_ok"));
+                EngineLoop.click(Client.Shown(view + "btn_openOne"));
+                Client.Frames(() => rewards.IsOpened && rewards.FindChild("icon/0").activeSelf);
+                Assert.Equal(1001u, rewards.FindChild("icon/0").GetComponent<ItemContainer>().GoodsId);
+                Assert.Equal(1002u, rewards.FindChild("icon/9").GetComponent<ItemContainer>().GoodsId);
+                EngineLoop.click(rewards.FindChild("btn_ok"));
+            }
+            finally
+            {
+                Singleton<com.game.module.TurnPlate.GiftLuckyRouletteView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
     }
 }

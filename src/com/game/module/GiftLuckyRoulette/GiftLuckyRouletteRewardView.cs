@@ -111,6 +111,7 @@ namespace com.game.module.GiftLuckyRoulette
 				}
 			});
 
+			list_items.Clear();
 			for (int i = 0; i < ItemCount; i++)
 			{
 				GameObject icon = FindChild("icon/" + i);
