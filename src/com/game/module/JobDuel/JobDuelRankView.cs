@@ -60,6 +60,8 @@ namespace com.game.module.JobDuel
 
         protected override void Init()
         {
+            rankItems.Clear();
+            fightRewardDic.Clear();
             FindInChild<Button>("btn_close").onClick = (go) =>
             {
                 CloseView();
