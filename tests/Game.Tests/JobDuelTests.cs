@@ -122,7 +122,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void JobDuelViewAsksTheQualifyInfoAndShowsTheMopUpPrice()
+        public void JobDuelViewAsksTheQualifyInfoAndShowsTheMopUpPriceAndTheRewardsOpenedTwice()
         {
             // The shipped world: the duel's pet formation, type 7, comes on entering with the qualifier
             // running, so its button shows; rank 3 with 500 points, no quick clear yet.
@@ -147,6 +147,15 @@ namespace Game.Tests
                 EngineLoop.click(Client.Shown("ViewTree/MiddleLayer/JobDuelView/btn_reward"));
                 Transform ranks = Client.Shown("ViewTree/TopLayer/JobDuelRankView/panel/grid/rankItem(Clone)").transform.parent;
                 string shown = "";
+                foreach (Transform row in ranks)
+                    if (row.gameObject.activeSelf) shown += row.Find("label").GetComponent<UILabel>().text + ";";
+                Assert.Equal("10;1;", shown);
+                Client.Tap("ViewTree/TopLayer/JobDuelRankView/btn_close");
+                // Destroyed on close: opened again, it builds its rows anew with the same two ranks.
+                EngineLoop.click(Client.Shown("ViewTree/MiddleLayer/JobDuelView/btn_reward"));
+                Client.Frames(() => Singleton<JobDuelRankView>.Instance.IsOpened);
+                ranks = Client.Shown("ViewTree/TopLayer/JobDuelRankView/panel/grid/rankItem(Clone)").transform.parent;
+                shown = "";
                 foreach (Transform row in ranks)
                     if (row.gameObject.activeSelf) shown += row.Find("label").GetComponent<UILabel>().text + ";";
                 Assert.Equal("10;1;", shown);
