@@ -68,5 +68,29 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheWeaponWindowOpenedAgainListsTheJobsWeapons()
+        {
+            // Destroyed on close: the window loaded again builds its weapon rows anew.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                WeaponView view = Singleton<WeaponView>.Instance;
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
+                Client.Tap("ViewTree/BaseLayer/MainView/gongneng/grid/btn_Weapon");
+                Client.TapShown("ViewTree/MiddleLayer/WeaponView/btn_close");
+                EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/gongneng/grid/btn_Weapon"));
+                Client.Frames(() => view.IsOpened && view.gameObject.transform.Find("rightList/grid").childCount == 3);
+                Transform grid = view.gameObject.transform.Find("rightList/grid");
+                Assert.Equal("weapon_3", grid.GetChild(2).Find("name").GetComponent<UILabel>().text);
+                Assert.True(grid.GetChild(2).gameObject.activeSelf);
+            }
+            finally
+            {
+                Singleton<WeaponView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
     }
 }

@@ -139,6 +139,8 @@ namespace Assets.Scripts.com.game.module.Weapon
             duanzaoPanel.destoryModel();
             refinePanel.destoryModel();
             shiwuPanel.destoryModel();
+            cacheList.Clear();
+            items = null;
             base.Destroy();
         }
 
