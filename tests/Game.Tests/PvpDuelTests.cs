@@ -159,5 +159,28 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheRewardsWindowOpenedAgainListsTheRanks()
+        {
+            // Destroyed on close: the duel's rewards window loaded again builds its rank rows anew.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string rewards = "ViewTree/TopLayer/PVPDuelRankView/";
+            try
+            {
+                Client.TapShown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_61");
+                Client.TapShown(View + "btn_reward");
+                Client.TapShown(rewards + "btn_close");
+                Client.TapShown(View + "btn_reward");
+                Client.Frames(() => Singleton<PVPDuelRankView>.Instance.IsOpened);
+                Assert.Equal("icon_LVone", Client.Shown(rewards + "panel/grid/rankItem(Clone)/icon").GetComponent<UISprite>().spriteName);
+                Client.Tap(rewards + "btn_close");
+                Client.Tap(View + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }

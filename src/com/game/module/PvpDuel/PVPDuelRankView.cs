@@ -54,6 +54,7 @@ namespace Com.Game.Module.PvpDuel
 
         protected override void Init()
         {
+            this.rankItems.Clear();
             FindInChild<Button>("btn_close").onClick = (GameObject obj) => { CloseView(); };
 
             this.lab_myRank = FindInChild<UILabel>("lab_myRank");
