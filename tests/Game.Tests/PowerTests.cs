@@ -60,6 +60,10 @@ namespace Game.Tests
                 Client.TapShown(window + "tab/ckb_power");
                 Client.TapShown(window + "Power/left/holeList/1");
                 Client.TapShown("ViewTree/MiddleLayer/PowerBagView/left/PowerTipsView/power_item/btn_up");
+                // Destroyed on close, the window opened again lists the feed in its new cells.
+                Client.TapShown(up + "btn_close");
+                Client.TapShown(window + "Power/left/holeList/1");
+                Client.TapShown("ViewTree/MiddleLayer/PowerBagView/left/PowerTipsView/power_item/btn_up");
 
                 // The feed list: the bag's two of 5001 first; fed to part 1's 5002, the server's 56.2 gives it 20 exp
                 // and its 56.3 takes them from the bag (the list's first is then the one 5002).

@@ -114,6 +114,7 @@ namespace Assets.Scripts.com.game.module.Power
 
             };
             grid = FindInChild<UIGrid>("right/ScrollView/Grid");
+            icList.Clear();
             gridItemTemplate = FindChild("right/ScrollView/Grid/item");
             NGUITools.AddMissingComponent<ItemContainer>(gridItemTemplate).initContainer();
             gridItemTemplate.SetActive(false);
