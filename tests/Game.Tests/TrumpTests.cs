@@ -102,5 +102,34 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void ThePetsSkillBooksWindowOpensFromItsSkillPartAndOpensAgainTheSame()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string op = "ViewTree/HighLayer/TrumpOperationView/";
+            const string books = "ViewTree/HighLayer/TrumpBooksView/";
+            try
+            {
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 2);
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+                Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/left_1/btn_details");
+                Client.TapShown(op + "trumpOperation/trumpinfo/left/bottom/btn_skill");
+                Client.TapShown(op + "skill/right/btn_books");
+                // The first page's twenty slots, five a row; the shipped world gives no skill books (store 13).
+                Client.Shown(books + "content/PageView/0/19");
+                Assert.Equal("0", EngineLoop.Find(books + "lab_capacity").GetComponent<UILabel>().text);
+                Client.TapShown(books + "btn_close");
+                Client.TapShown(op + "skill/right/btn_books");
+                Client.Shown(books + "content/PageView/0/19");
+            }
+            finally
+            {
+                TrumpBooksView.Instance.CloseView();
+                TrumpOperationView.Instance.CloseView();
+                TrumpView.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
     }
 }
