@@ -30,6 +30,10 @@ namespace Game.Tests
                 && AppMap.Instance.me.Controller.SkillController.IsSkillCdReady(4));
             Assert.Equal(60003u, MapParser.Instance.MapId);
             Assert.Equal("2000/2000", Label(Part + "sld_hp/hp"));
+            // The duel's time left shows in the battle screen's second top bar.
+            GameObject time = Client.Shown("ViewTree/BaseLayer/BattleView/top2/time");
+            Assert.True(time.activeInHierarchy);
+            Assert.Matches("^0[01]:[0-9]{2}$", time.GetComponent<UILabel>().text);
         }
 
         /// <summary>

@@ -110,7 +110,7 @@ namespace com.game.module.battle
             Stop = false;
             dropNums.Clear();
             dropItem.SetActive(false);
-            CloseTopView();
+            CloseTopView(false);
             SetChatActive(true);
             timeBarView.initData();
             timeBarView.setEnble(true);
@@ -184,8 +184,8 @@ namespace com.game.module.battle
             top2.SetActive(false);
         }
 
-        /// <summary>Hides the first top bar; with showSecond the second one (its own time and stop button) shows instead.</summary>
-        public void CloseTopView(bool showSecond = false)
+        /// <summary>Hides the first top bar; the second one (its own time and stop button) shows instead, unless showSecond is false.</summary>
+        public void CloseTopView(bool showSecond = true)
         {
             top.SetActive(false);
             top2.SetActive(showSecond);
