@@ -60,6 +60,9 @@ namespace Game.Tests
             ((System.Collections.IList)Reach.Get(Singleton<com.game.module.map.MapControl>.Instance, "_cityViews")).Clear();
             // Its floating messages (2 s) go too: "Errorcode 77" of one test's refusal is not another's.
             foreach (Transform shown in ViewTree.go.transform.Find("TopUILabyer")) if (shown.name == "Message") UnityEngine.Object.Destroy(shown.gameObject);
+            // Its dig tip's auto-dig (3 s on; the shipped entry is by the dig site) and the wheel it spun are its world's too: taken by this sign-in, their prize showed in this test's alert.
+            vp_Timer.CancelAll("AutoClickWaBao");
+            Singleton<Assets.Scripts.com.game.module.WaBao.DiggerView>.Instance.CloseView();
             Singleton<LoginControl>.Instance.Login("tester", info);
             Frames(() => Singleton<MainView>.Instance.IsOpened && AppMap.Instance.me != null);
             for (int i = 0; i < 20; i++)
