@@ -44,5 +44,28 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheTerritoriesWindowOpenedAgainListsTheTerritories()
+        {
+            // Destroyed on close: the window loaded again lists the territories in its new rows and centres one.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                ManorView view = Singleton<ManorView>.Instance;
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_manor");
+                Client.Shown("ViewTree/HighLayer/ManorView/mapList/grid/20011/icon");
+                Client.Tap("ViewTree/HighLayer/ManorView/btn_close");
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_manor");
+                Client.Frames(() => view.IsOpened);
+                Assert.Equal("map_10000", Client.Shown("ViewTree/HighLayer/ManorView/mapList/grid/10000/name").GetComponent<UILabel>().text);
+                Assert.True(Client.Shown("ViewTree/HighLayer/ManorView/xiazhu").activeSelf);
+                view.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }

@@ -86,6 +86,9 @@ namespace com.game.module.Manor
 
         protected override void Init()
         {
+            mapDictionary.Clear();
+            mapIdList.Clear();
+            dataInit = false;
             FindInChild<Button>("btn_close").onClick = (o) => { CloseView(); };
 
             FindInChild<UIWidgetContainer>("rule").onClick = (o) => {
