@@ -17,7 +17,8 @@ namespace Game.Tests
                 TrumpFightInfoView view = Singleton<TrumpFightInfoView>.Instance;
                 // The pet arena's button shows while the arena is on.
                 Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_petFight");
-                Client.Frames(() => view.IsOpened && Singleton<TrumpFightMode>.Instance.rankMsg != null);
+                Client.Frames(() => view.IsOpened);
+                Client.Shown("ViewTree/MiddleLayer/TrumpFightInfoView/rankPanel/container/grid/0000/name");
                 EngineLoop.Frames(1);
 
                 // In area 2 with 1500 points, placed 7th: area 2's tab on, its ranking shown.
@@ -34,6 +35,30 @@ namespace Game.Tests
                 Assert.Equal("S3", grid.Find("0000/area").GetComponent<UILabel>().text);
                 Assert.Equal("liebiaodi3", grid.Find("0001/bg").GetComponent<UISprite>().spriteName);
                 Assert.NotEqual("liebiaodi3", grid.Find("0000/bg").GetComponent<UISprite>().spriteName);
+                view.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void ThePetArenaOpenedAgainShowsItsAreasRankingAndTheLineUp()
+        {
+            // Destroyed on close: the window loaded again shows area 2's ranking and fills its new line-up slots.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                TrumpFightInfoView view = Singleton<TrumpFightInfoView>.Instance;
+                const string grid = "ViewTree/MiddleLayer/TrumpFightInfoView/rankPanel/container/grid/";
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_petFight");
+                Client.Shown(grid + "0001/name");
+                Client.Tap("ViewTree/MiddleLayer/TrumpFightInfoView/btn_close");
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_petFight");
+                Client.Frames(() => view.IsOpened);
+                Assert.Equal("hero", Client.Shown(grid + "0001/name").GetComponent<UILabel>().text);
+                Assert.True(Client.Shown("ViewTree/MiddleLayer/TrumpFightInfoView/embatlePanel/1/icon").activeInHierarchy);
                 view.CloseView();
             }
             finally

@@ -61,6 +61,8 @@ namespace Com.Game.Module.TrumpFight
         protected override void Init()
         {
             rankInfoList = new List<GameObject>();
+            trumps.Clear();
+            curSection = 0;
             // Cached rank messages per section, holding all pages loaded so far. Switching back to
             // a section reuses them without a new request.
             dic = new Dictionary<byte, PetBattleRankMsg_105_3>();
