@@ -55,5 +55,26 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheLinesWindowOpenedAgainShowsNoRowOfItsOwnTemplate()
+        {
+            // Destroyed on close: the window loaded again builds its rows anew (none: the shipped map lists no lines).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/btn_map");
+                Client.TapShown("ViewTree/MiddleLayer/MapView/fenxianButton");
+                Client.TapShown("ViewTree/TopUILabyer/FenXianView/mask");
+                Client.TapShown("ViewTree/MiddleLayer/MapView/fenxianButton");
+                Client.Shown("ViewTree/TopUILabyer/FenXianView/fenxian/scrollview/grid");
+                Assert.False(EngineLoop.Find("ViewTree/TopUILabyer/FenXianView/fenxian/scrollview/grid/item").activeInHierarchy);
+                Singleton<MapView>.Instance.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }

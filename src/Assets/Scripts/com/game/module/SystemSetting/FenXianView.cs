@@ -29,6 +29,7 @@ namespace Assets.Scripts.com.game.module.SystemSetting
           fenXianParent = FindChild("fenxian/scrollview/grid");
 
           fenxiangrid = fenXianParent.GetComponent<UIGrid>();
+          IsinitItem = false;
         }
 
         /// <summary>
