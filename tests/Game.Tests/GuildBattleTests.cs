@@ -39,5 +39,28 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void ThePreliminaryRoundOpenedAgainShowsOwnScoreAndTheRanking()
+        {
+            // Destroyed on close: the window loaded again fills its new reward slots and ranking rows.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string button = "ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_guildBattle";
+            try
+            {
+                Client.TapShown(button);
+                Client.TapShown("ViewTree/MiddleLayer/GuildPreBattleView/btn_close");
+                Client.TapShown(button);
+                Transform root = Screen.Opened(ViewLayer.MiddleLayer, "GuildPreBattleView");
+                Client.Frames(() => root.Find("bar_count/lab_num").GetComponent<UILabel>().text == "150" && root.Find("MyRankItem/lab_count").GetComponent<UILabel>().text != "");
+                Assert.Equal("150", root.Find("bar_count/lab_num").GetComponent<UILabel>().text);
+                Assert.Contains("fam", root.Find("panel/rankGrid/rankItem/lab_name").GetComponent<UILabel>().text);
+                Client.Tap("ViewTree/MiddleLayer/GuildPreBattleView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }

@@ -61,6 +61,8 @@ namespace com.game.module.GuildBattle
         /// </summary>
         protected override void Init()
         {
+            listRanks.Clear();
+            listReward.Clear();
             labelTime = FindInChild<UILabel>("lab_time");
             goNoRank = FindChild("RankNone");
             myRank = new RankVo();
