@@ -66,5 +66,29 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheLineUpWindowOpenedAgainShowsTheLineUp()
+        {
+            // Destroyed on close: the line-up window loaded again fills its new slots with the saved line-up.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string embattle = "ViewTree/MiddleLayer/TrumpEmbattle/";
+            try
+            {
+                Client.TapShown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_petFight");
+                Client.TapShown("ViewTree/MiddleLayer/TrumpFightInfoView/btn_embattle");
+                Client.Shown(embattle + "panel/left/panel/head1/icon");
+                Client.Tap(embattle + "panel/btn_close");
+                Client.Tap("ViewTree/MiddleLayer/TrumpFightInfoView/btn_embattle");
+                Client.Frames(() => Singleton<TrumpEmbattle>.Instance.IsOpened);
+                Assert.True(Client.Shown(embattle + "panel/left/panel/head1/icon").activeInHierarchy);
+                Singleton<TrumpEmbattle>.Instance.CloseView();
+                Singleton<TrumpFightInfoView>.Instance.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }

@@ -103,6 +103,7 @@ namespace Com.Game.Module.TrumpFight
             FindInChild<Button>("panel/btn_close").onClick = OnCloseClick;
 		    // The three slots "head1".."head3" are added to trumps in order, so trumps[i] lines up
 		    // with group[0][i].
+		    trumps.Clear();
 		    for (int i = 1; i <= 3; i++)
 		    {
 		        GameObject container = FindChild("panel/left/panel/head" + i);
