@@ -17,7 +17,8 @@ namespace Game.Tests
                 TrumpFightInfoView view = Singleton<TrumpFightInfoView>.Instance;
                 // The pet arena's button shows while the arena is on.
                 Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_petFight");
-                Client.Frames(() => view.IsOpened && Singleton<TrumpFightMode>.Instance.rankMsg != null);
+                Client.Frames(() => view.IsOpened);
+                Client.Shown("ViewTree/MiddleLayer/TrumpFightInfoView/rankPanel/container/grid/0000/name");
                 EngineLoop.Frames(1);
 
                 // In area 2 with 1500 points, placed 7th: area 2's tab on, its ranking shown.
@@ -35,6 +36,54 @@ namespace Game.Tests
                 Assert.Equal("liebiaodi3", grid.Find("0001/bg").GetComponent<UISprite>().spriteName);
                 Assert.NotEqual("liebiaodi3", grid.Find("0000/bg").GetComponent<UISprite>().spriteName);
                 view.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void ThePetArenaOpenedAgainShowsItsAreasRankingAndTheLineUp()
+        {
+            // Destroyed on close: the window loaded again shows area 2's ranking and fills its new line-up slots.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                TrumpFightInfoView view = Singleton<TrumpFightInfoView>.Instance;
+                const string grid = "ViewTree/MiddleLayer/TrumpFightInfoView/rankPanel/container/grid/";
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_petFight");
+                Client.Shown(grid + "0001/name");
+                Client.Tap("ViewTree/MiddleLayer/TrumpFightInfoView/btn_close");
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_petFight");
+                Client.Frames(() => view.IsOpened);
+                Assert.Equal("hero", Client.Shown(grid + "0001/name").GetComponent<UILabel>().text);
+                Assert.True(Client.Shown("ViewTree/MiddleLayer/TrumpFightInfoView/embatlePanel/1/icon").activeInHierarchy);
+                view.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheLineUpWindowOpenedAgainShowsTheLineUp()
+        {
+            // Destroyed on close: the line-up window loaded again fills its new slots with the saved line-up.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string embattle = "ViewTree/MiddleLayer/TrumpEmbattle/";
+            try
+            {
+                Client.TapShown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_petFight");
+                Client.TapShown("ViewTree/MiddleLayer/TrumpFightInfoView/btn_embattle");
+                Client.Shown(embattle + "panel/left/panel/head1/icon");
+                Client.Tap(embattle + "panel/btn_close");
+                Client.Tap("ViewTree/MiddleLayer/TrumpFightInfoView/btn_embattle");
+                Client.Frames(() => Singleton<TrumpEmbattle>.Instance.IsOpened);
+                Assert.True(Client.Shown(embattle + "panel/left/panel/head1/icon").activeInHierarchy);
+                Singleton<TrumpEmbattle>.Instance.CloseView();
+                Singleton<TrumpFightInfoView>.Instance.CloseView();
             }
             finally
             {
