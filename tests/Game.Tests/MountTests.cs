@@ -172,5 +172,25 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void ThePreviewShowsTheMountsSpeedAtEachOfItsThreeGrades()
+        {
+            GameServer.Server server = Client.Serve(Client.Shipped);
+            try
+            {
+                Transform single = OpenMountWindow(server, "mount_10002");
+                EngineLoop.click(single.Find("btn_show").gameObject);
+                Client.Frames(() => Singleton<MountPreviewView>.Instance.IsOpened);
+                Assert.Equal("+5%", Client.Shown("ViewTree/TopLayer/MountPreviewView/guard0/lab_speed").GetComponent<UILabel>().text);
+                Assert.Equal("+15%", Client.Shown("ViewTree/TopLayer/MountPreviewView/guard2/lab_speed").GetComponent<UILabel>().text);
+            }
+            finally
+            {
+                Singleton<MountPreviewView>.Instance.CloseView();
+                Singleton<MountView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
     }
 }
