@@ -38,5 +38,27 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheStrengthenTabShowsTheSelectedFashionsLevelCostAndExp()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_renwu");
+                EngineLoop.click(Client.Shown("ViewTree/MiddleLayer/RoleView/left/ckb_wing"));
+                EngineLoop.click(Client.Shown("ViewTree/MiddleLayer/RoleView/Wing/left/btn_closet"));
+                EngineLoop.click(Client.Shown("ViewTree/MiddleLayer/ClosetView/1/panel/right/function/3"));
+                Client.Frames(() => Singleton<ClosetView>.Instance.FindChild("1/panel/right/body/ScrollView/Grid").transform.GetChild(0).name == "601");
+                EngineLoop.click(Client.Shown("ViewTree/MiddleLayer/ClosetView/1/panel/function/qianghua"));
+                Assert.Equal("0/100", Client.Shown("ViewTree/MiddleLayer/ClosetView/1/panel/qianghua/part2/slider/label").GetComponent<UILabel>().text);
+                Assert.Equal("[FFFFFF]1000[-]", Client.Shown("ViewTree/MiddleLayer/ClosetView/1/panel/qianghua/part2/cost/gold").GetComponent<UILabel>().text);
+                Client.Tap("ViewTree/MiddleLayer/ClosetView/1/panel/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
