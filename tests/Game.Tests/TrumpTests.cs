@@ -131,5 +131,29 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void ThePetsMarkTabShowsItsSlotsOpenByTheHerosLevel()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string op = "ViewTree/HighLayer/TrumpOperationView/";
+            try
+            {
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 2);
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+                Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/left_1/btn_details");
+                Client.TapShown(op + "trumpOperation/function/mark");
+                // Slots 1 to 5 open by guides 101 to 105 (levels 30 to 70) for the hero of level 80, slot 6 locked (106, level 90).
+                Assert.Equal("[279800]TrumpMarkView_900[-]", Client.Shown(op + "trumpOperation/Mark/right/marks/5/status").GetComponent<UILabel>().text);
+                Assert.Equal("[7c7c7c]TrumpMarkView_800[-]", Client.Shown(op + "trumpOperation/Mark/right/marks/6/status").GetComponent<UILabel>().text);
+                Assert.False(EngineLoop.Find(op + "trumpOperation/Mark/right/marks/6/btn_change").activeSelf);
+            }
+            finally
+            {
+                TrumpOperationView.Instance.CloseView();
+                TrumpView.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
     }
 }
