@@ -155,5 +155,30 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void ThePetsTrainingTabShowsItsTrainedValuesAgainstTheNextLevelsCaps()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string op = "ViewTree/HighLayer/TrumpOperationView/";
+            try
+            {
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 2);
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+                Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/left_1/btn_details");
+                Client.TapShown(op + "trumpOperation/function/peiyang");
+                // Pet 7 at training level 0 with trained 10 to 50 (38.1) against training level 1's caps and cost (item 100065, none in the bag).
+                Assert.Equal("Lv0", Client.Shown(op + "trumpOperation/peiyang/right/title/lab_lvl").GetComponent<UILabel>().text);
+                Assert.Equal("10/100", EngineLoop.Find(op + "trumpOperation/peiyang/right/sli_attr0/lab_value").GetComponent<UILabel>().text);
+                Assert.Equal("50/500", EngineLoop.Find(op + "trumpOperation/peiyang/right/sli_attr4/lab_value").GetComponent<UILabel>().text);
+                Assert.Equal("[ff0000]0[-]/1", EngineLoop.Find(op + "trumpOperation/peiyang/right/money/lab_money").GetComponent<UILabel>().text);
+            }
+            finally
+            {
+                TrumpOperationView.Instance.CloseView();
+                TrumpView.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
     }
 }
