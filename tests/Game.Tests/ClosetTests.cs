@@ -1,3 +1,4 @@
+using System.IO;
 using com.game.module.test;
 using Com.Game.Module.Closet;
 using UnityEngine;
@@ -42,9 +43,12 @@ namespace Game.Tests
         [Fact]
         public void TheStrengthenTabShowsTheSelectedFashionsLevelCostAndExp()
         {
-            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            // Its btn_qianghua strengthens 601 (72.5): a stone of the 20 taken (5.1), the exp 10 of 100.
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
             try
             {
+                Client.EnterWorld(server);
                 Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_renwu");
                 EngineLoop.click(Client.Shown("ViewTree/MiddleLayer/RoleView/left/ckb_wing"));
                 EngineLoop.click(Client.Shown("ViewTree/MiddleLayer/RoleView/Wing/left/btn_closet"));
@@ -53,6 +57,13 @@ namespace Game.Tests
                 EngineLoop.click(Client.Shown("ViewTree/MiddleLayer/ClosetView/1/panel/function/qianghua"));
                 Assert.Equal("0/100", Client.Shown("ViewTree/MiddleLayer/ClosetView/1/panel/qianghua/part2/slider/label").GetComponent<UILabel>().text);
                 Assert.Equal("[FFFFFF]1000[-]", Client.Shown("ViewTree/MiddleLayer/ClosetView/1/panel/qianghua/part2/cost/gold").GetComponent<UILabel>().text);
+                UILabel exp = EngineLoop.Find("ViewTree/MiddleLayer/ClosetView/1/panel/qianghua/part2/slider/label").GetComponent<UILabel>();
+                Client.Tap("ViewTree/MiddleLayer/ClosetView/1/panel/qianghua/part2/btn_qianghua");
+                Client.Frames(() => exp.text == "10/100");
+
+                Assert.Contains("request 72.5", log.ToString());
+                Assert.Equal("10/100", exp.text);
+                Assert.Equal("[FFFFFF]19/1[-]", EngineLoop.Find("ViewTree/MiddleLayer/ClosetView/1/panel/qianghua/part2/cost/item").GetComponent<UILabel>().text);
                 Client.Tap("ViewTree/MiddleLayer/ClosetView/1/panel/btn_close");
             }
             finally

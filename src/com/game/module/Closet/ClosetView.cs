@@ -189,9 +189,12 @@ namespace Com.Game.Module.Closet
         public override void Destroy()
         {
             changePanel.destoryModel();
+            changePanel.Hide();
             changePanel.Clear();
+            strenPanel.Hide();
             strenPanel.Clear();
             colorPanel.destoryModel();
+            colorPanel.Hide();
             colorPanel.Clear();
             base.Destroy();
         }
