@@ -159,10 +159,12 @@ namespace Game.Tests
         [Fact]
         public void ThePetsTrainingTabShowsItsTrainedValuesAgainstTheNextLevelsCaps()
         {
-            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            ServerLog log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
             const string op = "ViewTree/HighLayer/TrumpOperationView/";
             try
             {
+                Client.EnterWorld(server);
                 Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 2);
                 Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
                 Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/left_1/btn_details");
@@ -172,6 +174,20 @@ namespace Game.Tests
                 Assert.Equal("10/100", EngineLoop.Find(op + "trumpOperation/peiyang/right/sli_attr0/lab_value").GetComponent<UILabel>().text);
                 Assert.Equal("50/500", EngineLoop.Find(op + "trumpOperation/peiyang/right/sli_attr4/lab_value").GetComponent<UILabel>().text);
                 Assert.Equal("[ff0000]0[-]/1", EngineLoop.Find(op + "trumpOperation/peiyang/right/money/lab_money").GetComponent<UILabel>().text);
+                // Its trainView trains once, with none in the bag only by auto-buy and its confirm (38.54): each value up by 5.
+                Client.Tap(op + "trumpOperation/peiyang/right/btn_train");
+                Client.TapShown(op + "trumpOperation/peiyang/trainView/body/btn_autobuy");
+                Client.Tap(op + "trumpOperation/peiyang/trainView/body/btn_trans");
+                Client.TapShown("ViewTree/ConfirmView2(Clone)/tanchuang1/btn_queding");
+                UILabel trained = EngineLoop.Find(op + "trumpOperation/peiyang/right/sli_attr0/lab_value").GetComponent<UILabel>();
+                Client.Frames(() => trained.text == "15/100");
+
+                Assert.Contains("request 38.54", log.ToString());
+                Assert.Equal("15/100", trained.text);
+                Assert.Equal("55/500", EngineLoop.Find(op + "trumpOperation/peiyang/right/sli_attr4/lab_value").GetComponent<UILabel>().text);
+                Assert.Equal("+5", EngineLoop.Find(op + "trumpOperation/peiyang/trainView/body/sli_attr4/lab_add").GetComponent<UILabel>().text);
+                Client.Tap(op + "trumpOperation/peiyang/trainView/body/btn_autobuy");
+                Client.Tap(op + "trumpOperation/peiyang/trainView/btn_close");
             }
             finally
             {
