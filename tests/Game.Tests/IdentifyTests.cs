@@ -32,5 +32,30 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheIdentifyWindowsChangeTabOpensItsPanelWithTheBagsPiece()
+        {
+            // EquipZhuanZhiView.OpenView(id) called itself till the stack overflowed; now the tab opens its panel
+            // listing the bag's piece 20001 (slot 4).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string Window = "ViewTree/MiddleLayer/Identify/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_beibao");
+                Client.TapShown("ViewTree/MiddleLayer/BagView/content/PageView/0/3");
+                Client.TapShown("ViewTree/TopUILabyer/EquiptTipsCompareView/left/EquiptTipsView/btnGrid/btn_identify");
+                Client.TapShown(Window + "function/chb_menu_zhuanzhi");
+                Assert.Equal("EquipZhuanZhiView_200", Client.Shown(Window + "changezhi/left/Label").GetComponent<UILabel>().text);
+                ItemContainer piece = Client.Shown(Window + "changezhi/SimpleBag/equipList/0").GetComponent<ItemContainer>();
+                Client.Frames(() => piece.GoodsId != 0);
+                Assert.Equal(20001u, piece.GoodsId);
+                Client.Tap(Window + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }

@@ -49,7 +49,7 @@ namespace Com.Game.Module.Equip
         public void OpenView(uint id = 0)
         {
             this.openId = id;
-            OpenView();
+            base.OpenView();
         }
 
         protected override void Init()
