@@ -196,5 +196,32 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void ThePetDetailsTabsAreOneGroupSoATabTappedAgainShowsItsPanel()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string op = "ViewTree/HighLayer/TrumpOperationView/trumpOperation/";
+            try
+            {
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 2);
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+                Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/left_1/btn_details");
+                Client.TapShown(op + "function/peiyang");
+                Client.Shown(op + "peiyang");
+                Client.Tap(op + "function/info");
+                Assert.False(EngineLoop.Find(op + "function/peiyang").GetComponent<UIToggle>().value);
+                Client.Tap(op + "function/peiyang");
+                Assert.True(EngineLoop.Find(op + "function/peiyang").GetComponent<UIToggle>().value);
+                Assert.True(Client.Shown(op + "peiyang").activeInHierarchy);
+                Assert.False(EngineLoop.Find(op + "trumpinfo").activeInHierarchy);
+            }
+            finally
+            {
+                TrumpOperationView.Instance.CloseView();
+                TrumpView.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
     }
 }
