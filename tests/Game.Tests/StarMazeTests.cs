@@ -36,6 +36,34 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheStarExchangeExchangesForItsStonesAndDrawsItsOfferAnew()
+        {
+            // Shipped: 10 star stones 100022; btn_exchange (74.3) gives 3 of 1001 for 5 of them, btn_refresh
+            // (74.5) offers 2 of 1002.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string view = "ViewTree/MiddleLayer/StarExchangeView/";
+            try
+            {
+                ExperienceTests.Join(157, "ckb_jjkq");
+                Client.Frames(() => EngineLoop.Find(view + "grid/item(Clone)") != null);
+                Assert.Equal("StarExchangeView_10010", Client.Shown(view + "lab_currStone").GetComponent<UILabel>().text);
+                Client.Tap(view + "btn_exchange");
+                Client.Frames(() => EngineLoop.Find(view + "lab_currStone").GetComponent<UILabel>().text == "StarExchangeView_1005");
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("item_1001"));
+                Client.Tap("ViewTree/TopUILabyer/CommonNewItemsAlertView/mask");
+                Client.Tap(view + "btn_refresh");
+                Client.Frames(() => EngineLoop.Find(view + "grid/item(Clone)").GetComponent<ItemContainer>().GoodsId == 1002u);
+                Assert.Equal("2", EngineLoop.Find(view + "grid/item(Clone)/num").GetComponent<UILabel>().text);
+            }
+            finally
+            {
+                Singleton<StarExchangeView>.Instance.CloseView();
+                Singleton<ExperienceView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheOpenMazeActivityListsItsMazesWithTheirProgress()
         {
             // The maze activity is on (pushed on entering), so its button shows; one maze at NPC 100001 on
