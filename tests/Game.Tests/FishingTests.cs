@@ -47,6 +47,34 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheBaitBoughtShowsTheNewCountAndThePrice()
+        {
+            // The shipped world: add opens the buy window at price 4780's 20 diamonds; its btn_buy buys one (96.2): 8 baits, 1180 diamonds (3.5).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string view = "ViewTree/MiddleLayer/FishingView/";
+            try
+            {
+                ExperienceTests.Join(240);
+                UILabel baits = Client.Shown(view + "batiAmount").GetComponent<UILabel>();
+                Client.Frames(() => baits.text == "7");
+                Client.Tap(view + "add");
+                Assert.Equal("20", EngineLoop.Find(view + "buyMall/window/need/value").GetComponent<UILabel>().text);
+                Client.Tap(view + "buyMall/window/btn_buy");
+                Client.Frames(() => com.game.vo.MeVo.instance.diamond == 1180);
+
+                Assert.Equal("8", baits.text);
+                Assert.Equal(1180u, com.game.vo.MeVo.instance.diamond);
+                Assert.False(EngineLoop.Find(view + "buyMall").activeSelf);
+                Client.Tap(view + "btn_close");
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void CastingWithoutBaitOffersToBuyBait()
         {
             // No bait: the cast is refused with code 9602; the player agrees to buy bait.

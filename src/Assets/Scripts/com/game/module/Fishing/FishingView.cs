@@ -223,6 +223,7 @@ namespace Assets.Scripts.com.game.module.Fishing
             Button rule = FindInChild<Button>("rules");
             start = FindInChild<Button>("btn1");
             btnAdd = FindInChild<Button>("add");
+            buyView = null;
             fishWindow = FindChild("fishing");
             fish1 = FindInChild<UISprite>("fishing/window/fish1");
             fish2 = FindInChild<UISprite>("fishing/window/fish2");
