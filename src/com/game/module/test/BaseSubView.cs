@@ -14,6 +14,7 @@ namespace com.game.module.test
             set
             {
                 go = value;
+                isInited = false;
 
                 if (go != null)
                 {
