@@ -44,6 +44,66 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>Get stronger's level page, its first row: the mine sweep (246), once its counts show.</summary>
+        private static GameObject Open()
+        {
+            Client.Tap("ViewTree/BaseLayer/MainView/topleft/btn_bq");
+            Client.TapShown("ViewTree/MiddleLayer/IWantStrong/function/chb_2");
+            Client.TapShown("ViewTree/MiddleLayer/IWantStrong/Container/grid/showMsg(Clone)#0/btn_go");
+            Client.Frames(() => EngineLoop.Find("ViewTree/MiddleLayer/SweepView/rightPanel/txt_time")?.GetComponent<UILabel>().text == "10");
+            return EngineLoop.Find("ViewTree/MiddleLayer/SweepView");
+        }
+
+        [Fact]
+        public void BtnAddBuysAnOperationAtItsPrice()
+        {
+            // 2 buys: price 4799's third, 50 diamonds; the world's 100.12 gives 11 operations and 1150 diamonds.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                GameObject view = Open();
+                Client.Tap("ViewTree/MiddleLayer/SweepView/rightPanel/btn_add");
+                Client.TapShown("ViewTree/ConfirmView2(Clone)/tanchuang1/btn_queding");
+                UILabel ops = view.transform.Find("rightPanel/txt_time").GetComponent<UILabel>();
+                Client.Frames(() => ops.text == "11");
+                Assert.Equal("11", ops.text);
+                Assert.Equal("1150", EngineLoop.Find("ViewTree/BaseLayer/MainView/topleft/money/lingshi/value").GetComponent<UILabel>().text);
+                EngineLoop.click(view.transform.Find("btn_close").gameObject);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void AMineEndsTheSweepAndTheGuildsHeadResetsIt()
+        {
+            // The player heads "newfam"; row 1, column 2's mine ends the sweep (100.5: game over). The reset
+            // (100.13) brings level 1 anew for price 4800's 1000 gold: 9000 left.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                GuildTests.CreateGuild();
+                Client.Tap(GuildTests.Window + "btn_close");
+                GameObject view = Open();
+                Client.Tap("ViewTree/MiddleLayer/SweepView/rightPanel/Grid/item(Clone)#0");
+                Client.TapShown("ViewTree/MiddleLayer/SweepView/operatePanel/btn_open");
+                Client.Frames(() => ConfirmMgr.Instance.CurrentConfirmView?.labTips?.text == "SweepControl_200");
+                EngineLoop.click(ConfirmMgr.Instance.CurrentConfirmView.btnOk.gameObject);
+                UILabel gold = EngineLoop.Find("ViewTree/BaseLayer/MainView/topleft/money/huangjin/value").GetComponent<UILabel>();
+                Client.Frames(() => gold.text == "9000");
+                Assert.Equal("9000", gold.text);
+                Assert.Contains(EngineLoop.Find("ViewTree/TopUILabyer").transform.GetComponentsInChildren<UILabel>(), label => label.text == "SweepControl_700");
+                EngineLoop.click(view.transform.Find("btn_close").gameObject);
+            }
+            finally
+            {
+                GuildTests.Leave();
+                Client.Stop(server);
+            }
+        }
+
         [Fact]
         public void AGameOverOffersAResetThatOnlyGuildLeadersMayAsk()
         {

@@ -71,6 +71,8 @@ namespace com.game.module.Sweep
         protected override void Init()
         {
             base.Init();
+            items.Clear();
+            curLevel = 0;
             FindInChild<Button>("btn_rule").onClick = (GameObject e) =>
             {
                 com.game.Public.Rules.RulesView.instance.ShowWindow(LanguageManager.GetWord("RulesView_100"), panelID, null);
