@@ -70,8 +70,8 @@ namespace Game.Tests
                 Assert.Equal("2", Client.Shown(up + "right/ScrollView/Grid/0000/num").GetComponent<UILabel>().text);
                 Client.Tap(up + "right/ScrollView/Grid/0000");
                 Client.Tap(up + "right/btn_eat");
-                Client.Frames(() => log.ToString().Contains("reply 56.3"));
-                EngineLoop.Frames(2);
+                // The server logs a reply before it sends it: the frames run till the bag's 56.3 shows.
+                Client.Frames(() => EngineLoop.Find(up + "right/ScrollView/Grid/0000/num").GetComponent<UILabel>().text == "");
                 Assert.Contains("request 56.6", log.ToString());
                 Assert.Equal("20/400", EngineLoop.Find(up + "left/top/exp/txt").GetComponent<UILabel>().text);
                 Assert.Equal("", EngineLoop.Find(up + "right/ScrollView/Grid/0000/num").GetComponent<UILabel>().text);
