@@ -24,11 +24,11 @@ namespace Game.Tests
                 Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
                 Client.Frames(() => view.IsOpened);
                 EngineLoop.Frames(2);
-                // Pet 7 of kind 192 "Fluffy" at level 12, pet 8 of kind 203 "Spot" of quality 1 at level 5.
+                // Pet 7 of kind 192 "Fluffy" at level 12, pet 8 of kind 203 "Spot" at level 9.
                 Transform list = view.gameObject.transform.Find("trumplist/panel/right/container");
                 Assert.Equal("[00d124]Fluffy[-]", list.Find("192/name").GetComponent<UILabel>().text);
                 Assert.Equal("12", list.Find("192/level/label").GetComponent<UILabel>().text);
-                Assert.Equal("[00d124]Spot+1[-]", list.Find("203/name").GetComponent<UILabel>().text);
+                Assert.Equal("[00d124]Spot[-]", list.Find("203/name").GetComponent<UILabel>().text);
                 Assert.True(view.gameObject.transform.Find("trumplist/panel/function/pet").GetComponent<UIToggle>().value);
                 view.CloseView();
             }
@@ -157,7 +157,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ThePetsTrainingTabShowsItsTrainedValuesAgainstTheNextLevelsCaps()
+        public void ThePetsTrainingTabTrainsWithTheHeldStoneToTheCapsAndRaisesItsLevel()
         {
             ServerLog log = new ServerLog();
             GameServer.Server server = Client.Serve(Client.Shipped, log);
@@ -169,24 +169,26 @@ namespace Game.Tests
                 Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
                 Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/left_1/btn_details");
                 Client.TapShown(op + "trumpOperation/function/peiyang");
-                // Pet 7 at training level 0 with trained 10 to 50 (38.1) against training level 1's caps and cost (item 100065, none in the bag).
+                // Pet 7 at training level 0 with trained 10 to 50 (38.1) against training level 1's caps and cost (3 of item 100065 held).
                 Assert.Equal("Lv0", Client.Shown(op + "trumpOperation/peiyang/right/title/lab_lvl").GetComponent<UILabel>().text);
-                Assert.Equal("10/100", EngineLoop.Find(op + "trumpOperation/peiyang/right/sli_attr0/lab_value").GetComponent<UILabel>().text);
-                Assert.Equal("50/500", EngineLoop.Find(op + "trumpOperation/peiyang/right/sli_attr4/lab_value").GetComponent<UILabel>().text);
-                Assert.Equal("[ff0000]0[-]/1", EngineLoop.Find(op + "trumpOperation/peiyang/right/money/lab_money").GetComponent<UILabel>().text);
-                // Its trainView trains once, with none in the bag only by auto-buy and its confirm (38.54): each value up by 5.
-                Client.Tap(op + "trumpOperation/peiyang/right/btn_train");
-                Client.TapShown(op + "trumpOperation/peiyang/trainView/body/btn_autobuy");
-                Client.Tap(op + "trumpOperation/peiyang/trainView/body/btn_trans");
-                Client.TapShown("ViewTree/ConfirmView2(Clone)/tanchuang1/btn_queding");
                 UILabel trained = EngineLoop.Find(op + "trumpOperation/peiyang/right/sli_attr0/lab_value").GetComponent<UILabel>();
-                Client.Frames(() => trained.text == "15/100");
-
+                UILabel money = EngineLoop.Find(op + "trumpOperation/peiyang/right/money/lab_money").GetComponent<UILabel>();
+                Assert.Equal("10/15", trained.text);
+                Assert.Equal("50/55", EngineLoop.Find(op + "trumpOperation/peiyang/right/sli_attr4/lab_value").GetComponent<UILabel>().text);
+                Assert.Equal("[00d124]3[-]/1", money.text);
+                // Its trainView trains once with a stone (38.54, 5.1): each value up by 5 to level 1's caps; the upgrade shows, for 2 stones.
+                Client.Tap(op + "trumpOperation/peiyang/right/btn_train");
+                Client.TapShown(op + "trumpOperation/peiyang/trainView/body/btn_trans");
+                Client.Frames(() => trained.text == "15/15");
                 Assert.Contains("request 38.54", log.ToString());
-                Assert.Equal("15/100", trained.text);
-                Assert.Equal("55/500", EngineLoop.Find(op + "trumpOperation/peiyang/right/sli_attr4/lab_value").GetComponent<UILabel>().text);
+                Assert.Equal("[00d124]2[-]/2", money.text);
                 Assert.Equal("+5", EngineLoop.Find(op + "trumpOperation/peiyang/trainView/body/sli_attr4/lab_add").GetComponent<UILabel>().text);
-                Client.Tap(op + "trumpOperation/peiyang/trainView/body/btn_autobuy");
+                Assert.False(EngineLoop.Find(op + "trumpOperation/peiyang/trainView/body/btn_trans").activeSelf);
+                // The upgrade (38.55, 5.1): training level 1 against level 2's caps, no stone left.
+                Client.TapShown(op + "trumpOperation/peiyang/trainView/body/btn_update");
+                Client.Frames(() => trained.text == "15/30");
+                Assert.Equal("Lv1", EngineLoop.Find(op + "trumpOperation/peiyang/right/title/lab_lvl").GetComponent<UILabel>().text);
+                Assert.Equal("[ff0000]0[-]/1", money.text);
                 Client.Tap(op + "trumpOperation/peiyang/trainView/btn_close");
             }
             finally
@@ -194,6 +196,29 @@ namespace Game.Tests
                 TrumpOperationView.Instance.CloseView();
                 TrumpView.Instance.CloseView();
                 Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void ThePetsTrainingsAutoBuyConfirmPricesTheStone()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                OpenPet(192);
+                Client.TapShown(Op + "function/peiyang");
+                Client.TapShown(Op + "peiyang/right/btn_train");
+                Client.TapShown(Op + "peiyang/trainView/body/btn_autobuy");
+                Client.Tap(Op + "peiyang/trainView/body/btn_trans");
+                // Item 100065's goods_price, 10 bound diamonds a stone.
+                Assert.Contains("item_100065需消耗10绑钻", Text("ViewTree/ConfirmView2(Clone)/tanchuang1/tip"));
+                Client.Tap("ViewTree/ConfirmView2(Clone)/tanchuang1/btn_quxiao");
+                Client.Tap(Op + "peiyang/trainView/body/btn_autobuy");
+                Client.Tap(Op + "peiyang/trainView/btn_close");
+            }
+            finally
+            {
+                ClosePets(server);
             }
         }
 
@@ -221,6 +246,219 @@ namespace Game.Tests
                 TrumpOperationView.Instance.CloseView();
                 TrumpView.Instance.CloseView();
                 Client.Stop(server);
+            }
+        }
+
+        private const string Op = "ViewTree/HighLayer/TrumpOperationView/trumpOperation/";
+
+        /// <summary>The pet window from the main screen, then the operation window of the pet of that kind by its row.</summary>
+        private static void OpenPet(uint kind)
+        {
+            Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 2);
+            Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+            Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/right/container/" + kind);
+            Client.Frames(() => TrumpOperationView.Instance.IsOpened);
+        }
+
+        private static void ClosePets(GameServer.Server server)
+        {
+            TrumpEvloveUpView.Instance.CloseView();
+            TrumpOperationView.Instance.CloseView();
+            TrumpView.Instance.CloseView();
+            Client.Stop(server);
+        }
+
+        private static string Text(string path) => Client.Shown(path).GetComponent<UILabel>().text;
+
+        [Fact]
+        public void ThePetsUpgradeRaisesThePetAskedAndAtItsBreakLevelBreaksItThrough()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                // Pet 8 (Spot, quality 0) at level 9: 38.6 answers it at 10, its break level (1 of item 100001 of the bag's 20).
+                OpenPet(203);
+                Assert.EndsWith("9[-]", Text(Op + "trumpinfo/left/topleft/dengji"));
+                Client.Tap(Op + "trumpinfo/left/bottom/upgrade/btn");
+                Client.Frames(() => Text(Op + "trumpinfo/left/bottom/upgrade/cost") == "20/1");
+                Assert.Equal("20/1", Text(Op + "trumpinfo/left/bottom/upgrade/cost"));
+                Assert.EndsWith("10[-]", Text(Op + "trumpinfo/left/topleft/dengji"));
+                Assert.Equal(12, TrumpMode.Instance.GetTrumpById(7).pTrump.level);
+                // The breakthrough (38.4): Spot+1, its window shown, the level's gold to pay next.
+                Client.Tap(Op + "trumpinfo/left/bottom/upgrade/btn");
+                Client.Frames(() => TrumpEvloveUpView.Instance.IsOpened);
+                Assert.Equal(1, TrumpMode.Instance.GetTrumpById(8).pTrump.quality);
+                Assert.Equal("1000", Text(Op + "trumpinfo/left/bottom/upgrade/cost"));
+            }
+            finally
+            {
+                ClosePets(server);
+            }
+        }
+
+        [Fact]
+        public void ThePetEvolvesWithItsSoulsAndTheEvolutionWindowShowsIt()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                OpenPet(192);
+                Assert.Equal("3/3", Text(Op + "trumpinfo/left/bottom/evolve/cost"));
+                Client.Tap(Op + "trumpinfo/left/bottom/evolve/btn");
+                Client.Frames(() => TrumpEvloveUpView.Instance.IsOpened && TrumpEvloveUpView.Instance.FindInChild<UILabel>("info/desc/desc").text != "");
+                Assert.Equal("[00d124]evolve_1[-]", TrumpEvloveUpView.Instance.FindInChild<UILabel>("info/desc/desc").text);
+                Assert.EndsWith("1[-]", Text(Op + "trumpinfo/left/topleft/jinhua"));
+                Assert.Equal("0/0", Text(Op + "trumpinfo/left/bottom/evolve/cost"));
+            }
+            finally
+            {
+                ClosePets(server);
+            }
+        }
+
+        [Fact]
+        public void TheAllPetTabSummonsAPetWithItsSouls()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 2);
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+                Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/function/trump");
+                Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/right/container/193");
+                Client.Frames(() => TrumpMode.Instance.AllTrumps.Count == 3);
+                Assert.Equal("trump_193", TrumpMode.Instance.GetTrumpByTrumpId(193).Name);
+                Client.Frames(() => Singleton<com.game.module.GetTrumpEffectView.CommonGetTreasureView>.Instance.IsOpened);
+                Assert.True(Singleton<com.game.module.GetTrumpEffectView.CommonGetTreasureView>.Instance.IsOpened);
+                Assert.Equal(0, Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(1001));
+            }
+            finally
+            {
+                Singleton<com.game.module.GetTrumpEffectView.CommonGetTreasureView>.Instance.CloseView();
+                ClosePets(server);
+            }
+        }
+
+        [Fact]
+        public void ThePetsFirstLockedSkillSlotIsBoughtForItsPrice()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                OpenPet(192);
+                string grid = Op + "trumpinfo/right/ScrollView/learnSkill/grid/";
+                Assert.Equal("100", Text(grid + "9/lab_value"));
+                Client.Tap(grid + "9");
+                Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
+                Client.Frames(() => TrumpMode.Instance.GetTrumpById(7).pTrump.gotSkillGrid == 9);
+                Assert.Equal("200", Text(grid + "10/lab_value"));
+                Assert.False(EngineLoop.Find(grid + "9/lab_value").activeSelf);
+                Assert.Equal(1100u, com.game.vo.MeVo.instance.diamond);
+            }
+            finally
+            {
+                ClosePets(server);
+            }
+        }
+
+        [Fact]
+        public void ThePetsAssistTabLendsTheOtherPet()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                OpenPet(192);
+                Client.TapShown(Op + "function/yuhun");
+                // Pet 8, in the formation, asks a confirm first (38.50: lent to pet 7).
+                Client.TapShown(Op + "yuhun/right/content/PageView/0/1");
+                Client.TapShown("ViewTree/TopUILabyer/TrumpAssistTipsView/window/btnGrid/btn_equip");
+                Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
+                Client.Frames(() => TrumpMode.Instance.GetTrumpById(8).pTrump.isAssist == 1);
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("TrumpAssistView_400"));
+                Assert.Contains("TrumpAssistView_400", EngineLoop.Dump("ViewTree/TopUILabyer"));
+            }
+            finally
+            {
+                Singleton<Assets.Scripts.com.game.module.Tips.TrumpAssistTipsView>.Instance.CloseView();
+                ClosePets(server);
+            }
+        }
+
+        [Fact]
+        public void ThePetsEquipmentWearAllIsRefusedWithNoPetEquipment()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                OpenPet(192);
+                Client.TapShown(Op + "function/equip");
+                Client.TapShown(Op + "equip/right/btn_WearAll");
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("Errorcode 3865"));
+                Assert.Contains("Errorcode 3865 is not defined", EngineLoop.Dump("ViewTree/TopUILabyer"));
+            }
+            finally
+            {
+                ClosePets(server);
+            }
+        }
+
+        [Fact]
+        public void ThePetsMarkTabSummonsAMarkAndSetsItInAHole()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string mark = Op + "Mark/";
+            try
+            {
+                OpenPet(192);
+                Client.TapShown(Op + "function/mark");
+                // Pet 7's mark 1 at level 1 in hole 1 (38.1, SysTrumpMarkVo); 3 free summons (38.27), spirit 50 (38.32).
+                Assert.Equal("[279800]mark_1[-][279800] Lv.1/10[-]", Text(mark + "right/marks/1/name"));
+                Assert.Equal("PropertyConst.hp：10", Text(mark + "right/marks/1/attr"));
+                Assert.Equal("TrumpMarkView_1200", Text(mark + "left/linli"));
+                // Summoned (38.28): mark 2 waits to be set or recycled.
+                Client.TapShown(mark + "left/summon/btn_summon");
+                Assert.Contains("mark_2", Text(mark + "left/recycle/attName"));
+                Client.Frames(() => TrumpMarkMode.Instance.remainTime == 2);
+                Assert.Equal(2, TrumpMarkMode.Instance.remainTime);
+                // Set in the empty hole 2 (38.30).
+                Client.TapShown(mark + "right/marks/2/btn_change");
+                Client.Frames(() => EngineLoop.Find(mark + "right/marks/2/name").activeInHierarchy);
+                Assert.Equal("PropertyConst.hurt_p：8", Text(mark + "right/marks/2/attr"));
+                Assert.True(Client.Shown(mark + "left/summon").activeSelf);
+            }
+            finally
+            {
+                ClosePets(server);
+            }
+        }
+
+        [Fact]
+        public void ThePetsMarkTabRaisesAMarkSummonsTenAndRecyclesOne()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string mark = Op + "Mark/";
+            try
+            {
+                OpenPet(192);
+                Client.TapShown(Op + "function/mark");
+                // Hole 1's mark 1 raised (38.31) for its 10 spirit of the 50: level 2, 40 left.
+                Client.TapShown(mark + "right/marks/1/btn_up");
+                Client.TapShown(mark + "alert/btn_up");
+                Client.Frames(() => Text(mark + "right/marks/1/attr") == "PropertyConst.hp：15");
+                Assert.Equal(40u, TrumpMarkMode.Instance.wakan);
+                Client.Tap(mark + "alert/btn_close");
+                // Ten summoned (38.33) after the confirm: mark 2 waits, the spirit got said; recycled (38.29) for its power.
+                Client.TapShown(mark + "left/summon/btn_summonTen");
+                Client.TapShown("ViewTree/ConfirmView2(Clone)/tanchuang1/btn_queding");
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("TrumpMarkControl_10010TrumpMarkControl_20090"));
+                Assert.Contains("mark_2", Text(mark + "left/recycle/attName"));
+                Client.TapShown(mark + "left/recycle/btn_recycle");
+                Client.Frames(() => TrumpMarkMode.Instance.wakan == 80);
+                Assert.True(Client.Shown(mark + "left/summon").activeSelf);
+            }
+            finally
+            {
+                ClosePets(server);
             }
         }
     }
