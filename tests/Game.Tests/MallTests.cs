@@ -70,5 +70,27 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void ThePayTabOpenedAgainListsItsPackagesEachTime()
+        {
+            // The top-up window is destroyed on close; its pay part, opened again, builds its package rows anew.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                for (int i = 0; i < 3; i++)
+                {
+                    Client.Tap(Main + "topleft/money/lingshi/btn_add");
+                    UILabel count = Client.Shown("ViewTree/MiddleLayer/MallView/pay/scrollView/grid/0_30/grid/count").GetComponent<UILabel>();
+                    Assert.Equal("PayView_2700600", count.text);
+                    Assert.Equal("2000/4000", EngineLoop.Find("ViewTree/MiddleLayer/MallView/pay/vip/exp_progress_bar/progress_value").GetComponent<UILabel>().text);
+                    Client.Tap("ViewTree/MiddleLayer/MallView/btn_close");
+                }
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }

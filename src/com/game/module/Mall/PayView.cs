@@ -81,6 +81,7 @@ namespace com.game.module.Mall
 			scrollView = NGUITools.FindInChild<UIScrollView>(gameObject, "scrollView");
 			grid = NGUITools.FindInChild<UIGrid>(gameObject, "scrollView/grid");
 			baseGridItem = NGUITools.FindChild(gameObject, "scrollView/1");
+			itemList.Clear();
 			lblRechargeTips = FindInChild<UILabel>("vip/recharge_tips");
 			lblExpProgressValue = FindInChild<UILabel>("vip/exp_progress_bar/progress_value");
 			vipExpSplider = FindInChild<UISlider>("vip/exp_progress_bar");
