@@ -130,5 +130,29 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheStrengthenTabChoosesOneGuardRowAtATime()
+        {
+            // The shipped world: guards 1 and 2 active; the tab's rows are one group, the first chosen at the opening.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                OpenSprites();
+                string rows = "ViewTree/MiddleLayer/GuardSpriteNewView/GuardSpriteStrengView/spirits/grid/";
+                Client.Tap("ViewTree/MiddleLayer/GuardSpriteNewView/tab/ckb_inten");
+                UIToggle first = Client.Shown(rows + "0").GetComponent<UIToggle>(), second = Client.Shown(rows + "1").GetComponent<UIToggle>();
+                Assert.True(first.value);
+                Assert.False(second.value);
+                Client.Tap(rows + "1");
+                Assert.False(first.value);
+                Assert.Equal("guard_2", EngineLoop.Find("ViewTree/MiddleLayer/GuardSpriteNewView/GuardSpriteStrengView/Info/name").GetComponent<UILabel>().text);
+                Client.Tap("ViewTree/MiddleLayer/GuardSpriteNewView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
