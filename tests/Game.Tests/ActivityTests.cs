@@ -205,5 +205,24 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheNoticesTemplateTabStaysHiddenBesideItsClones()
+        {
+            // The shipped notices (29.40: tags tag_1 and tag_2) are tabs cloned from tab000, which stays hidden.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string grid = "ViewTree/MiddleLayer/ActivityView/left/grid/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_denglujiangli");
+                Assert.Equal("tag_1", Client.Shown(grid + "1/name").GetComponent<UILabel>().text);
+                Assert.False(EngineLoop.Find(grid + "tab000").activeSelf);
+                Client.Tap("ViewTree/MiddleLayer/ActivityView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
