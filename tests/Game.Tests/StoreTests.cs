@@ -72,5 +72,59 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheNpcShopsRefreshBringsItsNewGoodsAndTakesItsPrice()
+        {
+            // The shipped refresh (5.11 of shop 9, its confirm): new goods (5.9: slot 1, 2 of goods 100001 at 15)
+            // and the 20 diamonds paid (3.5: 1180 left).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string Shop = "ViewTree/MiddleLayer/NPCShopView/duihuan/StoreView/mainView/";
+            try
+            {
+                ExperienceTests.Join(85, "ckb_jjkq");
+                UILabel name = Client.Shown(Shop + "right/goodsListContainer/grid/01/mz").GetComponent<UILabel>();
+                Client.Frames(() => name.text == "item_1001×5");
+                Client.Tap(Shop + "temp/btn_refresh");
+                Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
+                Client.Frames(() => name.text != "item_1001×5");
+                Assert.Equal("item_100001×2", name.text);
+                Assert.Equal("15", EngineLoop.Find(Shop + "right/goodsListContainer/grid/01/price").GetComponent<UILabel>().text);
+                Client.Frames(() => EngineLoop.Find(Shop + "temp/moneyValue").GetComponent<UILabel>().text == "1180");
+                Assert.Equal("1180", EngineLoop.Find(Shop + "temp/moneyValue").GetComponent<UILabel>().text);
+                Singleton<NPCShopView>.Instance.CloseView();
+            }
+            finally
+            {
+                Singleton<ExperienceView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheMallsTowerStoreShowsItsGoodsAndTheSpiritSoulsHeld()
+        {
+            // The shipped tower store (shop 4, money type 5): slot 2, 2 of goods 1001 at 150; the balance 120 (8.23).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string Mall = "ViewTree/TopLayer/MallShopView/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_shangcheng");
+                Client.TapShown(Mall + "function/grid/3btn_menu_duihuan");
+                Client.TapShown(Mall + "duihuan/tab/scrollview/Grid/toggle3");
+                UILabel balance = Client.Shown(Mall + "duihuan/StoreView/mainView/moneyValue").GetComponent<UILabel>();
+                Client.Frames(() => balance.text == "120");
+                Transform slot = Client.Shown(Mall + "duihuan/StoreView/mainView/right/goodsListContainer/grid/01(Clone)").transform;
+                Assert.Equal("120", balance.text);
+                Assert.Equal("item_1001 ×2", slot.Find("mz").GetComponent<UILabel>().text);
+                Assert.Equal("150", slot.Find("price").GetComponent<UILabel>().text);
+                Assert.Equal("900020", slot.Find("jb").GetComponent<UISprite>().spriteName);
+                Client.Tap(Mall + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
