@@ -92,5 +92,32 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void AnExchangeTakesItsCostFromTheBag()
+        {
+            // Offer 7 asks 3 of item 1001, the bag's 3; the shipped 16.2 comes after the bag's change (5.1: none
+            // of item 1001 left, 2 of item 1002 given), so the offer's cost shows 0 of 3.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string Row = "ViewTree/MiddleLayer/ActExchangeView/all/scrollView/grid/item/";
+            try
+            {
+                ExperienceTests.Join(97, "ckb_jjkq");
+                UILabel cost = Client.Shown(Row + "num0").GetComponent<UILabel>();
+                Client.Frames(() => cost.text == "3/3");
+                Client.Tap(Row + "btn_exchange");
+                Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
+                Client.Frames(() => cost.text != "3/3");
+                Assert.Equal("0/3", cost.text);
+                Assert.Equal(2, Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(1002));
+                Client.TapShown("ViewTree/TopUILabyer/CommonNewItemsAlertView/mask");
+                Client.Tap("ViewTree/MiddleLayer/ActExchangeView/all/btn_close");
+                Singleton<ExperienceView>.Instance.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
