@@ -95,5 +95,38 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheResetAfterTheChestWasOpenedShutsTheChestAgain()
+        {
+            // The shipped tower: swept and its chest opened (8.29, 8.20 opened); the reset (8.22) comes with the
+            // tower's state anew (8.20: no floor cleared, the chest shut), and the chest stands again.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                const string Main = "ViewTree/MiddleLayer/ClimbTowerView/Main/";
+                ExperienceTests.Join(19);
+                Client.TapShown(Main + "btn_yjsd");
+                Client.Shown(Main + "btn_cxks");
+                ClimbTowerItem chest = EngineLoop.Find(Main + "Items/Grid/10").GetComponent<ClimbTowerItem>();
+                Client.Tap(Main + "Items/Grid/10");
+                Client.Frames(() => Reach.Get(chest, "display") == null);
+                com.game.Public.Confirm.ConfirmMgr.Instance.CurrentConfirmView = null;
+                Client.Tap(Main + "btn_cxks");
+                Client.Frames(() => com.game.Public.Confirm.ConfirmMgr.Instance.CurrentConfirmView?.btnOk != null);
+                EngineLoop.click(com.game.Public.Confirm.ConfirmMgr.Instance.CurrentConfirmView.btnOk.gameObject);
+                Client.Frames(() => Reach.Get(chest, "display") != null);
+
+                Assert.True(chest.IsBaoXiang && !chest.CanOpenBox);
+                Assert.Equal(980003u, ((BaseDisplay)Reach.Get(chest, "display")).GetMeVoByType<MonsterVo>().monsterId);
+                Assert.StartsWith("tower_30001", EngineLoop.Find(Main + "curLayer/label").GetComponent<UILabel>().text);
+                Client.Tap(Main + "btn_close");
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }

@@ -676,6 +676,7 @@ public class ClimbTowerItem : MonoBehaviour
 
     public void Destroy()
     {
+        IsBaoXiang = false;
         if (display != null)
         {
             display.Dispose();
