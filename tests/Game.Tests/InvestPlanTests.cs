@@ -45,5 +45,39 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void APayActivitysTierAndAThreeDayGiftAreClaimedIntoTheBag()
+        {
+            // The shipped world: activity 1's first tier (2 of item 1001) is claimed (29.16, 5.1): its row shows it
+            // taken; gift 1's first (10 diamonds, 1 of item 1001) is bought (29.32, 5.1, 3.5: 1190 diamonds left).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string View = "ViewTree/MiddleLayer/InvestPlanView/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/btn_bq");
+                Client.TapShown("ViewTree/MiddleLayer/IWantStrong/function/chb_3");
+                Client.TapShown("ViewTree/MiddleLayer/IWantStrong/Container/grid/showMsg(Clone)/btn_go");
+                Client.TapShown(View + "function/grid/1#0");
+                Client.TapShown(View + "activities/items/grid/0/btn_get");
+                Client.Shown(View + "activities/items/grid/0/hasget");
+                Assert.False(EngineLoop.Find(View + "activities/items/grid/0/btn_get").activeSelf);
+                Client.Frames(() => Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(1001) == 5);
+                Client.TapShown("ViewTree/TopUILabyer/CommonNewItemsAlertView/mask");
+
+                Client.Tap(View + "function/grid/1#1");
+                Client.TapShown(View + "haoli/items/grid/0/btn_get");
+                Assert.Equal("item_1001", Client.Shown("ViewTree/TopUILabyer/CommonNewItemsAlertView/grid/1(Clone)/item_name_1").GetComponent<UILabel>().text);
+                UILabel diamonds = EngineLoop.Find("ViewTree/BaseLayer/MainView/topleft/money/lingshi/value").GetComponent<UILabel>();
+                Client.Frames(() => diamonds.text == "1190");
+                Assert.Equal("1190", diamonds.text);
+                Client.Tap("ViewTree/TopUILabyer/CommonNewItemsAlertView/mask");
+                Client.Tap(View + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
