@@ -36,5 +36,33 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void BuyingAnAttemptRaisesTheMax()
+        {
+            // Shipped: 3 of 5 attempts left; btn_addNum's confirm buys one (64.3: the max 6; 3.5: 10 diamonds paid).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            ShenMoDianView view = Singleton<ShenMoDianView>.Instance;
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/btn_bq");
+                Client.TapShown("ViewTree/MiddleLayer/IWantStrong/function/chb_2");
+                Client.TapShown("ViewTree/MiddleLayer/IWantStrong/Container/grid/showMsg(Clone)#4/btn_go");
+                UILabel num = Client.Shown("ViewTree/MiddleLayer/ShenMoDianView/lab_challengeNum").GetComponent<UILabel>();
+                Client.Frames(() => num.text.EndsWith("3/5"));
+                com.game.Public.Confirm.ConfirmMgr.Instance.CurrentConfirmView = null;
+                Client.Tap("ViewTree/MiddleLayer/ShenMoDianView/btn_addNum");
+                Client.Frames(() => com.game.Public.Confirm.ConfirmMgr.Instance.CurrentConfirmView?.btnOk != null);
+                EngineLoop.click(com.game.Public.Confirm.ConfirmMgr.Instance.CurrentConfirmView.btnOk.gameObject);
+                Client.Frames(() => num.text.EndsWith("4/6") && com.game.vo.MeVo.instance.diamond == 1190);
+                Assert.EndsWith("4/6", num.text);
+                Assert.Equal(1190u, com.game.vo.MeVo.instance.diamond);
+            }
+            finally
+            {
+                view.CloseView();
+                Client.Stop(server);
+            }
+        }
     }
 }
