@@ -51,15 +51,15 @@ namespace Game.Tests
                 // The packages of pay mode 0: 6 (bought already, so no double), 30 and the month card.
                 Assert.Equal(new[] { "0_6", "0_30", "0_25" }, new[] { grid.GetChild(0).name, grid.GetChild(1).name, grid.GetChild(2).name });
                 Assert.Equal("PayView_2700600", grid.Find("0_30/grid/count").GetComponent<UILabel>().text);
-                Assert.Equal("PayView_2700120", grid.Find("0_6/grid/count").GetComponent<UILabel>().text);
+                Assert.Equal("PayView_270060", grid.Find("0_6/grid/count").GetComponent<UILabel>().text);
                 // VIP 5 with 2000 exp of the 4000 that level 6 needs.
                 Assert.Equal("2000/4000", mall.Find("pay/vip/exp_progress_bar/progress_value").GetComponent<UILabel>().text);
 
                 Client.Tap("ViewTree/MiddleLayer/MallView/function/grid/0btn_menu_firstpay");
                 Assert.False(mall.Find("function/grid/1btn_menu_chongzhi").GetComponent<UIToggle>().value);
-                // Not paid yet: the first-pay gift (VIP gift 0, pet 192) with the two items of goods 610301.
+                // Paid, not yet claimed: the first-pay gift (VIP gift 0, wing 2004) with the two items of goods 610301.
                 Client.Frames(() => mall.Find("firstpay/left/name").GetComponent<UILabel>().text != "");
-                Assert.Equal("trump_192", mall.Find("firstpay/left/name").GetComponent<UILabel>().text);
+                Assert.Equal("wardrobe_2004", mall.Find("firstpay/left/name").GetComponent<UILabel>().text);
                 Assert.Equal("2", mall.Find("firstpay/right/items/item1/num").GetComponent<UILabel>().text);
                 Assert.True(mall.Find("firstpay/right/items/item2").gameObject.activeSelf);
                 Assert.False(mall.Find("firstpay/right/items/item3").gameObject.activeSelf);
@@ -86,6 +86,68 @@ namespace Game.Tests
                     Assert.Equal("2000/4000", EngineLoop.Find("ViewTree/MiddleLayer/MallView/pay/vip/exp_progress_bar/progress_value").GetComponent<UILabel>().text);
                     Client.Tap("ViewTree/MiddleLayer/MallView/btn_close");
                 }
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void SoldOutGoodsAreGivenToAFriendFromTheGiftPanel()
+        {
+            // The shipped limit page's goods 9 are sold out (0 of 5) and may be given 3 times: their buy dialog opens
+            // the gift panel, which lists the friends the friend window fetched (7.1); giving to rose (15.3) leaves
+            // 2 gifts and takes 50 diamonds (3.5: 1150).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string Mall = "ViewTree/TopLayer/MallShopView/mall/";
+            try
+            {
+                Client.Tap(Main + "bottomright/btn_friend");
+                Client.Shown("ViewTree/MiddleLayer/FriendView/left/ScrollView/Grid/30003");
+                Client.Tap("ViewTree/MiddleLayer/FriendView/btn_close");
+                Client.Tap(Main + "bottomright/btn_shangcheng");
+                Client.TapShown("ViewTree/TopLayer/MallShopView/function/grid/1btn_menu_limit");
+                Client.TapShown(Mall + "scrollView/grid/4:9");
+                Assert.Equal("1/3", Client.Shown(Mall + "buyMall/window/gift/num/input").GetComponent<UILabel>().text);
+                Client.Tap(Mall + "buyMall/window/gift/friend");
+                Client.TapShown(Mall + "buyMall/window/gift/friendList/list/grid/0");
+                Assert.Equal("rose", EngineLoop.Find(Mall + "buyMall/window/gift/friend/label").GetComponent<UILabel>().text);
+                Client.Tap(Mall + "buyMall/window/gift/btn_buy");
+                Client.Frames(() => com.game.vo.MeVo.instance.diamond == 1150);
+
+                Client.Tap(Mall + "scrollView/grid/4:9");
+                Assert.Equal("1/2", Client.Shown(Mall + "buyMall/window/gift/num/input").GetComponent<UILabel>().text);
+                Assert.Equal(1150u, com.game.vo.MeVo.instance.diamond);
+                Singleton<MallShopView>.Instance.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheFirstPayGiftIsClaimedAndItsWingShown()
+        {
+            // The shipped player paid once (29.9: the first-pay gift to claim); its claim (29.10) brings goods 610301
+            // into the bag and shows the gift's wing; closing it shows VIP 1's gift next (29.9: gift 0 taken).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string Pay = "ViewTree/MiddleLayer/MallView/";
+            try
+            {
+                Client.Tap(Main + "topleft/money/lingshi/btn_add");
+                Client.TapShown(Pay + "function/grid/0btn_menu_firstpay");
+                Assert.Equal("FirstPayView_400", Client.Shown(Pay + "firstpay/right/btn_pay/label").GetComponent<UILabel>().text);
+                Client.Tap(Pay + "firstpay/right/btn_pay");
+                Assert.Equal("wardrobe_2004", Client.Shown("ViewTree/TopLayer/CommonGetTreasureView/info/name").GetComponent<UILabel>().text);
+                Client.Frames(() => Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(610301) == 1);
+                Assert.Equal(1, Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(610301));
+                Client.Tap("ViewTree/TopLayer/CommonGetTreasureView/mask");
+                UILabel name = Client.Shown(Pay + "firstpay/left/name").GetComponent<UILabel>();
+                Client.Frames(() => name.text == "mount_10001");
+                Assert.Equal("mount_10001", name.text);
+                Singleton<MallMainView>.Instance.CloseView();
             }
             finally
             {
