@@ -320,7 +320,7 @@ namespace Assets.Scripts.com.game.module.Power
         {
             // Slot i always shows powerList[i], so the slot's name is the list index.
             int index = int.Parse(go.name);
-            PowerTipsView.Instance.openViewByPPower(powerList[index], PopupRule.CLICK);
+            PowerTipsView.Instance.openViewByPPower(powerList[index], PopupRule.CLICK, 0, 0, PowerTipsType.Power);
         }
 
         void setPowerTipsPos()
