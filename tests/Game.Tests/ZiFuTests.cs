@@ -68,5 +68,61 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void RefiningFinishedEarlyGivesItsRewardAndTheFurnaceIsFreeAgain()
+        {
+            // btn_start refines (60.3); btn_refresh and its confirm finish at once (60.5); btn_refresh then takes the
+            // reward (60.6): 5 of item 1002, 200 gold, the furnace free.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string left = "ViewTree/MiddleLayer/ZiFuView/left/";
+            try
+            {
+                ExperienceTests.Join(108);
+                UILabel refresh = Client.Shown(left + "refresh/btn_refresh/label").GetComponent<UILabel>();
+                Client.Tap(left + "btn_start");
+                Client.Frames(() => refresh.text == "ZiFuView_900");
+                Client.Tap(left + "refresh/btn_refresh");
+                Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
+                Client.Frames(() => refresh.text == "ZiFuView_1000");
+                Assert.Equal("[FED600]ZiFuCopyTipsView_100[-]", EngineLoop.Find("ViewTree/MiddleLayer/ZiFuView/right/slider/time").GetComponent<UILabel>().text);
+
+                Client.Tap(left + "refresh/btn_refresh");
+                Client.Frames(() => refresh.text == "ZiFuView_2300");
+                Client.Frames(() => Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(1002) == 5);
+                Assert.Equal("10200", EngineLoop.Find("ViewTree/TopLayer/MoneyView/huangjin/value").GetComponent<UILabel>().text);
+                Singleton<ZiFuView>.Instance.CloseView();
+            }
+            finally
+            {
+                Singleton<ExperienceView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheLockedDiamondHoleOpensForItsDiamonds()
+        {
+            // The third slot is locked (SysZifuUnlockVo 3); its tap and confirm open it (60.7) for 30 diamonds.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string left = "ViewTree/MiddleLayer/ZiFuView/left/";
+            try
+            {
+                ExperienceTests.Join(108);
+                Client.Shown(left + "Grid/1/lock");
+                Client.Tap(left + "Grid/1");
+                Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
+                UILabel diamonds = EngineLoop.Find("ViewTree/TopLayer/MoneyView/lingshi/value").GetComponent<UILabel>();
+                Client.Frames(() => diamonds.text == "1170");
+                Assert.EndsWith("（1/3）：", EngineLoop.Find(left + "title").GetComponent<UILabel>().text);
+                Assert.False(EngineLoop.Find(left + "Grid/1/lock").activeSelf);
+                Singleton<ZiFuView>.Instance.CloseView();
+            }
+            finally
+            {
+                Singleton<ExperienceView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
 }
 }
