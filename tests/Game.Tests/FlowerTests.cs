@@ -33,5 +33,32 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheFlowerLogListsEachTabsFlowersFromTheServer()
+        {
+            // The function grid's btn_flower opens the log on its first tab (52.11): rose's and rival's bunches of 9;
+            // the second tab, rose's 99.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string log = "ViewTree/MiddleLayer/FlowerLogView/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/function/function/nodes/grid/btn_flower");
+                Transform grid = Client.Shown(log + "list/grid").transform;
+                Client.Frames(() => grid.childCount == 3);
+                Assert.Equal("rose", grid.GetChild(1).Find("name").GetComponent<UILabel>().text);
+                Assert.Equal("rival", grid.GetChild(2).Find("name").GetComponent<UILabel>().text);
+                Assert.Equal("9", grid.GetChild(2).Find("num").GetComponent<UILabel>().text);
+
+                Client.Tap(log + "tab/2");
+                Client.Frames(() => !grid.GetChild(2).gameObject.activeSelf);
+                Assert.Equal("99", grid.GetChild(1).Find("num").GetComponent<UILabel>().text);
+                Client.Tap(log + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
