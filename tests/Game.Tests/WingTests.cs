@@ -1,0 +1,90 @@
+using Com.Game.Module.Role;
+using com.game.module.test;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("AppNet")]
+    public class WingTests
+    {
+        private const string Wing = "ViewTree/MiddleLayer/RoleView/Wing/";
+
+        private static string Text(string path) => EngineLoop.Find(path).GetComponent<UILabel>().text;
+
+        /// <summary>Enters the shipped world and opens the role window's wing page (51.2: wing 400001 at level 20).</summary>
+        private static GameServer.Server OpenWing()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_renwu");
+            Client.TapShown("ViewTree/MiddleLayer/RoleView/left/ckb_wing");
+            Client.Frames(() => EngineLoop.Find(Wing + "advanced/train/title/hh")?.GetComponent<UILabel>().text == "20");
+            return server;
+        }
+
+        [Fact]
+        public void TheTrainedWingAtItsCapsAdvancesALevel()
+        {
+            GameServer.Server server = OpenWing();
+            try
+            {
+                // 95, 47 and 48 of 100, 50 and 50; the train's +5, +3, +2 kept at once (51.3, 51.8) fill them.
+                Assert.Equal("95/100", Text(Wing + "advanced/train/0/slider/hh"));
+                Client.Tap(Wing + "advanced/train/btn_train");
+                Client.TapShown(Wing + "advanced/train/btn_up");
+                Assert.Equal("50/50", Text(Wing + "advanced/train/2/slider/hh"));
+                Assert.Equal("[4e321e]+2[-]", Text(Wing + "advanced/train/2/add"));
+
+                // The advance (51.4) after the wing anew at level 21 (51.2): its caps 200, 100 and 100.
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("WingAdvancedView_400"));
+                Assert.Equal("21", Text(Wing + "advanced/train/title/hh"));
+                Assert.Equal("100/200", Text(Wing + "advanced/train/0/slider/hh"));
+                Singleton<RoleView>.Instance.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheWingShownIsWorn()
+        {
+            GameServer.Server server = OpenWing();
+            try
+            {
+                Client.TapShown(Wing + "left/btn_equip");
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("WingControl_200"));
+                Assert.Contains("WingControl_200", EngineLoop.Dump("ViewTree/TopUILabyer"));
+                Singleton<RoleView>.Instance.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheCrystalsFullBarsEvolveAndTheTabShowsTheCrystalTheServerSendsAnew()
+        {
+            GameServer.Server server = OpenWing();
+            try
+            {
+                // 30, 20 and 10 of 60; the train (51.9) fills them: the evolve offered (51.10), the wing asked anew (51.2).
+                Client.TapShown(Wing + "tab/congeal");
+                Client.TapShown(Wing + "acongeal/train/btn_up");
+                Client.Shown(Wing + "acongeal/train/btn_train");
+                Assert.Equal("60/60", Text(Wing + "acongeal/train/1/slider/hh"));
+                Client.Tap(Wing + "acongeal/train/btn_train");
+                Client.Shown(Wing + "acongeal/train/btn_up");
+                Assert.Equal("20/60", Text(Wing + "acongeal/train/1/slider/hh"));
+                Assert.Equal("+ 0", Text(Wing + "acongeal/train/1/add"));
+                Singleton<RoleView>.Instance.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+    }
+}
