@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using com.game.module.test;
+using Com.Game.Module.Role;
 using Com.Game.Module.Waiting;
 using PCustomDataType;
 using Assets.Scripts.com.game.module.Mount;
@@ -21,7 +22,7 @@ namespace Game.Tests
             Client.Frames(() => view.IsOpened && view.gameObject.activeSelf);
             EngineLoop.Frames(1);
             Transform single = view.gameObject.transform.Find("single");
-            for (int i = 0; i < 2; i++)
+            for (int i = 0; i < 3; i++)
                 if (single.Find("left/grid/" + i + "/name").GetComponent<UILabel>().text == mount)
                     Client.Tap("ViewTree/MiddleLayer/MountView/single/left/grid/" + i);
             return single;
@@ -142,6 +143,76 @@ namespace Game.Tests
                 Client.Frames(() => !reborn.IsOpened);
                 Assert.Equal(1, Singleton<MountMode>.Instance.MountList[1].transLvl);
                 Assert.Equal("[279800]1MountMode_100[-]", single.Find("rebornTip").GetComponent<UILabel>().text);
+                Singleton<MountView>.Instance.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void OneKeyTrainingKeepsTheTalentsTheServerGives()
+        {
+            GameServer.Server server = Client.Serve(Client.Shipped);
+            try
+            {
+                // Mount 10001's hp talent at 150 of 200; the one-key training and its confirm (66.11): 190, two souls taken.
+                Transform single = OpenMountWindow(server, "mount_10001");
+                EngineLoop.click(single.Find("have/btn_develop").gameObject);
+                Client.TapShown("ViewTree/HighLayer/MountTrainView/train/btn_onekey_train");
+                Client.TapShown("ViewTree/ConfirmView2(Clone)/tanchuang1/btn_queding");
+                UILabel hp = EngineLoop.Find("ViewTree/HighLayer/MountTrainView/train/property/0/slider/hh").GetComponent<UILabel>();
+                Client.Frames(() => hp.text == "190/200");
+                Client.Frames(() => Singleton<GoodsMode>.Instance.getGoodsCountInBag(100090) == 1);
+                Assert.Equal(190u, Singleton<MountMode>.Instance.MountList[0].talent[0].val);
+                Assert.False(Singleton<WaitingView>.Instance.IsOpened);
+                Singleton<MountTrainView>.Instance.CloseView();
+                Singleton<MountView>.Instance.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TenSoulsMakeTheMountNotOwned()
+        {
+            GameServer.Server server = Client.Serve(Client.Shipped);
+            try
+            {
+                // Mount 10003, not owned, with its ten souls in the bag: made (66.2), the souls gone (5.2).
+                Transform single = OpenMountWindow(server, "mount_10003");
+                Assert.Equal("10/10", single.Find("noHave/num/label").GetComponent<UILabel>().text);
+                EngineLoop.click(single.Find("noHave/btn_Evolution").gameObject);
+                Client.Frames(() => single.Find("have").gameObject.activeSelf);
+                Assert.Equal("Lv.1", single.Find("lvl").GetComponent<UILabel>().text);
+                Assert.Equal(3, Singleton<MountMode>.Instance.MountList.Count);
+                Client.Frames(() => Singleton<GoodsMode>.Instance.getGoodsCountInBag(100091) == 0);
+                Singleton<MountView>.Instance.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void AStarTriedWithTheStarStoneShowsTheBonusTheServerGives()
+        {
+            GameServer.Server server = Client.Serve(Client.Shipped);
+            try
+            {
+                // Mount 10002 at level 30, its first star 30% with the bag's two star stones 100092: a failed try (66.7) raises
+                // the bonus to 0.5%, one stone taken.
+                Transform single = OpenMountWindow(server, "mount_10002");
+                Assert.Equal("2/1", single.Find("have/item/num").GetComponent<UILabel>().text);
+                EngineLoop.click(single.Find("have/btn_Evolution").gameObject);
+                UILabel rate = single.Find("have/sRate").GetComponent<UILabel>();
+                Client.Frames(() => rate.text == "[4e321e]30%[-][279800]+0.5%[-]");
+                Assert.Equal("[4e321e]30%[-][279800]+0.5%[-]", rate.text);
+                Assert.Equal("1/1", single.Find("have/item/num").GetComponent<UILabel>().text);
                 Singleton<MountView>.Instance.CloseView();
             }
             finally
