@@ -33,5 +33,36 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheWingsAndTheMountsFreeGiftsAreClaimedFromTheirMainScreenButtons()
+        {
+            // Pushed on entering: the wing's gift 1 and the mount's gift 2 ready (78.1); each button opens its gift,
+            // whose btn_equip claims it (78.2): 5 of item 100001, 5 of the soul 100090; the buttons go.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string Top = "ViewTree/BaseLayer/MainView/topright/horizontal/";
+            const string View = "ViewTree/MiddleLayer/GoodsSendView/";
+            try
+            {
+                Client.TapShown(Top + "btn_wing_send");
+                Assert.Equal("wingsend_1_1", Client.Shown(View + "title").GetComponent<UILabel>().text);
+                Client.Tap(View + "btn_equip");
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("GoodsSendControl_100"));
+                Assert.Null(EngineLoop.Find(View + "title"));
+                Assert.Equal(25, Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(100001));
+
+                Client.TapShown(Top + "btn_mount_send");
+                Assert.Equal("wingsend_3_2", Client.Shown(View + "title").GetComponent<UILabel>().text);
+                Client.Tap(View + "btn_equip");
+                Client.Frames(() => EngineLoop.Find(View + "title") == null);
+                Assert.Equal(8, Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(100090));
+                Assert.False(EngineLoop.Find(Top + "btn_wing_send").activeSelf);
+                Assert.False(EngineLoop.Find(Top + "btn_mount_send").activeSelf);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
