@@ -134,6 +134,7 @@ namespace Com.Game.Module.Closet
             txtName = FindInChild<UILabel>("item/equipname");
             txtAttr = FindInChild<UILabel>("item/attr");
             txtFightPoint = FindInChild<UILabel>("item/point");
+            items.Clear();
             for (int i = 1; i <= 4; i++)
             {
                 Item item = NGUITools.AddMissingComponent<Item>(FindChild("itemAttr" + i));
