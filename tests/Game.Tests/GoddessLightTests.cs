@@ -1,3 +1,4 @@
+using System.IO;
 using com.game.module.test;
 using UnityEngine;
 using Assets.Scripts.com.game.module.GodnessLight;
@@ -38,6 +39,41 @@ namespace Game.Tests
                 Assert.True(int.Parse(exp.text.Substring("GoddessLightView_100".Length)) > 500);
                 Client.Tap("ViewTree/MiddleLayer/GodnessLightView/btnClose");
                 // The blessing over, its timers stop.
+                mode.UpdateInfo(0, 0, 0, 0, 0);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void WalkingOutOfTheAreaEndsThePrayerOnce()
+        {
+            // Praying (btnPray walks the player in, 75.3), the stick walks him down out of the area:
+            // the prayer's end (75.4) goes once and is taken, not praying, 520 exp (75.2).
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            const string button = "ViewTree/BaseLayer/MainView/topright/horizontal/btn_godnessLight";
+            try
+            {
+                Client.EnterWorld(server);
+                GoddessLightMode mode = Singleton<GoddessLightMode>.Instance;
+                Client.Frames(() => EngineLoop.Find(button)?.activeInHierarchy == true);
+                Client.Tap(button);
+                Client.TapShown("ViewTree/MiddleLayer/GodnessLightView/btnPray");
+                Client.Frames(() => mode.IsBlessBegin());
+                EngineLoop.press(Client.Shown("ViewTree/BaseLayer/MainView/bottomleft/Joystick/range"));
+                EngineLoop.drag(new Vector2(0, -50));
+                Client.Frames(() => !mode.IsBlessBegin());
+                EngineLoop.release();
+                EngineLoop.Wait(4f);
+
+                Assert.False(mode.IsBlessBegin());
+                Assert.Single(System.Text.RegularExpressions.Regex.Matches(log.ToString(), "request 75.4 "));
+                Client.Tap(button);
+                Assert.Equal("GoddessLightView_100520", Client.Shown("ViewTree/MiddleLayer/GodnessLightView/exp").GetComponent<UILabel>().text);
+                Client.Tap("ViewTree/MiddleLayer/GodnessLightView/btnClose");
                 mode.UpdateInfo(0, 0, 0, 0, 0);
             }
             finally
