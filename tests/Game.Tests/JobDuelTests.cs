@@ -83,6 +83,55 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheResultEndsTheRankingThenTheQuickClearIsPaidAndTakenAndTheFinalsBetTakesABet()
+        {
+            // Shipped: the result ends the ranking (102.1 state 2); the window reopened in the city offers the
+            // quick clear (102.8: paid, then taken, which opens the finals' bet, state 4); btn_jdbet then opens
+            // the bet: the final's "rose", 600 diamonds on him (102.14), one bet of 50 (102.13, 3.5).
+            ServerLog log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            Client.EnterWorld(server);
+            const string view = "ViewTree/MiddleLayer/JobDuelView/", bet = "ViewTree/MiddleLayer/JobDuelBetView/";
+            try
+            {
+                Fight(false);
+                Client.Tap("ViewTree/BaseLayer/BattleView/skills/jineng/btn_jineng1");
+                Client.Shown(Result + "jifen");
+                // A player closes the reopened window within its second, before it queues the next match.
+                Singleton<JobDuelMode>.Instance.AutoMatchNext = false;
+                Client.Tap(Result + "AutoGoCity/btn_back");
+                Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<JobDuelView>.Instance.IsOpened);
+                Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_quxiao");
+                Assert.False(EngineLoop.Find("ViewTree/BaseLayer/MainView/topright/horizontal/btn_jobduel").activeSelf);
+                Client.TapShown(view + "btn_mopup");
+                Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
+                Client.Frames(() => Label(view + "btn_mopup/label") == "PVPDuelView_800");
+                Assert.Equal("1170", Label("ViewTree/BaseLayer/MainView/topleft/money/lingshi/value"));
+                Client.Tap(view + "btn_mopup");
+                Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
+                Client.Frames(() => Singleton<JobDuelMode>.Instance.state == JobDuelState.finalsBet);
+                Assert.False(EngineLoop.Find(view + "btn_mopup").GetComponent<Button>().isEnabled);
+                Client.Tap(view + "btn_close");
+                Client.TapShown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_jdbet");
+                Client.Frames(() => EngineLoop.Find(bet + "list/11/name")?.GetComponent<UILabel>().text == "rose");
+                Client.Tap(bet + "list/11");
+                Client.Frames(() => Label(bet + "allDiam") == "600");
+                Assert.Equal("50", Label(bet + "diam"));
+                Client.Tap(bet + "btn_bet");
+                Client.TapShown("ViewTree/ConfirmView2(Clone)/tanchuang1/btn_queding");
+                Assert.Equal("1", Client.Shown(bet + "list/11/bet").GetComponent<UILabel>().text);
+                Client.Frames(() => Label("ViewTree/BaseLayer/MainView/topleft/money/lingshi/value") == "1150");
+                Assert.Equal("1150", Label("ViewTree/BaseLayer/MainView/topleft/money/lingshi/value"));
+                Client.Tap(bet + "btn_close");
+            }
+            finally
+            {
+                Singleton<JobDuelMode>.Instance.AutoMatchNext = false; // no later test's city queues it
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void ThePlayerFelledByTheRobotsAiLosesAndLeavesDead()
         {
             // No tap: the robot's AI (skill 10001, attack 1500) fells the player; his own fall tells the
