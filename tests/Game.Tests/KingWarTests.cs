@@ -79,5 +79,45 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheQualifiersResultOpensTheFinalsWhoseRankingShowsAndWhoseFightEntersTheBattlefield()
+        {
+            // Shipped: the qualifier's win brings the finals (65.1 state 4); the window reopened in the city
+            // asks my finals info (65.12: 300 points) and ranking (65.13: "lord" first, the hero 4th);
+            // btn_fight (65.16) enters the battlefield 96202, whose part shows the record (65.14: 2 kills).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string view = "ViewTree/MiddleLayer/KingWarView/";
+            try
+            {
+                KingWarMode mode = Singleton<KingWarMode>.Instance;
+                Client.Frames(() => mode.state == KingWarState.ranking);
+                EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_122"));
+                Client.TapShown(view + "left/btn_fight");
+                Client.Frames(() => MapParser.Instance.MapId == 96201 && AppMap.Instance.GetPlayer("20003")?.Controller != null);
+                EngineLoop.Wait(4);
+                Client.TapShown("ViewTree/BaseLayer/BattleView/skills/jineng/btn_jineng1");
+                Client.Shown("ViewTree/MiddleLayer/KingWarResultView/title");
+                Assert.Equal(KingWarState.finals, mode.state);
+                mode.AutoMatchNext = false; // a player closes the reopened window within its second, or it queues a match
+                Client.Tap("ViewTree/MiddleLayer/KingWarResultView/AutoGoCity/btn_back");
+                Client.Frames(() => EngineLoop.Find(view + "left/rank/ScrollView/Grid/000/name")?.activeInHierarchy == true);
+                Assert.Equal("lord(2)", EngineLoop.Find(view + "left/rank/ScrollView/Grid/000/name").GetComponent<UILabel>().text);
+                Assert.Equal("4", EngineLoop.Find(view + "left/rank/myinfo/top").GetComponent<UILabel>().text);
+                Assert.Equal("300", EngineLoop.Find(view + "left/rank/myinfo/txt1").GetComponent<UILabel>().text);
+
+                Client.Tap(view + "left/btn_fight");
+                Client.Frames(() => EngineLoop.Find("ViewTree/BaseLayer/BattleView/KingWarFinalFightView/lab_kill")?.activeInHierarchy == true);
+                Assert.Equal(96202u, MapParser.Instance.MapId);
+                Assert.Equal("PVPLuanDouBattleView_12002", EngineLoop.Find("ViewTree/BaseLayer/BattleView/KingWarFinalFightView/lab_kill").GetComponent<UILabel>().text);
+                Client.Tap("ViewTree/BaseLayer/BattleView/top/btn_stop");
+                Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<MainView>.Instance.IsOpened);
+            }
+            finally
+            {
+                Singleton<KingWarView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
     }
 }

@@ -86,7 +86,7 @@ namespace com.game.module.battle
             Singleton<Com.Game.Module.Boss.BossTipsView>.Instance.CloseView();
             Singleton<com.game.module.SoulBoss.SoulBossTipsView>.Instance.gameObject = FindChild("SoulBossTipsView");
             Singleton<com.game.module.SoulBoss.SoulBossTipsView>.Instance.CloseView();
-            // So do the parts of the guild rift, the star war, five refine, the duel rooms' brawl, the cross-server boss, the job duel, the king war and the team copy.
+            // So do the parts of the guild rift, the star war, five refine, the duel rooms' brawl, the cross-server boss, the job duel, the king war (qualifier and finals) and the team copy.
             Singleton<Assets.Scripts.com.game.module.GuildRift.GuildRiftFightView>.Instance.gameObject = FindChild("GuildRiftFightView");
             Singleton<Assets.Scripts.com.game.module.GuildRift.GuildRiftFightView>.Instance.CloseView();
             Singleton<com.game.module.StarWar.StarWarFightView>.Instance.gameObject = FindChild("StarWarFightView");
@@ -101,6 +101,8 @@ namespace com.game.module.battle
             Singleton<com.game.module.JobDuel.JobDuelFightView>.Instance.CloseView();
             Singleton<Assets.Scripts.com.game.module.KingWar.KingWarTipsView>.Instance.gameObject = FindChild("KingWarTipsView");
             Singleton<Assets.Scripts.com.game.module.KingWar.KingWarTipsView>.Instance.CloseView();
+            Singleton<Assets.Scripts.com.game.module.KingWar.KingWarFinalFightView>.Instance.gameObject = FindChild("KingWarFinalFightView");
+            Singleton<Assets.Scripts.com.game.module.KingWar.KingWarFinalFightView>.Instance.CloseView();
             Singleton<Com.Game.Module.TeamCopy.TeamCopyTipsView>.Instance.gameObject = FindChild("TeamCopyTipsView");
             Singleton<Com.Game.Module.TeamCopy.TeamCopyTipsView>.Instance.CloseView();
         }
