@@ -42,5 +42,35 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheVoteCastOpensTheFightsAndAChallengeEndsThemInTheShowOfTheKing()
+        {
+            // Shipped: the vote (103.11) brings the fight phase (103.1: 2): my record (103.5: 3 of 5), the renown
+            // ranking (103.3: the hero second) and the rivals (103.4); a challenge (103.6) ends the fights
+            // (103.1: 1) and the window shows the king (103.2: "visitor", level 90, no guild).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string view = "ViewTree/MiddleLayer/KingView/";
+            try
+            {
+                Client.Frames(() => Singleton<KingMode>.Instance.CurKingState == KingState.vote);
+                Client.TapShown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_kingvote");
+                Client.TapShown(view + "Vote/left/Heroes/1/btn_vote");
+                Assert.Equal("rival", Client.Shown(view + "Fight/right/Heroes/1/name").GetComponent<UILabel>().text);
+                Assert.Equal("3/5", EngineLoop.Find(view + "Fight/right/Value").GetComponent<UILabel>().text);
+                Assert.Equal("hero", EngineLoop.Find(view + "Fight/left/rank/ScrollView/Grid/0002/name").GetComponent<UILabel>().text);
+                Assert.Equal("2", EngineLoop.Find(view + "Fight/left/rank/myinfo/top").GetComponent<UILabel>().text);
+
+                Client.Tap(view + "Fight/right/Heroes/1/btn_fight");
+                Assert.Equal("90 visitor", Client.Shown(view + "Info/EquipList/Background/rname").GetComponent<UILabel>().text);
+                Assert.Equal("RolePropView.NoAssist", EngineLoop.Find(view + "Info/right/fml").GetComponent<UILabel>().text);
+                Assert.False(EngineLoop.Find(view + "Fight").activeSelf);
+                Client.Tap(view + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
