@@ -45,6 +45,63 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void RingTwoUnlockedAtLevel150OpensWithItsFirstPoint()
+        {
+            // Shipped: level 150 after the potion; ring 2's unlock (106.3) opens it (106.1) for 2000 gold (3.5).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string view = "ViewTree/MiddleLayer/MagicLoopView/";
+            try
+            {
+                RoleTests.UseTheLevelUpPotion();
+                Client.Frames(() => com.game.vo.MeVo.instance.Level == 150);
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
+                Client.Tap("ViewTree/BaseLayer/MainView/gongneng/grid/btnMagicLoop");
+                Client.TapShown(view + "left/btnRight");
+                Client.Tap(view + "right/unlock/btn_unlock");
+                Client.Frames(() => EngineLoop.Find(view + "right/info").activeSelf && com.game.vo.MeVo.instance.gold == 8000);
+
+                Assert.Equal("magicloop_2", EngineLoop.Find(view + "right/name").GetComponent<UILabel>().text);
+                Assert.False(EngineLoop.Find(view + "right/unlock").activeSelf);
+                Assert.Equal("0/10", EngineLoop.Find(view + "right/info/progress/value").GetComponent<UILabel>().text);
+                Assert.Equal(8000u, com.game.vo.MeVo.instance.gold);
+                Client.Tap(view + "left/btnLeft");
+                Singleton<MagicLoopView>.Instance.CloseView();
+            }
+            finally
+            {
+                // Ring 2 goes with this world: the mode keeps the rings of every sign-in.
+                ((System.Collections.IList)Reach.Get(Singleton<MagicLoopMode>.Instance, "_magicLoopInfo")).Remove(Singleton<MagicLoopMode>.Instance.GetMagicLoopInfo(2));
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void ATopPointIsAwakenedWithTheBagsItems()
+        {
+            // Shipped: ring 1's point 3 at its top, not awakened; btn_upgrade awakens it (106.4) with 2 of the bag's 1001.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string view = "ViewTree/MiddleLayer/MagicLoopView/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
+                Client.Tap("ViewTree/BaseLayer/MainView/gongneng/grid/btnMagicLoop");
+                Client.TapShown(view + "left/circle/points/3");
+                Assert.True(EngineLoop.Find(view + "right/info/awaken/used").activeSelf);
+                Client.Tap(view + "right/info/btn_upgrade");
+                Client.Frames(() => !EngineLoop.Find(view + "right/info/awaken/used").activeSelf);
+
+                Assert.True(Singleton<MagicLoopMode>.Instance.GetMagicPointInfo(1, 3).isAwake);
+                Assert.False(EngineLoop.Find(view + "right/info/btn_upgrade").GetComponent<Button>().isEnabled);
+                Client.Tap(view + "left/circle/points/1");
+                Singleton<MagicLoopView>.Instance.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void AFailedAwakeningShowsItsOwnMessageAndChangesNoPoint()
         {
             // The awakening of loop 1's point 1 is refused with code 10608.
