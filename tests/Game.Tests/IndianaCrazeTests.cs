@@ -39,5 +39,35 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheRushFightWonBringsANewChestThatTheResultShows()
+        {
+            // Shipped: level 1's 10 hp beaten in its 30 s sends the win (114.2); the chests come with a third,
+            // chest 9 (114.4): the result shows its prize and the rush window lists it.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string duel = "ViewTree/MiddleLayer/IndianaCrazeDuelView/";
+            try
+            {
+                ExperienceTests.Join(285);
+                Client.TapShown("ViewTree/MiddleLayer/IndianaCrazeView/btn_combat");
+                Button tap = Client.Shown(duel + "btn1").GetComponent<Button>();
+                Client.Frames(() => tap.isEnabled);
+                for (int i = 0; i < 10; i++) Client.Tap(duel + "btn1");
+                Client.Frames(() => EngineLoop.Find(duel + "resultTips").activeSelf);
+
+                Assert.Equal(9u, Singleton<IndianaCrazeMode>.Instance.chest[2].id);
+                Assert.Equal("tiaozhanchenggong", EngineLoop.Find(duel + "resultTips/titleImg").GetComponent<UISprite>().spriteName);
+                Assert.True(EngineLoop.Find(duel + "resultTips/icon").activeSelf);
+                Assert.True(EngineLoop.Find("ViewTree/MiddleLayer/IndianaCrazeView/right/item3").activeSelf);
+                Client.Tap(duel + "resultTips/btn_sure");
+                Client.Tap("ViewTree/MiddleLayer/IndianaCrazeView/btn_close");
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
