@@ -41,6 +41,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheScoreRewardReachedIsTakenWithItsGoods()
+        {
+            // Score 150 reaches reward 100 (1 of item 1001): its tap asks 55.10, the world's answer takes it
+            // and puts the item in the bag (3 to 4).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.TapShown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_guildBattle");
+                Transform root = Screen.Opened(ViewLayer.MiddleLayer, "GuildPreBattleView");
+                GameObject effect = root.Find("rewardGrid/reward/effect").gameObject;
+                Client.Frames(() => root.Find("bar_count/lab_num").GetComponent<UILabel>().text == "150");
+                Client.Tap("ViewTree/MiddleLayer/GuildPreBattleView/rewardGrid/reward/goods");
+                Client.Frames(() => !effect.activeSelf && Com.Game.Module.Role.GoodsMode.Instance.getGoodsCountInBag(1001) == 4);
+                Assert.False(effect.activeSelf);
+                Assert.True(Singleton<com.game.module.GuildBattle.GuildBattleMode>.Instance.IsGetReward(100));
+                Assert.Equal(4, Com.Game.Module.Role.GoodsMode.Instance.getGoodsCountInBag(1001));
+                Client.Tap("ViewTree/MiddleLayer/GuildPreBattleView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void ThePreliminaryRoundOpenedAgainShowsOwnScoreAndTheRanking()
         {
             // Destroyed on close: the window loaded again fills its new reward slots and ranking rows.
