@@ -12,7 +12,7 @@ namespace Game.Tests
         [Fact]
         public void AuctionViewShowsOnceItsFiveAnswersAndTheFirstTypesGoodsArrive()
         {
-            // The shipped world: goods types weapons and armour; 5 buys left; weapons' goods on page 1 of 2,
+            // The shipped world: goods types weapons and armour; 1000 diamonds to spend on buys; weapons' goods on page 1 of 2,
             // goods 1001 for 250. The experience screen's limited-time auction row opens it.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
@@ -26,7 +26,7 @@ namespace Game.Tests
 
                 AuctionMode mode = Singleton<AuctionMode>.Instance;
                 Assert.Equal(250u, mode.listAuction[0].price);
-                Assert.Equal(5u, mode.BuyLimit);
+                Assert.Equal(1000u, mode.BuyLimit);
                 Assert.Equal(2, mode.pageSum);
                 Assert.Equal("weapons", mode.listTypeInfo[0].name);
                 // The buy tab shows the first type's goods: page 1 of 2, not "no goods".
@@ -37,6 +37,154 @@ namespace Game.Tests
                 Assert.True(buy.FindChild("btnBuy").activeSelf);
                 Client.Tap("ViewTree/MiddleLayer/AuctionView/btnClose");
                 Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        private const string View = "ViewTree/MiddleLayer/AuctionView/";
+
+        private static string Text(string path) => EngineLoop.Find(path).GetComponent<UILabel>().text;
+
+        /// <summary>The experience screen's limited tab, the auction's row (199), till the house shows.</summary>
+        private static void Open()
+        {
+            ExperienceTests.Join(199, "ckb_xshd");
+            Client.Frames(() => EngineLoop.Find(View)?.activeSelf == true && !Singleton<WaitingView>.Instance.IsOpened);
+        }
+
+        private static void Close()
+        {
+            Client.Tap(View + "btnClose");
+            Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
+        }
+
+        [Fact]
+        public void TheFirstRowIsBoughtWithinTheLimit()
+        {
+            // Offer 77 (item 1001 for 250) of the 1000 diamonds to spend: bought, 750 left and 950 diamonds.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Open();
+                Client.TapShown(View + "buyView/itemView/items/1/0/item");
+                Client.Tap(View + "buyView/btnBuy");
+                Client.Frames(() => Text(View + "buyView/buyLimit") == "750" && Text(View + "buyView/money") == "950");
+                Assert.Equal("750", Text(View + "buyView/buyLimit"));
+                Assert.Equal("950", Text(View + "buyView/money"));
+                Close();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void ABagItemIsPutOnSaleAtTheAveragePriceAndTheBoothShowsIt()
+        {
+            // Item 1001 on sale: 2 others, 250 to 400, 300 on average; the fee of 3990 gold leaves 6010.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Open();
+                Client.Tap(View + "toggles/sell");
+                Client.TapShown(View + "sellView/itemsMy/0");
+                Client.TapShown("ViewTree/TopUILabyer/GoodsTipsView/background/btnFun");
+                const string sale = "ViewTree/TopUILabyer/AuctionSellView/";
+                Client.Frames(() => EngineLoop.Find(sale + "priceAverage")?.GetComponent<UILabel>().text == "300");
+                Assert.Equal("250", Text(sale + "priceMin"));
+                Assert.Equal("400", Text(sale + "priceMax"));
+                Assert.Equal("300", EngineLoop.Find(sale + "priceSell").GetComponent<UIInput>().value);
+                Client.Tap(sale + "btnOK");
+                Client.Frames(() => Text("ViewTree/BaseLayer/MainView/topleft/money/huangjin/value") == "6010");
+                Assert.Equal("6010", Text("ViewTree/BaseLayer/MainView/topleft/money/huangjin/value"));
+                Assert.Equal("300", Text(View + "sellView/itemsStall/0/item/money"));
+                Close();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheRecordsShowTheTradesAndAreCleared()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Open();
+                Client.Tap(View + "toggles/sell");
+                Client.TapShown(View + "sellView/btnRecord");
+                const string records = "ViewTree/TopUILabyer/AuctionRecordView/";
+                GameObject sold = Client.Shown(records + "recordSell/0");
+                Assert.Equal("item_1001", Text(records + "recordSell/0/name"));
+                Assert.Equal("400", Text(records + "recordBuy/0/price"));
+                Client.Tap(records + "btnClear");
+                Client.Frames(() => com.game.Public.Confirm.ConfirmMgr.Instance.CurrentConfirmView?.labTips?.text == "AuctionRecordView_100");
+                EngineLoop.click(com.game.Public.Confirm.ConfirmMgr.Instance.CurrentConfirmView.btnOk.gameObject);
+                Client.Frames(() => !sold.activeSelf);
+                Assert.False(sold.activeSelf);
+                Client.Tap(records + "btnClose");
+                Close();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void AnOfferIsFollowedAndASearchShowsTheGoodsOffers()
+        {
+            // Weapons' offer 77, followed by none: its heart follows it (71.6), 1 follower. The search for
+            // item_1001 lists its offer under weapons (71.11).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Open();
+                Client.TapShown(View + "buyView/itemKindView/0");
+                const string row = View + "buyView/itemView/items/1/0/item/";
+                Client.Frames(() => Text(row + "attentionNum") == "0");
+                Client.Tap(row + "iconAttention");
+                Client.Frames(() => Text(row + "attentionNum") == "1");
+                Assert.Equal("1", Text(row + "attentionNum"));
+
+                Client.Tap(View + "buyView/search");
+                EngineLoop.type(Client.Shown("ViewTree/TopUILabyer/AuctionSearchView/searchInput"), "item_1001");
+                Client.TapShown("ViewTree/TopUILabyer/AuctionSearchView/items/1001");
+                Client.Frames(() => Singleton<SubBuyView>.Instance.opr == SubBuyView.Opr.Search);
+                Assert.True(EngineLoop.Find(View + "buyView/itemKindView/0").GetComponent<UIToggle>().value);
+                Assert.Equal("swords", Text(View + "buyView/itemKindView/subType/1/name"));
+                Assert.Equal("[FFFFFF]item_1001[-]", Text(row + "name"));
+                Close();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void ThePasswordIsSet()
+        {
+            // No password (71.30): psw opens the setting window, whose confirm sets it (71.31, then 71.30 set).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Open();
+                Client.Tap(View + "psw");
+                const string setting = "ViewTree/MiddleLayer/AuctionPasswordSetting/";
+                EngineLoop.type(Client.Shown(setting + "inp_1"), "abc123");
+                EngineLoop.type(EngineLoop.Find(setting + "inp_2"), "abc123");
+                Client.Tap(setting + "confirm");
+                Client.Frames(() => Singleton<AuctionMode>.Instance.isSetPsw);
+                Assert.True(Singleton<AuctionMode>.Instance.isSetPsw);
+                Assert.Null(EngineLoop.Find(setting));
+                Close();
             }
             finally
             {
