@@ -13,6 +13,7 @@ namespace GameServer
     ///                      the same code takes the place of the earlier
     ///   on M.N VALUES      the same for a request M.N whose body starts with VALUES (a map id,
     ///                      say); it goes before a plain "on M.N", a later one before an earlier
+    ///   on M.N ... VALUES  the same for a request whose body ends with VALUES
     ///   include PATH       the lines of another script (of each .txt in a folder, by name), PATH
     ///                      from the including file's folder (read by Script.Read)
     ///   reply M.N VALUES   one reply frame with code M.N and the body VALUES
@@ -28,7 +29,7 @@ namespace GameServer
     public class Script
     {
         public readonly Dictionary<int, List<byte[]>> Replies = new Dictionary<int, List<byte[]>>();
-        public readonly List<(int code, byte[] body, List<byte[]> replies)> BodyReplies = new List<(int, byte[], List<byte[]>)>();
+        public readonly List<(int code, byte[] body, bool end, List<byte[]> replies)> BodyReplies = new List<(int, byte[], bool, List<byte[]>)>();
         public readonly List<byte[]> Pushes = new List<byte[]>();
         public readonly Dictionary<string, string> Http = new Dictionary<string, string>();
         public int LoginCode = -1;
@@ -52,10 +53,11 @@ namespace GameServer
                             current = new List<byte[]>();
                             if (words.Count > 2 && words[2] != "login")
                             {
-                                int at = 2;
+                                bool end = words[2] == "...";
+                                int at = end ? 3 : 2;
                                 MemoryStream start = new MemoryStream();
                                 Values(words, ref at, start, false);
-                                script.BodyReplies.Insert(0, (code, start.ToArray(), current));
+                                script.BodyReplies.Insert(0, (code, start.ToArray(), end, current));
                                 break;
                             }
                             script.Replies[code] = current;
@@ -105,11 +107,11 @@ namespace GameServer
             return text.ToString();
         }
 
-        /// <summary>The replies to request code with body: those of the latest "on" whose VALUES start the body, else of the plain "on".</summary>
+        /// <summary>The replies to request code with body: those of the latest "on" whose VALUES start (or with "...", end) the body, else of the plain "on".</summary>
         public List<byte[]> RepliesTo(int code, byte[] body)
         {
             foreach (var on in BodyReplies)
-                if (on.code == code && on.body.Length <= body.Length && on.body.AsSpan().SequenceEqual(body.AsSpan(0, on.body.Length))) return on.replies;
+                if (on.code == code && on.body.Length <= body.Length && on.body.AsSpan().SequenceEqual(body.AsSpan(on.end ? body.Length - on.body.Length : 0, on.body.Length))) return on.replies;
             List<byte[]> replies;
             return Replies.TryGetValue(code, out replies) ? replies : null;
         }
