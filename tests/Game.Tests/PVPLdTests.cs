@@ -39,6 +39,32 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheScoreRewardReachedIsTakenAndItsGoodsShow()
+        {
+            // Score 150 reaches reward 100 (1 of item 1001): its tap asks 59.12, whose answer shows the goods in
+            // the new-items alert, puts them in the bag (3 to 4) and marks the reward taken (59.3).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.TapShown(Button);
+                Client.Frames(() => EngineLoop.Find(View + "MyRankItem/lab_count")?.GetComponent<UILabel>().text.Contains("150") == true);
+                GameObject effect = EngineLoop.Find(View + "rewardGrid/reward(Clone)#0/effect");
+                Assert.True(effect.activeSelf);
+                Client.Tap(View + "rewardGrid/reward(Clone)#0/goods");
+                Client.Frames(() => !effect.activeSelf && Com.Game.Module.Role.GoodsMode.Instance.getGoodsCountInBag(1001) == 4);
+                Assert.False(effect.activeSelf);
+                Assert.Equal(4, Com.Game.Module.Role.GoodsMode.Instance.getGoodsCountInBag(1001));
+                Assert.Equal("item_1001", Client.Shown("ViewTree/TopUILabyer/CommonNewItemsAlertView/grid/1(Clone)/item_name_1").GetComponent<UILabel>().text);
+                Client.Tap("ViewTree/TopUILabyer/CommonNewItemsAlertView/mask");
+                Client.Tap(View + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void ARankPageBeyondTheLastIsDropped()
         {
             // The first page asked for brings page 1 of 2 ("ace"), a page 3 of 2 ("late") that does
