@@ -63,6 +63,8 @@ namespace Game.Tests
             // Its dig tip's auto-dig (3 s on; the shipped entry is by the dig site) and the wheel it spun are its world's too: taken by this sign-in, their prize showed in this test's alert.
             vp_Timer.CancelAll("AutoClickWaBao");
             Singleton<Assets.Scripts.com.game.module.WaBao.DiggerView>.Instance.CloseView();
+            // The goods that an earlier test's world gave are that world's: this sign-in's bag is the shipped one (5.1).
+            foreach (System.Collections.IDictionary store in ((System.Collections.IDictionary)Reach.Get(Singleton<Com.Game.Module.Role.GoodsMode>.Instance, "stores")).Values) store.Clear();
             Singleton<LoginControl>.Instance.Login("tester", info);
             Frames(() => Singleton<MainView>.Instance.IsOpened && AppMap.Instance.me != null);
             for (int i = 0; i < 20; i++)
