@@ -81,5 +81,36 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void ASpiritNotOwnedIsAwakenedForItsDiamonds()
+        {
+            // Spirit 3, not owned, listed after the two owned; its btn_awake and confirm (108.2) bring it owned (108.1)
+            // with talent 10002, 300 diamonds paid.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            FightAwakeMode mode = Singleton<FightAwakeMode>.Instance;
+            const string View = "ViewTree/MiddleLayer/FightAwakeView/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
+                EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/gongneng/grid/btnFightAwake"));
+                Client.TapShown(View + "left/grid/2");
+                Assert.Equal("300", Client.Shown(View + "none/money").GetComponent<UILabel>().text);
+                Client.Tap(View + "none/btn_awake");
+                Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
+                UILabel diamonds = EngineLoop.Find("ViewTree/TopLayer/MoneyView/lingshi/value").GetComponent<UILabel>();
+                Client.Frames(() => diamonds.text == "900");
+                Assert.True(EngineLoop.Find(View + "have").activeSelf);
+                Assert.Equal("skill_10002", EngineLoop.Find(View + "talent/name").GetComponent<UILabel>().text);
+                Assert.Equal(3, mode.fightSpiritlist.Count);
+                Client.Tap(View + "btn_close");
+            }
+            finally
+            {
+                // The client merges each list into the one it holds: a later world's list would keep spirit 3.
+                mode.fightSpiritlist?.RemoveAll(s => s.fsId == 3);
+                Client.Stop(server);
+            }
+        }
     }
 }
