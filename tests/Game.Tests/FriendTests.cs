@@ -29,7 +29,10 @@ namespace Game.Tests
                 Assert.DoesNotContain("request 7.1 ", log.ToString());
                 Singleton<FriendMode>.Instance.IsFriendListInit = false; // an earlier test's list and rows stay: wait for this tap's 7.1
                 Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_friend");
-                Client.Frames(() => Singleton<FriendMode>.Instance.IsFriendListInit && EngineLoop.Find(View + "left/ScrollView/Grid") != null && Row("30005") != null);
+                // With rose's lines read by an earlier opening, the stranger's unread lines open their tab: the friends' tab is tapped.
+                Client.Frames(() => Singleton<FriendMode>.Instance.IsFriendListInit);
+                if (!EngineLoop.Find(View + "left/btn_my_friend").GetComponent<UIToggle>().value) Client.Tap(View + "left/btn_my_friend");
+                Client.Frames(() => EngineLoop.Find(View + "left/ScrollView/Grid") != null && Row("30005") != null);
                 Assert.Contains("request 7.1 ", log.ToString());
                 Assert.Contains("request 7.20 ", log.ToString());
                 Assert.Equal("[4e321e]rose[-]", Row("30003").transform.Find("name").GetComponent<UILabel>().text);

@@ -139,6 +139,8 @@ namespace Game.Tests
             }
             finally
             {
+                // The shipped world's list (server 1) again: a later test's rival of server 2 shows "(2)", not this list's 102.
+                Singleton<SelectServerMode>.Instance.SetServerList("<root>" + Server(1, 5).Replace("101", "1") + "</root>");
                 Client.Stop(server);
             }
         }
