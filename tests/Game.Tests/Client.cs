@@ -63,6 +63,8 @@ namespace Game.Tests
             // Its dig tip's auto-dig (3 s on; the shipped entry is by the dig site) and the wheel it spun are its world's too: taken by this sign-in, their prize showed in this test's alert.
             vp_Timer.CancelAll("AutoClickWaBao");
             Singleton<Assets.Scripts.com.game.module.WaBao.DiggerView>.Instance.CloseView();
+            // Its partner too (a proposal accepted, 61.21): this sign-in's role enters single, as the shipped world's.
+            com.game.vo.MeVo.instance.loveState = LoveState.SingleDog; com.game.vo.MeVo.instance.loveId = 0; com.game.vo.MeVo.instance.loveName = string.Empty;
             Singleton<LoginControl>.Instance.Login("tester", info);
             Frames(() => Singleton<MainView>.Instance.IsOpened && AppMap.Instance.me != null);
             for (int i = 0; i < 20; i++)

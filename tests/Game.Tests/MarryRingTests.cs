@@ -39,5 +39,26 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheRingAMarriageGivesShowsFromTheRoleWindowsRingSlot()
+        {
+            // A proposal accepted gives the wedding ring 60001 (5.1, store 10): the role window's ring
+            // slot (left/11) lists it in the ring window.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                MarryTests.Marry();
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_renwu");
+                Client.TapShown("ViewTree/MiddleLayer/RoleView/Property/EquipList/Background/left/11");
+                Assert.Equal("ring_60001", Client.Shown("ViewTree/TopLayer/MarryRingView/window/ScrollView/Grid/125/name").GetComponent<UILabel>().text);
+                Client.Tap("ViewTree/TopLayer/MarryRingView/btn_close");
+                Singleton<Com.Game.Module.Role.RoleView>.Instance.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
