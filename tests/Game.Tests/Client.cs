@@ -65,6 +65,8 @@ namespace Game.Tests
             Singleton<Assets.Scripts.com.game.module.WaBao.DiggerView>.Instance.CloseView();
             // The goods that an earlier test's world gave are that world's: this sign-in's bag is the shipped one (5.1).
             foreach (System.Collections.IDictionary store in ((System.Collections.IDictionary)Reach.Get(Singleton<Com.Game.Module.Role.GoodsMode>.Instance, "stores")).Values) store.Clear();
+            // Its partner too (a proposal accepted, 61.21): this sign-in's role enters single, as the shipped world's.
+            com.game.vo.MeVo.instance.loveState = LoveState.SingleDog; com.game.vo.MeVo.instance.loveId = 0; com.game.vo.MeVo.instance.loveName = string.Empty;
             Singleton<LoginControl>.Instance.Login("tester", info);
             Frames(() => Singleton<MainView>.Instance.IsOpened && AppMap.Instance.me != null);
             for (int i = 0; i < 20; i++)
