@@ -224,5 +224,78 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheLoginPrizeOfTheDayIsTakenAndTheNextDaysShows()
+        {
+            // The shipped world: 3 days logged in, no prize taken (29.54); day 1's prize (2 of item 1001) is taken
+            // (29.55) and day 2's (item 1002) shows.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string View = "ViewTree/MiddleLayer/GoodsSendView/";
+            try
+            {
+                Client.TapShown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_login_reward");
+                UILabel name = Client.Shown(View + "itemReward/itemName").GetComponent<UILabel>();
+                Assert.Equal("[FFFFFF]item_1001[-]", name.text);
+                Client.Tap(View + "btn_equip");
+                Client.Frames(() => name.text.Contains("item_1002"));
+                Assert.Equal("[279800]item_1002[-]", name.text);
+                Assert.Equal(5, Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(1001));
+                Client.Tap(View + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void ASpendAndReturnGiftsSlotIsTakenOnce()
+        {
+            // The shipped gift 1 (29.56) is a tab of the window; its slot returns 1 of item 100001 once (29.57, 29.58:
+            // none left), and its button goes off.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string View = "ViewTree/MiddleLayer/ActivityView/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_denglujiangli");
+                Client.TapShown(View + "left/grid/giftReturn_1");
+                Button get = Client.Shown(View + "right_giftReturn/grid/1/btn_get").GetComponent<Button>();
+                Assert.True(get.isEnabled);
+                Client.Tap(View + "right_giftReturn/grid/1/btn_get");
+                Client.Frames(() => !get.isEnabled);
+                Assert.False(get.isEnabled);
+                Assert.Equal(21, Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(100001));
+                Client.Tap(View + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void AnInvitationTargetMetIsClaimed()
+        {
+            // The shipped targets (89.2): target 1 met (2 of 2), target 2 not (1 of 5); target 1's claim (89.3) brings
+            // the targets anew with target 1 claimed.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string Tab = "ViewTree/MiddleLayer/ActivityView/right_yq/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_denglujiangli");
+                Client.TapShown("ViewTree/MiddleLayer/ActivityView/left/grid/999_yq");
+                Assert.Equal("(2/2)", Client.Shown(Tab + "tg1/count").GetComponent<UILabel>().text);
+                Assert.Equal("(1/5)", EngineLoop.Find(Tab + "tg2/count").GetComponent<UILabel>().text);
+                Client.Tap(Tab + "tg1/btnGet");
+                Client.Shown(Tab + "complete1");
+                Assert.False(EngineLoop.Find(Tab + "tg1").activeSelf);
+                Client.Tap("ViewTree/MiddleLayer/ActivityView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }

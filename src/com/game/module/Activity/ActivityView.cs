@@ -173,6 +173,7 @@ namespace Com.Game.Module.Activity
             viewDic.Clear();
             paybackObj = null;
             tabGongGao = null;
+            listGiftReturnTog.Clear();
             Singleton<CdKeyView>.Instance.Clear();
             Singleton<GiftReturnView>.Instance.Clear();
         }
