@@ -171,5 +171,33 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheGuildBossIsOpenedByThePresidentAndShowsItsDamageRanking()
+        {
+            // Shipped: the activity row 19 (guide 64) lists the guild bosses (31.27: boss 1 waiting); the new guild's
+            // president opens it (31.29, 31.27 open: 1 of 10 in, 3 of 3 entries), and its entry shows the ranking
+            // (31.28: rose 1st with 800, 500 gold of the first rank).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string Boss = "ViewTree/MiddleLayer/GuildBossView/list/grid/item(Clone)/";
+            try
+            {
+                OpenActivity("0006_19");
+                Client.Frames(() => Singleton<Com.Game.Module.Guild.GuildBoss.GuildBossMode>.Instance.MapId == 42001);
+                Client.TapShown(Boss + "open/btn_open");
+                Assert.Equal("GuildBossItem_2003/3", Client.Shown(Boss + "enter/time").GetComponent<UILabel>().text);
+                Client.Tap(Boss + "enter/btn_enter");
+                UILabel first = Client.Shown("ViewTree/HighLayer/GuildBossEnter/part_3/ScrolView/grid/1/name").GetComponent<UILabel>();
+                Assert.Equal("rose", first.text);
+                Assert.Equal("500", EngineLoop.Find("ViewTree/HighLayer/GuildBossEnter/part_3/ScrolView/grid/1/reward").GetComponent<UILabel>().text);
+                Client.Tap("ViewTree/HighLayer/GuildBossEnter/btn_return");
+                Client.Tap("ViewTree/MiddleLayer/GuildBossView/btn_close");
+            }
+            finally
+            {
+                Leave();
+                Client.Stop(server);
+            }
+        }
     }
 }
