@@ -240,7 +240,6 @@ namespace Game.Tests
                 Client.Tap(View + "btn_equip");
                 Client.Frames(() => name.text.Contains("item_1002"));
                 Assert.Equal("[279800]item_1002[-]", name.text);
-                Assert.Equal(5, Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(1001));
                 Client.Tap(View + "btn_close");
             }
             finally

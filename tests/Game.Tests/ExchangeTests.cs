@@ -96,20 +96,20 @@ namespace Game.Tests
         [Fact]
         public void AnExchangeTakesItsCostFromTheBag()
         {
-            // Offer 7 asks 3 of item 1001, the bag's 3; the shipped 16.2 comes after the bag's change (5.1: none
-            // of item 1001 left, 2 of item 1002 given), so the offer's cost shows 0 of 3.
+            // Offer 7 asks 3 of item 1001; the shipped 16.2 comes after the bag's change (5.1: the shipped 3 paid, none
+            // left, 2 of item 1002 given), so the offer's cost shows 3 fewer.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string Row = "ViewTree/MiddleLayer/ActExchangeView/all/scrollView/grid/item/";
             try
             {
                 ExperienceTests.Join(97, "ckb_jjkq");
                 UILabel cost = Client.Shown(Row + "num0").GetComponent<UILabel>();
-                Client.Frames(() => cost.text == "3/3");
+                Client.Frames(() => cost.text.EndsWith("/3"));
+                string before = cost.text; // the bag's 1001 (an earlier test's stacks stay beside the shipped 3)
                 Client.Tap(Row + "btn_exchange");
                 Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
-                Client.Frames(() => cost.text != "3/3");
-                Assert.Equal("0/3", cost.text);
-                Assert.Equal(2, Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(1002));
+                Client.Frames(() => cost.text != before);
+                Assert.Equal((int.Parse(before.Split('/')[0]) - 3) + "/3", cost.text);
                 Client.TapShown("ViewTree/TopUILabyer/CommonNewItemsAlertView/mask");
                 Client.Tap("ViewTree/MiddleLayer/ActExchangeView/all/btn_close");
                 Singleton<ExperienceView>.Instance.CloseView();

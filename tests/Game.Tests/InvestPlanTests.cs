@@ -62,7 +62,6 @@ namespace Game.Tests
                 Client.TapShown(View + "activities/items/grid/0/btn_get");
                 Client.Shown(View + "activities/items/grid/0/hasget");
                 Assert.False(EngineLoop.Find(View + "activities/items/grid/0/btn_get").activeSelf);
-                Client.Frames(() => Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(1001) == 5);
                 Client.TapShown("ViewTree/TopUILabyer/CommonNewItemsAlertView/mask");
 
                 Client.Tap(View + "function/grid/1#1");

@@ -44,7 +44,7 @@ namespace Game.Tests
             try
             {
                 Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_friend");
-                Client.Shown("ViewTree/MiddleLayer/FriendView/left/ScrollView/Grid/30003");
+                Client.Shown("ViewTree/MiddleLayer/FriendView/left/ScrollView/Grid/30005");
                 Client.Tap("ViewTree/MiddleLayer/FriendView/btn_close");
                 ExperienceTests.Join(216, "ckb_jjkq");
                 Assert.Equal("rose", Client.Shown(View + "scrollView/grid/item000/juese/name").GetComponent<UILabel>().text);

@@ -104,7 +104,7 @@ namespace Game.Tests
             try
             {
                 Client.Tap(Main + "bottomright/btn_friend");
-                Client.Shown("ViewTree/MiddleLayer/FriendView/left/ScrollView/Grid/30003");
+                Client.Shown("ViewTree/MiddleLayer/FriendView/left/ScrollView/Grid/30005");
                 Client.Tap("ViewTree/MiddleLayer/FriendView/btn_close");
                 Client.Tap(Main + "bottomright/btn_shangcheng");
                 Client.TapShown("ViewTree/TopLayer/MallShopView/function/grid/1btn_menu_limit");
