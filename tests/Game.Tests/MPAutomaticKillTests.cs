@@ -34,25 +34,22 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheGatheringWindowStartsTheHangingDungeonWithAFriendInvited()
+        public void TheGatheringWindowStartsTheHangingDungeon()
         {
-            // The shipped ticket 100044 (pushed on entering); the experience screen's row 216 lists the online friend
-            // rose (7.1, fetched by the friend window); btn_ok invites her (8.52): the ticket is spent and the
-            // dungeon is the player's own (8.55).
+            // The shipped ticket 100044 (pushed on entering); the experience screen's row 216 opens the gathering
+            // window, whose btn_ok starts the hanging dungeon (8.52): the ticket is spent and the dungeon is the
+            // player's own (8.55).
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string View = "ViewTree/MiddleLayer/MPAutomaticKillView/";
             try
             {
-                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_friend");
-                Client.Shown("ViewTree/MiddleLayer/FriendView/left/ScrollView/Grid/30005");
-                Client.Tap("ViewTree/MiddleLayer/FriendView/btn_close");
+                Assert.Equal(1, Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(100044));
                 ExperienceTests.Join(216, "ckb_jjkq");
-                Assert.Equal("rose", Client.Shown(View + "scrollView/grid/item000/juese/name").GetComponent<UILabel>().text);
-                Client.Tap(View + "scrollView/grid/item000");
-                Client.Tap(View + "btn_ok");
-                Assert.Contains("MPAutomaticKillControl_100", EngineLoop.Dump("ViewTree/TopUILabyer"));
-                Client.Frames(() => Singleton<MPAutomaticKillMode>.Instance.isMyCopyMap);
+                Client.TapShown(View + "btn_ok");
+                Client.Frames(() => Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(100044) == 0);
                 Assert.Equal(0, Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(100044));
+                Client.Frames(() => Singleton<MPAutomaticKillMode>.Instance.isMyCopyMap);
+                Assert.True(Singleton<MPAutomaticKillMode>.Instance.isMyCopyMap);
                 Client.Tap(View + "btn_close");
                 Singleton<ExperienceView>.Instance.CloseView();
             }

@@ -103,8 +103,9 @@ namespace Game.Tests
             const string Mall = "ViewTree/TopLayer/MallShopView/mall/";
             try
             {
+                Singleton<Com.Game.Module.Friend.FriendMode>.Instance.IsFriendListInit = false; // an earlier test's list stays: wait for this tap's 7.1
                 Client.Tap(Main + "bottomright/btn_friend");
-                Client.Shown("ViewTree/MiddleLayer/FriendView/left/ScrollView/Grid/30005");
+                Client.Frames(() => Singleton<Com.Game.Module.Friend.FriendMode>.Instance.IsFriendListInit && EngineLoop.Find("ViewTree/MiddleLayer/FriendView/left/ScrollView/Grid/30005")?.activeInHierarchy == true);
                 Client.Tap("ViewTree/MiddleLayer/FriendView/btn_close");
                 Client.Tap(Main + "bottomright/btn_shangcheng");
                 Client.TapShown("ViewTree/TopLayer/MallShopView/function/grid/1btn_menu_limit");
