@@ -32,5 +32,31 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheGatheringWindowStartsTheHangingDungeon()
+        {
+            // The shipped ticket 100044 (pushed on entering); the experience screen's row 216 opens the gathering
+            // window, whose btn_ok starts the hanging dungeon (8.52): the ticket is spent and the dungeon is the
+            // player's own (8.55).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string View = "ViewTree/MiddleLayer/MPAutomaticKillView/";
+            try
+            {
+                Assert.Equal(1, Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(100044));
+                ExperienceTests.Join(216, "ckb_jjkq");
+                Client.TapShown(View + "btn_ok");
+                Client.Frames(() => Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(100044) == 0);
+                Assert.Equal(0, Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(100044));
+                Client.Frames(() => Singleton<MPAutomaticKillMode>.Instance.isMyCopyMap);
+                Assert.True(Singleton<MPAutomaticKillMode>.Instance.isMyCopyMap);
+                Client.Tap(View + "btn_close");
+                Singleton<ExperienceView>.Instance.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
