@@ -17,6 +17,7 @@ namespace Game.Tests
             StarExchangeView view = Singleton<StarExchangeView>.Instance;
             try
             {
+                Singleton<StarMazeMode>.Instance.exchangeGoodsList.Clear(); // an earlier test's offer drawn anew stays: wait for this opening's 74.4
                 ExperienceTests.Join(157, "ckb_jjkq");
                 Client.Frames(() => Singleton<StarMazeMode>.Instance.exchangeGoodsList.Count > 0);
                 EngineLoop.Frames(2);
