@@ -12,7 +12,7 @@ namespace Game.Tests
         [Fact]
         public void OpeningDivinationAsksForItsBoardAndShowsThePoolAndTheWinner()
         {
-            // The shipped world: pool 500; places 3 and 7 drawn, one card still closed; last winner "lucky" won 9.
+            // The shipped world: pool 500; its 12 cards all closed; last winner "lucky" won 9.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
@@ -23,9 +23,9 @@ namespace Game.Tests
                 Client.Shown("ViewTree/MiddleLayer/DivinationView/left/num");
 
                 Assert.Equal(500u, mode.bonous_pool);
-                Assert.Equal(2, mode.hadDrawCount);
-                Assert.Equal(new List<byte> { 3, 7 }, mode.list_openPos);
-                Assert.DoesNotContain((byte)7, mode.list_closePos);
+                Assert.Equal(0, mode.hadDrawCount);
+                Assert.Empty(mode.list_openPos);
+                Assert.Equal(12, mode.list_closePos.Count);
                 Client.Frames(() => view.FindInChild<UILabel>("left/num").text == "500");
                 Assert.Equal("500", view.FindInChild<UILabel>("left/num").text);
                 Assert.StartsWith("lucky", view.FindInChild<UILabel>("left/maxRewardBg/desc").text);
@@ -57,6 +57,63 @@ namespace Game.Tests
             finally
             {
                 Singleton<DivinationView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        private const string View = "ViewTree/MiddleLayer/DivinationView/";
+
+        private static string Diamonds => EngineLoop.Find("ViewTree/BaseLayer/MainView/topleft/money/lingshi/value").GetComponent<UILabel>().text;
+
+        [Fact]
+        public void BeforeAnyDrawTheFlashDealsTheCardsAnew()
+        {
+            // No card drawn: btn_flash's confirm (price 4794: 20 diamonds) deals the cards anew (79.3), counts reversed.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_zb"));
+                Client.TapShown(View + "right/btn_flash");
+                Client.TapShown("ViewTree/ConfirmView2(Clone)/tanchuang1/btn_queding");
+                Client.Frames(() => Diamonds == "1180");
+                Assert.Equal("1180", Diamonds);
+                Assert.Equal(12u, Singleton<DivinationMode>.Instance.list_items[0].num);
+                Client.Tap(View + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheTwelveCardsDrawnOfferTheResetWhichDealsANewBoard()
+        {
+            // btn_start, then the cards drawn in their order (79.2, each with the board anew, 79.1): 98 of 100001,
+            // 550 diamonds paid; btn_reset's confirm (price 4795: 50) deals a new board (79.4): start and flash again.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_zb"));
+                Client.TapShown(View + "right/btn_start");
+                for (int k = 1; k <= 12; k++)
+                {
+                    Client.TapShown(View + "scrollview/cards/" + k + "/Beimian");
+                    Client.Frames(() => Singleton<DivinationMode>.Instance.hadDrawCount == k);
+                }
+                Client.Frames(() => Diamonds == "650" && Com.Game.Module.Role.GoodsMode.Instance.getGoodsCountInBag(100001) == 98);
+                Client.TapShown(View + "right/btn_reset");
+                Assert.Equal(98, Com.Game.Module.Role.GoodsMode.Instance.getGoodsCountInBag(100001));
+                Assert.Equal("650", Diamonds);
+                Client.TapShown("ViewTree/ConfirmView2(Clone)/tanchuang1/btn_queding");
+                Client.Shown(View + "right/btn_flash");
+                Client.Frames(() => Diamonds == "600");
+                Assert.Equal("600", Diamonds);
+                Assert.True(EngineLoop.Find(View + "right/btn_start").activeInHierarchy);
+                Client.Tap(View + "btn_close");
+            }
+            finally
+            {
                 Client.Stop(server);
             }
         }

@@ -111,6 +111,9 @@ namespace Assets.Scripts.com.game.module.Divination
         protected override void Init()
         {
             isFirstUpdate = true;
+            isPlayStartAnima = false;
+            cards.Clear();
+            list_cardItemPos.Clear();
             FindInChild<Button>("btn_close").onClick = (GameObject o) => { CloseView(); };
             
             FindInChild<UIWidgetContainer>("rule").onClick = delegate(GameObject o) {
