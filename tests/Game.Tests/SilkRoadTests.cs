@@ -8,29 +8,60 @@ namespace Game.Tests
     [Collection("AppNet")]
     public class SilkRoadTests
     {
+        private const string Road = "ViewTree/MiddleLayer/SilkRoadView/";
+
         [Fact]
-        public void SilkRoadEntranceAsksOwnCaravanAndShowsItReadyToLoad()
+        public void TheOwnCaravanLoadedAsksHelpAndSetsOut()
         {
-            // Own caravan (10001) can start (status 1): five boxes of 10 items 1001, the first with 3 loaded.
-            // The experience screen's caravan row opens it.
-            GameServer.Server server = Client.Serve(Client.Shipped);
-            const string view = "ViewTree/MiddleLayer/SilkRoadBeginView";
+            // Own caravan (10001) loading (status 2), its five boxes loaded: the experience screen's caravan row
+            // opens the loading screen; btnHelp's tap asks help (73.4), btnGo sets out (73.3): the window closes and
+            // the start reward (2 of item 1001) comes.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.EnterWorld(server);
                 ExperienceTests.Join(141);
-                Client.Frames(() => EngineLoop.Find(view + "/info1/Label") != null && EngineLoop.Find(view + "/info1/Label").GetComponent<UILabel>().text != "");
-
+                Client.Frames(() => EngineLoop.Find(Road + "itemRewardAll/num")?.GetComponent<UILabel>().text == "2");
                 var own = (PCustomDataType.PSilkRoads)Reach.Call(Reach.Instance("Assets.Scripts.com.game.module.SilkRoad.SilkRoadMode"), "GetInfo", 10001ul);
                 Assert.Equal(5, own.boxes.Count);
-                Assert.Equal(3u, own.boxes[0].nowNum);
-                Assert.Equal(LanguageManager.GetWord("SilkRoadBeginView_200"), EngineLoop.Find(view + "/info1/Label").GetComponent<UILabel>().text);
-                Assert.True(EngineLoop.Find(view + "/btnOK").GetComponent<Button>().isEnabled);
+                Assert.True(EngineLoop.Find(Road + "btnGo").GetComponent<Button>().isEnabled);
+                EngineLoop.press(EngineLoop.Find(Road + "btnHelp"));
+                EngineLoop.release();
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("SilkRoadControl_200"));
+                Assert.Contains("SilkRoadControl_200", EngineLoop.Dump("ViewTree/TopUILabyer"));
+
+                Client.Tap(Road + "btnGo");
+                Client.Frames(() => Com.Game.Module.Role.GoodsMode.Instance.getGoodsCountInBag(1001) == 5);
+                Assert.Null(EngineLoop.Find(Road));
+                Assert.Equal("item_1001", Client.Shown("ViewTree/TopUILabyer/CommonNewItemsAlertView/grid/1(Clone)/item_name_1").GetComponent<UILabel>().text);
+                Client.Tap("ViewTree/TopUILabyer/CommonNewItemsAlertView/mask");
             }
             finally
             {
-                EngineLoop.click(EngineLoop.Find(view + "/btnClose"));
                 Singleton<ExperienceView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void AGuildMembersCaravanBoxIsLoadedFromTheBag()
+        {
+            // "ann" asks help for her caravan: her row's silkRoad opens it (73.1 of 10002), box 1 with 0 of 3 of
+            // item 1001; btnLoad loads the bag's 3 (73.2): 5 of item 1002 come.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                GuildTests.CreateGuild();
+                Client.TapShown(GuildTests.Window + "info/memberlist/ScrolView/grid/item_0001/xinxi/silkRoad");
+                Client.Frames(() => EngineLoop.Find(Road + "item/num")?.GetComponent<UILabel>().text == "3");
+                Client.Tap(Road + "btnLoad");
+                Client.Frames(() => Com.Game.Module.Role.GoodsMode.Instance.getGoodsCountInBag(1001) == 0);
+                Assert.Equal("item_1002", Client.Shown("ViewTree/TopUILabyer/CommonNewItemsAlertView/grid/1(Clone)/item_name_1").GetComponent<UILabel>().text);
+                Client.Tap("ViewTree/TopUILabyer/CommonNewItemsAlertView/mask");
+                Client.Tap(Road + "btnClose");
+            }
+            finally
+            {
+                GuildTests.Leave();
                 Client.Stop(server);
             }
         }
