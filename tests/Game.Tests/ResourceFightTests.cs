@@ -37,5 +37,25 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheTreasureRobsButtonShowsItsMapWhichBtnGoEnters()
+        {
+            // The rob runs (80.10 type 2, id 2): btn_act_174 asks its map (80.5): 17002, which btnGo enters.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.TapShown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_174");
+                Client.Frames(() => EngineLoop.Find("ViewTree/MiddleLayer/TreasureRobView/Label")?.GetComponent<UILabel>().text == "rules_174");
+                Assert.Equal("guide_174", EngineLoop.Find("ViewTree/MiddleLayer/TreasureRobView/bgs/Sprite/Label").GetComponent<UILabel>().text);
+                Client.Tap("ViewTree/MiddleLayer/TreasureRobView/btnGo");
+                Client.Frames(() => com.game.MapParser.Instance.MapId == 17002);
+                Assert.Equal(17002u, com.game.MapParser.Instance.MapId);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
