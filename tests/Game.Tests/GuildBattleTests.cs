@@ -87,5 +87,32 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void ANewGuildsBattleRowShowsTheRankingOpenedAgain()
+        {
+            // "newfam" founded during the preliminary round takes no part (55.1 can join no): its activity tab's
+            // battle row opens the guilds' ranking (55.14): "fam" 1st with its place's reward, 2 of item 1001;
+            // closed and opened again, it shows the ranking anew.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string rank = "ViewTree/MiddleLayer/GuildBattleRank/";
+            try
+            {
+                GuildTests.OpenActivity("0002_15");
+                Client.Frames(() => EngineLoop.Find(rank + "tb/1/name")?.GetComponent<UILabel>().text == "newfam");
+                Client.Tap(rank + "btn_close");
+                Client.TapShown(GuildTests.Window + "activity/ScrolView/grid/0002_15/btn_open");
+                Client.Frames(() => EngineLoop.Find(rank + "tb/1/name")?.GetComponent<UILabel>().text == "newfam");
+                Assert.Equal("fam", EngineLoop.Find(rank + "tb/0/name").GetComponent<UILabel>().text);
+                Assert.Equal("2", EngineLoop.Find(rank + "tb/0/reward/num").GetComponent<UILabel>().text);
+                Assert.False(Singleton<com.game.module.GuildBattle.GuildBattleMode>.Instance.CanJoin);
+                Client.Tap(rank + "btn_close");
+            }
+            finally
+            {
+                GuildTests.Leave();
+                Client.Stop(server);
+            }
+        }
     }
 }

@@ -59,6 +59,7 @@ namespace com.game.module.GuildBattle
         byte MaxCount = 8;
         protected override void Init()
         {
+            rankList.Clear();
             rankRewardVos = BaseDataMgr.instance.GetDataListByType<SysGuildRankRewardVo>();
             ranRewardLevels = new List<int>();
 
