@@ -1,4 +1,5 @@
 using com.game.module.Manor;
+using com.game.module.main;
 using com.game.module.test;
 using UnityEngine;
 using Xunit;
@@ -64,6 +65,61 @@ namespace Game.Tests
             }
             finally
             {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheHeadOfTheGuildInTheWarOf10001ChoosesASide()
+        {
+            // "newfam" founded: it holds 10001, whose war's sides are chosen (4) and whose buff war it won; the
+            // window's btn_r centres 10001, its btn_ok opens the choice, whose btn_ok chooses (104.9) and closes it.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string view = "ViewTree/HighLayer/ManorView/";
+            try
+            {
+                GuildTests.CreateGuild();
+                Client.Tap(GuildTests.Window + "btn_close");
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_manor");
+                Client.Shown(view + "mapList/grid/10001/icon");
+                while (EngineLoop.Find(view + "btn_ok").GetComponent<Button>().label.text != "ManorView_600")
+                {
+                    Client.TapShown(view + "lr/btn_r");
+                }
+                Client.Tap(view + "btn_ok");
+                Client.TapShown("ViewTree/HighLayer/ManorSelectDefView/btn_ok");
+                Client.Frames(() => EngineLoop.Find("ViewTree/HighLayer/ManorSelectDefView") == null);
+                Assert.Null(EngineLoop.Find("ViewTree/HighLayer/ManorSelectDefView"));
+                Singleton<ManorView>.Instance.CloseView();
+            }
+            finally
+            {
+                GuildTests.Leave();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void InTheGuildsCityTheWelfareRowTakesTheTerritorysDailyGift()
+        {
+            // On 10001, held by "newfam": the welfare row of the gift (guide 263) takes it (104.8): 1 of item 1001.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/btn_map");
+                EngineLoop.press(Client.Shown("ViewTree/MiddleLayer/MapView/worldMap/1"));
+                EngineLoop.release();
+                Client.Frames(() => com.game.MapParser.Instance.MapId == 10001 && Singleton<MainView>.Instance.IsOpened);
+                GuildTests.CreateGuild();
+                Client.Tap(GuildTests.Window + "function/ckb_benefit");
+                Client.TapShown(GuildTests.Window + "benefit/ScrolView/grid/0005_6/btn_see");
+                Client.Frames(() => Com.Game.Module.Role.GoodsMode.Instance.getGoodsCountInBag(1001) == 4);
+                Assert.Equal(4, Com.Game.Module.Role.GoodsMode.Instance.getGoodsCountInBag(1001));
+                Client.Tap(GuildTests.Window + "btn_close");
+            }
+            finally
+            {
+                GuildTests.Leave();
                 Client.Stop(server);
             }
         }
