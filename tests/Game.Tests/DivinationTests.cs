@@ -9,6 +9,9 @@ namespace Game.Tests
     [Collection("AppNet")]
     public class DivinationTests
     {
+        /// <summary>The count of the bag's goods of that id (111: item 1001; 102: the stone 100001), none when gone.</summary>
+        private static int Bag(uint id) => Com.Game.Module.Role.GoodsMode.Instance.GetPGoodsById(id)?.count ?? 0;
+
         [Fact]
         public void OpeningDivinationAsksForItsBoardAndShowsThePoolAndTheWinner()
         {
@@ -101,9 +104,9 @@ namespace Game.Tests
                     Client.TapShown(View + "scrollview/cards/" + k + "/Beimian");
                     Client.Frames(() => Singleton<DivinationMode>.Instance.hadDrawCount == k);
                 }
-                Client.Frames(() => Diamonds == "650" && Com.Game.Module.Role.GoodsMode.Instance.getGoodsCountInBag(100001) == 98);
+                Client.Frames(() => Diamonds == "650" && Bag(102) == 98);
                 Client.TapShown(View + "right/btn_reset");
-                Assert.Equal(98, Com.Game.Module.Role.GoodsMode.Instance.getGoodsCountInBag(100001));
+                Assert.Equal(98, Bag(102));
                 Assert.Equal("650", Diamonds);
                 Client.TapShown("ViewTree/ConfirmView2(Clone)/tanchuang1/btn_queding");
                 Client.Shown(View + "right/btn_flash");

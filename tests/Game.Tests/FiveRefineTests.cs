@@ -9,6 +9,9 @@ namespace Game.Tests
     [Collection("AppNet")]
     public class FiveRefineTests
     {
+        /// <summary>The count of the bag's goods of that id (111: item 1001; 102: the stone 100001), none when gone.</summary>
+        private static int Bag(uint id) => Com.Game.Module.Role.GoodsMode.Instance.GetPGoodsById(id)?.count ?? 0;
+
         [Fact]
         public void FiveRefineViewShowsEnergyAndTheStagesTheServerSends()
         {
@@ -65,8 +68,8 @@ namespace Game.Tests
                 Assert.Equal(70, Singleton<FiveRefineMode>.Instance.CurEnergy);
 
                 EngineLoop.click(twice);
-                Client.Frames(() => Singleton<FiveRefineView>.Instance.IsOpened && MapParser.Instance.MapId == 10000 && Com.Game.Module.Role.GoodsMode.Instance.getGoodsCountInBag(100001) == 60);
-                Assert.Equal(60, Com.Game.Module.Role.GoodsMode.Instance.getGoodsCountInBag(100001));
+                Client.Frames(() => Singleton<FiveRefineView>.Instance.IsOpened && MapParser.Instance.MapId == 10000 && Bag(102) == 60 && com.game.vo.MeVo.instance.diamond == 1190);
+                Assert.Equal(60, Bag(102));
                 Assert.Equal(1190u, com.game.vo.MeVo.instance.diamond);
                 Assert.True(Singleton<FiveRefineView>.Instance.IsOpened);
                 Client.Tap("ViewTree/MiddleLayer/FiveRefineView/head/btn_close");

@@ -7,6 +7,9 @@ namespace Game.Tests
     [Collection("AppNet")]
     public class GuildBattleTests
     {
+        /// <summary>The count of the bag's goods of that id (111: item 1001; 102: the stone 100001), none when gone.</summary>
+        private static int Bag(uint id) => Com.Game.Module.Role.GoodsMode.Instance.GetPGoodsById(id)?.count ?? 0;
+
         [Fact]
         public void TheBattlesButtonOpensThePreliminaryRoundWithOwnScoreAndTheGuildRankingAndItsStartQueues()
         {
@@ -53,10 +56,10 @@ namespace Game.Tests
                 GameObject effect = root.Find("rewardGrid/reward/effect").gameObject;
                 Client.Frames(() => root.Find("bar_count/lab_num").GetComponent<UILabel>().text == "150");
                 Client.Tap("ViewTree/MiddleLayer/GuildPreBattleView/rewardGrid/reward/goods");
-                Client.Frames(() => !effect.activeSelf && Com.Game.Module.Role.GoodsMode.Instance.getGoodsCountInBag(1001) == 4);
+                Client.Frames(() => !effect.activeSelf && Bag(111) == 4);
                 Assert.False(effect.activeSelf);
                 Assert.True(Singleton<com.game.module.GuildBattle.GuildBattleMode>.Instance.IsGetReward(100));
-                Assert.Equal(4, Com.Game.Module.Role.GoodsMode.Instance.getGoodsCountInBag(1001));
+                Assert.Equal(4, Bag(111));
                 Client.Tap("ViewTree/MiddleLayer/GuildPreBattleView/btn_close");
             }
             finally

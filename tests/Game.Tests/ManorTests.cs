@@ -9,6 +9,9 @@ namespace Game.Tests
     [Collection("AppNet")]
     public class ManorTests
     {
+        /// <summary>The count of the bag's goods of that id (111: item 1001; 102: the stone 100001), none when gone.</summary>
+        private static int Bag(uint id) => Com.Game.Module.Role.GoodsMode.Instance.GetPGoodsById(id)?.count ?? 0;
+
         [Fact]
         public void TheTerritoryButtonListsTheServersTerritoriesAndOpensTheBidOnTheBiddingOne()
         {
@@ -113,8 +116,8 @@ namespace Game.Tests
                 GuildTests.CreateGuild();
                 Client.Tap(GuildTests.Window + "function/ckb_benefit");
                 Client.TapShown(GuildTests.Window + "benefit/ScrolView/grid/0005_6/btn_see");
-                Client.Frames(() => Com.Game.Module.Role.GoodsMode.Instance.getGoodsCountInBag(1001) == 4);
-                Assert.Equal(4, Com.Game.Module.Role.GoodsMode.Instance.getGoodsCountInBag(1001));
+                Client.Frames(() => Bag(111) == 4);
+                Assert.Equal(4, Bag(111));
                 Client.Tap(GuildTests.Window + "btn_close");
             }
             finally

@@ -8,6 +8,9 @@ namespace Game.Tests
     [Collection("AppNet")]
     public class PVPLdTests
     {
+        /// <summary>The count of the bag's goods of that id (111: item 1001; 102: the stone 100001), none when gone.</summary>
+        private static int Bag(uint id) => Com.Game.Module.Role.GoodsMode.Instance.GetPGoodsById(id)?.count ?? 0;
+
         private const string Button = "ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_daluandou";
         private const string View = "ViewTree/MiddleLayer/PVPLDView/";
 
@@ -51,9 +54,9 @@ namespace Game.Tests
                 GameObject effect = EngineLoop.Find(View + "rewardGrid/reward(Clone)#0/effect");
                 Assert.True(effect.activeSelf);
                 Client.Tap(View + "rewardGrid/reward(Clone)#0/goods");
-                Client.Frames(() => !effect.activeSelf && Com.Game.Module.Role.GoodsMode.Instance.getGoodsCountInBag(1001) == 4);
+                Client.Frames(() => !effect.activeSelf && Bag(111) == 4);
                 Assert.False(effect.activeSelf);
-                Assert.Equal(4, Com.Game.Module.Role.GoodsMode.Instance.getGoodsCountInBag(1001));
+                Assert.Equal(4, Bag(111));
                 Assert.Equal("item_1001", Client.Shown("ViewTree/TopUILabyer/CommonNewItemsAlertView/grid/1(Clone)/item_name_1").GetComponent<UILabel>().text);
                 Client.Tap("ViewTree/TopUILabyer/CommonNewItemsAlertView/mask");
                 Client.Tap(View + "btn_close");

@@ -7,6 +7,9 @@ namespace Game.Tests
     [Collection("AppNet")]
     public class ResourceDomainTests
     {
+        /// <summary>The count of the bag's goods of that id (111: item 1001; 102: the stone 100001), none when gone.</summary>
+        private static int Bag(uint id) => Com.Game.Module.Role.GoodsMode.Instance.GetPGoodsById(id)?.count ?? 0;
+
         [Fact]
         public void ResourceDomainViewShowsTheWorkersTheServerPushed()
         {
@@ -89,10 +92,10 @@ namespace Game.Tests
                 Client.Frames(() => !EngineLoop.Find(Domain + "Panel1/right/2/btn_help").GetComponent<Button>().isEnabled);
                 Client.Tap(Domain + "Panel1/right/2/btn");
                 Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
-                Client.Frames(() => EngineLoop.Find(Domain + "Panel1/right/2/btn").GetComponent<Button>().label.text == "ResourceTowerItem_300");
+                Client.Frames(() => EngineLoop.Find(Domain + "Panel1/right/2/btn").GetComponent<Button>().label.text == "ResourceTowerItem_300" && com.game.vo.MeVo.instance.diamond == 1190);
                 Assert.Equal(1190u, com.game.vo.MeVo.instance.diamond);
                 Client.Tap(Domain + "Panel1/right/3/btn");
-                Client.Frames(() => Com.Game.Module.Role.GoodsMode.Instance.getGoodsCountInBag(1001) == 5);
+                Client.Frames(() => Bag(111) == 5);
                 Assert.Equal("item_1001", Client.Shown("ViewTree/TopUILabyer/CommonNewItemsAlertView/grid/1(Clone)/item_name_1").GetComponent<UILabel>().text);
                 Client.Tap("ViewTree/TopUILabyer/CommonNewItemsAlertView/mask");
             }
@@ -113,9 +116,9 @@ namespace Game.Tests
                 Open();
                 Client.Tap(Domain + "Panel1/left/lvReward");
                 Client.TapShown(Domain + "Panel3/scrollview/grid/2/btn_get");
-                Client.Frames(() => EngineLoop.Find(Domain + "Panel3/scrollview/grid/2/Ok")?.activeSelf == true);
+                Client.Frames(() => EngineLoop.Find(Domain + "Panel3/scrollview/grid/2/Ok")?.activeSelf == true && Bag(111) == 4);
                 Assert.True(EngineLoop.Find(Domain + "Panel3/scrollview/grid/2/Ok").activeSelf);
-                Assert.Equal(4, Com.Game.Module.Role.GoodsMode.Instance.getGoodsCountInBag(1001));
+                Assert.Equal(4, Bag(111));
             }
             finally
             {

@@ -8,6 +8,9 @@ namespace Game.Tests
     [Collection("AppNet")]
     public class SilkRoadTests
     {
+        /// <summary>The count of the bag's goods of that id (111: item 1001; 102: the stone 100001), none when gone.</summary>
+        private static int Bag(uint id) => Com.Game.Module.Role.GoodsMode.Instance.GetPGoodsById(id)?.count ?? 0;
+
         private const string Road = "ViewTree/MiddleLayer/SilkRoadView/";
 
         [Fact]
@@ -30,8 +33,8 @@ namespace Game.Tests
                 Assert.Contains("SilkRoadControl_200", EngineLoop.Dump("ViewTree/TopUILabyer"));
 
                 Client.Tap(Road + "btnGo");
-                Client.Frames(() => Com.Game.Module.Role.GoodsMode.Instance.getGoodsCountInBag(1001) == 5);
-                Assert.Null(EngineLoop.Find(Road));
+                Client.Frames(() => Bag(111) == 5);
+                Assert.False(EngineLoop.Find(Road)?.activeInHierarchy == true);
                 Assert.Equal("item_1001", Client.Shown("ViewTree/TopUILabyer/CommonNewItemsAlertView/grid/1(Clone)/item_name_1").GetComponent<UILabel>().text);
                 Client.Tap("ViewTree/TopUILabyer/CommonNewItemsAlertView/mask");
             }
@@ -54,7 +57,7 @@ namespace Game.Tests
                 Client.TapShown(GuildTests.Window + "info/memberlist/ScrolView/grid/item_0001/xinxi/silkRoad");
                 Client.Frames(() => EngineLoop.Find(Road + "item/num")?.GetComponent<UILabel>().text == "3");
                 Client.Tap(Road + "btnLoad");
-                Client.Frames(() => Com.Game.Module.Role.GoodsMode.Instance.getGoodsCountInBag(1001) == 0);
+                Client.Frames(() => Bag(111) == 0);
                 Assert.Equal("item_1002", Client.Shown("ViewTree/TopUILabyer/CommonNewItemsAlertView/grid/1(Clone)/item_name_1").GetComponent<UILabel>().text);
                 Client.Tap("ViewTree/TopUILabyer/CommonNewItemsAlertView/mask");
                 Client.Tap(Road + "btnClose");

@@ -65,7 +65,7 @@ namespace Game.Tests
                 Client.Tap("ViewTree/MiddleLayer/SweepView/rightPanel/btn_add");
                 Client.TapShown("ViewTree/ConfirmView2(Clone)/tanchuang1/btn_queding");
                 UILabel ops = view.transform.Find("rightPanel/txt_time").GetComponent<UILabel>();
-                Client.Frames(() => ops.text == "11");
+                Client.Frames(() => ops.text == "11" && EngineLoop.Find("ViewTree/BaseLayer/MainView/topleft/money/lingshi/value").GetComponent<UILabel>().text == "1150");
                 Assert.Equal("11", ops.text);
                 Assert.Equal("1150", EngineLoop.Find("ViewTree/BaseLayer/MainView/topleft/money/lingshi/value").GetComponent<UILabel>().text);
                 EngineLoop.click(view.transform.Find("btn_close").gameObject);
