@@ -7,6 +7,9 @@ namespace Game.Tests
     [Collection("AppNet")]
     public class GuildBattleTests
     {
+        /// <summary>The count of the bag's goods of that id (111: item 1001; 102: the stone 100001), none when gone.</summary>
+        private static int Bag(uint id) => Com.Game.Module.Role.GoodsMode.Instance.GetPGoodsById(id)?.count ?? 0;
+
         [Fact]
         public void TheBattlesButtonOpensThePreliminaryRoundWithOwnScoreAndTheGuildRankingAndItsStartQueues()
         {
@@ -53,10 +56,10 @@ namespace Game.Tests
                 GameObject effect = root.Find("rewardGrid/reward/effect").gameObject;
                 Client.Frames(() => root.Find("bar_count/lab_num").GetComponent<UILabel>().text == "150");
                 Client.Tap("ViewTree/MiddleLayer/GuildPreBattleView/rewardGrid/reward/goods");
-                Client.Frames(() => !effect.activeSelf && Com.Game.Module.Role.GoodsMode.Instance.getGoodsCountInBag(1001) == 4);
+                Client.Frames(() => !effect.activeSelf && Bag(111) == 4);
                 Assert.False(effect.activeSelf);
                 Assert.True(Singleton<com.game.module.GuildBattle.GuildBattleMode>.Instance.IsGetReward(100));
-                Assert.Equal(4, Com.Game.Module.Role.GoodsMode.Instance.getGoodsCountInBag(1001));
+                Assert.Equal(4, Bag(111));
                 Client.Tap("ViewTree/MiddleLayer/GuildPreBattleView/btn_close");
             }
             finally
@@ -84,6 +87,33 @@ namespace Game.Tests
             }
             finally
             {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void ANewGuildsBattleRowShowsTheRankingOpenedAgain()
+        {
+            // "newfam" founded during the preliminary round takes no part (55.1 can join no): its activity tab's
+            // battle row opens the guilds' ranking (55.14): "fam" 1st with its place's reward, 2 of item 1001;
+            // closed and opened again, it shows the ranking anew.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string rank = "ViewTree/MiddleLayer/GuildBattleRank/";
+            try
+            {
+                GuildTests.OpenActivity("0002_15");
+                Client.Frames(() => EngineLoop.Find(rank + "tb/1/name")?.GetComponent<UILabel>().text == "newfam");
+                Client.Tap(rank + "btn_close");
+                Client.TapShown(GuildTests.Window + "activity/ScrolView/grid/0002_15/btn_open");
+                Client.Frames(() => EngineLoop.Find(rank + "tb/1/name")?.GetComponent<UILabel>().text == "newfam");
+                Assert.Equal("fam", EngineLoop.Find(rank + "tb/0/name").GetComponent<UILabel>().text);
+                Assert.Equal("2", EngineLoop.Find(rank + "tb/0/reward/num").GetComponent<UILabel>().text);
+                Assert.False(Singleton<com.game.module.GuildBattle.GuildBattleMode>.Instance.CanJoin);
+                Client.Tap(rank + "btn_close");
+            }
+            finally
+            {
+                GuildTests.Leave();
                 Client.Stop(server);
             }
         }
