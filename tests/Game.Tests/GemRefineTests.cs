@@ -79,5 +79,82 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        const string Game = "ViewTree/MiddleLayer/GemRefineGameView/";
+
+        /// <summary>Opens the board from the experience screen's row and swipes it to the left (107.5).</summary>
+        static void OpenAndSwipeLeft()
+        {
+            ExperienceTests.Join(266);
+            Client.TapShown("ViewTree/MiddleLayer/GemRefineView/body/right/btn_start");
+            Client.Frames(() => EngineLoop.Find(Game + "body/2048/Grid/item(Clone)#0/gem") != null && Cell(0) == 300002);
+            EngineLoop.press(Client.Shown(Game + "body/Drag"));
+            EngineLoop.drag(new Vector2(-60, 0));
+            EngineLoop.drag(new Vector2(-60, 0));
+            EngineLoop.release();
+            // The gems slide, then the board shows the new one.
+            Client.Frames(() => Cell(0) == 300003);
+        }
+
+        /// <summary>The gem a cell shows, 300000 + its level, by its item's colour (the level 1 to 3 gems: 2 to 4, from 0 white); 0 empty.</summary>
+        static uint Cell(int n)
+        {
+            Transform gem = EngineLoop.Find(Game + "body/2048/Grid/item(Clone)#" + n + "/gem").transform;
+            if (!gem.Find("icon").gameObject.activeSelf) return 0;
+            return 300000 + (uint)System.Array.IndexOf(com.game.utils.ColorUtils.colors, gem.Find("pzk").GetComponent<UISprite>().color);
+        }
+
+        [Fact]
+        public void ASwipeMovesTheBoardAndTheUndoTakesItBack()
+        {
+            // Shipped: a swipe left (107.5) merges each row's pairs (107.2): a level 3 gem first, score 180; the
+            // undo's confirm (107.4) brings the board before it back for 10 diamonds (3.5).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                OpenAndSwipeLeft();
+                Assert.Equal("180", EngineLoop.Find(Game + "left/lab_value").GetComponent<UILabel>().text);
+                Assert.Equal(300003u, Cell(0));
+                Assert.Equal(300002u, Cell(1));
+                Assert.Equal(0u, Cell(2));
+                Assert.StartsWith("3", EngineLoop.Find(Game + "right/lab_value").GetComponent<UILabel>().text);
+
+                Client.Tap(Game + "btn_back");
+                Client.TapShown("ViewTree/ConfirmView2(Clone)/tanchuang1/btn_queding");
+                Client.Frames(() => Cell(0) == 300002 && com.game.vo.MeVo.instance.diamond == 1190);
+                Assert.Equal(300001u, Cell(2));
+                Assert.Equal("150", EngineLoop.Find(Game + "left/lab_value").GetComponent<UILabel>().text);
+                Assert.Equal(1190u, com.game.vo.MeVo.instance.diamond);
+            }
+            finally
+            {
+                Singleton<GemRefineGameView>.Instance.CloseView();
+                Singleton<GemRefineView>.Instance.CloseView();
+                Singleton<ExperienceView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheGemLevelReachedByASwipeGivesItsReward()
+        {
+            // Shipped: after the swipe the level 3 reward is to take; its slot takes it (107.6): 1 of 300001.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                OpenAndSwipeLeft();
+                Client.Tap(Game + "right/Grid/Item(Clone)/gem");
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer/CommonNewItemsAlertView").Contains("gem_300001"));
+                Assert.Contains("gem_300001", EngineLoop.Dump("ViewTree/TopUILabyer/CommonNewItemsAlertView"));
+                Client.Tap("ViewTree/TopUILabyer/CommonNewItemsAlertView/mask");
+            }
+            finally
+            {
+                Singleton<GemRefineGameView>.Instance.CloseView();
+                Singleton<GemRefineView>.Instance.CloseView();
+                Singleton<ExperienceView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
     }
 }

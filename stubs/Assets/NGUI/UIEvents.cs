@@ -1,7 +1,8 @@
 // Stand-in for the NGUI plug-in's event parts (UICamera, EventDelegate, RealTime): a tap from the host
 // (EngineLoop.click, through EngineLoop.onClick) reaches the object as NGUI's tap does - OnPress(true), OnPress(false), OnClick - and then
-// the global click handler; a press (EngineLoop.press) is held over frames, its drags (EngineLoop.drag) send OnDrag, and its
-// release (EngineLoop.release) ends it as a tap does; typed text (EngineLoop.type) sets an input's value and submits it.
+// the global click handler; a press (EngineLoop.press) is held over frames, its drags (EngineLoop.drag) send OnDrag (the first
+// after OnDragStart), and its release (EngineLoop.release) ends it as a tap does, with OnDragEnd first when it dragged; typed
+// text (EngineLoop.type) sets an input's value and submits it.
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using UnityEngine;
@@ -69,10 +70,11 @@ public class UICamera : MonoBehaviour
         Send(held, go, "OnPress", true);
     }
 
-    // The held finger moves by delta (screen pixels): the pressed object gets OnDrag, and lifting it clicks no more.
+    // The held finger moves by delta (screen pixels): the pressed object gets OnDrag (OnDragStart first), and lifting it clicks no more.
     public static void Drag(Vector2 delta)
     {
         if (held == null) throw new System.InvalidOperationException("nothing pressed");
+        if (held.clickNotification != ClickNotification.None) Send(held, pressed, "OnDragStart", null);
         held.pos += delta;
         held.clickNotification = ClickNotification.None;
         Send(held, pressed, "OnDrag", delta);
@@ -85,10 +87,12 @@ public class UICamera : MonoBehaviour
         if (touch != null) Lift(touch, pressed, false);
     }
 
-    // The finger (put down first unless held) lifts: OnPress(false), OnClick unless it dragged, then the global click handler.
+    // The finger (put down first unless held) lifts: OnDragEnd if it dragged, OnPress(false), OnClick unless it dragged, then the
+    // global click handler.
     static void Lift(MouseOrTouch touch, GameObject go, bool down)
     {
         if (down) Send(touch, go, "OnPress", true);
+        if (touch.clickNotification == ClickNotification.None) Send(touch, go, "OnDragEnd", null);
         Send(touch, go, "OnPress", false);
         if (touch.clickNotification != ClickNotification.None) Send(touch, go, "OnClick", null);
         currentTouch = touch;

@@ -88,6 +88,7 @@ using com.game.module.effect;
                 Singleton<GemRefineMode>.Instance.SendGameRankInfo();
                 this.CloseView();
             };
+            m_RewScroeList = m_RewGemList = null;
             m_RewScoreSlider = FindInChild<UISlider>("left/slider");
             m_RewScoreGrid = FindInChild<UIGrid>("left/Grid");
             m_RewScoreGridItem = FindChild("left/Grid/Item");
