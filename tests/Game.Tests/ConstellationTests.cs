@@ -35,7 +35,7 @@ namespace Game.Tests
         [Fact]
         public void AWornPieceIsTakenOffAndPutBackAndALockedPlaceOpens()
         {
-            // The shipped world: place 1 holds equipment 20001 (store 11, its hp 30); its tips' button
+            // The shipped world: place 1 holds equipment 20001 (store 9, its hp 30); its tips' button
             // takes it off into the bag (5.20), the bag's tips put it back on; place 12's confirm opens it
             // (5.16, then 5.24: one extra place).
             GameServer.Server server = Client.EnterWorld(Client.Shipped);

@@ -3,7 +3,7 @@ namespace com.game.module.Constellation
     /// <summary>The goods stores (repos) of the constellation equips.</summary>
     public enum BagType : byte
     {
-        ConstellationType = 11,
-        HolyConstellationType = 12
+        ConstellationType = 9,
+        HolyConstellationType = 14
     }
 }
