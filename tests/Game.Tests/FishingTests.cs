@@ -103,5 +103,34 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void ARefusedCastOffersAPaidRefresh()
+        {
+            // A server refuses the cast for the day's casts (9600); the confirm buys a refresh at price 4781's
+            // first 10 diamonds (96.3): 1 bought, 1190 diamonds.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 96.4\nreply 96.4 u16 9600\n");
+            try
+            {
+                FishingView view = Singleton<FishingView>.Instance;
+                ExperienceTests.Join(240);
+                Client.Frames(() => view.IsOpened && view.FindInChild<UILabel>("batiAmount").text == "7");
+                ConfirmMgr.Instance.CurrentConfirmView = null;
+                EngineLoop.click(view.FindChild("btn1"));
+                Client.Frames(() => ConfirmMgr.Instance.CurrentConfirmView?.btnOk != null);
+                EngineLoop.click(ConfirmMgr.Instance.CurrentConfirmView.btnOk.gameObject);
+                Client.Frames(() => Singleton<FishingMode>.Instance.refreshCount == 1 && com.game.vo.MeVo.instance.diamond == 1190);
+
+                Assert.Equal(1u, Singleton<FishingMode>.Instance.refreshCount);
+                Assert.Equal(20, Singleton<FishingMode>.Instance.getRefreshPrice());
+                Assert.Equal(1190u, com.game.vo.MeVo.instance.diamond);
+                Client.Tap("ViewTree/MiddleLayer/FishingView/btn_close");
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
