@@ -188,6 +188,7 @@ namespace Game.Tests
             }
             finally
             {
+                Singleton<AuctionMode>.Instance.isSetPsw = false; // the shipped world's next opening says none (71.30), which a later test's buy may not wait for
                 Client.Stop(server);
             }
         }
