@@ -412,6 +412,13 @@ namespace com.game.module.map
                     ViewManager.CloseAllView(false);
                 }
                 Singleton<MainView>.Instance.CloseView();
+                // An adventure stage's rival (40.2) comes with its fight map and fights.
+                if (MapParser.Instance.MapVo.type == 3 && MapParser.Instance.MapVo.subtype == 7)
+                {
+                    PlayerVo rival = Singleton<Com.Game.Module.Adventure.AdventureMode>.Instance.vsPlayerAttr;
+                    rival.CreateCallBack = display => display.Controller.AiController.SetAi(true);
+                    PlayerMgr.instance.addPlayer(rival);
+                }
                 Singleton<BattleView>.Instance.OpenView();
             }
             Singleton<NpcMgr>.Instance.start();

@@ -3,6 +3,7 @@ using com.game.module.BraveDuel;
 using com.game.module.JobDuel;
 using com.game.module.test;
 using com.u3d.bases.display.character;
+using Com.Game.Module.Adventure;
 using Com.Game.Module.PvpDuel;
 using Com.Game.Module.TeamCopy;
 
@@ -15,8 +16,8 @@ namespace com.u3d.bases.controller
 
         /// <summary>
         /// A player whose HP is gone lies in the death state (which the modules read) till he stands
-        /// again, and his fall is told once to the fight of the map: the duel's, the job duel's or the
-        /// brave duel's result, a team copy's robot team.
+        /// again, and his fall is told once to the fight of the map: the duel's, the job duel's, the
+        /// brave duel's or the adventure's result, a team copy's robot team.
         /// </summary>
         protected override void CheckDeath()
         {
@@ -41,6 +42,10 @@ namespace com.u3d.bases.controller
             if (MapParser.Instance.isBraveDuel)
             {
                 Singleton<BraveDuelControl>.Instance.PlayerDeath(MeController.Me as PlayerDisplay);
+            }
+            if (MapParser.Instance.MapVo.type == 3 && MapParser.Instance.MapVo.subtype == 7)
+            {
+                Singleton<AdventureControl>.Instance.OneHeroDeath(MeController.Me as PlayerDisplay);
             }
             if (Singleton<TeamCopyMode>.Instance.IsTeamCopyMap())
             {
