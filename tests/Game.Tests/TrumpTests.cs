@@ -461,5 +461,35 @@ namespace Game.Tests
                 ClosePets(server);
             }
         }
+
+        [Fact]
+        public void TheSkillWindowsPetTabRaisesAPetsTalentAndResetsIt()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            com.game.module.SkillViewNew.SkillNewView view = Singleton<com.game.module.SkillViewNew.SkillNewView>.Instance;
+            try
+            {
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 2);
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_jineng");
+                Client.Frames(() => view.IsOpened);
+                Client.TapShown("ViewTree/MiddleLayer/SkillView/function/chb_petSkill");
+                // Pet 7's talent 380001 first: raised (38.5) to its next level, then reset (38.34) after the confirm.
+                Client.Frames(() => view.FindInChild<UILabel>("lab_skillName").text == "Lv.1 skill_380001");
+                Client.Tap("ViewTree/MiddleLayer/SkillView/btnGrid/btn_upgrade");
+                Client.Frames(() => view.FindInChild<UILabel>("lab_skillName").text == "Lv.2 skill_380007");
+                Assert.Equal("Lv.2 skill_380007", view.FindInChild<UILabel>("lab_skillName").text);
+                Assert.Equal(380007u, TrumpMode.Instance.GetTrumpById(7).talentSkill);
+                Client.Tap("ViewTree/MiddleLayer/SkillView/btnGrid/btn_oneKeyupgrade");
+                Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
+                Client.Frames(() => view.FindInChild<UILabel>("lab_skillName").text == "Lv.1 skill_380001");
+                Assert.Equal(380001u, TrumpMode.Instance.GetTrumpById(7).talentSkill);
+                Assert.Equal(250u, com.game.vo.MeVo.instance.bindingDiamond);
+            }
+            finally
+            {
+                view.CloseView();
+                Client.Stop(server);
+            }
+        }
     }
 }

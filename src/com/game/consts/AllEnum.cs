@@ -7,7 +7,7 @@ namespace com.game.consts
         public enum SkillModelEventsType
         {
             LearnNormalSkill = 1,
-            UpdatePet = 2,
+            UpdatePet = 5,
             RefinePointUpdate = 3,
             LearnRefineSkill = 4,
         }
