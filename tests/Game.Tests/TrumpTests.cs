@@ -17,11 +17,11 @@ namespace Game.Tests
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 2);
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 3);
                 Assert.Equal("Fluffy", TrumpMode.Instance.GetTrumpByTrumpId(192).Name);
 
                 TrumpView view = Singleton<TrumpView>.Instance;
-                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+                OpenPetWindow();
                 Client.Frames(() => view.IsOpened);
                 EngineLoop.Frames(2);
                 // Pet 7 of kind 192 "Fluffy" at level 12, pet 8 of kind 203 "Spot" at level 9.
@@ -45,8 +45,8 @@ namespace Game.Tests
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 2);
-                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 3);
+                OpenPetWindow();
                 string list = "ViewTree/MiddleLayer/TrumpView/trumplist/panel/";
                 Client.TapShown(list + "left_1/btn_details");
                 // Pet 7's learned skills (38.1) in its operation window's skill part.
@@ -83,8 +83,8 @@ namespace Game.Tests
             const string op = "ViewTree/HighLayer/TrumpOperationView/trumpOperation/";
             try
             {
-                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 2);
-                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 3);
+                OpenPetWindow();
                 Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/left_1/btn_details");
                 Client.TapShown(op + "btn_close");
                 Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/left_1/btn_details");
@@ -111,8 +111,8 @@ namespace Game.Tests
             const string books = "ViewTree/HighLayer/TrumpBooksView/";
             try
             {
-                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 2);
-                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 3);
+                OpenPetWindow();
                 Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/left_1/btn_details");
                 Client.TapShown(op + "trumpOperation/trumpinfo/left/bottom/btn_skill");
                 Client.TapShown(op + "skill/right/btn_books");
@@ -139,8 +139,8 @@ namespace Game.Tests
             const string op = "ViewTree/HighLayer/TrumpOperationView/";
             try
             {
-                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 2);
-                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 3);
+                OpenPetWindow();
                 Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/left_1/btn_details");
                 Client.TapShown(op + "trumpOperation/function/mark");
                 // Slots 1 to 5 open by guides 101 to 105 (levels 30 to 70) for the hero of level 80, slot 6 locked (106, level 90).
@@ -165,8 +165,8 @@ namespace Game.Tests
             try
             {
                 Client.EnterWorld(server);
-                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 2);
-                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 3);
+                OpenPetWindow();
                 Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/left_1/btn_details");
                 Client.TapShown(op + "trumpOperation/function/peiyang");
                 // Pet 7 at training level 0 with trained 10 to 50 (38.1) against training level 1's caps and cost (3 of item 100065 held).
@@ -229,8 +229,8 @@ namespace Game.Tests
             const string op = "ViewTree/HighLayer/TrumpOperationView/trumpOperation/";
             try
             {
-                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 2);
-                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 3);
+                OpenPetWindow();
                 Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/left_1/btn_details");
                 Client.TapShown(op + "function/peiyang");
                 Client.Shown(op + "peiyang");
@@ -251,11 +251,18 @@ namespace Game.Tests
 
         private const string Op = "ViewTree/HighLayer/TrumpOperationView/trumpOperation/";
 
+        /// <summary>The pet window from the main screen, on its normal pets' tab (it opens on the divine tab, as the player owns a divine pet).</summary>
+        private static void OpenPetWindow()
+        {
+            Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+            Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/tab/btn_pet");
+        }
+
         /// <summary>The pet window from the main screen, then the operation window of the pet of that kind by its row.</summary>
         private static void OpenPet(uint kind)
         {
-            Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 2);
-            Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+            Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 3);
+            OpenPetWindow();
             Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/right/container/" + kind);
             Client.Frames(() => TrumpOperationView.Instance.IsOpened);
         }
@@ -322,11 +329,11 @@ namespace Game.Tests
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 2);
-                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 3);
+                OpenPetWindow();
                 Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/function/trump");
                 Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/right/container/193");
-                Client.Frames(() => TrumpMode.Instance.AllTrumps.Count == 3);
+                Client.Frames(() => TrumpMode.Instance.AllTrumps.Count == 4);
                 Assert.Equal("trump_193", TrumpMode.Instance.GetTrumpByTrumpId(193).Name);
                 Client.Frames(() => Singleton<com.game.module.GetTrumpEffectView.CommonGetTreasureView>.Instance.IsOpened);
                 Assert.True(Singleton<com.game.module.GetTrumpEffectView.CommonGetTreasureView>.Instance.IsOpened);
@@ -469,7 +476,7 @@ namespace Game.Tests
             com.game.module.SkillViewNew.SkillNewView view = Singleton<com.game.module.SkillViewNew.SkillNewView>.Instance;
             try
             {
-                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 2);
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 3);
                 Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_jineng");
                 Client.Frames(() => view.IsOpened);
                 Client.TapShown("ViewTree/MiddleLayer/SkillView/function/chb_petSkill");
@@ -489,6 +496,33 @@ namespace Game.Tests
             {
                 view.CloseView();
                 Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheDivinePetsMohuaTabRaisesItsMagicAtEvolutionTen()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 3);
+                // The divine pet 10 (kind 301): the window opens on the divine tab.
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+                Assert.True(Client.Shown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/tab/btn_godPet").GetComponent<UIToggle>().value);
+                Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/right/container/301");
+                Client.TapShown(Op + "function/mohua");
+                Assert.Equal("0/100", Text(Op + "mohua/right/stone/num"));
+                // Pet 10 at evolution 10 with no item 100293: auto-buy and its confirm raise its magic (38.53).
+                Client.Tap(Op + "mohua/right/autobuy");
+                Client.Tap(Op + "mohua/right/btn_trans");
+                Client.TapShown("ViewTree/ConfirmView2(Clone)/tanchuang1/btn_queding");
+                Client.Frames(() => Text(Op + "mohua/right/stone/num") == "5/100");
+                Assert.Equal(50, TrumpMode.Instance.GetTrumpById(10).pTrump.magic);
+                Client.Tap(Op + "mohua/right/autobuy");
+            }
+            finally
+            {
+                ClosePets(server);
             }
         }
     }
