@@ -525,5 +525,40 @@ namespace Game.Tests
                 ClosePets(server);
             }
         }
+
+        [Fact]
+        public void ThePetIsRebornOnceTheHeroIsAndItsRebirthSkillRaised()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string trans = "ViewTree/HighLayer/TrumpOperationView/trans/";
+            try
+            {
+                // The hero reborn first (level 150 by the potion, then 3.54: level 151, rebirth 1).
+                RoleTests.UseTheLevelUpPotion();
+                Client.TapShown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_roleReborn");
+                Client.TapShown("ViewTree/MiddleLayer/RoleRebornView/btnReborn");
+                Client.Frames(() => com.game.vo.MeVo.instance.Level == 151);
+                Client.Tap("ViewTree/MiddleLayer/RoleRebornView/btn_close");
+                OpenPet(192);
+                Client.TapShown(Op + "trumpinfo/left/bottom/btn_trans");
+                // Pet 7's rebirth for 3 of the 5 stones 100095 (38.39): its rebirth skills open.
+                Assert.Equal("5/3", Text(trans + "body/zhuansheng/stone/num"));
+                Client.Tap(trans + "body/zhuansheng/btn_trans");
+                Client.Frames(() => !EngineLoop.Find(trans + "body/zhuansheng").activeSelf);
+                Assert.Equal(380020u, TrumpMode.Instance.GetTrumpById(7).pTrump.rebirthSkill1);
+                // Its first rebirth skill raised with the other 2 (38.40).
+                Client.Tap(trans + "body/skill1");
+                Assert.Equal("2/2", Text(trans + "ChoicePanel/demand/stone/num"));
+                Client.Tap(trans + "ChoicePanel/demand/btn_skillup");
+                Client.Frames(() => TrumpMode.Instance.GetTrumpById(7).pTrump.rebirthSkill1 == 380022);
+                Client.Frames(() => Text(trans + "ChoicePanel/text/skill1").EndsWith("2[-]"));
+                Assert.Equal("[1094e9]TrumpRebirthView_1002[-]", Text(trans + "ChoicePanel/text/skill1"));
+            }
+            finally
+            {
+                TrumpRebirthView.Instance.CloseView();
+                ClosePets(server);
+            }
+        }
     }
 }
