@@ -392,7 +392,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ThePetsEquipmentWearAllIsRefusedWithNoPetEquipment()
+        public void ThePetsEquipmentWearAllAndTheWornPiecesWearAreRefused()
         {
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
@@ -402,9 +402,16 @@ namespace Game.Tests
                 Client.TapShown(Op + "equip/right/btn_WearAll");
                 Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("Errorcode 3865"));
                 Assert.Contains("Errorcode 3865 is not defined", EngineLoop.Dump("ViewTree/TopUILabyer"));
+                // Pet 7's worn piece 100401 in place 1: its tips offer only btn_equip, whose wear (38.35) is refused too.
+                Assert.Equal(100401u, EngineLoop.Find(Op + "equip/left/1").GetComponent<ItemContainer>().GoodsId);
+                Client.Tap(Op + "equip/left/1");
+                Client.TapShown("ViewTree/TopUILabyer/PetEquipTipsView/btnGrid/btn_equip");
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("Errorcode 3866"));
+                Assert.Contains("Errorcode 3866 is not defined", EngineLoop.Dump("ViewTree/TopUILabyer"));
             }
             finally
             {
+                Singleton<PetEquipTipsView>.Instance.CloseView();
                 ClosePets(server);
             }
         }
