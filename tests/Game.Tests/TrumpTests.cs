@@ -567,5 +567,88 @@ namespace Game.Tests
                 ClosePets(server);
             }
         }
+
+        private const string Books = "ViewTree/TopLayer/TrumpSkillUnderstandView/";
+
+        /// <summary>Pet 7's skill part, then its learning window on learning (btn_learn) or understanding (btn_understand).</summary>
+        private static void OpenBooks(string button)
+        {
+            OpenPet(192);
+            Client.TapShown(Op + "trumpinfo/left/bottom/btn_skill");
+            Client.TapShown("ViewTree/HighLayer/TrumpOperationView/skill/right/" + button);
+            Client.Shown(Books + "sv/grid/0");
+        }
+
+        [Fact]
+        public void ThePetLearnsASkillBooksSkill()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                // The bag's books 100501 (skill 380012) and 100502 (380013): the first chosen and learned (38.7).
+                OpenBooks("btn_learn");
+                Assert.Equal(100501u, EngineLoop.Find(Books + "sv/grid/0").GetComponent<ItemContainer>().GoodsId);
+                Client.Tap(Books + "sv/grid/0");
+                Client.Tap(Books + "btnLearn");
+                Client.Frames(() => !com.game.module.Trump.TrumpSkillUnderstandView.Instance.IsOpened);
+                Assert.Equal(new uint[] { 380010, 380011, 380012 }, TrumpMode.Instance.GetTrumpById(7).pTrump.gotSkills);
+                Client.Frames(() => EngineLoop.Find("ViewTree/HighLayer/TrumpOperationView/skill/right/learnSkill/grid/3/icon")?.GetComponent<UISprite>().spriteName == "380012");
+                Assert.Equal("380012", EngineLoop.Find("ViewTree/HighLayer/TrumpOperationView/skill/right/learnSkill/grid/3/icon").GetComponent<UISprite>().spriteName);
+            }
+            finally
+            {
+                com.game.module.Trump.TrumpSkillUnderstandView.Instance.CloseView();
+                TrumpSkillView.Instance.CloseView();
+                ClosePets(server);
+            }
+        }
+
+        [Fact]
+        public void ThePetPractisesASkillBookInPlaceOfALearnedSkill()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string yanxi = "ViewTree/TopLayer/TrumpSkillYanXi/";
+            try
+            {
+                // Book 100501 chosen, its practice (1 of the 3 stones 100065) in place of skill 380010 (38.52).
+                OpenBooks("btn_learn");
+                Client.Tap(Books + "sv/grid/0");
+                Client.Tap(Books + "btnYanxi");
+                Client.TapShown(yanxi + "scrollview/grid/1");
+                Client.Tap(yanxi + "btnYanxi");
+                Client.Frames(() => TrumpMode.Instance.GetTrumpById(7).pTrump.gotSkills[0] == 380012);
+                Assert.Equal(new uint[] { 380012, 380011 }, TrumpMode.Instance.GetTrumpById(7).pTrump.gotSkills);
+                Assert.Equal(2, Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(100065));
+            }
+            finally
+            {
+                TrumpSkillYanXi.Instance.CloseView();
+                TrumpSkillView.Instance.CloseView();
+                ClosePets(server);
+            }
+        }
+
+        [Fact]
+        public void ThePetsSkillBooksAreUnderstoodIntoAnother()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                // The two books 100502 (5000 each, 10000 in all) understood into a 100501 (38.41).
+                OpenBooks("btn_understand");
+                Client.Tap(Books + "sv/grid/0(Clone)#0");
+                Client.Tap(Books + "sv/grid/0(Clone)#1");
+                Client.Tap(Books + "btnUnderstand");
+                Client.Frames(() => EngineLoop.Find(Books + "sv/grid/0(Clone)#0").GetComponent<ItemContainer>().GoodsId == 100501);
+                Assert.Equal(0u, EngineLoop.Find(Books + "sv/grid/0(Clone)#1").GetComponent<ItemContainer>().GoodsId);
+                Assert.Equal(2, Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(100501));
+            }
+            finally
+            {
+                com.game.module.Trump.TrumpSkillUnderstandView.Instance.CloseView();
+                TrumpSkillView.Instance.CloseView();
+                ClosePets(server);
+            }
+        }
     }
 }
