@@ -99,11 +99,13 @@ namespace Game.Tests
                 Client.Frames(() => mode.ActiveAdventures[0].rewardState == 2);
                 Client.TapShown("ViewTree/MiddleLayer/AdventureView/MainView/copys/grid/2");
                 // No sweep tickets 100002: the confirm prices the 10 in diamonds (40.6, 3.5, 5.1, 40.1).
+                int goods = Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(1002);
                 Client.TapShown("ViewTree/MiddleLayer/AdventureView/InfoView/sweep/btn_sdnow");
                 Client.TapShown("ViewTree/ConfirmView2(Clone)/tanchuang1/btn_queding");
                 Client.Frames(() => mode.ActiveAdventures[1].status == 3);
                 Assert.False(Singleton<AdventureInfoView>.Instance.gameObject.activeSelf);
-                Client.Frames(() => Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(1002) == 2);
+                Client.Frames(() => Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(1002) == goods + 2);
+                Assert.Equal(goods + 2, Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(1002));
                 Assert.Equal(200u, com.game.vo.MeVo.instance.bindingDiamond);
                 Assert.Equal(2, mode.ActiveAdventures[2].status);
                 Client.Tap("ViewTree/MiddleLayer/AdventureView/MainView/btn_close");

@@ -309,13 +309,14 @@ namespace Game.Tests
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
+                // Its next evolution takes 3 souls 1001 (the bag's 3; an earlier test's world may have left more).
                 OpenPet(192);
-                Assert.Equal("3/3", Text(Op + "trumpinfo/left/bottom/evolve/cost"));
+                Assert.EndsWith("/3", Text(Op + "trumpinfo/left/bottom/evolve/cost"));
                 Client.Tap(Op + "trumpinfo/left/bottom/evolve/btn");
                 Client.Frames(() => TrumpEvloveUpView.Instance.IsOpened && TrumpEvloveUpView.Instance.FindInChild<UILabel>("info/desc/desc").text != "");
                 Assert.Equal("[00d124]evolve_1[-]", TrumpEvloveUpView.Instance.FindInChild<UILabel>("info/desc/desc").text);
                 Assert.EndsWith("1[-]", Text(Op + "trumpinfo/left/topleft/jinhua"));
-                Assert.Equal("0/0", Text(Op + "trumpinfo/left/bottom/evolve/cost"));
+                Assert.EndsWith("/0", Text(Op + "trumpinfo/left/bottom/evolve/cost"));
             }
             finally
             {
@@ -330,6 +331,7 @@ namespace Game.Tests
             try
             {
                 Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 3);
+                int souls = Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(1001);
                 OpenPetWindow();
                 Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/function/trump");
                 Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/right/container/193");
@@ -337,7 +339,8 @@ namespace Game.Tests
                 Assert.Equal("trump_193", TrumpMode.Instance.GetTrumpByTrumpId(193).Name);
                 Client.Frames(() => Singleton<com.game.module.GetTrumpEffectView.CommonGetTreasureView>.Instance.IsOpened);
                 Assert.True(Singleton<com.game.module.GetTrumpEffectView.CommonGetTreasureView>.Instance.IsOpened);
-                Assert.Equal(0, Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(1001));
+                Client.Frames(() => Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(1001) == souls - 3);
+                Assert.Equal(souls - 3, Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(1001));
             }
             finally
             {
