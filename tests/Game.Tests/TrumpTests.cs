@@ -17,11 +17,11 @@ namespace Game.Tests
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 2);
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 3);
                 Assert.Equal("Fluffy", TrumpMode.Instance.GetTrumpByTrumpId(192).Name);
 
                 TrumpView view = Singleton<TrumpView>.Instance;
-                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+                OpenPetWindow();
                 Client.Frames(() => view.IsOpened);
                 EngineLoop.Frames(2);
                 // Pet 7 of kind 192 "Fluffy" at level 12, pet 8 of kind 203 "Spot" at level 9.
@@ -45,8 +45,8 @@ namespace Game.Tests
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 2);
-                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 3);
+                OpenPetWindow();
                 string list = "ViewTree/MiddleLayer/TrumpView/trumplist/panel/";
                 Client.TapShown(list + "left_1/btn_details");
                 // Pet 7's learned skills (38.1) in its operation window's skill part.
@@ -83,8 +83,8 @@ namespace Game.Tests
             const string op = "ViewTree/HighLayer/TrumpOperationView/trumpOperation/";
             try
             {
-                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 2);
-                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 3);
+                OpenPetWindow();
                 Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/left_1/btn_details");
                 Client.TapShown(op + "btn_close");
                 Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/left_1/btn_details");
@@ -111,8 +111,8 @@ namespace Game.Tests
             const string books = "ViewTree/HighLayer/TrumpBooksView/";
             try
             {
-                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 2);
-                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 3);
+                OpenPetWindow();
                 Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/left_1/btn_details");
                 Client.TapShown(op + "trumpOperation/trumpinfo/left/bottom/btn_skill");
                 Client.TapShown(op + "skill/right/btn_books");
@@ -139,8 +139,8 @@ namespace Game.Tests
             const string op = "ViewTree/HighLayer/TrumpOperationView/";
             try
             {
-                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 2);
-                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 3);
+                OpenPetWindow();
                 Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/left_1/btn_details");
                 Client.TapShown(op + "trumpOperation/function/mark");
                 // Slots 1 to 5 open by guides 101 to 105 (levels 30 to 70) for the hero of level 80, slot 6 locked (106, level 90).
@@ -165,8 +165,8 @@ namespace Game.Tests
             try
             {
                 Client.EnterWorld(server);
-                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 2);
-                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 3);
+                OpenPetWindow();
                 Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/left_1/btn_details");
                 Client.TapShown(op + "trumpOperation/function/peiyang");
                 // Pet 7 at training level 0 with trained 10 to 50 (38.1) against training level 1's caps and cost (3 of item 100065 held).
@@ -229,8 +229,8 @@ namespace Game.Tests
             const string op = "ViewTree/HighLayer/TrumpOperationView/trumpOperation/";
             try
             {
-                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 2);
-                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 3);
+                OpenPetWindow();
                 Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/left_1/btn_details");
                 Client.TapShown(op + "function/peiyang");
                 Client.Shown(op + "peiyang");
@@ -251,11 +251,18 @@ namespace Game.Tests
 
         private const string Op = "ViewTree/HighLayer/TrumpOperationView/trumpOperation/";
 
+        /// <summary>The pet window from the main screen, on its normal pets' tab (it opens on the divine tab, as the player owns a divine pet).</summary>
+        private static void OpenPetWindow()
+        {
+            Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+            Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/tab/btn_pet");
+        }
+
         /// <summary>The pet window from the main screen, then the operation window of the pet of that kind by its row.</summary>
         private static void OpenPet(uint kind)
         {
-            Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 2);
-            Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+            Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 3);
+            OpenPetWindow();
             Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/right/container/" + kind);
             Client.Frames(() => TrumpOperationView.Instance.IsOpened);
         }
@@ -302,13 +309,14 @@ namespace Game.Tests
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
+                // Its next evolution takes 3 souls 1001 (the bag's 3; an earlier test's world may have left more).
                 OpenPet(192);
-                Assert.Equal("3/3", Text(Op + "trumpinfo/left/bottom/evolve/cost"));
+                Assert.EndsWith("/3", Text(Op + "trumpinfo/left/bottom/evolve/cost"));
                 Client.Tap(Op + "trumpinfo/left/bottom/evolve/btn");
                 Client.Frames(() => TrumpEvloveUpView.Instance.IsOpened && TrumpEvloveUpView.Instance.FindInChild<UILabel>("info/desc/desc").text != "");
                 Assert.Equal("[00d124]evolve_1[-]", TrumpEvloveUpView.Instance.FindInChild<UILabel>("info/desc/desc").text);
                 Assert.EndsWith("1[-]", Text(Op + "trumpinfo/left/topleft/jinhua"));
-                Assert.Equal("0/0", Text(Op + "trumpinfo/left/bottom/evolve/cost"));
+                Assert.EndsWith("/0", Text(Op + "trumpinfo/left/bottom/evolve/cost"));
             }
             finally
             {
@@ -322,15 +330,17 @@ namespace Game.Tests
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 2);
-                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 3);
+                int souls = Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(1001);
+                OpenPetWindow();
                 Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/function/trump");
                 Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/right/container/193");
-                Client.Frames(() => TrumpMode.Instance.AllTrumps.Count == 3);
+                Client.Frames(() => TrumpMode.Instance.AllTrumps.Count == 4);
                 Assert.Equal("trump_193", TrumpMode.Instance.GetTrumpByTrumpId(193).Name);
                 Client.Frames(() => Singleton<com.game.module.GetTrumpEffectView.CommonGetTreasureView>.Instance.IsOpened);
                 Assert.True(Singleton<com.game.module.GetTrumpEffectView.CommonGetTreasureView>.Instance.IsOpened);
-                Assert.Equal(0, Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(1001));
+                Client.Frames(() => Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(1001) == souls - 3);
+                Assert.Equal(souls - 3, Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(1001));
             }
             finally
             {
@@ -385,7 +395,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ThePetsEquipmentWearAllIsRefusedWithNoPetEquipment()
+        public void ThePetsEquipmentWearAllAndTheWornPiecesWearAreRefused()
         {
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
@@ -395,9 +405,16 @@ namespace Game.Tests
                 Client.TapShown(Op + "equip/right/btn_WearAll");
                 Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("Errorcode 3865"));
                 Assert.Contains("Errorcode 3865 is not defined", EngineLoop.Dump("ViewTree/TopUILabyer"));
+                // Pet 7's worn piece 100401 in place 1: its tips offer only btn_equip, whose wear (38.35) is refused too.
+                Assert.Equal(100401u, EngineLoop.Find(Op + "equip/left/1").GetComponent<ItemContainer>().GoodsId);
+                Client.Tap(Op + "equip/left/1");
+                Client.TapShown("ViewTree/TopUILabyer/PetEquipTipsView/btnGrid/btn_equip");
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("Errorcode 3866"));
+                Assert.Contains("Errorcode 3866 is not defined", EngineLoop.Dump("ViewTree/TopUILabyer"));
             }
             finally
             {
+                Singleton<PetEquipTipsView>.Instance.CloseView();
                 ClosePets(server);
             }
         }
@@ -458,6 +475,181 @@ namespace Game.Tests
             }
             finally
             {
+                ClosePets(server);
+            }
+        }
+
+        [Fact]
+        public void TheSkillWindowsPetTabRaisesAPetsTalentAndResetsIt()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            com.game.module.SkillViewNew.SkillNewView view = Singleton<com.game.module.SkillViewNew.SkillNewView>.Instance;
+            try
+            {
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 3);
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_jineng");
+                Client.Frames(() => view.IsOpened);
+                Client.TapShown("ViewTree/MiddleLayer/SkillView/function/chb_petSkill");
+                // Pet 7's talent 380001 first: raised (38.5) to its next level, then reset (38.34) after the confirm.
+                Client.Frames(() => view.FindInChild<UILabel>("lab_skillName").text == "Lv.1 skill_380001");
+                Client.Tap("ViewTree/MiddleLayer/SkillView/btnGrid/btn_upgrade");
+                Client.Frames(() => view.FindInChild<UILabel>("lab_skillName").text == "Lv.2 skill_380007");
+                Assert.Equal("Lv.2 skill_380007", view.FindInChild<UILabel>("lab_skillName").text);
+                Assert.Equal(380007u, TrumpMode.Instance.GetTrumpById(7).talentSkill);
+                Client.Tap("ViewTree/MiddleLayer/SkillView/btnGrid/btn_oneKeyupgrade");
+                Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
+                Client.Frames(() => view.FindInChild<UILabel>("lab_skillName").text == "Lv.1 skill_380001");
+                Assert.Equal(380001u, TrumpMode.Instance.GetTrumpById(7).talentSkill);
+                Assert.Equal(250u, com.game.vo.MeVo.instance.bindingDiamond);
+            }
+            finally
+            {
+                view.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheDivinePetsMohuaTabRaisesItsMagicAtEvolutionTen()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 3);
+                // The divine pet 10 (kind 301): the window opens on the divine tab.
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+                Assert.True(Client.Shown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/tab/btn_godPet").GetComponent<UIToggle>().value);
+                Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/right/container/301");
+                Client.TapShown(Op + "function/mohua");
+                Assert.Equal("0/100", Text(Op + "mohua/right/stone/num"));
+                // Pet 10 at evolution 10 with no item 100293: auto-buy and its confirm raise its magic (38.53).
+                Client.Tap(Op + "mohua/right/autobuy");
+                Client.Tap(Op + "mohua/right/btn_trans");
+                Client.TapShown("ViewTree/ConfirmView2(Clone)/tanchuang1/btn_queding");
+                Client.Frames(() => Text(Op + "mohua/right/stone/num") == "5/100");
+                Assert.Equal(50, TrumpMode.Instance.GetTrumpById(10).pTrump.magic);
+                Client.Tap(Op + "mohua/right/autobuy");
+            }
+            finally
+            {
+                ClosePets(server);
+            }
+        }
+
+        [Fact]
+        public void ThePetIsRebornOnceTheHeroIsAndItsRebirthSkillRaised()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string trans = "ViewTree/HighLayer/TrumpOperationView/trans/";
+            try
+            {
+                // The hero reborn first (level 150 by the potion, then 3.54: level 151, rebirth 1).
+                RoleTests.UseTheLevelUpPotion();
+                Client.TapShown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_roleReborn");
+                Client.TapShown("ViewTree/MiddleLayer/RoleRebornView/btnReborn");
+                Client.Frames(() => com.game.vo.MeVo.instance.Level == 151);
+                Client.Tap("ViewTree/MiddleLayer/RoleRebornView/btn_close");
+                OpenPet(192);
+                Client.TapShown(Op + "trumpinfo/left/bottom/btn_trans");
+                // Pet 7's rebirth for 3 of the 5 stones 100095 (38.39): its rebirth skills open.
+                Assert.Equal("5/3", Text(trans + "body/zhuansheng/stone/num"));
+                Client.Tap(trans + "body/zhuansheng/btn_trans");
+                Client.Frames(() => !EngineLoop.Find(trans + "body/zhuansheng").activeSelf);
+                Assert.Equal(380020u, TrumpMode.Instance.GetTrumpById(7).pTrump.rebirthSkill1);
+                // Its first rebirth skill raised with the other 2 (38.40).
+                Client.Tap(trans + "body/skill1");
+                Assert.Equal("2/2", Text(trans + "ChoicePanel/demand/stone/num"));
+                Client.Tap(trans + "ChoicePanel/demand/btn_skillup");
+                Client.Frames(() => TrumpMode.Instance.GetTrumpById(7).pTrump.rebirthSkill1 == 380022);
+                Client.Frames(() => Text(trans + "ChoicePanel/text/skill1").EndsWith("2[-]"));
+                Assert.Equal("[1094e9]TrumpRebirthView_1002[-]", Text(trans + "ChoicePanel/text/skill1"));
+            }
+            finally
+            {
+                TrumpRebirthView.Instance.CloseView();
+                ClosePets(server);
+            }
+        }
+
+        private const string Books = "ViewTree/TopLayer/TrumpSkillUnderstandView/";
+
+        /// <summary>Pet 7's skill part, then its learning window on learning (btn_learn) or understanding (btn_understand).</summary>
+        private static void OpenBooks(string button)
+        {
+            OpenPet(192);
+            Client.TapShown(Op + "trumpinfo/left/bottom/btn_skill");
+            Client.TapShown("ViewTree/HighLayer/TrumpOperationView/skill/right/" + button);
+            Client.Shown(Books + "sv/grid/0");
+        }
+
+        [Fact]
+        public void ThePetLearnsASkillBooksSkill()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                // The bag's books 100501 (skill 380012) and 100502 (380013): the first chosen and learned (38.7).
+                OpenBooks("btn_learn");
+                Assert.Equal(100501u, EngineLoop.Find(Books + "sv/grid/0").GetComponent<ItemContainer>().GoodsId);
+                Client.Tap(Books + "sv/grid/0");
+                Client.Tap(Books + "btnLearn");
+                Client.Frames(() => !com.game.module.Trump.TrumpSkillUnderstandView.Instance.IsOpened);
+                Assert.Equal(new uint[] { 380010, 380011, 380012 }, TrumpMode.Instance.GetTrumpById(7).pTrump.gotSkills);
+                Client.Frames(() => EngineLoop.Find("ViewTree/HighLayer/TrumpOperationView/skill/right/learnSkill/grid/3/icon")?.GetComponent<UISprite>().spriteName == "380012");
+                Assert.Equal("380012", EngineLoop.Find("ViewTree/HighLayer/TrumpOperationView/skill/right/learnSkill/grid/3/icon").GetComponent<UISprite>().spriteName);
+            }
+            finally
+            {
+                com.game.module.Trump.TrumpSkillUnderstandView.Instance.CloseView();
+                TrumpSkillView.Instance.CloseView();
+                ClosePets(server);
+            }
+        }
+
+        [Fact]
+        public void ThePetPractisesASkillBookInPlaceOfALearnedSkill()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string yanxi = "ViewTree/TopLayer/TrumpSkillYanXi/";
+            try
+            {
+                // Book 100501 chosen, its practice (1 of the 3 stones 100065) in place of skill 380010 (38.52).
+                OpenBooks("btn_learn");
+                Client.Tap(Books + "sv/grid/0");
+                Client.Tap(Books + "btnYanxi");
+                Client.TapShown(yanxi + "scrollview/grid/1");
+                Client.Tap(yanxi + "btnYanxi");
+                Client.Frames(() => TrumpMode.Instance.GetTrumpById(7).pTrump.gotSkills[0] == 380012);
+                Assert.Equal(new uint[] { 380012, 380011 }, TrumpMode.Instance.GetTrumpById(7).pTrump.gotSkills);
+                Assert.Equal(2, Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(100065));
+            }
+            finally
+            {
+                TrumpSkillYanXi.Instance.CloseView();
+                TrumpSkillView.Instance.CloseView();
+                ClosePets(server);
+            }
+        }
+
+        [Fact]
+        public void ThePetsSkillBooksAreUnderstoodIntoAnother()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                // The two books 100502 (5000 each, 10000 in all) understood into a 100501 (38.41).
+                OpenBooks("btn_understand");
+                Client.Tap(Books + "sv/grid/0(Clone)#0");
+                Client.Tap(Books + "sv/grid/0(Clone)#1");
+                Client.Tap(Books + "btnUnderstand");
+                Client.Frames(() => EngineLoop.Find(Books + "sv/grid/0(Clone)#0").GetComponent<ItemContainer>().GoodsId == 100501);
+                Assert.Equal(0u, EngineLoop.Find(Books + "sv/grid/0(Clone)#1").GetComponent<ItemContainer>().GoodsId);
+                Assert.Equal(2, Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(100501));
+            }
+            finally
+            {
+                com.game.module.Trump.TrumpSkillUnderstandView.Instance.CloseView();
+                TrumpSkillView.Instance.CloseView();
                 ClosePets(server);
             }
         }
