@@ -16,6 +16,8 @@ namespace GameServer
     ///   include PATH       the lines of another script (of each .txt in a folder, by name), PATH
     ///                      from the including file's folder (read by Script.Read)
     ///   reply M.N VALUES   one reply frame with code M.N and the body VALUES
+    ///   next               the reply lines after it answer the same request's next time; the
+    ///                      last group answers every later time
     ///   push M.N VALUES    a frame sent unasked after the login request's replies
     ///   http PATH          the lines up to "end" answer an HTTP request for PATH
     /// VALUES are pairs TYPE VALUE with TYPE one of u8 u16 u32 u64 i16 i32 bool str (a str with
@@ -32,6 +34,8 @@ namespace GameServer
         public readonly List<byte[]> Pushes = new List<byte[]>();
         public readonly Dictionary<string, string> Http = new Dictionary<string, string>();
         public int LoginCode = -1;
+        /// <summary>An "on"'s group of replies to the one after it ("next"), and the group each "on" gives now.</summary>
+        private readonly Dictionary<List<byte[]>, List<byte[]>> next = new Dictionary<List<byte[]>, List<byte[]>>(), now = new Dictionary<List<byte[]>, List<byte[]>>();
 
         /// <summary>Each frame: module, method, body (the length is added when sent).</summary>
         public static Script Parse(string text)
@@ -64,6 +68,12 @@ namespace GameServer
                         case "reply":
                             if (current == null) throw new FormatException("reply before any on");
                             current.Add(Frame(words));
+                            break;
+                        case "next":
+                            if (current == null) throw new FormatException("next before any on");
+                            List<byte[]> after = new List<byte[]>();
+                            script.next[current] = after;
+                            current = after;
                             break;
                         case "push":
                             script.Pushes.Add(Frame(words));
@@ -105,13 +115,16 @@ namespace GameServer
             return text.ToString();
         }
 
-        /// <summary>The replies to request code with body: those of the latest "on" whose VALUES start the body, else of the plain "on".</summary>
+        /// <summary>The replies to request code with body: those of the latest "on" whose VALUES start the body, else of the plain "on"; its "next" groups in turn.</summary>
         public List<byte[]> RepliesTo(int code, byte[] body)
         {
+            List<byte[]> replies = null, group, after;
             foreach (var on in BodyReplies)
-                if (on.code == code && on.body.Length <= body.Length && on.body.AsSpan().SequenceEqual(body.AsSpan(0, on.body.Length))) return on.replies;
-            List<byte[]> replies;
-            return Replies.TryGetValue(code, out replies) ? replies : null;
+                if (replies == null && on.code == code && on.body.Length <= body.Length && on.body.AsSpan().SequenceEqual(body.AsSpan(0, on.body.Length))) replies = on.replies;
+            if (replies == null && !Replies.TryGetValue(code, out replies)) return null;
+            if (!now.TryGetValue(replies, out group)) group = replies;
+            if (next.TryGetValue(group, out after)) now[replies] = after;
+            return group;
         }
 
         /// <summary>"M.N" gives M*256+N.</summary>

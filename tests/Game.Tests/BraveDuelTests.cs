@@ -40,11 +40,42 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnItemsTipsBuyItsNextUseWithTheScoreAndDiamondsAndTheStateComesAgain()
+        {
+            // The shipped world: item 1 used once; in the window opened a second time (it bound its items
+            // again), its tips' btn_use (111.10) buys the second use (20 of the score, 10 diamonds): the
+            // state anew (111.2: score 10, hp 26000, item 1 used twice).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string view = "ViewTree/MiddleLayer/BraveDuelView/";
+            try
+            {
+                ExperienceTests.Join(276, "ckb_xshd");
+                Client.TapShown(view + "btn_close");
+                foreach (Transform row in Client.Shown("ViewTree/MiddleLayer/ExperienceView/activitys/right/Grid").transform)
+                    if (row.gameObject.activeSelf && row.Find("title").GetComponent<UILabel>().text == "daily_276") EngineLoop.click(row.Find("join").gameObject);
+                Assert.Equal("2", Client.Shown(view + "item/0/num").GetComponent<UILabel>().text);
+                Assert.Equal("20", EngineLoop.Find(view + "item/0/v0").GetComponent<UILabel>().text);
+                Client.Tap(view + "item/0");
+                Assert.Equal("braveduel_item_1", Client.Shown(view + "tips/name").GetComponent<UILabel>().text);
+                Client.Tap(view + "tips/btn_use");
+                Client.Frames(() => EngineLoop.Find(view + "curScore").GetComponent<UILabel>().text == "10");
+                Assert.Equal("1", EngineLoop.Find(view + "item/0/num").GetComponent<UILabel>().text);
+                Assert.Equal("26000", EngineLoop.Find(view + "touxiang/sld_hp/hp").GetComponent<UILabel>().text);
+                Client.Tap(view + "btn_close");
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheFoundRivalIsFoughtOnTheBraveDuelsMapAndFelledBySkillTheResultShowsThenTheCity()
         {
-            // The shipped world: the match finds "rival" (job 2) at once and takes the player to map
-            // 60006 with him as a robot; his fall told (111.8 u8 1) brings the win: 5 wins, 3 and 2
-            // points, 1 of 1001.
+            // The shipped world: the first queue waits, its matching screen's cancel leaves it (111.5); the
+            // second finds "rival" (job 2) and takes the player to map 60006 with him as a robot; his fall
+            // told (111.8 u8 1) brings the win: 5 wins, 3 and 2 points, 1 of 1001.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string result = "ViewTree/MiddleLayer/BraveDuelResultView/";
             try
@@ -55,6 +86,9 @@ namespace Game.Tests
                 EngineLoop.Frames(2);
 
                 EngineLoop.click(Client.Shown("ViewTree/MiddleLayer/BraveDuelView/btn_start"));
+                Client.TapShown("ViewTree/TopUILabyer/MatchingView/btn_cel");
+                Client.Frames(() => !Singleton<MatchingView>.Instance.IsOpened);
+                Client.Tap("ViewTree/MiddleLayer/BraveDuelView/btn_start");
                 Client.Frames(() => MapParser.Instance.MapId == 60006 && AppMap.Instance.GetPlayer("77")?.Controller != null);
                 Assert.Equal("rival", Singleton<BraveDuelMode>.Instance.EnemyName);
                 Assert.True(MapParser.Instance.isBraveDuel);
