@@ -20,7 +20,7 @@ namespace Game.Tests
             {
                 Client.EnterWorld(server);
                 ExperienceTests.Join(183, "ckb_jjkq");
-                Client.Frames(() => mode.roomList.Count > 1 && view.IsOpened);
+                Client.Frames(() => mode.roomList.Count > 1 && view.IsOpened && view.FindChild("panel/grid").GetComponent<ItemAsynCreater>().itemList.Count == 8);
 
                 Assert.True(view.IsOpened);
                 Assert.Equal("host", mode.roomList[0].name);
@@ -49,19 +49,62 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheDuelRoomsWindowOpenedAgainBuildsItsBrawlPartOnItsNewObject()
+        public void TheDuelRoomsWindowOpenedAgainBuildsItsBrawlPartOnItsNewObjectWithItsRanking()
         {
-            // PVPPKView is destroyed on its close; opened again, its brawl part (luan) is set up anew.
+            // PVPPKView is destroyed on its close; opened again, its brawl part (luan) is set up anew and,
+            // shown with the window, lists the brawl's ranking (82.30: "ace", "hero") and my place (82.31: 2).
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string luan = "ViewTree/MiddleLayer/PKView/luan/";
             try
             {
                 ExperienceTests.Join(183, "ckb_jjkq");
                 Client.TapShown("ViewTree/MiddleLayer/PKView/btn_close");
                 ExperienceTests.Join(183, "ckb_jjkq");
-                Client.Shown("ViewTree/MiddleLayer/PKView/luan/btn_start");
+                Client.Shown(luan + "btn_start");
+                Assert.Equal("[ff7000]ace[-]", Client.Shown(luan + "panel/rankGrid/00/lab_name").GetComponent<UILabel>().text);
+                Assert.Equal("[da08f3]hero[-]", EngineLoop.Find(luan + "panel/rankGrid/01/lab_name").GetComponent<UILabel>().text);
+                Client.Frames(() => EngineLoop.Find(luan + "MyRankItem/lab_rank").GetComponent<UILabel>().text != "");
+                Assert.Equal("[da08f3]2[-]", EngineLoop.Find(luan + "MyRankItem/lab_rank").GetComponent<UILabel>().text);
             }
             finally
             {
+                Singleton<PVPPKView>.Instance.CloseView();
+                Singleton<ExperienceView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void ACreatedRoomInvitesTakesInAGuestCountsDownSendsHimAwayAndIsLeft()
+        {
+            // Shipped: an empty slot's btn_createRoom (82.3) opens room 9 with the player (82.2); the invite
+            // (82.20) goes to the chat and "guest" comes (82.5, the room asked again); the owner's start
+            // (82.9) counts down (82.10); the expel (82.7) leaves the player alone; btn_quit (82.6) goes back
+            // to the rooms.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string room = "ViewTree/MiddleLayer/PKRoom/";
+            try
+            {
+                ExperienceTests.Join(183, "ckb_jjkq");
+                Client.TapShown("ViewTree/MiddleLayer/PKView/panel/grid/item(Clone)#2/btn_createRoom");
+                Assert.Equal("80 hero", Client.Shown(room + "grid/item(Clone)#0/lab_title").GetComponent<UILabel>().text);
+                Client.Frames(() => Time.time >= 8f); // the invite's 8 s wait counts from the game's start
+                Client.Tap(room + "btn_invite");
+                Assert.Equal("80 guest", Client.Shown(room + "grid/item(Clone)#1/lab_title").GetComponent<UILabel>().text);
+                Assert.Equal(9u, Singleton<PVPPKMode>.Instance.roomID);
+                Client.Tap(room + "btn_start");
+                Assert.Matches("^[89]$", Client.Shown(room + "lab_ds").GetComponent<UILabel>().text);
+                Client.Tap(room + "grid/item(Clone)#1/btn_expel");
+                Client.Frames(() => !EngineLoop.Find(room + "grid/item(Clone)#1/lab_title").activeSelf);
+                Assert.False(EngineLoop.Find(room + "lab_ds").activeSelf);
+                Client.TapShown(room + "btn_invite");
+                Client.Tap(room + "btn_quit");
+                Client.Shown("ViewTree/MiddleLayer/PKView/panel/grid/item(Clone)#2/btn_createRoom");
+                Assert.False(Singleton<PVPPKRoom>.Instance.IsOpened);
+            }
+            finally
+            {
+                Singleton<PVPPKRoom>.Instance.CloseView();
                 Singleton<PVPPKView>.Instance.CloseView();
                 Singleton<ExperienceView>.Instance.CloseView();
                 Client.Stop(server);

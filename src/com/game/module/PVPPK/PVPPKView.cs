@@ -41,6 +41,7 @@ namespace com.game.module.PVPPK
 		protected override void Init()
 		{
 			luanDou.buildView(FindChild("luan"));
+			luanDou.Show(); // the brawl part listens for its ranking while the window is open
 			FindInChild<UIWidgetContainer>("rule").onClick = go =>
 			{
 				com.game.Public.Rules.RulesView.instance.ShowWindow(183);
@@ -120,6 +121,7 @@ namespace com.game.module.PVPPK
 
 		public override void Clear()
 		{
+			luanDou.Hide();
 			luanDou.Clear();
 			base.Clear();
 		}
