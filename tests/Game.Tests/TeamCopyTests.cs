@@ -4,6 +4,7 @@ using com.game.module.test;
 using com.game.Public.Confirm;
 using com.game.module.main;
 using com.game.vo;
+using com.game.module.map;
 using UnityEngine;
 using Xunit;
 
@@ -105,6 +106,71 @@ namespace Game.Tests
                 Client.Tap("ViewTree/MiddleLayer/CopyFailView/btn_return");
                 Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<MainView>.Instance.IsOpened);
                 Assert.True(Singleton<MainView>.Instance.IsOpened);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void AFriendInvitedFromTheTeamsEmptyPlaceJoinsTheTeam()
+        {
+            // Shipped: btn_MultiMatch asks who can be invited (49.12: the friend "rose", 30003, as the friend
+            // window lists her, 7.1); the team window's empty place juese2 opens the invitations, whose row's
+            // btn_invite (49.8) brings her into the team (49.5).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string select = "ViewTree/TopLayer/TeamCopySelectView/left/friend/scrollView/grid/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_friend");
+                Client.TapShown("ViewTree/MiddleLayer/FriendView/btn_close");
+                Singleton<TeamCopyView>.Instance.selectCopyItem = null; // an earlier opening's row: wait for this one's list
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_62");
+                Client.Frames(() => Singleton<TeamCopyView>.Instance.selectCopyItem != null);
+                Client.TapShown("ViewTree/MiddleLayer/TeamCopyView/btn_MultiMatch");
+                Client.TapShown("ViewTree/MiddleLayer/TeamCopyMatchView/juese2");
+                Assert.Equal("rose", Client.Shown(select + "30003/name").GetComponent<UILabel>().text);
+                Client.Frames(() => Time.time > 15f); // a player is invited once 15 s of play have passed
+                Client.Tap(select + "30003/btn_invite");
+                Assert.Equal("rose", Client.Shown("ViewTree/MiddleLayer/TeamCopyMatchView/juese2/name").GetComponent<UILabel>().text);
+            }
+            finally
+            {
+                Singleton<TeamCopySelectView>.Instance.CloseView();
+                Singleton<TeamCopyMatchView>.Instance.CloseView();
+                Singleton<TeamCopyView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void AWonTeamCopysAwardShowsTheTeamsGradesAndATeammateIsPraised()
+        {
+            // Shipped: dungeon 91003's team (49.4) and match (49.2 type 2) bring the robots and the grades
+            // (49.14: the hero S, ally1 A, ally2 B) to map 91003, whose guard falls to the first skill; the
+            // award shows the grades and ally1's zan praises him (49.15).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string rate = "ViewTree/MiddleLayer/CopyAwardView/teamCopyRate/";
+            try
+            {
+                Singleton<TeamCopyView>.Instance.selectCopyItem = null;
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_62");
+                Client.TapShown("ViewTree/MiddleLayer/TeamCopyView/scrollView/grid/item(Clone)#1");
+                Client.TapShown("ViewTree/MiddleLayer/TeamCopyView/btn_MultiMatch");
+                Client.TapShown("ViewTree/MiddleLayer/TeamCopyMatchView/btn_match");
+                Client.Frames(() => MapParser.Instance.MapId == 91003 && AppMap.Instance.monsterList.Count > 0
+                    && AppMap.Instance.monsterList[0].Controller?.AttackController != null && !MapMode.DisableInput
+                    && AppMap.Instance.me.Controller.SkillController.IsSkillCdReady(4));
+                EngineLoop.Wait(2); // the guard, born, comes within the skill's reach
+                Client.Tap("ViewTree/BaseLayer/BattleView/skills/jineng/btn_jineng1");
+                Assert.Equal("ally1", Client.Shown(rate + "1/name").GetComponent<UILabel>().text);
+                Assert.Equal("[FED600]S[-]", EngineLoop.Find(rate + "0/pinji").GetComponent<UILabel>().text);
+                Client.Tap(rate + "1/1");
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("TeamCopyControl_700ally1TeamCopyControl_800"));
+                Assert.Contains("TeamCopyControl_700ally1TeamCopyControl_800", EngineLoop.Dump("ViewTree/TopUILabyer"));
+                Client.TapShown("ViewTree/MiddleLayer/CopyAwardView/win/bottom/btn_close");
+                Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<MainView>.Instance.IsOpened);
             }
             finally
             {
