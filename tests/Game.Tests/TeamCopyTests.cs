@@ -5,6 +5,7 @@ using com.game.Public.Confirm;
 using com.game.module.main;
 using com.game.vo;
 using com.game.module.map;
+using Com.Game.Module.Guild;
 using UnityEngine;
 using Xunit;
 
@@ -140,6 +141,38 @@ namespace Game.Tests
                 Singleton<TeamCopySelectView>.Instance.CloseView();
                 Singleton<TeamCopyMatchView>.Instance.CloseView();
                 Singleton<TeamCopyView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void AGuildMemberInvitedFromTheInvitationsGuildTabJoinsTheTeam()
+        {
+            // Shipped: with a guild created, the invitations' guild tab asks its members for a team (31.53
+            // type 2: "ann"), whose btn_invite (49.8 channel 3) brings her into the team (49.5).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string select = "ViewTree/TopLayer/TeamCopySelectView/left/";
+            try
+            {
+                GuildTests.CreateGuild();
+                Singleton<GuildView>.Instance.CloseView();
+                Singleton<TeamCopyView>.Instance.selectCopyItem = null;
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_62");
+                Client.Frames(() => Singleton<TeamCopyView>.Instance.selectCopyItem != null);
+                Client.TapShown("ViewTree/MiddleLayer/TeamCopyView/btn_MultiMatch");
+                Client.TapShown("ViewTree/MiddleLayer/TeamCopyMatchView/juese2");
+                Client.TapShown(select + "function/1btn_guild");
+                Assert.Equal("ann", Client.Shown(select + "guild/scrollView/grid/10002/name").GetComponent<UILabel>().text);
+                Client.Frames(() => Time.time > 15f); // a player is invited once 15 s of play have passed
+                Client.Tap(select + "guild/scrollView/grid/10002/btn_invite");
+                Assert.Equal("ann", Client.Shown("ViewTree/MiddleLayer/TeamCopyMatchView/juese2/name").GetComponent<UILabel>().text);
+            }
+            finally
+            {
+                Singleton<TeamCopySelectView>.Instance.CloseView();
+                Singleton<TeamCopyMatchView>.Instance.CloseView();
+                Singleton<TeamCopyView>.Instance.CloseView();
+                GuildTests.Leave();
                 Client.Stop(server);
             }
         }
