@@ -206,5 +206,32 @@ namespace Game.Tests
             List<Vector2> path = astar.FindPath(new Vector2(0, 0), new Vector2(4, 0), 1, true);
             Assert.Equal(new List<Vector2> { new Vector2(0, 4), new Vector2(4, 4), new Vector2(4, 0) }, path);
         }
+
+        [Fact]
+        public void OnAMapThatOffersItThePlayerChoosesHisPkMode()
+        {
+            // Shipped: the city thief's map 17001 offers the PK mode (choice_pk): the fight screen's part,
+            // its lab_mode and the guild's mode (tips/grid/item2) change it (3.53: mode 2); lost in its time,
+            // CopyFailView leaves.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string part = "ViewTree/BaseLayer/BattleView/PKModeView/";
+            try
+            {
+                ExperienceTests.Join(181);
+                Client.TapShown("ViewTree/MiddleLayer/TreasureRobView/btnGo");
+                Client.TapShown(part + "lab_mode");
+                Client.TapShown(part + "tips/grid/item2");
+                Client.Frames(() => EngineLoop.Find(part + "lab_mode").GetComponent<UILabel>().text == "PKModeView_200");
+                Assert.Equal(2, MeVo.instance.pkMode);
+                Assert.False(EngineLoop.Find(part + "tips").activeSelf);
+                EngineLoop.Wait(61);
+                Client.TapShown("ViewTree/MiddleLayer/CopyFailView/btn_return");
+                Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<com.game.module.main.MainView>.Instance.IsOpened);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }

@@ -103,6 +103,8 @@ namespace com.game.module.battle
             Singleton<Assets.Scripts.com.game.module.KingWar.KingWarTipsView>.Instance.CloseView();
             Singleton<Assets.Scripts.com.game.module.KingWar.KingWarFinalFightView>.Instance.gameObject = FindChild("KingWarFinalFightView");
             Singleton<Assets.Scripts.com.game.module.KingWar.KingWarFinalFightView>.Instance.CloseView();
+            Singleton<PKModeView>.Instance.gameObject = FindChild("PKModeView"); // the PK mode of a map that offers it
+            Singleton<PKModeView>.Instance.CloseView();
             Singleton<Com.Game.Module.TeamCopy.TeamCopyTipsView>.Instance.gameObject = FindChild("TeamCopyTipsView");
             Singleton<Com.Game.Module.TeamCopy.TeamCopyTipsView>.Instance.CloseView();
         }
