@@ -208,22 +208,50 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void OnAMapThatOffersItThePlayerChoosesHisPkMode()
+        public void OnTheCityThiefsMapABuffTrapGivesItsBuffAndThePlayerChoosesHisPkMode()
         {
-            // Shipped: the city thief's map 17001 offers the PK mode (choice_pk): the fight screen's part,
-            // its lab_mode and the guild's mode (tips/grid/item2) change it (3.53: mode 2); lost in its time,
-            // CopyFailView leaves.
+            // Shipped: on the city thief's map 17001 the buff trap at the player's feet (4.7) is touched
+            // (4.20): it goes (4.8) and its buff 110002 comes (3.2). The map offers the PK mode (choice_pk):
+            // the fight screen's part, its lab_mode and the guild's mode (tips/grid/item2) change it (3.53:
+            // mode 2); lost in its time, CopyFailView leaves.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string part = "ViewTree/BaseLayer/BattleView/PKModeView/";
             try
             {
                 ExperienceTests.Join(181);
                 Client.TapShown("ViewTree/MiddleLayer/TreasureRobView/btnGo");
+                Client.Frames(() => MeVo.instance.Buffer.Exists(buff => buff.id == 110002));
+                Assert.Null(AppMap.Instance.GetTrapDisplay(1));
                 Client.TapShown(part + "lab_mode");
                 Client.TapShown(part + "tips/grid/item2");
                 Client.Frames(() => EngineLoop.Find(part + "lab_mode").GetComponent<UILabel>().text == "PKModeView_200");
                 Assert.Equal(2, MeVo.instance.pkMode);
                 Assert.False(EngineLoop.Find(part + "tips").activeSelf);
+                EngineLoop.Wait(61);
+                Client.TapShown("ViewTree/MiddleLayer/CopyFailView/btn_return");
+                Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<com.game.module.main.MainView>.Instance.IsOpened);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void OnTheGoldCopyAGoldTrapAtThePlayersFeetGivesHimGoldThatTheServerTakes()
+        {
+            // Shipped: on the first gold copy 30201 the gold trap (4.7) gives 50 gold a second, each told to
+            // the server (8.14), whose answer the copy adds up; lost in its time, CopyFailView leaves.
+            ServerLog log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            try
+            {
+                Client.EnterWorld(server);
+                ExperienceTests.Join(137);
+                Client.TapShown("ViewTree/MiddleLayer/DailyDungeonEnterView/btnFightNormal");
+                Client.Frames(() => MapParser.Instance.MapId == 30201 && Com.Game.Module.Copy.CopyMode.Instance.Gold >= 100);
+                Assert.Contains("request 8.14", log.ToString());
+                Assert.Equal(0u, Com.Game.Module.Copy.CopyMode.Instance.Gold % 50);
                 EngineLoop.Wait(61);
                 Client.TapShown("ViewTree/MiddleLayer/CopyFailView/btn_return");
                 Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<com.game.module.main.MainView>.Instance.IsOpened);
