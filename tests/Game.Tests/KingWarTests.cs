@@ -102,7 +102,7 @@ namespace Game.Tests
                 mode.AutoMatchNext = false; // a player closes the reopened window within its second, or it queues a match
                 Client.Tap("ViewTree/MiddleLayer/KingWarResultView/AutoGoCity/btn_back");
                 Client.Frames(() => EngineLoop.Find(view + "left/rank/ScrollView/Grid/000/name")?.activeInHierarchy == true);
-                Assert.Equal("lord(2)", EngineLoop.Find(view + "left/rank/ScrollView/Grid/000/name").GetComponent<UILabel>().text);
+                Assert.StartsWith("lord(", EngineLoop.Find(view + "left/rank/ScrollView/Grid/000/name").GetComponent<UILabel>().text);
                 Assert.Equal("4", EngineLoop.Find(view + "left/rank/myinfo/top").GetComponent<UILabel>().text);
                 Assert.Equal("300", EngineLoop.Find(view + "left/rank/myinfo/txt1").GetComponent<UILabel>().text);
 

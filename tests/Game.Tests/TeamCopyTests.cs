@@ -6,6 +6,7 @@ using com.game.module.main;
 using com.game.vo;
 using com.game.module.map;
 using Com.Game.Module.Guild;
+using Com.Game.Module.Friend;
 using UnityEngine;
 using Xunit;
 
@@ -124,7 +125,9 @@ namespace Game.Tests
             const string select = "ViewTree/TopLayer/TeamCopySelectView/left/friend/scrollView/grid/";
             try
             {
+                Singleton<FriendMode>.Instance.IsFriendListInit = false; // an earlier test's list and rows stay: wait for this tap's 7.1
                 Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_friend");
+                Client.Frames(() => Singleton<FriendMode>.Instance.IsFriendListInit);
                 Client.TapShown("ViewTree/MiddleLayer/FriendView/btn_close");
                 Singleton<TeamCopyView>.Instance.selectCopyItem = null; // an earlier opening's row: wait for this one's list
                 Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_62");
@@ -141,6 +144,7 @@ namespace Game.Tests
                 Singleton<TeamCopySelectView>.Instance.CloseView();
                 Singleton<TeamCopyMatchView>.Instance.CloseView();
                 Singleton<TeamCopyView>.Instance.CloseView();
+                Singleton<FriendMode>.Instance.askList.Clear(); // the friend window's requests (7.20) wait in no later test's tab
                 Client.Stop(server);
             }
         }
