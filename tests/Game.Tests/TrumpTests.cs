@@ -91,7 +91,7 @@ namespace Game.Tests
                 Client.Frames(() => TrumpOperationView.Instance.IsOpened);
                 Client.TapShown(op + "function/equip");
                 Client.Shown(op + "equip/right/content/PageView/0/24");
-                Assert.Equal("0/50", EngineLoop.Find(op + "equip/right/lab_capacity").GetComponent<UILabel>().text);
+                Assert.Equal("1/50", EngineLoop.Find(op + "equip/right/lab_capacity").GetComponent<UILabel>().text);
                 Client.TapShown(op + "function/yuhun");
                 Assert.NotNull(Client.Shown(op + "yuhun/right/content/PageView/0").GetComponent<ItemAsynCreater>());
             }
@@ -415,6 +415,32 @@ namespace Game.Tests
             finally
             {
                 Singleton<PetEquipTipsView>.Instance.CloseView();
+                ClosePets(server);
+            }
+        }
+
+        [Fact]
+        public void ThePetsEquipmentStoresPieceIsWornFromItsTips()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                OpenPet(192);
+                Client.TapShown(Op + "function/equip");
+                // The store's piece 100402 of place 2 (5.1 of store 11) in the first cell; pet 7's place 2 offers it.
+                Client.Frames(() => Text(Op + "equip/right/lab_capacity") == "1/50");
+                string cell = Op + "equip/right/content/PageView/0/0";
+                Assert.Equal(100402u, Client.Shown(cell).GetComponent<ItemContainer>().GoodsId);
+                Client.Shown(Op + "equip/left/2/add");
+                Client.Tap(cell);
+                Client.TapShown("ViewTree/TopUILabyer/PetEquipTipsView/btnGrid/btn_equip");
+                // Worn (38.35): the piece in pet 7's place 2 (38.8), the store empty (5.1).
+                Client.Frames(() => Text(Op + "equip/right/lab_capacity") == "0/50");
+                Assert.Equal(100402u, EngineLoop.Find(Op + "equip/left/2").GetComponent<ItemContainer>().GoodsId);
+                Assert.Equal(0u, EngineLoop.Find(cell).GetComponent<ItemContainer>().GoodsId);
+            }
+            finally
+            {
                 ClosePets(server);
             }
         }

@@ -18,8 +18,9 @@ namespace Com.Game.Module.Role
     /// deletes (5_2) of the bag stores, opened slots (5_16) and attribute pills (5_27, 5_28); the
     /// results of using (5_3, 5_4), selling (5_5), combining (5_8), tidying (5_17) and the gifts
     /// (5_21, 5_25, 5_26): a refusal shows its error, goods given show in the new-items alert. The
-    /// warehouse's replies go to WarehouseMode, the card store's to CardMode; other stores belong to
-    /// their own controls.
+    /// warehouse's replies go to WarehouseMode, the card store's to CardMode, the pet equipment's
+    /// (5_1; a count of 0 takes a piece out) to TrumpEquipMode; other stores belong to their own
+    /// controls.
     /// </summary>
     public class GoodsControl : BaseControl<GoodsControl>
     {
@@ -157,6 +158,10 @@ namespace Com.Game.Module.Role
             else if (msg.repos == com.game.consts.GoodsConst.REPOS_CARD)
             {
                 Singleton<Com.Game.Module.Card.CardMode>.Instance.updateItems(msg.goodsInfo);
+            }
+            else if (msg.repos == com.game.consts.GoodsConst.REPOS_PETEQUIP)
+            {
+                Singleton<Com.Game.Module.Trump.TrumpEquipMode>.Instance.UpdateGoodsInfo(msg.goodsInfo);
             }
         }
 
