@@ -37,7 +37,7 @@ namespace Game.Tests
         public void TheIdentifyWindowsChangeTabOpensItsPanelWithTheBagsPiece()
         {
             // EquipZhuanZhiView.OpenView(id) called itself till the stack overflowed; now the tab opens its panel
-            // listing the bag's piece 20001 (slot 4).
+            // listing the bag's pieces (20001 of slot 4 after 21003).
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string Window = "ViewTree/MiddleLayer/Identify/";
             try
@@ -47,10 +47,50 @@ namespace Game.Tests
                 Client.TapShown("ViewTree/TopUILabyer/EquiptTipsCompareView/left/EquiptTipsView/btnGrid/btn_identify");
                 Client.TapShown(Window + "function/chb_menu_zhuanzhi");
                 Assert.Equal("EquipZhuanZhiView_200", Client.Shown(Window + "changezhi/left/Label").GetComponent<UILabel>().text);
-                ItemContainer piece = Client.Shown(Window + "changezhi/SimpleBag/equipList/0").GetComponent<ItemContainer>();
+                ItemContainer piece = Client.Shown(Window + "changezhi/SimpleBag/equipList/1").GetComponent<ItemContainer>();
                 Client.Frames(() => piece.GoodsId != 0);
                 Assert.Equal(20001u, piece.GoodsId);
                 Client.Tap(Window + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheAdvancedAndHolyTabsRollTheIdentifiedPieceAndSaveTheRoll()
+        {
+            // The shipped bag's identified piece 21003 (id 140: appraised 120 of attribute 2, holy 50 of 3). The
+            // advanced tab's roll (14.20) gives 150, saved by 14.34; the holy tab's (14.60) 90, saved by 14.62.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string Left = "ViewTree/MiddleLayer/Identify/identify/left/", Bag = "ViewTree/MiddleLayer/Identify/identify/SimpleBag/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_beibao");
+                Client.TapShown("ViewTree/MiddleLayer/BagView/content/PageView/0/3");
+                Client.TapShown("ViewTree/TopUILabyer/EquiptTipsCompareView/left/EquiptTipsView/btnGrid/btn_identify");
+                foreach (string tab in new[] { "chb_menu_gaoji_identify", "chb_menu_holy_identify" })
+                {
+                    Client.TapShown("ViewTree/MiddleLayer/Identify/function/" + tab);
+                    // The tab's picker opens anew on the worn pieces' tab; the bag's lists the piece.
+                    Client.Frames(() => EngineLoop.Find(Bag + "tab/onbody")?.GetComponent<UIToggle>().value == true);
+                    Client.TapShown(Bag + "tab/onbag");
+                    ItemContainer piece = Client.Shown(Bag + "equipList/0").GetComponent<ItemContainer>();
+                    Client.Frames(() => piece.GoodsId == 21003);
+                    EngineLoop.click(piece.gameObject);
+                    Assert.Equal("3/1", EngineLoop.Find(Left + "item/num").GetComponent<UILabel>().text);
+                    Client.Tap(Left + "btn");
+                    UILabel roll = Client.Shown(Left + "advance/newAttr/label").GetComponent<UILabel>();
+                    Assert.Equal("2/1", EngineLoop.Find(Left + "item/num").GetComponent<UILabel>().text);
+                    string rolled = roll.text;
+                    Client.Tap(Left + "advance/newAttr/btn_save");
+                    UILabel current = EngineLoop.Find(Left + "advance/curAttr/label").GetComponent<UILabel>();
+                    Client.Frames(() => current.text == rolled);
+                    Assert.Equal(tab == "chb_menu_holy_identify" ? "[ff7000]PropertyConst.att_p_min：90[-]\n" : "[da08f3]PropertyConst.mp：150[-]\n", current.text);
+                    Assert.False(EngineLoop.Find(Left + "advance/newAttr").activeSelf);
+                }
+                Client.Tap("ViewTree/MiddleLayer/Identify/btn_close");
             }
             finally
             {
