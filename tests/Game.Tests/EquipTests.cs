@@ -33,5 +33,41 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheSecondSetPutsTheBagsIdentifiedPieceOnAndTakesItOff()
+        {
+            // Set 2 bought (5.33); the bag's identified piece 21003 (id 140) put on in it (5.6) stands in its
+            // position 2 slot; taken off (5.7), it is back in the set window's bag.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string View = "ViewTree/MiddleLayer/EquipSetView/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_renwu");
+                Client.TapShown("ViewTree/MiddleLayer/RoleView/Property/btn_set");
+                Client.TapShown(View + "tab/grid/0(Clone)");
+                Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
+                Client.Frames(() => EngineLoop.Find(View + "tab/grid/0(Clone)/price")?.activeSelf == false);
+                Client.Tap(View + "tab/grid/0(Clone)");
+                ItemContainer bag = EngineLoop.Find(View + "bagList/0").GetComponent<ItemContainer>();
+                Assert.Equal(21003u, bag.GoodsId);
+                Client.Tap(View + "bagList/0");
+                Client.TapShown("ViewTree/TopUILabyer/EquiptTipsView/btnGrid/btn_equip");
+                ItemContainer slot = EngineLoop.Find(View + "equipList/2").GetComponent<ItemContainer>();
+                Client.Frames(() => slot.GoodsId == 21003);
+                Assert.Equal(0u, bag.GoodsId);
+
+                Client.Tap(View + "equipList/2");
+                Client.TapShown("ViewTree/TopUILabyer/EquiptTipsView/btnGrid/btn_temp(Clone)");
+                Client.Frames(() => bag.GoodsId == 21003);
+                Assert.Equal(0u, slot.GoodsId);
+                Client.Tap(View + "btn_close");
+                Client.TapShown("ViewTree/MiddleLayer/RoleView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
