@@ -69,5 +69,50 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void APiecesPraiseCountsOneMore()
+        {
+            // The bag's piece 21003 (slot 10) has no praise; the world's 10.52 praises it and 10.53 counts 1.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string Tips = "ViewTree/TopUILabyer/EquiptTipsView/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_beibao");
+                Client.TapShown("ViewTree/MiddleLayer/BagView/content/PageView/0/9");
+                UILabel praise = Client.Shown(Tips + "praise").GetComponent<UILabel>();
+                Assert.Equal("0", praise.text);
+                Client.Tap(Tips + "btn_praise");
+                Client.Frames(() => praise.text == "1");
+                Assert.Equal("1", praise.text);
+                Client.Tap(Tips + "btn_close");
+                Client.TapShown("ViewTree/MiddleLayer/BagView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void AColourFivePieceShownSaysItsNameOnTheWorldChannel()
+        {
+            // The bag's piece 21003 is of colour 5, so its tips offer btn_show (10.50): the world's line names it.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_beibao");
+                Client.TapShown("ViewTree/MiddleLayer/BagView/content/PageView/0/9");
+                Client.TapShown("ViewTree/TopUILabyer/EquiptTipsView/btnGrid/btn_show");
+                const string Chat = "ViewTree/BaseLayer/MainView/left/MainChat/ChatSmallView/TXT";
+                Client.Frames(() => EngineLoop.Dump(Chat).Contains("equip_21003"));
+                Assert.Contains("content [UIWidgetContainer] [UILabel \"[url=10001]hero[/url]: equip_21003\"]", EngineLoop.Dump(Chat));
+                Client.Tap("ViewTree/MiddleLayer/BagView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
