@@ -149,5 +149,65 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void AtAGradesTopTheStrengtheningsUpButtonRaisesTheGrade()
+        {
+            // The shipped world: position 3 (worn piece 21004) at grade 0's top, strengthening 10, shows btn_up
+            // alone; its 14.6 comes with position 3 at grade 1 (14.2), and the strengthening buttons return.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string Info = "ViewTree/MiddleLayer/Alchemy/EquipmentIntensify/info/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_lianbaolu");
+                Client.TapShown("ViewTree/MiddleLayer/Alchemy/EquipmentIntensify/SimpleEquipList/3");
+                Assert.False(EngineLoop.Find(Info + "btn_cer").activeSelf);
+                Client.TapShown(Info + "btn_up");
+                Client.Shown(Info + "btn_cer");
+                Assert.Equal("[4e321e]1StrengthenView_40010[-]", EngineLoop.Find(Info + "equipInfo/curLv").GetComponent<UILabel>().text);
+                Assert.False(EngineLoop.Find(Info + "btn_up").activeSelf);
+                Client.Tap("ViewTree/MiddleLayer/Alchemy/EquipmentIntensify/SimpleEquipList/1"); // the list keeps its choice
+                Client.Tap("ViewTree/MiddleLayer/Alchemy/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheRefineTabRefinesToARoundsEndAndItsExtractTakesTheStones()
+        {
+            // Position 3 refined 11 of the top 12 (SysPurify): the refine (14.3) brings 12, whose button asks for
+            // the extract; ExtractView's stones 100110 picked, 14.46 gives extract level 1.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string Info = "ViewTree/MiddleLayer/Alchemy/Refine/info/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_lianbaolu");
+                Client.TapShown("ViewTree/MiddleLayer/Alchemy/function/chb_menu_refine");
+                Client.TapShown("ViewTree/MiddleLayer/Alchemy/Refine/SimpleEquipList/3");
+                UILabel button = EngineLoop.Find(Info + "btn/label").GetComponent<UILabel>();
+                Assert.Equal("RefineView_100", button.text);
+                Client.Tap(Info + "btn");
+                Client.Frames(() => button.text == "RefineView_2000");
+                Assert.Equal("[8f602f]RefineView_700[-][4e321e]12%[-]", EngineLoop.Find(Info + "equipInfo/curLv").GetComponent<UILabel>().text);
+
+                Client.Tap(Info + "btn");
+                Client.TapShown("ViewTree/MiddleLayer/ExtractView/item0");
+                Assert.Equal("3/3", EngineLoop.Find("ViewTree/MiddleLayer/ExtractView/item0/num").GetComponent<UILabel>().text);
+                Client.Tap("ViewTree/MiddleLayer/ExtractView/btnOk");
+                UILabel level = EngineLoop.Find("ViewTree/MiddleLayer/ExtractView/exp/lv").GetComponent<UILabel>();
+                Client.Frames(() => level.text == "lv.1");
+                Assert.Equal("lv.1", level.text);
+                Client.Tap("ViewTree/MiddleLayer/ExtractView/btnClose");
+                Client.Tap("ViewTree/MiddleLayer/Alchemy/Refine/SimpleEquipList/1"); // the list keeps its choice
+                Client.Tap("ViewTree/MiddleLayer/Alchemy/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
