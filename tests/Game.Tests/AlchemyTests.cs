@@ -209,5 +209,75 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheGemTabSetsTheGemStoresGemInThePiece()
+        {
+            // Position 3's piece takes gems of subtype 1: the gem store's 3 of 300011 listed; a gem's tips set
+            // one in (14.21): its first hole holds it, 2 left in the list. The window is loaded again (destroyed
+            // on close): GemView kept the destroyed holes and drew on them.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string Gem = "ViewTree/MiddleLayer/Alchemy/GemView/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_lianbaolu");
+                Client.TapShown("ViewTree/MiddleLayer/Alchemy/function/chb_menu_Fuwen");
+                Client.Tap("ViewTree/MiddleLayer/Alchemy/btn_close");
+                Client.Frames(() => EngineLoop.Find("ViewTree/MiddleLayer/Alchemy") == null);
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_lianbaolu");
+                Client.TapShown("ViewTree/MiddleLayer/Alchemy/function/chb_menu_Fuwen");
+                Client.TapShown(Gem + "SimpleEquipList/3");
+                Client.TapShown(Gem + "panel/grid/item(Clone)");
+                Client.TapShown("ViewTree/TopUILabyer/GemTipsView/btn_2");
+                ItemContainer hole = EngineLoop.Find(Gem + "slot/item1").GetComponent<ItemContainer>();
+                Client.Frames(() => hole.GoodsId == 300011);
+                Assert.Equal(300011u, hole.GoodsId);
+                Assert.Equal("2", EngineLoop.Find(Gem + "panel/grid/item(Clone)/num").GetComponent<UILabel>().text);
+                Assert.Equal("1", EngineLoop.Find(Gem + "info/lab_currLv").GetComponent<UILabel>().text);
+                Client.Tap(Gem + "SimpleEquipList/1"); // the list keeps its choice
+                Client.Tap("ViewTree/MiddleLayer/Alchemy/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheGemTabsOneKeyInsetFillsTheHolesWhoseGemIsCombinedAndTakenOut()
+        {
+            // btn_onekey_inset (14.24) sets the store's three 300011 in; the first's tips combine it into 300012
+            // (14.23), then take that out (14.22), each answer with position 3's gems anew (14.2).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string Gem = "ViewTree/MiddleLayer/Alchemy/GemView/", Tips = "ViewTree/TopUILabyer/GemTipsView/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_lianbaolu");
+                Client.TapShown("ViewTree/MiddleLayer/Alchemy/function/chb_menu_Fuwen");
+                Client.TapShown(Gem + "SimpleEquipList/3");
+                Client.TapShown(Gem + "btn_onekey_inset");
+                ItemContainer first = EngineLoop.Find(Gem + "slot/item1").GetComponent<ItemContainer>();
+                ItemContainer third = EngineLoop.Find(Gem + "slot/item3").GetComponent<ItemContainer>();
+                Client.Frames(() => third.GoodsId == 300011);
+                Assert.Equal(300011u, first.GoodsId);
+                Assert.False(EngineLoop.Find(Gem + "panel/grid/item(Clone)").activeSelf);
+
+                Client.Tap(Gem + "slot/item1");
+                Client.TapShown(Tips + "btn_1");
+                Client.Frames(() => first.GoodsId == 300012);
+                Assert.Equal(0u, third.GoodsId);
+                Client.Tap(Gem + "slot/item1");
+                Assert.Equal("RuneView_900", Client.Shown(Tips + "btn_2/label").GetComponent<UILabel>().text);
+                Client.Tap(Tips + "btn_2");
+                Client.Frames(() => first.GoodsId == 0);
+                Assert.Equal("3", EngineLoop.Find(Gem + "panel/grid/item(Clone)/num").GetComponent<UILabel>().text);
+                Client.Tap(Gem + "SimpleEquipList/1"); // the list keeps its choice
+                Client.Tap("ViewTree/MiddleLayer/Alchemy/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }

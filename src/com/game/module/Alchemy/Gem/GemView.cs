@@ -85,6 +85,7 @@ namespace com.game.module.Alchemy.Gem
             btn_onekey_unload = this.FindInChild<Button>("btn_onekey_unload");
             // Ten slots, item1..item10, indexed 0..9; SelectPart reads equipPos.gemList against
             // the same indices.
+            this.slotList.Clear();
             for (int i = 0; i < 10; i++)
             {
                 GemSlotItem sitem = FindChild("slot/item" + (i + 1)).AddComponent<GemSlotItem>();
