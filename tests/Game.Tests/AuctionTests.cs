@@ -169,21 +169,41 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ThePasswordIsSet()
+        public void ThePasswordIsSetChangedAndDeleted()
         {
-            // No password (71.30): psw opens the setting window, whose confirm sets it (71.31, then 71.30 set).
+            // No password (71.30): psw opens the setting window, whose confirm sets it (71.31, then 71.30 set); psw
+            // again opens the change window: btn_update's window changes it (71.33), btn_cancel's deletes it (71.32).
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string setting = "ViewTree/MiddleLayer/AuctionPasswordSetting/";
+            const string change = "ViewTree/MiddleLayer/AuctionPswChange/";
             try
             {
                 Open();
                 Client.Tap(View + "psw");
-                const string setting = "ViewTree/MiddleLayer/AuctionPasswordSetting/";
                 EngineLoop.type(Client.Shown(setting + "inp_1"), "abc123");
                 EngineLoop.type(EngineLoop.Find(setting + "inp_2"), "abc123");
                 Client.Tap(setting + "confirm");
                 Client.Frames(() => Singleton<AuctionMode>.Instance.isSetPsw);
-                Assert.True(Singleton<AuctionMode>.Instance.isSetPsw);
                 Assert.Null(EngineLoop.Find(setting));
+
+                Client.Tap(View + "psw");
+                Client.TapShown(change + "btn_update");
+                const string modify = "ViewTree/MiddleLayer/AuctionPswModify/";
+                EngineLoop.type(Client.Shown(modify + "inp_0"), "abc123");
+                EngineLoop.type(EngineLoop.Find(modify + "inp_1"), "xyz789");
+                EngineLoop.type(EngineLoop.Find(modify + "inp_2"), "xyz789");
+                Client.Tap(modify + "confirm");
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("AuctionControl_900"));
+                Assert.Contains("AuctionControl_900", EngineLoop.Dump("ViewTree/TopUILabyer"));
+
+                Client.Tap(View + "psw");
+                Client.TapShown(change + "btn_cancel");
+                const string cancel = "ViewTree/MiddleLayer/AuctionPswCancel/";
+                EngineLoop.type(Client.Shown(cancel + "inp_2"), "xyz789");
+                Client.Tap(cancel + "confirm");
+                Client.Frames(() => !Singleton<AuctionMode>.Instance.isSetPsw);
+                Assert.False(Singleton<AuctionMode>.Instance.isSetPsw);
+                Assert.Contains("AuctionControl_800", EngineLoop.Dump("ViewTree/TopUILabyer"));
                 Close();
             }
             finally
