@@ -107,23 +107,37 @@ namespace Game.Tests
         [Fact]
         public void ARefusedCastOffersAPaidRefresh()
         {
-            // A server refuses the cast for the day's casts (9600); the confirm buys a refresh at price 4781's
-            // first 10 diamonds (96.3): 1 bought, 1190 diamonds.
-            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 96.4\nreply 96.4 u16 9600\n");
+            // The shipped world: the first cast lands its catch; the next, cast again after the catch window, is refused
+            // for the day's casts (9600), whose confirm buys a refresh (96.3): 1 bought, 1190 diamonds; then a cast is accepted.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
+                FishingMode mode = Singleton<FishingMode>.Instance;
                 FishingView view = Singleton<FishingView>.Instance;
+                mode.fishInfo = null;
                 ExperienceTests.Join(240);
                 Client.Frames(() => view.IsOpened && view.FindInChild<UILabel>("batiAmount").text == "7");
+                List<int> codes = new List<int>();
+                mode.dataUpdated += (sender, code) => codes.Add(code);
+                EngineLoop.click(view.FindChild("btn1"));
+                Client.Frames(() => codes.Contains(FishingMode.START_FISHING));
+                EngineLoop.Wait(2f);
+                EngineLoop.click(view.FindChild("btn1"));
+                Client.Frames(() => mode.fishInfo != null);
+
+                Client.Tap("ViewTree/MiddleLayer/FishingView/fishing/window/btn1");
+                EngineLoop.Wait(1f);
                 ConfirmMgr.Instance.CurrentConfirmView = null;
                 EngineLoop.click(view.FindChild("btn1"));
                 Client.Frames(() => ConfirmMgr.Instance.CurrentConfirmView?.btnOk != null);
                 EngineLoop.click(ConfirmMgr.Instance.CurrentConfirmView.btnOk.gameObject);
-                Client.Frames(() => Singleton<FishingMode>.Instance.refreshCount == 1 && com.game.vo.MeVo.instance.diamond == 1190);
+                Client.Frames(() => mode.refreshCount == 1 && com.game.vo.MeVo.instance.diamond == 1190);
+                Assert.Equal(20, mode.getRefreshPrice());
 
-                Assert.Equal(1u, Singleton<FishingMode>.Instance.refreshCount);
-                Assert.Equal(20, Singleton<FishingMode>.Instance.getRefreshPrice());
-                Assert.Equal(1190u, com.game.vo.MeVo.instance.diamond);
+                codes.Clear();
+                EngineLoop.click(view.FindChild("btn1"));
+                Client.Frames(() => view.FindChild("btn1/diaoyu_guanquan_1").activeSelf);
+                Assert.Contains(FishingMode.START_FISHING, codes);
                 Client.Tap("ViewTree/MiddleLayer/FishingView/btn_close");
                 Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
             }
