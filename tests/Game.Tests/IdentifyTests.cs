@@ -97,5 +97,37 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheJobTabChangesTheBagsPieceIntoTheNextJobs()
+        {
+            // The job tab's picker lists the bag's pieces of goods_price 22 and 26; piece 20001 with its stone
+            // 100080 in the bag: the change (14.32) makes it 20011, whose tips show.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string Window = "ViewTree/MiddleLayer/Identify/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_beibao");
+                Client.TapShown("ViewTree/MiddleLayer/BagView/content/PageView/0/3");
+                Client.TapShown("ViewTree/TopUILabyer/EquiptTipsCompareView/left/EquiptTipsView/btnGrid/btn_identify");
+                Client.TapShown(Window + "function/chb_menu_zhuanxi");
+                Client.Frames(() => EngineLoop.Find(Window + "changejob/SimpleBag/tab/onbody")?.GetComponent<UIToggle>().value == true);
+                Client.TapShown(Window + "changejob/SimpleBag/tab/onbag");
+                ItemContainer piece = Client.Shown(Window + "changejob/SimpleBag/equipList/1").GetComponent<ItemContainer>();
+                Client.Frames(() => piece.GoodsId == 20001);
+                EngineLoop.click(piece.gameObject);
+                Assert.Equal("1/1", EngineLoop.Find(Window + "changejob/left/item/num").GetComponent<UILabel>().text);
+                Client.Tap(Window + "changejob/left/btn");
+                UILabel name = Client.Shown("ViewTree/TopUILabyer/EquiptTipsView/lab_name").GetComponent<UILabel>();
+                Assert.Equal("[1094e9][1094e9]equip_20011[-][-]", name.text);
+                Assert.Equal(20011u, EngineLoop.Find(Window + "changejob/left/equip").GetComponent<ItemContainer>().GoodsId);
+                Client.Tap("ViewTree/TopUILabyer/EquiptTipsView/btn_close");
+                Client.Tap(Window + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
