@@ -279,5 +279,35 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheRebornTabFeedsThePieceTheStonesAndShowsItsNextLevel()
+        {
+            // The bag's piece 21003 (rebirth level 5) and its reborn stones 100129: the rebirth (14.19) comes
+            // with the piece at level 6 (5.1), which the tab shows with its level's gold.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string Reborn = "ViewTree/MiddleLayer/Alchemy/Reborn/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_lianbaolu");
+                Client.TapShown("ViewTree/MiddleLayer/Alchemy/function/chb_menu_reborn");
+                Client.TapShown(Reborn + "SimpleBag/tab/onbag");
+                ItemContainer piece = Client.Shown(Reborn + "SimpleBag/equipList/1").GetComponent<ItemContainer>();
+                Client.Frames(() => piece.GoodsId == 21003);
+                EngineLoop.click(piece.gameObject);
+                Client.TapShown(Reborn + "SimpleBag/equipList/0");
+                UILabel exp = EngineLoop.Find(Reborn + "exp/label").GetComponent<UILabel>();
+                Assert.Equal("5/5", exp.text);
+                Client.Tap(Reborn + "btn_up");
+                Client.Frames(() => exp.text == "0/6");
+                Assert.Equal("6000", EngineLoop.Find(Reborn + "gold/num").GetComponent<UILabel>().text);
+                Client.Tap("ViewTree/TopUILabyer/EquiptTipsView/btn_close");
+                Client.Tap("ViewTree/MiddleLayer/Alchemy/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
