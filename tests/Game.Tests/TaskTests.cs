@@ -73,11 +73,11 @@ namespace Game.Tests
                 Assert.Equal("TaskUtil_2600TaskUtil_3400", row.Find("tips/tips").GetComponent<UILabel>().text);
 
                 // Given up (a rule: the task window offers it for other tasks than the main), the task
-                // leaves the model and its row is hidden.
+                // leaves the model and its row goes: the bounty task's row (7) moves up into its place.
                 Singleton<TaskModel>.Instance.GiveUpTask(10010);
-                Client.Frames(() => !row.gameObject.activeSelf);
+                Client.Frames(() => row.name == "7");
                 Assert.Null(Singleton<TaskModel>.Instance.CurrentMainTaskVo);
-                Assert.False(row.gameObject.activeSelf);
+                Assert.False(row.parent.GetChild(1).gameObject.activeSelf);
             }
             finally
             {

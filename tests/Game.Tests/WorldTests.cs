@@ -55,6 +55,34 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheBountyTasksNpcOffersItsFightWhichTakesThePlayerOntoTheFightMap()
+        {
+            // Shipped: the bounty task 10030 (its row "7") walks to NPC 100003, whose dialog offers its
+            // function 159, the NPC's fight: the tap asks 4.18 (role, task, help) and the world takes the
+            // player into the fight on map 20011.
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            try
+            {
+                Client.EnterWorld(server);
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/task/ScrollView/Grid/7/btn_renwu");
+                NpcDialogView view = Singleton<NpcDialogView>.Instance;
+                Client.Frames(() => view.IsOpened);
+                Assert.Equal("npc_100003", view.FindInChild<UILabel>("name").text);
+                Assert.Equal("guide_159", view.FindInChild<UILabel>("function/btnList/0/label").text);
+                Client.Tap("ViewTree/MiddleLayer/NpcDialogView/function/btnList/0");
+                Client.Frames(() => MapParser.Instance.MapId == 20011 && Singleton<com.game.module.battle.BattleView>.Instance.IsOpened);
+
+                Assert.Contains("request 4.18 (1042), 13 body bytes", log.ToString());
+                Assert.False(view.IsOpened);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void OnTheFightMapAMonsterAppearsASkillTapKillsItAndTheMainScreenComesBack()
         {
             StringWriter log = new ServerLog();

@@ -7,10 +7,10 @@ namespace com.game.module.NpcDialog
         citi = 2,
         gmqianleibaiwu = 3,
         toboss = 4,
-        finishXuanShang = 5,
-        finishShiMen = 6,
+        finishXuanShang = 159,
+        finishShiMen = 160,
         songyideng = 7,
-        starMaze = 8,
+        starMaze = 156,
         trial = 9,
         hulixinmogueti = 10,
     }
