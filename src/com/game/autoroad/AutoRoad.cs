@@ -122,6 +122,11 @@ namespace com.game.autoroad
                 MoveToNpc(uint.Parse(vo.targetId));
                 return;
             }
+            if (vo.targetType == "tznpc" && AppMap.Instance.GetServerNpc(vo.targetId) != null)
+            {
+                moveTo(AppMap.Instance.GetServerNpc(vo.targetId));
+                return;
+            }
             moveTo(controler, new Vector3(vo.x * ToWorld, 0, vo.y * ToWorld));
             if (callback != null)
             {

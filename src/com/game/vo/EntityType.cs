@@ -12,7 +12,7 @@ namespace com.game.vo
         public const int EntityType_Follow = 101;
         public const int EntityType_OtherPlayer = 102;
         public const int EntityType_NPC = 200;
-        public const int TYPE_NPC = EntityType_NPC;
+        public const int TYPE_NPC = EntityType_ServerNPC;
         public const int TYPE_BLUE_NAME_NPC = 201;
         public const int EntityType_ServerNPC = 300;
         public const int EntityType_Monster = 400;

@@ -4,7 +4,7 @@ namespace com.u3d.bases
     public class DisplayConsts
     {
         public const int DISPLAY_USELESS = 0;
-        public const int DISPLAY_NPC = 1;
+        public const int DISPLAY_NPC = com.game.vo.EntityType.EntityType_ServerNPC;
         public const int DISPLAY_FUNC_NPC = com.game.vo.EntityType.EntityType_NPC;
         public const int DISPLAY_MONSTER = com.game.vo.EntityType.EntityType_Monster;
         public const int DISPLAY_FUNC_PLAYER = com.game.vo.EntityType.EntityType_Player;

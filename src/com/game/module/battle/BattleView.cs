@@ -176,6 +176,12 @@ namespace com.game.module.battle
             }
             skillView.Update();
             PetView.Update();
+            // The stick walks the player, as the city screen's JoystickView does.
+            com.u3d.bases.display.controler.MeControler me = AppMap.Instance.me == null ? null : AppMap.Instance.me.Controller as com.u3d.bases.display.controler.MeControler;
+            if (me != null)
+            {
+                me.MoveDirAngle = NGUIJoystick.IsPressed ? joystick.position : Vector2.zero;
+            }
             if (leftTimeRunning && Time.time >= nextLeftTimeUpdate)
             {
                 nextLeftTimeUpdate = Time.time + 1f;

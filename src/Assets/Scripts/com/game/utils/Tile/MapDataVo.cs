@@ -23,7 +23,8 @@ namespace Assets.Scripts.com.game.utils.Tile
         /// <summary>
         /// Reads a layout's text, one directive a line ("#" starts a comment): "size COLS ROWS" makes
         /// every tile walkable; "element TYPE ID X Z [GROUP]" places an element (ItemType) at world
-        /// x, z, GROUP being the monster wave (or barrier group) it belongs to.
+        /// x, z, GROUP being the monster wave (or barrier group) it belongs to; "transfer ID X Z" a transfer
+        /// point (its SysTransPosVo row) at world x, z.
         /// </summary>
         public void Read(string text)
         {
@@ -46,6 +47,11 @@ namespace Assets.Scripts.com.game.utils.Tile
                 {
                     var inv = System.Globalization.CultureInfo.InvariantCulture;
                     list.Add(new MapElementVo { itemType = int.Parse(w[1]), id = int.Parse(w[2]), x = float.Parse(w[3], inv), z = float.Parse(w[4], inv), monsterBarrierGroup = w.Length > 5 ? int.Parse(w[5]) : 0 });
+                }
+                else if (w.Length >= 4 && w[0] == "transfer")
+                {
+                    var inv = System.Globalization.CultureInfo.InvariantCulture;
+                    transfers = new List<MapTransferVo>(transfers) { new MapTransferVo { id = int.Parse(w[1]), x = float.Parse(w[2], inv), z = float.Parse(w[3], inv) } }.ToArray();
                 }
             }
             elements = list.ToArray();
