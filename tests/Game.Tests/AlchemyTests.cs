@@ -309,5 +309,60 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheMarksWindowSummonsAMarkSetsItInAHoleAndRaisesIt()
+        {
+            // The worn piece 601: a summon (14.14) finds mark 1; set in hole 1 (14.16) it shows at level 1 of 5;
+            // the hole's level-up (14.17, 100 spirit held) shows level 2.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string Mark = "ViewTree/MiddleLayer/Mark/", Hole = "ViewTree/MiddleLayer/Mark/left/holeListPanel/holeList/1/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_renwu");
+                Client.TapShown("ViewTree/MiddleLayer/RoleView/Property/left/btn_3");
+                Client.TapShown(Mark + "middle/summon/btn_summon");
+                Assert.Equal("[1094e9]mark_1[-]", Client.Shown(Mark + "middle/recycle/info/name").GetComponent<UILabel>().text);
+                Client.Tap(Hole + "btn_replace");
+                UILabel name = Client.Shown(Hole + "name").GetComponent<UILabel>();
+                Assert.Equal("[1094e9]mark_1[-][1094e9] Lv.1/5[-]", name.text);
+                Client.TapShown(Hole + "btn_up");
+                Client.TapShown(Mark + "alert/btn_up");
+                Client.Frames(() => name.text.Contains("Lv.2/5"));
+                Assert.Equal("PropertyConst.hp：120", EngineLoop.Find(Hole + "attr").GetComponent<UILabel>().text);
+                Client.Tap(Mark + "alert/btn_close");
+                Client.Tap(Mark + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheMarksWindowRecyclesTheSummonedMarkAndItsAutoSummonStopsAtTheNext()
+        {
+            // A summoned mark 1 recycled (14.15) gives the summon back; the auto summon (14.30) finds mark 2 and stops.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string Middle = "ViewTree/MiddleLayer/Mark/middle/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_renwu");
+                Client.TapShown("ViewTree/MiddleLayer/RoleView/Property/left/btn_3");
+                Client.TapShown(Middle + "summon/btn_summon");
+                Client.TapShown(Middle + "recycle/btn_recycle");
+                Client.TapShown(Middle + "summon/btn_summonAuto");
+                Client.TapShown("ViewTree/TopLayer/AutoSummonView/btn_ok");
+                Client.TapShown("ViewTree/ConfirmView2(Clone)/tanchuang1/btn_queding");
+                UILabel name = Client.Shown(Middle + "recycle/info/name").GetComponent<UILabel>();
+                Assert.Equal("[da08f3]mark_2[-]", name.text);
+                Assert.False(EngineLoop.Find(Middle + "summon").activeSelf);
+                Client.Tap("ViewTree/MiddleLayer/Mark/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
