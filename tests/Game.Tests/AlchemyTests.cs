@@ -1,3 +1,4 @@
+using System.Linq;
 using com.game.module.test;
 using UnityEngine;
 using Xunit;
@@ -292,16 +293,18 @@ namespace Game.Tests
                 Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_lianbaolu");
                 Client.TapShown("ViewTree/MiddleLayer/Alchemy/function/chb_menu_reborn");
                 Client.TapShown(Reborn + "SimpleBag/tab/onbag");
-                ItemContainer piece = Client.Shown(Reborn + "SimpleBag/equipList/1").GetComponent<ItemContainer>();
-                Client.Frames(() => piece.GoodsId == 21003);
-                EngineLoop.click(piece.gameObject);
-                Client.TapShown(Reborn + "SimpleBag/equipList/0");
+                Transform list = Client.Shown(Reborn + "SimpleBag/equipList").transform;
+                GameObject Row(uint goodsId) => list.Cast<Transform>().FirstOrDefault(row => row.GetComponent<ItemContainer>()?.GoodsId == goodsId)?.gameObject;
+                Client.Frames(() => Row(21003) != null);
+                EngineLoop.click(Row(21003));
+                Client.Frames(() => Row(100129) != null);
+                EngineLoop.click(Row(100129));
                 UILabel exp = EngineLoop.Find(Reborn + "exp/label").GetComponent<UILabel>();
                 Assert.Equal("5/5", exp.text);
                 Client.Tap(Reborn + "btn_up");
                 Client.Frames(() => exp.text == "0/6");
                 Assert.Equal("6000", EngineLoop.Find(Reborn + "gold/num").GetComponent<UILabel>().text);
-                Client.Tap("ViewTree/TopUILabyer/EquiptTipsView/btn_close");
+                Client.TapShown("ViewTree/TopUILabyer/EquiptTipsView/btn_close"); // the piece's tips open after its rebirth
                 Client.Tap("ViewTree/MiddleLayer/Alchemy/btn_close");
             }
             finally
