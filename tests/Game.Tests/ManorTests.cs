@@ -103,6 +103,47 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheGuildInTheLordWarOf10002EntersItAndTheWarsSkillFellsTheBoss()
+        {
+            // "newfam" founded attacks 10002 in its lord war (6): btn_ok enters map 62006, whose fight part shows the
+            // boss's HP and the hero's skill of slot 8 (10008); its tap fells the boss: the kills (104.6, 104.7).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string view = "ViewTree/HighLayer/ManorView/";
+            const string war = "ViewTree/BaseLayer/BattleView/ManorWar/";
+            try
+            {
+                GuildTests.CreateGuild();
+                Client.Tap(GuildTests.Window + "btn_close");
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_manor");
+                Client.Shown(view + "mapList/grid/10002/icon");
+                while (EngineLoop.Find(view + "btn_ok").GetComponent<Button>().label.text != "ManorView_800")
+                {
+                    Client.TapShown(view + "lr/btn_r");
+                }
+                Client.Tap(view + "btn_ok");
+                UILabel hp = Client.Shown(war + "top/hp/txt").GetComponent<UILabel>();
+                Client.Frames(() => hp.text == "1000/1000");
+                Assert.Equal(62006u, com.game.MapParser.Instance.MapId);
+                Assert.Equal("10008", EngineLoop.Find(war + "skill/btn/icon").GetComponent<UISprite>().spriteName);
+
+                Client.Tap(war + "skill/btn");
+                Client.Frames(() => EngineLoop.Find(war + "topL/myKill").GetComponent<UILabel>().text == "1" && hp.text == "0/1000");
+                Assert.Equal("1", EngineLoop.Find(war + "topL/myKill").GetComponent<UILabel>().text);
+                Assert.Equal("0/1000", hp.text);
+                Assert.NotEqual("", EngineLoop.Find(war + "top/jifen_l").GetComponent<UILabel>().text);
+            }
+            finally
+            {
+                Singleton<ManorView>.Instance.CloseView();
+                // The lord war's part has no way out (the server ends the war): the test goes back to the city.
+                Singleton<com.game.module.map.MapMode>.Instance.changeScene(10000);
+                Client.Frames(() => com.game.MapParser.Instance.MapId == 10000 && Singleton<MainView>.Instance.IsOpened);
+                GuildTests.Leave();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void InTheGuildsCityTheWelfareRowTakesTheTerritorysDailyGift()
         {
             // On 10001, held by "newfam": the welfare row of the gift (guide 263) takes it (104.8): 1 of item 1001.

@@ -86,7 +86,7 @@ namespace com.game.module.battle
             Singleton<Com.Game.Module.Boss.BossTipsView>.Instance.CloseView();
             Singleton<com.game.module.SoulBoss.SoulBossTipsView>.Instance.gameObject = FindChild("SoulBossTipsView");
             Singleton<com.game.module.SoulBoss.SoulBossTipsView>.Instance.CloseView();
-            // So do the parts of the guild rift, the star war, five refine, the duel rooms' brawl, the cross-server boss, the job duel, the king war (qualifier and finals), the team copy and the adventure.
+            // So do the parts of the guild rift, the star war, five refine, the duel rooms' brawl, the cross-server boss, the job duel, the king war (qualifier and finals), the team copy, the adventure and the territories' lord war.
             Singleton<Assets.Scripts.com.game.module.GuildRift.GuildRiftFightView>.Instance.gameObject = FindChild("GuildRiftFightView");
             Singleton<Assets.Scripts.com.game.module.GuildRift.GuildRiftFightView>.Instance.CloseView();
             Singleton<com.game.module.StarWar.StarWarFightView>.Instance.gameObject = FindChild("StarWarFightView");
@@ -109,6 +109,8 @@ namespace com.game.module.battle
             Singleton<Com.Game.Module.TeamCopy.TeamCopyTipsView>.Instance.CloseView();
             Singleton<Com.Game.Module.Adventure.AdventureFightView>.Instance.gameObject = FindChild("AdventureFightView");
             Singleton<Com.Game.Module.Adventure.AdventureFightView>.Instance.CloseView();
+            Singleton<com.game.module.Manor.ManorWar>.Instance.gameObject = FindChild("ManorWar");
+            Singleton<com.game.module.Manor.ManorWar>.Instance.CloseView();
         }
 
         protected override void HandleAfterOpenView()
