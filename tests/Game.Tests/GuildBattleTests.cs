@@ -1,3 +1,6 @@
+using com.game;
+using com.game.module.GuildBattle;
+using com.game.module.main;
 using com.game.module.test;
 using UnityEngine;
 using Xunit;
@@ -113,6 +116,48 @@ namespace Game.Tests
             }
             finally
             {
+                GuildTests.Leave();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void AtTheGuildStationTheFinalOpensAndItsMatchFightsOnMap40015()
+        {
+            // "newfam" founded walks to its station (4.1 42000): the preliminary round over, the final on (55.1 states 2, 4).
+            // The battle's button opens the final's board, whose totems (55.11) name newfam, so btn_match enters map 40015;
+            // there the skill fells fam's totem: the fight part's tops (55.12, 55.11) and the result (55.19), whose close leaves.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string board = "ViewTree/MiddleLayer/GuildBattlePromotion/";
+            const string part = "ViewTree/BaseLayer/BattleView/GuildWarPromotion/";
+            try
+            {
+                GuildTests.CreateGuild();
+                Client.Tap(GuildTests.Window + "info/btn_back_map");
+                Client.Frames(() => MapParser.Instance.MapId == 42000 && GuildBattleMode.IsPromotionStart);
+                Client.Tap(GuildTests.Window + "btn_close");
+                Client.TapShown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_guildBattle");
+                GameObject match = Client.Shown(board + "btn_match");
+                Client.Frames(() => EngineLoop.Find(board + "count").GetComponent<UILabel>().text == "5/30");
+                Assert.Equal("【S1】newfam", EngineLoop.Find(board + "right/container/oncenter/1/name").GetComponent<UILabel>().text);
+                Assert.Equal("5/30", EngineLoop.Find(board + "count").GetComponent<UILabel>().text);
+                EngineLoop.click(match);
+
+                // The totem is up once its controllers are (one a frame).
+                Client.Frames(() => MapParser.Instance.MapId == 40015 && AppMap.Instance.monsterList.Count > 0 && AppMap.Instance.monsterList[0].Controller?.AiController != null);
+                Client.TapShown("ViewTree/BaseLayer/BattleView/skills/jineng/btn_jineng1");
+                Transform result = Screen.Opened(ViewLayer.MiddleLayer, "GuildBattlelResultView");
+                Assert.Equal("60", EngineLoop.Find(part + "r/0/hp").GetComponent<UILabel>().text);
+                Assert.Equal("【S1】newfam", EngineLoop.Find(part + "l/0/name").GetComponent<UILabel>().text);
+                Assert.Equal("0", result.Find("topList/1/hp").GetComponent<UILabel>().text);
+                Assert.Equal("2", result.Find("items/0/num").GetComponent<UILabel>().text);
+                Client.Tap("ViewTree/MiddleLayer/GuildBattlelResultView/btn_close");
+                Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<MainView>.Instance.IsOpened);
+                Assert.False(GuildBattleMode.IsPromotionStart);
+            }
+            finally
+            {
+                Singleton<GuildBattlePromotionView>.Instance.CloseView();
                 GuildTests.Leave();
                 Client.Stop(server);
             }

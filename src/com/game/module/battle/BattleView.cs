@@ -86,7 +86,7 @@ namespace com.game.module.battle
             Singleton<Com.Game.Module.Boss.BossTipsView>.Instance.CloseView();
             Singleton<com.game.module.SoulBoss.SoulBossTipsView>.Instance.gameObject = FindChild("SoulBossTipsView");
             Singleton<com.game.module.SoulBoss.SoulBossTipsView>.Instance.CloseView();
-            // So do the parts of the guild rift, the star war, five refine, the duel rooms' brawl, the cross-server boss, the job duel, the king war (qualifier and finals), the team copy, the adventure and the territories' lord war.
+            // So do the parts of the guild rift, the star war, five refine, the duel rooms' brawl, the cross-server boss, the job duel, the king war (qualifier and finals), the team copy, the adventure, the territories' lord war and the guild battle's final.
             Singleton<Assets.Scripts.com.game.module.GuildRift.GuildRiftFightView>.Instance.gameObject = FindChild("GuildRiftFightView");
             Singleton<Assets.Scripts.com.game.module.GuildRift.GuildRiftFightView>.Instance.CloseView();
             Singleton<com.game.module.StarWar.StarWarFightView>.Instance.gameObject = FindChild("StarWarFightView");
@@ -111,6 +111,8 @@ namespace com.game.module.battle
             Singleton<Com.Game.Module.Adventure.AdventureFightView>.Instance.CloseView();
             Singleton<com.game.module.Manor.ManorWar>.Instance.gameObject = FindChild("ManorWar");
             Singleton<com.game.module.Manor.ManorWar>.Instance.CloseView();
+            Singleton<com.game.module.GuildBattle.GuildWarPromotion>.Instance.gameObject = FindChild("GuildWarPromotion");
+            Singleton<com.game.module.GuildBattle.GuildWarPromotion>.Instance.CloseView();
         }
 
         protected override void HandleAfterOpenView()
