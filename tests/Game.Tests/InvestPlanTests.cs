@@ -47,30 +47,35 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void APayActivitysTierAndAThreeDayGiftAreClaimedIntoTheBag()
+        public void AThreeDayGiftAndARechargedPayActivitysTierAreClaimedIntoTheBag()
         {
-            // The shipped world: activity 1's first tier (2 of item 1001) is claimed (29.16, 5.1): its row shows it
-            // taken; gift 1's first (10 diamonds, 1 of item 1001) is bought (29.32, 5.1, 3.5: 1190 diamonds left).
-            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            // Gift 1's first (10 diamonds, 1 of item 1001) is bought (29.32, 5.1: 4 of the shipped 3; 3.5: 1190 diamonds
+            // left). A player who recharged 100 (this world's 29.14: activity 1's first tier ready) claims that tier
+            // (29.16, 5.1: its 2 of item 1001 onto the 4 the gift left): its row shows it taken, the bag holds 6.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 29.14\nreply 29.14 [ u32 1 u8 1 u64 100 u32 1700000000 u32 1900000000 str payact_1 str payact_1_desc [ u8 1 u64 60 u8 1 [ u32 1001 u64 2 ] u32 0 u32 1 ] ]\n"
+                + "on 29.16\nreply 29.16 u16 0 u32 1 u8 1\nreply 5.1 u8 1 [ u32 1001 u16 6 [ ] u32 111 u8 11 u32 0 u32 0 u8 0 [ ] u32 0 ]\n");
             const string View = "ViewTree/MiddleLayer/InvestPlanView/";
             try
             {
                 Client.Tap("ViewTree/BaseLayer/MainView/topleft/btn_bq");
                 Client.TapShown("ViewTree/MiddleLayer/IWantStrong/function/chb_3");
                 Client.TapShown("ViewTree/MiddleLayer/IWantStrong/Container/grid/showMsg(Clone)/btn_go");
-                Client.TapShown(View + "function/grid/1#0");
-                Client.TapShown(View + "activities/items/grid/0/btn_get");
-                Client.Shown(View + "activities/items/grid/0/hasget");
-                Assert.False(EngineLoop.Find(View + "activities/items/grid/0/btn_get").activeSelf);
-                Client.TapShown("ViewTree/TopUILabyer/CommonNewItemsAlertView/mask");
-
-                Client.Tap(View + "function/grid/1#1");
+                Client.TapShown(View + "function/grid/1#1");
                 Client.TapShown(View + "haoli/items/grid/0/btn_get");
                 Assert.Equal("item_1001", Client.Shown("ViewTree/TopUILabyer/CommonNewItemsAlertView/grid/1(Clone)/item_name_1").GetComponent<UILabel>().text);
                 UILabel diamonds = EngineLoop.Find("ViewTree/BaseLayer/MainView/topleft/money/lingshi/value").GetComponent<UILabel>();
                 Client.Frames(() => diamonds.text == "1190");
                 Assert.Equal("1190", diamonds.text);
+                Assert.Equal(4, Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(1001));
                 Client.Tap("ViewTree/TopUILabyer/CommonNewItemsAlertView/mask");
+
+                Client.Tap(View + "function/grid/1#0");
+                Client.TapShown(View + "activities/items/grid/0/btn_get");
+                Client.Shown(View + "activities/items/grid/0/hasget");
+                Assert.False(EngineLoop.Find(View + "activities/items/grid/0/btn_get").activeSelf);
+                Client.Frames(() => Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(1001) == 6);
+                Assert.Equal(6, Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(1001));
+                Client.TapShown("ViewTree/TopUILabyer/CommonNewItemsAlertView/mask");
                 Client.Tap(View + "btn_close");
             }
             finally

@@ -39,8 +39,9 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheDiamondsAddButtonOpensThePayTabWithItsPackagesAndTheFirstPayTabWithItsGift()
+        public void TheDiamondsAddButtonOpensThePayTabWithItsPackagesAndTheFirstPayTabOffersToPayForItsGift()
         {
+            // The shipped player has never paid (29.9 state 1, 45.3 nothing bought, VIP 0).
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
@@ -48,21 +49,26 @@ namespace Game.Tests
                 Transform mall = Screen.Opened(ViewLayer.MiddleLayer, "MallView");
                 Client.Frames(() => EngineLoop.Find("ViewTree/MiddleLayer/MallView/pay/scrollView/grid/0_25") != null);
                 Transform grid = mall.Find("pay/scrollView/grid");
-                // The packages of pay mode 0: 6 (bought already, so no double), 30 and the month card.
+                // The packages of pay mode 0: 6, 30 and the month card; before the first pay each gives its diamonds twice.
                 Assert.Equal(new[] { "0_6", "0_30", "0_25" }, new[] { grid.GetChild(0).name, grid.GetChild(1).name, grid.GetChild(2).name });
                 Assert.Equal("PayView_2700600", grid.Find("0_30/grid/count").GetComponent<UILabel>().text);
-                Assert.Equal("PayView_270060", grid.Find("0_6/grid/count").GetComponent<UILabel>().text);
-                // VIP 5 with 2000 exp of the 4000 that level 6 needs.
-                Assert.Equal("2000/4000", mall.Find("pay/vip/exp_progress_bar/progress_value").GetComponent<UILabel>().text);
+                Assert.Equal("PayView_2700120", grid.Find("0_6/grid/count").GetComponent<UILabel>().text);
+                // VIP 0 with 0 exp of the 100 that level 1 needs.
+                Assert.Equal("0/100", mall.Find("pay/vip/exp_progress_bar/progress_value").GetComponent<UILabel>().text);
 
                 Client.Tap("ViewTree/MiddleLayer/MallView/function/grid/0btn_menu_firstpay");
                 Assert.False(mall.Find("function/grid/1btn_menu_chongzhi").GetComponent<UIToggle>().value);
-                // Paid, not yet claimed: the first-pay gift (VIP gift 0, wing 2004) with the two items of goods 610301.
+                // Not paid: the first-pay gift to earn (VIP gift 0, wing 2004) with the two items of goods 610301.
                 Client.Frames(() => mall.Find("firstpay/left/name").GetComponent<UILabel>().text != "");
                 Assert.Equal("wardrobe_2004", mall.Find("firstpay/left/name").GetComponent<UILabel>().text);
                 Assert.Equal("2", mall.Find("firstpay/right/items/item1/num").GetComponent<UILabel>().text);
                 Assert.True(mall.Find("firstpay/right/items/item2").gameObject.activeSelf);
                 Assert.False(mall.Find("firstpay/right/items/item3").gameObject.activeSelf);
+                // Its button offers to pay, which the server keeps closed (1.1): the tap says so and claims nothing.
+                Assert.Equal("FirstPayView_300", mall.Find("firstpay/right/btn_pay/label").GetComponent<UILabel>().text);
+                Client.Tap("ViewTree/MiddleLayer/MallView/firstpay/right/btn_pay");
+                Assert.Contains(EngineLoop.Find("ViewTree/TopUILabyer").transform.GetComponentsInChildren<UILabel>(), label => label.text == "FirstPayView_100");
+                Assert.Equal(MallMode.FirstPayStatus.CANNOT, Singleton<MallMode>.Instance.firstPayStatus);
                 Singleton<MallMainView>.Instance.CloseView();
             }
             finally
@@ -83,7 +89,7 @@ namespace Game.Tests
                     Client.Tap(Main + "topleft/money/lingshi/btn_add");
                     UILabel count = Client.Shown("ViewTree/MiddleLayer/MallView/pay/scrollView/grid/0_30/grid/count").GetComponent<UILabel>();
                     Assert.Equal("PayView_2700600", count.text);
-                    Assert.Equal("2000/4000", EngineLoop.Find("ViewTree/MiddleLayer/MallView/pay/vip/exp_progress_bar/progress_value").GetComponent<UILabel>().text);
+                    Assert.Equal("0/100", EngineLoop.Find("ViewTree/MiddleLayer/MallView/pay/vip/exp_progress_bar/progress_value").GetComponent<UILabel>().text);
                     Client.Tap("ViewTree/MiddleLayer/MallView/btn_close");
                 }
             }
@@ -131,9 +137,10 @@ namespace Game.Tests
         [Fact]
         public void TheFirstPayGiftIsClaimedAndItsWingShown()
         {
-            // The shipped player paid once (29.9: the first-pay gift to claim); its claim (29.10) brings goods 610301
-            // into the bag and shows the gift's wing; closing it shows VIP 1's gift next (29.9: gift 0 taken).
-            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            // A player who paid once (this world's 29.9: the first-pay gift to claim); its claim (29.10) brings goods
+            // 610301 into the bag and shows the gift's wing; closing it shows VIP 1's gift next (29.9: gift 0 taken).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "push 29.9 u8 2 u8 0\non 29.9\nreply 29.9 u8 2 u8 0\non 29.10\nreply 29.10 u16 0\n"
+                + "reply 5.1 u8 1 [ u32 610301 u16 1 [ ] u32 160 u8 60 u32 0 u32 0 u8 0 [ ] u32 0 ]\nreply 29.9 u8 3 u8 0\n");
             const string Pay = "ViewTree/MiddleLayer/MallView/";
             try
             {

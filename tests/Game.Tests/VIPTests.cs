@@ -10,22 +10,28 @@ namespace Game.Tests
     [Collection("AppNet")]
     public class VIPTests
     {
+        /// <summary>The VIP state of a player who paid (32.1: VIP 5 with 2000 exp, the packs of levels 1 and 2 claimed), pushed and answered.</summary>
+        internal const string Vip5 = "push 32.1 u8 5 u32 2000 [ u8 1 | u8 2 ]\non 32.1\nreply 32.1 u8 5 u32 2000 [ u8 1 | u8 2 ]\n";
+
         [Fact]
-        public void VipButtonOpensTheVipViewWithTheLevelTheServerSends()
+        public void TheVipWindowOfAPlayerWhoNeverPaidShowsVip1sPackWithoutItsBuyButton()
         {
-            // The shipped VIP state: VIP 5 with 2000 exp, the packs of levels 1 and 2 claimed.
+            // The shipped VIP state: VIP 0 with 0 exp. The window opens on VIP 1, whose pack (the VIP page's first,
+            // 200) needs VIP 1: no buy button; the bar shows the 100 exp that VIP 1 needs.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
                 VIPView view = Singleton<VIPView>.Instance;
                 Client.Tap("ViewTree/BaseLayer/MainView/topleft/btn_vip");
-                Client.Frames(() => view.IsOpened && Singleton<VIPModel>.Instance.vipLevel == 5);
+                Client.Frames(() => view.IsOpened && view.gameObject.transform.Find("right/price/old_price").GetComponent<UILabel>().text != "");
+                Transform window = view.gameObject.transform;
 
-                Assert.Equal(2000u, Singleton<VIPModel>.Instance.exp);
-                Assert.Equal(5, MeVo.instance.vip);
-                Assert.Contains((byte)1, Singleton<VIPModel>.Instance.awardState);
-                Assert.Equal("5", view.gameObject.transform.Find("vip_exp_panel/vip_level").GetComponent<UILabel>().text);
-                Assert.Equal("vip_5_desc", view.gameObject.transform.Find("left/ScrollView").GetComponentInChildren<UILabel>().text);
+                Assert.Equal(0, MeVo.instance.vip);
+                Assert.Equal("0", window.Find("vip_exp_panel/vip_level").GetComponent<UILabel>().text);
+                Assert.Equal("0/100", window.Find("vip_exp_panel/exp_progress_bar/progress_value").GetComponent<UILabel>().text);
+                Assert.Equal("vip_1_desc", window.Find("left/ScrollView").GetComponentInChildren<UILabel>().text);
+                Assert.Equal("200", window.Find("right/price/old_price").GetComponent<UILabel>().text);
+                Assert.False(window.Find("right/btn_get").gameObject.activeSelf);
                 view.CloseView();
             }
             finally
@@ -37,7 +43,7 @@ namespace Game.Tests
         [Fact]
         public void TheVipWindowsButtonBuysThePackOfThePlayersLevel()
         {
-            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + Vip5);
             try
             {
                 VIPView view = Singleton<VIPView>.Instance;

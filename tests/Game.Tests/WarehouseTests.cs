@@ -14,9 +14,9 @@ namespace Game.Tests
         [Fact]
         public void TheBagsStoreTabShowsTheStoredGoodsAndTakingOneOutEmptiesIt()
         {
-            // The shipped world: VIP 5, 2 of item 1001 (id 7) and 3 of item 1002 in the warehouse;
-            // taking goods 7 out moves it to the bag.
-            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            // A player of VIP 5 (this world's 32.1), the shipped 2 of item 1001 (id 7) and 3 of item 1002 in the
+            // warehouse; taking goods 7 out moves it to the bag.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + VIPTests.Vip5);
             try
             {
                 WarehouseMode mode = Singleton<WarehouseMode>.Instance;
@@ -42,10 +42,32 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheStoreTabStaysShutBelowVip3()
+        {
+            // The shipped player is VIP 0: the bag's store tab says so and the bag's tab stays on.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_beibao");
+                EngineLoop.Frames(5); // the bag's tabs start
+                Client.Tap("ViewTree/MiddleLayer/BagView/function/ckb_store");
+                EngineLoop.Frames(5);
+                Assert.False(Singleton<WarehouseView>.Instance.IsOpened);
+                Assert.False(EngineLoop.Find("ViewTree/MiddleLayer/BagView/function/ckb_store").GetComponent<UIToggle>().value);
+                Assert.Contains(EngineLoop.Find("ViewTree/TopUILabyer").transform.GetComponentsInChildren<UILabel>(), label => label.text == "GoodsView_400");
+                Client.Tap("ViewTree/MiddleLayer/BagView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TappingALockedSlotBuysEverySlotUpToItAtTheRisingPrice()
         {
-            // Slots past the first 20 cost 10 diamonds plus 5 a slot beyond 20; the shipped world opens 2.
-            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            // Slots past the first 20 cost 10 diamonds plus 5 a slot beyond 20; the shipped world opens 2 (for VIP 5).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + VIPTests.Vip5);
             try
             {
                 WarehouseView view = Singleton<WarehouseView>.Instance;
