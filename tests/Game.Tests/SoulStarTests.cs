@@ -9,6 +9,8 @@ namespace Game.Tests
     [Collection("AppNet")]
     public class SoulStarTests
     {
+        private const string View = "ViewTree/MiddleLayer/SoulStarView/";
+
         [Fact]
         public void TheStarSoulsStrengthTabShowsTheWornEquipmentAndAStrengtheningItsNewLevel()
         {
@@ -53,6 +55,57 @@ namespace Game.Tests
                 Singleton<SoulStarControl>.Instance.requestStren(1, new List<uint> { 5 });
                 Client.Frames(() => EngineLoop.Find(stren + "lvl1").GetComponent<UILabel>().text == "Lv.3");
                 Assert.Equal("Lv.3", EngineLoop.Find(stren + "lvl1").GetComponent<UILabel>().text);
+            }
+            finally
+            {
+                Singleton<SoulStarView>.Instance.CloseView();
+                Singleton<ExperienceView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        /// <summary>The star souls' embed tab on position 1, whose btn_emb puts on souls 800001 and 800002 at once (14.51 with 14.2).</summary>
+        private static void PutOn()
+        {
+            ExperienceTests.Join(256, "ckb_jjkq");
+            Client.TapShown(View + "left/ckb_1");
+            Client.TapShown(View + "panel1/btn_emb");
+            Client.Shown(View + "soul_3(Clone)");
+        }
+
+        [Fact]
+        public void TheEmbedTabsOneKeyPutOnShowsTheWornSoulsAndTheirAttributes()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                PutOn();
+                Assert.Equal("800001_5", Client.Shown(View + "soul_5(Clone)").GetComponent<UISprite>().spriteName);
+                Assert.Equal("800002_3", EngineLoop.Find(View + "soul_3(Clone)").GetComponent<UISprite>().spriteName);
+                Assert.Contains("PropertyConst.mp：[-][4e321e]20", EngineLoop.Find(View + "panel1/attrsPanel/attr3").GetComponent<UILabel>().text);
+            }
+            finally
+            {
+                Singleton<SoulStarView>.Instance.CloseView();
+                Singleton<ExperienceView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void AWornSoulsTipsTakeItOff()
+        {
+            // Soul 212's tips (the take-off, 14.50): position 1 anew wears 211 only.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                PutOn();
+                Client.Tap(View + "soul_3(Clone)");
+                Client.TapShown("ViewTree/TopUILabyer/SoulStarTipsView/btn_used");
+                Client.Frames(() => !EngineLoop.Find(View + "soul_3(Clone)").activeInHierarchy);
+                Assert.False(EngineLoop.Find(View + "soul_3(Clone)").activeInHierarchy);
+                Assert.True(EngineLoop.Find(View + "soul_5(Clone)").activeInHierarchy);
+                Assert.DoesNotContain("PropertyConst.mp", EngineLoop.Find(View + "panel1/attrsPanel/attr3").GetComponent<UILabel>().text);
             }
             finally
             {
