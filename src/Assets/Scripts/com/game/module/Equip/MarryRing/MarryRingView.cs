@@ -67,6 +67,7 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
             this.grid = this.FindInChild<UIGrid>("window/ScrollView/Grid");
             this.bg = this.FindInChild<UISprite>("window/bg");
             this.itemObj = this.FindChild("window/ScrollView/Grid/1");
+            listItemObjs.Clear();
             itemObj.SetActive(false);
             this.btn_stren = this.FindInChild<Button>("btn_streng");
             btn_stren.onClick = (GameObject click) =>
