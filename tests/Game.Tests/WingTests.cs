@@ -53,13 +53,17 @@ namespace Game.Tests
             GameServer.Server server = OpenWing();
             try
             {
+                // Worn (51.5): the player's wing, so the page no longer offers to wear it.
                 Client.TapShown(Wing + "left/btn_equip");
                 Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("WingControl_200"));
                 Assert.Contains("WingControl_200", EngineLoop.Dump("ViewTree/TopUILabyer"));
+                Assert.Equal(400001u, com.game.vo.MeVo.instance.WingId);
+                Assert.False(EngineLoop.Find(Wing + "left/btn_equip").activeInHierarchy);
                 Singleton<RoleView>.Instance.CloseView();
             }
             finally
             {
+                com.game.vo.MeVo.instance.WingId = 0;
                 Client.Stop(server);
             }
         }
@@ -70,14 +74,17 @@ namespace Game.Tests
             GameServer.Server server = OpenWing();
             try
             {
-                // 30, 20 and 10 of 60; the train (51.9) fills them: the evolve offered (51.10), the wing asked anew (51.2).
+                // 30, 20 and 10 of 60; the train (51.9) fills them: the evolve offered (51.10), the wing asked anew
+                // (51.2): the crystal at level 2, 60 of 120.
                 Client.TapShown(Wing + "tab/congeal");
                 Client.TapShown(Wing + "acongeal/train/btn_up");
                 Client.Shown(Wing + "acongeal/train/btn_train");
                 Assert.Equal("60/60", Text(Wing + "acongeal/train/1/slider/hh"));
                 Client.Tap(Wing + "acongeal/train/btn_train");
                 Client.Shown(Wing + "acongeal/train/btn_up");
-                Assert.Equal("20/60", Text(Wing + "acongeal/train/1/slider/hh"));
+                Client.Frames(() => Text(Wing + "acongeal/train/1/slider/hh") == "60/120");
+                Assert.Equal("60/120", Text(Wing + "acongeal/train/1/slider/hh"));
+                Assert.Equal("2", Text(Wing + "acongeal/train/title/hh"));
                 Assert.Equal("+ 0", Text(Wing + "acongeal/train/1/add"));
                 Singleton<RoleView>.Instance.CloseView();
             }

@@ -40,6 +40,11 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
         private int oldAwakenId = -1;
         private int oldAwakenLv = -1;
 
+        /// <summary>
+        /// Wing asked to be worn (51.5), the player's own once the server accepts it.
+        /// </summary>
+        private uint wornId;
+
         protected override void NetListener()
         {
             AppNet.main.addCMD("13057", Fun_51_1);
@@ -194,6 +199,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
         {
             MemoryStream stream = new MemoryStream();
             Module_51.write_51_5(stream, id);
+            wornId = id;
             AppNet.gameNet.send(stream, 51, 5);
         }
 
@@ -208,6 +214,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
                 return;
             }
 
+            MeVo.instance.WingId = wornId;
             WingMode.Instance.wingEquipedSuccsed();
 
             MessageManager.Show(LanguageManager.GetWord("WingControl_200"));
