@@ -95,6 +95,32 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheTrainingTabMergesThePieceWithoutGrowthToTheNextLevel()
+        {
+            // Piece 21004 of position 3 has no growth attributes, so btn_up merges it (14.58): training level 1,
+            // the last row's, so the button greys; the waiting ring closes.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string Train = "ViewTree/MiddleLayer/Alchemy/Train/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_lianbaolu");
+                Client.TapShown("ViewTree/MiddleLayer/Alchemy/function/chb_refine_train");
+                Client.TapShown(Train + "SimpleEquipList/3");
+                Client.TapShown(Train + "info/btn_up");
+                UILabel level = EngineLoop.Find(Train + "info/equipInfo/trainlevel").GetComponent<UILabel>();
+                Client.Frames(() => level.text == "1");
+                Assert.Equal("1", level.text);
+                Assert.Equal("TrainView_100", EngineLoop.Find(Train + "info/btn_up/label").GetComponent<UILabel>().text);
+                Assert.False(Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.IsOpened);
+                Client.Tap("ViewTree/MiddleLayer/Alchemy/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheMedicineTabAbsorbsTheBagsMedicineAndShowsTheServersUpgrade()
         {
             // The shipped world: the medicines pushed on entering (39.1: fight points 800, medicine 1 at
@@ -236,6 +262,29 @@ namespace Game.Tests
                 Assert.Equal("2", EngineLoop.Find(Gem + "panel/grid/item(Clone)/num").GetComponent<UILabel>().text);
                 Assert.Equal("1", EngineLoop.Find(Gem + "info/lab_currLv").GetComponent<UILabel>().text);
                 Client.Tap(Gem + "SimpleEquipList/1"); // the list keeps its choice
+                Client.Tap("ViewTree/MiddleLayer/Alchemy/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void AStoreGemsTipsCombineItWithTheOthers()
+        {
+            // The store's gem 300011's tips (btn_1, 5.8): its three make 300012, shown in the new goods' alert.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string Gem = "ViewTree/MiddleLayer/Alchemy/GemView/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_lianbaolu");
+                Client.TapShown("ViewTree/MiddleLayer/Alchemy/function/chb_menu_Fuwen");
+                Client.TapShown(Gem + "SimpleEquipList/3");
+                Client.TapShown(Gem + "panel/grid/item(Clone)");
+                Client.TapShown("ViewTree/TopUILabyer/GemTipsView/btn_1");
+                UILabel name = Client.Shown("ViewTree/TopUILabyer/CommonNewItemsAlertView/grid/1(Clone)/item_name_1").GetComponent<UILabel>();
+                Assert.Equal("gem_300012", name.text);
                 Client.Tap("ViewTree/MiddleLayer/Alchemy/btn_close");
             }
             finally

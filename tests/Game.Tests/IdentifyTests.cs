@@ -34,10 +34,12 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheIdentifyWindowsChangeTabOpensItsPanelWithTheBagsPiece()
+        public void TheIdentifyWindowsChangeTabMakesTheBagsPieceAnotherJobs()
         {
             // EquipZhuanZhiView.OpenView(id) called itself till the stack overflowed; now the tab opens its panel
-            // listing the bag's pieces (20001 of slot 4 after 21003).
+            // listing the bag's pieces (20001 of slot 4 after 21003). Picking one threw at its gold (SysPriceVo 4777,
+            // now shipped: 100); 20001 picked from its tips, its stone 100092 held, the change (14.36) makes it
+            // job 3's 20021, whose tips show.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string Window = "ViewTree/MiddleLayer/Identify/";
             try
@@ -50,6 +52,14 @@ namespace Game.Tests
                 ItemContainer piece = Client.Shown(Window + "changezhi/SimpleBag/equipList/1").GetComponent<ItemContainer>();
                 Client.Frames(() => piece.GoodsId != 0);
                 Assert.Equal(20001u, piece.GoodsId);
+                EngineLoop.click(piece.gameObject);
+                Client.TapShown("ViewTree/TopUILabyer/EquiptTipsView/btnGrid/btn_temp(Clone)");
+                Assert.Equal("100", Client.Shown(Window + "changezhi/left/gold/num").GetComponent<UILabel>().text);
+                Client.Tap(Window + "changezhi/left/btn");
+                UILabel name = Client.Shown("ViewTree/TopUILabyer/EquiptTipsView/lab_name").GetComponent<UILabel>();
+                Client.Frames(() => name.text.Contains("20021"));
+                Assert.Equal("[1094e9][1094e9]equip_20021[-][-]", name.text);
+                Client.Tap("ViewTree/TopUILabyer/EquiptTipsView/btn_close");
                 Client.Tap(Window + "btn_close");
             }
             finally
