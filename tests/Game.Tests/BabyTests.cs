@@ -10,27 +10,29 @@ namespace Game.Tests
     public class BabyTests
     {
         [Fact]
-        public void BabyInfoAskedOnEnteringShowsInTheBabyView()
+        public void TheHomesBabyIsFedAndItsLevelsRewardTaken()
         {
-            // The shipped world: level 2 with 30 exp; fed once of 5 today; the level 1 reward is taken.
-            // Only the couple's home (LoveMainView) opens the baby, and nothing opens the home.
+            // The shipped world: level 2 with 30 exp; fed once of 5 today; the level 1 reward is taken. In
+            // the couple's home btnBaby opens it: btn_xl feeds it (77.8, 77.7: 40 exp); level 2's reward is taken (77.9).
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                BabyMode mode = Singleton<BabyMode>.Instance;
-                Client.Frames(() => mode.BabyInfo != null && mode.BabyInfo.level == 2);
-                Assert.Equal(new byte[] { 1 }, mode.BabyInfo.awardLevels);
+                LoveTests.GoHome();
+                Client.Tap("ViewTree/LowLayer/LoveMainView/bottomRight/btns/btnBaby");
+                const string View = "ViewTree/MiddleLayer/BabyView/";
+                Assert.Equal("Lv.2", Client.Shown(View + "level").GetComponent<UILabel>().text);
+                Assert.Equal("30/100", EngineLoop.Find(View + "exp/label").GetComponent<UILabel>().text);
+                Assert.Equal("4", EngineLoop.Find(View + "feed").GetComponent<UILabel>().text);
+                Assert.False(EngineLoop.Find(View + "items/Grid/1").activeSelf);
+                Assert.Equal("lv.3", EngineLoop.Find(View + "items/Grid/3/level").GetComponent<UILabel>().text);
 
-                BabyView view = Singleton<BabyView>.Instance;
-                view.OpenView();
-                Client.Frames(() => view.IsOpened);
-                Transform root = view.gameObject.transform;
-                Assert.Equal("Lv.2", root.Find("level").GetComponent<UILabel>().text);
-                Assert.Equal("30/100", root.Find("exp/label").GetComponent<UILabel>().text);
-                Assert.Equal("4", root.Find("feed").GetComponent<UILabel>().text);
-                Assert.False(root.Find("items/Grid/1").gameObject.activeSelf);
-                Assert.Equal("lv.3", root.Find("items/Grid/3/level").GetComponent<UILabel>().text);
-                view.CloseView();
+                Client.Tap(View + "btn_xl");
+                Client.Frames(() => EngineLoop.Find(View + "exp/label").GetComponent<UILabel>().text == "40/100");
+                Assert.Equal("3", EngineLoop.Find(View + "feed").GetComponent<UILabel>().text);
+                Client.Tap(View + "items/Grid/2");
+                Client.Frames(() => !EngineLoop.Find(View + "items/Grid/2").activeSelf);
+                Assert.Equal(new byte[] { 1, 2 }, Singleton<BabyMode>.Instance.BabyInfo.awardLevels);
+                Client.Tap(View + "btn_close");
             }
             finally
             {

@@ -3,6 +3,7 @@ using com.game;
 using com.game.module.battle;
 using com.game.module.main;
 using com.game.module.test;
+using com.game.Public.Confirm;
 using com.game.vo;
 using UnityEngine;
 using Xunit;
@@ -195,6 +196,36 @@ namespace Game.Tests
                 Assert.True(EngineLoop.Find(Points + "boxes/box1/get").activeInHierarchy);
                 Assert.False(EngineLoop.Find(Points + "boxes/box1/hhhd").activeInHierarchy);
                 Client.Tap("ViewTree/MiddleLayer/CopyView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheInspireOfACopyWithEmbraveIsBoughtAndRaisesTheDamage()
+        {
+            // Copy 20102's row names its inspire: the fight screen's btn_guwu shows the rate of 4.21 (none);
+            // its confirm buys it (4.22): 5% for 80 s.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/left/btn_fuben");
+                Screen.Opened(ViewLayer.MiddleLayer, "CopyPointView");
+                Client.Tap(Points + "points/grid/20102");
+                Client.Tap(Points + "btn_ok");
+                const string guwu = "ViewTree/BaseLayer/BattleView/GuWuBattleView/";
+                Client.Frames(() => EngineLoop.Find(guwu + "btn_guwu")?.activeInHierarchy == true);
+                Assert.Equal("GuWuBattleView_7000%", Label(guwu + "btn_guwu/label"));
+                Client.Tap(guwu + "btn_guwu");
+                Client.Frames(() => ConfirmMgr.Instance.CurrentConfirmView?.btnOk != null);
+                EngineLoop.click(ConfirmMgr.Instance.CurrentConfirmView.btnOk.gameObject);
+                Client.Frames(() => MeVo.instance.HurtAdd_GW == 500);
+                Assert.Equal("GuWuBattleView_7005%", Label(guwu + "btn_guwu/label"));
+                Assert.Equal(1180u, MeVo.instance.diamond);
+                EngineLoop.Wait(1.1f);
+                Assert.Equal("80s", Label(guwu + "lab_time"));
             }
             finally
             {

@@ -95,23 +95,40 @@ namespace Game.Tests
             }
         }
 
-        [Fact]
-        public void TheCouplesHomeShowsItsNpcAndItsCallReachesThePartner()
+        /// <summary>Married, the love window's zone tab, its btnHome: the couple's home 43000, whose own screen shows.</summary>
+        internal static void GoHome()
         {
-            // Married, the zone's btnHome goes to the couple's home 43000, whose dream copy (77.23, not
-            // passed) places NPC 104001; the call button's confirm calls lover (77.14), whose own call's
-            // confirm answers (77.15).
+            MarryTests.Marry();
+            Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_personalZone");
+            EngineLoop.click(Client.Shown(Love + "tabs/tab_zone"));
+            Client.TapShown(Love + "PersonalZoneView/I/btnHome");
+            Client.Frames(() => MapParser.Instance.MapId == 43000 && Singleton<LoveMainView>.Instance.IsOpened);
+            Client.Tap(Love + "btnClose");
+        }
+
+        [Fact]
+        public void TheCouplesHomeShowsItsOwnScreenAndLogAndBackInTheCityThePartnerIsCalled()
+        {
+            // The home 43000 shows LoveMainView (the main screen closed) and its dream copy's NPC 104001
+            // (77.23, not passed); btnFirstTime's log (77.10): the meeting and the wedding; btnReturn leaves
+            // (8.4); in the city the call button's confirm calls lover (77.14), whose own call's confirm answers (77.15).
             StringWriter log = new ServerLog();
             GameServer.Server server = Client.Serve(Client.Shipped, log);
             try
             {
                 Client.EnterWorld(server);
-                MarryTests.Marry();
-                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_personalZone");
-                EngineLoop.click(Client.Shown(Love + "tabs/tab_zone"));
-                Client.TapShown(Love + "PersonalZoneView/I/btnHome");
-                Client.Frames(() => MapParser.Instance.MapId == 43000 && AppMap.Instance.GetNpcDisplay(104001) != null);
-                Assert.NotNull(AppMap.Instance.GetNpcDisplay(104001));
+                GoHome();
+                Assert.False(Singleton<com.game.module.main.MainView>.Instance.IsOpened);
+                Client.Frames(() => AppMap.Instance.GetNpcDisplay(104001) != null);
+                Client.Tap("ViewTree/LowLayer/LoveMainView/bottomRight/btns/btnFirstTime");
+                const string grid = "ViewTree/MiddleLayer/LoveLogView/loglist/ScrolView/grid/";
+                Client.Frames(() => EngineLoop.Find(grid + "item#1")?.activeSelf == true);
+                Assert.EndsWith("love_first_1", EngineLoop.Find(grid + "item#0/text").GetComponent<UILabel>().text);
+                Assert.EndsWith("love_first_2", EngineLoop.Find(grid + "item#1/text").GetComponent<UILabel>().text);
+                Client.Tap("ViewTree/MiddleLayer/LoveLogView/btn_close");
+                Client.Tap("ViewTree/LowLayer/LoveMainView/topRight/btnReturn");
+                Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<com.game.module.main.MainView>.Instance.IsOpened);
+                Assert.False(Singleton<LoveMainView>.Instance.IsOpened);
 
                 Client.TapShown("ViewTree/BaseLayer/MainView/bottomright/btn_personalZone/CallBtn");
                 Client.Frames(() => ConfirmMgr.Instance.CurrentConfirmView?.labTips?.text == "LoveControl_1700");

@@ -240,5 +240,60 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void AtTheAltarTheCoupleSprinklesCandyAndSetsOffFireworks()
+        {
+            // Booked, the invitations' btn_ok goes to the altar 41000, whose main screen holds MarryMainUI
+            // (61.35: 5 candies, 61.37: 3 fireworks): btn_sprinkle's confirm (61.36) leaves 4, btn_fireworks' (61.32) 2.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Marry();
+                Book();
+                EngineLoop.click(ConfirmMgr.Instance.CurrentConfirmView.btnCancel.gameObject);
+                Client.Tap("ViewTree/MiddleLayer/MarryOrderRoom/btn_close");
+                Singleton<ExperienceView>.Instance.CloseView();
+                Client.TapShown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_wedding");
+                Client.TapShown("ViewTree/MiddleLayer/MarryInvite/btn_ok");
+                Client.Frames(() => com.game.MapParser.Instance.MapId == 41000 && ConfirmMgr.Instance.CurrentConfirmView?.labTips?.text == "MarryMode_1600");
+                EngineLoop.click(ConfirmMgr.Instance.CurrentConfirmView.btnCancel.gameObject);
+                const string Ui = "ViewTree/BaseLayer/MainView/MarryMainUI/topright/";
+                UILabel candy = Client.Shown(Ui + "btn_sprinkle/times").GetComponent<UILabel>();
+                Assert.Equal("5", candy.text);
+                Client.Tap(Ui + "btn_sprinkle");
+                Confirm();
+                Client.Frames(() => candy.text == "4");
+                UILabel fireworks = EngineLoop.Find(Ui + "btn_fireworks/times").GetComponent<UILabel>();
+                Assert.Equal("3", fireworks.text);
+                Client.Tap(Ui + "btn_fireworks");
+                Confirm();
+                Client.Frames(() => fireworks.text == "2");
+                Assert.Equal(1190u, MeVo.instance.diamond);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheExperienceScreensCandyRowSprinklesTheWeddingsCandy()
+        {
+            // Row 116 (guide 116) sprinkles the candy (61.36): its 5 diamonds paid (3.5), 4 of 5 left (61.35).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                ExperienceTests.Join(116, "ckb_jjkq");
+                Client.Frames(() => Singleton<MarryMode>.Instance.MarryCandyPriceInfoMsg != null);
+                Assert.Equal(1, Singleton<MarryMode>.Instance.MarryCandyPriceInfoMsg.useTimes);
+                Assert.Equal("1195", EngineLoop.Find("ViewTree/BaseLayer/MainView/topleft/money/lingshi/value").GetComponent<UILabel>().text);
+                Singleton<ExperienceView>.Instance.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }

@@ -269,7 +269,8 @@ namespace Game.Tests
         public void OnTheGoldCopyAGoldTrapAtThePlayersFeetGivesHimGoldThatTheServerTakes()
         {
             // Shipped: on the first gold copy 30201 the gold trap (4.7) gives 50 gold a second, each told to
-            // the server (8.14), whose answer the copy adds up; lost in its time, CopyFailView leaves.
+            // the server (8.14), whose answer the copy adds up (the fight screen's DungeonCopyView shows it);
+            // lost in its time, CopyFailView leaves.
             ServerLog log = new ServerLog();
             GameServer.Server server = Client.Serve(Client.Shipped, log);
             try
@@ -280,9 +281,39 @@ namespace Game.Tests
                 Client.Frames(() => MapParser.Instance.MapId == 30201 && Com.Game.Module.Copy.CopyMode.Instance.Gold >= 100);
                 Assert.Contains("request 8.14", log.ToString());
                 Assert.Equal(0u, Com.Game.Module.Copy.CopyMode.Instance.Gold % 50);
+                Assert.Equal(Com.Game.Module.Copy.CopyMode.Instance.Gold + " VoUtils_200", Client.Shown("ViewTree/BaseLayer/BattleView/DungeonCopyView/lab_value").GetComponent<UILabel>().text);
                 EngineLoop.Wait(61);
                 Client.TapShown("ViewTree/MiddleLayer/CopyFailView/btn_return");
                 Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<com.game.module.main.MainView>.Instance.IsOpened);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheFightScreensManaBottleIsBoughtAndRefillsTheManaThatIsNotFull()
+        {
+            // Shipped: mana 2400 of 3000 and no bottle; on copy 20101 the bottle's tap opens its quick buy,
+            // whose btn_buy buys 10 (13.27); a tap uses one (13.26): 9 left and the mana full (3.4).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/left/btn_fuben");
+                Client.TapShown("ViewTree/MiddleLayer/CopyPointView/points/grid/20101");
+                Client.Tap("ViewTree/MiddleLayer/CopyPointView/btn_ok");
+                const string bottle = "ViewTree/BaseLayer/BattleView/skills/jineng/btn_MP/item";
+                Client.Frames(() => EngineLoop.Find(bottle)?.activeInHierarchy == true);
+                Assert.Equal(2400u, MeVo.instance.CurMp);
+                Client.Tap(bottle);
+                Client.TapShown("ViewTree/TopLayer/QuickBuyWindow/btn_buy");
+                ItemContainer item = EngineLoop.Find(bottle).GetComponent<ItemContainer>();
+                Client.Frames(() => MeVo.instance.MpBottle == 10);
+                Assert.Equal("10", item.FindInChild<UILabel>("num").text);
+                Client.Tap(bottle);
+                Client.Frames(() => MeVo.instance.CurMp == 3000);
+                Assert.Equal("9", item.FindInChild<UILabel>("num").text);
             }
             finally
             {

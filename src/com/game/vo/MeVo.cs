@@ -43,7 +43,9 @@ namespace com.game.vo
         public uint vigourFull;
         public uint DiamNeedForVigour;
         public uint refinePoint;
-        public uint MpBottle;
+        private uint mpBottle;
+        /// <summary>The mana bottles held (13.25 to 13.27); a change raises 15 (the fight screen's bottle).</summary>
+        public uint MpBottle { get { return mpBottle; } set { mpBottle = value; DataUpdate(15); } }
         public byte pkMode;
         public uint reviveTime;
         public byte monWave;

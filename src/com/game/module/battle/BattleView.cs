@@ -19,6 +19,7 @@ namespace com.game.module.battle
 
         public BattleSkillsView skillView;
         public BattlePetView PetView;
+        public DungeonCopyView copyView;
         public BattleTimeBarView timeBarView;
         public Button btnJoystick;
         public Button HalfEntrustBtn;
@@ -81,6 +82,9 @@ namespace com.game.module.battle
             skillView.buildView(FindChild("skills"));
             PetView = new BattlePetView();
             PetView.buildView(FindChild("pets"));
+            // The copy's gold got (CopyMode's UPDATE_GOLD), shown once some comes.
+            copyView = new DungeonCopyView();
+            copyView.buildView(FindChild("DungeonCopyView"));
             // The bosses' parts load no prefab of their own: they sit in the fight screen's, hidden till their map.
             Singleton<Com.Game.Module.Boss.BossTipsView>.Instance.gameObject = FindChild("BossTipsView");
             Singleton<Com.Game.Module.Boss.BossTipsView>.Instance.CloseView();
@@ -113,6 +117,28 @@ namespace com.game.module.battle
             Singleton<com.game.module.Manor.ManorWar>.Instance.CloseView();
             Singleton<com.game.module.GuildBattle.GuildWarPromotion>.Instance.gameObject = FindChild("GuildWarPromotion");
             Singleton<com.game.module.GuildBattle.GuildWarPromotion>.Instance.CloseView();
+            Singleton<GuWuBattleView>.Instance.gameObject = FindChild("GuWuBattleView"); // the inspire of a map with embrave
+            Singleton<GuWuBattleView>.Instance.CloseView();
+        }
+
+        public override void RegisterUpdateHandler()
+        {
+            Singleton<Com.Game.Module.Copy.CopyMode>.Instance.dataUpdated += OnCopyUpdated;
+        }
+
+        public override void CancelUpdateHandler()
+        {
+            Singleton<Com.Game.Module.Copy.CopyMode>.Instance.dataUpdated -= OnCopyUpdated;
+        }
+
+        private void OnCopyUpdated(object sender, int code)
+        {
+            Com.Game.Module.Copy.CopyMode copy = Singleton<Com.Game.Module.Copy.CopyMode>.Instance;
+            if (code == copy.UPDATE_GOLD)
+            {
+                copyView.Show();
+                copyView.SetInfo(com.game.consts.StoreShopConst.getMoneyNameByMoneyType(com.game.consts.StoreShopConst.MoneyType.Gold), copy.Gold);
+            }
         }
 
         protected override void HandleAfterOpenView()
@@ -128,6 +154,7 @@ namespace com.game.module.battle
             skillView.Show();
             skillView.HandleAfterOpenView();
             PetView.Show();
+            copyView.Hide();
             HideHalfAiStatus();
             foreach (BattleViewNode node in Nodes)
             {

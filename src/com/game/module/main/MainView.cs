@@ -37,6 +37,9 @@ namespace com.game.module.main
             Singleton<MainFunctionView>.Instance.gameObject = FindChild("function");
             Singleton<MainActivityListView>.Instance.gameObject = FindChild("activitylist");
             Singleton<MainTopGongNengView>.Instance.gameObject = FindChild("gongneng");
+            // The wedding's and the party's parts, shown on their maps only (they hide themselves elsewhere).
+            Singleton<com.game.module.marry.MarryMainUI>.Instance.gameObject = FindChild("MarryMainUI");
+            Singleton<com.game.module.Party.PartyMainUI>.Instance.gameObject = FindChild("PartyMainUI");
         }
 
         protected override void HandleAfterOpenView()
@@ -51,6 +54,8 @@ namespace com.game.module.main
             Singleton<MainLeftView>.Instance.OpenView();
             Singleton<MainBottomView>.Instance.OpenView();
             Singleton<MainBottomRightView>.Instance.OpenView();
+            Singleton<com.game.module.marry.MarryMainUI>.Instance.OpenView();
+            Singleton<com.game.module.Party.PartyMainUI>.Instance.OpenView();
         }
 
         protected override void HandleBeforeCloseView()
@@ -65,6 +70,8 @@ namespace com.game.module.main
             Singleton<MainFunctionView>.Instance.CloseView();
             Singleton<MainActivityListView>.Instance.CloseView();
             Singleton<MainTopGongNengView>.Instance.CloseView();
+            Singleton<com.game.module.marry.MarryMainUI>.Instance.CloseView();
+            Singleton<com.game.module.Party.PartyMainUI>.Instance.CloseView();
         }
 
         /// <summary>Hides the menu of actions on another player.</summary>

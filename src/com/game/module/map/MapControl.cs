@@ -13,6 +13,7 @@ using com.game.module.main;
 using com.game.module.SystemData;
 using Com.Game.Module.GuardShengZong;
 using Assets.Scripts.com.game.module.GuildRift;
+using Assets.Scripts.com.game.module.Love;
 using com.game.vo;
 using com.net.interfaces;
 using com.u3d.bases.controller.cameraController;
@@ -74,6 +75,8 @@ namespace com.game.module.map
             AppNet.main.addCMD(CMD.CMD_4_9, Fun_4_9);
             AppNet.main.addCMD(CMD.CMD_4_10, Fun_4_10);
             AppNet.main.addCMD(CMD.CMD_4_13, Fun_4_13);
+            AppNet.main.addCMD(CMD.CMD_4_21, Fun_4_21);
+            AppNet.main.addCMD(CMD.CMD_4_22, Fun_4_21);
             AppNet.main.addCMD(CMD.CMD_4_41, Fun_4_41);
             AppNet.main.addCMD(CMD.CMD_8_44, Fun_8_44);
             AppNet.main.addCMD(CMD.CMD_8_45, Fun_8_45);
@@ -247,6 +250,17 @@ namespace com.game.module.map
             }
         }
 
+        /// <summary>
+        /// The map's inspire (4.21 asked, 4.22 bought): damage rate, seconds left, map; the GuWuVO of
+        /// MapMode's 40005, which shows the fight screen's inspire (GuWuBattleView).
+        /// </summary>
+        private void Fun_4_21(INetData data)
+        {
+            MemoryStream stream = data.GetMemoryStream();
+            GuWuVO vo = new GuWuVO { hurtRate = proto_util.readUInt(stream), time = proto_util.readInt(stream), mapID = proto_util.readUInt(stream) };
+            Singleton<MapMode>.Instance.DataUpdateWithParam(40005, vo);
+        }
+
         /// <summary>A monster's HP is now value.</summary>
         private void Fun_4_41(INetData data)
         {
@@ -384,13 +398,24 @@ namespace com.game.module.map
             // The robots that a duel or a team copy sent for this map come with it (their AI through their callback).
             PlayerRobotMgr.Instance.CreateRobot();
             CreateMapPoint(mapId);
-            // A city shows the main screen, any other map the fight screen; leaving the city (its
+            // A city shows the main screen (the couple's home its own, LoveMainView), and so do the
+            // wedding's and the party's maps, whose parts the main screen holds (MarryMainUI,
+            // PartyMainUI); any other map the fight screen; leaving the city (its
             // main screen open) closes the windows opened over it, and the city's own windows
             // (ViewType.CityView) open again on the return.
-            if (isCityMap)
+            if (isCityMap || MapParser.Instance.IsMarryMap || MapParser.Instance.IsPartyMap)
             {
                 Singleton<BattleView>.Instance.CloseView();
-                Singleton<MainView>.Instance.OpenView();
+                if (Singleton<LoveMode>.Instance.InLoveScene())
+                {
+                    Singleton<MainView>.Instance.CloseView();
+                    Singleton<LoveMainView>.Instance.OpenView();
+                }
+                else
+                {
+                    Singleton<LoveMainView>.Instance.CloseView();
+                    Singleton<MainView>.Instance.OpenView();
+                }
                 foreach (IView view in _cityViews)
                 {
                     view.OpenView();
@@ -412,6 +437,7 @@ namespace com.game.module.map
                     ViewManager.CloseAllView(false);
                 }
                 Singleton<MainView>.Instance.CloseView();
+                Singleton<LoveMainView>.Instance.CloseView();
                 // An adventure stage's rival (40.2) comes with its fight map and fights.
                 if (MapParser.Instance.MapVo.type == 3 && MapParser.Instance.MapVo.subtype == 7)
                 {
