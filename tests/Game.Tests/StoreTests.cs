@@ -102,9 +102,10 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheMallsTowerStoreShowsItsGoodsAndTheSpiritSoulsHeld()
+        public void TheMallsTowerStoreShowsItsGoodsAndTheSpiritSoulsHeldWhichABuySpends()
         {
             // The shipped tower store (shop 4, money type 5): slot 2, 2 of goods 1001 at 150; the balance 120 (8.23).
+            // Slot 1's buy (5.10 of shop 4) takes one of its 5 and leaves 80 (8.23).
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string Mall = "ViewTree/TopLayer/MallShopView/";
             try
@@ -119,6 +120,11 @@ namespace Game.Tests
                 Assert.Equal("item_1001 ×2", slot.Find("mz").GetComponent<UILabel>().text);
                 Assert.Equal("150", slot.Find("price").GetComponent<UILabel>().text);
                 Assert.Equal("900020", slot.Find("jb").GetComponent<UISprite>().spriteName);
+                Client.Tap(Mall + "duihuan/StoreView/mainView/right/goodsListContainer/grid/01");
+                Client.Tap(Mall + "duihuan/StoreView/alertView/btn_buy");
+                Client.Frames(() => balance.text == "80");
+                Assert.Equal("80", balance.text);
+                Assert.Equal(4, Singleton<StoreMode>.Instance.GetStoreItems(StoreShopConst.StoreType.SHOPTYPE_WANGXIANTAI)[0].count);
                 Client.Tap(Mall + "btn_close");
             }
             finally
