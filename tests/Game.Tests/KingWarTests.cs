@@ -44,7 +44,7 @@ namespace Game.Tests
         {
             // The shipped world: the match finds "rival" (20003), whom the server shows on map 96201;
             // the hit (13.12) brings his fall (4.13) and the win: 4 of 5, +30, 1 of 1001. Back in the
-            // city, the window open again queues the next match (65.5) a second later.
+            // city, the window open again queues the next match (65.5) a second later: refused, the finals on.
             ServerLog log = new ServerLog();
             GameServer.Server server = Client.Serve(Client.Shipped, log);
             const string result = "ViewTree/MiddleLayer/KingWarResultView/";
@@ -70,8 +70,8 @@ namespace Game.Tests
                 Client.Tap(result + "AutoGoCity/btn_back");
                 Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<MainView>.Instance.IsOpened);
                 Assert.False(Singleton<KingWarResultView>.Instance.IsOpened);
-                Client.Frames(() => Regex.Matches(log.ToString(), @"request 65\.5 ").Count == 2);
-                Assert.Equal(2, Regex.Matches(log.ToString(), @"request 65\.5 ").Count);
+                Client.Frames(() => Regex.Matches(log.ToString(), @"reply 65\.5 ").Count == 2);
+                Assert.Equal(1, Regex.Matches(log.ToString(), @"reply 65\.7 ").Count);
             }
             finally
             {
@@ -85,11 +85,14 @@ namespace Game.Tests
         {
             // Shipped: the qualifier's win brings the finals (65.1 state 4); the window reopened in the city
             // asks my finals info (65.12: 300 points) and ranking (65.13: "lord" first, the hero 4th);
-            // btn_fight (65.16) enters the battlefield 96202, whose part shows the record (65.14: 2 kills).
-            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            // btn_fight (65.16) enters the battlefield 96202, whose part shows the record (65.14: 2 kills);
+            // its stop button's return to the city queues no qualifier (the one after the result was refused).
+            ServerLog log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
             const string view = "ViewTree/MiddleLayer/KingWarView/";
             try
             {
+                Client.EnterWorld(server);
                 KingWarMode mode = Singleton<KingWarMode>.Instance;
                 Client.Frames(() => mode.state == KingWarState.ranking);
                 EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_122"));
@@ -99,9 +102,8 @@ namespace Game.Tests
                 Client.TapShown("ViewTree/BaseLayer/BattleView/skills/jineng/btn_jineng1");
                 Client.Shown("ViewTree/MiddleLayer/KingWarResultView/title");
                 Assert.Equal(KingWarState.finals, mode.state);
-                mode.AutoMatchNext = false; // a player closes the reopened window within its second, or it queues a match
                 Client.Tap("ViewTree/MiddleLayer/KingWarResultView/AutoGoCity/btn_back");
-                Client.Frames(() => EngineLoop.Find(view + "left/rank/ScrollView/Grid/000/name")?.activeInHierarchy == true);
+                Client.Frames(() => EngineLoop.Find(view + "left/rank/myinfo/top")?.GetComponent<UILabel>().text == "4");
                 Assert.StartsWith("lord(", EngineLoop.Find(view + "left/rank/ScrollView/Grid/000/name").GetComponent<UILabel>().text);
                 Assert.Equal("4", EngineLoop.Find(view + "left/rank/myinfo/top").GetComponent<UILabel>().text);
                 Assert.Equal("300", EngineLoop.Find(view + "left/rank/myinfo/txt1").GetComponent<UILabel>().text);
@@ -112,6 +114,8 @@ namespace Game.Tests
                 Assert.Equal("PVPLuanDouBattleView_12002", EngineLoop.Find("ViewTree/BaseLayer/BattleView/KingWarFinalFightView/lab_kill").GetComponent<UILabel>().text);
                 Client.Tap("ViewTree/BaseLayer/BattleView/top/btn_stop");
                 Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<MainView>.Instance.IsOpened);
+                Client.Frames(() => Regex.Matches(log.ToString(), @"reply 65\.5 ").Count == 2);
+                Assert.Equal(1, Regex.Matches(log.ToString(), @"reply 65\.7 ").Count);
             }
             finally
             {
