@@ -49,4 +49,17 @@ namespace Proto
 			attackNum = proto_util.readUInt(msdata);
 		}
 	}
+
+	public class ZifuLogMsg_60_12
+	{
+		public byte type;
+		public List<PCustomDataType.PZifuLog> list = new List<PCustomDataType.PZifuLog>();
+		public static int getCode() { return 15372; }
+
+		public void read(MemoryStream msdata)
+		{
+			type = proto_util.readUByte(msdata);
+			PCustomDataType.PZifuLog.readLoop(msdata, list);
+		}
+	}
 }

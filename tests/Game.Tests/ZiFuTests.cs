@@ -124,5 +124,31 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheRecordShowsWhoRobbedTheFurnaceAndOnItsAttackTabWhomThePlayerRobbed()
+        {
+            // right/record's window asks each tab's record (60.12): the defense by "ace" (level 55), the attack on "rival".
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string log = "ViewTree/MiddleLayer/ZiFuLogView/";
+            try
+            {
+                ExperienceTests.Join(108);
+                Client.TapShown("ViewTree/MiddleLayer/ZiFuView/right/record");
+                Assert.Equal("ace", Client.Shown(log + "list/grid/0/name").GetComponent<UILabel>().text);
+                Assert.Equal("Lv.55", EngineLoop.Find(log + "list/grid/0/lvl").GetComponent<UILabel>().text);
+                Client.Tap(log + "tab/attack");
+                Client.Frames(() => EngineLoop.Find(log + "list/grid/0/name").GetComponent<UILabel>().text == "rival");
+                Assert.Equal("g", EngineLoop.Find(log + "list/grid/0/guild").GetComponent<UILabel>().text);
+                Assert.False(EngineLoop.Find(log + "list/none").activeSelf);
+                Client.Tap(log + "btn_close");
+                Singleton<ZiFuView>.Instance.CloseView();
+            }
+            finally
+            {
+                Singleton<ExperienceView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
 }
 }

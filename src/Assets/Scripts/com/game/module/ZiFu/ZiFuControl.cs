@@ -10,8 +10,8 @@ using Proto;
 namespace Assets.Scripts.com.game.module.ZiFu
 {
     /// <summary>
-    /// Client side of protocol module 60 (the alchemy furnace): the furnace info and the rob list
-    /// go to ZiFuMode; sends the furnace actions.
+    /// Client side of protocol module 60 (the alchemy furnace): the furnace info, the rob list and
+    /// the record go to ZiFuMode; sends the furnace actions.
     /// </summary>
     public class ZiFuControl : BaseControl<ZiFuControl>
     {
@@ -19,6 +19,7 @@ namespace Assets.Scripts.com.game.module.ZiFu
         {
             AppNet.main.addCMD("15361", Fun_60_1);
             AppNet.main.addCMD("15368", Fun_60_8);
+            AppNet.main.addCMD("15372", Fun_60_12);
         }
 
         public void getZifuInfo()
@@ -120,6 +121,13 @@ namespace Assets.Scripts.com.game.module.ZiFu
             ZifuAttackListMsg_60_8 msg = new ZifuAttackListMsg_60_8();
             msg.read(data.GetMemoryStream());
             Singleton<ZiFuMode>.Instance.SetAttackList(msg);
+        }
+
+        private void Fun_60_12(INetData data)
+        {
+            ZifuLogMsg_60_12 msg = new ZifuLogMsg_60_12();
+            msg.read(data.GetMemoryStream());
+            Singleton<ZiFuMode>.Instance.SetLog(msg);
         }
     }
 }

@@ -6,8 +6,9 @@ using Proto;
 namespace Assets.Scripts.com.game.module.ZiFu
 {
     /// <summary>
-    /// The player's alchemy furnace (60_1) and the list of furnaces to rob (60_8); raises
-    /// dataUpdated with UPDATE_CODE_1 for the furnace, 2 for its countdown, 3 for the rob list.
+    /// The player's alchemy furnace (60_1), the list of furnaces to rob (60_8) and a page of its
+    /// record (60_12); raises dataUpdated with UPDATE_CODE_1 for the furnace, 2 for its countdown,
+    /// 3 for the rob list, 4 for the record.
     /// The hole counts come from the unlock table: type 1 rows are common holes, type 2 rows
     /// holes bought with diamonds.
     /// </summary>
@@ -16,9 +17,11 @@ namespace Assets.Scripts.com.game.module.ZiFu
         public readonly int UPDATE_CODE_1 = 1;
         public readonly int UPDATE_CODE_2 = 2;
         public readonly int UPDATE_CODE_3 = 3;
+        public readonly int UPDATE_CODE_4 = 4;
 
         public ZifuInfoMsg_60_1 zifuInfo;
         public ZifuAttackListMsg_60_8 zifuAttackInfo;
+        public ZifuLogMsg_60_12 zifuLog;
         /// <summary>Seconds left of the refining under way.</summary>
         public uint refineLeftTime;
         /// <summary>The furnace's record has news (it was robbed).</summary>
@@ -85,6 +88,12 @@ namespace Assets.Scripts.com.game.module.ZiFu
         {
             zifuAttackInfo = msg;
             DataUpdate(UPDATE_CODE_3);
+        }
+
+        public void SetLog(ZifuLogMsg_60_12 msg)
+        {
+            zifuLog = msg;
+            DataUpdate(UPDATE_CODE_4);
         }
     }
 }
