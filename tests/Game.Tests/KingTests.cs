@@ -1,4 +1,5 @@
 using Assets.Scripts.com.game.module.King;
+using com.game;
 using com.game.module.test;
 using UnityEngine;
 using Xunit;
@@ -44,16 +45,21 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheVoteCastOpensTheFightsAndAChallengeEndsThemInTheShowOfTheKing()
+        public void TheVoteCastOpensTheFightsAndAChallengesRivalFelledOnItsMapEndsThemInTheShowOfTheKing()
         {
             // Shipped: the vote (103.11) brings the fight phase (103.1: 2): my record (103.5: 3 of 5), the renown
-            // ranking (103.3: the hero second) and the rivals (103.4); a challenge (103.6) ends the fights
-            // (103.1: 1) and the window shows the king (103.2: "visitor", level 90, no guild).
-            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            // ranking (103.3: the hero second) and the rivals (103.4); a challenge (103.6) brings "rival" on map
+            // 50201, who fights after a 3 s countdown; the skill fells him, the win (103.7) brings 520 renown, which
+            // the window shows in the city (103.5: 2 of 5 left); the next challenge finds the fights ended (103.1: 1)
+            // and the window shows the king (103.2: "visitor", level 90).
+            ServerLog log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
             const string view = "ViewTree/MiddleLayer/KingView/";
             try
             {
-                Client.Frames(() => Singleton<KingMode>.Instance.CurKingState == KingState.vote);
+                Client.EnterWorld(server);
+                KingMode mode = Singleton<KingMode>.Instance;
+                Client.Frames(() => mode.CurKingState == KingState.vote);
                 Client.TapShown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_kingvote");
                 Client.TapShown(view + "Vote/left/Heroes/1/btn_vote");
                 Assert.Equal("rival", Client.Shown(view + "Fight/right/Heroes/1/name").GetComponent<UILabel>().text);
@@ -62,10 +68,25 @@ namespace Game.Tests
                 Assert.Equal("2", EngineLoop.Find(view + "Fight/left/rank/myinfo/top").GetComponent<UILabel>().text);
 
                 Client.Tap(view + "Fight/right/Heroes/1/btn_fight");
+                Client.Frames(() => MapParser.Instance.MapId == 50201 && AppMap.Instance.GetPlayer(uint.MaxValue.ToString())?.Controller != null);
+                Assert.Equal("rival", AppMap.Instance.GetPlayer(uint.MaxValue.ToString()).GetVo().Name);
+                EngineLoop.Wait(3.5f);
+                Client.Frames(() => AppMap.Instance.me.Controller.SkillController.IsSkillCdReady(4));
+                Client.TapShown("ViewTree/BaseLayer/BattleView/skills/jineng/btn_jineng1");
+                Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<com.game.module.main.MainView>.Instance.IsOpened);
+                Assert.Contains("request 103.7", log.ToString());
+                Assert.Equal(520u, mode.SelfInfo.repu);
+                Assert.Equal((byte)0, (byte)Reach.Get(mode, "_challengeResult")); // won
+                Client.TapShown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_kingvote");
+                Assert.Equal("520", Client.Shown(view + "Fight/right/MyRepu/Value").GetComponent<UILabel>().text);
+                Assert.Equal("2/5", EngineLoop.Find(view + "Fight/right/Value").GetComponent<UILabel>().text);
+                Client.TapShown(view + "Fight/right/Heroes/2/btn_fight");
                 Assert.Equal("90 visitor", Client.Shown(view + "Info/EquipList/Background/rname").GetComponent<UILabel>().text);
                 Assert.Equal("RolePropView.NoAssist", EngineLoop.Find(view + "Info/right/fml").GetComponent<UILabel>().text);
                 Assert.False(EngineLoop.Find(view + "Fight").activeSelf);
                 Client.Tap(view + "btn_close");
+                // The skill's cooldown runs out in the city, as the next fight (another test's) expects.
+                Client.Frames(() => AppMap.Instance.me.Controller.SkillController.IsSkillCdReady(4));
             }
             finally
             {

@@ -419,6 +419,14 @@ namespace com.game.module.map
                     rival.CreateCallBack = display => display.Controller.AiController.SetAi(true);
                     PlayerMgr.instance.addPlayer(rival);
                 }
+                // A king's challenge (103.6) brings its rival, who fights when the countdown ends.
+                if (MapParser.Instance.MapVo.type == 3 && MapParser.Instance.MapVo.subtype == 8)
+                {
+                    Assets.Scripts.com.game.module.King.KingMode king = Singleton<Assets.Scripts.com.game.module.King.KingMode>.Instance;
+                    king.vsPlayerAttr.CreateCallBack = king.setChallenger;
+                    PlayerMgr.instance.addPlayer(king.vsPlayerAttr);
+                    king.CountdownArena();
+                }
                 Singleton<BattleView>.Instance.OpenView();
             }
             Singleton<NpcMgr>.Instance.start();

@@ -1,9 +1,11 @@
+using Assets.Scripts.com.game.module.King;
 using com.game;
 using com.game.module.BraveDuel;
 using com.game.module.JobDuel;
 using com.game.module.test;
 using com.u3d.bases.display.character;
 using Com.Game.Module.Adventure;
+using Com.Game.Module.Arena;
 using Com.Game.Module.PvpDuel;
 using Com.Game.Module.TeamCopy;
 
@@ -17,7 +19,7 @@ namespace com.u3d.bases.controller
         /// <summary>
         /// A player whose HP is gone lies in the death state (which the modules read) till he stands
         /// again, and his fall is told once to the fight of the map: the duel's, the job duel's, the
-        /// brave duel's or the adventure's result, a team copy's robot team.
+        /// brave duel's, the adventure's or the king's challenge's result, a team copy's robot team.
         /// </summary>
         protected override void CheckDeath()
         {
@@ -46,6 +48,10 @@ namespace com.u3d.bases.controller
             if (MapParser.Instance.MapVo.type == 3 && MapParser.Instance.MapVo.subtype == 7)
             {
                 Singleton<AdventureControl>.Instance.OneHeroDeath(MeController.Me as PlayerDisplay);
+            }
+            if (MapParser.Instance.MapVo.type == 3 && MapParser.Instance.MapVo.subtype == 8)
+            {
+                Singleton<KingMode>.Instance.SendChallengeResult((byte)(MeBaseRoleVo.Id == com.game.vo.MeVo.instance.Id ? ChallengeResult.Fail : ChallengeResult.Success));
             }
             if (Singleton<TeamCopyMode>.Instance.IsTeamCopyMap())
             {
