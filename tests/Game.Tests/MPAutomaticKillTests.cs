@@ -34,11 +34,12 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheGatheringWindowStartsTheHangingDungeon()
+        public void TheGatheringWindowStartsTheHangingDungeonWhoseFightScreenInvitesMore()
         {
             // The shipped ticket 100044 (pushed on entering); the experience screen's row 216 opens the gathering
-            // window, whose btn_ok starts the hanging dungeon (8.52): the ticket is spent and the dungeon is the
-            // player's own (8.55).
+            // window, whose btn_ok starts the hanging dungeon (8.52): the ticket is spent, the dungeon is the
+            // player's own (8.55) and he is in it (map 98101), where the fight screen's part offers btn_add, the
+            // gathering window that invites into the dungeon.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string View = "ViewTree/MiddleLayer/MPAutomaticKillView/";
             try
@@ -50,11 +51,17 @@ namespace Game.Tests
                 Assert.Equal(0, Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(100044));
                 Client.Frames(() => Singleton<MPAutomaticKillMode>.Instance.isMyCopyMap);
                 Assert.True(Singleton<MPAutomaticKillMode>.Instance.isMyCopyMap);
+                Client.TapShown("ViewTree/BaseLayer/BattleView/MPAutomaticKillFight/btn_add");
+                Assert.Equal(98101u, com.game.MapParser.Instance.MapId);
+                Assert.Equal("MPAutomaticKillView_300", Client.Shown(View + "btn_ok").GetComponent<Button>().label.text);
                 Client.Tap(View + "btn_close");
-                Singleton<ExperienceView>.Instance.CloseView();
             }
             finally
             {
+                // The dungeon's part has no way out (the server ends the dungeon): the test goes back to the city.
+                Singleton<com.game.module.map.MapMode>.Instance.changeScene(10000);
+                Client.Frames(() => com.game.MapParser.Instance.MapId == 10000 && Singleton<com.game.module.main.MainView>.Instance.IsOpened);
+                Singleton<ExperienceView>.Instance.CloseView();
                 Client.Stop(server);
             }
         }

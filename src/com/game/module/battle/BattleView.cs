@@ -105,6 +105,8 @@ namespace com.game.module.battle
             Singleton<Assets.Scripts.com.game.module.KingWar.KingWarFinalFightView>.Instance.CloseView();
             Singleton<PKModeView>.Instance.gameObject = FindChild("PKModeView"); // the PK mode of a map that offers it
             Singleton<PKModeView>.Instance.CloseView();
+            Singleton<Com.Game.Module.MPAutomaticKill.MPAutomaticKillFight>.Instance.gameObject = FindChild("MPAutomaticKillFight"); // the hanging dungeon's
+            Singleton<Com.Game.Module.MPAutomaticKill.MPAutomaticKillFight>.Instance.CloseView();
             Singleton<Com.Game.Module.TeamCopy.TeamCopyTipsView>.Instance.gameObject = FindChild("TeamCopyTipsView");
             Singleton<Com.Game.Module.TeamCopy.TeamCopyTipsView>.Instance.CloseView();
             Singleton<Com.Game.Module.Adventure.AdventureFightView>.Instance.gameObject = FindChild("AdventureFightView");
