@@ -120,6 +120,8 @@ public class MountMode : BaseMode<MountMode>
     public void OnRide(uint mountId, byte grade, uint oldId)
     {
         if (MountList == null) return;
+        // The player's figure rides the mount (MeVo.MountId), or gets off it at grade 0.
+        com.game.AppMap.Instance.me.ChangeMount(grade == 0 ? 0 : mountId, grade);
         PMount mount = MountList.Find(pm => pm.mountId == mountId);
         if (mount != null)
         {

@@ -245,6 +245,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void RidingTheShownMountPutsThePlayerOnItAndOffersToGetOff()
+        {
+            GameServer.Server server = Client.Serve(Client.Shipped);
+            try
+            {
+                // Mount 10001 ridden at grade 1 (66.3): the player's figure on it, the window offers btn_off; off again at grade 0.
+                Transform single = OpenMountWindow(server, "mount_10001");
+                Client.Tap("ViewTree/MiddleLayer/MountView/single/have/btn_on");
+                Client.Frames(() => single.Find("have/btn_off").gameObject.activeSelf);
+                Assert.Equal(10001u, com.game.vo.MeVo.instance.MountId);
+                Assert.Equal(1, com.game.AppMap.Instance.me.GetVo().MountGrade);
+                Assert.False(single.Find("have/btn_on").gameObject.activeSelf);
+                Client.Tap("ViewTree/MiddleLayer/MountView/single/have/btn_off");
+                Client.Frames(() => single.Find("have/btn_on").gameObject.activeSelf);
+                Assert.Equal(0u, com.game.vo.MeVo.instance.MountId);
+            }
+            finally
+            {
+                Singleton<MountView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void ThePreviewShowsTheMountsSpeedAtEachOfItsThreeGrades()
         {
             GameServer.Server server = Client.Serve(Client.Shipped);

@@ -353,20 +353,27 @@ namespace Game.Tests
         public void ThePetsFirstLockedSkillSlotIsBoughtForItsPrice()
         {
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            System.IO.TextWriter stderr = System.Console.Error;
+            System.IO.StringWriter log = new System.IO.StringWriter();
             try
             {
+                // As on a fresh start, no pet came again (38.8) before the slot is bought: its gains are read from the 38.8 the world sends first.
+                TrumpMode.Instance.trumpVoOld = null;
                 OpenPet(192);
                 string grid = Op + "trumpinfo/right/ScrollView/learnSkill/grid/";
                 Assert.Equal("100", Text(grid + "9/lab_value"));
+                System.Console.SetError(log);
                 Client.Tap(grid + "9");
                 Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
-                Client.Frames(() => TrumpMode.Instance.GetTrumpById(7).pTrump.gotSkillGrid == 9);
+                Client.Frames(() => TrumpMode.Instance.GetTrumpById(7).pTrump.gotSkillGrid == 9 && com.game.vo.MeVo.instance.diamond == 1100);
                 Assert.Equal("200", Text(grid + "10/lab_value"));
                 Assert.False(EngineLoop.Find(grid + "9/lab_value").activeSelf);
                 Assert.Equal(1100u, com.game.vo.MeVo.instance.diamond);
+                Assert.DoesNotContain("Exception", log.ToString());
             }
             finally
             {
+                System.Console.SetError(stderr);
                 ClosePets(server);
             }
         }

@@ -101,7 +101,7 @@ namespace Game.Tests
         [Fact]
         public void TheFeedingTabFeedsAFoodToTheWeaponAndTakesAnEatenOneOff()
         {
-            // Weapon 2 has eaten the food 300232; the bag's 300230 fed (95.9) makes their pact; 300232 taken off (95.10).
+            // Weapon 2 has eaten the food 300232; the bag's 300230 fed (95.9) makes their pact; 300232 taken off (95.10), the fed one stays.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string View = "ViewTree/MiddleLayer/WeaponView/";
             const string Tips = "ViewTree/TopLayer/WeaponEatTipsView/tips/";
@@ -119,8 +119,9 @@ namespace Game.Tests
 
                 Client.TapShown(View + "shiwu/showList/show0/0");
                 Client.TapShown(Tips + "btn_takeOff");
-                Client.Frames(() => attr.text == "");
-                Assert.Empty(Singleton<WeaponModel>.Instance.getPWeaponById(2).eatList);
+                Client.Frames(() => !attr.text.Contains("weaponeat_1"));
+                Assert.Equal(new uint[] { 300230 }, Singleton<WeaponModel>.Instance.getPWeaponById(2).eatList);
+                Assert.Equal("PropertyConst.hp：+50\n\n", attr.text);
                 Singleton<WeaponView>.Instance.CloseView();
             }
             finally
