@@ -379,6 +379,32 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheShownPetIsRenamedForItsPriceOnceTheNamesCheckIsConfirmed()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string top = "ViewTree/MiddleLayer/TrumpView/trumplist/panel/left_1/top/";
+            try
+            {
+                // The window opens on the divine pet 10: the name passes its check (38.26), the cost's confirm renames it (38.25, 38.8), 50 bound diamonds paid.
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 3);
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+                Client.TapShown(top + "btn_gm");
+                Client.Shown("ViewTree/TopUILabyer/ChangeNameView/input").GetComponent<UIInput>().value = "Fuzzy";
+                Client.Tap("ViewTree/TopUILabyer/ChangeNameView/btn_ok");
+                Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
+                Client.Frames(() => EngineLoop.Find(top + "name").GetComponent<UILabel>().text == "[00d124]Fuzzy[-]");
+                Assert.Equal("[00d124]Fuzzy[-]", Text(top + "name"));
+                Assert.Equal("Fuzzy", TrumpMode.Instance.GetTrumpById(10).Name);
+                Assert.Equal(250u, com.game.vo.MeVo.instance.bindingDiamond);
+                Assert.Null(EngineLoop.Find("ViewTree/TopUILabyer/ChangeNameView"));
+            }
+            finally
+            {
+                ClosePets(server);
+            }
+        }
+
+        [Fact]
         public void ThePetsAssistTabLendsTheOtherPet()
         {
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
@@ -402,7 +428,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ThePetsEquipmentWearAllAndTheWornPiecesWearAreRefused()
+        public void ThePetsEquipmentWearAllIsRefusedAndTheWornPieceTakenOff()
         {
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
@@ -412,16 +438,39 @@ namespace Game.Tests
                 Client.TapShown(Op + "equip/right/btn_WearAll");
                 Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("Errorcode 3865"));
                 Assert.Contains("Errorcode 3865 is not defined", EngineLoop.Dump("ViewTree/TopUILabyer"));
-                // Pet 7's worn piece 100401 in place 1: its tips offer only btn_equip, whose wear (38.35) is refused too.
+                // Pet 7's worn piece 100401 in place 1: its tips take it off (38.36): place 1 empty, the piece in the store.
                 Assert.Equal(100401u, EngineLoop.Find(Op + "equip/left/1").GetComponent<ItemContainer>().GoodsId);
                 Client.Tap(Op + "equip/left/1");
-                Client.TapShown("ViewTree/TopUILabyer/PetEquipTipsView/btnGrid/btn_equip");
-                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("Errorcode 3866"));
-                Assert.Contains("Errorcode 3866 is not defined", EngineLoop.Dump("ViewTree/TopUILabyer"));
+                Assert.False(Client.Shown("ViewTree/TopUILabyer/PetEquipTipsView/btnGrid/btn_remove").transform.parent.Find("btn_equip").gameObject.activeSelf);
+                Client.Tap("ViewTree/TopUILabyer/PetEquipTipsView/btnGrid/btn_remove");
+                Client.Frames(() => Text(Op + "equip/right/lab_capacity") == "2/50" && EngineLoop.Find(Op + "equip/left/1").GetComponent<ItemContainer>().GoodsId == 0);
+                Assert.Empty(TrumpMode.Instance.GetTrumpById(7).pTrump.equips);
+                Assert.Equal(0u, EngineLoop.Find(Op + "equip/left/1").GetComponent<ItemContainer>().GoodsId);
             }
             finally
             {
-                Singleton<PetEquipTipsView>.Instance.CloseView();
+                // The pet equipment store outlives a sign-in (TrumpEquipMode): the piece taken off is this world's, not the next test's.
+                TrumpEquipMode.Instance.PetEquipList.RemoveAll(g => g.id == 220);
+                ClosePets(server);
+            }
+        }
+
+        [Fact]
+        public void ThePetsWornPieceIsMeltedIntoTheNextFromItsTips()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                // The worn 100401 counts as the one its row 100403's formula asks: melted (38.38), pet 7 wears 100403.
+                OpenPet(192);
+                Client.TapShown(Op + "function/equip");
+                Client.TapShown(Op + "equip/left/1");
+                Client.TapShown("ViewTree/TopUILabyer/PetEquipTipsView/btnGrid/btn_melting");
+                Client.Frames(() => EngineLoop.Find(Op + "equip/left/1").GetComponent<ItemContainer>().GoodsId == 100403);
+                Assert.Equal(new uint[] { 100403 }, TrumpMode.Instance.GetTrumpById(7).pTrump.equips);
+            }
+            finally
+            {
                 ClosePets(server);
             }
         }

@@ -298,7 +298,7 @@ namespace Com.Game.Module.Trump
             }
             else
             {
-				Singleton<PetEquipTipsView>.Instance.OpenViewById((uint)currentTrump.Id, (uint)itemVo.id, 0, IsOtherPet ? EquiptTipsState.NoBtns : EquiptTipsState.FuncBtns);
+				Singleton<PetEquipTipsView>.Instance.OpenViewById((uint)currentTrump.Id, (uint)itemVo.id, 0, IsOtherPet ? EquiptTipsState.OtherShow : EquiptTipsState.CanWear);
             }
         }
 
