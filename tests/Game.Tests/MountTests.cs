@@ -177,7 +177,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TenSoulsMakeTheMountNotOwned()
+        public void TenSoulsMakeTheMountNotOwnedWhichIsThenFed()
         {
             GameServer.Server server = Client.Serve(Client.Shipped);
             try
@@ -190,6 +190,13 @@ namespace Game.Tests
                 Assert.Equal("Lv.1", single.Find("lvl").GetComponent<UILabel>().text);
                 Assert.Equal(3, Singleton<MountMode>.Instance.MountList.Count);
                 Client.Frames(() => Singleton<GoodsMode>.Instance.getGoodsCountInBag(100091) == 0);
+                // The window's first mount, made, is the one fed (66.4): the five feeds give it 50 exp.
+                EngineLoop.click(single.Find("have/feed").gameObject);
+                Client.TapShown("ViewTree/TopUILabyer/MountFeedView/main/ScrollView/Grid/0000");
+                Client.Tap("ViewTree/TopUILabyer/MountFeedView/main/bottom/btn_feed");
+                Client.Frames(() => Singleton<MountMode>.Instance.getPMount(10003).exp == 50);
+                Assert.Equal("50/100", Client.Shown("ViewTree/TopUILabyer/MountFeedView/main/top/slider/hh").GetComponent<UILabel>().text);
+                Singleton<MountFeedView>.Instance.CloseView();
                 Singleton<MountView>.Instance.CloseView();
             }
             finally

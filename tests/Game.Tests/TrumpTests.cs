@@ -200,6 +200,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheDivinePetTheWindowShowsFirstIsTheOneTrained()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                // The window opens on the divine pet 10, none trained: a training (38.54) gives each of the five 5.
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 3);
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+                Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/left_1/btn_details");
+                Client.TapShown(Op + "function/peiyang");
+                Assert.Equal("0/15", Text(Op + "peiyang/right/sli_attr0/lab_value"));
+                Client.Tap(Op + "peiyang/right/btn_train");
+                Client.TapShown(Op + "peiyang/trainView/body/btn_trans");
+                Client.Frames(() => EngineLoop.Find(Op + "peiyang/right/sli_attr0/lab_value").GetComponent<UILabel>().text == "5/15");
+                Assert.Equal("5/55", Text(Op + "peiyang/right/sli_attr4/lab_value"));
+                Client.Tap(Op + "peiyang/trainView/btn_close");
+            }
+            finally
+            {
+                ClosePets(server);
+            }
+        }
+
+        [Fact]
         public void ThePetsTrainingsAutoBuyConfirmPricesTheStone()
         {
             GameServer.Server server = Client.EnterWorld(Client.Shipped);

@@ -24,14 +24,14 @@ namespace Game.Tests
                 Transform left = view.gameObject.transform.Find("left");
                 Assert.True(left.Find("ckb_huanwu").GetComponent<UIToggle>().value);
                 Assert.False(left.Find("ckb_duanzao").GetComponent<UIToggle>().value);
-                // Job 1's weapons 4 (not owned, its ten souls in the bag: first), 2 (owned at grade 2, worn) and 3; the
-                // first picked, to be made.
+                // Job 1's weapons 2 (owned at grade 2, worn) and 3, the bag's ten souls 1002 theirs (first), and 4 (not
+                // owned, its ten souls in the bag); the first picked, to be taken off.
                 Assert.Equal(2, Singleton<WeaponModel>.Instance.getPWeaponById(2).grade);
                 Transform grid = view.gameObject.transform.Find("rightList/grid");
-                Assert.Equal("weapon_4", grid.GetChild(1).Find("name").GetComponent<UILabel>().text);
-                Assert.Equal("weapon_2", grid.GetChild(2).Find("name").GetComponent<UILabel>().text);
-                Assert.Equal("weapon_3", grid.GetChild(3).Find("name").GetComponent<UILabel>().text);
-                Assert.Equal("WeaponView_200", view.gameObject.transform.Find("huanwu/btn_huanwu/label").GetComponent<UILabel>().text);
+                Assert.Equal("weapon_2", grid.GetChild(1).Find("name").GetComponent<UILabel>().text);
+                Assert.Equal("weapon_3", grid.GetChild(2).Find("name").GetComponent<UILabel>().text);
+                Assert.Equal("weapon_4", grid.GetChild(3).Find("name").GetComponent<UILabel>().text);
+                Assert.Equal("WeaponView_600", view.gameObject.transform.Find("huanwu/btn_huanwu/label").GetComponent<UILabel>().text);
 
                 Client.Tap("ViewTree/MiddleLayer/WeaponView/left/ckb_duanzao");
                 Assert.False(left.Find("ckb_huanwu").GetComponent<UIToggle>().value);
@@ -46,7 +46,7 @@ namespace Game.Tests
         [Fact]
         public void TheForgeTabForgesThePickedWeapon()
         {
-            // Weapon 2 forged to level 3 with 40 exp; the forge answers (95.3) with 50 exp.
+            // Weapon 2, shown first, forged to level 3 with 40 exp; the forge answers (95.3) with 50 exp, 5 of its 10 souls 1002 taken.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
@@ -54,7 +54,6 @@ namespace Game.Tests
                 Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
                 Client.Tap("ViewTree/BaseLayer/MainView/gongneng/grid/btn_Weapon");
                 Client.Frames(() => view.IsOpened && view.gameObject.transform.Find("rightList/grid").childCount == 4);
-                Client.Tap("ViewTree/MiddleLayer/WeaponView/rightList/grid/item(Clone)#1");
                 UILabel label = view.gameObject.transform.Find("huanwu/btn_huanwu/label").GetComponent<UILabel>();
                 Client.Frames(() => label.text == "WeaponView_600");
                 Client.Tap("ViewTree/MiddleLayer/WeaponView/left/ckb_duanzao");
@@ -66,6 +65,7 @@ namespace Game.Tests
                 Client.Frames(() => exp.text == "50/100");
                 Assert.Equal("50/100", exp.text);
                 Assert.Equal(50u, Singleton<WeaponModel>.Instance.getPWeaponById(2).forgeExp);
+                Assert.Equal(5, Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(1002));
                 view.CloseView();
             }
             finally
@@ -77,13 +77,14 @@ namespace Game.Tests
         [Fact]
         public void TheSummoningTabMakesTheWeaponOfItsSouls()
         {
-            // Weapon 4, picked first, with its ten souls: btn_huanwu makes it (95.2), then offers to wear it.
+            // Weapon 4, picked, with its ten souls: btn_huanwu makes it (95.2), then offers to wear it.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string View = "ViewTree/MiddleLayer/WeaponView/";
             try
             {
                 Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
                 Client.Tap("ViewTree/BaseLayer/MainView/gongneng/grid/btn_Weapon");
+                Client.TapShown(View + "rightList/grid/item(Clone)#2");
                 UILabel label = Client.Shown(View + "huanwu/btn_huanwu/label").GetComponent<UILabel>();
                 Client.Frames(() => label.text == "WeaponView_200");
                 Assert.Equal("[279800]10[-]/10", EngineLoop.Find(View + "huanwu/progress/value").GetComponent<UILabel>().text);
@@ -109,8 +110,7 @@ namespace Game.Tests
             {
                 Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
                 Client.Tap("ViewTree/BaseLayer/MainView/gongneng/grid/btn_Weapon");
-                Client.TapShown(View + "rightList/grid/item(Clone)#1");
-                Client.Tap(View + "left/ckb_shiwu");
+                Client.TapShown(View + "left/ckb_shiwu");
                 UILabel attr = Client.Shown(View + "shiwu/bg/attatxt").GetComponent<UILabel>();
                 Client.TapShown(View + "shiwu/ScrollView/itemList/0#1");
                 Client.TapShown(Tips + "btn_shiwu");
@@ -144,7 +144,7 @@ namespace Game.Tests
                 EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/gongneng/grid/btn_Weapon"));
                 Client.Frames(() => view.IsOpened && view.gameObject.transform.Find("rightList/grid").childCount == 4);
                 Transform grid = view.gameObject.transform.Find("rightList/grid");
-                Assert.Equal("weapon_3", grid.GetChild(3).Find("name").GetComponent<UILabel>().text);
+                Assert.Equal("weapon_4", grid.GetChild(3).Find("name").GetComponent<UILabel>().text);
                 Assert.True(grid.GetChild(3).gameObject.activeSelf);
             }
             finally
