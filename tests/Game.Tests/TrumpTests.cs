@@ -677,6 +677,37 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void TheFightScreensPetGroupSwitchBringsOutPetTenWhoseTalentRaisesTheCrystalShield()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string battle = "ViewTree/BaseLayer/BattleView/";
+            try
+            {
+                // The bounty NPC's fight on map 20011 comes with the pet groups (38.13): group 2's bg switches to it (38.24), pet 10 out.
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/task/ScrollView/Grid/7/btn_renwu");
+                Client.Frames(() => com.game.MapParser.Instance.MapId == 20011 && LingBaoGroupMode.Instance.PetGroup.Count == 2);
+                Client.TapShown(battle + "pets/group2/bg");
+                Client.Frames(() => com.game.AppMap.Instance.me.PetList.Count == 1 && EngineLoop.Find(battle + "skills/jineng/btn_jinent_trump")?.activeInHierarchy == true);
+                Assert.Equal(10ul, com.game.AppMap.Instance.me.PetList[0].GetVo().Id);
+                Assert.True(EngineLoop.Find(battle + "pets/group2/chuzhan").activeSelf);
+                Assert.False(EngineLoop.Find(battle + "pets/group1/chuzhan").activeSelf);
+                // The pet button plays its talent 380034 (kind 34): the crystal shield round the player, its effect 30034.
+                Client.TapShown(battle + "skills/jineng/btn_jinent_trump");
+                Assert.NotNull(com.game.module.map.CrystalShieldMgr.instance.getItem(com.game.vo.MeVo.instance.Id));
+                Client.Frames(() => com.game.module.effect.EffectMgr.Instance.GetMainEffectGameObject("30034") != null);
+                Assert.NotNull(com.game.module.effect.EffectMgr.Instance.GetMainEffectGameObject("30034"));
+            }
+            finally
+            {
+                // The pet out and its shield are this world's fight's: the next test's player has none.
+                com.game.module.map.CrystalShieldMgr.instance.Clear();
+                com.game.AppMap.Instance.me.DisposePets();
+                com.game.vo.MeVo.instance.ClearLingBaoList();
+                Client.Stop(server);
+            }
+        }
+
         private const string Books = "ViewTree/TopLayer/TrumpSkillUnderstandView/";
 
         /// <summary>Pet 7's skill part, then its learning window on learning (btn_learn) or understanding (btn_understand).</summary>

@@ -52,6 +52,8 @@ namespace com.game.vo
 
         public void AddLingBaoVO(TrumpVo vo)
         {
+            // The companion's master, whom its AI and talent follow (PetAiController, TrumpTalentSkillController).
+            vo.MasterVo = this;
             lingBaoList.Add(vo);
         }
 

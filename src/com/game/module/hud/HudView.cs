@@ -57,6 +57,13 @@ namespace com.game.module.hud
             UILabel label = labelGo.AddComponent<UILabel>();
             label.text = text;
             label.fontSize = fontSize;
+            if (type == Type.Pet && text == "msg")
+            {
+                // A pet's speech bubble (PlayerDisplay.PetLoadCallBack): its "msg" label and "gantanhao" mark (ActionDisplay.InitSpeakView).
+                NGUITools.AddChild(item).name = "gantanhao";
+                labelGo.transform.parent = item.transform;
+                labelGo.name = "msg";
+            }
             return item;
         }
 

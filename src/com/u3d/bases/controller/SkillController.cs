@@ -192,21 +192,10 @@ namespace com.u3d.bases.controller
             RequestUseSkill(LearnedSkillList.IndexOf(skillId));
         }
 
-        /// <summary>A pet's skill is its first slot that is ready; with force the cooldown is ignored.</summary>
+        /// <summary>The fight screen's pet button: the pet's talent (PetSkillItem shows its icon, GuidePetTalentSkill names it), which its controller plays.</summary>
         public void RequestUseTrumpSkill(bool force)
         {
-            for (int i = 1; i < LearnedSkillList.Count && i < SlotCount; i++)
-            {
-                if (force)
-                {
-                    LeftCdTimes[i] = 0;
-                }
-                if (IsSkillCdReady(i))
-                {
-                    RequestUseSkill(i);
-                    return;
-                }
-            }
+            MeController.trumpSkillController.UseTalentSkill();
         }
 
         public void clearSkillCD(int index)
