@@ -177,7 +177,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TenSoulsMakeTheMountNotOwned()
+        public void TenSoulsMakeTheMountNotOwnedWhichIsThenFed()
         {
             GameServer.Server server = Client.Serve(Client.Shipped);
             try
@@ -190,6 +190,13 @@ namespace Game.Tests
                 Assert.Equal("Lv.1", single.Find("lvl").GetComponent<UILabel>().text);
                 Assert.Equal(3, Singleton<MountMode>.Instance.MountList.Count);
                 Client.Frames(() => Singleton<GoodsMode>.Instance.getGoodsCountInBag(100091) == 0);
+                // The window's first mount, made, is the one fed (66.4): the five feeds give it 50 exp.
+                EngineLoop.click(single.Find("have/feed").gameObject);
+                Client.TapShown("ViewTree/TopUILabyer/MountFeedView/main/ScrollView/Grid/0000");
+                Client.Tap("ViewTree/TopUILabyer/MountFeedView/main/bottom/btn_feed");
+                Client.Frames(() => Singleton<MountMode>.Instance.getPMount(10003).exp == 50);
+                Assert.Equal("50/100", Client.Shown("ViewTree/TopUILabyer/MountFeedView/main/top/slider/hh").GetComponent<UILabel>().text);
+                Singleton<MountFeedView>.Instance.CloseView();
                 Singleton<MountView>.Instance.CloseView();
             }
             finally
@@ -239,6 +246,30 @@ namespace Game.Tests
             finally
             {
                 Singleton<MountFeedView>.Instance.CloseView();
+                Singleton<MountView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void RidingTheShownMountPutsThePlayerOnItAndOffersToGetOff()
+        {
+            GameServer.Server server = Client.Serve(Client.Shipped);
+            try
+            {
+                // Mount 10001 ridden at grade 1 (66.3): the player's figure on it, the window offers btn_off; off again at grade 0.
+                Transform single = OpenMountWindow(server, "mount_10001");
+                Client.Tap("ViewTree/MiddleLayer/MountView/single/have/btn_on");
+                Client.Frames(() => single.Find("have/btn_off").gameObject.activeSelf);
+                Assert.Equal(10001u, com.game.vo.MeVo.instance.MountId);
+                Assert.Equal(1, com.game.AppMap.Instance.me.GetVo().MountGrade);
+                Assert.False(single.Find("have/btn_on").gameObject.activeSelf);
+                Client.Tap("ViewTree/MiddleLayer/MountView/single/have/btn_off");
+                Client.Frames(() => single.Find("have/btn_on").gameObject.activeSelf);
+                Assert.Equal(0u, com.game.vo.MeVo.instance.MountId);
+            }
+            finally
+            {
                 Singleton<MountView>.Instance.CloseView();
                 Client.Stop(server);
             }

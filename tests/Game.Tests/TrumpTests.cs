@@ -200,6 +200,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheDivinePetTheWindowShowsFirstIsTheOneTrained()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                // The window opens on the divine pet 10, none trained: a training (38.54) gives each of the five 5.
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 3);
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+                Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/left_1/btn_details");
+                Client.TapShown(Op + "function/peiyang");
+                Assert.Equal("0/15", Text(Op + "peiyang/right/sli_attr0/lab_value"));
+                Client.Tap(Op + "peiyang/right/btn_train");
+                Client.TapShown(Op + "peiyang/trainView/body/btn_trans");
+                Client.Frames(() => EngineLoop.Find(Op + "peiyang/right/sli_attr0/lab_value").GetComponent<UILabel>().text == "5/15");
+                Assert.Equal("5/55", Text(Op + "peiyang/right/sli_attr4/lab_value"));
+                Client.Tap(Op + "peiyang/trainView/btn_close");
+            }
+            finally
+            {
+                ClosePets(server);
+            }
+        }
+
+        [Fact]
         public void ThePetsTrainingsAutoBuyConfirmPricesTheStone()
         {
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
@@ -353,17 +377,50 @@ namespace Game.Tests
         public void ThePetsFirstLockedSkillSlotIsBoughtForItsPrice()
         {
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            System.IO.TextWriter stderr = System.Console.Error;
+            System.IO.StringWriter log = new System.IO.StringWriter();
             try
             {
+                // As on a fresh start, no pet came again (38.8) before the slot is bought: its gains are read from the 38.8 the world sends first.
+                TrumpMode.Instance.trumpVoOld = null;
                 OpenPet(192);
                 string grid = Op + "trumpinfo/right/ScrollView/learnSkill/grid/";
                 Assert.Equal("100", Text(grid + "9/lab_value"));
+                System.Console.SetError(log);
                 Client.Tap(grid + "9");
                 Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
-                Client.Frames(() => TrumpMode.Instance.GetTrumpById(7).pTrump.gotSkillGrid == 9);
+                Client.Frames(() => TrumpMode.Instance.GetTrumpById(7).pTrump.gotSkillGrid == 9 && com.game.vo.MeVo.instance.diamond == 1100);
                 Assert.Equal("200", Text(grid + "10/lab_value"));
                 Assert.False(EngineLoop.Find(grid + "9/lab_value").activeSelf);
                 Assert.Equal(1100u, com.game.vo.MeVo.instance.diamond);
+                Assert.DoesNotContain("Exception", log.ToString());
+            }
+            finally
+            {
+                System.Console.SetError(stderr);
+                ClosePets(server);
+            }
+        }
+
+        [Fact]
+        public void TheShownPetIsRenamedForItsPriceOnceTheNamesCheckIsConfirmed()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string top = "ViewTree/MiddleLayer/TrumpView/trumplist/panel/left_1/top/";
+            try
+            {
+                // The window opens on the divine pet 10: the name passes its check (38.26), the cost's confirm renames it (38.25, 38.8), 50 bound diamonds paid.
+                Client.Frames(() => TrumpMode.Instance.AllTrumps != null && TrumpMode.Instance.AllTrumps.Count == 3);
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+                Client.TapShown(top + "btn_gm");
+                Client.Shown("ViewTree/TopUILabyer/ChangeNameView/input").GetComponent<UIInput>().value = "Fuzzy";
+                Client.Tap("ViewTree/TopUILabyer/ChangeNameView/btn_ok");
+                Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
+                Client.Frames(() => EngineLoop.Find(top + "name").GetComponent<UILabel>().text == "[00d124]Fuzzy[-]");
+                Assert.Equal("[00d124]Fuzzy[-]", Text(top + "name"));
+                Assert.Equal("Fuzzy", TrumpMode.Instance.GetTrumpById(10).Name);
+                Assert.Equal(250u, com.game.vo.MeVo.instance.bindingDiamond);
+                Assert.Null(EngineLoop.Find("ViewTree/TopUILabyer/ChangeNameView"));
             }
             finally
             {
@@ -395,7 +452,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ThePetsEquipmentWearAllAndTheWornPiecesWearAreRefused()
+        public void ThePetsEquipmentWearAllIsRefusedAndTheWornPieceTakenOff()
         {
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
@@ -405,16 +462,39 @@ namespace Game.Tests
                 Client.TapShown(Op + "equip/right/btn_WearAll");
                 Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("Errorcode 3865"));
                 Assert.Contains("Errorcode 3865 is not defined", EngineLoop.Dump("ViewTree/TopUILabyer"));
-                // Pet 7's worn piece 100401 in place 1: its tips offer only btn_equip, whose wear (38.35) is refused too.
+                // Pet 7's worn piece 100401 in place 1: its tips take it off (38.36): place 1 empty, the piece in the store.
                 Assert.Equal(100401u, EngineLoop.Find(Op + "equip/left/1").GetComponent<ItemContainer>().GoodsId);
                 Client.Tap(Op + "equip/left/1");
-                Client.TapShown("ViewTree/TopUILabyer/PetEquipTipsView/btnGrid/btn_equip");
-                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("Errorcode 3866"));
-                Assert.Contains("Errorcode 3866 is not defined", EngineLoop.Dump("ViewTree/TopUILabyer"));
+                Assert.False(Client.Shown("ViewTree/TopUILabyer/PetEquipTipsView/btnGrid/btn_remove").transform.parent.Find("btn_equip").gameObject.activeSelf);
+                Client.Tap("ViewTree/TopUILabyer/PetEquipTipsView/btnGrid/btn_remove");
+                Client.Frames(() => Text(Op + "equip/right/lab_capacity") == "2/50" && EngineLoop.Find(Op + "equip/left/1").GetComponent<ItemContainer>().GoodsId == 0);
+                Assert.Empty(TrumpMode.Instance.GetTrumpById(7).pTrump.equips);
+                Assert.Equal(0u, EngineLoop.Find(Op + "equip/left/1").GetComponent<ItemContainer>().GoodsId);
             }
             finally
             {
-                Singleton<PetEquipTipsView>.Instance.CloseView();
+                // The pet equipment store outlives a sign-in (TrumpEquipMode): the piece taken off is this world's, not the next test's.
+                TrumpEquipMode.Instance.PetEquipList.RemoveAll(g => g.id == 220);
+                ClosePets(server);
+            }
+        }
+
+        [Fact]
+        public void ThePetsWornPieceIsMeltedIntoTheNextFromItsTips()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                // The worn 100401 counts as the one its row 100403's formula asks: melted (38.38), pet 7 wears 100403.
+                OpenPet(192);
+                Client.TapShown(Op + "function/equip");
+                Client.TapShown(Op + "equip/left/1");
+                Client.TapShown("ViewTree/TopUILabyer/PetEquipTipsView/btnGrid/btn_melting");
+                Client.Frames(() => EngineLoop.Find(Op + "equip/left/1").GetComponent<ItemContainer>().GoodsId == 100403);
+                Assert.Equal(new uint[] { 100403 }, TrumpMode.Instance.GetTrumpById(7).pTrump.equips);
+            }
+            finally
+            {
                 ClosePets(server);
             }
         }
@@ -594,6 +674,37 @@ namespace Game.Tests
             {
                 TrumpRebirthView.Instance.CloseView();
                 ClosePets(server);
+            }
+        }
+
+        [Fact]
+        public void TheFightScreensPetGroupSwitchBringsOutPetTenWhoseTalentRaisesTheCrystalShield()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string battle = "ViewTree/BaseLayer/BattleView/";
+            try
+            {
+                // The bounty NPC's fight on map 20011 comes with the pet groups (38.13): group 2's bg switches to it (38.24), pet 10 out.
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/task/ScrollView/Grid/7/btn_renwu");
+                Client.Frames(() => com.game.MapParser.Instance.MapId == 20011 && LingBaoGroupMode.Instance.PetGroup.Count == 2);
+                Client.TapShown(battle + "pets/group2/bg");
+                Client.Frames(() => com.game.AppMap.Instance.me.PetList.Count == 1 && EngineLoop.Find(battle + "skills/jineng/btn_jinent_trump")?.activeInHierarchy == true);
+                Assert.Equal(10ul, com.game.AppMap.Instance.me.PetList[0].GetVo().Id);
+                Assert.True(EngineLoop.Find(battle + "pets/group2/chuzhan").activeSelf);
+                Assert.False(EngineLoop.Find(battle + "pets/group1/chuzhan").activeSelf);
+                // The pet button plays its talent 380034 (kind 34): the crystal shield round the player, its effect 30034.
+                Client.TapShown(battle + "skills/jineng/btn_jinent_trump");
+                Assert.NotNull(com.game.module.map.CrystalShieldMgr.instance.getItem(com.game.vo.MeVo.instance.Id));
+                Client.Frames(() => com.game.module.effect.EffectMgr.Instance.GetMainEffectGameObject("30034") != null);
+                Assert.NotNull(com.game.module.effect.EffectMgr.Instance.GetMainEffectGameObject("30034"));
+            }
+            finally
+            {
+                // The pet out and its shield are this world's fight's: the next test's player has none.
+                com.game.module.map.CrystalShieldMgr.instance.Clear();
+                com.game.AppMap.Instance.me.DisposePets();
+                com.game.vo.MeVo.instance.ClearLingBaoList();
+                Client.Stop(server);
             }
         }
 
