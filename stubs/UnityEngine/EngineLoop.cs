@@ -26,6 +26,13 @@ namespace UnityEngine
         public static Action<GameObject> onPress;
         public static Action<Vector2> drag;
         public static Action release;
+        // The held finger moved onto a shown object (a drag by the screen distance to it); filled by the UI stand-in.
+        public static Action<GameObject> onDragOnto;
+        public static void dragOnto(GameObject go)
+        {
+            if (go == null || !go.activeInHierarchy) throw new InvalidOperationException("not shown, so not dragged onto: " + (go == null ? "nothing" : PathOf(go)));
+            onDragOnto(go);
+        }
         public static void press(GameObject go)
         {
             if (go == null || !go.activeInHierarchy) throw new InvalidOperationException("not shown, so not pressed: " + (go == null ? "nothing" : PathOf(go)));

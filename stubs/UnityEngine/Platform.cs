@@ -139,10 +139,11 @@ namespace UnityEngine
 
     public enum KeyCode { None = 0, Space = 32, B = 98, I = 105, J = 106, K = 107, N = 110, O = 111, U = 117, UpArrow = 273, DownArrow = 274 }
 
-    // No keyboard, mouse or sensors: nothing is ever pressed.
+    // No keyboard or sensors: nothing is ever pressed. The mouse's place is the host's finger (EngineLoop.press, drag), which the
+    // UI stand-in sets in screen pixels.
     public static class Input
     {
-        public static Vector3 mousePosition => Vector3.zero;
+        public static Vector3 mousePosition { get; set; }
         public static Vector3 acceleration => Vector3.zero;
         public static float GetAxis(string axisName) => 0;
         public static bool GetKey(KeyCode key) => false;

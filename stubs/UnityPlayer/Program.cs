@@ -1,6 +1,6 @@
 // Stands in for the Unity player (the engine's host): creates one GameObject with the start component,
 // then runs frames on the virtual clock as the commands say, one a line, from --script FILE or stdin:
-//   frames N | wait SECONDS | click PATH | press PATH | drag DX DY | release | type PATH TEXT | dump [PATH] | quit
+//   frames N | wait SECONDS | click PATH | press PATH | drag DX DY | drag PATH | release | type PATH TEXT | dump [PATH] | quit
 using System;
 using System.IO;
 using System.Linq;
@@ -56,7 +56,10 @@ static class Program
             case "wait": Frames(Math.Max(1, (int)Math.Ceiling(Number(w[1]) / EngineLoop.step - 1e-4))); return true;
             case "click": EngineLoop.click(Find(w[1])); return true;
             case "press": EngineLoop.press(Find(w[1])); return true;
-            case "drag": EngineLoop.drag(new Vector2(Number(w[1]), Number(w[2]))); return true;
+            case "drag":
+                if (w.Length == 2) EngineLoop.dragOnto(Find(w[1]));
+                else EngineLoop.drag(new Vector2(Number(w[1]), Number(w[2])));
+                return true;
             case "release": EngineLoop.release(); return true;
             case "type":
                 if (EngineLoop.type == null) throw new InvalidOperationException("no input handler");

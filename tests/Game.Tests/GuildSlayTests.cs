@@ -35,7 +35,68 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
-    
+
+        [Fact]
+        public void AChainOfLikeTilesDrawnOnTheBoardAttacksAndTheBossFalls()
+        {
+            // Shipped: the finger on tile 0 dragged onto tile 10 (both type 1, 100 hurt each) links them; btn_attack sends
+            // them (98.7), 250 hurt, and the boss asked again is at 0.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string fight = "ViewTree/MiddleLayer/GuildSlayView/fight/";
+            try
+            {
+                GuildTests.OpenActivity("0003_16");
+                UILabel hp = Client.Shown(fight + "boss/sld_hp/value").GetComponent<UILabel>();
+                Client.Frames(() => hp.text == "250/1000");
+                EngineLoop.press(Client.Shown(fight + "skill"));
+                EngineLoop.dragOnto(EngineLoop.Find(fight + "skill/10"));
+                EngineLoop.release();
+                Assert.Equal("200", EngineLoop.Find(fight + "value").GetComponent<UILabel>().text);
+                Client.Tap(fight + "btn_attack");
+                Client.Frames(() => hp.text == "0/1000");
+                Assert.Equal("250", EngineLoop.Find(fight + "hurt").GetComponent<UILabel>().text);
+                Assert.Equal("0/1000", hp.text);
+                Singleton<GuildSlayView>.Instance.CloseView();
+            }
+            finally
+            {
+                GuildTests.Leave();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void StrengtheningStartingARoundAndBuyingOneShowTheServersCounts()
+        {
+            // Shipped: the board strengthened (98.10, 98.6) greys btn_stren; a round started leaves 1 (98.11, 98.2); one
+            // bought makes 3, 1 bought (98.5, 98.2).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string fight = "ViewTree/MiddleLayer/GuildSlayView/fight/";
+            try
+            {
+                GuildTests.OpenActivity("0003_16");
+                UILabel round = Client.Shown(fight + "round").GetComponent<UILabel>();
+                UILabel times = EngineLoop.Find(fight + "times").GetComponent<UILabel>();
+                Client.Frames(() => round.text == "2/0" && times.text == "2/5");
+                Button stren = EngineLoop.Find(fight + "btn_stren").GetComponent<Button>();
+                Assert.True(stren.isEnabled);
+                Client.Tap(fight + "btn_stren");
+                Client.Frames(() => !stren.isEnabled);
+                Assert.Equal("3/5", times.text);
+                Client.Tap(fight + "btn_start");
+                Client.Frames(() => round.text == "1/0");
+                Assert.Equal("1/0", round.text);
+                Client.Tap(fight + "btn_buy");
+                Client.Frames(() => round.text == "3/1");
+                Assert.Equal("3/1", round.text);
+                Singleton<GuildSlayView>.Instance.CloseView();
+            }
+            finally
+            {
+                GuildTests.Leave();
+                Client.Stop(server);
+            }
+        }
 
         [Fact]
         public void TheRankTabListsTheGuildsRanks()

@@ -231,7 +231,8 @@ public class UIPlayTween : MonoBehaviour
 {
 }
 
-// Drag and drop of an item: the game's subclass overrides the start and release.
+// Drag and drop of an item: the game's subclass overrides the start and release. A drag of the pressed item starts it, and
+// the drag's end drops it on the object under the finger.
 public class UIDragDropItem : MonoBehaviour
 {
     // Drag a copy and leave the item where it is.
@@ -247,6 +248,16 @@ public class UIDragDropItem : MonoBehaviour
         mTrans = transform;
         Collider[] cols = GetComponents<Collider>();
         mCollider = cols.Length > 0 ? cols[0] : null;
+    }
+
+    void OnDragStart()
+    {
+        if (enabled && mTouchID == int.MinValue) OnDragDropStart();
+    }
+
+    void OnDragEnd()
+    {
+        if (enabled && mTouchID == UICamera.currentTouchID) OnDragDropRelease(UICamera.hoveredObject);
     }
 
     protected virtual void OnDragDropStart()

@@ -2,7 +2,8 @@
 // (EngineLoop.click, through EngineLoop.onClick) reaches the object as NGUI's tap does - OnPress(true), OnPress(false), OnClick - and then
 // the global click handler; a press (EngineLoop.press) is held over frames, its drags (EngineLoop.drag) send OnDrag (the first
 // after OnDragStart), and its release (EngineLoop.release) ends it as a tap does, with OnDragEnd first when it dragged; typed
-// text (EngineLoop.type) sets an input's value and submits it.
+// text (EngineLoop.type) sets an input's value and submits it. The finger's screen position (Input.mousePosition) is the touched
+// object's place, moved by the drags; the object under it is the hovered one.
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using UnityEngine;
@@ -30,6 +31,7 @@ public class UICamera : MonoBehaviour
         EngineLoop.onClick = Tap;
         EngineLoop.onPress = Press;
         EngineLoop.drag = Drag;
+        EngineLoop.onDragOnto = go => Drag(ScreenPoint(go) - (Vector2)Input.mousePosition);
         EngineLoop.release = Release;
         EngineLoop.type = Type;
     }
@@ -47,12 +49,42 @@ public class UICamera : MonoBehaviour
     // A tap on an object whose collider is off hits nothing, as NGUI's ray would.
     public static void Tap(GameObject go)
     {
-        if (go != null && Hit(go)) Lift(new MouseOrTouch(), go, true);
+        if (go != null && Hit(go)) Lift(new MouseOrTouch(), Touch(go), true);
     }
 
     // The finger held down (null when none is) and the object it pressed; a tap is a touch of its own.
     static MouseOrTouch held;
-    static GameObject pressed;
+    static GameObject pressed, over;
+
+    // A finger put on an object: the finger on its place, the object under it.
+    static GameObject Touch(GameObject go)
+    {
+        Input.mousePosition = ScreenPoint(go);
+        return over = go;
+    }
+
+    // An object's place on the screen, through the camera of its layer (as the game finds it).
+    static Vector2 ScreenPoint(GameObject go)
+    {
+        Camera cam = go.layer.FindCameraForLayer();
+        return cam == null ? Vector2.zero : (Vector2)cam.WorldToScreenPoint(go.transform.position);
+    }
+
+    // The object under the finger, as far as a stand-in without renderers can tell: of the shown objects that take a touch (a
+    // widget container or an enabled collider), the nearest to the finger within 50 pixels; of those as near, the last made.
+    static GameObject Under(Vector2 point)
+    {
+        GameObject found = null;
+        float best = 50;
+        foreach (Object o in Object.FindObjectsOfType(typeof(Component)))
+        {
+            if (!(o is UIWidgetContainer || o is Collider c && c.enabled)) continue;
+            GameObject go = ((Component)o).gameObject;
+            float d = Vector2.Distance(ScreenPoint(go), point);
+            if (d <= best) { best = d; found = go; }
+        }
+        return found;
+    }
 
     static bool Hit(GameObject go)
     {
@@ -66,7 +98,7 @@ public class UICamera : MonoBehaviour
         Release();
         if (go == null || !Hit(go)) return;
         held = new MouseOrTouch();
-        pressed = go;
+        pressed = Touch(go);
         Send(held, go, "OnPress", true);
     }
 
@@ -76,6 +108,8 @@ public class UICamera : MonoBehaviour
         if (held == null) throw new System.InvalidOperationException("nothing pressed");
         if (held.clickNotification != ClickNotification.None) Send(held, pressed, "OnDragStart", null);
         held.pos += delta;
+        Input.mousePosition += (Vector3)delta;
+        over = Under(Input.mousePosition);
         held.clickNotification = ClickNotification.None;
         Send(held, pressed, "OnDrag", delta);
     }
@@ -110,7 +144,7 @@ public class UICamera : MonoBehaviour
     {
         currentTouch = touch;
         currentTouchID = -1;
-        hoveredObject = go;
+        hoveredObject = over;
         isOverUI = true;
         if (arg == null) go.SendMessage(message, SendMessageOptions.DontRequireReceiver);
         else go.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
