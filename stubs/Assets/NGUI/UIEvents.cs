@@ -2,7 +2,7 @@
 // (EngineLoop.click, through EngineLoop.onClick) reaches the object as NGUI's tap does - OnPress(true), OnPress(false), OnClick - and then
 // the global click handler; a press (EngineLoop.press) is held over frames, its drags (EngineLoop.drag) send OnDrag (the first
 // after OnDragStart), and its release (EngineLoop.release) ends it as a tap does, with OnDragEnd first when it dragged; typed
-// text (EngineLoop.type) sets an input's value and submits it. The finger's screen position (Input.mousePosition) is the touched
+// text (EngineLoop.type) sets an input's value and submits it. The finger (Input.mousePosition on the screen) is on the touched
 // object's place, moved by the drags; the object under it is the hovered one.
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -31,7 +31,7 @@ public class UICamera : MonoBehaviour
         EngineLoop.onClick = Tap;
         EngineLoop.onPress = Press;
         EngineLoop.drag = Drag;
-        EngineLoop.onDragOnto = go => Drag(ScreenPoint(go) - (Vector2)Input.mousePosition);
+        EngineLoop.onDragOnto = go => Drag(go.transform.position - finger);
         EngineLoop.release = Release;
         EngineLoop.type = Type;
     }
@@ -56,23 +56,34 @@ public class UICamera : MonoBehaviour
     static MouseOrTouch held;
     static GameObject pressed, over;
 
-    // A finger put on an object: the finger on its place, the object under it.
+    static bool Hit(GameObject go)
+    {
+        Collider[] cols = go.GetComponents<Collider>();
+        return cols.Length == 0 || cols[0].enabled;
+    }
+
+    // The finger's place in the UI, whose units are the screen's pixels (the UI's root is not scaled), and the camera that
+    // shows where it is on the screen (the camera of the touched object's layer, as the game finds it): Input.mousePosition.
+    static Vector3 finger;
+    static Camera eye;
+
+    // A finger put on an object: on its place, the object under it.
     static GameObject Touch(GameObject go)
     {
-        Input.mousePosition = ScreenPoint(go);
+        eye = go.layer.FindCameraForLayer();
+        Move(go.transform.position - finger);
         return over = go;
     }
 
-    // An object's place on the screen, through the camera of its layer (as the game finds it).
-    static Vector2 ScreenPoint(GameObject go)
+    static void Move(Vector3 delta)
     {
-        Camera cam = go.layer.FindCameraForLayer();
-        return cam == null ? Vector2.zero : (Vector2)cam.WorldToScreenPoint(go.transform.position);
+        finger += delta;
+        Input.mousePosition = eye == null ? finger : eye.WorldToScreenPoint(finger);
     }
 
     // The object under the finger, as far as a stand-in without renderers can tell: of the shown objects that take a touch (a
     // widget container or an enabled collider), the nearest to the finger within 50 pixels; of those as near, the last made.
-    static GameObject Under(Vector2 point)
+    static GameObject Under()
     {
         GameObject found = null;
         float best = 50;
@@ -80,16 +91,10 @@ public class UICamera : MonoBehaviour
         {
             if (!(o is UIWidgetContainer || o is Collider c && c.enabled)) continue;
             GameObject go = ((Component)o).gameObject;
-            float d = Vector2.Distance(ScreenPoint(go), point);
+            float d = Vector2.Distance(go.transform.position, finger);
             if (d <= best) { best = d; found = go; }
         }
         return found;
-    }
-
-    static bool Hit(GameObject go)
-    {
-        Collider[] cols = go.GetComponents<Collider>();
-        return cols.Length == 0 || cols[0].enabled;
     }
 
     // A finger put down on an object and held: OnPress(true); a finger held before lifts first.
@@ -108,8 +113,8 @@ public class UICamera : MonoBehaviour
         if (held == null) throw new System.InvalidOperationException("nothing pressed");
         if (held.clickNotification != ClickNotification.None) Send(held, pressed, "OnDragStart", null);
         held.pos += delta;
-        Input.mousePosition += (Vector3)delta;
-        over = Under(Input.mousePosition);
+        Move(delta);
+        over = Under();
         held.clickNotification = ClickNotification.None;
         Send(held, pressed, "OnDrag", delta);
     }
