@@ -79,6 +79,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheOneKeyApplyMarksTheGuildsAppliedTo()
+        {
+            // Shipped (31.44): applied to "fam" and "wolves", so the selected guild's apply greys.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                OpenList();
+                Button apply = EngineLoop.Find(Join + "btn_apply_enter").GetComponent<Button>();
+                Assert.True(apply.isEnabled);
+                Client.Tap(Join + "btn_onekey_apply");
+                Client.Frames(() => !apply.isEnabled);
+                Assert.False(apply.isEnabled);
+                Client.Tap(Join + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheInfoTabsRenameShowsTheServersNewName()
         {
             // The shipped world: the rename (31.16) comes with the guild's info anew (31.6) named "bigfam".
