@@ -1,4 +1,6 @@
 using Com.Game.Module.GuardShengZong;
+using com.game;
+using com.game.vo;
 using com.game.module.test;
 using UnityEngine;
 using Xunit;
@@ -8,6 +10,14 @@ namespace Game.Tests
     [Collection("AppNet")]
     public class GuardShengZongTests
     {
+        /// <summary>The guild created, the experience screen's row 47 opens the guard.</summary>
+        private static void OpenGuard()
+        {
+            GuildTests.CreateGuild();
+            Client.Tap(GuildTests.Window + "btn_close");
+            ExperienceTests.Join(47);
+        }
+
         [Fact]
         public void InAGuildTheExperienceScreensGuardRowShowsTheRunsUsed()
         {
@@ -16,15 +26,36 @@ namespace Game.Tests
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                GuildTests.CreateGuild();
-                Client.Tap(GuildTests.Window + "btn_close");
-                ExperienceTests.Join(47);
+                OpenGuard();
                 UILabel time = Client.Shown("ViewTree/MiddleLayer/GuardMainView/all/time").GetComponent<UILabel>();
                 Client.Frames(() => time.text.Contains("1/3"));
                 Assert.StartsWith("GuardMainView_300", time.text);
                 Assert.Contains("1/3", time.text);
+                Client.Frames(() => Singleton<GuardMode>.Instance.allTeammates.Count == 2); // the teammates' answer (8.34) ends the asking
                 Client.Tap("ViewTree/MiddleLayer/GuardMainView/all/btn_close");
                 Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
+            }
+            finally
+            {
+                GuildTests.Leave();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheGuardsStartTakesThePlayerToItsMapWithTheServersTeammate()
+        {
+            // Shipped (8.35): with no teammate picked, after the confirm, "rose" fights beside the player on map 47001.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                OpenGuard();
+                Client.Frames(() => Singleton<GuardMode>.Instance.allTeammates.Count == 2); // the teammates to pick (8.34)
+                Client.TapShown("ViewTree/MiddleLayer/GuardMainView/all/btn_kaisi");
+                Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
+                Client.Frames(() => MapParser.Instance.MapId == 47001 && AppMap.Instance.GetPlayer("20002")?.Controller != null);
+                Assert.Equal("rose", AppMap.Instance.GetPlayer("20002").GetMeVoByType<PlayerVo>().Name);
+                Assert.True(Singleton<GuardMode>.Instance.bGuardMap);
             }
             finally
             {

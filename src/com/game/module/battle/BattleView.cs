@@ -86,7 +86,7 @@ namespace com.game.module.battle
             Singleton<Com.Game.Module.Boss.BossTipsView>.Instance.CloseView();
             Singleton<com.game.module.SoulBoss.SoulBossTipsView>.Instance.gameObject = FindChild("SoulBossTipsView");
             Singleton<com.game.module.SoulBoss.SoulBossTipsView>.Instance.CloseView();
-            // So do the parts of the guild rift, the star war, five refine, the duel rooms' brawl, the cross-server boss, the job duel, the king war (qualifier and finals), the team copy, the adventure, the territories' lord war and the guild battle's final.
+            // So do the parts of the guild rift, the star war, five refine, the duel rooms' brawl, the cross-server boss, the job duel, the king war (qualifier and finals), the team copy, the adventure, the territories' lord war, the guild battle's final and the guild's guard.
             Singleton<Assets.Scripts.com.game.module.GuildRift.GuildRiftFightView>.Instance.gameObject = FindChild("GuildRiftFightView");
             Singleton<Assets.Scripts.com.game.module.GuildRift.GuildRiftFightView>.Instance.CloseView();
             Singleton<com.game.module.StarWar.StarWarFightView>.Instance.gameObject = FindChild("StarWarFightView");
@@ -113,6 +113,8 @@ namespace com.game.module.battle
             Singleton<com.game.module.Manor.ManorWar>.Instance.CloseView();
             Singleton<com.game.module.GuildBattle.GuildWarPromotion>.Instance.gameObject = FindChild("GuildWarPromotion");
             Singleton<com.game.module.GuildBattle.GuildWarPromotion>.Instance.CloseView();
+            Singleton<Com.Game.Module.GuardShengZong.GuardFightView>.Instance.gameObject = FindChild("GuardFightView");
+            Singleton<Com.Game.Module.GuardShengZong.GuardFightView>.Instance.CloseView();
         }
 
         protected override void HandleAfterOpenView()

@@ -383,6 +383,8 @@ namespace com.game.module.map
             _waitPlayers.Clear();
             // The robots that a duel or a team copy sent for this map come with it (their AI through their callback).
             PlayerRobotMgr.Instance.CreateRobot();
+            // The guild's guard map brings the guard's teammates (8.35); any other map ends the guard.
+            Singleton<GuardMode>.Instance.ChangeSceneOk();
             CreateMapPoint(mapId);
             // A city shows the main screen, any other map the fight screen; leaving the city (its
             // main screen open) closes the windows opened over it, and the city's own windows
