@@ -100,6 +100,79 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheSkillsRowShowsTheGuildsSkillsAndLearnsTheNextLevel()
+        {
+            // Shipped: six skills at level 1 (31.36); btn_learn learns the first's level 2 (31.37).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string view = "ViewTree/MiddleLayer/GuildSkillView/";
+            try
+            {
+                OpenActivity("0007_20");
+                UILabel name = Client.Shown(view + "right/skillname").GetComponent<UILabel>();
+                Client.Frames(() => name.text == "skill_310101  Lv.1");
+                Assert.Equal("skill_310601 Lv.1", Text(view + "left/310601/lock/name"));
+                Client.Tap(view + "right/btn_learn");
+                Client.Frames(() => name.text == "skill_310101  Lv.2");
+                Assert.Equal("skill_310101 Lv.2", Text(view + "left/310102/lock/name"));
+                Client.Tap(view + "btn_close");
+            }
+            finally
+            {
+                Leave();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void ThePrayRowPraysAndTheTiersGreyWhenAllPraysAreDone()
+        {
+            // Shipped: 1 of 3 prays done (31.39); the first tier prays (31.40), and all 3 are done.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string view = "ViewTree/MiddleLayer/GuildQifu/info/";
+            try
+            {
+                OpenActivity("0008_21");
+                Button pray = Client.Shown(view + "1/btn_ok").GetComponent<Button>();
+                Assert.True(pray.isEnabled);
+                Assert.Equal("1000", Text(view + "1/btn_ok/label"));
+                Button last = EngineLoop.Find(view + "3/btn_ok").GetComponent<Button>();
+                Client.Tap(view + "1/btn_ok");
+                Client.Frames(() => !last.isEnabled);
+                Assert.False(last.isEnabled);
+                Client.Tap(view + "btn_close");
+            }
+            finally
+            {
+                Leave();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheBeastRowShowsTheBeastAndFeedsIt()
+        {
+            // Shipped: level 1, 40 of 100 (31.63); the first food feeds it (31.64): 50, fed, so the foods grey.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string view = "ViewTree/MiddleLayer/GuildAnimalView/";
+            try
+            {
+                OpenActivity("0009_22");
+                UILabel exp = Client.Shown(view + "exp/label").GetComponent<UILabel>();
+                Client.Frames(() => exp.text == "40/100");
+                Assert.Equal("Lv.1", Text(view + "exp/propvalue"));
+                Client.Tap(view + "feed/1/btn_learn");
+                Client.Frames(() => exp.text == "50/100");
+                Assert.False(EngineLoop.Find(view + "feed/1/btn_learn").GetComponent<Button>().isEnabled);
+                Client.Tap(view + "btn_close");
+            }
+            finally
+            {
+                Leave();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheInfoTabsRenameShowsTheServersNewName()
         {
             // The shipped world: the rename (31.16) comes with the guild's info anew (31.6) named "bigfam".
