@@ -1,3 +1,4 @@
+using com.game.vo;
 using com.game;
 using com.game.module.GuildBattle;
 using com.game.module.main;
@@ -145,6 +146,7 @@ namespace Game.Tests
 
                 // The totem is up once its controllers are (one a frame).
                 Client.Frames(() => MapParser.Instance.MapId == 40015 && AppMap.Instance.monsterList.Count > 0 && AppMap.Instance.monsterList[0].Controller?.AiController != null);
+                Assert.Equal(5u, MeVo.instance.Collect); // the own role in sight (4.2)
                 Client.TapShown("ViewTree/BaseLayer/BattleView/skills/jineng/btn_jineng1");
                 Transform result = Screen.Opened(ViewLayer.MiddleLayer, "GuildBattlelResultView");
                 Assert.Equal("60", EngineLoop.Find(part + "r/0/hp").GetComponent<UILabel>().text);

@@ -114,6 +114,8 @@ namespace com.game.module.map
             {
                 if (role.id == MeVo.instance.Id)
                 {
+                    // The player's own role in sight carries what the player has collected.
+                    MeVo.instance.Collect = role.collect;
                     continue;
                 }
                 if (_loadMapOk)
