@@ -2,7 +2,8 @@
 // (EngineLoop.click, through EngineLoop.onClick) reaches the object as NGUI's tap does - OnPress(true), OnPress(false), OnClick - and then
 // the global click handler; a press (EngineLoop.press) is held over frames, its drags (EngineLoop.drag) send OnDrag (the first
 // after OnDragStart), and its release (EngineLoop.release) ends it as a tap does, with OnDragEnd first when it dragged; typed
-// text (EngineLoop.type) sets an input's value and submits it.
+// text (EngineLoop.type) sets an input's value and submits it. The finger (Input.mousePosition on the screen) is on the touched
+// object's place, moved by the drags; the object under it is the hovered one.
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using UnityEngine;
@@ -30,6 +31,7 @@ public class UICamera : MonoBehaviour
         EngineLoop.onClick = Tap;
         EngineLoop.onPress = Press;
         EngineLoop.drag = Drag;
+        EngineLoop.onDragOnto = go => Drag(go.transform.position - finger);
         EngineLoop.release = Release;
         EngineLoop.type = Type;
     }
@@ -47,17 +49,52 @@ public class UICamera : MonoBehaviour
     // A tap on an object whose collider is off hits nothing, as NGUI's ray would.
     public static void Tap(GameObject go)
     {
-        if (go != null && Hit(go)) Lift(new MouseOrTouch(), go, true);
+        if (go != null && Hit(go)) Lift(new MouseOrTouch(), Touch(go), true);
     }
 
     // The finger held down (null when none is) and the object it pressed; a tap is a touch of its own.
     static MouseOrTouch held;
-    static GameObject pressed;
+    static GameObject pressed, over;
 
     static bool Hit(GameObject go)
     {
         Collider[] cols = go.GetComponents<Collider>();
         return cols.Length == 0 || cols[0].enabled;
+    }
+
+    // The finger's place in the UI, whose units are the screen's pixels (the UI's root is not scaled), and the camera that
+    // shows where it is on the screen (the camera of the touched object's layer, as the game finds it): Input.mousePosition.
+    static Vector3 finger;
+    static Camera eye;
+
+    // A finger put on an object: on its place, the object under it.
+    static GameObject Touch(GameObject go)
+    {
+        eye = go.layer.FindCameraForLayer();
+        Move(go.transform.position - finger);
+        return over = go;
+    }
+
+    static void Move(Vector3 delta)
+    {
+        finger += delta;
+        Input.mousePosition = eye == null ? finger : eye.WorldToScreenPoint(finger);
+    }
+
+    // The object under the finger, as far as a stand-in without renderers can tell: of the shown objects that take a touch (a
+    // widget container or an enabled collider), the nearest to the finger within 50 pixels; of those as near, the last made.
+    static GameObject Under()
+    {
+        GameObject found = null;
+        float best = 50;
+        foreach (Object o in Object.FindObjectsOfType(typeof(Component)))
+        {
+            if (!(o is UIWidgetContainer || o is Collider c && c.enabled)) continue;
+            GameObject go = ((Component)o).gameObject;
+            float d = Vector2.Distance(go.transform.position, finger);
+            if (d <= best) { best = d; found = go; }
+        }
+        return found;
     }
 
     // A finger put down on an object and held: OnPress(true); a finger held before lifts first.
@@ -66,7 +103,7 @@ public class UICamera : MonoBehaviour
         Release();
         if (go == null || !Hit(go)) return;
         held = new MouseOrTouch();
-        pressed = go;
+        pressed = Touch(go);
         Send(held, go, "OnPress", true);
     }
 
@@ -76,6 +113,8 @@ public class UICamera : MonoBehaviour
         if (held == null) throw new System.InvalidOperationException("nothing pressed");
         if (held.clickNotification != ClickNotification.None) Send(held, pressed, "OnDragStart", null);
         held.pos += delta;
+        Move(delta);
+        over = Under();
         held.clickNotification = ClickNotification.None;
         Send(held, pressed, "OnDrag", delta);
     }
@@ -110,7 +149,7 @@ public class UICamera : MonoBehaviour
     {
         currentTouch = touch;
         currentTouchID = -1;
-        hoveredObject = go;
+        hoveredObject = over;
         isOverUI = true;
         if (arg == null) go.SendMessage(message, SendMessageOptions.DontRequireReceiver);
         else go.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);

@@ -117,6 +117,8 @@ namespace com.game.module.map
             {
                 if (role.id == MeVo.instance.Id)
                 {
+                    // The player's own role in sight carries what the player has collected.
+                    MeVo.instance.Collect = role.collect;
                     continue;
                 }
                 if (_loadMapOk)
@@ -397,6 +399,8 @@ namespace com.game.module.map
             _waitPlayers.Clear();
             // The robots that a duel or a team copy sent for this map come with it (their AI through their callback).
             PlayerRobotMgr.Instance.CreateRobot();
+            // The guild's guard map brings the guard's teammates (8.35); any other map ends the guard.
+            Singleton<GuardMode>.Instance.ChangeSceneOk();
             CreateMapPoint(mapId);
             // A city shows the main screen (the couple's home its own, LoveMainView), and so do the
             // wedding's and the party's maps, whose parts the main screen holds (MarryMainUI,
