@@ -34,6 +34,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheBoostsConfirmBoostsOnceAndTheBoostCountTakesTheButtonsPlace()
+        {
+            // Shipped: no boost; the confirm's 22.3 brings the state anew with one boost (22.1).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string view = "ViewTree/MiddleLayer/WorldBossView/open/";
+            try
+            {
+                ExperienceTests.Join(45, "ckb_xshd");
+                Client.TapShown(view + "btn_guwu");
+                Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
+                Client.Shown(view + "fNum");
+                Assert.False(EngineLoop.Find(view + "btn_guwu").activeSelf);
+                Assert.Equal(1, Singleton<BossMode>.Instance.GuwuCount);
+            }
+            finally
+            {
+                Singleton<BossView>.Instance.CloseView();
+                Singleton<ExperienceView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void ThePeakBossRowOpensTheBossWhoseStartEntersItsMapForAFightOfTheServersTime()
         {
             // Shipped: the boss alive, 3 attempts, 2500 of 10000 hp; its map 40001, a fight of 60 s
