@@ -111,6 +111,32 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheBoothsRowIsTakenDownAndTheBoothEmpties()
+        {
+            // The booth's offer 90 (status 2) opens the sale at its price, locked; btnOK takes it off (71.10).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Open();
+                Client.Tap(View + "toggles/sell");
+                Client.Frames(() => EngineLoop.Find(View + "sellView/itemsStall/0/item/money")?.GetComponent<UILabel>().text == "300");
+                Client.Tap(View + "sellView/itemsStall/0/item");
+                const string sale = "ViewTree/TopUILabyer/AuctionSellView/";
+                Client.Frames(() => EngineLoop.Find(sale + "priceSell")?.GetComponent<UIInput>().value == "300");
+                Assert.False(EngineLoop.Find(sale + "priceSell").GetComponent<UIInput>().enabled);
+                Client.Tap(sale + "btnOK");
+                Client.Shown(View + "sellView/noItem");
+                Assert.False(EngineLoop.Find(View + "sellView/itemsStall/0").activeSelf);
+                Assert.Contains("AuctionControl_500", EngineLoop.Dump("ViewTree/TopUILabyer"));
+                Close();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheRecordsShowTheTradesAndAreCleared()
         {
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
