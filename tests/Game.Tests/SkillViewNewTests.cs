@@ -40,6 +40,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheOneKeyUpgradeRaisesTheSkillToItsLastLevel()
+        {
+            // The shipped skill 10001; its one-key upgrade (13.6) gives 10002, its last level.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            SkillNewView view = Singleton<SkillNewView>.Instance;
+            try
+            {
+                Client.Frames(() => MeVo.instance.skills.Contains(10001));
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_jineng");
+                Client.TapShown("ViewTree/MiddleLayer/SkillView/btnGrid/btn_oneKeyupgrade");
+                Client.Frames(() => view.FindInChild<UILabel>("lab_skillName").text.EndsWith("skill_10002"));
+                Assert.EndsWith("skill_10002", view.FindInChild<UILabel>("lab_skillName").text);
+                Assert.DoesNotContain(10001u, MeVo.instance.skills);
+            }
+            finally
+            {
+                view.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void ThePracticeTabShowsTheRefinedSkillAndItsUpgradeRaisesIt()
         {
             // The shipped refined skill 7001 (13.21) with 30 refine points (13.23); 13.22 gives 7002.
