@@ -53,8 +53,8 @@ namespace Game.Tests
         [Fact]
         public void TheTaskListFromTheServerFillsTheNavigatorWithTheMainTask()
         {
-            // The shipped main task 10010, done and to hand in at NPC 100001; 6.4 answers its id.
-            GameServer.Server server = Client.Serve(Client.Shipped + "on 6.4\nreply 6.4 u32 10010\n");
+            // The shipped main task 10010, done and to hand in at NPC 100001.
+            GameServer.Server server = Client.Serve(Client.Shipped);
             try
             {
                 Client.EnterWorld(server);
@@ -71,13 +71,6 @@ namespace Game.Tests
                 Assert.True(row.gameObject.activeSelf);
                 Assert.Equal("TaskUtil_100 [ffff00]npc_100001[-]", row.Find("tips").GetComponent<UILabel>().text);
                 Assert.Equal("TaskUtil_2600TaskUtil_3400", row.Find("tips/tips").GetComponent<UILabel>().text);
-
-                // Given up (a rule: the task window offers it for other tasks than the main), the task
-                // leaves the model and its row goes: the bounty task's row (7) moves up into its place.
-                Singleton<TaskModel>.Instance.GiveUpTask(10010);
-                Client.Frames(() => row.name == "7");
-                Assert.Null(Singleton<TaskModel>.Instance.CurrentMainTaskVo);
-                Assert.False(row.parent.GetChild(1).gameObject.activeSelf);
             }
             finally
             {
@@ -87,18 +80,45 @@ namespace Game.Tests
     
 
         [Fact]
-        public void TheTaskWindowsTabToTakeTurnsTheTakenTabOffAndShowsNoneToTake()
+        public void TheCanTakeTabsTaskIsWalkedToAndItsNpcAcceptsIt()
         {
-            // The shipped task list (6.1) has no task to accept.
+            // The shipped task list (6.1) offers map task 10040 at NPC 100260: btn_go walks there, btn_task accepts it (6.2).
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string view = "ViewTree/MiddleLayer/TaskView/window/";
             try
             {
                 Client.Tap("ViewTree/BaseLayer/MainView/topright/task/btnTask");
                 Client.TapShown(view + "function/cantake");
-                Client.Frames(() => EngineLoop.Find(view + "left/none").activeSelf);
-                Assert.True(EngineLoop.Find(view + "left/none").activeSelf);
+                Client.Frames(() => EngineLoop.Find(view + "right/txt1")?.GetComponent<UILabel>().text == "npc_100260");
+                Assert.False(EngineLoop.Find(view + "left/none").activeSelf);
                 Assert.Equal("off", EngineLoop.Find(view + "function/cur").GetComponent<UIToggle>().DumpState());
+                Client.Tap(view + "right/btn_go");
+                Client.Frames(() => EngineLoop.Find("ViewTree/MiddleLayer/NpcDialogView/talk")?.GetComponent<UILabel>().text == "task_10040_accept");
+                Client.TapShown("ViewTree/MiddleLayer/NpcDialogView/btn_task");
+                Client.Frames(() => Singleton<TaskModel>.Instance.GetTaskVoById(10040)?.Statu == TaskStatu.StatuAccepted);
+                Assert.Equal(TaskStatu.StatuAccepted, Singleton<TaskModel>.Instance.GetTaskVoById(10040).Statu);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheBountyTaskIsGivenUpFromTheTaskWindowAndItsRowGoes()
+        {
+            // The task window's bounty row (7), btn_giveup and its confirm give up 10030 (6.4).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string view = "ViewTree/MiddleLayer/TaskView/window/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/task/btnTask");
+                Client.TapShown(view + "left/body/ScrollView/Grid/7");
+                Client.TapShown(view + "right/btn_giveup");
+                Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
+                Client.Frames(() => Singleton<TaskModel>.Instance.GetTaskVoById(10030) == null);
+                Assert.Null(Singleton<TaskModel>.Instance.GetTaskVoById(10030));
+                Assert.NotEqual(true, EngineLoop.Find("ViewTree/BaseLayer/MainView/topright/task/ScrollView/Grid/7")?.activeSelf);
                 Client.Tap(view + "btn_close");
             }
             finally
