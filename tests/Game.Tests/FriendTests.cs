@@ -1,4 +1,6 @@
+using Com.Game.Module.Chat;
 using Com.Game.Module.Friend;
+using Com.Game.Module.Role;
 using com.game.module.test;
 using UnityEngine;
 using Xunit;
@@ -43,6 +45,61 @@ namespace Game.Tests
             }
             finally
             {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void AStrangersDeleteTakesHisRowAway()
+        {
+            // The shipped strangers (10.22): jack (30006) and jane (30007); jack's btn_del, confirmed, deletes him (10.25).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Singleton<FriendMode>.Instance.IsFriendListInit = false;
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_friend");
+                Client.Frames(() => Singleton<FriendMode>.Instance.IsFriendListInit);
+                if (!EngineLoop.Find(View + "left/btn_stranger").GetComponent<UIToggle>().value) Client.Tap(View + "left/btn_stranger");
+                Client.Frames(() => Row("30006") != null);
+                EngineLoop.click(Row("30006").transform.Find("btn_del").gameObject);
+                Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
+                Client.Frames(() => Row("30006") == null);
+                Assert.Null(Row("30006"));
+                Assert.NotNull(Row("30007"));
+                Singleton<FriendView>.Instance.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheBlockedMembersInfoLiftsTheBlock()
+        {
+            // Shipped: ann (10002) blocked (10.35); the guild member menu's btn_look shows her info (3.1), whose btn_ly lifts it (10.37).
+            ServerLog log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            const string info = "ViewTree/MiddleLayer/RoleView/Property/right/btn_ly";
+            try
+            {
+                Client.EnterWorld(server);
+                GuildTests.CreateGuild();
+                Client.Tap(GuildTests.Window + "function/ckb_member");
+                Client.TapShown(GuildTests.Window + "member/memberlist/ScrolView/grid/item_0001");
+                Client.TapShown(GuildTests.Window + "menu/grid/btn_look");
+                Client.Frames(() => EngineLoop.Find(info)?.GetComponent<Button>().label.text == "OtherPropertyView_2100");
+                Client.Tap(info);
+                Client.Frames(() => Singleton<ChatMode>.Instance.FindBlockListById(10002) == null);
+                Assert.Null(Singleton<ChatMode>.Instance.FindBlockListById(10002));
+                Client.Tap(info);
+                Client.Frames(() => log.ToString().Contains("request 7.2 "));
+                Assert.Contains("request 7.2 ", log.ToString());
+            }
+            finally
+            {
+                Singleton<OtherInfoView>.Instance.CloseView();
+                GuildTests.Leave();
                 Client.Stop(server);
             }
         }
