@@ -244,6 +244,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheDyeTabsAskFindsNoDyeRunningEndingAtTheServersTime()
+        {
+            // The dye tab's 72.11 seconds after the heartbeat's time: none running (id 0), told after the server's time (1.0), so
+            // it ends at that time, which no later heartbeat (the same time) puts ahead of the clock.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                OpenFashions();
+                EngineLoop.Wait(2);
+                EngineLoop.click(Client.Shown(Closet + "function/coloration"));
+                Client.Frames(() => Singleton<ClosetMode>.Instance.dyeInfo?.id == 0);
+                Assert.Equal(1700000000, Singleton<ClosetMode>.Instance.dyeInfo.overTime);
+                Client.Tap(Closet + "right/body/ScrollView/Grid/601");
+                Assert.True(Client.Shown(Closet + "coloration/btn").activeSelf);
+                Client.Tap(Closet + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheDyeTabDyes601InIts604ColourForADay()
         {
             // The dye tab lists 601, the source of 604's colour; its btn lists 604, whose pick opens the
