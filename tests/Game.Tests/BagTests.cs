@@ -68,6 +68,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheBagsSizePushedOnEnteringOpensEverySlotItsGoodsStandIn()
+        {
+            // Shipped: 100 open slots (5.16 pushed); every goods' slot is within them.
+            EmptyBag();
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_beibao");
+                Client.Frames(() => Count("2") == "20");
+                Assert.Equal(GoodsMode.Instance.goodsPosDic.Count + "/100", EngineLoop.Find(Bag + "lab_capacity").GetComponent<UILabel>().text);
+                Assert.All(GoodsMode.Instance.AllDic.Values, goods => Assert.True(goods.pos <= GoodsMode.Instance.capacity));
+                Client.Tap(Bag + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void ARefusedUseShowsItsErrorAndLeavesTheGoods()
         {
             EmptyBag();
