@@ -88,6 +88,36 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheChooseOneGiftShowsWhatItOffersAndGivesThePickedGoods()
+        {
+            // Shipped: the gift 610260 in slot 90; its use asks what it offers (5.26: 2 of 1001 or 3 of 1002), the second's
+            // btn_open and its confirm take it (5.25): the gift goes and the 3 of 1002 come into slot 91.
+            EmptyBag();
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string grid = "ViewTree/MiddleLayer/SelectGiftView/duihuan/StoreView/mainView/right/goodsListContainer/grid/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_beibao");
+                Client.TapShown(Bag + "pageBar/5");
+                Client.TapShown(Bag + "content/PageView/4/9");
+                Client.TapShown("ViewTree/HighLayer/GoodsDetailView/background/btn_use");
+                Assert.Equal("item_1002", Client.Shown(grid + "01(Clone)#1/mz").GetComponent<UILabel>().text);
+                Client.Tap(grid + "01(Clone)#1/btn_open");
+                Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
+                Client.Frames(() => EngineLoop.Find(Bag + "content/PageView/4/10/num")?.GetComponent<UILabel>().text == "3");
+                Assert.Equal("3", EngineLoop.Find(Bag + "content/PageView/4/10/num").GetComponent<UILabel>().text);
+                Assert.False(Singleton<Assets.Scripts.com.game.module.Role.Goods.SelectGiftView>.Instance.IsOpened);
+                Assert.Equal(0, GoodsMode.Instance.getGoodsCountInBag(610260));
+                Singleton<CommonNewItemsAlertView>.Instance.CloseView();
+                Client.Tap(Bag + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void ARefusedUseShowsItsErrorAndLeavesTheGoods()
         {
             EmptyBag();
