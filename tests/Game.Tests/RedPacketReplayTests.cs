@@ -128,6 +128,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AJoinShortOfIngotsRunsOnceTheExchangeBringsThem()
+        {
+            // 50 ingots (pushed after the shipped 150): joining room 12 opens the exchange; its btnExchangeIngot (91.1)
+            // brings 250 ingots, so the join waiting for them goes out (91.4) and the room opens.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "push 91.2 u32 50\n");
+            try
+            {
+                ExperienceTests.Join(196, "ckb_jjkq");
+                Client.TapShown("ViewTree/MiddleLayer/RedPacketReplayEnterView/rooms/grids/12/btn");
+                Client.TapShown("ViewTree/TopLayer/IngotExchangeView/btnExchangeIngot");
+                Client.Shown(Room + "ready/btnReady");
+                Assert.Equal("250", Text(Room + "ingotNum"));
+                Assert.Null(EngineLoop.Find("ViewTree/TopLayer/IngotExchangeView"));
+            }
+            finally
+            {
+                Leave();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheRoomsExchangeTurnsDiamondsIntoIngots()
         {
             // Shipped: 1000 may be exchanged today (91.18); the room's exchange starts at 100 diamonds, its
