@@ -41,6 +41,37 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ASecondFightStartsAtFullHpWithNoTapsCounted()
+        {
+            // Three taps, then the fight given up (btn_close's confirm, the loss's btn_sure); the next opens at 10/10 again.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string duel = "ViewTree/MiddleLayer/IndianaCrazeDuelView/";
+            try
+            {
+                ExperienceTests.Join(285);
+                Client.Frames(() => Singleton<IndianaCrazeMode>.Instance.chest.Count == 2); // an earlier test's third chest goes
+                Client.TapShown("ViewTree/MiddleLayer/IndianaCrazeView/btn_combat");
+                Button tap = Client.Shown(duel + "btn1").GetComponent<Button>();
+                Client.Frames(() => tap.isEnabled);
+                for (int i = 0; i < 3; i++) Client.Tap(duel + "btn1");
+                Assert.Equal("7/10", EngineLoop.Find(duel + "exp_progress/value").GetComponent<UILabel>().text);
+                Client.Tap(duel + "btn_close");
+                Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
+                Client.TapShown(duel + "resultTips/btn_sure");
+                Client.TapShown("ViewTree/MiddleLayer/IndianaCrazeView/btn_combat");
+                Assert.Equal("10/10", Client.Shown(duel + "exp_progress/value").GetComponent<UILabel>().text);
+                Assert.EndsWith("[8f602f]0[-]", EngineLoop.Find(duel + "GradeLabel").GetComponent<UILabel>().text);
+                Singleton<IndianaCrazeDuelView>.Instance.CloseView();
+                Client.Tap("ViewTree/MiddleLayer/IndianaCrazeView/btn_close");
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheRushFightWonBringsANewChestThatTheResultShows()
         {
             // Shipped: level 1's 10 hp beaten in its 30 s sends the win (114.2); the chests come with a third,

@@ -85,6 +85,8 @@ namespace Assets.Scripts.com.game.module.IndianaCraze
       this.mode = this.FindChild("mode");
       this.FindInChild<Button>("btn_close").onClick = (UIWidgetContainer.VoidDelegate) (e => ConfirmMgr.Instance.ShowSelectOneAlert(LanguageManager.GetWord("IndianaCrazeDuelView_100"), "SELECT_ONE", (ClickCallback) (() => this.resultTpis(0, 0, 0, false)), string.Empty, (ClickCallback) null, string.Empty));
       this.isSuccess = false;
+      this.combatNum = 0;
+      this.dps = 0;
     }
 
     protected override void HandleAfterOpenView()
