@@ -54,6 +54,13 @@ namespace Game.Tests
                 Client.Frames(() => !grid.GetChild(2).gameObject.activeSelf);
                 Assert.Equal("99", grid.GetChild(1).Find("num").GetComponent<UILabel>().text);
                 Client.Tap(log + "btn_close");
+
+                // Opened again, the new window's rows show the log (not the rows of the window destroyed on close).
+                Client.Tap("ViewTree/BaseLayer/MainView/function/function/nodes/grid/btn_flower");
+                grid = Client.Shown(log + "list/grid").transform;
+                Client.Frames(() => grid.childCount == 3 && grid.GetChild(2).gameObject.activeSelf);
+                Assert.Equal("rival", grid.GetChild(2).Find("name").GetComponent<UILabel>().text);
+                Client.Tap(log + "btn_close");
             }
             finally
             {

@@ -80,6 +80,7 @@ namespace Assets.Scripts.com.game.module.Flower
             // shows as a row or takes a grid slot.
             FlowerLogItem.templateGo = FindChild("list/grid/0");
             FlowerLogItem.templateGo.SetActive(false);
+            listFlowerItem.Clear();
             grid = FindInChild<UIGrid>("list/grid");
             flowerScrollview = FindInChild<UIScrollView>("list");
             scrollPanel = flowerScrollview.GetComponent<UIPanel>();
