@@ -173,6 +173,34 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnInfusionAfterTheEnchantShowsTheGainOfEachOfItsFourLines()
+        {
+            // 601 enchanted (72.6: four lines), then infused (72.7): its fourth line gains 0.5%.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                OpenFashions();
+                EngineLoop.click(Client.Shown(Closet + "function/qianghua"));
+                Client.TapShown(Closet + "qianghua/part1/btn_fumo");
+                Client.TapShown(Enhance + "fumo/window/right/ScrollView/Grid/100086");
+                Client.Tap(Enhance + "fumo/window/bottom/btn_fumo");
+                Client.Frames(() => Singleton<ClosetMode>.Instance.getMyWardrobe(601).enchantAttr.Count == 4);
+                EngineLoop.click(EngineLoop.Find(Enhance + "function/togInfuse"));
+                Client.Frames(() => !Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.IsOpened);
+                EngineLoop.click(Client.Shown(Enhance + "infuse/toggles/1"));
+                Client.Tap(Enhance + "infuse/btnInfuse");
+                Client.Frames(() => EngineLoop.Find(Enhance + "infuse/property/4/rate").GetComponent<UILabel>().text == "[279800]0.50%[-]");
+                Assert.Equal("[279800]0.50%[-]", EngineLoop.Find(Enhance + "infuse/property/4/rate").GetComponent<UILabel>().text);
+                Client.Tap(Enhance + "btn_close");
+                Client.Tap(Closet + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheInfuseTabShowsItsCostsAndEachInfusionsGain()
         {
             // Opening the enhance window asks the infusion's costs (72.8, its waiting view till then);
