@@ -88,6 +88,14 @@ namespace Game.Tests
             return grid;
         }
 
+        /// <summary>The fashions, the strengthen tab and its btn_fumo: the enhance window.</summary>
+        private static void OpenEnhance()
+        {
+            OpenFashions();
+            EngineLoop.click(Client.Shown(Closet + "function/qianghua"));
+            Client.TapShown(Closet + "qianghua/part1/btn_fumo");
+        }
+
         [Fact]
         public void PuttingOnFashion602WearsItAndTakingItOffLeavesItUnworn()
         {
@@ -151,9 +159,7 @@ namespace Game.Tests
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                OpenFashions();
-                EngineLoop.click(Client.Shown(Closet + "function/qianghua"));
-                Client.TapShown(Closet + "qianghua/part1/btn_fumo");
+                OpenEnhance();
                 Client.TapShown(Enhance + "fumo/window/right/ScrollView/Grid/100086");
                 Assert.Equal("2/2", EngineLoop.Find(Enhance + "fumo/window/bottom/slider/label").GetComponent<UILabel>().text);
                 UILabel line4 = EngineLoop.Find(Enhance + "fumo/window/left/fumo/4/txt").GetComponent<UILabel>();
@@ -179,9 +185,7 @@ namespace Game.Tests
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                OpenFashions();
-                EngineLoop.click(Client.Shown(Closet + "function/qianghua"));
-                Client.TapShown(Closet + "qianghua/part1/btn_fumo");
+                OpenEnhance();
                 Client.TapShown(Enhance + "fumo/window/right/ScrollView/Grid/100086");
                 Client.Tap(Enhance + "fumo/window/bottom/btn_fumo");
                 Client.Frames(() => Singleton<ClosetMode>.Instance.getMyWardrobe(601).enchantAttr.Count == 4);
@@ -208,9 +212,7 @@ namespace Game.Tests
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                OpenFashions();
-                EngineLoop.click(Client.Shown(Closet + "function/qianghua"));
-                Client.TapShown(Closet + "qianghua/part1/btn_fumo");
+                OpenEnhance();
                 EngineLoop.click(Client.Shown(Enhance + "function/togInfuse"));
                 Client.Frames(() => !Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.IsOpened);
                 Assert.Equal("10000", Client.Shown(Enhance + "infuse/toggles/1/value").GetComponent<UILabel>().text);
@@ -245,9 +247,7 @@ namespace Game.Tests
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                OpenFashions();
-                EngineLoop.click(Client.Shown(Closet + "function/qianghua"));
-                Client.TapShown(Closet + "qianghua/part1/btn_fumo");
+                OpenEnhance();
                 EngineLoop.click(Client.Shown(Enhance + "function/togRecast"));
                 UILabel lv = Client.Shown(Enhance + "recast/lv").GetComponent<UILabel>();
                 Assert.Equal("lv.0", lv.text);
