@@ -170,6 +170,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AGroupsOneKeyRefineStopsAtTheTopCard()
+        {
+            // Shipped: group 2's 503 and the store's three make two 513 at one key; the chain stops at 513, the top
+            // (other 0), though the 509 for a refine of two 513 are there, and btn2's confirm asks for it (110.15).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string refine = View + "cardRefine/";
+            try
+            {
+                Open("btn3");
+                Client.Tap(refine + "itemKindView/1");
+                Client.Tap(refine + "itemKindView/subType/0");
+                Client.Tap(refine + "btn2");
+                Client.TapShown(Confirm);
+                Client.Frames(() => CardMode.Instance.getGroup(2).list[0] == 513);
+                Assert.Equal("[1094e9]card_513[-]", Text(refine + "itemKindView/subType/0/name"));
+            }
+            finally
+            {
+                Close();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheStoreIsRefinedAtOneKeyGroupTwosCardRefinedAndTheForgeSmeltsACard()
         {
             // Shipped: btn3's confirm refines the store at one key (110.14): one 503 left, a 513; group 2's 503

@@ -595,7 +595,7 @@ namespace Com.Game.Module.Card
                     }
                     //计算可以进阶的数量
                     SysItemVo vo = BaseDataMgr.instance.GetDataById<SysItemVo>(i.goodsId);
-                    if (string.IsNullOrEmpty(vo.other))
+                    if (string.IsNullOrEmpty(vo.other) || vo.other == "0")
                     {
                         continue;
                     }
