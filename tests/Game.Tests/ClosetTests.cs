@@ -88,6 +88,14 @@ namespace Game.Tests
             return grid;
         }
 
+        /// <summary>The fashions, the strengthen tab and its btn_fumo: the enhance window.</summary>
+        private static void OpenEnhance()
+        {
+            OpenFashions();
+            EngineLoop.click(Client.Shown(Closet + "function/qianghua"));
+            Client.TapShown(Closet + "qianghua/part1/btn_fumo");
+        }
+
         [Fact]
         public void PuttingOnFashion602WearsItAndTakingItOffLeavesItUnworn()
         {
@@ -151,9 +159,7 @@ namespace Game.Tests
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                OpenFashions();
-                EngineLoop.click(Client.Shown(Closet + "function/qianghua"));
-                Client.TapShown(Closet + "qianghua/part1/btn_fumo");
+                OpenEnhance();
                 Client.TapShown(Enhance + "fumo/window/right/ScrollView/Grid/100086");
                 Assert.Equal("2/2", EngineLoop.Find(Enhance + "fumo/window/bottom/slider/label").GetComponent<UILabel>().text);
                 UILabel line4 = EngineLoop.Find(Enhance + "fumo/window/left/fumo/4/txt").GetComponent<UILabel>();
@@ -173,6 +179,32 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnInfusionAfterTheEnchantShowsTheGainOfEachOfItsFourLines()
+        {
+            // 601 enchanted (72.6: four lines), then infused (72.7): its fourth line gains 0.5%.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                OpenEnhance();
+                Client.TapShown(Enhance + "fumo/window/right/ScrollView/Grid/100086");
+                Client.Tap(Enhance + "fumo/window/bottom/btn_fumo");
+                Client.Frames(() => Singleton<ClosetMode>.Instance.getMyWardrobe(601).enchantAttr.Count == 4);
+                EngineLoop.click(EngineLoop.Find(Enhance + "function/togInfuse"));
+                Client.Frames(() => !Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.IsOpened);
+                EngineLoop.click(Client.Shown(Enhance + "infuse/toggles/1"));
+                Client.Tap(Enhance + "infuse/btnInfuse");
+                Client.Frames(() => EngineLoop.Find(Enhance + "infuse/property/4/rate").GetComponent<UILabel>().text == "[279800]0.50%[-]");
+                Assert.Equal("[279800]0.50%[-]", EngineLoop.Find(Enhance + "infuse/property/4/rate").GetComponent<UILabel>().text);
+                Client.Tap(Enhance + "btn_close");
+                Client.Tap(Closet + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheInfuseTabShowsItsCostsAndEachInfusionsGain()
         {
             // Opening the enhance window asks the infusion's costs (72.8, its waiting view till then);
@@ -180,9 +212,7 @@ namespace Game.Tests
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                OpenFashions();
-                EngineLoop.click(Client.Shown(Closet + "function/qianghua"));
-                Client.TapShown(Closet + "qianghua/part1/btn_fumo");
+                OpenEnhance();
                 EngineLoop.click(Client.Shown(Enhance + "function/togInfuse"));
                 Client.Frames(() => !Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.IsOpened);
                 Assert.Equal("10000", Client.Shown(Enhance + "infuse/toggles/1/value").GetComponent<UILabel>().text);
@@ -217,9 +247,7 @@ namespace Game.Tests
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                OpenFashions();
-                EngineLoop.click(Client.Shown(Closet + "function/qianghua"));
-                Client.TapShown(Closet + "qianghua/part1/btn_fumo");
+                OpenEnhance();
                 EngineLoop.click(Client.Shown(Enhance + "function/togRecast"));
                 UILabel lv = Client.Shown(Enhance + "recast/lv").GetComponent<UILabel>();
                 Assert.Equal("lv.0", lv.text);
@@ -235,6 +263,29 @@ namespace Game.Tests
                 Assert.Equal("[8f602f]ClosetRecast_300[-]", EngineLoop.Find(Enhance + "recast/itemAttr1/attr").GetComponent<UILabel>().text);
                 Client.Tap(Enhance + "recast/okPanel/btn_close");
                 Client.Tap(Enhance + "btn_close");
+                Client.Tap(Closet + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheDyeTabsAskFindsNoDyeRunningEndingAtTheServersTime()
+        {
+            // The dye tab's 72.11 seconds after the heartbeat's time: none running (id 0), told after the server's time (1.0), so
+            // it ends at that time, which no later heartbeat (the same time) puts ahead of the clock.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                OpenFashions();
+                EngineLoop.Wait(2);
+                EngineLoop.click(Client.Shown(Closet + "function/coloration"));
+                Client.Frames(() => Singleton<ClosetMode>.Instance.dyeInfo?.id == 0);
+                Assert.Equal(1700000000, Singleton<ClosetMode>.Instance.dyeInfo.overTime);
+                Client.Tap(Closet + "right/body/ScrollView/Grid/601");
+                Assert.True(Client.Shown(Closet + "coloration/btn").activeSelf);
                 Client.Tap(Closet + "btn_close");
             }
             finally
