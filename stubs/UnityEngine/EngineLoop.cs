@@ -38,6 +38,9 @@ namespace UnityEngine
             if (go == null || !go.activeInHierarchy) throw new InvalidOperationException("not shown, so not pressed: " + (go == null ? "nothing" : PathOf(go)));
             onPress(go);
         }
+        // The finger put down on (down) or lifted from (up) a figure of the map, not the UI: the mouse button that the engine
+        // reports on the next frame (Input), and the figure that a ray then hits (null: a finger that dragged off hits nothing).
+        public static void MapTouch(GameObject figure, bool down, bool up) => Input.Touch(figure, down, up);
         static string PathOf(GameObject go) => go.transform.parentField == null ? go.name : PathOf(go.transform.parentField.go) + "/" + go.name;
         // Sets an input's text and submits it; filled by the UI stand-in.
         public static Action<GameObject, string> type;

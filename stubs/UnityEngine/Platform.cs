@@ -139,18 +139,31 @@ namespace UnityEngine
 
     public enum KeyCode { None = 0, Space = 32, B = 98, I = 105, J = 106, K = 107, N = 110, O = 111, U = 117, UpArrow = 273, DownArrow = 274 }
 
-    // No keyboard or sensors: nothing is ever pressed. The mouse's place is the host's finger (EngineLoop.press, drag), which the
-    // UI stand-in sets in screen pixels.
+    // No keyboard or sensors: no key is ever pressed. The mouse's place is the host's finger (EngineLoop.press, drag), which the
+    // UI stand-in sets in screen pixels; its button is the finger on a figure of the map (EngineLoop.MapTouch), not on the UI:
+    // down on the frame after it is put down (held till it lifts), up on the frame after it lifts.
     public static class Input
     {
+        static int downFrame = -1, upFrame = -1;
+        static bool held;
+        // The figure that the lifted finger is on (null when it dragged off): the ray of its frame hits it (Physics).
+        internal static GameObject figure;
+        internal static bool Lifted => upFrame == Time.frameCount;
+        internal static void Touch(GameObject on, bool down, bool up)
+        {
+            if (down) downFrame = Time.frameCount + 1;
+            if (up) upFrame = Time.frameCount + 1;
+            held = !up;
+            figure = on;
+        }
         public static Vector3 mousePosition { get; set; }
         public static Vector3 acceleration => Vector3.zero;
         public static float GetAxis(string axisName) => 0;
         public static bool GetKey(KeyCode key) => false;
         public static bool GetKeyDown(KeyCode key) => false;
-        public static bool GetMouseButton(int button) => false;
-        public static bool GetMouseButtonDown(int button) => false;
-        public static bool GetMouseButtonUp(int button) => false;
+        public static bool GetMouseButton(int button) => button == 0 && (held || downFrame == Time.frameCount);
+        public static bool GetMouseButtonDown(int button) => button == 0 && downFrame == Time.frameCount;
+        public static bool GetMouseButtonUp(int button) => button == 0 && Lifted;
     }
 
     public struct LayerMask
@@ -180,13 +193,21 @@ namespace UnityEngine
     {
         public Vector3 point;
         public Collider collider;
-        public Transform transform => collider?.transform;
+        internal Transform body;
+        public Transform transform => body ?? collider?.transform;
     }
 
-    // Nothing is simulated: a raycast hits nothing.
+    // No geometry: a ray hits only the figure of the map that the host's finger lifted from, on that frame, when it or a shown
+    // child of it has an enabled collider; the hit's transform is the figure's (one body with the colliders below it).
     public static class Physics
     {
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = default; return false; }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
+        {
+            GameObject on = Input.Lifted ? Input.figure : null;
+            Collider hit = on == null || !on.activeInHierarchy ? null : on.GetComponentsInChildren<Collider>().FirstOrDefault(c => c.enabled);
+            hitInfo = new RaycastHit { collider = hit, body = hit == null ? null : on.transform, point = hit == null ? Vector3.zero : on.transform.position };
+            return hit != null;
+        }
     }
 
     // The repository's res/ folder: found by walking up from the working folder or from the program's folder.

@@ -15,10 +15,10 @@ namespace Game.Tests
             try
             {
                 Client.EnterWorld(server);
-                // As a tap on NPC 100002 does (ClickEventHandler).
+                // A tap on NPC 100002's figure (its display, 200_100002) walks the player to it (MeControler's ray,
+                // AutoRoad), whose arrival opens its dialog (ClickEventHandler).
                 NpcDialogView view = Singleton<NpcDialogView>.Instance;
-                Singleton<NpcDialogModel>.Instance.CurrentNpcId = 100002;
-                view.OpenView();
+                Client.Tap("200_100002");
                 Client.Frames(() => view.IsOpened);
                 Assert.Equal("npc_100002", view.FindInChild<UILabel>("name").text);
                 Assert.Equal("npc_100002_speak", view.FindInChild<UILabel>("talk").text);

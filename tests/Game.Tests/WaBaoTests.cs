@@ -4,7 +4,9 @@ using Assets.Scripts.com.game.module.WaBao;
 using Com.Game.Module.CommonNewItemsAlert;
 using com.game.module.main;
 using com.game.module.test;
+using com.game;
 using com.game.Public.LocalVar;
+using com.u3d.bases.display.character;
 using UnityEngine;
 using Xunit;
 
@@ -50,5 +52,50 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheHighMapsDigBringsUpTheGoldTreeAndTheBoxThatATapShakesAndOpens()
+        {
+            // Shipped: the bag's high treasure map (slot 95) walks the player to its site up the city, whose dig (67.2,
+            // the tip's showing digs by itself) wins a gold tree and brings up the city's wave 0 (8.44): the tree and the
+            // box by the site. A tap on the tree's figure shakes it (67.3: 3 of 100001), on the box's its confirm opens it
+            // (67.6: 5 of 100001), each shown by the new-items alert.
+            LocalVarManager.cache["10001wa_bao"] = "1"; // the dig guide has run
+            CommonNewItemsAlertView alert = Singleton<CommonNewItemsAlertView>.Instance;
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            try
+            {
+                Client.EnterWorld(server);
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_beibao");
+                Client.TapShown("ViewTree/MiddleLayer/BagView/pageBar/5");
+                Client.TapShown("ViewTree/MiddleLayer/BagView/content/PageView/4/14");
+                Client.TapShown("ViewTree/HighLayer/GoodsDetailView/background/btn_use");
+                MonsterDisplay tree = null, box = null;
+                Client.Frames(() => (tree = Figure(670001)) != null && (box = Figure(670002)) != null);
+                const string shown = "ViewTree/TopUILabyer/CommonNewItemsAlertView/";
+                Client.Frames(() => alert.IsOpened && EngineLoop.Find(shown + "grid/1(Clone)/item_name_1")?.GetComponent<UILabel>().text == "item_900147");
+                Client.Tap(shown + "mask"); // the prize taken as the wheel closes (67.4): the gold tree
+
+                EngineLoop.click(tree.GoBase);
+                Client.Frames(() => alert.IsOpened);
+                Assert.Equal("3", EngineLoop.Find(shown + "grid/1(Clone)/num").GetComponent<UILabel>().text);
+                Client.Tap(shown + "mask");
+
+                EngineLoop.click(box.GoBase);
+                Client.TapShown("ViewTree/ConfirmView2(Clone)/tanchuang1/btn_queding");
+                Client.Frames(() => alert.IsOpened);
+                Assert.Equal("5", EngineLoop.Find(shown + "grid/1(Clone)/num").GetComponent<UILabel>().text);
+                Assert.Contains("request 67.3", log.ToString());
+                Assert.Contains("request 67.6", log.ToString());
+                alert.CloseView();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        private static MonsterDisplay Figure(uint monsterId) => AppMap.Instance.monsterList.Find(m => m.Monster.monsterId == monsterId);
     }
 }

@@ -3,7 +3,8 @@
 // the global click handler; a press (EngineLoop.press) is held over frames, its drags (EngineLoop.drag) send OnDrag (the first
 // after OnDragStart), and its release (EngineLoop.release) ends it as a tap does, with OnDragEnd first when it dragged; typed
 // text (EngineLoop.type) sets an input's value and submits it. The finger (Input.mousePosition on the screen) is on the touched
-// object's place, moved by the drags; the object under it is the hovered one.
+// object's place, moved by the drags; the object under it is the hovered one. A finger on a figure of the map (not the UI) reaches no
+// NGUI event: the engine's mouse button and ray take it (EngineLoop.MapTouch), and nothing of the UI is hovered.
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using UnityEngine;
@@ -49,12 +50,28 @@ public class UICamera : MonoBehaviour
     // A tap on an object whose collider is off hits nothing, as NGUI's ray would.
     public static void Tap(GameObject go)
     {
-        if (go != null && Hit(go)) Lift(new MouseOrTouch(), Touch(go), true);
+        if (go == null) return;
+        if (OnMap(go)) MapTouch(Touch(go), true, true);
+        else if (Hit(go)) Lift(new MouseOrTouch(), Touch(go), true);
     }
 
-    // The finger held down (null when none is) and the object it pressed; a tap is a touch of its own.
+    // The finger held down (null when none is), the object it pressed and whether that is a figure of the map; a tap is a touch
+    // of its own.
     static MouseOrTouch held;
     static GameObject pressed, over;
+    static bool map;
+
+    // A figure of the map: no part of the UI (a widget, panel or widget container) is on it or above it, and it or a child has a
+    // collider.
+    static bool OnMap(GameObject go) => go.GetComponentInParent<UIRect>() == null && go.GetComponentInParent<UIWidgetContainer>() == null
+        && go.GetComponentsInChildren<Collider>().Length > 0;
+
+    static void MapTouch(GameObject figure, bool down, bool up)
+    {
+        hoveredObject = null;
+        isOverUI = false;
+        EngineLoop.MapTouch(figure, down, up);
+    }
 
     static bool Hit(GameObject go)
     {
@@ -101,29 +118,33 @@ public class UICamera : MonoBehaviour
     public static void Press(GameObject go)
     {
         Release();
-        if (go == null || !Hit(go)) return;
+        if (go == null || !OnMap(go) && !Hit(go)) return;
         held = new MouseOrTouch();
         pressed = Touch(go);
-        Send(held, go, "OnPress", true);
+        map = OnMap(go);
+        if (map) MapTouch(go, true, false);
+        else Send(held, go, "OnPress", true);
     }
 
     // The held finger moves by delta (screen pixels): the pressed object gets OnDrag (OnDragStart first), and lifting it clicks no more.
     public static void Drag(Vector2 delta)
     {
         if (held == null) throw new System.InvalidOperationException("nothing pressed");
-        if (held.clickNotification != ClickNotification.None) Send(held, pressed, "OnDragStart", null);
+        if (held.clickNotification != ClickNotification.None && !map) Send(held, pressed, "OnDragStart", null);
         held.pos += delta;
         Move(delta);
         over = Under();
         held.clickNotification = ClickNotification.None;
-        Send(held, pressed, "OnDrag", delta);
+        if (!map) Send(held, pressed, "OnDrag", delta);
     }
 
     public static void Release()
     {
         MouseOrTouch touch = held;
         held = null;
-        if (touch != null) Lift(touch, pressed, false);
+        if (touch == null) return;
+        if (map) MapTouch(touch.clickNotification == ClickNotification.None ? null : pressed, false, true);
+        else Lift(touch, pressed, false);
     }
 
     // The finger (put down first unless held) lifts: OnDragEnd if it dragged, OnPress(false), OnClick unless it dragged, then the
