@@ -88,6 +88,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ALockedBagCellsTapOpensIt()
+        {
+            // Shipped: page 6's first cell, slot 101, is locked; its tap opens it (5.16 of store 1): the bag's size 101.
+            EmptyBag();
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_beibao");
+                Client.TapShown(Bag + "pageBar/6");
+                BagItemView cell = Client.Shown(Bag + "content/PageView/5/0").GetComponent<BagItemView>();
+                Assert.True(cell.isLock);
+                Client.Tap(Bag + "content/PageView/5/0");
+                Client.Frames(() => !cell.isLock);
+                Assert.EndsWith("/101", EngineLoop.Find(Bag + "lab_capacity").GetComponent<UILabel>().text);
+                Assert.True(EngineLoop.Find(Bag + "content/PageView/5/1").GetComponent<BagItemView>().isLock);
+                Client.Tap(Bag + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheChooseOneGiftShowsWhatItOffersAndGivesThePickedGoods()
         {
             // Shipped: the gift 610260 in slot 90; its use asks what it offers (5.26: 2 of 1001 or 3 of 1002), the second's
