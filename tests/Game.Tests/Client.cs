@@ -32,6 +32,9 @@ namespace Game.Tests
                 Directory.SetCurrentDirectory(Path.GetDirectoryName(ResFolder.Path));
                 main = new GameObject("AppStart").AddComponent<AppStart>().GetComponent<Main>();
                 EngineLoop.Frame();
+                // The entry's welcome opens at the session's first sign-in only, so no test's: under the host's taps its mask
+                // lets them by, and the first close (a CloseAllView) walks the player to the main task's NPC, whose dialog opens mid-test.
+                typeof(com.game.module.map.MapControl).GetField("_welcomeShown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Singleton<com.game.module.map.MapControl>.Instance, true);
             }
             main.gameObject.SetActive(true);
             AppNet.main = main;
@@ -68,7 +71,8 @@ namespace Game.Tests
             // Its partner too (a proposal accepted, 61.21): this sign-in's role enters single, as the shipped world's.
             com.game.vo.MeVo.instance.loveState = LoveState.SingleDog; com.game.vo.MeVo.instance.loveId = 0; com.game.vo.MeVo.instance.loveName = string.Empty;
             Singleton<LoginControl>.Instance.Login("tester", info);
-            Frames(() => Singleton<MainView>.Instance.IsOpened && AppMap.Instance.me != null);
+            // The team copies' button too (49.13, answering the entry's 49.1): its showing closes the function grid, which a test's first taps may open.
+            Frames(() => Singleton<MainView>.Instance.IsOpened && AppMap.Instance.me != null && EngineLoop.Find("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_62")?.activeInHierarchy == true);
             for (int i = 0; i < 20; i++)
             {
                 EngineLoop.Frame();

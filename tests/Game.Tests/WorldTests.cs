@@ -295,8 +295,8 @@ namespace Game.Tests
         [Fact]
         public void TheFightScreensManaBottleIsBoughtAndRefillsTheManaThatIsNotFull()
         {
-            // Shipped: mana 2400 of 3000 and no bottle; on copy 20101 the bottle's tap opens its quick buy,
-            // whose btn_buy buys 10 (13.27); a tap uses one (13.26): 9 left and the mana full (3.4).
+            // Shipped: mana 2400 of 3000 (and the 10 regained each 10 s below full) and no bottle; on copy 20101 the bottle's tap
+            // opens its quick buy, whose btn_buy buys 10 (13.27); a tap uses one (13.26): 9 left and the mana full (3.4).
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
@@ -305,7 +305,7 @@ namespace Game.Tests
                 Client.Tap("ViewTree/MiddleLayer/CopyPointView/btn_ok");
                 const string bottle = "ViewTree/BaseLayer/BattleView/skills/jineng/btn_MP/item";
                 Client.Frames(() => EngineLoop.Find(bottle)?.activeInHierarchy == true);
-                Assert.Equal(2400u, MeVo.instance.CurMp);
+                Assert.InRange(MeVo.instance.CurMp, 2400u, 2990u);
                 Client.Tap(bottle);
                 Client.TapShown("ViewTree/TopLayer/QuickBuyWindow/btn_buy");
                 ItemContainer item = EngineLoop.Find(bottle).GetComponent<ItemContainer>();
