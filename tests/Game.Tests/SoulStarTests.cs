@@ -93,6 +93,36 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AWornSoulDraggedOntoFreeTilesMovesThere()
+        {
+            // Soul 211 (soul_5, place 1) pressed and dragged 68 pixels right lands on place 2's centre: the move (14.54).
+            ServerLog log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            try
+            {
+                Client.EnterWorld(server);
+                PutOn();
+                GameObject soul = Client.Shown(View + "soul_5(Clone)");
+                EngineLoop.press(soul);
+                EngineLoop.Frame();
+                EngineLoop.drag(new Vector2(68, 0));
+                EngineLoop.Frames(3);
+                EngineLoop.release();
+                Client.Frames(() => log.ToString().Contains("reply 14.54"));
+                EngineLoop.Frames(20);
+                Assert.Contains("request 14.54 ", log.ToString());
+                Assert.Equal(new Vector3(-110, 135, 0), soul.transform.localPosition);
+                Assert.Equal(2, soul.GetComponent<Soul_Button>().pos);
+            }
+            finally
+            {
+                Singleton<SoulStarView>.Instance.CloseView();
+                Singleton<ExperienceView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void AWornSoulsTipsTakeItOff()
         {
             // Soul 212's tips (the take-off, 14.50): position 1 anew wears 211 only.

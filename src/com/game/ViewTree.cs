@@ -25,6 +25,10 @@ namespace com.game
                     root = new GameObject("ViewTree");
                     Object.DontDestroyOnLoad(root);
                     ui = new GameObject("UICamera").AddComponent<Camera>();
+                    // Pixel perfect: one UI unit is one pixel of the screen; NGUI's events come through it.
+                    ui.orthographic = true;
+                    ui.orthographicSize = Screen.height / 2f;
+                    ui.gameObject.AddComponent<UICamera>();
                     ui.transform.parent = root.transform;
                     model = new GameObject("ModelCamera").AddComponent<Camera>();
                     model.transform.parent = root.transform;

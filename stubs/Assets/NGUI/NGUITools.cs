@@ -129,8 +129,11 @@ public static class NGUITools
         if (sprite != null) sprite.IsGray = gray;
     }
 
+    // The camera of a layer (its own object's layer here): the UI's event cameras (with a UICamera) first, as NGUI looks.
     public static Camera FindCameraForLayer(this int layer)
     {
+        UICamera ui = UICamera.FindCameraForLayer(layer);
+        if (ui != null) return ui.GetComponent<Camera>();
         foreach (Camera cam in Object.FindObjectsOfType(typeof(Camera)))
             if (cam.gameObject.layer == layer) return cam;
         return null;

@@ -3,8 +3,9 @@
 // the global click handler; a press (EngineLoop.press) is held over frames, its drags (EngineLoop.drag) send OnDrag (the first
 // after OnDragStart), and its release (EngineLoop.release) ends it as a tap does, with OnDragEnd first when it dragged; typed
 // text (EngineLoop.type) sets an input's value and submits it. The finger (Input.mousePosition on the screen) is on the touched
-// object's place, moved by the drags; the object under it is the hovered one. A finger on a figure of the map (not the UI) reaches no
-// NGUI event: the engine's mouse button and ray take it (EngineLoop.MapTouch), and nothing of the UI is hovered.
+// object's place, moved by the drags (1:1 in the UI's pixels); the object under it is the hovered one. A finger on a figure of
+// the map (not the UI) reaches no NGUI event: the engine's mouse button and ray take it (EngineLoop.MapTouch), and nothing of
+// the UI is hovered.
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using UnityEngine;
@@ -79,15 +80,16 @@ public class UICamera : MonoBehaviour
         return cols.Length == 0 || cols[0].enabled;
     }
 
-    // The finger's place in the UI, whose units are the screen's pixels (the UI's root is not scaled), and the camera that
-    // shows where it is on the screen (the camera of the touched object's layer, as the game finds it): Input.mousePosition.
+    // The finger's place in the world and the camera that shows where it is on the screen (Input.mousePosition): on the UI, the
+    // camera of the touched object's layer, as the game finds it (ViewTree's UI camera, where one UI unit is one pixel); on a
+    // figure of the map, the main camera.
     static Vector3 finger;
     static Camera eye;
 
     // A finger put on an object: on its place, the object under it.
     static GameObject Touch(GameObject go)
     {
-        eye = go.layer.FindCameraForLayer();
+        eye = OnMap(go) ? Camera.main : go.layer.FindCameraForLayer();
         Move(go.transform.position - finger);
         return over = go;
     }
