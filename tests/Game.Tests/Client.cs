@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using com.game;
 using com.game.module.login;
@@ -118,12 +119,16 @@ namespace Game.Tests
             main.gameObject.SetActive(false);
         }
 
-        /// <summary>Runs frames until done says so, for at most ten seconds.</summary>
-        public static void Frames(Func<bool> done)
+        /// <summary>Runs frames until done says so; after ten seconds the test fails, naming what it waited for.</summary>
+        public static void Frames(Func<bool> done, [CallerArgumentExpression("done")] string what = null)
         {
             Stopwatch clock = Stopwatch.StartNew();
-            while (!done() && clock.ElapsedMilliseconds < 10000)
+            while (!done())
             {
+                if (clock.ElapsedMilliseconds >= 10000)
+                {
+                    throw new Xunit.Sdk.XunitException("waited 10 s in vain for " + what);
+                }
                 EngineLoop.Frame();
                 Thread.Sleep(2);
             }

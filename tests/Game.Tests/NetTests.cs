@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
@@ -22,11 +23,15 @@ namespace Game.Tests
             return new GameObject("Main").AddComponent<Main>();
         }
 
-        /// <summary>Runs frames until done says so, for at most five seconds.</summary>
-        private static void Frames(Func<bool> done)
+        /// <summary>Runs frames until done says so; after five seconds the test fails, naming what it waited for.</summary>
+        private static void Frames(Func<bool> done, [CallerArgumentExpression("done")] string what = null)
         {
-            for (int i = 0; i < 500 && !done(); i++)
+            for (int i = 0; !done(); i++)
             {
+                if (i == 500)
+                {
+                    throw new Xunit.Sdk.XunitException("waited 5 s in vain for " + what);
+                }
                 EngineLoop.Frame();
                 Thread.Sleep(10);
             }
