@@ -203,7 +203,7 @@ namespace Game.Tests
                 int asked = typeof(Singleton<PowerControl>).GetField("inst", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null) == null ? 2 : 0;
                 Singleton<PowerControl>.Instance.request1(1, true);
                 Client.Frames(() => Regex.Matches(log.ToString(), "reply 56.1").Count == 2 * asked + 2);
-                Client.Frames(() => mode.bagList.Count == 2); // the reply taken (logged before it is sent)
+                Client.Frames(() => mode.bagList.Count == 3); // the reply taken (logged before it is sent): the bag's three crystals
 
                 bool updated = false;
                 DataUpateHandler handler = (sender, code) => updated |= code == mode.UPDATE_CODE_1;
