@@ -12,7 +12,8 @@ namespace Game.Tests
         [Fact]
         public void AnInviteOnEnteringShowsItsTipWhoseConfirmEntersTheLeadersDungeon()
         {
-            // Shipped: "leader" (20002) invites on entering; entering (8.54) lands in the leader's dungeon (8.55 isSelf 0).
+            // Shipped: "leader" (20002) invites on entering; entering (8.54) lands in the leader's dungeon (8.55 isSelf 0),
+            // map 98101, whose fight screen's part offers no invite (btn_add), the dungeon not being his.
             StringWriter log = new ServerLog();
             GameServer.Server server = Client.Serve(Client.Shipped, log);
             const string tip = "ViewTree/BaseLayer/MainView/bottom/tips/mpakTips";
@@ -26,9 +27,14 @@ namespace Game.Tests
                 Assert.Equal(20002ul, Singleton<MPAutomaticKillMode>.Instance.inviteId);
                 EngineLoop.Wait(2.1f);
                 Assert.False(EngineLoop.Find(tip).activeSelf);
+                Client.Frames(() => com.game.MapParser.Instance.MapId == 98101 && EngineLoop.Find("ViewTree/BaseLayer/BattleView/MPAutomaticKillFight")?.activeInHierarchy == true);
+                Assert.False(Singleton<MPAutomaticKillMode>.Instance.isMyCopyMap);
+                Assert.False(EngineLoop.Find("ViewTree/BaseLayer/BattleView/MPAutomaticKillFight/btn_add").activeSelf);
             }
             finally
             {
+                Singleton<com.game.module.map.MapMode>.Instance.changeScene(10000);
+                Client.Frames(() => com.game.MapParser.Instance.MapId == 10000 && Singleton<com.game.module.main.MainView>.Instance.IsOpened);
                 Client.Stop(server);
             }
         }
