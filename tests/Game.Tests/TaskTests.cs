@@ -12,37 +12,36 @@ namespace Game.Tests
     public class TaskTests
     {
         [Fact]
-        public void ATaskDrawFromTheServerShowsItsAwardsAndTurningACardAsksForIt()
+        public void TheBountysQuickFinishHandsItInAndItsDrawsFirstCardBringsItsAward()
         {
-            // No shipped task draws (no code names the kind that does): here the hand-in of main task
-            // 10010 brings a draw of type 1 (2 of goods 1001, 1 of goods 1002, equipment 21001) and
-            // no next task, whose going on would take the player off into its copy.
+            // The shipped bounty 10030 (type 7, its SysDailyTaskVo finish set): its row's quickly_finish and the confirm
+            // (6.5) hand it in (6.3) and bring the draw (6.20); the first card turned, free, asks for it (6.20) and brings
+            // the first award, 2 of item 1001, into the bag (5.1: 3 + 2); the others then cost price 4801's 20.
             StringWriter log = new ServerLog();
-            GameServer.Server server = Client.Serve(Client.Shipped + "on 6.3\nreply 6.3 u32 10010\nreply 6.20 [ u32 1001 u32 2 | u32 1002 u32 1 | u32 21001 u32 1 ] u8 1\n", log);
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            const string view = "ViewTree/MiddleLayer/TaskDrawView/";
             try
             {
                 Client.EnterWorld(server);
-                Client.Tap("ViewTree/BaseLayer/MainView/topright/task/ScrollView/Grid/1/btn_renwu");
-                Client.TapShown("ViewTree/MiddleLayer/NpcDialogView/btn_task");
-                GameObject view = null;
+                Client.TapShown("ViewTree/BaseLayer/MainView/topright/task/ScrollView/Grid/7/quickly_finish");
+                Client.TapShown("ViewTree/ConfirmView2(Clone)/tanchuang1/btn_queding");
                 // The cards show the awards, then come in (their tween) before they can be turned over.
-                Client.Frames(() => (view = EngineLoop.Find("ViewTree/MiddleLayer/TaskDrawView")) != null && view.transform.Find("cards/1/kapai/itemName").GetComponent<UILabel>().text != ""
-                    && view.transform.Find("win/bottom/btn_turnover").gameObject.activeInHierarchy);
-
-                string[] names = Enumerable.Range(1, 3).Select(i => view.transform.Find("cards/" + i + "/kapai/itemName").GetComponent<UILabel>().text).ToArray();
+                Client.Frames(() => EngineLoop.Find(view + "cards/1/kapai/itemName")?.GetComponent<UILabel>().text.Length > 0
+                    && EngineLoop.Find(view + "win/bottom/btn_turnover").activeInHierarchy);
+                Assert.Null(Singleton<TaskModel>.Instance.GetTaskVoById(10030));
+                Assert.Contains("request 6.5 (1541), 2 body bytes", log.ToString());
+                string[] names = Enumerable.Range(1, 3).Select(i => EngineLoop.Find(view + "cards/" + i + "/kapai/itemName").GetComponent<UILabel>().text).ToArray();
                 Assert.Equal(new[] { "equip_21001", "item_1001", "item_1002" }, names.OrderBy(n => n));
-                Assert.False(view.transform.Find("win/bottom/btn_close").gameObject.activeSelf);
 
-                // Shuffled, the first card turned is free and asks for its award; the others cost 20.
-                EngineLoop.click(view.transform.Find("win/bottom/btn_turnover").gameObject);
+                Client.TapShown(view + "win/bottom/btn_turnover");
                 EngineLoop.Wait(3);
-                EngineLoop.click(view.transform.Find("cards/2/Beimian").gameObject);
-                Client.Frames(() => log.ToString().Contains("request 6.20"));
-                Assert.Contains("request 6.20", log.ToString());
-                Assert.Equal("20", view.transform.Find("cards/1/price/txt").GetComponent<UILabel>().text);
-                EngineLoop.click(view.transform.Find("win/bottom/btn_close").gameObject);
+                Client.TapShown(view + "cards/2/Beimian");
+                Client.Frames(() => Com.Game.Module.Role.GoodsMode.Instance.GetPGoodsById(111)?.count == 5);
+                Assert.Equal("item_1001", EngineLoop.Find(view + "cards/2/kapai/itemName").GetComponent<UILabel>().text);
+                Assert.Equal("20", Client.Shown(view + "cards/1/price/txt").GetComponent<UILabel>().text);
+                Client.TapShown(view + "win/bottom/btn_close");
                 EngineLoop.Frames(1);
-                Assert.False(view);
+                Assert.Null(EngineLoop.Find("ViewTree/MiddleLayer/TaskDrawView"));
             }
             finally
             {
@@ -100,6 +99,33 @@ namespace Game.Tests
             }
             finally
             {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheTaskWindowsBountyOffersTheQuickFinishForItsRunsLeft()
+        {
+            // The task window's bounty row (7, 1 of 10 taken, 6.1's counts): btn_go is the quick finish of the runs left,
+            // whose confirm asks 6.5, and the draw opens in the window's place.
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            const string view = "ViewTree/MiddleLayer/TaskView/window/";
+            try
+            {
+                Client.EnterWorld(server);
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/task/btnTask");
+                Client.TapShown(view + "left/body/ScrollView/Grid/7");
+                Assert.Equal("TaskView_300", Client.Shown(view + "right/btn_go").GetComponent<Button>().label.text);
+                Client.Tap(view + "right/btn_go");
+                Client.TapShown("ViewTree/ConfirmView2(Clone)/tanchuang1/btn_queding");
+                Client.Frames(() => EngineLoop.Find("ViewTree/MiddleLayer/TaskDrawView") != null);
+                Assert.Contains("request 6.5 (1541), 2 body bytes", log.ToString());
+                Assert.Null(EngineLoop.Find("ViewTree/MiddleLayer/TaskView"));
+            }
+            finally
+            {
+                Singleton<TaskDrawView>.Instance.CloseView();
                 Client.Stop(server);
             }
         }
