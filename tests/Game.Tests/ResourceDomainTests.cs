@@ -1,3 +1,4 @@
+using System.IO;
 using com.game.module.test;
 using UnityEngine;
 using Xunit;
@@ -102,6 +103,33 @@ namespace Game.Tests
             finally
             {
                 Singleton<com.game.module.ResourceDomain.ResourceDomainView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheGuildsHelpListShowsAMembersTowerWhoseSendHelpsIt()
+        {
+            // With a guild created, its window's btn_help lists the towers to help (90.12): ann's tower 2; btn_send helps
+            // it (90.11, code 0): the row goes and the help's word shows.
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            const string help = "ViewTree/MiddleLayer/ResourceGuildHelpView/helplist/ScrollView/Grid/item(Clone)";
+            try
+            {
+                Client.EnterWorld(server);
+                GuildTests.CreateGuild();
+                Client.Tap(GuildTests.Window + "info/btn_help");
+                Assert.Equal("ann", Client.Shown(help + "/labname").GetComponent<UILabel>().text);
+                Client.Tap(help + "/btn_send");
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("[ff0000]ResourceDomainControl_700[-]"));
+                Assert.Contains("request 90.11 (23051), 9 body bytes", log.ToString());
+                Assert.False(EngineLoop.Find(help).activeSelf);
+            }
+            finally
+            {
+                Singleton<Com.Game.Module.ResourceDomain.ResourceGuildHelpView>.Instance.CloseView();
+                GuildTests.Leave();
                 Client.Stop(server);
             }
         }
