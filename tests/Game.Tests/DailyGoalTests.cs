@@ -38,5 +38,26 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheDailyActivitiesGoalsGoOpensTheActivityListWhoseTapOpensAdventure()
+        {
+            // Goal 7 under way names guide 25 (the daily activities): its btn_go opens the main screen's
+            // activity list (MainTopRightView.ActivityOnClick), whose dzfc opens the adventure.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_richang");
+                Assert.Equal("0/1", Client.Shown("ViewTree/MiddleLayer/DailyGoalView/contents/grid/2007/numlabel").GetComponent<UILabel>().text);
+                Client.Tap("ViewTree/MiddleLayer/DailyGoalView/contents/grid/2007/btn_go");
+                Client.TapShown("ViewTree/BaseLayer/MainView/activitylist/dzfc");
+                Client.Shown("ViewTree/MiddleLayer/AdventureView/MainView/copys/grid/1/chest");
+                Client.Tap("ViewTree/MiddleLayer/AdventureView/MainView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
