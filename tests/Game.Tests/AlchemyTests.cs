@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using com.game.module.test;
 using UnityEngine;
@@ -410,6 +411,28 @@ namespace Game.Tests
                 Assert.Equal("[da08f3]mark_2[-]", name.text);
                 Assert.False(EngineLoop.Find(Middle + "summon").activeSelf);
                 Client.Tap("ViewTree/MiddleLayer/Mark/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheTenfoldStrengtheningRefusesAPlayerWhoNeverPaid()
+        {
+            // The shipped VIP 0: btn_stren_10 needs VIP 1 (the VIP right 23), so it says so and strengthens nothing (no 14.1).
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            try
+            {
+                Client.EnterWorld(server);
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_lianbaolu");
+                Client.TapShown("ViewTree/MiddleLayer/Alchemy/EquipmentIntensify/info/btn_stren_10");
+                EngineLoop.Wait(1);
+                Assert.Contains(EngineLoop.Find("ViewTree/TopUILabyer").GetComponentsInChildren<UILabel>(), label => label.text == "AlchemyView_2200");
+                Assert.DoesNotContain("request 14.1 ", log.ToString());
+                Client.Tap("ViewTree/MiddleLayer/Alchemy/btn_close");
             }
             finally
             {

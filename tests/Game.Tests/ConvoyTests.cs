@@ -39,5 +39,25 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheBestCartsSummonRefusesAPlayerBelowTheSupremeVip()
+        {
+            // The shipped VIP 0: items/3/btnCall needs VIP 15 (the VIP right 32), so it says so and no confirm offers 85.9.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.TapShown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_convoy");
+                Client.TapShown("ViewTree/MiddleLayer/ConvoyView/items/3/btnCall");
+                EngineLoop.Frames(2);
+                Assert.Contains(EngineLoop.Find("ViewTree/TopUILabyer").GetComponentsInChildren<UILabel>(), label => label.text == "ConvoyView_400");
+                Assert.NotEqual(true, EngineLoop.Find("ViewTree/ConfirmView(Clone)")?.activeInHierarchy);
+                Client.Tap("ViewTree/MiddleLayer/ConvoyView/btnClose");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }

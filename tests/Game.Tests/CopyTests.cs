@@ -155,9 +155,10 @@ namespace Game.Tests
         [Fact]
         public void TheThreeStarCopysSweepIsAnsweredAndItsWaitingGoes()
         {
-            // 20101 has 3 stars: its ten sweeps, paid in diamonds for the tickets lacking, ask 8.15.
+            // 20101 has 3 stars: at a test's VIP 5 (the ten sweeps need VIP 2) they, paid in diamonds for the tickets
+            // lacking, ask 8.15.
             StringWriter log = new ServerLog();
-            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            GameServer.Server server = Client.Serve(Client.Shipped + VIPTests.Vip5, log);
             try
             {
                 Client.EnterWorld(server);
@@ -226,6 +227,32 @@ namespace Game.Tests
                 Assert.Equal(1180u, MeVo.instance.diamond);
                 EngineLoop.Wait(1.1f);
                 Assert.Equal("80s", Label(guwu + "lab_time"));
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheSweepAsksAPlayerWhoNeverPaidForVip2()
+        {
+            // The shipped VIP 0: the ten sweeps need VIP 2 (the VIP right 2): the VIP confirm says so, and 8.15 never goes out.
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            try
+            {
+                Client.EnterWorld(server);
+                Client.Tap("ViewTree/BaseLayer/MainView/left/btn_fuben");
+                Screen.Opened(ViewLayer.MiddleLayer, "CopyPointView");
+                Client.Tap(Points + "points/grid/20101");
+                Client.Tap(Points + "btn_threestar");
+                Client.TapShown("ViewTree/MiddleLayer/CopyDetailView/btn_fast_fight1");
+                Assert.Equal("VIPControl_2002VIPControl_300", Client.Shown("ViewTree/ConfirmView(Clone)/tanchuang1/tip").GetComponent<UILabel>().text);
+                Client.Tap("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
+                Screen.Opened(ViewLayer.MiddleLayer, "VIPView");
+                Assert.DoesNotContain("request 8.15 ", log.ToString());
+                Client.Tap("ViewTree/MiddleLayer/VIPView/btn_guanbi");
             }
             finally
             {

@@ -1,3 +1,4 @@
+using System.IO;
 using com.game.vo;
 using Com.Game.Module.Guild;
 using com.game.module.test;
@@ -151,15 +152,23 @@ namespace Game.Tests
         [Fact]
         public void TheBeastRowShowsTheBeastAndFeedsIt()
         {
-            // Shipped: level 1, 40 of 100 (31.63); the first food feeds it (31.64): 50, fed, so the foods grey.
-            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            // Shipped: level 1, 40 of 100 (31.63); the second food, its confirm taken, needs VIP 1 (the VIP right 33): the
+            // VIP 0 player is told so and no 31.64 goes out; the first food feeds it (31.64): 50, fed, so the foods grey.
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
             const string view = "ViewTree/MiddleLayer/GuildAnimalView/";
             try
             {
+                Client.EnterWorld(server);
                 OpenActivity("0009_22");
                 UILabel exp = Client.Shown(view + "exp/label").GetComponent<UILabel>();
                 Client.Frames(() => exp.text == "40/100");
                 Assert.Equal("Lv.1", Text(view + "exp/propvalue"));
+                Client.Tap(view + "feed/2/btn_learn");
+                Client.TapShown("ViewTree/ConfirmView2(Clone)/tanchuang1/btn_queding");
+                EngineLoop.Wait(1);
+                Assert.Contains(EngineLoop.Find("ViewTree/TopUILabyer").GetComponentsInChildren<UILabel>(), label => label.text == "[ff0000]GuildAnimalView_700[-]");
+                Assert.DoesNotContain("request 31.64 ", log.ToString());
                 Client.Tap(view + "feed/1/btn_learn");
                 Client.Frames(() => exp.text == "50/100");
                 Assert.False(EngineLoop.Find(view + "feed/1/btn_learn").GetComponent<Button>().isEnabled);
