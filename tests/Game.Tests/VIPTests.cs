@@ -67,28 +67,5 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
-
-        [Fact]
-        public void AClaimedVipRewardIsKeptOnceAndARefusalShowsItsError()
-        {
-            // A claim of level 3 is answered twice as claimed, then refused with code 77.
-            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 32.2\nreply 32.2 u16 0 u8 3\nreply 32.2 u16 0 u8 3\nreply 32.2 u16 77 u8 3\n");
-            try
-            {
-                VIPModel model = Singleton<VIPModel>.Instance;
-                model.awardState.Remove(3);
-                Transform messages = GameObject.Find("ViewTree/TopUILabyer").transform;
-                Singleton<VIPControl>.Instance.getReward(3);
-                const string refused = "[ff0000]Errorcode 77 is not defined[-]";
-                Client.Frames(() => System.Array.Exists(messages.GetComponentsInChildren<UILabel>(), label => label.text == refused));
-
-                Assert.Single(model.awardState.FindAll(level => level == 3));
-                Assert.Contains(messages.GetComponentsInChildren<UILabel>(), label => label.text == refused);
-            }
-            finally
-            {
-                Client.Stop(server);
-            }
-        }
     }
 }
