@@ -45,6 +45,34 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheHpContractsSecondLevelCombinesItsItemFromTheBagsAndThenSignsIt()
+        {
+            // Level 2's item 380 is not held: its tips combine it of 2 of the bag's 3 of 1001 for 100 gold (14.31, 5.1).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string tips = "ViewTree/TopUILabyer/ContractTipsView/";
+            const string slot = View + "panel/list/item(Clone)#1/boxGrid/item(Clone)";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
+                Client.TapShown("ViewTree/BaseLayer/MainView/gongneng/grid/btn_qiyue");
+                Client.TapShown(slot);
+                Assert.Equal("ContractTipsView_200", Client.Shown(tips + "btnMenu/btn_sign/label").GetComponent<UILabel>().text);
+                Assert.EndsWith("ContractTipsView_600100", Client.Shown(tips + "lab_desc").GetComponent<UILabel>().text);
+                Client.TapShown(tips + "btnMenu/btn_sign");
+                Client.Frames(() => Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(380) == 1);
+                Assert.Equal(1, Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(1001));
+                Client.TapShown(slot);
+                Assert.Equal("ContractTipsView_100", Client.Shown(tips + "btnMenu/btn_sign/label").GetComponent<UILabel>().text);
+                Assert.Equal("item_380_desc", Client.Shown(tips + "lab_desc2").GetComponent<UILabel>().text);
+                Client.Tap("ViewTree/MiddleLayer/PrimordialSpiritView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void ARefusedSignShowsItsErrorAndChangesNothing()
         {
             GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 86.2\nreply 86.2 u16 8602 u8 1 u8 1 u8 1\n");

@@ -526,6 +526,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ThePetsEquipmentStoresPieceIsCombinedIntoTheNextFromItsTips()
+        {
+            // Row 381's formula names the store's 100402: its tips' btn_melting combines it (14.31), 381 in the store (5.1).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                OpenPet(192);
+                Client.TapShown(Op + "function/equip");
+                string cell = Op + "equip/right/content/PageView/0/0";
+                Client.Frames(() => Text(Op + "equip/right/lab_capacity") == "1/50");
+                Client.Tap(cell);
+                Client.TapShown("ViewTree/TopUILabyer/PetEquipTipsView/btnGrid/btn_melting");
+                Client.Frames(() => EngineLoop.Find(cell).GetComponent<ItemContainer>().GoodsId == 381);
+                Assert.Equal(381u, EngineLoop.Find(cell).GetComponent<ItemContainer>().GoodsId);
+                Assert.Equal("1/50", Text(Op + "equip/right/lab_capacity"));
+            }
+            finally
+            {
+                ClosePets(server);
+            }
+        }
+
+        [Fact]
         public void ThePetsMarkTabSummonsAMarkAndSetsItInAHole()
         {
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
