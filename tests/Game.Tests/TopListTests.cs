@@ -36,6 +36,36 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheOpenServerRankingsPetRowOpensThePetRankWhoseFirstPetShowsItsWornPieceWithoutButtons()
+        {
+            // The pet activity (SysListActivityVo 20021) shows btn_kfhd; its look asks rank 21 (20.1), "rival"'s Rex first.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string pet = "ViewTree/MiddleLayer/TopListView/pet/";
+            const string op = "ViewTree/HighLayer/TrumpOperationView/trumpOperation/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_kfhd");
+                Assert.Equal("listactivity_20021", Client.Shown("ViewTree/MiddleLayer/TopListActivitiesView/activities/title").GetComponent<UILabel>().text);
+                Client.TapShown("ViewTree/MiddleLayer/TopListActivitiesView/activities/look");
+                Client.Frames(() => EngineLoop.Find(pet + "right/container/oncenter/0001") != null);
+                Assert.Equal("[00d124]Rex[-]", Client.Shown(pet + "right/container/oncenter/0000/petName").GetComponent<UILabel>().text);
+                Assert.Equal("[00d124]Lv.20 Rex[-]", Client.Shown(pet + "left/top/name").GetComponent<UILabel>().text);
+                Client.TapShown(pet + "left/btn_show");
+                Client.TapShown(op + "function/equip");
+                Client.TapShown(op + "equip/left/1");
+                Assert.Equal("[1094e9]item_100401[-]", Client.Shown("ViewTree/TopUILabyer/PetEquipTipsView/lab_name").GetComponent<UILabel>().text);
+                Assert.False(EngineLoop.Find("ViewTree/TopUILabyer/PetEquipTipsView/btnGrid/btn_equip").activeInHierarchy);
+            }
+            finally
+            {
+                Singleton<PetEquipTipsView>.Instance.CloseView();
+                Singleton<Com.Game.Module.Trump.TrumpOperationView>.Instance.CloseView();
+                Singleton<TopListView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void AnEmptyRankShowsNoneAndThePlayerOutOfIt()
         {
             // The fighting-power rank (type 1) has nobody yet and the player is not placed.

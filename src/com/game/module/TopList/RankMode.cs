@@ -11,8 +11,17 @@ namespace Com.Game.Module.TopList
         public const int UPDATE_RANK = 1;
         /// <summary>Code the top-right menu listens for to refresh the open-server button.</summary>
 
-        /// <summary>Activities by type; no reply fills it yet, so it stays empty.</summary>
+        /// <summary>Activities by type, the rows of SysListActivityVo.</summary>
         public Dictionary<uint, List<SysListActivityVo>> acitivitysDictionary = new Dictionary<uint, List<SysListActivityVo>>();
+
+        public RankMode()
+        {
+            foreach (SysListActivityVo vo in com.game.manager.BaseDataMgr.instance.GetDataListByType<SysListActivityVo>())
+            {
+                if (!acitivitysDictionary.ContainsKey((uint)vo.type)) acitivitysDictionary[(uint)vo.type] = new List<SysListActivityVo>();
+                acitivitysDictionary[(uint)vo.type].Add(vo);
+            }
+        }
         public Dictionary<ushort, RankInfoMsg_20_1> ranks = new Dictionary<ushort, RankInfoMsg_20_1>();
 
         /// <summary>True while an open-server rank activity runs (the button shows; hidden without one).</summary>
