@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using com.game.module.SoulStar;
 using com.game.module.test;
 using UnityEngine;
@@ -15,8 +14,7 @@ namespace Game.Tests
         public void TheStarSoulsStrengthTabShowsTheWornEquipmentAndAStrengtheningItsNewLevel()
         {
             // Shipped: equipment 21001 worn at position 1 (5.1 store 2, 14.2); the experience screen's
-            // third tab lists the star souls (256). The souls fed come from the star souls' bag, which
-            // nothing fills (README), so the strengthening (14.52: level 3, exp 40) is asked here.
+            // third tab lists the star souls (256). The bag's soul 383 fed (14.52: level 3, exp 40) is gone (5.2).
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string stren = "ViewTree/MiddleLayer/SoulStarView/panel3/";
             try
@@ -25,10 +23,13 @@ namespace Game.Tests
                 Client.TapShown("ViewTree/MiddleLayer/SoulStarView/left/ckb_3");
                 Assert.Equal("Lv.0", Client.Shown(stren + "lvl1").GetComponent<UILabel>().text);
 
-                Singleton<SoulStarControl>.Instance.requestStren(1, new List<uint> { 5 });
+                Assert.Equal(383u, Client.Shown(View + "rightList/item1").GetComponent<ItemContainer>().GoodsInfo.id);
+                Client.Tap(View + "rightList/item1");
+                Client.TapShown(stren + "btn_tupo");
                 Client.Frames(() => EngineLoop.Find(stren + "lvl1").GetComponent<UILabel>().text == "Lv.3");
                 Assert.Equal("Lv.3", EngineLoop.Find(stren + "lvl1").GetComponent<UILabel>().text);
                 Assert.Equal("40/100", EngineLoop.Find(stren + "progress/value").GetComponent<UILabel>().text);
+                Client.Frames(() => EngineLoop.Find(View + "rightList/item1").GetComponent<ItemContainer>().GoodsInfo.id == 382);
             }
             finally
             {
@@ -52,7 +53,8 @@ namespace Game.Tests
                 EngineLoop.Frame();
                 ExperienceTests.Join(256, "ckb_jjkq");
                 Client.TapShown("ViewTree/MiddleLayer/SoulStarView/left/ckb_3");
-                Singleton<SoulStarControl>.Instance.requestStren(1, new List<uint> { 5 });
+                Client.Tap(View + "rightList/item1");
+                Client.TapShown(stren + "btn_tupo");
                 Client.Frames(() => EngineLoop.Find(stren + "lvl1").GetComponent<UILabel>().text == "Lv.3");
                 Assert.Equal("Lv.3", EngineLoop.Find(stren + "lvl1").GetComponent<UILabel>().text);
             }
@@ -83,6 +85,64 @@ namespace Game.Tests
                 Assert.Equal("800001_5", Client.Shown(View + "soul_5(Clone)").GetComponent<UISprite>().spriteName);
                 Assert.Equal("800002_3", EngineLoop.Find(View + "soul_3(Clone)").GetComponent<UISprite>().spriteName);
                 Assert.Contains("PropertyConst.mp：[-][4e321e]20", EngineLoop.Find(View + "panel1/attrsPanel/attr3").GetComponent<UILabel>().text);
+            }
+            finally
+            {
+                Singleton<SoulStarView>.Instance.CloseView();
+                Singleton<ExperienceView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheRefineTabRefinesTheBagsFirstSoulAndLocksIt()
+        {
+            // The bag's souls (5.1 of store 1, type 23): 382 (800002, level 3) first; refined to level 4 (14.49, 5.1), locked (14.53).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string refine = View + "panel2/infoPanel/";
+            try
+            {
+                ExperienceTests.Join(256, "ckb_jjkq");
+                Client.TapShown(View + "left/ckb_2");
+                Assert.Equal(382u, Client.Shown(View + "rightList/item1").GetComponent<ItemContainer>().GoodsInfo.id);
+                UILabel attr = Client.Shown(refine + "curBaseAttr").GetComponent<UILabel>();
+                Assert.Equal("PropertyConst.mp：+90", attr.text);
+                Client.TapShown(View + "panel2/btn_cuiLian");
+                Client.Frames(() => attr.text == "PropertyConst.mp：+120");
+                Assert.Equal("[279800]4[-][4e321e]/1[-]", Client.Shown(refine + "bottom/stoneNum").GetComponent<UILabel>().text);
+                Client.TapShown(refine + "btn_lock");
+                UILabel lockLabel = Client.Shown(refine + "btn_lock/label").GetComponent<UILabel>();
+                Client.Frames(() => lockLabel.text == "SoulStarRefine_400");
+                Assert.True(Client.Shown(View + "rightList/item1/lock").activeSelf);
+            }
+            finally
+            {
+                Singleton<SoulStarView>.Instance.CloseView();
+                Singleton<ExperienceView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheEnchantAndCarveTabsListTheWornSoulAndEnchantAndCarveIt()
+        {
+            // Worn soul 211 (level 5, 4 stars) heads both lists once the bag is there: enchanted (14.59), carved to colour 1 (14.63).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                PutOn();
+                Client.TapShown(View + "left/ckb_4");
+                Assert.Equal(211u, Client.Shown(View + "rightList/item1").GetComponent<ItemContainer>().GoodsInfo.id);
+                Client.TapShown(View + "panel4/btn_fumo");
+                UILabel attrs = Client.Shown(View + "panel4/infoPanel/attachAttr").GetComponent<UILabel>();
+                Client.Frames(() => attrs.text.Contains("PropertyConst.hp：60"));
+                Assert.Contains("PropertyConst.hp：60", attrs.text);
+                Client.TapShown(View + "left/ckb_5");
+                Assert.Equal(211u, Client.Shown(View + "rightList/item1").GetComponent<ItemContainer>().GoodsInfo.id);
+                Client.TapShown(View + "panel5/btn_carve");
+                UILabel name = Client.Shown(View + "panel5/infoPanel/soulName").GetComponent<UILabel>();
+                Client.Frames(() => name.text.StartsWith("carve_1"));
+                Assert.False(EngineLoop.Find(View + "panel5/infoPanel/bottom").activeSelf);
             }
             finally
             {

@@ -154,6 +154,8 @@ namespace Com.Game.Module.Role
             {
                 GoodsMode.Instance.UpdateGoodsInfo(msg.repos, msg.goodsInfo);
                 isFirstUpdateGoodsInfo = false;
+                List<PGoods> souls = msg.goodsInfo.FindAll(g => com.game.consts.GoodsConst.isSoulStar(g.goodsId));
+                if (souls.Count > 0) Singleton<com.game.module.SoulStar.SoulStarMode>.Instance.updateSoulList(souls);
             }
             else if (msg.repos == com.game.consts.GoodsConst.REPOS_CARD)
             {
@@ -172,6 +174,7 @@ namespace Com.Game.Module.Role
             if (GoodsMode.Instance.IsBagStore(msg.repos))
             {
                 GoodsMode.Instance.DeleteGoods(msg.repos, msg.id);
+                Singleton<com.game.module.SoulStar.SoulStarMode>.Instance.deleteItems(msg.id);
             }
             else if (msg.repos == Store)
             {
