@@ -708,6 +708,31 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void OnTheFightMapThePetsPartDrawsTheGroupsAndATapOnTheGroupFightingAsksNothing()
+        {
+            System.IO.StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            const string pets = "ViewTree/BaseLayer/BattleView/pets/";
+            try
+            {
+                // The fight map 20011's pet groups (38.13): group 1 fighting, group 2 offered.
+                Client.EnterWorld(server);
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/task/ScrollView/Grid/7/btn_renwu");
+                Client.Frames(() => EngineLoop.Find(pets + "group1/chuzhan")?.activeSelf == true && EngineLoop.Find(pets + "group2/item1/trump/icon")?.GetComponent<UISprite>().spriteName != null);
+                Assert.False(EngineLoop.Find(pets + "group1/lab_qiehuan").activeSelf);
+                Assert.True(EngineLoop.Find(pets + "group2/lab_qiehuan").activeSelf);
+                Assert.False(EngineLoop.Find(pets + "group2/chuzhan").activeSelf);
+                Client.TapShown(pets + "group1/bg");
+                EngineLoop.Frames(100);
+                Assert.DoesNotContain("request 38.24", log.ToString());
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
         private const string Books = "ViewTree/TopLayer/TrumpSkillUnderstandView/";
 
         /// <summary>Pet 7's skill part, then its learning window on learning (btn_learn) or understanding (btn_understand).</summary>

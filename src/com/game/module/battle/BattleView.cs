@@ -123,16 +123,28 @@ namespace com.game.module.battle
             Singleton<GuWuBattleView>.Instance.CloseView();
             Singleton<Com.Game.Module.GuardShengZong.GuardFightView>.Instance.gameObject = FindChild("GuardFightView");
             Singleton<Com.Game.Module.GuardShengZong.GuardFightView>.Instance.CloseView();
+            Singleton<Assets.Scripts.com.game.module.battle.SmallMapView>.Instance.gameObject = FindChild("SmallMapView"); // the small map, shown with the fight screen
         }
 
         public override void RegisterUpdateHandler()
         {
             Singleton<Com.Game.Module.Copy.CopyMode>.Instance.dataUpdated += OnCopyUpdated;
+            Singleton<Com.Game.Module.Role.SkillMode>.Instance.dataUpdated += OnPetsUpdated;
         }
 
         public override void CancelUpdateHandler()
         {
             Singleton<Com.Game.Module.Copy.CopyMode>.Instance.dataUpdated -= OnCopyUpdated;
+            Singleton<Com.Game.Module.Role.SkillMode>.Instance.dataUpdated -= OnPetsUpdated;
+        }
+
+        /// <summary>The pets have changed (SkillMode's 3: the map's pet groups read, 38.13, or a switch, 38.24): the pets part draws the groups.</summary>
+        private void OnPetsUpdated(object sender, int code)
+        {
+            if (code == 3 && Singleton<LingBaoGroupMode>.Instance.nowPetGroup > 0)
+            {
+                PetView.UpdateGroup(true);
+            }
         }
 
         private void OnCopyUpdated(object sender, int code)
@@ -158,6 +170,8 @@ namespace com.game.module.battle
             skillView.Show();
             skillView.HandleAfterOpenView();
             PetView.Show();
+            OnPetsUpdated(null, 3);
+            Singleton<Assets.Scripts.com.game.module.battle.SmallMapView>.Instance.OpenView();
             copyView.Hide();
             HideHalfAiStatus();
             foreach (BattleViewNode node in Nodes)
@@ -174,6 +188,7 @@ namespace com.game.module.battle
             StopLeftTime();
             skillView.Hide();
             PetView.Hide();
+            Singleton<Assets.Scripts.com.game.module.battle.SmallMapView>.Instance.CloseView();
             foreach (BattleViewNode node in Nodes)
             {
                 if (node.IsOpened)
