@@ -88,5 +88,35 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheWorldBossFelledEndsTheFightWhoseRewardShowsAndItsMaskLeavesForTheCity()
+        {
+            // Shipped: the boss 220001 on its map; one skill fells it (4.19 at its tile), the end's
+            // reward (22.5: exp 5000, damage 2500) shows after the boss part's end banner.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string reward = "ViewTree/MiddleLayer/WorldBossRewardView/";
+            try
+            {
+                ExperienceTests.Join(45, "ckb_xshd");
+                Client.TapShown("ViewTree/MiddleLayer/WorldBossView/open/btn_start");
+                Client.Frames(() => MapParser.Instance.MapId == 40001 && com.game.AppMap.Instance.monsterList.Count > 0 && com.game.AppMap.Instance.monsterList[0].Controller?.AiController != null);
+                Client.TapShown("ViewTree/BaseLayer/BattleView/skills/jineng/btn_jineng1");
+                Client.Frames(() => EngineLoop.Find("ViewTree/BaseLayer/BattleView/BossTipsView/over")?.activeSelf == true);
+                Assert.Equal("BossTipsView_800", EngineLoop.Find("ViewTree/BaseLayer/BattleView/BossTipsView/over").GetComponent<UILabel>().text);
+                Client.Shown(reward + "mask");
+                Assert.Equal("5000", EngineLoop.Find(reward + "window/body/Award/item/num").GetComponent<UILabel>().text);
+                Assert.Equal("2500", EngineLoop.Find(reward + "window/body/Damage/Value").GetComponent<UILabel>().text);
+                Client.Tap(reward + "mask");
+                Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<MainView>.Instance.IsOpened);
+                Assert.False(Singleton<BossRewardView>.Instance.IsOpened);
+            }
+            finally
+            {
+                Singleton<BossView>.Instance.CloseView();
+                Singleton<ExperienceView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
     }
 }

@@ -27,6 +27,7 @@ namespace Com.Game.Module.Boss
             WorldBossRewardMsg_22_5 msg = new WorldBossRewardMsg_22_5();
             msg.read(data.GetMemoryStream());
             Singleton<BossMode>.Instance.UpdateReward(msg);
+            Singleton<BossTipsView>.Instance.Over(1); // the fight's end, whose reward the boss part then shows
         }
 
         public void EnterBossScene()
