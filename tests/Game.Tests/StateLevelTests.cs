@@ -72,5 +72,32 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheRealmTrialsMonsterFelledTellsTheTrialWonWhoseBannerLeavesForTheCity()
+        {
+            // Shipped: the trial task 10050's row leads into the trial 21801; its monster's fall wins it
+            // (43.4 with the map, answered with level 6, 43.1), and the finished banner leaves (8.4).
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            try
+            {
+                Client.EnterWorld(server);
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/task/ScrollView/Grid/2/btn_renwu");
+                Client.Frames(() => MapParser.Instance.MapId == 21801 && com.game.AppMap.Instance.monsterList.Count > 0 && com.game.AppMap.Instance.monsterList[0].Controller?.AiController != null && EngineLoop.Find("ViewTree/BaseLayer/BattleView/skills/jineng/btn_jineng1") != null);
+                Client.Tap("ViewTree/BaseLayer/BattleView/skills/jineng/btn_jineng1");
+                Client.Shown("ViewTree/BaseLayer/BattleView/StateLevelBattleView/finished");
+                Client.Frames(() => Singleton<StateLevelModel>.Instance.stateLevelId == 6);
+                Assert.Contains("request 43.4 (11012), 4 body bytes", log.ToString());
+                Assert.DoesNotContain("request 8.5", log.ToString());
+                Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<com.game.module.main.MainView>.Instance.IsOpened);
+                Assert.Contains("request 8.4", log.ToString());
+                Assert.False(Singleton<StateLevelBattleView>.Instance.IsOpened);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }

@@ -199,8 +199,13 @@ namespace com.game.module.copy
                     }
                     break;
             }         
-            // The goal met, the copy's result is asked for.
-            if(_hasOvered)
+            // The goal met, the copy's result is asked for; the realm's trial (a copy of subtype 18) is told won (43.4) and its banner leaves the copy.
+            if(_hasOvered && MapParser.Instance.MapVo.type == 2 && MapParser.Instance.MapVo.subtype == 18)
+            {
+                Singleton<Assets.Scripts.com.game.module.StateLevel.StateLevelControl>.Instance.requestDujieSucced(MapParser.Instance.MapId);
+                Singleton<Assets.Scripts.com.game.module.StateLevel.StateLevelBattleView>.Instance.openFinishedView();
+            }
+            else if(_hasOvered)
             {
                 Singleton<CopyMode>.Instance.RequestResult(0);
             }

@@ -124,6 +124,8 @@ namespace com.game.module.battle
             Singleton<Com.Game.Module.GuardShengZong.GuardFightView>.Instance.gameObject = FindChild("GuardFightView");
             Singleton<Com.Game.Module.GuardShengZong.GuardFightView>.Instance.CloseView();
             Singleton<Assets.Scripts.com.game.module.battle.SmallMapView>.Instance.gameObject = FindChild("SmallMapView"); // the small map, shown with the fight screen
+            Singleton<Assets.Scripts.com.game.module.StateLevel.StateLevelBattleView>.Instance.gameObject = FindChild("StateLevelBattleView"); // the realm trial's finished banner
+            Singleton<Assets.Scripts.com.game.module.StateLevel.StateLevelBattleView>.Instance.CloseView();
         }
 
         public override void RegisterUpdateHandler()
