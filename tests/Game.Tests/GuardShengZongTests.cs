@@ -45,7 +45,8 @@ namespace Game.Tests
         [Fact]
         public void TheGuardsStartTakesThePlayerToItsMapWithTheServersTeammate()
         {
-            // Shipped (8.35): with no teammate picked, after the confirm, "rose" fights beside the player on map 47001.
+            // Shipped (8.35): with no teammate picked, after the confirm, "rose" fights beside the player on map 47001,
+            // whose boss 710091 (8.44, res/Map/47001.txt), the one the guard defends, shows its HP in the fight part.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
@@ -56,6 +57,9 @@ namespace Game.Tests
                 Client.Frames(() => MapParser.Instance.MapId == 47001 && AppMap.Instance.GetPlayer("20002")?.Controller != null);
                 Assert.Equal("rose", AppMap.Instance.GetPlayer("20002").GetMeVoByType<PlayerVo>().Name);
                 Assert.True(Singleton<GuardMode>.Instance.bGuardMap);
+                UILabel hp = Client.Shown("ViewTree/BaseLayer/BattleView/GuardFightView/hpInfo").GetComponent<UILabel>();
+                Assert.Equal("BattleView_10020/20", hp.text);
+                Assert.Equal("BattleView_3001/3", EngineLoop.Find("ViewTree/BaseLayer/BattleView/GuardFightView/waveNum").GetComponent<UILabel>().text);
             }
             finally
             {

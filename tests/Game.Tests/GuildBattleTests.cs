@@ -127,7 +127,8 @@ namespace Game.Tests
         {
             // "newfam" founded walks to its station (4.1 42000): the preliminary round over, the final on (55.1 states 2, 4).
             // The battle's button opens the final's board, whose totems (55.11) name newfam, so btn_match enters map 40015;
-            // there the skill fells fam's totem: the fight part's tops (55.12, 55.11) and the result (55.19), whose close leaves.
+            // there the 5 collected are handed in by newfam's totem (55.16), and the skill fells fam's totem: the fight part's
+            // tops (55.12, 55.11) and the result (55.19), whose close leaves.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string board = "ViewTree/MiddleLayer/GuildBattlePromotion/";
             const string part = "ViewTree/BaseLayer/BattleView/GuildWarPromotion/";
@@ -146,7 +147,10 @@ namespace Game.Tests
 
                 // The totem is up once its controllers are (one a frame).
                 Client.Frames(() => MapParser.Instance.MapId == 40015 && AppMap.Instance.monsterList.Count > 0 && AppMap.Instance.monsterList[0].Controller?.AiController != null);
-                Assert.Equal(5u, MeVo.instance.Collect); // the own role in sight (4.2)
+                // The own role in sight (4.2) holds 5 collected, handed in by the totem of his guild and server (55.16).
+                Assert.Equal(new uint[] { 55, 77 }, AppMap.Instance.monsterList.ConvertAll(m => m.Monster.guildId));
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("GuildBattleControl_8005"));
+                Assert.Equal(0u, MeVo.instance.Collect);
                 Client.TapShown("ViewTree/BaseLayer/BattleView/skills/jineng/btn_jineng1");
                 Transform result = Screen.Opened(ViewLayer.MiddleLayer, "GuildBattlelResultView");
                 Assert.Equal("60", EngineLoop.Find(part + "r/0/hp").GetComponent<UILabel>().text);

@@ -46,6 +46,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheRoleScreensMedalSlotShowsThePlayersOwnMedal()
+        {
+            // The own role in sight on entering (4.2, map.txt) carries the player's medal 9501: the medal slot shows it.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.Tap(Main + "bottomright/btn_renwu");
+                const string medal = "ViewTree/MiddleLayer/RoleView/Property/EquipList/Background/left/9";
+                Client.Frames(() => EngineLoop.Find(medal)?.GetComponent<ItemContainer>()?.GoodsId == 9501);
+                Assert.Equal(9501u, EngineLoop.Find(medal).GetComponent<ItemContainer>().GoodsId);
+                Assert.Equal(1u, com.game.vo.MeVo.instance.servId);
+                Client.Tap("ViewTree/MiddleLayer/RoleView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheEquipmentSetsOpenedAgainShowTheWornSet()
         {
             // Destroyed on close: the sets' window loaded again fills its new slots with the worn set.

@@ -45,6 +45,7 @@ namespace com.game.module.map
         private ulong _monsterKey;
         private readonly List<PlayerVo> _waitPlayers = new List<PlayerVo>();
         private readonly List<IView> _cityViews = new List<IView>();
+        private List<PGuildWarTotemRank> _totems = new List<PGuildWarTotemRank>();
         private bool _welcomeShown;
 
         public static bool isCityMap
@@ -80,6 +81,7 @@ namespace com.game.module.map
             AppNet.main.addCMD(CMD.CMD_4_41, Fun_4_41);
             AppNet.main.addCMD(CMD.CMD_8_44, Fun_8_44);
             AppNet.main.addCMD(CMD.CMD_8_45, Fun_8_45);
+            AppNet.main.addCMD(CMD.CMD_55_11, Fun_55_11);
         }
 
         private static float ToWorld(ushort tile)
@@ -117,8 +119,10 @@ namespace com.game.module.map
             {
                 if (role.id == MeVo.instance.Id)
                 {
-                    // The player's own role in sight carries what the player has collected.
+                    // The player's own role in sight carries what the player has collected, his medal and server.
                     MeVo.instance.Collect = role.collect;
+                    MeVo.instance.medalID = role.medal;
+                    MeVo.instance.servId = role.servId;
                     continue;
                 }
                 if (_loadMapOk)
@@ -284,6 +288,7 @@ namespace com.game.module.map
         private void Fun_8_44(INetData data)
         {
             new DungeonRefreshMonMsg_8_44().read(data.GetMemoryStream());
+            int totem = 0;
             foreach (MapElementVo elem in MapParser.Instance.mapDataVo.elements)
             {
                 if (elem.itemType != (int)Assets.Scripts.com.game.utils.Tile.ItemType.MONSTER || elem.monsterBarrierGroup != MeVo.instance.monWave)
@@ -301,12 +306,26 @@ namespace com.game.module.map
                 vo.DefP = (ulong)sys.def_p;
                 // Its skills are the ids of the row's skill_ids ([skill, weight] each, the weight for AI_PROBABILITY).
                 vo.SetSkillList(new List<int[]>(com.game.utils.StringUtils.GetArrayStringToInt2(sys.skill_ids ?? "")).ConvertAll(s => (uint)s[0]));
+                // The guild war final's totems are, in the layout's order, those of the totems' ranking (55.11): each its guild's and server's.
+                if (MapParser.Instance.IsGuildPromotionMap && totem < _totems.Count)
+                {
+                    vo.guildId = _totems[totem].guildId;
+                    vo.servId = _totems[totem++].serverId;
+                }
                 Singleton<MapMode>.Instance.waitMonList.Add(vo);
             }
             if (!isBeginnersCopy(MapParser.Instance.MapId))
             {
                 RefreshMonster();
             }
+        }
+
+        /// <summary>The guild war's totems (55.11), each with its guild and server, for the final's map (Fun_8_44).</summary>
+        private void Fun_55_11(INetData data)
+        {
+            GuildWarTotemRankMsg_55_11 msg = new GuildWarTotemRankMsg_55_11();
+            msg.read(data.GetMemoryStream());
+            _totems = msg.list;
         }
 
         /// <summary>A wave of monsters is passed: the next wave's barrier and monsters follow (MapElemsMgr).</summary>
@@ -597,6 +616,13 @@ namespace com.game.module.map
                 if (monster != null)
                 {
                     AppMap.Instance.AddMonster(monster);
+                    // The guild's guard map's boss (710091, whose AI MonsterAiController leaves off) is the one the guard
+                    // defends: its fight part (GuardFightView) shows its HP.
+                    if (MapParser.Instance.IsGuardMap && vo.monsterId == 710091)
+                    {
+                        Singleton<GuardMode>.Instance.GuardBossBorn(vo, monster);
+                        Singleton<GuardMode>.Instance.DataUpdate(Singleton<GuardMode>.Instance.UPDATE_GUARD_HP_ENEMYNUM);
+                    }
                 }
             }
             list.Clear();
