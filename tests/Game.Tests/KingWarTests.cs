@@ -81,6 +81,43 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void OnTheQualifiersSyncedMapPetTensTalentTellsTheServerItsCrystalShield()
+        {
+            // Shipped: map 96201 comes with the pet groups (38.13); group 2's bg brings out pet 10 (38.24), whose
+            // talent 380034 raises the crystal shield and, the map synced, tells the server (13.16).
+            ServerLog log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            const string battle = "ViewTree/BaseLayer/BattleView/";
+            try
+            {
+                Client.EnterWorld(server);
+                KingWarMode mode = Singleton<KingWarMode>.Instance;
+                Client.Frames(() => mode.state == KingWarState.ranking);
+                EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_122"));
+                Client.TapShown("ViewTree/MiddleLayer/KingWarView/left/btn_fight");
+                Client.Frames(() => MapParser.Instance.MapId == 96201 && MeVo.instance.lingBaoList.Count == 2); // group 1 fighting: pets 7 and 8
+                Assert.True(MapParser.Instance.NeedSyn);
+                EngineLoop.Wait(4);
+                Client.TapShown(battle + "pets/group2/bg");
+                Client.Frames(() => AppMap.Instance.me.PetList.Count == 1 && EngineLoop.Find(battle + "skills/jineng/btn_jinent_trump")?.activeInHierarchy == true);
+                Client.TapShown(battle + "skills/jineng/btn_jinent_trump");
+                Client.Frames(() => log.ToString().Contains("request 13.16 "));
+                Assert.NotNull(com.game.module.map.CrystalShieldMgr.instance.getItem(MeVo.instance.Id));
+            }
+            finally
+            {
+                com.game.module.map.CrystalShieldMgr.instance.Clear();
+                // The fight screen's group switch (its real-time cooldown too) is this world's fight's.
+                Singleton<com.game.module.battle.BattleView>.Instance.PetView.currGroup = -1;
+                Singleton<com.game.module.battle.BattleView>.Instance.PetView.lastChangeTime = -30;
+                AppMap.Instance.me.DisposePets();
+                MeVo.instance.ClearLingBaoList();
+                Singleton<KingWarView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheQualifiersResultOpensTheFinalsWhoseRankingShowsAndWhoseFightEntersTheBattlefield()
         {
             // Shipped: the qualifier's win brings the finals (65.1 state 4); the window reopened in the city

@@ -696,12 +696,17 @@ namespace Game.Tests
                 Client.TapShown(battle + "skills/jineng/btn_jinent_trump");
                 Assert.NotNull(com.game.module.map.CrystalShieldMgr.instance.getItem(com.game.vo.MeVo.instance.Id));
                 Client.Frames(() => com.game.module.effect.EffectMgr.Instance.GetMainEffectGameObject("30034") != null);
+                // The shield lasts 5 s (380034's spcArg), its effect as long (res/Effect/Main/30034.assetbundle).
+                EngineLoop.Wait(4);
                 Assert.NotNull(com.game.module.effect.EffectMgr.Instance.GetMainEffectGameObject("30034"));
             }
             finally
             {
                 // The pet out and its shield are this world's fight's: the next test's player has none.
                 com.game.module.map.CrystalShieldMgr.instance.Clear();
+                // The fight screen's group switch (its real-time cooldown too) is this world's fight's.
+                Singleton<com.game.module.battle.BattleView>.Instance.PetView.currGroup = -1;
+                Singleton<com.game.module.battle.BattleView>.Instance.PetView.lastChangeTime = -30;
                 com.game.AppMap.Instance.me.DisposePets();
                 com.game.vo.MeVo.instance.ClearLingBaoList();
                 Client.Stop(server);
