@@ -245,7 +245,8 @@ namespace Game.Tests
         public void AtTheAltarTheCoupleSprinklesCandyAndSetsOffFireworks()
         {
             // Booked, the invitations' btn_ok goes to the altar 41000, whose main screen holds MarryMainUI
-            // (61.35: 5 candies, 61.37: 3 fireworks): btn_sprinkle's confirm (61.36) leaves 4, btn_fireworks' (61.32) 2.
+            // (61.35: 5 candies, 61.37: 3 fireworks): btn_sprinkle's confirm (61.36) leaves 4, a second one a second
+            // later 3; btn_fireworks' (61.32) leaves 2.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
@@ -264,6 +265,10 @@ namespace Game.Tests
                 Client.Tap(Ui + "btn_sprinkle");
                 Confirm();
                 Client.Frames(() => candy.text == "4");
+                EngineLoop.Wait(1);
+                Client.Tap(Ui + "btn_sprinkle");
+                Confirm();
+                Client.Frames(() => candy.text == "3");
                 UILabel fireworks = EngineLoop.Find(Ui + "btn_fireworks/times").GetComponent<UILabel>();
                 Assert.Equal("3", fireworks.text);
                 Client.Tap(Ui + "btn_fireworks");
