@@ -43,8 +43,8 @@ namespace Game.Tests
         public void TheRivalFoundIsFoughtOnTheQualifiersMapTheServerFellsHimOnTheHitAndTheResultShowsThenTheCity()
         {
             // The shipped world: the match finds "rival" (20003), whom the server shows on map 96201;
-            // the hit (13.12) brings his fall (4.13) and the win: 4 of 5, +30, 1 of 1001. Back in the
-            // city, the window open again queues the next match (65.5) a second later: refused, the finals on.
+            // the hit (13.12) brings his fall (4.13) and the win: 4 of 5, +30, 1 of 1001, the finals on. Back in
+            // the city, the window open again queues no qualifier's match (65.5).
             ServerLog log = new ServerLog();
             GameServer.Server server = Client.Serve(Client.Shipped, log);
             const string result = "ViewTree/MiddleLayer/KingWarResultView/";
@@ -70,8 +70,9 @@ namespace Game.Tests
                 Client.Tap(result + "AutoGoCity/btn_back");
                 Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<MainView>.Instance.IsOpened);
                 Assert.False(Singleton<KingWarResultView>.Instance.IsOpened);
-                Client.Frames(() => Regex.Matches(log.ToString(), @"reply 65\.5 ").Count == 2);
-                Assert.Equal(1, Regex.Matches(log.ToString(), @"reply 65\.7 ").Count);
+                Client.Frames(() => log.ToString().Contains("reply 65.13 "));
+                EngineLoop.Wait(2);
+                Assert.Single(Regex.Matches(log.ToString(), @"reply 65\.5 "));
             }
             finally
             {
@@ -86,7 +87,7 @@ namespace Game.Tests
             // Shipped: the qualifier's win brings the finals (65.1 state 4); the window reopened in the city
             // asks my finals info (65.12: 300 points) and ranking (65.13: "lord" first, the hero 4th);
             // btn_fight (65.16) enters the battlefield 96202, whose part shows the record (65.14: 2 kills);
-            // its stop button's return to the city queues no qualifier (the one after the result was refused).
+            // its stop button's return to the city queues no qualifier (65.5).
             ServerLog log = new ServerLog();
             GameServer.Server server = Client.Serve(Client.Shipped, log);
             const string view = "ViewTree/MiddleLayer/KingWarView/";
@@ -103,9 +104,8 @@ namespace Game.Tests
                 Client.Shown("ViewTree/MiddleLayer/KingWarResultView/title");
                 Assert.Equal(KingWarState.finals, mode.state);
                 Client.Tap("ViewTree/MiddleLayer/KingWarResultView/AutoGoCity/btn_back");
-                Client.Frames(() => EngineLoop.Find(view + "left/rank/myinfo/top")?.GetComponent<UILabel>().text == "4");
+                Client.Frames(() => EngineLoop.Find(view + "left/rank/mypm")?.GetComponent<UILabel>().text == "4");
                 Assert.StartsWith("lord(", EngineLoop.Find(view + "left/rank/ScrollView/Grid/000/name").GetComponent<UILabel>().text);
-                Assert.Equal("4", EngineLoop.Find(view + "left/rank/myinfo/top").GetComponent<UILabel>().text);
                 Assert.Equal("300", EngineLoop.Find(view + "left/rank/myinfo/txt1").GetComponent<UILabel>().text);
 
                 Client.Tap(view + "left/btn_fight");
@@ -114,8 +114,8 @@ namespace Game.Tests
                 Assert.Equal("PVPLuanDouBattleView_12002", EngineLoop.Find("ViewTree/BaseLayer/BattleView/KingWarFinalFightView/lab_kill").GetComponent<UILabel>().text);
                 Client.Tap("ViewTree/BaseLayer/BattleView/top/btn_stop");
                 Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<MainView>.Instance.IsOpened);
-                Client.Frames(() => Regex.Matches(log.ToString(), @"reply 65\.5 ").Count == 2);
-                Assert.Equal(1, Regex.Matches(log.ToString(), @"reply 65\.7 ").Count);
+                EngineLoop.Wait(2);
+                Assert.Single(Regex.Matches(log.ToString(), @"reply 65\.5 "));
             }
             finally
             {

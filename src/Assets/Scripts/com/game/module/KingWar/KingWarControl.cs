@@ -186,8 +186,8 @@ namespace Assets.Scripts.com.game.module.KingWar
             KingWarQualifyBattleResultMsg_65_10 msg = new KingWarQualifyBattleResultMsg_65_10();
             msg.read(data.GetMemoryStream());
             Singleton<KingWarResultView>.Instance.OpenView(msg);
-            // Read in OnEnterCity to queue the next match automatically.
-            Singleton<KingWarMode>.Instance.AutoMatchNext = true;
+            // Read in OnEnterCity to queue the next match automatically, while the qualifier runs.
+            Singleton<KingWarMode>.Instance.AutoMatchNext = Singleton<KingWarMode>.Instance.state == KingWarState.ranking;
         }
 
         private void Fun_65_11(INetData data)
