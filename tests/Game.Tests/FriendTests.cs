@@ -77,7 +77,8 @@ namespace Game.Tests
         [Fact]
         public void TheBlockedMembersInfoLiftsTheBlock()
         {
-            // Shipped: ann (10002) blocked (10.35); the guild member menu's btn_look shows her info (3.1), whose btn_ly lifts it (10.37).
+            // Shipped: ann (10002) blocked (10.35); the guild member menu's btn_look shows her info (3.1), whose btn_ly lifts it
+            // (10.37): the button reads "add friend" now, and its next tap asks her friendship (7.2).
             ServerLog log = new ServerLog();
             GameServer.Server server = Client.Serve(Client.Shipped, log);
             const string info = "ViewTree/MiddleLayer/RoleView/Property/right/btn_ly";
@@ -90,7 +91,7 @@ namespace Game.Tests
                 Client.TapShown(GuildTests.Window + "menu/grid/btn_look");
                 Client.Frames(() => EngineLoop.Find(info)?.GetComponent<Button>().label.text == "OtherPropertyView_2100");
                 Client.Tap(info);
-                Client.Frames(() => Singleton<ChatMode>.Instance.FindBlockListById(10002) == null);
+                Client.Frames(() => EngineLoop.Find(info).GetComponent<Button>().label.text == "OtherPropertyView_100");
                 Assert.Null(Singleton<ChatMode>.Instance.FindBlockListById(10002));
                 Client.Tap(info);
                 Client.Frames(() => log.ToString().Contains("request 7.2 "));

@@ -196,6 +196,7 @@ namespace Com.Game.Module.Chat
 			msg.read(data.GetMemoryStream());
 			if (msg.code != 0) ErrorCodeManager.ShowError(msg.code);
 			else ChatMode.Instance.blockList.Remove(msg.roleId);
+			Singleton<Com.Game.Module.Role.OtherPropertyView>.Instance.updatePanel();
 		}
 
 		/// <summary>A shown equipment becomes a line on its channel: its name (the goods id without a config).</summary>
