@@ -89,7 +89,7 @@ namespace Game.Tests
 
                 Client.Tap(left + "refresh/btn_refresh");
                 Client.Frames(() => refresh.text == "ZiFuView_2300");
-                Client.Frames(() => Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(1002) == 5);
+                Client.Frames(() => Singleton<Com.Game.Module.Role.GoodsMode>.Instance.GetPGoodsById(130)?.count == 5);
                 Assert.Equal("10200", EngineLoop.Find("ViewTree/TopLayer/MoneyView/huangjin/value").GetComponent<UILabel>().text);
                 Singleton<ZiFuView>.Instance.CloseView();
             }
@@ -128,7 +128,8 @@ namespace Game.Tests
         [Fact]
         public void TheRecordShowsWhoRobbedTheFurnaceAndOnItsAttackTabWhomThePlayerRobbed()
         {
-            // right/record's window asks each tab's record (60.12): the defense by "ace" (level 55), the attack on "rival".
+            // right/record's window asks each tab's record (60.12): the defense by "ace" (level 55), who robbed 2 of item 1002,
+            // the attack tab's (one group with the defense tab) on "rival", robbed of 5.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string log = "ViewTree/MiddleLayer/ZiFuLogView/";
             try
@@ -137,8 +138,12 @@ namespace Game.Tests
                 Client.TapShown("ViewTree/MiddleLayer/ZiFuView/right/record");
                 Assert.Equal("ace", Client.Shown(log + "list/grid/0/name").GetComponent<UILabel>().text);
                 Assert.Equal("Lv.55", EngineLoop.Find(log + "list/grid/0/lvl").GetComponent<UILabel>().text);
+                Assert.Equal("item_1002x2", EngineLoop.Find(log + "list/grid/0/robbed").GetComponent<UILabel>().text);
+                Assert.Equal(com.game.utils.TimeUtil.GetTime(1700000000).ToString("MM-dd HH:mm"), EngineLoop.Find(log + "list/grid/0/time").GetComponent<UILabel>().text);
                 Client.Tap(log + "tab/attack");
                 Client.Frames(() => EngineLoop.Find(log + "list/grid/0/name").GetComponent<UILabel>().text == "rival");
+                Assert.False(EngineLoop.Find(log + "tab/defense").GetComponent<UIToggle>().value);
+                Assert.Equal("item_1002x5", EngineLoop.Find(log + "list/grid/0/robbed").GetComponent<UILabel>().text);
                 Assert.Equal("g", EngineLoop.Find(log + "list/grid/0/guild").GetComponent<UILabel>().text);
                 Assert.False(EngineLoop.Find(log + "list/none").activeSelf);
                 Client.Tap(log + "btn_close");

@@ -7,8 +7,9 @@ namespace Assets.Scripts.com.game.module.ZiFu
 {
     /// <summary>
     /// The furnace's record: a defense tab and an attack tab (ZiFuLogType), each asking for the
-    /// first page of its log (60_12), a row an entry with the other side's name, level and guild
-    /// ("none" for an empty page). Seeing the defense record clears the furnace's robbed tip.
+    /// first page of its log (60_12), a row an entry with the other side's name, level and guild,
+    /// its time and what was robbed ("none" for an empty page). Seeing the defense record clears the
+    /// furnace's robbed tip.
     /// </summary>
     public class ZiFuLogView : BaseView<ZiFuLogView>
     {
@@ -79,6 +80,9 @@ namespace Assets.Scripts.com.game.module.ZiFu
                 if (i < log.list.Count)
                 {
                     rows[i].updateView(log.list[i].attackInfo, type);
+                    // When, and what was robbed: each goods' name and count.
+                    NGUITools.FindInChild<UILabel>(rows[i].gameObject, "time").text = global::com.game.utils.TimeUtil.GetTimemmddHhmm(log.list[i].time);
+                    NGUITools.FindInChild<UILabel>(rows[i].gameObject, "robbed").text = string.Join(" ", log.list[i].robbedReward.ConvertAll(r => global::com.game.manager.BaseDataMgr.instance.getGoodsVo(r.key).name + "x" + r.val));
                 }
                 else
                 {
