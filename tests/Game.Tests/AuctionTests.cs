@@ -113,7 +113,8 @@ namespace Game.Tests
         [Fact]
         public void TheBoothsRowIsTakenDownAndTheBoothEmpties()
         {
-            // The booth's offer 90 (status 2) opens the sale at its price, locked; btnOK takes it off (71.10).
+            // The booth's offer 90 (status 2) opens the sale at its price, locked; btnOK takes it off (71.10): the booth,
+            // asked again, keeps offer 91 alone (item 1002 for 400, its time over).
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
@@ -125,9 +126,37 @@ namespace Game.Tests
                 Client.Frames(() => EngineLoop.Find(sale + "priceSell")?.GetComponent<UIInput>().value == "300");
                 Assert.False(EngineLoop.Find(sale + "priceSell").GetComponent<UIInput>().enabled);
                 Client.Tap(sale + "btnOK");
-                Client.Shown(View + "sellView/noItem");
-                Assert.False(EngineLoop.Find(View + "sellView/itemsStall/0").activeSelf);
+                Client.Frames(() => Text(View + "sellView/itemsStall/0/item/money") == "400");
+                EngineLoop.Wait(1);
+                Assert.Equal("400", Text(View + "sellView/itemsStall/0/item/money"));
+                Assert.False(EngineLoop.Find(View + "sellView/itemsStall/1").activeSelf);
                 Assert.Contains("AuctionControl_500", EngineLoop.Dump("ViewTree/TopUILabyer"));
+                Close();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheBoothsListingWhoseTimeIsOverIsPutUpAgain()
+        {
+            // The booth's offer 91 (status 4) opens the sale at its price, open to change; btnOK puts it up again (71.12):
+            // the fee for 400, 4990 gold, leaves 5010.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Open();
+                Client.Tap(View + "toggles/sell");
+                Client.Frames(() => EngineLoop.Find(View + "sellView/itemsStall/1/item/money")?.GetComponent<UILabel>().text == "400");
+                Client.Tap(View + "sellView/itemsStall/1/item");
+                const string sale = "ViewTree/TopUILabyer/AuctionSellView/";
+                Client.Frames(() => EngineLoop.Find(sale + "priceSell")?.GetComponent<UIInput>().value == "400");
+                Assert.True(EngineLoop.Find(sale + "priceSell").GetComponent<UIInput>().enabled);
+                Client.Tap(sale + "btnOK");
+                Client.Frames(() => Text("ViewTree/BaseLayer/MainView/topleft/money/huangjin/value") == "5010");
+                Assert.Contains("AuctionControl_600", EngineLoop.Dump("ViewTree/TopUILabyer"));
                 Close();
             }
             finally
