@@ -37,6 +37,34 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void TheLoveBreaksNoticeAsksToPartAndItsOkDivorces()
+        {
+            // The shipped world pushes the notice (77.22 show 1: lover); its tip's tap tells it seen (77.22) and asks to part,
+            // whose OK divorces (61.2 type 2, not forced): lover agrees (61.5), the tip gone.
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            const string tip = "ViewTree/BaseLayer/MainView/bottom/tips/sysLoveBreakTips";
+            try
+            {
+                Client.EnterWorld(server);
+                Client.Frames(() => EngineLoop.Find(tip)?.activeInHierarchy == true);
+                Client.Tap(tip);
+                ConfirmView alert = ConfirmMgr.Instance.CurrentConfirmView;
+                Client.Frames(() => alert.btnOk != null && alert.labTips.text == "LoveControl_2000");
+                Client.Frames(() => log.ToString().Contains("reply 77.22 "));
+                EngineLoop.click(alert.btnOk.gameObject);
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("MarryMode_800"));
+                Assert.Contains("request 61.2 (15618), 2 body bytes", log.ToString());
+                EngineLoop.Wait(2.1f);
+                Assert.False(EngineLoop.Find(tip).activeSelf);
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
         private const string Love = "ViewTree/MiddleLayer/LoveView/";
 
         [Fact]
