@@ -99,6 +99,7 @@ namespace Game.Tests
             try
             {
                 ExperienceTests.Join(45, "ckb_xshd");
+                Client.Frames(() => EngineLoop.Find("ViewTree/MiddleLayer/WorldBossView/bar_hp/lab")?.GetComponent<UILabel>().text == "2500/10000"); // this world's boss, alive
                 Client.TapShown("ViewTree/MiddleLayer/WorldBossView/open/btn_start");
                 Client.Frames(() => MapParser.Instance.MapId == 40001 && com.game.AppMap.Instance.monsterList.Count > 0 && com.game.AppMap.Instance.monsterList[0].Controller?.AiController != null);
                 Client.TapShown("ViewTree/BaseLayer/BattleView/skills/jineng/btn_jineng1");
