@@ -107,12 +107,7 @@ namespace Game.Tests
             }
             finally
             {
-                com.game.module.map.CrystalShieldMgr.instance.Clear();
-                // The fight screen's group switch (its real-time cooldown too) is this world's fight's.
-                Singleton<com.game.module.battle.BattleView>.Instance.PetView.currGroup = -1;
-                Singleton<com.game.module.battle.BattleView>.Instance.PetView.lastChangeTime = -30;
-                AppMap.Instance.me.DisposePets();
-                MeVo.instance.ClearLingBaoList();
+                TrumpTests.EndPetFight();
                 Singleton<KingWarView>.Instance.CloseView();
                 Client.Stop(server);
             }

@@ -725,15 +725,22 @@ namespace Game.Tests
             }
             finally
             {
-                // The pet out and its shield are this world's fight's: the next test's player has none.
-                com.game.module.map.CrystalShieldMgr.instance.Clear();
-                // The fight screen's group switch (its real-time cooldown too) is this world's fight's.
-                Singleton<com.game.module.battle.BattleView>.Instance.PetView.currGroup = -1;
-                Singleton<com.game.module.battle.BattleView>.Instance.PetView.lastChangeTime = -30;
-                com.game.AppMap.Instance.me.DisposePets();
-                com.game.vo.MeVo.instance.ClearLingBaoList();
+                EndPetFight();
                 Client.Stop(server);
             }
+        }
+
+        /// <summary>
+        /// The pet out, its shield and the fight screen's group switch (its real-time cooldown too) are this world's fight's:
+        /// the next test's player has none.
+        /// </summary>
+        internal static void EndPetFight()
+        {
+            com.game.module.map.CrystalShieldMgr.instance.Clear();
+            Singleton<com.game.module.battle.BattleView>.Instance.PetView.currGroup = -1;
+            Singleton<com.game.module.battle.BattleView>.Instance.PetView.lastChangeTime = -30;
+            com.game.AppMap.Instance.me.DisposePets();
+            com.game.vo.MeVo.instance.ClearLingBaoList();
         }
 
         [Fact]

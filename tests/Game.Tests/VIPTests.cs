@@ -1,5 +1,4 @@
 using Assets.Scripts.com.game.module.VIP;
-using com.game;
 using com.game.module.test;
 using com.game.vo;
 using UnityEngine;
