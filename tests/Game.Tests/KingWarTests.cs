@@ -82,13 +82,15 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void OnTheQualifiersSyncedMapPetTensTalentTellsTheServerItsCrystalShield()
+        public void OnTheQualifiersSyncedMapTheCrystalShieldsComeAndEndInTheirTime()
         {
-            // Shipped: map 96201 comes with the pet groups (38.13); group 2's bg brings out pet 10 (38.24), whose
-            // talent 380034 raises the crystal shield and, the map synced, tells the server (13.16).
+            // Shipped: on map 96201 group 2's bg brings out pet 10 (38.24), whose talent 380034 raises the hero's crystal shield
+            // and, the map synced, tells the server (13.16), and the rival raises his (13.16: 20003); each ends in its 5 s (the
+            // hero's tells it, 13.17), and the talent tapped again raises new ones.
             ServerLog log = new ServerLog();
             GameServer.Server server = Client.Serve(Client.Shipped, log);
             const string battle = "ViewTree/BaseLayer/BattleView/";
+            var shields = com.game.module.map.CrystalShieldMgr.instance;
             try
             {
                 Client.EnterWorld(server);
@@ -101,9 +103,16 @@ namespace Game.Tests
                 EngineLoop.Wait(4);
                 Client.TapShown(battle + "pets/group2/bg");
                 Client.Frames(() => AppMap.Instance.me.PetList.Count == 1 && EngineLoop.Find(battle + "skills/jineng/btn_jinent_trump")?.activeInHierarchy == true);
-                Client.TapShown(battle + "skills/jineng/btn_jinent_trump");
-                Client.Frames(() => log.ToString().Contains("request 13.16 "));
-                Assert.NotNull(com.game.module.map.CrystalShieldMgr.instance.getItem(MeVo.instance.Id));
+                for (int i = 1; i <= 2; i++)
+                {
+                    Client.TapShown(battle + "skills/jineng/btn_jinent_trump");
+                    Client.Frames(() => Regex.Matches(log.ToString(), @"request 13\.16 ").Count == i);
+                    Client.Frames(() => shields.getItem(20003) != null && com.game.module.effect.EffectMgr.Instance.GetMainEffectGameObject("30034", 1) != null);
+                    Assert.True(Vector3.Distance(shields.getItem(20003).pos, AppMap.Instance.GetPlayer("20003").GoBase.transform.position) < 0.5f); // round him
+                    Assert.NotNull(shields.getItem(MeVo.instance.Id));
+                    Client.Frames(() => shields.getItem(MeVo.instance.Id) == null && shields.getItem(20003) == null);
+                    Assert.Contains("request 13.17 ", log.ToString());
+                }
             }
             finally
             {

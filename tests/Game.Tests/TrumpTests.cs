@@ -717,11 +717,18 @@ namespace Game.Tests
                 Assert.False(EngineLoop.Find(battle + "pets/group1/chuzhan").activeSelf);
                 // The pet button plays its talent 380034 (kind 34): the crystal shield round the player, its effect 30034.
                 Client.TapShown(battle + "skills/jineng/btn_jinent_trump");
-                Assert.NotNull(com.game.module.map.CrystalShieldMgr.instance.getItem(com.game.vo.MeVo.instance.Id));
+                var shield = com.game.module.map.CrystalShieldMgr.instance.getItem(com.game.vo.MeVo.instance.Id);
+                float end = UnityEngine.Time.time + 5;
+                ulong hp = com.game.vo.MeVo.instance.CurHp;
                 Client.Frames(() => com.game.module.effect.EffectMgr.Instance.GetMainEffectGameObject("30034") != null);
-                // The shield lasts 5 s (380034's spcArg), its effect as long (res/Effect/Main/30034.assetbundle).
-                EngineLoop.Wait(4);
+                // The shield takes the dummy's hits (of its 500 HP, 380034's spcArg), the player loses none.
+                Client.Frames(() => shield.CurHp < 500);
+                Assert.Equal(hp, com.game.vo.MeVo.instance.CurHp);
+                // It ends in its 5 s, its effect with it (res/Effect/Main/30034.assetbundle).
                 Assert.NotNull(com.game.module.effect.EffectMgr.Instance.GetMainEffectGameObject("30034"));
+                Client.Frames(() => com.game.module.map.CrystalShieldMgr.instance.getItem(com.game.vo.MeVo.instance.Id) == null);
+                Assert.True(UnityEngine.Time.time >= end);
+                Assert.Null(com.game.module.effect.EffectMgr.Instance.GetMainEffectGameObject("30034"));
             }
             finally
             {
@@ -731,12 +738,11 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The pet out, its shield and the fight screen's group switch (its real-time cooldown too) are this world's fight's:
+        /// The pet out and the fight screen's group switch (its real-time cooldown too) are this world's fight's:
         /// the next test's player has none.
         /// </summary>
         internal static void EndPetFight()
         {
-            com.game.module.map.CrystalShieldMgr.instance.Clear();
             Singleton<com.game.module.battle.BattleView>.Instance.PetView.currGroup = -1;
             Singleton<com.game.module.battle.BattleView>.Instance.PetView.lastChangeTime = -30;
             com.game.AppMap.Instance.me.DisposePets();

@@ -58,6 +58,7 @@ namespace com.game.start
             Singleton<ElfMgr>.Instance.execute();
             Singleton<MapElemsMgr>.Instance.execute();
             TrapSpawnMgr.instance.execute();
+            CrystalShieldMgr.instance.execute();
             Singleton<Com.Game.Module.Buff.BuffMode>.Instance.Update();
             com.u3d.bases.display.controler.ClickEventHandler.Update();
         }

@@ -40,6 +40,7 @@ namespace Com.Game.Module.Role
 			AppNet.main.addCMD(CMD.CMD_13_27, Fun_13_27);
 			AppNet.main.addCMD(CMD.CMD_13_12, Fun_13_12);
 			AppNet.main.addCMD(CMD.CMD_13_15, Fun_13_15);
+			AppNet.main.addCMD(CMD.CMD_13_16, Fun_13_16);
 			AppNet.main.addCMD(CMD.CMD_13_17, Fun_13_17);
 			AppNet.main.addCMD(CMD.CMD_13_18, Fun_13_18);
 			AppNet.main.addCMD(CMD.CMD_13_19, Fun_13_19);
@@ -218,10 +219,19 @@ namespace Com.Game.Module.Role
 			if (vo != null) vo.CurHp = System.Math.Min(vo.Hp, vo.CurHp + msg.addHp);
 		}
 
-		/// <summary>The player's crystal shield is gone (RemoveCrystalShield).</summary>
+		/// <summary>Another role's crystal shield (AddCrystalShield) at his tile.</summary>
+		private void Fun_13_16(INetData data)
+		{
+			SkillAddShieldMsg_13_16 msg = new SkillAddShieldMsg_13_16();
+			msg.read(data.GetMemoryStream());
+			com.game.module.map.CrystalShieldMgr.instance.addShield(msg.id, msg.skillId, new UnityEngine.Vector3((msg.x + 0.5f) * 0.62225395f, 0, (msg.y + 0.5f) * 0.62225395f));
+		}
+
+		/// <summary>The server ended the player's crystal shield (on a synced map its HP is the server's).</summary>
 		private void Fun_13_17(INetData data)
 		{
 			new SkillRemoveShieldMsg_13_17().read(data.GetMemoryStream());
+			com.game.module.map.CrystalShieldMgr.instance.removeShield(MeVo.instance.Id);
 		}
 
 		/// <summary>Another player's mana (SyncMpChange).</summary>

@@ -141,8 +141,8 @@ namespace com.u3d.bases.controller
 
         /// <summary>
         /// A skill's hit: each living enemy that it reaches (cover_height, DamageCheck) loses the
-        /// caster's attack times the skill's data_per percent, less its defence, at least 1; one
-        /// left with none dies (its attack controller plays the death). The skill's buff goes on each
+        /// caster's attack times the skill's data_per percent, less its defence, at least 1 (a player's
+        /// crystal shield that covers him takes it instead, CrystalShieldMgr.CheckAbsorb); one left with none dies (its attack controller plays the death). The skill's buff goes on each
         /// enemy that outlives the hit (buff_target 5) or on the caster (1). The local player's hits
         /// add to his damage of the fight (DamageInfoView); on a map that the server syncs, they are
         /// reported (13.12).
@@ -169,6 +169,10 @@ namespace com.u3d.bases.controller
                 if (MeController.Me == AppMap.Instance.me)
                 {
                     DamageInfoView.DamageVos[0].AddValue(hurt, 0, 0, 0);
+                }
+                if (vo is PlayerVo && com.game.module.map.CrystalShieldMgr.instance.CheckAbsorb(vo.Id, enemy.Controller.transform.position, hurt))
+                {
+                    continue;
                 }
                 if (hurt >= vo.CurHp)
                 {
