@@ -142,7 +142,8 @@ namespace com.u3d.bases.controller
         /// <summary>
         /// A skill's hit: each living enemy that it reaches (cover_height, DamageCheck) loses the
         /// caster's attack times the skill's data_per percent, less its defence, at least 1 (a player's
-        /// crystal shield that covers him takes it instead, CrystalShieldMgr.CheckAbsorb); one left with none dies (its attack controller plays the death). The skill's buff goes on each
+        /// crystal shield that covers him takes it instead, CrystalShieldMgr.CheckAbsorb); one left
+        /// with none dies (its attack controller plays the death). The skill's buff goes on each
         /// enemy that outlives the hit (buff_target 5) or on the caster (1). The local player's hits
         /// add to his damage of the fight (DamageInfoView); on a map that the server syncs, they are
         /// reported (13.12).
