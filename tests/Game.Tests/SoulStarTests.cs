@@ -66,6 +66,34 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void TheTabsAndTheStrengtheningsPickerAreOneGroupSoATabTappedAgainStaysOn()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                ExperienceTests.Join(256, "ckb_jjkq");
+                foreach (string tab in new[] { "ckb_1", "ckb_2", "ckb_1" })
+                    Client.TapShown(View + "left/" + tab);
+                Assert.True(EngineLoop.Find(View + "left/ckb_1").GetComponent<UIToggle>().value);
+                Assert.False(EngineLoop.Find(View + "left/ckb_2").GetComponent<UIToggle>().value);
+                Assert.True(Client.Shown(View + "panel1/btn_emb").activeInHierarchy);
+                Assert.False(EngineLoop.Find(View + "panel2").activeInHierarchy);
+                Client.Tap(View + "left/ckb_3");
+                Client.TapShown(View + "panel3/btn_starSelect");
+                Client.TapShown(View + "panel3/colorView/Grid/2");
+                Client.Tap(View + "panel3/colorView/Grid/2");
+                Assert.True(EngineLoop.Find(View + "panel3/colorView/Grid/2").GetComponent<UIToggle>().value);
+                Assert.False(EngineLoop.Find(View + "panel3/colorView/Grid/1").GetComponent<UIToggle>().value);
+            }
+            finally
+            {
+                Singleton<SoulStarView>.Instance.CloseView();
+                Singleton<ExperienceView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
         /// <summary>The star souls' embed tab on position 1, whose btn_emb puts on souls 800001 and 800002 at once (14.51 with 14.2).</summary>
         private static void PutOn()
         {

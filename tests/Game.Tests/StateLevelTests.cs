@@ -49,6 +49,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheMenusTabsAreOneGroupSoTheRealmTabTappedAgainIsTheOneOn()
+        {
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string Menu = "ViewTree/MiddleLayer/StateLevelMenu/";
+            try
+            {
+                ExperienceTests.Join(5, "ckb_jjkq");
+                foreach (string tab in new[] { "ckb_stateLevel", "ckb_guard", "ckb_stateLevel" })
+                    Client.TapShown(Menu + "tab/" + tab);
+                Assert.True(Singleton<StateLevelMenuView>.Instance.ckb_stateLevel.value);
+                Assert.False(Singleton<StateLevelMenuView>.Instance.ckb_guard.value);
+                Assert.Equal("level_5", Client.Shown(Menu + "StateLevelView/info/txt_title").GetComponent<UILabel>().text);
+            }
+            finally
+            {
+                Singleton<StateLevelMenuView>.Instance.CloseView();
+                Singleton<ExperienceView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void ARefusedRewardShowsTheErrorAndLeavesItNotGot()
         {
             // Refused for the first kind or, after the shipped one was taken, the second.
