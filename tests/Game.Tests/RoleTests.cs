@@ -48,7 +48,8 @@ namespace Game.Tests
         [Fact]
         public void TheRoleScreensMedalSlotShowsThePlayersOwnMedal()
         {
-            // The own role in sight on entering (4.2, map.txt) carries the player's medal 9501: the medal slot shows it.
+            // The own role in sight on entering (4.2, map.txt) carries the player's medal 9501: the medal slot shows it,
+            // its icon and its colour 3's frame (SysMedal), and so do its tips' item.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
@@ -57,6 +58,13 @@ namespace Game.Tests
                 Client.Frames(() => EngineLoop.Find(medal)?.GetComponent<ItemContainer>()?.GoodsId == 9501);
                 Assert.Equal(9501u, EngineLoop.Find(medal).GetComponent<ItemContainer>().GoodsId);
                 Assert.Equal(1u, com.game.vo.MeVo.instance.servId);
+                Client.Tap(medal);
+                foreach (string item in new[] { medal, "ViewTree/TopUILabyer/MedalTipsView/item" })
+                {
+                    Assert.True(Client.Shown(item + "/icon").activeSelf);
+                    Assert.Equal(com.game.utils.ColorUtils.colors[2], Client.Shown(item + "/pzk").GetComponent<UISprite>().color);
+                }
+                Client.Tap("ViewTree/TopUILabyer/MedalTipsView/btn_close");
                 Client.Tap("ViewTree/MiddleLayer/RoleView/btn_close");
             }
             finally

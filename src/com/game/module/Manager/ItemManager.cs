@@ -59,7 +59,7 @@ namespace Com.Game.Module.Manager
         }
 
         /// <summary>
-        /// Shows a goods in a slot: its icon from the table of its kind (equipment, pet, else item)
+        /// Shows a goods in a slot: its icon from the table of its kind (equipment, pet, medal, else item)
         /// and the colour frame of its quality; the empty goods id clears both and the count.
         /// </summary>
         public void InitItem(GameObject item, uint goodsId, ItemType type = ItemType.BaseGoods, PGoods goodsInfo = null)
@@ -78,6 +78,11 @@ namespace Com.Game.Module.Manager
                 {
                     SysTrumpVo vo = BaseDataMgr.instance.GetSysTrump(goodsId);
                     if (vo != null) { iconId = vo.icon; color = 1; }
+                }
+                else if (type == ItemType.Medal)
+                {
+                    SysMedal vo = BaseDataMgr.instance.GetDataById<SysMedal>(goodsId);
+                    if (vo != null) { iconId = vo.icon; color = vo.color; }
                 }
                 else
                 {
