@@ -76,6 +76,7 @@ namespace Game.Tests
             }
             finally
             {
+                TrumpTests.EndPetFight();
                 Singleton<KingWarView>.Instance.CloseView();
                 Client.Stop(server);
             }
@@ -151,6 +152,7 @@ namespace Game.Tests
             }
             finally
             {
+                TrumpTests.EndPetFight();
                 Singleton<KingWarView>.Instance.CloseView();
                 Client.Stop(server);
             }

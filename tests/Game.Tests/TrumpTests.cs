@@ -744,7 +744,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void OnTheFightMapThePetsPartDrawsTheGroupsAndATapOnTheGroupFightingAsksNothing()
+        public void OnTheFightMapThePetsPartDrawsTheGroupsTheFightingGroupsPetsComeOutAndATapOnItAsksNothing()
         {
             System.IO.StringWriter log = new ServerLog();
             GameServer.Server server = Client.Serve(Client.Shipped, log);
@@ -758,12 +758,16 @@ namespace Game.Tests
                 Assert.False(EngineLoop.Find(pets + "group1/lab_qiehuan").activeSelf);
                 Assert.True(EngineLoop.Find(pets + "group2/lab_qiehuan").activeSelf);
                 Assert.False(EngineLoop.Find(pets + "group2/chuzhan").activeSelf);
+                // Group 1's pets 7 and 8 come out with the player on arriving.
+                Client.Frames(() => com.game.AppMap.Instance.me.PetList.Count == 2);
+                Assert.Equal(new ulong[] { 7, 8 }, com.game.AppMap.Instance.me.PetList.ConvertAll(pet => pet.GetVo().Id));
                 Client.TapShown(pets + "group1/bg");
                 EngineLoop.Frames(100);
                 Assert.DoesNotContain("request 38.24", log.ToString());
             }
             finally
             {
+                EndPetFight();
                 Client.Stop(server);
             }
         }

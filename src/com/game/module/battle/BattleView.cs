@@ -140,12 +140,13 @@ namespace com.game.module.battle
             Singleton<Com.Game.Module.Role.SkillMode>.Instance.dataUpdated -= OnPetsUpdated;
         }
 
-        /// <summary>The pets have changed (SkillMode's 3: the map's pet groups read, 38.13, or a switch, 38.24): the pets part draws the groups.</summary>
+        /// <summary>The pets have changed (SkillMode's 3: the map's pet groups read, 38.13, or a switch, 38.24): the pets part draws the groups; a change read brings the fighting group's pets out (the screen's opening, sender null, brings none).</summary>
         private void OnPetsUpdated(object sender, int code)
         {
             if (code == 3 && Singleton<LingBaoGroupMode>.Instance.nowPetGroup > 0)
             {
                 PetView.UpdateGroup(true);
+                if (sender != null) AppMap.Instance.me.ResetAllPet();
             }
         }
 
