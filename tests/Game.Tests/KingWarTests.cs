@@ -76,6 +76,7 @@ namespace Game.Tests
             }
             finally
             {
+                TrumpTests.EndPetFight();
                 Singleton<KingWarView>.Instance.CloseView();
                 Client.Stop(server);
             }
@@ -160,6 +161,7 @@ namespace Game.Tests
             }
             finally
             {
+                TrumpTests.EndPetFight();
                 Singleton<KingWarView>.Instance.CloseView();
                 Client.Stop(server);
             }
