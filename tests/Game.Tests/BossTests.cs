@@ -1,7 +1,9 @@
+using System.IO;
 using com.game;
 using com.game.module.main;
 using com.game.module.map;
 using com.game.module.test;
+using com.game.vo;
 using Com.Game.Module.Boss;
 using UnityEngine;
 using Xunit;
@@ -111,6 +113,35 @@ namespace Game.Tests
                 Client.Tap(reward + "mask");
                 Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<MainView>.Instance.IsOpened);
                 Assert.False(Singleton<BossRewardView>.Instance.IsOpened);
+            }
+            finally
+            {
+                Singleton<BossView>.Instance.CloseView();
+                Singleton<ExperienceView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void AWeakPlayerFelledByTheWorldBossCountsDownToHisRevive()
+        {
+            // The hero enters with 1 HP: the boss's hit fells him, the boss part counts 10 s down and asks
+            // 3.20, whose answer stands him again with full HP.
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped.Replace("check u64 52000 u64 52000", "check u64 1 u64 52000"), log);
+            const string revive = "ViewTree/BaseLayer/BattleView/BossTipsView/revive";
+            try
+            {
+                Client.EnterWorld(server);
+                ExperienceTests.Join(45, "ckb_xshd");
+                Client.TapShown("ViewTree/MiddleLayer/WorldBossView/open/btn_start");
+                Client.Frames(() => EngineLoop.Find(revive)?.activeInHierarchy == true);
+                Assert.Equal(0ul, MeVo.instance.CurHp);
+                Assert.Equal("10BossTipsView_700", EngineLoop.Find(revive).GetComponent<UILabel>().text);
+                EngineLoop.Wait(11);
+                Client.Frames(() => MeVo.instance.CurHp > 50000); // full, the boss hitting again
+                Assert.False(EngineLoop.Find(revive).activeSelf);
+                Assert.Contains("request 3.20 (788), 1 body bytes", log.ToString());
             }
             finally
             {

@@ -1,9 +1,11 @@
+using System.IO;
 using System.Linq;
 using com.game;
 using com.game.module.main;
 using com.game.module.map;
 using com.game.module.SoulBoss;
 using com.game.module.test;
+using com.game.vo;
 using UnityEngine;
 using Xunit;
 
@@ -36,6 +38,36 @@ namespace Game.Tests
                 Client.Frames(() => MapParser.Instance.MapId == 10000 && Singleton<MainView>.Instance.IsOpened);
                 Assert.True(Singleton<MainView>.Instance.IsOpened);
                 Assert.False(Singleton<SoulBossTipsView>.Instance.IsOpened);
+            }
+            finally
+            {
+                Singleton<SoulBossView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void AWeakPlayerFelledOnTheSoulBossMapCountsDownToHisRevive()
+        {
+            // The hero enters with 1 HP: the map's dummy fells him, the boss part counts 10 s down and
+            // asks 3.20, whose answer stands him again with full HP.
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped.Replace("check u64 52000 u64 52000", "check u64 1 u64 52000"), log);
+            const string revive = "ViewTree/BaseLayer/BattleView/SoulBossTipsView/revive";
+            try
+            {
+                Client.EnterWorld(server);
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/btn_bq");
+                Client.TapShown("ViewTree/MiddleLayer/IWantStrong/function/chb_2");
+                Client.TapShown("ViewTree/MiddleLayer/IWantStrong/Container/grid/showMsg(Clone)#2/btn_go");
+                Client.TapShown("ViewTree/MiddleLayer/SoulBossView/btn_ok");
+                Client.Frames(() => EngineLoop.Find(revive)?.activeInHierarchy == true);
+                Assert.Equal(0ul, MeVo.instance.CurHp);
+                Assert.Equal("10BossTipsView_700", EngineLoop.Find(revive).GetComponent<UILabel>().text);
+                EngineLoop.Wait(11);
+                Client.Frames(() => MeVo.instance.CurHp > 50000); // full, the dummy hitting again
+                Assert.False(EngineLoop.Find(revive).activeSelf);
+                Assert.Contains("request 3.20 (788), 1 body bytes", log.ToString());
             }
             finally
             {

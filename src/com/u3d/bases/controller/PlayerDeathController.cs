@@ -1,7 +1,9 @@
 using Assets.Scripts.com.game.module.King;
 using com.game;
 using com.game.module.BraveDuel;
+using Com.Game.Module.Boss;
 using com.game.module.JobDuel;
+using com.game.module.SoulBoss;
 using com.game.module.test;
 using com.u3d.bases.display.character;
 using Com.Game.Module.Adventure;
@@ -19,7 +21,8 @@ namespace com.u3d.bases.controller
         /// <summary>
         /// A player whose HP is gone lies in the death state (which the modules read) till he stands
         /// again, and his fall is told once to the fight of the map: the duel's, the job duel's, the
-        /// brave duel's, the adventure's or the king's challenge's result, a team copy's robot team.
+        /// brave duel's, the adventure's or the king's challenge's result, a team copy's robot team, the
+        /// world boss's or the soul boss's revive countdown (the local player's).
         /// </summary>
         protected override void CheckDeath()
         {
@@ -52,6 +55,14 @@ namespace com.u3d.bases.controller
             if (MapParser.Instance.MapVo.type == 3 && MapParser.Instance.MapVo.subtype == 8)
             {
                 Singleton<KingMode>.Instance.SendChallengeResult((byte)(MeBaseRoleVo.Id == com.game.vo.MeVo.instance.Id ? ChallengeResult.Fail : ChallengeResult.Success));
+            }
+            if (MeBaseRoleVo.Id == com.game.vo.MeVo.instance.Id && MapParser.Instance.MapId == 40001)
+            {
+                Singleton<BossTipsView>.Instance.Revive();
+            }
+            if (MeBaseRoleVo.Id == com.game.vo.MeVo.instance.Id && MapParser.Instance.IsSoulBoss)
+            {
+                Singleton<SoulBossTipsView>.Instance.Revive();
             }
             if (Singleton<TeamCopyMode>.Instance.IsTeamCopyMap())
             {
