@@ -115,7 +115,7 @@ namespace Game.Tests
         public void TheComposeTabTakesGroupOnesCardOffAndPutsTheStoresOn()
         {
             // Shipped: group 1's worn 501 taken off (110.9) goes back to the store (5.1); the store's 502 put on
-            // in group 1 (110.8) leaves it.
+            // in group 1 (110.8) leaves it (5.2): 501 takes its place on the compose and refine tabs.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string group = View + "cardCompose/panel/item1/";
             try
@@ -131,6 +131,9 @@ namespace Game.Tests
                 Client.Frames(() => CardMode.Instance.getGoodsCountInBag(502) == 0);
                 Assert.False(EngineLoop.Find(group + "item2/icon").GetComponent<UISprite>().IsGray);
                 Assert.Equal(new uint[] { 502 }, CardMode.Instance.getGroup(1).list);
+                Assert.Equal(501u, EngineLoop.Find(View + "right/item3").GetComponent<ItemContainer>().GoodsId);
+                Client.Tap(View + "function/btn3");
+                Assert.Equal(501u, EngineLoop.Find(View + "right/item3").GetComponent<ItemContainer>().GoodsId);
             }
             finally
             {

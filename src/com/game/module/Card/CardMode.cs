@@ -1274,6 +1274,8 @@ namespace Com.Game.Module.Card
                     items.RemoveAt(index);
                 }
             }
+            itemsFilter.RemoveAll(gd => ids.Contains(gd.id));
+            itemsFilter2.RemoveAll(gd => ids.Contains(gd.id));
             DataUpdate(UPDATE_CARD_BAG);
         }
     }

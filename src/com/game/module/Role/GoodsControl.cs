@@ -180,6 +180,10 @@ namespace Com.Game.Module.Role
             {
                 Singleton<WarehouseMode>.Instance.DeleteGoods(msg.id);
             }
+            else if (msg.repos == com.game.consts.GoodsConst.REPOS_CARD)
+            {
+                Singleton<Com.Game.Module.Card.CardMode>.Instance.deleteItems(msg.id);
+            }
         }
 
         /// <summary>The reply to opening slots carries the store's new slot count; a refusal changes nothing.</summary>
