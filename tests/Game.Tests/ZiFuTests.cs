@@ -128,8 +128,8 @@ namespace Game.Tests
         [Fact]
         public void TheRecordShowsWhoRobbedTheFurnaceAndOnItsAttackTabWhomThePlayerRobbed()
         {
-            // right/record's window asks each tab's record (60.12): the defense by "ace" (level 55), who robbed 2 of item 1002,
-            // the attack tab's (one group with the defense tab) on "rival", robbed of 5.
+            // right/record's window asks each tab's record (60.12): the defense by "ace" (level 55), who robbed 2 of item 1002
+            // and 1 of 1003 (no config row: its id), then "thief"; the attack tab's (one group with the defense tab) on "rival", robbed of 5.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string log = "ViewTree/MiddleLayer/ZiFuLogView/";
             try
@@ -138,7 +138,9 @@ namespace Game.Tests
                 Client.TapShown("ViewTree/MiddleLayer/ZiFuView/right/record");
                 Assert.Equal("ace", Client.Shown(log + "list/grid/0/name").GetComponent<UILabel>().text);
                 Assert.Equal("Lv.55", EngineLoop.Find(log + "list/grid/0/lvl").GetComponent<UILabel>().text);
-                Assert.Equal("item_1002x2", EngineLoop.Find(log + "list/grid/0/robbed").GetComponent<UILabel>().text);
+                Assert.Equal("item_1002x2 1003x1", EngineLoop.Find(log + "list/grid/0/robbed").GetComponent<UILabel>().text);
+                Assert.Equal("thief", EngineLoop.Find(log + "list/grid/1/name").GetComponent<UILabel>().text);
+                Assert.Equal("item_1002x1", EngineLoop.Find(log + "list/grid/1/robbed").GetComponent<UILabel>().text);
                 Assert.Equal(com.game.utils.TimeUtil.GetTime(1700000000).ToString("MM-dd HH:mm"), EngineLoop.Find(log + "list/grid/0/time").GetComponent<UILabel>().text);
                 Client.Tap(log + "tab/attack");
                 Client.Frames(() => EngineLoop.Find(log + "list/grid/0/name").GetComponent<UILabel>().text == "rival");

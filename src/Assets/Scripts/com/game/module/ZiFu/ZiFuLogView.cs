@@ -80,9 +80,9 @@ namespace Assets.Scripts.com.game.module.ZiFu
                 if (i < log.list.Count)
                 {
                     rows[i].updateView(log.list[i].attackInfo, type);
-                    // When, and what was robbed: each goods' name and count.
+                    // When, and what was robbed: each goods' name (its id where the config has no row) and count.
                     NGUITools.FindInChild<UILabel>(rows[i].gameObject, "time").text = global::com.game.utils.TimeUtil.GetTimemmddHhmm(log.list[i].time);
-                    NGUITools.FindInChild<UILabel>(rows[i].gameObject, "robbed").text = string.Join(" ", log.list[i].robbedReward.ConvertAll(r => global::com.game.manager.BaseDataMgr.instance.getGoodsVo(r.key).name + "x" + r.val));
+                    NGUITools.FindInChild<UILabel>(rows[i].gameObject, "robbed").text = string.Join(" ", log.list[i].robbedReward.ConvertAll(r => (global::com.game.manager.BaseDataMgr.instance.getGoodsVo(r.key)?.name ?? r.key.ToString()) + "x" + r.val));
                 }
                 else
                 {
