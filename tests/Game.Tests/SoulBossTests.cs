@@ -47,12 +47,12 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AWeakPlayerFelledOnTheSoulBossMapCountsDownToHisRevive()
+        public void TheSoulBossFellsThePlayerWhoseBossPartCountsDownToHisRevive()
         {
-            // The hero enters with 1 HP: the map's dummy fells him, the boss part counts 10 s down and
-            // asks 3.20, whose answer stands him again with full HP.
+            // Shipped: the boss 300001 on its map hits (20000) till the hero (52000 HP) falls, the boss
+            // part counts 10 s down and asks 3.20, whose answer stands him again.
             StringWriter log = new ServerLog();
-            GameServer.Server server = Client.Serve(Client.Shipped.Replace("check u64 52000 u64 52000", "check u64 1 u64 52000"), log);
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
             const string revive = "ViewTree/BaseLayer/BattleView/SoulBossTipsView/revive";
             try
             {
@@ -65,7 +65,7 @@ namespace Game.Tests
                 Assert.Equal(0ul, MeVo.instance.CurHp);
                 Assert.Equal("10BossTipsView_700", EngineLoop.Find(revive).GetComponent<UILabel>().text);
                 EngineLoop.Wait(11);
-                Client.Frames(() => MeVo.instance.CurHp > 50000); // full, the dummy hitting again
+                Client.Frames(() => MeVo.instance.CurHp > 0); // standing, hit again at once (52000 less 19100)
                 Assert.False(EngineLoop.Find(revive).activeSelf);
                 Assert.Contains("request 3.20 (788), 1 body bytes", log.ToString());
             }
