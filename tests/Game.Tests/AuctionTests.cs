@@ -48,17 +48,45 @@ namespace Game.Tests
 
         private static string Text(string path) => EngineLoop.Find(path).GetComponent<UILabel>().text;
 
-        /// <summary>The experience screen's limited tab, the auction's row (199), till the house shows.</summary>
+        /// <summary>The experience screen's limited tab, the auction's row (199), till the house shows, and a frame more (its tabs start).</summary>
         private static void Open()
         {
             ExperienceTests.Join(199, "ckb_xshd");
             Client.Frames(() => EngineLoop.Find(View)?.activeSelf == true && !Singleton<WaitingView>.Instance.IsOpened);
+            EngineLoop.Frame();
         }
 
         private static void Close()
         {
             Client.Tap(View + "btnClose");
             Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
+        }
+
+        private static bool On(string path) => EngineLoop.Find(View + path).GetComponent<UIToggle>().value;
+
+        [Fact]
+        public void TheTabsAndTheTypeRowsAreOneGroupEach()
+        {
+            // Sell, then buy again: buy alone on, its page shown. Weapons, armour, weapons again: weapons alone on, its
+            // subtypes shown (swords, bows).
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Open();
+                Client.Tap(View + "toggles/sell");
+                Client.Tap(View + "toggles/buy");
+                Assert.True(On("toggles/buy") && !On("toggles/sell"));
+                Assert.True(EngineLoop.Find(View + "buyView").activeSelf);
+                Assert.False(EngineLoop.Find(View + "sellView").activeSelf);
+                foreach (string row in new[] { "0", "1", "0" }) Client.TapShown(View + "buyView/itemKindView/" + row);
+                Assert.True(On("buyView/itemKindView/0") && !On("buyView/itemKindView/1"));
+                Assert.Equal("bows", Client.Shown(View + "buyView/itemKindView/subType/2/name").GetComponent<UILabel>().text);
+                Close();
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
         }
 
         [Fact]
