@@ -45,6 +45,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheAttributeTabsAreOneGroup()
+        {
+            // The attack tab, then hp again: hp alone on, its contracts listed.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
+                Client.TapShown("ViewTree/BaseLayer/MainView/gongneng/grid/btn_qiyue");
+                UILabel attr = Client.Shown(View + "panel/list/item(Clone)/lab_attr").GetComponent<UILabel>();
+                Client.Tap(View + "AttrGrid/ckb_atk");
+                Assert.StartsWith("PropertyConst.att_max", attr.text);
+                Client.Tap(View + "AttrGrid/ckb_hp");
+                Assert.True(EngineLoop.Find(View + "AttrGrid/ckb_hp").GetComponent<UIToggle>().value);
+                Assert.False(EngineLoop.Find(View + "AttrGrid/ckb_atk").GetComponent<UIToggle>().value);
+                Assert.Equal("PropertyConst.hp+0", attr.text);
+                Client.Tap("ViewTree/MiddleLayer/PrimordialSpiritView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheHpContractsSecondLevelCombinesItsItemFromTheBagsAndThenSignsIt()
         {
             // Level 2's item 380 is not held: its tips combine it of 2 of the bag's 3 of 1001 for 100 gold (14.31, 5.1).
