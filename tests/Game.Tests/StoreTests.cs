@@ -50,19 +50,26 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheMallsArenaStoreShowsItsGoodsPricedInArenaCoins()
+        public void TheMallsArenaStoreShowsItsGoodsPricedInArenaCoinsAgainAfterTheTowers()
         {
             // The shipped arena store (shop 2): slot 1, 2 of goods 1001, 4 of 5 left, 30 arena coins (money type 3).
+            // The tabs are one group: the tower's (toggle3: 5.9 of shop 4, slot 1 at 40), then the arena's again, alone on.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string Mall = "ViewTree/TopLayer/MallShopView/";
+            const string tabs = Mall + "duihuan/tab/scrollview/Grid/";
             try
             {
                 Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_shangcheng");
                 Client.TapShown(Mall + "function/grid/3btn_menu_duihuan");
-                Client.TapShown(Mall + "duihuan/tab/scrollview/Grid/toggle1");
+                Client.TapShown(tabs + "toggle1");
                 Transform slot = Client.Shown(Mall + "duihuan/StoreView/mainView/right/goodsListContainer/grid/01").transform;
                 Client.Frames(() => slot.Find("price").GetComponent<UILabel>().text == "30");
-                Assert.Equal("30", slot.Find("price").GetComponent<UILabel>().text);
+                Client.Tap(tabs + "toggle3");
+                Client.Frames(() => slot.Find("price").GetComponent<UILabel>().text == "40");
+                Client.Tap(tabs + "toggle1");
+                Client.Frames(() => slot.Find("price").GetComponent<UILabel>().text == "30");
+                Assert.True(EngineLoop.Find(tabs + "toggle1").GetComponent<UIToggle>().value);
+                Assert.False(EngineLoop.Find(tabs + "toggle3").GetComponent<UIToggle>().value);
                 Assert.Equal("900007", slot.Find("jb").GetComponent<UISprite>().spriteName);
                 Assert.Equal("StoreShopView_200[279800]4/5", slot.Find("allNum").GetComponent<UILabel>().text);
                 Client.Tap(Mall + "btn_close");
