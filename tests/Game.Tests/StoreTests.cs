@@ -50,26 +50,19 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheMallsArenaStoreShowsItsGoodsPricedInArenaCoinsAgainAfterTheTowers()
+        public void TheMallsArenaStoreShowsItsGoodsPricedInArenaCoins()
         {
             // The shipped arena store (shop 2): slot 1, 2 of goods 1001, 4 of 5 left, 30 arena coins (money type 3).
-            // The tabs are one group: the tower's (toggle3: 5.9 of shop 4, slot 1 at 40), then the arena's again, alone on.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string Mall = "ViewTree/TopLayer/MallShopView/";
-            const string tabs = Mall + "duihuan/tab/scrollview/Grid/";
             try
             {
                 Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_shangcheng");
                 Client.TapShown(Mall + "function/grid/3btn_menu_duihuan");
-                Client.TapShown(tabs + "toggle1");
+                Client.TapShown(Mall + "duihuan/tab/scrollview/Grid/toggle1");
                 Transform slot = Client.Shown(Mall + "duihuan/StoreView/mainView/right/goodsListContainer/grid/01").transform;
                 Client.Frames(() => slot.Find("price").GetComponent<UILabel>().text == "30");
-                Client.Tap(tabs + "toggle3");
-                Client.Frames(() => slot.Find("price").GetComponent<UILabel>().text == "40");
-                Client.Tap(tabs + "toggle1");
-                Client.Frames(() => slot.Find("price").GetComponent<UILabel>().text == "30");
-                Assert.True(EngineLoop.Find(tabs + "toggle1").GetComponent<UIToggle>().value);
-                Assert.False(EngineLoop.Find(tabs + "toggle3").GetComponent<UIToggle>().value);
+                Assert.Equal("30", slot.Find("price").GetComponent<UILabel>().text);
                 Assert.Equal("900007", slot.Find("jb").GetComponent<UISprite>().spriteName);
                 Assert.Equal("StoreShopView_200[279800]4/5", slot.Find("allNum").GetComponent<UILabel>().text);
                 Client.Tap(Mall + "btn_close");
@@ -112,17 +105,26 @@ namespace Game.Tests
         public void TheMallsTowerStoreShowsItsGoodsAndTheSpiritSoulsHeldWhichABuySpends()
         {
             // The shipped tower store (shop 4, money type 5): slot 2, 2 of goods 1001 at 150; the balance 120 (8.23).
-            // Slot 1's buy (5.10 of shop 4) takes one of its 5 and leaves 80 (8.23).
+            // Slot 1's buy (5.10 of shop 4) takes one of its 5 and leaves 80 (8.23). The tabs are one group: the arena's
+            // (toggle1, its one goods) between, then the tower's again, alone on.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string Mall = "ViewTree/TopLayer/MallShopView/";
+            const string tabs = Mall + "duihuan/tab/scrollview/Grid/";
+            const string clone = Mall + "duihuan/StoreView/mainView/right/goodsListContainer/grid/01(Clone)";
             try
             {
                 Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_shangcheng");
                 Client.TapShown(Mall + "function/grid/3btn_menu_duihuan");
-                Client.TapShown(Mall + "duihuan/tab/scrollview/Grid/toggle3");
+                Client.TapShown(tabs + "toggle3");
+                Client.Shown(clone);
+                Client.Tap(tabs + "toggle1");
+                Client.Frames(() => !EngineLoop.Find(clone).activeSelf);
+                Client.Tap(tabs + "toggle3");
                 UILabel balance = Client.Shown(Mall + "duihuan/StoreView/mainView/moneyValue").GetComponent<UILabel>();
                 Client.Frames(() => balance.text == "120");
-                Transform slot = Client.Shown(Mall + "duihuan/StoreView/mainView/right/goodsListContainer/grid/01(Clone)").transform;
+                Transform slot = Client.Shown(clone).transform;
+                Assert.True(EngineLoop.Find(tabs + "toggle3").GetComponent<UIToggle>().value);
+                Assert.False(EngineLoop.Find(tabs + "toggle1").GetComponent<UIToggle>().value);
                 Assert.Equal("120", balance.text);
                 Assert.Equal("item_1001 ×2", slot.Find("mz").GetComponent<UILabel>().text);
                 Assert.Equal("150", slot.Find("price").GetComponent<UILabel>().text);
