@@ -137,5 +137,36 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheRankAndRewardWindowsSectionTabsAreOneGroup()
+        {
+            // Each opens on section 2's tab (function/1); section 1's tab, 2's, 1's again leave one tab on with its
+            // rows: section 1's first prize is 1001 in both, section 2 ranks no one and its first tier gives 1002.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                ExperienceTests.Join(276, "ckb_xshd");
+                foreach ((string button, string name, uint second) in new[] { ("toplist", "BraveDuelRankView", 0u), ("reward", "BraveDuelRewardView", 1002u) })
+                {
+                    string view = "ViewTree/MiddleLayer/" + name + "/";
+                    Client.TapShown("ViewTree/MiddleLayer/BraveDuelView/btn_" + button);
+                    foreach ((int tab, uint goods) in new[] { (0, 1001u), (1, second), (0, 1001u) })
+                    {
+                        Client.TapShown(view + "function/" + tab);
+                        GameObject row = EngineLoop.Find(view + "reward/panel/grid/0");
+                        Client.Frames(() => goods == 0 ? !row.activeSelf : row.activeSelf && row.transform.Find("items/0").GetComponent<ItemContainer>().GoodsId == goods);
+                        for (int i = 0; i < 5; i++) Assert.Equal(i == tab, EngineLoop.Find(view + "function/" + i).GetComponent<UIToggle>().value);
+                    }
+                    Client.Tap(view + "btn_close");
+                }
+                Client.Tap("ViewTree/MiddleLayer/BraveDuelView/btn_close");
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }

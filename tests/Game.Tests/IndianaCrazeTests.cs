@@ -100,5 +100,31 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheLevelTabsAreOneGroupAndTheFightIsTheTabsLevel()
+        {
+            // Easy is on at opening; normal's tab, then easy's again leave easy alone on, and the fight is easy's: 10 hp.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string view = "ViewTree/MiddleLayer/IndianaCrazeView/";
+            try
+            {
+                ExperienceTests.Join(285);
+                Client.Frames(() => Singleton<IndianaCrazeMode>.Instance.chest.Count == 2);
+                Client.TapShown(view + "left/normal");
+                Client.Tap(view + "left/easy");
+                bool On(string tab) => EngineLoop.Find(view + "left/" + tab).GetComponent<UIToggle>().value;
+                Assert.Equal((true, false, false), (On("easy"), On("normal"), On("hard")));
+                Client.Tap(view + "btn_combat");
+                Assert.Equal("10/10", Client.Shown("ViewTree/MiddleLayer/IndianaCrazeDuelView/exp_progress/value").GetComponent<UILabel>().text);
+                Singleton<IndianaCrazeDuelView>.Instance.CloseView();
+                Client.Tap(view + "btn_close");
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }

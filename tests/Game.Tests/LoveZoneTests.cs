@@ -172,5 +172,29 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheSexTogglesAreOneGroupAndTheOneOnIsSentOnClosing()
+        {
+            // Male at opening (76.1: sex 1); female, male, female again leave female alone on, which closing sends (76.13).
+            ServerLog log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            try
+            {
+                Client.EnterWorld(server);
+                OpenZone();
+                foreach (string sex in new[] { "female", "male", "female" })
+                {
+                    Client.TapShown(Zone + "sexTog/" + sex);
+                    Assert.Equal((sex == "male", sex == "female"), (EngineLoop.Find(Zone + "sexTog/male").GetComponent<UIToggle>().value, EngineLoop.Find(Zone + "sexTog/female").GetComponent<UIToggle>().value));
+                }
+                Client.Tap("ViewTree/MiddleLayer/LoveView/btnClose");
+                Client.Frames(() => log.ToString().Contains("request 76.13"));
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }

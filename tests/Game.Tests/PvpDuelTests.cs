@@ -190,5 +190,31 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheRewardsWindowsTierTabsAreOneGroup()
+        {
+            // It opens on the player's tier, 50000 (one rank row); tier 0's tab (two rows), 50000's, 0's again leave
+            // one tab on with its rows.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string rewards = "ViewTree/TopLayer/PVPDuelRankView/";
+            try
+            {
+                Client.TapShown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_61");
+                Client.TapShown(View + "btn_reward");
+                foreach ((string tab, string other) in new[] { ("0", "50000"), ("50000", "0"), ("0", "50000") })
+                {
+                    Client.TapShown(rewards + "menu_grid/" + tab);
+                    Assert.Equal((true, false), (EngineLoop.Find(rewards + "menu_grid/" + tab).GetComponent<UIToggle>().value, EngineLoop.Find(rewards + "menu_grid/" + other).GetComponent<UIToggle>().value));
+                    Assert.Equal(tab == "0", EngineLoop.Find(rewards + "panel/grid/rankItem(Clone)#1").activeSelf);
+                }
+                Client.Tap(rewards + "btn_close");
+                Client.Tap(View + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }

@@ -129,5 +129,32 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheRewardsTabsAreOneGroupEachShowingItsPanel()
+        {
+            // btn_reward opens on the personal tab; the guild's, the personal's, the guild's again leave one tab on
+            // and its panel alone shown.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string view = "ViewTree/MiddleLayer/SweepReward/";
+            try
+            {
+                Open();
+                Client.Tap("ViewTree/MiddleLayer/SweepView/rightPanel/btn_reward");
+                Assert.True(Client.Shown(view + "rightPanel/person/panel/Grid/0/t1").activeInHierarchy);
+                foreach ((string tab, string panel) in new[] { ("guild", "guild"), ("personal", "person"), ("guild", "guild") })
+                {
+                    Client.Tap(view + "left/ckb_" + tab);
+                    Assert.Equal((tab == "personal", tab == "guild"), (EngineLoop.Find(view + "left/ckb_personal").GetComponent<UIToggle>().value, EngineLoop.Find(view + "left/ckb_guild").GetComponent<UIToggle>().value));
+                    Assert.Equal((panel == "person", panel == "guild"), (EngineLoop.Find(view + "rightPanel/person").activeSelf, EngineLoop.Find(view + "rightPanel/guild").activeSelf));
+                }
+                Client.Tap(view + "btn_close");
+                Client.Tap("ViewTree/MiddleLayer/SweepView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }
