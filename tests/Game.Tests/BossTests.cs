@@ -129,19 +129,12 @@ namespace Game.Tests
             // asks 3.20, whose answer stands him again.
             StringWriter log = new ServerLog();
             GameServer.Server server = Client.Serve(Client.Shipped, log);
-            const string revive = "ViewTree/BaseLayer/BattleView/BossTipsView/revive";
             try
             {
                 Client.EnterWorld(server);
                 ExperienceTests.Join(45, "ckb_xshd");
                 Client.TapShown("ViewTree/MiddleLayer/WorldBossView/open/btn_start");
-                Client.Frames(() => EngineLoop.Find(revive)?.activeInHierarchy == true);
-                Assert.Equal(0ul, MeVo.instance.CurHp);
-                Assert.Equal("10BossTipsView_700", EngineLoop.Find(revive).GetComponent<UILabel>().text);
-                EngineLoop.Wait(11);
-                Client.Frames(() => MeVo.instance.CurHp > 0); // standing, hit again at once (52000 less 19100)
-                Assert.False(EngineLoop.Find(revive).activeSelf);
-                Assert.Contains("request 3.20 (788), 1 body bytes", log.ToString());
+                FallsAndStandsAgain("ViewTree/BaseLayer/BattleView/BossTipsView/revive", log);
             }
             finally
             {
@@ -149,6 +142,18 @@ namespace Game.Tests
                 Singleton<ExperienceView>.Instance.CloseView();
                 Client.Stop(server);
             }
+        }
+
+        /// <summary>The felled hero's boss part counts 10 s down at <paramref name="revive"/> and asks 3.20, whose answer stands him again.</summary>
+        public static void FallsAndStandsAgain(string revive, StringWriter log)
+        {
+            Client.Frames(() => EngineLoop.Find(revive)?.activeInHierarchy == true);
+            Assert.Equal(0ul, MeVo.instance.CurHp);
+            Assert.Equal("10BossTipsView_700", EngineLoop.Find(revive).GetComponent<UILabel>().text);
+            EngineLoop.Wait(11);
+            Client.Frames(() => MeVo.instance.CurHp > 0); // standing, hit again at once (52000 less 19100)
+            Assert.False(EngineLoop.Find(revive).activeSelf);
+            Assert.Contains("request 3.20 (788), 1 body bytes", log.ToString());
         }
     }
 }

@@ -5,7 +5,6 @@ using com.game.module.main;
 using com.game.module.map;
 using com.game.module.SoulBoss;
 using com.game.module.test;
-using com.game.vo;
 using UnityEngine;
 using Xunit;
 
@@ -53,7 +52,6 @@ namespace Game.Tests
             // part counts 10 s down and asks 3.20, whose answer stands him again.
             StringWriter log = new ServerLog();
             GameServer.Server server = Client.Serve(Client.Shipped, log);
-            const string revive = "ViewTree/BaseLayer/BattleView/SoulBossTipsView/revive";
             try
             {
                 Client.EnterWorld(server);
@@ -61,13 +59,7 @@ namespace Game.Tests
                 Client.TapShown("ViewTree/MiddleLayer/IWantStrong/function/chb_2");
                 Client.TapShown("ViewTree/MiddleLayer/IWantStrong/Container/grid/showMsg(Clone)#2/btn_go");
                 Client.TapShown("ViewTree/MiddleLayer/SoulBossView/btn_ok");
-                Client.Frames(() => EngineLoop.Find(revive)?.activeInHierarchy == true);
-                Assert.Equal(0ul, MeVo.instance.CurHp);
-                Assert.Equal("10BossTipsView_700", EngineLoop.Find(revive).GetComponent<UILabel>().text);
-                EngineLoop.Wait(11);
-                Client.Frames(() => MeVo.instance.CurHp > 0); // standing, hit again at once (52000 less 19100)
-                Assert.False(EngineLoop.Find(revive).activeSelf);
-                Assert.Contains("request 3.20 (788), 1 body bytes", log.ToString());
+                BossTests.FallsAndStandsAgain("ViewTree/BaseLayer/BattleView/SoulBossTipsView/revive", log);
             }
             finally
             {
