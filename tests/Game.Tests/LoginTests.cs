@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -140,6 +141,36 @@ namespace Game.Tests
             finally
             {
                 // The shipped world's list (server 1) again: a later test's rival of server 2 shows "(2)", not this list's 102.
+                Singleton<SelectServerMode>.Instance.SetServerList("<root>" + Server(1, 5).Replace("101", "1") + "</root>");
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheServerListsPageTabsAreOneGroupAndEachListsItsPage()
+        {
+            GameServer.Server server = Client.Serve(Client.Shipped);
+            string list = "";
+            for (int i = 1; i <= 25; i++) list += Server(i, 5);
+            try
+            {
+                Singleton<SelectServerMode>.Instance.SetServerList("<root>" + list + "</root>");
+                Singleton<LoginView>.Instance.OpenView();
+                Client.TapShown("ViewTree/MiddleLayer/LoginView/server");
+                string tabs = "ViewTree/MiddleLayer/ServerListView/left/Grid/0000";
+                // The tabs on, then the first server listed: page 1 at opening, page 2 tapped, page 1 again.
+                Func<string> shown = () => string.Join(",", new[] { 0, 1, 2 }.Where(i => Client.Shown(tabs + i).GetComponent<UIToggle>().value)) + " " +
+                                           EngineLoop.Find("ViewTree/MiddleLayer/ServerListView/severList/0/id").GetComponent<UILabel>().text;
+                Assert.Equal("0 101", shown());
+                Client.Tap(tabs + 1);
+                Assert.Equal("1 113", shown());
+                Client.Tap(tabs + 0);
+                Assert.Equal("0 101", shown());
+            }
+            finally
+            {
+                Singleton<SelectServerView>.Instance.CloseView();
+                Singleton<LoginView>.Instance.CloseView();
                 Singleton<SelectServerMode>.Instance.SetServerList("<root>" + Server(1, 5).Replace("101", "1") + "</root>");
                 Client.Stop(server);
             }

@@ -1,3 +1,4 @@
+using Assets.Scripts.com.game.module.Love;
 using com.game;
 using Com.Game.Module.SystemSetting;
 using com.game.module.test;
@@ -35,6 +36,19 @@ namespace Game.Tests
                 EngineLoop.click(view.gameObject.transform.Find("btn_close").gameObject);
                 Assert.False(view.IsOpened);
                 Assert.Equal(0, LocalVarManager.GetInt("Setting_Flags") & 16);
+
+                // Friends only is the server's (76.10 on closing): ticked, it is on when the settings open again.
+                foreach (bool on in new[] { true, false })
+                {
+                    Client.Tap("ViewTree/BaseLayer/MainView/function/function/nodes/grid/btn_setting");
+                    Client.Frames(() => view.IsOpened);
+                    EngineLoop.Frame();
+                    UIToggle friLimit = view.gameObject.transform.Find("window/ckbFriLimit").GetComponent<UIToggle>();
+                    Assert.Equal(!on, friLimit.value);
+                    EngineLoop.click(friLimit.gameObject);
+                    EngineLoop.click(view.gameObject.transform.Find("btn_close").gameObject);
+                    Client.Frames(() => Singleton<LoveMode>.Instance.IsFriLimit == on);
+                }
 
                 mode.WorldVoice = true;
                 mode.SaveSystemSettingToLocal();
