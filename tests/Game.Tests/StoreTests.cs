@@ -53,13 +53,13 @@ namespace Game.Tests
         public void TheMallsArenaStoreShowsItsGoodsPricedInArenaCoins()
         {
             // The shipped arena store (shop 2): slot 1, 2 of goods 1001, 4 of 5 left, 30 arena coins (money type 3).
+            // The exchange opens on it (toggle1 starts on: the mall button's store type has no tab).
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string Mall = "ViewTree/TopLayer/MallShopView/";
             try
             {
                 Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_shangcheng");
                 Client.TapShown(Mall + "function/grid/3btn_menu_duihuan");
-                Client.TapShown(Mall + "duihuan/tab/scrollview/Grid/toggle1");
                 Transform slot = Client.Shown(Mall + "duihuan/StoreView/mainView/right/goodsListContainer/grid/01").transform;
                 Client.Frames(() => slot.Find("price").GetComponent<UILabel>().text == "30");
                 Assert.Equal("30", slot.Find("price").GetComponent<UILabel>().text);
@@ -106,13 +106,23 @@ namespace Game.Tests
         {
             // The shipped tower store (shop 4, money type 5): slot 2, 2 of goods 1001 at 150; the balance 120 (8.23).
             // Slot 1's buy (5.10 of shop 4) takes one of its 5 and leaves 80 (8.23). The tabs are one group: the arena's
-            // (toggle1, its one goods) between, then the tower's again, alone on.
+            // (toggle1, its one goods) between, then the tower's again, alone on. A mall that showed the arena's buy
+            // dialog before (destroyed on close) leaves it to the mall shown.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string Mall = "ViewTree/TopLayer/MallShopView/";
             const string tabs = Mall + "duihuan/tab/scrollview/Grid/";
             const string clone = Mall + "duihuan/StoreView/mainView/right/goodsListContainer/grid/01(Clone)";
             try
             {
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_shangcheng");
+                Client.TapShown(Mall + "function/grid/3btn_menu_duihuan");
+                Client.TapShown(tabs + "toggle1");
+                UILabel arena = Client.Shown(Mall + "duihuan/StoreView/mainView/right/goodsListContainer/grid/01/price").GetComponent<UILabel>();
+                Client.Frames(() => arena.text == "30");
+                Client.Tap(Mall + "duihuan/StoreView/mainView/right/goodsListContainer/grid/01");
+                Client.Shown(Mall + "duihuan/StoreView/alertView/btn_buy");
+                Client.Tap(Mall + "btn_close");
+                Client.Frames(() => EngineLoop.Find("ViewTree/TopLayer/MallShopView") == null);
                 Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_shangcheng");
                 Client.TapShown(Mall + "function/grid/3btn_menu_duihuan");
                 Client.TapShown(tabs + "toggle3");

@@ -20,7 +20,8 @@ namespace com.game.module.Store
 {
     /// <summary>
     /// Confirmation popup for one shop slot. It has one shared instance; the shop view binds it to
-    /// its "alertView" child once, and setCurrentGoods fills and shows it for the clicked slot.
+    /// its "alertView" child once a window, and setCurrentGoods fills and shows it for the clicked
+    /// slot.
     /// </summary>
     public class StoreShopAlertView : Singleton<StoreShopAlertView>
     {

@@ -43,8 +43,9 @@ namespace com.game.module.Store
         private UILabel lab_source;
 
         /// <summary>
-        /// Ensures the popup's Init runs only once, because Init adds click handlers and
-        /// containers.
+        /// Ensures the popup's Init runs only once for each window object, because Init adds click
+        /// handlers and containers; Init clears it, so a new window (the mall's, made anew on each
+        /// open) binds the popup to its own "alertView".
         /// </summary>
         private bool isInstantiationAlertView = false;
 
@@ -72,6 +73,7 @@ namespace com.game.module.Store
         }
         protected override void Init()
         {
+            isInstantiationAlertView = false;
             initView();
             initClick();
             initTextLanguage();
