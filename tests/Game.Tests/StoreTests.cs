@@ -41,6 +41,17 @@ namespace Game.Tests
                 Assert.Equal(2, item.count);
                 Assert.Equal("NPCShopView_100[279800]2/5", slot.Find("allNum").GetComponent<UILabel>().text);
                 view.CloseView();
+
+                // Opened again (a new window), the dialog is this window's and buys one more.
+                Singleton<ExperienceView>.Instance.CloseView();
+                EngineLoop.Frames(2);
+                ExperienceTests.Join(85, "ckb_jjkq");
+                UILabel left = Client.Shown("ViewTree/MiddleLayer/NPCShopView/duihuan/StoreView/mainView/right/goodsListContainer/grid/01/allNum").GetComponent<UILabel>();
+                Client.Frames(() => left.text == "NPCShopView_100[279800]2/5");
+                Client.TapShown("ViewTree/MiddleLayer/NPCShopView/duihuan/StoreView/mainView/right/goodsListContainer/grid/01");
+                Client.TapShown("ViewTree/MiddleLayer/NPCShopView/duihuan/StoreView/alertView/btn_buy");
+                Client.Frames(() => left.text == "NPCShopView_100[279800]1/5");
+                view.CloseView();
             }
             finally
             {

@@ -167,6 +167,7 @@ namespace com.game.module.Store
 
         protected override void Init()
         {
+            this.isInstantiationAlertView = false;
             this.initView();
             this.initClick();
             this.initTextLanguage();
@@ -218,8 +219,8 @@ namespace com.game.module.Store
 
         private void instanticationAlertView()
         {
-            // The alert view is set up only once per view instance; the flag guards against
-            // running Init twice.
+            // The alert view is set up only once per window (Init clears the flag: the window is
+            // made anew on each open); the flag guards against running Init twice.
             if (!this.isInstantiationAlertView)
             {
                 Singleton<StoreShopAlertView>.Instance.Init(NGUITools.FindChild(base.gameObject, "duihuan/StoreView/alertView"));
