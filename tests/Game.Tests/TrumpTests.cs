@@ -778,6 +778,42 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void ThePetGroupsReadBeforeTheFightMapBringThePetsOutThereOnceAndNoneInTheCity()
+        {
+            // This world sends 20011's pet groups (38.13) on entering, in the city, long before the bounty's fight (4.18) changes
+            // the map; its next fight there is the shipped one's, the map and then the groups.
+            string groups = Client.Shipped.Split('\n').First(line => line.StartsWith("reply 38.13 i32 1 u32 20011"));
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "push" + groups.Substring(5) + "\non 4.18\nreply 4.1 u32 20011 u8 1 u16 10 u16 10\nnext\nreply 4.1 u32 20011 u8 1 u16 10 u16 10\n" + groups + "\n");
+            var me = com.game.AppMap.Instance.me;
+            try
+            {
+                Client.Frames(() => LingBaoGroupMode.Instance.PetGroup.Count == 2);
+                EngineLoop.Frames(100);
+                Assert.Empty(me.PetList);
+                for (int fight = 0; fight < 2; fight++)
+                {
+                    Client.Tap("ViewTree/BaseLayer/MainView/topright/task/ScrollView/Grid/7/btn_renwu");
+                    Client.Frames(() => com.game.MapParser.Instance.MapId == 20011 && me.PetList.Count == 2 && me.PetList[0].GoBase != null);
+                    var pet = me.PetList[0];
+                    EngineLoop.Frames(100);
+                    Assert.Equal(new ulong[] { 7, 8 }, me.PetList.ConvertAll(p => p.GetVo().Id));
+                    Assert.Same(pet, me.PetList[0]);
+                    // The dummy felled, the copy is left for the city: the pets stay on the fight map.
+                    Client.Frames(() => com.game.AppMap.Instance.monsterList.Count == 1 && com.game.AppMap.Instance.monsterList[0].Controller?.AiController != null);
+                    Client.TapShown("ViewTree/BaseLayer/BattleView/skills/jineng/btn_jineng1");
+                    Client.Frames(() => com.game.MapParser.Instance.MapId == 10000 && Singleton<com.game.module.main.MainView>.Instance.IsOpened);
+                    EngineLoop.Frames(100);
+                    Assert.Null(EngineLoop.Find("402_7"));
+                }
+            }
+            finally
+            {
+                EndPetFight();
+                Client.Stop(server);
+            }
+        }
+
         private const string Books = "ViewTree/TopLayer/TrumpSkillUnderstandView/";
 
         /// <summary>Pet 7's skill part, then its learning window on learning (btn_learn) or understanding (btn_understand).</summary>

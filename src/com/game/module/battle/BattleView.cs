@@ -140,13 +140,13 @@ namespace com.game.module.battle
             Singleton<Com.Game.Module.Role.SkillMode>.Instance.dataUpdated -= OnPetsUpdated;
         }
 
-        /// <summary>The pets have changed (SkillMode's 3: the map's pet groups read, 38.13, or a switch, 38.24): the pets part draws the groups; a change read brings the fighting group's pets out (the screen's opening, sender null, brings none).</summary>
+        /// <summary>The pets have changed (SkillMode's 3: the map's pet groups read, 38.13, or a switch, 38.24): the pets part draws the groups and the fighting group's pets come out, on a change read or on the screen's opening (sender null) after the groups were read.</summary>
         private void OnPetsUpdated(object sender, int code)
         {
             if (code == 3 && Singleton<LingBaoGroupMode>.Instance.nowPetGroup > 0)
             {
                 PetView.UpdateGroup(true);
-                if (sender != null) AppMap.Instance.me.ResetAllPet();
+                AppMap.Instance.me.ResetAllPet();
             }
         }
 
@@ -191,6 +191,7 @@ namespace com.game.module.battle
             StopLeftTime();
             skillView.Hide();
             PetView.Hide();
+            Singleton<LingBaoGroupMode>.Instance.nowPetGroup = -1; // the fight's pet groups end with it: the next fight map's pets come out once, on their groups read (38.13)
             Singleton<Assets.Scripts.com.game.module.battle.SmallMapView>.Instance.CloseView();
             foreach (BattleViewNode node in Nodes)
             {
