@@ -144,6 +144,33 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void AFelledHeroCastsNothingTillHeStands()
+        {
+            // 3.20 refused: the hero felled by the boss lies dead past the countdown, and his skill fells no boss (4.19).
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped + "on 3.20\nreply 3.20 u16 77 u8 1 u64 10001 u16 10 u16 10\n", log);
+            try
+            {
+                Client.EnterWorld(server);
+                ExperienceTests.Join(45, "ckb_xshd");
+                Client.TapShown("ViewTree/MiddleLayer/WorldBossView/open/btn_start");
+                Client.Frames(() => MeVo.instance.CurHp == 0);
+                EngineLoop.Wait(11);
+                Client.Frames(() => log.ToString().Contains("request 3.20"));
+                Client.TapShown("ViewTree/BaseLayer/BattleView/skills/jineng/btn_jineng1");
+                EngineLoop.Wait(2);
+                Assert.Equal(0ul, MeVo.instance.CurHp);
+                Assert.DoesNotContain("request 4.19", log.ToString());
+            }
+            finally
+            {
+                Singleton<BossView>.Instance.CloseView();
+                Singleton<ExperienceView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
         /// <summary>The felled hero's boss part counts 10 s down at <paramref name="revive"/> and asks 3.20, whose answer stands him again.</summary>
         public static void FallsAndStandsAgain(string revive, StringWriter log)
         {

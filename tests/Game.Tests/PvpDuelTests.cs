@@ -162,6 +162,8 @@ namespace Game.Tests
             }
             finally
             {
+                // The second duel's robot (9000000 of attack) goes with this world: it hit the next test's hero as his entry loaded the city.
+                AppMap.Instance.remove(AppMap.Instance.GetPlayer("20001"));
                 Singleton<PvPDuelResultView>.Instance.CloseView();
                 Singleton<PVPDuelView>.Instance.CloseView();
                 Client.Stop(server);

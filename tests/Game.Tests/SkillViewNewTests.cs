@@ -40,6 +40,36 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheWindowsHurtPercentIsWhatAHitDeals()
+        {
+            // data_per in hundredths of a percent: 10001's 10000 shows as 100% (10002's 12000 as 120%), and the
+            // world boss's 300201 (10000) hits the hero (52000 HP, 900 defence) for its whole 20000 less 900.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string view = "ViewTree/MiddleLayer/SkillView/";
+            try
+            {
+                Client.Frames(() => MeVo.instance.skills.Contains(10001));
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_jineng");
+                Client.Frames(() => EngineLoop.Find(view + "gr_currAttr/lab_attr(Clone)#3")?.GetComponent<UILabel>().text.Contains("%") == true);
+                Assert.Equal("[8F602F]SkillViewNormal_400：[-][4E321E]100%[-]", EngineLoop.Find(view + "gr_currAttr/lab_attr(Clone)#3").GetComponent<UILabel>().text);
+                Assert.Equal("[8F602F]SkillViewNormal_900：[-][4E321E]120%[-]", EngineLoop.Find(view + "gr_nextAttr/lab_attr(Clone)#3").GetComponent<UILabel>().text);
+                Singleton<SkillNewView>.Instance.CloseView();
+
+                ExperienceTests.Join(45, "ckb_xshd");
+                Client.TapShown("ViewTree/MiddleLayer/WorldBossView/open/btn_start");
+                Client.Frames(() => MeVo.instance.CurHp < 52000);
+                Assert.Equal(32900ul, MeVo.instance.CurHp);
+            }
+            finally
+            {
+                Singleton<SkillNewView>.Instance.CloseView();
+                Singleton<Com.Game.Module.Boss.BossView>.Instance.CloseView();
+                Singleton<ExperienceView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheOneKeyUpgradeRaisesTheSkillToItsLastLevel()
         {
             // The shipped skill 10001; its one-key upgrade (13.6) gives 10002, its last level.

@@ -121,10 +121,10 @@ namespace com.u3d.bases.controller
             return index >= 0 && index < LearnedSkillList.Count && LearnedSkillList[index] != 0 && LeftCdTimes[index] <= 0;
         }
 
-        /// <summary>Casts the skill of a slot when its cooldown is over; gives the cooldown started, 0 when nothing was cast.</summary>
+        /// <summary>Casts the skill of a slot when its cooldown is over and the caster is not in the death state (till he stands); gives the cooldown started, 0 when nothing was cast.</summary>
         public float RequestUseSkill(int index)
         {
-            if (!IsSkillCdReady(index))
+            if (!IsSkillCdReady(index) || MeController.ACTControler?.State == ActionState.DEATH)
             {
                 return 0;
             }
@@ -141,7 +141,7 @@ namespace com.u3d.bases.controller
 
         /// <summary>
         /// A skill's hit: each living enemy that it reaches (cover_height, DamageCheck) loses the
-        /// caster's attack times the skill's data_per percent, less its defence, at least 1 (a player's
+        /// caster's attack times the skill's data_per hundredths of a percent, less its defence, at least 1 (a player's
         /// crystal shield that covers him takes it instead, CrystalShieldMgr.CheckAbsorb); one left
         /// with none dies (its attack controller plays the death). The skill's buff goes on each
         /// enemy that outlives the hit (buff_target 5) or on the caster (1). The local player's hits
@@ -164,7 +164,7 @@ namespace com.u3d.bases.controller
                     continue;
                 }
                 BaseRoleVo vo = enemy.GetVo() as BaseRoleVo;
-                ulong att = me.Att * (ulong)skillVo.data_per / 100;
+                ulong att = me.Att * (ulong)skillVo.data_per / 10000;
                 ulong hurt = att > vo.DefP + 1 ? att - vo.DefP : 1;
                 hurts.Add(DamageCheck.Instance.GetSkillPDamage(vo, MeController.Me as ActionDisplay, hurt, (uint)skillVo.id));
                 if (MeController.Me == AppMap.Instance.me)
