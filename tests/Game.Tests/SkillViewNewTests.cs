@@ -65,6 +65,8 @@ namespace Game.Tests
                 Singleton<SkillNewView>.Instance.CloseView();
                 Singleton<Com.Game.Module.Boss.BossView>.Instance.CloseView();
                 Singleton<ExperienceView>.Instance.CloseView();
+                // The boss's attempts asked here (22.1) go with this world: a later sign-in's experience list has not asked them.
+                Singleton<Com.Game.Module.Boss.BossMode>.Instance.RestTimes = 0;
                 Client.Stop(server);
             }
         }
