@@ -64,9 +64,12 @@ namespace Game.Tests
         public void TheMallsArenaStoreShowsItsGoodsPricedInArenaCoins()
         {
             // The shipped arena store (shop 2): slot 1, 2 of goods 1001, 4 of 5 left, 30 arena coins (money type 3).
-            // The exchange opens on it (toggle1 starts on: the mall button's store type has no tab).
+            // The exchange opens on it (toggle1 starts on: the mall button's store type has no tab). Its buy (5.10 of
+            // shop 2) takes one of the 4 and the 30 of the 50 arena coins (3.5: 20 left), the slot not sold out.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             const string Mall = "ViewTree/TopLayer/MallShopView/";
+            PShopItem item = null;
+            ushort left = 0;
             try
             {
                 Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_shangcheng");
@@ -76,10 +79,20 @@ namespace Game.Tests
                 Assert.Equal("30", slot.Find("price").GetComponent<UILabel>().text);
                 Assert.Equal("900007", slot.Find("jb").GetComponent<UISprite>().spriteName);
                 Assert.Equal("StoreShopView_200[279800]4/5", slot.Find("allNum").GetComponent<UILabel>().text);
+                item = Singleton<StoreMode>.Instance.GetStoreItems(StoreShopConst.StoreType.SHOPTYPE_ARENA)[0];
+                left = item.count;
+                UILabel balance = EngineLoop.Find(Mall + "duihuan/StoreView/mainView/moneyValue").GetComponent<UILabel>();
+                Assert.Equal("50", balance.text);
+                Client.Tap(Mall + "duihuan/StoreView/mainView/right/goodsListContainer/grid/01");
+                Client.TapShown(Mall + "duihuan/StoreView/alertView/btn_buy");
+                Client.Frames(() => balance.text == "20");
+                Assert.Equal("StoreShopView_200[279800]3/5", slot.Find("allNum").GetComponent<UILabel>().text);
+                Assert.False(NGUITools.FindInChild<UISprite>(slot.gameObject, "sellout").gameObject.activeSelf);
                 Client.Tap(Mall + "btn_close");
             }
             finally
             {
+                if (item != null) item.count = left;
                 Client.Stop(server);
             }
         }
