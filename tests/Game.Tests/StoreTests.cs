@@ -15,7 +15,7 @@ namespace Game.Tests
         public void TheNpcShopShowsItsGoodsWithTheirPricesAndABuyTakesOneFromTheStock()
         {
             // The shipped NPC shop (type 9), 2 refreshes at 20 diamonds; slot 1: 5 of goods 1001, 3 of 5 left,
-            // 10 diamonds. The experience screen's third tab lists the shop (85).
+            // 10 diamonds. The experience screen's third tab lists the shop (85). Each buy shows its 10 diamonds spent (3.5).
             GameServer.Server server = Client.Serve(Client.Shipped);
             try
             {
@@ -40,6 +40,7 @@ namespace Game.Tests
                 Client.Frames(() => item.count < 3);
                 Assert.Equal(2, item.count);
                 Assert.Equal("NPCShopView_100[279800]2/5", slot.Find("allNum").GetComponent<UILabel>().text);
+                Client.Frames(() => view.gameObject.transform.Find("duihuan/StoreView/mainView/temp/moneyValue").GetComponent<UILabel>().text == "1190");
                 view.CloseView();
 
                 // Opened again (a new window), the dialog is this window's and buys one more.
@@ -51,6 +52,7 @@ namespace Game.Tests
                 Client.TapShown("ViewTree/MiddleLayer/NPCShopView/duihuan/StoreView/mainView/right/goodsListContainer/grid/01");
                 Client.TapShown("ViewTree/MiddleLayer/NPCShopView/duihuan/StoreView/alertView/btn_buy");
                 Client.Frames(() => left.text == "NPCShopView_100[279800]1/5");
+                Client.Frames(() => EngineLoop.Find("ViewTree/MiddleLayer/NPCShopView/duihuan/StoreView/mainView/temp/moneyValue").GetComponent<UILabel>().text == "1180");
                 view.CloseView();
             }
             finally
