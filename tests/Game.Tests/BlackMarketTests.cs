@@ -12,7 +12,8 @@ namespace Game.Tests
         [Fact]
         public void BlackMarketOpensWithTheServersOffersAndABuyMarksTheOfferSoldOut()
         {
-            // The shipped world: 500 coins; offers at slot 4 (2 of item 1001 for 100) and 5; buying slot 4 succeeds.
+            // The shipped world: 500 coins; offers at slot 4 (2 of item 1001 for 100) and 5; buying slot 4 succeeds
+            // and pays its 100 coins (70.1: 400).
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
@@ -35,8 +36,10 @@ namespace Game.Tests
                 ConfirmView alert = ConfirmMgr.Instance.CurrentConfirmView;
                 Assert.Equal("BlackMarketView_500", alert.labTips.text);
                 EngineLoop.click(alert.btnOk.gameObject);
-                Client.Frames(() => !mode.posInfo[0].canBuy);
+                UILabel coins = view.gameObject.transform.Find("window/bottom/moneyValue").GetComponent<UILabel>();
+                Client.Frames(() => !mode.posInfo[0].canBuy && coins.text == "400");
                 Assert.False(mode.posInfo[0].canBuy);
+                Assert.Equal("400", coins.text);
                 Client.Tap("ViewTree/MiddleLayer/BlackMarketView/window/btn_close");
                 Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
             }

@@ -28,8 +28,10 @@ namespace Game.Tests
 
                 Client.Tap("ViewTree/TopLayer/MallShopView/mall/scrollView/grid/1:7");
                 Client.Tap("ViewTree/TopLayer/MallShopView/mall/buyMall/window/btn_buy");
-                Client.Frames(() => Singleton<MallMode>.Instance.GetLimitGoods(2, 7).count == 4);
+                UILabel diamonds = Client.Shown("ViewTree/TopLayer/MoneyView/lingshi/value").GetComponent<UILabel>();
+                Client.Frames(() => Singleton<MallMode>.Instance.GetLimitGoods(2, 7).count == 4 && diamonds.text == "1100");
                 Assert.EndsWith("[279800]4/10[-]", row.Find("desc").GetComponent<UILabel>().text);
+                Assert.Equal("1100", diamonds.text); // its 100 diamonds paid (3.5)
                 Singleton<MallShopView>.Instance.CloseView();
             }
             finally

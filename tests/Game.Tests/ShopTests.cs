@@ -8,10 +8,11 @@ namespace Game.Tests
     public class ShopTests
     {
         [Fact]
-        public void ShopEntranceListsTheGoodsTheServerSells()
+        public void ShopEntranceListsTheGoodsTheServerSellsAndABuyPaysItsDiamonds()
         {
             // The shipped shop type 1 sells entry 3: item 1001 for 25 of money type 1 (and entry 4); the
-            // experience screen's third tab lists the points shop (155).
+            // experience screen's third tab lists the points shop (155). Its buy (5.19) pays 25 of the 1200
+            // diamonds that the money bar shows (3.5).
             GameServer.Server server = Client.Serve(Client.Shipped);
             const string view = "ViewTree/MiddleLayer/ShopView";
             const string row = view + "/duihuan/StoreView/mainView/right/goodsListContainer/grid/0";
@@ -26,6 +27,13 @@ namespace Game.Tests
                 Assert.Equal("25", EngineLoop.Find(row + "/price").GetComponent<UILabel>().text);
                 Assert.Equal("item_1001", EngineLoop.Find(row + "/mz").GetComponent<UILabel>().text);
                 Assert.False(EngineLoop.Find(row + "/task").activeSelf);
+
+                UILabel diamonds = Client.Shown("ViewTree/TopLayer/MoneyView/lingshi/value").GetComponent<UILabel>();
+                Assert.Equal("1200", diamonds.text);
+                Client.Tap(row);
+                Client.TapShown("ViewTree/TopUILabyer/FastBuyView/window/btn_buy");
+                Client.Frames(() => diamonds.text == "1175");
+                Assert.Equal("1175", diamonds.text);
             }
             finally
             {

@@ -57,8 +57,10 @@ namespace Game.Tests
 
                 Client.Tap("ViewTree/MiddleLayer/VIPView/right/btn_get");
                 var pack = Singleton<com.game.module.Mall.MallMode>.Instance.getPlimitgoods(3)[4];
-                Client.Frames(() => pack.count == 0);
+                UILabel diamonds = Client.Shown("ViewTree/TopLayer/MoneyView/lingshi/value").GetComponent<UILabel>();
+                Client.Frames(() => pack.count == 0 && diamonds.text == "400");
                 Assert.False(right.Find("btn_get").gameObject.activeInHierarchy);
+                Assert.Equal("400", diamonds.text); // its 800 of the 1200 diamonds paid (3.5)
                 view.CloseView();
             }
             finally
