@@ -22,15 +22,16 @@ namespace Game.Tests
                 Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_jineng");
                 Client.Frames(() => view.IsOpened && view.FindInChild<UILabel>("lab_skillName").text != "");
 
-                // The first learned skill is shown; its upgrade costs nothing and needs level 2.
-                Assert.EndsWith("skill_10001", view.FindInChild<UILabel>("lab_skillName").text);
-                Assert.EndsWith("skill_10001", view.FindInChild<UILabel>("rightBG/panel/gr_skillList/item(Clone)/gr_nameContainer/lab_skillName").text);
+                // The first learned skill is shown at its level 1, the next at 2; its upgrade costs nothing and needs level 2.
+                Assert.Equal("Lv.1 skill_10001", view.FindInChild<UILabel>("lab_skillName").text);
+                Assert.Equal("Lv.1 skill_10001", view.FindInChild<UILabel>("rightBG/panel/gr_skillList/item(Clone)/gr_nameContainer/lab_skillName").text);
+                Assert.Equal("[8F602F]SkillViewNormal_600：[-][4E321E]2[-]", view.FindInChild<UILabel>("gr_nextAttr/lab_attr(Clone)").text);
                 Client.Tap("ViewTree/MiddleLayer/SkillView/btnGrid/btn_upgrade");
                 Client.Frames(() => MeVo.instance.skills.Contains(10002));
 
                 Assert.DoesNotContain(10001u, MeVo.instance.skills);
                 Client.Frames(() => view.FindInChild<UILabel>("lab_skillName").text.EndsWith("skill_10002"));
-                Assert.EndsWith("skill_10002", view.FindInChild<UILabel>("lab_skillName").text);
+                Assert.Equal("Lv.2 skill_10002", view.FindInChild<UILabel>("lab_skillName").text);
             }
             finally
             {
