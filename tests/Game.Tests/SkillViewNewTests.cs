@@ -32,6 +32,7 @@ namespace Game.Tests
                 Assert.DoesNotContain(10001u, MeVo.instance.skills);
                 Client.Frames(() => view.FindInChild<UILabel>("lab_skillName").text.EndsWith("skill_10002"));
                 Assert.Equal("Lv.2 skill_10002", view.FindInChild<UILabel>("lab_skillName").text);
+                Assert.False(Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.IsOpened);
             }
             finally
             {
@@ -114,6 +115,7 @@ namespace Game.Tests
                 Client.Frames(() => view.FindInChild<UILabel>("lab_skillName").text == "Lv.2 refine_7002");
                 Assert.Equal("Lv.2 refine_7002", view.FindInChild<UILabel>("lab_skillName").text);
                 Assert.Equal(new[] { 7002u }, MeVo.instance.refineSkills);
+                Assert.False(Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.IsOpened);
             }
             finally
             {

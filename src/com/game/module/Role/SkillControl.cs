@@ -109,6 +109,7 @@ namespace Com.Game.Module.Role
 
 		private void Fun_13_5(INetData data)
 		{
+			Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.CloseView();
 			SkillStudyMsg_13_5 msg = new SkillStudyMsg_13_5();
 			msg.read(data.GetMemoryStream());
 			if (msg.code != 0) ErrorCodeManager.ShowError(msg.code);
@@ -149,6 +150,7 @@ namespace Com.Game.Module.Role
 
 		private void Fun_13_22(INetData data)
 		{
+			Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.CloseView();
 			SkillUpgradeRefineMsg_13_22 msg = new SkillUpgradeRefineMsg_13_22();
 			msg.read(data.GetMemoryStream());
 			if (msg.code != 0)
