@@ -13,7 +13,7 @@ namespace Game.Tests
         public void BlackMarketOpensWithTheServersOffersAndABuyMarksTheOfferSoldOut()
         {
             // The shipped world: 500 coins; offers at slot 4 (2 of item 1001 for 100) and 5; buying slot 4 succeeds
-            // and pays its 100 coins (70.1: 400).
+            // and pays its 100 coins (70.1: 400), slot 5 its 300 (200).
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
@@ -40,6 +40,14 @@ namespace Game.Tests
                 Client.Frames(() => !mode.posInfo[0].canBuy && coins.text == "400");
                 Assert.False(mode.posInfo[0].canBuy);
                 Assert.Equal("400", coins.text);
+                // Slot 5 (1 of 1002 for 300) has its own answer: its row sold out, 200 of the 500. The redrawn
+                // rows come after the hidden ones (BlackMarketView.UpdateGrid adds rows anew): the shown one is 1#1.
+                EngineLoop.click(Client.Shown("ViewTree/MiddleLayer/BlackMarketView/window/part1/ScrollView/Grid/1#1"));
+                EngineLoop.Frames(2);
+                EngineLoop.click(ConfirmMgr.Instance.CurrentConfirmView.btnOk.gameObject);
+                Client.Frames(() => !mode.posInfo[1].canBuy && coins.text == "200");
+                Assert.False(mode.posInfo[1].canBuy);
+                Assert.Equal("200", coins.text);
                 Client.Tap("ViewTree/MiddleLayer/BlackMarketView/window/btn_close");
                 Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
             }

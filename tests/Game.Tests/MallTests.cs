@@ -32,10 +32,16 @@ namespace Game.Tests
                 Client.Frames(() => Singleton<MallMode>.Instance.GetLimitGoods(2, 7).count == 4 && diamonds.text == "1100");
                 Assert.EndsWith("[279800]4/10[-]", row.Find("desc").GetComponent<UILabel>().text);
                 Assert.Equal("1100", diamonds.text); // its 100 diamonds paid (3.5)
-                Singleton<MallShopView>.Instance.CloseView();
+                // Goods 8 (3 of 5 left, 300 diamonds) has its own answer: its row 2/5, goods 7's kept, 900 of the 1200.
+                Client.Tap("ViewTree/TopLayer/MallShopView/mall/scrollView/grid/2:8");
+                Client.Tap("ViewTree/TopLayer/MallShopView/mall/buyMall/window/btn_buy");
+                Client.Frames(() => Singleton<MallMode>.Instance.GetLimitGoods(2, 8).count == 2 && diamonds.text == "900");
+                Assert.EndsWith("[279800]2/5[-]", shop.Find("mall/scrollView/grid/2:8/desc").GetComponent<UILabel>().text);
+                Assert.EndsWith("[279800]4/10[-]", row.Find("desc").GetComponent<UILabel>().text);
             }
             finally
             {
+                Singleton<MallShopView>.Instance.CloseView();
                 Client.Stop(server);
             }
         }

@@ -12,7 +12,7 @@ namespace Game.Tests
         {
             // The shipped shop type 1 sells entry 3: item 1001 for 25 of money type 1 (and entry 4); the
             // experience screen's third tab lists the points shop (155). Its buy (5.19) pays 25 of the 1200
-            // diamonds that the money bar shows (3.5).
+            // diamonds that the money bar shows (3.5), entry 4's its 40.
             GameServer.Server server = Client.Serve(Client.Shipped);
             const string view = "ViewTree/MiddleLayer/ShopView";
             const string row = view + "/duihuan/StoreView/mainView/right/goodsListContainer/grid/0";
@@ -34,6 +34,11 @@ namespace Game.Tests
                 Client.TapShown("ViewTree/TopUILabyer/FastBuyView/window/btn_buy");
                 Client.Frames(() => diamonds.text == "1175");
                 Assert.Equal("1175", diamonds.text);
+                // Entry 4 (row 1, item 400027 for 40) has its own answer: 1160 of the 1200.
+                Client.Tap(row.Replace("grid/0", "grid/1"));
+                Client.TapShown("ViewTree/TopUILabyer/FastBuyView/window/btn_buy");
+                Client.Frames(() => diamonds.text == "1160");
+                Assert.Equal("1160", diamonds.text);
             }
             finally
             {
