@@ -177,5 +177,56 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void TheExchangesOtherStoresShowTheirOwnGoodsAndABuySpendsTheirOwnBalance()
+        {
+            // The shipped exchange's other tabs, each after the arena's (toggle1: 2 of goods 1001 at 30, 50 held), list
+            // two goods of their own shop: the PVP duel store (toggle2, shop 6: slot 1, 1 of goods 1002 at 2 of the 5
+            // dragon cards, 36.12), the expedition store (toggle4, shop 3: 1 of 100001 at 20 of the 60 expedition coins,
+            // 3.5), the liveness store (toggle6, shop 8: 1 of 400027 at 300 of the 1200 liveness coins, 53.0) and the
+            // cross team duel store (toggle7, function 219 open: 2 of 100001 at 40 of the 120 cross coins, 93.2). Slot
+            // 1's buy (5.10 of its shop) leaves 3, 40, 900 and 80.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string Mall = "ViewTree/TopLayer/MallShopView/";
+            const string tabs = Mall + "duihuan/tab/scrollview/Grid/";
+            const string grid = Mall + "duihuan/StoreView/mainView/right/goodsListContainer/grid/";
+            var stores = new (string tab, StoreShopConst.StoreType type, string goods, string price, string icon, string held, string left)[]
+            {
+                ("toggle2", StoreShopConst.StoreType.SHOPTYPE_PVPDUEL, "item_1002 ×1", "2", "900011", "5", "3"),
+                ("toggle4", StoreShopConst.StoreType.SHOPTYPE_YUANZHENG, "item_100001 ×1", "20", "900019", "60", "40"),
+                ("toggle6", StoreShopConst.StoreType.SHOPTYPE_LIVENESS, "item_400027 ×1", "300", "900015", "1200", "900"),
+                ("toggle7", StoreShopConst.StoreType.SHOPTYPE_CTD, "item_100001 ×2", "40", "900037", "120", "80"),
+            };
+            var bought = new System.Collections.Generic.List<(PShopItem item, ushort count)>();
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_shangcheng");
+                Client.TapShown(Mall + "function/grid/3btn_menu_duihuan");
+                UILabel name = Client.Shown(grid + "01/mz").GetComponent<UILabel>();
+                UILabel balance = EngineLoop.Find(Mall + "duihuan/StoreView/mainView/moneyValue").GetComponent<UILabel>();
+                foreach (var store in stores)
+                {
+                    Client.Frames(() => name.text == "item_1001 ×2" && balance.text == "50");
+                    Client.TapShown(tabs + store.tab);
+                    Client.Frames(() => name.text == store.goods && balance.text == store.held);
+                    Assert.Equal(store.price, EngineLoop.Find(grid + "01/price").GetComponent<UILabel>().text);
+                    Assert.Equal(store.icon, EngineLoop.Find(grid + "01/jb").GetComponent<UISprite>().spriteName);
+                    Assert.Equal(2, Singleton<StoreMode>.Instance.GetStoreItems(store.type).Count);
+                    PShopItem item = Singleton<StoreMode>.Instance.GetStoreItems(store.type)[0];
+                    bought.Add((item, item.count));
+                    Client.Tap(grid + "01");
+                    Client.TapShown(Mall + "duihuan/StoreView/alertView/btn_buy");
+                    Client.Frames(() => balance.text == store.left);
+                    Client.Tap(tabs + "toggle1");
+                }
+                Client.Tap(Mall + "btn_close");
+            }
+            finally
+            {
+                foreach (var b in bought) b.item.count = b.count;
+                Client.Stop(server);
+            }
+        }
     }
 }
