@@ -21,12 +21,12 @@ namespace Game.Tests
             {
                 Client.EnterWorld(server);
                 Client.TapShown(tip);
+                EngineLoop.Wait(2.1f);
+                Assert.False(EngineLoop.Find(tip).activeSelf);
                 Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
                 Client.Frames(() => log.ToString().Contains("reply 8.55"));
                 Assert.Contains("request 8.54 (2102), 8 body bytes", log.ToString());
                 Assert.Equal(20002ul, Singleton<MPAutomaticKillMode>.Instance.inviteId);
-                EngineLoop.Wait(2.1f);
-                Assert.False(EngineLoop.Find(tip).activeSelf);
                 Client.Frames(() => com.game.MapParser.Instance.MapId == 98101 && EngineLoop.Find("ViewTree/BaseLayer/BattleView/MPAutomaticKillFight")?.activeInHierarchy == true);
                 Assert.False(Singleton<MPAutomaticKillMode>.Instance.isMyCopyMap);
                 Assert.False(EngineLoop.Find("ViewTree/BaseLayer/BattleView/MPAutomaticKillFight/btn_add").activeSelf);
