@@ -133,6 +133,7 @@ namespace Game.Tests
             {
                 Client.EnterWorld(server);
                 ExperienceTests.Join(45, "ckb_xshd");
+                Client.Frames(() => EngineLoop.Find("ViewTree/MiddleLayer/WorldBossView/bar_hp/lab")?.GetComponent<UILabel>().text == "2500/10000"); // this world's boss, alive
                 Client.TapShown("ViewTree/MiddleLayer/WorldBossView/open/btn_start");
                 FallsAndStandsAgain("ViewTree/BaseLayer/BattleView/BossTipsView/revive", log);
             }
@@ -154,6 +155,7 @@ namespace Game.Tests
             {
                 Client.EnterWorld(server);
                 ExperienceTests.Join(45, "ckb_xshd");
+                Client.Frames(() => EngineLoop.Find("ViewTree/MiddleLayer/WorldBossView/bar_hp/lab")?.GetComponent<UILabel>().text == "2500/10000"); // this world's boss, alive
                 Client.TapShown("ViewTree/MiddleLayer/WorldBossView/open/btn_start");
                 Client.Frames(() => MeVo.instance.CurHp == 0);
                 EngineLoop.Wait(11);

@@ -190,6 +190,7 @@ namespace Game.Tests
                 Client.Tap("ViewTree/BaseLayer/MainView/left/btn_fuben");
                 Screen.Opened(ViewLayer.MiddleLayer, "CopyPointView");
                 Client.Tap("ViewTree/MiddleLayer/CopyView/chapters/grid/1");
+                Client.Frames(() => EngineLoop.Find(Points + "boxes/box1/hhhd").activeInHierarchy);
                 Assert.True(EngineLoop.Find(Points + "boxes/box1/hhhd").activeInHierarchy);
 
                 Client.Tap(Points + "boxes/box1");

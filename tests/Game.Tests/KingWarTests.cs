@@ -112,6 +112,7 @@ namespace Game.Tests
                     Assert.True(Vector3.Distance(shields.getItem(20003).pos, AppMap.Instance.GetPlayer("20003").GoBase.transform.position) < 0.5f); // round him
                     Assert.NotNull(shields.getItem(MeVo.instance.Id));
                     Client.Frames(() => shields.getItem(MeVo.instance.Id) == null && shields.getItem(20003) == null);
+                    Client.Frames(() => log.ToString().Contains("request 13.17 "));
                     Assert.Contains("request 13.17 ", log.ToString());
                 }
             }

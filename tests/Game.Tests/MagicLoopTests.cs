@@ -85,7 +85,8 @@ namespace Game.Tests
             {
                 Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
                 Client.Tap("ViewTree/BaseLayer/MainView/gongneng/grid/btnMagicLoop");
-                Client.TapShown(view + "left/circle/points/3");
+                Client.Frames(() => EngineLoop.Find(view + "right/info/progress/value")?.GetComponent<UILabel>().text == "10/10");
+                Client.Tap(view + "left/circle/points/3");
                 Assert.True(EngineLoop.Find(view + "right/info/awaken/used").activeSelf);
                 Client.Tap(view + "right/info/btn_upgrade");
                 Client.Frames(() => !EngineLoop.Find(view + "right/info/awaken/used").activeSelf);
