@@ -25,6 +25,8 @@ namespace Game.Tests
         public static string Shipped => GameServer.Script.Read(Path.Combine(ResFolder.Path, "world.txt"));
 
         private static Main main;
+        /// <summary>The answers to the harness's own request 255.255 (no control's) that the client has handled.</summary>
+        private static int settled;
 
         public static GameServer.Server Serve(string script, TextWriter log = null, int httpPort = 0)
         {
@@ -33,13 +35,14 @@ namespace Game.Tests
                 Directory.SetCurrentDirectory(Path.GetDirectoryName(ResFolder.Path));
                 main = new GameObject("AppStart").AddComponent<AppStart>().GetComponent<Main>();
                 EngineLoop.Frame();
+                main.addCMD("65535", data => settled++);
                 // The entry's welcome opens at the session's first sign-in only, so no test's: under the host's taps its mask
                 // lets them by, and the first close (a CloseAllView) walks the player to the main task's NPC, whose dialog opens mid-test.
                 typeof(com.game.module.map.MapControl).GetField("_welcomeShown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Singleton<com.game.module.map.MapControl>.Instance, true);
             }
             main.gameObject.SetActive(true);
             AppNet.main = main;
-            GameServer.Server server = new GameServer.Server(GameServer.Script.Parse(script), log ?? new StringWriter());
+            GameServer.Server server = new GameServer.Server(GameServer.Script.Parse(script + "\non 255.255\nreply 255.255\n"), log ?? new StringWriter());
             server.Start(0, httpPort);
             AppNet.ip = "127.0.0.1";
             AppNet.port = server.Port;
@@ -54,7 +57,7 @@ namespace Game.Tests
             Frames(() => connected);
         }
 
-        /// <summary>Signs in as LoginView does and waits for the main screen, the player on the map and the pushes of the entry.</summary>
+        /// <summary>Signs in as LoginView does and waits till the entry is whole: the main screen, the player on the map, and the sign-in's and the entry's answers and pushes handled.</summary>
         public static void EnterWorld(GameServer.Server server)
         {
             ServerInfo info = new ServerInfo { Id = 1, Name = "Local", IP = "127.0.0.1", Port = server.Port };
@@ -72,12 +75,29 @@ namespace Game.Tests
             // Its partner too (a proposal accepted, 61.21): this sign-in's role enters single, as the shipped world's.
             com.game.vo.MeVo.instance.loveState = LoveState.SingleDog; com.game.vo.MeVo.instance.loveId = 0; com.game.vo.MeVo.instance.loveName = string.Empty;
             Singleton<LoginControl>.Instance.Login("tester", info);
-            // The team copies' button too (49.13, answering the entry's 49.1): its showing closes the function grid, which a test's first taps may open.
-            Frames(() => Singleton<MainView>.Instance.IsOpened && AppMap.Instance.me != null && EngineLoop.Find("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_62")?.activeInHierarchy == true);
-            for (int i = 0; i < 20; i++)
+            // The map's main screen and the player on it, then every answer and push that the entry brings: the team copies'
+            // button among them (49.13, answering the entry's 49.1), whose showing closes the function grid that a test's first taps may open.
+            Frames(() => Singleton<MainView>.Instance.IsOpened && AppMap.Instance.me != null);
+            Settle(server);
+        }
+
+        /// <summary>
+        /// Runs frames till the client has handled the answer to each request it sent, and those answers' handlers sent no
+        /// more. The server answers one connection's requests in order, so the answer to a 255.255 sent now comes after
+        /// theirs; two in a row with no other request logged before them say that nothing is left.
+        /// </summary>
+        public static void Settle(GameServer.Server server)
+        {
+            TextWriter log = (TextWriter)Reach.Get(server, "log");
+            Func<int> asked = () => { lock (log) return log.ToString().Split("\nrequest ").Length; };
+            for (int quiet = 0, before = asked(); quiet < 2;)
             {
-                EngineLoop.Frame();
-                Thread.Sleep(2);
+                int handled = settled;
+                AppNet.gameNet.send(new MemoryStream(), 255, 255);
+                Frames(() => settled > handled);
+                int now = asked();
+                quiet = now == before + 1 ? quiet + 1 : 0;
+                before = now;
             }
         }
 
