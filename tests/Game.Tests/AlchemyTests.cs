@@ -47,6 +47,7 @@ namespace Game.Tests
                 Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_lianbaolu");
                 Client.TapShown("ViewTree/MiddleLayer/Alchemy/function/chb_menu_temper");
                 Client.TapShown(Left + "btn_up");
+                Client.Frames(() => !EngineLoop.Find(Left + "btn_up").activeSelf);
                 Client.TapShown(Left + "btnxl/btn_polish");
                 UILabel kept = EngineLoop.Find(Left + "equipInfo/attribute/xilian/lock0/attribute1").GetComponent<UILabel>();
                 UILabel rolled = EngineLoop.Find(Left + "equipInfo/attribute/xilian/lock0/attribute2").GetComponent<UILabel>();

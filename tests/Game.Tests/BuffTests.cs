@@ -20,15 +20,16 @@ namespace Game.Tests
             try
             {
                 List<int> codes = new List<int>();
-                Singleton<BuffMode>.Instance.dataUpdated += (sender, code) => codes.Add(code);
+                float handled = 0;
+                Singleton<BuffMode>.Instance.dataUpdated += (sender, code) => { codes.Add(code); if (code == Singleton<BuffMode>.Instance.UPDATE_ME_BUFF) handled = Time.realtimeSinceStartup; };
                 Client.EnterWorld(server);
                 Client.Frames(() => codes.Contains(Singleton<BuffMode>.Instance.UPDATE_ME_BUFF));
 
                 BuffData buff = Assert.Single(MeVo.instance.Buffer);
                 Assert.Equal(110001u, buff.id);
-                // A timed buff's seconds become milliseconds, and its end is that far from now.
+                // A timed buff's seconds become milliseconds, and its end is that far from its coming.
                 Assert.Equal(30000u, buff.pBuff.val);
-                Assert.InRange(buff.endTime - Time.realtimeSinceStartup, 29f, 30.01f);
+                Assert.InRange(buff.endTime - handled, 29f, 30.01f);
                 // A buff of the whole game (id 110000 on): the main screen's buff icon lists it.
                 Client.Tap("ViewTree/BaseLayer/MainView/topleft/buff/buffIcon");
                 Assert.Equal("[279800]buff_110001[-]", Singleton<GlobalBuffView>.Instance.FindInChild<ItemAsynCreater>("list/panel/grid").itemList[0].transform.Find("lab_name").GetComponent<UILabel>().text);

@@ -169,6 +169,7 @@ namespace Game.Tests
                 Client.TapShown("ViewTree/MiddleLayer/CopyDetailView/btn_fast_fight1");
                 Client.TapShown("ViewTree/ConfirmView2(Clone)/tanchuang1/btn_queding");
                 Client.Frames(() => log.ToString().Contains("reply 8.15"));
+                Client.Settle(server);
                 EngineLoop.Wait(1);
                 Assert.False(Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.IsOpened);
                 Client.Tap("ViewTree/MiddleLayer/CopyDetailView/btn_close");
