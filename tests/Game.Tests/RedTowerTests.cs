@@ -21,7 +21,11 @@ namespace Game.Tests
                 Client.Frames(() => Singleton<ExperienceMode>.Instance.Infos != null);
                 Client.TapShown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_189");
                 string minutes = "01" + LanguageManager.GetWord("RedTowerView_900");
-                Client.Frames(() => view.IsOpened && view.FindInChild<UILabel>("item/time").text.Contains(minutes + "39"));
+                // The window open and the answer to its 88.1 handled, then its countdown's first second: till then the countdown
+                // of an earlier opening (another test's) ticks on, on the same label.
+                Client.Frames(() => view.IsOpened);
+                Client.Settle(server);
+                Client.Frames(() => (int)Reach.Get(view, "time_end") == 99);
 
                 Assert.Equal(0, Singleton<RedTowerMode>.Instance.TowerState);
                 Assert.Equal(100u, Singleton<RedTowerMode>.Instance.time);

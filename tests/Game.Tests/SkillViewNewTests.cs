@@ -58,6 +58,7 @@ namespace Game.Tests
                 Singleton<SkillNewView>.Instance.CloseView();
 
                 ExperienceTests.Join(45, "ckb_xshd");
+                Client.Frames(() => EngineLoop.Find("ViewTree/MiddleLayer/WorldBossView/open/btn_start")?.GetComponent<Button>().isEnabled == true); // the boss's state (22.1): attempts left
                 Client.TapShown("ViewTree/MiddleLayer/WorldBossView/open/btn_start");
                 Client.Frames(() => MeVo.instance.CurHp < 52000);
                 Assert.Equal(32900ul, MeVo.instance.CurHp);
