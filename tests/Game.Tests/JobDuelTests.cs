@@ -106,6 +106,7 @@ namespace Game.Tests
                 Client.TapShown(view + "btn_mopup");
                 Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
                 Client.Frames(() => Label(view + "btn_mopup/label") == "PVPDuelView_800");
+                Client.Settle(server);
                 Assert.Equal("1170", Label("ViewTree/BaseLayer/MainView/topleft/money/lingshi/value"));
                 Client.Tap(view + "btn_mopup");
                 Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");

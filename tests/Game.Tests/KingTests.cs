@@ -21,7 +21,7 @@ namespace Game.Tests
                 Client.Frames(() => mode.CurKingState == KingState.vote);
                 EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_kingvote"));
                 Transform vote = Client.Shown("ViewTree/MiddleLayer/KingView/Vote/right/rank/ScrollView/Grid/0002").transform.parent.parent.parent.parent.parent;
-                Client.Frames(() => mode.VoteInfo != null);
+                Client.Settle(server);
 
                 Transform hero = vote.Find("left/Heroes/1");
                 Assert.Equal("visitor", hero.Find("name").GetComponent<UILabel>().text);
@@ -33,7 +33,7 @@ namespace Game.Tests
                 Assert.Equal(1002u, rank.Find("item").GetComponent<ItemContainer>().GoodsId);
 
                 EngineLoop.click(hero.Find("btn_vote").gameObject);
-                Client.Frames(() => mode.VoteInfo.voteCount == 1);
+                Client.Settle(server);
                 Assert.Equal("5", hero.Find("curvote").GetComponent<UILabel>().text);
                 Assert.Equal("1", hero.Find("myvote").GetComponent<UILabel>().text);
                 Client.Tap("ViewTree/MiddleLayer/KingView/btn_close");
@@ -61,7 +61,9 @@ namespace Game.Tests
                 KingMode mode = Singleton<KingMode>.Instance;
                 Client.Frames(() => mode.CurKingState == KingState.vote);
                 Client.TapShown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_kingvote");
-                Client.TapShown(view + "Vote/left/Heroes/1/btn_vote");
+                Client.Shown(view + "Vote/left/Heroes/1/btn_vote");
+                Client.Settle(server);
+                Client.Tap(view + "Vote/left/Heroes/1/btn_vote");
                 Assert.Equal("rival", Client.Shown(view + "Fight/right/Heroes/1/name").GetComponent<UILabel>().text);
                 Assert.Equal("3/5", EngineLoop.Find(view + "Fight/right/Value").GetComponent<UILabel>().text);
                 Assert.Equal("hero", EngineLoop.Find(view + "Fight/left/rank/ScrollView/Grid/0002/name").GetComponent<UILabel>().text);

@@ -153,6 +153,7 @@ namespace Game.Tests
 
                 Client.Tap(view + "left/btn_fight");
                 Client.Frames(() => EngineLoop.Find("ViewTree/BaseLayer/BattleView/KingWarFinalFightView/lab_kill")?.activeInHierarchy == true);
+                Client.Settle(server);
                 Assert.Equal(96202u, MapParser.Instance.MapId);
                 Assert.Equal("PVPLuanDouBattleView_12002", EngineLoop.Find("ViewTree/BaseLayer/BattleView/KingWarFinalFightView/lab_kill").GetComponent<UILabel>().text);
                 Client.Tap("ViewTree/BaseLayer/BattleView/top/btn_stop");

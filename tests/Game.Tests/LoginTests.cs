@@ -95,9 +95,12 @@ namespace Game.Tests
         public void TheServerTellsWhyItTurnsThePlayerAwayOrStopsAndHowLongTheQueueIs()
         {
             // Full (1.8 code 2), a client of another version (1.4 code 2), the queue (1.9, 1.20: 3 wait, 40 s; 1.21 done).
-            GameServer.Server server = Client.EnterWorld(Client.Shipped + "push 1.8 u8 2\npush 1.4 u8 2\npush 1.9 bool true\npush 1.20 u16 3 u16 40\npush 1.21\n");
+            // Their messages show for 2 s from the pushes, which come after the entry's: shown once the last one is.
+            GameServer.Server server = Client.Serve(Client.Shipped + "push 1.8 u8 2\npush 1.4 u8 2\npush 1.9 bool true\npush 1.20 u16 3 u16 40\npush 1.21\n");
             try
             {
+                Singleton<LoginControl>.Instance.Login("tester", new ServerInfo { Id = 1, Name = "Local", IP = "127.0.0.1", Port = server.Port });
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("LoginControl_1100"));
                 string shown = EngineLoop.Dump("ViewTree/TopUILabyer");
                 foreach (string key in new[] { "LoginControl_802", "LoginControl_702", "LoginControl_900", "LoginControl_1000", "LoginControl_1100" })
                     Assert.Contains(key, shown);

@@ -17,8 +17,9 @@ namespace Game.Tests
             {
                 LuckDrawMode mode = Singleton<LuckDrawMode>.Instance;
                 // The main screen asks for the draws when it first opens (once a session): here so.
+                Proto.ChoujiangInfoMsg_33_1 before = mode.data;
                 mode.StartTips();
-                Client.Frames(() => mode.data?.goldFreeTimes == 3 && mode.DiamFreeCd > 0);
+                Client.Frames(() => mode.data != before);
                 Assert.InRange(mode.DiamFreeCd, 95, 100);
                 Assert.True(mode.ShowTips);
 

@@ -26,6 +26,7 @@ namespace Game.Tests
             EngineLoop.Wait(2.1f);
             Client.Tap("ViewTree/BaseLayer/MainView/bottom/tips/marryTips");
             Client.TapShown("ViewTree/MiddleLayer/MarryPropose/btn_agree");
+            Client.Frames(() => EngineLoop.Find("LoverCamera") != null);
             Client.Frames(() => MeVo.instance.IsMarry && EngineLoop.Find("LoverCamera") == null);
         }
 
