@@ -105,7 +105,10 @@ namespace Game.Tests
             const string rank = "ViewTree/MiddleLayer/GuildBattleRank/";
             try
             {
-                GuildTests.OpenActivity("0002_15");
+                GuildTests.CreateGuild();
+                Client.Frames(() => !GuildBattleMode.Instance.CanJoin); // the creation's 55.1, before the row's tap
+                Client.Tap(GuildTests.Window + "function/ckb_activity");
+                Client.TapShown(GuildTests.Window + "activity/ScrolView/grid/0002_15/btn_open");
                 Client.Frames(() => EngineLoop.Find(rank + "tb/1/name")?.GetComponent<UILabel>().text == "newfam");
                 Client.Tap(rank + "btn_close");
                 Client.TapShown(GuildTests.Window + "activity/ScrolView/grid/0002_15/btn_open");
@@ -149,7 +152,7 @@ namespace Game.Tests
                 Client.Frames(() => MapParser.Instance.MapId == 40015 && AppMap.Instance.monsterList.Count > 0 && AppMap.Instance.monsterList[0].Controller?.AiController != null);
                 // The own role in sight (4.2) holds 5 collected, handed in by the totem of his guild and server (55.16).
                 Assert.Equal(new uint[] { 55, 77 }, AppMap.Instance.monsterList.ConvertAll(m => m.Monster.guildId));
-                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("GuildBattleControl_8005"));
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("GuildBattleControl_8005") && MeVo.instance.Collect == 0);
                 Assert.Equal(0u, MeVo.instance.Collect);
                 Client.TapShown("ViewTree/BaseLayer/BattleView/skills/jineng/btn_jineng1");
                 Transform result = Screen.Opened(ViewLayer.MiddleLayer, "GuildBattlelResultView");

@@ -84,7 +84,7 @@ namespace Game.Tests
                 GuildTests.OpenActivity("0005_18");
                 Client.TapShown(View + "treasures/0/btn_all");
                 Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
-                Client.Frames(() => Singleton<GuildTreasureMode>.Instance.MyList.Count == 1);
+                Client.Frames(() => Singleton<GuildTreasureMode>.Instance.MyList.Count == 1 && EngineLoop.Find(View + "treasures/btn_buy").GetComponent<Button>().label.text == "3");
                 Client.Tap(View + "left/ckb_my");
                 Assert.Equal("rose", EngineLoop.Find(View + "my/grid/0/helper").GetComponent<UILabel>().text);
                 Assert.Equal("3", EngineLoop.Find(View + "treasures/btn_buy").GetComponent<Button>().label.text);
