@@ -187,8 +187,8 @@ namespace Game.Tests
                 JobDuelMode mode = Singleton<JobDuelMode>.Instance;
                 JobDuelView view = Singleton<JobDuelView>.Instance;
                 EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_jobduel"));
-                Client.Frames(() => mode.MyInfo != null);
-                Client.Shown("ViewTree/MiddleLayer/JobDuelView/topList/myjf");
+                // The window's own ask answered (102.2): an earlier test's info stays in the mode, its labels are this opening's.
+                Client.Frames(() => EngineLoop.Find("ViewTree/MiddleLayer/JobDuelView/topList/myjf")?.GetComponent<UILabel>().text == "500");
 
                 Assert.Equal(500u, mode.MyInfo.score);
                 Assert.Equal(3, mode.MyInfo.myRank);
