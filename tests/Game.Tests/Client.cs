@@ -84,17 +84,26 @@ namespace Game.Tests
         /// <summary>
         /// Runs frames till the client has handled the answer to each request it sent, and those answers' handlers sent no
         /// more. The server answers one connection's requests in order, so the answer to a 255.255 sent now comes after
-        /// theirs; two in a row with no other request logged before them say that nothing is left.
+        /// theirs; two in a row with no other request logged before them say that nothing is left. A frame runs when an
+        /// answer has come, as a device's frames come about as often as a slow server's answers: the game's clock (a fixed
+        /// step a frame) goes with the answers, not ten times as fast as the waiting for them, which ran out the game's own
+        /// timers (the dig tip's auto-dig, 3 s on) inside a slow entry.
         /// </summary>
         public static void Settle(GameServer.Server server)
         {
             TextWriter log = (TextWriter)Reach.Get(server, "log");
             Func<int> asked = () => { lock (log) return log.ToString().Split("\nrequest ").Length; };
+            System.Collections.ICollection received = (System.Collections.ICollection)Reach.Get(AppNet.gameNet, "received");
             for (int quiet = 0, before = asked(); quiet < 2;)
             {
                 int handled = settled;
                 AppNet.gameNet.send(new MemoryStream(), 255, 255);
-                Frames(() => settled > handled);
+                for (Stopwatch clock = Stopwatch.StartNew(); settled == handled; Thread.Sleep(1))
+                {
+                    if (clock.ElapsedMilliseconds >= 10000) throw new Xunit.Sdk.XunitException("waited 10 s in vain for the answer to 255.255");
+                    lock (received) if (received.Count == 0) continue;
+                    EngineLoop.Frame();
+                }
                 int now = asked();
                 quiet = now == before + 1 ? quiet + 1 : 0;
                 before = now;

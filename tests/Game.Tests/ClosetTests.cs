@@ -141,7 +141,8 @@ namespace Game.Tests
                 EngineLoop.click(ConfirmMgr.Instance.CurrentConfirmView.btnOk.gameObject);
                 Client.Frames(() => status.text != "[ff0000]ClosetView_3500[-]");
 
-                Assert.StartsWith("[8f602f]29TimeUtil_100", status.text);
+                // 30 days from the server's time, which the heartbeat's answer sets: 30 days left in its second, 29 and hours after it.
+                Assert.Matches(@"^\[8f602f\](30|29)TimeUtil_100", status.text);
                 Assert.Equal("1100", EngineLoop.Find("ViewTree/BaseLayer/MainView/topleft/money/lingshi/value").GetComponent<UILabel>().text);
                 Client.Tap(Closet + "btn_close");
             }
