@@ -99,6 +99,7 @@ namespace Game.Tests
                 Client.Tap(View + "cardShop/view2/btn_reset");
                 Client.TapShown(Confirm);
                 Client.TapShown(View + "cardShop/view1/btn_discover");
+                Client.Frames(() => com.game.vo.MeVo.instance.diamond == 1150); // the reset's diamonds (3.5), after its round (110.1)
                 Assert.Equal(1150u, com.game.vo.MeVo.instance.diamond);
                 Client.Shown(View + "cardShop/view2/remainTime");
                 Assert.False(EngineLoop.Find(View + "cardShop/view1").activeSelf);

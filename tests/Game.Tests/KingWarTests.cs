@@ -58,6 +58,7 @@ namespace Game.Tests
                 Client.Frames(() => MapParser.Instance.MapId == 96201 && AppMap.Instance.GetPlayer("20003")?.Controller != null);
                 Assert.Equal("rival", mode.EnemyName);
                 Assert.True(MapParser.Instance.IsKingWarRank);
+                Client.Settle(server); // the map's answers, then its 3 s countdown
                 EngineLoop.Wait(4);
 
                 Client.TapShown("ViewTree/BaseLayer/BattleView/skills/jineng/btn_jineng1");
@@ -101,6 +102,7 @@ namespace Game.Tests
                 Client.TapShown("ViewTree/MiddleLayer/KingWarView/left/btn_fight");
                 Client.Frames(() => MapParser.Instance.MapId == 96201 && MeVo.instance.lingBaoList.Count == 2); // group 1 fighting: pets 7 and 8
                 Assert.True(MapParser.Instance.NeedSyn);
+                Client.Settle(server); // the map's answers, then its 3 s countdown
                 EngineLoop.Wait(4);
                 Client.TapShown(battle + "pets/group2/bg");
                 Client.Frames(() => AppMap.Instance.me.PetList.Count == 1 && EngineLoop.Find(battle + "skills/jineng/btn_jinent_trump")?.activeInHierarchy == true);
@@ -142,6 +144,7 @@ namespace Game.Tests
                 EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_122"));
                 Client.TapShown(view + "left/btn_fight");
                 Client.Frames(() => MapParser.Instance.MapId == 96201 && AppMap.Instance.GetPlayer("20003")?.Controller != null);
+                Client.Settle(server); // the map's answers, then its 3 s countdown
                 EngineLoop.Wait(4);
                 Client.TapShown("ViewTree/BaseLayer/BattleView/skills/jineng/btn_jineng1");
                 Client.Shown("ViewTree/MiddleLayer/KingWarResultView/title");
