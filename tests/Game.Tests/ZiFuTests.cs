@@ -90,6 +90,7 @@ namespace Game.Tests
                 Client.Tap(left + "refresh/btn_refresh");
                 Client.Frames(() => refresh.text == "ZiFuView_2300");
                 Client.Frames(() => Singleton<Com.Game.Module.Role.GoodsMode>.Instance.GetPGoodsById(130)?.count == 5);
+                Client.Frames(() => EngineLoop.Find("ViewTree/TopLayer/MoneyView/huangjin/value").GetComponent<UILabel>().text == "10200"); // the gold (3.5), after the goods (5.1)
                 Assert.Equal("10200", EngineLoop.Find("ViewTree/TopLayer/MoneyView/huangjin/value").GetComponent<UILabel>().text);
                 Singleton<ZiFuView>.Instance.CloseView();
             }
