@@ -57,6 +57,7 @@ public class AliyunHelper
     {
         //-1.声明变量存储etag
         string[] eTag = new string[] { string.Empty };
+        AutoResetEvent putDone = new AutoResetEvent(false);
 
         //-2.试探性的获取etag
         if (etagCallback != null)
@@ -97,12 +98,12 @@ public class AliyunHelper
                     finally
                     {
                         //解开阻塞
-                        _event.Set();
+                        putDone.Set();
                     }
                 }, null);
                 // Block until the completion callback calls Set. Leaving the using block first
                 // would dispose fs while the upload still reads it.
-                _event.WaitOne();
+                putDone.WaitOne();
             }
         }
         catch (Exception ex)
@@ -131,6 +132,7 @@ public class AliyunHelper
         }
         //-1.声明数组，存储eTag
         string[] eTag = new string[] { string.Empty };
+        AutoResetEvent getDone = new AutoResetEvent(false);
         //-2.试探性获得etag
         if (etagCallback != null)
         {
@@ -191,12 +193,12 @@ public class AliyunHelper
                     //移除下载
                     downNow.Remove(fileToDownload);
                     //解开阻塞
-                    _event.Set();
+                    getDone.Set();
                 }
             }, null);
             downNow.Add(fileToDownload);
             //阻塞，等待下载完成
-            _event.WaitOne();
+            getDone.WaitOne();
         }
         catch (Exception ex)
         {
