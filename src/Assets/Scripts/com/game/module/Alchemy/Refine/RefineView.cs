@@ -154,10 +154,10 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
         /// <summary>
         /// Strengthening goes in rounds of 12. When the level reaches a multiple of 12, the
         /// equipment must be extracted before it can go on. It may strengthen again once the
-        /// extraction level is also a nonzero multiple of 12. For example, refine 12 with extract 0
-        /// gives extract, refine 12 with extract 12 gives refine, and refine 12 with extract 5
-        /// gives extract. Only divisibility is compared, so refine 24 with extract 12 also gives
-        /// refine.
+        /// extraction level is a nonzero multiple of 12 that has reached the strengthening level.
+        /// For example, refine 12 with extract 0 gives extract, refine 12 with extract 12 gives
+        /// refine, and refine 12 with extract 5 gives extract. Refine 24 with extract 12 also
+        /// gives extract.
         /// </summary>
         private RefineState getRefineState(byte refine, byte extract)
         {
@@ -165,7 +165,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
             if (refine % 12 == 0)//强化至12整数倍
             {
                 if (extract == 0) return RefineState.extract;//若没有萃取过，强制萃取
-                else if (extract % 12 == 0) return RefineState.refine;//若强化值和萃取值相同,则强化
+                else if (extract % 12 == 0 && extract >= refine) return RefineState.refine;//若强化值和萃取值相同,则强化
                 else return RefineState.extract;//否则，去萃取
             }
             else
