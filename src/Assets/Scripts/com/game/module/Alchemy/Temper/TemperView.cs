@@ -500,7 +500,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Temper
                     pid = temper.temper[index];
                     // pong counts current 12-star lines. It decides below whether the next slot
                     // button is shown normally, greyed, or depends only on existing slots.
-                    if (vo.star == 12)
+                    if (vo != null && vo.star == 12)
                     {
                         pong++;
                     }
