@@ -155,6 +155,9 @@ namespace Assets.Scripts.com.game.module.Alchemy.Train
 		
 		/** 更新物品数量 **/
 		private void updateItemCount() {
+			if (this.curSelectEquip == null || this.curSelectEquipPos == null) {
+				return;
+			}
 			bool checkCanUpgrade = Singleton<TrainMode>.Instance.CheckCanUpgrade (this.curSelectEquip,this.curSelectEquipPos);
 			// At the cap the panel shows the gold cost of merging; below it, the item count as
 			// have/need, red when short.
