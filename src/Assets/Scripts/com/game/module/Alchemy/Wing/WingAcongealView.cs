@@ -402,9 +402,9 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
             // Gold needed scales with count. For example, gold 500 with count 10 needs 5000.
             if (!GoodsConst.isGoldEnough((int)data.gold * count, null)) return;
             
-            // goods[1] is the required amount of item goods[0], compared against the bag count
-            // scaled by count.
-            if (itemCount * count < goods[1])
+            // goods[1] is the required amount of item goods[0]; scaled by count, it is compared
+            // against the bag count.
+            if (itemCount < goods[1] * count)
             {
                 if (ckbAutoBuyItem.value)
                 {
