@@ -1,3 +1,5 @@
+using System.IO;
+using Assets.Scripts.com.game.module.Role.Goods;
 using Com.Game.Module.Role;
 using com.game.module.test;
 using UnityEngine;
@@ -64,6 +66,36 @@ namespace Game.Tests
             finally
             {
                 com.game.vo.MeVo.instance.WingId = 0;
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TenTrainsShortOfTheItemShowWhereItComesFromAndSendNothing()
+        {
+            // 5 of item 100001 left (5.1 with the wing, 51.2), a train's cost 1 of it (the grow row of level 20):
+            // the ten trains (train/btn_train10, auto-buy off) need 10, so the page shows where it comes from
+            // and sends no train (51.3).
+            StringWriter log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped + "on 51.2\nreply 51.2 u8 20 u8 0 [ u32 95 | u32 47 | u32 48 ] [ ] [ ] "
+                + "[ u32 400001 u32 0 ] [ ] [ ] [ ] [ u32 400001 u8 1 [ u32 1 u32 30 | u32 2 u32 20 | u32 3 u32 10 ] ]\n"
+                + "reply 5.1 u8 1 [ u32 100001 u16 5 [ ] u32 102 u8 3 u32 0 u32 0 u8 0 [ ] u32 0 ]\n", log);
+            try
+            {
+                Client.EnterWorld(server);
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_renwu");
+                Client.TapShown("ViewTree/MiddleLayer/RoleView/left/ckb_wing");
+                Client.Frames(() => EngineLoop.Find(Wing + "advanced/train/title/hh")?.GetComponent<UILabel>().text == "20");
+                Client.Frames(() => Singleton<GoodsMode>.Instance.getGoodsCountInBag(100001) == 5);
+                Client.TapShown(Wing + "advanced/train/btn_train10");
+                Client.Shown("ViewTree/TopUILabyer/GoodsGuideToGetView");
+                Client.Settle(server);
+                Assert.DoesNotContain("request 51.3 ", log.ToString());
+                Singleton<GoodsGuideToGetView>.Instance.CloseView();
+                Singleton<RoleView>.Instance.CloseView();
+            }
+            finally
+            {
                 Client.Stop(server);
             }
         }

@@ -353,7 +353,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
                 return;
             }
             //自动购买材料
-            if (goodsCount * count < stringToInt[1])  // 不足
+            if (goodsCount < stringToInt[1] * count)  // 不足
             {
                 if (ckbAutoBuyItem.value)// 问
                 {
