@@ -194,11 +194,18 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
                 #region 获得材料
                 //获得材料
                 int[] goods = airWingVo.goods;
-                SysItemVo itemVo = BaseDataMgr.instance.GetDataById<SysItemVo>((uint)goods[0]);
-                int goodsCount = Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag((uint)itemVo.id);
-                txtItem.text = ColorUtils.GetEquipColor(itemVo.color, itemVo.name) + " "  // 装备颜色
-                    + (goodsCount >= goods[1] ? "[279800]" : "[ff0000]") + goodsCount + "[4e321e]" + "/" + goods[1];
-                itemIcon.SetItemIcon(itemVo.icon);//材料图标
+                if (goods.Length > 0)
+                {
+                    SysItemVo itemVo = BaseDataMgr.instance.GetDataById<SysItemVo>((uint)goods[0]);
+                    int goodsCount = Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag((uint)itemVo.id);
+                    txtItem.text = ColorUtils.GetEquipColor(itemVo.color, itemVo.name) + " "  // 装备颜色
+                        + (goodsCount >= goods[1] ? "[279800]" : "[ff0000]") + goodsCount + "[4e321e]" + "/" + goods[1];
+                    itemIcon.SetItemIcon(itemVo.icon);//材料图标
+                }
+                else
+                {
+                    txtItem.text = string.Empty;
+                }
                 #endregion
             }
         }
