@@ -122,9 +122,9 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
                 toggle.onStateChange = onGridItemSelectChange;
 
                 bool isOwn = WingMode.Instance.wingInfo.changeList.Contains(ids[i]);
+                UISprite itemBG = NGUITools.FindInChild<UISprite>(icon, "icon");
+                itemBG.IsGray = !isOwn;
                 if (!isOwn) {
-                    UISprite itemBG = NGUITools.FindInChild<UISprite>(icon, "icon");
-                    itemBG.IsGray = true;
                     goodsName.color = ColorConst.GRAY_COLOR;
                 }
 
