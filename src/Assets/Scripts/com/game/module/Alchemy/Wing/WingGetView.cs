@@ -147,12 +147,12 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
             else
             {
                 _status = GoodsGetStatus.canotGet;
+                return;
             }
 
             //UpdateRoleModel
             loadRoleMode();
-            // goodsSendVo is used without a null check from here on, so a missing entry throws
-            // even though the status handles null.
+            // goodsSendVo is known to be set from here on.
             if (goodsSendType == GoodsSendType.mount)
             {
                 RoleModel.ChangeMount(uint.Parse(goodsSendVo.show_id), MountMode.GetGradeFromStar(uint.Parse(goodsSendVo.show_id), 0), 0);
@@ -308,7 +308,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
             else {
                 // A wing entry 3 that cannot be claimed opens the wings screen; every other case
                 // offers the shop.
-                if (goodsSendType == GoodsSendType.wing && goodsSendVo.id == 3)
+                if (goodsSendType == GoodsSendType.wing && goodsSendVo != null && goodsSendVo.id == 3)
                 {
                     RoleView.Instance.OpenWing();
                     CloseView();
@@ -362,11 +362,10 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
             // the model is not attached.
             if (this.gameObject == null)
                 return;
-            // This runs before the null check below, so a null RoleModel or GoBase throws here.
-            modelSpin.target = RoleModel.GoBase.transform;
-            modelSpin.speed = 3;
             if (RoleModel != null && RoleModel.GoBase != null)
             {
+                modelSpin.target = RoleModel.GoBase.transform;
+                modelSpin.speed = 3;
                 RoleModel.GoBase.transform.parent = modelContainer.transform;
                 NGUITools.SetActive(RoleModel.GoBase, true);
                 RoleModel.GoBase.transform.localPosition = Vector3.zero;
