@@ -432,7 +432,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
                 return Singleton<WingMode>.Instance.FindOwnWing(wingId) != null;
             } else if (cfgGoods.subtype == (int)GoodsConst.WingSubType.Transformation) {
                 //A_WingRandom
-                return wingInfo.changeList.Contains(wingId);
+                return wingInfo != null && wingInfo.changeList.Contains(wingId);
             }
             return false;
         }
