@@ -702,7 +702,7 @@ namespace Assets.Scripts.com.game.module.Auction
             }
             for (; detaChild > 0; detaChild--)
             {
-                tfTypes.GetChild(detaChild).gameObject.SetActive(false);
+                tfTypes.GetChild(count + detaChild).gameObject.SetActive(false);
 
             }
 
@@ -776,6 +776,7 @@ namespace Assets.Scripts.com.game.module.Auction
         void setTypeInfo(Transform transform, int index)
         {
             GameObject go = transform.gameObject;
+            go.SetActive(true);
             go.name = index.ToString();
             go.GetComponent<Button>().onClick = onTypeClick;
             UIToggle tg = go.GetComponent<UIToggle>();
