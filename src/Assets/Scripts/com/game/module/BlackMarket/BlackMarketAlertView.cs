@@ -153,6 +153,8 @@ namespace Assets.Scripts.com.game.module.BlackMarket
         {
             shopItemVo = shopVo;
             sysEquip = BaseDataMgr.instance.GetDataById<SysEquipVo>(shopItemVo.goodsId);
+            isEquip = sysEquip != null;
+            BuyNum = 1;
             myMoney = Singleton<BlackMarketMode>.Instance.coin;
             isOpen = true;
             gameObject.SetActive(true);
