@@ -41,8 +41,8 @@ namespace Game.Tests
                 Assert.False(mode.posInfo[0].canBuy);
                 Assert.Equal("400", coins.text);
                 // Slot 5 (1 of 1002 for 300) has its own answer: its row sold out, 200 of the 500. The redrawn
-                // rows come after the hidden ones (BlackMarketView.UpdateGrid adds rows anew): the shown one is 1#1.
-                EngineLoop.click(Client.Shown("ViewTree/MiddleLayer/BlackMarketView/window/part1/ScrollView/Grid/1#1"));
+                // rows reuse the hidden ones (BlackMarketView.UpdateGrid), so the row is Grid/1 again.
+                EngineLoop.click(Client.Shown("ViewTree/MiddleLayer/BlackMarketView/window/part1/ScrollView/Grid/1"));
                 EngineLoop.Frames(2);
                 EngineLoop.click(ConfirmMgr.Instance.CurrentConfirmView.btnOk.gameObject);
                 Client.Frames(() => !mode.posInfo[1].canBuy && coins.text == "200");

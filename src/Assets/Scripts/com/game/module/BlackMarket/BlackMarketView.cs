@@ -164,7 +164,7 @@ namespace Assets.Scripts.com.game.module.BlackMarket
             SysItemVo sysItem = null;
             for (int i = 0; i < data.Count; i++)
             {
-                if (i < grid.transform.childCount)
+                if (i >= grid.transform.childCount)
                 {
                     obj = NGUITools.AddChild(grid.gameObject, gridItemTemplate);
                 }
