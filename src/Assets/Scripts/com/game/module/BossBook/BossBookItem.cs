@@ -83,9 +83,8 @@ namespace Assets.Scripts.com.game.module.BossBook
             }
             lblPro.text = Singleton<BossBookMode>.Instance.GetAttrProStr(vo.att, lvl);
             isCanUp = count >= max;
-            // This test uses the raised lvl, so a card with a single cost entry counts as top
-            // level even before it is owned.
-            isMaxLvl = lvl >= vo.number.Length;
+            // This test uses the unraised Lvl, so an unowned card is never counted as top level.
+            isMaxLvl = Lvl >= vo.number.Length;
             NGUITools.SetActive(lblmaxLvl, isMaxLvl);
             exp_slider.SetActive(!isMaxLvl);
             btn_add.SetActive(!isMaxLvl);
