@@ -24,7 +24,7 @@ namespace Assets.Scripts.com.game.module.BossBook
 
         /// <summary>
         /// Pairs of card id (key) and owned level (val). The value is null until the server first
-        /// replies, and GetHaveProSum and GetFightPoint then fail on it.
+        /// replies.
         /// </summary>
         public List<PKeyValue> ListBossBooks { get; set; }
         public List<SysBossCard> ListSysVo = BaseDataMgr.instance.GetDataListByType<SysBossCard>();
@@ -102,7 +102,7 @@ namespace Assets.Scripts.com.game.module.BossBook
         {
             string str = string.Empty;
             Dictionary<uint, uint> dic = new Dictionary<uint, uint>();
-            foreach(PKeyValue kv in ListBossBooks)
+            foreach(PKeyValue kv in ListBossBooks ?? new List<PKeyValue>())
             {
                 if(kv.val > 0)
                 {
@@ -234,7 +234,7 @@ namespace Assets.Scripts.com.game.module.BossBook
         public uint GetFightPoint()
         {
             Dictionary<PropertyConst, int> dic = new Dictionary<PropertyConst, int>();
-            foreach(PKeyValue kv in ListBossBooks)
+            foreach(PKeyValue kv in ListBossBooks ?? new List<PKeyValue>())
             {
                 if (kv.val > 0)
                 {
