@@ -369,6 +369,10 @@ namespace Assets.Scripts.com.game.module.Flower
         {
 
             say = txtSay.label.text;
+            if (say == txtSay.defaultText)
+            {
+                say = string.Empty;
+            }
             // Newlines are stripped and the text is filtered through the chat filter before
             // sending.
             say = say.Replace("\n", string.Empty);
