@@ -47,7 +47,7 @@ namespace Assets.Scripts.com.game.module
                 {
                     if (buffVo.valueArray[1] == 0)
                     {
-                        value += buffVo.valueArray[2] / 100;
+                        value += buffVo.valueArray[2] / 100f;
                     }
                     else
                     {
@@ -135,7 +135,7 @@ namespace Assets.Scripts.com.game.module
                 {
                     if (buffVo.valueArray[1] == 0)
                     {
-                        value += buffVo.valueArray[2] / 100;
+                        value += buffVo.valueArray[2] / 100f;
                     }
                     else
                     {
@@ -162,7 +162,7 @@ namespace Assets.Scripts.com.game.module
                 {
                     if (buffVo.valueArray[1] == 0)
                     {
-                        value += buffVo.valueArray[2] / 100;
+                        value += buffVo.valueArray[2] / 100f;
                     }
                     else
                     {
