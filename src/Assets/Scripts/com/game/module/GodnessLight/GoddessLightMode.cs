@@ -129,6 +129,7 @@ namespace Assets.Scripts.com.game.module.GodnessLight
         
         private void beginTimeR()
         {
+            vp_Timer.CancelAll("godnessLightTimeReduce");
             vp_Timer.In(1, godnessLightTimeReduce, 100000000, null);
         }
 
