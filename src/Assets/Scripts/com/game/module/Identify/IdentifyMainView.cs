@@ -208,7 +208,7 @@ namespace Assets.Scripts.com.game.module.Identify
         {
             if (state)
             {
-                if (OpenLevelLimitManager.CheckOpenState((uint)ActionOpenConst.EQUIP_ZHUANXI, true))
+                if (OpenLevelLimitManager.CheckOpenState((uint)ActionOpenConst.EQUIPLEVEL, true))
                 {
                     curTab = UIToggle.current;
                     currentClickNavID = NAVIGATION_TYPE.NAV_ZHUANZHI;
