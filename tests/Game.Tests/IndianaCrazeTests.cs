@@ -102,6 +102,36 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AWinWithThreeChestsHeldStaysAWinWhenTheTimeRunsOut()
+        {
+            // Three chests held (114.1), the fight confirmed: level 1's 10 hp beaten shows the full-chests win;
+            // its 30 s running out after it leave the win shown.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped
+                + "on 114.1\nreply 114.1 [ u8 1 | u8 2 ] [ u32 7 u8 1 u32 0 u8 0 | u32 8 u8 2 u32 0 u8 0 | u32 9 u8 1 u32 0 u8 0 ]\n");
+            const string duel = "ViewTree/MiddleLayer/IndianaCrazeDuelView/";
+            try
+            {
+                ExperienceTests.Join(285);
+                Client.Frames(() => Singleton<IndianaCrazeMode>.Instance.chest.Count == 3);
+                Client.TapShown("ViewTree/MiddleLayer/IndianaCrazeView/btn_combat");
+                Client.TapShown("ViewTree/ConfirmView(Clone)/tanchuang1/btn_queding");
+                Button tap = Client.Shown(duel + "btn1").GetComponent<Button>();
+                Client.Frames(() => tap.isEnabled);
+                for (int i = 0; i < 10; i++) Client.Tap(duel + "btn1");
+                EngineLoop.Wait(31f);
+                Assert.Equal("tiaozhanchenggong", EngineLoop.Find(duel + "resultTips/titleImg").GetComponent<UISprite>().spriteName);
+                Assert.Equal("IndianaCrazeDuelView_700", EngineLoop.Find(duel + "resultTips/failedLabel").GetComponent<UILabel>().text);
+                Client.Tap(duel + "resultTips/btn_sure");
+                Client.Tap("ViewTree/MiddleLayer/IndianaCrazeView/btn_close");
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheLevelTabsAreOneGroupAndTheFightIsTheTabsLevel()
         {
             // Easy is on at opening; normal's tab, then easy's again leave easy alone on, and the fight is easy's: 10 hp.

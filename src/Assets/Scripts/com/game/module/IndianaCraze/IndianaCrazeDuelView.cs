@@ -160,7 +160,7 @@ namespace Assets.Scripts.com.game.module.IndianaCraze
     {
       // A win needs time left and taps at or above hp. With 3 or more chests already held, no
       // request is sent and the overflow result appears instead.
-      if (time >= 0 && combat >= blood && !this.isSuccess)
+      if (time > 0 && combat >= blood && !this.isSuccess)
       {
                 NGUITools.SetButtonEnabled(this.btn_combat1, false);
         NGUITools.SetButtonEnabled(this.btn_combat2, false);
@@ -172,7 +172,10 @@ namespace Assets.Scripts.com.game.module.IndianaCraze
                     Singleton<IndianaCrazeMode>.Instance.request1((byte) Singleton<IndianaCrazeView>.Instance.level);
         }
         else
+        {
+          this.isSuccess = true;
           this.resultTpis(1, 0, 0, true);
+        }
       }
       else
       {
@@ -194,7 +197,7 @@ namespace Assets.Scripts.com.game.module.IndianaCraze
         this.timeLabel.text = LanguageManager.GetWord("IndianaCrazeDuelView_500") + (object) this.countDowm + LanguageManager.GetWord("IndianaCrazeDuelView_600");
       }
       // The timeout loss only applies if the view is still open and the duel was not won first.
-      if (this.countDowm == 0 && this.IsOpened)
+      if (this.countDowm == 0 && this.IsOpened && !this.isSuccess)
         this.resultTpis(0, 0, 0, false);
     }
 
