@@ -258,6 +258,7 @@ namespace Assets.Scripts.com.game.module.King
         public void CountdownArena()
         {
             _isStarted = false;
+            _isBattleEnd = false;
             PkStartCountdownControl.StartCountdown(3, delegate()
             {
                 _isStarted = true;
@@ -419,6 +420,7 @@ namespace Assets.Scripts.com.game.module.King
 
             // Set only once the result has actually been sent, so duplicate calls after the battle
             // ends change nothing.
+            _isBattleEnd = true;
             MapControl.Instance.CanChangeBody = false;
         }
     }
