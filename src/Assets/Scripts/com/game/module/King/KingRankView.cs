@@ -141,8 +141,8 @@ namespace Assets.Scripts.com.game.module.King
                 go.transform.localPosition = Vector3.zero;
                 go.transform.localRotation = Quaternion.identity;
                 go.transform.localScale = Vector3.one;
-                // Clones always go to TopUI, whatever layer the view was opened with.
-                NGUITools.SetLayer(go, LayerMask.NameToLayer("TopUI"));
+                // Clones take the layer the view was opened with.
+                NGUITools.SetLayer(go, this.gameObject.layer);
                 rankItems.Add(go);
             }
             for (int i = 0; i < rankItems.Count; i++)
