@@ -127,6 +127,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheFinalsWindowListsEveryBonusOfATitleAndMyRowTakesMyRankFromTheRanking()
+        {
+            // The finals on (65.1 state 4); the window asks my finals info (65.12), then the ranking (65.13: the
+            // hero 6th). The third tier's title 301 has two attributes, both listed; my row shows rank 6.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "push 65.1 u8 4\non 65.13\nreply 65.13 u8 1 u8 1 u16 6 [ u16 1 u64 20010 str lord u32 900 u32 7 u16 2 | u16 6 u64 10001 str hero u32 300 u32 2 u16 1 ]\n");
+            const string view = "ViewTree/MiddleLayer/KingWarView/";
+            try
+            {
+                EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_122"));
+                Client.Frames(() => EngineLoop.Find(view + "left/rank/mypm")?.GetComponent<UILabel>().text == "6");
+                Assert.Equal("6", EngineLoop.Find(view + "left/rank/myinfo/top").GetComponent<UILabel>().text);
+                Assert.EndsWith(VoUtils.GetRoleAttr(2) + "50\n", EngineLoop.Find(view + "right_2/3/titleAttr/attr").GetComponent<UILabel>().text);
+            }
+            finally
+            {
+                Singleton<KingWarView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheQualifiersResultOpensTheFinalsWhoseRankingShowsAndWhoseFightEntersTheBattlefield()
         {
             // Shipped: the qualifier's win brings the finals (65.1 state 4); the window reopened in the city

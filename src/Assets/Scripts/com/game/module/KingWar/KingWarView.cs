@@ -275,7 +275,7 @@ namespace Assets.Scripts.com.game.module.KingWar
 
                 label2.text = string.Empty;
                 int[][] attrs = StringUtils.GetArrayStringToInt2(sysTitle.attr);
-                for (i = 0; i < attrs.Length; i += 2)
+                for (i = 0; i < attrs.Length; i++)
                 {
                     int[] attr = attrs[i];
                     label2.text += VoUtils.GetRoleAttr(attr[0]);
@@ -655,6 +655,7 @@ namespace Assets.Scripts.com.game.module.KingWar
                         break;
                     case 13: //决赛-排名榜
                         showFinalsRank();
+                        showFinalsInfo();
                         break;
                 }
             }
