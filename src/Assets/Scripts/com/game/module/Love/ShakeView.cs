@@ -48,19 +48,21 @@ namespace Assets.Scripts.com.game.module.Love
             tween.enabled = true;
             // Waits 0.6 s for the animation before sending the request; the null check covers the
             // view being destroyed in the meantime.
-            vp_Timer.In(0.6f, delegate() { if (tween != null) { tween.transform.localPosition = pos; tween.enabled = false; } Singleton<LoveControl>.Instance.Shake(); });
+            vp_Timer.In(0.6f, delegate() { if (tween != null) { tween.transform.localPosition = pos; tween.enabled = false; } shaking = false; Singleton<LoveControl>.Instance.Shake(); });
         }
 
 
 
         private Vector3 vec = Vector3.zero;
+        private bool shaking;
         public override void Update()
         {
             // vec stays zero, so this compares raw acceleration in g; any axis beyond 2 g counts
-            // as a shake, and every frame over the threshold triggers it again.
+            // as a shake, and no new shake starts until the pending one has sent its request.
             Vector3 vel = Input.acceleration - vec;
-            if (Math.Abs(vel.x) > 2f || Math.Abs(vel.y) > 2f || Math.Abs(vel.z) > 2f)
+            if (!shaking && (Math.Abs(vel.x) > 2f || Math.Abs(vel.y) > 2f || Math.Abs(vel.z) > 2f))
             {
+                shaking = true;
                 Handheld.Vibrate();
                 onShakeClick();
             }
