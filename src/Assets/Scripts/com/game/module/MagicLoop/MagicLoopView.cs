@@ -381,7 +381,7 @@ namespace Assets.Scripts.com.game.module.MagicLoop
 
         private void updateItem(object sender, int code)
         {
-            if (code == Singleton<GoodsMode>.Instance.UPDATE_GOODS)
+            if (code == Singleton<GoodsMode>.Instance.UPDATE_GOODS && selectLoopId != 0)
             {
                 ShowPointInfo();
             }
