@@ -407,7 +407,7 @@ namespace Assets.Scripts.com.game.module.MapView
                     }
                 }
             }
-            else if (lastPath.Count > list.Count)
+            else if (lastPath.Count > list.Count && list.Count > 0)
             {
                 // When the stored path is longer, the current path is treated as the same if it
                 // matches the stored tail, so the player consuming waypoints does not trigger a
