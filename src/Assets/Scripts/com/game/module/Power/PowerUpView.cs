@@ -595,11 +595,20 @@ namespace Assets.Scripts.com.game.module.Power
             PPower power = null;
             int quality = 0;
             int color = 0;
+            int totalExp = 0;
+            ushort lv;
+            uint exp;
             for (int i = 0; i < powerList.Count; i++)
             {
                 power = powerList[i];
                 SysPower sysPower = BaseDataMgr.instance.GetDataById<SysPower>(power.powerId);
-                int success = calcExpAdd(sysPower.self_exp, false, out pPower.level, out pPower.exp);
+                // The materials chosen so far already raise the target to its cap (the player's
+                // level or the growth table's last level), so no more are chosen.
+                calcExpAdd(totalExp, true, out lv, out exp);
+                if (lv > pPower.level && (lv >= MeVo.instance.Level || BaseDataMgr.instance.GetDataById<SysPowerGrowUp>(lv) == null))
+                    break;
+                totalExp += (int)sysPower.self_exp * (int)power.count;
+                int success = calcExpAdd(totalExp, false, out pPower.level, out pPower.exp);
       
                 if (success < 0)
                 {
@@ -733,7 +742,6 @@ namespace Assets.Scripts.com.game.module.Power
                         if (tmpLv > lv)
                         {
                            //配置表中最高等级
-                           tmpLv = (ushort)MeVo.instance.Level;
                            tmpExp = 0;
                             break;
                         }
