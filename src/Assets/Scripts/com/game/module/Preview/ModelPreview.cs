@@ -95,6 +95,7 @@ namespace Assets.Scripts.com.game.module.Preview
                 Model.Dispose();
                 Model = null;
             }
+            isMountModel = false;
         }
         
         /// <summary>
