@@ -36,8 +36,8 @@ namespace Assets.Scripts.com.game.module.RedTower
         /// </summary>
         public int GetDoubleRewardPirce(uint exp, uint gold)
         {
-            // Either amount being zero means no doubling, and also avoids loading the config.
-            if (exp == 0 || gold == 0)
+            // Both amounts being zero means no doubling, and also avoids loading the config.
+            if (exp == 0 && gold == 0)
             {
                 return 0;
             }
