@@ -131,8 +131,8 @@ namespace Assets.Scripts.com.game.module.Role.Equip
                     NGUITools.SetActive(equipList[i].select, false);
                 }
             }
-			// Guards position 0, whose list entry is null.
-			if(equipList[curSelectPos]==null)
+			// Guards position 0, whose list entry is null, and slots that hold no goods.
+			if(equipList[curSelectPos]==null || equipList[curSelectPos].data==null)
 			{
 				return;
 			}
