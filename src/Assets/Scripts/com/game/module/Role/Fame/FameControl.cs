@@ -68,8 +68,8 @@ namespace Assets.Scripts.com.game.module.Role.Fame
             var _revM = new FameUpdateLvlMsg_84_3();
             _revM.read(data.GetMemoryStream());
 
-            // A level notice can be about another player; getPlayer's result is used without a
-            // null check.
+            // A level notice can be about another player; getPlayer's result is used only when the
+            // player is present.
             if (_revM.id == MeVo.instance.Id)
             {
                 MeVo.instance.FameTitleId = _revM.lvl;
@@ -78,8 +78,11 @@ namespace Assets.Scripts.com.game.module.Role.Fame
             else
             {
                 var pVo = PlayerMgr.instance.getPlayer(_revM.id);
-                pVo.FameTitleId = _revM.lvl;
-                pVo.UpdateTitleInfo();
+                if (pVo != null)
+                {
+                    pVo.FameTitleId = _revM.lvl;
+                    pVo.UpdateTitleInfo();
+                }
             }
         }
     }
