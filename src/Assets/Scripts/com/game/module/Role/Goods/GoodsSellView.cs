@@ -143,7 +143,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods {
         {
             // updateSellCount is public and may be called before Init has found the labels. In
             // that case it does nothing.
-            if (lblSellCount == null)
+            if (lblSellCount == null || Singleton<GoodsView>.Instance.currentGoods == null)
             {
                 return;
             }
