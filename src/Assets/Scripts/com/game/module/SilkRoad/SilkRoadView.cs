@@ -184,7 +184,7 @@ namespace Assets.Scripts.com.game.module.SilkRoad
 
         private void DataUpdatedWithParam(object sender, int code, object param)
         {
-            if (sender == Singleton<SilkRoadMode>.Instance && code == SilkRoadMode.UPDATE_INFO)
+            if (sender == Singleton<SilkRoadMode>.Instance && code == SilkRoadMode.UPDATE_INFO && (ulong)param == roleId)
             {
                 updateInfo((ulong)param);
             }
