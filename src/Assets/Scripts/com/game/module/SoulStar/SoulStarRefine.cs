@@ -328,9 +328,9 @@ namespace Assets.Scripts.com.game.module.SoulStar
             isfull = rvo.gold == 0;
             if (!isfull)
             {
-                // The next bonus is the per-level bonus times (level + 1) with no carve rate
-                // applied. For example, 10 per level at level 3 gives +40.
-                nextAttr = arr[1] + arr[1] * lvl;
+                // The next bonus is the per-level bonus times (level + 1) times the carve-colour
+                // rate. For example, 10 per level at level 3 with rate 1.5 gives +60.
+                nextAttr = Mathf.RoundToInt(arr[1] * (lvl + 1) * Singleton<SoulStarMode>.Instance.getCarveRate(goods.starSoul[0].carveColor));
                 nextBaseAttr.text = string.Format("{0}：+{1}", VoUtils.GetRoleAttr(arr[0]), nextAttr);
 
                 SysItemVo itemVo = BaseDataMgr.instance.GetDataById<SysItemVo>(rvo.goods_re[0]);
