@@ -166,8 +166,9 @@ namespace Assets.Scripts.com.game.module.Task
 
             if(gameObject != null)
             {
-                // RegisterEvent is also called from Init; calling it again here adds the handlers
-                // a second time, so every data event runs SetAllTask twice.
+                // RegisterEvent is also called from Init; the handlers are removed first so only
+                // one copy stays registered.
+                RemoveEvent();
                 RegisterEvent();
                 // The tracker is hidden on map types 7, 8, 9 and 11.
                 gameObject.SetActive(MapParser.Instance.MapVo.type != 7 && MapParser.Instance.MapVo.type != 8 && MapParser.Instance.MapVo.type != 11 && MapParser.Instance.MapVo.type != 9);
@@ -202,9 +203,8 @@ namespace Assets.Scripts.com.game.module.Task
                 return;
             }
 
-            // This shows the tracker even on the map types that OpenView hides it on, because
-            // OpenView calls this right after.
-            gameObject.SetActive(true);
+            // The tracker stays hidden on the map types that OpenView hides it on.
+            gameObject.SetActive(MapParser.Instance.MapVo.type != 7 && MapParser.Instance.MapVo.type != 8 && MapParser.Instance.MapVo.type != 11 && MapParser.Instance.MapVo.type != 9);
 
             //隐藏所有任务
             for (int i = 0; i < grid.transform.childCount; ++i)
