@@ -74,8 +74,8 @@ namespace Assets.Scripts.com.game.module.Tips
                     lblMosterLevel.text = "Lv." + monsterVo.lvl.ToString();
                     lblMosterProperty.text = MonsterConst.GetTypeName(monsterVo.element);
                     lblMosterDescription.text = monsterVo.desc;
-                    // The container always gets TopUILabyer, whatever _layerType was passed.
-                    monsterContainer.setMonster(currentMonsterId, ViewLayer.TopUILabyer, false);
+                    // The container gets the same layer as this view, as passed in _layerType.
+                    monsterContainer.setMonster(currentMonsterId, _layerType, false);
                 }
             }
         }
