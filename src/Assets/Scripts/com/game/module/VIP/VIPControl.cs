@@ -70,8 +70,8 @@ namespace Assets.Scripts.com.game.module.VIP
             // none. For example, 100 to 150 shows 50.
             if (Singleton<VIPModel>.Instance.exp > 0 && msg.exp > Singleton<VIPModel>.Instance.exp)
             {
-                if (GameConfig.FuncMode == FUNCTION_MODE.TW_CHECK) return;
-                MessageManager.Show(LanguageManager.GetWord("VIPControl_100") + (msg.exp - Singleton<VIPModel>.Instance.exp), MessageManager.ShowType.FAST);
+                if (GameConfig.FuncMode != FUNCTION_MODE.TW_CHECK)
+                    MessageManager.Show(LanguageManager.GetWord("VIPControl_100") + (msg.exp - Singleton<VIPModel>.Instance.exp), MessageManager.ShowType.FAST);
             }
             
             //如果vip等级改变
