@@ -202,8 +202,8 @@ namespace Assets.Scripts.com.game.module.VIP
                 {
                     string content = contents[i];
 
-                    // An empty line neither takes a label nor moves the layout down, but the label
-                    // at that index keeps its old state.
+                    // An empty line neither takes a label nor moves the layout down, and the label
+                    // at that index is hidden.
                     if (!String.IsNullOrEmpty(content))
                     {
                         UILabel label = null;
@@ -225,6 +225,10 @@ namespace Assets.Scripts.com.game.module.VIP
                         // 40-high label moves the next one down by 66.
                         contentStarPos.y -= label.height + 26;
                         label.gameObject.SetActive(true);
+                    }
+                    else if (i < labels.Length)
+                    {
+                        labels[i].gameObject.SetActive(false);
                     }
                 }
                 else
