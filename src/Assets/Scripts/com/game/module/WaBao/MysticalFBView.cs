@@ -276,8 +276,8 @@ namespace Assets.Scripts.com.game.module.WaBao
                 return 1;
             else
             {
-                if (isEquip_a) return -1;
-                if (isEquip_b) return 1;
+                if (isEquip_a && !isEquip_b) return -1;
+                if (isEquip_b && !isEquip_a) return 1;
                 return 0;
             }
         }
