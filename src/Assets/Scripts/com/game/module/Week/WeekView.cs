@@ -94,9 +94,9 @@ namespace Assets.Scripts.com.game.module.Week
                 }
             }
 
-            // e.g. with 40-pixel rows and a 300-pixel panel, row 10 gives 400, so the view moves
-            // by 100.
-            var localPosition = pos*itemHeight;
+            // e.g. with 40-pixel rows and a 300-pixel panel, row 10 ends at 440, so the view moves
+            // by 140.
+            var localPosition = (pos + 1)*itemHeight;
             if (localPosition <= panelHeight)
                 return;
 
