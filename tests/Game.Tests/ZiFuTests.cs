@@ -102,6 +102,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void RefreshingTheFreeFurnaceWithAnEmptyFirstHoleDrawsItsHolesAnew()
+        {
+            // Hole 1 empty, hole 2 holding 3 of item 1001 (not an item the refresh warns of): btn_refresh
+            // sends 60.4 at once, whose answer puts 5 of item 1002 in hole 1.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 60.1\nreply 60.1 u16 1 u32 150 [ u8 1 u8 1 u8 0 [ ] | u8 2 u8 2 u8 0 [ u32 1001 u32 3 ] ] u32 100 u32 200 u32 3 u32 1 u32 5 u32 2 u8 0 u32 10\n");
+            try
+            {
+                ExperienceTests.Join(108);
+                Client.Frames(() => Singleton<ZiFuView>.Instance.IsOpened && ZiFuMode.Instance.zifuInfo.posList[0].data.Count == 0);
+                Client.Tap("ViewTree/MiddleLayer/ZiFuView/left/refresh/btn_refresh");
+                Client.Frames(() => ZiFuMode.Instance.zifuInfo.posList[0].data.Count == 1);
+                Singleton<ZiFuView>.Instance.CloseView();
+            }
+            finally
+            {
+                Singleton<ExperienceView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheLockedDiamondHoleOpensForItsDiamonds()
         {
             // The third slot is locked (SysZifuUnlockVo 3); its tap and confirm open it (60.7) for 30 diamonds.

@@ -625,7 +625,7 @@ namespace Assets.Scripts.com.game.module.ZiFu
                 // once.
                 foreach (PCustomDataType.PZifuPos item in posList)
                 {
-                    if (Array.IndexOf<int>(needWordIds, (int)item.data[0].key) != -1)
+                    if (item.data.Count > 0 && Array.IndexOf<int>(needWordIds, (int)item.data[0].key) != -1)
                     {
                         string itemName = string.Empty;
                         // The name comes from the equipment table or the item table, depending on
