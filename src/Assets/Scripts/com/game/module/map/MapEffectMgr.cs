@@ -48,6 +48,7 @@ namespace Assets.Scripts.com.game.module.map
         /// </summary>
         void updateEffect()
         {
+            clearEffect();
             if (MapParser.Instance.MapId == 10002u)
             {//下雨
                 createEffects(ID_RAIN);
@@ -64,6 +65,7 @@ namespace Assets.Scripts.com.game.module.map
             {
                 EffectMgr.Instance.RemoveEffect(url, true);
             }
+            listUrls.Clear();
         } 
 
         /// <summary>
