@@ -229,6 +229,8 @@ public class ItemContainer : Button
                                                         {
                 if(obj1 != null)
                 {
+                    if(effectId != strenEffectId || effect != null)
+                        return;
                     if(isDestroy || _goodsId == 0)
                     {
                         strenEffectId = string.Empty;
@@ -384,12 +386,12 @@ public class ItemContainer : Button
     
     private void clearStrenEffect()
     {
-        // strenEffectId is reset only when an effect object exists.
+        // strenEffectId is always reset, so a pending load for the old id is dropped.
+        strenEffectId = string.Empty;
         if (effect != null)
         {
             Destroy(effect);
             effect = null;
-			strenEffectId = string.Empty;
         }
     }
 	
