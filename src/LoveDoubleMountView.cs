@@ -132,7 +132,13 @@ internal class LoveDoubleMountView : BaseView<LoveDoubleMountView>
                 {
                     SysMount data = this.mountList[i];
                     if (GameConfig.IsDisplayClose(data.id, DisplayCloseType.Mount))
+                    {
+                        if (go != null)
+                        {
+                            go.SetActive(false);
+                        }
                         continue;
+                    }
                     if (go == null)
                     {
                         // New slots are cloned from the last existing slot found.
