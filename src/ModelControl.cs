@@ -25,6 +25,7 @@ public class ModelControl : MonoBehaviour
 	{
 		this.mTrans = base.transform;
 		this.animator = base.GetComponent<Animator>();
+		this.animation = base.GetComponent<Animation>();
 	}
 
 	private void Update()
