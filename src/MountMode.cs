@@ -279,13 +279,13 @@ public class MountMode : BaseMode<MountMode>
                 PMount pMount = MountList.Find(delegate(PMount tmd) { return tmd.mountId == sm.id; });
                 for (int i = 0; i < md.attrs.Length; i++)
                 {
-                    // A zero server attribute falls back to talent times level, which reads talent
-                    // by position i, so the talent list must be at least as long as the attribute
-                    // rows.
+                    // A zero server attribute falls back to talent times level, which reads the
+                    // talent matched by property key, or the table talent when none matches.
                     ulong attr = Singleton<SingleMountView>.Instance.GetAttr(md.attrs[i][0], pMount.attr);
                     if (attr == 0)
                     {
-                        md.attrs[i][3] = (uint)GetMountAttrToTalentAndLvl(md.attrs[i][0], pMount.talent[i].val, pMount.lvl);
+                        PKeyValue tk = pMount.talent.Find(delegate(PKeyValue tpk) { return tpk.key == md.attrs[i][0]; });
+                        md.attrs[i][3] = (uint)GetMountAttrToTalentAndLvl(md.attrs[i][0], tk != null ? tk.val : md.attrs[i][1], pMount.lvl);
                     }
                     else
                     {
