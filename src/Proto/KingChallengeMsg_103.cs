@@ -30,12 +30,11 @@ namespace Proto
         {
 
             // This is the only reader here that checks a checksum first. When the check fails it
-            // returns before reading anything, so code keeps its default of 0 and vsInfo keeps its
-            // empty PRobot.
-            if (!proto_util.IsChecksumValid(msdata)) { return; }
+            // throws before reading anything, so the message is never taken as a success.
+            if (!proto_util.IsChecksumValid(msdata)) { throw new InvalidDataException("KingChallengeMsg_103_6 checksum mismatch"); }
             this.code = proto_util.readUShort(msdata);
             // vsInfo is created at construction and filled in place, so it is never null, even
-            // when the checksum check returns early.
+            // when the checksum check fails.
             this.vsInfo.read(msdata);
         }
     }
