@@ -367,10 +367,11 @@ internal class SingleMountView : BaseView<SingleMountView>
                     {
                         var value = GetAttr(md.attrs[i][0], pmount.attr);
                         // A zero in the server attribute block means no value was sent for that
-                        // type, so it is computed from the talent in the same slot and the level.
+                        // type, so it is computed from the talent of the same type and the level.
                         if (value == 0)
                         {
-                            md.attrs[i][3] = (uint)MountMode.GetMountAttrToTalentAndLvl(md.attrs[i][0], pmount.talent[i].val, pmount.lvl);
+                            var t = pmount.talent.Find(tpk => tpk.key == md.attrs[i][0]);
+                            md.attrs[i][3] = (uint)MountMode.GetMountAttrToTalentAndLvl(md.attrs[i][0], t != null ? t.val : md.attrs[i][1], pmount.lvl);
                         }
                         else
                         {
@@ -975,6 +976,10 @@ internal class SingleMountView : BaseView<SingleMountView>
         // have been cancelled in between; both are checked again inside the timer.
         vp_Timer.In(.5f, () => {
             if (this.gameObject == null || !IsOpened || !isDoingAuto) {
+                return;
+            }
+            if (!ckbAutoEvolution.value) {
+                StopAutoEvolution();
                 return;
             }
             // If the player selected another mount during the delay, the chain stops rather than
