@@ -178,6 +178,14 @@ public class SweepReward : BaseView<SweepReward>
             else
             {
                 item = NGUITools.AddChild(itemTemp.transform.parent.gameObject, itemTemp);
+                foreach (Transform child in NGUITools.FindChild(item, "items1").transform)
+                {
+                    child.gameObject.SetActive(false);
+                }
+                foreach (Transform child in NGUITools.FindChild(item, "items2").transform)
+                {
+                    child.gameObject.SetActive(false);
+                }
             }
             NGUITools.FindInChild<UILabel>(item, "t1").text = string.Format(LanguageManager.GetWord("SweepReward_100"), vo.lvl);
 
@@ -206,7 +214,7 @@ public class SweepReward : BaseView<SweepReward>
             }
 
             GameObject reward2 = NGUITools.FindChild(item, "items2");
-            GameObject rewardTemp2 = NGUITools.FindChild(reward1, "item2");
+            GameObject rewardTemp2 = NGUITools.FindChild(reward2, "item2");
             for (int i = 0; i < vo.reward_diam.Length; i++)
             {
                 GameObject itemInstance = null;
@@ -217,7 +225,7 @@ public class SweepReward : BaseView<SweepReward>
                 else
                 {
                     itemInstance = NGUITools.AddChild(rewardTemp2.transform.parent.gameObject, rewardTemp2);
-                    itemInstance.transform.localPosition = new Vector3(itemInstance.transform.localPosition.x + i * 82, itemInstance.transform.localPosition.y, itemInstance.transform.localPosition.z);
+                    itemInstance.transform.localPosition = new Vector3(rewardTemp2.transform.localPosition.x + i * 82, rewardTemp2.transform.localPosition.y, rewardTemp2.transform.localPosition.z);
                 }
                 ItemContainer ic = NGUITools.AddMissingComponent<ItemContainer>(itemInstance).initContainer();
                 ic.setGoods(vo.reward_diam[i][0], 0, true);
