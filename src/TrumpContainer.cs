@@ -272,6 +272,10 @@ public class TrumpContainer : Button
                 tagSprite.spriteName = ICON_ASSIST;
                 btnEnable = false;
             }
+            else
+            {
+                NGUITools.SetActive(tagSprite, false);
+            }
 
             // The tag's collider is enabled for every treasure except an assist one.
             BoxCollider box = NGUITools.FindInChild<BoxCollider>(gameObject, "tag");
