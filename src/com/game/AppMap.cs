@@ -415,6 +415,10 @@ namespace com.game
             {
                 _elfList.Remove((ElfDisplay)display);
             }
+            if (display is NpcDisplay)
+            {
+                _npcList.Remove((NpcDisplay)display);
+            }
             // Returns true only when the display was in objectList; a display that was not there
             // is still disposed when dispose is true, but the call returns false.
             if (objectList.IndexOf(display) != -1)
