@@ -72,6 +72,10 @@ namespace com.game.Public.UICommon
                 if (i <= totalGroups)
                 {
                     itemGroups.Find(i.ToString()).gameObject.SetActive(true);
+                    for (int j = 1; j <= itemNumPerGroup; j++)
+                    {
+                        itemGroups.Find(i + "/Items/" + j).gameObject.SetActive(true);
+                    }
                     fanye.Find(i.ToString()).gameObject.SetActive(true);
                 }
                 else
@@ -89,7 +93,7 @@ namespace com.game.Public.UICommon
             //修改item显示隐藏属性
             for (int i = remainItemNum + 1; i <= itemNumPerGroup; i++)
             {
-                // This only hides items. Items hidden here are not shown again by this method.
+                // This only hides items. Items of shown groups are made visible again above.
                 group.Find("Items/" + i).gameObject.SetActive(false);
             }
 
