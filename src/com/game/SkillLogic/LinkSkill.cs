@@ -135,7 +135,9 @@ namespace com.game.SkillLogic
                         SoundMgr.Instance.Stop(ld.lastAttackedSoundId);
                         ld.lastAttackedSoundId = null;
                     }
-					this.curNum--;
+					// A link still loading gives back its slot when its effect arrives.
+					if (ld.effectObj != null)
+						this.curNum--;
 					this.linkActionDisplays.RemoveAt (i);
 				}
 			}
