@@ -1153,12 +1153,6 @@ namespace com.game.consts
 				{
 					attrs[PropertyConst.def_p] += (int)((sum * StringUtils.GetStringToInt(vo.def_p)[1] + qhLvMuilt) * ratio);
 				}
-				// This block repeats the def_p block above, so def_p is added twice per item.
-				hpAry = StringUtils.GetStringToInt(vo.def_p);
-				if (hpAry != null && hpAry.Length >= 2)
-				{
-					attrs[PropertyConst.def_p] += (int)((sum * StringUtils.GetStringToInt(vo.def_p)[1] + qhLvMuilt) * ratio);
-				}
 				hpAry = StringUtils.GetStringToInt(vo.def_m);
 				if (hpAry != null && hpAry.Length >= 2)
 				{
