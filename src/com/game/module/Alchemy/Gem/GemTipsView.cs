@@ -163,11 +163,12 @@ namespace com.game.module.Alchemy.Gem
             SysItemVo itemVo = BaseDataMgr.instance.GetDataById<SysItemVo>(gemGoodsID);
             if (!isUesd)
             {
-                // Unlike the inlaid branch, this does not check the relation table first; the key
-                // must exist or the lookup throws.
-                newId = relations[(uint)itemVo.id];
-                Singleton<GoodsControl>.Instance.combineGoods(newId, 1);
-                CloseView();
+                // Like the inlaid branch, nothing is sent when the relation table has no entry.
+                if (relations.TryGetValue((uint)itemVo.id, out newId))
+                {
+                    Singleton<GoodsControl>.Instance.combineGoods(newId, 1);
+                    CloseView();
+                }
             }
             else if (isUesd)//已经镶嵌的合成
             {
