@@ -117,6 +117,15 @@ namespace com.game.module.Alchemy.Gem
 
         protected override void HandleAfterOpenView()
         {
+            for (int i = 0; i < this.slotList.Count; i++)
+            {
+                GemSlotItem sitem = this.slotList[i];
+                sitem.UpdateLock();
+                if (!sitem.isLock)
+                {
+                    sitem.item.onClick = OnSlotClick;
+                }
+            }
             // Every time the view opens it starts on equipment position 1, whatever was selected
             // before.
             this.curEquipPos = RoleMode.Instance.GetEquipPos(1);
