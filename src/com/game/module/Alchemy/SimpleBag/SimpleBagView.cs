@@ -421,6 +421,7 @@ namespace com.game.module.Alchemy.SimpleBag
                         else
                         {
                             itemReduce.SetCount((int)pGoods.count, (int)pGoods.count);
+                            itemReduce.removeID = goodsVo;
                         }
 
                     }
@@ -535,13 +536,14 @@ namespace com.game.module.Alchemy.SimpleBag
             if (IsEquipRebornItem)
             {
                 removeCountID = goods.id;
+                this.itemReduce.removeID = 0;
                 this.itemReduce.labelTarget = labelTarget;
                 isRemoveCount = true;
             }
 
             if (equipList.Contains(goods))
             {
-                if (!isRemoveCount)
+                if (!IsEquipRebornItem)
                     equipList.Remove(goods);
                 // Reborn: taking body gear empties the constellation list, and the reverse applies
                 // below.
@@ -553,7 +555,7 @@ namespace com.game.module.Alchemy.SimpleBag
             }
             else if (bagEquipList.Contains(goods))
             {
-                if (!isRemoveCount)
+                if (!IsEquipRebornItem)
                     bagEquipList.Remove(goods);
                 if (onbag.value)
                 {
@@ -562,7 +564,7 @@ namespace com.game.module.Alchemy.SimpleBag
             }
             else if (constellationEquipList.Contains(goods))
             {
-                if (!isRemoveCount)
+                if (!IsEquipRebornItem)
                     constellationEquipList.Remove(goods);
                 if (isReborn) equipList.Clear();
                 if (ConstellationBtn.value)
@@ -572,7 +574,7 @@ namespace com.game.module.Alchemy.SimpleBag
             }
             else if (equipGemList.Contains(goods))
             {
-                if (!isRemoveCount)
+                if (!IsEquipRebornItem)
                     equipGemList.Remove(goods);
                 if (onbody.value)
                 {
