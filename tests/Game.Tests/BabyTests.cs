@@ -41,6 +41,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheLastLevelsRewardTakenLeavesNoRewardSlotShown()
+        {
+            // Level 3 with levels 1 and 2's rewards taken: level 3's (77.9) is the last, so none is left to show.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 77.6\nreply 77.6 u8 3 u32 0 u8 1 u8 5 [ u8 1 | u8 2 ]\non 77.9\nreply 77.9 u16 0 u8 3\n");
+            try
+            {
+                LoveTests.GoHome();
+                Client.Tap("ViewTree/LowLayer/LoveMainView/bottomRight/btns/btnBaby");
+                const string View = "ViewTree/MiddleLayer/BabyView/";
+                Client.TapShown(View + "items/Grid/3");
+                Client.Frames(() => EngineLoop.Find(View + "none").activeSelf);
+                Assert.False(EngineLoop.Find(View + "items/Grid/3").activeSelf);
+                Client.Tap(View + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void ACoupleTaskDoneByBothLetsItsProgressRewardBeClaimedOnce()
         {
             // The shipped world: task 1 done by both roles (asked on entering); the reward for 1 task is

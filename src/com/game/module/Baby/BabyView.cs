@@ -239,8 +239,8 @@ namespace com.game.module.Baby
 
         private void UpdatedRewards(List<byte> awardLevels)
         {
-            // The "none" object shows when every level reward is claimed, and then the grid is
-            // left untouched.
+            // The "none" object shows when every level reward is claimed, and then every slot in
+            // the grid is hidden.
             none.SetActive(awardLevels.Count >= babyLvlVos.Count);
 
             if (awardLevels.Count < babyLvlVos.Count)
@@ -281,6 +281,11 @@ namespace com.game.module.Baby
                 }
 
                 grid.Reposition();
+            }
+            else
+            {
+                foreach (Transform child in grid.transform)
+                    child.gameObject.SetActive(false);
             }
         }
 
