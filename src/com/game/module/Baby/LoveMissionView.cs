@@ -146,6 +146,7 @@ namespace com.game.module.Baby
             if (code == 1)
             {
                 UpdateInfo();
+                UpdateRewardState();
             }
             else if (code == 2)
             {
