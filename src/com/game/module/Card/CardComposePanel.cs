@@ -420,7 +420,9 @@ class GroupItem:MonoBehaviour
             // i-1.
             for (int i = 1; i <= num; i++)
             {
-                ItemContainer item = NGUITools.AddMissingComponent<ItemContainer>(NGUITools.FindChild(this.gameObject, "item"+i)).initContainer();
+                GameObject slot = NGUITools.FindChild(this.gameObject, "item"+i);
+                slot.SetActive(true);
+                ItemContainer item = NGUITools.AddMissingComponent<ItemContainer>(slot).initContainer();
                 items.Add(item);
                 item.isShowTipsForLongPress = true;
                 item.setTipsActive(false);
