@@ -202,11 +202,11 @@ namespace Com.Game.Module.Card
                 NGUITools.AddChild(this.groupTypes.gameObject, go);
                 need++;
             }
-            // Surplus rows are only hidden; with need counting down, rows 1..need are the ones
-            // hidden.
+            // Surplus rows are only hidden; with need counting down, the trailing rows after the
+            // first num are the ones hidden.
             while (need > 0)
             {
-                groupTypes.GetChild(need).gameObject.SetActive(false);
+                groupTypes.GetChild(num + need).gameObject.SetActive(false);
                 need--;
             }
 
