@@ -55,6 +55,7 @@ namespace Com.Game.Module.Chat
 		protected override void HandleAfterOpenView()
 		{
 			slider.value = 0;
+			sendCount = 0;
 			CoroutineManager.StartCoroutine(IEnumeratorPostSound());
 		}
 
