@@ -462,10 +462,14 @@ namespace Com.Game.Module.ClimbTower
             //排序优先boss
             monsterList.Sort((SysMonsterVo l, SysMonsterVo r) => 
             { 
-                if (l.quality == 3) { return -1; } 
-                if (r.quality == 3) { return 1; } 
+                if (l.quality == 3 && r.quality != 3) { return -1; } 
+                if (r.quality == 3 && l.quality != 3) { return 1; } 
                 return 0; 
             });
+            foreach (MonsterContainer mc in monsterContainerList)
+            {
+                mc.SetActive(false);
+            }
             int ri = 0;
             foreach (SysMonsterVo sm in monsterList)
             {
