@@ -215,6 +215,7 @@ namespace Com.Game.Module.Closet
         protected override void HandleBeforeCloseView()
         {
             Singleton<ClosetView>.Instance.setDyeModeVisible(true);
+            RoleModel = null;
         }
     }
 }
