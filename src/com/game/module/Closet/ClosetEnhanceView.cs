@@ -106,7 +106,7 @@ namespace com.game.module.Closet
         }
 
         /// <summary>
-        /// Built once per instance from the unexpired entries of the same type as the opening
+        /// Rebuilt on each OpenView from the unexpired entries of the same type as the opening
         /// fashion; assumes getMyWardrobe finds that fashion.
         /// </summary>
         void initDataList()
@@ -327,6 +327,7 @@ namespace com.game.module.Closet
             this.ot = ot;
             this.fashionId = fashionId;
 
+            this.datalist = null;
             this.initDataList();
 
             OpenView();
