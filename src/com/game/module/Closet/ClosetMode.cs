@@ -337,8 +337,8 @@ namespace Com.Game.Module.Closet
 
         /// <summary>
         /// Timer callback. Each tracked entry's offset grows by the delay that just elapsed, and
-        /// that offset is subtracted from the remaining time before comparing it to the one-hour
-        /// window. Entries that enter the window are queued and stop being tracked, and the next
+        /// the remaining time is measured against the current server time before comparing it to
+        /// the one-hour window. Entries that enter the window are queued and stop being tracked, and the next
         /// shortest delay is re-armed.
         /// </summary>
         private void closetDelayHandler()
@@ -357,7 +357,7 @@ namespace Com.Game.Module.Closet
                     {
                         continue;
                     }
-                    if (item.expire - ServerTime.Instance.Timestamp - timePass[item.id] <= 3600)
+                    if (item.expire - ServerTime.Instance.Timestamp <= 3600)
                     {
                         if (!listNoticeIds.Contains(item.id))
                         {
@@ -367,7 +367,7 @@ namespace Com.Game.Module.Closet
                     }
                     else
                     {
-                        uint timeOut = item.expire - timePass[item.id] - (uint)(ServerTime.Instance.Timestamp) - 3600u;
+                        uint timeOut = item.expire - (uint)(ServerTime.Instance.Timestamp) - 3600u;
                         if (timeOut < expireMin)
                         {
                             expireMin = timeOut;
