@@ -240,9 +240,14 @@ namespace Com.Game.Module.Closet
         /// </summary>
         public void StillRecast(bool isAuto = true)
         {
-            // needSure is computed but never read, and the integer division throws when needCount
-            // is 0; callers only reach here while needCount is nonzero because updateMaterial
-            // disables both recast buttons otherwise.
+            // needSure is computed but never read. A need of 0 means the top level was reached
+            // during the run, so the automatic run ends here.
+            if (needCount == 0)
+            {
+                this.isAuto = false;
+                SetButton(false);
+                return;
+            }
             int needSure = count / needCount;
             if (Singleton<ClosetEnhanceView>.Instance.isViewClose)
             {
