@@ -132,10 +132,9 @@ namespace Com.Game.Module.CommonNewItemsAlert
                         showTween.PlayForward();
                     }
                     // Drops the ITEM_MAX entries just shown. HandleAfterOpenView skips the dequeue
-                    // while _needReShow is still true, so the reset to false must come after it.
+                    // while _needReShow is still true, and sets it again for the page it builds.
                     needLoadItemDataList.RemoveRange(0, ITEM_MAX);
                     HandleAfterOpenView();
-                    _needReShow = false;
                 }
                 else
                 {
@@ -203,11 +202,10 @@ namespace Com.Game.Module.CommonNewItemsAlert
             else
             {
                 item = NGUITools.AddChild(grid, soulTemplate).AddMissingComponent<Soul.SoulItemBase>();
-                // Init runs only for a newly cloned widget. A reused soul widget keeps the soul it
-                // was first built with.
-                item.Init(item.gameObject, soul);
                 soulContainerList.Add(item);
             }
+            // Init runs for new and reused widgets, so each shows the soul it is given.
+            item.Init(item.gameObject, soul);
 
             ++soulIndex;
             return item;
@@ -356,6 +354,7 @@ namespace Com.Game.Module.CommonNewItemsAlert
             {
                 // First tick after 0.1s, then CountDown ticks one second apart. Each tick
                 // decrements CountDown and closes the popup at zero.
+                vp_Timer.CancelAll("CountDownFunc");
                 vp_Timer.In(0.1f, CountDownFunc, (int)CountDown, 1f);
             }
 
