@@ -397,10 +397,10 @@ namespace com.game.module.Constellation
             Singleton<EquiptTipsView>.Instance.AddFuncBtns(LanguageManager.GetWord("ConstellationView_500"), (ojj) =>
             {
                 Singleton<EquiptTipsView>.Instance.CloseView();
-                // The slot number sent is the item's name plus one, matching the 1-based equip
-                // positions.
+                // The slot number sent is 24 * page plus the item's name plus one, matching the
+                // 1-based equip positions.
                 Singleton<ConstellationControl>.Instance.SetGoods(2, 
-                    item.GoodsInfo.id, (byte)(byte.Parse(item.name)+1));
+                    item.GoodsInfo.id, (byte)(24 * byte.Parse(item.transform.parent.name) + byte.Parse(item.name) + 1));
             });
             Singleton<EquiptTipsView>.Instance.OpenViewByVo(item.GoodsInfo, EquiptTipsState.FuncBtns,
                  PopupRule.A_AutoRule, item.gameObject);
