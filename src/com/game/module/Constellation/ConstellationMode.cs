@@ -90,6 +90,7 @@ namespace com.game.module.Constellation
                 equipList.RemoveAll(pg => pg.id == uid);
             }
             isUpdateShowTips = true;
+            DataUpdate(UPDATE_LIST);
         }
 
         public void UpdateHolyEquipsInfo(List<PCustomDataType.PGoods> equipsInfo)
@@ -112,6 +113,8 @@ namespace com.game.module.Constellation
             {
                 equipHolyList.RemoveAll(pg => pg.id == uid);
             }
+            DataUpdate(UPDATE_HOLY_LIST);
+            DataUpdate(UPDATE_HOLY_COUNT);
             Singleton<RoleMode>.Instance.UpdateEquipSkillList();
         }
 
