@@ -123,6 +123,7 @@ namespace Com.Game.Module.Copy {
         protected override void Init() {
             openCardList = new List<int>();
             cards = new List<Transform>();
+            cardButtons.Clear();
 
             topMask = FindChild("toppanel");
 
@@ -182,6 +183,7 @@ namespace Com.Game.Module.Copy {
         }
 
         private void onDoubleGet(GameObject go) {
+            this.cancelAutoStep();
             // The double button acts like the close button here: while a draw is pending it opens
             // the card stage first, and the doubled purchase is only possible afterwards.
             if (awards.canDraw && this.hadDraw == false) {
