@@ -100,6 +100,8 @@ namespace Com.Game.Module.Copy
                     break;
                 int rand = MathUtils.RandomByWeights(_TrapWeights);
                 int trapPos = GetRandomPos();
+                if (trapPos < 0)
+                    break;
                 // Id and TrapId both take the config id; delay staggers the batch 0, 0.1, 0.2
                 // seconds and so on.
                 TrapVo trapVo = new TrapVo {
@@ -118,9 +120,15 @@ namespace Com.Game.Module.Copy
         }
 
         /// <summary>
-        /// Re-rolls until it lands on a spot not marked in _spwanStates.
+        /// Re-rolls until it lands on a spot not marked in _spwanStates; returns -1 when every spot is marked.
         /// </summary>
         private int GetRandomPos() {
+            bool hasFree = false;
+            for (int i = 0; i < _trapPosX.Length && !hasFree; i++) {
+                string k = _trapPosX[i] + "_" + _trapPosY[i];
+                hasFree = !(_spwanStates.ContainsKey(k) && _spwanStates[k]);
+            }
+            if (!hasFree) return -1;
             int rand = MathUtils.Random(0, _trapPosX.Length);
             // Spots are keyed as "x_y" text, so ClearState must build the same string from the
             // same floats.
