@@ -59,9 +59,8 @@ namespace com.game.module.DamageInfo {
                 UpdateValue(DamageVos[0], DamageVos[1],DamageVos[2]);
             }
             else {
-                // Slot 4 is passed as both pets, so the enemy side's second source counts its
-                // damage twice.
-                UpdateValue(DamageVos[3], DamageVos[4],DamageVos[4]);
+                // The enemy side has a single pet in slot 4, so no second pet is passed.
+                UpdateValue(DamageVos[3], DamageVos[4],null);
             }
         }
 
@@ -90,7 +89,7 @@ namespace com.game.module.DamageInfo {
                 pet.DamageIce = tmp.DamageIce;
                 pet.DamageThunder = tmp.DamageThunder;
                 pet.DamageReal = tmp.DamageReal;
-                pet.AddValue(pet2);
+                if(pet2 != null) pet.AddValue(pet2);
                 _d1 = pet.DamageAll;
             }
             double d = d1 + _d1;
