@@ -182,10 +182,10 @@ namespace Com.Game.Module.Equip
 			if(reGetData)
 			{
                 prepareData();
+                // Picks are keyed by slot index, so refetching the list must also drop them.
+                costGoodsDic.Clear();
 			}
 
-            // Picks are keyed by slot index, so any rebuild of the grid must also drop them.
-            costGoodsDic.Clear();
 			int itCount = showCount;
 			if(itCount >= equipList.Count)
 			{
@@ -207,6 +207,8 @@ namespace Com.Game.Module.Equip
 
 			for(int i = 0; i < icList.Count; i++)
 			{
+                // Picked cells keep their state when only more rows are added.
+                if (!reGetData && costGoodsDic.ContainsKey(i)) continue;
                 ItemContainer ic = icList[i];
                 ic.setTipsActive(false);
                 GameObject go1 = ic.gameObject;
