@@ -104,9 +104,10 @@ namespace Com.Game.Module.Equip
             if (sender == Singleton<EquipZhuanZhiMode>.Instance && code == EquipZhuanZhiMode.UPDATE_ZHUANZHI_SUCC)
             {
                 Proto.SmeltChangeJobMsg_14_36 succData = (Proto.SmeltChangeJobMsg_14_36)param;
-                // curEquip must be non-null here; if the selection was removed while the request
-                // was pending, this dereference throws.
+                // The selection may have been removed while the request was pending; the reply is
+                // then ignored.
                 if (succData == null
+                   || curEquip == null
                    || succData.id != curEquip.id)
                 {
                     return;
