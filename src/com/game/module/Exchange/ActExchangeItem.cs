@@ -360,6 +360,7 @@ namespace Com.Game.Module.Exchange
 			}
 			if (bSetNum)
 			{
+				inpNum.value = Mathf.Min(num, maxNum).ToString();
 				ShowNumInfo(false);
 			}
 		}
