@@ -159,10 +159,10 @@ namespace com.game.module.Experience
                 }
             }
 
-            // If both sides are finished, the left one is placed after, so the result is not
-            // symmetric for that pair.
-            if (CheckIsEnd(l)) return 1;
-            if (CheckIsEnd(r)) return -1;
+            // A finished side is placed after an unfinished one; two finished sides go on to the
+            // rules below.
+            bool le = CheckIsEnd(l), re = CheckIsEnd(r);
+            if (le != re) return le ? 1 : -1;
 
             int openlvl_l = OpenLevelLimitManager.GetOpenLevel(l.id);
             int openlvl_r = OpenLevelLimitManager.GetOpenLevel(r.id);
