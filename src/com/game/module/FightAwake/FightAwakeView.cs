@@ -415,8 +415,8 @@ namespace com.game.module.FightAwake
 
         /// <summary>
         /// This merges server data into mData first and then adds configured spirits the player
-        /// does not own. Entries hidden by GameConfig.IsDisplayClose are still kept if they are
-        /// owned, but without sysFightAwake, which the UI later dereferences.
+        /// does not own. Entries hidden by GameConfig.IsDisplayClose are removed, even if they are
+        /// owned.
         /// </summary>
         private void UpdateList(List<PFightSpirit> plist)
         {
@@ -447,6 +447,7 @@ namespace com.game.module.FightAwake
             {
                 if (GameConfig.IsDisplayClose(sm.id, DisplayCloseType.FightSprit))
                 {
+                    mData.RemoveAll(mu => mu.fsId == sm.id);
                     continue;
                 }
 
