@@ -425,7 +425,7 @@ namespace Com.Game.Module.Friend
             strangerTips.SetActive(Singleton<PrivateChatMode>.Instance.haveUnReadStrangerdMsg); //更新显示红点
             friendTips.SetActive(Singleton<PrivateChatMode>.Instance.haveUnReadFriendMsg); //更新显示红点
 
-            if (beginInit && Time.time - _beginTime > 0.3f)
+            if (beginInit && !isSearching && togMyFriend.value && Time.time - _beginTime > 0.3f)
             {
                 _beginTime = Time.time;
                 var arr = Singleton<FriendMode>.Instance.friendsList;
