@@ -136,6 +136,35 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ASwipeMostlyUpMovesTheBoardUp()
+        {
+            // A swipe up, leaning a little to the right, asks the move up (107.5 direction 2), whose board
+            // scores 200; any other direction gets the shipped answer, 180.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 107.5 u8 2\nreply 107.5 u16 0 bool false\n"
+                + "reply 107.2 u32 200 u8 2 u8 1 bool false [ u8 2 | u8 2 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 | u8 1 ] [ u8 2 | u8 0 ] [ u8 0 | u8 0 ]\n");
+            try
+            {
+                ExperienceTests.Join(266);
+                Client.TapShown("ViewTree/MiddleLayer/GemRefineView/body/right/btn_start");
+                Client.Frames(() => EngineLoop.Find(Game + "body/2048/Grid/item(Clone)#0/gem") != null && Cell(0) == 300002);
+                UILabel score = EngineLoop.Find(Game + "left/lab_value").GetComponent<UILabel>();
+                EngineLoop.press(Client.Shown(Game + "body/Drag"));
+                EngineLoop.drag(new Vector2(20, 60));
+                EngineLoop.drag(new Vector2(10, 30));
+                EngineLoop.release();
+                Client.Frames(() => score.text == "200" || score.text == "180");
+                Assert.Equal("200", score.text);
+            }
+            finally
+            {
+                Singleton<GemRefineGameView>.Instance.CloseView();
+                Singleton<GemRefineView>.Instance.CloseView();
+                Singleton<ExperienceView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheGemLevelReachedByASwipeGivesItsReward()
         {
             // Shipped: after the swipe the level 3 reward is to take; its slot takes it (107.6): 1 of 300001.

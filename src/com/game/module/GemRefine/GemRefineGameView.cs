@@ -593,28 +593,28 @@ using com.game.module.effect;
         }
 
         /// <summary>
-        /// Maps a swipe to a direction code. Up above 0.25 gives 2 and down below -0.75 gives 3.
-        /// The horizontal test comes after, so right above 0.25 gives 1 and overrides the vertical
-        /// result. A swipe that passes no test stays 0.
+        /// Maps a swipe to a direction code along its dominant axis. Mostly up gives 2 and mostly
+        /// down gives 3. Otherwise right gives 1 and left gives 0. A swipe that passes no test
+        /// stays 0.
         /// </summary>
         protected int CacheAngel(Vector3 dir)
         {
             int InputTag = 0;
             float _up = Vector3.Dot(Vector3.up, dir.normalized);
             float _right = Vector3.Dot(Vector3.right, dir.normalized);
-            if (_up > 0.25f)
+            if (_up > Mathf.Abs(_right))
             {
                 InputTag = 2;
             }
-            else if (_up < -0.75f)
+            else if (-_up > Mathf.Abs(_right))
             {
                 InputTag = 3;
             }
-            if (_right > 0.25f)
+            else if (_right > 0.0f)
             {
                 InputTag = 1;
             }
-            else if (_right < -0.75f)
+            else if (_right < 0.0f)
             {
                 InputTag = 0;
             }
