@@ -1,5 +1,6 @@
 using Com.Game.Module.GuardShengZong;
 using com.game;
+using com.game.Public.Confirm;
 using com.game.vo;
 using com.game.module.test;
 using UnityEngine;
@@ -60,6 +61,32 @@ namespace Game.Tests
                 UILabel hp = Client.Shown("ViewTree/BaseLayer/BattleView/GuardFightView/hpInfo").GetComponent<UILabel>();
                 Assert.Equal("BattleView_10020/20", hp.text);
                 Assert.Equal("BattleView_3001/3", EngineLoop.Find("ViewTree/BaseLayer/BattleView/GuardFightView/waveNum").GetComponent<UILabel>().text);
+            }
+            finally
+            {
+                GuildTests.Leave();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheGuardsSweepPaysForTheTicketsLackingAndShowsItsRewards()
+        {
+            // The player (level 80, past the sweep's 48) holds none of the 10 tickets: after the diamonds' confirm, the
+            // sweep of the guard's copy (8.15 of map 40002, guardshengzong.txt) shows its goods.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                OpenGuard();
+                Client.TapShown("ViewTree/MiddleLayer/GuardMainView/all/teammates/sweep/btn_sweep");
+                Client.Frames(() => ConfirmMgr.Instance.CurrentConfirmView?.btnOk?.gameObject.activeInHierarchy == true);
+                EngineLoop.click(ConfirmMgr.Instance.CurrentConfirmView.btnOk.gameObject);
+                const string Alert = "ViewTree/TopUILabyer/CommonNewItemsAlertView/grid";
+                Client.Frames(() => EngineLoop.Find(Alert) != null && EngineLoop.Dump(Alert).Contains("item_1002"));
+                Assert.Contains("item_1001", EngineLoop.Dump(Alert));
+                Client.Tap("ViewTree/TopUILabyer/CommonNewItemsAlertView/mask");
+                Client.Tap("ViewTree/MiddleLayer/GuardMainView/all/btn_close");
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
             }
             finally
             {

@@ -357,9 +357,9 @@ namespace Com.Game.Module.GuardShengZong
         /*点击扫荡按钮*/
         private void SweepOnClick(GameObject go)
         {
-            // This gate uses a different level from the one UpdateSweepInfo uses to show the sweep
+            // This gate uses the same level as the one UpdateSweepInfo uses to show the sweep
             // panel.
-            if (MeVo.instance.Level < 100)
+            if (MeVo.instance.Level < 48)
             {
                 MessageManager.ShowError(LanguageManager.GetWord("GuardMainView_600"));
                 return;
