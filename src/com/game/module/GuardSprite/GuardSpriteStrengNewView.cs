@@ -300,7 +300,7 @@ namespace com.game.module.GuardSprite
         }
         public void GoodsDataUpdated(object sender, int code)
         {
-            if (code == GoodsMode.Instance.UPDATE_GOODS)
+            if (code == GoodsMode.Instance.UPDATE_GOODS && isCanUp)
             {
                 showItemCount();
             }
