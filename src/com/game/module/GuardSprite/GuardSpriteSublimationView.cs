@@ -362,7 +362,7 @@ namespace com.game.module.GuardSprite {
                 SetGuardInfo(i_CurrentGuardID);
                 //刷新图鉴列表上对应的精灵显示
                 SetSpriteItem(GuardItemList[(int)i_CurrentGuardID], GetGuardSubliByID(i_CurrentGuardID));
-            } else if (code == Singleton<GoodsMode>.Instance.UPDATE_GOODS) {
+            } else if (code == Singleton<GoodsMode>.Instance.UPDATE_GOODS && i_CurrentGuardID != 0) {
                 //背包数据刷新
                 SetGuardInfo(i_CurrentGuardID);
             }
