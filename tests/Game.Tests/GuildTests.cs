@@ -101,6 +101,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheOneKeyApplyMarksOnlyTheGuildsItAppliedTo()
+        {
+            // The one-key apply (31.44) applied to "wolves" only: its apply greys, "fam"'s stays on.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 31.44\nreply 31.44 u16 0 [ u32 56 ]\n");
+            try
+            {
+                OpenList();
+                Button apply = EngineLoop.Find(Join + "btn_apply_enter").GetComponent<Button>();
+                Client.Tap(Join + "btn_onekey_apply");
+                Client.Tap(Join + "guildlist/ScrolView/grid/item_0001");
+                Client.Frames(() => !apply.isEnabled);
+                Client.Tap(Join + "guildlist/ScrolView/grid/item_0000");
+                Assert.True(apply.isEnabled);
+                Client.Tap(Join + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheSkillsRowShowsTheGuildsSkillsAndLearnsTheNextLevel()
         {
             // Shipped: six skills at level 1 (31.36); btn_learn learns the first's level 2 (31.37).

@@ -264,11 +264,14 @@ namespace Com.Game.Module.Guild
             {
                 if (Singleton<GuildMode>.Instance.ApplyGuidIds != null && Singleton<GuildMode>.Instance.ApplyGuidIds.Count > 0)
                 {
-                    // Every guild in the paged list is marked as applied when the apply-id list is
-                    // not empty, not only the guilds whose ids are in it.
+                    // Only the guilds in the paged list whose ids are in the apply-id list are
+                    // marked as applied.
                     for (int i = 0; i < guildListData.list.Count; i++)
                     {
-                        guildListData.list[i].isApply = true;
+                        if (Singleton<GuildMode>.Instance.ApplyGuidIds.Contains(guildListData.list[i].id))
+                        {
+                            guildListData.list[i].isApply = true;
+                        }
                     }
                     UpdateOtherGuildList();
                 }
