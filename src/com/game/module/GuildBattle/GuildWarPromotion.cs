@@ -259,6 +259,7 @@ namespace com.game.module.GuildBattle
         {
             // Only the top three entries are shown; rows without data are hidden. The player's own
             // line appears only if they are in the top three.
+            NGUITools.SetActive(myTitle, false);
             for (int i = 0; i < 3; i++)
             {
                 GuildWarPromotionItem item = rItems[i];
