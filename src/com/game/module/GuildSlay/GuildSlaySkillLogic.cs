@@ -182,7 +182,9 @@ namespace com.game.module.GuildSlay
             }
             tweens.Clear();
             var array = new List<GuildSlaySkillItem>();
-            array.Add(items.Find(t => t.Data.type == 1));
+            var first = items.Find(t => t.Data != null && t.Data.type == 1);
+            if (first == null) return;
+            array.Add(first);
             var count = 0;
             foreach (var item in items)
             {
@@ -191,7 +193,7 @@ namespace com.game.module.GuildSlay
                 var item2 = array[count];
                 if (item == item2) continue;
                 if (array.Contains(item)) continue;
-                if (item2.Data.type != item.Data.type) continue;
+                if (item.Data == null || item2.Data.type != item.Data.type) continue;
                 if (Mathf.Abs(item2.Data.x - item.Data.x) > 1 || Mathf.Abs(item2.Data.y - item.Data.y) > 1) continue;
                 array.Add(item);
                 count++;
