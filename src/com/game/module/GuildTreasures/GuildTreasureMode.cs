@@ -236,9 +236,9 @@ namespace com.game.module.GuildTreasures
         {
             // Stars above the top name are clamped to the last one; star must be at least 1, since
             // index star-1 is used.
-            if (star >= starName.Length)
+            if (star > starName.Length)
             {
-                star = starName.Length - 1;
+                star = starName.Length;
             }
             name = starName[star - 1] + name;
             return ColorUtils.ColorStrings[star] + name + "[-]";
