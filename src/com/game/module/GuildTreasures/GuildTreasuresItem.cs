@@ -171,6 +171,7 @@ namespace com.game.module.GuildTreasures
             else
             {
                 timeTitle = LanguageManager.GetWord("GuildTreasuresItem_1000");
+                endTime = 0;
                 btnDo.isEnabled = false;
                 labHelper.text = LanguageManager.GetWord("GuildTreasuresItem_1100");
             }
