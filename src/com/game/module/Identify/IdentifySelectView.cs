@@ -50,6 +50,8 @@ namespace com.game.module.Identify
 
             this.FindInChild<Button>("btnSubmit").onClick = onSubmit;
 
+            numLabels.Clear();
+            qualityLabels.Clear();
             numLabels.Add(this.FindInChild<UILabel>("selectNum/my/name"));
             tog1 = this.FindInChild<UIToggle>("selectNum/my");
             noTip = this.FindInChild<UIToggle>("notTips/ckb_danxuan_gou");
