@@ -109,9 +109,8 @@ namespace com.game.module.InvestPlan
             int[] itemIDArr = StringUtils.GetStringToInt(vo.item_reward);
             rewardContainer.setGoods((uint)itemIDArr[0], (uint)itemIDArr[1], true);
             rewardContainer.updateGoodsSprite();
-            // Uses planInfo.num, so SePlanInfo must have run on this row first or planInfo is
-            // null.
-            rewardContainer.setItemCount(planInfo.num, true, false);
+            // The count shown is the second value of the daily goal's own item_reward.
+            rewardContainer.setItemCount((ulong)itemIDArr[1], true, false);
             labCondition.text = string.Empty;
             labInfo.text = string.Empty;
             btnGet.SetActive(true);
