@@ -83,5 +83,29 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void ThePlansAskedAgainByTheWindowReplaceTheOnesOfTheEntry()
+        {
+            // Plan 1001's entry, ready to claim on entering (29.11), comes claimed (state 2) when the window
+            // asks again: the plan is listed once and its tab's red dot goes.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 29.11\nreply 29.11 bool true [ u16 1001 u16 1 u8 1 | u16 2001 u16 0 u8 0 ]\n"
+                + "next\nreply 29.11 bool true [ u16 1001 u16 1 u8 2 | u16 2001 u16 0 u8 0 ]\n");
+            try
+            {
+                InvestPlanMode mode = Singleton<InvestPlanMode>.Instance;
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/btn_bq");
+                Client.TapShown("ViewTree/MiddleLayer/IWantStrong/function/chb_3");
+                Client.TapShown("ViewTree/MiddleLayer/IWantStrong/Container/grid/showMsg(Clone)/btn_go");
+                Client.Frames(() => mode.investItems.Exists(x => x.id == 1001 && x.state == 2));
+                Assert.Equal(2, mode.investItems.Count);
+                Assert.False(Client.Shown("ViewTree/MiddleLayer/InvestPlanView/function/grid/1001").transform.Find("hhhd").gameObject.activeSelf);
+                Client.Tap("ViewTree/MiddleLayer/InvestPlanView/btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
     }
 }

@@ -150,12 +150,16 @@ namespace com.game.module.InvestPlan
 
             foreach (PCustomDataType.PInvestment pInvestment in items)
             {
-                // Contains uses the element's own equality, so a repeated item only updates in
-                // place if it is the same instance or compares equal; a new object with the same
-                // id is appended as another entry.
-                if (!investItems.Contains(pInvestment))
+                // An item whose id is already listed replaces the stored entry; a new id is
+                // appended.
+                int index = investItems.FindIndex(x => x.id == pInvestment.id);
+                if (index < 0)
                 {
                     investItems.Add(pInvestment);
+                }
+                else if (!ReferenceEquals(investItems[index], pInvestment))
+                {
+                    investItems[index] = pInvestment;
                 }
             }
             
