@@ -118,6 +118,7 @@ namespace com.game.module.InvestPlan
                 }
             }
 
+            grid.Reposition();
             // When the player is not listed, the text reads the list size plus "+", e.g. "20+".
             labRanking.text = myRanking > 0 ? myRanking.ToString() : (data.list.Count + "+");
         }
