@@ -109,8 +109,11 @@ namespace com.game.module.JobDuel
             // Price comes from price row 4805, indexed by 3 - type, so type must be 1 to 3 for a
             // valid index; the label shows price times multiplier, e.g. price 100 at multiplier 5
             // shows 500.
-            uint price = BaseDataMgr.instance.GetDataById<SysPriceVo>(4805u).diam[3 - curJobDuelVs.type];
-            labCurDiam.text = (price * betCounts[betCountIndex]).ToString();
+            if (curJobDuelVs != null && curJobDuelVs.type > 0)
+            {
+                uint price = BaseDataMgr.instance.GetDataById<SysPriceVo>(4805u).diam[3 - curJobDuelVs.type];
+                labCurDiam.text = (price * betCounts[betCountIndex]).ToString();
+            }
         }
 
         void OnLeft(GameObject go)
@@ -123,8 +126,11 @@ namespace com.game.module.JobDuel
             }
             labBetCount.text = betCounts[betCountIndex].ToString();
 
-            uint price = BaseDataMgr.instance.GetDataById<SysPriceVo>(4805u).diam[3 - curJobDuelVs.type];
-            labCurDiam.text = (price * betCounts[betCountIndex]).ToString();
+            if (curJobDuelVs != null && curJobDuelVs.type > 0)
+            {
+                uint price = BaseDataMgr.instance.GetDataById<SysPriceVo>(4805u).diam[3 - curJobDuelVs.type];
+                labCurDiam.text = (price * betCounts[betCountIndex]).ToString();
+            }
         }
 
         byte curSection;
@@ -134,7 +140,7 @@ namespace com.game.module.JobDuel
         {
             // Nothing is selected until an item toggle fires, so a click with no selection does
             // nothing.
-            if (curJobDuelVs == null)
+            if (curJobDuelVs == null || curJobDuelVs.type == 0)
             {
                 return;
             }
