@@ -116,6 +116,7 @@ using UnityEngine;
         {
             this.result = result;
             this.showString = show;
+            this.temp = null;
             base.OpenView();
         }
 
