@@ -362,7 +362,8 @@ namespace com.game.module.LoginAward
 		}
 
 		private int GetVipValue(ItemContainer item) {
-			SysSignVo record = BaseDataMgr.instance.GetDataById<SysSignVo>(uint.Parse(item.name) + 1);
+			SysSignVo current = BaseDataMgr.instance.GetDataById<SysSignVo>(Singleton<LoginAwardMode>.Instance.signInfo.times);
+			SysSignVo record = BaseDataMgr.instance.GetDataById<SysSignVo>((uint)(int.Parse(item.name) + 1 + (current.time - 1) * 30));
 			return record.vip;
 		}
 
