@@ -290,7 +290,7 @@ namespace Com.Game.Module.LuckDraw
                     tp.PlayForward();
                 }
 
-                // Adds the reveal handlers again on every draw. This relies on the reward count
+                // Replaces the reveal handlers on every draw. This relies on the reward count
                 // matching rewardNum, because icon i reveals reward[i].
                 playing();
             }
@@ -328,6 +328,7 @@ namespace Com.Game.Module.LuckDraw
             {
                 TweenPosition tp = FindInChild<TweenPosition>("icon/" + i);
                 int numPos = i - 1;
+                tp.onFinished.Clear();
                 tp.AddOnFinished(new EventDelegate(() =>
                 {
                     if (this.gameObject != null)
