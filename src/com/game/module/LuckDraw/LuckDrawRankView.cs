@@ -38,6 +38,7 @@ namespace Com.Game.Module.LuckDraw
 
         private uint wingId;
         private bool TimeUpdate = false;
+        private vp_Timer.Handle timeHandle = new vp_Timer.Handle();
         private uint time_end;
 
         #endregion
@@ -196,7 +197,7 @@ namespace Com.Game.Module.LuckDraw
             if (TimeUpdate)
             {
                 showTime();
-                vp_Timer.In(1f, ChangeTime);
+                vp_Timer.In(1f, ChangeTime, timeHandle);
             }
         }
 
@@ -282,6 +283,8 @@ namespace Com.Game.Module.LuckDraw
 
         public override void Destroy()
         {
+            TimeUpdate = false;
+            timeHandle.Cancel();
             if (RoleModel != null)
             {
                 RoleModel.Dispose();
