@@ -225,7 +225,12 @@ namespace com.game.module.Mall
 
         private void SetButtonStatus()
         {
-            if (Singleton<MallMode>.Instance.nextipGiftVo.level == _showVipGiftLevel)
+            if (Singleton<MallMode>.Instance.nextipGiftVo == null)
+            {
+                btnGet.label.text = LanguageManager.GetWord("FirstPayView_500");
+                NGUITools.SetButtonEnabled(btnGet, false);
+            }
+            else if (Singleton<MallMode>.Instance.nextipGiftVo.level == _showVipGiftLevel)
             {
                 if (Singleton<MallMode>.Instance.firstPayStatus == MallMode.FirstPayStatus.CANNOT)
                 {
