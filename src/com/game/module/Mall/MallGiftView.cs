@@ -72,8 +72,7 @@ namespace com.game.module.Mall
 			friendListObj = NGUITools.FindChild (gameObject, "friendList");
 			friendListObj.SetActive (false);
 			grid = NGUITools.FindInChild<UIGrid> (gameObject, "friendList/list/grid");
-			// The friend list is filled once, in the constructor, so friends added later are not
-			// shown until this view is built again.
+			// The friend list is filled here and filled again each time it is opened.
 			InitFriendList ();
 		}
 		
@@ -153,6 +152,7 @@ namespace com.game.module.Mall
 		private void InitFriendList ()
 		{
 			int len = grid.transform.childCount;
+			shownFriends.Clear ();
 			GameObject btn = null;
 			// Runs over whichever is longer, the existing grid children or the friends list.
 			// Missing rows are cloned from the previous button, and surplus rows are hidden.
@@ -168,6 +168,8 @@ namespace com.game.module.Mall
 				btn.GetComponent<UIWidgetContainer> ().onClick = onFriendClick;
 				if (i < Singleton<FriendMode>.Instance.friendsList.Count) {
 					PRelationInfo info = Singleton<FriendMode>.Instance.friendsList [i];
+					shownFriends.Add (info);
+					btn.SetActive (true);
 					UILabel name = NGUITools.FindInChild<UILabel> (btn, "title");
 					name.text = info.name;
 					if (info.isOnline == 1) {
@@ -183,16 +185,17 @@ namespace com.game.module.Mall
 		
 		private void onFriendClick (GameObject obj)
 		{
-			// A row's name is its index into friendsList, so the list order must not change
-			// between building the rows and the click.
-			curFriend = Singleton<FriendMode>.Instance.friendsList [int.Parse (obj.name)];
+			// A row's name is its index into the friends shown when the rows were built.
+			curFriend = shownFriends [int.Parse (obj.name)];
 			friendName.text = curFriend.name;
 			friendListObj.SetActive (false);
 		}
 		private PRelationInfo curFriend;
+		private System.Collections.Generic.List<PRelationInfo> shownFriends = new System.Collections.Generic.List<PRelationInfo> ();
 		
 		private void onOpenFriendClick (GameObject obj)
 		{
+			InitFriendList ();
 			friendListObj.SetActive (true);
 			grid.Reposition ();
 		}
