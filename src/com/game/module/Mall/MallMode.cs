@@ -650,6 +650,10 @@ namespace com.game.module.Mall
         {   
             string name = BaseDataMgr.instance.GetDataById<SysItemVo>(itemId).name;
             PCustomDataType.PLimitGoods goods = GetPLimitgoods(1, itemId);
+            if (goods == null)
+            {
+                return;
+            }
             string word = null;
             if(useBindDiamond) {
                 word = string.Format(LanguageManager.GetWord ("MallMode_300"), name, goods.price);
