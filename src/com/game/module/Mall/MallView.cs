@@ -177,6 +177,11 @@ namespace com.game.module.Mall
             }
             else
             {
+                NoneObj.SetActive(true);
+                for (int i = 0; i < grid.transform.childCount; ++i)
+                {
+                    grid.transform.GetChild(i).gameObject.SetActive(false);
+                }
                 UpdateLeftItem();
                 return;
             }
