@@ -92,6 +92,7 @@ namespace com.game.module.NpcDialog
                     if (i < _btnListGo.transform.childCount)
                     {
                         btn = _btnListGo.transform.GetChild(i).GetComponent<Button>();
+                        btn.name = i.ToString();
                     }
                     else
                     {
@@ -127,7 +128,7 @@ namespace com.game.module.NpcDialog
                     functionArr[0] == (int)FunctionOpenTypeEnum.trial)
                 {
                     vp_Timer.In(1, ()=> {
-                        if (npcDialogView.IsOpened && npcDialogView.gameObject != null)
+                        if (btn != null && npcDialogView.IsOpened && npcDialogView.gameObject != null)
                         {
                             onFunctionClick(btn.gameObject);
                         }
