@@ -197,6 +197,10 @@ namespace com.game.module.Party
         public void OpenView(List<PCustomDataType.PKeyValue> list,bool isBest)
         {
             this.isBest = isBest;
+            wingId = 0;
+            fashionId = 0;
+            mountId = 0;
+            petId = 0;
             foreach (PCustomDataType.PKeyValue keyValue in list)
             {
                 switch (keyValue.key)
