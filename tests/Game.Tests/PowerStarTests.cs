@@ -49,6 +49,36 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheRefreshAfterTheRecommendedStarsHitRefreshesTheStars()
+        {
+            // The hit (57.2) moves the recommended place past the order's one star: the refresh read
+            // recoList[1] and threw; it refreshes (57.3), stars 2 and 1.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string window = "ViewTree/MiddleLayer/PrimordialSpiritView/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
+                Client.Tap("ViewTree/BaseLayer/MainView/gongneng/grid/btn_medicine");
+                Client.TapShown(window + "tab/ckb_power");
+                Client.TapShown(window + "Power/middle/btn_bag");
+                Client.TapShown("ViewTree/MiddleLayer/PowerBagView/bag/btn_goto_collect");
+                PowerStarMode mode = Singleton<PowerStarMode>.Instance;
+                Client.Frames(() => mode.info != null && Singleton<PowerStarView>.Instance.IsOpened);
+                Client.TapShown("ViewTree/MiddleLayer/PowerStar/worldPos/item2");
+                Client.Frames(() => mode.info.recoIndex == 1);
+                Client.Tap("ViewTree/MiddleLayer/PowerStar/btn_refresh");
+                Client.Frames(() => mode.info.updateTimes == 2);
+                Assert.Equal(new ushort[] { 2, 1 }, mode.info.showList);
+            }
+            finally
+            {
+                Singleton<PowerStarView>.Instance.CloseView();
+                Singleton<com.game.module.PrimordialSpirit.PracticeMainView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheStarsWindowOpenedAgainShowsItsStarsAndBag()
         {
             // Destroyed on close: the stars' window loaded again builds its star slots and bag cells anew.

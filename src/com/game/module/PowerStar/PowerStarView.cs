@@ -337,7 +337,7 @@ namespace com.game.module.PowerStar
         {
             PowerStarInfoMsg_57_1 info = Singleton<PowerStarMode>.Instance.info;
             if (info == null) return;
-            if (info.recoList.Count > 0)
+            if (info.recoList.Count > info.recoIndex)
             {
                 ushort showId = info.recoList[info.recoIndex];
                 if (info.showList.IndexOf(showId) != -1)
