@@ -234,10 +234,20 @@ namespace Com.Game.Module.PvpDuel
             for (int i = 0; i < count; i++)
             {
                 GameObject it = NGUITools.FindChild(item, "btn_item" + (i + 1));
+                NGUITools.SetActive(it, true);
                 ItemContainer itemContainer = NGUITools.AddMissingComponent<ItemContainer>(it).initContainer();
                 itemContainer.setGoods((uint)rewards[i * 2], 0, true);
                 itemContainer.setItemCount((uint)rewards[i * 2 + 1], true);
                 itemContainer.updateGoodsSprite();
+            }
+
+            // Slots past this tier's rewards are hidden, so none keeps the goods of another tier.
+            foreach (Transform slot in item.transform)
+            {
+                if (slot.name.StartsWith("btn_item") && int.Parse(slot.name.Substring(8)) > count)
+                {
+                    NGUITools.SetActive(slot.gameObject, false);
+                }
             }
         }
     }
