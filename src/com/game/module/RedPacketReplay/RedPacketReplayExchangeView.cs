@@ -209,14 +209,14 @@ namespace com.game.module.RedPacketReplay
 
         void updateExchanged()
         {
-            UInt16 ingot = UInt16.Parse(labelIngot.text);
+            UInt32 ingot = UInt32.Parse(labelIngot.text);
             // Ingot-to-diamond conversion keeps 95%, rounded down. Example: 300 ingots give 285
             // diamonds.
             float tax = ingot * (1 - 0.05f);//0.95
 
             labelDiamExchanged.text = Math.Floor(tax).ToString();
 
-            UInt16 propInList = UInt16.Parse(labelDiam.text);
+            UInt32 propInList = UInt32.Parse(labelDiam.text);
             // Diamond-to-ingot conversion is one to one, so the preview repeats the entered
             // amount.
             labelIngotExchanged.text = propInList.ToString();
@@ -271,7 +271,7 @@ namespace com.game.module.RedPacketReplay
 
             canUse = label == labelDiam ? Math.Min(canUse, (UInt64)Singleton<RedPacketReplayMode>.Instance.IngotExchangeLeft) : canUse;
 
-            UInt16 now = UInt16.Parse(label.text);
+            UInt32 now = UInt32.Parse(label.text);
             if (isAdd)
             {
                 // Raising adds one step but never exceeds the cap. Example: 200 with a cap of 250
