@@ -141,7 +141,15 @@ namespace com.game.module.RedPacketReplay
             {
                 // Relies on the server state being 0 or 1 to match the ReadyType order.
                 rType = (ReadyType)meVo.state;
-                setCdText(rType == ReadyType.Ready);
+
+                if (rType == ReadyType.Ready)
+                {
+                    oprSuccess();
+                }
+                else
+                {
+                    setCdText();
+                }
             }
 
             labelNum.text = string.Format(LanguageManager.GetWord("SubReadyView_700"), list.Count, PLAYERS_MAX);
