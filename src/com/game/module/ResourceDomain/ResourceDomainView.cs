@@ -79,7 +79,7 @@ namespace com.game.module.ResourceDomain
             Transform right = FindChild("Panel1/right").transform;
             // One slot per configured domain; only as many as the "right" container has children
             // get a component, so with fewer children the tail entries stay null and the loops
-            // over towerGoArr would hit them.
+            // over towerGoArr skip them.
             towerGoArr = new ResourceTowerItem[Singleton<ResourceDomainMode>.Instance.SysDomainCount];
             for (int i = 0; i < System.Math.Min(right.childCount, towerGoArr.Length); i++)
             {
@@ -153,7 +153,8 @@ namespace com.game.module.ResourceDomain
                 {
                     for (int i = 0; i < towerGoArr.Length; i++)
                     {
-                        towerGoArr[i].UpdateTime();
+                        if (towerGoArr[i] != null)
+                            towerGoArr[i].UpdateTime();
                     }
                 }
                 else if (code == 3)
@@ -179,7 +180,7 @@ namespace com.game.module.ResourceDomain
             for (int i = 0; i < towerGoArr.Length; i++)
             {
                 //参数和数组一一对应
-                if (i < Singleton<ResourceDomainMode>.Instance.list.Count)
+                if (i < Singleton<ResourceDomainMode>.Instance.list.Count && towerGoArr[i] != null)
                 {
                     towerGoArr[i].SetData(Singleton<ResourceDomainMode>.Instance.list[i]);
                 }
