@@ -105,8 +105,13 @@ namespace com.game.module.ResourceDomain
                 }
                 // Names are set to the index so the UITable orders rows by it.
                 rewardArr[i].gameObject.name = i + "";
+                rewardArr[i].gameObject.SetActive(true);
                 rewardArr[i].Init();
                 rewardArr[i].SetData(data, data.starList[i]);
+            }
+            for (int i = rewardArr.Length; i < table.transform.childCount; i++)
+            {
+                table.transform.GetChild(i).gameObject.SetActive(false);
             }
             table.Reposition();
             txtPrice.text = BaseDataMgr.instance.GetDataById<SysPriceVo>(4762u).diam[0] + "";
