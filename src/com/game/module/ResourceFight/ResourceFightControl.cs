@@ -51,6 +51,8 @@ namespace com.game.module.ResourceFight
 
         private void Fun_80_5(INetData receiveData)
         {
+            Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.CloseView();
+
             ResourceRobMapInfoMsg_80_5 vo = new ResourceRobMapInfoMsg_80_5();
             vo.read(receiveData.GetMemoryStream());
             Singleton<TreasureRobView>.Instance.OpenView(174, vo.mapid);
