@@ -39,6 +39,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ADrawLandingOnTheSlotEightStepsOnStillStops()
+        {
+            // The draw gives 5 of goods 1001, slot 8's: the frame slows down from slot 0 and stops there.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped + "on 80.2\nreply 80.2 u16 0 u8 1 u8 1 [ u32 1001 u32 5 ]\n");
+            const string view = "ViewTree/MiddleLayer/ResourceFightView";
+            try
+            {
+                Client.TapShown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_act_171");
+                Client.Frames(() => EngineLoop.Find(view + "/items/9")?.GetComponent<ItemContainer>().GoodsId == 1002);
+                Client.Tap(view + "/btnDraw");
+                Client.Frames(() => EngineLoop.Dump("ViewTree/TopUILabyer").Contains("item_1001"));
+                Assert.Equal(EngineLoop.Find(view + "/items/8").transform.localPosition, EngineLoop.Find(view + "/frame").transform.localPosition - EngineLoop.Find(view + "/items").transform.localPosition);
+                Client.Tap("ViewTree/TopUILabyer/CommonNewItemsAlertView/mask");
+            }
+            finally
+            {
+                EngineLoop.click(EngineLoop.Find(view + "/btnClose"));
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheTreasureRobsButtonShowsItsMapWhichBtnGoEnters()
         {
             // The rob runs (80.10 type 2, id 2): btn_act_174 asks its map (80.5): 17002, which btnGo enters.

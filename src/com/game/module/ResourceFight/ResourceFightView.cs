@@ -300,6 +300,20 @@ namespace com.game.module.ResourceFight
         private void updateResource(List<PResourceRobItem> resourceNeed)
         {
             // Index i of resourceNeed matches index i of trapIds, models, names and listMapIds.
+            foreach (TrapDisplay oldDisplay in listTrap)
+            {
+                oldDisplay.Dispose();
+            }
+            listTrap.Clear();
+            listMapIds.Clear();
+            for (int i = 0; i < models.Length; i++)
+            {
+                Transform oldObj = models[i].Find("obj");
+                if (oldObj != null)
+                {
+                    GameObject.Destroy(oldObj.gameObject);
+                }
+            }
             for (int i = 0; i < resourceNeed.Count; i++)
             {
                 PResourceRobItem item = resourceNeed[i];
@@ -439,7 +453,7 @@ namespace com.game.module.ResourceFight
                     else
                     {
                         double count = System.Math.Ceiling(COUNT_SLOW/(double)listItems.Count);
-                        indexSlow = (byte)((uint)(listItems.Count * count) + indexTarget - COUNT_SLOW);
+                        indexSlow = (byte)(((uint)(listItems.Count * count) + indexTarget - COUNT_SLOW) % listItems.Count);
                     }
 
                     result = true;
