@@ -542,6 +542,7 @@ namespace Com.Game.Module.Role.Equip
         //更新左侧装备栏数据
         private void UpdateEquipInfo()
         {
+            InitDefalutEquipItem();
             SysEquipVo minVo;
             List<PCustomDataType.PGoods> equipList = Singleton<RoleMode>.Instance.GetCurEquipSetList(0);
             List<PCustomDataType.PEquipPos> equipPosList = Singleton<RoleMode>.Instance.equipPos;
