@@ -63,7 +63,7 @@ namespace com.game.module.Role.Equip
 			}
 			//与身上装备对比
 			PCustomDataType.PGoods onBody = RoleMode.instance.getEquipByPos ((byte)_voThis.pos,MeVo.instance.EquipSet);
-			if (ABetterThanB (pgoods, onBody) > 0)
+			if (onBody == null || ABetterThanB (pgoods, onBody) > 0)
 			{
 				AddBetterEquip (pgoods);
 			}
