@@ -449,6 +449,13 @@ namespace Com.Game.Module.Role
                 }
 
                 item.SetInfo(pgoods);
+
+                if (pgoods != null && pgoods.goodsId == GuideGoodsId && GuideCallback != null)
+                {
+                    GuideGoodsId = 0;
+                    GuideButton = item.item;
+                    CoroutineManager.StartCoroutine(CheckMoveToCenter());
+                }
             }
 
             // The lock state is recomputed only where locking applies. Debris hides the extend
