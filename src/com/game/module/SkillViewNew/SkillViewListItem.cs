@@ -73,7 +73,7 @@ namespace com.game.module.SkillViewNew {
             // this level's cost.
             this.CanUpGrade = nextVo != null && MeVo.instance.Level >= nextVo.lvl && (MeVo.instance.gold >= (ulong)skillVO.beiley);
             // Normal skills stop at level 15 even if a next record exists.
-            if (viewType == SkillViewType.Normal && skillVO.lvl >= 15) {//绝学技能满级15
+            if (viewType == SkillViewType.Normal && skillVO.skill_lvl >= 15) {//绝学技能满级15
                 this.CanUpGrade = false;
             }
             IsLock = skillVO.lvl > MeVo.instance.Level;
