@@ -220,7 +220,7 @@ namespace Com.Game.Module.Soul
                     eatExp                   -= val;
                     exp = BaseDataMgr.instance.GetSoulExpVo(soul.color, mainSoul.lvl);
                     // Stops at the last level found in the table; remaining exp is not counted.
-                    if (exp == null)
+                    if (exp == null || BaseDataMgr.instance.GetSoulExpVo(soul.color, mainSoul.lvl+1u) == null)
                     {
                         return expada;
                     }
