@@ -1130,7 +1130,7 @@ namespace com.game.module.SoulStar
             curSelectItem = item;
             curSelectedGoods = item.GoodsInfo;
             // Strengthen tab: clicking toggles the gem in or out of strenMaterials. Locked gems,
-            // and equipment already at full or max level, only show a message, and in that case
+            // and selecting while equipment is at full or max level, only show a message, and in that case
             // the highlight has already been cleared while curSelectItem is still replaced.
             if (winType == WindowType.soulStarStren)
             {
@@ -1142,13 +1142,14 @@ namespace com.game.module.SoulStar
 
                 SoulStarStren view = (SoulStarStren)subView;
                 bool isFull = Singleton<SoulStarMode>.Instance.isMaxLevel(equipPos);
-                if (isStrenFull || isFull)
+                bool isSelected = NGUITools.FindChild(item.gameObject, "selectIcon").activeSelf;
+                if (!isSelected && (isStrenFull || isFull))
                 {
                     MessageManager.Show(LanguageManager.GetWord("SoulStarView_100"));
                     return;
                 }
 
-                if (equipPos.starSoulLvl >= Singleton<SoulStarMode>.Instance.getMaxSoulStarLvl())
+                if (!isSelected && equipPos.starSoulLvl >= Singleton<SoulStarMode>.Instance.getMaxSoulStarLvl())
                 {
                     MessageManager.Show(LanguageManager.GetWord("SoulStarView_100"));
                     return;
