@@ -46,7 +46,8 @@ namespace Com.Game.Module.Story
         public override void ParseNode(XMLNode node)
         {
             Id = node.GetValue("@id");
-            targetType = node.GetValue("@targetType");
+            string type = node.GetValue("@targetType");
+            targetType = string.IsNullOrEmpty(type) ? TARGET_NPC : type;
             // uint.Parse throws unless "@att" is a non-negative whole number.
             attRadio = uint.Parse(node.GetValue("@att"));
         }
