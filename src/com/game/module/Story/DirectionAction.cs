@@ -27,6 +27,10 @@ namespace Com.Game.Module.Story
         {
             get
             {
+                if (null == tf)
+                {
+                    return true;
+                }
                 curEulerAngles = Vector3.MoveTowards(curEulerAngles, eulerAngles, 15);
                 tf.eulerAngles = curEulerAngles;
 
