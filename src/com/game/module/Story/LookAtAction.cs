@@ -27,6 +27,10 @@ namespace Com.Game.Module.Story
         {
             get
             {
+                if (null == tf)
+                {
+                    return true;
+                }
                 // MoveTowards limits each poll to 15 degrees of change across all three angles
                 // combined.
                 curEulerAngles = Vector3.MoveTowards(curEulerAngles, eulerAngles, 15);
@@ -63,7 +67,7 @@ namespace Com.Game.Module.Story
                 Transform toTransform;
                 if ("-2" == target)
                 {
-                    if(AppMap.Instance.me.StroyPetDisplay == null) { return; }
+                    if(AppMap.Instance.me.StroyPetDisplay == null) { tf = null; return; }
                     toTransform = AppMap.Instance.me.StroyPetDisplay.Controller.transform;
                 }
                 else
@@ -122,7 +126,7 @@ namespace Com.Game.Module.Story
                 }
                 else if ("-2" == target)
                 {
-                    if(AppMap.Instance.me.StroyPetDisplay == null) { return; }
+                    if(AppMap.Instance.me.StroyPetDisplay == null) { tf = null; return; }
                     toTransform = AppMap.Instance.me.StroyPetDisplay.Controller.transform;
                 }
                 else
@@ -131,13 +135,13 @@ namespace Com.Game.Module.Story
                     if (specialRole > 0)
                     {
                         PlayerDisplay playerDisplay = AppMap.Instance.GetPlayer(specialRole.ToString());
-                        if (playerDisplay == null) return;
+                        if (playerDisplay == null) { tf = null; return; }
                         toTransform = playerDisplay.Controller.transform;
                     }
                     else
                     {
                         CreateAction ca = StoryMode.Instance.GetCreateAction(target);
-                        if (ca == null) return;
+                        if (ca == null) { tf = null; return; }
                         toTransform = AppMap.Instance.GetMonster(ca.MonsterId).Controller.transform;
                     }
                 }
