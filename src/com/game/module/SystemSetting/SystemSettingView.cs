@@ -540,13 +540,18 @@ namespace Com.Game.Module.SystemSetting
 
                     Singleton<WaitingView>.Instance.CloseView();
 
-                    var jd = JsonMapper.ToObject(result);
+                    JsonData jd = null;
+                    try
+                    {
+                        jd = JsonMapper.ToObject(result);
+                    }
+                    catch (Exception) { }
 
                     // Falls back to the last setting committed from this device, or to eight '1'
                     // characters (every toggle on) if nothing was ever saved. A server reply with
                     // code 1 replaces this value.
                     pushSetting = PlayerPrefs.GetString("LastPushSetting", "11111111");
-                    if (jd.IsObject)
+                    if (jd != null && jd.IsObject)
                     {
                         var status = (int)jd["code"];
 
