@@ -62,6 +62,7 @@ namespace com.game.module.Task
 		{
 			openCardList = new List<int>();
 			cards = new List<Transform>();
+			hadShuffle = false;
 
 			btn_ok = this.FindInChild<Button>("win/bottom/btn_close");
 			btn_ok.onClick = CloseOnClick;
