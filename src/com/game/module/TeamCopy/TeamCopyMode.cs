@@ -736,6 +736,7 @@ namespace Com.Game.Module.TeamCopy
             dispaly.Controller.AiController.SetAi(true);
             dispaly.GetMeVoByType<PlayerVo>().fightCamp = MeVo.instance.fightCamp;
             dicRobotDisplay.Add(dispaly);
+            dicRobotDeathState[dispaly.GetVo().Name] = false;
             // Damage entries are built once at least two robot displays exist: one for each robot,
             // with the robot's vo linked to it, then the player's own shared entry.
             if (dicRobotDisplay.Count >= 2)
