@@ -156,6 +156,10 @@ namespace Com.Game.Module.TeamCopy
 
         private void ConfirmSingleMatch()
         {
+            if (this.selectCopyItem == null)
+            {
+                return;
+            }
             // The 1 passed here marks a single-player match; the dungeon id comes from the
             // selected item's config.
             Module.TeamCopy.TeamCopyMode.Instance.Match(1, (uint)selectCopyItem.TeamCopyVo.id);
@@ -235,9 +239,9 @@ namespace Com.Game.Module.TeamCopy
                         NGUITools.FindInChild<UILabel>(tabItem.gameObject, "label").text = (vo.group_name);
                         tabItem.onStateChange = this.OnTabChange;
                         // When no group is chosen yet (-1), the default becomes the group just
-                        // before the first one above the player's level. If the player can enter
-                        // every group, the last one is used. Example: level 30 and groups needing
-                        // 10, 20, 40 gives group 2.
+                        // before the first one above the player's level, but never below the first
+                        // group. If the player can enter every group, the last one is used.
+                        // Example: level 30 and groups needing 10, 20, 40 gives group 2.
                         if (MeVo.instance.Level < sysMapVo.lvl || i == num)
                         {
                             if (Module.TeamCopy.TeamCopyMode.Instance.group == -1)
@@ -248,7 +252,7 @@ namespace Com.Game.Module.TeamCopy
                                 }
                                 else
                                 {
-                                    Module.TeamCopy.TeamCopyMode.Instance.group = i - 1;
+                                    Module.TeamCopy.TeamCopyMode.Instance.group = Mathf.Max(i - 1, 1);
                                 }
                             }
                         }
@@ -333,6 +337,11 @@ namespace Com.Game.Module.TeamCopy
         {
             // This selects the first row, and only when at least one row is open. Since
             // ChangeSelectItem ignores closed items, a closed first row leaves nothing selected.
+            if (selectCopyItem != null)
+            {
+                selectCopyItem.Selected(false);
+                selectCopyItem = null;
+            }
             if (this._itemList.itemList.Count > 0)
             {
                 for (int i = 0; i < this._itemList.itemList.Count; i++)
