@@ -191,14 +191,15 @@ namespace Com.Game.Module.Tips
 		}
 
         /// <summary>
-        /// Data types not listed here open nothing. An int is unboxed as uint, which throws an
-        /// InvalidCastException, so only uint ids open here.
+        /// Data types not listed here open nothing. Both int and uint ids open the popup by
+        /// trump id.
         /// </summary>
         public void openTrumpTips(object data, UIWidgetContainer container, PopupRule popupRule)
         {
             if (data is int || data is uint)
             {
-                TrumpTipsView.Instance.openViewByTrumpId((uint)data, popupRule, container.transform.position.x, container.transform.position.y);
+                uint trumpId = data is int ? (uint)(int)data : (uint)data;
+                TrumpTipsView.Instance.openViewByTrumpId(trumpId, popupRule, container.transform.position.x, container.transform.position.y);
             }
             else if (data is PCustomDataType.PTrump)
             {
