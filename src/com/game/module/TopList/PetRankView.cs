@@ -54,6 +54,7 @@ namespace Com.Game.Module.TopList
         GameObject zizhiTips;
         Proto.RankInfoMsg_20_1 RankMsg;
         PetDisplay petDisplay;
+        TrumpVo loadingTrumpVo;
         #endregion
         readonly int RankNum = 10;
 
@@ -345,14 +346,21 @@ namespace Com.Game.Module.TopList
                 petDisplay.Dispose();
                 petDisplay = null;
             }
+            loadingTrumpVo = trumpModelVo;
             trumpModelVo.ModelLoadCallBack = onTrumpModelLoadBack;
             PetDisplay.CreatePet(trumpModelVo);
         }
 
         private void onTrumpModelLoadBack(BaseDisplay go)
         {
-            // Only the first model that arrives after loadTrumpModel cleared petDisplay is kept.
-            // Later callbacks leave the shown model as it is.
+            // Only the first model of the latest request that arrives after loadTrumpModel cleared
+            // petDisplay is kept. Models of earlier requests are disposed.
+            PetDisplay loaded = (PetDisplay)go;
+            if (loaded.GetVo() != loadingTrumpVo)
+            {
+                loaded.Dispose();
+                return;
+            }
             if (petDisplay == null)
             {
                 petDisplay = (PetDisplay)go;
