@@ -79,6 +79,7 @@ namespace Com.Game.Module.Trump
 				NGUITools.SetActive (lockImg, false);
 				NGUITools.SetActive (lab_jiesuo, false);
 				NGUITools.SetActive (lab_desc, false);
+				grid.gameObject.SetActive(true);
 				
 				
 
