@@ -57,6 +57,7 @@ namespace Com.Game.Module.Trump
         private void OnButtonPress(GameObject go, bool state)
         {
             isPress = state;
+            time = 0;
             // Release is reported even when the hold has already fired.
             if (!state)
             {
