@@ -479,8 +479,8 @@ namespace Com.Game.Module.Trump
             {
                 PCustomDataType.PGoods pgoodsvo = GoodsMode.Instance.GetPGoodsByGoodsId(GuideGoodsId);
                 Debug.LogWarning("pos:"+pgoodsvo.pos);
-                // Example: pos 39 gives (39+1)/20 = page 2.
-                ChangePage((pgoodsvo.pos+1) / PageItemNum);
+                // Example: pos 39 gives (39-1)/20 = page 1.
+                ChangePage((pgoodsvo.pos-1) / PageItemNum);
             }
             else
             {
