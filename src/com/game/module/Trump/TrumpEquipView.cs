@@ -495,6 +495,12 @@ namespace Com.Game.Module.Trump
         protected override void HandleAfterOpenView()
         {
             updateAll();
+            if (!IsOtherPet)
+            {
+                InitPageGrid(0, false);
+                InitPageGrid(1);
+            }
+            UpdateGoodsInfo();
             UpdateEquipInfo();
             UpdateCapacity();
             HideOtherPet();
