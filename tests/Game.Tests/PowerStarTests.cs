@@ -8,6 +8,18 @@ namespace Game.Tests
     [Collection("AppNet")]
     public class PowerStarTests
     {
+        private const string Practice = "ViewTree/MiddleLayer/PrimordialSpiritView/";
+
+        /// <summary>The practice window's power tab, its crystal bag, the bag's collect button.</summary>
+        private static void OpenStars()
+        {
+            Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
+            Client.Tap("ViewTree/BaseLayer/MainView/gongneng/grid/btn_medicine");
+            Client.TapShown(Practice + "tab/ckb_power");
+            Client.TapShown(Practice + "Power/middle/btn_bag");
+            Client.TapShown("ViewTree/MiddleLayer/PowerBagView/bag/btn_goto_collect");
+        }
+
         [Fact]
         public void TheCrystalBagsCollectButtonOpensTheStarsAndAHitOnTheRecommendedStarMovesThem()
         {
@@ -54,14 +66,9 @@ namespace Game.Tests
             // The hit (57.2) moves the recommended place past the order's one star: the refresh read
             // recoList[1] and threw; it refreshes (57.3), stars 2 and 1.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
-            const string window = "ViewTree/MiddleLayer/PrimordialSpiritView/";
             try
             {
-                Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
-                Client.Tap("ViewTree/BaseLayer/MainView/gongneng/grid/btn_medicine");
-                Client.TapShown(window + "tab/ckb_power");
-                Client.TapShown(window + "Power/middle/btn_bag");
-                Client.TapShown("ViewTree/MiddleLayer/PowerBagView/bag/btn_goto_collect");
+                OpenStars();
                 PowerStarMode mode = Singleton<PowerStarMode>.Instance;
                 Client.Frames(() => mode.info != null && Singleton<PowerStarView>.Instance.IsOpened);
                 Client.TapShown("ViewTree/MiddleLayer/PowerStar/worldPos/item2");
@@ -83,16 +90,11 @@ namespace Game.Tests
         {
             // Destroyed on close: the stars' window loaded again builds its star slots and bag cells anew.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
-            const string window = "ViewTree/MiddleLayer/PrimordialSpiritView/";
             try
             {
-                Client.Tap("ViewTree/BaseLayer/MainView/topleft/juese/btn_head");
-                Client.Tap("ViewTree/BaseLayer/MainView/gongneng/grid/btn_medicine");
-                Client.TapShown(window + "tab/ckb_power");
-                Client.TapShown(window + "Power/middle/btn_bag");
-                Client.TapShown("ViewTree/MiddleLayer/PowerBagView/bag/btn_goto_collect");
+                OpenStars();
                 Client.TapShown("ViewTree/MiddleLayer/PowerStar/btn_close");
-                Client.TapShown(window + "Power/middle/btn_bag");
+                Client.TapShown(Practice + "Power/middle/btn_bag");
                 Client.TapShown("ViewTree/MiddleLayer/PowerBagView/bag/btn_goto_collect");
                 Client.Frames(() => Singleton<PowerStarView>.Instance.IsOpened);
                 UILabel star = Client.Shown("ViewTree/MiddleLayer/PowerStar/worldPos/item2/name").GetComponent<UILabel>();
