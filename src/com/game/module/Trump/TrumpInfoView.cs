@@ -639,8 +639,9 @@ namespace Com.Game.Module.Trump
             if (sender == Singleton<TrumpMode>.Instance)
             {
                 // The vo is re-fetched by Id on every TrumpMode update, because the earlier
-                // reference may no longer match the current data.
-                currentTrumpVo = Singleton<TrumpMode>.Instance.GetTrumpById((uint)currentTrumpVo.Id);
+                // reference may no longer match the current data; it is kept when the Id is not found.
+                TrumpVo freshTrumpVo = currentTrumpVo == null ? null : Singleton<TrumpMode>.Instance.GetTrumpById((uint)currentTrumpVo.Id);
+                if (freshTrumpVo != null) currentTrumpVo = freshTrumpVo;
                 // Code 3 redraws the panel and pops stat gains. Codes 4 and 5 open the result view
                 // for a star-up or a quality-up, using the snapshot that TrumpMode keeps from
                 // before the change.
@@ -976,7 +977,8 @@ namespace Com.Game.Module.Trump
                 // Code 15 from TrumpMode carries a newly learned skill id. The pet is re-read
                 // first so that the learned-skill grid is rebuilt from the updated skill list, and
                 // the skill is marked new so its slot plays the effect.
-                currentTrumpVo = Singleton<TrumpMode>.Instance.GetTrumpById((uint)currentTrumpVo.Id);
+                TrumpVo freshTrumpVo = Singleton<TrumpMode>.Instance.GetTrumpById((uint)currentTrumpVo.Id);
+                if (freshTrumpVo != null) currentTrumpVo = freshTrumpVo;
                 uint skill = Convert.ToUInt32(param);
                 m_SkillNewList[skill] = true;
                 Singleton<TrumpInfoView>.Instance.setLearnedSkill(FindChild("right/ScrollView/learnSkill/grid"), currentTrumpVo);
