@@ -896,5 +896,36 @@ namespace Game.Tests
                 ClosePets(server);
             }
         }
+
+        [Fact]
+        public void ThePetPickerClosedLeavesNoHandlerThatOpensItOnALaterFormationAnswer()
+        {
+            // Adventure stage 2's btn_ks opens the pet picker once its formation (38.14 group 3) comes. After the picker
+            // closed, the pet window is closed before its own formation (38.14 group 1) comes, which opens nothing.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                ExperienceTests.Join(20);
+                Com.Game.Module.Adventure.AdventureMode mode = Singleton<Com.Game.Module.Adventure.AdventureMode>.Instance;
+                Client.Frames(() => mode.ActiveAdventures?.Count == 3);
+                Client.TapShown("ViewTree/MiddleLayer/AdventureView/MainView/copys/grid/1/chest");
+                Client.Frames(() => mode.ActiveAdventures[0].rewardState == 2);
+                Client.TapShown("ViewTree/MiddleLayer/AdventureView/MainView/copys/grid/2");
+                Client.TapShown("ViewTree/MiddleLayer/AdventureView/InfoView/btn_ks");
+                Client.TapShown("ViewTree/MiddleLayer/TrumpView/trumplist/panel/btn_close");
+                Client.Tap("ViewTree/MiddleLayer/AdventureView/MainView/btn_close");
+                Client.Tap("ViewTree/MiddleLayer/ExperienceView/btn_close");
+                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_fabao");
+                Client.Frames(() => TrumpView.Instance.IsOpened);
+                Client.Tap("ViewTree/MiddleLayer/TrumpView/trumplist/panel/btn_close");
+                Client.Settle(server);
+                Assert.False(TrumpView.Instance.IsOpened);
+            }
+            finally
+            {
+                TrumpView.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
     }
 }

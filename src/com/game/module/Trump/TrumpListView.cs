@@ -348,6 +348,7 @@ namespace Com.Game.Module.Trump {
 		
 		private void registerDouZhanFaChang()
 		{
+			LingBaoGroupMode.Instance.dataUpdated -= DataUpdated;
 			LingBaoGroupMode.Instance.dataUpdated += DataUpdated;
 		}
 		
@@ -605,8 +606,8 @@ namespace Com.Game.Module.Trump {
 				}
 				else
 				{
-					updateToggle(UIToggle.current);
 					current = UIToggle.current;
+					updateToggle(current);
 				}
 			}
 		}
