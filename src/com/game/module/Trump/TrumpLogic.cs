@@ -357,7 +357,7 @@ namespace Com.Game.Module.Trump
 
                 case (int)TRUMP_EFFECT_TYPE.LAST_HIT_ADD_BUFFER:
                     int[] arg2 = skill.spcArg;
-                    if (arg2.Length > 1)
+                    if (arg2.Length > 2)
                     {
                         vo.rate = arg2[0];
                         vo.intArg1 = arg2[1];
