@@ -62,7 +62,7 @@ namespace Com.Game.Module.Trump
             btn_autoBuy = NGUITools.FindInChild<Button>(gameObject, "right/autobuy");
             btn_autoBuy.onClick = autoBuyClick;
             var icon =NGUITools.FindInChild<UISprite>(gameObject, "right/used/icon");
-            icon.SetItemIcon(100029);
+            icon.SetItemIcon(100293);
             var guideLimitVo = BaseDataMgr.instance.GetDataById<SysGuideLimitVo>(286);
             if (guideLimitVo!=null)
             {
