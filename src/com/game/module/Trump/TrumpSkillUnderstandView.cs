@@ -502,14 +502,19 @@ namespace com.game.module.Trump
                 // The lambda parameters are swapped, so this sorts descending by book level.
                 // Levels are uint, so 3 - 5 wraps to 4294967294, and the cast to int turns it back
                 // into -2, giving the right sign.
-                m_ScreenGoods.Sort((PGoods o2, PGoods o1) => (int)((m_ScreenVolist[o1.goodsId] as SysPetBookVo).lvl - (m_ScreenVolist[o2.goodsId] as SysPetBookVo).lvl));
+                m_ScreenGoods.Sort((PGoods o2, PGoods o1) => (int)(GetBookLvl(o1.goodsId) - GetBookLvl(o2.goodsId)));
             }
             else
             {//升序
-                // Ascending by book level. Both sorts index m_ScreenVolist directly, so every
-                // listed book must have a SysPetBookVo entry or the lookup throws.
-                m_ScreenGoods.Sort((PGoods o1, PGoods o2) => (int)((m_ScreenVolist[o1.goodsId] as SysPetBookVo).lvl - (m_ScreenVolist[o2.goodsId] as SysPetBookVo).lvl));
+                // Ascending by book level. Books without a SysPetBookVo entry sort as level 0.
+                m_ScreenGoods.Sort((PGoods o1, PGoods o2) => (int)(GetBookLvl(o1.goodsId) - GetBookLvl(o2.goodsId)));
             }
+        }
+
+        private uint GetBookLvl(uint goodsId)
+        {
+            object vo;
+            return m_ScreenVolist.TryGetValue(goodsId, out vo) ? (vo as SysPetBookVo).lvl : 0u;
         }
 
         private void setInfo(Item item, PGoods vo = null)
