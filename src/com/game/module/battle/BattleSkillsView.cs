@@ -729,10 +729,10 @@ namespace com.game.module.battle
 		{
 			ShowGuideText(false,string.Empty);
 			int skillIndex = 0;
-			// Indices 1..5 pick a skill button directly. Any other value derives the button from
+			// Indices 1..4 pick a skill button directly. Any other value derives the button from
 			// the monster wave: wave 1 gives the attack button, waves 2..4 give skills 1..3, and
 			// everything else gives skill 4.
-			if (index > 0 && index <= 5)
+			if (index > 0 && index <= _skillButtons.Length)
 			{
 				_currentGuideSkillBtn = _skillButtons[index - 1].gameObject;
 				skillIndex = index;
