@@ -15,6 +15,7 @@ namespace com.game.module.main
     {
         private UISprite spr_img;
         private UITexture tex_img;
+        private Texture2D loadedTex;
         public ulong roleID;
         public byte job;
         public string eTag;
@@ -94,7 +95,8 @@ namespace com.game.module.main
             yield return www;
 
             // Any load failure falls back to the default sprite.
-            if (www.error != null || www.texture == null)
+            Texture2D tex = www.error == null ? www.texture : null;
+            if (tex == null)
             {
                 ShowNormalAvatar();
             }
@@ -103,8 +105,10 @@ namespace com.game.module.main
                 spr_img.enabled = false;
                 tex_img.enabled = true;
 
-                www.texture.filterMode = FilterMode.Bilinear;
-                tex_img.mainTexture = www.texture;
+                tex.filterMode = FilterMode.Bilinear;
+                tex_img.mainTexture = tex;
+                if (loadedTex != null) Destroy(loadedTex);
+                loadedTex = tex;
             }
 
             www.Dispose();
@@ -130,6 +134,10 @@ namespace com.game.module.main
         void OnDisable()
         {
             Singleton<RoleMode>.Instance.dataUpdatedWithParam -= OnImageUpdate;
+        }
+        void OnDestroy()
+        {
+            if (loadedTex != null) Destroy(loadedTex);
         }
 
         private void OnImageUpdate(object sender, int code, object param)
