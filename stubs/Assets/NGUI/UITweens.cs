@@ -119,6 +119,7 @@ public abstract class UITweener : MonoBehaviour
 
     public void AddOnFinished(EventDelegate del) => EventDelegate.Add(onFinished, del);
     public void AddOnFinished(EventDelegate del, bool oneShot) => EventDelegate.Add(onFinished, del, oneShot);
+    public void SetOnFinished(EventDelegate del) { onFinished.Clear(); EventDelegate.Add(onFinished, del); }
 
     public static T Begin<T>(GameObject go, float duration) where T : UITweener
     {

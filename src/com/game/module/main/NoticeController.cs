@@ -229,15 +229,15 @@ namespace com.game.module.main
             if (IsShow)
             {
                 background.SetActive(true);
-                // AddOnFinished adds to the existing delegate list on every call, so callbacks
-                // from earlier show/hide calls stay attached to the same tween.
-                tp.AddOnFinished(new EventDelegate(ShowLblNoticeMove));
+                // SetOnFinished replaces the delegate list on every call, so callbacks from
+                // earlier show/hide calls do not stay attached to the same tween.
+                tp.SetOnFinished(new EventDelegate(ShowLblNoticeMove));
                 tp.PlayForward();
             }
             else
             {
                 //这次面板动画要是播放完成要重现显示走马灯
-                tp.AddOnFinished(new EventDelegate(() =>
+                tp.SetOnFinished(new EventDelegate(() =>
                 {
                     // State is reset only after the hide animation has finished, and UpdateNotice
                     // then replays any notice that was queued meanwhile.
