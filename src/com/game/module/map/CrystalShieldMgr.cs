@@ -179,6 +179,10 @@ namespace com.game.module.map
 
         public void Clear()
         {
+            for (int i = 0; i < shieldList.Count; i++)
+            {
+                shieldList[i].Clear();
+            }
             shieldList.Clear();
             playerList.Clear();
         }
