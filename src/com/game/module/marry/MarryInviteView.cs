@@ -136,13 +136,13 @@ namespace com.game.module.marry
             {
                 if (Singleton<MarryMode>.Instance.MarryWeddingStateMsg.state == (byte)MarryWeddingStateMsg.ST_PRESIDE)
                 {
+                    btn_ok.SetActive(true);
                     btn_ok.label.text = LanguageManager.GetWord("MarryInviteView_300");
                     btn_ok.isEnabled = true;
                 }
                 else
                 {
-                    // The button is hidden for the rest of this view's life; nothing here
-                    // activates it again.
+                    // The button is hidden until a later state update shows it again.
                     btn_ok.SetActive(false);
                 }
             }
@@ -151,11 +151,13 @@ namespace com.game.module.marry
                 if (Singleton<MarryMode>.Instance.MarryWeddingStateMsg.state == (byte)MarryWeddingStateMsg.ST_PRESIDE
                || Singleton<MarryMode>.Instance.MarryWeddingStateMsg.state == (byte)MarryWeddingStateMsg.ST_COUPLE_READY)
                 {
+                    btn_ok.SetActive(true);
                     btn_ok.label.text = LanguageManager.GetWord("MarryInviteView_400");
                     btn_ok.isEnabled = true;
                 }
                 else if (Singleton<MarryMode>.Instance.MarryWeddingStateMsg.state == (byte)MarryWeddingStateMsg.ST_PRE)
                 {
+                    btn_ok.SetActive(true);
                     btn_ok.label.text = LanguageManager.GetWord("MarryInviteView_500");
                     btn_ok.isEnabled = false;
                 }
