@@ -627,7 +627,7 @@ namespace com.game.module.marry
                     // Grid cells are converted to world units by taking the cell centre (+0.5)
                     // times the cell size. For example, cell (22, 15) becomes (22.5 × 0.62225395,
                     // 15.5 × 0.62225395), about (14.0, 9.6).
-                    current.Pos(((float)this.playerPoint[num, 0] + 0.5f) * 0.62225395f, ((float)this.playerPoint[num, 1] + 0.5f) * 0.62225395f);
+                    current.Pos(((float)this.playerPoint[num % this.playerPoint.GetLength(0), 0] + 0.5f) * 0.62225395f, ((float)this.playerPoint[num % this.playerPoint.GetLength(0), 1] + 0.5f) * 0.62225395f);
                     if (current.Controller != null)
                     {
                         UnityEngine.Vector3 localEulerAngles = UnityEngine.Vector3.zero;
