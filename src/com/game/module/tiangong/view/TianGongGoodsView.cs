@@ -65,7 +65,7 @@ namespace com.game.module.tiangong.view
 
             goodsNum =Singleton<GoodsMode>.Instance.getGoodsCountInBag(goodsID);
             lab_num.text = goodsNum.ToString();
-			btn_use.enabled = goodsNum == 0;
+			btn_use.enabled = goodsNum > 0;
         }
 
         private void OnUseBtnPress(GameObject go, bool state)
@@ -186,7 +186,7 @@ namespace com.game.module.tiangong.view
         {
             goodsNum = Singleton<GoodsMode>.Instance.getGoodsCountInBag((uint)sysItemVo.id);
             lab_num.text = goodsNum.ToString();
-            btn_use.enabled = goodsNum == 0;
+            btn_use.enabled = goodsNum > 0;
         }
     }
 }
