@@ -51,6 +51,7 @@ namespace com.game.module.tiangong.view
       var trumpList = Singleton<TrumpMode>.Instance.GetAllTrump(true);
       var tianGongVo = Singleton<TianGongMode>.Instance.selectTianGongVO;
 
+      itemList = new Dictionary<ulong, TrumpContainer>();
       enabledTrumpDic = new System.Collections.Generic.Dictionary<ulong, TrumpVo>();
       for (int i = 0; i < trumpList.Count; i++)
       {
