@@ -130,11 +130,12 @@ namespace com.game.vo
         public PCustomDataType.PTrump pTrump
         {
             get { return _pTrump; }
-            // AttType comes from SysTrump, which is looked up on first read and not reset here, so
-            // it stays tied to the first trumpId read.
+            // AttType comes from SysTrump, which is reset here and looked up again on the next read,
+            // so it follows the current trumpId.
             set
             {
                 _pTrump = value;
+                _sysTrump = null;
                 //需要更新下AttType 
                 AttType = (AttType)SysTrump.type;
                 _normalskillList = TrumpLogic.CreateTrumpNormalSkillList(_pTrump);
