@@ -41,9 +41,11 @@ namespace com.u3d.bases.controller.GuardSkill
                 }
                 // Example: 2000 damage taken with spcArg[1] 3000 reflects 600.
                 UInt64 addVal = (UInt64)((float)cutHp * 1f * skillVO.spcArg[1] / 10000);
+                UInt64 dealt = addVal;
                 if (der.CurHp <= addVal)
                 {
                     // Reflect leaves at least 1 HP so it never kills the enemy.
+                    dealt = der.CurHp - 1;
                     der.CurHp = 1;
                 }
                 else
@@ -56,9 +58,9 @@ namespace com.u3d.bases.controller.GuardSkill
                 //发送sl
                 if (NeedSyn)
                 {
-                    // The server is sent the full cutHp, not the reduced addVal applied locally.
+                    // The server is sent the HP actually removed locally.
                     PCustomDataType.PHurt hurt = DamageCheck.Instance.GetSkillPDamage(enemy.GetVo() as com.game.vo.BaseRoleVo,
-                        attacker as com.u3d.bases.display.ActionDisplay, cutHp, 0, 0);
+                        attacker as com.u3d.bases.display.ActionDisplay, dealt, 0, 0);
                     hurt.hurtType = 1;
                     List<PCustomDataType.PHurt> lists = new List<PCustomDataType.PHurt>();
                     lists.Add(hurt);
