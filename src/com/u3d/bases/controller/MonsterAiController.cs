@@ -147,7 +147,7 @@ namespace com.u3d.bases.controller
 
         private static float radius = 10;
         static Vector3 center = new Vector3(0, 0, 0);
-        private static List<Vector3> listCirclePos;
+        private List<Vector3> listCirclePos;
         void Start()
         {
             _bornPoint = new Vector3(transform.position.x, transform.position.y, transform.position.z);
@@ -337,8 +337,8 @@ namespace com.u3d.bases.controller
         private void CheckHurtDropOne(int index, List<PKeyValue> drops)
         {
             // Loops so one large hit that crosses several HP steps rolls once per step. A dropHps
-            // of 0 would never stop this loop, because the condition stays true.
-            while ((lastHps[index] - (long)_meEnemyVo.CurHp) >= dropHps[index])
+            // of 0 skips the tuple, since the condition would otherwise stay true.
+            while (dropHps[index] > 0 && (lastHps[index] - (long)_meEnemyVo.CurHp) >= dropHps[index])
             {
                 lastHps[index] -= dropHps[index];
                 int rate = MathUtils.Random();
@@ -400,9 +400,9 @@ namespace com.u3d.bases.controller
 
                 path.x = x;
                 path2.x = x;
-                // Near the ends x - center.x can go slightly past radius due to float steps, and
-                // Sqrt of a negative then gives NaN.
-                float z = (float)System.Math.Sqrt(System.Math.Pow(radius, 2) - System.Math.Pow(x - center.x, 2));
+                // Near the ends x - center.x can go slightly past radius due to float steps, so
+                // the value under the root is clamped at 0.
+                float z = (float)System.Math.Sqrt(System.Math.Max(0, System.Math.Pow(radius, 2) - System.Math.Pow(x - center.x, 2)));
                 path.z = z + center.z;
                 path2.z = -z + center.z;
                 listCirclePos.Add(path);
@@ -412,10 +412,10 @@ namespace com.u3d.bases.controller
         }
 
         /// <summary>
-        /// isInited and listCirclePos are static, so every circling monster shares the first one's
-        /// circle. Later monsters with a different boom value still use it.
+        /// isInited and listCirclePos are per monster, so each circling monster builds its own
+        /// circle from its boom value.
         /// </summary>
-        static bool isInited = false;
+        bool isInited = false;
         int index = int.MaxValue;
         private void circle()
         {
@@ -553,8 +553,8 @@ namespace com.u3d.bases.controller
                 MeController.DoDeath();
                 return;
             }
-            // The path is requested only once. Afterwards this only restarts the run animation
-            // when idle.
+            // The path is requested until a route is found. Afterwards this only restarts the run
+            // animation when idle.
             if (!bRuning)
             {
                 bRuning = true;
@@ -570,6 +570,11 @@ namespace com.u3d.bases.controller
                     Vector2 fromWhere = new Vector2(MeController.transform.position.x * 1.60706091f, MeController.transform.position.z * 1.60706091f);
                     List<Vector2> roadVo;
                     roadVo = AutoRoad.intance.GetAstar().FindPath(fromWhere, toWhere, 2, true);
+                    if (roadVo == null)
+                    {
+                        bRuning = false;
+                        return;
+                    }
                     List<PPath> movePath = GetPPathList(roadVo);
                     if (movePath.Count > 0)
                     {
@@ -1035,19 +1040,19 @@ namespace com.u3d.bases.controller
         }
 
         /// <summary>
-        /// Checks x and y, not z, so on a flat map only x counts. Range is from spawn point (track)
+        /// Checks x and z on the ground plane. Range is from spawn point (track)
         /// and from self (sight).
         /// </summary>
         private bool isEnermyInMySight(ActionDisplay enemy)
         {
             Vector3 me = MeController.transform.position;
             Vector3 enmey = enemy.GoBase.transform.position;
-            float distanceWithBornPoint = Mathf.Sqrt((enmey.x - _bornPoint.x) * (enmey.x - _bornPoint.x) + (enmey.y - _bornPoint.y) * (enmey.y - _bornPoint.y));
+            float distanceWithBornPoint = Mathf.Sqrt((enmey.x - _bornPoint.x) * (enmey.x - _bornPoint.x) + (enmey.z - _bornPoint.z) * (enmey.z - _bornPoint.z));
             if (distanceWithBornPoint > _trackRange)
             {
                 return false;
             }
-            float distance = Mathf.Sqrt((enmey.x - me.x) * (enmey.x - me.x) + (enmey.y - me.y) * (enmey.y - me.y));
+            float distance = Mathf.Sqrt((enmey.x - me.x) * (enmey.x - me.x) + (enmey.z - me.z) * (enmey.z - me.z));
             if (distance > _sightRange)
             {
                 return false;
@@ -1416,7 +1421,7 @@ namespace com.u3d.bases.controller
                 bool isPosib = DamageCheck.Instance.IsSkillCovered(damage, MeController.transform, nearestEnemy, true);
                 bool isCovered = DamageCheck.Instance.IsSkillCovered(damage, MeController.transform, nearestEnemy, false);
                 //面板攻击距离监测
-                if (!_isBoss)
+                if (!_isBoss && isPosib)
                 {
                     isCovered = true;
                     DamageCheck.Instance.LookAt(MeController.transform, nearestEnemy);
@@ -1495,9 +1500,9 @@ namespace com.u3d.bases.controller
             damage.checkedTime = 0;
             SkillWarnData warnData = null;
             int[] warnDatas = damage.actionVo.warn_eff;
-            // Needs 4 values (effect, scaleX, scaleZ, time in ms). With exactly 3, warnDatas[3]
-            // would be out of range.
-            if (warnDatas.Length > 2)
+            // Needs 4 values (effect, scaleX, scaleZ, time in ms). With fewer, no warning is
+            // shown.
+            if (warnDatas.Length > 3)
             {
                 warnData = new SkillWarnData();
                 warnData.effectId = warnDatas[0].ToString();
