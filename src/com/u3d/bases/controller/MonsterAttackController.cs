@@ -99,9 +99,9 @@ namespace com.u3d.bases.controller
                                 }
                                 MeController.Me.GoBase.transform.LookAt(CurVo.TargetPoint);
                                 // In the love copy, loveCopyWaitingTag tracks the skill step. Tag
-                                // 0 fires skill 0 and moves to 1. If the state does not match the
-                                // expected step, the attack goes back to the head of the queue to
-                                // be tried again.
+                                // 0 fires skill 0 and moves to 1. Once back in a standing state
+                                // the sequence starts again from skill 0; otherwise the attack goes
+                                // back to the head of the queue to be tried again.
                                 if (MapParser.Instance.isLoveCopy)
                                 {
                                     if (MeController.ACTControler.State == (uint)SharedConst.skillState.sskill1 && loveCopyWaitingTag == 1)
@@ -119,7 +119,9 @@ namespace com.u3d.bases.controller
                                         MeController.SkillController.RequestUseSkill(3);
                                         loveCopyWaitingTag = 0;
                                     }
-                                    else if (loveCopyWaitingTag == 0)
+                                    else if (loveCopyWaitingTag == 0 ||
+                                        MeController.ACTControler.State == (uint)SharedConst.skillState.stand ||
+                                        MeController.ACTControler.State == (uint)SharedConst.skillState.bstand)
                                     {
                                         loveCopyWaitingTag = 1;
                                         float skillTime = MeController.SkillController.RequestUseSkill(0);
