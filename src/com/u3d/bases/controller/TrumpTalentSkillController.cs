@@ -1301,13 +1301,13 @@ namespace com.u3d.bases.controller
                 List<ActionDisplay> enemyList = new List<ActionDisplay>();
                 foreach (ActionDisplay eDisplay in enemyDisplaies)
                 {
-                    float dist = Vector3.Distance(transform.position, eDisplay.Controller.transform.position);
-                    if (dist * 1000 > custSpecVo.intArg3)
+                    BaseRoleVo vo = eDisplay.GetMeVoByType<BaseRoleVo>();
+                    if (eDisplay.Controller == null || vo.CurHp == 0 || vo.isNoBeAttack())
                     {
                         continue;
                     }
-                    BaseRoleVo vo = eDisplay.GetMeVoByType<BaseRoleVo>();
-                    if (eDisplay.Controller == null || vo.CurHp == 0 || vo.isNoBeAttack())
+                    float dist = Vector3.Distance(transform.position, eDisplay.Controller.transform.position);
+                    if (dist * 1000 > custSpecVo.intArg3)
                     {
                         continue;
                     }
@@ -1625,7 +1625,7 @@ namespace com.u3d.bases.controller
                     }
                 }
             }
-            return damage;
+            return tempHp;
         }
 
         public int CheckDebuffResistant()
