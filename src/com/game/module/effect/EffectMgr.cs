@@ -151,7 +151,8 @@ namespace com.game.module.effect
                 }
                 GameObject obj = (GameObject)Object.Instantiate(prefab);
                 ModelEffectManager.ReloadShader(obj);
-                EffectControler ctrl = obj.GetComponent<EffectControler>() ?? obj.AddComponent<EffectControler>();
+                EffectControler ctrl = obj.GetComponent<EffectControler>();
+                if (ctrl == null) ctrl = obj.AddComponent<EffectControler>();
                 Play(ctrl, effect, list, hide);
             });
         }

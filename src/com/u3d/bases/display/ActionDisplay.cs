@@ -152,8 +152,8 @@ namespace com.u3d.bases.display
             Controller.BeAttackedController = beAttack;
 
             // This goes on GoCloth, not go, and reuses a component that is already there.
-            Controller.ActionEventController = GoCloth.GetComponent<ActionEventController>() ??
-                                               GoCloth.AddComponent<ActionEventController>();
+            ActionEventController existingActionEventController = GoCloth.GetComponent<ActionEventController>();
+            Controller.ActionEventController = existingActionEventController != null ? existingActionEventController : GoCloth.AddComponent<ActionEventController>();
             Controller.ActionEventController.SkillController = Controller.SkillController;
         }
 

@@ -928,7 +928,8 @@ namespace com.u3d.bases.display.character
 
             Controller = go.AddComponent<BaseControler>();
             Controller.Me = this;
-            Controller.ActionEventController = GoCloth.GetComponent<ActionEventController>() ?? GoCloth.AddComponent<ActionEventController>();
+            ActionEventController existingActionEventController = GoCloth.GetComponent<ActionEventController>();
+            Controller.ActionEventController = existingActionEventController != null ? existingActionEventController : GoCloth.AddComponent<ActionEventController>();
             BoxCollider = GoCloth.GetComponent<BoxCollider>();
             // The collider is disabled so the drop cannot be clicked or picked with the pointer.
             BoxCollider.enabled = false;

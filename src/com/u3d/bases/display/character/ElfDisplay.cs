@@ -13,12 +13,14 @@ namespace com.u3d.bases.display.character
         protected override void AddScript(GameObject go)
         {
             base.AddScript(go);
-            ElfAiController ai = go.GetComponent<ElfAiController>() ?? go.AddComponent<ElfAiController>();
+            ElfAiController ai = go.GetComponent<ElfAiController>();
+            if (ai == null) ai = go.AddComponent<ElfAiController>();
             ai.MeController = Controller as ActionControler;
             ai.ActionController = Controller as ActionControler;
             ai.ElfVo = Vo as ElfVo;
             Controller.AiController = ai;
-            _effectControler = GoCloth.GetComponent<GuardEffectControler>() ?? GoCloth.AddComponent<GuardEffectControler>();
+            GuardEffectControler existingGuardEffectControler = GoCloth.GetComponent<GuardEffectControler>();
+            _effectControler = existingGuardEffectControler != null ? existingGuardEffectControler : GoCloth.AddComponent<GuardEffectControler>();
         }
 
         public void setEffectVisible(bool visible)

@@ -11,7 +11,8 @@ namespace com.u3d.bases.display.character
         protected override void AddScript(GameObject go)
         {
             base.AddScript(go);
-            effectControler = GoCloth.GetComponent<GuardEffectControler>() ?? GoCloth.AddComponent<GuardEffectControler>();
+            GuardEffectControler existingGuardEffectControler = GoCloth.GetComponent<GuardEffectControler>();
+            effectControler = existingGuardEffectControler != null ? existingGuardEffectControler : GoCloth.AddComponent<GuardEffectControler>();
         }
     }
 }

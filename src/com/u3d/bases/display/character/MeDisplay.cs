@@ -26,7 +26,8 @@ namespace com.u3d.bases.display.character
             Controller.MoveController.MeController = controler;
             Controller.AttackController = go.AddComponent<PlayerAttackController>();
             Controller.AttackController.MeController = controler;
-            Controller.ActionEventController = GoCloth.GetComponent<ActionEventController>() ?? GoCloth.AddComponent<ActionEventController>();
+            ActionEventController existingActionEventController = GoCloth.GetComponent<ActionEventController>();
+            Controller.ActionEventController = existingActionEventController != null ? existingActionEventController : GoCloth.AddComponent<ActionEventController>();
             Controller.ActionEventController.SkillController = Controller.SkillController;
             Controller.BeAttackedController = go.AddComponent<PlayerBeAttackedController>();
             Controller.BeAttackedController.meController = controler;

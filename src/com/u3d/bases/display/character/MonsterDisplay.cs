@@ -122,7 +122,8 @@ namespace com.u3d.bases.display.character
 			}			
 			// Reuse an ActionEventController already on the cloth object, or add one. It needs the
 			// SkillController created above, so this step must come after it.
-			Controller.ActionEventController = this.GoCloth.GetComponent<ActionEventController>()??this.GoCloth.AddComponent<ActionEventController>();
+			ActionEventController existingEventController = this.GoCloth.GetComponent<ActionEventController>();
+			Controller.ActionEventController = existingEventController != null ? existingEventController : this.GoCloth.AddComponent<ActionEventController>();
 			Controller.ActionEventController.SkillController = Controller.SkillController;
 
 
@@ -369,6 +370,10 @@ namespace com.u3d.bases.display.character
 		
 		public void SpeakFightWords()
 		{
+			if(_speakGameObject == null)
+			{
+				return;
+			}
 			// The fight line is spoken at most once per display.
 			if(_hasSpeakAttackWord)
 			{

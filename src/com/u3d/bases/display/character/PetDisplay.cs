@@ -128,7 +128,8 @@ namespace com.u3d.bases.display.character
                 Controller.BeAttackedController.meController = Controller as ActionControler;
                 // Reuses an ActionEventController already on the cloth object and adds one only if
                 // it is missing, so only one handler receives the animation events.
-                Controller.ActionEventController = GoCloth.GetComponent<ActionEventController>() ?? GoCloth.AddComponent<ActionEventController>();
+                ActionEventController existingActionEventController = GoCloth.GetComponent<ActionEventController>();
+                Controller.ActionEventController = existingActionEventController != null ? existingActionEventController : GoCloth.AddComponent<ActionEventController>();
                 Controller.ActionEventController.SkillController = Controller.SkillController;
                 Controller.MoveController = go.AddComponent<MoveControllerBase>();
                 Controller.MoveController.MeController = Controller as ActionControler;

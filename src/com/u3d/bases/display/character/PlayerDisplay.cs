@@ -596,7 +596,8 @@ namespace com.u3d.bases.display.character
             Controller.AttackController = (com.u3d.bases.controller.PlayerAttackController)go.AddComponent<com.u3d.bases.controller.PlayerAttackController>();
             Controller.AttackController.MeController = Controller as com.u3d.bases.display.controler.ActionControler;
             // An ActionEventController already on the cloth is reused rather than duplicated.
-            Controller.ActionEventController = GoCloth.GetComponent<ActionEventController>() ?? GoCloth.AddComponent<ActionEventController>();
+            ActionEventController existingActionEventController = GoCloth.GetComponent<ActionEventController>();
+            Controller.ActionEventController = existingActionEventController != null ? existingActionEventController : GoCloth.AddComponent<ActionEventController>();
             Controller.ActionEventController.SkillController = Controller.SkillController;
             Controller.ACTControler = null;
             Controller.BeAttackedController = (com.u3d.bases.controller.PlayerBeAttackedController)go.AddComponent<com.u3d.bases.controller.PlayerBeAttackedController>();
