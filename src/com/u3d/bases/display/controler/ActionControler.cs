@@ -230,7 +230,7 @@ namespace com.u3d.bases.display.controler
 			if (MoveController != null && MoveController.IsFloating) {
 				return false;
 			}
-			if (ACTControler.State != AvatarConstant.DEAD) 
+			if (ACTControler.State == AvatarConstant.DEAD) 
 			{
 				return false;
 			}
