@@ -50,7 +50,8 @@ namespace game.module.Alchemy.Reborn
 
             // Both toggles share one handler, and UIToggle.current tells which of them fired.
             chkLeft.onStateChange = chkRight.onStateChange = new UIToggle.OnStateChange(onToggleChange);
-            btnClose.onClick = btnOk.onClick = new UIWidgetContainer.VoidDelegate(okOnClick);
+            btnOk.onClick = new UIWidgetContainer.VoidDelegate(okOnClick);
+            btnClose.onClick = delegate(GameObject go) { CloseView(); };
         }
 
         protected override void HandleAfterOpenView()
