@@ -708,8 +708,10 @@ namespace Game.Tests
             try
             {
                 // The bounty NPC's fight on map 20011 comes with the pet groups (38.13): group 2's bg switches to it (38.24), pet 10 out.
+                // The groups are read 0.2 s after they come and replace those of an earlier fight: a switch before that is undone by them.
+                List<com.game.vo.TrumpVo> earlierGroup = LingBaoGroupMode.Instance.PetGroup.FirstOrDefault();
                 Client.Tap("ViewTree/BaseLayer/MainView/topright/task/ScrollView/Grid/7/btn_renwu");
-                Client.Frames(() => com.game.MapParser.Instance.MapId == 20011 && LingBaoGroupMode.Instance.PetGroup.Count == 2);
+                Client.Frames(() => com.game.MapParser.Instance.MapId == 20011 && LingBaoGroupMode.Instance.PetGroup.Count == 2 && LingBaoGroupMode.Instance.PetGroup[0] != earlierGroup);
                 Client.TapShown(battle + "pets/group2/bg");
                 Client.Frames(() => com.game.AppMap.Instance.me.PetList.Count == 1 && EngineLoop.Find(battle + "skills/jineng/btn_jinent_trump")?.activeInHierarchy == true);
                 Assert.Equal(10ul, com.game.AppMap.Instance.me.PetList[0].GetVo().Id);
