@@ -127,7 +127,8 @@ namespace Game.Tests
                 Assert.Equal("400", Text(sale + "priceMax"));
                 Assert.Equal("300", EngineLoop.Find(sale + "priceSell").GetComponent<UIInput>().value);
                 Client.Tap(sale + "btnOK");
-                Client.Frames(() => Text("ViewTree/BaseLayer/MainView/topleft/money/huangjin/value") == "6010");
+                // The sale's answers (71.4, 5.1, 3.5) and the booth's, asked again after it (71.2), all handled.
+                Client.Settle(server);
                 Assert.Equal("6010", Text("ViewTree/BaseLayer/MainView/topleft/money/huangjin/value"));
                 Assert.Equal("300", Text(View + "sellView/itemsStall/0/item/money"));
                 Close();

@@ -155,7 +155,10 @@ namespace Game.Tests
             {
                 Client.EnterWorld(server);
                 ExperienceTests.Join(45, "ckb_xshd");
-                Client.Frames(() => EngineLoop.Find("ViewTree/MiddleLayer/WorldBossView/bar_hp/lab")?.GetComponent<UILabel>().text == "2500/10000"); // this world's boss, alive
+                // This world's boss, alive (22.1): the label alone may be an earlier world's same 2500/10000 whose start
+                // stayed off (no attempts left, SkillViewNewTests), and a tap on it is lost.
+                Client.Frames(() => EngineLoop.Find("ViewTree/MiddleLayer/WorldBossView/bar_hp/lab")?.GetComponent<UILabel>().text == "2500/10000"
+                    && EngineLoop.Find("ViewTree/MiddleLayer/WorldBossView/open/btn_start").GetComponent<Button>().isEnabled);
                 Client.TapShown("ViewTree/MiddleLayer/WorldBossView/open/btn_start");
                 Client.Frames(() => MeVo.instance.CurHp == 0);
                 EngineLoop.Wait(11);
