@@ -142,13 +142,19 @@ namespace Game.Tests
         [Fact]
         public void TheBoothsRowIsTakenDownAndTheBoothEmpties()
         {
-            // The booth's offer 90 (status 2) opens the sale at its price, locked; btnOK takes it off (71.10): the booth,
-            // asked again, keeps offer 91 alone (item 1002 for 400, its time over).
+            // After the sale (the world's story: its booth asked again as it was), the booth's offer 90 (status 2) opens the
+            // sale at its price, locked; btnOK takes it off (71.10): the booth, asked again, keeps offer 91 alone (item 1002
+            // for 400, its time over).
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
                 Open();
                 Client.Tap(View + "toggles/sell");
+                Client.TapShown(View + "sellView/itemsMy/0");
+                Client.TapShown("ViewTree/TopUILabyer/GoodsTipsView/background/btnFun");
+                Client.Frames(() => EngineLoop.Find("ViewTree/TopUILabyer/AuctionSellView/priceAverage")?.GetComponent<UILabel>().text == "300");
+                Client.Tap("ViewTree/TopUILabyer/AuctionSellView/btnOK");
+                Client.Settle(server);
                 Client.Frames(() => EngineLoop.Find(View + "sellView/itemsStall/0/item/money")?.GetComponent<UILabel>().text == "300");
                 Client.Tap(View + "sellView/itemsStall/0/item");
                 const string sale = "ViewTree/TopUILabyer/AuctionSellView/";

@@ -50,6 +50,9 @@ namespace Game.Tests
                 Client.TapShown(Button);
                 Client.Shown(View + "common/svGrid/grid/0/0/name");
                 Assert.False(attr.gameObject.activeSelf);
+                // The place empties at 5.2; the bag lists the piece only once the take-off is done (5.20): until
+                // then its first cell holds the bag's own piece 21003 (id 140), which the put-on would send.
+                Client.Frames(() => EngineLoop.Find(View + "SimpleBag/equipList/0")?.GetComponent<ItemContainer>()?.Id == 120);
                 Client.TapShown(View + "SimpleBag/equipList/0");
                 Client.TapShown(Button);
                 Client.Frames(() => attr.gameObject.activeSelf);

@@ -45,6 +45,8 @@ namespace Game.Tests
                 Assert.False(MeVo.instance.IsMarry);
                 LocalVarManager.SetBool("Guide_Love_Home", true);
                 Client.Tap("ViewTree/MiddleLayer/MarryPropose/btn_agree");
+                // Married (61.21) comes before the answer's effect (61.5), whose start closes every window: it must have begun.
+                Client.Frames(() => EngineLoop.Find("LoverCamera") != null);
                 Client.Frames(() => MeVo.instance.IsMarry && EngineLoop.Find("LoverCamera") == null);
 
                 Assert.Equal("lover", MeVo.instance.loveName);
