@@ -150,14 +150,14 @@ namespace Game.Tests
             {
                 Open();
                 Client.Tap(View + "toggles/sell");
+                const string sale = "ViewTree/TopUILabyer/AuctionSellView/";
                 Client.TapShown(View + "sellView/itemsMy/0");
                 Client.TapShown("ViewTree/TopUILabyer/GoodsTipsView/background/btnFun");
-                Client.Frames(() => EngineLoop.Find("ViewTree/TopUILabyer/AuctionSellView/priceAverage")?.GetComponent<UILabel>().text == "300");
-                Client.Tap("ViewTree/TopUILabyer/AuctionSellView/btnOK");
+                Client.Frames(() => EngineLoop.Find(sale + "priceAverage")?.GetComponent<UILabel>().text == "300");
+                Client.Tap(sale + "btnOK");
                 Client.Settle(server);
                 Client.Frames(() => EngineLoop.Find(View + "sellView/itemsStall/0/item/money")?.GetComponent<UILabel>().text == "300");
                 Client.Tap(View + "sellView/itemsStall/0/item");
-                const string sale = "ViewTree/TopUILabyer/AuctionSellView/";
                 Client.Frames(() => EngineLoop.Find(sale + "priceSell")?.GetComponent<UIInput>().value == "300");
                 Assert.False(EngineLoop.Find(sale + "priceSell").GetComponent<UIInput>().enabled);
                 Client.Tap(sale + "btnOK");
