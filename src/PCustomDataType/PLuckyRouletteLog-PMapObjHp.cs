@@ -58,7 +58,7 @@ public class PLuckyRouletteLog {
     proto_util.writeShort(msdata, (short)p.Count);
     var enumerator = p.GetEnumerator();
     while (enumerator.MoveNext()) {
-      ((PLuckyRouletteLog)enumerator.Current).write(msdata);
+      enumerator.Current.write(msdata);
     }
   }
   /// <summary>
@@ -126,7 +126,7 @@ public class PLuckyRouletteUpdate {
     proto_util.writeShort(msdata, (short)p.Count);
     var enumerator = p.GetEnumerator();
     while (enumerator.MoveNext()) {
-      ((PLuckyRouletteUpdate)enumerator.Current).write(msdata);
+      enumerator.Current.write(msdata);
     }
   }
   public PLuckyRouletteUpdate ShallowCopy()
@@ -185,7 +185,7 @@ public class PMagicLoop {
     proto_util.writeShort(msdata, (short)p.Count);
     var enumerator = p.GetEnumerator();
     while (enumerator.MoveNext()) {
-      ((PMagicLoop)enumerator.Current).write(msdata);
+      enumerator.Current.write(msdata);
     }
   }
   /// <summary>
@@ -248,7 +248,7 @@ public class PMagicPoint {
     proto_util.writeShort(msdata, (short)p.Count);
     var enumerator = p.GetEnumerator();
     while (enumerator.MoveNext()) {
-      ((PMagicPoint)enumerator.Current).write(msdata);
+      enumerator.Current.write(msdata);
     }
   }
   public PMagicPoint ShallowCopy()
@@ -297,7 +297,7 @@ public class PMailAttach {
     proto_util.writeShort(msdata, (short)p.Count);
     var enumerator = p.GetEnumerator();
     while (enumerator.MoveNext()) {
-      ((PMailAttach)enumerator.Current).write(msdata);
+      enumerator.Current.write(msdata);
     }
   }
   public PMailAttach ShallowCopy()
@@ -353,7 +353,7 @@ public class PMailNotice {
     proto_util.writeShort(msdata, (short)p.Count);
     var enumerator = p.GetEnumerator();
     while (enumerator.MoveNext()) {
-      ((PMailNotice)enumerator.Current).write(msdata);
+      enumerator.Current.write(msdata);
     }
   }
   public PMailNotice ShallowCopy()
@@ -405,7 +405,7 @@ public class PMailOther {
     proto_util.writeShort(msdata, (short)p.Count);
     var enumerator = p.GetEnumerator();
     while (enumerator.MoveNext()) {
-      ((PMailOther)enumerator.Current).write(msdata);
+      enumerator.Current.write(msdata);
     }
   }
   public PMailOther ShallowCopy()
@@ -463,7 +463,7 @@ public class PManageInfo {
     proto_util.writeShort(msdata, (short)p.Count);
     var enumerator = p.GetEnumerator();
     while (enumerator.MoveNext()) {
-      ((PManageInfo)enumerator.Current).write(msdata);
+      enumerator.Current.write(msdata);
     }
   }
 }
@@ -533,7 +533,7 @@ public class PManor {
     proto_util.writeShort(msdata, (short)p.Count);
     var enumerator = p.GetEnumerator();
     while (enumerator.MoveNext()) {
-      ((PManor)enumerator.Current).write(msdata);
+      enumerator.Current.write(msdata);
     }
   }
   /// <summary>
@@ -596,7 +596,7 @@ public class PMapElem {
     proto_util.writeShort(msdata, (short)p.Count);
     var enumerator = p.GetEnumerator();
     while (enumerator.MoveNext()) {
-      ((PMapElem)enumerator.Current).write(msdata);
+      enumerator.Current.write(msdata);
     }
   }
   public PMapElem ShallowCopy()
@@ -675,7 +675,7 @@ public class PMapFairy {
     proto_util.writeShort(msdata, (short)p.Count);
     var enumerator = p.GetEnumerator();
     while (enumerator.MoveNext()) {
-      ((PMapFairy)enumerator.Current).write(msdata);
+      enumerator.Current.write(msdata);
     }
   }
   /// <summary>
@@ -771,7 +771,7 @@ public class PMapLove {
     proto_util.writeShort(msdata, (short)p.Count);
     var enumerator = p.GetEnumerator();
     while (enumerator.MoveNext()) {
-      ((PMapLove)enumerator.Current).write(msdata);
+      enumerator.Current.write(msdata);
     }
   }
   /// <summary>
@@ -836,7 +836,7 @@ public class PMapNpc {
     proto_util.writeShort(msdata, (short)p.Count);
     var enumerator = p.GetEnumerator();
     while (enumerator.MoveNext()) {
-      ((PMapNpc)enumerator.Current).write(msdata);
+      enumerator.Current.write(msdata);
     }
   }
   public PMapNpc ShallowCopy()
@@ -901,7 +901,7 @@ public class PMapObjHp {
     proto_util.writeShort(msdata, (short)p.Count);
     var enumerator = p.GetEnumerator();
     while (enumerator.MoveNext()) {
-      ((PMapObjHp)enumerator.Current).write(msdata);
+      enumerator.Current.write(msdata);
     }
   }
   public PMapObjHp ShallowCopy()
