@@ -379,12 +379,12 @@ namespace com.game.consts
         }
 
         public static bool IsPowerGoods(uint goodsId){
-			return BaseDataMgr.instance.GetDataById<SysPower>((uint)goodsId)!=null;
+			return BaseDataMgr.instance.GetDataById<SysPower>(goodsId)!=null;
 		}
 
 		public static bool IsMedal(uint goodsId)
 		{
-			return BaseDataMgr.instance.GetDataById<SysMedal>((uint)goodsId) != null;
+			return BaseDataMgr.instance.GetDataById<SysMedal>(goodsId) != null;
 		}
 
         public static bool IsEquip(uint goodsId)
@@ -424,19 +424,19 @@ namespace com.game.consts
 
         public static bool IsWardrobe(uint goodsId)
         {
-            return BaseDataMgr.instance.GetDataById<SysWardrobeVo>((uint)goodsId)!=null;
+            return BaseDataMgr.instance.GetDataById<SysWardrobeVo>(goodsId)!=null;
         }
 
         public static bool IsWeaponChange(uint goodsId){
-			return BaseDataMgr.instance.GetDataById<SysWeaponChangeVo>((uint)goodsId)!=null;
+			return BaseDataMgr.instance.GetDataById<SysWeaponChangeVo>(goodsId)!=null;
 		}
 
 		public static bool IsBaseGoods(uint goodsId){
-			return BaseDataMgr.instance.GetDataById<SysItemVo>((uint)goodsId)!=null;
+			return BaseDataMgr.instance.GetDataById<SysItemVo>(goodsId)!=null;
 		}
 
 		public static bool IsTrump(uint goodsId){
-			return BaseDataMgr.instance.GetDataById<SysTrumpVo>((uint)goodsId)!=null;
+			return BaseDataMgr.instance.GetDataById<SysTrumpVo>(goodsId)!=null;
 		}
 
         public static bool isTrumpExpItem(uint goodsId)
@@ -691,7 +691,7 @@ namespace com.game.consts
                 return true;
             }
 
-            SysPower power = BaseDataMgr.instance.GetDataById<SysPower>((uint)goodsId);
+            SysPower power = BaseDataMgr.instance.GetDataById<SysPower>(goodsId);
             if (power != null)
             {
                 name = power.name;
@@ -1187,12 +1187,12 @@ namespace com.game.consts
             // _pGoodsInfo is dereferenced on the line before this null check, so a null goods
             // throws instead of returning an empty result.
             if (equipVo == null || _pGoodsInfo == null) return attrDic;
-            attrDic[PropertyConst.hp] = (long)calcuEquipBaseAttr(equipVo.hp, _pGoodsInfo, _pEquipPos);
-            attrDic[PropertyConst.def_p] = (long)calcuEquipBaseAttr(equipVo.def_p, _pGoodsInfo, _pEquipPos);
-            attrDic[PropertyConst.def_m] = (long)calcuEquipBaseAttr(equipVo.def_m, _pGoodsInfo, _pEquipPos);
-            attrDic[PropertyConst.att_p_max] = (long)calcuEquipBaseAttr(equipVo.att_p_max, _pGoodsInfo, _pEquipPos);
-            attrDic[PropertyConst.att_m_max] = (long)calcuEquipBaseAttr(equipVo.att_m_max, _pGoodsInfo, _pEquipPos);
-			attrDic[PropertyConst.luck] = (long)calcuEquipExtraAttr(equipVo.extra_attr, _pGoodsInfo);
+            attrDic[PropertyConst.hp] = calcuEquipBaseAttr(equipVo.hp, _pGoodsInfo, _pEquipPos);
+            attrDic[PropertyConst.def_p] = calcuEquipBaseAttr(equipVo.def_p, _pGoodsInfo, _pEquipPos);
+            attrDic[PropertyConst.def_m] = calcuEquipBaseAttr(equipVo.def_m, _pGoodsInfo, _pEquipPos);
+            attrDic[PropertyConst.att_p_max] = calcuEquipBaseAttr(equipVo.att_p_max, _pGoodsInfo, _pEquipPos);
+            attrDic[PropertyConst.att_m_max] = calcuEquipBaseAttr(equipVo.att_m_max, _pGoodsInfo, _pEquipPos);
+			attrDic[PropertyConst.luck] = calcuEquipExtraAttr(equipVo.extra_attr, _pGoodsInfo);
 			// 使用幻兽转质加成
 			int rs = (int)global::game.module.Alchemy.Reborn.RebornMode.GetRebornExp(_pGoodsInfo);
 			int[] attr = StringUtils.GetStringToInt(equipVo.att_p_min);
@@ -1318,7 +1318,7 @@ namespace com.game.consts
             if (_pGoodsInfo != null)
             {
                 // 使用幻兽转质加成
-                transMult = (uint)global::game.module.Alchemy.Reborn.RebornMode.GetRebornExp(_pGoodsInfo);
+                transMult = global::game.module.Alchemy.Reborn.RebornMode.GetRebornExp(_pGoodsInfo);
                 // Refine percent becomes a multiplier: a 25 percent refine gives 1.25.
                 refineRatio = (Singleton<Assets.Scripts.com.game.module.Alchemy.Refine.RefineMode>.Instance.GetAttrAddByPGoods(_pEquipPos) / 100f) + 1f;
                 // Upgrade points count only when the goods carry equip data; with no equip entry
