@@ -453,11 +453,11 @@ namespace com.game.vo
                 if (AttType == AttType.phy)
                 {
                     attTmp = MathUtils.Random(
-                        (ulong)Math.Round(AttPMin + (float)((AttPMax - AttPMin) * Luck) / 10f), AttPMax);
+                        (ulong)Math.Round(AttPMin + ((AttPMax - AttPMin) * Luck) / 10f), AttPMax);
                 }
                 else
                 {
-                    attTmp = MathUtils.Random((uint)Math.Round(AttMMin + (float)((AttMMax - AttMMin) * Luck) / 10f), AttMMax);
+                    attTmp = MathUtils.Random((uint)Math.Round(AttMMin + ((AttMMax - AttMMin) * Luck) / 10f), AttMMax);
                 }
                 // In changed-body state the rolled attack is multiplied by ChangeAttackRadio, just
                 // as the Hp getter does for total health.
@@ -1437,7 +1437,7 @@ namespace com.game.vo
         {
             val += (uint)add;
             if(percent!=0)
-            val = (uint)((float)val * (1 + ((float)percent) / 10000));
+            val = (uint)(val * (1 + ((float)percent) / 10000));
             return val;
         }
         /// <summary>
@@ -1447,7 +1447,7 @@ namespace com.game.vo
         {
             val += (ulong)add;
             if (percent != 0)
-                val = (ulong)((float)val * (1 + ((float)percent) / 10000));
+                val = (ulong)(val * (1 + ((float)percent) / 10000));
             return val;
         }
         /// <summary>

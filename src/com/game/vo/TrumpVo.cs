@@ -74,7 +74,7 @@ namespace com.game.vo
                     {
                         // Lost HP is passed in ten-thousandths of max HP, for example Hp 2000 and
                         // CurHp 500 give 7500.
-                        this.Controller.trumpSkillController.CheckAddAttackByHurt((uint)(((float)(this.Hp - this.CurHp) * 10000f) / (float)this.Hp));
+                        this.Controller.trumpSkillController.CheckAddAttackByHurt((uint)(((this.Hp - this.CurHp) * 10000f) / this.Hp));
                         // A unit in state 11 goes back to idle only once its HP is above zero
                         // again. The foot shadow and around effect are restored along with it.
                         if ((this.Controller.ACTControler.State == 11) && (this.CurHp > 0L))
