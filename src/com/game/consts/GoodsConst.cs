@@ -1194,12 +1194,12 @@ namespace com.game.consts
             attrDic[PropertyConst.att_m_max] = calcuEquipBaseAttr(equipVo.att_m_max, _pGoodsInfo, _pEquipPos);
 			attrDic[PropertyConst.luck] = calcuEquipExtraAttr(equipVo.extra_attr, _pGoodsInfo);
 			// 使用幻兽转质加成
-			int rs = (int)global::game.module.Alchemy.Reborn.RebornMode.GetRebornExp(_pGoodsInfo);
+			int transMult = (int)global::game.module.Alchemy.Reborn.RebornMode.GetRebornExp(_pGoodsInfo);
 			int[] attr = StringUtils.GetStringToInt(equipVo.att_p_min);
-			attrDic[PropertyConst.att_p_min] = (attr != null && attr.Length > 0) ? attr[0] * rs : 0;
+			attrDic[PropertyConst.att_p_min] = (attr != null && attr.Length > 0) ? attr[0] * transMult : 0;
 
 			attr = StringUtils.GetStringToInt(equipVo.att_m_min);
-			attrDic[PropertyConst.att_m_min] = (attr != null && attr.Length > 0) ? attr[0] * rs : 0;
+			attrDic[PropertyConst.att_m_min] = (attr != null && attr.Length > 0) ? attr[0] * transMult : 0;
 			return attrDic;
         }
         /// <summary>
@@ -1236,35 +1236,35 @@ namespace com.game.consts
             attrDic[PropertyConst.ratio_element] = newRingAttr(equipVo.extra_attr, PropertyConst.ratio_element);
             attrDic[PropertyConst.hurt_final] = newRingAttr(equipVo.extra_attr, PropertyConst.hurt_final);
             // 使用幻兽转质加成
-            int rs = (int)global::game.module.Alchemy.Reborn.RebornMode.GetRebornExp(_pGoodsInfo);
+            int transMult = (int)global::game.module.Alchemy.Reborn.RebornMode.GetRebornExp(_pGoodsInfo);
             int[] attr = StringUtils.GetStringToInt(equipVo.att_p_min);
-            attrDic[PropertyConst.att_p_min] = (attr != null && attr.Length > 0) ? attr[0] * rs : 0;
+            attrDic[PropertyConst.att_p_min] = (attr != null && attr.Length > 0) ? attr[0] * transMult : 0;
 
             attr = StringUtils.GetStringToInt(equipVo.att_m_min);
-            attrDic[PropertyConst.att_m_min] = (attr != null && attr.Length > 0) ? attr[0] * rs : 0;
+            attrDic[PropertyConst.att_m_min] = (attr != null && attr.Length > 0) ? attr[0] * transMult : 0;
             return attrDic;
         }
         /// <summary>
         /// 戒指的属性读取 str格式是"type,num,val"
         /// </summary>
         /// <param name="extraAttr"></param>
-        /// <param name="num"></param>
+        /// <param name="attrType"></param>
         /// <returns></returns>
-        private static int newRingAttr(uint[][] extraAttr, PropertyConst num)
+        private static int newRingAttr(uint[][] extraAttr, PropertyConst attrType)
         {
             if (extraAttr == null)
             {
                 return 0;
             }
-            foreach (uint[] temp in extraAttr)
+            foreach (uint[] row in extraAttr)
             {
                 // extra_attr rows are read as triples of type, num, value; the first triple whose
                 // type matches supplies the value.
-                for (int i = 0; i < temp.Length; i += 3)
+                for (int i = 0; i < row.Length; i += 3)
                 {
-                    if(temp[i] == (uint)num)
+                    if(row[i] == (uint)attrType)
                     {
-                        return (int)temp[i + 2];
+                        return (int)row[i + 2];
                     }
                 }
             }
@@ -1284,14 +1284,14 @@ namespace com.game.consts
                 return 0;
 
             }
-            foreach (uint[] temp in extraAttr)
+            foreach (uint[] row in extraAttr)
             {
-                for (int i = 0; i < temp.Length; i += 3)
+                for (int i = 0; i < row.Length; i += 3)
                 {
                     // Type 7 in extra_attr is read as the luck value returned to GetEquipProperty.
-                    if (temp[i] == 7)
+                    if (row[i] == (uint)PropertyConst.luck)
                     {
-                        return (int)temp[i + 2];
+                        return (int)row[i + 2];
                     }
                 }
             }
@@ -1461,14 +1461,14 @@ namespace com.game.consts
                     // attrs[i] pairs with row i of the slot's refinery table; more attrs than rows
                     // would index past the table.
                     PropertyConst pro = (PropertyConst)(StringUtils.GetArrayStringToInt2(vo.refinery)[i][0]);
-                    int num = (int)pEquipPos.attrs[i];
+                    int refineValue = (int)pEquipPos.attrs[i];
                     if (attrDic.ContainsKey(pro))
                     {
-                        attrDic[pro] += num;
+                        attrDic[pro] += refineValue;
                     }
                     else
                     {
-                        attrDic.Add(pro, num);
+                        attrDic.Add(pro, refineValue);
                     }
                 }
             }
@@ -1664,9 +1664,9 @@ namespace com.game.consts
             if (_pEquipPos != null && _pEquipPos.attrs.Count > 0)
             {
                 //按4个为一组
-                PropertyConst pro0 = (PropertyConst)Singleton<Assets.Scripts.com.game.module.Alchemy.Polish.PolishMode>.Instance.getPlishAttrArray((byte)equipVo.pos)[0];
-                int num0 = (int)GetPolishAttrSum(_pEquipPos);
-                AddProperyDic(attrDic, pro0, num0);
+                PropertyConst polishAttr = (PropertyConst)Singleton<Assets.Scripts.com.game.module.Alchemy.Polish.PolishMode>.Instance.getPlishAttrArray((byte)equipVo.pos)[0];
+                int polishAttrSum = (int)GetPolishAttrSum(_pEquipPos);
+                AddProperyDic(attrDic, polishAttr, polishAttrSum);
             }
 
             // Luck is scored separately through the player's current attack spread, not through
