@@ -206,13 +206,13 @@ namespace com.game.vo
         /// </summary>
         public void DataUpdate(int code = 0)
         {
-            var hander = DataUpdatedHandler;
-            if (hander != null)
+            var handler = DataUpdatedHandler;
+            if (handler != null)
             {
-                Delegate[] delArray = hander.GetInvocationList();
-                foreach (MeMonsterDataUpateHandler dal in delArray)
+                Delegate[] delArray = handler.GetInvocationList();
+                foreach (MeMonsterDataUpateHandler listener in delArray)
                 {
-                    dal(code);
+                    listener(code);
                 }
             }
         }
@@ -338,8 +338,8 @@ namespace com.game.vo
         /// </summary>
         public void SetSkillList(List<uint> list)
         {
-            List<uint> newlist = new List<uint>();
-            List<uint> newlist_equip = new List<uint>();
+            List<uint> newSkills = new List<uint>();
+            List<uint> newEquipSkills = new List<uint>();
             for (int i = 0; i < list.Count; i++)
             {
                 SysSkillBaseVo skillBaseVo = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(list[i]);
@@ -347,16 +347,16 @@ namespace com.game.vo
                 {
                     if (skillBaseVo.type == 6)
                     {
-                        newlist_equip.Add(list[i]);
+                        newEquipSkills.Add(list[i]);
                     }
                     else
                     {
-                        newlist.Add(list[i]);
+                        newSkills.Add(list[i]);
                     }
                 }
             }
-            skills = newlist;
-            equipSkillList = newlist_equip;
+            skills = newSkills;
+            equipSkillList = newEquipSkills;
         }
         /// <summary>
         /// Replaces the buff list with the one given. Buffs whose id is missing from the new list,
@@ -375,19 +375,19 @@ namespace com.game.vo
 
                 for (int i = this.buffer.Count - 1; i >= 0; i--)
                 {
-                    var bf = this.buffer[i];
+                    var buff = this.buffer[i];
 
-                    if (value == null || value.Find((o) => { return bf.id == o.id; }) == null)
+                    if (value == null || value.Find((o) => { return buff.id == o.id; }) == null)
                     {
-                        this.removeBuff(bf.id);
+                        this.removeBuff(buff.id);
                     }
 
                 }
                 if (value != null)
                 {
-                    foreach (var bf in value)
+                    foreach (var buff in value)
                     {
-                        AddBuff(bf);
+                        AddBuff(buff);
                     }
                 }
 
@@ -904,8 +904,7 @@ namespace com.game.vo
         public bool IsMeditation()
         {
 
-            bool meditation = (this.stateFlag & 256u) != 0;
-            return meditation;
+            return (this.stateFlag & 256u) != 0;
         }
 
         /**
