@@ -21,9 +21,9 @@ namespace com.net
         /// </summary>
         public string GetCMD()
         {
-             int cmd1 = bodyBuffer[0];
-             byte cmd2 = bodyBuffer[1];
-             int cmd = (cmd1 << 8) + cmd2;
+             int module = bodyBuffer[0];
+             byte method = bodyBuffer[1];
+             int cmd = (module << 8) + method;
              return cmd.ToString();
         }
 
