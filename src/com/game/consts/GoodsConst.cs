@@ -956,8 +956,7 @@ namespace com.game.consts
                 }
             }
             //获得的强化加成值
-            int propertyValue = (int)(((baseValue) + (number * equipPos.stren)) * _colorVo.effect / 100f);
-            return propertyValue;
+            return (int)(((baseValue) + (number * equipPos.stren)) * _colorVo.effect / 100f);
         }
 				
         /// <summary>
@@ -969,8 +968,7 @@ namespace com.game.consts
         {
             SysEquipVo equipVo = BaseDataMgr.instance.getEquipVo(goodsId);
             int[] perpertyArr = StringUtils.GetStringToInt(equipVo.stren_type);
-            string name = PlayerConst.getPropertyNameById((PropertyConst)perpertyArr[0], isMergeAtkName);
-            return name;
+            return PlayerConst.getPropertyNameById((PropertyConst)perpertyArr[0], isMergeAtkName);
         }
         
 		/// <summary>
@@ -1350,8 +1348,7 @@ namespace com.game.consts
             // Result is base * rebirth multiplier + (upgrade points * per-point gain + tier bonus)
             // * refine ratio. Example: tempArr "50,3", rebirth 2, grade 2, stren 4, tiers 5 and 7,
             // refine 10%: 50*2 + (34*3 + 12) * 1.1 = 225.
-            int valueRate = (int)((tempArr[0] * transMult) + ((qhAllNum * allAddNum + qhLvMuilt )* refineRatio));
-            return valueRate;
+            return (int)((tempArr[0] * transMult) + ((qhAllNum * allAddNum + qhLvMuilt )* refineRatio));
         }
         #endregion
 		public static bool isExpire(PCustomDataType.PGoods goods)
@@ -1511,8 +1508,7 @@ namespace com.game.consts
         {
             // Luck gives a tenth of the attack spread per point, halved: spread 200, luck 5 gives
             // 200/10*5/2 = 50.
-            uint fightPoint = (uint)((MeVo.instance.AttMax - MeVo.instance.AttMin)/10f*luck / 2);
-            return fightPoint;
+            return (uint)((MeVo.instance.AttMax - MeVo.instance.AttMin)/10f*luck / 2);
         }
 
         public static void AddProperyDic(Dictionary<PropertyConst, int> srcDic, Dictionary<PropertyConst, int> addDic)
@@ -1689,8 +1685,7 @@ namespace com.game.consts
             // Equipment is scored at level 1, so the level-weighted terms in CalcFightPointLong
             // count at their base weight.
             int atker_lv = 1; //如果是自己的装备时，lv应该为玩家等级
-            ulong fightPoint = CalcFightPointLong(attrDic, VoUtils.getAttType(_equipVo.job), atker_lv);
-            return fightPoint;
+            return CalcFightPointLong(attrDic, VoUtils.getAttType(_equipVo.job), atker_lv);
         }
 
         public static uint CalcEquipFightPoint(Dictionary<PropertyConst, int> attrDic, SysEquipVo _equipVo)
@@ -1992,8 +1987,7 @@ namespace com.game.consts
             if (!useColor)
                 rate = 100;
             //获得的强化加成值
-            int propertyValue = pEquipPos==null?0: (int)((number * pEquipPos.stren) * rate/100f);
-            return propertyValue;
+            return pEquipPos==null?0: (int)((number * pEquipPos.stren) * rate/100f);
         }
 
 
