@@ -10,15 +10,15 @@ namespace Proto
         /// </summary>
         public static int Byte2Int(byte[] data)
         {
-            int outByte = 0;
-            int cc = 0;
+            int value = 0;
+            int term = 0;
             for (int i = 0; i < data.Length - 1; i++)
             {
-                cc = data[i] * 256 * (data.Length - i - 1);
-                outByte += cc;
+                term = data[i] * 256 * (data.Length - i - 1);
+                value += term;
             }
-            outByte += data[data.Length - 1];
-            return outByte;
+            value += data[data.Length - 1];
+            return value;
         }
 
 
@@ -28,16 +28,16 @@ namespace Proto
         /// </summary>
         public static uint Byte2Int2(byte[] data)
         {
-            uint outByte = 0;
-            uint cc = 0;
+            uint value = 0;
+            uint term = 0;
             for (int i = 0; i < data.Length - 1; i++)
             {
-                cc = data[i];
-                cc = cc << (8 * (data.Length - i - 1));
-                outByte += cc;
+                term = data[i];
+                term = term << (8 * (data.Length - i - 1));
+                value += term;
             }
-            outByte += data[data.Length - 1];
-            return outByte;
+            value += data[data.Length - 1];
+            return value;
         }
 
         /// <summary>
