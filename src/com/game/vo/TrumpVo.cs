@@ -63,7 +63,7 @@ namespace com.game.vo
                     }
                     // The per-unit HP update is skipped on maps of type 1. For the local player's
                     // own companion it is raised only when IsZiFuFight is set.
-                    if (((MapParser.Instance.MapVo != null) && (MapParser.Instance.MapVo.type != 1)) && (this.MasterVo != null))
+                    if (((MapParser.Instance.MapVo != null) && (MapParser.Instance.MapVo.type != com.u3d.bases.MapType.CITY)) && (this.MasterVo != null))
                     {
                         if ((MeVo.instance.Id != this.MasterVo.Id) || MapParser.Instance.IsZiFuFight)
                         {
@@ -77,7 +77,7 @@ namespace com.game.vo
                         this.Controller.trumpSkillController.CheckAddAttackByHurt((uint)(((this.Hp - this.CurHp) * 10000f) / this.Hp));
                         // A unit in state 11 goes back to idle only once its HP is above zero
                         // again. The foot shadow and around effect are restored along with it.
-                        if ((this.Controller.ACTControler.State == 11) && (this.CurHp > 0L))
+                        if ((this.Controller.ACTControler.State == ActionState.DEATH) && (this.CurHp > 0L))
                         {
                             this.Controller.ACTControler.SetImmediately("idel");
                             this.Controller.Me.ShowFootShadow(true);
