@@ -1134,35 +1134,35 @@ namespace com.game.consts
 				sum += pos == null ? 0 : pos.stren;
                 if(lv > 0)
                 {
-                    int[] a = StringUtils.GetStringToInt(vo.advanced_att);
+                    int[] tierBonuses = StringUtils.GetStringToInt(vo.advanced_att);
                     for (int j = 0; j < lv; j++)
                     {
-                        if (a.Length > j)
-                            qhLvMuilt += a[j];
+                        if (tierBonuses.Length > j)
+                            qhLvMuilt += tierBonuses[j];
                     }
                 }
-				int[] hpAry = StringUtils.GetStringToInt(vo.hp);
-				if (hpAry != null && hpAry.Length >= 2)
+				int[] statValues = StringUtils.GetStringToInt(vo.hp);
+				if (statValues != null && statValues.Length >= 2)
 				{
 					attrs[PropertyConst.hp] += (int)((sum * StringUtils.GetStringToInt(vo.hp)[1] + qhLvMuilt) * ratio);
 				}
-				hpAry = StringUtils.GetStringToInt(vo.def_p);
-				if (hpAry != null && hpAry.Length >= 2)
+				statValues = StringUtils.GetStringToInt(vo.def_p);
+				if (statValues != null && statValues.Length >= 2)
 				{
 					attrs[PropertyConst.def_p] += (int)((sum * StringUtils.GetStringToInt(vo.def_p)[1] + qhLvMuilt) * ratio);
 				}
-				hpAry = StringUtils.GetStringToInt(vo.def_m);
-				if (hpAry != null && hpAry.Length >= 2)
+				statValues = StringUtils.GetStringToInt(vo.def_m);
+				if (statValues != null && statValues.Length >= 2)
 				{
 					attrs[PropertyConst.def_m] += (int)((sum * StringUtils.GetStringToInt(vo.def_m)[1] + qhLvMuilt) * ratio);
 				}
-				hpAry = StringUtils.GetStringToInt(vo.att_p_max);
-				if (hpAry != null && hpAry.Length >= 2)
+				statValues = StringUtils.GetStringToInt(vo.att_p_max);
+				if (statValues != null && statValues.Length >= 2)
 				{
 					attrs[PropertyConst.att_p_max] += (int)((sum * StringUtils.GetStringToInt(vo.att_p_max)[1] + qhLvMuilt) * ratio);
 				}
-				hpAry = StringUtils.GetStringToInt(vo.att_m_max);
-				if (hpAry != null && hpAry.Length >= 2)
+				statValues = StringUtils.GetStringToInt(vo.att_m_max);
+				if (statValues != null && statValues.Length >= 2)
 				{
 					attrs[PropertyConst.att_m_max] += (int)((sum * StringUtils.GetStringToInt(vo.att_m_max)[1] + qhLvMuilt) * ratio);
 				}
@@ -1335,11 +1335,11 @@ namespace com.game.consts
                     {
                         // Tier bonuses from advanced_att are summed for the first lv entries; a
                         // shorter list simply stops adding.
-                        int[] a = StringUtils.GetStringToInt(equipVo.advanced_att);
+                        int[] tierBonuses = StringUtils.GetStringToInt(equipVo.advanced_att);
                         for (int j = 0; j < lv; j++)
                         {
-                            if (a.Length > j)
-                                qhLvMuilt += a[j];
+                            if (tierBonuses.Length > j)
+                                qhLvMuilt += tierBonuses[j];
                         }
                     }
                     
@@ -1406,9 +1406,9 @@ namespace com.game.consts
         {
             double combat = 0.0;
             Dictionary<ContractType, Dictionary<int, PCustomDataType.PContract>> dic = ContractMode.Instance.dic;
-            foreach (Dictionary<int, PCustomDataType.PContract> temp in dic.Values)
+            foreach (Dictionary<int, PCustomDataType.PContract> contracts in dic.Values)
             {
-                foreach (PCustomDataType.PContract group in temp.Values)
+                foreach (PCustomDataType.PContract group in contracts.Values)
                 {
 
                     SysContractVo contractVO = BaseDataMgr.instance.GetContractVO(group.type, group.lvl);
@@ -1581,11 +1581,11 @@ namespace com.game.consts
             int _grade = _pEquipPos == null ? 0 : _pEquipPos.refine;//获取精炼级数
             // A refine row [level, attr, value] applies once the position's refine level reaches
             // its level; all reached rows stack.
-            foreach (int[] v in _reAttribute)
+            foreach (int[] row in _reAttribute)
             {
-                if (_grade >= v[0])
+                if (_grade >= row[0])
                 {
-                    AddProperyDic(attrDic, (PropertyConst)v[1], v[2]);
+                    AddProperyDic(attrDic, (PropertyConst)row[1], row[2]);
                 }
             }
 
@@ -1593,11 +1593,11 @@ namespace com.game.consts
             int[][] _srAttribute = StringUtils.GetArrayStringToInt2(equipVo.stren_att);//用于拿到数量的数值
             int _srLvl = _pEquipPos == null ? 0 : _pEquipPos.grade;//强化了几阶几级
             // Strengthen rows follow the same rule against the position grade.
-            foreach (int[] v in _srAttribute)
+            foreach (int[] row in _srAttribute)
             {
-                if (_srLvl >= v[0])
+                if (_srLvl >= row[0])
                 {
-                    AddProperyDic(attrDic, (PropertyConst)v[1], v[2]);
+                    AddProperyDic(attrDic, (PropertyConst)row[1], row[2]);
                 }
             }
 
