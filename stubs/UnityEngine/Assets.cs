@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: Resources, AssetBundle, WWW and the asset types (TextAsset, Texture,
 // Material, Shader, AudioClip...). Files come from the repository's res/ folder; a prefab, model or
-// effect that res/ lacks is a blank placeholder GameObject (PLAN.md "Missing art and prefabs").
+// effect that res/ lacks is a blank placeholder GameObject.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -74,7 +74,7 @@ namespace UnityEngine
             return go.transform;
         }
 
-        // A blank placeholder prefab, not in the scene (see PLAN.md "Missing art and prefabs").
+        // A blank placeholder prefab, not in the scene, for art or a prefab that res/ lacks.
         internal static GameObject NewPlaceholderAsset(string name) => new GameObject(name, false) { placeholder = true };
 
         // Runs n frames.

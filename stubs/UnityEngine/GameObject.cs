@@ -126,7 +126,7 @@ namespace UnityEngine
                 while (i > 0 && t.parentField != null && t.parentField.name == parts[i - 1]) { t = t.parentField; i--; }
                 if (i == 0 && (!name.StartsWith("/") || t.parentField == null)) return go;
             }
-            // A level loaded by name is not written (PLAN.md): it is a blank placeholder whose roots are made when looked for.
+            // A level loaded by name is not written: it is a blank placeholder whose roots are made when looked for.
             if (!EngineLoop.placeholderLevel) return null;
             Transform found = new GameObject(parts[0]) { placeholder = true }.transform;
             return parts.Length == 1 ? found.gameObject : found.Find(string.Join("/", parts, 1, parts.Length - 1)).gameObject;

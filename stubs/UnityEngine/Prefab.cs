@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's prefabs: a prefab or model whose art is missing is built from a plain
-// description file in res/ at the path that the code loads (PLAN.md "Missing art and prefabs"). The file
+// description file in res/ at the path that the code loads. The file
 // starts with the line "prefab"; then one object a line:
 //   PATH [only] [bare] [hidden] [Component ...] [Component.member=value ...]
 // PATH is the object's path below the prefab's root ("." for the root itself); each Component is
