@@ -145,7 +145,7 @@ namespace UnityEngine
         Texture2D tex;
         public string url { get; }
 
-        public WWW(string url) : this(url, (byte[])null) { }
+        public WWW(string url) : this(url, null) { }
         public WWW(string url, byte[] postData)
         {
             this.url = url;
