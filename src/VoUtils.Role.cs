@@ -35,22 +35,22 @@ public static partial class VoUtils
     {
         switch ((PropertyConst)id)
         {
-            case PropertyConst.hp: return (ulong)vo.Hp; case PropertyConst.mp: return (ulong)vo.Mp; case PropertyConst.att_p_min: return (ulong)vo.AttPMin;
-            case PropertyConst.att_p_max: return (ulong)vo.AttPMax; case PropertyConst.att_m_min: return (ulong)vo.AttMMin; case PropertyConst.att_m_max: return (ulong)vo.AttMMax;
-            case PropertyConst.luck: return (ulong)vo.Luck; case PropertyConst.def_p: return (ulong)vo.DefP; case PropertyConst.def_m: return (ulong)vo.DefM;
-            case PropertyConst.def_re: return (ulong)vo.DefRe; case PropertyConst.hit: return (ulong)vo.Hit; case PropertyConst.dodge: return (ulong)vo.Dodge;
-            case PropertyConst.crit: return (ulong)vo.Crit; case PropertyConst.flex: return (ulong)vo.Flex; case PropertyConst.mp_burning: return (ulong)vo.MpBurn;
-            case PropertyConst.mp_feedback: return (ulong)vo.MpRecover; case PropertyConst.def_ignore: return (ulong)vo.DefIgnore; case PropertyConst.cd_reduce_1: return (ulong)vo.Skill1CdRe;
-            case PropertyConst.cd_reduce_2: return (ulong)vo.Skill2CdRe; case PropertyConst.cd_reduce_3: return (ulong)vo.Skill3CdRe; case PropertyConst.cd_reduce_4: return (ulong)vo.Skill4CdRe;
-            case PropertyConst.revenge: return (ulong)vo.Revenge; case PropertyConst.combo: return (ulong)vo.Combo; case PropertyConst.hurt_re_p: return (ulong)vo.HurtReP;
-            case PropertyConst.hurt_re_m: return (ulong)vo.HurtReM; case PropertyConst.hurt_re: return (ulong)vo.HurtRe; case PropertyConst.hurt_add: return (ulong)vo.HurtAddPer;
-            case PropertyConst.hurt_add_p: return (ulong)vo.HurtAddPerP; case PropertyConst.hurt_add_m: return (ulong)vo.HurtAddPerM; case PropertyConst.hurt_p: return (ulong)vo.HurtP;
-            case PropertyConst.hurt_m: return (ulong)vo.HurtM; case PropertyConst.hurt: return (ulong)vo.Hurt; case PropertyConst.hurt_final: return (ulong)vo.HurtFinal;
-            case PropertyConst.speed: return (ulong)vo.Speed; case PropertyConst.att_speed: return (ulong)vo.AttSpeed; case PropertyConst.ratio_fire_wall: return (ulong)vo.RatioFireWall;
-            case PropertyConst.ratio_thunder: return (ulong)vo.RatioThunder; case PropertyConst.ratio_ice_frost: return (ulong)vo.RatioIceFrost; case PropertyConst.hurt_fire_wall: return (ulong)vo.HurtFireWall;
-            case PropertyConst.hurt_thunder: return (ulong)vo.HurtThunder; case PropertyConst.hurt_ice_frost: return (ulong)vo.HurtIceFrost; case PropertyConst.crit_hurt: return (ulong)vo.CritHurt;
-            case PropertyConst.def_vertigo: return (ulong)vo.DefVertigo; case PropertyConst.def_fire_wall: return (ulong)vo.DefFireWall; case PropertyConst.def_thunder: return (ulong)vo.DefThunder;
-            case PropertyConst.def_ice_frost: return (ulong)vo.DefIceFrost;
+            case PropertyConst.hp: return vo.Hp; case PropertyConst.mp: return vo.Mp; case PropertyConst.att_p_min: return vo.AttPMin;
+            case PropertyConst.att_p_max: return vo.AttPMax; case PropertyConst.att_m_min: return vo.AttMMin; case PropertyConst.att_m_max: return vo.AttMMax;
+            case PropertyConst.luck: return vo.Luck; case PropertyConst.def_p: return vo.DefP; case PropertyConst.def_m: return vo.DefM;
+            case PropertyConst.def_re: return vo.DefRe; case PropertyConst.hit: return vo.Hit; case PropertyConst.dodge: return (ulong)vo.Dodge;
+            case PropertyConst.crit: return vo.Crit; case PropertyConst.flex: return vo.Flex; case PropertyConst.mp_burning: return vo.MpBurn;
+            case PropertyConst.mp_feedback: return vo.MpRecover; case PropertyConst.def_ignore: return vo.DefIgnore; case PropertyConst.cd_reduce_1: return vo.Skill1CdRe;
+            case PropertyConst.cd_reduce_2: return vo.Skill2CdRe; case PropertyConst.cd_reduce_3: return vo.Skill3CdRe; case PropertyConst.cd_reduce_4: return vo.Skill4CdRe;
+            case PropertyConst.revenge: return vo.Revenge; case PropertyConst.combo: return vo.Combo; case PropertyConst.hurt_re_p: return vo.HurtReP;
+            case PropertyConst.hurt_re_m: return vo.HurtReM; case PropertyConst.hurt_re: return vo.HurtRe; case PropertyConst.hurt_add: return vo.HurtAddPer;
+            case PropertyConst.hurt_add_p: return vo.HurtAddPerP; case PropertyConst.hurt_add_m: return vo.HurtAddPerM; case PropertyConst.hurt_p: return vo.HurtP;
+            case PropertyConst.hurt_m: return vo.HurtM; case PropertyConst.hurt: return vo.Hurt; case PropertyConst.hurt_final: return vo.HurtFinal;
+            case PropertyConst.speed: return vo.Speed; case PropertyConst.att_speed: return vo.AttSpeed; case PropertyConst.ratio_fire_wall: return vo.RatioFireWall;
+            case PropertyConst.ratio_thunder: return vo.RatioThunder; case PropertyConst.ratio_ice_frost: return vo.RatioIceFrost; case PropertyConst.hurt_fire_wall: return vo.HurtFireWall;
+            case PropertyConst.hurt_thunder: return vo.HurtThunder; case PropertyConst.hurt_ice_frost: return vo.HurtIceFrost; case PropertyConst.crit_hurt: return vo.CritHurt;
+            case PropertyConst.def_vertigo: return vo.DefVertigo; case PropertyConst.def_fire_wall: return vo.DefFireWall; case PropertyConst.def_thunder: return vo.DefThunder;
+            case PropertyConst.def_ice_frost: return vo.DefIceFrost;
             default: return 0;
         }
     }
