@@ -111,7 +111,7 @@ namespace com.u3d.bases.controller
             {
 
                 //此处添加僵直值，并判断是否进行僵直状态
-                meVo.stiffOpp += (uint)Global.ADD_STIFF_OPP;
+                meVo.stiffOpp += Global.ADD_STIFF_OPP;
 
                 // Each stun adds 1000, so from the role default of 6000 four stuns reach 10000 and
                 // the next hit resets instead. Animation speed is 400 divided by the stiff time,
@@ -124,11 +124,11 @@ namespace com.u3d.bases.controller
                     _stiffTime = (uint)monsterVo.MonsterVO.stiff_time;
                 }
                 //计算僵硬动画需要的速度
-                meController.ACTControler.speed = Global.HIT_CLIP_FRAME_TIME / (float)_stiffTime;
+                meController.ACTControler.speed = Global.HIT_CLIP_FRAME_TIME / _stiffTime;
                 //重置僵硬技能
                 meController.bStiff = true;
                 //设置僵硬的时间
-                meController.StiffEndTime = Time.time + (float)_stiffTime / 1000f;
+                meController.StiffEndTime = Time.time + _stiffTime / 1000f;
                 return true;
             }
             return false;

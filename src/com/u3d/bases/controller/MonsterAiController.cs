@@ -182,7 +182,7 @@ namespace com.u3d.bases.controller
                 // Only applies when the player's fight power is below the map's expected capacity.
                 // Modify is the shortfall as a percent of that capacity, divided by influence. For
                 // example, capacity 10000, player 8000 and influence 4 give 20% / 4 = 5.
-                float modify = ((float)(-delta) / (float)monsterFight) * 100f / influence;
+                float modify = ((float)(-delta) / monsterFight) * 100f / influence;
                 // Modify is capped at 10, so attack-interval cut and speed gain are each at most
                 // 10 * rate / 100.
                 if (modify > 10)
@@ -254,10 +254,10 @@ namespace com.u3d.bases.controller
                     lastHps[i] = (int)_meEnemyVo.Hp;
                     // HP step per roll. For example, 2500 with max HP 40000 gives a roll every
                     // 10000 HP lost.
-                    dropHps[i] = (int)((double)goods_normals[i * gap] * (double)lastHps[i] / 10000);
-                    dropIds[i] = (int)goods_normals[i * gap + 1];
-                    dropNums[i] = (int)goods_normals[i * gap + 2];
-                    dropRates[i] = (int)goods_normals[i * gap + 3];
+                    dropHps[i] = (int)((double)goods_normals[i * gap] * lastHps[i] / 10000);
+                    dropIds[i] = goods_normals[i * gap + 1];
+                    dropNums[i] = goods_normals[i * gap + 2];
+                    dropRates[i] = goods_normals[i * gap + 3];
                 }
                 dropItems = new Dictionary<int, uint>();
             }
@@ -1103,7 +1103,7 @@ namespace com.u3d.bases.controller
                     case ExtAiCondition.Hp:
                         // The param is in 1/10000 of max HP. For example, 3000 fires at or below
                         // 30% HP.
-                        if (_meEnemyVo.CurHp <= (((float)aiVO[1] * 0.0001f) * _meEnemyVo.Hp))
+                        if (_meEnemyVo.CurHp <= ((aiVO[1] * 0.0001f) * _meEnemyVo.Hp))
                         {
                             flag = true;
                         }

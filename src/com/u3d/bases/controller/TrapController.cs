@@ -364,7 +364,7 @@ namespace com.u3d.bases.controller
                         }
                         else
                         {
-                            me.Controller.AiController.AddHudView(false, false, false, (long)_attackValue, (ulong)MeVo.instance.CurHp, Color.yellow, false,false);
+                            me.Controller.AiController.AddHudView(false, false, false, (long)_attackValue, MeVo.instance.CurHp, Color.yellow, false,false);
                             Effect effect = new Effect();
                             effect.URL = string.Format("Effect/Skill/401141.assetbundle");
                             effect.Offset = new Vector3(0, 0.55f, 0);
@@ -391,7 +391,7 @@ namespace com.u3d.bases.controller
                         }
                         else
                         {
-                            MeVo.instance.CurMp = (uint)0;
+                            MeVo.instance.CurMp = 0;
                         }
                         MeVo.instance.DataUpdate(MeVo.DataHpMpUpdate);
                     }
@@ -445,7 +445,7 @@ namespace com.u3d.bases.controller
                             // With the percent flag, _attackValue is in ten-thousandths of max Hp:
                             // 500 against Hp 20000 deals 1000. The cast to uint below drops any
                             // fraction.
-                            attackValue = _attackValue * (float)MeVo.instance.Hp / 10000f;
+                            attackValue = _attackValue * MeVo.instance.Hp / 10000f;
                         }
                         // HP is clamped at zero instead of going below it.
                         if (MeVo.instance.CurHp >= attackValue)
@@ -465,7 +465,7 @@ namespace com.u3d.bases.controller
                         }
                         else
                         {
-                            me.Controller.AiController.AddHudView(false, false, false, (long)attackValue, (ulong)MeVo.instance.CurHp, Color.yellow, false, false);
+                            me.Controller.AiController.AddHudView(false, false, false, (long)attackValue, MeVo.instance.CurHp, Color.yellow, false, false);
                             Effect effect = new Effect();
                             effect.URL = string.Format("Effect/Skill/401141.assetbundle");
                             effect.Offset = new Vector3(0, 0.55f, 0);
@@ -535,7 +535,7 @@ namespace com.u3d.bases.controller
                     EffectMgr.Instance.CreateSkillEffect(effect);
                     if (MeVo.instance.CurHp >= (ulong)_arg3)
                     {
-                        MeVo.instance.CurHp = (ulong)(MeVo.instance.CurHp - (ulong)_arg3);
+                        MeVo.instance.CurHp = MeVo.instance.CurHp - (ulong)_arg3;
                     }
                     else
                     {
@@ -550,7 +550,7 @@ namespace com.u3d.bases.controller
                     }
                     else
                     {
-                        me.Controller.AiController.AddHudView(false, false, false, _arg3, (ulong)MeVo.instance.CurHp, Color.yellow, false, false);
+                        me.Controller.AiController.AddHudView(false, false, false, _arg3, MeVo.instance.CurHp, Color.yellow, false, false);
                         Effect ef = new Effect();
                         ef.URL = string.Format("Effect/Skill/401141.assetbundle");
                         ef.Offset = new Vector3(0, 0.55f, 0);

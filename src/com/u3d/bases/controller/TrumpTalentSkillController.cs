@@ -368,7 +368,7 @@ namespace com.u3d.bases.controller
                 {
                     Singleton<BuffControl>.Instance.BuffUpdateHpMp(3, (uint)_trumpVo.Id, 1, (ulong)addHp);
                 }
-                if ((ulong)(_trumpVo.CurHp + (ulong)addHp) < _trumpVo.Hp)
+                if ((_trumpVo.CurHp + (ulong)addHp) < _trumpVo.Hp)
                 {
                     _trumpVo.CurHp += (ulong)addHp;
                 }
@@ -406,7 +406,7 @@ namespace com.u3d.bases.controller
                 {
                     Singleton<BuffControl>.Instance.BuffUpdateHpMp(2, 0, 1, (uint)addHp);
                 }
-                if ((ulong)(_masterVo.CurHp + (ulong)addHp) < _masterVo.Hp)
+                if ((_masterVo.CurHp + (ulong)addHp) < _masterVo.Hp)
                 {
                     _masterVo.CurHp += (ulong)addHp;
                 }
@@ -447,7 +447,7 @@ namespace com.u3d.bases.controller
                     {
                         Singleton<BuffControl>.Instance.BuffUpdateHpMp(2, 0, 1, (uint)addMasterHp);
                     }
-                    if ((ulong)(_masterVo.CurHp + (ulong)addMasterHp) < _masterVo.Hp)
+                    if ((_masterVo.CurHp + (ulong)addMasterHp) < _masterVo.Hp)
                     {
                         _masterVo.CurHp += (ulong)addMasterHp;
                     }
@@ -474,7 +474,7 @@ namespace com.u3d.bases.controller
                     {
                         Singleton<BuffControl>.Instance.BuffUpdateHpMp(3, (uint)_trumpVo.Id, 1, (uint)addHp);
                     }
-                    if ((ulong)(_trumpVo.CurHp + (ulong)addHp) < _trumpVo.Hp)
+                    if ((_trumpVo.CurHp + (ulong)addHp) < _trumpVo.Hp)
                     {
                         _trumpVo.CurHp += (ulong)addHp;
                     }
@@ -543,7 +543,7 @@ namespace com.u3d.bases.controller
                     }
                     else
                     {
-                        eDisplay.Controller.AiController.AddHudView(false, false, false, (long)custSpecVo.intArg3, vo.CurHp, ColorConst.Blood, false, false);
+                        eDisplay.Controller.AiController.AddHudView(false, false, false, custSpecVo.intArg3, vo.CurHp, ColorConst.Blood, false, false);
                         eDisplay.StartShowModelBeAttackedEffect();
                     }
                 }
@@ -1409,7 +1409,7 @@ namespace com.u3d.bases.controller
                 {
                     int dec = Math.Min(custSpecVo.value, (int)cutHp);
                     custSpecVo.value -= dec;
-                    if ((ulong)(_trumpVo.CurHp + (ulong)dec) < _trumpVo.Hp)
+                    if ((_trumpVo.CurHp + (ulong)dec) < _trumpVo.Hp)
                     {
                         _trumpVo.CurHp += (ulong)dec;
                     }
@@ -1679,7 +1679,7 @@ namespace com.u3d.bases.controller
             if (_trumpVo.trumpSpecialEffects.ContainsKey(29) && MeController.SkillController.LearnedSkillList.Count > 0 && MeController.SkillController.LearnedSkillList[0] == skillId)
             {
                 TrumpSpecialEffectVo custSpecVo = _trumpVo.trumpSpecialEffects[29][0];
-                return (int)custSpecVo.intArg1;
+                return custSpecVo.intArg1;
             }
             return 0;
         }

@@ -29,7 +29,7 @@ namespace com.u3d.bases.controller.GuardSkill
             }
             Debug.Log("精灵技能25目标流失："+checkVO.damageVal +":"+ skillVO.spcArg[1]);
             // Example: target Hp 20000 with spcArg[1] 500 adds 1000 damage.
-            UInt64 addVal = (UInt64)((float)checkVO.der.Hp*1f* skillVO.spcArg[1]/10000);
+            UInt64 addVal = (UInt64)(checkVO.der.Hp*1f* skillVO.spcArg[1]/10000);
 
             checkVO.damageVal += (Int64)addVal;
             ShowEffect(addVal);

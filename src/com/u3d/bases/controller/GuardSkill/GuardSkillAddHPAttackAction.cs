@@ -18,7 +18,7 @@ namespace com.u3d.bases.controller.GuardSkill
         public override void OnAttackDamageCheck(GuardSkillDamageCheckVO checkVO)
         {
             // Share of HP lost, 0 at full health and near 1 when almost dead.
-            float curRate = 1-(float)checkVO.aer.CurHp / (float)checkVO.aer.Hp;
+            float curRate = 1-(float)checkVO.aer.CurHp / checkVO.aer.Hp;
             // Example: half HP lost, spcArg[0] 0.1 and spcArg[1] 0.05 give a 0.25 multiplier.
             float val = curRate / skillVO.spcArg[0] * skillVO.spcArg[1];
             UInt32 effNum = (UInt32)(checkVO.damageVal * val);

@@ -40,7 +40,7 @@ namespace com.u3d.bases.controller.GuardSkill
                     return;
                 }
                 // Example: 2000 damage taken with spcArg[1] 3000 reflects 600.
-                UInt64 addVal = (UInt64)((float)cutHp * 1f * skillVO.spcArg[1] / 10000);
+                UInt64 addVal = (UInt64)(cutHp * 1f * skillVO.spcArg[1] / 10000);
                 UInt64 dealt = addVal;
                 if (der.CurHp <= addVal)
                 {

@@ -82,7 +82,7 @@ namespace com.u3d.bases.display.character
         {
 		    if (GoodsConst.IsEquip(weaponId))
             {
-			    SysEquipVo vo = BaseDataMgr.instance.GetDataById<SysEquipVo>((UInt32)weaponId);
+			    SysEquipVo vo = BaseDataMgr.instance.GetDataById<SysEquipVo>(weaponId);
 			    if (vo != null)
 			    {
 				    return "Model/Weapon/" + vo.resource_id + ".assetbundle";
@@ -90,7 +90,7 @@ namespace com.u3d.bases.display.character
 		    }
 		    else if (GoodsConst.IsWeaponChange(weaponId))
 		    {
-			   SysWeaponChangeVo vo = BaseDataMgr.instance.GetDataById<SysWeaponChangeVo>((UInt32)weaponId);
+			   SysWeaponChangeVo vo = BaseDataMgr.instance.GetDataById<SysWeaponChangeVo>(weaponId);
 			    if (vo != null)
 			    {
 				    return "Model/Weapon/" + vo.resource_id + ".assetbundle";

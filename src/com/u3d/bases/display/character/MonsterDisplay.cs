@@ -105,7 +105,7 @@ namespace com.u3d.bases.display.character
 			int[] speeds = (GetVo() as MonsterVo).MonsterVO.speed;
 			(Controller as ActionControler).ChangeSpeed(speeds[0]);
 			if(speeds[1]>0)
-				(Controller as ActionControler).SetMoveAvartarSpeed((float)speeds[0]/(float)speeds[1]);
+				(Controller as ActionControler).SetMoveAvartarSpeed((float)speeds[0]/speeds[1]);
 
 			//2
 			yield return 0;
@@ -203,7 +203,7 @@ namespace com.u3d.bases.display.character
 				if (_healthSlider != null) {
 					MonsterVo mVo = Vo as MonsterVo;
 					// Health fraction, e.g. 250 of 1000 HP gives 0.25.
-					_healthSlider.value = (float)mVo.CurHp/(float)mVo.Hp;
+					_healthSlider.value = (float)mVo.CurHp/mVo.Hp;
 					// At zero HP the whole bar container is hidden and the 5-second timer below is
 					// never started.
 					if(mVo.CurHp == 0){//血条层级
@@ -249,7 +249,7 @@ namespace com.u3d.bases.display.character
 			_healthSlider = healthView.FindInChild<UISlider> ("health");
 			var monsterVo = Vo as MonsterVo;
 			if (monsterVo != null) {
-				_healthSlider.value = (float)monsterVo.CurHp / (float)monsterVo.Hp;
+				_healthSlider.value = (float)monsterVo.CurHp / monsterVo.Hp;
 			}
 			
 			var followTarget = healthView.GetComponent<UIFollowTarget> ();

@@ -227,7 +227,7 @@ namespace com.u3d.bases.display.character
                         TrumpVo vo = Vo as TrumpVo;
                         // Shows health as a fraction. For example, 300 of 1200 gives 0.25. This
                         // division runs only for type 402.
-                        _healthSlider.value = (float)vo.CurHp / (float)vo.Hp;
+                        _healthSlider.value = (float)vo.CurHp / vo.Hp;
                         if (vo.CurHp == 0)
                         {
                             // At zero health the whole bar is hidden, and the return skips the

@@ -542,7 +542,7 @@ namespace com.u3d.bases.display.character
                     var p = Vo as PlayerVo;
                     // The ratio is computed in float. Hp is assumed to be nonzero, since 0 would
                     // give NaN or infinity.
-                    _healthSlider.value = (float)p.CurHp / (float)p.Hp;
+                    _healthSlider.value = (float)p.CurHp / p.Hp;
                     // At 0 HP the whole bar container is hidden whatever the hide state.
                     if (p.CurHp == 0)
                     {

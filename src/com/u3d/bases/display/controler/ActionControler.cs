@@ -265,7 +265,7 @@ namespace com.u3d.bases.display.controler
 			
 			// Speed is the sum of the ratio, mount speed and buff rate, times MoveSpeed/1000,
 			// scaled by |cos angle|. E.g. (1+0+0)*3888/1000*cos 0 = 3.888 units/s.
-			float fMoveSpeed = (float)(Math.Abs((MoveSpeedRadio + MountMoveSpeed + BuffMoveSpeedRate) * (float)MoveSpeed/1000 * Math.Cos(angle*Math.PI/180)));
+			float fMoveSpeed = (float)(Math.Abs((MoveSpeedRadio + MountMoveSpeed + BuffMoveSpeedRate) * MoveSpeed/1000 * Math.Cos(angle*Math.PI/180)));
             Vector2 tempPos = Vector2.MoveTowards(p1, Target, Time.deltaTime * fMoveSpeed);
             // Y is set to 0, so the character always moves on the ground plane.
             Vector3 newPos = new Vector3(tempPos.x,0, tempPos.y);

@@ -615,7 +615,7 @@ namespace com.u3d.bases.display.controler
                     // An exp monster with hp left fades out and is removed. It returns early and
                     // skips the death animation coroutine. AlwaysAnimate keeps it animating while
                     // it is off screen.
-                    if (mvo.MonsterVO.type == (int)MonsterType.eMonsterExp && mvo.CurHp > 0)
+                    if (mvo.MonsterVO.type == MonsterType.eMonsterExp && mvo.CurHp > 0)
                     {
                         ACTControler.SetCullingType(UnityEngine.AnimationCullingType.AlwaysAnimate);
                         Singleton<MapMode>.Instance.MonsterDeath((uint)Me.GetVo().Id, (int)MsgID.MsgIDNoticeEntityDie, posX,
