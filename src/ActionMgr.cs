@@ -302,7 +302,7 @@ public class ActionMgr : MonoBehaviour {
         // Returns false and leaves all current fields untouched when the role id was never loaded.
         if (!roleList.ContainsKey(id)) return false;
 
-        aRole = (ARole)roleList[id];
+        aRole = roleList[id];
         acEventController = gameObject.GetComponent<ActionEventController>();
         //重设数据
         if (isCity)
@@ -352,7 +352,7 @@ public class ActionMgr : MonoBehaviour {
 
             if (aRole.Astates.ContainsKey(showAni))
             {
-                AState aState = (AState)aRole.Astates[showAni];
+                AState aState = aRole.Astates[showAni];
                 // Events are added only to clips that have none yet, because AnimationClip assets
                 // are shared and a second init would add duplicate events.
                 if (aState != null && state.clip.events.Length == 0)
@@ -384,7 +384,7 @@ public class ActionMgr : MonoBehaviour {
 
         if (aRole.Astates.ContainsKey(clipName))
         {
-            AState aState = (AState)aRole.Astates[clipName];
+            AState aState = aRole.Astates[clipName];
             // The first matching switch either stops the search (if it points at this same clip)
             // or redirects to another clip, which is checked again. Two clips whose switches point
             // at each other under the same state recurse without end.
@@ -654,7 +654,7 @@ public class ActionMgr : MonoBehaviour {
         // matches.
         if (aRole.Astates.ContainsKey(CurClipName))
         {
-            AState aState = (AState)aRole.Astates[CurClipName];
+            AState aState = aRole.Astates[CurClipName];
             foreach (AEventStateCheckVo ac in aState.AEventChanges)
             {
                 if (CheckState_(ac))
