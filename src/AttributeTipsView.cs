@@ -172,7 +172,7 @@ public class AttributeTipsView : BaseView<AttributeTipsView>
         ShowAttributeTips(PropertyConst.def_m, (int)(MeVo.instance.DefM - DefM));
         ShowAttributeTips(PropertyConst.def_re, (int)(MeVo.instance.DefRe - DefRe));
         ShowAttributeTips(PropertyConst.hit, (int)(MeVo.instance.Hit - Hit));
-        ShowAttributeTips(PropertyConst.dodge, (int)(MeVo.instance.Dodge - (int)Dodge));
+        ShowAttributeTips(PropertyConst.dodge, MeVo.instance.Dodge - (int)Dodge);
         ShowAttributeTips(PropertyConst.crit, (int)(MeVo.instance.Crit - Crit));
         ShowAttributeTips(PropertyConst.flex, (int)(MeVo.instance.Flex - Flex));
         ShowAttributeTips(PropertyConst.def_thunder, (int)(MeVo.instance.DefThunder - DefThunder));
@@ -381,9 +381,9 @@ public class AttributeTipsView : BaseView<AttributeTipsView>
                     // 303, 304, 305.
                     for (int i = 0; i < 30; i++)
                     {
-                        double n = Math.Pow(10.0, (double)i);
-                        ulong aa = (ulong)((double)Math.Abs(this.addZl) / n);
-                        ulong bb = (ulong)((double)this.tempAddZl / n);
+                        double n = Math.Pow(10.0, i);
+                        ulong aa = (ulong)(Math.Abs(this.addZl) / n);
+                        ulong bb = (ulong)(this.tempAddZl / n);
                         // The loop stops at the first power of ten that is above both numbers.
                         if (aa == 0uL && bb == 0uL)
                         {
@@ -393,17 +393,17 @@ public class AttributeTipsView : BaseView<AttributeTipsView>
                         bb %= 10uL;
                         if (aa == bb)
                         {
-                            a += (ulong)((double)aa * n);
+                            a += (ulong)(aa * n);
                         }
                         else
                         {
                             if (aa > bb)
                             {
-                                a += (ulong)((double)(bb + 1uL) * n);
+                                a += (ulong)((bb + 1uL) * n);
                             }
                             else
                             {
-                                a += (ulong)((double)(bb - 1uL) * n);
+                                a += (ulong)((bb - 1uL) * n);
                             }
 
                         }
@@ -411,7 +411,7 @@ public class AttributeTipsView : BaseView<AttributeTipsView>
                     }
                     this.tempAddZl = (long)a;
                     this.zhanli.text = s + this.tempAddZl;
-                    if ((long)Math.Abs(this.addZl) == this.tempAddZl)
+                    if (Math.Abs(this.addZl) == this.tempAddZl)
                     {
                         this.overTime = Time.time + 1f;
                     }
