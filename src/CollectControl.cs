@@ -40,7 +40,7 @@ public class CollectControl : BaseControl<CollectControl>
         // A failed start sends the stop event so the view clears its pending id and hides the bar.
         if (msg.code != 0)
         {
-            Singleton<CollectMode>.Instance.DataUpdateWithParam((int)CollectMode.EVENT_COLLECTSTOP, msg.id);
+            Singleton<CollectMode>.Instance.DataUpdateWithParam(CollectMode.EVENT_COLLECTSTOP, msg.id);
             ErrorCodeManager.ShowError(msg.code);
             return;
         }
@@ -56,7 +56,7 @@ public class CollectControl : BaseControl<CollectControl>
                     ac.StopWalk(true);
             }
         }
-        Singleton<CollectMode>.Instance.DataUpdateWithParam((int)CollectMode.EVENT_COLLECTSTART, msg.id);
+        Singleton<CollectMode>.Instance.DataUpdateWithParam(CollectMode.EVENT_COLLECTSTART, msg.id);
     }
     /// <summary>
     /// 采集完成
@@ -68,7 +68,7 @@ public class CollectControl : BaseControl<CollectControl>
         msg.read(data.GetMemoryStream());
         // Stop is sent before the code check, so the progress state is cleared whether or not
         // completion succeeded.
-        Singleton<CollectMode>.Instance.DataUpdateWithParam((int)CollectMode.EVENT_COLLECTSTOP, msg.id);
+        Singleton<CollectMode>.Instance.DataUpdateWithParam(CollectMode.EVENT_COLLECTSTOP, msg.id);
         if (msg.code != 0)
         {
             ErrorCodeManager.ShowError(msg.code);
@@ -148,7 +148,7 @@ public class CollectControl : BaseControl<CollectControl>
         msg.read(data.GetMemoryStream());
 
         // Quit always sends id 0, whatever the reply holds.
-        Singleton<CollectMode>.Instance.DataUpdateWithParam((int)CollectMode.EVENT_COLLECTSTOP, (uint)0);
+        Singleton<CollectMode>.Instance.DataUpdateWithParam(CollectMode.EVENT_COLLECTSTOP, (uint)0);
     }
 }
 /// <summary>
@@ -181,10 +181,10 @@ public class CollectMode : BaseMode<CollectMode>
         switch (type)
         {
             case CollectType.Trap:
-                DataUpdateWithParam((int)EVENT_COLLECTIN_TRAP, vo);
+                DataUpdateWithParam(EVENT_COLLECTIN_TRAP, vo);
                 break;
             case CollectType.Monster:
-                DataUpdateWithParam((int)EVENT_COLLECTIN_MONSTER, vo);
+                DataUpdateWithParam(EVENT_COLLECTIN_MONSTER, vo);
                 break;
         }
     }
@@ -194,7 +194,7 @@ public class CollectMode : BaseMode<CollectMode>
     /// <param name="id"></param>
     public void CollectOut(uint id)
     {
-        DataUpdateWithParam((int)CollectMode.EVENT_COLLECTOUT, id);
+        DataUpdateWithParam(CollectMode.EVENT_COLLECTOUT, id);
     }
 
     /// <summary>
@@ -202,7 +202,7 @@ public class CollectMode : BaseMode<CollectMode>
     /// </summary>
     public void CollectOut()
     {
-        DataUpdateWithParam((int)CollectMode.EVENT_COLLECTOUT, Singleton<CollectView>.Instance.collectId);
+        DataUpdateWithParam(CollectMode.EVENT_COLLECTOUT, Singleton<CollectView>.Instance.collectId);
     }
 
     public void CollectStart(uint id, CollectType type)
