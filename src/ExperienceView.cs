@@ -537,7 +537,7 @@ public class ExperienceView : BaseView<ExperienceView>
 
     public void ItemOnClick(ExperienceItem item)
     {
-        Singleton<ExperienceMode>.Instance.OpenExperieItem((int)item.id);
+        Singleton<ExperienceMode>.Instance.OpenExperieItem(item.id);
     }
 
     public void CenterOnItem(ExperienceItem item, SpringPanel.OnFinished onFinished)

@@ -90,7 +90,7 @@ class PetEquipTipsView : BaseView<PetEquipTipsView>
         // ints.
         int[][] _attrArray = StringUtils.GetArrayStringToInt2(_itemVo.attr);
         lab_val.text = VoUtils.RoleAttrFormat((PropertyConst)_attrArray[0][0],
-            (ulong)(uint)_attrArray[0][1], false, true, true, "：");
+            (uint)_attrArray[0][1], false, true, true, "：");
         
         lab_desc.text = _itemVo.desc;
                 

@@ -575,7 +575,7 @@ internal class SingleMountView : BaseView<SingleMountView>
         }
         // The effect plays on the higher of the old and new star counts, and at least star 1, so
         // it never indexes stars[-1]. Effect 30063 is used when the star did not rise.
-        int index = (int)Math.Max(1, (int)Math.Max(data.star, newStar));
+        int index = Math.Max(1, (int)Math.Max(data.star, newStar));
 
         EffectMgr.Instance.CreateUIEffect(effectId.ToString(), stars[index - 1].transform.position);
     }
@@ -687,7 +687,7 @@ internal class SingleMountView : BaseView<SingleMountView>
             if (hasOpen)
             {
                 string attributeName = LanguageManager.GetWord("Role.Attr" + data.attrs[i][0]);
-                talents[i].value = (float)data.attrs[i][1] / (float)rateMax;
+                talents[i].value = (float)data.attrs[i][1] / rateMax;
                 talents[i].FindInChild<UILabel>("desc").text = attributeName + LanguageManager.GetWord("SingleMountView_800");
                 talents[i].FindInChild<UILabel>("label").text = data.attrs[i][1] + "/" + rateMax;
 
@@ -740,7 +740,7 @@ internal class SingleMountView : BaseView<SingleMountView>
                         uint ad = ServerAdd.val;
                         if (ad != 0)
                         {
-                            serverAdd = ColorUtils.GetColorText("[279800]", "+" + (float)ad / (float)100 + "%");
+                            serverAdd = ColorUtils.GetColorText("[279800]", "+" + (float)ad / 100 + "%");
                         }
                     }
                 }
