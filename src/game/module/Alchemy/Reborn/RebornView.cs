@@ -584,7 +584,7 @@ namespace game.module.Alchemy.Reborn
                 // dividing by zero.
                 if (exp > 0)
                 {
-                    sliderExp.value = (float)transExp / (float)exp;
+                    sliderExp.value = (float)transExp / exp;
                 }
                 else
                 {
