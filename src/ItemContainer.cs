@@ -225,9 +225,9 @@ public class ItemContainer : Button
             string url = UrlUtils.GetUIEffectUrl(effectId);
             // The load completes later, and by then the slot may be destroyed or cleared.
             // strenEffectId is reset in that case so a later request for the same id loads again.
-            AssetManager.Instance.LoadAsset<GameObject>(url, (obj1) =>
+            AssetManager.Instance.LoadAsset<GameObject>(url, (effectPrefab) =>
                                                         {
-                if(obj1 != null)
+                if(effectPrefab != null)
                 {
                     if(effectId != strenEffectId || effect != null)
                         return;
@@ -237,7 +237,7 @@ public class ItemContainer : Button
                         return;
                     }
 
-                    effect = GameObject.Instantiate(obj1) as GameObject;
+                    effect = GameObject.Instantiate(effectPrefab) as GameObject;
                     CommonEffectControler.DoGameObject (effect, url);
 
                     // Slots on the NGUI layer put the effect on Viewport. Any other layer uses
@@ -408,57 +408,57 @@ public class ItemContainer : Button
 		if(!_isInit)
 		{
 			//加载容器
-			GameObject tempObj = Singleton<ItemManager>.Instance.GetItemContainer();
+			GameObject containerTemplate = Singleton<ItemManager>.Instance.GetItemContainer();
 			// Walks backwards because each reparented child leaves the template, which shifts the
 			// indexes of the children after it. Children whose names already exist here stay in
 			// the template and are destroyed with it.
-			for(int i = tempObj.transform.childCount - 1; i >=0; i --)
+			for(int i = containerTemplate.transform.childCount - 1; i >=0; i --)
 			{
-				Transform transform = tempObj.transform.GetChild(i);
-				if(gameObject.transform.Find(transform.name) == null)
+				Transform child = containerTemplate.transform.GetChild(i);
+				if(gameObject.transform.Find(child.name) == null)
 				{
 					// Reparenting keeps world position and scale, so the local values are saved
 					// and restored.
-					Vector3 localPosition = transform.localPosition;
-					Vector3 localScale = transform.localScale;
-					transform.parent = gameObject.transform;
-					transform.localPosition = localPosition;
-					transform.localScale = localScale;
+					Vector3 localPosition = child.localPosition;
+					Vector3 localScale = child.localScale;
+					child.parent = gameObject.transform;
+					child.localPosition = localPosition;
+					child.localScale = localScale;
 				}
 			}
 			//销毁
-			tempObj.transform.parent = null;
-			UnityEngine.Object.Destroy(tempObj); //销毁的时候清空parent
+			containerTemplate.transform.parent = null;
+			UnityEngine.Object.Destroy(containerTemplate); //销毁的时候清空parent
 			//查找元件
 			//背景
-			GameObject obj1 = gameObject.transform.Find(IC_BACKGROUND).gameObject;
-			spriteBackground = obj1.GetComponent<UISprite>();
+			GameObject backgroundObject = gameObject.transform.Find(IC_BACKGROUND).gameObject;
+			spriteBackground = backgroundObject.GetComponent<UISprite>();
 			spriteBackground.SetDimensions(86,86);
 
             GameObject effect = gameObject.transform.Find(IC_EFFECT_BACKGROUND).gameObject;
             spriteEffectBackground = effect.GetComponent<UISprite>();
 
 			//边框
-			GameObject obj2 = gameObject.transform.Find(IC_COLOR_BORDER).gameObject;
-			spriteColorBorder = obj2.GetComponent<UISprite>();
+			GameObject colorBorderObject = gameObject.transform.Find(IC_COLOR_BORDER).gameObject;
+			spriteColorBorder = colorBorderObject.GetComponent<UISprite>();
 			spriteColorBorder.SetDimensions(90, 90);
 			//icon图
-			GameObject obj3 = gameObject.transform.Find(IC_ICON).gameObject;
-			spriteIcon = obj3.GetComponent<UISprite>();
+			GameObject iconObject = gameObject.transform.Find(IC_ICON).gameObject;
+			spriteIcon = iconObject.GetComponent<UISprite>();
 			spriteIcon.SetDimensions(80,80);
 			//等级标签
-			GameObject obj7 = gameObject.transform.Find(IC_LV_TAG).gameObject;
-			spriteLevelTag = obj7.GetComponent<UISprite>();
+			GameObject levelTagObject = gameObject.transform.Find(IC_LV_TAG).gameObject;
+			spriteLevelTag = levelTagObject.GetComponent<UISprite>();
 			//高亮
-			GameObject obj8 = gameObject.transform.Find(IC_HIGHTLIGHT).gameObject;
-			spriteHightlight = obj8.GetComponent<UISprite>();
+			GameObject highlightObject = gameObject.transform.Find(IC_HIGHTLIGHT).gameObject;
+			spriteHightlight = highlightObject.GetComponent<UISprite>();
 			highLight = spriteHightlight;
 			NGUITools.SetActive(spriteHightlight, false);
 			//右上icon
 			spriteRIcon = NGUITools.FindInChild<UISprite>(gameObject, IC_Right_ICon);
 			//数量
-			GameObject obj4 = gameObject.transform.Find(IC_NUM).gameObject;
-			labelNumber = obj4.GetComponent<UILabel>();
+			GameObject numberObject = gameObject.transform.Find(IC_NUM).gameObject;
+			labelNumber = numberObject.GetComponent<UILabel>();
 			if (this._numEffectStyle != UILabel.Effect.None) {
 				labelNumber.effectStyle = _numEffectStyle;
 				labelNumber.effectColor = _effectColor;
@@ -469,10 +469,10 @@ public class ItemContainer : Button
 			
 			NGUITools.SetActive(labelTrans, false);
 			//默认现状
-			obj1.SetActive(true);
-			obj2.SetActive(true);
-			obj3.SetActive(true);
-			obj4.SetActive(true);
+			backgroundObject.SetActive(true);
+			colorBorderObject.SetActive(true);
+			iconObject.SetActive(true);
+			numberObject.SetActive(true);
 			// An existing collider keeps its own size. Only a newly added one gets the 100 by 100
 			// box.
 			BoxCollider collider = gameObject.GetComponent<BoxCollider>();
@@ -525,33 +525,33 @@ public class ItemContainer : Button
             }
             go.SetActive(true);
 
-            int num = int.Parse(ItemVo.value);
+            int starCount = int.Parse(ItemVo.value);
             // Star nodes are created on first need and are afterwards only shown or hidden. Star i
             // sits at -246 + 72i, so 8 stars span -246 to 258 in the backing's local space.
             for(int i=0; i<8; i++)
             {
-                GameObject go1 = NGUITools.FindChild(go, "Star"+i);
-                if(num > i)
+                GameObject starObject = NGUITools.FindChild(go, "Star"+i);
+                if(starCount > i)
                 {
-                    if(go1 == null)
+                    if(starObject == null)
                     {
-                        go1 = NGUITools.AddChild(go);
-                        go1.name = "Star"+i;
-                        UISprite sprite = NGUITools.AddMissingComponent<UISprite>(go1);
+                        starObject = NGUITools.AddChild(go);
+                        starObject.name = "Star"+i;
+                        UISprite sprite = NGUITools.AddMissingComponent<UISprite>(starObject);
                         sprite.atlas = Singleton<AtlasManager>.Instance.GetAtlas("common");
                         sprite.spriteName = "star80";
                         sprite.depth = 1007;
                         sprite.SetDimensions(72, 71);
-                        go1.transform.localPosition = new Vector3(-246 + 72*i, 0, 0);
+                        starObject.transform.localPosition = new Vector3(-246 + 72*i, 0, 0);
                     }
-                    else if(go1 != null)
+                    else if(starObject != null)
                     {
-                        go1.SetActive(true);
+                        starObject.SetActive(true);
                     }
                 }
-                else if(go1 != null)
+                else if(starObject != null)
                 {
-                    go1.SetActive(false);
+                    starObject.SetActive(false);
                 }
             }
         }
