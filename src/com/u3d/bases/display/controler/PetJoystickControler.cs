@@ -71,10 +71,10 @@ namespace com.u3d.bases.display.controler
             {
                 sendAngle = angle;
                 curTime = Time.time;
-                Vector3 vector3 = transform.position + transform.forward * 0.62225395f;
-                if (MapParser.Instance.isCanMove(vector3.x, vector3.z))
+                Vector3 aheadPos = transform.position + transform.forward * 0.62225395f;
+                if (MapParser.Instance.isCanMove(aheadPos.x, aheadPos.z))
                 {
-                    (this.controler.AiController as PetAiController).MoveTo((ushort)vector3.x, (ushort)vector3.z);
+                    (this.controler.AiController as PetAiController).MoveTo((ushort)aheadPos.x, (ushort)aheadPos.z);
                 }
             }
         }
