@@ -317,7 +317,7 @@ public class ExperienceView : BaseView<ExperienceView>
         else if (showEffect)
         {
             string effUrl = UrlUtils.GetUIEffectUrl("30054");
-            AssetManager.Instance.LoadAsset<GameObject>(effUrl, (GameObject obj1) =>
+            AssetManager.Instance.LoadAsset<GameObject>(effUrl, (GameObject effectPrefab) =>
             {
                 // The effect loads later; the screen may have closed by then, and the child is
                 // looked up again in case another load already added it.
@@ -327,9 +327,9 @@ public class ExperienceView : BaseView<ExperienceView>
                 {
                     eff.SetActive(showEffect);
                 }
-                else if (obj1 != null)
+                else if (effectPrefab != null)
                 {
-                    eff = UnityEngine.MonoBehaviour.Instantiate(obj1) as GameObject;
+                    eff = UnityEngine.MonoBehaviour.Instantiate(effectPrefab) as GameObject;
                     CommonEffectControler.DoGameObject(eff, effUrl);
                     eff.SetActive(false);
                     // The scale is kept across reparenting so the effect keeps its prefab size

@@ -233,7 +233,7 @@ class PetEquipTipsView : BaseView<PetEquipTipsView>
     private void loadEffect(GameObject parent)
     {
         string path = UrlUtils.GetUIEffectUrl("30053");
-        AssetManager.Instance.LoadAsset<GameObject>(path, (obj1) =>
+        AssetManager.Instance.LoadAsset<GameObject>(path, (effectPrefab) =>
         {
             // The load is asynchronous. The parent may be destroyed, or the view closed, before it
             // returns.
@@ -241,34 +241,34 @@ class PetEquipTipsView : BaseView<PetEquipTipsView>
             {
                 return;
             }
-            if (obj1 != null)
+            if (effectPrefab != null)
             {
                 // Removes any copy already attached, so the button keeps a single effect child.
-                GameObject oldObj = NGUITools.FindChild(parent, "30053");
-                if (oldObj != null)
+                GameObject oldEffect = NGUITools.FindChild(parent, "30053");
+                if (oldEffect != null)
                 {
-                    GameObject.Destroy(oldObj);
-                    oldObj = null;
+                    GameObject.Destroy(oldEffect);
+                    oldEffect = null;
                 }
-                GameObject obj = GameObject.Instantiate(obj1) as GameObject;
-                CommonEffectControler.DoGameObject(obj, path);
+                GameObject effectObject = GameObject.Instantiate(effectPrefab) as GameObject;
+                CommonEffectControler.DoGameObject(effectObject, path);
                 switch (LayerMask.LayerToName(parent.layer))
                 {
                     case "NGUI":
-                        NGUITools.SetLayer(obj, LayerMask.NameToLayer("Viewport"));
+                        NGUITools.SetLayer(effectObject, LayerMask.NameToLayer("Viewport"));
                         break;
                     default:
-                        NGUITools.SetLayer(obj, LayerMask.NameToLayer("TopUI"));
+                        NGUITools.SetLayer(effectObject, LayerMask.NameToLayer("TopUI"));
                         break;
                 }
                 // Placed and named while inactive, then enabled.
-                obj.SetActive(false);//解决资源异步加载后特效默认自动run 
-                obj.name = "30053";
-                obj.transform.parent = parent.transform;
-                obj.transform.localPosition = Vector3.zero;
-                obj.transform.localScale = new Vector3(1.3f, 1f, 1f);
-                obj.transform.localEulerAngles = Vector3.zero;
-                obj.SetActive(true);
+                effectObject.SetActive(false);//解决资源异步加载后特效默认自动run 
+                effectObject.name = "30053";
+                effectObject.transform.parent = parent.transform;
+                effectObject.transform.localPosition = Vector3.zero;
+                effectObject.transform.localScale = new Vector3(1.3f, 1f, 1f);
+                effectObject.transform.localEulerAngles = Vector3.zero;
+                effectObject.SetActive(true);
             }
         }, null, true, true, true);
     }
