@@ -108,9 +108,9 @@ namespace com.game.utils
             return content;
         }
 
-        public static String SetTextColor(this String str1, String str2) //第二个是副标题 
+        public static String SetTextColor(this String title, String subtitle) //第二个是副标题 
         {
-            return String.Format("[8f602f]{0}[-]", str1) + String.Format("[4e321e]{0}[-]", str2);
+            return String.Format("[8f602f]{0}[-]", title) + String.Format("[4e321e]{0}[-]", subtitle);
         }
     }
 }
