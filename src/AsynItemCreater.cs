@@ -153,8 +153,8 @@ public class ItemAsynCreater : MonoBehaviour
 			return;
 		}
 		frame = 1;
-		int num = Math.Min(asynCount, itemQueue.Count);
-		while (--num > -1)
+		int createCount = Math.Min(asynCount, itemQueue.Count);
+		while (--createCount > -1)
 		{
 			AsynTaskData task = itemQueue.Dequeue();
 			CreateItem(task);

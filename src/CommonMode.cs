@@ -38,8 +38,8 @@ public class CommonMode : BaseMode<CommonMode>
             else
             {
                 item = Singleton<MallMode>.Instance.GetPLimitgoods(2, 400027);
-                bool flag = item != null;
-                Singleton<FastBuyView>.Instance.Open(400027, flag ? item.count : ((uint)0), flag ? item.price : ((uint)0), StoreShopConst.MoneyType.Diamond, o => Singleton<MallMode>.Instance.ApplyBuyGoods(2, 400, o), 0);
+                bool hasItem = item != null;
+                Singleton<FastBuyView>.Instance.Open(400027, hasItem ? item.count : ((uint)0), hasItem ? item.price : ((uint)0), StoreShopConst.MoneyType.Diamond, o => Singleton<MallMode>.Instance.ApplyBuyGoods(2, 400, o), 0);
             }
         }
         else
@@ -142,12 +142,12 @@ public class CommonMode : BaseMode<CommonMode>
     /// </summary>
     public float GetfloatMinValue(float value)
     {
-        float num = 1f;
+        float result = 1f;
         if (value > 1f)
         {
-            num = value;
+            result = value;
         }
-        return num;
+        return result;
     }
 
     /// <summary>
