@@ -80,12 +80,12 @@ internal class DoubleMountView : BaseView<DoubleMountView>
     {
         get
         {
-            int num = 5;
+            int count = 5;
             if (this.curPage >= this.totalPage)
             {
-                num = this.mData.Count - (this.curPage - 1) * 5;
+                count = this.mData.Count - (this.curPage - 1) * 5;
             }
-            return this.mData.GetRange((this.curPage - 1) * 5, num);
+            return this.mData.GetRange((this.curPage - 1) * 5, count);
         }
     }
 
@@ -130,15 +130,15 @@ internal class DoubleMountView : BaseView<DoubleMountView>
     /// </summary>
     private int CompareMountData(SysMount md1, SysMount md2)
     {
-        int num = (MeVo.instance.MountId == md2.id).CompareTo(MeVo.instance.MountId == md1.id);
-        if (num != 0)
+        int order = (MeVo.instance.MountId == md2.id).CompareTo(MeVo.instance.MountId == md1.id);
+        if (order != 0)
         {
-            return num;
+            return order;
         }
-        num = Singleton<Assets.Scripts.com.game.module.Love.LoveMode>.Instance.mountInfo.Contains(md2.id).CompareTo(Singleton<Assets.Scripts.com.game.module.Love.LoveMode>.Instance.mountInfo.Contains(md1.id));
-        if (num != 0)
+        order = Singleton<Assets.Scripts.com.game.module.Love.LoveMode>.Instance.mountInfo.Contains(md2.id).CompareTo(Singleton<Assets.Scripts.com.game.module.Love.LoveMode>.Instance.mountInfo.Contains(md1.id));
+        if (order != 0)
         {
-            return num;
+            return order;
         }
         return md2.id.CompareTo(md1.id);
     }
@@ -251,12 +251,12 @@ internal class DoubleMountView : BaseView<DoubleMountView>
         this.labMoney.text = mountData.price.ToString();
         if (this.labelAttr != null)
         {
-            string text = string.Empty;
+            string attrText = string.Empty;
             Array.ForEach<uint[]>(mountData.fixed_att, delegate(uint[] attr)
             {
-                text = text + VoUtils.GetAttrStr(attr, false) + "\n";
+                attrText = attrText + VoUtils.GetAttrStr(attr, false) + "\n";
             });
-            this.labelAttr.text = text;
+            this.labelAttr.text = attrText;
         }
 
         if (hav)
@@ -359,7 +359,7 @@ internal class DoubleMountView : BaseView<DoubleMountView>
     {
         this.labelPage.text = (curPage + "/" + totalPage);
         List<SysMount> list = CurPageData;
-        bool flag = true;
+        bool noneSelected = true;
         for (int i = 0; i < 5; i++)
         {
             GameObject go = mountToggles[i];
@@ -394,7 +394,7 @@ internal class DoubleMountView : BaseView<DoubleMountView>
                         OnSlectMountChange(data, hav);
                     }
                     tg.value = true;
-                    flag = false;
+                    noneSelected = false;
                 }
             }
             else
@@ -403,7 +403,7 @@ internal class DoubleMountView : BaseView<DoubleMountView>
             }
         }
         // When nothing on this page matched, the first slot is selected.
-        if (flag && list.Count > 0)
+        if (noneSelected && list.Count > 0)
         {
             mountToggles[0].GetComponent<UIToggle>().value = true;
             OnSlectMountChange(list[0], plist.Contains(list[0].id));

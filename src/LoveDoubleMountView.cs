@@ -83,15 +83,15 @@ internal class LoveDoubleMountView : BaseView<LoveDoubleMountView>
     /// </summary>
     private int CompareMountData(SysMount md1, SysMount md2)
     {
-        int num = (MeVo.instance.MountId == md2.id).CompareTo(MeVo.instance.MountId == md1.id);
-        if (num != 0)
+        int order = (MeVo.instance.MountId == md2.id).CompareTo(MeVo.instance.MountId == md1.id);
+        if (order != 0)
         {
-            return num;
+            return order;
         }
-        num = Singleton<Assets.Scripts.com.game.module.Love.LoveMode>.Instance.mountInfo.Contains(md2.id).CompareTo(Singleton<Assets.Scripts.com.game.module.Love.LoveMode>.Instance.mountInfo.Contains(md1.id));
-        if (num != 0)
+        order = Singleton<Assets.Scripts.com.game.module.Love.LoveMode>.Instance.mountInfo.Contains(md2.id).CompareTo(Singleton<Assets.Scripts.com.game.module.Love.LoveMode>.Instance.mountInfo.Contains(md1.id));
+        if (order != 0)
         {
-            return num;
+            return order;
         }
         return md2.id.CompareTo(md1.id);
     }
@@ -246,12 +246,12 @@ internal class LoveDoubleMountView : BaseView<LoveDoubleMountView>
         this.labMoney.text = mountData.price.ToString();
         if (this.labelAttr != null)
         {
-            string text = string.Empty;
+            string attrText = string.Empty;
             Array.ForEach<uint[]>(mountData.fixed_att, delegate(uint[] attr)
             {
-                text = text + VoUtils.GetAttrStr(attr, false) + "\n";
+                attrText = attrText + VoUtils.GetAttrStr(attr, false) + "\n";
             });
-            this.labelAttr.text = text;
+            this.labelAttr.text = attrText;
         }
 
         if (hav)
