@@ -313,20 +313,20 @@ public class AttributeTipsView : BaseView<AttributeTipsView>
         }
         for (int i = 0; i < this.msgObjs.Count; i++)
         {
-            GameObject obj = this.msgObjs[i];
-            if (obj.activeInHierarchy)
+            GameObject msgObject = this.msgObjs[i];
+            if (msgObject.activeInHierarchy)
             {
                 over = false;
-                Vector3 localPos = obj.transform.localPosition;
+                Vector3 localPos = msgObject.transform.localPosition;
                 // Each frame the label rises 1.4 units and fades by 0.03, so it is hidden after
                 // about 34 frames.
                 localPos.y += 1.4f;
-                obj.transform.localPosition = localPos;
-                UILabel label = obj.GetComponent<UILabel>();
+                msgObject.transform.localPosition = localPos;
+                UILabel label = msgObject.GetComponent<UILabel>();
                 float alpha = (label.alpha -= 0.03f);
                 if (alpha <= 0f)
                 {
-                    obj.SetActive(false);
+                    msgObject.SetActive(false);
                 }
 
             }
