@@ -238,14 +238,14 @@ public class ExperienceView : BaseView<ExperienceView>
     private void RetSetLivenessReward(bool isFirst)
     {
         GameObject item = null;
-        var list = BaseDataMgr.instance.GetDataListByType<com.game.data.SysLivenessVo>();
+        var livenessList = BaseDataMgr.instance.GetDataListByType<com.game.data.SysLivenessVo>();
         // The bar is taken to fill 60% of the row, so the full width is the background width
         // divided by 0.6, centred on zero; e.g. a width of 300 gives a row of 500 from -250.
-        float KuanDu = slider.backgroundWidget.width / 0.6f;
-        float KushiZuoBian = -KuanDu * 0.5f;
-        for (int i = 0; i < list.Count; i++)
+        float rowWidth = slider.backgroundWidget.width / 0.6f;
+        float rowLeft = -rowWidth * 0.5f;
+        for (int i = 0; i < livenessList.Count; i++)
         {
-            var data = list[i];
+            var data = livenessList[i];
             if (isFirst && item == null)
             {
                 item = FindChild("activitys/liveness/slider/items/0");
@@ -254,13 +254,13 @@ public class ExperienceView : BaseView<ExperienceView>
             {
                 // A missing chest is cloned from the previous one, so the first row must already
                 // have a chest to copy.
-                var go= FindChild("activitys/liveness/slider/items/" + data.unikey);
-                if (go == null)
+                var existingChest= FindChild("activitys/liveness/slider/items/" + data.unikey);
+                if (existingChest == null)
                 {
                     item = NGUITools.AddChild(item.transform.parent.gameObject, item);
                 }
                 else {
-                    item=go ;
+                    item=existingChest ;
                 }
             }
             item.name = data.unikey.ToString();
@@ -277,7 +277,7 @@ public class ExperienceView : BaseView<ExperienceView>
             Vector3 pos = item.transform.localPosition;
             // A chest sits at its point value's fraction of the row, e.g. unikey 60 of 120 lands
             // at the centre.
-            pos.x = KushiZuoBian + KuanDu * data.unikey / allLivenessNum;
+            pos.x = rowLeft + rowWidth * data.unikey / allLivenessNum;
             item.transform.localPosition = pos;
             SetRewardEffect(ic);
         }
