@@ -436,18 +436,18 @@ public class EquiptTipsView : BaseView<EquiptTipsView>
     /// The search only matches active buttons whose label text equals the given text, and returns
     /// null when none does.
     /// </summary>
-    public Button GetActiveBtnByLabel(string str)
+    public Button GetActiveBtnByLabel(string labelText)
     {
-        int childCount = btnGrid.transform.childCount;
-        while (--childCount > -1)
+        int childIndex = btnGrid.transform.childCount;
+        while (--childIndex > -1)
         {
-            GameObject obj = btnGrid.transform.GetChild(childCount).gameObject;
-            if (!obj.activeSelf)
+            GameObject btnObject = btnGrid.transform.GetChild(childIndex).gameObject;
+            if (!btnObject.activeSelf)
                 continue;
-            Button btn = obj.GetComponent<Button>();
+            Button btn = btnObject.GetComponent<Button>();
             if (btn == null)
                 continue;
-            if (btn.label.text == str)
+            if (btn.label.text == labelText)
                 return btn;
         }
         return null;
