@@ -232,14 +232,14 @@ public class FiveRefineItem : MonoBehaviour
 			display.GoBase.transform.localPosition = Vector3.zero;
 			// Scale is the per-stage factor times model_radio percent, e.g. 120 with model_radio
 			// 50 gives 60.
-			float num = Singleton<FiveRefineMode>.Instance.RefineMonsterScales[RefineIndex];
-			display.GoBase.transform.localScale = new Vector3(num, num, num) * model_radio * 0.01f;
+			float stageScale = Singleton<FiveRefineMode>.Instance.RefineMonsterScales[RefineIndex];
+			display.GoBase.transform.localScale = new Vector3(stageScale, stageScale, stageScale) * model_radio * 0.01f;
 			display.ChangeDire(3);
 			// The AI controller is removed so the preview monster stays still.
-			MonsterAiController component = display.Controller.gameObject.GetComponent<MonsterAiController>();
-			if (null != component)
+			MonsterAiController aiController = display.Controller.gameObject.GetComponent<MonsterAiController>();
+			if (null != aiController)
 			{
-				UnityEngine.Object.Destroy(component);
+				UnityEngine.Object.Destroy(aiController);
 			}
 			if (RefineVo.waveSum < RefineVo.wave)
 			{
@@ -258,10 +258,10 @@ public class FiveRefineItem : MonoBehaviour
 		{
 			// Models are shown only while the card is within 0.4 of the viewport centre
 			// horizontally, so off-screen cards in the scroll list hide theirs.
-			float num = uiCamera.WorldToViewportPoint(base.transform.position).x - 0.5f;
+			float centreOffset = uiCamera.WorldToViewportPoint(base.transform.position).x - 0.5f;
 			if (display != null && display.GoBase != null)
 			{
-				display.GoBase.SetActive(num >= -0.4f && num <= 0.4f);
+				display.GoBase.SetActive(centreOffset >= -0.4f && centreOffset <= 0.4f);
 			}
 		}
 	}
