@@ -74,14 +74,14 @@ public class MatchingView : BaseView<MatchingView>
 		if(Time.time > nextTime)
 		{
 			nextTime = Time.time + 0.5f;
-			string str = content;
+			string matchText = content;
 			int count = (int)Time.time % 4 ;
 
 			for (int i = 0; i < count; i++)
 			{
-				str +=".";
+				matchText +=".";
 			}
-			matchTime.text = str;
+			matchTime.text = matchText;
 		}
 	}
 

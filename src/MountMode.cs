@@ -413,7 +413,7 @@ public class MountMode : BaseMode<MountMode>
 
     public string GetRebornString(byte reborn, bool withColor = true)
     {
-        string str = reborn + LanguageManager.GetWord("MountMode_100");
+        string rebornText = reborn + LanguageManager.GetWord("MountMode_100");
         string color = string.Empty;
         if (withColor)
         {
@@ -439,7 +439,7 @@ public class MountMode : BaseMode<MountMode>
             if (reborn >= 6)
                 color = "[ff6799]";
         }
-        return withColor ? ColorUtils.GetColorText(color, str) : str;
+        return withColor ? ColorUtils.GetColorText(color, rebornText) : rebornText;
     }
 
     public bool HasMountAdd()

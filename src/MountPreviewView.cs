@@ -84,9 +84,9 @@ public class MountPreviewView : BaseView<MountPreviewView>
             if (RoleModels[i] == null || RoleModels[i].GoBase == null)
             {
                 var rd = RoleModels[i] = new RoleDisplay();
-                var obj = modelPoints[i];
+                var modelPoint = modelPoints[i];
                 rd.CreateRole(MeVo.instance.job, 0, 0, 0, 0, 0, 0,
-                    delegate(GameObject go) { if (IsOpened == false && go != null) { GameObject.Destroy(go); return; } LoadRoleCallBack(rd, obj); }, 1);
+                    delegate(GameObject go) { if (IsOpened == false && go != null) { GameObject.Destroy(go); return; } LoadRoleCallBack(rd, modelPoint); }, 1);
                 Singleton<MountMode>.Instance.DoMountRadio(mount.id, rd.GetVo());
                 rd.ChangeMount(mount.id, (byte)(i + 1), 0, rd.GetVo().MountRatio);
             }

@@ -27,11 +27,11 @@ public class OpenLevelLimitManager : MonoBehaviour
 
 	public static bool CheckOpenState(long id, bool isShowTips = false)
 	{
-		bool flag = false;
+		bool locked = false;
 		SysGuideLimitVo dataById = BaseDataMgr.instance.GetDataById<SysGuideLimitVo>((uint)id);
 		if (dataById != null && dataById.ID == id && com.game.vo.MeVo.instance.Level < dataById.lvl)
 		{
-			flag = true;
+			locked = true;
 			if (isShowTips)
 			{
 				string word = LanguageManager.GetWord("OpenLevelLimitManager.levelLimit", string.Empty + dataById.lvl);
@@ -39,7 +39,7 @@ public class OpenLevelLimitManager : MonoBehaviour
 			}
 		}
 		// True means open; a missing row or a mismatched ID counts as open.
-		return !flag;
+		return !locked;
 	}
 
 	public static int GetOpenLevel(int id)
