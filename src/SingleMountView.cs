@@ -504,7 +504,7 @@ internal class SingleMountView : BaseView<SingleMountView>
     {
         labelPage.text = curPage + "/" + totalPage;
         var mountList = CurPageData;
-        bool flag = true;
+        bool noneSelected = true;
         for (int i = 0; i < 5; i++)
         {
             var tog = mountToggles[i];
@@ -551,14 +551,14 @@ internal class SingleMountView : BaseView<SingleMountView>
                     }
 
                     tg.value = true;
-                    flag = false;
+                    noneSelected = false;
                 }
             }
             else { tog.SetActive(false); }
         }
 
         // If the selected mount is not on this page, the first entry is selected instead.
-        if (flag && mountList.Count > 0)
+        if (noneSelected && mountList.Count > 0)
         {
             mountToggles[0].GetComponent<UIToggle>().value = true;
             OnSlectMountChange(mountList[0]);
@@ -991,8 +991,8 @@ internal class SingleMountView : BaseView<SingleMountView>
             }
             // A false result means no request was sent (no star data, the talent book ran out, or
             // materials are short without auto-buy), so the loop ends here.
-            bool flag = doEvolution();
-            if (!flag) {
+            bool sent = doEvolution();
+            if (!sent) {
                 StopAutoEvolution();
             }
         });
