@@ -44,18 +44,18 @@ public class SweepReward : BaseView<SweepReward>
         // The tip lists the reward_click entries of the first config row only. Each entry is an
         // {item id, count} pair.
         uint[][] rewards = BaseDataMgr.instance.GetDataListByType<SysMinesweeperVo>()[0].reward_click;
-        string text = string.Empty;
+        string rewardText = string.Empty;
         foreach (uint[] reward in rewards)
         {
-            if (text != string.Empty)
+            if (rewardText != string.Empty)
             {
                 // Entries are joined with a full-width comma, and each is wrapped in NGUI colour
                 // markup, e.g. "[ff0000]Name×2[-]".
-                text += "，";
+                rewardText += "，";
             }
-            text += "[ff0000]" + BaseDataMgr.instance.GetDataById<SysItemVo>(reward[0]).name + "×" + reward[1] + "[-]";
+            rewardText += "[ff0000]" + BaseDataMgr.instance.GetDataById<SysItemVo>(reward[0]).name + "×" + reward[1] + "[-]";
         }
-        tips.text = string.Format(LanguageManager.GetWord("SweepReward_200"),text);
+        tips.text = string.Format(LanguageManager.GetWord("SweepReward_200"),rewardText);
 
     }
 
