@@ -840,17 +840,17 @@ namespace com.u3d.bases.controller
                             // p lies in 0 to total-1 and the running totals are strictly greater,
                             // so a match is always found when the weights are positive.
                             int p = UnityEngine.Random.Range(0, _totalProbability);
-                            bool flag = false;
+                            bool selected = false;
                             for (int i = 0; i < _probability.Length; i++)
                             {
                                 if (p < _probability[i])
                                 {
                                     _aiIndex = i;
-                                    flag = true;
+                                    selected = true;
                                     break;
                                 }
                             }
-                            if (flag == false)
+                            if (selected == false)
                             {
                                 Debug.LogError("Monster AI_PROBABILITY not select one!!!");
                                 _aiIndex = 0;
@@ -1079,12 +1079,12 @@ namespace com.u3d.bases.controller
         {
             behaviour.Clear();
             //判断哪些AI的条件被达成
-            bool flag = false;
+            bool conditionMet = false;
             string key = string.Empty;
             uint[] behaviourRaw = new uint[2] { 0, 0 };
             foreach (uint[] aiVO in aiList)
             {
-                if (flag) break;
+                if (conditionMet) break;
                 //生成一个键,标记已经使用过的ai,以免再次激活
                 foreach (uint id in aiVO)
                 {
@@ -1105,12 +1105,12 @@ namespace com.u3d.bases.controller
                         // 30% HP.
                         if (_meEnemyVo.CurHp <= ((aiVO[1] * 0.0001f) * _meEnemyVo.Hp))
                         {
-                            flag = true;
+                            conditionMet = true;
                         }
                         break;
                 }
             }
-            if (flag)
+            if (conditionMet)
             {
                 aiListActived[key] = true;
                 behaviour = new List<uint>();
