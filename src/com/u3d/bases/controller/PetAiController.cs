@@ -579,22 +579,22 @@ namespace com.u3d.bases.controller
             ActionDisplay enemy = null;
             float dis = 1000000;
             IList<ActionDisplay> enemyList = MeController.SkillController.GetEnemyDisplay();
-            int num = 0;
-            foreach (ActionDisplay enemy2 in enemyList)
+            int liveEnemyCount = 0;
+            foreach (ActionDisplay candidate in enemyList)
             {
-                if (enemy2.Controller == null)
+                if (candidate.Controller == null)
                 {
                     continue;
                 }
-                if (enemy2.GetMeVoByType<BaseRoleVo>().CurHp == 0 || (MapParser.Instance.IsZiFuFight && enemy2.Type == 100))
+                if (candidate.GetMeVoByType<BaseRoleVo>().CurHp == 0 || (MapParser.Instance.IsZiFuFight && candidate.Type == 100))
                     continue;
-                num++;
+                liveEnemyCount++;
                 // Compares squared distances; the starting value 1e6 means enemies farther than
                 // 1000 units are never chosen.
-                float sqrDistance = Mathf.Abs((enemy2.Controller.transform.position - base.transform.position).sqrMagnitude);
+                float sqrDistance = Mathf.Abs((candidate.Controller.transform.position - base.transform.position).sqrMagnitude);
                 if (sqrDistance < dis)
                 {
-                    enemy = enemy2;
+                    enemy = candidate;
                     dis = sqrDistance;
                 }
             }
@@ -762,10 +762,10 @@ namespace com.u3d.bases.controller
                 }
             }
 
-            int num = 10; //尝试10次
-            while (num > 0)
+            int triesLeft = 10; //尝试10次
+            while (triesLeft > 0)
             {
-                num--;
+                triesLeft--;
                 //随机方向，距离目标技能距离
                 Vector3 dest = new Vector3(Random.Range(-1f, 1f), 0, Random.Range(-1f, 1f));
                 float rate = 1f;
@@ -806,10 +806,10 @@ namespace com.u3d.bases.controller
                 return false;
             }
 
-            int num = 10; //尝试10次
-            while (num > 0)
+            int triesLeft = 10; //尝试10次
+            while (triesLeft > 0)
             {
-                num--;
+                triesLeft--;
                 //提供两个点
                 Vector3 dest = new Vector3(Random.Range(-1f, 1f), 0, Random.Range(-1f, 1f));
                 float rightUp = Random.Range(0.2f, 0.8f);
@@ -835,18 +835,18 @@ namespace com.u3d.bases.controller
         Vector3 GetCanGoDest()
         {
             Vector3 myPos = base.transform.position;
-            int num = 20;
+            int triesLeft = 20;
 
             float distance = 0;
             float rightUp = 0;
 
-            while (num > 0)
+            while (triesLeft > 0)
             {
                 rightUp = Random.Range(0.6f, 0.8f);
-                num--;
+                triesLeft--;
                 // The first 5 of 20 tries use the side opposite the pet's usual one; the remaining
                 // 15 use its usual side (left or right by _masterPetIndex).
-                if (num < 15)
+                if (triesLeft < 15)
                 {
                     distance = _masterPetIndex == 0 ?
                                Random.Range(-0.0f, 1.0f) :
