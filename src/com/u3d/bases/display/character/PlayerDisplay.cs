@@ -259,17 +259,17 @@ namespace com.u3d.bases.display.character
             DisposePets();
 
             var vo = this.GetMeVoByType<PlayerVo>();
-            var list = vo.lingBaoList;
+            var lingBaoList = vo.lingBaoList;
             // The buffer is cleared on every vo before its pet is rebuilt. When the list is empty,
             // no pet callback will fire, so the summon notice is sent here instead.
-            for (int i = 0, max = list.Count; i < max; i++)
+            for (int i = 0, max = lingBaoList.Count; i < max; i++)
             {
-                var lingBaoVo = list[i];
+                var lingBaoVo = lingBaoList[i];
                 lingBaoVo.Buffer = null;
                 ResetPet(lingBaoVo, target);
             }
 
-            if (list.Count == 0)
+            if (lingBaoList.Count == 0)
                 NotifyPetSummon();
         }
         public void ResetPet(TrumpVo vo, Transform target = null)
@@ -411,17 +411,17 @@ namespace com.u3d.bases.display.character
                     temp.GoCloth.SetActive(false);
                 }
             }
-            GameObject obj = NGUITools.AddChild(petDisplay.Controller.gameObject);
+            GameObject pivot = NGUITools.AddChild(petDisplay.Controller.gameObject);
             // Height of the top of the collider in world-scaled units. The speech and health pivot
             // sits 0.3 above it, while the death marker sits at exactly this height.
             float bodyDis = (boxCollider.center.y + boxCollider.size.y / 2) * petDisplay.GoCloth.transform.localScale.y;
-            obj.transform.localPosition = new Vector3(0, bodyDis + 0.3f, 0);
-            obj.name = "pivot";
+            pivot.transform.localPosition = new Vector3(0, bodyDis + 0.3f, 0);
+            pivot.name = "pivot";
             var ActionController = petDisplay.Controller as com.u3d.bases.display.controler.ActionControler;
 
             if (ActionController != null)
             {
-                GameObject goBossMsg = HudView.Instance.AddItem("msg", obj.transform, com.game.module.hud.HudView.Type.Pet, 18, new Vector3());
+                GameObject goBossMsg = HudView.Instance.AddItem("msg", pivot.transform, com.game.module.hud.HudView.Type.Pet, 18, new Vector3());
                 ActionController.GoBossMsg = goBossMsg;
                 petDisplay.InitSpeakView(goBossMsg);
 
@@ -430,7 +430,7 @@ namespace com.u3d.bases.display.character
                 // where it is never hidden.
                 if (MapParser.Instance.MapVo.type != 1 && trumpVo.MasterVo.Id != MeVo.instance.Id || MapParser.Instance.IsZiFuFight)
                 {
-                    GameObject goHealth = HudView.Instance.AddItem("health", obj.transform, com.game.module.hud.HudView.Type.Pet, 18, new Vector3());
+                    GameObject goHealth = HudView.Instance.AddItem("health", pivot.transform, com.game.module.hud.HudView.Type.Pet, 18, new Vector3());
                     petDisplay.InitHealthView(goHealth);
                     ActionController.GoHealth = goHealth;
                     petDisplay.SetHealthNeedHide(MapParser.Instance.IsZiFuFight ? false : true);
