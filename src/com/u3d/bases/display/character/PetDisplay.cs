@@ -288,14 +288,14 @@ namespace com.u3d.bases.display.character
                 // The next time is set before the line is read, so an empty line still waits a
                 // full interval before trying again.
                 Singleton<TrumpMode>.Instance.nextSpeak = Time.time + Singleton<TrumpMode>.Instance.GetPetSayInternal();
-                string str = Singleton<TrumpMode>.Instance.GetPetSay();
-                if(str != null && str.Length > 0)
+                string speakText = Singleton<TrumpMode>.Instance.GetPetSay();
+                if(speakText != null && speakText.Length > 0)
                 {
                     _speakGameObject.SetActive(true);
                     // Forces one follow update before the text is set, so the bubble appears over
                     // the pet on its first frame and not at its old position.
                     _speakGameObject.GetComponent<UIFollowTarget>().LateUpdate();
-                    SpeakLabel.text = str;
+                    SpeakLabel.text = speakText;
                     // Hides the bubble after showTime, which is 4 seconds.
                     vp_Timer.In(showTime, RemoveWord);
                 }
