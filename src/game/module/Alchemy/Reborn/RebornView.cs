@@ -363,10 +363,10 @@ namespace game.module.Alchemy.Reborn
             }
 
 
-            uint num;
+            uint materialCount;
             // A material count label that does not parse as a number sends a count of 1.
-            bool isParsed = uint.TryParse(item2.labelNumber.text, out num);
-            RebornControl.Instance.Reborn(item1.Id, item2.Id, leftSelect, rightSelect, isParsed ? num : 1);
+            bool isParsed = uint.TryParse(item2.labelNumber.text, out materialCount);
+            RebornControl.Instance.Reborn(item1.Id, item2.Id, leftSelect, rightSelect, isParsed ? materialCount : 1);
             // Choices are cleared before the reply arrives; the waiting view blocks input until
             // then.
             resetAttr(3);
