@@ -85,35 +85,35 @@ public class CardGroupTipsView : BaseView<CardGroupTipsView>
 
         // index stays -1 when there is no group info or no matching group, so clamping to 0 lists
         // every stage.
-        var cur__index = index < 0 ? 0 : index;
+        var curIndex = index < 0 ? 0 : index;
         var activedAttrNum = len;
         AttrItem item = null;
         float x = template.transform.localPosition.x, y = template.transform.localPosition.y;
         // Only stages from the current one onward get a row; with 5 stages and current index 2,
         // three rows show stages 2, 3 and 4.
-        for (int i1 = 0, length = (activedAttrNum - cur__index); i1 < length; i1++)
+        for (int rowIndex = 0, length = (activedAttrNum - curIndex); rowIndex < length; rowIndex++)
         {
-            if (items.Count > i1)
+            if (items.Count > rowIndex)
             {
-                item = items[i1];
+                item = items[rowIndex];
                 item.gameObject.SetActive(true);
             }
             else
             {
                 // The first row reuses the template object itself; later rows are clones added
                 // under the template's parent.
-                item = i1 == 0
+                item = rowIndex == 0
                     ? NGUITools.AddMissingComponent<AttrItem>(template)
                     : NGUITools.AddMissingComponent<AttrItem>(
                         NGUITools.AddChild(template.transform.parent.gameObject, template));
                 item.Init();
                 items.Add(item);
             }
-            var i2 = cur__index + i1;
+            var stageIndex = curIndex + rowIndex;
             // Only the stage at the current index is drawn as reached, and it shows as in use only
             // when the group state is 1. The phase number is the item's big_icon value plus the
             // stage offset.
-            item.updateData(dataById.attr[i2], dataById.attr_use[i2], index == i2, isActive, icon + i2, dataById.name);
+            item.updateData(dataById.attr[stageIndex], dataById.attr_use[stageIndex], index == stageIndex, isActive, icon + stageIndex, dataById.name);
             Vector3 pos = item.gameObject.transform.localPosition;
             pos.y = y;
             pos.x = x;
@@ -122,9 +122,9 @@ public class CardGroupTipsView : BaseView<CardGroupTipsView>
             // by its updateData call before this step.
             y -= item.height;
         }
-        for (int i1 = activedAttrNum; i1 < items.Count; i1++)
+        for (int i = activedAttrNum; i < items.Count; i++)
         {
-            items[i1].gameObject.SetActive(false);
+            items[i].gameObject.SetActive(false);
         }
     }
 
