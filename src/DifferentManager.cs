@@ -148,8 +148,7 @@ public class DifferentManager
 	} 
 	
 	public string GetBuyTiLiVal() {
-		string ret = "40";
-		return ret;
+		return "40";
 	}
 
 	/** 获得随机昵称组合 ss双字例如 豹卡 v1.0.0时代合并生成 **/

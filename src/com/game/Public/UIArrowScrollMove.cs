@@ -120,8 +120,7 @@ namespace com.game.Public
             }
             int showCount = (int)Math.Round(panel.GetViewSize().x / itemList.grid.cellWidth);
             item_ShowCount = getItemListIsShowCount();
-            float endX = (item_ShowCount - showCount) * (itemList.grid.cellWidth) - initialX;
-            return endX;
+            return (item_ShowCount - showCount) * (itemList.grid.cellWidth) - initialX;
         }
         void OnDestroy()
         {

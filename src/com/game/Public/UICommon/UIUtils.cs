@@ -194,8 +194,7 @@ namespace com.game.Public.UICommon
             // gives pixels from the screen centre: x 0.75 on a 1280-wide screen gives 320. z keeps
             // the distance from the camera.
             Vector3 screenPos = cam.WorldToViewportPoint(sceneTarget.position);
-            Vector3 resultPos = new Vector3((screenPos.x  - 0.5f) * Screen.width, (screenPos.y  - 0.5f) * Screen.height, screenPos.z);
-            return resultPos;
+            return new Vector3((screenPos.x  - 0.5f) * Screen.width, (screenPos.y  - 0.5f) * Screen.height, screenPos.z);
         }
 
         /// <summary>
