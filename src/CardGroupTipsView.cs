@@ -67,8 +67,8 @@ public class CardGroupTipsView : BaseView<CardGroupTipsView>
 
     private void updateData(uint groupId)
     {
-        var dataById = BaseDataMgr.instance.GetDataById<SysCardPartVo>(groupId);
-        var len = dataById.attr.Length;
+        var partVo = BaseDataMgr.instance.GetDataById<SysCardPartVo>(groupId);
+        var len = partVo.attr.Length;
         int index = -1;
         var isActive = false;
         if (Singleton<CardMode>.Instance.groupInfo != null)
@@ -81,7 +81,7 @@ public class CardGroupTipsView : BaseView<CardGroupTipsView>
                 isActive = group.state == 1;
             }
         }
-        int icon = BaseDataMgr.instance.GetDataById<SysItemVo>(dataById.part[0]).big_icon;
+        int icon = BaseDataMgr.instance.GetDataById<SysItemVo>(partVo.part[0]).big_icon;
 
         // index stays -1 when there is no group info or no matching group, so clamping to 0 lists
         // every stage.
@@ -113,7 +113,7 @@ public class CardGroupTipsView : BaseView<CardGroupTipsView>
             // Only the stage at the current index is drawn as reached, and it shows as in use only
             // when the group state is 1. The phase number is the item's big_icon value plus the
             // stage offset.
-            item.updateData(dataById.attr[stageIndex], dataById.attr_use[stageIndex], index == stageIndex, isActive, icon + stageIndex, dataById.name);
+            item.updateData(partVo.attr[stageIndex], partVo.attr_use[stageIndex], index == stageIndex, isActive, icon + stageIndex, partVo.name);
             Vector3 pos = item.gameObject.transform.localPosition;
             pos.y = y;
             pos.x = x;
