@@ -118,16 +118,16 @@ public class CommonMode : BaseMode<CommonMode>
 
     public TweenPlay GetOpenViewAlphaTween(GameObject gameObject)
     {
-        TweenAlpha component = NGUITools.FindInChild<TweenAlpha>(gameObject, null);
+        TweenAlpha alphaTween = NGUITools.FindInChild<TweenAlpha>(gameObject, null);
         // An existing tween keeps its own settings; only a newly added one fades alpha 0 to 1 over
         // 0.5 s.
-        if (component == null)
+        if (alphaTween == null)
         {
-            component = gameObject.AddComponent<TweenAlpha>();
-            component.duration = 0.5f;
-            component.from = 0;
-            component.to = 1;
-            component.method = (UITweener.Method)7;
+            alphaTween = gameObject.AddComponent<TweenAlpha>();
+            alphaTween.duration = 0.5f;
+            alphaTween.from = 0;
+            alphaTween.to = 1;
+            alphaTween.method = (UITweener.Method)7;
         }
         TweenPlay play = NGUITools.FindInChild<TweenPlay>(gameObject, null);
         if (play == null)
