@@ -116,8 +116,8 @@ public class FiveRefineItem : MonoBehaviour
 		{
 			return;
 		}
-		SysMapVo dataById = BaseDataMgr.instance.GetDataById<SysMapVo>(RefineVo.mapid);
-		lab_name.text = dataById.name;
+		SysMapVo mapVo = BaseDataMgr.instance.GetDataById<SysMapVo>(RefineVo.mapid);
+		lab_name.text = mapVo.name;
 		// Fill is wave / waveSum, e.g. wave 2 of 4 gives 0.5; a waveSum of 0 yields an infinite or
 		// NaN value.
 		sldWave.value = (float)RefineVo.wave * 1f / (float)RefineVo.waveSum;
@@ -135,9 +135,9 @@ public class FiveRefineItem : MonoBehaviour
 		}
 		else
 		{
-			SysMapVo dataById2 = BaseDataMgr.instance.GetDataById<SysMapVo>(preInfo.mapid);
+			SysMapVo preMapVo = BaseDataMgr.instance.GetDataById<SysMapVo>(preInfo.mapid);
             this.lab_desc.SetActive(true);
-            this.lab_desc.text = LanguageManager.GetWord("FiveRefineItem_400") + dataById2.name + LanguageManager.GetWord("FiveRefineItem_500");
+            this.lab_desc.text = LanguageManager.GetWord("FiveRefineItem_400") + preMapVo.name + LanguageManager.GetWord("FiveRefineItem_500");
 		}
 		// A wave above waveSum means every wave is cleared, so both buttons stay disabled.
 		if (RefineVo.wave > RefineVo.waveSum)
@@ -193,14 +193,14 @@ public class FiveRefineItem : MonoBehaviour
 		int childCount = starList.transform.childCount;
 		for (int i = 0; i < childCount; i++)
 		{
-			UISprite component = starList.transform.GetChild(i).GetComponent<UISprite>();
+			UISprite starSprite = starList.transform.GetChild(i).GetComponent<UISprite>();
 			if (i < star)
 			{
-				component.spriteName = "star04";
+				starSprite.spriteName = "star04";
 			}
 			else
 			{
-				component.spriteName = "star03";
+				starSprite.spriteName = "star03";
 			}
 		}
 	}
