@@ -15,11 +15,11 @@ public class OpenLevelLimitManager : MonoBehaviour
 	public static bool checkLeveByGuideLimitID(int id, int playerLevel)
 	{
 		bool result = false;
-		SysGuideLimitVo dataById = BaseDataMgr.instance.GetDataById<SysGuideLimitVo>((uint)id);
-		if (dataById != null && dataById.ID == id && playerLevel < dataById.lvl)
+		SysGuideLimitVo limitVo = BaseDataMgr.instance.GetDataById<SysGuideLimitVo>((uint)id);
+		if (limitVo != null && limitVo.ID == id && playerLevel < limitVo.lvl)
 		{
 			result = true;
-			string word = LanguageManager.GetWord("OpenLevelLimitManager.levelLimit", string.Empty + dataById.lvl);
+			string word = LanguageManager.GetWord("OpenLevelLimitManager.levelLimit", string.Empty + limitVo.lvl);
 			MessageManager.ShowError(word);
 		}
 		return result;
@@ -28,13 +28,13 @@ public class OpenLevelLimitManager : MonoBehaviour
 	public static bool CheckOpenState(long id, bool isShowTips = false)
 	{
 		bool locked = false;
-		SysGuideLimitVo dataById = BaseDataMgr.instance.GetDataById<SysGuideLimitVo>((uint)id);
-		if (dataById != null && dataById.ID == id && com.game.vo.MeVo.instance.Level < dataById.lvl)
+		SysGuideLimitVo limitVo = BaseDataMgr.instance.GetDataById<SysGuideLimitVo>((uint)id);
+		if (limitVo != null && limitVo.ID == id && com.game.vo.MeVo.instance.Level < limitVo.lvl)
 		{
 			locked = true;
 			if (isShowTips)
 			{
-				string word = LanguageManager.GetWord("OpenLevelLimitManager.levelLimit", string.Empty + dataById.lvl);
+				string word = LanguageManager.GetWord("OpenLevelLimitManager.levelLimit", string.Empty + limitVo.lvl);
 				MessageManager.ShowError(word);
 			}
 		}
@@ -44,10 +44,10 @@ public class OpenLevelLimitManager : MonoBehaviour
 
 	public static int GetOpenLevel(int id)
 	{
-		SysGuideLimitVo dataById = BaseDataMgr.instance.GetDataById<SysGuideLimitVo>((uint)id);
-		if (dataById != null && dataById.ID == id)
+		SysGuideLimitVo limitVo = BaseDataMgr.instance.GetDataById<SysGuideLimitVo>((uint)id);
+		if (limitVo != null && limitVo.ID == id)
 		{
-			return dataById.lvl;
+			return limitVo.lvl;
 		}
 		// No matching row gives 0.
 		return 0;
