@@ -472,7 +472,7 @@ namespace game.module.Alchemy.Reborn
                 //重铸消耗量
                 uint gold = 0;
                 //重铸前等阶
-                PCustomDataType.PEquip pEqiup1 = item1.GoodsInfo != null ? item1.GoodsInfo.equip[0] : null;
+                PCustomDataType.PEquip mainEquip = item1.GoodsInfo != null ? item1.GoodsInfo.equip[0] : null;
                 SysEquipTrans trans;
 
                 List<SysEquipTrans> transList = BaseDataMgr.instance.GetDataListByType<SysEquipTrans>();
@@ -485,11 +485,11 @@ namespace game.module.Alchemy.Reborn
 
                     gold = (uint)trans.silver;
                 }
-                else if (pEqiup1 != null)
+                else if (mainEquip != null)
                 {
                     // If the preview stays at the main piece's level, the cost is that level's
                     // flat silver rather than the per-point sum.
-                    if (pEquip.transLvl == pEqiup1.transLvl)
+                    if (pEquip.transLvl == mainEquip.transLvl)
                     {
                         trans = BaseDataMgr.instance.GetDataById<SysEquipTrans>((int)pEquip.transLvl);
 
@@ -497,21 +497,21 @@ namespace game.module.Alchemy.Reborn
                     }
                     else
                     {
-                        SysEquipTrans trans2 = BaseDataMgr.instance.GetDataById<SysEquipTrans>((int)item3.GoodsInfo.equip[0].transLvl);
+                        SysEquipTrans previewTrans = BaseDataMgr.instance.GetDataById<SysEquipTrans>((int)item3.GoodsInfo.equip[0].transLvl);
                         // Position of the preview result as table exp of its level plus its
                         // progress inside that level.
-                        int togo = (int)trans2.exp + item3.GoodsInfo.equip[0].transExp; //最后阶
-                        SysEquipTrans trans3 = BaseDataMgr.instance.GetDataById<SysEquipTrans>((int)item1.GoodsInfo.equip[0].transLvl);
+                        int previewTotal = (int)previewTrans.exp + item3.GoodsInfo.equip[0].transExp; //最后阶
+                        SysEquipTrans mainTrans = BaseDataMgr.instance.GetDataById<SysEquipTrans>((int)item1.GoodsInfo.equip[0].transLvl);
                         // Same measure for the main piece before reforging; the loop charges only
                         // the difference above this.
-                        int togo3 = (int)trans3.exp + item1.GoodsInfo.equip[0].transExp; //当前刻
+                        int mainTotal = (int)mainTrans.exp + item1.GoodsInfo.equip[0].transExp; //当前刻
                         // Walks the experience points from the preview's total down to the main
                         // piece's current total, one point at a time. Each point is charged the
                         // silver of the highest table row whose exp threshold it reaches. This
                         // relies on transList being ordered by ascending exp. Example: rows {exp
-                        // 0, silver 10} and {exp 100, silver 20}, togo 150, togo3 90: points
+                        // 0, silver 10} and {exp 100, silver 20}, previewTotal 150, mainTotal 90: points
                         // 150..100 cost 51*20 and 99..91 cost 9*10, so gold is 1110.
-                        for (int i = togo; i > togo3; i--)
+                        for (int i = previewTotal; i > mainTotal; i--)
                         {
                             for (int j = transList.Count - 1; j >= 0; j--)
                             {
