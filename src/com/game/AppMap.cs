@@ -165,61 +165,61 @@ namespace com.game
             return null;
         }
 
-        public void AddDisplay(BaseDisplay temp)
+        public void AddDisplay(BaseDisplay display)
         {
             // The local player is added to the player list but never to objectList, so GetDisplay
             // cannot find it by key; GetPlayer checks me separately for that reason.
-            switch (temp.Type)
+            switch (display.Type)
             {
                 case EntityType.EntityType_Player:
-                    _playerList.Add(temp as PlayerDisplay);
-                    if (temp != _me)
+                    _playerList.Add(display as PlayerDisplay);
+                    if (display != _me)
                     {
-                        objectList.Add(temp);
+                        objectList.Add(display);
                     }
                     break;
                 case EntityType.EntityType_OtherPlayer:
                     // 其它玩家
                     break;
                 case EntityType.EntityType_NPC:
-                    objectList.Add(temp);
-                    NpcDisplayList.Add(temp as NpcDisplay);
+                    objectList.Add(display);
+                    NpcDisplayList.Add(display as NpcDisplay);
                     break;
                 case EntityType.EntityType_ServerNPC:
-                    objectList.Add(temp);
-                    _serverNpcList.Add(temp as ServerNpcDisplay);
+                    objectList.Add(display);
+                    _serverNpcList.Add(display as ServerNpcDisplay);
                     break;
                 // Monsters go only into objectList here; the monster lists are filled by
                 // AddMonster, which callers must also call.
                 case EntityType.EntityType_Monster://怪物
-                    objectList.Add(temp);
+                    objectList.Add(display);
                     break;
                 case EntityType.EntityType_Collection://可采集怪物
-                    objectList.Add(temp);
+                    objectList.Add(display);
                     break;
                 case EntityType.EntityType_Follow: //便捷寻路
-                    objectList.Add(temp);
-                    _followList.Add(temp as FollowDisplay);
+                    objectList.Add(display);
+                    _followList.Add(display as FollowDisplay);
                     break;
                 case EntityType.EntityType_Pet:
-                    objectList.Add(temp);
-                    _petDisplayList.Add(temp as PetDisplay);
+                    objectList.Add(display);
+                    _petDisplayList.Add(display as PetDisplay);
                     break;
                 case EntityType.EntityType_OnmyPet://自已的宠物
                     break;
                 case EntityType.EntityType_CardEffect: //卡片幽灵的特效
-                    objectList.Add(temp);
+                    objectList.Add(display);
                     break;
                 case EntityType.EntityType_Trap:  //陷井
-                    objectList.Add(temp);
-                    _trapDisplayList.Add(temp as TrapDisplay);
+                    objectList.Add(display);
+                    _trapDisplayList.Add(display as TrapDisplay);
                     break;
                 case EntityType.EntityType_Reliced:  //圣器特效
-                    objectList.Add(temp);
+                    objectList.Add(display);
                     break;
                 case EntityType.EntityType_Elf:  //精灵 散仙
-                    objectList.Add(temp);
-                    _elfList.Add(temp as ElfDisplay);
+                    objectList.Add(display);
+                    _elfList.Add(display as ElfDisplay);
                     break;
                 case EntityType.EntityType_Skill://技能
                     break;
@@ -233,19 +233,19 @@ namespace com.game
                 case EntityType.EntityType_CopyEffect:
                 case EntityType.EntityType_SkillEffect:
                 case EntityType.EntityType_FightEffect:
-                    objectList.Add(temp);
+                    objectList.Add(display);
                     break;
                 case EntityType.EntityType_MONUMENT:
-                    objectList.Add(temp);
-                    _MonumentDisplay = temp as MonumentDisplay;
+                    objectList.Add(display);
+                    _MonumentDisplay = display as MonumentDisplay;
                     break;
                 case EntityType.EntityType_KING_STATUA:
-                    objectList.Add(temp);
-                    _KingDisplay = temp as KingDisplay;
+                    objectList.Add(display);
+                    _KingDisplay = display as KingDisplay;
                     break;
                 case EntityType.EntityType_Guild_TEMPERANCE:
-                    objectList.Add(temp);
-                    GuildTemperance = temp as GuildTemperanceDisplay;
+                    objectList.Add(display);
+                    GuildTemperance = display as GuildTemperanceDisplay;
                     break;
             }
         }
