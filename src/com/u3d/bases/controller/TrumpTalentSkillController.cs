@@ -112,11 +112,11 @@ namespace com.u3d.bases.controller
             AddAroundSkillEffect();
         }
 
-        private void LoadEffect(GameObject obj)
+        private void LoadEffect(GameObject effectObject)
         {
-            if (obj != null)
+            if (effectObject != null)
             {
-                effects.Add(obj.GetComponent<EffectControler>());
+                effects.Add(effectObject.GetComponent<EffectControler>());
             }
         }
 
@@ -376,9 +376,9 @@ namespace com.u3d.bases.controller
                 {
                     _trumpVo.CurHp = _trumpVo.Hp;
                 }
-                Vector3 temp = transform.position;
-                temp.y = (MeController.Me as PetDisplay).BoxCollider.size.y + temp.y;
-                HeadInfoItemManager.Instance.ShowHeadInfo(LanguageManager.GetWord("TrumpTalentSkillController_100") + addHp, ColorConst.FIGHT_SHENGMING, temp, 4,
+                Vector3 headPos = transform.position;
+                headPos.y = (MeController.Me as PetDisplay).BoxCollider.size.y + headPos.y;
+                HeadInfoItemManager.Instance.ShowHeadInfo(LanguageManager.GetWord("TrumpTalentSkillController_100") + addHp, ColorConst.FIGHT_SHENGMING, headPos, 4,
                 HeadInfoItemType.TypePetTalentHp, 2, 36);
             }
         }
@@ -414,9 +414,9 @@ namespace com.u3d.bases.controller
                 {
                     _masterVo.CurHp = _masterVo.Hp;
                 }
-                Vector3 temp = _masterDisplay.Controller.transform.position;
-                temp.y = _masterDisplay.BoxCollider.size.y + temp.y;
-                HeadInfoItemManager.Instance.ShowHeadInfo(LanguageManager.GetWord("TrumpTalentSkillController_200") + addHp, ColorConst.FIGHT_SHENGMING, temp, 4,
+                Vector3 headPos = _masterDisplay.Controller.transform.position;
+                headPos.y = _masterDisplay.BoxCollider.size.y + headPos.y;
+                HeadInfoItemManager.Instance.ShowHeadInfo(LanguageManager.GetWord("TrumpTalentSkillController_200") + addHp, ColorConst.FIGHT_SHENGMING, headPos, 4,
                 HeadInfoItemType.TypePetTalentHp, 2, 36);
             }
         }
@@ -457,9 +457,9 @@ namespace com.u3d.bases.controller
                     }
                     if (_masterDisplay != null && _masterDisplay.Controller != null)
                     {
-                        Vector3 temp = _masterDisplay.Controller.transform.position;
-                        temp.y = _masterDisplay.BoxCollider.size.y + temp.y;
-                        HeadInfoItemManager.Instance.ShowHeadInfo(LanguageManager.GetWord("TrumpTalentSkillController_300") + addMasterHp, ColorConst.FIGHT_SHENGMING, temp, 4,
+                        Vector3 headPos = _masterDisplay.Controller.transform.position;
+                        headPos.y = _masterDisplay.BoxCollider.size.y + headPos.y;
+                        HeadInfoItemManager.Instance.ShowHeadInfo(LanguageManager.GetWord("TrumpTalentSkillController_300") + addMasterHp, ColorConst.FIGHT_SHENGMING, headPos, 4,
                         HeadInfoItemType.TypePetTalentHp, 2, 36);
                     }
                 }
@@ -482,9 +482,9 @@ namespace com.u3d.bases.controller
                     {
                         _trumpVo.CurHp = _trumpVo.Hp;
                     }
-                    Vector3 temp = transform.position;
-                    temp.y = (MeController.Me as PetDisplay).BoxCollider.size.y + temp.y;
-                    HeadInfoItemManager.Instance.ShowHeadInfo(LanguageManager.GetWord("TrumpTalentSkillController_400") + addHp, ColorConst.FIGHT_SHENGMING, temp, 4,
+                    Vector3 headPos = transform.position;
+                    headPos.y = (MeController.Me as PetDisplay).BoxCollider.size.y + headPos.y;
+                    HeadInfoItemManager.Instance.ShowHeadInfo(LanguageManager.GetWord("TrumpTalentSkillController_400") + addHp, ColorConst.FIGHT_SHENGMING, headPos, 4,
                     HeadInfoItemType.TypePetTalentHp, 2, 36);
                 }
             }
@@ -1096,8 +1096,8 @@ namespace com.u3d.bases.controller
             int addMp = (int)(_masterVo.Mp * _talentSkillVo.data_per / 10000f + _talentSkillVo.data_fixed);
             uint tempMp = _masterVo.CurMp + (uint)addMp;
             _masterVo.CurMp = tempMp < _masterVo.Mp ? tempMp : _masterVo.Mp;
-            Vector3 temp = _masterDisplay.Controller.transform.position;
-            HeadInfoItemManager.Instance.ShowHeadInfo(LanguageManager.GetWord("TrumpTalentSkillController_700") + addMp, ColorConst.FIGHT_FALI, temp, 4,
+            Vector3 headPos = _masterDisplay.Controller.transform.position;
+            HeadInfoItemManager.Instance.ShowHeadInfo(LanguageManager.GetWord("TrumpTalentSkillController_700") + addMp, ColorConst.FIGHT_FALI, headPos, 4,
                 HeadInfoItemType.TypePetTalentMp, 1.4f, 36);
             uint[] tarEffs = _talentSkillActionVo.tar_eff;
             if (tarEffs != null && tarEffs.Length > 0)
@@ -1201,9 +1201,9 @@ namespace com.u3d.bases.controller
                 if (CheckTrumpRate(custSpecVoList[i].rate))
                 {
                     Singleton<BuffMode>.Instance.AddBuff((uint)custSpecVoList[i].intArg1, (uint)custSpecVoList[i].intArg2, display, false, MeController.Me, 0);
-                    Vector3 temp = display.Controller.transform.position;
-                    temp.y = display.BoxCollider.size.y + temp.y;
-                    HeadInfoItemManager.Instance.ShowHeadInfo(custSpecVoList[i].strArg, ColorConst.FIGHT_SHENGMING, temp, 4,
+                    Vector3 headPos = display.Controller.transform.position;
+                    headPos.y = display.BoxCollider.size.y + headPos.y;
+                    HeadInfoItemManager.Instance.ShowHeadInfo(custSpecVoList[i].strArg, ColorConst.FIGHT_SHENGMING, headPos, 4,
                     HeadInfoItemType.TypePetTalentHp, 2, 36);
                 }
             }
@@ -1328,9 +1328,9 @@ namespace com.u3d.bases.controller
                     effect.NeedCache = true;
                     EffectMgr.Instance.CreateSkillEffect(effect, false);
                 }
-                Vector3 temp = _petDisplay.Controller.transform.position;
-                temp.y = _petDisplay.BoxCollider.size.y + temp.y;
-                HeadInfoItemManager.Instance.ShowHeadInfo(LanguageManager.GetWord("TrumpTalentSkillController_1200"), ColorConst.FIGHT_SHENGMING, temp, 4,
+                Vector3 headPos = _petDisplay.Controller.transform.position;
+                headPos.y = _petDisplay.BoxCollider.size.y + headPos.y;
+                HeadInfoItemManager.Instance.ShowHeadInfo(LanguageManager.GetWord("TrumpTalentSkillController_1200"), ColorConst.FIGHT_SHENGMING, headPos, 4,
                     HeadInfoItemType.TypePetTalentHp, 2, 36);
                 damageList.Clear();
                 // On synced maps, other players' clients show the burst visuals and text but apply
@@ -1400,9 +1400,9 @@ namespace com.u3d.bases.controller
 
                     Singleton<BuffMode>.Instance.AddBuff((uint)custSpecVo.intArg1, (uint)custSpecVo.intArg2, _petDisplay, false, MeController.Me, 0);
 
-                    Vector3 temp = _petDisplay.Controller.transform.position;
-                    temp.y = _petDisplay.BoxCollider.size.y + temp.y;
-                    HeadInfoItemManager.Instance.ShowHeadInfo(LanguageManager.GetWord("TrumpTalentSkillController_1300"), ColorConst.FIGHT_SHENGMING, temp, 4,
+                    Vector3 headPos = _petDisplay.Controller.transform.position;
+                    headPos.y = _petDisplay.BoxCollider.size.y + headPos.y;
+                    HeadInfoItemManager.Instance.ShowHeadInfo(LanguageManager.GetWord("TrumpTalentSkillController_1300"), ColorConst.FIGHT_SHENGMING, headPos, 4,
                         HeadInfoItemType.TypeNormal, 2, 36);
                 }
                 if (Time.time <= custSpecVo.effectTime && custSpecVo.value > 0 && cutHp > 0)
@@ -1417,8 +1417,8 @@ namespace com.u3d.bases.controller
                     {
                         _trumpVo.CurHp = _trumpVo.Hp;
                     }
-                    Vector3 temp = _petDisplay.Controller.transform.position;
-                    temp.y = _petDisplay.BoxCollider.size.y + temp.y;
+                    Vector3 headPos = _petDisplay.Controller.transform.position;
+                    headPos.y = _petDisplay.BoxCollider.size.y + headPos.y;
                     HeadInfoItemManager.Instance.ShowHeadInfoByTarget(_petDisplay, HeadInfoItemType.HP, "+" + dec, 1,
                         4, 2f, 1f, 32, false, false, 0, false);
                 }
@@ -1446,9 +1446,9 @@ namespace com.u3d.bases.controller
 
                     Singleton<BuffMode>.Instance.AddBuff((uint)custSpecVo.intArg1, (uint)custSpecVo.intArg2, _petDisplay, false, attackDisplay, 0);
 
-                    Vector3 temp = _petDisplay.Controller.transform.position;
-                    temp.y = _petDisplay.BoxCollider.size.y + temp.y;
-                    HeadInfoItemManager.Instance.ShowHeadInfo(LanguageManager.GetWord("TrumpTalentSkillController_1500"), ColorConst.FIGHT_SHENGMING, temp, 4,
+                    Vector3 headPos = _petDisplay.Controller.transform.position;
+                    headPos.y = _petDisplay.BoxCollider.size.y + headPos.y;
+                    HeadInfoItemManager.Instance.ShowHeadInfo(LanguageManager.GetWord("TrumpTalentSkillController_1500"), ColorConst.FIGHT_SHENGMING, headPos, 4,
                         HeadInfoItemType.TypePetTalentMp, 2, 36);
                 }
             }
@@ -1515,27 +1515,27 @@ namespace com.u3d.bases.controller
         /// </summary>
         public static bool CheckShowCrit(TrumpVo trumpVo, ActionDisplay enemyDisplay, ulong cutHp)
         {
-            Vector3 temp;
+            Vector3 headPos;
             if (trumpVo.poisonHurt > 0)
             {
-                temp = enemyDisplay.Controller.transform.position;
-                temp.y = enemyDisplay.BoxCollider.size.y + temp.y;
-                HeadInfoItemManager.Instance.ShowHeadInfo(LanguageManager.GetWord("TrumpTalentSkillController_1600") + trumpVo.poisonHurt, ColorConst.FIGHT_SHENGMING, temp, 4,
+                headPos = enemyDisplay.Controller.transform.position;
+                headPos.y = enemyDisplay.BoxCollider.size.y + headPos.y;
+                HeadInfoItemManager.Instance.ShowHeadInfo(LanguageManager.GetWord("TrumpTalentSkillController_1600") + trumpVo.poisonHurt, ColorConst.FIGHT_SHENGMING, headPos, 4,
                     HeadInfoItemType.TypePetTalentHp, 2, 36);
                 trumpVo.poisonHurt = 0;
             }
             if (trumpVo.critType > 0)
             {
-                temp = enemyDisplay.Controller.transform.position;
-                temp.y = enemyDisplay.BoxCollider.size.y + temp.y;
+                headPos = enemyDisplay.Controller.transform.position;
+                headPos.y = enemyDisplay.BoxCollider.size.y + headPos.y;
                 if (trumpVo.critType == 1)
                 {
-                    HeadInfoItemManager.Instance.ShowHeadInfo(LanguageManager.GetWord("TrumpTalentSkillController_1700") + cutHp, ColorConst.FIGHT_BAOJI, temp, 4,
+                    HeadInfoItemManager.Instance.ShowHeadInfo(LanguageManager.GetWord("TrumpTalentSkillController_1700") + cutHp, ColorConst.FIGHT_BAOJI, headPos, 4,
                         HeadInfoItemType.TypePetTalentHp, 2, 36);
                 }
                 else
                 {
-                    HeadInfoItemManager.Instance.ShowHeadInfo(LanguageManager.GetWord("TrumpTalentSkillController_1800") + cutHp, ColorConst.FIGHT_BAOJI, temp, 4,
+                    HeadInfoItemManager.Instance.ShowHeadInfo(LanguageManager.GetWord("TrumpTalentSkillController_1800") + cutHp, ColorConst.FIGHT_BAOJI, headPos, 4,
                         HeadInfoItemType.TypePetTalentHp, 2, 36);
                 }
                 return true;
@@ -1660,11 +1660,11 @@ namespace com.u3d.bases.controller
                     _trumpVo.attackByHurt = addAtt;
                     if (oldAdd > 0)
                     {
-                        Vector3 temp = transform.position;
-                        temp.y = (MeController.Me as PetDisplay).BoxCollider.size.y + temp.y;
-                        HeadInfoItemManager.Instance.ShowHeadInfo(LanguageManager.GetWord("TrumpTalentSkillController_1900"), ColorConst.FIGHT_SHENGMING, temp, 4,
+                        Vector3 headPos = transform.position;
+                        headPos.y = (MeController.Me as PetDisplay).BoxCollider.size.y + headPos.y;
+                        HeadInfoItemManager.Instance.ShowHeadInfo(LanguageManager.GetWord("TrumpTalentSkillController_1900"), ColorConst.FIGHT_SHENGMING, headPos, 4,
                             HeadInfoItemType.TypePetTalentHp, 2, 36);
-                        HeadInfoItemManager.Instance.ShowHeadInfo(LanguageManager.GetWord("TrumpTalentSkillController_2000")+oldAdd, Color.cyan, temp, 2,
+                        HeadInfoItemManager.Instance.ShowHeadInfo(LanguageManager.GetWord("TrumpTalentSkillController_2000")+oldAdd, Color.cyan, headPos, 2,
                             HeadInfoItemType.TypePetTalentHp, 2, 36);
                     }
                 }
