@@ -355,14 +355,14 @@ namespace com.u3d.bases.display.character
             }
         }
         /// <summary>灵宠模型加载完毕</summary>
-        private void PetLoadCallBack(BaseDisplay temp)
+        private void PetLoadCallBack(BaseDisplay loadedDisplay)
         {
-            TrumpVo trumpVo = (TrumpVo)temp.GetVo();
+            TrumpVo trumpVo = (TrumpVo)loadedDisplay.GetVo();
             float modelRadio = trumpVo.SysTrump.model_radio / 100.0f;
-            temp.GoBase.transform.localScale = new Vector3(modelRadio, modelRadio, modelRadio);
-            temp.GoBase.transform.rotation = this.GoBase.transform.rotation;
+            loadedDisplay.GoBase.transform.localScale = new Vector3(modelRadio, modelRadio, modelRadio);
+            loadedDisplay.GoBase.transform.rotation = this.GoBase.transform.rotation;
 
-            PetDisplay petDisplay = temp as PetDisplay;
+            PetDisplay petDisplay = loadedDisplay as PetDisplay;
 
             BoxCollider boxCollider = petDisplay.BoxCollider;
 
@@ -370,7 +370,7 @@ namespace com.u3d.bases.display.character
             {//自己没有决定权，就不要创文字了
                 if (trumpVo.SysTrump.title >= 4)
                 {
-                    GameObject name = NGUITools.AddChild(temp.Controller.gameObject);
+                    GameObject name = NGUITools.AddChild(loadedDisplay.Controller.gameObject);
                     name.name = "name";
 
                     Transform target = name.transform;
@@ -391,7 +391,7 @@ namespace com.u3d.bases.display.character
                     //加入宠物跟随UI
                     GameObject PetHealth = HudView.Instance.AddHeadInfo(target);
 
-                    temp.Controller.GoName = goName;
+                    loadedDisplay.Controller.GoName = goName;
                 }
             }
 
@@ -400,15 +400,15 @@ namespace com.u3d.bases.display.character
             {
                 if (MapControl.isCityMap)
                 {
-                    temp.GoBase.SetActive(false);
-                    if (temp.Controller.GoName != null)
+                    loadedDisplay.GoBase.SetActive(false);
+                    if (loadedDisplay.Controller.GoName != null)
                     {
-                        temp.Controller.SetGoNameVisible(false);
+                        loadedDisplay.Controller.SetGoNameVisible(false);
                     }
                 }
                 else
                 {
-                    temp.GoCloth.SetActive(false);
+                    loadedDisplay.GoCloth.SetActive(false);
                 }
             }
             GameObject pivot = NGUITools.AddChild(petDisplay.Controller.gameObject);
@@ -437,7 +437,7 @@ namespace com.u3d.bases.display.character
                 }
             }
             //死亡UI
-            GameObject PetDeath = NGUITools.AddChild(temp.Controller.gameObject);
+            GameObject PetDeath = NGUITools.AddChild(loadedDisplay.Controller.gameObject);
             PetDeath.name = "PetDeathFollow";
             PetDeath.transform.localPosition = new Vector3(0, bodyDis, 0);
             GameObject goPetDeath = HudView.Instance.AddPetDeathHead(PetDeath.transform);
@@ -469,7 +469,7 @@ namespace com.u3d.bases.display.character
 
             if (MapParser.Instance.isPetFightMap)
             {
-                TrumpFightHelpClass.Instance.PetCreateOver(temp);
+                TrumpFightHelpClass.Instance.PetCreateOver(loadedDisplay);
             }
         }
         public void ReloadTrumpGoName()
@@ -812,7 +812,7 @@ namespace com.u3d.bases.display.character
             }
         }
         /// <summary>挂机特效创建完毕</summary>
-        private void MeditationEffect(GameObject obj)
+        private void MeditationEffect(GameObject effectObject)
         {
             // An effect created earlier is cleared first, so at most one is kept.
             if (goMeditation != null)
@@ -821,7 +821,7 @@ namespace com.u3d.bases.display.character
                 goMeditation = null;
             }
 
-            goMeditation = obj.GetComponent<EffectControler>();
+            goMeditation = effectObject.GetComponent<EffectControler>();
 
             // Meditation may have ended, or the player been disposed, while the effect loaded. In
             // that case the new effect is cleared at once.
