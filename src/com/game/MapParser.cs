@@ -694,35 +694,35 @@ namespace com.game
             string textContent = text.text;
             // Each non-empty line is "name:x,y,z,rx,ry,rz,sx,sy,sz"; lines shorter than 4
             // characters are skipped, and a line with fewer fields would throw during the parse.
-            string[] vec = textContent.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] lines = textContent.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
 
-            foreach (var item in vec)
+            foreach (var line in lines)
             {
-                if (item.Length < 4) continue;
-                string[] vec2 = item.Split(new char[] { ':' });
+                if (line.Length < 4) continue;
+                string[] parts = line.Split(new char[] { ':' });
 
-                string mesName = vec2[0];
-                string[] mesVecs = StringUtils.GetValueListFromString(vec2[1], ',');
+                string mesName = parts[0];
+                string[] mesVecs = StringUtils.GetValueListFromString(parts[1], ',');
 
                 string effName = "Effect/Map/" + mesName + ".assetbundle";
-                AssetManager.Instance.LoadAsset<GameObject>(effName, (GameObject obj) =>
+                AssetManager.Instance.LoadAsset<GameObject>(effName, (GameObject effectPrefab) =>
                 {
 
-                    if (obj == null) return;
+                    if (effectPrefab == null) return;
                     if (mapId != MapId) return;
 
                     Vector3 inPos = new Vector3(float.Parse(mesVecs[0]), float.Parse(mesVecs[1]), float.Parse(mesVecs[2]));
                     Vector3 inRotation = new Vector3(float.Parse(mesVecs[3]), float.Parse(mesVecs[4]), float.Parse(mesVecs[5]));
                     Vector3 inScale = new Vector3(float.Parse(mesVecs[6]), float.Parse(mesVecs[7]), float.Parse(mesVecs[8]));
-                    GameObject temp = GameObject.Instantiate(obj) as GameObject;
+                    GameObject effectObject = GameObject.Instantiate(effectPrefab) as GameObject;
                     // The effect is kept inactive while it is parented and placed, then turned on
                     // already in position.
-                    temp.SetActive(false);
-                    temp.transform.parent = FarLayer1;
-                    temp.transform.localPosition = inPos;
-                    temp.transform.localEulerAngles = inRotation;
-                    temp.transform.localScale = inScale;
-                    temp.SetActive(true);
+                    effectObject.SetActive(false);
+                    effectObject.transform.parent = FarLayer1;
+                    effectObject.transform.localPosition = inPos;
+                    effectObject.transform.localEulerAngles = inRotation;
+                    effectObject.transform.localScale = inScale;
+                    effectObject.SetActive(true);
 
                 });
             }
