@@ -1349,12 +1349,12 @@ namespace com.u3d.bases.controller
                     Vector3 positionInEnemyCoord = transform.InverseTransformPoint(nearestEnemy.Controller.transform.position);
                     if (skillController.WarnSkillData != null && skillController.WarnSkillData.Count > _aiIndex && skillController.WarnSkillData[_aiIndex] != null)
                     {
-                        SkillWarnData temp = skillController.WarnSkillData[_aiIndex];
+                        SkillWarnData warnData = skillController.WarnSkillData[_aiIndex];
                         _isWarning = true;
                         // The index is copied because _aiIndex is advanced below before the
                         // warning callback runs.
                         int cacheIndex = _aiIndex;
-                        EffectMgr.Instance.CreateMainEffect(temp.effectId, MeController.transform.position, true, delegate
+                        EffectMgr.Instance.CreateMainEffect(warnData.effectId, MeController.transform.position, true, delegate
                         {
                             bool hasThis = false;
                             try
@@ -1370,10 +1370,10 @@ namespace com.u3d.bases.controller
                             }
                             _isWarning = false;
                             MeVo.instance.DataUpdate((int)NoticeConstant.MeVoFilter.WarningChanged);
-                        }, true, temp.warnTime, 0, delegate (GameObject gameObject)
+                        }, true, warnData.warnTime, 0, delegate (GameObject warnEffect)
                         {
-                            gameObject.transform.rotation = MeController.transform.rotation;
-                            gameObject.transform.localScale = new Vector3(temp.scaleX * modelRadio, 1, temp.scaleZ * modelRadio);
+                            warnEffect.transform.rotation = MeController.transform.rotation;
+                            warnEffect.transform.localScale = new Vector3(warnData.scaleX * modelRadio, 1, warnData.scaleZ * modelRadio);
                         }, false, true);
                         MeVo.instance.DataUpdate((int)NoticeConstant.MeVoFilter.SkillWarning);
                     }
@@ -1431,9 +1431,9 @@ namespace com.u3d.bases.controller
                     MeController.StopWalk(true);
                     if (skillController.WarnSkillData != null && skillController.WarnSkillData.Count > skillController.MinCDIndex && skillController.WarnSkillData[skillController.MinCDIndex] != null)
                     {
-                        SkillWarnData temp = skillController.WarnSkillData[skillController.MinCDIndex];
+                        SkillWarnData warnData = skillController.WarnSkillData[skillController.MinCDIndex];
                         _isWarning = true;
-                        EffectMgr.Instance.CreateMainEffect(temp.effectId, MeController.transform.position, true, delegate
+                        EffectMgr.Instance.CreateMainEffect(warnData.effectId, MeController.transform.position, true, delegate
                         {
 
                             bool hasThis = false;
@@ -1449,10 +1449,10 @@ namespace com.u3d.bases.controller
                             }
                             _isWarning = false;
                             MeVo.instance.DataUpdate((int)NoticeConstant.MeVoFilter.WarningChanged);
-                        }, true, temp.warnTime, 0, delegate (GameObject gameObject)
+                        }, true, warnData.warnTime, 0, delegate (GameObject warnEffect)
                         {
-                            gameObject.transform.rotation = MeController.transform.rotation;
-                            gameObject.transform.localScale = new Vector3(temp.scaleX * modelRadio, 1, temp.scaleZ * modelRadio);
+                            warnEffect.transform.rotation = MeController.transform.rotation;
+                            warnEffect.transform.localScale = new Vector3(warnData.scaleX * modelRadio, 1, warnData.scaleZ * modelRadio);
                         }, false, true);
                         MeVo.instance.DataUpdate((int)NoticeConstant.MeVoFilter.SkillWarning);
                     }
@@ -1537,10 +1537,10 @@ namespace com.u3d.bases.controller
                     MeVo.instance.DataUpdate((int)NoticeConstant.MeVoFilter.WarningChanged);
                 };
                 Effect.EffectCallback newCb = isReal ? cb : cb2;
-                EffectMgr.Instance.CreateMainEffect(warnData.effectId, MeController.transform.position, true, newCb, true, warnData.warnTime, 0, delegate (GameObject gameObject)
+                EffectMgr.Instance.CreateMainEffect(warnData.effectId, MeController.transform.position, true, newCb, true, warnData.warnTime, 0, delegate (GameObject warnEffect)
                 {
-                    gameObject.transform.rotation = MeController.transform.rotation;
-                    gameObject.transform.localScale = new Vector3(warnData.scaleX * modelRadio, 1, warnData.scaleZ * modelRadio);
+                    warnEffect.transform.rotation = MeController.transform.rotation;
+                    warnEffect.transform.localScale = new Vector3(warnData.scaleX * modelRadio, 1, warnData.scaleZ * modelRadio);
                 }, false, true);
                 MeVo.instance.DataUpdate((int)NoticeConstant.MeVoFilter.SkillWarning);
             }
@@ -1589,10 +1589,10 @@ namespace com.u3d.bases.controller
                     Vector3 positionInEnemyCoord = transform.InverseTransformPoint(nearestEnemy.Controller.transform.position);
                     if (skillController.WarnSkillData != null && skillController.WarnSkillData.Count > skillController.MinCDIndex && skillController.WarnSkillData[skillController.MinCDIndex] != null)
                     {
-                        SkillWarnData temp = skillController.WarnSkillData[skillController.MinCDIndex];
+                        SkillWarnData warnData = skillController.WarnSkillData[skillController.MinCDIndex];
                         _isWarning = true;
                         int cacheIndex = skillController.MinCDIndex;
-                        EffectMgr.Instance.CreateMainEffect(temp.effectId, MeController.transform.position, true, delegate
+                        EffectMgr.Instance.CreateMainEffect(warnData.effectId, MeController.transform.position, true, delegate
                         {
                             if (!_meEnemyVo.isNoUseSkill())
                             {
@@ -1600,10 +1600,10 @@ namespace com.u3d.bases.controller
                             }
                             _isWarning = false;
                             MeVo.instance.DataUpdate((int)NoticeConstant.MeVoFilter.WarningChanged);
-                        }, true, temp.warnTime, 0, delegate (GameObject gameObject)
+                        }, true, warnData.warnTime, 0, delegate (GameObject warnEffect)
                         {
-                            gameObject.transform.rotation = MeController.transform.rotation;
-                            gameObject.transform.localScale = new Vector3(temp.scaleX * modelRadio, 1, temp.scaleZ * modelRadio);
+                            warnEffect.transform.rotation = MeController.transform.rotation;
+                            warnEffect.transform.localScale = new Vector3(warnData.scaleX * modelRadio, 1, warnData.scaleZ * modelRadio);
                         }, false, true);
                         MeVo.instance.DataUpdate((int)NoticeConstant.MeVoFilter.SkillWarning);
 
@@ -1674,11 +1674,11 @@ namespace com.u3d.bases.controller
                         Vector3 positionInEnemyCoord = transform.InverseTransformPoint(nearestEnemy.Controller.transform.position);
                         if (skillController.WarnSkillData != null && skillController.WarnSkillData.Count > i && skillController.WarnSkillData[i] != null)
                         {
-                            SkillWarnData temp = skillController.WarnSkillData[i];
+                            SkillWarnData warnData = skillController.WarnSkillData[i];
 
                             _isWarning = true;
                             int cacheIndex = i;
-                            EffectMgr.Instance.CreateMainEffect(temp.effectId, MeController.transform.position, true, delegate
+                            EffectMgr.Instance.CreateMainEffect(warnData.effectId, MeController.transform.position, true, delegate
                             {
                                 if (!_meEnemyVo.isNoUseSkill())
                                 {
@@ -1686,10 +1686,10 @@ namespace com.u3d.bases.controller
                                 }
                                 _isWarning = false;
                                 MeVo.instance.DataUpdate((int)NoticeConstant.MeVoFilter.WarningChanged);
-                            }, true, temp.warnTime, 0, delegate (GameObject gameObject)
+                            }, true, warnData.warnTime, 0, delegate (GameObject warnEffect)
                             {
-                                gameObject.transform.rotation = MeController.transform.rotation;
-                                gameObject.transform.localScale = new Vector3(temp.scaleX * modelRadio, 1, temp.scaleZ * modelRadio);
+                                warnEffect.transform.rotation = MeController.transform.rotation;
+                                warnEffect.transform.localScale = new Vector3(warnData.scaleX * modelRadio, 1, warnData.scaleZ * modelRadio);
                             }, false, true);
                             MeVo.instance.DataUpdate((int)NoticeConstant.MeVoFilter.SkillWarning);
                         }
