@@ -182,10 +182,10 @@ namespace com.u3d.bases.display.character
 				yield break;	
 			}
 			
-			var temp = Vo as MonsterVo;
-			temp.Controller = Controller as ActionControler;
+			var monsterVo = Vo as MonsterVo;
+			monsterVo.Controller = Controller as ActionControler;
 			// Subscribed last, so MyDataUpdate only runs once every controller exists.
-			temp.DataUpdatedHandler += new BaseRoleVo.MeMonsterDataUpateHandler(MyDataUpdate);
+			monsterVo.DataUpdatedHandler += new BaseRoleVo.MeMonsterDataUpateHandler(MyDataUpdate);
 		}
 		
 		/// <summary>
@@ -285,10 +285,10 @@ namespace com.u3d.bases.display.character
 			
 			// Height of the collider's top above the pivot, in world units. For example, center 1,
 			// size 2 and scale 1.5 give (1 + 1) * 1.5 = 3.
-			var temp = (BoxCollider.center.y + BoxCollider.size.y/2f)*GoCloth.transform.localScale.y;
+			var bodyHeight = (BoxCollider.center.y + BoxCollider.size.y/2f)*GoCloth.transform.localScale.y;
 			
 			Vector3 p = GoCloth.gameObject.transform.position;
-			p.y += temp;
+			p.y += bodyHeight;
 			p = target.gameCamera.WorldToViewportPoint(p);
 			target.transform.position = target.uiCamera.ViewportToWorldPoint(p);
 			p = target.transform.localPosition;
@@ -340,12 +340,12 @@ namespace com.u3d.bases.display.character
 				}
 				// Lines are separated by '|' and empty entries are dropped. The integer
 				// Random.Range excludes its maximum, so every index can be picked.
-				string[] str = MonsterVo.idle_speak.Split(spl,System.StringSplitOptions.RemoveEmptyEntries); 
-				string word = str[0];
+				string[] words = MonsterVo.idle_speak.Split(spl,System.StringSplitOptions.RemoveEmptyEntries); 
+				string word = words[0];
 				
-				if(str.Length > 1)
+				if(words.Length > 1)
 				{
-					word = str[Random.Range(0,str.Length)];
+					word = words[Random.Range(0,words.Length)];
 				}
 				
 				if(word == "0")
@@ -381,12 +381,12 @@ namespace com.u3d.bases.display.character
 			}
 			_hasSpeakAttackWord = true;
 			
-			string[] str = MonsterVo.fight_speak.Split(spl,System.StringSplitOptions.RemoveEmptyEntries); 
-			string word = str[0];
+			string[] words = MonsterVo.fight_speak.Split(spl,System.StringSplitOptions.RemoveEmptyEntries); 
+			string word = words[0];
 			
-			if(str.Length > 1)
+			if(words.Length > 1)
 			{
-				word = str[Random.Range(0,str.Length)];
+				word = words[Random.Range(0,words.Length)];
 			}
 			
 			if(word == "0")
