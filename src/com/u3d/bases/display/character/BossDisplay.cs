@@ -832,12 +832,12 @@ namespace com.u3d.bases.display.character
 		    int y = (int) (vo.Y * MapProxy.X_CHANGE_TO_TILE);
 
 		    bool isSame = false;
-		    IList<PlayerDisplay> list= AppMap.Instance.playerList;
-		    foreach (PlayerDisplay var in list)
+		    IList<PlayerDisplay> players= AppMap.Instance.playerList;
+		    foreach (PlayerDisplay player in players)
 		    {
-			    if (var != display && var.Controller != null)
+			    if (player != display && player.Controller != null)
 			    {
-				    Vector3 pos = var.Controller.transform.position;
+				    Vector3 pos = player.Controller.transform.position;
 				    // Only players standing at exactly the same world coordinates count as
 				    // overlapping; players nearby on the same tile are ignored.
 				    if (pos.x != vo.X || pos.z != vo.Y) continue;
