@@ -277,9 +277,9 @@ namespace com.u3d.bases.display.controler
                     // The effect is not registered here. It is added to buffEffDic only when
                     // LoadBuffEffect runs from the load callback.
                     EffectMgr.Instance.CreateMainFollowEffect(vo.effect.ToString(), target, offset,
-                        false, null, (gameobj) =>
+                        false, null, (effectObject) =>
                         {
-                            LoadBuffEffect(gameobj, buffID);
+                            LoadBuffEffect(effectObject, buffID);
                         }, true, false, !vo.can_turn);
                 }
             }
@@ -308,7 +308,7 @@ namespace com.u3d.bases.display.controler
             return vo;
         }
 
-       public  void LoadBuffEffect(UnityEngine.GameObject obj, uint buffID)
+       public  void LoadBuffEffect(UnityEngine.GameObject effectObject, uint buffID)
         {
             // A leftover entry for this buff is cleared before the new object is stored. Without
             // this, Add below would throw on a duplicate key when the same buff is added, removed
@@ -330,17 +330,17 @@ namespace com.u3d.bases.display.controler
             // This keeps stale effects out of the dictionary.
             if (isDisposed || vo.GetBuffForBuffId(buffID) == null)
             {
-                EffectControler eff = obj.GetComponent<EffectControler>();
+                EffectControler eff = effectObject.GetComponent<EffectControler>();
                 if (eff != null)
                 {
                     eff.Clear(true);
                 }
                 return;
             }
-            buffEffDic.Add(buffID, obj);
+            buffEffDic.Add(buffID, effectObject);
             if (isHide)
             {
-                obj.SetActive(false);
+                effectObject.SetActive(false);
             }
             
         }
@@ -431,11 +431,11 @@ namespace com.u3d.bases.display.controler
 
         public void DisposeBuffEffect()
         {
-            foreach (UnityEngine.GameObject obj in buffEffDic.Values)
+            foreach (UnityEngine.GameObject effectObject in buffEffDic.Values)
             {
-                if (obj != null)
+                if (effectObject != null)
                 {
-                    EffectControler eff = obj.GetComponent<EffectControler>();
+                    EffectControler eff = effectObject.GetComponent<EffectControler>();
                     if (eff != null)
                         eff.Clear(true);
                 }
@@ -520,11 +520,11 @@ namespace com.u3d.bases.display.controler
                         float runawayRange = int.Parse(strbs[5]) / 1000.0f;
                         float runawayrTime = int.Parse(strbs[6]) / 1000.0f;
                         EffectMgr.Instance.CreateMainEffect(strbs[1], sourcePositon, true, null,
-                            true, 0, 0, (obj) =>
+                            true, 0, 0, (effectObject) =>
                             {
-                                if (obj != null)
+                                if (effectObject != null)
                                 {
-                                    EffectControler eff = obj.GetComponent<EffectControler>();
+                                    EffectControler eff = effectObject.GetComponent<EffectControler>();
                                     if (eff != null)
                                     {
                                         eff.Effect.SkillController = AppMap.Instance.me.Controller.SkillController;
