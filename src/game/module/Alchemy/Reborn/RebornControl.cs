@@ -88,10 +88,10 @@ namespace game.module.Alchemy.Reborn
             // on it.
             if (Singleton<RoleMode>.Instance.equipList.Contains(g2) && !Singleton<RoleMode>.Instance.equipList.Contains(g1))  
             {
-                PGoods b = g2.DeepCopy();
-                b.equip[0].appraiseAttr = currGoods.equip[0].appraiseAttr;
-                b.equip[0].holyAppraiseAttr = currGoods.equip[0].holyAppraiseAttr;
-                currGoods = b;
+                PGoods g2Copy = g2.DeepCopy();
+                g2Copy.equip[0].appraiseAttr = currGoods.equip[0].appraiseAttr;
+                g2Copy.equip[0].holyAppraiseAttr = currGoods.equip[0].holyAppraiseAttr;
+                currGoods = g2Copy;
             }  
             
         
@@ -102,8 +102,8 @@ namespace game.module.Alchemy.Reborn
             Dictionary<uint, object> dic_trans = BaseDataMgr.instance.GetDicByType<SysEquipTrans>();
             if(GoodsConst.IsEquipRebornItem(g2.goodsId)) 
             {
-                bool b = uint.TryParse(num, out n);
-                if (!b) n = 1;
+                bool isParsed = uint.TryParse(num, out n);
+                if (!isParsed) n = 1;
             }
 
             // Each GetRebornExp value includes one extra point and a single 1 is subtracted; for
