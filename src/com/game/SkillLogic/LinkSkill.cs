@@ -174,10 +174,10 @@ namespace com.game.SkillLogic
             ld.actionDisplay = ad;
             this.linkActionDisplays.Add(ld);
             // The effect may arrive after its link has already been dropped.
-            effect.CreatedCallback = delegate(GameObject obj) { 
+            effect.CreatedCallback = delegate(GameObject effectObject) { 
                 // A failed load gives back the slot and forgets the link, so the target can be
                 // picked again.
-                if(obj == null)
+                if(effectObject == null)
                 {
                     curNum--;
                     if(this.linkActionDisplays.Contains(ld))
@@ -191,20 +191,20 @@ namespace com.game.SkillLogic
                 // discarded and the slot is released.
                 if(this.linkActionDisplays.Contains(ld))
                 {
-                    ld.effectObj = obj;
+                    ld.effectObj = effectObject;
                 }
                 else
                 {
-                    EffectControler efControler = obj.GetComponent<EffectControler>();
+                    EffectControler efControler = effectObject.GetComponent<EffectControler>();
                     if (efControler != null)
                     {
                         efControler.Clear(true);
                     }
                     else
                     {
-                        if (obj != null)
+                        if (effectObject != null)
                         {
-                            UnityEngine.Object.Destroy(obj);
+                            UnityEngine.Object.Destroy(effectObject);
                         }
                     }
                     curNum--;
