@@ -68,16 +68,16 @@ namespace com.game.Public.Hud
             // to 2.4.
             startPosition.y += target.BoxCollider.size.y * (yRatio + UnityEngine.Random.Range(-0.2f, 0.2f));
             string prefix = GetColorPrefix(target, type, signBit, isMe);
-            StringPlus str = ConvertToColorStr(val, prefix);
+            StringPlus colorText = ConvertToColorStr(val, prefix);
             if (isCrit)
             {
                 //暴击立马显示无排队
                 HeadInfoItem headInfo = HeadInfoItemPool.Instance.GetInfoItem();
 
-                headInfo.SetValue(new HeadInfoItemVO(str, startPosition, dir, type, totalShowTime, labelSize,isCrit));
+                headInfo.SetValue(new HeadInfoItemVO(colorText, startPosition, dir, type, totalShowTime, labelSize,isCrit));
                 return;
             }
-            itemQueue.Enqueue(new HeadInfoItemVO(str, startPosition, dir, type, totalShowTime, labelSize,isCrit));
+            itemQueue.Enqueue(new HeadInfoItemVO(colorText, startPosition, dir, type, totalShowTime, labelSize,isCrit));
         }
         public void ShowElemHeadInfoByTarget(ActionDisplay target, PropertyConst elemType, string val, float totalShowTime = 2f, float yRatio = 1, bool isMe = false)
         {
@@ -95,9 +95,9 @@ namespace com.game.Public.Hud
             startPosition.y += target.BoxCollider.size.y * (yRatio);
             // signBit -1 makes Attr and HP take their negative colour; the other types ignore it.
             string colorPrefix = GetColorPrefix(target, type, -1, isMe);
-            StringPlus str = ConvertToColorStr(val, colorPrefix);
+            StringPlus colorText = ConvertToColorStr(val, colorPrefix);
             // The type prefix goes once before the whole coloured text, not before each character.
-            itemQueue.Enqueue(new HeadInfoItemVO(prefix + str, startPosition, 101, type, totalShowTime, 32));
+            itemQueue.Enqueue(new HeadInfoItemVO(prefix + colorText, startPosition, 101, type, totalShowTime, 32));
         }
 
         /// <summary>
@@ -140,7 +140,7 @@ namespace com.game.Public.Hud
             /// <returns></returns>
             public StringPlus ConvertToColorStr(string val, string colorPrefix)
         {
-            StringPlus str = (string.Empty);
+            StringPlus colorText = (string.Empty);
             // Every non-space character gets its own colour prefix, so "1 2" with "3_" becomes
             // "3_13_2". An empty val gives an empty result; a null val throws.
             for (int j = 0; j < val.Length; j++)
@@ -150,10 +150,10 @@ namespace com.game.Public.Hud
                 {
                     continue;
                 }
-                str += colorPrefix;
-                str += c;
+                colorText += colorPrefix;
+                colorText += c;
             }
-            return str;
+            return colorText;
         }
 
         /// <summary>
