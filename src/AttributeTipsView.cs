@@ -290,11 +290,11 @@ public class AttributeTipsView : BaseView<AttributeTipsView>
             GameObject item = null;
             // An inactive label is reused before a new clone is made, so the pool only grows to
             // the number of labels on screen at once.
-            foreach (GameObject obj in this.msgObjs)
+            foreach (GameObject msgObject in this.msgObjs)
             {
-                if (!obj.activeInHierarchy)
+                if (!msgObject.activeInHierarchy)
                 {
-                    item = obj;
+                    item = msgObject;
                     break;
                 }
 
