@@ -111,19 +111,19 @@ namespace com.game.Public.UICommon
         }
         
         /// <summary>
-        /// Copies obj as a sibling under the same parent with the same local position, rotation and
+        /// Copies source as a sibling under the same parent with the same local position, rotation and
         /// scale. The clone keeps Unity's "(Clone)" name until the caller renames it.
         /// </summary>
-        public static GameObject CloneObj(Transform obj)
+        public static GameObject CloneObj(Transform source)
         {
-            GameObject o = GameObject.Instantiate(obj.gameObject, obj.localPosition, obj.localRotation) as GameObject;
+            GameObject clone = GameObject.Instantiate(source.gameObject, source.localPosition, source.localRotation) as GameObject;
             // Assigning transform.parent keeps the world transform, so the local values are
             // applied again below to match the source.
-            o.transform.parent = obj.parent;
-            o.transform.localPosition = obj.localPosition;
-            o.transform.localRotation = obj.localRotation;
-            o.transform.localScale = obj.localScale;
-            return o;
+            clone.transform.parent = source.parent;
+            clone.transform.localPosition = source.localPosition;
+            clone.transform.localRotation = source.localRotation;
+            clone.transform.localScale = source.localScale;
+            return clone;
         }
 
         /// <summary>
