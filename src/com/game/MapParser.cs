@@ -589,14 +589,14 @@ namespace com.game
 
 
 
-	        SysMapVo mapVo1 = BaseDataMgr.instance.GetMapVo(_mapId);
-	        SysMapVo mapVo2 = BaseDataMgr.instance.GetMapVo(mapId);
+	        SysMapVo oldMapVo = BaseDataMgr.instance.GetMapVo(_mapId);
+	        SysMapVo newMapVo = BaseDataMgr.instance.GetMapVo(mapId);
 
 	        // Moving between two city maps counts as a special change and shows the waiting view
-	        // instead of the loading screen; mapVo1 is null on the first load, when the saved id
+	        // instead of the loading screen; oldMapVo is null on the first load, when the saved id
 	        // is 0.
-	        if (mapVo1 != null && mapVo1.type == mapVo2.type &&
-	            mapVo1.type == (int) eMapType.CITY)
+	        if (oldMapVo != null && oldMapVo.type == newMapVo.type &&
+	            oldMapVo.type == (int) eMapType.CITY)
 	        {
 		        IsSpecialChangeMapType = true;
 	        }
