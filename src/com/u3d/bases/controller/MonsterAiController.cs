@@ -1638,7 +1638,7 @@ namespace com.u3d.bases.controller
             Vector3 me = MeController.transform.position;
             Vector3 enemyPoint = nearestEnemy.Controller.transform.position;
             SysSkillBaseVo conditionSkillData = null;
-            SysSkillActionVo conditionSkillData2 = null;
+            SysSkillActionVo conditionActionData = null;
             float minDistance = 0;
             for (int i = 0; i < skillController.LearnedSkillList.Count; i++)
             {
@@ -1719,7 +1719,7 @@ namespace com.u3d.bases.controller
                         {
                             minDistance = atkRange;
                             conditionSkillData = damage.skillVo;
-                            conditionSkillData2 = damage.actionVo;
+                            conditionActionData = damage.actionVo;
                         }
                     }
                 }
