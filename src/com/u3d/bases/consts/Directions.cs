@@ -106,11 +106,11 @@ namespace com.u3d.bases.consts
         /// </summary>
         public static float Angle_180(Vector2 from, Vector2 to)
         {
-            Vector3 v3 = Vector3.zero;
+            Vector3 cross = Vector3.zero;
             Vector3 fromVector = new Vector3(from.x, from.y, 0);
             Vector3 toVector = new Vector3(to.x, to.y, 0);
-            v3 = Vector3.Cross(fromVector, toVector);
-            if (v3.z > 0)
+            cross = Vector3.Cross(fromVector, toVector);
+            if (cross.z > 0)
             {
                 return Vector2.Angle(from, to);
             }
