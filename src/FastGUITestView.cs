@@ -43,15 +43,14 @@ public class FastGUITestView : BaseView<FastGUITestView>
 
     private void initClick() 
     {
-        // The handler is bound to btn_hc even though it is named for btn_zlbb.
-        btn_hc.onClick = onzlbbClick;
+        btn_hc.onClick = onhcClick;
     }
 
     private void initTextLanguage()
     {
     }
 
-    private void onzlbbClick(GameObject go) 
+    private void onhcClick(GameObject go) 
     {
         Debug.Log("dssssssssssssssssssssssssssssssssssssssssssssssssssssssss");
 
