@@ -641,19 +641,19 @@ namespace com.game
         //取活的怪
         public int GetLiveMonsterNum()
         {
-            int ret = 0;
+            int liveCount = 0;
             // Only the regular monster list is counted, so gatherable monsters are never included.
-            foreach (var o in monsterList)
+            foreach (var display in monsterList)
             {
-                if (o != null && o.Monster!=null)
+                if (display != null && display.Monster!=null)
                 {
-                    if (o.Monster.CurHp>0)
+                    if (display.Monster.CurHp>0)
                     {
-                        ret++;
+                        liveCount++;
                     }
                 }
             }
-            return ret;
+            return liveCount;
         }
     }
 }
