@@ -1261,19 +1261,19 @@ namespace com.u3d.bases.display.character
             float localAngleInY = GoBase.transform.localEulerAngles.y;
             int[] dirArray = new int[9] { 5, 2, 7, 3, 8, 4, 6, 1, 5 };
             float angle = 0;
-            float temp = 22.5f;
+            float sectorWidth = 22.5f;
             // The loop does not break, but the sectors do not overlap, so at most one index
             // matches. Angles of 360 or more leave dir at 0.
             for (int i = 0; i < dirArray.Length; i++)
             {
                 if (i != 0)
                 {
-                    temp = 45;
+                    sectorWidth = 45;
                 }
 
                 if (localAngleInY >= angle)
                 {
-                    angle += temp;
+                    angle += sectorWidth;
                     if (localAngleInY < angle)
                     {
                         dir = dirArray[i];
