@@ -172,7 +172,7 @@ public class AttributeTipsView : BaseView<AttributeTipsView>
         ShowAttributeTips(PropertyConst.def_m, (int)(MeVo.instance.DefM - DefM));
         ShowAttributeTips(PropertyConst.def_re, (int)(MeVo.instance.DefRe - DefRe));
         ShowAttributeTips(PropertyConst.hit, (int)(MeVo.instance.Hit - Hit));
-        ShowAttributeTips(PropertyConst.dodge, (int)(MeVo.instance.Dodge - (int)Dodge));
+        ShowAttributeTips(PropertyConst.dodge, MeVo.instance.Dodge - (int)Dodge);
         ShowAttributeTips(PropertyConst.crit, (int)(MeVo.instance.Crit - Crit));
         ShowAttributeTips(PropertyConst.flex, (int)(MeVo.instance.Flex - Flex));
         ShowAttributeTips(PropertyConst.def_thunder, (int)(MeVo.instance.DefThunder - DefThunder));
@@ -290,11 +290,11 @@ public class AttributeTipsView : BaseView<AttributeTipsView>
             GameObject item = null;
             // An inactive label is reused before a new clone is made, so the pool only grows to
             // the number of labels on screen at once.
-            foreach (GameObject obj in this.msgObjs)
+            foreach (GameObject msgObject in this.msgObjs)
             {
-                if (!obj.activeInHierarchy)
+                if (!msgObject.activeInHierarchy)
                 {
-                    item = obj;
+                    item = msgObject;
                     break;
                 }
 
@@ -313,20 +313,20 @@ public class AttributeTipsView : BaseView<AttributeTipsView>
         }
         for (int i = 0; i < this.msgObjs.Count; i++)
         {
-            GameObject obj = this.msgObjs[i];
-            if (obj.activeInHierarchy)
+            GameObject msgObject = this.msgObjs[i];
+            if (msgObject.activeInHierarchy)
             {
                 over = false;
-                Vector3 localPos = obj.transform.localPosition;
+                Vector3 localPos = msgObject.transform.localPosition;
                 // Each frame the label rises 1.4 units and fades by 0.03, so it is hidden after
                 // about 34 frames.
                 localPos.y += 1.4f;
-                obj.transform.localPosition = localPos;
-                UILabel label = obj.GetComponent<UILabel>();
+                msgObject.transform.localPosition = localPos;
+                UILabel label = msgObject.GetComponent<UILabel>();
                 float alpha = (label.alpha -= 0.03f);
                 if (alpha <= 0f)
                 {
-                    obj.SetActive(false);
+                    msgObject.SetActive(false);
                 }
 
             }
@@ -381,9 +381,9 @@ public class AttributeTipsView : BaseView<AttributeTipsView>
                     // 303, 304, 305.
                     for (int i = 0; i < 30; i++)
                     {
-                        double n = Math.Pow(10.0, (double)i);
-                        ulong aa = (ulong)((double)Math.Abs(this.addZl) / n);
-                        ulong bb = (ulong)((double)this.tempAddZl / n);
+                        double n = Math.Pow(10.0, i);
+                        ulong aa = (ulong)(Math.Abs(this.addZl) / n);
+                        ulong bb = (ulong)(this.tempAddZl / n);
                         // The loop stops at the first power of ten that is above both numbers.
                         if (aa == 0uL && bb == 0uL)
                         {
@@ -393,17 +393,17 @@ public class AttributeTipsView : BaseView<AttributeTipsView>
                         bb %= 10uL;
                         if (aa == bb)
                         {
-                            a += (ulong)((double)aa * n);
+                            a += (ulong)(aa * n);
                         }
                         else
                         {
                             if (aa > bb)
                             {
-                                a += (ulong)((double)(bb + 1uL) * n);
+                                a += (ulong)((bb + 1uL) * n);
                             }
                             else
                             {
-                                a += (ulong)((double)(bb - 1uL) * n);
+                                a += (ulong)((bb - 1uL) * n);
                             }
 
                         }
@@ -411,7 +411,7 @@ public class AttributeTipsView : BaseView<AttributeTipsView>
                     }
                     this.tempAddZl = (long)a;
                     this.zhanli.text = s + this.tempAddZl;
-                    if ((long)Math.Abs(this.addZl) == this.tempAddZl)
+                    if (Math.Abs(this.addZl) == this.tempAddZl)
                     {
                         this.overTime = Time.time + 1f;
                     }

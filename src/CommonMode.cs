@@ -38,8 +38,8 @@ public class CommonMode : BaseMode<CommonMode>
             else
             {
                 item = Singleton<MallMode>.Instance.GetPLimitgoods(2, 400027);
-                bool flag = item != null;
-                Singleton<FastBuyView>.Instance.Open(400027, flag ? item.count : ((uint)0), flag ? item.price : ((uint)0), StoreShopConst.MoneyType.Diamond, o => Singleton<MallMode>.Instance.ApplyBuyGoods(2, 400, o), 0);
+                bool hasItem = item != null;
+                Singleton<FastBuyView>.Instance.Open(400027, hasItem ? item.count : ((uint)0), hasItem ? item.price : ((uint)0), StoreShopConst.MoneyType.Diamond, o => Singleton<MallMode>.Instance.ApplyBuyGoods(2, 400, o), 0);
             }
         }
         else
@@ -118,16 +118,16 @@ public class CommonMode : BaseMode<CommonMode>
 
     public TweenPlay GetOpenViewAlphaTween(GameObject gameObject)
     {
-        TweenAlpha component = NGUITools.FindInChild<TweenAlpha>(gameObject, null);
+        TweenAlpha alphaTween = NGUITools.FindInChild<TweenAlpha>(gameObject, null);
         // An existing tween keeps its own settings; only a newly added one fades alpha 0 to 1 over
         // 0.5 s.
-        if (component == null)
+        if (alphaTween == null)
         {
-            component = gameObject.AddComponent<TweenAlpha>();
-            component.duration = 0.5f;
-            component.from = 0;
-            component.to = 1;
-            component.method = (UITweener.Method)7;
+            alphaTween = gameObject.AddComponent<TweenAlpha>();
+            alphaTween.duration = 0.5f;
+            alphaTween.from = 0;
+            alphaTween.to = 1;
+            alphaTween.method = (UITweener.Method)7;
         }
         TweenPlay play = NGUITools.FindInChild<TweenPlay>(gameObject, null);
         if (play == null)
@@ -142,12 +142,12 @@ public class CommonMode : BaseMode<CommonMode>
     /// </summary>
     public float GetfloatMinValue(float value)
     {
-        float num = 1f;
+        float result = 1f;
         if (value > 1f)
         {
-            num = value;
+            result = value;
         }
-        return num;
+        return result;
     }
 
     /// <summary>

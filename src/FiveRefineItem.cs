@@ -116,8 +116,8 @@ public class FiveRefineItem : MonoBehaviour
 		{
 			return;
 		}
-		SysMapVo dataById = BaseDataMgr.instance.GetDataById<SysMapVo>(RefineVo.mapid);
-		lab_name.text = dataById.name;
+		SysMapVo mapVo = BaseDataMgr.instance.GetDataById<SysMapVo>(RefineVo.mapid);
+		lab_name.text = mapVo.name;
 		// Fill is wave / waveSum, e.g. wave 2 of 4 gives 0.5; a waveSum of 0 yields an infinite or
 		// NaN value.
 		sldWave.value = (float)RefineVo.wave * 1f / (float)RefineVo.waveSum;
@@ -135,9 +135,9 @@ public class FiveRefineItem : MonoBehaviour
 		}
 		else
 		{
-			SysMapVo dataById2 = BaseDataMgr.instance.GetDataById<SysMapVo>(preInfo.mapid);
+			SysMapVo preMapVo = BaseDataMgr.instance.GetDataById<SysMapVo>(preInfo.mapid);
             this.lab_desc.SetActive(true);
-            this.lab_desc.text = LanguageManager.GetWord("FiveRefineItem_400") + dataById2.name + LanguageManager.GetWord("FiveRefineItem_500");
+            this.lab_desc.text = LanguageManager.GetWord("FiveRefineItem_400") + preMapVo.name + LanguageManager.GetWord("FiveRefineItem_500");
 		}
 		// A wave above waveSum means every wave is cleared, so both buttons stay disabled.
 		if (RefineVo.wave > RefineVo.waveSum)
@@ -193,14 +193,14 @@ public class FiveRefineItem : MonoBehaviour
 		int childCount = starList.transform.childCount;
 		for (int i = 0; i < childCount; i++)
 		{
-			UISprite component = starList.transform.GetChild(i).GetComponent<UISprite>();
+			UISprite starSprite = starList.transform.GetChild(i).GetComponent<UISprite>();
 			if (i < star)
 			{
-				component.spriteName = "star04";
+				starSprite.spriteName = "star04";
 			}
 			else
 			{
-				component.spriteName = "star03";
+				starSprite.spriteName = "star03";
 			}
 		}
 	}
@@ -232,14 +232,14 @@ public class FiveRefineItem : MonoBehaviour
 			display.GoBase.transform.localPosition = Vector3.zero;
 			// Scale is the per-stage factor times model_radio percent, e.g. 120 with model_radio
 			// 50 gives 60.
-			float num = Singleton<FiveRefineMode>.Instance.RefineMonsterScales[RefineIndex];
-			display.GoBase.transform.localScale = new Vector3(num, num, num) * model_radio * 0.01f;
+			float stageScale = Singleton<FiveRefineMode>.Instance.RefineMonsterScales[RefineIndex];
+			display.GoBase.transform.localScale = new Vector3(stageScale, stageScale, stageScale) * model_radio * 0.01f;
 			display.ChangeDire(3);
 			// The AI controller is removed so the preview monster stays still.
-			MonsterAiController component = display.Controller.gameObject.GetComponent<MonsterAiController>();
-			if (null != component)
+			MonsterAiController aiController = display.Controller.gameObject.GetComponent<MonsterAiController>();
+			if (null != aiController)
 			{
-				UnityEngine.Object.Destroy(component);
+				UnityEngine.Object.Destroy(aiController);
 			}
 			if (RefineVo.waveSum < RefineVo.wave)
 			{
@@ -258,10 +258,10 @@ public class FiveRefineItem : MonoBehaviour
 		{
 			// Models are shown only while the card is within 0.4 of the viewport centre
 			// horizontally, so off-screen cards in the scroll list hide theirs.
-			float num = uiCamera.WorldToViewportPoint(base.transform.position).x - 0.5f;
+			float centreOffset = uiCamera.WorldToViewportPoint(base.transform.position).x - 0.5f;
 			if (display != null && display.GoBase != null)
 			{
-				display.GoBase.SetActive(num >= -0.4f && num <= 0.4f);
+				display.GoBase.SetActive(centreOffset >= -0.4f && centreOffset <= 0.4f);
 			}
 		}
 	}

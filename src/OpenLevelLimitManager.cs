@@ -15,11 +15,11 @@ public class OpenLevelLimitManager : MonoBehaviour
 	public static bool checkLeveByGuideLimitID(int id, int playerLevel)
 	{
 		bool result = false;
-		SysGuideLimitVo dataById = BaseDataMgr.instance.GetDataById<SysGuideLimitVo>((uint)id);
-		if (dataById != null && dataById.ID == id && playerLevel < dataById.lvl)
+		SysGuideLimitVo limitVo = BaseDataMgr.instance.GetDataById<SysGuideLimitVo>((uint)id);
+		if (limitVo != null && limitVo.ID == id && playerLevel < limitVo.lvl)
 		{
 			result = true;
-			string word = LanguageManager.GetWord("OpenLevelLimitManager.levelLimit", string.Empty + dataById.lvl);
+			string word = LanguageManager.GetWord("OpenLevelLimitManager.levelLimit", string.Empty + limitVo.lvl);
 			MessageManager.ShowError(word);
 		}
 		return result;
@@ -27,27 +27,27 @@ public class OpenLevelLimitManager : MonoBehaviour
 
 	public static bool CheckOpenState(long id, bool isShowTips = false)
 	{
-		bool flag = false;
-		SysGuideLimitVo dataById = BaseDataMgr.instance.GetDataById<SysGuideLimitVo>((uint)id);
-		if (dataById != null && dataById.ID == id && com.game.vo.MeVo.instance.Level < dataById.lvl)
+		bool locked = false;
+		SysGuideLimitVo limitVo = BaseDataMgr.instance.GetDataById<SysGuideLimitVo>((uint)id);
+		if (limitVo != null && limitVo.ID == id && com.game.vo.MeVo.instance.Level < limitVo.lvl)
 		{
-			flag = true;
+			locked = true;
 			if (isShowTips)
 			{
-				string word = LanguageManager.GetWord("OpenLevelLimitManager.levelLimit", string.Empty + dataById.lvl);
+				string word = LanguageManager.GetWord("OpenLevelLimitManager.levelLimit", string.Empty + limitVo.lvl);
 				MessageManager.ShowError(word);
 			}
 		}
 		// True means open; a missing row or a mismatched ID counts as open.
-		return !flag;
+		return !locked;
 	}
 
 	public static int GetOpenLevel(int id)
 	{
-		SysGuideLimitVo dataById = BaseDataMgr.instance.GetDataById<SysGuideLimitVo>((uint)id);
-		if (dataById != null && dataById.ID == id)
+		SysGuideLimitVo limitVo = BaseDataMgr.instance.GetDataById<SysGuideLimitVo>((uint)id);
+		if (limitVo != null && limitVo.ID == id)
 		{
-			return dataById.lvl;
+			return limitVo.lvl;
 		}
 		// No matching row gives 0.
 		return 0;

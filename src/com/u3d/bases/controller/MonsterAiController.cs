@@ -182,7 +182,7 @@ namespace com.u3d.bases.controller
                 // Only applies when the player's fight power is below the map's expected capacity.
                 // Modify is the shortfall as a percent of that capacity, divided by influence. For
                 // example, capacity 10000, player 8000 and influence 4 give 20% / 4 = 5.
-                float modify = ((float)(-delta) / (float)monsterFight) * 100f / influence;
+                float modify = ((float)(-delta) / monsterFight) * 100f / influence;
                 // Modify is capped at 10, so attack-interval cut and speed gain are each at most
                 // 10 * rate / 100.
                 if (modify > 10)
@@ -254,10 +254,10 @@ namespace com.u3d.bases.controller
                     lastHps[i] = (int)_meEnemyVo.Hp;
                     // HP step per roll. For example, 2500 with max HP 40000 gives a roll every
                     // 10000 HP lost.
-                    dropHps[i] = (int)((double)goods_normals[i * gap] * (double)lastHps[i] / 10000);
-                    dropIds[i] = (int)goods_normals[i * gap + 1];
-                    dropNums[i] = (int)goods_normals[i * gap + 2];
-                    dropRates[i] = (int)goods_normals[i * gap + 3];
+                    dropHps[i] = (int)((double)goods_normals[i * gap] * lastHps[i] / 10000);
+                    dropIds[i] = goods_normals[i * gap + 1];
+                    dropNums[i] = goods_normals[i * gap + 2];
+                    dropRates[i] = goods_normals[i * gap + 3];
                 }
                 dropItems = new Dictionary<int, uint>();
             }
@@ -840,17 +840,17 @@ namespace com.u3d.bases.controller
                             // p lies in 0 to total-1 and the running totals are strictly greater,
                             // so a match is always found when the weights are positive.
                             int p = UnityEngine.Random.Range(0, _totalProbability);
-                            bool flag = false;
+                            bool selected = false;
                             for (int i = 0; i < _probability.Length; i++)
                             {
                                 if (p < _probability[i])
                                 {
                                     _aiIndex = i;
-                                    flag = true;
+                                    selected = true;
                                     break;
                                 }
                             }
-                            if (flag == false)
+                            if (selected == false)
                             {
                                 Debug.LogError("Monster AI_PROBABILITY not select one!!!");
                                 _aiIndex = 0;
@@ -1079,12 +1079,12 @@ namespace com.u3d.bases.controller
         {
             behaviour.Clear();
             //判断哪些AI的条件被达成
-            bool flag = false;
+            bool conditionMet = false;
             string key = string.Empty;
             uint[] behaviourRaw = new uint[2] { 0, 0 };
             foreach (uint[] aiVO in aiList)
             {
-                if (flag) break;
+                if (conditionMet) break;
                 //生成一个键,标记已经使用过的ai,以免再次激活
                 foreach (uint id in aiVO)
                 {
@@ -1103,14 +1103,14 @@ namespace com.u3d.bases.controller
                     case ExtAiCondition.Hp:
                         // The param is in 1/10000 of max HP. For example, 3000 fires at or below
                         // 30% HP.
-                        if (_meEnemyVo.CurHp <= (((float)aiVO[1] * 0.0001f) * _meEnemyVo.Hp))
+                        if (_meEnemyVo.CurHp <= ((aiVO[1] * 0.0001f) * _meEnemyVo.Hp))
                         {
-                            flag = true;
+                            conditionMet = true;
                         }
                         break;
                 }
             }
-            if (flag)
+            if (conditionMet)
             {
                 aiListActived[key] = true;
                 behaviour = new List<uint>();
@@ -1349,12 +1349,12 @@ namespace com.u3d.bases.controller
                     Vector3 positionInEnemyCoord = transform.InverseTransformPoint(nearestEnemy.Controller.transform.position);
                     if (skillController.WarnSkillData != null && skillController.WarnSkillData.Count > _aiIndex && skillController.WarnSkillData[_aiIndex] != null)
                     {
-                        SkillWarnData temp = skillController.WarnSkillData[_aiIndex];
+                        SkillWarnData warnData = skillController.WarnSkillData[_aiIndex];
                         _isWarning = true;
                         // The index is copied because _aiIndex is advanced below before the
                         // warning callback runs.
                         int cacheIndex = _aiIndex;
-                        EffectMgr.Instance.CreateMainEffect(temp.effectId, MeController.transform.position, true, delegate
+                        EffectMgr.Instance.CreateMainEffect(warnData.effectId, MeController.transform.position, true, delegate
                         {
                             bool hasThis = false;
                             try
@@ -1370,10 +1370,10 @@ namespace com.u3d.bases.controller
                             }
                             _isWarning = false;
                             MeVo.instance.DataUpdate((int)NoticeConstant.MeVoFilter.WarningChanged);
-                        }, true, temp.warnTime, 0, delegate (GameObject gameObject)
+                        }, true, warnData.warnTime, 0, delegate (GameObject warnEffect)
                         {
-                            gameObject.transform.rotation = MeController.transform.rotation;
-                            gameObject.transform.localScale = new Vector3(temp.scaleX * modelRadio, 1, temp.scaleZ * modelRadio);
+                            warnEffect.transform.rotation = MeController.transform.rotation;
+                            warnEffect.transform.localScale = new Vector3(warnData.scaleX * modelRadio, 1, warnData.scaleZ * modelRadio);
                         }, false, true);
                         MeVo.instance.DataUpdate((int)NoticeConstant.MeVoFilter.SkillWarning);
                     }
@@ -1431,9 +1431,9 @@ namespace com.u3d.bases.controller
                     MeController.StopWalk(true);
                     if (skillController.WarnSkillData != null && skillController.WarnSkillData.Count > skillController.MinCDIndex && skillController.WarnSkillData[skillController.MinCDIndex] != null)
                     {
-                        SkillWarnData temp = skillController.WarnSkillData[skillController.MinCDIndex];
+                        SkillWarnData warnData = skillController.WarnSkillData[skillController.MinCDIndex];
                         _isWarning = true;
-                        EffectMgr.Instance.CreateMainEffect(temp.effectId, MeController.transform.position, true, delegate
+                        EffectMgr.Instance.CreateMainEffect(warnData.effectId, MeController.transform.position, true, delegate
                         {
 
                             bool hasThis = false;
@@ -1449,10 +1449,10 @@ namespace com.u3d.bases.controller
                             }
                             _isWarning = false;
                             MeVo.instance.DataUpdate((int)NoticeConstant.MeVoFilter.WarningChanged);
-                        }, true, temp.warnTime, 0, delegate (GameObject gameObject)
+                        }, true, warnData.warnTime, 0, delegate (GameObject warnEffect)
                         {
-                            gameObject.transform.rotation = MeController.transform.rotation;
-                            gameObject.transform.localScale = new Vector3(temp.scaleX * modelRadio, 1, temp.scaleZ * modelRadio);
+                            warnEffect.transform.rotation = MeController.transform.rotation;
+                            warnEffect.transform.localScale = new Vector3(warnData.scaleX * modelRadio, 1, warnData.scaleZ * modelRadio);
                         }, false, true);
                         MeVo.instance.DataUpdate((int)NoticeConstant.MeVoFilter.SkillWarning);
                     }
@@ -1537,10 +1537,10 @@ namespace com.u3d.bases.controller
                     MeVo.instance.DataUpdate((int)NoticeConstant.MeVoFilter.WarningChanged);
                 };
                 Effect.EffectCallback newCb = isReal ? cb : cb2;
-                EffectMgr.Instance.CreateMainEffect(warnData.effectId, MeController.transform.position, true, newCb, true, warnData.warnTime, 0, delegate (GameObject gameObject)
+                EffectMgr.Instance.CreateMainEffect(warnData.effectId, MeController.transform.position, true, newCb, true, warnData.warnTime, 0, delegate (GameObject warnEffect)
                 {
-                    gameObject.transform.rotation = MeController.transform.rotation;
-                    gameObject.transform.localScale = new Vector3(warnData.scaleX * modelRadio, 1, warnData.scaleZ * modelRadio);
+                    warnEffect.transform.rotation = MeController.transform.rotation;
+                    warnEffect.transform.localScale = new Vector3(warnData.scaleX * modelRadio, 1, warnData.scaleZ * modelRadio);
                 }, false, true);
                 MeVo.instance.DataUpdate((int)NoticeConstant.MeVoFilter.SkillWarning);
             }
@@ -1589,10 +1589,10 @@ namespace com.u3d.bases.controller
                     Vector3 positionInEnemyCoord = transform.InverseTransformPoint(nearestEnemy.Controller.transform.position);
                     if (skillController.WarnSkillData != null && skillController.WarnSkillData.Count > skillController.MinCDIndex && skillController.WarnSkillData[skillController.MinCDIndex] != null)
                     {
-                        SkillWarnData temp = skillController.WarnSkillData[skillController.MinCDIndex];
+                        SkillWarnData warnData = skillController.WarnSkillData[skillController.MinCDIndex];
                         _isWarning = true;
                         int cacheIndex = skillController.MinCDIndex;
-                        EffectMgr.Instance.CreateMainEffect(temp.effectId, MeController.transform.position, true, delegate
+                        EffectMgr.Instance.CreateMainEffect(warnData.effectId, MeController.transform.position, true, delegate
                         {
                             if (!_meEnemyVo.isNoUseSkill())
                             {
@@ -1600,10 +1600,10 @@ namespace com.u3d.bases.controller
                             }
                             _isWarning = false;
                             MeVo.instance.DataUpdate((int)NoticeConstant.MeVoFilter.WarningChanged);
-                        }, true, temp.warnTime, 0, delegate (GameObject gameObject)
+                        }, true, warnData.warnTime, 0, delegate (GameObject warnEffect)
                         {
-                            gameObject.transform.rotation = MeController.transform.rotation;
-                            gameObject.transform.localScale = new Vector3(temp.scaleX * modelRadio, 1, temp.scaleZ * modelRadio);
+                            warnEffect.transform.rotation = MeController.transform.rotation;
+                            warnEffect.transform.localScale = new Vector3(warnData.scaleX * modelRadio, 1, warnData.scaleZ * modelRadio);
                         }, false, true);
                         MeVo.instance.DataUpdate((int)NoticeConstant.MeVoFilter.SkillWarning);
 
@@ -1638,7 +1638,7 @@ namespace com.u3d.bases.controller
             Vector3 me = MeController.transform.position;
             Vector3 enemyPoint = nearestEnemy.Controller.transform.position;
             SysSkillBaseVo conditionSkillData = null;
-            SysSkillActionVo conditionSkillData2 = null;
+            SysSkillActionVo conditionActionData = null;
             float minDistance = 0;
             for (int i = 0; i < skillController.LearnedSkillList.Count; i++)
             {
@@ -1674,11 +1674,11 @@ namespace com.u3d.bases.controller
                         Vector3 positionInEnemyCoord = transform.InverseTransformPoint(nearestEnemy.Controller.transform.position);
                         if (skillController.WarnSkillData != null && skillController.WarnSkillData.Count > i && skillController.WarnSkillData[i] != null)
                         {
-                            SkillWarnData temp = skillController.WarnSkillData[i];
+                            SkillWarnData warnData = skillController.WarnSkillData[i];
 
                             _isWarning = true;
                             int cacheIndex = i;
-                            EffectMgr.Instance.CreateMainEffect(temp.effectId, MeController.transform.position, true, delegate
+                            EffectMgr.Instance.CreateMainEffect(warnData.effectId, MeController.transform.position, true, delegate
                             {
                                 if (!_meEnemyVo.isNoUseSkill())
                                 {
@@ -1686,10 +1686,10 @@ namespace com.u3d.bases.controller
                                 }
                                 _isWarning = false;
                                 MeVo.instance.DataUpdate((int)NoticeConstant.MeVoFilter.WarningChanged);
-                            }, true, temp.warnTime, 0, delegate (GameObject gameObject)
+                            }, true, warnData.warnTime, 0, delegate (GameObject warnEffect)
                             {
-                                gameObject.transform.rotation = MeController.transform.rotation;
-                                gameObject.transform.localScale = new Vector3(temp.scaleX * modelRadio, 1, temp.scaleZ * modelRadio);
+                                warnEffect.transform.rotation = MeController.transform.rotation;
+                                warnEffect.transform.localScale = new Vector3(warnData.scaleX * modelRadio, 1, warnData.scaleZ * modelRadio);
                             }, false, true);
                             MeVo.instance.DataUpdate((int)NoticeConstant.MeVoFilter.SkillWarning);
                         }
@@ -1719,7 +1719,7 @@ namespace com.u3d.bases.controller
                         {
                             minDistance = atkRange;
                             conditionSkillData = damage.skillVo;
-                            conditionSkillData2 = damage.actionVo;
+                            conditionActionData = damage.actionVo;
                         }
                     }
                 }

@@ -105,7 +105,7 @@ namespace com.u3d.bases.display.character
 			int[] speeds = (GetVo() as MonsterVo).MonsterVO.speed;
 			(Controller as ActionControler).ChangeSpeed(speeds[0]);
 			if(speeds[1]>0)
-				(Controller as ActionControler).SetMoveAvartarSpeed((float)speeds[0]/(float)speeds[1]);
+				(Controller as ActionControler).SetMoveAvartarSpeed((float)speeds[0]/speeds[1]);
 
 			//2
 			yield return 0;
@@ -182,10 +182,10 @@ namespace com.u3d.bases.display.character
 				yield break;	
 			}
 			
-			var temp = Vo as MonsterVo;
-			temp.Controller = Controller as ActionControler;
+			var monsterVo = Vo as MonsterVo;
+			monsterVo.Controller = Controller as ActionControler;
 			// Subscribed last, so MyDataUpdate only runs once every controller exists.
-			temp.DataUpdatedHandler += new BaseRoleVo.MeMonsterDataUpateHandler(MyDataUpdate);
+			monsterVo.DataUpdatedHandler += new BaseRoleVo.MeMonsterDataUpateHandler(MyDataUpdate);
 		}
 		
 		/// <summary>
@@ -203,7 +203,7 @@ namespace com.u3d.bases.display.character
 				if (_healthSlider != null) {
 					MonsterVo mVo = Vo as MonsterVo;
 					// Health fraction, e.g. 250 of 1000 HP gives 0.25.
-					_healthSlider.value = (float)mVo.CurHp/(float)mVo.Hp;
+					_healthSlider.value = (float)mVo.CurHp/mVo.Hp;
 					// At zero HP the whole bar container is hidden and the 5-second timer below is
 					// never started.
 					if(mVo.CurHp == 0){//血条层级
@@ -249,7 +249,7 @@ namespace com.u3d.bases.display.character
 			_healthSlider = healthView.FindInChild<UISlider> ("health");
 			var monsterVo = Vo as MonsterVo;
 			if (monsterVo != null) {
-				_healthSlider.value = (float)monsterVo.CurHp / (float)monsterVo.Hp;
+				_healthSlider.value = (float)monsterVo.CurHp / monsterVo.Hp;
 			}
 			
 			var followTarget = healthView.GetComponent<UIFollowTarget> ();
@@ -285,10 +285,10 @@ namespace com.u3d.bases.display.character
 			
 			// Height of the collider's top above the pivot, in world units. For example, center 1,
 			// size 2 and scale 1.5 give (1 + 1) * 1.5 = 3.
-			var temp = (BoxCollider.center.y + BoxCollider.size.y/2f)*GoCloth.transform.localScale.y;
+			var bodyHeight = (BoxCollider.center.y + BoxCollider.size.y/2f)*GoCloth.transform.localScale.y;
 			
 			Vector3 p = GoCloth.gameObject.transform.position;
-			p.y += temp;
+			p.y += bodyHeight;
 			p = target.gameCamera.WorldToViewportPoint(p);
 			target.transform.position = target.uiCamera.ViewportToWorldPoint(p);
 			p = target.transform.localPosition;
@@ -340,12 +340,12 @@ namespace com.u3d.bases.display.character
 				}
 				// Lines are separated by '|' and empty entries are dropped. The integer
 				// Random.Range excludes its maximum, so every index can be picked.
-				string[] str = MonsterVo.idle_speak.Split(spl,System.StringSplitOptions.RemoveEmptyEntries); 
-				string word = str[0];
+				string[] words = MonsterVo.idle_speak.Split(spl,System.StringSplitOptions.RemoveEmptyEntries); 
+				string word = words[0];
 				
-				if(str.Length > 1)
+				if(words.Length > 1)
 				{
-					word = str[Random.Range(0,str.Length)];
+					word = words[Random.Range(0,words.Length)];
 				}
 				
 				if(word == "0")
@@ -381,12 +381,12 @@ namespace com.u3d.bases.display.character
 			}
 			_hasSpeakAttackWord = true;
 			
-			string[] str = MonsterVo.fight_speak.Split(spl,System.StringSplitOptions.RemoveEmptyEntries); 
-			string word = str[0];
+			string[] words = MonsterVo.fight_speak.Split(spl,System.StringSplitOptions.RemoveEmptyEntries); 
+			string word = words[0];
 			
-			if(str.Length > 1)
+			if(words.Length > 1)
 			{
-				word = str[Random.Range(0,str.Length)];
+				word = words[Random.Range(0,words.Length)];
 			}
 			
 			if(word == "0")

@@ -259,17 +259,17 @@ namespace com.u3d.bases.display.character
             DisposePets();
 
             var vo = this.GetMeVoByType<PlayerVo>();
-            var list = vo.lingBaoList;
+            var lingBaoList = vo.lingBaoList;
             // The buffer is cleared on every vo before its pet is rebuilt. When the list is empty,
             // no pet callback will fire, so the summon notice is sent here instead.
-            for (int i = 0, max = list.Count; i < max; i++)
+            for (int i = 0, max = lingBaoList.Count; i < max; i++)
             {
-                var lingBaoVo = list[i];
+                var lingBaoVo = lingBaoList[i];
                 lingBaoVo.Buffer = null;
                 ResetPet(lingBaoVo, target);
             }
 
-            if (list.Count == 0)
+            if (lingBaoList.Count == 0)
                 NotifyPetSummon();
         }
         public void ResetPet(TrumpVo vo, Transform target = null)
@@ -355,14 +355,14 @@ namespace com.u3d.bases.display.character
             }
         }
         /// <summary>灵宠模型加载完毕</summary>
-        private void PetLoadCallBack(BaseDisplay temp)
+        private void PetLoadCallBack(BaseDisplay loadedDisplay)
         {
-            TrumpVo trumpVo = (TrumpVo)temp.GetVo();
+            TrumpVo trumpVo = (TrumpVo)loadedDisplay.GetVo();
             float modelRadio = trumpVo.SysTrump.model_radio / 100.0f;
-            temp.GoBase.transform.localScale = new Vector3(modelRadio, modelRadio, modelRadio);
-            temp.GoBase.transform.rotation = this.GoBase.transform.rotation;
+            loadedDisplay.GoBase.transform.localScale = new Vector3(modelRadio, modelRadio, modelRadio);
+            loadedDisplay.GoBase.transform.rotation = this.GoBase.transform.rotation;
 
-            PetDisplay petDisplay = temp as PetDisplay;
+            PetDisplay petDisplay = loadedDisplay as PetDisplay;
 
             BoxCollider boxCollider = petDisplay.BoxCollider;
 
@@ -370,7 +370,7 @@ namespace com.u3d.bases.display.character
             {//自己没有决定权，就不要创文字了
                 if (trumpVo.SysTrump.title >= 4)
                 {
-                    GameObject name = NGUITools.AddChild(temp.Controller.gameObject);
+                    GameObject name = NGUITools.AddChild(loadedDisplay.Controller.gameObject);
                     name.name = "name";
 
                     Transform target = name.transform;
@@ -391,7 +391,7 @@ namespace com.u3d.bases.display.character
                     //加入宠物跟随UI
                     GameObject PetHealth = HudView.Instance.AddHeadInfo(target);
 
-                    temp.Controller.GoName = goName;
+                    loadedDisplay.Controller.GoName = goName;
                 }
             }
 
@@ -400,28 +400,28 @@ namespace com.u3d.bases.display.character
             {
                 if (MapControl.isCityMap)
                 {
-                    temp.GoBase.SetActive(false);
-                    if (temp.Controller.GoName != null)
+                    loadedDisplay.GoBase.SetActive(false);
+                    if (loadedDisplay.Controller.GoName != null)
                     {
-                        temp.Controller.SetGoNameVisible(false);
+                        loadedDisplay.Controller.SetGoNameVisible(false);
                     }
                 }
                 else
                 {
-                    temp.GoCloth.SetActive(false);
+                    loadedDisplay.GoCloth.SetActive(false);
                 }
             }
-            GameObject obj = NGUITools.AddChild(petDisplay.Controller.gameObject);
+            GameObject pivot = NGUITools.AddChild(petDisplay.Controller.gameObject);
             // Height of the top of the collider in world-scaled units. The speech and health pivot
             // sits 0.3 above it, while the death marker sits at exactly this height.
             float bodyDis = (boxCollider.center.y + boxCollider.size.y / 2) * petDisplay.GoCloth.transform.localScale.y;
-            obj.transform.localPosition = new Vector3(0, bodyDis + 0.3f, 0);
-            obj.name = "pivot";
+            pivot.transform.localPosition = new Vector3(0, bodyDis + 0.3f, 0);
+            pivot.name = "pivot";
             var ActionController = petDisplay.Controller as com.u3d.bases.display.controler.ActionControler;
 
             if (ActionController != null)
             {
-                GameObject goBossMsg = HudView.Instance.AddItem("msg", obj.transform, com.game.module.hud.HudView.Type.Pet, 18, new Vector3());
+                GameObject goBossMsg = HudView.Instance.AddItem("msg", pivot.transform, com.game.module.hud.HudView.Type.Pet, 18, new Vector3());
                 ActionController.GoBossMsg = goBossMsg;
                 petDisplay.InitSpeakView(goBossMsg);
 
@@ -430,14 +430,14 @@ namespace com.u3d.bases.display.character
                 // where it is never hidden.
                 if (MapParser.Instance.MapVo.type != 1 && trumpVo.MasterVo.Id != MeVo.instance.Id || MapParser.Instance.IsZiFuFight)
                 {
-                    GameObject goHealth = HudView.Instance.AddItem("health", obj.transform, com.game.module.hud.HudView.Type.Pet, 18, new Vector3());
+                    GameObject goHealth = HudView.Instance.AddItem("health", pivot.transform, com.game.module.hud.HudView.Type.Pet, 18, new Vector3());
                     petDisplay.InitHealthView(goHealth);
                     ActionController.GoHealth = goHealth;
                     petDisplay.SetHealthNeedHide(MapParser.Instance.IsZiFuFight ? false : true);
                 }
             }
             //死亡UI
-            GameObject PetDeath = NGUITools.AddChild(temp.Controller.gameObject);
+            GameObject PetDeath = NGUITools.AddChild(loadedDisplay.Controller.gameObject);
             PetDeath.name = "PetDeathFollow";
             PetDeath.transform.localPosition = new Vector3(0, bodyDis, 0);
             GameObject goPetDeath = HudView.Instance.AddPetDeathHead(PetDeath.transform);
@@ -469,7 +469,7 @@ namespace com.u3d.bases.display.character
 
             if (MapParser.Instance.isPetFightMap)
             {
-                TrumpFightHelpClass.Instance.PetCreateOver(temp);
+                TrumpFightHelpClass.Instance.PetCreateOver(loadedDisplay);
             }
         }
         public void ReloadTrumpGoName()
@@ -542,7 +542,7 @@ namespace com.u3d.bases.display.character
                     var p = Vo as PlayerVo;
                     // The ratio is computed in float. Hp is assumed to be nonzero, since 0 would
                     // give NaN or infinity.
-                    _healthSlider.value = (float)p.CurHp / (float)p.Hp;
+                    _healthSlider.value = (float)p.CurHp / p.Hp;
                     // At 0 HP the whole bar container is hidden whatever the hide state.
                     if (p.CurHp == 0)
                     {
@@ -812,7 +812,7 @@ namespace com.u3d.bases.display.character
             }
         }
         /// <summary>挂机特效创建完毕</summary>
-        private void MeditationEffect(GameObject obj)
+        private void MeditationEffect(GameObject effectObject)
         {
             // An effect created earlier is cleared first, so at most one is kept.
             if (goMeditation != null)
@@ -821,7 +821,7 @@ namespace com.u3d.bases.display.character
                 goMeditation = null;
             }
 
-            goMeditation = obj.GetComponent<EffectControler>();
+            goMeditation = effectObject.GetComponent<EffectControler>();
 
             // Meditation may have ended, or the player been disposed, while the effect loaded. In
             // that case the new effect is cleared at once.
@@ -1261,19 +1261,19 @@ namespace com.u3d.bases.display.character
             float localAngleInY = GoBase.transform.localEulerAngles.y;
             int[] dirArray = new int[9] { 5, 2, 7, 3, 8, 4, 6, 1, 5 };
             float angle = 0;
-            float temp = 22.5f;
+            float sectorWidth = 22.5f;
             // The loop does not break, but the sectors do not overlap, so at most one index
             // matches. Angles of 360 or more leave dir at 0.
             for (int i = 0; i < dirArray.Length; i++)
             {
                 if (i != 0)
                 {
-                    temp = 45;
+                    sectorWidth = 45;
                 }
 
                 if (localAngleInY >= angle)
                 {
-                    angle += temp;
+                    angle += sectorWidth;
                     if (localAngleInY < angle)
                     {
                         dir = dirArray[i];
