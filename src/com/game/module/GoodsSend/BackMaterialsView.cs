@@ -155,7 +155,7 @@ namespace Com.Game.Module.GoodsSend
             {
                 // Seconds left until endTime; for example endTime 1000 and server time 400 gives
                 // 600. Zero or less counts as expired.
-                int seconds = (int)((long)data.endTime - ServerTime.Instance.Timestamp);
+                int seconds = (int)(data.endTime - ServerTime.Instance.Timestamp);
                 if (seconds > 0)
                 {
                     time.text = string.Format(LanguageManager.GetWord("BackMaterialsView_200"), TimeUtil.GetTimeDdHhmmss2(seconds));

@@ -350,7 +350,7 @@ namespace Com.Game.Module.GuardShengZong
                 }
                 // The subtraction is done in int and clamped at 0 before converting back to uint.
                 // With CurHp 2 and reduce 5, the result is 0 instead of wrapping around.
-                this.guardBoss.CurHp = (uint) Math.Max((int) 0, (int) (((int) this.guardBoss.CurHp) - reduce));
+                this.guardBoss.CurHp = (uint) Math.Max(0, ((int) this.guardBoss.CurHp) - reduce);
                 this.ShowFailEffect();
             }
         }

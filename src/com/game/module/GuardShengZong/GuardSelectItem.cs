@@ -99,7 +99,7 @@ namespace Com.Game.Module.GuardShengZong
                     NGUITools.SetActive(this.graySprite, false);
                 }
                 this.vipSprite.spriteName = "Vip_ch_" + this.itemInfo.vip;
-                this.labLevel.text = Singleton<RoleRebornMode>.Instance.GetRebornAndLv((int) this.itemInfo.level);
+                this.labLevel.text = Singleton<RoleRebornMode>.Instance.GetRebornAndLv(this.itemInfo.level);
                 this.labName.text = this.itemInfo.name;
                 this.labFight.text = this.itemInfo.fightPoint.ToString();
                 this.headIcon.spriteName = Singleton<RoleMode>.Instance.GetPlayerHeadSpriteName(this.itemInfo.job);

@@ -185,7 +185,7 @@ namespace Com.Game.Module.GuardShengZong
 
         private void UpdatePlayerHandler(object sender, int code)
         {
-            if (code == (int)Singleton<GuardMode>.Instance.UPDATE_GUARD_TEAMMATE_INFO)
+            if (code == Singleton<GuardMode>.Instance.UPDATE_GUARD_TEAMMATE_INFO)
             {
                 UpdatePlayerInfo();
             }

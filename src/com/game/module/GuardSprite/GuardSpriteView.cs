@@ -542,7 +542,7 @@ namespace com.game.module.GuardSprite
                 {
                     item.UpdateState();
                     // ulong keeps the sum from overflowing as many item values are added.
-                    fightPoint = fightPoint + (ulong)item.GetFightPoint();
+                    fightPoint = fightPoint + item.GetFightPoint();
                 }
             }
 

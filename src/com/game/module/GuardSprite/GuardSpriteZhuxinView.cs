@@ -353,7 +353,7 @@ namespace com.game.module.GuardSprite
             // lvlup_attr is read at level-2, so level 3 shows entry 1. At level 1 or 2 the
             // placeholder text is shown instead. Each entry uses [0] as the attribute kind and [2]
             // as the value.
-            int idx = (int)pgd.lvl - 1;
+            int idx = pgd.lvl - 1;
             labAttr.text = ColorUtils.GetColorText("[4e321e]", idx > 0 ? VoUtils.RoleAttrFormat((PropertyConst)(int)curVo.lvlup_attr[idx - 1][0], (ulong)curVo.lvlup_attr[idx - 1][2], false, true, false, "+") : LanguageManager.GetWord("GuardSpriteStrengNewView_100"));
         }
 
