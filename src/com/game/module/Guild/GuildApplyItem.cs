@@ -67,7 +67,7 @@ namespace Com.Game.Module.Guild
 		{
             index = i;
             memberInfo = info;
-            labLevel.text = Singleton<RoleRebornMode>.Instance.GetRebornAndLv((int)memberInfo.lvl);
+            labLevel.text = Singleton<RoleRebornMode>.Instance.GetRebornAndLv(memberInfo.lvl);
             vipLevel.spriteName = UIUtils.GetVipSpriteName(memberInfo.vip);
             labName.text = memberInfo.name;
             labJob.text = PlayerConst.getJobNameById((PlayerConst.PlayerJobConst)memberInfo.job);

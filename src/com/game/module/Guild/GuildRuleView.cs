@@ -213,7 +213,7 @@ namespace Com.Game.Module.Guild
         {
             CloseView();
             // Demotion is sent as the next larger position number, which is one rank lower.
-            int position = (int)member.position + 1;
+            int position = member.position + 1;
             Singleton<GuildMode>.Instance.ManageGuild(2, member.id, (byte)position);
         }
 
@@ -222,7 +222,7 @@ namespace Com.Game.Module.Guild
             CloseView();
             // Promotion is sent as the next smaller position number. This relies on ranks being
             // numbered upward from the president.
-            int position = (int)member.position - 1;
+            int position = member.position - 1;
             Singleton<GuildMode>.Instance.ManageGuild(1, member.id, (byte)position);
         }
 

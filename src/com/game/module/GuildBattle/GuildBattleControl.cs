@@ -163,7 +163,7 @@ namespace com.game.module.GuildBattle
         {
             GuildWarEndMsg_55_3 msg = new GuildWarEndMsg_55_3();
             msg.read(data.GetMemoryStream());
-            Singleton<GuildBattleMode>.Instance.BattleEnd((byte)msg.type);
+            Singleton<GuildBattleMode>.Instance.BattleEnd(msg.type);
         }
 
         void Func_55_6(INetData data)

@@ -78,7 +78,7 @@ namespace com.game.module.GuildSlay
         {
             if (Singleton<GuildSlayMode>.Instance.MyRank != null)
             {                
-                myRank.SetInfo((uint)Singleton<GuildSlayMode>.Instance.MyRank.personalRank, 
+                myRank.SetInfo(Singleton<GuildSlayMode>.Instance.MyRank.personalRank, 
                     MeVo.instance.Name,
                     (GuildPosition)MeVo.instance.guildPosition,
                     Singleton<GuildSlayMode>.Instance.MyRank.personalDamage);
