@@ -96,9 +96,9 @@ namespace com.game.module.IWantStrong
             fightPoint[52] += Singleton<RuneMode>.Instance.GetAllEquipGemFightPoint();
             fightPoint[2] = GoodsConst.GetEquipStrenFightPoint();
             fightPoint[125] = GoodsConst.GetMountFight();
-            fightPoint[186] = (ulong)GoodsConst.GetQiYueFight();
-            fightPoint[69] = (ulong)Singleton<PowerMode>.Instance.GetBooldPowerTotalValue();
-            fightPoint[221] = (ulong)Singleton<MedicineMode>.Instance.totalFightValue;
+            fightPoint[186] = GoodsConst.GetQiYueFight();
+            fightPoint[69] = Singleton<PowerMode>.Instance.GetBooldPowerTotalValue();
+            fightPoint[221] = Singleton<MedicineMode>.Instance.totalFightValue;
             fightPoint[6] = Singleton<PrimordialSpiritModel>.Instance.GetFightPoint();
             fightPoint[54] = GoodsConst.GetAllEquipPolishFightPoint();
             fightPoint[90] = GoodsConst.GetAllEquipMarkFightPoint();
@@ -107,7 +107,7 @@ namespace com.game.module.IWantStrong
             fightPoint[71] = Singleton<GuildMode>.Instance.GetGuildSkillFightPoint();
             fightPoint[126] = GoodsConst.GetEquipTransFightPoint();
             fightPoint[177] = Singleton<SoulMode>.Instance.fightPoint;
-            fightPoint[185] = (ulong)Singleton<BossBookMode>.Instance.GetFightPoint();
+            fightPoint[185] = Singleton<BossBookMode>.Instance.GetFightPoint();
             fightPoint[114] = Singleton<GuardSpriteMode>.Instance.GetFightPoint();
             ((UIWidgetContainer)FindInChild<Button>("btn_close")).onClick = delegate
             {

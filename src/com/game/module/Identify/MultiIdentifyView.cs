@@ -185,8 +185,8 @@ namespace com.game.module.Identify
       uint itemCost = Singleton<Assets.Scripts.com.game.module.Identify.IdentifyMode>.Instance.GetItemCost(GoodsConst.GetEquipPGoodsInfoById(this.equipId));
       // A count shows green when the player has enough and red when short, for example 3/5 shows
       // the 3 in red.
-      string color = (long) goodsCountInBag >= (long) itemCost ? "[279800]" : "[ff0000]";
-      this.labelItemCost.text = ColorUtils.GetColorText(color, goodsCountInBag.ToString()) + "/" + (object) itemCost;
+      string color = goodsCountInBag >= itemCost ? "[279800]" : "[ff0000]";
+      this.labelItemCost.text = ColorUtils.GetColorText(color, goodsCountInBag.ToString()) + "/" + itemCost;
       uint goldCost = Singleton<IdentifyMode>.Instance.GetGoldCost(GoodsConst.GetEquipPGoodsInfoById(this.equipId), this._isHoly ? IdentifyView.IdentifyViewType.holy : IdentifyView.IdentifyViewType.again);
       color = MeVo.instance.gold >= goldCost ? "[279800]" : "[ff0000]";
       this.labelGoldCost.text = ColorUtils.GetColorText(color, goldCost.ToString());
@@ -195,7 +195,7 @@ namespace com.game.module.Identify
     private void onItem(GameObject go)
     {
       // The clicked object's name gives the slot index; an empty slot cannot be selected.
-      com.game.module.Identify.MultiIdentifyView.Item obj = this.listItem[(int) byte.Parse(((Object) go).name)];
+      com.game.module.Identify.MultiIdentifyView.Item obj = this.listItem[byte.Parse(((Object) go).name)];
       if (obj.isNull)
         return;
       if (this.itemSelect != null)
@@ -293,7 +293,7 @@ namespace com.game.module.Identify
           int goodsCountInBag = Singleton<GoodsMode>.Instance.getGoodsCountInBag(num);
           uint itemCost = Singleton<IdentifyMode>.Instance.GetItemCost(GoodsConst.GetEquipPGoodsInfoById(this.equipId));
           // When material runs short, the screen showing where to get it opens and the run stops.
-          if (goodsCountInBag < (long) itemCost)
+          if (goodsCountInBag < itemCost)
           {
             Singleton<GoodsGuideToGetView>.Instance.OpenTheView(num);
             this.stopIdentify();
