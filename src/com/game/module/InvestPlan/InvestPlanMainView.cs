@@ -371,7 +371,7 @@ namespace com.game.module.InvestPlan
             {
 
                 // The name is parsed as ushort and widened, so a plan id above 65535 throws here.
-                NGUITools.FindChild(gameObject, "hhhd").SetActive(Singleton<InvestPlanMode>.Instance.HasInvestPlanReward((uint)ushort.Parse(gameObject.name)));
+                NGUITools.FindChild(gameObject, "hhhd").SetActive(Singleton<InvestPlanMode>.Instance.HasInvestPlanReward(ushort.Parse(gameObject.name)));
 
             }
            
@@ -389,7 +389,7 @@ namespace com.game.module.InvestPlan
         {
             foreach (GameObject gameObject in labHaoliToggle)
             {
-                NGUITools.FindChild(gameObject, "hhhd").SetActive(Singleton<InvestPlanMode>.Instance.CheckHaoliTips((uint)ushort.Parse(gameObject.name)));
+                NGUITools.FindChild(gameObject, "hhhd").SetActive(Singleton<InvestPlanMode>.Instance.CheckHaoliTips(ushort.Parse(gameObject.name)));
             }
         }
 

@@ -60,7 +60,7 @@ namespace com.game.module.JobDuel
             me.CreateRole(MeVo.instance.job, MeVo.instance.WeaponId, MeVo.instance.WeaponStar, MeVo.instance.fashionId, MeVo.instance.FashionStar, MeVo.instance.WingId, MeVo.instance.WingStar, (obj) => { LoadRoleCallBack(me,spin); });
 
             Proto.JobDuelMyVsMsg_102_15 vs = JobDuelMode.Instance.MyVsData;
-            FindInChild<UILabel>("grid/1/lab_title").text = RoleRebornMode.Instance.GetRebornAndLv((int)vs.lvl) + " " + vs.name;
+            FindInChild<UILabel>("grid/1/lab_title").text = RoleRebornMode.Instance.GetRebornAndLv(vs.lvl) + " " + vs.name;
             FindInChild<UILabel>("grid/1/lab_fight").text =StringUtils.formatFight(vs.fightPoint);
             FindInChild<UILabel>("grid/1/lab_winNum").text = "S" + vs.serverId;
             var spin1 = FindInChild<SpinWithMouse>("grid/1/modelContianer");

@@ -109,7 +109,7 @@ namespace com.game.module.JobDuel
 
         void DataUpdatedWithParam(object sender, int code, object param)
         {
-            if (code == (int)JobDuelMode.UPDATE_VS_SCORE)
+            if (code == JobDuelMode.UPDATE_VS_SCORE)
             {
                 var msg = (JobDuelVsBattleScoreMsg_102_20)param;
                 Debug.Log("msg.type:" + msg.type);
@@ -119,7 +119,7 @@ namespace com.game.module.JobDuel
                 score.SetActive(msg.type <= 3);
                 score.text = msg.self + ":" + msg.other;
             }
-            else if (code == (int)JobDuelMode.UPDATE_VS_RESULT)
+            else if (code == JobDuelMode.UPDATE_VS_RESULT)
             {
                 // The UPDATE_VS_RESULT value is a boxed uint from JobDuelMode.UpdateVsResult;
                 // casting it to any other type would throw.

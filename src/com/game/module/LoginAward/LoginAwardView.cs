@@ -202,7 +202,7 @@ namespace com.game.module.LoginAward
 			}
 			else if (currentState == 2)
 			{
-				signItemContainerList[(int) times].onPress = null;
+				signItemContainerList[times].onPress = null;
 			}
         }
         
@@ -396,7 +396,7 @@ namespace com.game.module.LoginAward
 		{
 			if (currentState == 2)
 			{
-				ItemContainer itemContainer = signItemContainerList[(int) times];
+				ItemContainer itemContainer = signItemContainerList[times];
 				bool tempState = true;
 
 				setTagState(itemContainer, tempState);
