@@ -183,7 +183,7 @@ namespace com.game.module.Mall
             else
             {
                 
-                minShowVipGiftLevel = vipGiftLevels[vipGiftLevels.IndexOf((uint)rewardId) + 1];
+                minShowVipGiftLevel = vipGiftLevels[vipGiftLevels.IndexOf(rewardId) + 1];
                 if (type != 3 && rewardId == 0)
                 {
                     minShowVipGiftLevel = rewardId;

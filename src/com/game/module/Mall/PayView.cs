@@ -204,7 +204,7 @@ namespace com.game.module.Mall
 			}
 			else
 			{
-				SysVipInfoVo infoVo = BaseDataMgr.instance.GetVIPInfoVo((uint)(vipLev + 1));
+				SysVipInfoVo infoVo = BaseDataMgr.instance.GetVIPInfoVo(vipLev + 1);
 				//似乎无用
 				uint last_exp = (uint)infoVo.exp - exp;
 				uint dollar = last_exp * 20;

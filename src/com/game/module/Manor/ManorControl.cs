@@ -42,7 +42,7 @@ namespace com.game.module.Manor
             msg.read(data.GetMemoryStream());
             if (msg.code != 0)
             {
-                ErrorCodeManager.ShowError((int)msg.code);
+                ErrorCodeManager.ShowError(msg.code);
                 return;
             }
 
@@ -57,7 +57,7 @@ namespace com.game.module.Manor
             msg.read(data.GetMemoryStream());
             if (msg.code != 0)
             {
-                ErrorCodeManager.ShowError((int)msg.code);
+                ErrorCodeManager.ShowError(msg.code);
                 return;
             }
         }
@@ -100,7 +100,7 @@ namespace com.game.module.Manor
             msg.read(data.GetMemoryStream());
             if (msg.code != 0)
             {
-                ErrorCodeManager.ShowError((int)msg.code);
+                ErrorCodeManager.ShowError(msg.code);
                 return;
             }
 

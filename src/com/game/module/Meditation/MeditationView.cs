@@ -123,7 +123,7 @@ namespace com.game.module.Meditation
 			this.time2.text = timeHhmm;
 			label.text = timeHhmm;
 			// Fills the bar over 12 hours of meditation. For example, 21600 s (6 h) gives 0.5.
-			this.slider.value = (float)info.time / 3600f / 12f;
+			this.slider.value = info.time / 3600f / 12f;
 			label = this.exp1;
 			timeHhmm = Singleton<RoleMode>.Instance.GetExpAdd(info.exp).ToString();
 			this.exp2.text = timeHhmm;

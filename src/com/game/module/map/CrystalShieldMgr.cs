@@ -52,7 +52,7 @@ namespace com.game.module.map
                  effectController = obj.GetComponent<EffectControler>();
                  // The effect loads asynchronously. If the shield was cleared before loading
                  // finished (PlayerId reset to 0), the new effect is discarded at once.
-                 if (this.PlayerId == (ulong)0)
+                 if (this.PlayerId == 0)
                  {
                      effectController.Clear();
                  }

@@ -307,7 +307,7 @@ namespace com.game.module.marry
                         data.job = info.job;
                         data.lvl = info.level;
                         data.isOnline = true;
-                        data.state = (byte)(info.isEnter ? MarryInviteData.ST_ENTERING : MarryInviteData.ST_INVITE);
+                        data.state = info.isEnter ? MarryInviteData.ST_ENTERING : MarryInviteData.ST_INVITE;
                         dataList.Add(data);
                     }
                 }

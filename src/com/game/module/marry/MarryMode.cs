@@ -627,7 +627,7 @@ namespace com.game.module.marry
                     // Grid cells are converted to world units by taking the cell centre (+0.5)
                     // times the cell size. For example, cell (22, 15) becomes (22.5 × 0.62225395,
                     // 15.5 × 0.62225395), about (14.0, 9.6).
-                    current.Pos(((float)this.playerPoint[num % this.playerPoint.GetLength(0), 0] + 0.5f) * 0.62225395f, ((float)this.playerPoint[num % this.playerPoint.GetLength(0), 1] + 0.5f) * 0.62225395f);
+                    current.Pos((this.playerPoint[num % this.playerPoint.GetLength(0), 0] + 0.5f) * 0.62225395f, (this.playerPoint[num % this.playerPoint.GetLength(0), 1] + 0.5f) * 0.62225395f);
                     if (current.Controller != null)
                     {
                         UnityEngine.Vector3 localEulerAngles = UnityEngine.Vector3.zero;
@@ -721,8 +721,8 @@ namespace com.game.module.marry
 		{
 			for (int i = 0; i < this.firePoints.GetLength(0); i++)
 			{
-				float x = ((float)this.firePoints[i, 0] + 0.5f) * 0.62225395f;
-				float z = ((float)this.firePoints[i, 1] + 0.5f) * 0.62225395f;
+				float x = (this.firePoints[i, 0] + 0.5f) * 0.62225395f;
+				float z = (this.firePoints[i, 1] + 0.5f) * 0.62225395f;
 				float secs = this.firePoints[i, 2];
 				vp_Timer.In(secs, delegate
 				{
