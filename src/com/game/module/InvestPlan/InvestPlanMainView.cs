@@ -149,15 +149,15 @@ namespace com.game.module.InvestPlan
                     continue;
                 }
 
-                GameObject gameObject1 = NGUITools.AddChild(grid.gameObject, btn_invest.gameObject);
-                gameObject1.name = i.ToString();
-                labPayTopListToggle.Add(gameObject1);
+                GameObject tabObject = NGUITools.AddChild(grid.gameObject, btn_invest.gameObject);
+                tabObject.name = i.ToString();
+                labPayTopListToggle.Add(tabObject);
 
-                UILabel labName = NGUITools.FindInChild<UILabel>(gameObject1, "name");
+                UILabel labName = NGUITools.FindInChild<UILabel>(tabObject, "name");
                 labName.text = list[i].name;
 
-                gameObject1.SetActive(true);
-                UIToggle toggle = gameObject1.GetComponent<UIToggle>();
+                tabObject.SetActive(true);
+                UIToggle toggle = tabObject.GetComponent<UIToggle>();
                 toggle.onStateChange = onToggleChange;
                 if (!setToggle)
                 {
@@ -207,21 +207,21 @@ namespace com.game.module.InvestPlan
 
                 if (sysInvestmentVo != null)
                 {
-                    GameObject gameObject1 = NGUITools.AddChild(grid.gameObject, btn_invest.gameObject);
-                    gameObject1.name = sysInvestmentVo.id.ToString();
+                    GameObject tabObject = NGUITools.AddChild(grid.gameObject, btn_invest.gameObject);
+                    tabObject.name = sysInvestmentVo.id.ToString();
 
-                    UILabel labName = NGUITools.FindInChild<UILabel>(gameObject1, "name");
+                    UILabel labName = NGUITools.FindInChild<UILabel>(tabObject, "name");
                     labName.text = sysInvestmentVo.title;
 
-                    gameObject1.SetActive(true);
-                    UIToggle toggle = gameObject1.GetComponent<UIToggle>();
+                    tabObject.SetActive(true);
+                    UIToggle toggle = tabObject.GetComponent<UIToggle>();
                     toggle.onStateChange = onToggleChange;
                     if (!setToggle)
                     {
                         setToggle = true;
                         toggle.value = true;
                     }
-                    labPlanToggle.Add(gameObject1);
+                    labPlanToggle.Add(tabObject);
                 }
             }
 
@@ -276,14 +276,14 @@ namespace com.game.module.InvestPlan
                     // In TW_CHECK mode the daily limited-purchase activity gets no tab.
                     if(GameConfig.FuncMode == FUNCTION_MODE.TW_CHECK && activity.id.ToString() == DAILY_GOAL_MRXF_ID) continue;
                     
-                    GameObject gameObject1 = NGUITools.AddChild(grid.gameObject, btn_invest.gameObject);
-                    gameObject1.name = activity.id.ToString();
+                    GameObject tabObject = NGUITools.AddChild(grid.gameObject, btn_invest.gameObject);
+                    tabObject.name = activity.id.ToString();
 
-                    UILabel labName = NGUITools.FindInChild<UILabel>(gameObject1, "name");
+                    UILabel labName = NGUITools.FindInChild<UILabel>(tabObject, "name");
                     labName.text = activity.tag;
 
-                    gameObject1.SetActive(true);
-                    UIToggle toggle = gameObject1.GetComponent<UIToggle>();
+                    tabObject.SetActive(true);
+                    UIToggle toggle = tabObject.GetComponent<UIToggle>();
                     toggle.onStateChange = onToggleChange;
                     // Unlike rankings and plans, activity and gift tabs take the default selection
                     // only when the panel was not opened for the investment plan.
@@ -292,7 +292,7 @@ namespace com.game.module.InvestPlan
                         setToggle = true;
                         toggle.value = true;
                     }
-                    labAcivitieToggle.Add(gameObject1);
+                    labAcivitieToggle.Add(tabObject);
                 }
             }
 
@@ -307,21 +307,21 @@ namespace com.game.module.InvestPlan
             {
                 foreach (var haoli in Singleton<InvestPlanMode>.Instance.HaoliInfo)
                 {
-                    GameObject gameObject1 = NGUITools.AddChild(grid.gameObject, btn_invest.gameObject);
-                    gameObject1.name = haoli.id.ToString();
+                    GameObject tabObject = NGUITools.AddChild(grid.gameObject, btn_invest.gameObject);
+                    tabObject.name = haoli.id.ToString();
 
-                    UILabel labName = NGUITools.FindInChild<UILabel>(gameObject1, "name");
+                    UILabel labName = NGUITools.FindInChild<UILabel>(tabObject, "name");
                     labName.text = haoli.tag;
 
-                    gameObject1.SetActive(true);
-                    UIToggle toggle = gameObject1.GetComponent<UIToggle>();
+                    tabObject.SetActive(true);
+                    UIToggle toggle = tabObject.GetComponent<UIToggle>();
                     toggle.onStateChange = onToggleChange;
                     if (!setToggle && openType != OpenType.Investplan)
                     {
                         setToggle = true;
                         toggle.value = true;
                     }
-                    labHaoliToggle.Add(gameObject1);
+                    labHaoliToggle.Add(tabObject);
                 }
             }
 
@@ -342,21 +342,21 @@ namespace com.game.module.InvestPlan
 
                 if(sysDailyGoalVo!=null)
                 {
-                    GameObject gameObject1 = NGUITools.AddChild(grid.gameObject, btn_invest.gameObject);
-                    gameObject1.name = sysDailyGoalVo.id.ToString();
+                    GameObject tabObject = NGUITools.AddChild(grid.gameObject, btn_invest.gameObject);
+                    tabObject.name = sysDailyGoalVo.id.ToString();
 
-                    UILabel labName = NGUITools.FindInChild<UILabel>(gameObject1, "name");
+                    UILabel labName = NGUITools.FindInChild<UILabel>(tabObject, "name");
                     labName.text = sysDailyGoalVo.name;
 
-                    gameObject1.SetActive(true);
-                    UIToggle toggle = gameObject1.GetComponent<UIToggle>();
+                    tabObject.SetActive(true);
+                    UIToggle toggle = tabObject.GetComponent<UIToggle>();
                     toggle.onStateChange = onToggleChange;
                     if (!setToggle)
                     {
                         setToggle = true;
                         toggle.value = true;
                     }
-                    labMouthCardToggle.Add(gameObject1);
+                    labMouthCardToggle.Add(tabObject);
                 }
                 
                 
