@@ -108,101 +108,99 @@ namespace com.game.module.login.rolecreate
 		/// </summary>
 		public string getRandomName(int sex, ulong nameValue = 0UL)
 		{
-			string[] array;
-			string[] array2;
-			string[] array3;
+			string[] singleNames;
+			string[] firstNames;
+			string[] secondNames;
 			if (sex == 2)
 			{
-				array = this._womanSingleName;
-				array2 = this._womanFirstName;
-				array3 = this._womanSecondName;
+				singleNames = this._womanSingleName;
+				firstNames = this._womanFirstName;
+				secondNames = this._womanSecondName;
 			}
 			else
 			{
-				array = this._manSingleName;
-				array2 = this._manFirstName;
-				array3 = this._manSecondName;
+				singleNames = this._manSingleName;
+				firstNames = this._manFirstName;
+				secondNames = this._manSecondName;
 			}
-			string text = string.Empty;
+			string randomName = string.Empty;
 			// The special list is assigned in the same callback, so this check covers it too.
-			if (array == null || array2 == null || array3 == null)
+			if (singleNames == null || firstNames == null || secondNames == null)
 			{
-				return text;
+				return randomName;
 			}
 			string[][] randomRoleNameLayout = DifferentManager.instance.GetRandomRoleNameLayout();
 			if (randomRoleNameLayout == null)
 			{
-				return text;
+				return randomName;
 			}
-			int num = 0;
+			int layoutIndex = 0;
 			if (nameValue == 0UL)
 			{
-				num = UnityEngine.Random.Range(0, randomRoleNameLayout.Length - 1);
+				layoutIndex = UnityEngine.Random.Range(0, randomRoleNameLayout.Length - 1);
 			}
 			else
 			{
-				num = (int)(nameValue % (ulong)((long)randomRoleNameLayout.Length));
+				layoutIndex = (int)(nameValue % (ulong)((long)randomRoleNameLayout.Length));
 			}
-			string[] array4 = randomRoleNameLayout[num];
-			if (array4.Length > 4)
+			string[] layout = randomRoleNameLayout[layoutIndex];
+			if (layout.Length > 4)
 			{
 				throw new Exception("name layout too long!");
 			}
-			int num2 = 0;
-			ulong num3 = 0UL;
-			ulong num4 = 0UL;
-			ulong num5 = 0UL;
-			ulong num6 = 0UL;
-			string[] array5 = array4;
+			int nameIndex = 0;
+			ulong singleCount = 0UL;
+			ulong secondCount = 0UL;
+			ulong specialCount = 0UL;
+			ulong firstCount = 0UL;
 			// s adds a single name, d a second name, t a special name, and x a first name plus the
 			// separator word; other entries add nothing. Each letter has its own counter, so with
 			// nameValue 7 and five first names, "x","x" takes entries 2 then 3.
-			for (int i = 0; i < array5.Length; i++)
+			for (int i = 0; i < layout.Length; i++)
 			{
-				string text2 = array5[i];
-				string a;
-				if ((a = text2) != null)
+				string entry = layout[i];
+				string letter;
+				if ((letter = entry) != null)
 				{
-					if (!(a == "s"))
+					if (!(letter == "s"))
 					{
-						if (!(a == "d"))
+						if (!(letter == "d"))
 						{
-							if (!(a == "t"))
+							if (!(letter == "t"))
 							{
-								if (!(a == "x"))
+								if (!(letter == "x"))
 								{
 									continue;
 								}
-								num2 = ((nameValue == 0UL) ? UnityEngine.Random.Range(0, array2.Length - 1) : ((int)((nameValue + num6) % (ulong)array2.Length)));
-								text += array2[num2];
-								text += LanguageManager.GetWord("RoleCreateView.NameSplit");
-								num6 += 1UL;
+								nameIndex = ((nameValue == 0UL) ? UnityEngine.Random.Range(0, firstNames.Length - 1) : ((int)((nameValue + firstCount) % (ulong)firstNames.Length)));
+								randomName += firstNames[nameIndex];
+								randomName += LanguageManager.GetWord("RoleCreateView.NameSplit");
+								firstCount += 1UL;
 							}
 							else
 							{
-								num2 = ((nameValue == 0UL) ? UnityEngine.Random.Range(0, this._specialName.Length - 1) : ((int)((nameValue + num5) % (ulong)this._specialName.Length)));
-								text += this._specialName[num2];
-								num5 += 1UL;
+								nameIndex = ((nameValue == 0UL) ? UnityEngine.Random.Range(0, this._specialName.Length - 1) : ((int)((nameValue + specialCount) % (ulong)this._specialName.Length)));
+								randomName += this._specialName[nameIndex];
+								specialCount += 1UL;
 							}
 						}
 						else
 						{
-							num2 = ((nameValue == 0UL) ? UnityEngine.Random.Range(0, array3.Length - 1) : ((int)((nameValue + num4) % (ulong)array3.Length)));
-							text += array3[num2];
-							num4 += 1UL;
+							nameIndex = ((nameValue == 0UL) ? UnityEngine.Random.Range(0, secondNames.Length - 1) : ((int)((nameValue + secondCount) % (ulong)secondNames.Length)));
+							randomName += secondNames[nameIndex];
+							secondCount += 1UL;
 						}
 					}
 					else
 					{
-						num2 = ((nameValue == 0UL) ? UnityEngine.Random.Range(0, array.Length - 1) : ((int)((nameValue + num3) % (ulong)array.Length)));
-						text += array[num2];
-						num3 += 1UL;
+						nameIndex = ((nameValue == 0UL) ? UnityEngine.Random.Range(0, singleNames.Length - 1) : ((int)((nameValue + singleCount) % (ulong)singleNames.Length)));
+						randomName += singleNames[nameIndex];
+						singleCount += 1UL;
 					}
 				}
 			}
 			// Entries can carry line breaks from the XML text.
-			string result = text.Replace("\n", string.Empty);
-			return result;
+			return randomName.Replace("\n", string.Empty);
 		}
 
 		/// <summary>
