@@ -164,10 +164,10 @@ namespace com.game.module.JobDuel
 			myjf = FindInChild<UILabel>("topList/myjf");
 			mypm = FindInChild<UILabel>("topList/mypm");
 			matchOk = FindChild("matchOk");
-			UISprite uISprite = FindInChild<UISprite>("matchOk/headMy");
+			UISprite myHead = FindInChild<UISprite>("matchOk/headMy");
 			enemyHead = FindInChild<UISprite>("matchOk/headEnemy");
-			enemyHead.atlas = (uISprite.atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon"));
-			uISprite.spriteName = Singleton<RoleMode>.Instance.GetPlayerHeadSpriteName(MeVo.instance.job);
+			enemyHead.atlas = (myHead.atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon"));
+			myHead.spriteName = Singleton<RoleMode>.Instance.GetPlayerHeadSpriteName(MeVo.instance.job);
 			enemyName = FindInChild<UILabel>("matchOk/headEnemy/name");
 			FindInChild<UILabel>("matchOk/headMy/name").text = MeVo.instance.Name;
 			matchOk.SetActive(false);
@@ -183,12 +183,11 @@ namespace com.game.module.JobDuel
 			matchOk.SetActive(false);
 			// The panel's tweens are rewound and re-enabled, so that when a match is found (code
 			// 4) the intro animation plays from the start again.
-			UITweener[] componentsInChildren = matchOk.GetComponentsInChildren<UITweener>(true);
-			UITweener[] array = componentsInChildren;
-			foreach (UITweener uITweener in array)
+			UITweener[] tweeners = matchOk.GetComponentsInChildren<UITweener>(true);
+			foreach (UITweener tweener in tweeners)
 			{
-				uITweener.ResetToBeginning();
-				uITweener.enabled = true;
+				tweener.ResetToBeginning();
+				tweener.enabled = true;
 			}
 			Singleton<JobDuelControl>.Instance.ApplyMatch(true);
 		}
@@ -216,8 +215,8 @@ namespace com.game.module.JobDuel
 			Singleton<JobDuelControl>.Instance.GetQualifyInfo();
 			// The quick clear price is the first diamond entry of price record 4804. onBtnMopup
 			// reads the same entry, so the label and the confirm text agree.
-			uint num = BaseDataMgr.instance.GetDataById<SysPriceVo>(4804u).diam[0];
-			labMopupCost.text = num.ToString();
+			uint mopupCost = BaseDataMgr.instance.GetDataById<SysPriceVo>(4804u).diam[0];
+			labMopupCost.text = mopupCost.ToString();
 			ShowTrumpInfo();
 			updateBtnMopUp();
 		}
@@ -270,8 +269,8 @@ namespace com.game.module.JobDuel
 			}
 			else
 			{
-				uint num = BaseDataMgr.instance.GetDataById<SysPriceVo>(4804u).diam[0];
-				ConfirmMgr.Instance.ShowOkCancelAlert(string.Format(LanguageManager.GetWord("JobDuelView_200"), num), "OK_CANCEL", delegate
+				uint mopupCost = BaseDataMgr.instance.GetDataById<SysPriceVo>(4804u).diam[0];
+				ConfirmMgr.Instance.ShowOkCancelAlert(string.Format(LanguageManager.GetWord("JobDuelView_200"), mopupCost), "OK_CANCEL", delegate
 				{
 					Singleton<JobDuelControl>.Instance.Mopup(1);
 				}, NGUIText.Alignment.Automatic);
@@ -302,43 +301,43 @@ namespace com.game.module.JobDuel
 			List<PJobDuelRank> rankList = Singleton<JobDuelMode>.Instance.rankList;
 			// Rows are refreshed from flashIndex on, so earlier rows are kept. Row objects are
 			// reused and created on demand. Extra rows beyond the list are hidden, not destroyed.
-			int num = Singleton<JobDuelMode>.Instance.flashIndex;
-			while (num < rankList.Count || num < rankInfoList.Count)
+			int rowIndex = Singleton<JobDuelMode>.Instance.flashIndex;
+			while (rowIndex < rankList.Count || rowIndex < rankInfoList.Count)
 			{
-				if (num >= rankInfoList.Count)
+				if (rowIndex >= rankInfoList.Count)
 				{
 					rankInfoList.Add(NGUITools.AddChild(grid.gameObject, itemMode));
 				}
-				if (num < rankList.Count)
+				if (rowIndex < rankList.Count)
 				{
 					// The zero-padded name, for example row 7 becomes "0007", makes the grid sort
 					// rows in list order.
-					rankInfoList[num].name = string.Format("{0:d4}", num);
-					setSingleRankInfo(rankInfoList[num], rankList[num], num);
+					rankInfoList[rowIndex].name = string.Format("{0:d4}", rowIndex);
+					setSingleRankInfo(rankInfoList[rowIndex], rankList[rowIndex], rowIndex);
 				}
 				else
 				{
-					rankInfoList[num].SetActive(false);
+					rankInfoList[rowIndex].SetActive(false);
 				}
-				num++;
+				rowIndex++;
 			}
 			grid.Reposition();
 		}
 
 		private void setSingleRankInfo(GameObject obj, PJobDuelRank rank, int index)
 		{
-			UILabel uILabel = NGUITools.FindInChild<UILabel>(obj, "name");
-			uILabel.text = rank.name;
-			UILabel uILabel2 = NGUITools.FindInChild<UILabel>(obj, "zhanli");
-			uILabel2.text = rank.score.ToString();
-			UILabel uILabel3 = NGUITools.FindInChild<UILabel>(obj, "server");
-			uILabel3.text = "S" + rank.serverId;
-			UILabel uILabel4 = NGUITools.FindInChild<UILabel>(obj, "num");
-			UISprite uISprite = NGUITools.FindInChild<UISprite>(obj, "bg");
-			UISprite uISprite2 = NGUITools.FindInChild<UISprite>(obj, "background");
-			UISprite uISprite3 = NGUITools.FindInChild<UISprite>(obj, "vip");
-			uISprite3.spriteName = UIUtils.GetVipSpriteName(rank.vip);
-			NGUITools.SetActive(uISprite3, rank.vip > 0);
+			UILabel nameLabel = NGUITools.FindInChild<UILabel>(obj, "name");
+			nameLabel.text = rank.name;
+			UILabel scoreLabel = NGUITools.FindInChild<UILabel>(obj, "zhanli");
+			scoreLabel.text = rank.score.ToString();
+			UILabel serverLabel = NGUITools.FindInChild<UILabel>(obj, "server");
+			serverLabel.text = "S" + rank.serverId;
+			UILabel rankLabel = NGUITools.FindInChild<UILabel>(obj, "num");
+			UISprite rowBg = NGUITools.FindInChild<UISprite>(obj, "bg");
+			UISprite rankBadge = NGUITools.FindInChild<UISprite>(obj, "background");
+			UISprite vipSprite = NGUITools.FindInChild<UISprite>(obj, "vip");
+			vipSprite.spriteName = UIUtils.GetVipSpriteName(rank.vip);
+			NGUITools.SetActive(vipSprite, rank.vip > 0);
 			switch (index)
 			{
 				case 0:
@@ -346,35 +345,35 @@ namespace com.game.module.JobDuel
 				case 2:
 					// The top-three badge is set only when the background is still inactive and
 					// has no children, so it is assigned once and then left alone.
-					if (!uISprite2.gameObject.activeSelf && uISprite2.gameObject.gameObject.transform.childCount == 0)
+					if (!rankBadge.gameObject.activeSelf && rankBadge.gameObject.gameObject.transform.childCount == 0)
 					{
-						uISprite2.spriteName = UIUtils.GetRankSpriteName((byte)(index + 1));
-						NGUITools.SetActive(uISprite2, true);
+						rankBadge.spriteName = UIUtils.GetRankSpriteName((byte)(index + 1));
+						NGUITools.SetActive(rankBadge, true);
 					}
-					NGUITools.SetActive(uILabel4, false);
+					NGUITools.SetActive(rankLabel, false);
 					break;
 				default:
-					uILabel4.text = (index + 1).ToString();
-					NGUITools.SetActive(uILabel4, true);
-					NGUITools.SetActive(uISprite2, false);
+					rankLabel.text = (index + 1).ToString();
+					NGUITools.SetActive(rankLabel, true);
+					NGUITools.SetActive(rankBadge, false);
 					break;
 			}
 			obj.SetActive(true);
 			if (rank.roleId == MeVo.instance.Id)
 			{
-				uILabel.color = ColorConst.Color1_color;
-				uILabel2.color = ColorConst.Color1_color;
-				uILabel4.color = ColorConst.Color1_color;
-				uISprite.spriteName = "liebiaodi3";
+				nameLabel.color = ColorConst.Color1_color;
+				scoreLabel.color = ColorConst.Color1_color;
+				rankLabel.color = ColorConst.Color1_color;
+				rowBg.spriteName = "liebiaodi3";
 			}
 			else
 			{
-				uILabel.color = ColorConst.Color2_color;
-				uILabel2.color = ColorConst.Color2_color;
-				uILabel4.color = ColorConst.Color2_color;
+				nameLabel.color = ColorConst.Color2_color;
+				scoreLabel.color = ColorConst.Color2_color;
+				rankLabel.color = ColorConst.Color2_color;
 				// Other players' rows alternate two backgrounds by index; the player's own row
 				// always uses the highlight background.
-				uISprite.spriteName = ((index % 2 == 0) ? "liebiaodi1" : "liebiaodi2");
+				rowBg.spriteName = ((index % 2 == 0) ? "liebiaodi1" : "liebiaodi2");
 			}
 		}
 
