@@ -457,16 +457,16 @@ namespace com.game.module.marry
 			}
 			foreach (PMarryPray current in list)
 			{
-				bool flag = false;
-				foreach (PMarryPray current2 in this.MarryApplyList)
+				bool alreadyListed = false;
+				foreach (PMarryPray applied in this.MarryApplyList)
 				{
-					if (current2.roleId == current.roleId)
+					if (applied.roleId == current.roleId)
 					{
-						flag = true;
+						alreadyListed = true;
 						break;
 					}
 				}
-				if (!flag)
+				if (!alreadyListed)
 				{
 					this.MarryApplyList.Add(current);
 					
@@ -613,7 +613,7 @@ namespace com.game.module.marry
 
 		private void  SetAllPlayer(bool bVisible)
 		{
-			int num = 0;
+			int slotIndex = 0;
             foreach (PlayerDisplay current in AppMap.Instance.playerList)
 			{
                 // The couple are skipped, so they keep their positions and do not use a table
@@ -627,14 +627,14 @@ namespace com.game.module.marry
                     // Grid cells are converted to world units by taking the cell centre (+0.5)
                     // times the cell size. For example, cell (22, 15) becomes (22.5 × 0.62225395,
                     // 15.5 × 0.62225395), about (14.0, 9.6).
-                    current.Pos((this.playerPoint[num % this.playerPoint.GetLength(0), 0] + 0.5f) * 0.62225395f, (this.playerPoint[num % this.playerPoint.GetLength(0), 1] + 0.5f) * 0.62225395f);
+                    current.Pos((this.playerPoint[slotIndex % this.playerPoint.GetLength(0), 0] + 0.5f) * 0.62225395f, (this.playerPoint[slotIndex % this.playerPoint.GetLength(0), 1] + 0.5f) * 0.62225395f);
                     if (current.Controller != null)
                     {
                         UnityEngine.Vector3 localEulerAngles = UnityEngine.Vector3.zero;
                         localEulerAngles.y = -45f;
                         current.Controller.transform.eulerAngles = localEulerAngles;
                     }
-					num++;
+					slotIndex++;
 				}
 			}
 		}
@@ -804,23 +804,23 @@ namespace com.game.module.marry
 					// The friends list is shown with the highest intimacy first.
 					return r.intimate.CompareTo(l.intimate);
 				});
-				UIGrid uIGrid = this.FindInChild<UIGrid>("list/grid");
-				UnityEngine.GameObject obj = null;
+				UIGrid friendGrid = this.FindInChild<UIGrid>("list/grid");
+				UnityEngine.GameObject row = null;
 				foreach (PRelationInfo current in list)
 				{
 					// The first friend reuses template row "0". Each later row is cloned from the
 					// previous one.
-					if (obj == null)
+					if (row == null)
 					{
-						obj = this.FindChild("list/grid/0");
+						row = this.FindChild("list/grid/0");
 					}
 					else
 					{
-						obj = NGUITools.AddChild(uIGrid.gameObject, obj);
+						row = NGUITools.AddChild(friendGrid.gameObject, row);
 					}
-					new MarryNameListView.MarryName(obj, current);
+					new MarryNameListView.MarryName(row, current);
 				}
-				uIGrid.Reposition();
+				friendGrid.Reposition();
 			}
 		}
 
@@ -960,12 +960,12 @@ namespace com.game.module.marry
 			ItemContainer itemContainer = NGUITools.AddMissingComponent<ItemContainer>(this.FindChild(path)).initContainer();
 			itemContainer.setGoods(goodsId, 0u, true);
 			itemContainer.updateGoodsSprite();
-			UILabel uILabel = NGUITools.FindInChild<UILabel>(itemContainer.gameObject, "name");
+			UILabel nameLabel = NGUITools.FindInChild<UILabel>(itemContainer.gameObject, "name");
             UnityEngine.Color textColor;
 			string goodsName;
 			com.game.consts.GoodsConst.GetNameColor(goodsId, out goodsName, out textColor);
-			uILabel.text = goodsName;
-			uILabel.color = textColor;
+			nameLabel.text = goodsName;
+			nameLabel.color = textColor;
 		}
 
 		public override void RegisterUpdateHandler()
@@ -984,9 +984,9 @@ namespace com.game.module.marry
 			// with this code.
 			if (code == 1 && Singleton<MarryMode>.Instance.MarryRoomList != null)
 			{
-				// flag stays true when no room is free or the player's own. In that case the
+				// noRoomOpen stays true when no room is free or the player's own. In that case the
 				// "none" hint shows and booking is hidden.
-				bool flag = true;
+				bool noRoomOpen = true;
 				UnityEngine.GameObject go = null;
 				foreach (PMarryRoom current in Singleton<MarryMode>.Instance.MarryRoomList)
 				{
@@ -996,11 +996,11 @@ namespace com.game.module.marry
 						// below resets any 8 left from an earlier refresh back to 0, so the mark
 						// follows MyRoomId when it changes.
 						current.state = 8;
-						flag = false;
+						noRoomOpen = false;
 					}
 					else if (current.state == 0)
 					{
-						flag = false;
+						noRoomOpen = false;
 						// The first free room in sorted order becomes the default selection, but
 						// only when nothing is selected yet.
 						if (this.selectId == 0)
@@ -1010,7 +1010,7 @@ namespace com.game.module.marry
 					}
 					else if (current.state == 8)
 					{
-						flag = false;
+						noRoomOpen = false;
 						current.state = 0;
 						if (this.selectId == 0)
 						{
@@ -1020,32 +1020,32 @@ namespace com.game.module.marry
 					// Rows are reused by name (the room id). The "0" template is claimed first,
 					// and later missing rooms clone the last row seen, so repeated refreshes do
 					// not add duplicate rows.
-					UnityEngine.GameObject gameObject = NGUITools.FindChild(this.grid.gameObject, current.roomId.ToString());
-					if (gameObject == null)
+					UnityEngine.GameObject roomRow = NGUITools.FindChild(this.grid.gameObject, current.roomId.ToString());
+					if (roomRow == null)
 					{
 						if (go == null)
 						{
 							go = NGUITools.FindChild(this.grid.gameObject, "0");
-							gameObject = go;
+							roomRow = go;
 						}
 						else
 						{
-							gameObject = NGUITools.AddChild(this.grid.gameObject, go);
+							roomRow = NGUITools.AddChild(this.grid.gameObject, go);
 						}
 					}
 					else
 					{
-						go = gameObject;
+						go = roomRow;
 					}
-					this.SetRoom(gameObject, current);
+					this.SetRoom(roomRow, current);
 				}
 				this.grid.Reposition();
 				// Booking is offered only when at least one room is free or the player's own, the
 				// player has no booking yet, and the player has a non-zero loveId.
-				this.btnOk.SetActive(!flag && Singleton<MarryMode>.Instance.MyRoomId == 0 && MeVo.instance.loveId != 0uL);
+				this.btnOk.SetActive(!noRoomOpen && Singleton<MarryMode>.Instance.MyRoomId == 0 && MeVo.instance.loveId != 0uL);
 				// Cancelling is offered only for a booking whose countdown has not reached zero.
 				this.btnCancel.SetActive(Singleton<MarryMode>.Instance.IsOrder && !Singleton<MarryMode>.Instance.IsOver);
-				this.none.SetActive(flag);
+				this.none.SetActive(noRoomOpen);
 			}
 		}
 
@@ -1074,26 +1074,26 @@ namespace com.game.module.marry
 			}
 			// The tick shows on selectable rooms, and always on the player's own booked room.
 			NGUITools.FindChild(obj, "gou").SetActive((component.enabled && Singleton<MarryMode>.Instance.MyRoomId <= 0) || mr.roomId == Singleton<MarryMode>.Instance.MyRoomId);
-			string text = string.Empty;
+			string timeText = string.Empty;
 			if (mr.state == 0)
 			{
-				text = "[279800]" + this.extoTime(mr.time) + LanguageManager.GetWord("MarryOrderRoomView_300");
+				timeText = "[279800]" + this.extoTime(mr.time) + LanguageManager.GetWord("MarryOrderRoomView_300");
 			}
 			else if (mr.state == 8)
 			{
-				text = this.extoTime(mr.time) + LanguageManager.GetWord("MarryOrderRoomView_400");
+				timeText = this.extoTime(mr.time) + LanguageManager.GetWord("MarryOrderRoomView_400");
 			}
 			else if (mr.state == 1)
 			{
-				text = "[ff0000]" + this.extoTime(mr.time) + LanguageManager.GetWord("MarryOrderRoomView_500");
+				timeText = "[ff0000]" + this.extoTime(mr.time) + LanguageManager.GetWord("MarryOrderRoomView_500");
 			}
 			else
 			{
-				text = "[7c7c7c]" + this.extoTime(mr.time) + LanguageManager.GetWord("MarryOrderRoomView_600");
+				timeText = "[7c7c7c]" + this.extoTime(mr.time) + LanguageManager.GetWord("MarryOrderRoomView_600");
 				// Rooms in any state other than 0, 8 or 1 are hidden. Their label is still set.
 				obj.SetActive(false);
 			}
-			NGUITools.FindInChild<UILabel>(obj, "time").text = text;
+			NGUITools.FindInChild<UILabel>(obj, "time").text = timeText;
 		}
 
 		/// <summary>
