@@ -1340,11 +1340,11 @@ namespace com.game.module.main
 
             string url = UrlUtils.GetUIEffectUrl("30060");
             bLoadingEffect = true;
-            AssetManager.Instance.LoadAsset<GameObject>(url, obj1 =>
+            AssetManager.Instance.LoadAsset<GameObject>(url, effectPrefab =>
             {
                 bLoadingEffect = false;
                 // On a null asset the loading flag is still cleared, so the next refresh retries.
-                if (obj1 != null)
+                if (effectPrefab != null)
                 {
                     // Another effect may have been attached while this load was pending. It is
                     // removed so the button never has two.
@@ -1355,32 +1355,32 @@ namespace com.game.module.main
                         effect = null;
                     }
 
-                    GameObject obj = (GameObject)UnityEngine.Object.Instantiate(obj1);
+                    GameObject effectObject = (GameObject)UnityEngine.Object.Instantiate(effectPrefab);
 
-                    CommonEffectControler.DoGameObject(obj, url);
+                    CommonEffectControler.DoGameObject(effectObject, url);
 
                     // The effect goes on the Viewport layer when this panel is on NGUI, otherwise
                     // on TopUI, so it renders with the camera that draws this panel.
                     switch (LayerMask.LayerToName(this.gameObject.layer))
                     {
                         case "NGUI":
-                            NGUITools.SetLayer(obj, LayerMask.NameToLayer("Viewport"));
+                            NGUITools.SetLayer(effectObject, LayerMask.NameToLayer("Viewport"));
                             break;
                         default:
-                            NGUITools.SetLayer(obj, LayerMask.NameToLayer("TopUI"));
+                            NGUITools.SetLayer(effectObject, LayerMask.NameToLayer("TopUI"));
                             break;
                     }
                     // Kept inactive while reparenting and positioning, so it does not flash at the
                     // wrong place. Scale is saved and restored because setting the parent changes
                     // local scale.
-                    obj.SetActive(false);
-                    obj.name = "effect";
-                    Vector3 scale = obj.transform.localScale;
-                    obj.transform.parent = btnShouChong.transform;
-                    obj.transform.localPosition = new Vector3(2, 5, 0);
-                    obj.transform.localScale = scale;
-                    obj.transform.localEulerAngles = Vector3.zero;
-                    obj.SetActive(true);
+                    effectObject.SetActive(false);
+                    effectObject.name = "effect";
+                    Vector3 scale = effectObject.transform.localScale;
+                    effectObject.transform.parent = btnShouChong.transform;
+                    effectObject.transform.localPosition = new Vector3(2, 5, 0);
+                    effectObject.transform.localScale = scale;
+                    effectObject.transform.localEulerAngles = Vector3.zero;
+                    effectObject.SetActive(true);
                 }
             });
         }
@@ -1544,8 +1544,7 @@ namespace com.game.module.main
         {
             DateTime dt = TimeUtil.GetTime(ServerTime.Instance.Timestamp);
             int date = dt.Year * 12 * 30 + dt.Month * 30 + dt.Day;
-            int flag = LocalVarManager.GetInt(MeVo.instance.accountName + date, 0);
-            return flag;
+            return LocalVarManager.GetInt(MeVo.instance.accountName + date, 0);
         }
 
         public void SetQQInviteLocalValue()
@@ -2032,9 +2031,9 @@ namespace com.game.module.main
 
             string url = UrlUtils.GetUIEffectUrl("30060");
 
-            AssetManager.Instance.LoadAsset<GameObject>(url, obj1 =>
+            AssetManager.Instance.LoadAsset<GameObject>(url, effectPrefab =>
             {
-                if (obj1 != null)
+                if (effectPrefab != null)
                 {
                     effect = NGUITools.FindChild(btn.gameObject, "effect");
                     if (effect != null)
@@ -2043,27 +2042,27 @@ namespace com.game.module.main
                         effect = null;
                     }
 
-                    GameObject obj = (GameObject)UnityEngine.Object.Instantiate(obj1);
+                    GameObject effectObject = (GameObject)UnityEngine.Object.Instantiate(effectPrefab);
 
-                    CommonEffectControler.DoGameObject(obj, url);
+                    CommonEffectControler.DoGameObject(effectObject, url);
 
                     switch (LayerMask.LayerToName(this.gameObject.layer))
                     {
                         case "NGUI":
-                            NGUITools.SetLayer(obj, LayerMask.NameToLayer("Viewport"));
+                            NGUITools.SetLayer(effectObject, LayerMask.NameToLayer("Viewport"));
                             break;
                         default:
-                            NGUITools.SetLayer(obj, LayerMask.NameToLayer("TopUI"));
+                            NGUITools.SetLayer(effectObject, LayerMask.NameToLayer("TopUI"));
                             break;
                     }
-                    obj.SetActive(false);
-                    obj.name = "effect";
-                    Vector3 scale = obj.transform.localScale;
-                    obj.transform.parent = btn.transform;
-                    obj.transform.localPosition = new Vector3(2, 5, 0);
-                    obj.transform.localScale = scale;
-                    obj.transform.localEulerAngles = Vector3.zero;
-                    obj.SetActive(true);
+                    effectObject.SetActive(false);
+                    effectObject.name = "effect";
+                    Vector3 scale = effectObject.transform.localScale;
+                    effectObject.transform.parent = btn.transform;
+                    effectObject.transform.localPosition = new Vector3(2, 5, 0);
+                    effectObject.transform.localScale = scale;
+                    effectObject.transform.localEulerAngles = Vector3.zero;
+                    effectObject.SetActive(true);
                 }
             });
 
