@@ -137,15 +137,15 @@ namespace Com.Game.Module.Guild
         {
             // Falls back to the base price when the input is not a number and caps it at the
             // devotion held.
-            uint num = uint.Parse(this.labBaseValue.text);
-            uint num2 = uint.Parse(this.labHave.text);
-            uint num3;
-            if (!uint.TryParse(this.inpBidValue.value, out num3))
+            uint basePrice = uint.Parse(this.labBaseValue.text);
+            uint devotionHeld = uint.Parse(this.labHave.text);
+            uint bid;
+            if (!uint.TryParse(this.inpBidValue.value, out bid))
             {
                 this.inpBidValue.value = this.labBaseValue.text;
                 return;
             }
-            if (num3 > num2)
+            if (bid > devotionHeld)
             {
                 this.inpBidValue.value = this.labHave.text;
             }
@@ -317,8 +317,8 @@ namespace Com.Game.Module.Guild
             UnityEngine.Debug.LogWarning("haha:" + dataById.color);
             // Item colour values start at 1 while ColorStrings starts at 0, so colour 1 uses the
             // first colour string; the name is wrapped in the NGUI colour tag and closed by "[-]".
-            string arg_E2_0 = ColorUtils.ColorStrings[(int)dataById.color - 1] + "{0}[-]";
-            this.labName.text = string.Format(arg_E2_0, dataById.name);
+            string nameFormat = ColorUtils.ColorStrings[(int)dataById.color - 1] + "{0}[-]";
+            this.labName.text = string.Format(nameFormat, dataById.name);
             this.labTip.text = dataById.desc;
             this.labNum.text = string.Format(LanguageManager.GetWord("GuildDepotView_400"), pGuildItem.auctionNum);
             this.labBaseValue.text = dataById.min_price.ToString();
