@@ -636,7 +636,7 @@ using com.game.module.effect;
             else if (showEffect)
             {
                 string url = UrlUtils.GetUIEffectUrl("30054");
-                AssetManager.Instance.LoadAsset<GameObject>(url, (GameObject obj1) =>
+                AssetManager.Instance.LoadAsset<GameObject>(url, (GameObject effectPrefab) =>
                 {
                     // The load is asynchronous, so the callback stops if the view has closed in
                     // the meantime.
@@ -649,9 +649,9 @@ using com.game.module.effect;
                     {
                         eff.SetActive(showEffect);
                     }
-                    else if (null != obj1)
+                    else if (null != effectPrefab)
                     {
-                        eff = UnityEngine.Object.Instantiate(obj1) as GameObject;
+                        eff = UnityEngine.Object.Instantiate(effectPrefab) as GameObject;
                         CommonEffectControler.DoGameObject(eff, url);
                         eff.SetActive(false);
                         // The prefab's own scale is kept, since parenting it under the UI would

@@ -184,16 +184,16 @@ namespace Com.Game.Module.GuardShengZong
             effectObj = null;
             string url = UrlUtils.GetMainEffectUrl("20032");
             com.game.manager.AssetManager.Instance.LoadAsset<GameObject>(url,
-            (GameObject obj1) =>
+            (GameObject effectPrefab) =>
             {
-            	if (obj1 != null)
+            	if (effectPrefab != null)
             	{
                     // The load is asynchronous, so the view may already be gone when it returns.
                     if(effectBg==null||gameObject==null)
                     {
                         return;
                     }
-            		GameObject effect = GameObject.Instantiate<GameObject>(obj1);
+            		GameObject effect = GameObject.Instantiate<GameObject>(effectPrefab);
                     CommonEffectControler.DoGameObject(effect, url);
             		effect.SetActive(false);
             		effect.name = "effect";

@@ -440,13 +440,13 @@ namespace com.game.module.LoginAward
 				GameObject effObj = NGUITools.AddChild(outGlow.gameObject);
 				string url = UrlUtils.GetUIEffectUrl("30039");
 				com.game.manager.AssetManager.Instance.LoadAsset<GameObject>(url, 
-				                                                             (GameObject obj1) => 
+				                                                             (GameObject effectPrefab) => 
 				                                                             {
 					// A load that finishes after the view closed, or that returns null, is
 					// dropped.
-					if(IsOpened && obj1 != null)
+					if(IsOpened && effectPrefab != null)
 					{
-						GameObject go = GameObject.Instantiate(obj1) as GameObject; 
+						GameObject go = GameObject.Instantiate(effectPrefab) as GameObject; 
 						com.game.module.effect.CommonEffectControler.DoGameObject(go, url);
 						go.SetActive(false);
 						// Assigning transform.parent keeps world scale, so the prefab's own local

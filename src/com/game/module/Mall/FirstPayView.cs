@@ -669,9 +669,9 @@ namespace com.game.module.Mall
                 {
                     string url = UrlUtils.GetUIEffectUrl(colorEffectPath);
 
-                    AssetManager.Instance.LoadAsset<GameObject>(url, (obj1) =>
+                    AssetManager.Instance.LoadAsset<GameObject>(url, (effectPrefab) =>
                     {
-                        if (IsOpened && obj1 != null)
+                        if (IsOpened && effectPrefab != null)
                         {
                             // Checked again inside the callback, because two quick loads for the
                             // same slot could otherwise both attach an effect.
@@ -682,7 +682,7 @@ namespace com.game.module.Mall
                                 effect = null;
                             }
 
-                            GameObject tempGo = GameObject.Instantiate(obj1) as GameObject;
+                            GameObject tempGo = GameObject.Instantiate(effectPrefab) as GameObject;
                             CommonEffectControler.DoGameObject(tempGo, url);
 
                             // The effect's layer follows this view's layer: NGUI views use

@@ -288,7 +288,7 @@ namespace com.game.module.Mall
             if (plGoods.effect > 0)
             {
                 string url = UrlUtils.GetUIEffectUrl(plGoods.effect.ToString());
-                AssetManager.Instance.LoadAsset<GameObject>(url, (obj1) =>
+                AssetManager.Instance.LoadAsset<GameObject>(url, (effectPrefab) =>
                 {
                     // The asset loads asynchronously, so the row may have been reused or destroyed
                     // before this runs; a destroyed component compares equal to null in Unity.
@@ -305,20 +305,20 @@ namespace com.game.module.Mall
                         UnityEngine.Object.Destroy(effect);
                         effect = null;
                     }
-                    if (obj1 != null)
+                    if (effectPrefab != null)
                     {
-                        GameObject obj = GameObject.Instantiate(obj1) as GameObject;
-                        CommonEffectControler.DoGameObject(obj, url);
-                        obj.SetActive(false);
-                        obj.name = "effect";
+                        GameObject effectObject = GameObject.Instantiate(effectPrefab) as GameObject;
+                        CommonEffectControler.DoGameObject(effectObject, url);
+                        effectObject.SetActive(false);
+                        effectObject.name = "effect";
                         // The prefab's own scale is kept; changing the parent would otherwise
                         // change how it appears.
-                        Vector3 temp = obj.transform.localScale;
-                        obj.transform.parent = ic.transform;
-                        obj.transform.localPosition = Vector3.zero;
-                        obj.transform.localScale = temp;
-                        obj.transform.localEulerAngles = Vector3.zero;
-                        obj.SetActive(true);
+                        Vector3 temp = effectObject.transform.localScale;
+                        effectObject.transform.parent = ic.transform;
+                        effectObject.transform.localPosition = Vector3.zero;
+                        effectObject.transform.localScale = temp;
+                        effectObject.transform.localEulerAngles = Vector3.zero;
+                        effectObject.SetActive(true);
                     }
                 });
                 
