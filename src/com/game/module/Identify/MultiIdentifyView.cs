@@ -79,9 +79,9 @@ namespace com.game.module.Identify
       int index = 0;
       foreach (Transform child in this.FindInChild<Transform>("grid"))
       {
-        com.game.module.Identify.MultiIdentifyView.Item obj = new com.game.module.Identify.MultiIdentifyView.Item();
-        obj.Init(child.gameObject, new UIWidgetContainer.VoidDelegate(this.onItem), index);
-        this.listItem.Add(obj);
+        com.game.module.Identify.MultiIdentifyView.Item slot = new com.game.module.Identify.MultiIdentifyView.Item();
+        slot.Init(child.gameObject, new UIWidgetContainer.VoidDelegate(this.onItem), index);
+        this.listItem.Add(slot);
         ++index;
       }
       this.spItemCost = this.FindInChild<UISprite>("itemCost/icon");
@@ -195,12 +195,12 @@ namespace com.game.module.Identify
     private void onItem(GameObject go)
     {
       // The clicked object's name gives the slot index; an empty slot cannot be selected.
-      com.game.module.Identify.MultiIdentifyView.Item obj = this.listItem[byte.Parse(((Object) go).name)];
-      if (obj.isNull)
+      com.game.module.Identify.MultiIdentifyView.Item clickedItem = this.listItem[byte.Parse(((Object) go).name)];
+      if (clickedItem.isNull)
         return;
       if (this.itemSelect != null)
         this.itemSelect.Choose(false);
-      this.itemSelect = obj;
+      this.itemSelect = clickedItem;
       this.itemSelect.Choose();
     }
 
@@ -289,13 +289,13 @@ namespace com.game.module.Identify
         }
         else
         {
-          uint num = (uint) (this._isHoly ? 100050 : 100077);
-          int goodsCountInBag = Singleton<GoodsMode>.Instance.getGoodsCountInBag(num);
+          uint materialId = (uint) (this._isHoly ? 100050 : 100077);
+          int goodsCountInBag = Singleton<GoodsMode>.Instance.getGoodsCountInBag(materialId);
           uint itemCost = Singleton<IdentifyMode>.Instance.GetItemCost(GoodsConst.GetEquipPGoodsInfoById(this.equipId));
           // When material runs short, the screen showing where to get it opens and the run stops.
           if (goodsCountInBag < itemCost)
           {
-            Singleton<GoodsGuideToGetView>.Instance.OpenTheView(num);
+            Singleton<GoodsGuideToGetView>.Instance.OpenTheView(materialId);
             this.stopIdentify();
           }
           else if (this._isHoly)
