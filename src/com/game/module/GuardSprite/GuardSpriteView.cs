@@ -214,7 +214,7 @@ namespace com.game.module.GuardSprite
             if (state)
             {
                 this.listAttr.Clear();
-                string text = ColorUtils.GetColorText("[1094e9]", LanguageManager.GetWord("GuardSpriteView_300"));
+                string tipText = ColorUtils.GetColorText("[1094e9]", LanguageManager.GetWord("GuardSpriteView_300"));
                 //已激活的守护加成
 
                 //计算守护加成
@@ -271,9 +271,9 @@ namespace com.game.module.GuardSprite
 
                     }
                 }
-                text += getAttr(this.listAttr);//已激活
+                tipText += getAttr(this.listAttr);//已激活
 
-                text += ColorUtils.GetColorText("[1094e9]", LanguageManager.GetWord("GuardSpriteView_400")); //守护成长
+                tipText += ColorUtils.GetColorText("[1094e9]", LanguageManager.GetWord("GuardSpriteView_400")); //守护成长
 
                 // The growth section describes the equipped guard only. If nothing valid is
                 // equipped, the section header is still shown with no value under it.
@@ -282,17 +282,17 @@ namespace com.game.module.GuardSprite
                 {
                     int[] arr = StringUtils.GetStringToInt(info2.equiped_attr);
                     AttrAddType addType = (AttrAddType)arr[1];
-                    text += VoUtils.GetRoleAttr(arr[0]) + "：" + VoUtils.GetAttrValueStr(addType, arr[2], MeVo.instance.Level, (PropertyConst)arr[0]);
+                    tipText += VoUtils.GetRoleAttr(arr[0]) + "：" + VoUtils.GetAttrValueStr(addType, arr[2], MeVo.instance.Level, (PropertyConst)arr[0]);
                     // For level-scaled ratios, a line formatted with the raw table value arr[2]
                     // follows the computed value.
                     if (addType == AttrAddType.RatioLv)
                     {
-                        text += string.Format(LanguageManager.GetWord("GuardSpriteView_500"),arr[2]);
+                        tipText += string.Format(LanguageManager.GetWord("GuardSpriteView_500"),arr[2]);
                     }
                 }
                 // The tooltip opens at the pressed widget's world position and closes on release.
                 Vector3 pos = go.transform.position;
-                Singleton<TextTipsView>.Instance.openView(text, PopupRule.A_AutoRule, pos.x, pos.y);
+                Singleton<TextTipsView>.Instance.openView(tipText, PopupRule.A_AutoRule, pos.x, pos.y);
             }
             else
             {
