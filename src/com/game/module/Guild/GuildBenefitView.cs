@@ -83,28 +83,28 @@ namespace Com.Game.Module.Guild
             {
                 return;
             }
-            int count = this.itemList.Count;
-            int count2 = guildListByType.Count;
+            int rowCount = this.itemList.Count;
+            int entryCount = guildListByType.Count;
             // Clones only the shortfall: with 1 existing row and 4 entries, 3 clones are made;
             // with more rows than entries, none are made.
-            for (int i = 0; i < count2 - count; i++)
+            for (int i = 0; i < entryCount - rowCount; i++)
             {
-                GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.itemObj);
+                GameObject rowObject = UnityEngine.Object.Instantiate<GameObject>(this.itemObj);
                 GuildBenefitItem guildBenefitItem = new GuildBenefitItem();
-                guildBenefitItem.Init(gameObject);
-                gameObject.gameObject.name = this.itemObj.gameObject.name;
+                guildBenefitItem.Init(rowObject);
+                rowObject.gameObject.name = this.itemObj.gameObject.name;
                 // Clones are parented beside the template and reset to identity so the grid lays
                 // them out like the template.
-                gameObject.transform.parent = this.itemObj.transform.parent.transform;
-                gameObject.transform.localPosition = Vector3.zero;
-                gameObject.transform.localRotation = Quaternion.identity;
-                gameObject.transform.localScale = Vector3.one;
-                NGUITools.SetLayer(gameObject, LayerMask.NameToLayer("NGUI"));
+                rowObject.transform.parent = this.itemObj.transform.parent.transform;
+                rowObject.transform.localPosition = Vector3.zero;
+                rowObject.transform.localRotation = Quaternion.identity;
+                rowObject.transform.localScale = Vector3.one;
+                NGUITools.SetLayer(rowObject, LayerMask.NameToLayer("NGUI"));
                 this.itemList.Add(guildBenefitItem);
             }
             for (int j = 0; j < this.itemList.Count; j++)
             {
-                if (j < count2)
+                if (j < entryCount)
                 {
                     this.itemList[j].SetInfo(guildListByType[j]);
                 }
