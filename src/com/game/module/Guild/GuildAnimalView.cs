@@ -99,8 +99,8 @@ namespace Com.Game.Module.Guild
             this.feedObjs = new List<GameObject>();
             for (int i = 1; i <= 3; i++)
             {
-                GameObject gameObject = base.FindChild("feed/" + i);
-                this.feedObjs.Add(gameObject);
+                GameObject feedObj = base.FindChild("feed/" + i);
+                this.feedObjs.Add(feedObj);
             }
             // The model is loaded asynchronously; LoadRoleCallBack places it once it arrives.
             this.loadRoleModel();
@@ -247,27 +247,27 @@ namespace Com.Game.Module.Guild
         {
             // The feed type 1, 2 or 3 comes from the name of the button's parent object; a
             // non-numeric name makes byte.Parse throw.
-            byte b = byte.Parse(go.transform.parent.transform.name);
-            string text = string.Empty;
-            int num = 0;
-            // Feed type 1 has no VIP requirement, since num stays 0; types 2 and 3 need the lowest
+            byte feedType = byte.Parse(go.transform.parent.transform.name);
+            string vipText = string.Empty;
+            int vipNeeded = 0;
+            // Feed type 1 has no VIP requirement, since vipNeeded stays 0; types 2 and 3 need the lowest
             // VIP grade returned for keys 33 and 34.
-            if (b == 2)
+            if (feedType == 2)
             {
-                num = BaseDataMgr.instance.GetVIPLowestGrade(33);
-                text = string.Format(LanguageManager.GetWord("GuildAnimalView_700"), num);
+                vipNeeded = BaseDataMgr.instance.GetVIPLowestGrade(33);
+                vipText = string.Format(LanguageManager.GetWord("GuildAnimalView_700"), vipNeeded);
             }
-            else if (b == 3)
+            else if (feedType == 3)
             {
-                num = BaseDataMgr.instance.GetVIPLowestGrade(34);
-                text = string.Format(LanguageManager.GetWord("GuildAnimalView_800"), num);
+                vipNeeded = BaseDataMgr.instance.GetVIPLowestGrade(34);
+                vipText = string.Format(LanguageManager.GetWord("GuildAnimalView_800"), vipNeeded);
             }
-            if (MeVo.instance.vip < num)
+            if (MeVo.instance.vip < vipNeeded)
             {
-                MessageManager.ShowError(text);
+                MessageManager.ShowError(vipText);
                 return;
             }
-            Singleton<GuildMode>.Instance.FeedGuildAnimal(b);
+            Singleton<GuildMode>.Instance.FeedGuildAnimal(feedType);
             // The waiting screen stays open until the server's reply updates the pet data.
             Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.OpenView();
         }
