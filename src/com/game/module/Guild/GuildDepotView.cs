@@ -116,14 +116,14 @@ namespace Com.Game.Module.Guild
             this.btnClose.onClick = new UIWidgetContainer.VoidDelegate(this.CloseOnClick);
             this.itemTemplete = base.FindChild("left/content/grid/item");
             this.itemTemplete.SetActive(false);
-            GameObject gameObject = base.FindChild("left/content/grid");
+            GameObject gridObj = base.FindChild("left/content/grid");
             // Cells are created by ItemAsynCreater from the hidden template rather than placed in
             // the prefab.
-            this.itemCreater = NGUITools.AddMissingComponent<ItemAsynCreater>(gameObject);
-            this.itemCreater.parent = gameObject;
+            this.itemCreater = NGUITools.AddMissingComponent<ItemAsynCreater>(gridObj);
+            this.itemCreater.parent = gridObj;
             this.itemCreater.itemTemplete = this.itemTemplete;
             this.scrollView = base.FindInChild<UIScrollView>("left/content");
-            gameObject.GetComponent<UIGrid>().onReposition = new UIGrid.OnReposition(this.scrollView.ResetPosition);
+            gridObj.GetComponent<UIGrid>().onReposition = new UIGrid.OnReposition(this.scrollView.ResetPosition);
             this.noneObj = base.FindChild("none");
             this.noneObj.SetActive(false);
         }

@@ -123,10 +123,10 @@ namespace Com.Game.Module.Guild
                 }
             }
             
-            int num = data.Count;
+            int memberCount = data.Count;
             // Rows are only ever added, never destroyed. With 1 row and 4 eligible members, 3
             // clones are made. Later shorter lists hide the extra rows instead.
-            for (int i = this.memberItemList.Count, length = num - i; i < num; i++)
+            for (int i = this.memberItemList.Count, length = memberCount - i; i < memberCount; i++)
             {
                 GameObject go = UnityEngine.Object.Instantiate(memberItemObj) as GameObject;
                 go.gameObject.name = memberItemObj.gameObject.name;
@@ -145,7 +145,7 @@ namespace Com.Game.Module.Guild
             // visible.
             for (int j = 0; j < memberItemList.Count; j++)
             {
-                if (j < num)
+                if (j < memberCount)
                 {
                     memberItemList[j].SetMemberInfo(data[j], j);
                 }

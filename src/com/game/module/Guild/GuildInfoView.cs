@@ -498,10 +498,10 @@ namespace Com.Game.Module.Guild
                 changeNameHelp.gameObject.SetActive(true);
             }
 
-            int num = memberMsg.list.Count;
+            int memberCount = memberMsg.list.Count;
             // This works the same as in the gift view. Clones are added until the row count
             // reaches the page total, and each one is also moved onto the NGUI layer.
-            for (int i = this.memberItemList.Count, length = num - i; i < num; i++)
+            for (int i = this.memberItemList.Count, length = memberCount - i; i < memberCount; i++)
             {
                 GameObject go = UnityEngine.Object.Instantiate(memberItemObj) as GameObject;
                 go.gameObject.name = memberItemObj.gameObject.name;
@@ -517,7 +517,7 @@ namespace Com.Game.Module.Guild
 
             for (int j = 0; j < memberItemList.Count; j++)
             {
-                if (j < num)
+                if (j < memberCount)
                 {
                     memberItemList[j].SetMemberInfo(memberMsg.list[j], j);
                 }
