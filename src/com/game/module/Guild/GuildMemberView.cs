@@ -346,17 +346,17 @@ namespace Com.Game.Module.Guild {
 			// Pools only grow: extra rows are created when the data is longer than the pool, and
 			// surplus rows are hidden, never destroyed.
 			for (int i = 0; i < length - tm; i++) {
-				GameObject obj = GameObject.Instantiate(memberItemObj);
-				obj.gameObject.name = memberItemObj.gameObject.name;
-				obj.transform.parent = memberItemObj.transform.parent.transform;
-				obj.transform.localPosition = Vector3.zero;
-				obj.transform.localRotation = Quaternion.identity;
-				obj.transform.localScale = Vector3.one;
+				GameObject rowObj = GameObject.Instantiate(memberItemObj);
+				rowObj.gameObject.name = memberItemObj.gameObject.name;
+				rowObj.transform.parent = memberItemObj.transform.parent.transform;
+				rowObj.transform.localPosition = Vector3.zero;
+				rowObj.transform.localRotation = Quaternion.identity;
+				rowObj.transform.localScale = Vector3.one;
 				// Copies land on the "NGUI" layer so the UI camera renders them.
-				NGUITools.SetLayer(obj, LayerMask.NameToLayer("NGUI"));
+				NGUITools.SetLayer(rowObj, LayerMask.NameToLayer("NGUI"));
 				
 				GuildMemberItem memberItem = new GuildMemberItem();
-				memberItem.Init(obj);
+				memberItem.Init(rowObj);
 				memberItemList.Add(memberItem);
 			}
 			for (int i = 0; i < memberItemList.Count; i++) {
@@ -392,16 +392,16 @@ namespace Com.Game.Module.Guild {
 			int tmLength = applyItemList.Count;
 			int length  = data.Count;
 			for (int i = 0; i < length - tmLength; i++) {
-				GameObject obj = GameObject.Instantiate(applyItemObj);
+				GameObject rowObj = GameObject.Instantiate(applyItemObj);
 				GuildApplyItem applyItem = new GuildApplyItem();
-				applyItem.Init(obj);
+				applyItem.Init(rowObj);
 				
-				obj.gameObject.name = applyItemObj.gameObject.name;
-				obj.transform.parent = applyItemObj.transform.parent.transform;
-				obj.transform.localPosition = Vector3.zero;
-				obj.transform.localRotation = Quaternion.identity;
-				obj.transform.localScale = Vector3.one;
-				NGUITools.SetLayer(obj, LayerMask.NameToLayer("NGUI"));
+				rowObj.gameObject.name = applyItemObj.gameObject.name;
+				rowObj.transform.parent = applyItemObj.transform.parent.transform;
+				rowObj.transform.localPosition = Vector3.zero;
+				rowObj.transform.localRotation = Quaternion.identity;
+				rowObj.transform.localScale = Vector3.one;
+				NGUITools.SetLayer(rowObj, LayerMask.NameToLayer("NGUI"));
 				applyItemList.Add(applyItem);
 			}
 			for (int i = 0; i < applyItemList.Count; i++) {
@@ -464,14 +464,14 @@ namespace Com.Game.Module.Guild {
 			int tm = logItemList.Count;
 			int length = data.list.Count;
 			for (int i = 0; i < length - tm; i++) {
-				GameObject obj = GameObject.Instantiate(logItemObj);
-				obj.gameObject.name = logItemObj.gameObject.name;
-				obj.transform.parent = logItemObj.transform.parent.transform;
-				obj.transform.localPosition = Vector3.zero;
-				obj.transform.localRotation = Quaternion.identity;
-				obj.transform.localScale = Vector3.one;
-				NGUITools.SetLayer(obj, LayerMask.NameToLayer("NGUI"));
-				logItemList.Add(obj);
+				GameObject rowObj = GameObject.Instantiate(logItemObj);
+				rowObj.gameObject.name = logItemObj.gameObject.name;
+				rowObj.transform.parent = logItemObj.transform.parent.transform;
+				rowObj.transform.localPosition = Vector3.zero;
+				rowObj.transform.localRotation = Quaternion.identity;
+				rowObj.transform.localScale = Vector3.one;
+				NGUITools.SetLayer(rowObj, LayerMask.NameToLayer("NGUI"));
+				logItemList.Add(rowObj);
 			}
 			for (int i = 0; i < logItemList.Count; i++) {
 				if (i < length) {
