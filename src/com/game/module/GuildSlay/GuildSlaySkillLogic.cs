@@ -181,33 +181,33 @@ namespace com.game.module.GuildSlay
                 Object.Destroy(t);
             }
             tweens.Clear();
-            var array = new List<GuildSlaySkillItem>();
+            var chain = new List<GuildSlaySkillItem>();
             var first = items.Find(t => t.Data != null && t.Data.type == 1);
             if (first == null) return;
-            array.Add(first);
+            chain.Add(first);
             var count = 0;
             foreach (var item in items)
             {
                 // Compares against the tile added most recently; tiles already passed in the loop
                 // are not checked again, so the hint can end early.
-                var item2 = array[count];
-                if (item == item2) continue;
-                if (array.Contains(item)) continue;
-                if (item.Data == null || item2.Data.type != item.Data.type) continue;
-                if (Mathf.Abs(item2.Data.x - item.Data.x) > 1 || Mathf.Abs(item2.Data.y - item.Data.y) > 1) continue;
-                array.Add(item);
+                var lastAdded = chain[count];
+                if (item == lastAdded) continue;
+                if (chain.Contains(item)) continue;
+                if (item.Data == null || lastAdded.Data.type != item.Data.type) continue;
+                if (Mathf.Abs(lastAdded.Data.x - item.Data.x) > 1 || Mathf.Abs(lastAdded.Data.y - item.Data.y) > 1) continue;
+                chain.Add(item);
                 count++;
             }
-            if (array.Count > 1)
+            if (chain.Count > 1)
             {
                 helpObj.SetActive(true);
-                for (int i = 0; i < array.Count - 1; i++)
+                for (int i = 0; i < chain.Count - 1; i++)
                 {
                     // Chained TweenTransforms each take 0.5 s, each delayed by its step index, so
                     // they play one after another.
                     var skillToSkill = helpObj.AddComponent<TweenTransform>();
-                    skillToSkill.from = array[i].gameObject.transform;
-                    skillToSkill.to = array[i + 1].gameObject.transform;
+                    skillToSkill.from = chain[i].gameObject.transform;
+                    skillToSkill.to = chain[i + 1].gameObject.transform;
                     skillToSkill.delay = i * 0.5f;
                     skillToSkill.duration = 0.5f;
                     tweens.Add(skillToSkill);
@@ -274,9 +274,9 @@ namespace com.game.module.GuildSlay
             // Compares in viewport space with depth zeroed, so the hit test stays in 2D and
             // ignores camera depth.
             position = uiCamera.ScreenToViewportPoint(position);
-            var vector = uiCamera.WorldToViewportPoint(gameObject.transform.position);
-            position.z = vector.z = 0;
-            var m = (position - vector).sqrMagnitude;
+            var ownPosition = uiCamera.WorldToViewportPoint(gameObject.transform.position);
+            position.z = ownPosition.z = 0;
+            var m = (position - ownPosition).sqrMagnitude;
             return (m < distance);
         }
     }
