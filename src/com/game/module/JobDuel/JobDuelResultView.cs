@@ -76,9 +76,9 @@ using UnityEngine;
                 this.labTimes.text = this.temp.times.ToString();
                 foreach (PCustomDataType.PKeyValue current in this.temp.itemReward)
                 {
-                    GameObject gameObject = NGUITools.AddChild(this.grid.gameObject, this.rewardTemp);
-                    gameObject.SetActive(true);
-                    ItemContainer itemContainer = gameObject.AddMissingComponent<ItemContainer>().initContainer();
+                    GameObject rewardCell = NGUITools.AddChild(this.grid.gameObject, this.rewardTemp);
+                    rewardCell.SetActive(true);
+                    ItemContainer itemContainer = rewardCell.AddMissingComponent<ItemContainer>().initContainer();
                     itemContainer.setGoods(current.key, 0u, true);
                     itemContainer.setItemCount(current.val, true, false);
                     itemContainer.updateGoodsSprite();
