@@ -89,8 +89,8 @@ namespace Com.Game.Module.LuckDraw
             // go clockwise. With 10 slots, icon 9 is at (0,165) and icon 7 is at 2*36 degrees.
             for (int i = 0; i < rewardNum; i++)
             {
-                int num = rewardNum - i - 1;
-                TweenPosition tp = NGUITools.AddMissingComponent<TweenPosition>(FindChild("icon/" + num));
+                int iconIndex = rewardNum - i - 1;
+                TweenPosition tp = NGUITools.AddMissingComponent<TweenPosition>(FindChild("icon/" + iconIndex));
                 tp.transform.localScale = new Vector3(0.7f, 0.7f);
                 float ang = Mathf.PI * 2 * i / rewardNum;
                 tp.to.x = 165 * Mathf.Sin(ang);
@@ -99,7 +99,7 @@ namespace Com.Game.Module.LuckDraw
                 tp.duration = 0.2f;
                 // Icon 0 is the last to finish, so its handler reveals prize 0, restores the money
                 // bar and allows closing.
-                if (num == 0)
+                if (iconIndex == 0)
                 {
                     tp.AddOnFinished(new EventDelegate(() =>
                     {
@@ -271,13 +271,13 @@ namespace Com.Game.Module.LuckDraw
                     ItemContainer ic = NGUITools.AddMissingComponent<ItemContainer>(go).initContainer();
 
                     uint gid = reward[i].id;
-                    uint num = reward[i].num;
+                    uint count = reward[i].num;
                     bool isTrump = GoodsConst.IsTrump(gid);
 
                     ic.setTipsActive(!isTrump);
                     ic.setGoods(gid);
                     // Trump items show no count.
-                    ic.setItemCount((uint)(isTrump ? 0 : (int)num), false, false);
+                    ic.setItemCount((uint)(isTrump ? 0 : (int)count), false, false);
                     ic.updateGoodsSprite();
 
                     if (isTrump)
