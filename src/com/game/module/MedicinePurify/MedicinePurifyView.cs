@@ -284,26 +284,26 @@ namespace com.game.module.MedicinePurify
             SysMedicinePurifyVo medicineVo = BaseDataMgr.instance.GetDataById<SysMedicinePurifyVo>(info.purifyLvl);
             desc1.text = vo.name + "：" + medicineVo.name;
 
-            // str starts as null so the first line gets no leading newline. Each activation row is
+            // bonusText starts as null so the first line gets no leading newline. Each activation row is
             // used as [purify level, attribute, value].
-            string str = null;
+            string bonusText = null;
             for (int i = 0; i < vo.activation.Length; i++)
             {
                 uint[] subValue = vo.activation[i];
                 SysMedicinePurifyVo subVo = BaseDataMgr.instance.GetDataById<SysMedicinePurifyVo>(subValue[0]);
-                if (str != null) str += '\n';
+                if (bonusText != null) bonusText += '\n';
                 // Bonuses the player has reached use format _100, and bonuses not yet reached use
                 // format _200.
                 if (info.purifyLvl >= subValue[0])
                 {
-                    str += string.Format(LanguageManager.GetWord("MedicinePurifyView_100"), VoUtils.RoleAttrFormat((PropertyConst)subValue[1], subValue[2]), "[8f602f]", subVo.name);
+                    bonusText += string.Format(LanguageManager.GetWord("MedicinePurifyView_100"), VoUtils.RoleAttrFormat((PropertyConst)subValue[1], subValue[2]), "[8f602f]", subVo.name);
                 }
                 else
                 {
-                    str += string.Format(LanguageManager.GetWord("MedicinePurifyView_200"), VoUtils.RoleAttrFormat((PropertyConst)subValue[1], subValue[2], false), subVo.name);
+                    bonusText += string.Format(LanguageManager.GetWord("MedicinePurifyView_200"), VoUtils.RoleAttrFormat((PropertyConst)subValue[1], subValue[2], false), subVo.name);
                 }
             }
-            desc.text = str;
+            desc.text = bonusText;
 
             // The bonus is attValue * addition / 10000 using integer division. For example, 1200 *
             // 1500 / 10000 = 180.
