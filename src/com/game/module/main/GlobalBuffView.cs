@@ -103,8 +103,8 @@ namespace com.game.module.main
 
             // An entry with id 999999 is added for the world-level row. GlobalBuffItem fills that
             // row from RoleMode, not from buff data.
-            BuffData buff2 = new BuffData(new PBuff { id = 999999 });
-            buffVOList.Add(buff2);
+            BuffData worldLevelBuff = new BuffData(new PBuff { id = 999999 });
+            buffVOList.Add(worldLevelBuff);
 
             // The entry is dropped while function 20003 is closed. The loop breaks right after
             // Remove, so no index is skipped.
@@ -134,14 +134,14 @@ namespace com.game.module.main
             buffListCreater.SetItemListActive(false);
             for (int i = 0; i < buffVOList.Count; i++)
             {
-                GlobalBuffItem item1 = buffListCreater.GetPoolItem<GlobalBuffItem>(i);
-                item1.SetInfo(buffVOList[i]);
+                GlobalBuffItem buffItem = buffListCreater.GetPoolItem<GlobalBuffItem>(i);
+                buffItem.SetInfo(buffVOList[i]);
             }
 
             // The background grows for the first three rows and gets 40 more when there are more
             // than three. E.g. 5 entries with a cell height of 100 give 136 + 2*100 + 40 = 376.
-            int num = Mathf.Min(buffVOList.Count, 3);
-            listBG.height = 136 + (num - 1) * (int)buffListCreater.grid.cellHeight + (buffVOList.Count > 3 ?40 : 0);
+            int shownRows = Mathf.Min(buffVOList.Count, 3);
+            listBG.height = 136 + (shownRows - 1) * (int)buffListCreater.grid.cellHeight + (buffVOList.Count > 3 ?40 : 0);
 
             buffListCreater.Reposition();
         }
