@@ -394,36 +394,36 @@ namespace com.game.module.login
         /// </summary>
         public string ServerStateStr(string color = "", bool needHigh = false)
         {
-            string str = string.Empty;
+            string stateText = string.Empty;
             if (State == SERVER_STATE_NEW)
             {
-                str = LanguageManager.GetWord("ServerInfo_100");
+                stateText = LanguageManager.GetWord("ServerInfo_100");
             }
             else if (State == SERVER_STATE_REC)
             {
-                str = LanguageManager.GetWord("ServerInfo_200");
+                stateText = LanguageManager.GetWord("ServerInfo_200");
             }
             else if (State == SERVER_STATE_BUSY)
             {
-                str = LanguageManager.GetWord("ServerInfo_300");
+                stateText = LanguageManager.GetWord("ServerInfo_300");
             }
             else if (State == SERVER_STATE_CLOSE)
             {
-                str = LanguageManager.GetWord("ServerInfo_400");
+                stateText = LanguageManager.GetWord("ServerInfo_400");
             }
             else if (State == SERVER_STATE_NORMAL)
             {
-                str = LanguageManager.GetWord("ServerInfo_500");
+                stateText = LanguageManager.GetWord("ServerInfo_500");
             }
             else if (State == SERVER_STATE_PREPARE_OPEN)
             {
-                str = LanguageManager.GetWord("ServerInfo_600");
+                stateText = LanguageManager.GetWord("ServerInfo_600");
             }
             if (color == string.Empty)
             {
                 color = GetStateColor(needHigh);
             }
-            return string.Format(color, str);
+            return string.Format(color, stateText);
         }
 
         public string GetStateColor(bool needHigh = false)
