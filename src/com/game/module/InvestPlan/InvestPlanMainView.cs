@@ -367,11 +367,11 @@ namespace com.game.module.InvestPlan
 
         private void SetPlanTips()
         {
-            foreach (GameObject gameObject in labPlanToggle)
+            foreach (GameObject tabObject in labPlanToggle)
             {
 
                 // The name is parsed as ushort and widened, so a plan id above 65535 throws here.
-                NGUITools.FindChild(gameObject, "hhhd").SetActive(Singleton<InvestPlanMode>.Instance.HasInvestPlanReward(ushort.Parse(gameObject.name)));
+                NGUITools.FindChild(tabObject, "hhhd").SetActive(Singleton<InvestPlanMode>.Instance.HasInvestPlanReward(ushort.Parse(tabObject.name)));
 
             }
            
@@ -379,30 +379,30 @@ namespace com.game.module.InvestPlan
 
         private void SetActivitiesTips()
         {
-            foreach (GameObject gameObject in labAcivitieToggle)
+            foreach (GameObject tabObject in labAcivitieToggle)
             {
-                NGUITools.FindChild(gameObject, "hhhd").SetActive(Singleton<InvestPlanMode>.Instance.CheckActivityTips(ushort.Parse(gameObject.name)));
+                NGUITools.FindChild(tabObject, "hhhd").SetActive(Singleton<InvestPlanMode>.Instance.CheckActivityTips(ushort.Parse(tabObject.name)));
             }
         }
 
         public void SetHaoliTips()
         {
-            foreach (GameObject gameObject in labHaoliToggle)
+            foreach (GameObject tabObject in labHaoliToggle)
             {
-                NGUITools.FindChild(gameObject, "hhhd").SetActive(Singleton<InvestPlanMode>.Instance.CheckHaoliTips(ushort.Parse(gameObject.name)));
+                NGUITools.FindChild(tabObject, "hhhd").SetActive(Singleton<InvestPlanMode>.Instance.CheckHaoliTips(ushort.Parse(tabObject.name)));
             }
         }
 
         public void SetMouthCardTips()
         {
-            foreach (GameObject gameObject in labMouthCardToggle)
+            foreach (GameObject tabObject in labMouthCardToggle)
             {
                 // The id is parsed as a byte, so a card id above 255 throws here.
                 PCustomDataType.PDailyGoal pDailyGoal =
-                    Singleton<DailyGoalMode>.Instance.GetPDailyGoal(byte.Parse(gameObject.name));
+                    Singleton<DailyGoalMode>.Instance.GetPDailyGoal(byte.Parse(tabObject.name));
 
                 // State 1 means the reward can be claimed.
-                NGUITools.FindChild(gameObject, "hhhd").SetActive(pDailyGoal != null && pDailyGoal.state == 1);
+                NGUITools.FindChild(tabObject, "hhhd").SetActive(pDailyGoal != null && pDailyGoal.state == 1);
             }
         }
 
