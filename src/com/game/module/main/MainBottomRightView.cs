@@ -555,7 +555,7 @@ namespace com.game.module.main
                     {
                         b.transform.localPosition = posShangCheng;
                     }
-                    Vector3 vector = b.transform.localPosition;
+                    Vector3 buttonPos = b.transform.localPosition;
                     if (flyBtn == null)
                     {
                         b.SetActive(true);
@@ -565,8 +565,8 @@ namespace com.game.module.main
                         if (count > 0)
                         {
                             fx -= widget.width / 2;
-                            vector.x = fx;
-                            b.transform.localPosition = vector;
+                            buttonPos.x = fx;
+                            b.transform.localPosition = buttonPos;
                         }
                         
                     }
@@ -579,22 +579,22 @@ namespace com.game.module.main
                         if (count > 0)
                         {
                             fx -= widget.width / 2;
-                            if (vector.x != fx)
+                            if (buttonPos.x != fx)
                             {
-                                vector.x = fx;
+                                buttonPos.x = fx;
                                 if (flyBtn == b)
                                 {
-                                    b.transform.localPosition = vector;
+                                    b.transform.localPosition = buttonPos;
                                 }
                                 else
                                 {
                                     if (Singleton<GuideView>.Instance.moveButtons.ContainsKey(b.gameObject))
                                     {
-                                        Singleton<GuideView>.Instance.moveButtons[b.gameObject] = vector;
+                                        Singleton<GuideView>.Instance.moveButtons[b.gameObject] = buttonPos;
                                     }
                                     else
                                     {
-                                        Singleton<GuideView>.Instance.moveButtons.Add(b.gameObject, vector);
+                                        Singleton<GuideView>.Instance.moveButtons.Add(b.gameObject, buttonPos);
                                     }
                                 }
                                 
