@@ -189,24 +189,24 @@ namespace com.game.module.marry
             if (state)
             {
                 curTog = UIToggle.current;
-                GameObject obj = null;
+                GameObject tabPanel = null;
                 if (UIToggle.current == ckb_sq)
                 {
-                    obj = FindChild("panel1");
+                    tabPanel = FindChild("panel1");
                 }
                 else
                 {
-                    obj = FindChild("panel0");
+                    tabPanel = FindChild("panel0");
                 }
                 // The applicant tab uses panel1 and every other tab shares panel0, so switching
                 // between two panel0 tabs keeps the panel and only refreshes its data.
-                if (obj != null && invitePanel.gameObject != obj)
+                if (tabPanel != null && invitePanel.gameObject != tabPanel)
                 {
                     if (invitePanel.gameObject != null)
                     {
                         invitePanel.gameObject.SetActive(false);
                     }
-                    invitePanel.gameObject = obj;
+                    invitePanel.gameObject = tabPanel;
                     invitePanel.gameObject.SetActive(true);
                 }
 
