@@ -278,23 +278,23 @@ namespace com.game.module.Guide.GuideLogic
             float distance = 1000000f;
             IList<ActionDisplay> list = AppMap.Instance.me.Controller.SkillController.GetEnemyDisplay(null, false);
             int cnt = 0;
-            foreach (ActionDisplay item2 in list)
+            foreach (ActionDisplay enemy in list)
             {
-                if (item2.Controller == null)
+                if (enemy.Controller == null)
                 {
                     continue;
                 }
                 // Dead enemies (HP 0) are skipped so they are never chosen as the target.
-                if (item2.GetMeVoByType<BaseRoleVo>().CurHp == 0)
+                if (enemy.GetMeVoByType<BaseRoleVo>().CurHp == 0)
                 {
                     continue;
                 }
                 cnt++;
 
-                float currentDis = (item2.Controller.transform.position - AppMap.Instance.me.Controller.transform.position).sqrMagnitude;
+                float currentDis = (enemy.Controller.transform.position - AppMap.Instance.me.Controller.transform.position).sqrMagnitude;
                 if (currentDis < distance)
                 {
-                    dis = item2;
+                    dis = enemy;
                     distance = currentDis;
                 }
             }
