@@ -224,11 +224,11 @@ namespace Com.Game.Module.Guild
             NGUITools.FindInChild<UILabel>(item, "zhufu").text = string.Format(LanguageManager.GetWord("GuildAnimalView_600"), gray);
             NGUITools.FindInChild<UILabel>(item, "btn_learn/label").text = costValue.ToString();
             NGUITools.FindInChild<UISprite>(item, "btn_learn/icon").spriteName = StoreShopConst.getMoneyIconByMoneyType((StoreShopConst.MoneyType)costType);
-            Button component = NGUITools.FindInChild<Button>(item, "btn_learn");
+            Button learnButton = NGUITools.FindInChild<Button>(item, "btn_learn");
             // All feed buttons are disabled once isFeed is non-zero, so a member gets one feed
             // until the server resets it.
-            component.isEnabled = (this.animalInfo.isFeed == 0);
-            component.onClick = new UIWidgetContainer.VoidDelegate(delegate (GameObject go)
+            learnButton.isEnabled = (this.animalInfo.isFeed == 0);
+            learnButton.onClick = new UIWidgetContainer.VoidDelegate(delegate (GameObject go)
             {
                 if (isAlert)
                 {
