@@ -1063,17 +1063,17 @@ namespace com.game.module.marry
 		{
 			obj.SetActive(true);
 			obj.name = mr.roomId.ToString();
-			UIToggle component = obj.GetComponent<UIToggle>();
-			component.onStateChange = new UIToggle.OnStateChange(this.OnRoomSelect);
+			UIToggle roomToggle = obj.GetComponent<UIToggle>();
+			roomToggle.onStateChange = new UIToggle.OnStateChange(this.OnRoomSelect);
 			// A room can only be toggled while it is free (state 0) and the player holds no
 			// booking (MyRoomId 0).
-			component.enabled = (mr.state == 0 && Singleton<MarryMode>.Instance.MyRoomId <= 0);
+			roomToggle.enabled = (mr.state == 0 && Singleton<MarryMode>.Instance.MyRoomId <= 0);
 			if (mr.roomId == this.selectId)
 			{
-				component.value = true;
+				roomToggle.value = true;
 			}
 			// The tick shows on selectable rooms, and always on the player's own booked room.
-			NGUITools.FindChild(obj, "gou").SetActive((component.enabled && Singleton<MarryMode>.Instance.MyRoomId <= 0) || mr.roomId == Singleton<MarryMode>.Instance.MyRoomId);
+			NGUITools.FindChild(obj, "gou").SetActive((roomToggle.enabled && Singleton<MarryMode>.Instance.MyRoomId <= 0) || mr.roomId == Singleton<MarryMode>.Instance.MyRoomId);
 			string timeText = string.Empty;
 			if (mr.state == 0)
 			{
