@@ -271,12 +271,12 @@ namespace com.game.module.Mall
             if (!AppStart.IsDebug())
             {
                 LitJson.JsonData json = new LitJson.JsonData();
-                LitJson.JsonData array = new LitJson.JsonData();
+                LitJson.JsonData goodsCodes = new LitJson.JsonData();
                 for (int i = 0; i < goodsCodeInfo.Count; ++i) 
                 {
-                    array.Add(goodsCodeInfo[i].val);
+                    goodsCodes.Add(goodsCodeInfo[i].val);
                 }
-                json["goodscodes"] = array;
+                json["goodscodes"] = goodsCodes;
                 MySDKManager.SetGoodsCode(LitJson.JsonMapper.ToJson(json));
             }    
 #endif
