@@ -127,7 +127,7 @@ namespace com.game.module.JobDuel
 
         private void dataUpdatedWithParam(object sender, int code,object param)
         {
-            if (code == 1)
+            if (code == JobDuelMode.UPDATE_STATE)
                 btn_start.isEnabled = JobDuelMode.Instance.MyVsData.state == 2;
         }
     }

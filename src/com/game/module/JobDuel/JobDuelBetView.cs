@@ -223,12 +223,12 @@ namespace com.game.module.JobDuel
         void dataUpdatedWithParam(object sender, int code, object param)
         {
             // Code 1 drops the cached table and asks again, so stale matchups are not reused.
-            if (code == 1)
+            if (code == JobDuelMode.UPDATE_STATE)
             {
                 Singleton<JobDuelMode>.Instance.VsTable.Clear();
                 Singleton<JobDuelControl>.Instance.GetVsTable(curJob, curSection);
             }
-            else if (code == 7)
+            else if (code == JobDuelMode.UPDATE_VSTABE)
             {
                 // Code 7 carries the new table; bets are redrawn after it because drawing the
                 // table clears each item's bet label.
@@ -236,11 +236,11 @@ namespace com.game.module.JobDuel
                 UpdateVsTabe(VsTable);
                 UpdateVsBet(Singleton<JobDuelMode>.Instance.VsBet);
             }
-            else if (code == 8)
+            else if (code == JobDuelMode.UPDATE_VSBET)
             {
                 UpdateVsBet(Singleton<JobDuelMode>.Instance.VsBet);
             }
-            else if (code == 9)
+            else if (code == JobDuelMode.UPDATE_TOTAL_BET_TIMES)
             {
                 // A late total-bet reply is ignored when no matchup is selected.
                 if (curJobDuelVs == null || 3 - curJobDuelVs.type < 0)

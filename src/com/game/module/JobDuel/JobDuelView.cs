@@ -426,13 +426,13 @@ namespace com.game.module.JobDuel
 		/// </summary>
 		private void dataUpdatedWithParam(object sender, int code, object param)
 		{
-			if (code == 2)
+			if (code == JobDuelMode.UPDATE_QUALIFYINFO)
 			{
 				JobDuelQualifyInfoMsg_102_2 msg = (JobDuelQualifyInfoMsg_102_2)param;
 				UpdateMyRank(msg);
 				updateBtnMopUp();
 			}
-			else if (code == 1)
+			else if (code == JobDuelMode.UPDATE_STATE)
 			{
 				if (!Singleton<JobDuelMode>.Instance.IsStartJD)
 				{
@@ -441,18 +441,18 @@ namespace com.game.module.JobDuel
 				}
 				updateBtnMopUp();
 			}
-			else if (code == 5)
+			else if (code == JobDuelMode.UPDATE_MOPUP)
 			{
 				updateBtnMopUp();
 			}
-			else if (code == 4)
+			else if (code == JobDuelMode.UPDATE_MATCH_OK)
 			{
 				JobDuelMatchResultMsg_102_6 matchResult = (JobDuelMatchResultMsg_102_6)param;
 				matchOk.SetActive(true);
 				enemyHead.spriteName = Singleton<RoleMode>.Instance.GetPlayerHeadSpriteName(matchResult.job);
 				enemyName.text = matchResult.name;
 			}
-			else if (code == 3)
+			else if (code == JobDuelMode.UPDATE_RANK)
 			{
 				SetRankInfo();
 			}
