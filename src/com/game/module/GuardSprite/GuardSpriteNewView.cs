@@ -218,11 +218,11 @@ namespace com.game.module.GuardSprite
             switch (code)
             { 
                 
-                case 1001:
+                case GuardSpriteMode.UPDATE_GUARD_INFO:
                     break;
-                case 1002:
+                case GuardSpriteMode.UPDATE_GUARD_ACTIVE:
                     break;
-                case 1003:
+                case GuardSpriteMode.UPDATE_GUARD_EQUIPT:
                     break;
             }
         }

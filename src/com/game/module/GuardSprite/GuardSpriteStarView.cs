@@ -688,7 +688,7 @@ namespace com.game.module.GuardSprite
         /// <param name="data">数据 精炼刷新消息</param>
         public void DataUpdatedWithParam(object sender, int code, object data)
         {
-            if (code == 1004)
+            if (code == GuardSpriteMode.UPDATE_GUARD_REFINE)
             {
                 // The refreshed attributes are written into the cached companion before redrawing,
                 // because UpdateAttr reads from that cache.

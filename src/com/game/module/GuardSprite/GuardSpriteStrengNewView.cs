@@ -310,13 +310,13 @@ namespace com.game.module.GuardSprite
         {
             // 1001 means spirit data changed: the rows and the panel are rebuilt for the same
             // selected spirit.
-            if (code == 1001)
+            if (code == GuardSpriteMode.UPDATE_GUARD_INFO)
             {
                 InitSpirits();
                 PGuard guard = Singleton<GuardSpriteMode>.Instance.guardInfo.activeList.Find((PGuard kv) => { return kv.id == curVo.id; });
                 OnSlectSpiritChange(curVo, guard.lvl);
             }
-            else if (code == 1006)
+            else if (code == GuardSpriteMode.UPDATE_UPGRADE_RESULT)
             {
                 if (isAutoUp)
                 {

@@ -258,7 +258,7 @@ namespace com.game.module.GuardSprite
         public void DataUpdatedWithParam(object sender, int code, object data)
         {
             // 1001 rebuilds rows and refreshes the panel for the spirit already selected.
-            if (code == 1001)
+            if (code == GuardSpriteMode.UPDATE_GUARD_INFO)
             {
                 InitSpirits();
                 PGuard guard = Singleton<GuardSpriteMode>.Instance.guardInfo.activeList.Find((PGuard kv) => { return kv.id == curVo.id; });

@@ -438,13 +438,13 @@ namespace com.game.module.GuardSprite
         {
             switch (code)
             {
-                case 1001:
+                case GuardSpriteMode.UPDATE_GUARD_INFO:
                     UpdateAllItemState();
                     break;
-                case 1002:
+                case GuardSpriteMode.UPDATE_GUARD_ACTIVE:
                     UpdateAllItemState();
                     break;
-                case 1003:
+                case GuardSpriteMode.UPDATE_GUARD_EQUIPT:
                     if (currEquipt != null)
                     {
                         currEquipt.UpdateState();

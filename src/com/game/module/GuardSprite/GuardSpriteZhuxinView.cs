@@ -405,7 +405,7 @@ namespace com.game.module.GuardSprite
         /// </summary>
         private void DataUpdatedWithParam(object sender, int code, object param)
         {
-            if (sender == Singleton<GuardSpriteMode>.Instance && code == 1008)
+            if (sender == Singleton<GuardSpriteMode>.Instance && code == GuardSpriteMode.UPDATE_ZHUXIN)
             {
                 com.game.Public.core.Tuple<byte, byte, List<uint>> t = param as com.game.Public.core.Tuple<byte, byte, List<uint>>;
                 if (t.item1 == _curGuardId && t.item2 == showPointIndex)
@@ -423,11 +423,11 @@ namespace com.game.module.GuardSprite
             base.DataUpdated(sender, code);
             if (sender == Singleton<GuardSpriteMode>.Instance)
             {
-                if (code == 1007)
+                if (code == GuardSpriteMode.UPDATE_ZHUXIN_COST_INFO)
                 {
                     setZhuxinCostInfo(Singleton<GuardSpriteMode>.Instance.ListZhuxinCostInfo);
                 }
-                else if (code == 1009)
+                else if (code == GuardSpriteMode.UPDATE_ZHUXIN_AUTO_STOP)
                 {
                     b_IsSend = false;
                     b_IsAuto = false;
