@@ -56,7 +56,7 @@ namespace com.game.module.GuildTreasures
         public override void DataUpdated(object sender, int code)
         {
             // Only code 4 concerns this tab; other codes drive the treasures view.
-            if (code == 4)
+            if (code == GuildTreasureMode.UPDATE_MY_TREASURE)
             {
                 UpdateMyList();
             }

@@ -119,15 +119,15 @@ namespace com.game.module.GuildTreasures
         /// </summary>
         private void DataUpdated(object sender, int code)
         {
-            if (code == 2)
+            if (code == GuildTreasureMode.UPDATE_REMAIN)
             {
                 SetRemain();
             }
-            else if (code == 1)
+            else if (code == GuildTreasureMode.UPDATE_TREASURE)
             {
                 SetInfo();
             }
-            else if (code == 3)
+            else if (code == GuildTreasureMode.UPDATE_SHOVEL)
             {
                 SetShovel();
             }
