@@ -501,7 +501,7 @@ namespace com.game.module.InvestPlan
             {
                 // DailyGoalMode codes 1 and 2 refresh the monthly card dots; other codes are
                 // ignored.
-                if (code == 1 || code == 2)
+                if (code == DailyGoalMode.UPDATE_INFO || code == DailyGoalMode.UPDATE_DG)
                 {
                     SetMouthCardTips();
                 }

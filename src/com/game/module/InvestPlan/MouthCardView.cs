@@ -85,10 +85,10 @@ namespace com.game.module.InvestPlan
         {
             // Code 1 refreshes only; code 2 also shows the obtained item popup, after the view is
             // redrawn.
-            if (code == 1 || code == 2)
+            if (code == DailyGoalMode.UPDATE_INFO || code == DailyGoalMode.UPDATE_DG)
             {
                 UpdateView();
-                if (code == 2)
+                if (code == DailyGoalMode.UPDATE_DG)
                 {
                     SysDailyGoalVo vo = BaseDataMgr.instance.GetDataById<SysDailyGoalVo>(defaultPlanId);
                     // The popup is only shown when item_reward has more than two characters, so
