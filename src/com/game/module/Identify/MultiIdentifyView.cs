@@ -162,9 +162,9 @@ namespace com.game.module.Identify
           return;
         // Code 25 rebuilds the slots from fresh data. Code 26 requests the next roll, but only
         // while a run is active. Code 27 ends an active run.
-        if (code == 25)
+        if (code == IdentifyMode.UPDATE_APPRAISE_INFO)
           this.setIdentifyInfo();
-        else if (code == 26)
+        else if (code == IdentifyMode.AUTO_APPRAISE_SUCCESS)
         {
           if (!this.isRunning)
             return;
@@ -172,7 +172,7 @@ namespace com.game.module.Identify
         }
         else
         {
-          if (code != 27 || !this.isRunning)
+          if (code != IdentifyMode.AUTO_APPRAISE_FAIL || !this.isRunning)
             return;
           this.stopIdentify();
         }
