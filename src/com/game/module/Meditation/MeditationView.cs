@@ -93,13 +93,13 @@ namespace com.game.module.Meditation
 		/// </summary>
 		private void dataUpdatedWithParam(object sender, int code, object param)
 		{
-			if (code == 112)
+			if (code == MeditationMode.UPDATE_STATE)
 			{
 				this.SetStopLab((bool)param);
 			}
 			else
 			{
-				if (code != 111)
+				if (code != MeditationMode.UPDATE_INFO)
 				{
 					return;
 				}
