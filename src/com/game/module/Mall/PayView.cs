@@ -154,7 +154,7 @@ namespace com.game.module.Mall
 			}
 			if (sender == Singleton<VIPModel>.Instance)
 			{
-				if (code == 1)
+				if (code == VIPModel.UPDATE_VIP_INFO)
 				{
 					updateVipInfo();
 				}
