@@ -755,7 +755,7 @@ namespace com.game.module.main
 
         public override void DataUpdated(object sender, int code)
         {
-            if (sender == Singleton<GuideModel>.Instance && code == 1)
+            if (sender == Singleton<GuideModel>.Instance && code == GuideModel.ShowGuideStatuUpdate)
             {
                 // When a guide step targets an item inside this panel, the icons are shown so the
                 // target is reachable.
