@@ -1662,28 +1662,28 @@ namespace com.game.module.main
         {
             if (sender == Singleton<ActivityMode>.Instance)
             {
-                if (code == 18)
+                if (code == ActivityMode.UPDATE_LOGIN_REWARD_ID)
                 {
                     updateLoginGift();
                 }
             }
             else if (sender == Singleton<GuildBattleMode>.Instance)
             {
-                if (code == 13)
+                if (code == GuildBattleMode.UPDATE_CAN_JOIN)
                 {
                     modifyButtonList(true, btn_act_guildBattle, !GuildBattleMode.Instance.ShowTips, false);
                 }
             }
             else if (sender == Singleton<TrumpFightMode>.Instance)
             {
-                if (code == 6)
+                if (code == TrumpFightMode.ACTIVE_CHANGED)
                 {
                     modifyButtonList(true, btn_petFight, !TrumpFightMode.Instance.ShowTips, false);
                 }
             }
             else if (sender == Singleton<GuildRiftMode>.Instance)
             {
-                if (code == 5)
+                if (code == GuildRiftMode.UPDATE_ACT_CHANGE)
                 {
                     modifyButtonList(true, btn_act_guildRift, !GuildRiftMode.Instance.IsStart, false);
                 }
@@ -1713,7 +1713,7 @@ namespace com.game.module.main
 
         private void UpdateDivinationIcon(object sender, int code, object param)
         {
-            if (code == 1)
+            if (code == DivinationMode.UPDATE_INFO)
             {
                 updateDivinationIcon();
             }
@@ -1739,7 +1739,7 @@ namespace com.game.module.main
 
         private void updateGodnessLight(object sender, int code)
         {
-            if (code == 3)
+            if (code == GoddessLightMode.UPDATE_STATE)
             {
                 modifyButtonList(true, btnGodnessLight, !GoddessLightMode.Instance.IsShowMainViewIcon());
                 resetGodnessTime();
@@ -1776,7 +1776,7 @@ namespace com.game.module.main
         {
             switch (code)
             {
-                case 7:
+                case TaskModel.UPDATE_MAIN_TASK:
                     {
                         // The delay lets the task data settle before the navigator moves to the
                         // main task.
@@ -1798,7 +1798,7 @@ namespace com.game.module.main
         {
             switch (code)
             {
-                case 1:
+                case GuideModel.ShowGuideStatuUpdate:
                     {
                         UpdateTaskGuideStatu();
                         // If the guide points at a top button while the GongNeng view is open,
