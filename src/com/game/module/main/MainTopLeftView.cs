@@ -294,7 +294,7 @@ namespace com.game.module.main
         private void updateVipHandler(object sender, int code)
         {
             // Only code 1 from the VIP model refreshes the VIP label, and other codes are ignored.
-            if (code == 1)
+            if (code == VIPModel.UPDATE_VIP_INFO)
             {
                 updateVipInfo();
             }
@@ -314,7 +314,7 @@ namespace com.game.module.main
                 UpdateRoleFight(false);
                 updateVipInfo();
             }
-            else if (sender == Singleton<RoleMode>.Instance && code == 1)
+            else if (sender == Singleton<RoleMode>.Instance && code == Singleton<RoleMode>.Instance.UPDATE_VIGOUR)
             {
                 updateVigour();
             }

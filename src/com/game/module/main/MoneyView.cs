@@ -112,7 +112,7 @@ namespace com.game.module.main
         }
         private void updateDataHandler(object sender, int code)
         {
-            if (sender == Singleton<RoleMode>.Instance && code == 1)
+            if (sender == Singleton<RoleMode>.Instance && code == Singleton<RoleMode>.Instance.UPDATE_VIGOUR)
             {
                 updateVigour();
             }
