@@ -982,7 +982,7 @@ namespace com.game.module.marry
 		{
 			// Code 1 is UPDATE_ORDERROOM. Both the room list and the player's own room refresh
 			// with this code.
-			if (code == 1 && Singleton<MarryMode>.Instance.MarryRoomList != null)
+			if (code == MarryMode.UPDATE_ORDERROOM && Singleton<MarryMode>.Instance.MarryRoomList != null)
 			{
 				// noRoomOpen stays true when no room is free or the player's own. In that case the
 				// "none" hint shows and booking is hidden.

@@ -66,7 +66,7 @@ namespace com.game.module.marry
 
         public override void DataUpdated(object sender, int code)
         {
-            if (code == 3)
+            if (code == MarryMode.UPDATE_PRAYINFO)
             {
                 UIGrid grid = FindInChild<UIGrid>("chatList/grid");
                 GameObject cell0 = null;

@@ -94,7 +94,7 @@ namespace com.game.module.marry
         {
             // Code 2 carries wedding state changes. Only the join button depends on it; names and
             // portraits are set once in Init.
-            if (code == 2)
+            if (code == MarryMode.UPDATE_MARRY_STATE)
             {
 
                 btn_join.isEnabled = Singleton<MarryMode>.Instance.MarryWeddingStateMsg.state == 2 ||

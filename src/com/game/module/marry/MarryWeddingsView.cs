@@ -66,7 +66,7 @@ namespace com.game.module.marry
 
         public override void DataUpdated(object sender, int code)
         {
-            if (code == 4)
+            if (code == MarryMode.UPDATE_WEDDINGS)
             {
                 GameObject none = FindChild("list0/none");
                 none.SetActive(Singleton<MarryMode>.Instance.MarryShowLogAndCurrentWeddingsMsg.logList.Count <= 0);
