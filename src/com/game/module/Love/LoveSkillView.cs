@@ -200,17 +200,17 @@ namespace com.game.module.Love
         {
             switch (code)
             {
-                case 25:
+                case LoveMode.UPDATE_SKILL_FEED_SUM:
                     if (curVO != null)
                     {
                         updateDetail(curVO);
                     }
                      updateHHHD();
                     break;
-                case 24:
+                case LoveMode.UPDATE_SKILL_LIST:
                     upateSkillList();
                     break;
-                case 26:
+                case LoveMode.UPDATE_SKILL_ITEM:
                     var skill = (PartnerSkillVO)param;
                     updateSkill(skill);
                     break;
