@@ -771,7 +771,7 @@ namespace com.game.module.main
         {
 			if(sender == Singleton<LoveMode>.Instance)
             {
-                if (code == 17 || code == 12)
+                if (code == LoveMode.UPDATE_CALLCOUNT || code == LoveMode.UPDATE_INTIMATE_REWARD)
                 {
 					showCallLoveBtn();
                 }
