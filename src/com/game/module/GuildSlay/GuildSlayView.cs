@@ -101,7 +101,7 @@ namespace com.game.module.GuildSlay
             {
                 // Code 4 carries this player's rank, damage and guild badge; other codes are
                 // ignored by this window.
-                case 4:
+                case GuildSlayMode.UPDATE_MYRANK:
                     var info = (GuildSlayMyRankInfoMsg_98_3)param;
                     labRank.text = info.rank.ToString();
                     labAtt.text = info.damage.ToString();
