@@ -159,12 +159,12 @@ namespace com.game.module.Manor
             {
                 // Code 4 carries a ManorManorWarInfoMsg_104_6 with both sides' kill totals; code 5
                 // carries the player's own kill count.
-                case 4:
+                case ManorMode.UPDATE_MANOR_WAR_INFO:
                     ManorManorWarInfoMsg_104_6 msg = (ManorManorWarInfoMsg_104_6)param;
                     jifen_l.text = (string)HeadInfoItemManager.Instance.ConvertToColorStr(msg.attackKill.ToString(), HeadInfoItemManager.Instance.GetColor(HeadInfoItemManager.NumColor.Color_yellow));
                     jifen_r.text = (string)HeadInfoItemManager.Instance.ConvertToColorStr(msg.defendKill.ToString(), HeadInfoItemManager.Instance.GetColor(HeadInfoItemManager.NumColor.Color_yellow));
                     break;
-                case 5:
+                case ManorMode.UPDATE_SELF_KILL:
                     myKill.text = param.ToString();
                     break;
                 default:
