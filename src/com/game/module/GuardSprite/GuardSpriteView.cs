@@ -277,10 +277,10 @@ namespace com.game.module.GuardSprite
 
                 // The growth section describes the equipped guard only. If nothing valid is
                 // equipped, the section header is still shown with no value under it.
-                SysGuardVo info2 = BaseDataMgr.instance.GetDataById<SysGuardVo>(GuardSpriteMode.Instance.guardInfo.equippedId);
-                if (info2 != null)
+                SysGuardVo equippedVo = BaseDataMgr.instance.GetDataById<SysGuardVo>(GuardSpriteMode.Instance.guardInfo.equippedId);
+                if (equippedVo != null)
                 {
-                    int[] arr = StringUtils.GetStringToInt(info2.equiped_attr);
+                    int[] arr = StringUtils.GetStringToInt(equippedVo.equiped_attr);
                     AttrAddType addType = (AttrAddType)arr[1];
                     tipText += VoUtils.GetRoleAttr(arr[0]) + "：" + VoUtils.GetAttrValueStr(addType, arr[2], MeVo.instance.Level, (PropertyConst)arr[0]);
                     // For level-scaled ratios, a line formatted with the raw table value arr[2]
