@@ -82,13 +82,13 @@ namespace Com.Game.Module.Guild
 
         protected override void Init()
         {
-            Button button = base.FindInChild<Button>("rule");
-            button.onClick = new UIWidgetContainer.VoidDelegate(delegate (GameObject e)
+            Button ruleButton = base.FindInChild<Button>("rule");
+            ruleButton.onClick = new UIWidgetContainer.VoidDelegate(delegate (GameObject e)
             {
                 RulesView.instance.ShowWindow(this.panelID, null);
             });
-            Button button2 = base.FindInChild<Button>("btn_close");
-            button2.onClick = new UIWidgetContainer.VoidDelegate(delegate (GameObject e)
+            Button closeButton = base.FindInChild<Button>("btn_close");
+            closeButton.onClick = new UIWidgetContainer.VoidDelegate(delegate (GameObject e)
             {
                 this.CloseView();
             });
