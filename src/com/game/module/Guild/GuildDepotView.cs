@@ -221,12 +221,12 @@ namespace Com.Game.Module.Guild
             }
             else if (code == Singleton<GuildMode>.Instance.UPDATE_DELETE_DEPOT_ITEM)
             {
-                GuildDepotItem guildDepotItem2;
-                this.itemDic.TryGetValue(Singleton<GuildMode>.Instance.DelDepotItemId, out guildDepotItem2);
-                if (guildDepotItem2 != null)
+                GuildDepotItem deletedItem;
+                this.itemDic.TryGetValue(Singleton<GuildMode>.Instance.DelDepotItemId, out deletedItem);
+                if (deletedItem != null)
                 {
                     // A deleted item's cell is cleared but stays in itemDic under its old id.
-                    guildDepotItem2.SetInfo(null);
+                    deletedItem.SetInfo(null);
                 }
             }
         }
