@@ -250,9 +250,9 @@ namespace com.game.module.JobDuel
 				btn_st.SetActive(false);
 				NGUITools.SetActive(labMopupCost, true);
 				labelMopup.text = LanguageManager.GetWord("PVPDuelView_700");
-				Vector3 localPosition2 = labelMopup.transform.localPosition;
-				localPosition2.x = 25f;
-				labelMopup.transform.localPosition = localPosition2;
+				Vector3 localPosition = labelMopup.transform.localPosition;
+				localPosition.x = 25f;
+				labelMopup.transform.localPosition = localPosition;
 			}
 		}
 
