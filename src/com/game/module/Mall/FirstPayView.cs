@@ -330,8 +330,8 @@ namespace com.game.module.Mall
                     // Model ids are listed per job, with job 1 at index 0; a job beyond the list's
                     // length would throw.
                     wingId = showGiftVo.model[MeVo.instance.job - 1];
-					SysWardrobeVo wardrobeVo1 = BaseDataMgr.instance.GetDataById<SysWardrobeVo>(wingId);
-                    labWeaponName.text = wardrobeVo1.name;
+					SysWardrobeVo wingVo = BaseDataMgr.instance.GetDataById<SysWardrobeVo>(wingId);
+                    labWeaponName.text = wingVo.name;
                     RoleModel.CreateRole(MeVo.instance.job, 0, 0, MeVo.instance.fashionId, 0, wingId, 0, (GameObject go) => 
                     {
                         if(oldShowVipLevel != _showVipGiftLevel && go != null)
@@ -345,8 +345,8 @@ namespace com.game.module.Mall
 					break;
 				case 2:
                     wingId = showGiftVo.model[MeVo.instance.job - 1];
-                    SysWardrobeVo wardrobeVo2 = BaseDataMgr.instance.GetDataById<SysWardrobeVo>(wingId);
-                    labWeaponName.text = wardrobeVo2.name;
+                    SysWardrobeVo fashionVo = BaseDataMgr.instance.GetDataById<SysWardrobeVo>(wingId);
+                    labWeaponName.text = fashionVo.name;
 					// Type 2 passes the wardrobe id in the fashion slot (type 1 passes it in the
 					// wing slot), so the item is previewed as an outfit.
 					RoleModel.CreateRole(MeVo.instance.job, 0, 0,wingId , 0, 0, 0, (GameObject go) => 
