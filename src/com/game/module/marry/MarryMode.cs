@@ -255,22 +255,22 @@ namespace com.game.module.marry
 				}
 				else
 				{
-					PMapRole pMapRole = new PMapRole();
-					pMapRole.job = role.job;
-					pMapRole.fashion = Singleton<Com.Game.Module.Closet.ClosetMode>.Instance.GetMarryFashionID(pMapRole.job);
-					pMapRole.name = role.name;
-					PMapRole pMapRole2 = new PMapRole();
-					pMapRole2.job = MeVo.instance.job;
-					pMapRole2.fashion = Singleton<Com.Game.Module.Closet.ClosetMode>.Instance.GetMarryFashionID(pMapRole2.job);
-					pMapRole2.name = MeVo.instance.Name;
+					PMapRole partnerRole = new PMapRole();
+					partnerRole.job = role.job;
+					partnerRole.fashion = Singleton<Com.Game.Module.Closet.ClosetMode>.Instance.GetMarryFashionID(partnerRole.job);
+					partnerRole.name = role.name;
+					PMapRole selfRole = new PMapRole();
+					selfRole.job = MeVo.instance.job;
+					selfRole.fashion = Singleton<Com.Game.Module.Closet.ClosetMode>.Instance.GetMarryFashionID(selfRole.job);
+					selfRole.name = MeVo.instance.Name;
 					// When isActor is set, the effect is cached rather than played at once.
 					if (isActor)
 					{
-                        Singleton<LoveMode>.Instance.CacheLoveEffect(pMapRole, pMapRole2, true);
+                        Singleton<LoveMode>.Instance.CacheLoveEffect(partnerRole, selfRole, true);
 					}
 					else
 					{
-                        Singleton<LoveMode>.Instance.PlayLoverEffect(pMapRole, pMapRole2, true);
+                        Singleton<LoveMode>.Instance.PlayLoverEffect(partnerRole, selfRole, true);
 					}
 				}
 			}
