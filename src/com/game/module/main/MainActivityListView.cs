@@ -62,9 +62,9 @@ namespace com.game.module.main
         {
             activityButtons = new List<Button>();
             btnObj = FindChild("btn_qiandao");
-            Button btnObj1 = btnObj.GetComponent<Button>();
-            activityButtons.Add(btnObj1);
-            btnObj1.onClick = this.activityItemOnClick;
+            Button signInButton = btnObj.GetComponent<Button>();
+            activityButtons.Add(signInButton);
+            signInButton.onClick = this.activityItemOnClick;
             UIWidgetContainer bgBtn = FindInChild<UIWidgetContainer>("background");
             bgBtn.onClick += tipbgOnClick;
         }
