@@ -94,10 +94,10 @@ namespace Com.Game.Module.Guild
                 string qualityStr, colorStr;
                 GoodsConst.GetNameColor(pItem.goodsId, out qualityStr, out colorStr);
 
-                string str = string.Format(LanguageManager.GetWord("GuildDepotItem_100"), ColorUtils.GetColorText(colorStr, qualityStr));
+                string confirmText = string.Format(LanguageManager.GetWord("GuildDepotItem_100"), ColorUtils.GetColorText(colorStr, qualityStr));
                 // Deleting needs confirmation; the request then goes by the item's id, read from
                 // pItem when the dialog is confirmed.
-                ConfirmMgr.Instance.ShowCommonAlert2(str, "DelGuildDepotItem", delegate()
+                ConfirmMgr.Instance.ShowCommonAlert2(confirmText, "DelGuildDepotItem", delegate()
                 {
                     Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.OpenView();
                     Singleton<GuildMode>.Instance.DelGuildDepotItem(pItem.id);
