@@ -469,8 +469,8 @@ namespace com.game.module.GuardSprite
                     UISprite iconItem = NGUITools.FindInChild<UISprite>(toggleChlidGo, "icon");
                     ItemSpriteExt.SetItemIcon(iconItem, vo.icon);
                     long curHaveCount = Singleton<GoodsMode>.Instance.getGoodsCountInBag(id);
-                    String str = ColorUtils.GetColorText(curHaveCount >= list[i].num ? "[279800]" : "[ff0000]", curHaveCount.ToString()) + ColorUtils.GetColorText("[4e321e]", "/" + list[i].num);
-                    NGUITools.FindInChild<UILabel>(toggleChlidGo, "value").text = str;
+                    String countText = ColorUtils.GetColorText(curHaveCount >= list[i].num ? "[279800]" : "[ff0000]", curHaveCount.ToString()) + ColorUtils.GetColorText("[4e321e]", "/" + list[i].num);
+                    NGUITools.FindInChild<UILabel>(toggleChlidGo, "value").text = countText;
                 }
 
                 toggleChlidGo.GetComponent<UIToggle>().onStateChange = onSelect;
