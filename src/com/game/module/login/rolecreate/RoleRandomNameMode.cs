@@ -213,10 +213,10 @@ namespace com.game.module.login.rolecreate
 				return string.Empty;
 			}
 			StringBuilder stringBuilder = new StringBuilder();
-			char[] array = str.ToCharArray();
-			for (int i = 0; i < array.Length; i++)
+			char[] chars = str.ToCharArray();
+			for (int i = 0; i < chars.Length; i++)
 			{
-				stringBuilder.Append(array[i]);
+				stringBuilder.Append(chars[i]);
 			}
 			return stringBuilder.ToString();
 		}
