@@ -39,8 +39,8 @@ namespace com.game.module.InvestPlan
             labCondition = NGUITools.FindInChild<UILabel>(guildGameObejct, "condition");
             labInfo = NGUITools.FindInChild<UILabel>(guildGameObejct, "info");
             hasGet = NGUITools.FindInChild<UISprite>(guildGameObejct, "hasget");
-            GameObject obj = NGUITools.FindChild(guildGameObejct, "reward");
-            rewardContainer = NGUITools.AddMissingComponent<ItemContainer>(obj);
+            GameObject rewardObj = NGUITools.FindChild(guildGameObejct, "reward");
+            rewardContainer = NGUITools.AddMissingComponent<ItemContainer>(rewardObj);
             rewardContainer.initContainer();
             Singleton<ItemManager>.Instance.InitItem(rewardContainer, Singleton<ItemManager>.Instance.EMPTY_ICON, com.game.consts.ItemType.BaseGoods);
         }
@@ -53,9 +53,9 @@ namespace com.game.module.InvestPlan
             // need[1]. Inside this branch the colour test always picks the second colour.
             if (Singleton<InvestPlanView>.Instance.hasBuy && planInfo.plan < planInfo.need[1])
             {
-                string str = "(" + planInfo.plan + "/" + planInfo.need[1] + ")";
+                string progressText = "(" + planInfo.plan + "/" + planInfo.need[1] + ")";
                 string strColor = planInfo.plan >= planInfo.need[1] ? "[279800]" : "[FED600]";
-                tmpColor = strColor + str + "[-]";
+                tmpColor = strColor + progressText + "[-]";
             }
             labCondition.text = planInfo.des_b + tmpColor;
             labInfo.text = planInfo.des_a;
