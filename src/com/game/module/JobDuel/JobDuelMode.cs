@@ -341,9 +341,9 @@ namespace com.game.module.JobDuel
                 var labs = firstToggle.gameObject.GetComponentsInChildren<UILabel>(true);
                 var lab = labs[0];
                 // numName has 6 entries, so more than 6 sections would index past its end.
-                var str = string.Format(LanguageManager.GetWord("JobDuelMode_1400"), numName[i]);
-                labs[1].text = str;
-                lab.text = str;
+                var sectionName = string.Format(LanguageManager.GetWord("JobDuelMode_1400"), numName[i]);
+                labs[1].text = sectionName;
+                lab.text = sectionName;
                 if(section ==this.MySection)
                 {
                     firstToggle.startsActive = true;
