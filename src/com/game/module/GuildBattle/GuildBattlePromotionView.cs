@@ -234,17 +234,17 @@ namespace com.game.module.GuildBattle
             // "0", and rows beyond the list are hidden.
             for (int i = 0; i < leftGrid.transform.childCount || i < list.Count; i++)
             {
-                GameObject obj = NGUITools.FindChild(leftGrid.gameObject, i.ToString());
-                if (obj == null)
+                GameObject rowObj = NGUITools.FindChild(leftGrid.gameObject, i.ToString());
+                if (rowObj == null)
                 {
                     //添加新的item
-                    obj = NGUITools.AddChild(leftGrid.gameObject, leftMode);
-                    obj.name = i.ToString();
+                    rowObj = NGUITools.AddChild(leftGrid.gameObject, leftMode);
+                    rowObj.name = i.ToString();
                     // New rows alternate background sprites by index. Ranks 1 to 3 show a medal
                     // sprite, and later ranks show a number.
-                    NGUITools.FindInChild<UISprite>(obj, "bg").spriteName = i % 2 == 0 ? "liebiaodi2" : "liebiaodi1";
-                    UILabel numLab = NGUITools.FindInChild<UILabel>(obj, "num");
-                    UISprite numSp = NGUITools.FindInChild<UISprite>(obj, "background");
+                    NGUITools.FindInChild<UISprite>(rowObj, "bg").spriteName = i % 2 == 0 ? "liebiaodi2" : "liebiaodi1";
+                    UILabel numLab = NGUITools.FindInChild<UILabel>(rowObj, "num");
+                    UISprite numSp = NGUITools.FindInChild<UISprite>(rowObj, "background");
                     switch (i)
                     {
                         case 0:
@@ -264,9 +264,9 @@ namespace com.game.module.GuildBattle
                 if (i < list.Count)
                 {
                     PGuildWarRoleRank data = list[i];
-                    NGUITools.FindInChild<UILabel>(obj, "name").text = data.name;
-                    NGUITools.FindInChild<UILabel>(obj, "zhanli").text = data.score.ToString();
-                    obj.SetActive(true);
+                    NGUITools.FindInChild<UILabel>(rowObj, "name").text = data.name;
+                    NGUITools.FindInChild<UILabel>(rowObj, "zhanli").text = data.score.ToString();
+                    rowObj.SetActive(true);
                     if (data.id == MeVo.instance.Id)
                     {
                         // The player's own rank and score stay at "0" unless the player appears in
@@ -277,7 +277,7 @@ namespace com.game.module.GuildBattle
                 }
                 else
                 {
-                    obj.SetActive(false);
+                    rowObj.SetActive(false);
                 }
             }
             leftGrid.Reposition();
@@ -289,15 +289,15 @@ namespace com.game.module.GuildBattle
             // childCount are not shown.
             for (int i = 0; i < rightGrid.transform.childCount; i++)
             {
-                GameObject obj = NGUITools.FindChild(rightGrid.gameObject, i.ToString());
+                GameObject rowObj = NGUITools.FindChild(rightGrid.gameObject, i.ToString());
                 if (i < list.Count)
                 {
                     PGuildWarTotemRank data = list[i];
                     // Guild names get a server-id prefix because guilds from several servers meet
                     // here.
-                    NGUITools.FindInChild<UILabel>(obj, "name").text = "【S" + data.serverId + "】" + data.guildName;
-                    NGUITools.FindInChild<UILabel>(obj, "zhanli").text = data.hp.ToString();
-                    obj.SetActive(true);
+                    NGUITools.FindInChild<UILabel>(rowObj, "name").text = "【S" + data.serverId + "】" + data.guildName;
+                    NGUITools.FindInChild<UILabel>(rowObj, "zhanli").text = data.hp.ToString();
+                    rowObj.SetActive(true);
                     // Here the player's guild is matched by guild id alone. The result view also
                     // checks the server id.
                     if (MeVo.instance.guildId == data.guildId)
@@ -308,7 +308,7 @@ namespace com.game.module.GuildBattle
                 }
                 else
                 {
-                    obj.SetActive(false);
+                    rowObj.SetActive(false);
                 }
             }
         }
