@@ -100,13 +100,13 @@ namespace com.game.module.GuildBattle
         {
             for (int i = 0; i < topList.transform.childCount; i++)
             {
-                GameObject obj = NGUITools.FindChild(topList.gameObject, i.ToString());
+                GameObject rowObj = NGUITools.FindChild(topList.gameObject, i.ToString());
                 if (i < list.Count)
                 {
                     PGuildWarTotemRank data = list[i];
-                    NGUITools.FindInChild<UILabel>(obj, "name").text = "【S" + data.serverId + "】" + data.guildName;
-                    NGUITools.FindInChild<UILabel>(obj, "hp").text = data.hp.ToString();
-                    obj.SetActive(true);
+                    NGUITools.FindInChild<UILabel>(rowObj, "name").text = "【S" + data.serverId + "】" + data.guildName;
+                    NGUITools.FindInChild<UILabel>(rowObj, "hp").text = data.hp.ToString();
+                    rowObj.SetActive(true);
                     // Both guild id and server id must match, because guild ids can repeat across
                     // servers.
                     if (data.guildId == MeVo.instance.guildId && data.serverId == MeVo.instance.serverId)
@@ -117,7 +117,7 @@ namespace com.game.module.GuildBattle
                 }
                 else
                 {
-                    obj.SetActive(false);
+                    rowObj.SetActive(false);
                 }
             }
         }
@@ -126,13 +126,13 @@ namespace com.game.module.GuildBattle
         {
             for (int i = 0; i < items.transform.childCount; i++)
             {
-                GameObject obj = NGUITools.FindChild(items.gameObject, i.ToString());
+                GameObject rewardCell = NGUITools.FindChild(items.gameObject, i.ToString());
                 if (i < list.Count)
                 {
-                    obj.SetActive(true);
+                    rewardCell.SetActive(true);
                     // AddMissingComponent reuses the container on reopen instead of adding a
                     // second one.
-                    ItemContainer item = NGUITools.AddMissingComponent<ItemContainer>(obj).initContainer();
+                    ItemContainer item = NGUITools.AddMissingComponent<ItemContainer>(rewardCell).initContainer();
                     PKeyValue data = list[i];
                     item.setGoods(data.key);
                     item.setItemCount(data.val);
@@ -140,7 +140,7 @@ namespace com.game.module.GuildBattle
                 }
                 else
                 {
-                    obj.SetActive(false);
+                    rewardCell.SetActive(false);
                 }
             }
         }
