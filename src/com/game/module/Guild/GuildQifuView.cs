@@ -73,14 +73,14 @@ namespace Com.Game.Module.Guild {
 			// Children "info/1" to "info/3" are the tiers; their names are parsed as the prayType
 			// sent to the server.
 			for (int i = 1; i <= 3; i++) {
-				GameObject obj = FindChild("info/" + i);
-				UILabel conNameLab = NGUITools.FindInChild<UILabel>(obj, "name");
-				UILabel conNumLab = NGUITools.FindInChild<UILabel>(obj, "num");
-				UILabel conNumTLab = NGUITools.FindInChild<UILabel>(obj, "contribute");
-				Button btnOk = NGUITools.FindInChild<Button>(obj, "btn_ok");
-				UISprite iconSpr = NGUITools.FindInChild<UISprite>(obj, "icon1");
+				GameObject tierObj = FindChild("info/" + i);
+				UILabel conNameLab = NGUITools.FindInChild<UILabel>(tierObj, "name");
+				UILabel conNumLab = NGUITools.FindInChild<UILabel>(tierObj, "num");
+				UILabel conNumTLab = NGUITools.FindInChild<UILabel>(tierObj, "contribute");
+				Button btnOk = NGUITools.FindInChild<Button>(tierObj, "btn_ok");
+				UISprite iconSpr = NGUITools.FindInChild<UISprite>(tierObj, "icon1");
 				
-				GameObject itemObj = NGUITools.FindChild(obj, "item");
+				GameObject itemObj = NGUITools.FindChild(tierObj, "item");
 				ItemContainer container = NGUITools.AddMissingComponent<ItemContainer>(itemObj);
 				container.initContainer();
 				

@@ -214,14 +214,14 @@ namespace Com.Game.Module.Guild.GuildBoss
                 // hidden further down, not destroyed.
                 for (int i = 0; i < n - m; i++)
                 {
-                    GameObject obj = Object.Instantiate(rankItem) as GameObject;
-                    obj.gameObject.name = rankItem.gameObject.name;
-                    obj.transform.parent = rankItem.transform.parent;
-                    obj.transform.localPosition = Vector3.zero;
-                    obj.transform.localRotation = Quaternion.identity;
-                    obj.transform.localScale = new Vector3(1, 1, 1);
-                    NGUITools.SetLayer(obj, LayerMask.NameToLayer("NGUI"));
-                    rankObjs.Add(obj);
+                    GameObject rankRow = Object.Instantiate(rankItem) as GameObject;
+                    rankRow.gameObject.name = rankItem.gameObject.name;
+                    rankRow.transform.parent = rankItem.transform.parent;
+                    rankRow.transform.localPosition = Vector3.zero;
+                    rankRow.transform.localRotation = Quaternion.identity;
+                    rankRow.transform.localScale = new Vector3(1, 1, 1);
+                    NGUITools.SetLayer(rankRow, LayerMask.NameToLayer("NGUI"));
+                    rankObjs.Add(rankRow);
                 }
 
                 // The bar scale starts at 10, so it never divides by zero, and small damage does
