@@ -198,16 +198,16 @@ namespace Com.Game.Module.MPAutomaticKill
             // 创建
             for (int i = 0; i < lstRelation.Count - itemCount; i++)
             {
-                GameObject obj = GameObject.Instantiate(playerItemObj) as GameObject;
-                obj.name = "item" + GetName(itemCount + i);
-                obj.transform.parent = playerListGrid.transform;
-                obj.transform.localPosition = Vector3.zero;
-                obj.transform.localScale = Vector3.one;
+                GameObject playerRow = GameObject.Instantiate(playerItemObj) as GameObject;
+                playerRow.name = "item" + GetName(itemCount + i);
+                playerRow.transform.parent = playerListGrid.transform;
+                playerRow.transform.localPosition = Vector3.zero;
+                playerRow.transform.localScale = Vector3.one;
 
                 // Kept inactive until SetItemInfo gives it data, so empty pooled rows stay hidden.
-                obj.SetActive(false);
+                playerRow.SetActive(false);
                 MPAKSelectItem item = new MPAKSelectItem();
-                item.Init(obj);
+                item.Init(playerRow);
                 memberItemList.Add(item);
             }
 
