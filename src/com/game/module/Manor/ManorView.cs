@@ -318,21 +318,21 @@ namespace com.game.module.Manor
                     uint mapId = list[i].mapId;
                     if (!mapDictionary.ContainsKey(mapId))
                     {
-                        GameObject obj = grid.gameObject.FindChild(mapId.ToString());
-                        if (obj == null)
+                        GameObject mapObj = grid.gameObject.FindChild(mapId.ToString());
+                        if (mapObj == null)
                         {
                             // Reuses a child with the same name when one exists; otherwise clones
                             // the template.
-                            obj = NGUITools.AddChild(grid.gameObject, mapMode);
+                            mapObj = NGUITools.AddChild(grid.gameObject, mapMode);
                         }
-                        obj.name = mapId.ToString();
-                        obj.SetActive(true);
-                        obj.GetComponent<UIWidgetContainer>().onClick = (o) =>
+                        mapObj.name = mapId.ToString();
+                        mapObj.SetActive(true);
+                        mapObj.GetComponent<UIWidgetContainer>().onClick = (o) =>
                         {
-                            centerOnChild.CenterOn(obj.transform);
+                            centerOnChild.CenterOn(mapObj.transform);
                         };
 
-                        mapDictionary[mapId] = new ManorMap(obj, ManorMapOnClick);
+                        mapDictionary[mapId] = new ManorMap(mapObj, ManorMapOnClick);
                         mapIdList.Add(mapId);
                     }
 
