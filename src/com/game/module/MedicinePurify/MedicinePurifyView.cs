@@ -212,8 +212,8 @@ namespace com.game.module.MedicinePurify
                 else
                 {
                     MedicinePurifyItem item = new MedicinePurifyItem();
-                    GameObject obj = NGUITools.AddChild(medicineItemGridMs.gameObject, medicineItemMs.gameObject);
-                    item.Init(obj, MsItemOnClick);
+                    GameObject medicineObj = NGUITools.AddChild(medicineItemGridMs.gameObject, medicineItemMs.gameObject);
+                    item.Init(medicineObj, MsItemOnClick);
                     item.SetMedicineInfo(infos[i]);
                     medicineList.Add(item);
                 }
