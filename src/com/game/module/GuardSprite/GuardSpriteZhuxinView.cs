@@ -353,7 +353,7 @@ namespace com.game.module.GuardSprite
             // lvlup_attr is read at level-2, so level 3 shows entry 1. At level 1 or 2 the
             // placeholder text is shown instead. Each entry uses [0] as the attribute kind and [2]
             // as the value.
-            int idx = (int)pgd.lvl - 1;
+            int idx = pgd.lvl - 1;
             labAttr.text = ColorUtils.GetColorText("[4e321e]", idx > 0 ? VoUtils.RoleAttrFormat((PropertyConst)(int)curVo.lvlup_attr[idx - 1][0], (ulong)curVo.lvlup_attr[idx - 1][2], false, true, false, "+") : LanguageManager.GetWord("GuardSpriteStrengNewView_100"));
         }
 
@@ -405,7 +405,7 @@ namespace com.game.module.GuardSprite
         /// </summary>
         private void DataUpdatedWithParam(object sender, int code, object param)
         {
-            if (sender == Singleton<GuardSpriteMode>.Instance && code == 1008)
+            if (sender == Singleton<GuardSpriteMode>.Instance && code == GuardSpriteMode.UPDATE_ZHUXIN)
             {
                 com.game.Public.core.Tuple<byte, byte, List<uint>> t = param as com.game.Public.core.Tuple<byte, byte, List<uint>>;
                 if (t.item1 == _curGuardId && t.item2 == showPointIndex)
@@ -423,11 +423,11 @@ namespace com.game.module.GuardSprite
             base.DataUpdated(sender, code);
             if (sender == Singleton<GuardSpriteMode>.Instance)
             {
-                if (code == 1007)
+                if (code == GuardSpriteMode.UPDATE_ZHUXIN_COST_INFO)
                 {
                     setZhuxinCostInfo(Singleton<GuardSpriteMode>.Instance.ListZhuxinCostInfo);
                 }
-                else if (code == 1009)
+                else if (code == GuardSpriteMode.UPDATE_ZHUXIN_AUTO_STOP)
                 {
                     b_IsSend = false;
                     b_IsAuto = false;
@@ -469,8 +469,8 @@ namespace com.game.module.GuardSprite
                     UISprite iconItem = NGUITools.FindInChild<UISprite>(toggleChlidGo, "icon");
                     ItemSpriteExt.SetItemIcon(iconItem, vo.icon);
                     long curHaveCount = Singleton<GoodsMode>.Instance.getGoodsCountInBag(id);
-                    String str = ColorUtils.GetColorText(curHaveCount >= list[i].num ? "[279800]" : "[ff0000]", curHaveCount.ToString()) + ColorUtils.GetColorText("[4e321e]", "/" + list[i].num);
-                    NGUITools.FindInChild<UILabel>(toggleChlidGo, "value").text = str;
+                    String countText = ColorUtils.GetColorText(curHaveCount >= list[i].num ? "[279800]" : "[ff0000]", curHaveCount.ToString()) + ColorUtils.GetColorText("[4e321e]", "/" + list[i].num);
+                    NGUITools.FindInChild<UILabel>(toggleChlidGo, "value").text = countText;
                 }
 
                 toggleChlidGo.GetComponent<UIToggle>().onStateChange = onSelect;

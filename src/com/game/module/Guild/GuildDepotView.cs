@@ -116,14 +116,14 @@ namespace Com.Game.Module.Guild
             this.btnClose.onClick = new UIWidgetContainer.VoidDelegate(this.CloseOnClick);
             this.itemTemplete = base.FindChild("left/content/grid/item");
             this.itemTemplete.SetActive(false);
-            GameObject gameObject = base.FindChild("left/content/grid");
+            GameObject gridObj = base.FindChild("left/content/grid");
             // Cells are created by ItemAsynCreater from the hidden template rather than placed in
             // the prefab.
-            this.itemCreater = NGUITools.AddMissingComponent<ItemAsynCreater>(gameObject);
-            this.itemCreater.parent = gameObject;
+            this.itemCreater = NGUITools.AddMissingComponent<ItemAsynCreater>(gridObj);
+            this.itemCreater.parent = gridObj;
             this.itemCreater.itemTemplete = this.itemTemplete;
             this.scrollView = base.FindInChild<UIScrollView>("left/content");
-            gameObject.GetComponent<UIGrid>().onReposition = new UIGrid.OnReposition(this.scrollView.ResetPosition);
+            gridObj.GetComponent<UIGrid>().onReposition = new UIGrid.OnReposition(this.scrollView.ResetPosition);
             this.noneObj = base.FindChild("none");
             this.noneObj.SetActive(false);
         }
@@ -137,15 +137,15 @@ namespace Com.Game.Module.Guild
         {
             // Falls back to the base price when the input is not a number and caps it at the
             // devotion held.
-            uint num = uint.Parse(this.labBaseValue.text);
-            uint num2 = uint.Parse(this.labHave.text);
-            uint num3;
-            if (!uint.TryParse(this.inpBidValue.value, out num3))
+            uint basePrice = uint.Parse(this.labBaseValue.text);
+            uint devotionHeld = uint.Parse(this.labHave.text);
+            uint bid;
+            if (!uint.TryParse(this.inpBidValue.value, out bid))
             {
                 this.inpBidValue.value = this.labBaseValue.text;
                 return;
             }
-            if (num3 > num2)
+            if (bid > devotionHeld)
             {
                 this.inpBidValue.value = this.labHave.text;
             }
@@ -221,12 +221,12 @@ namespace Com.Game.Module.Guild
             }
             else if (code == Singleton<GuildMode>.Instance.UPDATE_DELETE_DEPOT_ITEM)
             {
-                GuildDepotItem guildDepotItem2;
-                this.itemDic.TryGetValue(Singleton<GuildMode>.Instance.DelDepotItemId, out guildDepotItem2);
-                if (guildDepotItem2 != null)
+                GuildDepotItem deletedItem;
+                this.itemDic.TryGetValue(Singleton<GuildMode>.Instance.DelDepotItemId, out deletedItem);
+                if (deletedItem != null)
                 {
                     // A deleted item's cell is cleared but stays in itemDic under its old id.
-                    guildDepotItem2.SetInfo(null);
+                    deletedItem.SetInfo(null);
                 }
             }
         }
@@ -317,8 +317,8 @@ namespace Com.Game.Module.Guild
             UnityEngine.Debug.LogWarning("haha:" + dataById.color);
             // Item colour values start at 1 while ColorStrings starts at 0, so colour 1 uses the
             // first colour string; the name is wrapped in the NGUI colour tag and closed by "[-]".
-            string arg_E2_0 = ColorUtils.ColorStrings[(int)dataById.color - 1] + "{0}[-]";
-            this.labName.text = string.Format(arg_E2_0, dataById.name);
+            string nameFormat = ColorUtils.ColorStrings[(int)dataById.color - 1] + "{0}[-]";
+            this.labName.text = string.Format(nameFormat, dataById.name);
             this.labTip.text = dataById.desc;
             this.labNum.text = string.Format(LanguageManager.GetWord("GuildDepotView_400"), pGuildItem.auctionNum);
             this.labBaseValue.text = dataById.min_price.ToString();

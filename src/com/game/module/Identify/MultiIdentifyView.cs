@@ -79,9 +79,9 @@ namespace com.game.module.Identify
       int index = 0;
       foreach (Transform child in this.FindInChild<Transform>("grid"))
       {
-        com.game.module.Identify.MultiIdentifyView.Item obj = new com.game.module.Identify.MultiIdentifyView.Item();
-        obj.Init(child.gameObject, new UIWidgetContainer.VoidDelegate(this.onItem), index);
-        this.listItem.Add(obj);
+        com.game.module.Identify.MultiIdentifyView.Item slot = new com.game.module.Identify.MultiIdentifyView.Item();
+        slot.Init(child.gameObject, new UIWidgetContainer.VoidDelegate(this.onItem), index);
+        this.listItem.Add(slot);
         ++index;
       }
       this.spItemCost = this.FindInChild<UISprite>("itemCost/icon");
@@ -162,9 +162,9 @@ namespace com.game.module.Identify
           return;
         // Code 25 rebuilds the slots from fresh data. Code 26 requests the next roll, but only
         // while a run is active. Code 27 ends an active run.
-        if (code == 25)
+        if (code == IdentifyMode.UPDATE_APPRAISE_INFO)
           this.setIdentifyInfo();
-        else if (code == 26)
+        else if (code == IdentifyMode.AUTO_APPRAISE_SUCCESS)
         {
           if (!this.isRunning)
             return;
@@ -172,7 +172,7 @@ namespace com.game.module.Identify
         }
         else
         {
-          if (code != 27 || !this.isRunning)
+          if (code != IdentifyMode.AUTO_APPRAISE_FAIL || !this.isRunning)
             return;
           this.stopIdentify();
         }
@@ -185,8 +185,8 @@ namespace com.game.module.Identify
       uint itemCost = Singleton<Assets.Scripts.com.game.module.Identify.IdentifyMode>.Instance.GetItemCost(GoodsConst.GetEquipPGoodsInfoById(this.equipId));
       // A count shows green when the player has enough and red when short, for example 3/5 shows
       // the 3 in red.
-      string color = (long) goodsCountInBag >= (long) itemCost ? "[279800]" : "[ff0000]";
-      this.labelItemCost.text = ColorUtils.GetColorText(color, goodsCountInBag.ToString()) + "/" + (object) itemCost;
+      string color = goodsCountInBag >= itemCost ? "[279800]" : "[ff0000]";
+      this.labelItemCost.text = ColorUtils.GetColorText(color, goodsCountInBag.ToString()) + "/" + itemCost;
       uint goldCost = Singleton<IdentifyMode>.Instance.GetGoldCost(GoodsConst.GetEquipPGoodsInfoById(this.equipId), this._isHoly ? IdentifyView.IdentifyViewType.holy : IdentifyView.IdentifyViewType.again);
       color = MeVo.instance.gold >= goldCost ? "[279800]" : "[ff0000]";
       this.labelGoldCost.text = ColorUtils.GetColorText(color, goldCost.ToString());
@@ -195,12 +195,12 @@ namespace com.game.module.Identify
     private void onItem(GameObject go)
     {
       // The clicked object's name gives the slot index; an empty slot cannot be selected.
-      com.game.module.Identify.MultiIdentifyView.Item obj = this.listItem[(int) byte.Parse(((Object) go).name)];
-      if (obj.isNull)
+      com.game.module.Identify.MultiIdentifyView.Item clickedItem = this.listItem[byte.Parse(((Object) go).name)];
+      if (clickedItem.isNull)
         return;
       if (this.itemSelect != null)
         this.itemSelect.Choose(false);
-      this.itemSelect = obj;
+      this.itemSelect = clickedItem;
       this.itemSelect.Choose();
     }
 
@@ -289,13 +289,13 @@ namespace com.game.module.Identify
         }
         else
         {
-          uint num = (uint) (this._isHoly ? 100050 : 100077);
-          int goodsCountInBag = Singleton<GoodsMode>.Instance.getGoodsCountInBag(num);
+          uint materialId = (uint) (this._isHoly ? 100050 : 100077);
+          int goodsCountInBag = Singleton<GoodsMode>.Instance.getGoodsCountInBag(materialId);
           uint itemCost = Singleton<IdentifyMode>.Instance.GetItemCost(GoodsConst.GetEquipPGoodsInfoById(this.equipId));
           // When material runs short, the screen showing where to get it opens and the run stops.
-          if (goodsCountInBag < (long) itemCost)
+          if (goodsCountInBag < itemCost)
           {
-            Singleton<GoodsGuideToGetView>.Instance.OpenTheView(num);
+            Singleton<GoodsGuideToGetView>.Instance.OpenTheView(materialId);
             this.stopIdentify();
           }
           else if (this._isHoly)

@@ -330,8 +330,8 @@ namespace com.game.module.Mall
                     // Model ids are listed per job, with job 1 at index 0; a job beyond the list's
                     // length would throw.
                     wingId = showGiftVo.model[MeVo.instance.job - 1];
-					SysWardrobeVo wardrobeVo1 = BaseDataMgr.instance.GetDataById<SysWardrobeVo>(wingId);
-                    labWeaponName.text = wardrobeVo1.name;
+					SysWardrobeVo wingVo = BaseDataMgr.instance.GetDataById<SysWardrobeVo>(wingId);
+                    labWeaponName.text = wingVo.name;
                     RoleModel.CreateRole(MeVo.instance.job, 0, 0, MeVo.instance.fashionId, 0, wingId, 0, (GameObject go) => 
                     {
                         if(oldShowVipLevel != _showVipGiftLevel && go != null)
@@ -345,8 +345,8 @@ namespace com.game.module.Mall
 					break;
 				case 2:
                     wingId = showGiftVo.model[MeVo.instance.job - 1];
-                    SysWardrobeVo wardrobeVo2 = BaseDataMgr.instance.GetDataById<SysWardrobeVo>(wingId);
-                    labWeaponName.text = wardrobeVo2.name;
+                    SysWardrobeVo fashionVo = BaseDataMgr.instance.GetDataById<SysWardrobeVo>(wingId);
+                    labWeaponName.text = fashionVo.name;
 					// Type 2 passes the wardrobe id in the fashion slot (type 1 passes it in the
 					// wing slot), so the item is previewed as an outfit.
 					RoleModel.CreateRole(MeVo.instance.job, 0, 0,wingId , 0, 0, 0, (GameObject go) => 
@@ -669,9 +669,9 @@ namespace com.game.module.Mall
                 {
                     string url = UrlUtils.GetUIEffectUrl(colorEffectPath);
 
-                    AssetManager.Instance.LoadAsset<GameObject>(url, (obj1) =>
+                    AssetManager.Instance.LoadAsset<GameObject>(url, (effectPrefab) =>
                     {
-                        if (IsOpened && obj1 != null)
+                        if (IsOpened && effectPrefab != null)
                         {
                             // Checked again inside the callback, because two quick loads for the
                             // same slot could otherwise both attach an effect.
@@ -682,7 +682,7 @@ namespace com.game.module.Mall
                                 effect = null;
                             }
 
-                            GameObject tempGo = GameObject.Instantiate(obj1) as GameObject;
+                            GameObject tempGo = GameObject.Instantiate(effectPrefab) as GameObject;
                             CommonEffectControler.DoGameObject(tempGo, url);
 
                             // The effect's layer follows this view's layer: NGUI views use

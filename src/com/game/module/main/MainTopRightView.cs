@@ -1340,11 +1340,11 @@ namespace com.game.module.main
 
             string url = UrlUtils.GetUIEffectUrl("30060");
             bLoadingEffect = true;
-            AssetManager.Instance.LoadAsset<GameObject>(url, obj1 =>
+            AssetManager.Instance.LoadAsset<GameObject>(url, effectPrefab =>
             {
                 bLoadingEffect = false;
                 // On a null asset the loading flag is still cleared, so the next refresh retries.
-                if (obj1 != null)
+                if (effectPrefab != null)
                 {
                     // Another effect may have been attached while this load was pending. It is
                     // removed so the button never has two.
@@ -1355,32 +1355,32 @@ namespace com.game.module.main
                         effect = null;
                     }
 
-                    GameObject obj = (GameObject)UnityEngine.Object.Instantiate(obj1);
+                    GameObject effectObject = (GameObject)UnityEngine.Object.Instantiate(effectPrefab);
 
-                    CommonEffectControler.DoGameObject(obj, url);
+                    CommonEffectControler.DoGameObject(effectObject, url);
 
                     // The effect goes on the Viewport layer when this panel is on NGUI, otherwise
                     // on TopUI, so it renders with the camera that draws this panel.
                     switch (LayerMask.LayerToName(this.gameObject.layer))
                     {
                         case "NGUI":
-                            NGUITools.SetLayer(obj, LayerMask.NameToLayer("Viewport"));
+                            NGUITools.SetLayer(effectObject, LayerMask.NameToLayer("Viewport"));
                             break;
                         default:
-                            NGUITools.SetLayer(obj, LayerMask.NameToLayer("TopUI"));
+                            NGUITools.SetLayer(effectObject, LayerMask.NameToLayer("TopUI"));
                             break;
                     }
                     // Kept inactive while reparenting and positioning, so it does not flash at the
                     // wrong place. Scale is saved and restored because setting the parent changes
                     // local scale.
-                    obj.SetActive(false);
-                    obj.name = "effect";
-                    Vector3 scale = obj.transform.localScale;
-                    obj.transform.parent = btnShouChong.transform;
-                    obj.transform.localPosition = new Vector3(2, 5, 0);
-                    obj.transform.localScale = scale;
-                    obj.transform.localEulerAngles = Vector3.zero;
-                    obj.SetActive(true);
+                    effectObject.SetActive(false);
+                    effectObject.name = "effect";
+                    Vector3 scale = effectObject.transform.localScale;
+                    effectObject.transform.parent = btnShouChong.transform;
+                    effectObject.transform.localPosition = new Vector3(2, 5, 0);
+                    effectObject.transform.localScale = scale;
+                    effectObject.transform.localEulerAngles = Vector3.zero;
+                    effectObject.SetActive(true);
                 }
             });
         }
@@ -1544,8 +1544,7 @@ namespace com.game.module.main
         {
             DateTime dt = TimeUtil.GetTime(ServerTime.Instance.Timestamp);
             int date = dt.Year * 12 * 30 + dt.Month * 30 + dt.Day;
-            int flag = LocalVarManager.GetInt(MeVo.instance.accountName + date, 0);
-            return flag;
+            return LocalVarManager.GetInt(MeVo.instance.accountName + date, 0);
         }
 
         public void SetQQInviteLocalValue()
@@ -1663,28 +1662,28 @@ namespace com.game.module.main
         {
             if (sender == Singleton<ActivityMode>.Instance)
             {
-                if (code == 18)
+                if (code == ActivityMode.UPDATE_LOGIN_REWARD_ID)
                 {
                     updateLoginGift();
                 }
             }
             else if (sender == Singleton<GuildBattleMode>.Instance)
             {
-                if (code == 13)
+                if (code == GuildBattleMode.UPDATE_CAN_JOIN)
                 {
                     modifyButtonList(true, btn_act_guildBattle, !GuildBattleMode.Instance.ShowTips, false);
                 }
             }
             else if (sender == Singleton<TrumpFightMode>.Instance)
             {
-                if (code == 6)
+                if (code == TrumpFightMode.ACTIVE_CHANGED)
                 {
                     modifyButtonList(true, btn_petFight, !TrumpFightMode.Instance.ShowTips, false);
                 }
             }
             else if (sender == Singleton<GuildRiftMode>.Instance)
             {
-                if (code == 5)
+                if (code == GuildRiftMode.UPDATE_ACT_CHANGE)
                 {
                     modifyButtonList(true, btn_act_guildRift, !GuildRiftMode.Instance.IsStart, false);
                 }
@@ -1714,7 +1713,7 @@ namespace com.game.module.main
 
         private void UpdateDivinationIcon(object sender, int code, object param)
         {
-            if (code == 1)
+            if (code == DivinationMode.UPDATE_INFO)
             {
                 updateDivinationIcon();
             }
@@ -1740,7 +1739,7 @@ namespace com.game.module.main
 
         private void updateGodnessLight(object sender, int code)
         {
-            if (code == 3)
+            if (code == GoddessLightMode.UPDATE_STATE)
             {
                 modifyButtonList(true, btnGodnessLight, !GoddessLightMode.Instance.IsShowMainViewIcon());
                 resetGodnessTime();
@@ -1777,7 +1776,7 @@ namespace com.game.module.main
         {
             switch (code)
             {
-                case 7:
+                case TaskModel.UPDATE_MAIN_TASK:
                     {
                         // The delay lets the task data settle before the navigator moves to the
                         // main task.
@@ -1799,7 +1798,7 @@ namespace com.game.module.main
         {
             switch (code)
             {
-                case 1:
+                case GuideModel.ShowGuideStatuUpdate:
                     {
                         UpdateTaskGuideStatu();
                         // If the guide points at a top button while the GongNeng view is open,
@@ -2032,9 +2031,9 @@ namespace com.game.module.main
 
             string url = UrlUtils.GetUIEffectUrl("30060");
 
-            AssetManager.Instance.LoadAsset<GameObject>(url, obj1 =>
+            AssetManager.Instance.LoadAsset<GameObject>(url, effectPrefab =>
             {
-                if (obj1 != null)
+                if (effectPrefab != null)
                 {
                     effect = NGUITools.FindChild(btn.gameObject, "effect");
                     if (effect != null)
@@ -2043,27 +2042,27 @@ namespace com.game.module.main
                         effect = null;
                     }
 
-                    GameObject obj = (GameObject)UnityEngine.Object.Instantiate(obj1);
+                    GameObject effectObject = (GameObject)UnityEngine.Object.Instantiate(effectPrefab);
 
-                    CommonEffectControler.DoGameObject(obj, url);
+                    CommonEffectControler.DoGameObject(effectObject, url);
 
                     switch (LayerMask.LayerToName(this.gameObject.layer))
                     {
                         case "NGUI":
-                            NGUITools.SetLayer(obj, LayerMask.NameToLayer("Viewport"));
+                            NGUITools.SetLayer(effectObject, LayerMask.NameToLayer("Viewport"));
                             break;
                         default:
-                            NGUITools.SetLayer(obj, LayerMask.NameToLayer("TopUI"));
+                            NGUITools.SetLayer(effectObject, LayerMask.NameToLayer("TopUI"));
                             break;
                     }
-                    obj.SetActive(false);
-                    obj.name = "effect";
-                    Vector3 scale = obj.transform.localScale;
-                    obj.transform.parent = btn.transform;
-                    obj.transform.localPosition = new Vector3(2, 5, 0);
-                    obj.transform.localScale = scale;
-                    obj.transform.localEulerAngles = Vector3.zero;
-                    obj.SetActive(true);
+                    effectObject.SetActive(false);
+                    effectObject.name = "effect";
+                    Vector3 scale = effectObject.transform.localScale;
+                    effectObject.transform.parent = btn.transform;
+                    effectObject.transform.localPosition = new Vector3(2, 5, 0);
+                    effectObject.transform.localScale = scale;
+                    effectObject.transform.localEulerAngles = Vector3.zero;
+                    effectObject.SetActive(true);
                 }
             });
 
