@@ -313,7 +313,7 @@ namespace Com.Game.Module.Trump
             {
                 uint hp = Singleton<LingBaoGroupMode>.Instance.getPetHp(TRUMP_GROUP_TYPE.FENG_YUN_BANG, TrumpVo.long2int(result.Id));
                 hp = Math.Min(hp, 10000);
-                result.CurHp = (uint)((float)hp * 0.0001f * (float)result.Hp);
+                result.CurHp = (uint)(hp * 0.0001f * result.Hp);
             }
             else if (isDead) //灵宝死亡处于安全区
             {
@@ -345,166 +345,166 @@ namespace Com.Game.Module.Trump
             {
                 case (int)TRUMP_EFFECT_TYPE.RATE_ADD_BUFFER:
                     vo.rate = skill.buff_condition;
-                    int[] arg1 = skill.buff_id;
-                    if (arg1.Length > 1)
+                    int[] rateBuffIds = skill.buff_id;
+                    if (rateBuffIds.Length > 1)
                     {
-                        vo.intArg1 = arg1[0];
-                        vo.intArg2 = arg1[1];
+                        vo.intArg1 = rateBuffIds[0];
+                        vo.intArg2 = rateBuffIds[1];
                         vo.strArg = skill.name;
                     }
                     vo.intArg3 = skill.buff_target;
                     break;
 
                 case (int)TRUMP_EFFECT_TYPE.LAST_HIT_ADD_BUFFER:
-                    int[] arg2 = skill.spcArg;
-                    if (arg2.Length > 2)
+                    int[] lastHitBuffArgs = skill.spcArg;
+                    if (lastHitBuffArgs.Length > 2)
                     {
-                        vo.rate = arg2[0];
-                        vo.intArg1 = arg2[1];
-                        vo.intArg2 = arg2[2];
+                        vo.rate = lastHitBuffArgs[0];
+                        vo.intArg1 = lastHitBuffArgs[1];
+                        vo.intArg2 = lastHitBuffArgs[2];
                     }
                     break;
 
                 case (int)TRUMP_EFFECT_TYPE.CALL_EVIL_HIT:
-                    int[] arg3 = skill.spcArg;
-                    if (arg3.Length > 1)
+                    int[] callEvilArgs = skill.spcArg;
+                    if (callEvilArgs.Length > 1)
                     {
-                        vo.rate = arg3[0];
-                        vo.intArg1 = arg3[1];
+                        vo.rate = callEvilArgs[0];
+                        vo.intArg1 = callEvilArgs[1];
                     }
                     break;
 
                 case (int)TRUMP_EFFECT_TYPE.EXCHANGE_SKILL:
-                    int[] arg4 = skill.spcArg;
-                    if (arg4.Length > 4)
+                    int[] exchangeSkillArgs = skill.spcArg;
+                    if (exchangeSkillArgs.Length > 4)
                     {
-                        vo.intArg1 = arg4[0];
-                        vo.intArg2 = arg4[1];
-                        vo.intArg3 = arg4[2];
-                        vo.effects = new int[2] { arg4[3], arg4[4] };
+                        vo.intArg1 = exchangeSkillArgs[0];
+                        vo.intArg2 = exchangeSkillArgs[1];
+                        vo.intArg3 = exchangeSkillArgs[2];
+                        vo.effects = new int[2] { exchangeSkillArgs[3], exchangeSkillArgs[4] };
                     }
                     break;
 
                 case (int)TRUMP_EFFECT_TYPE.START_GRID_ADD_BUFF:
                     vo.rate = skill.buff_condition;
-                    int[] arg5 = skill.buff_id;
-                    if (arg5.Length > 1)
+                    int[] startGridArgs = skill.buff_id;
+                    if (startGridArgs.Length > 1)
                     {
-                        vo.intArg1 = arg5[0];
-                        vo.intArg2 = arg5[1];
+                        vo.intArg1 = startGridArgs[0];
+                        vo.intArg2 = startGridArgs[1];
                     }
-                    arg5 = skill.spcArg;
-                    if (arg5.Length > 0)
+                    startGridArgs = skill.spcArg;
+                    if (startGridArgs.Length > 0)
                     {
-                        vo.intArg3 = arg5[0];
+                        vo.intArg3 = startGridArgs[0];
                     }
                     break;
 
                 case (int)TRUMP_EFFECT_TYPE.START_PLAY_SP_EFFECT:
-                    int[] arg6 = skill.spcArg;
-                    if (arg6.Length > 3)
+                    int[] startEffectArgs = skill.spcArg;
+                    if (startEffectArgs.Length > 3)
                     {
-                        vo.intArg1 = arg6[0];
-                        vo.intArg2 = arg6[1];
-                        vo.intArg3 = arg6[2];
-                        vo.startEffect = arg6[3];
+                        vo.intArg1 = startEffectArgs[0];
+                        vo.intArg2 = startEffectArgs[1];
+                        vo.intArg3 = startEffectArgs[2];
+                        vo.startEffect = startEffectArgs[3];
                     }
                     break;
 
                 case (int)TRUMP_EFFECT_TYPE.PET_ELEMENT_SPDEF_ADD:
-                    int[] arg7 = skill.spcArg;
-                    if (arg7.Length > 2)
+                    int[] elementSpDefArgs = skill.spcArg;
+                    if (elementSpDefArgs.Length > 2)
                     {
-                        vo.intArg1 = arg7[0];
-                        vo.intArg2 = arg7[1];
-                        vo.intArg3 = arg7[2];
+                        vo.intArg1 = elementSpDefArgs[0];
+                        vo.intArg2 = elementSpDefArgs[1];
+                        vo.intArg3 = elementSpDefArgs[2];
                     }
                     break;
 
                 case (int)TRUMP_EFFECT_TYPE.CLEAR_FIRE_ADD_BUFF:
-                    int[] arg8 = skill.spcArg;
-                    if (arg8.Length > 2)
+                    int[] clearFireBuffArgs = skill.spcArg;
+                    if (clearFireBuffArgs.Length > 2)
                     {
-                        vo.intArg1 = arg8[0];
-                        vo.intArg2 = arg8[1];
-                        vo.intArg3 = arg8[2];
+                        vo.intArg1 = clearFireBuffArgs[0];
+                        vo.intArg2 = clearFireBuffArgs[1];
+                        vo.intArg3 = clearFireBuffArgs[2];
                     }
                     break;
 
                 case 31:
-                    int[] arg19 = skill.spcArg;
-                    if (arg19.Length > 2)
+                    int[] intervalHealArgs = skill.spcArg;
+                    if (intervalHealArgs.Length > 2)
                     {
-                        vo.intArg1 = arg19[0];
-                        vo.intArg2 = arg19[1];
-                        vo.intArg3 = arg19[2];
+                        vo.intArg1 = intervalHealArgs[0];
+                        vo.intArg2 = intervalHealArgs[1];
+                        vo.intArg3 = intervalHealArgs[2];
                     }
                     break;
 
                 case (int)TRUMP_EFFECT_TYPE.DAMAGE_ADD_BUFF:
-                    int[] arg9 = skill.spcArg;
-                    if (arg9.Length > 3)
+                    int[] damageBuffArgs = skill.spcArg;
+                    if (damageBuffArgs.Length > 3)
                     {
-                        vo.rate = arg9[0];
-                        vo.intArg1 = arg9[1];
-                        vo.intArg2 = arg9[2];
-                        vo.intArg3 = arg9[3];
+                        vo.rate = damageBuffArgs[0];
+                        vo.intArg1 = damageBuffArgs[1];
+                        vo.intArg2 = damageBuffArgs[2];
+                        vo.intArg3 = damageBuffArgs[3];
                     }
                     break;
 
                 case (int)TRUMP_EFFECT_TYPE.PET_ATT_SPDEF_MULTIPL:
-                    int[] arg10 = skill.spcArg;
-                    if (arg10.Length > 1)
+                    int[] attSpDefArgs = skill.spcArg;
+                    if (attSpDefArgs.Length > 1)
                     {
-                        vo.intArg1 = arg10[0];
-                        vo.intArg2 = arg10[1];
+                        vo.intArg1 = attSpDefArgs[0];
+                        vo.intArg2 = attSpDefArgs[1];
                     }
                     break;
 
                 case (int)TRUMP_EFFECT_TYPE.RATFIRE_ADD_BUFF:
-                    int[] arg11 = skill.spcArg;
-                    if (arg11.Length > 1)
+                    int[] ratFireBuffArgs = skill.spcArg;
+                    if (ratFireBuffArgs.Length > 1)
                     {
-                        vo.rate = arg11[0];
-                        vo.intArg1 = arg11[1];
+                        vo.rate = ratFireBuffArgs[0];
+                        vo.intArg1 = ratFireBuffArgs[1];
                     }
                     break;
 
                 case (int)TRUMP_EFFECT_TYPE.ENEMY_BUFF_LOST:
-                    int[] arg12 = skill.spcArg;
-                    if (arg12.Length > 0)
+                    int[] enemyBuffLostArgs = skill.spcArg;
+                    if (enemyBuffLostArgs.Length > 0)
                     {
-                        vo.rate = arg12[0];
+                        vo.rate = enemyBuffLostArgs[0];
                     }
                     break;
                 case (int)TRUMP_EFFECT_TYPE.ADD_HP_MULTIPL_VALUE:
-                    int[] arg13 = skill.spcArg;
-                    if (arg13.Length > 1)
+                    int[] addHpArgs = skill.spcArg;
+                    if (addHpArgs.Length > 1)
                     {
-                        vo.intArg1 = arg13[0];
-                        vo.startEffect = arg13[1];
+                        vo.intArg1 = addHpArgs[0];
+                        vo.startEffect = addHpArgs[1];
                     }
                     break;
                 case (int)TRUMP_EFFECT_TYPE.MP_FEEDBACK:
-                    int[] arg14 = skill.spcArg;
-                    if (arg14.Length > 0)
+                    int[] mpFeedbackArgs = skill.spcArg;
+                    if (mpFeedbackArgs.Length > 0)
                     {
-                        vo.intArg1 = arg14[0];
+                        vo.intArg1 = mpFeedbackArgs[0];
                     }
                     break;
                 case (int)TRUMP_EFFECT_TYPE.MP_BURNING:
-                    int[] arg15 = skill.spcArg;
-                    if (arg15.Length > 0)
+                    int[] mpBurningArgs = skill.spcArg;
+                    if (mpBurningArgs.Length > 0)
                     {
-                        vo.intArg1 = arg15[0];
+                        vo.intArg1 = mpBurningArgs[0];
                     }
                     break;
                 case (int)TRUMP_EFFECT_TYPE.REVENGE:
-                    int[] arg16 = skill.spcArg;
-                    if (arg16.Length > 1)
+                    int[] revengeArgs = skill.spcArg;
+                    if (revengeArgs.Length > 1)
                     {
-                        vo.intArg1 = arg16[0];
-                        vo.intArg2 = arg16[1];
+                        vo.intArg1 = revengeArgs[0];
+                        vo.intArg2 = revengeArgs[1];
                     }
                     break;
                 case (int)TRUMP_EFFECT_TYPE.SKILL_HURT_RATE:
@@ -513,11 +513,11 @@ namespace Com.Game.Module.Trump
                     break;
 
                 case (int)TRUMP_EFFECT_TYPE.RATE_ADD_BUFF_NotMutex:
-                    int[] arg17 = skill.spcArg;
-                    if (arg17.Length > 1)
+                    int[] rateBuffNotMutexArgs = skill.spcArg;
+                    if (rateBuffNotMutexArgs.Length > 1)
                     {
-                        vo.rate = arg17[0];
-                        vo.intArg1 = arg17[1];
+                        vo.rate = rateBuffNotMutexArgs[0];
+                        vo.intArg1 = rateBuffNotMutexArgs[1];
                     }
                     break;
                 case (int)TRUMP_EFFECT_TYPE.DEF_VERTIGO:
@@ -525,10 +525,10 @@ namespace Com.Game.Module.Trump
 
                     break;
                 case (int)TRUMP_EFFECT_TYPE.MP_RECOVER_FOR_TURN:
-                    int[] arg18 = skill.spcArg;
-                    if (arg18.Length > 0)
+                    int[] mpRecoverArgs = skill.spcArg;
+                    if (mpRecoverArgs.Length > 0)
                     {
-                        trumpVo.addMasterMpRecover = (uint)(arg18[0] / 10000f);
+                        trumpVo.addMasterMpRecover = (uint)(mpRecoverArgs[0] / 10000f);
                     }
                     return;
                 default:
@@ -788,52 +788,52 @@ namespace Com.Game.Module.Trump
             Dictionary<PropertyConst, long> dic = new Dictionary<PropertyConst, long>();
             dic[PropertyConst.hp_cur] = (long)attr.hpCur;
             dic[PropertyConst.hp] = (long)attr.hpFull;
-            dic[PropertyConst.mp_cur] = (long)(int)attr.mpCur;
-            dic[PropertyConst.mp] = (long)(int)attr.mpFull;
+            dic[PropertyConst.mp_cur] = (int)attr.mpCur;
+            dic[PropertyConst.mp] = (int)attr.mpFull;
             dic[PropertyConst.att_p_min] = (long)attr.attPMin;
             dic[PropertyConst.att_p_max] = (long)attr.attPMax;
             dic[PropertyConst.att_m_min] = (long)attr.attMMin;
             dic[PropertyConst.att_m_max] = (long)attr.attMMax;
-            dic[PropertyConst.luck] = (long)(int)attr.luck;
+            dic[PropertyConst.luck] = (int)attr.luck;
             dic[PropertyConst.def_p] = (long)attr.defP;
             dic[PropertyConst.def_m] = (long)attr.defM;
-            dic[PropertyConst.def_re] = (long)attr.defRe;
-            dic[PropertyConst.hit] = (long)attr.hit;
-            dic[PropertyConst.dodge] = (long)(int)attr.dodge;
-            dic[PropertyConst.crit] = (long)(int)attr.crit;
-            dic[PropertyConst.flex] = (long)(int)attr.flex;
-            dic[PropertyConst.hurt_re_p] = (long)(int)attr.hurtReP;
-            dic[PropertyConst.hurt_re_m] = (long)(int)attr.hurtReM;
-            dic[PropertyConst.hurt_re] = (long)(int)attr.hurtRe;
+            dic[PropertyConst.def_re] = attr.defRe;
+            dic[PropertyConst.hit] = attr.hit;
+            dic[PropertyConst.dodge] = (int)attr.dodge;
+            dic[PropertyConst.crit] = (int)attr.crit;
+            dic[PropertyConst.flex] = (int)attr.flex;
+            dic[PropertyConst.hurt_re_p] = (int)attr.hurtReP;
+            dic[PropertyConst.hurt_re_m] = (int)attr.hurtReM;
+            dic[PropertyConst.hurt_re] = (int)attr.hurtRe;
             dic[PropertyConst.hurt_p] = (long)attr.hurtP;
             dic[PropertyConst.hurt_m] = (long)attr.hurtM;
             dic[PropertyConst.hurt] = (long)attr.hurt;
             dic[PropertyConst.hurt_final] = (long)attr.hurtFinal;
-            dic[PropertyConst.speed] = (long)(int)attr.speed;
-            dic[PropertyConst.att_speed] = (long)(int)attr.attSpeed;
-            dic[PropertyConst.ratio_fire_wall] = (long)(int)attr.ratioFireWall;
-            dic[PropertyConst.ratio_thunder] = (long)(int)attr.ratioThunder;
-            dic[PropertyConst.ratio_ice_frost] = (long)(int)attr.ratioIceFrost;
+            dic[PropertyConst.speed] = (int)attr.speed;
+            dic[PropertyConst.att_speed] = (int)attr.attSpeed;
+            dic[PropertyConst.ratio_fire_wall] = (int)attr.ratioFireWall;
+            dic[PropertyConst.ratio_thunder] = (int)attr.ratioThunder;
+            dic[PropertyConst.ratio_ice_frost] = (int)attr.ratioIceFrost;
             dic[PropertyConst.hurt_fire_wall] = (long)attr.hurtFireWall;
             dic[PropertyConst.hurt_thunder] = (long)attr.hurtThunder;
             dic[PropertyConst.hurt_ice_frost] = (long)attr.hurtIceFrost;
-            dic[PropertyConst.cd_reduce_1] = (long)(int)attr.skill1CdRe;
-            dic[PropertyConst.cd_reduce_2] = (long)(int)attr.skill2CdRe;
-            dic[PropertyConst.cd_reduce_3] = (long)(int)attr.skill3CdRe;
-            dic[PropertyConst.cd_reduce_4] = (long)(int)attr.skill4CdRe;
-            dic[PropertyConst.def_ignore] = (long)(int)attr.defIgnore;
-            dic[PropertyConst.mp_feedback] = (long)(int)attr.mpRecover;
-            dic[PropertyConst.mp_burning] = (long)(int)attr.mpBurn;
-            dic[PropertyConst.revenge] = (long)(int)attr.revenge;
-            dic[PropertyConst.combo] = (long)(int)attr.combo;
-            dic[PropertyConst.skill_hurt_rate] = (long)(int)attr.skillHurtRate;
-            dic[PropertyConst.crit_hurt] = (long)(int)attr.critHurt;
-            dic[PropertyConst.def_vertigo] = (long)(int)attr.defVertigo;
+            dic[PropertyConst.cd_reduce_1] = (int)attr.skill1CdRe;
+            dic[PropertyConst.cd_reduce_2] = (int)attr.skill2CdRe;
+            dic[PropertyConst.cd_reduce_3] = (int)attr.skill3CdRe;
+            dic[PropertyConst.cd_reduce_4] = (int)attr.skill4CdRe;
+            dic[PropertyConst.def_ignore] = (int)attr.defIgnore;
+            dic[PropertyConst.mp_feedback] = (int)attr.mpRecover;
+            dic[PropertyConst.mp_burning] = (int)attr.mpBurn;
+            dic[PropertyConst.revenge] = (int)attr.revenge;
+            dic[PropertyConst.combo] = (int)attr.combo;
+            dic[PropertyConst.skill_hurt_rate] = (int)attr.skillHurtRate;
+            dic[PropertyConst.crit_hurt] = (int)attr.critHurt;
+            dic[PropertyConst.def_vertigo] = (int)attr.defVertigo;
             dic[PropertyConst.def_fire_wall] = (long)attr.defFireWall;
             dic[PropertyConst.def_thunder] = (long)attr.defThunder;
             dic[PropertyConst.def_ice_frost] = (long)attr.defIceFrost;
-            dic[PropertyConst.hurt_add_p] = (long)(int)attr.hurtAddP;
-            dic[PropertyConst.hurt_add_m] = (long)(int)attr.hurtAddM;
+            dic[PropertyConst.hurt_add_p] = (int)attr.hurtAddP;
+            dic[PropertyConst.hurt_add_m] = (int)attr.hurtAddM;
 
             trump.fight = attr.fightPoint;
             trump.setAttrByDict(dic);
@@ -913,7 +913,7 @@ namespace Com.Game.Module.Trump
             {
                 if (dic.ContainsKey(key))
                 {
-                    dic[key] = (long)(int)(dic[key] * (1 + (percentAttrDic[key] / 10000f)));
+                    dic[key] = (int)(dic[key] * (1 + (percentAttrDic[key] / 10000f)));
                 }
             }
 
