@@ -46,7 +46,7 @@ namespace Com.Game.Module.PvpDuel
         private void Fun_36_14(INetData receiveData)
         {
             PvpDuelMopUpMsg_36_14 msg = new PvpDuelMopUpMsg_36_14();
-            MemoryStream stream = (MemoryStream)receiveData.GetMemoryStream();
+            MemoryStream stream = receiveData.GetMemoryStream();
             msg.read(stream);
 
             if(msg.code==0)
@@ -62,7 +62,7 @@ namespace Com.Game.Module.PvpDuel
         private void Fun_36_15(INetData receiveData)
         {
             PvpDuelPkTypeMsg_36_15 msg = new PvpDuelPkTypeMsg_36_15();
-            MemoryStream stream = (MemoryStream)receiveData.GetMemoryStream();
+            MemoryStream stream = receiveData.GetMemoryStream();
             msg.read(stream);
             Singleton<PVPDuelMode>.Instance.UpdateRobot(msg.robot);
         }
@@ -70,7 +70,7 @@ namespace Com.Game.Module.PvpDuel
         private void Fun_36_16(INetData receiveData)
         {
             PvpDuelPkRobotResultMsg_36_16 msg = new PvpDuelPkRobotResultMsg_36_16();
-            MemoryStream stream = (MemoryStream)receiveData.GetMemoryStream();
+            MemoryStream stream = receiveData.GetMemoryStream();
             // The message is read to consume the stream but no state is updated from it.
             msg.read(stream);
         }
@@ -78,7 +78,7 @@ namespace Com.Game.Module.PvpDuel
         void Fun_36_1(INetData data)
         {
             PvpDuelPanelInfoMsg_36_1 msg = new PvpDuelPanelInfoMsg_36_1();
-            MemoryStream stream = (MemoryStream)data.GetMemoryStream();
+            MemoryStream stream = data.GetMemoryStream();
             msg.read(stream);
 
             Singleton<PVPDuelMode>.Instance.UpdateMyPVPInfo(msg);
@@ -86,7 +86,7 @@ namespace Com.Game.Module.PvpDuel
         void Fun_36_2(INetData data)
         {
             PvpDuelActivityStateMsg_36_2 msg = new PvpDuelActivityStateMsg_36_2();
-            MemoryStream stream = (MemoryStream)data.GetMemoryStream();
+            MemoryStream stream = data.GetMemoryStream();
             msg.read(stream);
             // State 1 means open; any other value is treated as closed.
             Singleton<PVPDuelMode>.Instance.UpdateOpen(msg.state == 1);
@@ -94,7 +94,7 @@ namespace Com.Game.Module.PvpDuel
         void Fun_36_4(INetData data)
         {
             PvpDuelRankListMsg_36_4 msg = new PvpDuelRankListMsg_36_4();
-            MemoryStream stream = (MemoryStream)data.GetMemoryStream();
+            MemoryStream stream = data.GetMemoryStream();
             msg.read(stream);
 
             Singleton<PVPDuelMode>.Instance.UpdateRank(msg);
@@ -102,7 +102,7 @@ namespace Com.Game.Module.PvpDuel
         void Fun_36_5(INetData data)
         {
             PvpDuelClickMatchMsg_36_5 msg = new PvpDuelClickMatchMsg_36_5();
-            MemoryStream stream = (MemoryStream)data.GetMemoryStream();
+            MemoryStream stream = data.GetMemoryStream();
             msg.read(stream);
 
             if (msg.code == 0)
@@ -117,7 +117,7 @@ namespace Com.Game.Module.PvpDuel
         void Fun_36_6(INetData data)
         {
             PvpDuelCancelMatchMsg_36_6 msg = new PvpDuelCancelMatchMsg_36_6();
-            MemoryStream stream = (MemoryStream)data.GetMemoryStream();
+            MemoryStream stream = data.GetMemoryStream();
             msg.read(stream);
 
             if (msg.code == 0)
@@ -135,7 +135,7 @@ namespace Com.Game.Module.PvpDuel
             // result throws.
             Singleton<WaitingView>.Instance.CloseView();
             PvpDuelMatchResultMsg_36_7 msg = new PvpDuelMatchResultMsg_36_7();
-            MemoryStream stream = (MemoryStream)data.GetMemoryStream();
+            MemoryStream stream = data.GetMemoryStream();
             msg.read(stream);
 
             Singleton<PVPDuelMode>.Instance.UpdateMathOk(msg.job, msg.name);
@@ -144,7 +144,7 @@ namespace Com.Game.Module.PvpDuel
         void Fun_36_9(INetData data)
         {
             PvpDuelBattleResultMsg_36_9 msg = new PvpDuelBattleResultMsg_36_9();
-            MemoryStream stream = (MemoryStream)data.GetMemoryStream();
+            MemoryStream stream = data.GetMemoryStream();
             msg.read(stream);
 
             Singleton<PVPDuelMode>.Instance.UpdateResult(msg);
@@ -152,7 +152,7 @@ namespace Com.Game.Module.PvpDuel
         void Fun_36_11(INetData data)
         {
             PvpDuelStartFightMsg_36_11 msg = new PvpDuelStartFightMsg_36_11();
-            MemoryStream stream = (MemoryStream)data.GetMemoryStream();
+            MemoryStream stream = data.GetMemoryStream();
             msg.read(stream);
             if (msg.code == 0)
             {
@@ -179,7 +179,7 @@ namespace Com.Game.Module.PvpDuel
         void Fun_36_12(INetData data)
         {
             PvpDuelDragonCardMsg_36_12 msg = new PvpDuelDragonCardMsg_36_12();
-            MemoryStream stream = (MemoryStream)data.GetMemoryStream();
+            MemoryStream stream = data.GetMemoryStream();
             msg.read(stream);
 
             Singleton<PVPDuelMode>.Instance.UpdateDragoncard(msg.dragonCard);
@@ -187,7 +187,7 @@ namespace Com.Game.Module.PvpDuel
         void Fun_36_13(INetData data)
         {
             PvpDuelCrossRankMsg_36_13 msg = new PvpDuelCrossRankMsg_36_13();
-            MemoryStream stream = (MemoryStream)data.GetMemoryStream();
+            MemoryStream stream = data.GetMemoryStream();
             msg.read(stream);
             Singleton<PVPDuelMode>.Instance.UpdateRankCross(msg);
             // The waiting view is closed only once the cross-server rank data is stored, then the
