@@ -249,8 +249,8 @@ namespace com.game.module.SoulStar
             {
                 var temp = NGUITools.AddChild(items, item1);
                 temp.name = "item" + (i + 1);
-                float _x = ((float)(i % 3)) * 67f + 38;
-                float _y = 0f - ((float)(i / 3)) * 65f - 120;
+                float _x = (i % 3) * 67f + 38;
+                float _y = 0f - (i / 3) * 65f - 120;
 
                 temp.transform.localPosition = new Vector3(_x, _y, 0f);
                 temp.transform.localScale = item1.transform.localScale;
