@@ -280,7 +280,7 @@ namespace com.game.module.ShenMoDian
 				// The health bar is hidden on passed floors. The ratio is computed as float so
 				// that 300 of 1000 shows as 0.3 instead of integer 0.
 				bar_hp.SetActive(info.layer >= info.curLayer);
-				this.bar_hp.value = (float)role.robot.attr.hpCur / (float)role.robot.attr.hpFull;
+				this.bar_hp.value = (float)role.robot.attr.hpCur / role.robot.attr.hpFull;
 
 				CreatePetList(role.robot.trumpList);
 
@@ -308,7 +308,7 @@ namespace com.game.module.ShenMoDian
 			{
 				PFirstKiller k = info.firstKiller[0];
 				this.lab_attk_name.text = k.name;
-				Singleton<com.game.module.RoleReborn.RoleRebornControl>.Instance.setLvView((int)k.lvl, this.reborn
+				Singleton<com.game.module.RoleReborn.RoleRebornControl>.Instance.setLvView(k.lvl, this.reborn
 				                                                                , this.noReborn, "[4e321e]");
 				NGUITools.SetActive(sp_head, true);
 				sp_head.atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
@@ -399,7 +399,7 @@ namespace com.game.module.ShenMoDian
 
 			UISlider sld_hp = NGUITools.FindInChild<UISlider>(item, "sld_hp");
 			// Pet health bars hide on passed floors, matching the defender bar.
-			sld_hp.value = (float)trump.hp / (float)vo.Hp;
+			sld_hp.value = (float)trump.hp / vo.Hp;
 			sld_hp.SetActive(!isPass);
 		}
 
