@@ -169,7 +169,7 @@ namespace com.game.module.TrumpFight
             PCustomDataType.PPetBattleInfo leftMyInfo = Singleton<TrumpFightMode>.Instance.getPetsByIndex(0);
             List<PCustomDataType.PPetBattlePet> leftList = leftMyInfo.petList;
             // The first pet of each side is the one whose health bar is tracked by id and role.
-            trumpId1 = (uint)leftList[0].petId;
+            trumpId1 = leftList[0].petId;
             trumpRole1 = leftMyInfo.roleId;
 
             // Arrays hold three entries, so a pet list longer than three would index past them.
@@ -191,7 +191,7 @@ namespace com.game.module.TrumpFight
 
             PCustomDataType.PPetBattleInfo rightMyInfo = Singleton<TrumpFightMode>.Instance.getPetsByIndex(1);
             List<PCustomDataType.PPetBattlePet> rightList = rightMyInfo.petList;
-            trumpId2 = (uint)rightList[0].petId;
+            trumpId2 = rightList[0].petId;
             trumpRole2 = rightMyInfo.roleId;
 
             for (int i = 0; i < rightList.Count; i++)
@@ -231,8 +231,7 @@ namespace com.game.module.TrumpFight
                 if (tv != null)
                 {
                     // Ratio of current to max health, e.g. 300 of 1200 gives 0.25 on the slider.
-                    float progress1 = ((float)tv.CurHp) / ((float)tv.Hp);
-                    slider1.value = progress1;
+                    slider1.value = ((float)tv.CurHp) / tv.Hp;
                     hp1.text = tv.CurHp + "/" + tv.Hp;
                 }
             }
@@ -242,8 +241,7 @@ namespace com.game.module.TrumpFight
                 tv = pet2.GetMeVoByType<TrumpVo>();
                 if (tv != null)
                 {
-                    float progress = ((float)tv.CurHp) / ((float)tv.Hp);
-                    slider2.value = progress;
+                    slider2.value = ((float)tv.CurHp) / tv.Hp;
                     hp2.text = tv.CurHp + "/" + tv.Hp;
                 }
             }
