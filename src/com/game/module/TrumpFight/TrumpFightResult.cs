@@ -253,7 +253,7 @@ namespace Com.Game.Module.TrumpFight
 
             head1.SetInfo(
                 p.roleId,
-                (byte)p.job,
+                p.job,
                 p.customIcon);
             name1.text = p.name;
             result1.spriteName = getResultIcon(p.result);
@@ -315,7 +315,7 @@ namespace Com.Game.Module.TrumpFight
             p = result.list[1];
             head2.SetInfo(
                 p.roleId,
-                (byte)p.job,
+                p.job,
                 p.customIcon);
             name2.text = p.name;
             result2.spriteName = getResultIcon(p.result);

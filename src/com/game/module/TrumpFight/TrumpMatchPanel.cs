@@ -82,18 +82,18 @@ namespace Com.Game.Module.TrumpFight
                 {
                     myHead.SetInfo(
                         p.roleId,
-                        (byte)p.job,
+                        p.job,
                         p.customIcon);
-                    myLv.text = Singleton<RoleRebornMode>.Instance.GetRebornAndLv((int)p.lvl);
+                    myLv.text = Singleton<RoleRebornMode>.Instance.GetRebornAndLv(p.lvl);
                     myName.text = p.name;
                 }
                 else
                 {
                     enemyHead.SetInfo(
                         p.roleId,
-                        (byte)p.job,
+                        p.job,
                         p.customIcon);
-                    enemyLv.text = Singleton<RoleRebornMode>.Instance.GetRebornAndLv((int)p.lvl);
+                    enemyLv.text = Singleton<RoleRebornMode>.Instance.GetRebornAndLv(p.lvl);
                     enemyName.text = p.name;
                 }
             }
@@ -145,7 +145,7 @@ namespace Com.Game.Module.TrumpFight
         {
             // This expects the id to exist in the SysTrumpVo data; a missing entry leaves vo null
             // when its icon is read.
-            SysTrumpVo vo = BaseDataMgr.instance.GetDataById<SysTrumpVo>((uint)id);
+            SysTrumpVo vo = BaseDataMgr.instance.GetDataById<SysTrumpVo>(id);
             UISprite ic = NGUITools.FindInChild<UISprite>(go, "icon");
             UISprite pz = NGUITools.FindInChild<UISprite>(go, "pzk");
             pz.spriteName = TrumpLogic.GetTrumpColorBorder((int)quality);
