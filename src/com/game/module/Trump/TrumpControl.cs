@@ -653,15 +653,15 @@ namespace Com.Game.Module.Trump
                 {
                         TrumpShowMsg_38_21 msg = new TrumpShowMsg_38_21();
                         msg.read(data.GetMemoryStream());
-                        string str1 = "";
+                        string chatText = "";
                         if (msg.code == 0)
                         {
                                 SysTrumpVo trumpSys = BaseDataMgr.instance.GetDataById<SysTrumpVo>(msg.trumpId);
                                 // Assumes the pet config exists for msg.trumpId; a null result
                                 // would throw when reading its name.
-                                string localstr = string.Format(TrumpLogic.GetPetName((int)msg.quality, trumpSys.name, true), 0);
-                                str1 = string.Format(LanguageManager.GetWord("TrumpControl_400"), msg.roleId, msg.id, localstr, LanguageManager.GetWord("TrumpControl_500"));
-                                ChatMode.main.AddMsg(msg.roleId, msg.name, msg.sex, msg.job, (int)msg.lvl, msg.vip, str1, msg.chatType);
+                                string petName = string.Format(TrumpLogic.GetPetName(msg.quality, trumpSys.name, true), 0);
+                                chatText = string.Format(LanguageManager.GetWord("TrumpControl_400"), msg.roleId, msg.id, petName, LanguageManager.GetWord("TrumpControl_500"));
+                                ChatMode.main.AddMsg(msg.roleId, msg.name, msg.sex, msg.job, (int)msg.lvl, msg.vip, chatText, msg.chatType);
                         }
                         else
                         {
