@@ -492,7 +492,7 @@ namespace Com.Game.Module.Trump
 
         private void OnPageBtnClick(GameObject go)
         {
-            int page = (int)int.Parse(go.name) - 1;
+            int page = int.Parse(go.name) - 1;
             ChangePage(page);
         }
 

@@ -831,7 +831,7 @@ namespace Com.Game.Module.Trump {
 		{
 			// Returns true when the pet should be hidden. Normal shows titles below 4, and
 			// ShenShou shows title 4 and above.
-			if ((int)type == 0 && vo.title < 4)
+			if (type == PetShowType.Normal && vo.title < 4)
 			{
 				return false;
 			}
@@ -920,7 +920,7 @@ namespace Com.Game.Module.Trump {
 				int need = TrumpLogic.GetNeedStone(sysTrump, 0, false);
 				// The fill is the shard count over the required count. For example, 12 held
 				// against 30 needed gives 0.4. A need of zero gives an infinite or NaN value.
-				stone.value = (float)owner / (float)need;
+				stone.value = (float)owner / need;
 				stoneNum.text = owner + "/" + need;
 				
 				if (TrumpLogic.CanOwn(sysTrump))

@@ -145,7 +145,7 @@ namespace Com.Game.Module.Trump
                     // The bonus is 10% of hp scaled by progress; for example hp 20000 at t 50
                     // gives 20000 × 0.1 × 0.5 = 1000.
                     int count = (int)(item.Value * 0.1f * t / 100f);
-                    att = att + setTextColor(LanguageManager.GetWord("TrumpMuHuaView_500"), ((int)count).ToString()) + "\n";
+                    att = att + setTextColor(LanguageManager.GetWord("TrumpMuHuaView_500"), count.ToString()) + "\n";
                 }
             }
             attrDes.text = att;

@@ -113,7 +113,7 @@ namespace Com.Game.Module.Trump
                 // The ratio is clamped to 0..1 for the slider. A VMax of zero gives a float
                 // infinity or NaN rather than an exception, so the slider value then depends on
                 // what Clamp01 does with that input.
-                sli_slider.value = Mathf.Clamp01((float)v / (float)VMax);
+                sli_slider.value = Mathf.Clamp01((float)v / VMax);
             }
             public void SetAdd(ulong v)
             {
