@@ -141,7 +141,7 @@ namespace Com.Game.Module.Trump
             int[] levels = new int[4];
             int minLvl = int.MaxValue;
             List<uint> equips = currentTrump.pTrump.equips;
-            string text = null;
+            string equipAttrText = null;
             for (int i = 0; i < equips.Count; i++)
             {
                 uint equipId = equips[i];
@@ -165,7 +165,7 @@ namespace Com.Game.Module.Trump
                 // Only the first attribute pair of each item is listed. For example "[[3,120]]"
                 // gives a line for attribute 3 with value 120.
                 int[][] attr = StringUtils.GetArrayStringToInt2(itemVo.attr);
-                text += VoUtils.RoleAttrFormat((PropertyConst)attr[0][0], (uint)attr[0][1], false, true) + "\n";
+                equipAttrText += VoUtils.RoleAttrFormat((PropertyConst)attr[0][0], (uint)attr[0][1], false, true) + "\n";
             }
             // With fewer than four pieces worn, no set tier counts as complete, so every target is
             // shown as progress.
@@ -175,31 +175,31 @@ namespace Com.Game.Module.Trump
             }
             for (int j = 0; j < equipList.Count; j++)
             {
-                ItemContainer item2 = equipList[j];
-                if (item2.GoodsId == 0)
+                ItemContainer slot = equipList[j];
+                if (slot.GoodsId == 0)
                 {
-                    NGUITools.FindChild(item2.gameObject, "jiantou").SetActive(false);
-                    NGUITools.FindChild(item2.gameObject, "pos").SetActive(true);
+                    NGUITools.FindChild(slot.gameObject, "jiantou").SetActive(false);
+                    NGUITools.FindChild(slot.gameObject, "pos").SetActive(true);
                     // An empty slot shows "add" when the bag holds a piece of that subtype whose
                     // requirement is met: artifact level at least item lvl * 10. A lvl 3 piece
                     // needs level 30.
                     foreach (PCustomDataType.PGoods good in Singleton<TrumpEquipMode>.Instance.PetEquipList)
                     {
-                        SysItemVo itemVo2 = BaseDataMgr.instance.GetDataById<SysItemVo>(good.goodsId);
-                        if (itemVo2 != null && itemVo2.subtype-1 == j)
+                        SysItemVo bagItemVo = BaseDataMgr.instance.GetDataById<SysItemVo>(good.goodsId);
+                        if (bagItemVo != null && bagItemVo.subtype-1 == j)
                         {
-                            if (currentTrump.Level >= itemVo2.lvl*10)
+                            if (currentTrump.Level >= bagItemVo.lvl*10)
                             {
-                                NGUITools.FindChild(item2.gameObject, "add").SetActive(!IsOtherPet);
+                                NGUITools.FindChild(slot.gameObject, "add").SetActive(!IsOtherPet);
                                 break;
                             }
                         }
                     }
                 }
             }
-            // text stays null when no equip was resolved. That null selects the placeholder word.
-            lab_attDesc1.text = text ?? LanguageManager.GetWord("TrumpEquipView_200");
-            string text2 = string.Empty;
+            // equipAttrText stays null when no equip was resolved. That null selects the placeholder word.
+            lab_attDesc1.text = equipAttrText ?? LanguageManager.GetWord("TrumpEquipView_200");
+            string setBonusText = string.Empty;
             List<SysPetEquipTargetVo> infoVoList = BaseDataMgr.instance.GetDataListByType<SysPetEquipTargetVo>();
             foreach (SysPetEquipTargetVo vo in infoVoList)
             {
@@ -209,7 +209,7 @@ namespace Com.Game.Module.Trump
                 // reaching it.
                 if (vo.id <= minLvl)
                 {
-                    text2 += string.Format("[279800]" + LanguageManager.GetWord("TrumpEquipView_300"), new object[]
+                    setBonusText += string.Format("[279800]" + LanguageManager.GetWord("TrumpEquipView_300"), new object[]
 					{
 						vo.id,
 						VoUtils.GetRoleAttr((int)vo.att[0]),
@@ -219,15 +219,14 @@ namespace Com.Game.Module.Trump
                 else
                 {
                     int xLine = 0;
-                    int[] array2 = levels;
-                    foreach (int level in array2)
+                    foreach (int level in levels)
                     {
                         if (level >= vo.id)
                         {
                             xLine++;
                         }
                     }
-                    text2 += string.Format(LanguageManager.GetWord("TrumpEquipView_400"), new object[]
+                    setBonusText += string.Format(LanguageManager.GetWord("TrumpEquipView_400"), new object[]
 					{
 						vo.id,
 						VoUtils.GetRoleAttr((int)vo.att[0]),
@@ -236,7 +235,7 @@ namespace Com.Game.Module.Trump
 					});
                 }
             }
-            lab_attDesc2.text = text2;
+            lab_attDesc2.text = setBonusText;
         }
 
         private string getProp(uint[] attr)
