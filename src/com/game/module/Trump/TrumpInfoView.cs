@@ -126,13 +126,13 @@ namespace Com.Game.Module.Trump
             String url = UrlUtils.GetUIEffectUrl("30050");
             // The loaded effect is placed under the given holder; the callback does nothing when
             // the holder has been destroyed before loading ends.
-            AssetManager.Instance.LoadAsset<UnityEngine.GameObject>(url, (GameObject obj1) =>
+            AssetManager.Instance.LoadAsset<UnityEngine.GameObject>(url, (GameObject effectPrefab) =>
             {
                 if (parent == null)
                 {
                     return;
                 }
-                if (obj1 != null)
+                if (effectPrefab != null)
                 {
                     effectGo = NGUITools.FindChild(parent, "30050");
                     if (effectGo != null)
@@ -140,7 +140,7 @@ namespace Com.Game.Module.Trump
                         UnityEngine.Object.Destroy(effectGo);
                         effectGo = null;
                     }
-                    GameObject effect = GameObject.Instantiate(obj1) as GameObject;
+                    GameObject effect = GameObject.Instantiate(effectPrefab) as GameObject;
                     CommonEffectControler.DoGameObject(effect, url);
                     // An effect under a holder on the NGUI layer goes to Viewport, and any other
                     // holder puts it on TopUI.
@@ -629,9 +629,9 @@ namespace Com.Game.Module.Trump
         }
 
 
-        public string setTextColor(string str1, string str2)
+        public string setTextColor(string title, string value)
         {
-            return ColorUtils.SetTextColor(str1, str2);
+            return ColorUtils.SetTextColor(title, value);
         }
 
         public override void DataUpdated(object sender, int code)
@@ -899,8 +899,8 @@ namespace Com.Game.Module.Trump
             var dic = currentTrumpVo.propertyDic.ToList();
             // Properties are sorted by key value so that the two columns keep a fixed order.
             dic.Sort((a, b) => (int)a.Key - (int)b.Key);
-            string str1 = string.Empty;
-            string str2 = string.Empty;
+            string leftColumnText = string.Empty;
+            string rightColumnText = string.Empty;
             int i = 0;
             foreach (KeyValuePair<PropertyConst, long> v in dic)
             {
@@ -915,16 +915,16 @@ namespace Com.Game.Module.Trump
                 // The first 12 shown lines go to the left column and the rest go to the right.
                 if (i < 12)
                 {
-                    str1 += VoUtils.RoleAttrFormat(v.Key, (ulong)v.Value, false, true, true, "：" ) + "\n";
+                    leftColumnText += VoUtils.RoleAttrFormat(v.Key, (ulong)v.Value, false, true, true, "：" ) + "\n";
                 }
                 else
                 {
-                    str2 += VoUtils.RoleAttrFormat(v.Key, (ulong)v.Value, false, true, true, "：" ) + "\n";
+                    rightColumnText += VoUtils.RoleAttrFormat(v.Key, (ulong)v.Value, false, true, true, "：" ) + "\n";
                 }
                 i++;
             }
-            txt1.text = str1;
-            txt2.text = str2;
+            txt1.text = leftColumnText;
+            txt2.text = rightColumnText;
         }
 
         private void onClickParise(GameObject go)

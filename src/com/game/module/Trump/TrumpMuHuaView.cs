@@ -237,9 +237,9 @@ namespace Com.Game.Module.Trump
             }
         }
 
-        public string setTextColor(string str1, string str2)
+        public string setTextColor(string title, string value)
         {
-            return ColorUtils.SetTextColor(str1, str2);
+            return ColorUtils.SetTextColor(title, value);
         }
 
         void onBtnFollowClick(GameObject go)
@@ -317,8 +317,8 @@ namespace Com.Game.Module.Trump
             List<KeyValuePair<PropertyConst, long>> list = currentTrumpVo.propertyDic.ToList();
             // Sorted by enum value so the lines keep a fixed order.
             list.Sort((a, b) => { return (int)a.Key - (int)b.Key; });
-            string str1 = string.Empty;
-            string str2 = string.Empty;
+            string leftColumnText = string.Empty;
+            string rightColumnText = string.Empty;
             int count = 0;
             foreach (KeyValuePair<PropertyConst, long> item in list)
             {
@@ -350,16 +350,16 @@ namespace Com.Game.Module.Trump
                 // count.
                 if (count < 12)
                 {
-                    str1 += VoUtils.RoleAttrFormat(item.Key, (ulong)item.Value, false, true, true, "：") + '\n';
+                    leftColumnText += VoUtils.RoleAttrFormat(item.Key, (ulong)item.Value, false, true, true, "：") + '\n';
                 }
                 else
                 {
-                    str2 += VoUtils.RoleAttrFormat(item.Key, (ulong)item.Value, false, true, true, "：") + '\n';
+                    rightColumnText += VoUtils.RoleAttrFormat(item.Key, (ulong)item.Value, false, true, true, "：") + '\n';
                 }
                 count++;
             }
-            txt1.text = str1;
-            txt2.text = str2;
+            txt1.text = leftColumnText;
+            txt2.text = rightColumnText;
         }
 
 

@@ -516,9 +516,9 @@ namespace Com.Game.Module.Trump
             return m_currentTrumpVo.pTrump.trainAttr[n];
         }
 
-        public string setTextColor(string str1, string str2)
+        public string setTextColor(string title, string value)
         {
-            return ColorUtils.SetTextColor(str1, str2);
+            return ColorUtils.SetTextColor(title, value);
         }
 
         public override void Update()
