@@ -181,13 +181,13 @@ namespace Com.Game.Module.Trump
         /// </summary>
         TrumpNormalSkillVo getAddSkill(TrumpVo oldVo, TrumpVo newVo)
         {
-            foreach (TrumpNormalSkillVo s1 in oldVo.normalSkillList)
+            foreach (TrumpNormalSkillVo oldSkill in oldVo.normalSkillList)
             {
-                foreach (TrumpNormalSkillVo s2 in newVo.normalSkillList)
+                foreach (TrumpNormalSkillVo newSkill in newVo.normalSkillList)
                 {
-                    if (s1.id == s2.id && !s1.isOpen && s2.isOpen)
+                    if (oldSkill.id == newSkill.id && !oldSkill.isOpen && newSkill.isOpen)
                     {
-                        return s2;
+                        return newSkill;
                     }
                 }
             }
@@ -196,12 +196,12 @@ namespace Com.Game.Module.Trump
 
         private void showBaseInfo(TrumpVo oldVo, TrumpVo newVo)
         {
-            GameObject go1 = NGUITools.FindChild(this.gameObject, "info/1");
-            GameObject go2 = NGUITools.FindChild(this.gameObject, "info/2");
-            TrumpContainer pc1 = NGUITools.AddMissingComponent<TrumpContainer>(go1).initContainer(0.5f);
-            TrumpContainer pc2 = NGUITools.AddMissingComponent<TrumpContainer>(go2).initContainer(0.5f);
-            pc1.setTrumpVO(oldVo, false);
-            pc2.setTrumpVO(newVo, false);
+            GameObject oldPetGo = NGUITools.FindChild(this.gameObject, "info/1");
+            GameObject newPetGo = NGUITools.FindChild(this.gameObject, "info/2");
+            TrumpContainer oldPetContainer = NGUITools.AddMissingComponent<TrumpContainer>(oldPetGo).initContainer(0.5f);
+            TrumpContainer newPetContainer = NGUITools.AddMissingComponent<TrumpContainer>(newPetGo).initContainer(0.5f);
+            oldPetContainer.setTrumpVO(oldVo, false);
+            newPetContainer.setTrumpVO(newVo, false);
 
             uint attr1, attr2;
             if (type == Type.UpStar)
