@@ -161,12 +161,12 @@ namespace Com.Game.Module.RewardFind
 			{
 				// The payload is unboxed straight to byte, so it must be boxed as a byte. Any
 				// other boxed type throws here.
-				byte b = (byte)obj;
+				byte removedId = (byte)obj;
 				// This assumes code 1 has already set m_ItemList. A code 2 arriving first would
 				// dereference null.
 				for (int i = 0; i < this.m_ItemList.Count; i++)
 				{
-					if (this.m_ItemList[i].id == b)
+					if (this.m_ItemList[i].id == removedId)
 					{
 						this.m_ItemList.RemoveAt(i);
 						this.UpdateInfo();
@@ -206,17 +206,17 @@ namespace Com.Game.Module.RewardFind
 			int i;
 			for (i = 0; i < this.m_ItemList.Count; i++)
 			{
-				GameObject gameObject;
+				GameObject row;
 				if (i < childCount)
 				{
-					gameObject = this.m_grid.transform.GetChild(i).gameObject;
+					row = this.m_grid.transform.GetChild(i).gameObject;
 				}
 				else
 				{
-					gameObject = NGUITools.AddChild(this.m_grid.gameObject, this.m_itemObj);
+					row = NGUITools.AddChild(this.m_grid.gameObject, this.m_itemObj);
 				}
-				gameObject.SetActive(true);
-				this.SetItemInfo(this.m_ItemList[i], gameObject);
+				row.SetActive(true);
+				this.SetItemInfo(this.m_ItemList[i], row);
 			}
 			// Leftover rows from a longer earlier list are hidden rather than destroyed, so they
 			// can be reused next time.
@@ -243,33 +243,33 @@ namespace Com.Game.Module.RewardFind
 			UIGrid iconGrid = NGUITools.FindInChild<UIGrid>(obj, "labgrid");
 			// The "0" child is the icon template. It is hidden, and since it is also child 0 it
 			// gets reused as the first icon slot.
-			GameObject gameObject = NGUITools.FindChild(obj, "labgrid/0");
-			gameObject.SetActive(false);
-			int num2;
+			GameObject iconTemplate = NGUITools.FindChild(obj, "labgrid/0");
+			iconTemplate.SetActive(false);
+			int slotIndex;
 			// Every icon slot is hidden first, so slots left over from a previous entry with more
 			// rewards do not show.
-			for (num2 = 0; num2 < iconGrid.transform.childCount; num2++)
+			for (slotIndex = 0; slotIndex < iconGrid.transform.childCount; slotIndex++)
 			{
-				iconGrid.gameObject.transform.GetChild(num2).gameObject.SetActive(false);
+				iconGrid.gameObject.transform.GetChild(slotIndex).gameObject.SetActive(false);
 			}
-			num2 = 0;
+			slotIndex = 0;
 			foreach (PCustomDataType.PKeyValue current in info.reward)
 			{
 				goodsVo = BaseDataMgr.instance.getGoodsVo(current.key);
-				GameObject gameObject2;
-				if (num2 < iconGrid.gameObject.transform.childCount)
+				GameObject iconSlot;
+				if (slotIndex < iconGrid.gameObject.transform.childCount)
 				{
-					gameObject2 = iconGrid.gameObject.transform.GetChild(num2).gameObject;
+					iconSlot = iconGrid.gameObject.transform.GetChild(slotIndex).gameObject;
 				}
 				else
 				{
-					gameObject2 = NGUITools.AddChild(iconGrid.gameObject, gameObject);
+					iconSlot = NGUITools.AddChild(iconGrid.gameObject, iconTemplate);
 				}
-				num2++;
-				gameObject2.SetActive(true);
-				NGUITools.FindInChild<UILabel>(gameObject2, "value").text = current.val.ToString();
-				NGUITools.FindInChild<UISprite>(gameObject2, "icon").atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
-				NGUITools.FindInChild<UISprite>(gameObject2, "icon").spriteName = goodsVo.icon.ToString();
+				slotIndex++;
+				iconSlot.SetActive(true);
+				NGUITools.FindInChild<UILabel>(iconSlot, "value").text = current.val.ToString();
+				NGUITools.FindInChild<UISprite>(iconSlot, "icon").atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
+				NGUITools.FindInChild<UISprite>(iconSlot, "icon").spriteName = goodsVo.icon.ToString();
 			}
 			iconGrid.Reposition();
 		}
@@ -278,75 +278,75 @@ namespace Com.Game.Module.RewardFind
 		{
 			// The popup is shared with SetFindAllView, which hides the gold and diamond parts. All
 			// three must be re-shown here before they are filled.
-			UISprite uISprite = NGUITools.FindInChild<UISprite>(this.m_FindView, "glodicon");
-			NGUITools.SetActive(uISprite, true);
-			uISprite.atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
-			uISprite.spriteName = 900002u.ToString();
-			NGUITools.FindInChild<UILabel>(uISprite.gameObject, "label").text = info.gold.ToString();
-			Button component = NGUITools.FindInChild<Button>(uISprite.gameObject, "btn");
-			component.label.text = LanguageManager.GetWord("RewardFindView_500", string.Empty);
-			component.onClick = delegate(GameObject o)
+			UISprite priceIcon = NGUITools.FindInChild<UISprite>(this.m_FindView, "glodicon");
+			NGUITools.SetActive(priceIcon, true);
+			priceIcon.atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
+			priceIcon.spriteName = 900002u.ToString();
+			NGUITools.FindInChild<UILabel>(priceIcon.gameObject, "label").text = info.gold.ToString();
+			Button buyButton = NGUITools.FindInChild<Button>(priceIcon.gameObject, "btn");
+			buyButton.label.text = LanguageManager.GetWord("RewardFindView_500", string.Empty);
+			buyButton.onClick = delegate(GameObject o)
 			{
 				// Closing the popup right after sending does not wait for the reply. The row is
 				// removed only when a code 2 update arrives.
 				Singleton<RewardFindMode>.Instance.ApplyRewardFind(info.id, StoreShopConst.MoneyType.Gold);
 				this.m_FindView.SetActive(false);
 			};
-			uISprite = NGUITools.FindInChild<UISprite>(this.m_FindView, "bindicon");
-			NGUITools.SetActive(uISprite, true);
-			uISprite.atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
-			uISprite.spriteName = 900030u.ToString();
-			NGUITools.FindInChild<UILabel>(uISprite.gameObject, "label").text = info.diamBind.ToString();
-			component = NGUITools.FindInChild<Button>(uISprite.gameObject, "btn");
-			component.label.text = LanguageManager.GetWord("RewardFindView_600", string.Empty);
-			component.onClick = delegate(GameObject o)
+			priceIcon = NGUITools.FindInChild<UISprite>(this.m_FindView, "bindicon");
+			NGUITools.SetActive(priceIcon, true);
+			priceIcon.atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
+			priceIcon.spriteName = 900030u.ToString();
+			NGUITools.FindInChild<UILabel>(priceIcon.gameObject, "label").text = info.diamBind.ToString();
+			buyButton = NGUITools.FindInChild<Button>(priceIcon.gameObject, "btn");
+			buyButton.label.text = LanguageManager.GetWord("RewardFindView_600", string.Empty);
+			buyButton.onClick = delegate(GameObject o)
 			{
 				Singleton<RewardFindMode>.Instance.ApplyRewardFind(info.id, StoreShopConst.MoneyType.Diam_Bind);
 				this.m_FindView.SetActive(false);
 			};
-			uISprite = NGUITools.FindInChild<UISprite>(this.m_FindView, "diamicon");
-			NGUITools.SetActive(uISprite, true);
-			uISprite.atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
-			uISprite.spriteName = 900001u.ToString();
-			NGUITools.FindInChild<UILabel>(uISprite.gameObject, "label").text = info.diam.ToString();
-			component = NGUITools.FindInChild<Button>(uISprite.gameObject, "btn");
-			component.label.text = LanguageManager.GetWord("RewardFindView_700", string.Empty);
-			component.onClick = delegate(GameObject o)
+			priceIcon = NGUITools.FindInChild<UISprite>(this.m_FindView, "diamicon");
+			NGUITools.SetActive(priceIcon, true);
+			priceIcon.atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
+			priceIcon.spriteName = 900001u.ToString();
+			NGUITools.FindInChild<UILabel>(priceIcon.gameObject, "label").text = info.diam.ToString();
+			buyButton = NGUITools.FindInChild<Button>(priceIcon.gameObject, "btn");
+			buyButton.label.text = LanguageManager.GetWord("RewardFindView_700", string.Empty);
+			buyButton.onClick = delegate(GameObject o)
 			{
 				Singleton<RewardFindMode>.Instance.ApplyRewardFind(info.id, StoreShopConst.MoneyType.Diamond);
 				this.m_FindView.SetActive(false);
 			};
-			UITable uITable = NGUITools.FindInChild<UITable>(this.m_FindView, "scrollview/grid");
-			GameObject gameObject = NGUITools.FindChild(this.m_FindView, "scrollview/grid/0");
+			UITable rewardTable = NGUITools.FindInChild<UITable>(this.m_FindView, "scrollview/grid");
+			GameObject rewardTemplate = NGUITools.FindChild(this.m_FindView, "scrollview/grid/0");
 			// The popup reward list uses the same reuse, clone and hide-leftovers scheme as
 			// UpdateInfo, so rows from the previous popup content are cleared.
-			gameObject.SetActive(false);
-			int num2 = 0;
+			rewardTemplate.SetActive(false);
+			int rewardIndex = 0;
 			foreach (PCustomDataType.PKeyValue current in info.reward)
 			{
 				SysItemVo goodsVo = BaseDataMgr.instance.getGoodsVo(current.key);
-				GameObject gameObject2;
-				if (num2 < uITable.transform.childCount)
+				GameObject rewardItem;
+				if (rewardIndex < rewardTable.transform.childCount)
 				{
-					gameObject2 = uITable.transform.GetChild(num2).gameObject;
+					rewardItem = rewardTable.transform.GetChild(rewardIndex).gameObject;
 				}
 				else
 				{
-					gameObject2 = NGUITools.AddChild(uITable.gameObject, gameObject);
+					rewardItem = NGUITools.AddChild(rewardTable.gameObject, rewardTemplate);
 				}
-				gameObject2.SetActive(true);
-				num2++;
-				NGUITools.FindInChild<UILabel>(gameObject2, "value").text = current.val.ToString();
-				NGUITools.FindInChild<UISprite>(gameObject2, "icon").atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
-				NGUITools.FindInChild<UISprite>(gameObject2, "icon").spriteName = goodsVo.icon.ToString();
+				rewardItem.SetActive(true);
+				rewardIndex++;
+				NGUITools.FindInChild<UILabel>(rewardItem, "value").text = current.val.ToString();
+				NGUITools.FindInChild<UISprite>(rewardItem, "icon").atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
+				NGUITools.FindInChild<UISprite>(rewardItem, "icon").spriteName = goodsVo.icon.ToString();
 			}
-			for (; num2 < uITable.transform.childCount; num2++)
+			for (; rewardIndex < rewardTable.transform.childCount; rewardIndex++)
 			{
-				uITable.transform.GetChild(num2).gameObject.SetActive(false);
+				rewardTable.transform.GetChild(rewardIndex).gameObject.SetActive(false);
 			}
 			// UITable lays out its children on its next update when repositionNow is set, which is
 			// after the rows have been activated.
-			uITable.repositionNow = true;
+			rewardTable.repositionNow = true;
 			this.m_FindView.SetActive(true);
 		}
 
@@ -356,61 +356,61 @@ namespace Com.Game.Module.RewardFind
 		/// </summary>
 		private void SetFindAllView(RewardFindOneKeyInfoMsg_101_3 info)
 		{
-			UISprite uISprite = NGUITools.FindInChild<UISprite>(this.m_FindView, "glodicon");
-			UISprite uISprite2 = NGUITools.FindInChild<UISprite>(this.m_FindView, "bindicon");
-			UISprite uISprite3 = NGUITools.FindInChild<UISprite>(this.m_FindView, "diamicon");
-			NGUITools.SetActive(uISprite, false);
-			NGUITools.SetActive(uISprite3, false);
-			NGUITools.SetActive(uISprite2, true);
-			NGUITools.FindInChild<UILabel>(uISprite2.gameObject, "label").text = info.cost.ToString();
-			Button component = NGUITools.FindInChild<Button>(uISprite2.gameObject, "btn");
-			uISprite2.atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
+			UISprite goldIcon = NGUITools.FindInChild<UISprite>(this.m_FindView, "glodicon");
+			UISprite bindIcon = NGUITools.FindInChild<UISprite>(this.m_FindView, "bindicon");
+			UISprite diamIcon = NGUITools.FindInChild<UISprite>(this.m_FindView, "diamicon");
+			NGUITools.SetActive(goldIcon, false);
+			NGUITools.SetActive(diamIcon, false);
+			NGUITools.SetActive(bindIcon, true);
+			NGUITools.FindInChild<UILabel>(bindIcon.gameObject, "label").text = info.cost.ToString();
+			Button buyButton = NGUITools.FindInChild<Button>(bindIcon.gameObject, "btn");
+			bindIcon.atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
 			// A moneyType of 10 gets the bind-diamond icon and text. Any other value is shown as
 			// diamond.
 			if (info.moneyType == 10)
 			{
-				uISprite2.spriteName = 900030u.ToString();
-				component.label.text = LanguageManager.GetWord("RewardFindView_800", string.Empty);
+				bindIcon.spriteName = 900030u.ToString();
+				buyButton.label.text = LanguageManager.GetWord("RewardFindView_800", string.Empty);
 			}
 			else
 			{
-				uISprite2.spriteName = 900001u.ToString();
-				component.label.text = LanguageManager.GetWord("RewardFindView_900", string.Empty);
+				bindIcon.spriteName = 900001u.ToString();
+				buyButton.label.text = LanguageManager.GetWord("RewardFindView_900", string.Empty);
 			}
-			component.onClick = delegate(GameObject o)
+			buyButton.onClick = delegate(GameObject o)
 			{
 				// The server's moneyType is sent back unchanged, so the confirm always pays the
 				// currency that was displayed.
 				Singleton<RewardFindMode>.Instance.ApplyRewardFindAll(info.moneyType);
 				this.m_FindView.SetActive(false);
 			};
-			UITable uITable = NGUITools.FindInChild<UITable>(this.m_FindView, "scrollview/grid");
-			GameObject gameObject = NGUITools.FindChild(this.m_FindView, "scrollview/grid/0");
-			gameObject.SetActive(false);
-			int num2 = 0;
+			UITable rewardTable = NGUITools.FindInChild<UITable>(this.m_FindView, "scrollview/grid");
+			GameObject rewardTemplate = NGUITools.FindChild(this.m_FindView, "scrollview/grid/0");
+			rewardTemplate.SetActive(false);
+			int rewardIndex = 0;
 			foreach (PCustomDataType.PKeyValue current in info.reward)
 			{
 				SysItemVo goodsVo = BaseDataMgr.instance.getGoodsVo(current.key);
-				GameObject gameObject2;
-				if (num2 < uITable.transform.childCount)
+				GameObject rewardItem;
+				if (rewardIndex < rewardTable.transform.childCount)
 				{
-					gameObject2 = uITable.transform.GetChild(num2).gameObject;
+					rewardItem = rewardTable.transform.GetChild(rewardIndex).gameObject;
 				}
 				else
 				{
-					gameObject2 = NGUITools.AddChild(uITable.gameObject, gameObject);
+					rewardItem = NGUITools.AddChild(rewardTable.gameObject, rewardTemplate);
 				}
-				gameObject2.SetActive(true);
-				num2++;
-				NGUITools.FindInChild<UILabel>(gameObject2, "value").text = current.val.ToString();
-				NGUITools.FindInChild<UISprite>(gameObject2, "icon").atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
-				NGUITools.FindInChild<UISprite>(gameObject2, "icon").spriteName = goodsVo.icon.ToString();
+				rewardItem.SetActive(true);
+				rewardIndex++;
+				NGUITools.FindInChild<UILabel>(rewardItem, "value").text = current.val.ToString();
+				NGUITools.FindInChild<UISprite>(rewardItem, "icon").atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
+				NGUITools.FindInChild<UISprite>(rewardItem, "icon").spriteName = goodsVo.icon.ToString();
 			}
-			for (; num2 < uITable.transform.childCount; num2++)
+			for (; rewardIndex < rewardTable.transform.childCount; rewardIndex++)
 			{
-				uITable.transform.GetChild(num2).gameObject.SetActive(false);
+				rewardTable.transform.GetChild(rewardIndex).gameObject.SetActive(false);
 			}
-			uITable.repositionNow = true;
+			rewardTable.repositionNow = true;
 			this.m_FindView.SetActive(true);
 		}
 
