@@ -69,33 +69,33 @@ namespace com.game.module.SkillViewNew
                 // remain.
                 this.gr_currAttr.SetItemListActive(false);
                 this.gr_nextAttr.SetItemListActive(false);
-                int num = 0;
-                UILabel poolItem = this.gr_currAttr.GetPoolItem<UILabel>(num++);
-                poolItem.text = string.Format(format, LanguageManager.GetWord("SkillViewRefine_100"), refineSkillVO.skill_lvl);
+                int currRow = 0;
+                UILabel levelLabel = this.gr_currAttr.GetPoolItem<UILabel>(currRow++);
+                levelLabel.text = string.Format(format, LanguageManager.GetWord("SkillViewRefine_100"), refineSkillVO.skill_lvl);
                 string addStr = string.Empty;
                 if (refineSkillVO.type == 1)
                 {
-                    UILabel label2 = this.gr_currAttr.GetPoolItem<UILabel>(num++);
-                    UILabel label3 = this.gr_currAttr.GetPoolItem<UILabel>(num++);
+                    UILabel percentLabel = this.gr_currAttr.GetPoolItem<UILabel>(currRow++);
+                    UILabel fixedLabel = this.gr_currAttr.GetPoolItem<UILabel>(currRow++);
                     // data_per is stored in hundredths of a percent, e.g. 250 shows as 2.5%.
-                    float num2 = ((float) refineSkillVO.data_per) / 100f;
-                    float num3 = ((float) skillByGroup.data_per) / 100f;
-                    if (num2 > 0f)
+                    float refinePercent = ((float) refineSkillVO.data_per) / 100f;
+                    float basePercent = ((float) skillByGroup.data_per) / 100f;
+                    if (refinePercent > 0f)
                     {
-                        addStr = ColorConst.GreenText(" +" + num2 + "%");
+                        addStr = ColorConst.GreenText(" +" + refinePercent + "%");
                     }
-                    label2.text = string.Format(format, LanguageManager.GetWord("SkillViewRefine_200"), num3 + "%" + addStr);
+                    percentLabel.text = string.Format(format, LanguageManager.GetWord("SkillViewRefine_200"), basePercent + "%" + addStr);
                     // Group 0xe7 shows only its own refine percent, not the base value plus bonus.
                     if (refineSkillVO.skill_group == 0xe7)
                     {
-                        label2.text = string.Format(format, LanguageManager.GetWord("SkillViewRefine_300"), num2 + "%");
+                        percentLabel.text = string.Format(format, LanguageManager.GetWord("SkillViewRefine_300"), refinePercent + "%");
                     }
                     addStr = string.Empty;
                     if (refineSkillVO.data_fixed > 0)
                     {
                         addStr = ColorConst.GreenText(" +" + refineSkillVO.data_fixed);
                     }
-                    label3.text = string.Format(format, LanguageManager.GetWord("SkillViewRefine_400"), skillByGroup.data_fixed + addStr);
+                    fixedLabel.text = string.Format(format, LanguageManager.GetWord("SkillViewRefine_400"), skillByGroup.data_fixed + addStr);
                 }
                 else
                 {
@@ -103,65 +103,65 @@ namespace com.game.module.SkillViewNew
                     uint[] att = refineSkillVO.att;
                     if ((att != null) && (att.Length > 0))
                     {
-                        UILabel label4 = this.gr_currAttr.GetPoolItem<UILabel>(num++);
-                        label4.text = string.Format(format, PlayerConst.getPropertyNameById((PropertyConst) ((int) att[0]), false), att[1]);
+                        UILabel attrLabel = this.gr_currAttr.GetPoolItem<UILabel>(currRow++);
+                        attrLabel.text = string.Format(format, PlayerConst.getPropertyNameById((PropertyConst) ((int) att[0]), false), att[1]);
                     }
                 }
                 // No next entry means max level. The next column then shows a single message and
                 // the cost is hidden.
                 if (nextIDBaseVO != null)
                 {
-                    int num4 = 0;
-                    UILabel label5 = this.gr_nextAttr.GetPoolItem<UILabel>(num4++);
-                    label5.text = string.Format(format, LanguageManager.GetWord("SkillViewRefine_500"), nextIDBaseVO.skill_lvl);
+                    int nextRow = 0;
+                    UILabel nextLevelLabel = this.gr_nextAttr.GetPoolItem<UILabel>(nextRow++);
+                    nextLevelLabel.text = string.Format(format, LanguageManager.GetWord("SkillViewRefine_500"), nextIDBaseVO.skill_lvl);
                     if (refineSkillVO.type == 1)
                     {
                         // Moves the next column to a fixed position for the three-row type 1
                         // layout.
                         this.gr_nextAttr.transform.localPosition = new Vector3(-90f, 6f, this.gr_nextAttr.transform.position.z);
-                        UILabel label6 = this.gr_nextAttr.GetPoolItem<UILabel>(num4++);
-                        UILabel label7 = this.gr_nextAttr.GetPoolItem<UILabel>(num4++);
-                        float num5 = ((float) nextIDBaseVO.data_per) / 100f;
+                        UILabel nextPercentLabel = this.gr_nextAttr.GetPoolItem<UILabel>(nextRow++);
+                        UILabel nextFixedLabel = this.gr_nextAttr.GetPoolItem<UILabel>(nextRow++);
+                        float nextRefinePercent = ((float) nextIDBaseVO.data_per) / 100f;
                         addStr = string.Empty;
-                        if (num5 > 0f)
+                        if (nextRefinePercent > 0f)
                         {
-                            addStr = ColorConst.GreenText(" +" + num5 + "%");
+                            addStr = ColorConst.GreenText(" +" + nextRefinePercent + "%");
                         }
-                        float num6 = ((float) skillByGroup.data_per) / 100f;
-                        label6.text = string.Format(format, LanguageManager.GetWord("SkillViewRefine_600"), num6 + "%" + addStr);
+                        float nextBasePercent = ((float) skillByGroup.data_per) / 100f;
+                        nextPercentLabel.text = string.Format(format, LanguageManager.GetWord("SkillViewRefine_600"), nextBasePercent + "%" + addStr);
                         if (nextIDBaseVO.skill_group == 0xe7)
                         {
-                            label6.text = string.Format(format, LanguageManager.GetWord("SkillViewRefine_700"), addStr);
+                            nextPercentLabel.text = string.Format(format, LanguageManager.GetWord("SkillViewRefine_700"), addStr);
                         }
                         addStr = string.Empty;
                         if (nextIDBaseVO.data_fixed > 0)
                         {
                             addStr = ColorConst.GreenText(" +" + nextIDBaseVO.data_fixed);
                         }
-                        label7.text = string.Format(format, LanguageManager.GetWord("SkillViewRefine_800"), skillByGroup.data_fixed + addStr);
+                        nextFixedLabel.text = string.Format(format, LanguageManager.GetWord("SkillViewRefine_800"), skillByGroup.data_fixed + addStr);
                     }
                     else
                     {
-                        uint[] numArray2 = nextIDBaseVO.att;
-                        if ((numArray2 != null) && (numArray2.Length > 0))
+                        uint[] nextAtt = nextIDBaseVO.att;
+                        if ((nextAtt != null) && (nextAtt.Length > 0))
                         {
-                            UILabel label8 = this.gr_nextAttr.GetPoolItem<UILabel>(num4++);
-                            label8.text = string.Format(format, PlayerConst.getPropertyNameById((PropertyConst) ((int) numArray2[0]), false), numArray2[1]);
+                            UILabel nextAttrLabel = this.gr_nextAttr.GetPoolItem<UILabel>(nextRow++);
+                            nextAttrLabel.text = string.Format(format, PlayerConst.getPropertyNameById((PropertyConst) ((int) nextAtt[0]), false), nextAtt[1]);
                         }
                     }
-                    string str2 = format;
+                    string needLvlFormat = format;
                     // The required level is drawn in red when it is above the player's level.
                     if (nextIDBaseVO.lvl > MeVo.instance.Level)
                     {
-                        str2 = "[8F602F]{0}：[-][ff0000]{1}[-]";
+                        needLvlFormat = "[8F602F]{0}：[-][ff0000]{1}[-]";
                     }
-                    this.lab_needLvl.text = string.Format(str2, LanguageManager.GetWord("SkillViewRefine_900"), nextIDBaseVO.lvl);
+                    this.lab_needLvl.text = string.Format(needLvlFormat, LanguageManager.GetWord("SkillViewRefine_900"), nextIDBaseVO.lvl);
                 }
                 else
                 {
                     this.gr_nextAttr.SetItemListActive(false);
-                    UILabel label9 = this.gr_nextAttr.GetPoolItem<UILabel>(0);
-                    label9.text = LanguageManager.GetWord("SkillViewRefine_1000");
+                    UILabel maxLevelLabel = this.gr_nextAttr.GetPoolItem<UILabel>(0);
+                    maxLevelLabel.text = LanguageManager.GetWord("SkillViewRefine_1000");
                     this.costBG.SetActive(false);
                 }
                 this.gr_currAttr.Reposition();
