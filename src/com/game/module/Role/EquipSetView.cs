@@ -109,8 +109,8 @@ namespace Com.Game.Module.Role
             {
                 // The slot's enhancement data is fetched by position and combined with the item
                 // for its base attributes.
-                var item2 = Singleton<RoleMode>.Instance.GetEquipPos(item.pos);
-                AddProperty(curAtt, GoodsConst.GetEquipPropertyInt(item, item2));
+                var equipPos = Singleton<RoleMode>.Instance.GetEquipPos(item.pos);
+                AddProperty(curAtt, GoodsConst.GetEquipPropertyInt(item, equipPos));
                 // Only the first entry of equip is read; an empty list would throw here.
                 AddProperty(curAtt, item.equip[0].appraiseAttr);
                 AddProperty(curAtt, item.equip[0].holyAppraiseAttr);
@@ -124,8 +124,8 @@ namespace Com.Game.Module.Role
                     string propertyStr = null;
                     string AttrStr = null;
                     Tuple<int, uint> attr = curAtt[type];
-                    int num = attr.item1;
-                    if (num != 0)
+                    int flatValue = attr.item1;
+                    if (flatValue != 0)
                     {
                         switch (type)
                         {
@@ -137,11 +137,11 @@ namespace Com.Game.Module.Role
                                     propertyStr = PlayerConst.getPropertyNameById(type);
                                     if (curAtt.ContainsKey(type + 1))
                                     {
-                                        AttrStr = num + "-" + curAtt[type + 1].item1;
+                                        AttrStr = flatValue + "-" + curAtt[type + 1].item1;
                                     }
                                     else
                                     {
-                                        AttrStr = num.ToString();
+                                        AttrStr = flatValue.ToString();
                                     }
                                 }
                                 break;
@@ -155,11 +155,11 @@ namespace Com.Game.Module.Role
                                     propertyStr = PlayerConst.getPropertyNameById(type);
                                     if (curAtt.ContainsKey(type + 1))
                                     {
-                                        AttrStr = num + "-" + curAtt[type + 1].item1;
+                                        AttrStr = flatValue + "-" + curAtt[type + 1].item1;
                                     }
                                     else
                                     {
-                                        AttrStr = num.ToString();
+                                        AttrStr = flatValue.ToString();
                                     }
                                 }
                                 break;
@@ -179,7 +179,7 @@ namespace Com.Game.Module.Role
                                     propertyStr = string.Format(PlayerConst.getPropertyNameById(type, false), Singleton<SkillMode>.Instance.GetSkillName(MeVo.instance.job, (byte)((int)type - (int)PropertyConst.cd_reduce_1 + 1)));
                                     // Stored in thousandths, e.g. 1500 shows as "1.5" plus the
                                     // unit word.
-                                    AttrStr = (num / 1000f).ToString("0.0") + LanguageManager.GetWord("ConstellationView_200");
+                                    AttrStr = (flatValue / 1000f).ToString("0.0") + LanguageManager.GetWord("ConstellationView_200");
                                 }
                                 break;
                             case PropertyConst.hit:
@@ -193,13 +193,13 @@ namespace Com.Game.Module.Role
                                     propertyStr = PlayerConst.getPropertyNameById(type, false);
                                     // Stored in hundredths of a percent; integer division drops
                                     // the fraction, e.g. 1250 shows as "12%".
-                                    AttrStr = num / 100 + "%";
+                                    AttrStr = flatValue / 100 + "%";
                                 }
                                 break;
                             default:
                                 {
                                     propertyStr = PlayerConst.getPropertyNameById(type, false);
-                                    AttrStr = num.ToString();
+                                    AttrStr = flatValue.ToString();
                                 }
                                 break;
                         }
@@ -216,11 +216,11 @@ namespace Com.Game.Module.Role
                     string propertyStr = null;
                     string AttrStr = null;
                     Tuple<int, uint> attr = curAtt[type];
-                    uint num = attr.item2;
-                    if (num != 0)
+                    uint percentValue = attr.item2;
+                    if (percentValue != 0)
                     {
                         propertyStr = PlayerConst.getPropertyNameById(type, false);
-                        AttrStr = num / 100 + "%";
+                        AttrStr = percentValue / 100 + "%";
                         curTxt += propertyStr + "：" + AttrStr + "\n";
                     }
 
@@ -294,8 +294,8 @@ namespace Com.Game.Module.Role
         /// </summary>
         void ShowSuitInfo()
         {
-            var tmp = NGUITools.FindChild(SuitScrollView.gameObject, "item0");
-            tmp.SetActive(false);
+            var rowTemplate = NGUITools.FindChild(SuitScrollView.gameObject, "item0");
+            rowTemplate.SetActive(false);
 
             var suits = Singleton<RoleMode>.Instance.GetSuitDic(curEquipSet);
             int i = 0;
@@ -312,7 +312,7 @@ namespace Com.Game.Module.Role
 
             SuitNoTxt.gameObject.SetActive(false);
             i = 0;
-            string t = string.Empty;
+            string tiersText = string.Empty;
             var pos = Vector3.zero;
             var ordersuit = new List<KeyValuePair<int, int>>();
             foreach (var item in suits)
@@ -320,51 +320,51 @@ namespace Com.Game.Module.Role
                 ordersuit.Add(item);
             }
             // Sorted by suit id so the rows keep a stable order between opens.
-            ordersuit.Sort((KeyValuePair<int, int> s1, KeyValuePair<int, int> s2) =>
+            ordersuit.Sort((KeyValuePair<int, int> a, KeyValuePair<int, int> b) =>
             {
-                return s1.Key - s2.Key;
+                return a.Key - b.Key;
             });
             foreach (var item in ordersuit)
             {
-                GameObject o;
+                GameObject row;
                 if (i < SuitScrollView.transform.childCount)
                 {
-                    o = SuitScrollView.transform.GetChild(i++).gameObject;
+                    row = SuitScrollView.transform.GetChild(i++).gameObject;
                 }
                 else
                 {
                     i++;
-                    o = NGUITools.AddChild(SuitScrollView.gameObject, tmp);
+                    row = NGUITools.AddChild(SuitScrollView.gameObject, rowTemplate);
                 }
-                o.SetActive(true);
-                var label = NGUITools.FindInChild<UILabel>(o, "suitname");
-                var label2 = NGUITools.FindInChild<UILabel>(o, "suittxt");
-                var sdic = BaseDataMgr.instance.getSuitAttrVo(item.Key);
+                row.SetActive(true);
+                var nameLabel = NGUITools.FindInChild<UILabel>(row, "suitname");
+                var tiersLabel = NGUITools.FindInChild<UILabel>(row, "suittxt");
+                var suitTiers = BaseDataMgr.instance.getSuitAttrVo(item.Key);
                 var first = true;
                 // The first tier supplies the suit name; each tier is green when the equipped
                 // count (item.Value) reaches its key, and grey otherwise.
-                foreach (var item2 in sdic)
+                foreach (var tier in suitTiers)
                 {
                     if (first)
                     {
                         first = false;
-                        label.text = string.Format("[FED600]{0}[-]", item2.Value.name + LanguageManager.GetWord("RolePropView_400"));
+                        nameLabel.text = string.Format("[FED600]{0}[-]", tier.Value.name + LanguageManager.GetWord("RolePropView_400"));
                     }
-                    if (item.Value >= item2.Key)
+                    if (item.Value >= tier.Key)
                     {
-                        t += string.Format("[00d124]{0}[-]", GetSuitString(item2.Value) + "\n");
+                        tiersText += string.Format("[00d124]{0}[-]", GetSuitString(tier.Value) + "\n");
                     }
                     else
                     {
-                        t += string.Format("[7c7c7c]{0}[-]", GetSuitString(item2.Value)) + "\n";
+                        tiersText += string.Format("[7c7c7c]{0}[-]", GetSuitString(tier.Value)) + "\n";
                     }
                 }
-                label2.text = t;
-                t = string.Empty;
-                o.transform.localPosition = pos;
+                tiersLabel.text = tiersText;
+                tiersText = string.Empty;
+                row.transform.localPosition = pos;
                 // Rows are stacked downward by the height of both labels, so the labels' heights
                 // must be correct when this runs.
-                pos.y -= label.height + label2.height;
+                pos.y -= nameLabel.height + tiersLabel.height;
             }
             SuitScrollView.ResetPosition();
         }
