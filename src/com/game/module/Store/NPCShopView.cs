@@ -48,25 +48,25 @@ namespace com.game.module.Store
         /// </summary>
         private void commonItemOnClick(GameObject go)
         {
-            byte num = 100;
-            ItemContainer component = go.transform.Find("item").gameObject.GetComponent<ItemContainer>();
+            byte slotPos = 100;
+            ItemContainer clickedContainer = go.transform.Find("item").gameObject.GetComponent<ItemContainer>();
             for (byte i = 0; i < this.commonGoodsList.Count; i = (byte) (i + 1))
             {
-                if (this.commonGoodsList[i].Find("item").gameObject.GetComponent<ItemContainer>() == component)
+                if (this.commonGoodsList[i].Find("item").gameObject.GetComponent<ItemContainer>() == clickedContainer)
                 {
-                    num = (byte)(i + 1);
+                    slotPos = (byte)(i + 1);
                     break;
                 }
             }
             StoreMode mode = Singleton<StoreMode>.Instance;
             List<PShopItem> items = mode.GetStoreItems(mode.shopType);
             // Only items with stock left (count != 0) open the buy dialog.
-            if ((num != 100) && (items != null))
+            if ((slotPos != 100) && (items != null))
             {
-                PShopItem item1 = items[num - 1];
-                if (item1.count != 0)
+                PShopItem clickedItem = items[slotPos - 1];
+                if (clickedItem.count != 0)
                 {
-                    this.clickOpenTips(component.GoodsId, num, item1);
+                    this.clickOpenTips(clickedContainer.GoodsId, slotPos, clickedItem);
                 }
             }
         }
@@ -179,14 +179,14 @@ namespace com.game.module.Store
             // this so that every clone gets the handler.
             while (this.commonGoodsList.Count < 20)
             {
-                GameObject obj1 = NGUITools.AddChild(this.commonGoodsGrid.gameObject, this.shopItem.gameObject);
-                Transform item = obj1.GetComponent<Transform>();
-                this.commonGoodsList.Add(item);
+                GameObject slotObj = NGUITools.AddChild(this.commonGoodsGrid.gameObject, this.shopItem.gameObject);
+                Transform slot = slotObj.GetComponent<Transform>();
+                this.commonGoodsList.Add(slot);
             }
-            foreach (Transform transform2 in this.commonGoodsList)
+            foreach (Transform slotTransform in this.commonGoodsList)
             {
-                Button component = transform2.gameObject.GetComponent<Button>();
-                component.onClick = new UIWidgetContainer.VoidDelegate(this.commonItemOnClick);
+                Button slotButton = slotTransform.gameObject.GetComponent<Button>();
+                slotButton.onClick = new UIWidgetContainer.VoidDelegate(this.commonItemOnClick);
             }
             this.btn_refresh.onClick = new UIWidgetContainer.VoidDelegate(this.refreshOnClick);
         }
@@ -246,18 +246,18 @@ namespace com.game.module.Store
             {
                 // The prompt is built by joining text pieces with the cost, currency name and
                 // refresh count, in the order the language strings expect.
-                object[] objArray1 = new object[] { LanguageManager.GetWord("StoreShopView.refreshTip1"), refreshInfo.money, VoUtils.GetMoneyType(refreshInfo.moneyType), LanguageManager.GetWord("StoreShopView.refreshTip21"), refreshInfo.num, LanguageManager.GetWord("StoreShopView.refreshTip22") };
-                string message = string.Concat(objArray1);
+                object[] alertParts = new object[] { LanguageManager.GetWord("StoreShopView.refreshTip1"), refreshInfo.money, VoUtils.GetMoneyType(refreshInfo.moneyType), LanguageManager.GetWord("StoreShopView.refreshTip21"), refreshInfo.num, LanguageManager.GetWord("StoreShopView.refreshTip22") };
+                string message = string.Concat(alertParts);
                 ConfirmMgr.Instance.ShowCommonAlert(message, "STROE_REFRESH", new ClickCallback(this.refreshSureOnClick), LanguageManager.GetWord("ConfirmView.Ok"), null, LanguageManager.GetWord("ConfirmView.Cancel"));
             }
         }
 
         private void refreshSureOnClick()
         {
-            StoreShopConst.StoreType type1 = StoreShopConst.StoreType.SHOPTYPE_NPCSHOP;
+            StoreShopConst.StoreType storeType = StoreShopConst.StoreType.SHOPTYPE_NPCSHOP;
             // Only sends the request. The new goods arrive later through message 5-9 and reach the
             // view via the data-update handler.
-            Singleton<StoreControl>.Instance.RefreshStore((byte) type1);
+            Singleton<StoreControl>.Instance.RefreshStore((byte) storeType);
         }
 
         private void updateMoneyInfo()
@@ -351,9 +351,9 @@ namespace com.game.module.Store
         private void setGoodsCostIcon(Transform item, PShopItem shopInfo)
         {
             UIAtlas atlas = Singleton<Com.Game.Module.Manager.AtlasManager>.Instance.GetAtlas("common");
-            UISprite component = item.Find("jb").GetComponent<UISprite>();
+            UISprite costIcon = item.Find("jb").GetComponent<UISprite>();
             item.Find("jb").GetComponent<UISprite>().atlas = atlas;
-            component.spriteName = StoreShopConst.getMoneyIconByMoneyType((StoreShopConst.MoneyType)shopInfo.priceType);
+            costIcon.spriteName = StoreShopConst.getMoneyIconByMoneyType((StoreShopConst.MoneyType)shopInfo.priceType);
         }
 
         public override bool isDestroy
