@@ -94,7 +94,7 @@ namespace Com.Game.Module.Soul
             // Remembers the latest requested url so a slower, older load that finishes later is
             // dropped.
             this.url = url;
-            AssetManager.Instance.LoadAsset<GameObject>(url, (obj1) =>
+            AssetManager.Instance.LoadAsset<GameObject>(url, (effectPrefab) =>
             {
                 if (this.url != url)
                 {
@@ -104,7 +104,7 @@ namespace Com.Game.Module.Soul
                 {
                     return;
                 }
-                if (obj1 != null)
+                if (effectPrefab != null)
                 {
                     // Clears any effect left before adding the new one, so a slot never holds two.
                     destoryEffectGo();
@@ -114,7 +114,7 @@ namespace Com.Game.Module.Soul
                     {
                         return;
                     }
-                    GameObject effect = GameObject.Instantiate(obj1) as GameObject;
+                    GameObject effect = GameObject.Instantiate(effectPrefab) as GameObject;
                     CommonEffectControler.DoGameObject(effect, url);
                     NGUITools.SetLayer(effect, parent.layer);
                     effect.SetActive(false);
@@ -138,9 +138,9 @@ namespace Com.Game.Module.Soul
                         v.Play();
                     }
 
-                    UIRQControl uIRQControl = effectGo.AddMissingComponent<UIRQControl>();
+                    UIRQControl renderOrder = effectGo.AddMissingComponent<UIRQControl>();
                     // The effect gets the slot background for render-order control.
-                    uIRQControl.bg = bg;
+                    renderOrder.bg = bg;
                 }
             }, null, true, true);
         }

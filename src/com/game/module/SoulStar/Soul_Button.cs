@@ -143,15 +143,15 @@ namespace com.game.module.SoulStar
 			if (!string.IsNullOrEmpty(effectid))
 			{
 				string url = UrlUtils.GetUIEffectUrl(effectid);
-				AssetManager.Instance.LoadAsset<GameObject>(url, (obj1) =>
+				AssetManager.Instance.LoadAsset<GameObject>(url, (effectPrefab) =>
 					{
-						if (obj1 != null)
+						if (effectPrefab != null)
 						{
 							
 							
 							// The load is asynchronous; a piece hidden meanwhile gets no effect.
 							if(!gameObject.activeInHierarchy)return;
-							this.effect=(GameObject)UnityEngine.Object.Instantiate(obj1);
+							this.effect=(GameObject)UnityEngine.Object.Instantiate(effectPrefab);
 							CommonEffectControler.DoGameObject(effect, url);
 							switch (LayerMask.LayerToName(gameObject.layer))
 							{
