@@ -149,23 +149,23 @@ namespace Com.Game.Module.ResourceDomain
             {
                 foreach (var helpRes in item.Value)
                 {
-                    GameObject item1 = NGUITools.AddChild(scrHelplistGrid.gameObject, scrHelpItemObj);
-                    item1.SetActive(true);
-                    NGUITools.FindInChild<UILabel>(item1, "labname").text = helpRes.name;
-                    NGUITools.FindInChild<UILabel>(item1, "resname").text =
+                    GameObject helpRow = NGUITools.AddChild(scrHelplistGrid.gameObject, scrHelpItemObj);
+                    helpRow.SetActive(true);
+                    NGUITools.FindInChild<UILabel>(helpRow, "labname").text = helpRes.name;
+                    NGUITools.FindInChild<UILabel>(helpRow, "resname").text =
                         string.Format(LanguageManager.GetWord("ResourceGuildHelpView_100"),
                                       helpRes.star, Singleton<ResourceDomainMode>.Instance.GetDomainInfo(helpRes.resId).name, helpRes.lvl); 
                     //协助的玩家id
                     ulong roleId = helpRes.roleId;
                     byte resId = helpRes.resId;
-                    NGUITools.FindInChild<Button>(item1, "btn_send").onClick = o =>
+                    NGUITools.FindInChild<Button>(helpRow, "btn_send").onClick = o =>
                     {
                         //自己不可进行求助
                         if (MeVo.instance.Id == roleId) return;
                         Singleton<ResourceDomainControl>.Instance.Request11(roleId, resId);
                         // The row is hidden, not destroyed, and the grid repositioned to close the
                         // gap.
-                        item1.SetActive(false);
+                        helpRow.SetActive(false);
                         scrHelplistGrid.Reposition();
                     };
                 }

@@ -415,9 +415,9 @@ namespace Com.Game.Module.Role
             }
             // Suits are sorted by ascending id so that the order does not depend on dictionary
             // order. The subtraction is fine for small ids but could overflow on extreme values.
-            sortList.Sort(delegate (KeyValuePair<int, int> s1, KeyValuePair<int, int> s2)
+            sortList.Sort(delegate (KeyValuePair<int, int> a, KeyValuePair<int, int> b)
             {
-                return s1.Key - s2.Key;
+                return a.Key - b.Key;
             });
 
             foreach (KeyValuePair<int, int> item in sortList)

@@ -106,12 +106,12 @@ namespace com.game.Module.Title
 			grid = FindInChild<UIGrid>("right/grid");
 			tabGrid = FindInChild<UIGrid>("menu");
 
-			Component[] uIToggles = FindChild("menu").transform.GetComponentsInChildren<UIToggle>();
-			tgs = new UIToggle[uIToggles.Length];
+			Component[] toggles = FindChild("menu").transform.GetComponentsInChildren<UIToggle>();
+			tgs = new UIToggle[toggles.Length];
 
-			for (int i = 0; i < uIToggles.Length; ++i)
+			for (int i = 0; i < toggles.Length; ++i)
 			{
-				tgs[i] = uIToggles[i] as UIToggle;
+				tgs[i] = toggles[i] as UIToggle;
 				tgs[i].onStateChange = OnStateChange;
 			}
 
@@ -297,13 +297,13 @@ namespace com.game.Module.Title
 					// so the first item, which is selected automatically, is an owned title when
 					// the tab has one.
 					curTitleList.Sort(delegate(SysTitleVo l, SysTitleVo r) {
-						bool b1 = Singleton<RoleMode>.Instance.titleList.Contains((uint)l.id);
-						bool b2 = Singleton<RoleMode>.Instance.titleList.Contains((uint)r.id);
-						if(b1 && b2){
+						bool ownsLeft = Singleton<RoleMode>.Instance.titleList.Contains((uint)l.id);
+						bool ownsRight = Singleton<RoleMode>.Instance.titleList.Contains((uint)r.id);
+						if(ownsLeft && ownsRight){
 							return l.id.CompareTo( r.id);
-						}else if(b1){
+						}else if(ownsLeft){
 							return -1;
-						}else if(b2){
+						}else if(ownsRight){
 							return 1;
 						}else{
 							return l.id.CompareTo( r.id);
