@@ -55,7 +55,7 @@ namespace com.game.module.PVPPK
 
             NGUITools.SetActive(lab_none, false);
             lab_title.text = string.Format("{0} {1}", 
-                Singleton<RoleRebornMode>.Instance.GetRebornAndLv((int)info.lvl),
+                Singleton<RoleRebornMode>.Instance.GetRebornAndLv(info.lvl),
                 info.name);
             NGUITools.SetActive(lab_title, true);
 

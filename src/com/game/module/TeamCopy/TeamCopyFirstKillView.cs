@@ -107,7 +107,7 @@ namespace Com.Game.Module.TeamCopy
                     {
                         kills[i].SetActive(true);
                         NGUITools.FindInChild<UISprite>(kills[i], "juese/head").spriteName = Singleton<RoleMode>.Instance.GetPlayerHeadSpriteName(message.killerList[i].job);
-                        Singleton<RoleRebornControl>.Instance.setLvView((Int32)message.killerList[i].lvl,NGUITools.FindChild(kills[i], "juese"),"[4e321e]");
+                        Singleton<RoleRebornControl>.Instance.setLvView(message.killerList[i].lvl,NGUITools.FindChild(kills[i], "juese"),"[4e321e]");
                         NGUITools.FindInChild<UILabel>(kills[i],"name").text = message.killerList[i].name;
                         NGUITools.FindInChild<UILabel>(kills[i], "fight").text = LanguageManager.GetWord("TeamCopyFirstKillView_200") + message.killerList[i].fight;
                     }

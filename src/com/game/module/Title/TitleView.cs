@@ -195,7 +195,7 @@ namespace com.game.Module.Title
 
 				foreach (PKeyValue info in Singleton<RoleMode>.Instance.titleTimeInfo)
 				{
-					if ((long)info.key == curTitleVo.id)
+					if (info.key == curTitleVo.id)
 					{
 						haveTime = true;
 					}
@@ -432,7 +432,7 @@ namespace com.game.Module.Title
 			    }
 			    foreach (PKeyValue info in Singleton<RoleMode>.Instance.titleTimeInfo)
 			    {
-				    if ((long) info.key == curTitleVo.id)
+				    if (info.key == curTitleVo.id)
 				    {
 					    labDesc.text = string.Format("[279800]{0}[-]", LanguageManager.GetWord("TitleView_500"));
 					    // This overwrites the duration text set by UpdateCurTitle whenever the
