@@ -57,7 +57,7 @@ namespace com.game.module.RedPacketReplay
         public void IngotLack()
         {
             // The exchange prompt appears only when the balance is below one step.
-            if (Singleton<RedPacketReplayMode>.Instance.Ingot<(uint)RedPacketReplayMode.INGOT_LIMIT_MIN)
+            if (Singleton<RedPacketReplayMode>.Instance.Ingot<RedPacketReplayMode.INGOT_LIMIT_MIN)
             {
                 cView = ConfirmMgr.Instance.ShowSelectOneAlert(LanguageManager.GetWord("SubGivingView_100"),
                     "SELECT_ONE",
@@ -65,7 +65,7 @@ namespace com.game.module.RedPacketReplay
                     {
                         // Confirming exchanges exactly one step of diamonds, the minimum needed to
                         // give.
-                        Singleton<RedPacketReplayControl>.Instance.Exchange(RedPacketReplayControl.ExchangeType.Diam2Ingot, (UInt32)RedPacketReplayMode.INGOT_LIMIT_MIN);
+                        Singleton<RedPacketReplayControl>.Instance.Exchange(RedPacketReplayControl.ExchangeType.Diam2Ingot, RedPacketReplayMode.INGOT_LIMIT_MIN);
                     }, LanguageManager.GetWord("SubGivingView_200"), () => { },LanguageManager.GetWord("SubGivingView_300"));   
             }
         }

@@ -88,7 +88,7 @@ namespace Com.Game.Module.SummonBoss
             for (int i = 0; i < List_RandomBossInfo.Count; i++)
             {
                 //找到状态是开启中的
-                if (List_RandomBossInfo[i].bossState == (byte)2)
+                if (List_RandomBossInfo[i].bossState == 2)
                 {
                     _showTips = true;
                     break;
@@ -123,7 +123,7 @@ namespace Com.Game.Module.SummonBoss
             }
             foreach(PCustomDataType.PRandomBoss vo in List_RandomBossInfo)
             {//第一个状态为开启的
-                if (vo.bossState == (byte)2)
+                if (vo.bossState == 2)
                 {
                     _showTips = true;
                     break;
@@ -226,9 +226,9 @@ namespace Com.Game.Module.SummonBoss
             rightInfo.list_betMoney = message.betPrice;
             // Only the first RightInfo per id goes into the dictionary; rightInfo itself always
             // holds the latest one.
-            if (!dictRightInfo.ContainsKey((uint)message.id))
+            if (!dictRightInfo.ContainsKey(message.id))
             {
-                dictRightInfo.Add((uint)message.id, rightInfo);
+                dictRightInfo.Add(message.id, rightInfo);
             }
             DataUpdate(BossRandomMode.UPDATE_RIGHTBOSS);
         }

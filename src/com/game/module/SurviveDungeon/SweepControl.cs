@@ -213,7 +213,7 @@ namespace com.game.module.SurviveDungeon
                 {
                     rewardInfo += "，";
                 }
-                rewardInfo += BaseDataMgr.instance.GetDataById<SysItemVo>((uint)item.key).name + "+" + item.val;
+                rewardInfo += BaseDataMgr.instance.GetDataById<SysItemVo>(item.key).name + "+" + item.val;
             }
             if (rewardInfo != string.Empty)
             {

@@ -100,7 +100,7 @@ namespace com.game.module.SurviveDungeon
             }
             string letter = 'A'.ToString();
             char letterChars = letter.ToCharArray()[0];
-            int intvalue = (int)letterChars;
+            int intvalue = letterChars;
             intvalue += num - 1;
             char charval = (char)intvalue;
             letter = charval.ToString();
