@@ -629,7 +629,7 @@ namespace Com.Game.Module.Soul
         /// </summary>
         void getAutoEatColor(out int color, out string colorName)
         {
-            int type = (int)GetAutoeatType();
+            int type = GetAutoeatType();
             color = 4;
             colorName = LanguageManager.GetWord("SoulView_1400");
             switch (type)

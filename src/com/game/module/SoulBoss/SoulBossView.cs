@@ -81,7 +81,7 @@ namespace com.game.module.SoulBoss
             {
                 // Both sides are cast to float so the ratio is not cut to zero by integer
                 // division; hpFull must be nonzero here.
-                bar_hp.value = (float)Singleton<SoulBossMode>.Instance.BossInfo.hp / (float)Singleton<SoulBossMode>.Instance.BossInfo.hpFull;
+                bar_hp.value = (float)Singleton<SoulBossMode>.Instance.BossInfo.hp / Singleton<SoulBossMode>.Instance.BossInfo.hpFull;
                 int persent = (int)(bar_hp.value * 100);
                 // A living boss never shows 0%: 4 hp out of 1000 is 0.4%, truncated to 0, and
                 // shown as 1%.

@@ -121,7 +121,7 @@ namespace com.game.module.SoulStar
         public void requestFumo(uint id, bool isAutoBuy, byte color = 0)
         {
             // The position comes from SoulStarMode and is truncated to a byte for the message.
-            byte pos = (byte)Singleton<SoulStarMode>.Instance.getPosById(id);
+            byte pos = Singleton<SoulStarMode>.Instance.getPosById(id);
             System.IO.MemoryStream stream = new System.IO.MemoryStream();
             Module_14.write_14_59(stream, id, pos, isAutoBuy, color);
             AppNet.gameNet.send(stream, 14, 59);
@@ -129,7 +129,7 @@ namespace com.game.module.SoulStar
 
         public void requestCarve(uint id, bool isAutoBuy)
         {
-            byte pos = (byte)Singleton<SoulStarMode>.Instance.getPosById(id);
+            byte pos = Singleton<SoulStarMode>.Instance.getPosById(id);
             System.IO.MemoryStream stream = new System.IO.MemoryStream();
             Module_14.write_14_63(stream, id, pos, isAutoBuy);
             AppNet.gameNet.send(stream, 14, 63);
