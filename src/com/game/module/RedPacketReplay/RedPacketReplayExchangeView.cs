@@ -170,7 +170,7 @@ namespace com.game.module.RedPacketReplay
 
                     // The caller's callback runs only once the ingot balance reaches
                     // INGOT_LIMIT_MIN, the smallest amount the game accepts.
-                    if (ExchangeCallBack != null && Singleton<RedPacketReplayMode>.Instance.Ingot>=(uint)RedPacketReplayMode.INGOT_LIMIT_MIN)
+                    if (ExchangeCallBack != null && Singleton<RedPacketReplayMode>.Instance.Ingot>=RedPacketReplayMode.INGOT_LIMIT_MIN)
                     {
                         ExchangeCallBack.Invoke(null);
                     }
@@ -238,7 +238,7 @@ namespace com.game.module.RedPacketReplay
 
             btnExchangeDiam.isEnabled = canExchangeDiam;
             // Buying ingots needs at least one full step of diamonds.
-            btnExchangeIngot.isEnabled = MeVo.instance.diamond >= (UInt16)RedPacketReplayMode.INGOT_LIMIT_MIN;
+            btnExchangeIngot.isEnabled = MeVo.instance.diamond >= RedPacketReplayMode.INGOT_LIMIT_MIN;
         }
 
         #region Handler
@@ -269,20 +269,20 @@ namespace com.game.module.RedPacketReplay
             // ingot side is capped by the balance alone.
             UInt64 canUse = label == labelDiam ? MeVo.instance.diamond : Singleton<RedPacketReplayMode>.Instance.Ingot;//可用结果
 
-            canUse = label == labelDiam ? Math.Min(canUse, (UInt64)Singleton<RedPacketReplayMode>.Instance.IngotExchangeLeft) : canUse;
+            canUse = label == labelDiam ? Math.Min(canUse, Singleton<RedPacketReplayMode>.Instance.IngotExchangeLeft) : canUse;
 
             UInt32 now = UInt32.Parse(label.text);
             if (isAdd)
             {
                 // Raising adds one step but never exceeds the cap. Example: 200 with a cap of 250
                 // gives 250, not 300.
-                label.text = Math.Min((UInt64)(now + RedPacketReplayMode.INGOT_LIMIT_MIN), canUse).ToString();
+                label.text = Math.Min(now + RedPacketReplayMode.INGOT_LIMIT_MIN, canUse).ToString();
             }
             else
             {
                 // Lowering removes one step in signed arithmetic and never goes below one step.
                 // Example: 100 stays 100.
-                label.text = Math.Max((long)((int)now - RedPacketReplayMode.INGOT_LIMIT_MIN), (long)RedPacketReplayMode.INGOT_LIMIT_MIN).ToString();
+                label.text = Math.Max((int)now - RedPacketReplayMode.INGOT_LIMIT_MIN, RedPacketReplayMode.INGOT_LIMIT_MIN).ToString();
             }
 
             // The preview labels are refreshed after every change, so they always match the
