@@ -379,16 +379,16 @@ namespace com.game.module.Task
                 // both has its counts added together.
                 if (taskVo.SysTaskVo.guild_con > 0)
                 {
-                    DicAddValue(goods, (uint)900013, (uint)taskVo.SysTaskVo.guild_con);//联盟贡献
+                    DicAddValue(goods, 900013, (uint)taskVo.SysTaskVo.guild_con);//联盟贡献
                 }
                 if (taskVo.SysTaskVo.exp > 0)
                 {
                     // The product is unsigned and wraps on overflow in an unchecked context.
-                    DicAddValue(goods, (uint)900003, (uint)taskVo.SysTaskVo.exp * lv);
+                    DicAddValue(goods, 900003, (uint)taskVo.SysTaskVo.exp * lv);
                 }
                 if (taskVo.SysTaskVo.gold > 0)
                 {
-                    DicAddValue(goods, (uint)900002, (uint)taskVo.SysTaskVo.gold * lv);
+                    DicAddValue(goods, 900002, (uint)taskVo.SysTaskVo.gold * lv);
                 }
                 reward.SetActive(goods.Count > 0);
                 for (int i = 0; i < rewardGrid.transform.childCount; i++)
