@@ -735,13 +735,13 @@ namespace com.game.module.SoulStar
             foreach (PEquipStarSoul equipSoul in equipPos.equipStarSoul)
             {
                 SysItemVo vo = BaseDataMgr.instance.GetDataById<SysItemVo>(equipSoul.goodsId);
-                int[] list = StringUtils.GetArrayStringToInt(vo.attr);
+                int[] attrPair = StringUtils.GetArrayStringToInt(vo.attr);
                 PEquipAppraise item = new PEquipAppraise();
-                item.type = (byte)list[0];
+                item.type = (byte)attrPair[0];
                 // The base value is the table value times the smelt level times the carve
                 // multiplier. For example, 100 × 5 × 1.2 gives 600. The non-base value is that
                 // amount times expVo.percent divided by 10000, so 600 at 2500 gives 150.
-                uint lvl =(uint)Mathf.RoundToInt(list[1] * equipSoul.smeltLvl*getCarveRate(equipSoul.carveColor));
+                uint lvl =(uint)Mathf.RoundToInt(attrPair[1] * equipSoul.smeltLvl*getCarveRate(equipSoul.carveColor));
                 long val = lvl * expVo.percent / 10000L;
                 if(isBase)
                 {
@@ -754,7 +754,7 @@ namespace com.game.module.SoulStar
                 // Keys use the same "type_isPerc" shape as the smelt attributes so the two sources
                 // can be merged. Cores with the same attribute type overwrite each other rather
                 // than add.
-                string key = list[0] + "_" + false;
+                string key = attrPair[0] + "_" + false;
                 map[key] = item;
             }
             return map;
@@ -860,14 +860,14 @@ namespace com.game.module.SoulStar
             foreach (PEquipStarSoul equipSoul in equipPos.equipStarSoul)
             {
                 SysItemVo vo = BaseDataMgr.instance.GetDataById<SysItemVo>(equipSoul.goodsId);
-                int[] list = StringUtils.GetArrayStringToInt(vo.attr);
+                int[] attrPair = StringUtils.GetArrayStringToInt(vo.attr);
                 PEquipAppraise item = new PEquipAppraise();
-                item.type = (byte)list[0];
-                int attrValue = list[1] * equipSoul.smeltLvl;
+                item.type = (byte)attrPair[0];
+                int attrValue = attrPair[1] * equipSoul.smeltLvl;
                 // This adds the level bonus in ten-thousandths. For example, 500 with percent 2500
                 // gives 625. It does not include the carve multiplier, unlike getBaseValue.
                 item.val = (uint)(attrValue + attrValue * expVo.percent / 10000);
-                string key = list[0] + "_" + false;
+                string key = attrPair[0] + "_" + false;
                 map[key] = item;
             }
             return map;
