@@ -949,23 +949,23 @@ namespace Com.Game.Module.Trump
 
         private void DataHandlerParm(object sender, int code, object param)
         {
-            uint[] array = param as uint[];
+            uint[] praiseInfo = param as uint[];
             // The praise codes are acted on only when the first element is the pet show type and
-            // the second element is the pet's id; array is null for any param that is not a
+            // the second element is the pet's id; praiseInfo is null for any param that is not a
             // uint[].
-            if (code == Singleton<ChatMode>.Instance.UPDATE_PRAISE && array[0] == (byte)(ShowType.showNpt))
+            if (code == Singleton<ChatMode>.Instance.UPDATE_PRAISE && praiseInfo[0] == (byte)(ShowType.showNpt))
             {
                 // The praise count shown here is read back from TrumpMode, so it reflects the
                 // stored value rather than a local guess.
-                TrumpVo trumpVo = Singleton<TrumpMode>.Instance.GetTrumpById(array[1]);
-                if (currentTrumpVo.pTrump.id == array[1] && txt_Praise != null)
+                TrumpVo trumpVo = Singleton<TrumpMode>.Instance.GetTrumpById(praiseInfo[1]);
+                if (currentTrumpVo.pTrump.id == praiseInfo[1] && txt_Praise != null)
                 {
                     txt_Praise.text = setTextColor(LanguageManager.GetWord("TrumpInfoView_3200"), trumpVo.pTrump.praise.ToString());//鲜花个数
                 }
             }
-            else if (code == Singleton<ChatMode>.Instance.UPDATE_PRAISE2 && array[0] == (byte)(ShowType.showNpt))
+            else if (code == Singleton<ChatMode>.Instance.UPDATE_PRAISE2 && praiseInfo[0] == (byte)(ShowType.showNpt))
             {
-                if (currentTrumpVo.pTrump.id == array[1] && txt_Praise != null)
+                if (currentTrumpVo.pTrump.id == praiseInfo[1] && txt_Praise != null)
                 {
                     // This branch shows the stored count plus one without re-reading it, so the
                     // label runs one ahead of currentTrumpVo until the pet data is refreshed.

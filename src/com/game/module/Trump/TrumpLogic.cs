@@ -1780,18 +1780,18 @@ namespace Com.Game.Module.Trump
             {
                 vo = BaseDataMgr.instance.GetSysTrump((uint)trump);
             }
-            int[] list = vo.compound_soul;
+            int[] compoundSouls = vo.compound_soul;
             if (evolve)
             {
-                if (list.Length <= curEvlove + 1)
+                if (compoundSouls.Length <= curEvlove + 1)
                 {
                     return 0;
                 }
-                return list[curEvlove + 1];
+                return compoundSouls[curEvlove + 1];
             }
             else
             {
-                return list[0];
+                return compoundSouls[0];
             }
 
         }
