@@ -156,8 +156,8 @@ namespace Com.Game.Module.TeamCopy
         void onJoin(GameObject go)
         {
             // The button's parent is the row, named "teamId_mapId" by setInfo.
-            string[] str = go.transform.parent.name.Split('_');
-            Singleton<TeamCopyMode>.Instance.AgreeInvite(Convert.ToUInt32(str[0]), Convert.ToUInt32(str[1]));
+            string[] idParts = go.transform.parent.name.Split('_');
+            Singleton<TeamCopyMode>.Instance.AgreeInvite(Convert.ToUInt32(idParts[0]), Convert.ToUInt32(idParts[1]));
         }
 
         

@@ -80,10 +80,10 @@ namespace com.game.module.WildBoss
 
             // Each call appends reward icons to gr_items without clearing it, so calling setInfo
             // again on the same item adds duplicates.
-            uint[] vector = bossVO.show_reward;
-            for (int j = 0; j < vector.Length; j++)
+            uint[] rewardIds = bossVO.show_reward;
+            for (int j = 0; j < rewardIds.Length; j++)
             {
-                uint goodsID = vector[j];
+                uint goodsID = rewardIds[j];
                 gr_items.Add<ItemContainer>((e)=>{
                     e.initContainer();
                     e.setGoods(goodsID);
