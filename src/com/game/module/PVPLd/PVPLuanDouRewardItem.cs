@@ -73,7 +73,7 @@ namespace com.game.module.PVPLd
 				// The effect loads asynchronously, so the callback checks that the parent still
 				// exists and replaces any effect from an earlier load, leaving one copy when
 				// status is set repeatedly.
-				AssetManager.Instance.LoadAsset<GameObject>(url, (GameObject obj1) =>
+				AssetManager.Instance.LoadAsset<GameObject>(url, (GameObject effectPrefab) =>
 				{
 					if (parentObj == null)
 						return;
@@ -83,20 +83,20 @@ namespace com.game.module.PVPLd
 						oldEffect.SetActive(false);
 						GameObject.Destroy(oldEffect);
 					}
-					if (obj1 != null)
+					if (effectPrefab != null)
 					{
-						GameObject obj = GameObject.Instantiate(obj1) as GameObject;
-						CommonEffectControler.DoGameObject(obj, url);
+						GameObject effect = GameObject.Instantiate(effectPrefab) as GameObject;
+						CommonEffectControler.DoGameObject(effect, url);
 						// The instance stays inactive until it is parented and reset, then it is
 						// activated at local origin with its own prefab scale.
-						obj.SetActive(false);
-						obj.name = "effect";
-						Vector3 scale = obj.transform.localScale;
-						obj.transform.parent = parentObj.transform;	
-						obj.transform.localPosition = Vector3.zero;
-						obj.transform.localScale = scale;
-						obj.transform.localEulerAngles = Vector3.zero;
-						obj.SetActive(true);
+						effect.SetActive(false);
+						effect.name = "effect";
+						Vector3 scale = effect.transform.localScale;
+						effect.transform.parent = parentObj.transform;	
+						effect.transform.localPosition = Vector3.zero;
+						effect.transform.localScale = scale;
+						effect.transform.localEulerAngles = Vector3.zero;
+						effect.SetActive(true);
 					}
 				});
 			}

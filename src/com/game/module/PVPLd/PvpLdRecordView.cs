@@ -119,15 +119,15 @@ namespace com.game.module.PVPLd
             // on later refreshes.
             if (sepIndex >= sepList.Count)
             {
-                GameObject obj = UnityEngine.Object.Instantiate(sepObj) as GameObject;
-                obj.transform.parent = sepObj.transform.parent.transform;
+                GameObject separator = UnityEngine.Object.Instantiate(sepObj) as GameObject;
+                separator.transform.parent = sepObj.transform.parent.transform;
                 // Separators keep the template's local position here; SetItemData sets the y
                 // afterwards.
-                obj.transform.localPosition = sepObj.transform.localPosition;
-                obj.transform.localRotation = Quaternion.identity;
-                obj.transform.localScale = Vector3.one;
-                NGUITools.SetLayer(obj, LayerMask.NameToLayer("NGUI"));
-                sepList.Add(obj);
+                separator.transform.localPosition = sepObj.transform.localPosition;
+                separator.transform.localRotation = Quaternion.identity;
+                separator.transform.localScale = Vector3.one;
+                NGUITools.SetLayer(separator, LayerMask.NameToLayer("NGUI"));
+                sepList.Add(separator);
             }
             GameObject item = sepList[sepIndex++];
             item.SetActive(true);
@@ -138,13 +138,13 @@ namespace com.game.module.PVPLd
         {
             if (itemIndex >= itemList.Count)
             {
-                GameObject obj = UnityEngine.Object.Instantiate(logItemObj) as GameObject;
-                obj.transform.parent = logItemObj.transform.parent.transform;
-                obj.transform.localPosition = Vector3.zero;
-                obj.transform.localRotation = Quaternion.identity;
-                obj.transform.localScale = Vector3.one;
-                NGUITools.SetLayer(obj, LayerMask.NameToLayer("NGUI"));
-                itemList.Add(obj);
+                GameObject logItem = UnityEngine.Object.Instantiate(logItemObj) as GameObject;
+                logItem.transform.parent = logItemObj.transform.parent.transform;
+                logItem.transform.localPosition = Vector3.zero;
+                logItem.transform.localRotation = Quaternion.identity;
+                logItem.transform.localScale = Vector3.one;
+                NGUITools.SetLayer(logItem, LayerMask.NameToLayer("NGUI"));
+                itemList.Add(logItem);
             }
             GameObject item = itemList[itemIndex++];
             item.SetActive(true);
@@ -273,14 +273,14 @@ namespace com.game.module.PVPLd
         /// </summary>
         private string GetTitleRolename(string name, uint titleId)
         {
-            string str = com.game.utils.ColorUtils.GetColorText("[1094e9]", name);
+            string roleName = com.game.utils.ColorUtils.GetColorText("[1094e9]", name);
             SysTitleVo vo = BaseDataMgr.instance.GetDataById<SysTitleVo>(titleId);
             if (vo != null)
             {
-                str += "(" + com.game.utils.ColorUtils.GetColorText(titleColorStr, vo.name) + ")";
+                roleName += "(" + com.game.utils.ColorUtils.GetColorText(titleColorStr, vo.name) + ")";
             }
 
-            return str;
+            return roleName;
         }
 
 

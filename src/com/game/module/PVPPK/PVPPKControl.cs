@@ -419,8 +419,8 @@ namespace com.game.module.PVPPK
 			msg.read(data.GetMemoryStream());
 			// The format string receives the fight point, a link tag and the room ID as its
 			// {0}..{2} arguments. The invite goes into chat under the inviter's identity.
-			var str = string.Format(LanguageManager.GetWord("PVPPKControl_1000") + "[279800]" + LanguageManager.GetWord("PVPPKControl_1100"), msg.fightPoint, "pk_invite", msg.roomId);
-			Singleton<ChatMode>.Instance.AddMsg(msg.roleId,msg.name,msg.sex,msg.job,msg.lvl,msg.vip,str,msg.chatType);
+			var inviteText = string.Format(LanguageManager.GetWord("PVPPKControl_1000") + "[279800]" + LanguageManager.GetWord("PVPPKControl_1100"), msg.fightPoint, "pk_invite", msg.roomId);
+			Singleton<ChatMode>.Instance.AddMsg(msg.roleId,msg.name,msg.sex,msg.job,msg.lvl,msg.vip,inviteText,msg.chatType);
 			// Every client receives the broadcast; only the inviter's own copy shows the
 			// confirmation and starts the cooldown.
 			if (MeVo.instance.Id == msg.roleId)

@@ -130,8 +130,8 @@ namespace com.game.module.PVPLd.view
             }
 
             // goods_reward is read as pairs of goods id and count.
-            int[] temp1 = StringUtils.GetArrayStringToInt(vo.goods_reward);
-            int length = temp1.Length / 2;
+            int[] rewardPairs = StringUtils.GetArrayStringToInt(vo.goods_reward);
+            int length = rewardPairs.Length / 2;
             GameObject itemTemplete = NGUITools.FindChild(item, "grid/btn_item1");
             for (int i = 0; i < length; i++)
             {
@@ -143,8 +143,8 @@ namespace com.game.module.PVPLd.view
                 }
                 itemReward.SetActive(true);
                 ItemContainer con = itemReward.AddMissingComponent<ItemContainer>().initContainer();
-                con.setGoods((uint)temp1[i * 2], 0, true);
-                con.setItemCount((uint)temp1[i * 2 + 1], true);
+                con.setGoods((uint)rewardPairs[i * 2], 0, true);
+                con.setItemCount((uint)rewardPairs[i * 2 + 1], true);
                 con.updateGoodsSprite();
             }
             GameObject grid = NGUITools.FindChild(item, "grid");
