@@ -229,8 +229,8 @@ namespace com.game.module.PowerStar
         {
             PowerStarInfoMsg_57_1 info = Singleton<PowerStarMode>.Instance.info;
             lab_freeNum.text = LanguageManager.GetWord("PowerStarView_200") + info.remTimes + "/10";
-            int num = Singleton<GoodsMode>.Instance.getGoodsCountInBag(100010);
-            lab_starMapNum.text = LanguageManager.GetWord("PowerStarView_300") + num;
+            int starMapCount = Singleton<GoodsMode>.Instance.getGoodsCountInBag(100010);
+            lab_starMapNum.text = LanguageManager.GetWord("PowerStarView_300") + starMapCount;
         }
 
         /// <summary>

@@ -94,8 +94,8 @@ namespace com.game.module.PowerStar
             {
                 if (info.remBuyTimes > 0)
                 {
-                    int num = Singleton<GoodsMode>.Instance.getGoodsCountInBag(100010);
-                    if (num == 0)
+                    int starMapCount = Singleton<GoodsMode>.Instance.getGoodsCountInBag(100010);
+                    if (starMapCount == 0)
                     {
                         uint[] diamond = BaseDataMgr.instance.GetDataById<SysPriceVo>(4201).diam;
                         string tip = string.Format(LanguageManager.GetWord("PowerStarWorldItem_300"), diamond[4 - info.remBuyTimes], info.remBuyTimes);

@@ -232,7 +232,7 @@ namespace com.game.module.PrimordialSpirit
 
         private void TabViewOnClick()
         {
-            bool flag = false;
+            bool toggledOn = false;
             UIToggle uiToggle = UIToggle.current;
             // Only the toggle turning on is handled. The matching turn-off event from the same
             // group is ignored.
@@ -248,7 +248,7 @@ namespace com.game.module.PrimordialSpirit
                        currentClickNavID = PracticeViewType.PrimordialSpirit; 
                     }
                    
-                    flag = true;
+                    toggledOn = true;
                 }
             }
             else if (uiToggle.Equals(chkMedicine))
@@ -260,7 +260,7 @@ namespace com.game.module.PrimordialSpirit
                     {
                        currentClickNavID = PracticeViewType.Medicine; 
                     }
-                    flag = true;
+                    toggledOn = true;
                 }
             }
             else if (uiToggle.Equals(chkPower))
@@ -272,7 +272,7 @@ namespace com.game.module.PrimordialSpirit
                     {
                        currentClickNavID = PracticeViewType.Power;
                     }
-                    flag = true;
+                    toggledOn = true;
                 }
             }
             else if (uiToggle.Equals(ckb_contract))
@@ -284,12 +284,12 @@ namespace com.game.module.PrimordialSpirit
                     {
                        currentClickNavID = PracticeViewType.Contract; 
                     }
-                    flag = true;
+                    toggledOn = true;
                 }
             }
-            // flag is set even when the tab is locked. The previous tab is re-selected in that
+            // toggledOn is set even when the tab is locked. The previous tab is re-selected in that
             // case, so the group never rests on a locked tab.
-            if (flag)
+            if (toggledOn)
             {
                 onChangeView(currentClickNavID);
             }

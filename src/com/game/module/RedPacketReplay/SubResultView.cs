@@ -51,7 +51,7 @@ namespace com.game.module.RedPacketReplay
             labelGetNum.text = string.Format(LanguageManager.GetWord("SubResultView_200"), tuple.item3.Count, tuple.item2);
             // Running maximum; a strictly greater amount is needed, so on a tie the earlier player
             // stays best.
-            uint num = 0;
+            uint bestSilver = 0;
 
             for (int i = 0; i < listPlayer.Count; i++)
             {
@@ -68,9 +68,9 @@ namespace com.game.module.RedPacketReplay
                 NGUITools.FindInChild<UILabel>(go, "name").text = vo.name;
                 NGUITools.FindInChild<UILabel>(go, "num").text = vo.grabSilver.ToString();
 
-                if (num < vo.grabSilver)
+                if (bestSilver < vo.grabSilver)
                 {
-                    num = vo.grabSilver;
+                    bestSilver = vo.grabSilver;
                     nameBest = vo.name;
                 }
             }
