@@ -320,9 +320,9 @@ namespace com.game.module.ResourceDomain
         {
             // The hire price is the first diamond entry of price config 4761, and the config must
             // contain it.
-            uint num = BaseDataMgr.instance.GetDataById<SysPriceVo>(4761)
+            uint hirePrice = BaseDataMgr.instance.GetDataById<SysPriceVo>(4761)
                 .diam[0];
-            string tips = string.Format(LanguageManager.GetWord("ResourceDomainControl_300"), num);
+            string tips = string.Format(LanguageManager.GetWord("ResourceDomainControl_300"), hirePrice);
             ConfirmMgr.Instance.ShowOkCancelAlert(tips, AlertType.OK_CANCEL,
                 new ClickCallback(() =>
                 {

@@ -206,16 +206,16 @@ namespace com.game.module.ResourceDomain
             {
                 label = 1;
             }
-            uint num = arg[0 + label];
-            num = num + arg[1 + label]*lv;
+            uint levelValue = arg[0 + label];
+            levelValue = levelValue + arg[1 + label]*lv;
             uint add = arg[2 + label] + _resourceDomainRefreshVo.add;
             if (arg.Length > 3)
             {
-                return new uint[] {type, num, add};
+                return new uint[] {type, levelValue, add};
             }
             else
             {
-                return new uint[] {num, add};
+                return new uint[] {levelValue, add};
             }
         }
 

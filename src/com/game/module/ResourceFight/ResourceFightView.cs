@@ -222,8 +222,8 @@ namespace com.game.module.ResourceFight
                 SysMapVo mapVo=BaseDataMgr.instance.GetMapVo(mapId);
                 mapNames += mapVo.name+" ";
             }
-            string str = trapVo.name + LanguageManager.GetWord("ResourceFightView_200") + mapNames + LanguageManager.GetWord("ResourceFightView_300");
-            Singleton<TipsManager>.Instance.registTextTips(wc,str, Com.Game.Module.Tips.PopupRule.A_AutoRule);
+            string tipText = trapVo.name + LanguageManager.GetWord("ResourceFightView_200") + mapNames + LanguageManager.GetWord("ResourceFightView_300");
+            Singleton<TipsManager>.Instance.registTextTips(wc,tipText, Com.Game.Module.Tips.PopupRule.A_AutoRule);
         }
 
         private void onShowTips(GameObject go, bool state)
