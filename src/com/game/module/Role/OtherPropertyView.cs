@@ -477,7 +477,7 @@ namespace Com.Game.Module.Role
         /// </summary>
         private string GetSuitString(SysSuitAttrVo SuitVo)
         {
-            string str = string.Empty;
+            string tierText = string.Empty;
             if (SuitVo.skill == 0)
             {
                 // attr holds [attribute id, value kind, value]. Kind 0 is shown as it is; any
@@ -485,21 +485,21 @@ namespace Com.Game.Module.Role
                 switch ((int)SuitVo.attr[1])
                 {
                     case 0:
-                        str = string.Format(LanguageManager.GetWord("OtherPropertyView_600"), SuitVo.need, VoUtils.GetRoleAttr((int)SuitVo.attr[0]), SuitVo.attr[2]);
+                        tierText = string.Format(LanguageManager.GetWord("OtherPropertyView_600"), SuitVo.need, VoUtils.GetRoleAttr((int)SuitVo.attr[0]), SuitVo.attr[2]);
                         break;
                     case 1:
                     case 2:
                     default:
-                        str = string.Format(LanguageManager.GetWord("OtherPropertyView_700"), SuitVo.need, VoUtils.GetRoleAttr((int)SuitVo.attr[0]), SuitVo.attr[2] / 100f);
+                        tierText = string.Format(LanguageManager.GetWord("OtherPropertyView_700"), SuitVo.need, VoUtils.GetRoleAttr((int)SuitVo.attr[0]), SuitVo.attr[2] / 100f);
                         break;
                 }
             }
             else
             {
                 SysSkillBaseVo skillBaseVO = BaseDataMgr.instance.GetSysSkillBaseVo((uint)SuitVo.skill);
-                str = string.Format(LanguageManager.GetWord("OtherPropertyView_800"), SuitVo.need, skillBaseVO.desc);
+                tierText = string.Format(LanguageManager.GetWord("OtherPropertyView_800"), SuitVo.need, skillBaseVO.desc);
             }
-            return str;
+            return tierText;
         }
     }
 }

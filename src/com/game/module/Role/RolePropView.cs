@@ -372,7 +372,7 @@ namespace Com.Game.Module.Role {
 
         public string GetSuitString(SysSuitAttrVo SuitVo)
         {
-            string str = string.Empty;
+            string tierText = string.Empty;
             // A tier either grants a skill (skill != 0) or an attribute bonus described by attr:
             // [0] is the attribute id, [1] is the bonus kind, [2] is the value.
             if (SuitVo.skill == 0)
@@ -382,7 +382,7 @@ namespace Com.Game.Module.Role {
                 switch ((int)SuitVo.attr[1])
                 {
                     case 0://属性加成
-                        str = string.Format(LanguageManager.GetWord("RolePropView_500"),
+                        tierText = string.Format(LanguageManager.GetWord("RolePropView_500"),
                                              SuitVo.need,
                                              VoUtils.GetRoleAttr((int)SuitVo.attr[0]),
                                              SuitVo.attr[2]);
@@ -390,7 +390,7 @@ namespace Com.Game.Module.Role {
                     case 1://元素加成
                     case 2://合击加成
                     default:
-                        str = string.Format(LanguageManager.GetWord("RolePropView_600"),
+                        tierText = string.Format(LanguageManager.GetWord("RolePropView_600"),
                                              SuitVo.need,
                                              VoUtils.GetRoleAttr((int)SuitVo.attr[0]),
                                              (float)SuitVo.attr[2] / 100f);
@@ -401,9 +401,9 @@ namespace Com.Game.Module.Role {
             {
                 // Skill tiers show the skill's description text instead of an attribute line.
                 SysSkillBaseVo sbVo = BaseDataMgr.instance.GetSysSkillBaseVo((uint)SuitVo.skill);
-                str = string.Format(LanguageManager.GetWord("RolePropView_700"), SuitVo.need, sbVo.desc);
+                tierText = string.Format(LanguageManager.GetWord("RolePropView_700"), SuitVo.need, sbVo.desc);
             }
-            return str;
+            return tierText;
         }
 
         private void ShowProperty() {

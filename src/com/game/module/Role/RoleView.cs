@@ -244,7 +244,7 @@ namespace Com.Game.Module.Role
             var datas = BaseDataMgr.instance.GetDicByType<SysIntimateTargetVo>();
 
             SysIntimateTargetVo reachTarget = null;
-            string str = string.Empty;
+            string targetsText = string.Empty;
             int[] arr;
             // reachTarget ends as the last reached row in dictionary order. The total shown below
             // is therefore the highest bonus only if rows come in ascending intimacy order.
@@ -258,15 +258,15 @@ namespace Com.Game.Module.Role
                 {
                     reachTarget = vo;
                     //has
-                    str += ColorUtils.GetColorText("[279800]", string.Format(LanguageManager.GetWord("RoleView_800"), VoUtils.GetRoleAttr(arr[0]), arr[1]));
+                    targetsText += ColorUtils.GetColorText("[279800]", string.Format(LanguageManager.GetWord("RoleView_800"), VoUtils.GetRoleAttr(arr[0]), arr[1]));
                 }
                 else
                 {
                     //has not
-                    str += ColorUtils.GetColorText("[7c7c7c]", string.Format(LanguageManager.GetWord("RoleView_900"), VoUtils.GetRoleAttr(arr[0]), arr[1], vo.intimate));
+                    targetsText += ColorUtils.GetColorText("[7c7c7c]", string.Format(LanguageManager.GetWord("RoleView_900"), VoUtils.GetRoleAttr(arr[0]), arr[1], vo.intimate));
                 }
             }
-            txtLoveAttrList.text = str;
+            txtLoveAttrList.text = targetsText;
 
             txtIntimate.text = string.Format(LanguageManager.GetWord("RoleView_1000"), ColorUtils.GetColorText("[279800]", intimate + ""));
 
@@ -308,7 +308,7 @@ namespace Com.Game.Module.Role
 
             SysFlowerTargetVo reachTarget = null;
 
-            string str = string.Empty;
+            string targetsText = string.Empty;
             int[] arr;
             foreach (SysFlowerTargetVo vo in datas.Values)
             {
@@ -324,31 +324,31 @@ namespace Com.Game.Module.Role
                 if (curCharm >= (ulong)vo.charm)
                 {
                     //has
-                    str += string.Format("[279800]{0}[-]", string.Format(LanguageManager.GetWord("EquipList_100"), VoUtils.GetRoleAttr(arr[0]), arr[1]));
+                    targetsText += string.Format("[279800]{0}[-]", string.Format(LanguageManager.GetWord("EquipList_100"), VoUtils.GetRoleAttr(arr[0]), arr[1]));
                 }
                 else
                 {
                     //has not
-                    str += string.Format("[7c7c7c]{0}[-]", string.Format(LanguageManager.GetWord("EquipList_200"), VoUtils.GetRoleAttr(arr[0]), arr[1], vo.charm));
+                    targetsText += string.Format("[7c7c7c]{0}[-]", string.Format(LanguageManager.GetWord("EquipList_200"), VoUtils.GetRoleAttr(arr[0]), arr[1], vo.charm));
                 }
             }
 
 
-            txtFlowerAttrList.text = str;
+            txtFlowerAttrList.text = targetsText;
 
             txtFlowerCharm.text = LanguageManager.GetWord("EquipList_300") + string.Format("[279800]{0}[-]", curCharm);
 
             if (reachTarget == null)
             {
-                str = string.Format("[FED600]{0}[-]", LanguageManager.GetWord("EquipList_400"));
+                targetsText = string.Format("[FED600]{0}[-]", LanguageManager.GetWord("EquipList_400"));
             }
             else
             {
                 arr = StringUtils.GetStringToInt(reachTarget.att_sum);
-                str = string.Format("[FED600]{0}[-]", string.Format(LanguageManager.GetWord("EquipList_500"), VoUtils.GetRoleAttr(arr[0]), arr[1]));
+                targetsText = string.Format("[FED600]{0}[-]", string.Format(LanguageManager.GetWord("EquipList_500"), VoUtils.GetRoleAttr(arr[0]), arr[1]));
             }
 
-            txtFlowerAttrTotal.text = str;
+            txtFlowerAttrTotal.text = targetsText;
         }
         #region update data from server
 
@@ -830,7 +830,7 @@ namespace Com.Game.Module.Role
             // Rows are split into reached and pending by comparing their id with lastIndex, so
             // target ids must rise with the reborn level they need.
             var datas = BaseDataMgr.instance.GetDataListByType<SysEquipTransTarget>();
-            string str = string.Empty;
+            string targetsText = string.Empty;
             uint lastIndex = 0;
             int hasCount = 0;
             bool sp = false;
@@ -853,7 +853,7 @@ namespace Com.Game.Module.Role
                         // Reached bonuses alternate a four-space gap with a line break, so they
                         // lay out two per line.
                         b = sp ? "\n" : "    ";
-                        str += string.Format("[279800]{0}[-]", VoUtils.RoleAttrFormat((Assets.Scripts.com.game.consts.PropertyConst)vo.att[0], (ulong)vo.att[1], false, true, false, "：")) + b;
+                        targetsText += string.Format("[279800]{0}[-]", VoUtils.RoleAttrFormat((Assets.Scripts.com.game.consts.PropertyConst)vo.att[0], (ulong)vo.att[1], false, true, false, "：")) + b;
                         sp = !sp;
                     }
                 }
@@ -870,8 +870,8 @@ namespace Com.Game.Module.Role
             }
 
             // An empty reached list falls back to the fixed no-bonus text.
-            txtRebornProName.text = str == string.Empty ? "无加成" : str;
-            str = string.Empty;
+            txtRebornProName.text = targetsText == string.Empty ? "无加成" : targetsText;
+            targetsText = string.Empty;
 
             bool find = false;
             // At most ten pending targets are listed, and only the first one carries the "
@@ -881,7 +881,7 @@ namespace Com.Game.Module.Role
             {
                 if (lastIndex < vo.id)
                 {
-                    str += string.Format("[7c7c7c]{0}[-]", string.Format(LanguageManager.GetWord("RoleView_1900"), VoUtils.RoleAttrFormat((Assets.Scripts.com.game.consts.PropertyConst)vo.att[0], (ulong)vo.att[1], false, true, false, "：+"), vo.id, find ? string.Empty : " (" + hasCount + "/8)")) + "\n";
+                    targetsText += string.Format("[7c7c7c]{0}[-]", string.Format(LanguageManager.GetWord("RoleView_1900"), VoUtils.RoleAttrFormat((Assets.Scripts.com.game.consts.PropertyConst)vo.att[0], (ulong)vo.att[1], false, true, false, "：+"), vo.id, find ? string.Empty : " (" + hasCount + "/8)")) + "\n";
                     showCount--;
                     find = true;
                     if (showCount <= 0)
@@ -891,7 +891,7 @@ namespace Com.Game.Module.Role
                 }
             }
 
-            txtRebornAttrList.text = str;
+            txtRebornAttrList.text = targetsText;
         }
     }
     #endregion
