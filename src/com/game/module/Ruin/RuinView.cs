@@ -167,7 +167,7 @@ namespace com.game.module.Ruin
 
 			public void SetRewardList(uint[][] goodslist)
 			{
-				GameObject obj = null;
+				GameObject page = null;
 
 				CreatePage (goodslist.Length);
 				//获得父物体触发事件，重置位置
@@ -179,19 +179,19 @@ namespace com.game.module.Ruin
 				};
 				m_RewardGrid.Reposition ();
 				m_RewardPageBarGrid.Reposition ();
-				int oi = 0;
-				// oj starts above PageNum so the first item always opens page 0. After that, every
+				int pageIndex = 0;
+				// slotIndex starts above PageNum so the first item always opens page 0. After that, every
 				// 6 items move on to the next page and activate its page-bar button.
-				int oj = 100;
+				int slotIndex = 100;
 				foreach (var it in goodslist) 
 				{
-					oj++;
-					if (oj >= PageNum)
+					slotIndex++;
+					if (slotIndex >= PageNum)
 					{
-						obj = m_PageList[oi];
-						obj.SetActive(true);
-						GameObject temPage = obj;
-						GameObject temPageBar = m_PageBarList[oi];
+						page = m_PageList[pageIndex];
+						page.SetActive(true);
+						GameObject temPage = page;
+						GameObject temPageBar = m_PageBarList[pageIndex];
 						// The page is copied into a local so each bar button centres on its own
 						// page, not on the last page assigned in the loop.
 						temPageBar.FindInChild<Button>(null).onClick = (go) => 
@@ -199,30 +199,30 @@ namespace com.game.module.Ruin
 							m_Center.CenterOn(temPage.transform);
 						};
 						temPageBar.SetActive(true);
-						oj = 0;
-						oi++;
+						slotIndex = 0;
+						pageIndex++;
 					}
-					GameObject gb = obj.transform.GetChild (oj).gameObject;
-					gb.SetActive (true);
-					ItemContainer ic = NGUITools.FindInChild<ItemContainer> (gb, "goods");
+					GameObject slot = page.transform.GetChild (slotIndex).gameObject;
+					slot.SetActive (true);
+					ItemContainer ic = NGUITools.FindInChild<ItemContainer> (slot, "goods");
 					if (ic == null) 
 					{
-						ic = gb.AddComponent<ItemContainer>();
+						ic = slot.AddComponent<ItemContainer>();
 					}
 					ic.initContainer();
 					ic.setGoods(it[0], 0,true);
 					ic.setItemCount(it[1],true);
 					ic.updateGoodsSprite();
 				}
-				// The rest of the last page is filled with empty icons. If goodslist is empty, obj
+				// The rest of the last page is filled with empty icons. If goodslist is empty, page
 				// stays null here, unlike SetGoodsList, which falls back to page 0.
-				for (int k = oj +1; k < PageNum; k++) 
+				for (int k = slotIndex +1; k < PageNum; k++) 
 				{
-					GameObject gb = obj.transform.GetChild (k).gameObject;
-					ItemContainer ic = NGUITools.FindInChild<ItemContainer> (gb, "goods");
+					GameObject slot = page.transform.GetChild (k).gameObject;
+					ItemContainer ic = NGUITools.FindInChild<ItemContainer> (slot, "goods");
 					if (ic == null) 
 					{
-						ic = gb.AddComponent<ItemContainer>();
+						ic = slot.AddComponent<ItemContainer>();
 					}
 					ic.initContainer();
 					ic.setGoods(Singleton<ItemManager>.Instance.EMPTY_ICON, 0,true);
@@ -234,7 +234,7 @@ namespace com.game.module.Ruin
 			{
 				// Items are sorted by bag position so the slots appear in pos order.
 				goodslist.Sort((o1,o2) => { return o1.pos - o2.pos; });
-				GameObject obj = null;
+				GameObject page = null;
 				CreatePage (goodslist.Count);
 				//获得父物体触发事件，重置位置
 				m_RewardGrid.onReposition = () => 
@@ -243,34 +243,34 @@ namespace com.game.module.Ruin
 				};
 				m_RewardGrid.Reposition ();
 				m_RewardPageBarGrid.Reposition ();
-				int oi = 0;
-				int oj = 100;
+				int pageIndex = 0;
+				int slotIndex = 100;
 				foreach (var it in goodslist) 
 				{
-					oj++;
-					if (oj >= PageNum)
+					slotIndex++;
+					if (slotIndex >= PageNum)
 					{
-						obj = m_PageList[oi];
-						obj.SetActive(true);
-						GameObject temPage = obj;
-						GameObject temPageBar = m_PageBarList[oi];
+						page = m_PageList[pageIndex];
+						page.SetActive(true);
+						GameObject temPage = page;
+						GameObject temPageBar = m_PageBarList[pageIndex];
 						temPageBar.FindInChild<Button>(null).onClick = (go) => 
 						{
 							m_Center.CenterOn(temPage.transform);
 						};
 						temPageBar.SetActive(true);
-						oj = 0;
-						oi++;
+						slotIndex = 0;
+						pageIndex++;
 					}
-					GameObject gb = obj.transform.GetChild (oj).gameObject;
-					gb.SetActive (true);
+					GameObject slot = page.transform.GetChild (slotIndex).gameObject;
+					slot.SetActive (true);
 					SysRuinItemVo vo = Singleton<RuinMode>.Instance.GetGoods (it.goodsId);
-					gb.FindInChild<UISprite> ("goods").atlas = Singleton<AtlasManager>.Instance.GetAtlas ("CommonIcon1");
-					gb.FindInChild<UISprite> ("goods").spriteName = vo.icon;
-					gb.FindInChild<UILabel> ("lab_num").text = it.num.ToString();
+					slot.FindInChild<UISprite> ("goods").atlas = Singleton<AtlasManager>.Instance.GetAtlas ("CommonIcon1");
+					slot.FindInChild<UISprite> ("goods").spriteName = vo.icon;
+					slot.FindInChild<UILabel> ("lab_num").text = it.num.ToString();
 					byte temPos = it.pos;
 					uint id = it.goodsId;
-					gb.FindInChild<Button>(null).onClick = (go) => 
+					slot.FindInChild<Button>(null).onClick = (go) => 
 					{
 						// Item actions are blocked while a revive is required; the revive prompt
 						// is shown instead.
@@ -300,14 +300,14 @@ namespace com.game.module.Ruin
 				// With an empty bag, page 0 is used and all 6 of its slots are blanked.
 				if (goodslist.Count == 0) 
 				{
-					oj = -1;
-					obj = m_PageList[0];
+					slotIndex = -1;
+					page = m_PageList[0];
 				}
-				for (int k = oj +1; k < PageNum; k++) 
+				for (int k = slotIndex +1; k < PageNum; k++) 
 				{
-					GameObject gb = obj.transform.GetChild (k).gameObject;
-					gb.FindInChild<UILabel> ("lab_num").text = " ";
-					gb.FindInChild<UISprite> ("goods").spriteName = " ";
+					GameObject slot = page.transform.GetChild (k).gameObject;
+					slot.FindInChild<UILabel> ("lab_num").text = " ";
+					slot.FindInChild<UISprite> ("goods").spriteName = " ";
 				}
 			}
 
@@ -464,10 +464,10 @@ namespace com.game.module.Ruin
 								{
 									// The confirm text shows a cost of 5 + 5 * buyTimes; for
 									// example buyTimes 2 gives 15.
-									string str = string.Format(LanguageManager.GetWord("RuinView_300"),(5 + 5*buyTimes));									
+									string confirmText = string.Format(LanguageManager.GetWord("RuinView_300"),(5 + 5*buyTimes));									
 									m_button.onClick = (go) => 
 									{
-										ConfirmMgr.Instance.ShowCommonAlert(str,string.Empty,()=>
+										ConfirmMgr.Instance.ShowCommonAlert(confirmText,string.Empty,()=>
 										                                 {
 											Singleton<RuinMode>.Instance.SendRuinClick(x, y);
 										});
@@ -700,8 +700,8 @@ namespace com.game.module.Ruin
 				if(msg.val<m_hp)
 				{
 					uint showVal = m_hp - msg.val;
-					string str = string.Format("{0}-{1}","[ff0000]",showVal.ToString());
-					Singleton<RuinPropView>.Instance.AddText(str,m_HeadPosObj.transform.position);
+					string damageText = string.Format("{0}-{1}","[ff0000]",showVal.ToString());
+					Singleton<RuinPropView>.Instance.AddText(damageText,m_HeadPosObj.transform.position);
 					Singleton<RuinPropView>.Instance.OpenView ();
 				}
 				lab_hp.text = msg.val.ToString();
@@ -835,8 +835,8 @@ namespace com.game.module.Ruin
 					return true;
 				}
 				uint price = GetPriceVo.diam [10-m_remainTimes];
-				string str = string.Format (LanguageManager.GetWord("RuinView_1000"), price, m_remainTimes);
-				ConfirmMgr.Instance.ShowOkCancelAlert (str, string.Empty, () => {
+				string confirmText = string.Format (LanguageManager.GetWord("RuinView_1000"), price, m_remainTimes);
+				ConfirmMgr.Instance.ShowOkCancelAlert (confirmText, string.Empty, () => {
 					Singleton<RuinMode>.Instance.SendRevive (1);
 				});
 				return true;
@@ -850,8 +850,8 @@ namespace com.game.module.Ruin
 					return true;
 				}
 				uint price = GetPriceVo.diam [10-m_remainTimes];
-				string str = string.Format (LanguageManager.GetWord("RuinView_1300"), price, m_remainTimes);
-				ConfirmMgr.Instance.ShowOkCancelAlert (str, string.Empty, () => {
+				string confirmText = string.Format (LanguageManager.GetWord("RuinView_1300"), price, m_remainTimes);
+				ConfirmMgr.Instance.ShowOkCancelAlert (confirmText, string.Empty, () => {
 					Singleton<RuinMode>.Instance.SendRevive (0);
 				});
 				return true;
