@@ -502,8 +502,7 @@ namespace Com.Game.Module.Role
                 tmp.Add(cur);
 
                 // Stops after the first tab that is not owned yet.
-                bool flag = (i + 1 >= MeVo.instance.EquipSetList.Count);
-                if (flag)
+                if (i + 1 >= MeVo.instance.EquipSetList.Count)
                 {
                     break;
                 }

@@ -123,9 +123,9 @@ namespace com.game.module.RoleReborn
             else
             {
                 // Rows are keyed by stage number, so the next stage is reborn + 1.
-                var vo2 = BaseDataMgr.instance.GetDataById<SysRoleRebirthVo>(reborn + 1u);
-                setAttr(attrsReborn, vo2.attr);
-                labelRebornNext.text = ColorUtils.GetRoleRebornColorText((byte)vo2.id);
+                var nextStageVo = BaseDataMgr.instance.GetDataById<SysRoleRebirthVo>(reborn + 1u);
+                setAttr(attrsReborn, nextStageVo.attr);
+                labelRebornNext.text = ColorUtils.GetRoleRebornColorText((byte)nextStageVo.id);
             }
         }
 
