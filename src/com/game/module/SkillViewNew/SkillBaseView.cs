@@ -149,12 +149,12 @@ namespace com.game.module.SkillViewNew {
             SysSkillRefineVo skillVO = selectItemView.skillVO as SysSkillRefineVo;
             if (skillVO == null) return;
             spr_icon.spriteName = ((uint)900024).ToString();
-            string s = MeVo.instance.refinePoint + "/" + skillVO.refine_point;
+            string costText = MeVo.instance.refinePoint + "/" + skillVO.refine_point;
             // Red text when held points are below the cost, e.g. "50/120".
             if (MeVo.instance.refinePoint < skillVO.refine_point) {
-                s = ColorConst.RedText(s);
+                costText = ColorConst.RedText(costText);
             }
-            lab_cost.text = s;
+            lab_cost.text = costText;
 
         }
 

@@ -106,12 +106,12 @@ namespace com.game.module.SkillViewNew
             this.spr_icon.spriteName = "900005";
             // Cost reads "owned/needed", e.g. "3/5", and turns red when owned points are below the
             // need.
-            string text = Singleton<SkillMode>.Instance.GetPetSkillPoint() + "/" + vo.point;
+            string costText = Singleton<SkillMode>.Instance.GetPetSkillPoint() + "/" + vo.point;
             if (Singleton<SkillMode>.Instance.GetPetSkillPoint() < vo.point)
             {
-                text = ColorConst.RedText(text);
+                costText = ColorConst.RedText(costText);
             }
-            this.lab_cost.text = text;
+            this.lab_cost.text = costText;
             NGUITools.SetActive(this.lab_needLvl, false);
             this.btnStateUpdate();
             this.btnGrid.Reposition();
