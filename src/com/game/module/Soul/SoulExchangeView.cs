@@ -208,25 +208,25 @@ namespace Com.Game.Module.Soul
                 // Shows level-1 stats; pre is taken from the last grow entry, and 1 or 2 means
                 // values are stored in hundredths of a percent, so 1250 shows as "12.5%".
                 SoulMode.Instance.GetSoulAttrDic(sysSoul , 1, ref d,ref pre);
-                string text = string.Empty;
+                string attrText = string.Empty;
                 foreach (var kv in d)
                 {
-                    if (!string.IsNullOrEmpty(text))
+                    if (!string.IsNullOrEmpty(attrText))
                     {
-                        text += "\n";
+                        attrText += "\n";
                     }
-                    string tmp = string.Empty;
+                    string valueText = string.Empty;
                     if (pre == 1|| pre == 2)
                     {
-                        tmp = (kv.Value / 100.0f).ToString("0.##") + "%";
+                        valueText = (kv.Value / 100.0f).ToString("0.##") + "%";
                     }
                     else
                     {
-                        tmp = kv.Value.ToString();
+                        valueText = kv.Value.ToString();
                     }
-                    text += VoUtils.RoleAttrFormat1((int)kv.Key, tmp);
+                    attrText += VoUtils.RoleAttrFormat1((int)kv.Key, valueText);
                 }
-                txtProty.text = text;
+                txtProty.text = attrText;
             }
             GameObject iconGo = NGUITools.FindChild(go, "1");
             SoulItemBase item = NGUITools.AddMissingComponent<SoulItemBase>(iconGo);

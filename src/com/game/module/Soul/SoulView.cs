@@ -145,11 +145,11 @@ namespace Com.Game.Module.Soul
 
             for (int i = 0; i < autoEatTypes.Length; i++)
             {
-                GameObject obj = NGUITools.AddChild(eattypeGrid.gameObject, cell);
-                obj.SetActive(true);
-                obj.name = i.ToString();
-                NGUITools.FindInChild<UILabel>(obj, "Label").text = autoEatTypes[i];
-                obj.GetComponent<UIWidgetContainer>().onClick = selectEatType;
+                GameObject optionCell = NGUITools.AddChild(eattypeGrid.gameObject, cell);
+                optionCell.SetActive(true);
+                optionCell.name = i.ToString();
+                NGUITools.FindInChild<UILabel>(optionCell, "Label").text = autoEatTypes[i];
+                optionCell.GetComponent<UIWidgetContainer>().onClick = selectEatType;
             }
             eattypeGrid.Reposition();
             labEattype.text = autoEatTypes[0];
@@ -615,9 +615,9 @@ namespace Com.Game.Module.Soul
                 MessageManager.Show(LanguageManager.GetWord("SoulView_800"));
                 return;
             }
-            string text = string.Format(LanguageManager.GetWord("SoulView_900"), ColorUtils.GetEquipColor((int)bestData.color, bestData.name + "Lv." + best.lvl),colorName,totalAddExp);
+            string confirmText = string.Format(LanguageManager.GetWord("SoulView_900"), ColorUtils.GetEquipColor((int)bestData.color, bestData.name + "Lv." + best.lvl),colorName,totalAddExp);
             ConfirmView2.defultCkbValue = false;
-            ConfirmMgr.Instance.ShowOkCancelAlert2(text, "SoulOneKeyEat" , delegate()
+            ConfirmMgr.Instance.ShowOkCancelAlert2(confirmText, "SoulOneKeyEat" , delegate()
             {
                 Singleton<SoulControl>.Instance.request5(best.id, GetAutoeatType());
             });
