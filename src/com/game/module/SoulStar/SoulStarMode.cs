@@ -549,21 +549,21 @@ namespace com.game.module.SoulStar
         /// </summary>
         public int getFumoMaxPage(bool isFumo)
         {
-            int num = 0;
+            int itemCount = 0;
             if (list != null)
             {
-                num = list.Count;
+                itemCount = list.Count;
             }
             List<PGoods> equipList = isFumo ? equipSoulsFumo : equipCarveSouls;
             if (equipList != null)
             {
-                num += equipList.Count;
+                itemCount += equipList.Count;
             }
-            if (num == 0)
+            if (itemCount == 0)
                 return 1;
             // This is ceiling division. For example, 13 items give 2 pages. An empty list still
             // reports 1 page, so page 1 is always valid.
-            return (num + PER_PAGE - 1) / PER_PAGE;
+            return (itemCount + PER_PAGE - 1) / PER_PAGE;
         }
 
         public bool IsEquiped(PGoods p)
@@ -648,10 +648,10 @@ namespace com.game.module.SoulStar
         {
             if (list == null)
                 return 1;
-            int num = list.Count;
-            if (num == 0)
+            int itemCount = list.Count;
+            if (itemCount == 0)
                 return 1;
-            return (num + PER_PAGE - 1) / PER_PAGE;
+            return (itemCount + PER_PAGE - 1) / PER_PAGE;
         }
         /// <summary>
         /// 获取每一个附魔分页数据,按照pos排序过

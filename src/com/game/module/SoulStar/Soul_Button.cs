@@ -77,15 +77,15 @@ namespace com.game.module.SoulStar
 				if (Vector2.Distance (v, new Vector2 (position.x, position.y)) <= radius) 
 				{
 					int[] grid = grids [i];
-					bool flag = true;
+					bool hasAllTiles = true;
 					foreach (var item in grid) 
 					{
 						if (tiles.IndexOf (item) == -1) 
 						{
-							flag = false;
+							hasAllTiles = false;
 						}
 					}
-					if (flag) 
+					if (hasAllTiles) 
 					{
 						res = i+1;
 						break;
