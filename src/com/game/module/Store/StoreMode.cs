@@ -156,19 +156,19 @@ namespace com.game.module.Store
             Dictionary<uint, object>.ValueCollection values = BaseDataMgr.instance.GetDicByType<SysStoresVo>().Values;
             foreach (SysStoresVo ssv in values) 
             {
-                string str = ssv.talk;
+                string talkLine = ssv.talk;
                 StoreShopConst.StoreType type = (StoreShopConst.StoreType)(byte)ssv.type;
-                List<string> list = null;
+                List<string> talkLines = null;
                 if (this.sayContents.ContainsKey(type))
                 {
-                    list = this.sayContents[type];
+                    talkLines = this.sayContents[type];
                 }
                 else 
                 {
-                    list = new List<string>();
-                    this.sayContents[type] = list;
+                    talkLines = new List<string>();
+                    this.sayContents[type] = talkLines;
                 }
-                list.Add(str);
+                talkLines.Add(talkLine);
             }
         }
 

@@ -156,8 +156,8 @@ namespace com.game.module.Store
 
             // Shows how many of these goods the bag already holds, looked up by the same id as the
             // icon.
-            int num = Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag((uint)(isEquip ? currentEquipVo.id : currentItemVo.id));
-            countLabel.text = LanguageManager.GetWord("StoreShopAlertView.own") + num + LanguageManager.GetWord("StoreShopAlertView.piece");
+            int ownedCount = Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag((uint)(isEquip ? currentEquipVo.id : currentItemVo.id));
+            countLabel.text = LanguageManager.GetWord("StoreShopAlertView.own") + ownedCount + LanguageManager.GetWord("StoreShopAlertView.piece");
         }
 
         private void setCurretnCostIcon()
