@@ -338,9 +338,9 @@ namespace Com.Game.Module.SummonBoss
         public bool isShowBossIcon()
         {
             if (this.List_RandomBossInfo == null) { return false; }
-            int t1 = ServerTime.Instance.Timestamp;
+            int timestamp = ServerTime.Instance.Timestamp;
             // Turns server time into seconds since midnight in UTC+8, so 86400 wraps the day.
-            int timeNow = (t1 + (8 * 3600)) % (86400);
+            int timeNow = (timestamp + (8 * 3600)) % (86400);
 
             for (int i = 0; i < List_RandomBossInfo.Count; i++)
             {

@@ -148,8 +148,8 @@ namespace com.game.module.SurviveDungeon
             labelBestTime.text = Singleton<SurviveDungeonMode>.Instance.BestTime + "s";
             // Clamped at zero because both values are uint, and subtracting past zero would wrap
             // around to a huge number.
-            int num = Math.Max((int)(Singleton<SurviveDungeonMode>.Instance.TimesFree - Singleton<SurviveDungeonMode>.Instance.EnterTimes), 0);
-            labelTimesLeft.text = num.ToString();
+            int timesLeft = Math.Max((int)(Singleton<SurviveDungeonMode>.Instance.TimesFree - Singleton<SurviveDungeonMode>.Instance.EnterTimes), 0);
+            labelTimesLeft.text = timesLeft.ToString();
         }
 
         private void setRule()
