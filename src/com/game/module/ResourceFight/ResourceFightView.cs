@@ -330,12 +330,12 @@ namespace com.game.module.ResourceFight
                 trap.Mapping = "Model/Monster/" + trap.SysTrapVo.res + "/FBX/Materials/" + trap.SysTrapVo.print + ".assetbundle";
                 trap.ModelLoadCallBack = trapLoadCallBack;
                 TrapDisplay display = new TrapDisplay();
-                GameObject gameObject = NGUITools.AddChild(models[i].gameObject);
+                GameObject modelHolder = NGUITools.AddChild(models[i].gameObject);
                 // The offset and scale of 80 fit the monster model inside the UI slot.
-                gameObject.transform.localPosition = new Vector3(0, -50, 0);
-                gameObject.transform.localScale=new Vector3(80,80,80);
-                gameObject.name = "obj";
-                display.GoBase.transform.parent = gameObject.transform;
+                modelHolder.transform.localPosition = new Vector3(0, -50, 0);
+                modelHolder.transform.localScale=new Vector3(80,80,80);
+                modelHolder.name = "obj";
+                display.GoBase.transform.parent = modelHolder.transform;
                 display.SetVo(trap);
                 listTrap.Add(display);
 

@@ -636,11 +636,11 @@ namespace com.game.module.Ruin
 				m_GoodsPageInfo.SetGoodsList((param as RuinBagUpdateMsg_109_5).goodsList);
 				break;
 			case (int)RuinMode.DATAUPDATA.RuinMonDamage:
-				RuinMonDamageMsg_109_9 msg9 = param as RuinMonDamageMsg_109_9;
-				string str2 = "[ff0000]" +"-"+msg9.damage.ToString()+"[-]";
+				RuinMonDamageMsg_109_9 damageMsg = param as RuinMonDamageMsg_109_9;
+				string damageText = "[ff0000]" +"-"+damageMsg.damage.ToString()+"[-]";
 				// The damage text is placed at the cell's world position, using the same row-major
 				// index as the grid.
-				Singleton<RuinPropView>.Instance.AddText(str2,m_RuinItemList[msg9.y * RuinView.i_RuinCelX + msg9.x].gameobject.transform.position);
+				Singleton<RuinPropView>.Instance.AddText(damageText,m_RuinItemList[damageMsg.y * RuinView.i_RuinCelX + damageMsg.x].gameobject.transform.position);
 				Singleton<RuinPropView>.Instance.OpenView ();
 				break;
 			}
