@@ -463,10 +463,10 @@ namespace Com.Game.Module.Soul
                     comp.Init(cell.gameObject, Singleton<SoulMode>.Instance.DicAllSoul[masterType].Find((PSoul p) => { return p.pos == i + 1; }), masterType);
                 }
             }
-            UIGrid obj = parent.GetComponent<UIGrid>();
-            if (obj != null)
+            UIGrid parentGrid = parent.GetComponent<UIGrid>();
+            if (parentGrid != null)
             {
-                obj.Reposition();
+                parentGrid.Reposition();
             }
         }
 

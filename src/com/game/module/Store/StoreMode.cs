@@ -116,9 +116,9 @@ namespace com.game.module.Store
                 SysItemVo goodVo = BaseDataMgr.instance.getGoodsVo(goodsId);
                 name = goodVo.name;
             }
-            string str1 = LanguageManager.GetWord("StoreMode_200");
-            string str2 = str1 + name + "[279800]X" + count;
-           MessageManager.Show(str2, MessageManager.ShowType.NORMAL);
+            string boughtPrefix = LanguageManager.GetWord("StoreMode_200");
+            string boughtText = boughtPrefix + name + "[279800]X" + count;
+           MessageManager.Show(boughtText, MessageManager.ShowType.NORMAL);
             // Views are told only when the purchase belongs to the current shop type.
             if (this.shopType == shopType)
             {
