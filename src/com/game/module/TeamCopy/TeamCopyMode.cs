@@ -153,19 +153,19 @@ namespace Com.Game.Module.TeamCopy
 
             for (int i = 0; i < _teamInfo.list.Count; i++)
             {
-                bool b = false;
+                bool stillInTeam = false;
                 for (int j = 0; j < teamInfo.list.Count; j++)
                 {
                     if (teamInfo.list[j].id == _teamInfo.list[i].id)
                     {
-                        b = true;
+                        stillInTeam = true;
                         break;
                     }
                        
                 }
                 // One tip is shown for each old member missing from the new list, so two
                 // departures in one update give two messages.
-                if (!b)
+                if (!stillInTeam)
                     MessageManager.Show(_teamInfo.list[i].name + LanguageManager.GetWord("TeamCopyMode_100"));
             }
         }
@@ -404,7 +404,7 @@ namespace Com.Game.Module.TeamCopy
         /// <returns></returns>
         public bool preMapFinished(uint mapId, out string tip)
         {
-            bool b = true;
+            bool allFinished = true;
             string pre = BaseDataMgr.instance.GetMapVo(mapId).pre_mapid;
             // Prerequisites are a comma-separated list of map ids. Empty entries are skipped, and
             // a non-numeric entry makes uint.Parse throw.
@@ -422,11 +422,11 @@ namespace Com.Game.Module.TeamCopy
                     if (GetStarNum(id) <= 0)
                     {
                         tip = LanguageManager.GetWord("TeamCopyMode_800") + "[ff0000]" + BaseDataMgr.instance.GetMapVo(id).name + LanguageManager.GetWord("TeamCopyMode_900");
-                        b = false;
+                        allFinished = false;
                     }
                 }
             }
-            return b;
+            return allFinished;
         }
 
         /// <summary>
@@ -438,7 +438,6 @@ namespace Com.Game.Module.TeamCopy
         {
             // A map absent from dungeonList returns -1 and counts as unfinished. dungeonList is
             // set only by UpdateTeamCopyInfo, so that must have run first.
-            int num = -1;
             for (int i = 0; i < dungeonList.Count; i++)
             {
                 if (mapId == dungeonList[i].id)
@@ -446,7 +445,7 @@ namespace Com.Game.Module.TeamCopy
                     return dungeonList[i].star;
                 }
             }
-            return num;
+            return -1;
         }
 
         /// <summary>
@@ -694,10 +693,10 @@ namespace Com.Game.Module.TeamCopy
             com.game.module.DamageInfo.DamageInfoView.DamageVos[0].Clear();
             for (int i = 0; i < list.Count; i++)
             {
-                var o = list[i];
+                var robot = list[i];
                 // Each robot's userid is overwritten with its list index.
-                o.userid = (ulong)i;
-                o.name = string.IsNullOrEmpty(o.name) ? Singleton<com.game.module.login.rolecreate.RoleRandomNameMode>.Instance.getRandomName(1) : o.name;
+                robot.userid = (ulong)i;
+                robot.name = string.IsNullOrEmpty(robot.name) ? Singleton<com.game.module.login.rolecreate.RoleRandomNameMode>.Instance.getRandomName(1) : robot.name;
                 if (i == 1)
                 {
                     // Only the first two robots are compared: the second is renamed until its name

@@ -210,17 +210,17 @@ namespace Com.Game.Module.TeamCopy
         private void ResetTab()
         {
             // Groups in dungeonDic are keyed 1..Count, and each key maps to one tab.
-            int num = Module.TeamCopy.TeamCopyMode.Instance.dungeonDic.Count;
-            if (num <= 0)
+            int groupCount = Module.TeamCopy.TeamCopyMode.Instance.dungeonDic.Count;
+            if (groupCount <= 0)
             {
                 return;
             }
             // Pooled tabs left over from a longer earlier list are hidden, not destroyed.
-            for (int i = num; i < this.tabList.itemList.Count; i++)
+            for (int i = groupCount; i < this.tabList.itemList.Count; i++)
             {
                 this.tabList.itemList[i].SetActive(false);
             }
-            for (int i = 1; i <= num; i++)
+            for (int i = 1; i <= groupCount; i++)
             {
                 List<PCustomDataType.PTeamDungeon> list;
                 if (Module.TeamCopy.TeamCopyMode.Instance.dungeonDic.TryGetValue(i, out list))
@@ -242,11 +242,11 @@ namespace Com.Game.Module.TeamCopy
                         // before the first one above the player's level, but never below the first
                         // group. If the player can enter every group, the last one is used.
                         // Example: level 30 and groups needing 10, 20, 40 gives group 2.
-                        if (MeVo.instance.Level < sysMapVo.lvl || i == num)
+                        if (MeVo.instance.Level < sysMapVo.lvl || i == groupCount)
                         {
                             if (Module.TeamCopy.TeamCopyMode.Instance.group == -1)
                             {
-                                if (i == num && MeVo.instance.Level >= sysMapVo.lvl)
+                                if (i == groupCount && MeVo.instance.Level >= sysMapVo.lvl)
                                 {
                                     Module.TeamCopy.TeamCopyMode.Instance.group = i;
                                 }
@@ -283,14 +283,14 @@ namespace Com.Game.Module.TeamCopy
             {
                 return;
             }
-            int num = list.Count;
+            int dungeonCount = list.Count;
             // Pooled rows beyond this group's dungeon count are hidden, so rows from a larger
             // group don't linger.
-            for (int i = num; i < this._itemList.itemList.Count; i++)
+            for (int i = dungeonCount; i < this._itemList.itemList.Count; i++)
             {
                 this._itemList.itemList[i].SetActive(false);
             }
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < dungeonCount; i++)
             {
                 TeamCopyItem poolItem = this._itemList.GetPoolItem<TeamCopyItem>(i);
                 poolItem.Set(list[i]);
@@ -436,12 +436,12 @@ namespace Com.Game.Module.TeamCopy
 
         private void showZanNum()
         {
-            uint num = Module.TeamCopy.TeamCopyMode.Instance.zanNum;
+            uint likeCount = Module.TeamCopy.TeamCopyMode.Instance.zanNum;
             // A count of 0 never hides the label; it only stays hidden from Init.
-            if (num > 0)
+            if (likeCount > 0)
             {
                 NGUITools.SetActive(this.zanNum, true);
-                this.zanNum.text = string.Format("[FED600]{0}[-]", num.ToString()) + LanguageManager.GetWord("TeamCopyView_600");
+                this.zanNum.text = string.Format("[FED600]{0}[-]", likeCount.ToString()) + LanguageManager.GetWord("TeamCopyView_600");
             }
         }
     }
