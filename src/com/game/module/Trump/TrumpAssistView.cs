@@ -122,8 +122,7 @@ namespace Com.Game.Module.Trump
         {
             // An item qualifies only if its own canAssist passes, it is not the target, and
             // checkIsChuZhan is false for it.
-            bool flag = vo.canAssist() && vo != currentTrump && !Singleton<LingBaoGroupMode>.Instance.checkIsChuZhan(vo.pTrump.id);
-            return flag;
+            return vo.canAssist() && vo != currentTrump && !Singleton<LingBaoGroupMode>.Instance.checkIsChuZhan(vo.pTrump.id);
         }
 
         /// <summary>
@@ -132,10 +131,8 @@ namespace Com.Game.Module.Trump
         /// </summary>
         private bool canRemove(TrumpVo vo)
         {
-            bool flag = false;
             List<uint> assits = currentTrump.pTrump.assistList;
-            flag = assits != null && assits.Contains(vo.trumpId);
-            return flag;
+            return assits != null && assits.Contains(vo.trumpId);
         }
 
         private void OnClickOneKeyAssist(GameObject go)

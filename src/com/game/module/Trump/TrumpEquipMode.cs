@@ -83,16 +83,16 @@ namespace Com.Game.Module.Trump
                 public int GetPetEquipCount(uint goodsId)
                 {
                     
-                        int num = 0;
+                        int total = 0;
                         List<PGoods> goods = PetEquipList.FindAll((pe) =>
                         {
                                 return pe.goodsId == goodsId;
                         });
                         foreach (PGoods good in goods)
                         {
-                                num += good.count;
+                                total += good.count;
                         }
-                        return num;
+                        return total;
                 }
 
                 /// <summary>
