@@ -174,8 +174,8 @@ namespace com.game.module.Task
 
 			FindChild("cards/" + card.name + "/price").SetActive(false);
 
-			GameObject obj = FindChild("cards/" + card.name + "/kapai/item");
-			ItemContainer ctr = obj.GetComponent<ItemContainer>();
+			GameObject itemObj = FindChild("cards/" + card.name + "/kapai/item");
+			ItemContainer ctr = itemObj.GetComponent<ItemContainer>();
 			ctr.setGoods(itemId);
 			ctr.setItemCount(itemCount);
 			ctr.updateGoodsSprite();
@@ -292,7 +292,7 @@ namespace com.game.module.Task
 
 		private void showDrawItem()
 		{
-			GameObject obj;
+			GameObject itemObj;
 			uint itemId, itemCount;
 
 			int[] _arr = getRandomArr();
@@ -304,9 +304,9 @@ namespace com.game.module.Task
 				itemId = awards.list[_arr[i]].goodsId;
 				itemCount = awards.list[_arr[i]].num;
 
-				obj = FindChild("cards/" + (i + 1) + "/kapai/item");
+				itemObj = FindChild("cards/" + (i + 1) + "/kapai/item");
 				FindChild("cards/" + (i + 1) + "/price").SetActive(false);
-				ItemContainer ctr = NGUITools.AddMissingComponent<ItemContainer>(obj).initContainer();
+				ItemContainer ctr = NGUITools.AddMissingComponent<ItemContainer>(itemObj).initContainer();
 				ctr.setGoods(itemId);
 				ctr.setItemCount(itemCount);
 				ctr.updateGoodsSprite();

@@ -188,8 +188,7 @@ namespace com.game.module.Task
         private static string getSilkRoadDesc(TaskVo taskVo)
         {
             // TaskUtil_2100 takes the progress count and total, as in {0}/{1}.
-            string str = string.Format(LanguageManager.GetWord ("TaskUtil_2100"), taskVo.Num, taskVo.Sum);
-            return str;
+            return string.Format(LanguageManager.GetWord ("TaskUtil_2100"), taskVo.Num, taskVo.Sum);
         }
 
         private static string GetFindNpcTaskDescribe(string[] items)
@@ -504,42 +503,42 @@ namespace com.game.module.Task
 
         public static string GetTaskTypeDesc(TaskType type,bool AddSuffix = true)
         {
-            string str = string.Empty;
+            string typeDesc = string.Empty;
             switch (type )
             {
                 case TaskType.Main:
-                    str = LanguageManager.GetWord("TaskUtil_2600");
+                    typeDesc = LanguageManager.GetWord("TaskUtil_2600");
                     break;
                 case TaskType.Week:
-                    str = LanguageManager.GetWord("TaskUtil_2700");
+                    typeDesc = LanguageManager.GetWord("TaskUtil_2700");
                     break;
                 case TaskType.Guild:
-                    str = LanguageManager.GetWord("TaskUtil_2800");
+                    typeDesc = LanguageManager.GetWord("TaskUtil_2800");
                     break;
                 case TaskType.Map:
-                    str = LanguageManager.GetWord("TaskUtil_2900");
+                    typeDesc = LanguageManager.GetWord("TaskUtil_2900");
                     break;
                 case TaskType.Practice:
-                    str = LanguageManager.GetWord("TaskUtil_3000");
+                    typeDesc = LanguageManager.GetWord("TaskUtil_3000");
                     break;
                 case TaskType.Exp:
-                    str = LanguageManager.GetWord("TaskUtil_3100");
+                    typeDesc = LanguageManager.GetWord("TaskUtil_3100");
                     break;
                 case TaskType.Reward:
-                    str = LanguageManager.GetWord("TaskUtil_3200");
+                    typeDesc = LanguageManager.GetWord("TaskUtil_3200");
                     break;
                 case TaskType.SilkRoad:
-                    str = LanguageManager.GetWord("TaskUtil_3300");
+                    typeDesc = LanguageManager.GetWord("TaskUtil_3300");
                     break;
                 case TaskType.ZhiXian:
-                    str = LanguageManager.GetWord("TaskUtil_3600");
+                    typeDesc = LanguageManager.GetWord("TaskUtil_3600");
                     break;
                 default:
                     break;
             }
             // Types that are not listed give an empty name. If AddSuffix is set, the suffix word
             // alone is still returned.
-            return AddSuffix ? str + LanguageManager.GetWord("TaskUtil_3400") : str;           
+            return AddSuffix ? typeDesc + LanguageManager.GetWord("TaskUtil_3400") : typeDesc;           
         }
 
         public static string GetTaskTypeDesc(TaskVo vo, bool AddSuffix = true)
