@@ -71,7 +71,7 @@ namespace com.game.module.NpcDialog
             {
                 _btnListGo.transform.GetChild(j).gameObject.SetActive(false);
             }
-            bool b=false;
+            bool anyButtonShown=false;
             Button btn=null;
             int[] functionArr = StringUtils.GetStringToInt(_currentSysNpcVo.function);
             int visible = 0;
@@ -113,12 +113,12 @@ namespace com.game.module.NpcDialog
                     {
                         visible++;
                     }
-                    b= b||btn.gameObject.activeInHierarchy;
+                    anyButtonShown= anyButtonShown||btn.gameObject.activeInHierarchy;
                 }
             }
             // Background grows with the buttons: three visible gives 40 + 65*3 = 235 high.
             _bg.SetDimensions(200, 40 + 65*visible);
-            NGUITools.SetActive(_bg, b);
+            NGUITools.SetActive(_bg, anyButtonShown);
 
             // A single bounty or trial function is started by itself after one second, but only if
             // the dialog is still open.

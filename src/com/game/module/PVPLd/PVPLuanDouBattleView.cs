@@ -366,11 +366,11 @@ public class PVPLuanDouBattleView : BaseView<PVPLuanDouBattleView> ,BattleViewNo
             lab_roleNum = FindInChild<UILabel>("left/lab_roleNum");
             lab_kill = FindInChild<UILabel>("left/lab_kill");
         }
-        bool b = MapParser.Instance.IsGuildPreBattleMap;
-        labelGuildRank.SetActive(b);
-        labelGuildScore.SetActive(b);
+        bool isGuildPreBattle = MapParser.Instance.IsGuildPreBattleMap;
+        labelGuildRank.SetActive(isGuildPreBattle);
+        labelGuildScore.SetActive(isGuildPreBattle);
         // The taller background leaves room for the guild rank and score rows.
-        bg.height = b ? 122 : 92;
+        bg.height = isGuildPreBattle ? 122 : 92;
     }
 }
 }

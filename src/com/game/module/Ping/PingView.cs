@@ -95,10 +95,10 @@ namespace com.game.module.Ping
             string[] strs= value.Split(new string[]{"-"},System.StringSplitOptions.RemoveEmptyEntries);
             if (strs!=null&& strs.Length==2)
             {
-                int a= int.Parse(strs[0]);
-                int b = int.Parse(strs[1]);
+                int charge= int.Parse(strs[0]);
+                int capacity = int.Parse(strs[1]);
 
-                current =(float) a/b;
+                current =(float) charge/capacity;
             }
             SetCurrentBatteryUI();
         }
