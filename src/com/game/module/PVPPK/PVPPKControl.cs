@@ -356,21 +356,21 @@ namespace com.game.module.PVPPK
 			// The time field selects what happens: 5 enables control without marking the fight
 			// started, 4 disables control and clears the fight flag, and any other nonzero value
 			// starts a countdown from that number.
-			uint t = msg.time;
-			if (t != 0)
+			uint pkTime = msg.time;
+			if (pkTime != 0)
 			{
-				if (t == 5)
+				if (pkTime == 5)
 				{
 					PkStartCountdownControl.SetGameControl(true);
 				}
-				else if (t == 4)
+				else if (pkTime == 4)
 				{
 					PkStartCountdownControl.SetGameControl(false);
 					Singleton<PVPPKMode>.Instance.isStartFight = false;
 				}
 				else
 				{
-					PkStartCountdownControl.StartCountdown(t, null);//进入场景，开始倒数
+					PkStartCountdownControl.StartCountdown(pkTime, null);//进入场景，开始倒数
 					Singleton<PVPPKMode>.Instance.isStartFight = true;
 				}
 				

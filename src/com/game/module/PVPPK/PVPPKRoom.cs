@@ -157,9 +157,9 @@ namespace com.game.module.PVPPK
 
             // Whole seconds left, truncated; with PKStartTime 10.7 and Time.time 5.2 the label
             // shows 5.
-            int t = (int)(Singleton<PVPPKMode>.Instance.PKStartTime - Time.time);
+            int secondsLeft = (int)(Singleton<PVPPKMode>.Instance.PKStartTime - Time.time);
             // A PKStartTime of 0 means no countdown has been set.
-            if (t < 0 || Singleton<PVPPKMode>.Instance.PKStartTime == 0)
+            if (secondsLeft < 0 || Singleton<PVPPKMode>.Instance.PKStartTime == 0)
             {
                 NGUITools.SetActive(lab_ds, false);
                 return;
@@ -169,10 +169,10 @@ namespace com.game.module.PVPPK
             TweenScale tween = lab_ds.GetComponent<TweenScale>();
             tween.ResetToBeginning();
             tween.PlayForward();
-            lab_ds.text = t.ToString();
+            lab_ds.text = secondsLeft.ToString();
             // The method reschedules itself each second; at 0 it schedules one last tick that only
             // hides the label.
-            if (t > 0)
+            if (secondsLeft > 0)
             {
                 vp_Timer.In(1, PVPPKPlayCountDown);
             }

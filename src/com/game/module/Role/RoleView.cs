@@ -834,7 +834,7 @@ namespace Com.Game.Module.Role
             uint lastIndex = 0;
             int hasCount = 0;
             bool sp = false;
-            string b = string.Empty;
+            string separator = string.Empty;
 
             var level = Singleton<RebornMode>.Instance.getRebornAllLIst();
             // The lowest entry counts as the level every slot has reached only when all eight
@@ -852,8 +852,8 @@ namespace Com.Game.Module.Role
                     {
                         // Reached bonuses alternate a four-space gap with a line break, so they
                         // lay out two per line.
-                        b = sp ? "\n" : "    ";
-                        targetsText += string.Format("[279800]{0}[-]", VoUtils.RoleAttrFormat((Assets.Scripts.com.game.consts.PropertyConst)vo.att[0], (ulong)vo.att[1], false, true, false, "：")) + b;
+                        separator = sp ? "\n" : "    ";
+                        targetsText += string.Format("[279800]{0}[-]", VoUtils.RoleAttrFormat((Assets.Scripts.com.game.consts.PropertyConst)vo.att[0], (ulong)vo.att[1], false, true, false, "：")) + separator;
                         sp = !sp;
                     }
                 }
