@@ -160,12 +160,12 @@ namespace com.game.module.SkillViewNew
         /// </summary>
         void OnDelBtn(GameObject go)
         {
-            int t = vo.addQuantity;
+            int step = vo.addQuantity;
             if (vo.num <= vo.addQuantity)
             {
-                t = 1;
+                step = 1;
             }
-            vo.num -= t;
+            vo.num -= step;
             if (vo.num < 0)
             {
                 vo.num = 0;

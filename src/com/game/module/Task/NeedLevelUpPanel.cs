@@ -40,18 +40,18 @@ namespace com.game.module.Task
             grid = FindInChild<UIGrid>("main/grid");
             itemTemp = FindChild("main/grid/item");
             itemTemp.SetActive(false);
-            UILabel t = FindInChild<UILabel>("msg");
+            UILabel msgLabel = FindInChild<UILabel>("msg");
             // Values of 1000 or more switch to a fixed message; below that the number itself is
             // shown in red.
             if (needLv >= 1000)
             {
-                t.text = LanguageManager.GetWord("NeedLevelUpPanel_200") + ColorConst.GreenText(LanguageManager.GetWord("NeedLevelUpPanel_300")) + "：";
+                msgLabel.text = LanguageManager.GetWord("NeedLevelUpPanel_200") + ColorConst.GreenText(LanguageManager.GetWord("NeedLevelUpPanel_300")) + "：";
             }
             else
             {
                 // needLv must be set through ShowPanel before OpenView, because Init reads it
                 // here.
-                t.text = "[ff0000]" + needLv + LanguageManager.GetWord("NeedLevelUpPanel_100");
+                msgLabel.text = "[ff0000]" + needLv + LanguageManager.GetWord("NeedLevelUpPanel_100");
             }
             int[] gotoArr = StringUtils.GetArrayStringToInt(sysGuideProduct.guide_to);
 			// guide_to is read as pairs of (panel type, recommended stars); an odd trailing value

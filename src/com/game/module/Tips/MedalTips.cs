@@ -125,8 +125,8 @@ namespace com.game.module.Tips
             item.updateGoodsSprite();
 
             //设置名字
-            string s = GoodsConst.ConvertColorFormat(medalVO.color);
-            lab_name.text = string.Format(s,medalVO.name);
+            string nameFormat = GoodsConst.ConvertColorFormat(medalVO.color);
+            lab_name.text = string.Format(nameFormat,medalVO.name);
 
             
 			//设置标题
