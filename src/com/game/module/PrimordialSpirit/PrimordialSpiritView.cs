@@ -285,12 +285,12 @@ namespace com.game.module.PrimordialSpirit
                 // Every id from startId + 1 to startId + count must exist in the table, since
                 // spiritVo is used unchecked.
                 SysSpiritVo spiritVo = BaseDataMgr.instance.GetDataById<SysSpiritVo>((uint)(startId + i));
-                int[] temp = StringUtils.GetStringToInt(spiritVo.attr);
-                if (temp.Length > 0)
+                int[] attrPair = StringUtils.GetStringToInt(spiritVo.attr);
+                if (attrPair.Length > 0)
                 {
-                    PropertyConst property = (PropertyConst)temp[0];
+                    PropertyConst property = (PropertyConst)attrPair[0];
                     // attr must hold at least a property id and a value whenever it is non-empty.
-                    int value = temp[1];
+                    int value = attrPair[1];
                     additionProperties[property] = value;
 
                     labelProterty = pointObjs[i - 1].FindInChild<UILabel>("label");
@@ -346,14 +346,14 @@ namespace com.game.module.PrimordialSpirit
                         break;
                     }
 
-                    int[] temp = StringUtils.GetStringToInt(vo.attr);
-                    if (temp.Length > 0)
+                    int[] attrPair = StringUtils.GetStringToInt(vo.attr);
+                    if (attrPair.Length > 0)
                     {
 
-                        record[(PropertyConst)temp[0]] += temp[1];
+                        record[(PropertyConst)attrPair[0]] += attrPair[1];
                         // Ends holding the property of the last entry summed, the one just
                         // reached, so only that total gets the floating "+value" text.
-                        updateType = temp[0];
+                        updateType = attrPair[0];
                     }
                     else
                     {

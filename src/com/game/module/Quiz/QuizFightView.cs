@@ -318,13 +318,13 @@ namespace com.game.module.Quiz
                                 obj.transform.position = new Vector3(mapElemntVo.x, 0, mapElemntVo.z);
                                 obj.name = "MapItem";
                                 this.item20000 = obj;
-                                GameObject label = NGUITools.AddChild(obj);
+                                GameObject labelAnchor = NGUITools.AddChild(obj);
                                 // The label anchor sits 1.6 units above the marker so the
                                 // on-screen answer text follows it.
-                                label.transform.localPosition = new Vector3(0, 1.6f);
+                                labelAnchor.transform.localPosition = new Vector3(0, 1.6f);
 
                                 UIFollowTarget target = NGUITools.AddMissingComponent<UIFollowTarget>(labAnswer1.gameObject);
-                                target.target = label.transform;
+                                target.target = labelAnchor.transform;
                                 target.handler = UIFollowTargetCallBack;
                             }
                         });
@@ -340,11 +340,11 @@ namespace com.game.module.Quiz
                                 obj.name = "MapItem";
                                 this.item20001 = obj;
 
-                                GameObject label = NGUITools.AddChild(obj);
-                                label.transform.localPosition = new Vector3(0, 1.6f);
+                                GameObject labelAnchor = NGUITools.AddChild(obj);
+                                labelAnchor.transform.localPosition = new Vector3(0, 1.6f);
 
                                 UIFollowTarget target = NGUITools.AddMissingComponent<UIFollowTarget>(labAnswer2.gameObject);
-                                target.target = label.transform;
+                                target.target = labelAnchor.transform;
                                 target.handler = UIFollowTargetCallBack;
                             }
                         });
