@@ -638,24 +638,24 @@ namespace Com.Game.Module.Role
             // Cells are looked up by their numeric name; unnamed cells are skipped.
             for (int i = 0; i < uiGrid.transform.childCount; i++)
             {
-                GameObject o = NGUITools.FindChild(uiGrid.gameObject, i + string.Empty);
-                if (o == null)
+                GameObject cell = NGUITools.FindChild(uiGrid.gameObject, i + string.Empty);
+                if (cell == null)
                 {
                     continue;
                 }
-                var item = NGUITools.AddMissingComponent<ItemContainer>(o).initContainer();
+                var item = NGUITools.AddMissingComponent<ItemContainer>(cell).initContainer();
                 item.Clear();
                 if (i < itemList.Count)
                 {
-                    var temp = itemList[i];
-                    var goodsId = temp.goodsId;
-                    var id = temp.id;
+                    var goods = itemList[i];
+                    var goodsId = goods.goodsId;
+                    var id = goods.id;
                     item.setTipsActive(false);
                     item.setGoods(goodsId, id, true);
                     item.updateGoodsSprite();
                     item.onClick = (go) =>
                     {
-                        OnBagItemClick(temp);
+                        OnBagItemClick(goods);
                     };
                 }
                 else

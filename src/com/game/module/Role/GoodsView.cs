@@ -597,10 +597,10 @@ namespace Com.Game.Module.Role
 
             if (GuideCategory == type && GuideGoodsId > 0)
             {
-                var temp = Singleton<GoodsMode>.Instance.GetPGoodsByGoodsId(GuideGoodsId);
+                var guideGoods = Singleton<GoodsMode>.Instance.GetPGoodsByGoodsId(GuideGoodsId);
 
-                Debug.LogWarning("pos:" + temp.pos);
-                ChangePage((temp.pos - 1) / PageItemNum);
+                Debug.LogWarning("pos:" + guideGoods.pos);
+                ChangePage((guideGoods.pos - 1) / PageItemNum);
             }
             else
             {

@@ -131,8 +131,8 @@ namespace Com.Game.Module.Role {
             {
                 btnPower.transform.localPosition = btnMarks.transform.localPosition;
                 Vector3 movePos = new Vector3(40,0,0);
-                GameObject temp = FindChild("left");
-                temp.transform.localPosition += movePos;
+                GameObject leftPanel = FindChild("left");
+                leftPanel.transform.localPosition += movePos;
             }
 
             btnConstellation.onClick = (GameObject go) =>
