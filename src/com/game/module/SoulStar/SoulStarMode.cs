@@ -886,18 +886,18 @@ namespace com.game.module.SoulStar
                 var val = item.isPerc ? item.val / 100f + "%" : item.val.ToString();
                 if (result != string.Empty)
                     result += "\n";
-                string temp = ColorUtils.GetEquipColor(item.color, VoUtils.GetRoleAttr(item.type) + "：" + val);
+                string lineText = ColorUtils.GetEquipColor(item.color, VoUtils.GetRoleAttr(item.type) + "：" + val);
                 if(addIndex == i)
                 {
-                    temp = VoUtils.GetRoleAttr(item.type) + "：" + val;
+                    lineText = VoUtils.GetRoleAttr(item.type) + "：" + val;
                     // addIndex marks the line being typed out. Its uncoloured text is cut to
                     // showNum characters before colouring.
-                    if (showNum > temp.Length)
-                        showNum = temp.Length;
-                    temp = temp.Substring(0, showNum);
-                    temp = ColorUtils.GetEquipColor(item.color, temp);
+                    if (showNum > lineText.Length)
+                        showNum = lineText.Length;
+                    lineText = lineText.Substring(0, showNum);
+                    lineText = ColorUtils.GetEquipColor(item.color, lineText);
                 }
-                result += temp;
+                result += lineText;
             }
             // Every core shows 5 lines, and the unused ones are filled with a numbered
             // placeholder.

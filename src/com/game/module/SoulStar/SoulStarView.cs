@@ -914,8 +914,8 @@ namespace com.game.module.SoulStar
                     GameObject checkImg = NGUITools.FindChild(ctn.gameObject, "lock");
                     if (winType == WindowType.soulStarStren)
                     {
-						object temp = strenMaterials.Find(p => p.id == list[i].id);
-						selectFlag.SetActive(temp != null);
+						object selectedMaterial = strenMaterials.Find(p => p.id == list[i].id);
+						selectFlag.SetActive(selectedMaterial != null);
                         checkImg.SetActive(list[i].starSoul[0].isLocked);
                     }
                     else if (winType == WindowType.soulStarRefine
