@@ -153,13 +153,13 @@ namespace com.game.module.Ruin
 				m_RewardPageBarGrid = NGUITools.FindInChild<UIGrid>(barObj,null);
 				m_RewardPageBarGridItem = NGUITools.FindChild (m_RewardPageBarGrid.gameObject, "0");
 
-				int count1 = m_RewardGrid.gameObject.transform.childCount;
-				for (int i = 0; i<count1; i++)
+				int pageCount = m_RewardGrid.gameObject.transform.childCount;
+				for (int i = 0; i<pageCount; i++)
 				{
 					m_PageList.Add(m_RewardGrid.gameObject.transform.GetChild(i).gameObject);
 				}
-				int count2 = m_RewardPageBarGrid.gameObject.transform.childCount;
-				for (int i = 0; i<count2; i++)
+				int pageBarCount = m_RewardPageBarGrid.gameObject.transform.childCount;
+				for (int i = 0; i<pageBarCount; i++)
 				{
 					m_PageBarList.Add(m_RewardPageBarGrid.gameObject.transform.GetChild(i).gameObject);
 				}

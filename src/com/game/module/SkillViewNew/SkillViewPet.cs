@@ -50,11 +50,11 @@ namespace com.game.module.SkillViewNew
             // cannot be upgraded or reset.
             for (int j = 0; j < list.Count; j++)
             {
-                SysTrumpVo vo3 = list[j];
-                TrumpVo vo4 = Singleton<TrumpMode>.Instance.GetTrumpByTrumpId(vo3.id);
-                if ((vo4 == null) && (vo3.talent_skill != 0))
+                SysTrumpVo sysTrump = list[j];
+                TrumpVo trumpVo = Singleton<TrumpMode>.Instance.GetTrumpByTrumpId(sysTrump.id);
+                if ((trumpVo == null) && (sysTrump.talent_skill != 0))
                 {
-                    this.CreatePetSkillItem(vo4, vo3, index);
+                    this.CreatePetSkillItem(trumpVo, sysTrump, index);
                     index++;
                 }
             }

@@ -311,10 +311,10 @@ namespace Com.Game.Module.TeamCopy
             return false;
         }
 
-        public void UpdateCanInviteList(List<ulong> list1, List<ulong> list2)
+        public void UpdateCanInviteList(List<ulong> friendIds, List<ulong> guildMemberIds)
         {
-            friendList = list1;
-            guildMemberList = list2;
+            friendList = friendIds;
+            guildMemberList = guildMemberIds;
             DataUpdate(UPDATE_CAN_INVITE);
         }
 
