@@ -74,20 +74,20 @@ namespace Com.Game.Module.Soul
         private void loadEffect(GameObject parent, string effectId)
         {
             string url = UrlUtils.GetUIEffectUrl(effectId);
-            AssetManager.Instance.LoadAsset<GameObject>(url, (obj1) =>
+            AssetManager.Instance.LoadAsset<GameObject>(url, (effectPrefab) =>
             {
                 if (parent == null)
                 {
                     return;
                 }
-                if (obj1 != null)
+                if (effectPrefab != null)
                 {
                     if (data == null)
                     {
                         return;
                     }
 
-                    GameObject effect = GameObject.Instantiate(obj1) as GameObject;
+                    GameObject effect = GameObject.Instantiate(effectPrefab) as GameObject;
                     CommonEffectControler.DoGameObject(effect, url);
                     effect.SetActive(false);
                     effect.name = effectId;

@@ -526,18 +526,18 @@ namespace com.game.module.SoulStar
                 return -1;
             else if (starLvlA < starLvlB)
                 return 1;
-            SysItemVo vo1 = BaseDataMgr.instance.GetDataById<SysItemVo>(a.goodsId);
-            SysItemVo vo2 = BaseDataMgr.instance.GetDataById<SysItemVo>(b.goodsId);
+            SysItemVo itemVoA = BaseDataMgr.instance.GetDataById<SysItemVo>(a.goodsId);
+            SysItemVo itemVoB = BaseDataMgr.instance.GetDataById<SysItemVo>(b.goodsId);
             // SysItemVo.value is parsed as the core's star level. int.Parse throws if the table
             // text is not an integer.
-            starLvlA = int.Parse(vo1.value);
-            starLvlB = int.Parse(vo2.value);
+            starLvlA = int.Parse(itemVoA.value);
+            starLvlB = int.Parse(itemVoB.value);
             if (starLvlA > starLvlB)
                 return -1;
             else if (starLvlA < starLvlB)
                 return 1;
-            starLvlA = vo1.subtype;
-            starLvlB = vo2.subtype;
+            starLvlA = itemVoA.subtype;
+            starLvlB = itemVoB.subtype;
             if (starLvlA > starLvlB)
                 return -1;
             else if (starLvlA < starLvlB)
