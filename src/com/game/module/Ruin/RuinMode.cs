@@ -122,8 +122,7 @@ namespace com.game.module.Ruin
         //废墟怪物装备数据
         public SysRuinMonsterVo GetMonster(uint id)
         {
-            SysRuinMonsterVo temVo = BaseDataMgr.instance.GetDataById<SysRuinMonsterVo>(id);
-            return temVo;
+            return BaseDataMgr.instance.GetDataById<SysRuinMonsterVo>(id);
         }
     }
 }

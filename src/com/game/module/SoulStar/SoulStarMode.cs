@@ -153,8 +153,7 @@ namespace com.game.module.SoulStar
             // throw.
             SysStarCarveVo carvevo =  BaseDataMgr.instance.GetDataById<SysStarCarveVo>(good.starSoul[0].carveColor);
             int smeltLvl = good.starSoul[0].smeltLvl;
-            string name = carvevo?.quality_name+ ColorUtils.GetEquipColor(item.color, (string.Format(LanguageManager.GetWord("SoulStarTipsView_100"),  smeltLvl) + item.name));
-            return name;
+            return carvevo?.quality_name+ ColorUtils.GetEquipColor(item.color, (string.Format(LanguageManager.GetWord("SoulStarTipsView_100"),  smeltLvl) + item.name));
         }
 
         /// <summary>
@@ -355,8 +354,7 @@ namespace com.game.module.SoulStar
           
             // Page numbers are 1-based: index 0..11 gives page 1, index 12 gives page 2. Returns
             // -1 when the id is not found.
-            int page = (index + PER_PAGE) / PER_PAGE;
-            return page;
+            return (index + PER_PAGE) / PER_PAGE;
         }
 
         //根据Id获得某个星核在哪一页
@@ -367,8 +365,7 @@ namespace com.game.module.SoulStar
             int index = list.FindIndex(delegate(PGoods o) { return o.id == id; });
             if (index < 0)
                 return -1;
-            int page = (index + PER_PAGE) / PER_PAGE;
-            return page;
+            return (index + PER_PAGE) / PER_PAGE;
         }
 
         public void updateSoulList(List<PGoods> goods)

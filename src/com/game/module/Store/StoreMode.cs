@@ -206,8 +206,7 @@ namespace com.game.module.Store
             {
                 nextRefreshTime = nextRefreshTime.AddHours(3);
             }
-            uint time = TimeUtil.ConvertDateTimeInt(nextRefreshTime);
-            return time;
+            return TimeUtil.ConvertDateTimeInt(nextRefreshTime);
         }
 
         /// <summary>

@@ -52,8 +52,7 @@ namespace Com.Game.Module.Trump
         public uint getTrumpStoneExp()
         {
             // The item's value field is parsed as a number, so a non-numeric value throws here.
-            uint exp = uint.Parse(BaseDataMgr.instance.GetDataById<SysItemVo>(100065u).value);
-            return exp;
+            return uint.Parse(BaseDataMgr.instance.GetDataById<SysItemVo>(100065u).value);
         }
 
         public bool isMarkFree

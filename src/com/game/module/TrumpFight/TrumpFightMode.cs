@@ -85,8 +85,7 @@ namespace Com.Game.Module.TrumpFight
         public List<SysPetDuelRankVo> getRankDataBySection(uint section)
         {
             List<SysPetDuelRankVo> all = BaseDataMgr.instance.GetDataListByType<SysPetDuelRankVo>();
-            List<SysPetDuelRankVo> sections = all.FindAll(e => { return e.section == section; });
-            return sections;
+            return all.FindAll(e => { return e.section == section; });
 
         }
 
