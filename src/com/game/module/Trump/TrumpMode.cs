@@ -99,8 +99,8 @@ namespace Com.Game.Module.Trump
         {
             List<TrumpVo> list = new List<TrumpVo>();
 
-            int num = AllTrumps.Count;
-            for (int i = 0; i < num; i++)//灵宝个数
+            int trumpCount = AllTrumps.Count;
+            for (int i = 0; i < trumpCount; i++)//灵宝个数
             {
                 var pet = AllTrumps[i];
                 list.Add(pet);
@@ -115,8 +115,8 @@ namespace Com.Game.Module.Trump
         {
             List<TrumpVo> list = new List<TrumpVo>();
 
-            int num = AllTrumps.Count;
-            for (int i = 0; i < num; i++)//灵宝个数
+            int trumpCount = AllTrumps.Count;
+            for (int i = 0; i < trumpCount; i++)//灵宝个数
             {
                 var pet = AllTrumps[i];
                 if (!HaveTiangong)
@@ -354,8 +354,8 @@ namespace Com.Game.Module.Trump
         {
             List<TrumpVo> myTrump = new List<TrumpVo>();
 
-            int num = AllTrumps.Count;
-            for (int i = 0; i < num; i++)//灵宝个数
+            int trumpCount = AllTrumps.Count;
+            for (int i = 0; i < trumpCount; i++)//灵宝个数
             {
                 var pet = AllTrumps[i];
                 var trumpTable = BaseDataMgr.instance.GetDataById<SysTrumpVo>(AllTrumps[i].trumpId);

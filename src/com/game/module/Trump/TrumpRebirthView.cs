@@ -63,10 +63,10 @@ namespace Com.Game.Module.Trump
             };
             FindInChild<Button>("body/zhuansheng/btn_trans").onClick = delegate(GameObject obj)
             {
-                int num =Singleton<GoodsMode>.Instance.getGoodsCountInBag(100095);
+                int stoneCount =Singleton<GoodsMode>.Instance.getGoodsCountInBag(100095);
                 // When the stone count is short, the player is sent to where the item can be got
                 // instead of sending the request.
-                if (num >= currentTrumpVo.SysTrump.reborn_cost)
+                if (stoneCount >= currentTrumpVo.SysTrump.reborn_cost)
                 {
                     Singleton<TrumpControl>.Instance.SendRebirth(TrumpVo.long2int(currentTrumpVo.Id));
                 }

@@ -335,11 +335,11 @@ namespace com.game.module.Trump
                     {
                         continue;
                     }
-                    var flag = m_ScreenVolist[item.goodsId] as SysPetBookVo;
+                    var bookVo = m_ScreenVolist[item.goodsId] as SysPetBookVo;
                     // The maps are keyed by type and level, so repeated books collapse into one
                     // option each.
-                    m_screenInfoType[flag.type] = flag.type_desc;
-                    m_screenInfoLvl[flag.lvl] = flag.lvl_desc;
+                    m_screenInfoType[bookVo.type] = bookVo.type_desc;
+                    m_screenInfoLvl[bookVo.lvl] = bookVo.lvl_desc;
                 }
             }
 
