@@ -731,11 +731,11 @@ namespace Com.Game.Module.Trump {
 				scrollView.transform.GetChild(i).gameObject.SetActive(false);
 			}
 			
-			int num = 0;
+			int shownCount = 0;
 			int posX;
 			int posY;
-			byte t =(byte)type;
-			if (t == (byte)TrumpListViewNav.pet)
+			byte navType =(byte)type;
+			if (navType == (byte)TrumpListViewNav.pet)
 			{
 				tipsPet.SetActive(false);
 			}
@@ -768,10 +768,10 @@ namespace Com.Game.Module.Trump {
 						{
 							continue;
 						}
-						calcPos(num, petGirdMaxPerLine, out posX, out posY);
-						ShowTrumpIdList.Add(SetTrumpInfo(type, sysTrump, num, true, scrollView.transform, posX, posY
+						calcPos(shownCount, petGirdMaxPerLine, out posX, out posY);
+						ShowTrumpIdList.Add(SetTrumpInfo(type, sysTrump, shownCount, true, scrollView.transform, posX, posY
 						                                 , sysTrump.name));
-						num ++;
+						shownCount ++;
 					}
 					else
 					{
@@ -786,15 +786,15 @@ namespace Com.Game.Module.Trump {
 				{
 					continue;
 				}
-				calcPos(num, petGirdMaxPerLine, out posX, out posY);
-				ShowTrumpIdList.Add(SetTrumpInfo(type, trump.SysTrump, num, true, scrollView.transform, posX, posY
+				calcPos(shownCount, petGirdMaxPerLine, out posX, out posY);
+				ShowTrumpIdList.Add(SetTrumpInfo(type, trump.SysTrump, shownCount, true, scrollView.transform, posX, posY
 				                                 , trump.Name, true));
-				num ++;
+				shownCount ++;
 			}
 
 			// The owned count is rounded up to a full row: 3 owned with 2 per line gives 4. It is
 			// then bumped once per unsummonable entry shown after it.
-			int ow2 = Mathf.CeilToInt(num * 1f / (petGirdMaxPerLine * 1f)) * petGirdMaxPerLine;
+			int ow2 = Mathf.CeilToInt(shownCount * 1f / (petGirdMaxPerLine * 1f)) * petGirdMaxPerLine;
 			
 			if (type == TrumpListViewNav.allpet)
 			{
@@ -804,16 +804,16 @@ namespace Com.Game.Module.Trump {
 					{
 						continue;
 					}
-					calcPos(num, petGirdMaxPerLine, out posX, out posY);
-					ShowTrumpIdList.Add(SetTrumpInfo(type, sysTrump, num, false, scrollView.transform, posX, posY
+					calcPos(shownCount, petGirdMaxPerLine, out posX, out posY);
+					ShowTrumpIdList.Add(SetTrumpInfo(type, sysTrump, shownCount, false, scrollView.transform, posX, posY
 					                                 , sysTrump.name));
-					num ++;
+					shownCount ++;
 					ow2 ++;
 				}
 			}
 			
 			scrollView.ResetPosition();
-			NGUITools.SetActive(lab_noneText,num==0);
+			NGUITools.SetActive(lab_noneText,shownCount==0);
 
 			if (this.updateCallback != null && this.guideButton != null) {
 				this.updateCallback();

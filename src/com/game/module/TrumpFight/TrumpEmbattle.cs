@@ -198,12 +198,12 @@ namespace Com.Game.Module.TrumpFight
 	    }
 
 	    /// <summary>
-	    /// Cells are reused by index: all are hidden first, then the first num are refilled, so
+	    /// Cells are reused by index: all are hidden first, then the first shownCount are refilled, so
 	    /// leftovers from a longer list stay hidden.
 	    /// </summary>
 	    private void showTrumpList()
 	    {
-		    var num = 0;
+		    var shownCount = 0;
 
             for (var i = 0; i < scrollView.transform.childCount; i++)
             {
@@ -218,17 +218,17 @@ namespace Com.Game.Module.TrumpFight
                 int posX, posY;
 		        // Example with two per line, width 214, height 85: index 3 goes to x = 1*214 - 107
 		        // = 107, y = 1 * -85 = -85.
-		        calcPos(num, petGirdMaxPerLine, out posX, out posY);
+		        calcPos(shownCount, petGirdMaxPerLine, out posX, out posY);
 
-		        SetTrumpInfo(trumpVo.SysTrump, num, scrollView.transform, posX, posY,
+		        SetTrumpInfo(trumpVo.SysTrump, shownCount, scrollView.transform, posX, posY,
 		            trumpVo.Name
                     );
-		        num++;
+		        shownCount++;
             }
             // With no matching pets the grid is hidden and a tab-specific empty message is shown
             // instead.
-            none.SetActive(num == 0);
-            if (num == 0)
+            none.SetActive(shownCount == 0);
+            if (shownCount == 0)
             {
                 scrollView.gameObject.SetActive(false);
                 noneLabel.text = petShowType == PetShowType.ShenShou ? LanguageManager.GetWord("TrumpEmbattle_100") : LanguageManager.GetWord("TrumpEmbattle_200"); 
@@ -290,12 +290,12 @@ namespace Com.Game.Module.TrumpFight
             y = (pos / maxPerLine) * -cellHeght;
         }
 
-        uint SetTrumpInfo(SysTrumpVo sysTrump,int num,Transform paret,int posX,int posY,string name)
+        uint SetTrumpInfo(SysTrumpVo sysTrump,int cellIndex,Transform paret,int posX,int posY,string name)
         {
             GameObject curTrumpObj;
             // Index beyond the existing children means a new clone of the template; otherwise the
             // cell at that index is reused.
-            if (num >= paret.transform.childCount)
+            if (cellIndex >= paret.transform.childCount)
             {
                 curTrumpObj = GameObject.Instantiate(gridItemBase) as GameObject;
                 curTrumpObj.transform.parent = paret.transform;
@@ -303,7 +303,7 @@ namespace Com.Game.Module.TrumpFight
             }
             else
             {
-                curTrumpObj = paret.transform.GetChild(num).gameObject;
+                curTrumpObj = paret.transform.GetChild(cellIndex).gameObject;
             }
 
             var elseTag = NGUITools.FindInChild<UILabel>(curTrumpObj, "desc");
