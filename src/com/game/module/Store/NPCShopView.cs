@@ -199,8 +199,8 @@ namespace com.game.module.Store
         private void initView()
         {
             this.btn_refresh = base.FindInChild<Button>("duihuan/StoreView/mainView/temp/btn_refresh");
-            Button button1 = base.FindInChild<Button>("btn_close");
-            button1.onClick = new UIWidgetContainer.VoidDelegate(this.closeOnClick);
+            Button closeButton = base.FindInChild<Button>("btn_close");
+            closeButton.onClick = new UIWidgetContainer.VoidDelegate(this.closeOnClick);
             this.refreshLabel = base.FindInChild<UILabel>("duihuan/StoreView/mainView/temp/txt_refresh");
             this.moneyValueLabel = base.FindInChild<UILabel>("duihuan/StoreView/mainView/temp/moneyValue");
             this.commonGoodsListScrollView = base.FindInChild<UIScrollView>("duihuan/StoreView/mainView/right/goodsListContainer");
