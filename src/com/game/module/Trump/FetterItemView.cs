@@ -84,7 +84,7 @@ namespace com.game.module.Trump
 			currStep = 0;
 			fetterVo = fetterVO;
 			this.index = index;
-			SysTrumpVo obj = BaseDataMgr.instance.GetSysTrump(fetterVO.id);
+			SysTrumpVo ownerTrumpVo = BaseDataMgr.instance.GetSysTrump(fetterVO.id);
 			trumpSvo = BaseDataMgr.instance.GetSysTrump(fetterVO.fetter_trump[index]);
 
 			var trumpVo = Singleton<Com.Game.Module.Trump.TrumpMode>.Instance.GetTrumpByTrumpId(trumpSvo.id);
@@ -95,12 +95,12 @@ namespace com.game.module.Trump
 			uint maxEvolution = evolutions[evolutions.Length - 1];
 
 			var name = Com.Game.Module.Trump.TrumpLogic.GetPetName(trumpSvo.id);
-			var name1 = Com.Game.Module.Trump.TrumpLogic.GetPetName(obj.id);
+			var ownerName = Com.Game.Module.Trump.TrumpLogic.GetPetName(ownerTrumpVo.id);
 			PropertyConst typeEnum = (PropertyConst)(int)(fetterVO.fetter_add[index][0][0]);
 		
 			string desc = string.Format("[4e321e]{0}[-]",PlayerConst.getPropertyNameById(typeEnum));
 
-			lab_desc.text = string.Format("[8f602f]{0}[-]",string.Format(LanguageManager.GetWord("FetterItemView_100"),name,name1,desc,name,currEvolve,maxEvolution));
+			lab_desc.text = string.Format("[8f602f]{0}[-]",string.Format(LanguageManager.GetWord("FetterItemView_100"),name,ownerName,desc,name,currEvolve,maxEvolution));
 
 			// Keeps the last stage whose threshold is reached, so thresholds must be ascending.
 			// Example: thresholds {1,3,5} and level 4 give currStep 1. Below the first threshold

@@ -493,10 +493,10 @@ namespace Com.Game.Module.Trump
                     {
                         TrumpSkillTips.Instance.ShowLearnSkillTips(sysSkill);
                         m_SkillNewList.Remove((uint)sysSkill.id);
-                        GameObject effectGo1 = NGUITools.FindChild(skillGo, "effect");
-                        if (effectGo1 != null)
+                        GameObject newSkillEffect = NGUITools.FindChild(skillGo, "effect");
+                        if (newSkillEffect != null)
                         {
-                            UnityEngine.Object.Destroy(effectGo1);
+                            UnityEngine.Object.Destroy(newSkillEffect);
                         }
                     };
                     // Skills that are still in m_SkillNewList get a fresh effect holder. Any

@@ -1385,23 +1385,23 @@ namespace Com.Game.Module.Trump
             Dictionary<PropertyConst, long> dic = new Dictionary<PropertyConst, long>();
 
             List<byte> trumpData = trump.pTrump.guardList;
-            foreach (byte vo in trumpData)
+            foreach (byte guardId in trumpData)
             {
-                SysGuardVo instance = BaseDataMgr.instance.GetDataById<SysGuardVo>(vo);
-                int[][] instance2 = StringUtils.GetArrayStringToInt2(instance.attr);
-                foreach (int[] vo2 in instance2)
+                SysGuardVo guardVo = BaseDataMgr.instance.GetDataById<SysGuardVo>(guardId);
+                int[][] guardAttrs = StringUtils.GetArrayStringToInt2(guardVo.attr);
+                foreach (int[] attr in guardAttrs)
                 {
-                    PropertyConst attrKey = (PropertyConst)vo2[0];
-                    switch ((AttrAddType)vo2[1])
+                    PropertyConst attrKey = (PropertyConst)attr[0];
+                    switch ((AttrAddType)attr[1])
                     {
                         case AttrAddType.Fixed:
-                            DicAddValue(dic, attrKey, vo2[2]);
+                            DicAddValue(dic, attrKey, attr[2]);
                             break;
                         case AttrAddType.Percent:
-                            DicAddValue(percentAttrDic, attrKey, vo2[2]);
+                            DicAddValue(percentAttrDic, attrKey, attr[2]);
                             break;
                         case AttrAddType.RatioLv:
-                            DicAddValue(dic, attrKey, vo2[2] * trump.Level);
+                            DicAddValue(dic, attrKey, attr[2] * trump.Level);
                             break;
                     }
                 }

@@ -150,10 +150,10 @@ namespace Com.Game.Module.Trump
             }
             attrDes.text = att;
 
-            int count1 = Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(100293);
+            int itemCount = Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(100293);
             // The display is capped at no count; "/10" is the per-click cost, so 25 items shows
             // "25/10".
-            usedNum.text = count1 > 0 ? count1+"/10" : "0/10";
+            usedNum.text = itemCount > 0 ? itemCount+"/10" : "0/10";
 
         }
 
