@@ -45,10 +45,10 @@ namespace com.game.module.Party
             {
                 // The time left comes from realtimeSinceStartup, so it does not depend on
                 // timeScale; it never drops below zero.
-                float r = endTime - Time.realtimeSinceStartup;
-                if (r < 0)
+                float timeLeft = endTime - Time.realtimeSinceStartup;
+                if (timeLeft < 0)
                     return 0;
-                return r;
+                return timeLeft;
             }
         }
 

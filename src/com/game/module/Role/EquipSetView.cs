@@ -431,12 +431,12 @@ namespace Com.Game.Module.Role
             InitDefalutEquipItem();
             foreach (var item in curequips)
             {
-                var t = BaseDataMgr.instance.GetDataById<SysEquipVo>(item.goodsId);
-                if (t == null)
+                var equipVo = BaseDataMgr.instance.GetDataById<SysEquipVo>(item.goodsId);
+                if (equipVo == null)
                 {
                     continue;
                 }
-                var index = GoodsConst.EquipVoPos2Index(t.pos);
+                var index = GoodsConst.EquipVoPos2Index(equipVo.pos);
                 if (index >= equipList.Count)
                 {
                     continue;
@@ -451,7 +451,7 @@ namespace Com.Game.Module.Role
                 CurItem.onClick = onEquipClicked;
                 CurItem.setMaskColor(Color.white);
                 CurItem.setEquipEffect(Singleton<RoleMode>.Instance.GetEquipPos(item.pos));
-                CurItem.FindInChild<UISprite>(ItemContainer.IC_COLOR_BORDER).spriteName = com.game.Public.UICommon.UIUtils.getItemFrameNameByColor(t.color);
+                CurItem.FindInChild<UISprite>(ItemContainer.IC_COLOR_BORDER).spriteName = com.game.Public.UICommon.UIUtils.getItemFrameNameByColor(equipVo.color);
             }
         }
 

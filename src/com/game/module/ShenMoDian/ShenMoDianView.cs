@@ -366,11 +366,11 @@ namespace com.game.module.ShenMoDian
 			for (int i = 0; i < trumps.Count; i++)
 			{
 				PTrumpSetInfo info = trumps[i];
-				int n = LingBaoGroupMode.GetGroupIndex(info.group, info.set);
-				if (petList.Count > n)
+				int groupIndex = LingBaoGroupMode.GetGroupIndex(info.group, info.set);
+				if (petList.Count > groupIndex)
 				{
-					posList.Add(n);
-					SetPetInfo(petList[n], info);
+					posList.Add(groupIndex);
+					SetPetInfo(petList[groupIndex], info);
 				}
 			}
 
