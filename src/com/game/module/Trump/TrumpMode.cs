@@ -509,8 +509,8 @@ namespace Com.Game.Module.Trump
         /// </summary>
         internal bool IsLegendPet(TrumpVo item)
         {
-            var t = BaseDataMgr.instance.GetDataById<SysTrumpVo>(item.trumpId);
-            if (t.title >= (int)PetTitleConst.ChuanShuo)
+            var sysTrump = BaseDataMgr.instance.GetDataById<SysTrumpVo>(item.trumpId);
+            if (sysTrump.title >= (int)PetTitleConst.ChuanShuo)
                 return true;
             return false;
         }
@@ -528,8 +528,8 @@ namespace Com.Game.Module.Trump
 
             foreach (uint i in old)
             {
-                TrumpVo t = GetTrumpByTrumpId(i);
-                t.pTrump.isAssist = 0;
+                TrumpVo oldAssist = GetTrumpByTrumpId(i);
+                oldAssist.pTrump.isAssist = 0;
                 if (!list.Contains(i))
                 {
                     refreshList.Add(i);
@@ -538,8 +538,8 @@ namespace Com.Game.Module.Trump
 
             foreach (uint i in list)
             {
-                TrumpVo t = GetTrumpByTrumpId(i);
-                t.pTrump.isAssist = 1;
+                TrumpVo newAssist = GetTrumpByTrumpId(i);
+                newAssist.pTrump.isAssist = 1;
                 if (!old.Contains(i))
                 {
                     refreshList.Add(i);

@@ -131,9 +131,9 @@ namespace Com.Game.Module.Trump
         /// </summary>
         public void updateInfo(int magic)
         {
-            float t = magic / 10.0f;
-            toggleLabel.text = t + "/100";
-            slider.value = t / 100;
+            float magicPercent = magic / 10.0f;
+            toggleLabel.text = magicPercent + "/100";
+            slider.value = magicPercent / 100;
 
             var list = currentTrumpVo.propertyDic.ToList();
             string att = string.Empty;
@@ -142,9 +142,9 @@ namespace Com.Game.Module.Trump
                 if (item.Key == PropertyConst.hp)
                 {
                     att = att + setTextColor(LanguageManager.GetWord("TrumpMuHuaView_400"), item.Value.ToString()) + "\n";
-                    // The bonus is 10% of hp scaled by progress; for example hp 20000 at t 50
+                    // The bonus is 10% of hp scaled by progress; for example hp 20000 at magicPercent 50
                     // gives 20000 × 0.1 × 0.5 = 1000.
-                    int count = (int)(item.Value * 0.1f * t / 100f);
+                    int count = (int)(item.Value * 0.1f * magicPercent / 100f);
                     att = att + setTextColor(LanguageManager.GetWord("TrumpMuHuaView_500"), count.ToString()) + "\n";
                 }
             }

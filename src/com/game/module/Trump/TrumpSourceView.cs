@@ -190,11 +190,11 @@ namespace Com.Game.Module.Trump
 			// 960*720/1280 = 540.
 			float viewh = 960 * Screen.height / Screen.width;
 			//540-505
-			float s = (viewh - 35) / 540;
-			s = Mathf.Min(s, 1f);
-			gameObject.transform.localScale = new Vector3(s, s, s);
+			float scale = (viewh - 35) / 540;
+			scale = Mathf.Min(scale, 1f);
+			gameObject.transform.localScale = new Vector3(scale, scale, scale);
 			Vector3 v = gameObject.transform.localPosition;
-			if(s < 1)
+			if(scale < 1)
 			{
 				v.y = -(540 - viewh + 35) / 2f;
 			}

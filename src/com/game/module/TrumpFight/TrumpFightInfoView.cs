@@ -92,9 +92,9 @@ namespace Com.Game.Module.TrumpFight
             // them in list order.
             for (int i = 1; i <= 3; i++)
             {
-                GameObject t = FindChild("embatlePanel/" + i);
-                TrumpContainer c = t.AddMissingComponent<TrumpContainer>().initContainer(0.5f);
-                trumps.Add(c);
+                GameObject slot = FindChild("embatlePanel/" + i);
+                TrumpContainer container = slot.AddMissingComponent<TrumpContainer>().initContainer(0.5f);
+                trumps.Add(container);
             }
 
             btn_award = this.FindInChild<Button>("btn_award");

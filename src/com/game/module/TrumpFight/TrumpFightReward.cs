@@ -145,9 +145,9 @@ namespace Com.Game.Module.TrumpFight
                 // The icon index counts down from rank_id; for example, rank_id 1 gives
                 // "pet_lvl8".
                 ic.spriteName = "pet_lvl" + (9 - vo.rank_id);
-                UILabel l = NGUITools.FindInChild<UILabel>(item, "rank");
+                UILabel rankLabel = NGUITools.FindInChild<UILabel>(item, "rank");
                 // rank[0] picks one of two format strings, and rank[1] is inserted into it.
-                l.text = string.Format(vo.rank[0] == 1 ? LanguageManager.GetWord("TrumpFightReward_400") : LanguageManager.GetWord("TrumpFightReward_500"), vo.rank[1]);
+                rankLabel.text = string.Format(vo.rank[0] == 1 ? LanguageManager.GetWord("TrumpFightReward_400") : LanguageManager.GetWord("TrumpFightReward_500"), vo.rank[1]);
                 uint[][] rewards = vo.reward;
                 // There are at most four reward slots per row. Each reward entry is an {item id,
                 // count} pair, and slots with no entry are hidden.
