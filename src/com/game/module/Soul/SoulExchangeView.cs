@@ -66,11 +66,11 @@ namespace Com.Game.Module.Soul
             var toggle = FindChild("tab/Grid");
             for (int i = 0; i < toggle.transform.childCount; i++)
             {
-                var t         = toggle.transform.Find((i + 1).ToString()).GetComponent<UIToggle>();
-                t.onStateChange = onTogChange;
+                var tab         = toggle.transform.Find((i + 1).ToString()).GetComponent<UIToggle>();
+                tab.onStateChange = onTogChange;
                 // Only the first tab starts active, so the first onTogChange(true) fills the list
                 // before any page button can be used.
-                t.startsActive     = i == 0;
+                tab.startsActive     = i == 0;
 
             }
             listSource = (BaseDataMgr.instance.GetDataListByType<SysSoulExchange>());

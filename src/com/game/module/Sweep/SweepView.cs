@@ -453,10 +453,10 @@ namespace com.game.module.Sweep
 
             for (int i = 0; i < column; i++)
             {
-                Transform e = tc.GetChild(i);
-                if (!e.gameObject.activeSelf)
+                Transform cell = tc.GetChild(i);
+                if (!cell.gameObject.activeSelf)
                 {
-                    instance = NGUITools.FindInChild<UILabel>(e.gameObject);
+                    instance = NGUITools.FindInChild<UILabel>(cell.gameObject);
                     break;
                 }
             }
