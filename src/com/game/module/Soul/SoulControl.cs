@@ -48,116 +48,116 @@ namespace Com.Game.Module.Soul
 
         private void Fun_81_1(INetData data)
         {
-            SoulInfoMsg_81_1 _1 = new SoulInfoMsg_81_1();
-            _1.read(data.GetMemoryStream());
-            Singleton<SoulMode>.Instance.UpdateSoulList(_1);
+            SoulInfoMsg_81_1 msg = new SoulInfoMsg_81_1();
+            msg.read(data.GetMemoryStream());
+            Singleton<SoulMode>.Instance.UpdateSoulList(msg);
         }
 
         private void Fun_81_10(INetData data)
         {
-            SoulMonsterMsg_81_10 _1 = new SoulMonsterMsg_81_10();
-            _1.read(data.GetMemoryStream());
-            Singleton<SoulMode>.Instance.UpdateSoulMonsterId(_1.id);
+            SoulMonsterMsg_81_10 msg = new SoulMonsterMsg_81_10();
+            msg.read(data.GetMemoryStream());
+            Singleton<SoulMode>.Instance.UpdateSoulMonsterId(msg.id);
         }
 
         private void Fun_81_11(INetData data)
         {
-            SoulOneKeyHuntMsg_81_11 _1 = new SoulOneKeyHuntMsg_81_11();
-            _1.read(data.GetMemoryStream());
+            SoulOneKeyHuntMsg_81_11 msg = new SoulOneKeyHuntMsg_81_11();
+            msg.read(data.GetMemoryStream());
             // Closes the waiting view whether the result is success or failure.
             Singleton<WaitingView>.Instance.CloseView();
-            if (_1.code != 0)
+            if (msg.code != 0)
             {
-                ErrorCodeManager.ShowError(_1.code);
+                ErrorCodeManager.ShowError(msg.code);
             }
             else
             {
-                SysSoul dataById = BaseDataMgr.instance.GetDataById<SysSoul>(_1.soulId);
+                SysSoul dataById = BaseDataMgr.instance.GetDataById<SysSoul>(msg.soulId);
                 // Shows the absorbed soul and its experience only when some experience was gained.
-                if ((dataById != null) && (_1.eatExp > 0))
+                if ((dataById != null) && (msg.eatExp > 0))
                 {
-                    MessageManager.Show(string.Format(LanguageManager.GetWord("SoulControl_200"), dataById.name, _1.eatExp), MessageManager.ShowType.NORMAL);
+                    MessageManager.Show(string.Format(LanguageManager.GetWord("SoulControl_200"), dataById.name, msg.eatExp), MessageManager.ShowType.NORMAL);
                 }
             }
         }
 
         private void Fun_81_12(INetData data)
         {
-            SoulCatchMsg_81_12 _1 = new SoulCatchMsg_81_12();
-            _1.read(data.GetMemoryStream());
+            SoulCatchMsg_81_12 msg = new SoulCatchMsg_81_12();
+            msg.read(data.GetMemoryStream());
             Singleton<WaitingView>.Instance.CloseView();
-            if (_1.code != 0)
+            if (msg.code != 0)
             {
-                ErrorCodeManager.ShowError(_1.code);
+                ErrorCodeManager.ShowError(msg.code);
             }
         }
 
         private void Fun_81_13(INetData data)
         {
-            SoulCatchTimesMsg_81_13 _1 = new SoulCatchTimesMsg_81_13();
-            _1.read(data.GetMemoryStream());
-            Singleton<SoulMode>.Instance.UpdateCatchTimes(_1);
+            SoulCatchTimesMsg_81_13 msg = new SoulCatchTimesMsg_81_13();
+            msg.read(data.GetMemoryStream());
+            Singleton<SoulMode>.Instance.UpdateCatchTimes(msg);
         }
 
         private void Fun_81_2(INetData data)
         {
-            SoulDeleteMsg_81_2 _1 = new SoulDeleteMsg_81_2();
-            _1.read(data.GetMemoryStream());
-            Singleton<SoulMode>.Instance.RemoveSoul(_1);
+            SoulDeleteMsg_81_2 msg = new SoulDeleteMsg_81_2();
+            msg.read(data.GetMemoryStream());
+            Singleton<SoulMode>.Instance.RemoveSoul(msg);
         }
 
         private void Fun_81_3(INetData data)
         {
-            SoulMoveMsg_81_3 _1 = new SoulMoveMsg_81_3();
-            _1.read(data.GetMemoryStream());
-            if (_1.code != 0)
+            SoulMoveMsg_81_3 msg = new SoulMoveMsg_81_3();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
             {
                 // On failure the source repository is redrawn so the item dropped there returns to
                 // its previous state.
                 Singleton<SoulMode>.Instance.DataUpdateWithParam(Singleton<SoulMode>.Instance.UPDATE_1, (SoulRepos) this.fromRepos);
-                ErrorCodeManager.ShowError(_1.code);
+                ErrorCodeManager.ShowError(msg.code);
             }
         }
 
         private void Fun_81_4(INetData data)
         {
-            SoulEateMsg_81_4 _1 = new SoulEateMsg_81_4();
-            _1.read(data.GetMemoryStream());
-            if (_1.code != 0)
+            SoulEateMsg_81_4 msg = new SoulEateMsg_81_4();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
             {
                 Singleton<SoulMode>.Instance.DataUpdateWithParam(Singleton<SoulMode>.Instance.UPDATE_1, (SoulRepos) this.fromRepos1);
-                ErrorCodeManager.ShowError(_1.code);
+                ErrorCodeManager.ShowError(msg.code);
             }
         }
 
         private void Fun_81_5(INetData data)
         {
-            SoulOneKeyEateMsg_81_5 _1 = new SoulOneKeyEateMsg_81_5();
-            _1.read(data.GetMemoryStream());
-            if (_1.code != 0)
+            SoulOneKeyEateMsg_81_5 msg = new SoulOneKeyEateMsg_81_5();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
             {
-                ErrorCodeManager.ShowError(_1.code);
+                ErrorCodeManager.ShowError(msg.code);
             }
         }
 
         private void Fun_81_6(INetData data)
         {
-            SoulHuntMsg_81_6 _1 = new SoulHuntMsg_81_6();
-            _1.read(data.GetMemoryStream());
+            SoulHuntMsg_81_6 msg = new SoulHuntMsg_81_6();
+            msg.read(data.GetMemoryStream());
             Singleton<WaitingView>.Instance.CloseView();
-            if (_1.code != 0)
+            if (msg.code != 0)
             {
-                ErrorCodeManager.ShowError(_1.code);
+                ErrorCodeManager.ShowError(msg.code);
             }
         }
 
         private void Fun_81_7(INetData data)
         {
-            SoulExchangeMsg_81_7 _1 = new SoulExchangeMsg_81_7();
-            _1.read(data.GetMemoryStream());
-            if (_1.code != 0)
+            SoulExchangeMsg_81_7 msg = new SoulExchangeMsg_81_7();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
             {
-                ErrorCodeManager.ShowError(_1.code);
+                ErrorCodeManager.ShowError(msg.code);
             }
             else
             {
@@ -167,16 +167,16 @@ namespace Com.Game.Module.Soul
 
         private void Fun_81_8(INetData data)
         {
-            SoulCrystalInfoMsg_81_8 _1 = new SoulCrystalInfoMsg_81_8();
-            _1.read(data.GetMemoryStream());
-            Singleton<SoulMode>.Instance.UpdateSoulCrystal(_1.num);
+            SoulCrystalInfoMsg_81_8 msg = new SoulCrystalInfoMsg_81_8();
+            msg.read(data.GetMemoryStream());
+            Singleton<SoulMode>.Instance.UpdateSoulCrystal(msg.num);
         }
 
         private void Fun_81_9(INetData data)
         {
-            SoulChipInfoMsg_81_9 _1 = new SoulChipInfoMsg_81_9();
-            _1.read(data.GetMemoryStream());
-            Singleton<SoulMode>.Instance.UpdateSoulChip(_1.num);
+            SoulChipInfoMsg_81_9 msg = new SoulChipInfoMsg_81_9();
+            msg.read(data.GetMemoryStream());
+            Singleton<SoulMode>.Instance.UpdateSoulChip(msg.num);
         }
 
         public void request1(byte repos)
