@@ -62,12 +62,12 @@ namespace com.game.module.PVPLd
 
             for (int i = 0; i < roleNum; i++)
             {
-                PlayerVo vo = new PlayerVo();
-                PlayerVo vo2 = new PlayerVo();
+                PlayerVo baseAttrVo = new PlayerVo();
+                PlayerVo botVo = new PlayerVo();
 
                 // Gives every bot its own camp, offset past 10, so bots also fight each other.
-                vo.fightCamp = vo2.fightCamp = (byte)(Singleton<PVPLuanDouMode>.Instance.battleInfo.roleNum + i + 10);
-                vo.isMachine = vo2.isMachine = true;
+                baseAttrVo.fightCamp = botVo.fightCamp = (byte)(Singleton<PVPLuanDouMode>.Instance.battleInfo.roleNum + i + 10);
+                baseAttrVo.isMachine = botVo.isMachine = true;
 
                 byte job = 0;
                 // The first three bots cover each job once; any further bots get a random job.
@@ -75,30 +75,30 @@ namespace com.game.module.PVPLd
                     job = (byte)jobArr[i];
                 else
                     job = (byte)jobArr[Random.Range(0, jobArr.Length)];
-                vo.job = vo2.job = job;
-                vo.Id = vo2.Id = ++RobotID;
+                baseAttrVo.job = botVo.job = job;
+                baseAttrVo.Id = botVo.Id = ++RobotID;
 
-                SysRoleBaseInfoVo roleVo = BaseDataMgr.instance.GetSysRoleBaseInfo(vo2.job);
+                SysRoleBaseInfoVo roleVo = BaseDataMgr.instance.GetSysRoleBaseInfo(botVo.job);
 
-                vo.ModelID = vo2.ModelID = roleVo.Model;
-                vo.ClothUrl = vo2.ClothUrl = "Model/Role/" + roleVo.Model + "/Model/" + roleVo.Model + ".assetbundle";
-                vo.WeaponId = vo2.WeaponId = (uint)roleVo.weapon;
-                vo.Level = vo2.Level = MeVo.instance.Level;
+                baseAttrVo.ModelID = botVo.ModelID = roleVo.Model;
+                baseAttrVo.ClothUrl = botVo.ClothUrl = "Model/Role/" + roleVo.Model + "/Model/" + roleVo.Model + ".assetbundle";
+                baseAttrVo.WeaponId = botVo.WeaponId = (uint)roleVo.weapon;
+                baseAttrVo.Level = botVo.Level = MeVo.instance.Level;
 
                 // Bot stats are the player's stats divided by a random factor between about 3.3
                 // and 10.
                 float ratio = Random.Range(0.1f, RobotAttrRatio);
-                vo2.setAttrWithDiv(MeVo.instance, 1 / ratio);
-                vo.setAttrWithDiv(MeVo.instance, 1 / ratio);
+                botVo.setAttrWithDiv(MeVo.instance, 1 / ratio);
+                baseAttrVo.setAttrWithDiv(MeVo.instance, 1 / ratio);
 
-                vo2.resetHpMp();
-                vo.resetHpMp();
+                botVo.resetHpMp();
+                baseAttrVo.resetHpMp();
 
-                vo.mapId = vo2.mapId = MapParser.Instance.MapId;
-                vo.X = vo2.X = MeVo.instance.X;
-                vo.Y = vo2.Y = MeVo.instance.Y;
+                baseAttrVo.mapId = botVo.mapId = MapParser.Instance.MapId;
+                baseAttrVo.X = botVo.X = MeVo.instance.X;
+                baseAttrVo.Y = botVo.Y = MeVo.instance.Y;
 
-                string[] ids = StringUtils.GetValueListFromString(vo.SysRoleBaseInfo.SkillList, ',');
+                string[] ids = StringUtils.GetValueListFromString(baseAttrVo.SysRoleBaseInfo.SkillList, ',');
                 List<uint> skillIds = new List<uint>();
                 for (int k = 0; k < ids.Length; k++)
                 {
@@ -106,11 +106,11 @@ namespace com.game.module.PVPLd
                     if (k >= (int)SkillSlotType.Skill_Slot_Nor_Atk1)
                         skillIds.Add(uint.Parse(ids[k]));
                 }
-                vo.SetSkillList(skillIds);
-                vo2.SetSkillList(skillIds);
+                baseAttrVo.SetSkillList(skillIds);
+                botVo.SetSkillList(skillIds);
 
-                playerVoMap.Add(vo2, vo);
-                PlayerMgr.instance.addPlayer(vo2);
+                playerVoMap.Add(botVo, baseAttrVo);
+                PlayerMgr.instance.addPlayer(botVo);
             }
 
             Singleton<PVPLuanDouMode>.Instance.DataUpdate(PVPLuanDouMode.UPDATE_BATTLE_INFO);
