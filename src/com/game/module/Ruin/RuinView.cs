@@ -588,40 +588,40 @@ namespace com.game.module.Ruin
 				UpdateRuinInfo(param as RuinInfoMsg_109_1);
 				break;
 			case (int)RuinMode.DATAUPDATA.RuinError:
-				RuinClickMsg_109_2 msg2 = param as RuinClickMsg_109_2;
-				SysRuinItemVo goodsvo1 = Singleton<RuinMode>.Instance.GetGoods(msg2.useGoods);
-				SysRuinItemVo goodsvo2 = Singleton<RuinMode>.Instance.GetGoods(msg2.getGoods);
-				if(goodsvo1 != null)
+				RuinClickMsg_109_2 clickMsg = param as RuinClickMsg_109_2;
+				SysRuinItemVo usedGoodsVo = Singleton<RuinMode>.Instance.GetGoods(clickMsg.useGoods);
+				SysRuinItemVo gotGoodsVo = Singleton<RuinMode>.Instance.GetGoods(clickMsg.getGoods);
+				if(usedGoodsVo != null)
 				{
 					// Using item 20012 gives specific messages for result ids 20001 and 20003.
-					// goodsvo2 is dereferenced here without a null check.
-					if(goodsvo1.type==2 && goodsvo1.id == 20012)
+					// gotGoodsVo is dereferenced here without a null check.
+					if(usedGoodsVo.type==2 && usedGoodsVo.id == 20012)
 					{
-						if(goodsvo2.id == 20001)
+						if(gotGoodsVo.id == 20001)
 						{
 							MessageManager.Show(LanguageManager.GetWord("RuinView_400"));
 						}
-						else if(goodsvo2.id == 20003)
+						else if(gotGoodsVo.id == 20003)
 						{
 							MessageManager.Show(LanguageManager.GetWord("RuinView_500"));
 						}
 						else
 						{
-							MessageManager.Show(string.Format(LanguageManager.GetWord("RuinView_600"),goodsvo2.name));
+							MessageManager.Show(string.Format(LanguageManager.GetWord("RuinView_600"),gotGoodsVo.name));
 						}
 					}
-					else if(goodsvo2 != null)
+					else if(gotGoodsVo != null)
 					{
-						MessageManager.Show(string.Format(goodsvo1.pop_prompt,goodsvo2.name));
+						MessageManager.Show(string.Format(usedGoodsVo.pop_prompt,gotGoodsVo.name));
 					}
 					else
 					{
-						MessageManager.Show(goodsvo1.pop_prompt);
+						MessageManager.Show(usedGoodsVo.pop_prompt);
 					}
 				}
-				else if(goodsvo2 != null)
+				else if(gotGoodsVo != null)
 				{
-					MessageManager.Show(goodsvo2.pop_prompt);
+					MessageManager.Show(gotGoodsVo.pop_prompt);
 				}
 				break;
 			case (int)RuinMode.DATAUPDATA.RuinGrid:
