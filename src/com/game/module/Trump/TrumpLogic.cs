@@ -1183,14 +1183,14 @@ namespace Com.Game.Module.Trump
             int level = trumpData.level;
 
             //等级计算基础属性
-            int[] instance = StringUtils.GetStringToInt(trumpVO.hp);
-            dic.Add(PropertyConst.hp, instance[0] + (instance[1] * (level - 1)));
+            int[] baseAndStep = StringUtils.GetStringToInt(trumpVO.hp);
+            dic.Add(PropertyConst.hp, baseAndStep[0] + (baseAndStep[1] * (level - 1)));
 
-            instance = StringUtils.GetStringToInt(trumpVO.hurt_p);
-            dic.Add(PropertyConst.hurt_p, instance[0] + (instance[1] * (level - 1)));
+            baseAndStep = StringUtils.GetStringToInt(trumpVO.hurt_p);
+            dic.Add(PropertyConst.hurt_p, baseAndStep[0] + (baseAndStep[1] * (level - 1)));
 
-            instance = StringUtils.GetStringToInt(trumpVO.hurt_m);
-            dic.Add(PropertyConst.hurt_m, instance[0] + (instance[1] * (level - 1)));
+            baseAndStep = StringUtils.GetStringToInt(trumpVO.hurt_m);
+            dic.Add(PropertyConst.hurt_m, baseAndStep[0] + (baseAndStep[1] * (level - 1)));
 
             //品阶
             int count = 0;
@@ -1236,8 +1236,8 @@ namespace Com.Game.Module.Trump
             foreach (PTrumpMark vo in trumpData.mark)
             {
                 SysTrumpMarkVo svo = BaseDataMgr.instance.GetDataById<SysTrumpMarkVo>(vo.markId);
-                int[] instance = StringUtils.GetStringToInt(svo.value);
-                dic.Add((PropertyConst)svo.attr, instance[0] + (instance[1] * (vo.lvl - 1)));
+                int[] baseAndStep = StringUtils.GetStringToInt(svo.value);
+                dic.Add((PropertyConst)svo.attr, baseAndStep[0] + (baseAndStep[1] * (vo.lvl - 1)));
             }
 
             return dic;
