@@ -356,21 +356,21 @@ namespace com.game.module.PVPPK
 			// The time field selects what happens: 5 enables control without marking the fight
 			// started, 4 disables control and clears the fight flag, and any other nonzero value
 			// starts a countdown from that number.
-			uint t = msg.time;
-			if (t != 0)
+			uint pkTime = msg.time;
+			if (pkTime != 0)
 			{
-				if (t == 5)
+				if (pkTime == 5)
 				{
 					PkStartCountdownControl.SetGameControl(true);
 				}
-				else if (t == 4)
+				else if (pkTime == 4)
 				{
 					PkStartCountdownControl.SetGameControl(false);
 					Singleton<PVPPKMode>.Instance.isStartFight = false;
 				}
 				else
 				{
-					PkStartCountdownControl.StartCountdown(t, null);//进入场景，开始倒数
+					PkStartCountdownControl.StartCountdown(pkTime, null);//进入场景，开始倒数
 					Singleton<PVPPKMode>.Instance.isStartFight = true;
 				}
 				
@@ -419,8 +419,8 @@ namespace com.game.module.PVPPK
 			msg.read(data.GetMemoryStream());
 			// The format string receives the fight point, a link tag and the room ID as its
 			// {0}..{2} arguments. The invite goes into chat under the inviter's identity.
-			var str = string.Format(LanguageManager.GetWord("PVPPKControl_1000") + "[279800]" + LanguageManager.GetWord("PVPPKControl_1100"), msg.fightPoint, "pk_invite", msg.roomId);
-			Singleton<ChatMode>.Instance.AddMsg(msg.roleId,msg.name,msg.sex,msg.job,msg.lvl,msg.vip,str,msg.chatType);
+			var inviteText = string.Format(LanguageManager.GetWord("PVPPKControl_1000") + "[279800]" + LanguageManager.GetWord("PVPPKControl_1100"), msg.fightPoint, "pk_invite", msg.roomId);
+			Singleton<ChatMode>.Instance.AddMsg(msg.roleId,msg.name,msg.sex,msg.job,msg.lvl,msg.vip,inviteText,msg.chatType);
 			// Every client receives the broadcast; only the inviter's own copy shows the
 			// confirmation and starts the cooldown.
 			if (MeVo.instance.Id == msg.roleId)

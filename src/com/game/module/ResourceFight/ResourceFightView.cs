@@ -222,8 +222,8 @@ namespace com.game.module.ResourceFight
                 SysMapVo mapVo=BaseDataMgr.instance.GetMapVo(mapId);
                 mapNames += mapVo.name+" ";
             }
-            string str = trapVo.name + LanguageManager.GetWord("ResourceFightView_200") + mapNames + LanguageManager.GetWord("ResourceFightView_300");
-            Singleton<TipsManager>.Instance.registTextTips(wc,str, Com.Game.Module.Tips.PopupRule.A_AutoRule);
+            string tipText = trapVo.name + LanguageManager.GetWord("ResourceFightView_200") + mapNames + LanguageManager.GetWord("ResourceFightView_300");
+            Singleton<TipsManager>.Instance.registTextTips(wc,tipText, Com.Game.Module.Tips.PopupRule.A_AutoRule);
         }
 
         private void onShowTips(GameObject go, bool state)
@@ -330,12 +330,12 @@ namespace com.game.module.ResourceFight
                 trap.Mapping = "Model/Monster/" + trap.SysTrapVo.res + "/FBX/Materials/" + trap.SysTrapVo.print + ".assetbundle";
                 trap.ModelLoadCallBack = trapLoadCallBack;
                 TrapDisplay display = new TrapDisplay();
-                GameObject gameObject = NGUITools.AddChild(models[i].gameObject);
+                GameObject modelHolder = NGUITools.AddChild(models[i].gameObject);
                 // The offset and scale of 80 fit the monster model inside the UI slot.
-                gameObject.transform.localPosition = new Vector3(0, -50, 0);
-                gameObject.transform.localScale=new Vector3(80,80,80);
-                gameObject.name = "obj";
-                display.GoBase.transform.parent = gameObject.transform;
+                modelHolder.transform.localPosition = new Vector3(0, -50, 0);
+                modelHolder.transform.localScale=new Vector3(80,80,80);
+                modelHolder.name = "obj";
+                display.GoBase.transform.parent = modelHolder.transform;
                 display.SetVo(trap);
                 listTrap.Add(display);
 

@@ -50,11 +50,11 @@ namespace com.game.module.SkillViewNew
             // cannot be upgraded or reset.
             for (int j = 0; j < list.Count; j++)
             {
-                SysTrumpVo vo3 = list[j];
-                TrumpVo vo4 = Singleton<TrumpMode>.Instance.GetTrumpByTrumpId(vo3.id);
-                if ((vo4 == null) && (vo3.talent_skill != 0))
+                SysTrumpVo sysTrump = list[j];
+                TrumpVo trumpVo = Singleton<TrumpMode>.Instance.GetTrumpByTrumpId(sysTrump.id);
+                if ((trumpVo == null) && (sysTrump.talent_skill != 0))
                 {
-                    this.CreatePetSkillItem(vo4, vo3, index);
+                    this.CreatePetSkillItem(trumpVo, sysTrump, index);
                     index++;
                 }
             }
@@ -106,12 +106,12 @@ namespace com.game.module.SkillViewNew
             this.spr_icon.spriteName = "900005";
             // Cost reads "owned/needed", e.g. "3/5", and turns red when owned points are below the
             // need.
-            string text = Singleton<SkillMode>.Instance.GetPetSkillPoint() + "/" + vo.point;
+            string costText = Singleton<SkillMode>.Instance.GetPetSkillPoint() + "/" + vo.point;
             if (Singleton<SkillMode>.Instance.GetPetSkillPoint() < vo.point)
             {
-                text = ColorConst.RedText(text);
+                costText = ColorConst.RedText(costText);
             }
-            this.lab_cost.text = text;
+            this.lab_cost.text = costText;
             NGUITools.SetActive(this.lab_needLvl, false);
             this.btnStateUpdate();
             this.btnGrid.Reposition();

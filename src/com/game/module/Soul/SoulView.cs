@@ -145,11 +145,11 @@ namespace Com.Game.Module.Soul
 
             for (int i = 0; i < autoEatTypes.Length; i++)
             {
-                GameObject obj = NGUITools.AddChild(eattypeGrid.gameObject, cell);
-                obj.SetActive(true);
-                obj.name = i.ToString();
-                NGUITools.FindInChild<UILabel>(obj, "Label").text = autoEatTypes[i];
-                obj.GetComponent<UIWidgetContainer>().onClick = selectEatType;
+                GameObject optionCell = NGUITools.AddChild(eattypeGrid.gameObject, cell);
+                optionCell.SetActive(true);
+                optionCell.name = i.ToString();
+                NGUITools.FindInChild<UILabel>(optionCell, "Label").text = autoEatTypes[i];
+                optionCell.GetComponent<UIWidgetContainer>().onClick = selectEatType;
             }
             eattypeGrid.Reposition();
             labEattype.text = autoEatTypes[0];
@@ -463,10 +463,10 @@ namespace Com.Game.Module.Soul
                     comp.Init(cell.gameObject, Singleton<SoulMode>.Instance.DicAllSoul[masterType].Find((PSoul p) => { return p.pos == i + 1; }), masterType);
                 }
             }
-            UIGrid obj = parent.GetComponent<UIGrid>();
-            if (obj != null)
+            UIGrid parentGrid = parent.GetComponent<UIGrid>();
+            if (parentGrid != null)
             {
-                obj.Reposition();
+                parentGrid.Reposition();
             }
         }
 
@@ -615,9 +615,9 @@ namespace Com.Game.Module.Soul
                 MessageManager.Show(LanguageManager.GetWord("SoulView_800"));
                 return;
             }
-            string text = string.Format(LanguageManager.GetWord("SoulView_900"), ColorUtils.GetEquipColor((int)bestData.color, bestData.name + "Lv." + best.lvl),colorName,totalAddExp);
+            string confirmText = string.Format(LanguageManager.GetWord("SoulView_900"), ColorUtils.GetEquipColor((int)bestData.color, bestData.name + "Lv." + best.lvl),colorName,totalAddExp);
             ConfirmView2.defultCkbValue = false;
-            ConfirmMgr.Instance.ShowOkCancelAlert2(text, "SoulOneKeyEat" , delegate()
+            ConfirmMgr.Instance.ShowOkCancelAlert2(confirmText, "SoulOneKeyEat" , delegate()
             {
                 Singleton<SoulControl>.Instance.request5(best.id, GetAutoeatType());
             });
@@ -629,7 +629,7 @@ namespace Com.Game.Module.Soul
         /// </summary>
         void getAutoEatColor(out int color, out string colorName)
         {
-            int type = (int)GetAutoeatType();
+            int type = GetAutoeatType();
             color = 4;
             colorName = LanguageManager.GetWord("SoulView_1400");
             switch (type)

@@ -153,8 +153,7 @@ namespace com.game.module.SoulStar
             // throw.
             SysStarCarveVo carvevo =  BaseDataMgr.instance.GetDataById<SysStarCarveVo>(good.starSoul[0].carveColor);
             int smeltLvl = good.starSoul[0].smeltLvl;
-            string name = carvevo?.quality_name+ ColorUtils.GetEquipColor(item.color, (string.Format(LanguageManager.GetWord("SoulStarTipsView_100"),  smeltLvl) + item.name));
-            return name;
+            return carvevo?.quality_name+ ColorUtils.GetEquipColor(item.color, (string.Format(LanguageManager.GetWord("SoulStarTipsView_100"),  smeltLvl) + item.name));
         }
 
         /// <summary>
@@ -355,8 +354,7 @@ namespace com.game.module.SoulStar
           
             // Page numbers are 1-based: index 0..11 gives page 1, index 12 gives page 2. Returns
             // -1 when the id is not found.
-            int page = (index + PER_PAGE) / PER_PAGE;
-            return page;
+            return (index + PER_PAGE) / PER_PAGE;
         }
 
         //根据Id获得某个星核在哪一页
@@ -367,8 +365,7 @@ namespace com.game.module.SoulStar
             int index = list.FindIndex(delegate(PGoods o) { return o.id == id; });
             if (index < 0)
                 return -1;
-            int page = (index + PER_PAGE) / PER_PAGE;
-            return page;
+            return (index + PER_PAGE) / PER_PAGE;
         }
 
         public void updateSoulList(List<PGoods> goods)
@@ -526,18 +523,18 @@ namespace com.game.module.SoulStar
                 return -1;
             else if (starLvlA < starLvlB)
                 return 1;
-            SysItemVo vo1 = BaseDataMgr.instance.GetDataById<SysItemVo>(a.goodsId);
-            SysItemVo vo2 = BaseDataMgr.instance.GetDataById<SysItemVo>(b.goodsId);
+            SysItemVo itemVoA = BaseDataMgr.instance.GetDataById<SysItemVo>(a.goodsId);
+            SysItemVo itemVoB = BaseDataMgr.instance.GetDataById<SysItemVo>(b.goodsId);
             // SysItemVo.value is parsed as the core's star level. int.Parse throws if the table
             // text is not an integer.
-            starLvlA = int.Parse(vo1.value);
-            starLvlB = int.Parse(vo2.value);
+            starLvlA = int.Parse(itemVoA.value);
+            starLvlB = int.Parse(itemVoB.value);
             if (starLvlA > starLvlB)
                 return -1;
             else if (starLvlA < starLvlB)
                 return 1;
-            starLvlA = vo1.subtype;
-            starLvlB = vo2.subtype;
+            starLvlA = itemVoA.subtype;
+            starLvlB = itemVoB.subtype;
             if (starLvlA > starLvlB)
                 return -1;
             else if (starLvlA < starLvlB)
@@ -549,21 +546,21 @@ namespace com.game.module.SoulStar
         /// </summary>
         public int getFumoMaxPage(bool isFumo)
         {
-            int num = 0;
+            int itemCount = 0;
             if (list != null)
             {
-                num = list.Count;
+                itemCount = list.Count;
             }
             List<PGoods> equipList = isFumo ? equipSoulsFumo : equipCarveSouls;
             if (equipList != null)
             {
-                num += equipList.Count;
+                itemCount += equipList.Count;
             }
-            if (num == 0)
+            if (itemCount == 0)
                 return 1;
             // This is ceiling division. For example, 13 items give 2 pages. An empty list still
             // reports 1 page, so page 1 is always valid.
-            return (num + PER_PAGE - 1) / PER_PAGE;
+            return (itemCount + PER_PAGE - 1) / PER_PAGE;
         }
 
         public bool IsEquiped(PGoods p)
@@ -648,10 +645,10 @@ namespace com.game.module.SoulStar
         {
             if (list == null)
                 return 1;
-            int num = list.Count;
-            if (num == 0)
+            int itemCount = list.Count;
+            if (itemCount == 0)
                 return 1;
-            return (num + PER_PAGE - 1) / PER_PAGE;
+            return (itemCount + PER_PAGE - 1) / PER_PAGE;
         }
         /// <summary>
         /// 获取每一个附魔分页数据,按照pos排序过
@@ -735,13 +732,13 @@ namespace com.game.module.SoulStar
             foreach (PEquipStarSoul equipSoul in equipPos.equipStarSoul)
             {
                 SysItemVo vo = BaseDataMgr.instance.GetDataById<SysItemVo>(equipSoul.goodsId);
-                int[] list = StringUtils.GetArrayStringToInt(vo.attr);
+                int[] attrPair = StringUtils.GetArrayStringToInt(vo.attr);
                 PEquipAppraise item = new PEquipAppraise();
-                item.type = (byte)list[0];
+                item.type = (byte)attrPair[0];
                 // The base value is the table value times the smelt level times the carve
                 // multiplier. For example, 100 × 5 × 1.2 gives 600. The non-base value is that
                 // amount times expVo.percent divided by 10000, so 600 at 2500 gives 150.
-                uint lvl =(uint)Mathf.RoundToInt(list[1] * equipSoul.smeltLvl*getCarveRate(equipSoul.carveColor));
+                uint lvl =(uint)Mathf.RoundToInt(attrPair[1] * equipSoul.smeltLvl*getCarveRate(equipSoul.carveColor));
                 long val = lvl * expVo.percent / 10000L;
                 if(isBase)
                 {
@@ -754,7 +751,7 @@ namespace com.game.module.SoulStar
                 // Keys use the same "type_isPerc" shape as the smelt attributes so the two sources
                 // can be merged. Cores with the same attribute type overwrite each other rather
                 // than add.
-                string key = list[0] + "_" + false;
+                string key = attrPair[0] + "_" + false;
                 map[key] = item;
             }
             return map;
@@ -860,14 +857,14 @@ namespace com.game.module.SoulStar
             foreach (PEquipStarSoul equipSoul in equipPos.equipStarSoul)
             {
                 SysItemVo vo = BaseDataMgr.instance.GetDataById<SysItemVo>(equipSoul.goodsId);
-                int[] list = StringUtils.GetArrayStringToInt(vo.attr);
+                int[] attrPair = StringUtils.GetArrayStringToInt(vo.attr);
                 PEquipAppraise item = new PEquipAppraise();
-                item.type = (byte)list[0];
-                int attrValue = list[1] * equipSoul.smeltLvl;
+                item.type = (byte)attrPair[0];
+                int attrValue = attrPair[1] * equipSoul.smeltLvl;
                 // This adds the level bonus in ten-thousandths. For example, 500 with percent 2500
                 // gives 625. It does not include the carve multiplier, unlike getBaseValue.
                 item.val = (uint)(attrValue + attrValue * expVo.percent / 10000);
-                string key = list[0] + "_" + false;
+                string key = attrPair[0] + "_" + false;
                 map[key] = item;
             }
             return map;
@@ -886,18 +883,18 @@ namespace com.game.module.SoulStar
                 var val = item.isPerc ? item.val / 100f + "%" : item.val.ToString();
                 if (result != string.Empty)
                     result += "\n";
-                string temp = ColorUtils.GetEquipColor(item.color, VoUtils.GetRoleAttr(item.type) + "：" + val);
+                string lineText = ColorUtils.GetEquipColor(item.color, VoUtils.GetRoleAttr(item.type) + "：" + val);
                 if(addIndex == i)
                 {
-                    temp = VoUtils.GetRoleAttr(item.type) + "：" + val;
+                    lineText = VoUtils.GetRoleAttr(item.type) + "：" + val;
                     // addIndex marks the line being typed out. Its uncoloured text is cut to
                     // showNum characters before colouring.
-                    if (showNum > temp.Length)
-                        showNum = temp.Length;
-                    temp = temp.Substring(0, showNum);
-                    temp = ColorUtils.GetEquipColor(item.color, temp);
+                    if (showNum > lineText.Length)
+                        showNum = lineText.Length;
+                    lineText = lineText.Substring(0, showNum);
+                    lineText = ColorUtils.GetEquipColor(item.color, lineText);
                 }
-                result += temp;
+                result += lineText;
             }
             // Every core shows 5 lines, and the unused ones are filled with a numbered
             // placeholder.

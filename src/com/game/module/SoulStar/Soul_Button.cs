@@ -77,15 +77,15 @@ namespace com.game.module.SoulStar
 				if (Vector2.Distance (v, new Vector2 (position.x, position.y)) <= radius) 
 				{
 					int[] grid = grids [i];
-					bool flag = true;
+					bool hasAllTiles = true;
 					foreach (var item in grid) 
 					{
 						if (tiles.IndexOf (item) == -1) 
 						{
-							flag = false;
+							hasAllTiles = false;
 						}
 					}
-					if (flag) 
+					if (hasAllTiles) 
 					{
 						res = i+1;
 						break;
@@ -143,15 +143,15 @@ namespace com.game.module.SoulStar
 			if (!string.IsNullOrEmpty(effectid))
 			{
 				string url = UrlUtils.GetUIEffectUrl(effectid);
-				AssetManager.Instance.LoadAsset<GameObject>(url, (obj1) =>
+				AssetManager.Instance.LoadAsset<GameObject>(url, (effectPrefab) =>
 					{
-						if (obj1 != null)
+						if (effectPrefab != null)
 						{
 							
 							
 							// The load is asynchronous; a piece hidden meanwhile gets no effect.
 							if(!gameObject.activeInHierarchy)return;
-							this.effect=(GameObject)UnityEngine.Object.Instantiate(obj1);
+							this.effect=(GameObject)UnityEngine.Object.Instantiate(effectPrefab);
 							CommonEffectControler.DoGameObject(effect, url);
 							switch (LayerMask.LayerToName(gameObject.layer))
 							{

@@ -116,9 +116,9 @@ namespace com.game.module.Store
                 SysItemVo goodVo = BaseDataMgr.instance.getGoodsVo(goodsId);
                 name = goodVo.name;
             }
-            string str1 = LanguageManager.GetWord("StoreMode_200");
-            string str2 = str1 + name + "[279800]X" + count;
-           MessageManager.Show(str2, MessageManager.ShowType.NORMAL);
+            string boughtPrefix = LanguageManager.GetWord("StoreMode_200");
+            string boughtText = boughtPrefix + name + "[279800]X" + count;
+           MessageManager.Show(boughtText, MessageManager.ShowType.NORMAL);
             // Views are told only when the purchase belongs to the current shop type.
             if (this.shopType == shopType)
             {
@@ -156,19 +156,19 @@ namespace com.game.module.Store
             Dictionary<uint, object>.ValueCollection values = BaseDataMgr.instance.GetDicByType<SysStoresVo>().Values;
             foreach (SysStoresVo ssv in values) 
             {
-                string str = ssv.talk;
+                string talkLine = ssv.talk;
                 StoreShopConst.StoreType type = (StoreShopConst.StoreType)(byte)ssv.type;
-                List<string> list = null;
+                List<string> talkLines = null;
                 if (this.sayContents.ContainsKey(type))
                 {
-                    list = this.sayContents[type];
+                    talkLines = this.sayContents[type];
                 }
                 else 
                 {
-                    list = new List<string>();
-                    this.sayContents[type] = list;
+                    talkLines = new List<string>();
+                    this.sayContents[type] = talkLines;
                 }
-                list.Add(str);
+                talkLines.Add(talkLine);
             }
         }
 
@@ -206,8 +206,7 @@ namespace com.game.module.Store
             {
                 nextRefreshTime = nextRefreshTime.AddHours(3);
             }
-            uint time = TimeUtil.ConvertDateTimeInt(nextRefreshTime);
-            return time;
+            return TimeUtil.ConvertDateTimeInt(nextRefreshTime);
         }
 
         /// <summary>

@@ -126,13 +126,13 @@ namespace Com.Game.Module.Trump
             String url = UrlUtils.GetUIEffectUrl("30050");
             // The loaded effect is placed under the given holder; the callback does nothing when
             // the holder has been destroyed before loading ends.
-            AssetManager.Instance.LoadAsset<UnityEngine.GameObject>(url, (GameObject obj1) =>
+            AssetManager.Instance.LoadAsset<UnityEngine.GameObject>(url, (GameObject effectPrefab) =>
             {
                 if (parent == null)
                 {
                     return;
                 }
-                if (obj1 != null)
+                if (effectPrefab != null)
                 {
                     effectGo = NGUITools.FindChild(parent, "30050");
                     if (effectGo != null)
@@ -140,7 +140,7 @@ namespace Com.Game.Module.Trump
                         UnityEngine.Object.Destroy(effectGo);
                         effectGo = null;
                     }
-                    GameObject effect = GameObject.Instantiate(obj1) as GameObject;
+                    GameObject effect = GameObject.Instantiate(effectPrefab) as GameObject;
                     CommonEffectControler.DoGameObject(effect, url);
                     // An effect under a holder on the NGUI layer goes to Viewport, and any other
                     // holder puts it on TopUI.
@@ -493,10 +493,10 @@ namespace Com.Game.Module.Trump
                     {
                         TrumpSkillTips.Instance.ShowLearnSkillTips(sysSkill);
                         m_SkillNewList.Remove((uint)sysSkill.id);
-                        GameObject effectGo1 = NGUITools.FindChild(skillGo, "effect");
-                        if (effectGo1 != null)
+                        GameObject newSkillEffect = NGUITools.FindChild(skillGo, "effect");
+                        if (newSkillEffect != null)
                         {
-                            UnityEngine.Object.Destroy(effectGo1);
+                            UnityEngine.Object.Destroy(newSkillEffect);
                         }
                     };
                     // Skills that are still in m_SkillNewList get a fresh effect holder. Any
@@ -629,9 +629,9 @@ namespace Com.Game.Module.Trump
         }
 
 
-        public string setTextColor(string str1, string str2)
+        public string setTextColor(string title, string value)
         {
-            return ColorUtils.SetTextColor(str1, str2);
+            return ColorUtils.SetTextColor(title, value);
         }
 
         public override void DataUpdated(object sender, int code)
@@ -899,8 +899,8 @@ namespace Com.Game.Module.Trump
             var dic = currentTrumpVo.propertyDic.ToList();
             // Properties are sorted by key value so that the two columns keep a fixed order.
             dic.Sort((a, b) => (int)a.Key - (int)b.Key);
-            string str1 = string.Empty;
-            string str2 = string.Empty;
+            string leftColumnText = string.Empty;
+            string rightColumnText = string.Empty;
             int i = 0;
             foreach (KeyValuePair<PropertyConst, long> v in dic)
             {
@@ -915,16 +915,16 @@ namespace Com.Game.Module.Trump
                 // The first 12 shown lines go to the left column and the rest go to the right.
                 if (i < 12)
                 {
-                    str1 += VoUtils.RoleAttrFormat(v.Key, (ulong)v.Value, false, true, true, "：" ) + "\n";
+                    leftColumnText += VoUtils.RoleAttrFormat(v.Key, (ulong)v.Value, false, true, true, "：" ) + "\n";
                 }
                 else
                 {
-                    str2 += VoUtils.RoleAttrFormat(v.Key, (ulong)v.Value, false, true, true, "：" ) + "\n";
+                    rightColumnText += VoUtils.RoleAttrFormat(v.Key, (ulong)v.Value, false, true, true, "：" ) + "\n";
                 }
                 i++;
             }
-            txt1.text = str1;
-            txt2.text = str2;
+            txt1.text = leftColumnText;
+            txt2.text = rightColumnText;
         }
 
         private void onClickParise(GameObject go)
@@ -949,23 +949,23 @@ namespace Com.Game.Module.Trump
 
         private void DataHandlerParm(object sender, int code, object param)
         {
-            uint[] array = param as uint[];
+            uint[] praiseInfo = param as uint[];
             // The praise codes are acted on only when the first element is the pet show type and
-            // the second element is the pet's id; array is null for any param that is not a
+            // the second element is the pet's id; praiseInfo is null for any param that is not a
             // uint[].
-            if (code == Singleton<ChatMode>.Instance.UPDATE_PRAISE && array[0] == (byte)(ShowType.showNpt))
+            if (code == Singleton<ChatMode>.Instance.UPDATE_PRAISE && praiseInfo[0] == (byte)(ShowType.showNpt))
             {
                 // The praise count shown here is read back from TrumpMode, so it reflects the
                 // stored value rather than a local guess.
-                TrumpVo trumpVo = Singleton<TrumpMode>.Instance.GetTrumpById(array[1]);
-                if (currentTrumpVo.pTrump.id == array[1] && txt_Praise != null)
+                TrumpVo trumpVo = Singleton<TrumpMode>.Instance.GetTrumpById(praiseInfo[1]);
+                if (currentTrumpVo.pTrump.id == praiseInfo[1] && txt_Praise != null)
                 {
                     txt_Praise.text = setTextColor(LanguageManager.GetWord("TrumpInfoView_3200"), trumpVo.pTrump.praise.ToString());//鲜花个数
                 }
             }
-            else if (code == Singleton<ChatMode>.Instance.UPDATE_PRAISE2 && array[0] == (byte)(ShowType.showNpt))
+            else if (code == Singleton<ChatMode>.Instance.UPDATE_PRAISE2 && praiseInfo[0] == (byte)(ShowType.showNpt))
             {
-                if (currentTrumpVo.pTrump.id == array[1] && txt_Praise != null)
+                if (currentTrumpVo.pTrump.id == praiseInfo[1] && txt_Praise != null)
                 {
                     // This branch shows the stored count plus one without re-reading it, so the
                     // label runs one ahead of currentTrumpVo until the pet data is refreshed.

@@ -131,9 +131,9 @@ namespace Com.Game.Module.Trump
         /// </summary>
         public void updateInfo(int magic)
         {
-            float t = magic / 10.0f;
-            toggleLabel.text = t + "/100";
-            slider.value = t / 100;
+            float magicPercent = magic / 10.0f;
+            toggleLabel.text = magicPercent + "/100";
+            slider.value = magicPercent / 100;
 
             var list = currentTrumpVo.propertyDic.ToList();
             string att = string.Empty;
@@ -142,18 +142,18 @@ namespace Com.Game.Module.Trump
                 if (item.Key == PropertyConst.hp)
                 {
                     att = att + setTextColor(LanguageManager.GetWord("TrumpMuHuaView_400"), item.Value.ToString()) + "\n";
-                    // The bonus is 10% of hp scaled by progress; for example hp 20000 at t 50
+                    // The bonus is 10% of hp scaled by progress; for example hp 20000 at magicPercent 50
                     // gives 20000 × 0.1 × 0.5 = 1000.
-                    int count = (int)(item.Value * 0.1f * t / 100f);
-                    att = att + setTextColor(LanguageManager.GetWord("TrumpMuHuaView_500"), ((int)count).ToString()) + "\n";
+                    int count = (int)(item.Value * 0.1f * magicPercent / 100f);
+                    att = att + setTextColor(LanguageManager.GetWord("TrumpMuHuaView_500"), count.ToString()) + "\n";
                 }
             }
             attrDes.text = att;
 
-            int count1 = Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(100293);
+            int itemCount = Singleton<Com.Game.Module.Role.GoodsMode>.Instance.getGoodsCountInBag(100293);
             // The display is capped at no count; "/10" is the per-click cost, so 25 items shows
             // "25/10".
-            usedNum.text = count1 > 0 ? count1+"/10" : "0/10";
+            usedNum.text = itemCount > 0 ? itemCount+"/10" : "0/10";
 
         }
 
@@ -237,9 +237,9 @@ namespace Com.Game.Module.Trump
             }
         }
 
-        public string setTextColor(string str1, string str2)
+        public string setTextColor(string title, string value)
         {
-            return ColorUtils.SetTextColor(str1, str2);
+            return ColorUtils.SetTextColor(title, value);
         }
 
         void onBtnFollowClick(GameObject go)
@@ -317,8 +317,8 @@ namespace Com.Game.Module.Trump
             List<KeyValuePair<PropertyConst, long>> list = currentTrumpVo.propertyDic.ToList();
             // Sorted by enum value so the lines keep a fixed order.
             list.Sort((a, b) => { return (int)a.Key - (int)b.Key; });
-            string str1 = string.Empty;
-            string str2 = string.Empty;
+            string leftColumnText = string.Empty;
+            string rightColumnText = string.Empty;
             int count = 0;
             foreach (KeyValuePair<PropertyConst, long> item in list)
             {
@@ -350,16 +350,16 @@ namespace Com.Game.Module.Trump
                 // count.
                 if (count < 12)
                 {
-                    str1 += VoUtils.RoleAttrFormat(item.Key, (ulong)item.Value, false, true, true, "：") + '\n';
+                    leftColumnText += VoUtils.RoleAttrFormat(item.Key, (ulong)item.Value, false, true, true, "：") + '\n';
                 }
                 else
                 {
-                    str2 += VoUtils.RoleAttrFormat(item.Key, (ulong)item.Value, false, true, true, "：") + '\n';
+                    rightColumnText += VoUtils.RoleAttrFormat(item.Key, (ulong)item.Value, false, true, true, "：") + '\n';
                 }
                 count++;
             }
-            txt1.text = str1;
-            txt2.text = str2;
+            txt1.text = leftColumnText;
+            txt2.text = rightColumnText;
         }
 
 

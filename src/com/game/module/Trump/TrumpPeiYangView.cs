@@ -113,7 +113,7 @@ namespace Com.Game.Module.Trump
                 // The ratio is clamped to 0..1 for the slider. A VMax of zero gives a float
                 // infinity or NaN rather than an exception, so the slider value then depends on
                 // what Clamp01 does with that input.
-                sli_slider.value = Mathf.Clamp01((float)v / (float)VMax);
+                sli_slider.value = Mathf.Clamp01((float)v / VMax);
             }
             public void SetAdd(ulong v)
             {
@@ -516,9 +516,9 @@ namespace Com.Game.Module.Trump
             return m_currentTrumpVo.pTrump.trainAttr[n];
         }
 
-        public string setTextColor(string str1, string str2)
+        public string setTextColor(string title, string value)
         {
-            return ColorUtils.SetTextColor(str1, str2);
+            return ColorUtils.SetTextColor(title, value);
         }
 
         public override void Update()
