@@ -229,7 +229,7 @@ namespace com.game.module.Achievement
 			if (vo.type == 3)
 			{
 				label.text = isget || isdo ? "1/1" : "0/1";
-				slider.value = isget || isdo ? 1 : (byte)0;
+				slider.value = isget || isdo ? 1 : 0;
 			}
 			else
 			{
@@ -244,7 +244,7 @@ namespace com.game.module.Achievement
 			
 			UILabel attUI = NGUITools.FindInChild<UILabel>(obj, "att");
 			// attr[0] is the property id and attr[1] its value.
-			attUI.text = VoUtils.RoleAttrFormat((PropertyConst)vo.attr[0], (ulong)vo.attr[1], false, true, false, "+");
+			attUI.text = VoUtils.RoleAttrFormat((PropertyConst)vo.attr[0], vo.attr[1], false, true, false, "+");
 			NGUITools.FindInChild<UISprite>(obj, "att/icon").atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
 		}
 

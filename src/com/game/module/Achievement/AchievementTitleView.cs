@@ -207,10 +207,10 @@ namespace com.game.module.Achievement
 					exp_planTxt.text = LanguageManager.GetWord("FameView_100");
 					return;
 				}
-				SysAchievementTitleVo config = dictFameVo[(uint)(byte)(MeVo.instance.AchieveLvl + 1)] as SysAchievementTitleVo;
+				SysAchievementTitleVo config = dictFameVo[(byte)(MeVo.instance.AchieveLvl + 1)] as SysAchievementTitleVo;
 				// Zero points gives 0 directly, which also avoids 0/0 when the requirement is 0.
 				// For example, 150 of 200 gives 0.75.
-				exp_slider.value = Singleton<AchievementMode>.Instance.MyPoint == 0 ? 0 : (float)Singleton<AchievementMode>.Instance.MyPoint / (float)config.achievement;
+				exp_slider.value = Singleton<AchievementMode>.Instance.MyPoint == 0 ? 0 : (float)Singleton<AchievementMode>.Instance.MyPoint / config.achievement;
 				// The slider value is read back here. NGUI clamps it to 0..1, so any total at or
 				// above the requirement enables the button.
 				btn_up.isEnabled = exp_slider.value == 1;

@@ -121,7 +121,7 @@ namespace Com.Game.Module.Activity
 
         public bool isTestModeSee = false;
         public bool isWeiXinSee = false;
-        public byte hpflState = (byte)2;
+        public byte hpflState = 2;
         public string hpflUrl = string.Empty;
         public List<PKeyValue> list_hpflReward;
 

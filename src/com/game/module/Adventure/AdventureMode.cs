@@ -93,7 +93,7 @@ namespace Com.Game.Module.Adventure
         public void SendAdventureResult(byte result, ushort time, uint hpRate, List<PCustomDataType.PAdventurePet> petHpRate)
         {
             // hpRate is in ten-thousandths of max HP. For example, 2500 with Hp 4000 gives 1000.
-            CurHp = (long)((float)hpRate * 0.0001f * MeVo.instance.Hp);
+            CurHp = (long)(hpRate * 0.0001f * MeVo.instance.Hp);
             Singleton<AdventureMainView>.Instance.UpdateHp();
             RemainTime = time;
             System.IO.MemoryStream stream = new System.IO.MemoryStream();
