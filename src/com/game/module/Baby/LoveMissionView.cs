@@ -103,14 +103,14 @@ namespace com.game.module.Baby
             // Each reward row starts with the number of finished tasks it needs; that number also
             // places the marker on the slider.
             uint[][] rewards = Singleton<LoveMissionMode>.Instance.GetLoveMissionReward();
-            float num = (float)loveTaskVos.Count;
+            float num = loveTaskVos.Count;
             float xOffset = -slider.backgroundWidget.width / 2;
             for (int i = 0; i < rewards.Length; i++)
             {
                 LoveMissionRewardItem item = rewardCreater.Add<LoveMissionRewardItem>();
                 item.SetInfo(rewards[i]);
                 Vector3 v = item.transform.localPosition;
-                float pos = (float)rewards[i][0];
+                float pos = rewards[i][0];
                 // Marker x runs from the bar's left edge at 0 tasks to its right edge at all
                 // tasks. Example: width 400, 10 tasks, row needing 5 gives 5/10*400-200 = 0, the
                 // centre.
@@ -222,7 +222,7 @@ namespace com.game.module.Baby
             // If no task carries a reward, this divides zero by zero.
             spXin.fillAmount = finishReward / totalReward;
             labReward.text = finishReward.ToString();
-            slider.value = ((float)taskFinishNum / (float)loveTaskVos.Count);
+            slider.value = ((float)taskFinishNum / loveTaskVos.Count);
         }
 
         /// <summary>

@@ -59,7 +59,7 @@ namespace Com.Game.Module.Buff
                 ulong allTypeValue = VoUtils.GetAttrValueById(roleVo,prop);
                 // The float product is truncated by the cast, so small percentages of small
                 // attributes can round down to 0.
-                panelType = (ulong)((float)allTypeValue / 10000f * panelType);
+                panelType = (ulong)(allTypeValue / 10000f * panelType);
             }
             switch ((PropertyConst)prop)
             {
@@ -90,7 +90,7 @@ namespace Com.Game.Module.Buff
             if (valueArray[1] == 1)
             {
                 ulong allTypeValue = VoUtils.GetAttrValueById(roleVo, prop);
-                panelType = (ulong)((float)allTypeValue / 10000f * panelType);
+                panelType = (ulong)(allTypeValue / 10000f * panelType);
             }
             switch ((PropertyConst)prop)
             {

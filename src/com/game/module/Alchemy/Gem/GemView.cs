@@ -341,13 +341,13 @@ namespace com.game.module.Alchemy.Gem
             if (currSelectEquip == null) return;
             // Mode 1 inserts and mode 2 removes every gem in one request; only mode 3, merging,
             // sends a list.
-            RuneControl.Instance.OnOneKey(currSelectEquip.id, (byte)1, new List<POneKeyGemUpgrade>());
+            RuneControl.Instance.OnOneKey(currSelectEquip.id, 1, new List<POneKeyGemUpgrade>());
         }
 
         private void OnOneKeyUnloadClick(GameObject go)
         {
             if (currSelectEquip == null) return;
-            RuneControl.Instance.OnOneKey(currSelectEquip.id, (byte)2, new List<POneKeyGemUpgrade>());
+            RuneControl.Instance.OnOneKey(currSelectEquip.id, 2, new List<POneKeyGemUpgrade>());
         }
 
         private void OnOneKeyCompostionClick(GameObject go)
