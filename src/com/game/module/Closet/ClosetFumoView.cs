@@ -609,7 +609,7 @@ namespace Com.Game.Module.Closet
 
             // In diamond mode costCount equals the need, so the slider is always full.
             // needItemCount is never zero, so the division is defined.
-            slider.value = (float)costCount / (needItemCount * 1f);
+            slider.value = costCount / (needItemCount * 1f);
             txtSliderCount.text = string.Format("{0}/{1}", costCount, needItemCount);
         }
 

@@ -72,10 +72,10 @@ class Item : MonoBehaviour
         lockIcon.spriteName = isLock ? "suo2" : "suo3";
         if (isLock)
         {
-            lockIcon.SetDimensions((int)38,(int)45);
+            lockIcon.SetDimensions(38,45);
         } else
         {
-            lockIcon.SetDimensions((int)51,(int)45);
+            lockIcon.SetDimensions(51,45);
         }
     }
 }

@@ -141,7 +141,7 @@ namespace Com.Game.Module.Closet
                 if (clost != null && clost.dyeMulti > 0)
                     coeff = clost.dyeMulti;
                 
-                txtAttr2.text = ColorUtils.SetTextColor((VoUtils.GetRoleAttr((int)attrId) + ":"), attrBase + sysClosetVo.str[clost.strenLvl]*coeff + string.Empty);
+                txtAttr2.text = ColorUtils.SetTextColor((VoUtils.GetRoleAttr(attrId) + ":"), attrBase + sysClosetVo.str[clost.strenLvl]*coeff + string.Empty);
             }
 
 
