@@ -69,7 +69,7 @@ namespace com.game.module.Contract
                     dic[type] = new Dictionary<int, PContract>();
                 }
                 // A later entry with the same type and level overwrites an earlier one.
-                dic[type][(int)p.lvl] = p;
+                dic[type][p.lvl] = p;
             }
             // Forces ShowTips to recompute instead of returning its cached value.
             Singleton<ContractMode>.Instance.IsNeedUpdateTips = true;
@@ -120,7 +120,7 @@ namespace com.game.module.Contract
                 pContract.lvl = msg.lvl;
                 pContract.type = msg.type;
                 pContract.n = msg.n;
-                lvlDic.Add((int)pContract.lvl, pContract);
+                lvlDic.Add(pContract.lvl, pContract);
             }
             // The server count replaces the cached one rather than being added to it.
             pContract.n = msg.n;

@@ -233,7 +233,7 @@ namespace com.game.module.Contract
             // instead of a request.
             if (compositeList != null && compositeList.Count > 0)
             {
-                if (GoodsConst.isGoldEnough((int)moneyCost))
+                if (GoodsConst.isGoldEnough(moneyCost))
                 {
                     Singleton<ContractControl>.Instance.ReqComposite(compositeList);
                     CloseView();

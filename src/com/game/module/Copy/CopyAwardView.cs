@@ -868,7 +868,7 @@ namespace Com.Game.Module.Copy {
                             // The player is matched by name, so a teammate with the same name
                             // would get no like button, and their grade would be shown as the
                             // player's own.
-                            if ((string)mg[i].name != MeVo.instance.Name) {
+                            if (mg[i].name != MeVo.instance.Name) {
                                 Button btn = teamCopyRate.FindInChild<Button>(i + "/zan");
                                 // The button is renamed to the member id so dianZan can read the
                                 // target from the name. It then hides itself, allowing one like

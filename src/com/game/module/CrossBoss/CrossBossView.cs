@@ -101,7 +101,7 @@ namespace com.game.module.CrossBoss
                 csMonster = BaseDataMgr.instance.GetDataById<SysMonsterVo>(cs.monster);
             }
             labBossName.text = csMonster.name;
-            monsterContainer.setMonster((uint)myCsvo.monster, ViewLayer.TopUILabyer, true);
+            monsterContainer.setMonster(myCsvo.monster, ViewLayer.TopUILabyer, true);
             if (lastLevelNum > levelNum)
             {
                 labLevel.text = string.Format(LanguageManager.GetWord("CrossBossView_100"),levelNum, (lastLevelNum-1));

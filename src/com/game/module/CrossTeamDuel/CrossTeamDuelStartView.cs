@@ -123,7 +123,7 @@ namespace com.game.module.CrossTeamDuel
 				name_label.text = teamMember.name;
 				power_label.text = teamMember.fight.ToString();
 
-				Singleton<com.game.module.RoleReborn.RoleRebornControl>.Instance.setLvView((int)teamMember.lvl, reborn, noReborn, "[FFFFFF]");
+				Singleton<com.game.module.RoleReborn.RoleRebornControl>.Instance.setLvView(teamMember.lvl, reborn, noReborn, "[FFFFFF]");
 
 				head_icon.atlas = Singleton<Com.Game.Module.Manager.AtlasManager>.Instance.GetAtlas("CommonIcon");
 				head_icon.spriteName = Singleton<Com.Game.Module.Role.RoleMode>.Instance.GetPlayerHeadSpriteName(teamMember.job);

@@ -206,9 +206,9 @@ namespace com.game.module.DailyGoal
                 // tip.
                 if (dg.id == 17 || dg.id == 18)
                     continue;
-                if (DGTimes.ContainsKey((int)dg.id))
+                if (DGTimes.ContainsKey(dg.id))
                 {
-                    DGTime dgTime = DGTimes[(int)dg.id];
+                    DGTime dgTime = DGTimes[dg.id];
 
                     // Inside its window an unstarted goal (0) becomes claimable (1); outside, a
                     // claimable goal goes back to 0. Claimed goals (2) are never changed here.

@@ -72,8 +72,8 @@ internal static class EquipZhuanXiPGoods
             com.game.data.SysEquipVo v = com.game.manager.BaseDataMgr.instance.GetDataById<com.game.data.SysEquipVo>(pGoods.goodsId);
             // The first group allows price 22 or 26, or suit 21-23, at any price; the other two
             // groups need both the price and the suit to match.
-            return (v.goods_price == 22 || v.goods_price == (byte)26 || v.suit_id == 21 || v.suit_id ==22||v.suit_id == 23)||
+            return (v.goods_price == 22 || v.goods_price == 26 || v.suit_id == 21 || v.suit_id ==22||v.suit_id == 23)||
                     (v.goods_price == 38 && (v.suit_id == 12 || v.suit_id == 13 || v.suit_id == 14 ) )||
-                    ((v.goods_price == (byte)30 || v.goods_price == (byte)34) && (v.suit_id == 2 || v.suit_id == 3 || v.suit_id == 4));
+                    ((v.goods_price == 30 || v.goods_price == 34) && (v.suit_id == 2 || v.suit_id == 3 || v.suit_id == 4));
         }
     }
