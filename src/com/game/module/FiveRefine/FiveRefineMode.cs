@@ -138,7 +138,7 @@ namespace Com.Game.Module.FiveRefine
 		public int GetDoubleSweepPirce(uint totalDiam)
 		{
 			SysPriceVo dataById = com.game.manager.BaseDataMgr.instance.GetDataById<SysPriceVo>(4703u);
-			return (int)Math.Round((double)((float)totalDiam / 10f * (float)dataById.diam[0]), MidpointRounding.AwayFromZero);
+			return (int)Math.Round((double)(totalDiam / 10f * (float)dataById.diam[0]), MidpointRounding.AwayFromZero);
 		}
 
 		public void UpdateWaveInfo(ushort wave, ushort waveSum)

@@ -616,9 +616,9 @@ namespace Com.Game.Module.Friend
 
             UISprite head = NGUITools.FindInChild<UISprite>(item, "head/icon");
             bool isOnline = data.isOnline;
-            UIUtils.SetVipSprite(NGUITools.FindInChild<UISprite>(item, "vip"), (int)data.vip);
+            UIUtils.SetVipSprite(NGUITools.FindInChild<UISprite>(item, "vip"), data.vip);
             txtName.text = string.Format(isOnline ? "[4e321e]{0}[-]" : "[7c7c7c]{0}[-]", data.name);
-            Singleton<RoleRebornControl>.Instance.setLvView((int)data.lvl,
+            Singleton<RoleRebornControl>.Instance.setLvView(data.lvl,
                 NGUITools.FindChild(item, "head/reborn"),
                 NGUITools.FindChild(item, "head/noReborn"),
                 isOnline?"[4e321e]":"[7c7c7c]");
@@ -853,10 +853,10 @@ namespace Com.Game.Module.Friend
         private void showRightViewRoleInfo()
         {
             FriendTipsPanel.gameObject.SetActive(curTalkVo.dataType == 2);
-            UIUtils.SetVipSprite(FindInChild<UISprite>("right/vip"), (int)curTalkVo.vip);
+            UIUtils.SetVipSprite(FindInChild<UISprite>("right/vip"), curTalkVo.vip);
             txtName.text = string.Format("[4e321e]{0}[-]", curTalkVo.name);
             txtIntimate.text = string.Format("[8f602f]{0}[-]",string.Format(LanguageManager.GetWord("PrivateChatView_1100"),  curTalkVo.intimate));
-            Singleton<RoleRebornControl>.Instance.setLvView((int)curTalkVo.lvl, rightReborn, rightNoReborn, "[4e321e]");
+            Singleton<RoleRebornControl>.Instance.setLvView(curTalkVo.lvl, rightReborn, rightNoReborn, "[4e321e]");
             headIcon.atlas = AtlasManager.Instance.GetAtlas("CommonIcon");
             headIcon.spriteName = RoleMode.Instance.GetPlayerHeadSpriteName(curTalkVo.job);
             NGUITools.FindInChild<UISprite>(msgTemplateLeft, "head/icon").spriteName = RoleMode.Instance.GetPlayerHeadSpriteName(curTalkVo.job);

@@ -126,7 +126,7 @@ namespace com.game.module.battle
                     durationTime = vo.time;
                     // hurtRate is shown divided by 100. For example, 1500 shows as 15%. The raw
                     // value goes into HurtAdd_GW.
-                    btn_guwu.label.text = LanguageManager.GetWord("GuWuBattleView_700") + (float)vo.hurtRate/100f + "%";
+                    btn_guwu.label.text = LanguageManager.GetWord("GuWuBattleView_700") + vo.hurtRate/100f + "%";
                     MeVo.instance.HurtAdd_GW = vo.hurtRate;
                     break;
 
