@@ -423,8 +423,8 @@ namespace Com.Game.Module.Card
             var vo=BaseDataMgr.instance.GetDataById<SysItemVo>(id);
             // vo.other holds the next card's id as text; 0 means the card cannot be upgraded
             // further, and a non-numeric value throws.
-            uint id2=uint.Parse(vo.other);
-            if (id2 == 0)
+            uint nextCardId=uint.Parse(vo.other);
+            if (nextCardId == 0)
             {
                 resetContent();
                 tips.SetActive(true);
@@ -432,7 +432,7 @@ namespace Com.Game.Module.Card
             }
             else
             {
-                item2.setGoods(id2);
+                item2.setGoods(nextCardId);
                 item2.updateGoodsSprite();
                 item2Name.text = item2.getItemColorName();
 
@@ -443,18 +443,18 @@ namespace Com.Game.Module.Card
                 consume1.updateGoodsSprite();
                 cost=BaseDataMgr.instance.GetDataById<SysCardCostVo>((uint)vo.color);
 
-                int num=Singleton<CardMode>.Instance.getGoodsCountInBag(id);
+                int cardCount=Singleton<CardMode>.Instance.getGoodsCountInBag(id);
                 // For a bag card (group 0) the selected copy is itself in the bag, so it is not
                 // counted as material.
-                if (group == 0 && num > 0)
-                    num--;
+                if (group == 0 && cardCount > 0)
+                    cardCount--;
                 // One copy of the card is the upgrade target, so only cost.num - 1 copies are
                 // consumed.
-                consumeNum1.text = num+"/" + (cost.num - 1);
+                consumeNum1.text = cardCount+"/" + (cost.num - 1);
 
                 // Spare copies beyond one upgrade; every extra 3 allow one more. Example: cost.num
                 // 4 and 9 copies give leftCount 3, refineNum1 2.
-                int leftCount = num - ((int)cost.num - 1);
+                int leftCount = cardCount - ((int)cost.num - 1);
                 if (leftCount >= 0)
                 {
                     refineNum1 = 1 + leftCount / 3;
@@ -486,10 +486,10 @@ namespace Com.Game.Module.Card
         {
             if (cost != null)
             {
-                int num = Singleton<CardMode>.Instance.getGoodsCountInBag(cost.cost[0]);
-                consumeNum2.text = num + "/" + cost.cost[1];
+                int materialCount = Singleton<CardMode>.Instance.getGoodsCountInBag(cost.cost[0]);
+                consumeNum2.text = materialCount + "/" + cost.cost[1];
 
-                if (num < cost.cost[1])
+                if (materialCount < cost.cost[1])
                 {
                     notEnoughId = cost.cost[0];
 
@@ -498,7 +498,7 @@ namespace Com.Game.Module.Card
                 else
                 {
                     notEnoughId = 0;
-                    refineNum2 = num / (int)cost.cost[1];
+                    refineNum2 = materialCount / (int)cost.cost[1];
                 }
 
             }
@@ -692,16 +692,16 @@ public class GroupTypeItem : MonoBehaviour
             foreach (var item in group.list)
             {
                  var vo=BaseDataMgr.instance.GetDataById<SysItemVo>(item);
-                uint id2=uint.Parse(vo.other);
-                if(id2==0)
+                uint nextCardId=uint.Parse(vo.other);
+                if(nextCardId==0)
                     continue;
                 var cost = BaseDataMgr.instance.GetDataById<SysCardCostVo>((uint)vo.color);
 
-                int num = Singleton<CardMode>.Instance.getGoodsCountInBag(item);
-                int num2 = Singleton<CardMode>.Instance.getGoodsCountInBag(cost.cost[0]);
+                int cardCount = Singleton<CardMode>.Instance.getGoodsCountInBag(item);
+                int materialCount = Singleton<CardMode>.Instance.getGoodsCountInBag(cost.cost[0]);
 
                 
-                if (num >= cost.num - 1 && num2>=cost.cost[1])
+                if (cardCount >= cost.num - 1 && materialCount>=cost.cost[1])
                 {
                     hhhd.SetActive(true);
                     break;
