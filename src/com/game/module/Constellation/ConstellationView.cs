@@ -224,8 +224,8 @@ namespace com.game.module.Constellation
                 {
                     string attr = null;
                     string val = null;
-                    int num1 = propertys[type].item1;
-                    if (num1 != 0)
+                    int flatValue = propertys[type].item1;
+                    if (flatValue != 0)
                     {
                         switch (type)
                         {
@@ -237,11 +237,11 @@ namespace com.game.module.Constellation
                                 // are shown here.
                                 if (propertys.ContainsKey(type + 1))
                                 {
-                                    val = num1 + "-" + propertys[type + 1].item1;
+                                    val = flatValue + "-" + propertys[type + 1].item1;
                                 }
                                 else
                                 {
-                                    val = num1.ToString();
+                                    val = flatValue.ToString();
                                 }
                                 break;
                             case Assets.Scripts.com.game.consts.PropertyConst.att_p_max:
@@ -255,7 +255,7 @@ namespace com.game.module.Constellation
                                 // value is shown in thousandths with one decimal, for example 1500
                                 // gives "1.5".
                                 attr = string.Format(PlayerConst.getPropertyNameById(type, false), Singleton<SkillMode>.Instance.GetSkillName(MeVo.instance.job, (byte)(type - Assets.Scripts.com.game.consts.PropertyConst.cd_reduce_1 + 1)));
-                                val = (num1 / 1000f).ToString("0.0") + LanguageManager.GetWord("ConstellationView_200");
+                                val = (flatValue / 1000f).ToString("0.0") + LanguageManager.GetWord("ConstellationView_200");
                                 break;
                             case Assets.Scripts.com.game.consts.PropertyConst.hit:
                             case Assets.Scripts.com.game.consts.PropertyConst.dodge:
@@ -266,11 +266,11 @@ namespace com.game.module.Constellation
                             case Assets.Scripts.com.game.consts.PropertyConst.def_ignore:
                                 attr = PlayerConst.getPropertyNameById(type, false);
                                 // Integer division by 100, so 1234 shows as "12%".
-                                val = (num1 / 100) + "%";
+                                val = (flatValue / 100) + "%";
                                 break;
                             default:
                                 attr = PlayerConst.getPropertyNameById(type, false);
-                                val = num1.ToString();
+                                val = flatValue.ToString();
                                 break;
                         }
                         if (attrIndex < attrs.Count)
@@ -300,13 +300,13 @@ namespace com.game.module.Constellation
                     //属性  万分比
                     string attr = null;
                     string val = null;
-                    uint num2 = propertys[type].item2;
-                    if (num2 != 0)
+                    uint percentValue = propertys[type].item2;
+                    if (percentValue != 0)
                     {
                         attr = PlayerConst.getPropertyNameById(type, false);
                         // Percentage sums are also divided by 100 with integer division, so 250
                         // shows as "2%".
-                        val = (num2 / 100) + "%";
+                        val = (percentValue / 100) + "%";
                         if (attrIndex < attrs.Count)
                         {
                             attrs[attrIndex].text = setAttrTextColor(attr, val);
