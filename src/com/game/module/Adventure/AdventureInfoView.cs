@@ -34,12 +34,12 @@ namespace Com.Game.Module.Adventure
 		GameObject _goSweep;
 
         UISprite _head;
-        UISprite _icon1;
-        UISprite _icon2;
+        UISprite _sweepAllIcon;
+        UISprite _sweepNowIcon;
 		UILabel _guildName;
 		UILabel _name;
-		UILabel _num1;
-		UILabel _num2;
+		UILabel _sweepAllCost;
+		UILabel _sweepNowCost;
 
         private PAdventureInfo _PAdventureInfo;
 		private List<TrumpContainer> DefTrumpObjs;
@@ -135,10 +135,10 @@ namespace Com.Game.Module.Adventure
             _name = FindInChild<UILabel>("name");
 			_guildName = FindInChild<UILabel>("gonghui");
             _head = FindInChild<UISprite>("head");
-            _icon1 = FindInChild<UISprite>("sweep/num1/icon");   
-            _icon2 = FindInChild<UISprite>("sweep/num2/icon");
-            _num1 = FindInChild<UILabel>("sweep/num1");
-            _num2 = FindInChild<UILabel>("sweep/num2");
+            _sweepAllIcon = FindInChild<UISprite>("sweep/num1/icon");   
+            _sweepNowIcon = FindInChild<UISprite>("sweep/num2/icon");
+            _sweepAllCost = FindInChild<UILabel>("sweep/num1");
+            _sweepNowCost = FindInChild<UILabel>("sweep/num2");
             _btn_ks = FindInChild<Button>("btn_ks");    
             _btn_ks.onClick = OpenFire;
 			_btn_sdall = FindInChild<Button>("sweep/btn_sdall");            
@@ -171,8 +171,8 @@ namespace Com.Game.Module.Adventure
 			priceVo = BaseDataMgr.instance.GetDataById<SysPriceVo>(4772);
 			// Sweeping all costs the unit price times (16 - CurIndex) stages, e.g. a unit of 10 at
 			// index 4 costs 120.
-			_num1.text = (priceVo.diam[0] * (16 - CurIndex)).ToString();
-			_num2.text = priceVo.diam[0].ToString();
+			_sweepAllCost.text = (priceVo.diam[0] * (16 - CurIndex)).ToString();
+			_sweepNowCost.text = priceVo.diam[0].ToString();
 		}
 
 		public override void Destroy()
@@ -188,8 +188,8 @@ namespace Com.Game.Module.Adventure
 		void LoadPropIconAtlasCallBack(UIAtlas atlas)
 		{
             _head.atlas = atlas;
-            _icon1.atlas = atlas;
-            _icon2.atlas = atlas;         
+            _sweepAllIcon.atlas = atlas;
+            _sweepNowIcon.atlas = atlas;         
 		}
 		#region HandlerUI
 		private void OpenFire(GameObject obj)
@@ -221,11 +221,11 @@ namespace Com.Game.Module.Adventure
 			// shown for confirmation; the sweep is sent only after the player confirms.
 			if(Singleton<GoodsMode>.Instance.getGoodsCountInBag(100002) < needNum)
 			{
-				int num = (int)BaseDataMgr.instance.GetSysPriceVos(1100).diam[0];
-				long total1 = num * (needNum - Singleton<GoodsMode>.Instance.getGoodsCountInBag(100002));
-				string totalStr1 = string.Format(LanguageManager.GetWord("FastFightView_700"), VoUtils.GetName(priceVo), total1);
+				int unitPrice = (int)BaseDataMgr.instance.GetSysPriceVos(1100).diam[0];
+				long totalCost = unitPrice * (needNum - Singleton<GoodsMode>.Instance.getGoodsCountInBag(100002));
+				string confirmText = string.Format(LanguageManager.GetWord("FastFightView_700"), VoUtils.GetName(priceVo), totalCost);
 				
-				ConfirmMgr.Instance.ShowCommonAlert2(totalStr1, "ADVENTURE_DAMIN_SD", 
+				ConfirmMgr.Instance.ShowCommonAlert2(confirmText, "ADVENTURE_DAMIN_SD", 
 					() => {
 						Singleton<AdventureMode>.Instance.Sweep(type);			
 				}, 
