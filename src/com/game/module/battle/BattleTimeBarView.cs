@@ -14,13 +14,13 @@ namespace com.game.module.battle
 		{
 				private const float BARWIDTH =225f;
 				private GameObject gameObject;
-				private GameObject gameObject1;
+				private GameObject secondBarObject;
 				private GameObject star1;
 				private GameObject star2;
 				private GameObject star3;
 				private UIScrollBar bar;
 				private UILabel _leftTimeLabel;
-				private UILabel _leftTimeLabel1;
+				private UILabel _secondLeftTimeLabel;
 				private bool enble = true;
 				private int timeTotal= 0;
 				private int timeStar3 = 0;
@@ -28,10 +28,10 @@ namespace com.game.module.battle
 			
 				private float _updateCopyClearDataTime;
 
-				public BattleTimeBarView (GameObject go,GameObject go1)
+				public BattleTimeBarView (GameObject go,GameObject secondGo)
 	    {
 						this.gameObject = go;
-						this.gameObject1 = go1;
+						this.secondBarObject = secondGo;
 						this.initUI ();
 				}
 
@@ -39,9 +39,9 @@ namespace com.game.module.battle
 				private void initUI ()
 				{
 						this._leftTimeLabel = Tools.find (this.gameObject, "dik/time").GetComponent<UILabel> ();
-						this._leftTimeLabel1 = Tools.find (this.gameObject1, "dik/time").GetComponent<UILabel> ();
+						this._secondLeftTimeLabel = Tools.find (this.secondBarObject, "dik/time").GetComponent<UILabel> ();
 						this._leftTimeLabel.text =string.Empty;
-						this._leftTimeLabel1.text =string.Empty;
+						this._secondLeftTimeLabel.text =string.Empty;
 				}
 
 				public void initData ()
@@ -92,14 +92,14 @@ namespace com.game.module.battle
 						string fenzhong = _fenzhong < 10 ? "0" + _fenzhong : _fenzhong + "";
 						int _miao = _leftSecond % 60;
 						string miao = _miao < 10 ? "0" + _miao : _miao + "";
-						this._leftTimeLabel1.text = this._leftTimeLabel.text = fenzhong + ":" + miao;
+						this._secondLeftTimeLabel.text = this._leftTimeLabel.text = fenzhong + ":" + miao;
 						// Turns red from 9 seconds down to 0, and back to white otherwise.
 						if (_leftSecond < 10) {
 								this._leftTimeLabel.color = Color.red;
-								this._leftTimeLabel1.color = Color.red;
+								this._secondLeftTimeLabel.color = Color.red;
 						} else {
 								this._leftTimeLabel.color = Color.white;
-								this._leftTimeLabel1.color = Color.white;
+								this._secondLeftTimeLabel.color = Color.white;
 						}
 				}
 				
@@ -113,7 +113,7 @@ namespace com.game.module.battle
 				public void SetActive (bool boo)
 				{
 						gameObject.SetActive (boo);
-						gameObject1.SetActive (boo);
+						secondBarObject.SetActive (boo);
 				}
 		}
 }
