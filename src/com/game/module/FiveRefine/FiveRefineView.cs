@@ -79,13 +79,12 @@ namespace Com.Game.Module.FiveRefine
 			labEnergy = FindInChild<UILabel>("head/info/jingli");
 			UIAtlas atlas = Singleton<AtlasManager>.Instance.GetAtlas("ExperienceAtlas");
 			// Sprites with no atlas set get the shared atlas.
-			UISprite[] componentsInChildren = gameObject.GetComponentsInChildren<UISprite>(true);
-			UISprite[] array = componentsInChildren;
-			foreach (UISprite uISprite in array)
+			UISprite[] sprites = gameObject.GetComponentsInChildren<UISprite>(true);
+			foreach (UISprite sprite in sprites)
 			{
-				if (uISprite.atlas == null)
+				if (sprite.atlas == null)
 				{
-					uISprite.atlas = atlas;
+					sprite.atlas = atlas;
 				}
 			}
 			refineList = FindChild("main/Items/Grid").AddMissingComponent<ItemAsynCreater>();
