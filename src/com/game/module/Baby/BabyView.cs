@@ -387,7 +387,7 @@ namespace com.game.module.Baby
             {
                 string effUrl = UrlUtils.GetUIEffectUrl("30054");
 
-                AssetManager.Instance.LoadAsset<GameObject>(effUrl, (obj1) =>
+                AssetManager.Instance.LoadAsset<GameObject>(effUrl, (effectPrefab) =>
                 {
                     // Looked up again because another load for the same item may have created the
                     // effect while this one waited.
@@ -396,9 +396,9 @@ namespace com.game.module.Baby
                     {
                         eff.SetActive(showEffect);
                     }
-                    else if (obj1 != null)
+                    else if (effectPrefab != null)
                     {
-                        eff = GameObject.Instantiate(obj1) as GameObject;
+                        eff = GameObject.Instantiate(effectPrefab) as GameObject;
                         com.game.module.effect.CommonEffectControler.DoGameObject(eff, effUrl);
 
                         // The effect is parented and reset while inactive and enabled afterwards,

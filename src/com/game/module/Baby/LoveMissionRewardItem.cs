@@ -83,7 +83,7 @@ namespace com.game.module.Baby
             {
                 string effUrl = UrlUtils.GetUIEffectUrl("30054");
 
-                AssetManager.Instance.LoadAsset<GameObject>(effUrl, (obj1) =>
+                AssetManager.Instance.LoadAsset<GameObject>(effUrl, (effectPrefab) =>
                 {
                     // Looked up again since a parallel load may already have attached the effect.
                     eff = NGUITools.FindChild(ic.gameObject, "r_effect");
@@ -91,9 +91,9 @@ namespace com.game.module.Baby
                     {
                         eff.SetActive(showEffect);
                     }
-                    else if (obj1 != null)
+                    else if (effectPrefab != null)
                     {
-                        eff = GameObject.Instantiate(obj1) as GameObject;
+                        eff = GameObject.Instantiate(effectPrefab) as GameObject;
                         com.game.module.effect.CommonEffectControler.DoGameObject(eff, effUrl);
 
                         eff.SetActive(false);

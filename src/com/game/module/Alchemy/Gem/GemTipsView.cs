@@ -189,20 +189,20 @@ namespace com.game.module.Alchemy.Gem
         {
             string path = "30053";
             string url = UrlUtils.GetUIEffectUrl(path);
-            AssetManager.Instance.LoadAsset<GameObject>(url, (obj1) =>
+            AssetManager.Instance.LoadAsset<GameObject>(url, (effectPrefab) =>
             {
                 if (this.btnCompostion.gameObject == null) return;
                 GameObject btnCompostion = this.btnCompostion.gameObject;
                 Transform btnT = btnCompostion.transform;
 
-                if (obj1 != null)
+                if (effectPrefab != null)
                 {
                     if (this.effectGo != null)
                     {
                         UnityEngine.Object.Destroy(effectGo);
                         effectGo = null;
                     }
-                    this.effectGo = UnityEngine.Object.Instantiate(obj1) as GameObject;
+                    this.effectGo = UnityEngine.Object.Instantiate(effectPrefab) as GameObject;
                     CommonEffectControler.DoGameObject(this.effectGo, url);
                     // The effect takes a render layer matching the button's layer so it shows in
                     // the same camera.
