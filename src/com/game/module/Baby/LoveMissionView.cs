@@ -103,7 +103,7 @@ namespace com.game.module.Baby
             // Each reward row starts with the number of finished tasks it needs; that number also
             // places the marker on the slider.
             uint[][] rewards = Singleton<LoveMissionMode>.Instance.GetLoveMissionReward();
-            float num = loveTaskVos.Count;
+            float taskCount = loveTaskVos.Count;
             float xOffset = -slider.backgroundWidget.width / 2;
             for (int i = 0; i < rewards.Length; i++)
             {
@@ -114,7 +114,7 @@ namespace com.game.module.Baby
                 // Marker x runs from the bar's left edge at 0 tasks to its right edge at all
                 // tasks. Example: width 400, 10 tasks, row needing 5 gives 5/10*400-200 = 0, the
                 // centre.
-                v.x = pos / num * slider.backgroundWidget.width + xOffset;
+                v.x = pos / taskCount * slider.backgroundWidget.width + xOffset;
                 item.transform.localPosition = v;
                 this.rewardItemList.Add(item);
             }
