@@ -319,14 +319,14 @@ namespace com.game.module.Baby
             // The spinner rotates the model's first child, not its root.
             modelSpin.target = petDisplay.GoBase.transform.GetChild(0);
             modelSpin.speed = 3;
-            float num = TrumpView.ModelDisplayScale(((TrumpVo)petDisplay.GetVo()).trumpId);
+            float displayScale = TrumpView.ModelDisplayScale(((TrumpVo)petDisplay.GetVo()).trumpId);
             petDisplay.GoBase.transform.parent = modelContianer.transform;
 
             int yOffSet = TrumpView.ModelDisplayYOffset(trumpModelVo.SysTrump.id);
             // Model sits 60 units below the container centre, shifted by a per-model offset.
             petDisplay.GoBase.transform.localPosition = new Vector3(0, -60 + yOffSet, 0);
             petDisplay.GoBase.transform.localRotation = Quaternion.Euler(petDisplay.GoBase.transform.localRotation.x, trumpModelVo.SysTrump.show_angle, petDisplay.GoBase.transform.localRotation.z);
-            petDisplay.GoBase.transform.localScale = new Vector3(trumpModelVo.SysTrump.model_radio * num, trumpModelVo.SysTrump.model_radio * num, trumpModelVo.SysTrump.model_radio * num);
+            petDisplay.GoBase.transform.localScale = new Vector3(trumpModelVo.SysTrump.model_radio * displayScale, trumpModelVo.SysTrump.model_radio * displayScale, trumpModelVo.SysTrump.model_radio * displayScale);
             NGUITools.SetLayer(petDisplay.GoBase, LayerMask.NameToLayer("Mode"));
             petDisplay.BoxCollider.enabled = false;
         }
