@@ -75,46 +75,46 @@ namespace com.game.module.DamageInfo {
             }
         }
         private void UpdateValue(CacheDamageVo player, CacheDamageVo pet,CacheDamageVo pet2) {
-            double d1 = player.DamageAll;
-            double _d1 = 0;
+            double playerDamage = player.DamageAll;
+            double petDamage = 0;
             if(pet != null) {
                 // Works on a copy, so adding pet2 does not build up inside the shared static cache
                 // across refreshes.
-                var tmp = pet;
+                var cachedPet = pet;
                 pet = new CacheDamageVo();
-                pet.Id = tmp.Id;
-                pet.Name = tmp.Name;
-                pet.DamageNormal = tmp.DamageNormal;
-                pet.DamageFire = tmp.DamageFire;
-                pet.DamageIce = tmp.DamageIce;
-                pet.DamageThunder = tmp.DamageThunder;
-                pet.DamageReal = tmp.DamageReal;
+                pet.Id = cachedPet.Id;
+                pet.Name = cachedPet.Name;
+                pet.DamageNormal = cachedPet.DamageNormal;
+                pet.DamageFire = cachedPet.DamageFire;
+                pet.DamageIce = cachedPet.DamageIce;
+                pet.DamageThunder = cachedPet.DamageThunder;
+                pet.DamageReal = cachedPet.DamageReal;
                 if(pet2 != null) pet.AddValue(pet2);
-                _d1 = pet.DamageAll;
+                petDamage = pet.DamageAll;
             }
-            double d = d1 + _d1;
+            double totalDamage = playerDamage + petDamage;
             // Keeps percentages from dividing by zero when nobody did damage; every share then
             // shows 0%.
-            if(d <= 0) d = 1;
-            lTitle.text = player.Name + " (" + Math.Round((d1 * 100) / d) + "%)";
+            if(totalDamage <= 0) totalDamage = 1;
+            lTitle.text = player.Name + " (" + Math.Round((playerDamage * 100) / totalDamage) + "%)";
             // A pet that was never used shows a red placeholder title in place of a percentage.
             if(pet != null && pet.IsBeUse) {
-                rTitle.text = LanguageManager.GetWord("DamageInfoView_400") + Math.Round((_d1 * 100) / d) + "%)";
+                rTitle.text = LanguageManager.GetWord("DamageInfoView_400") + Math.Round((petDamage * 100) / totalDamage) + "%)";
             }
             else {
                 rTitle.text = LanguageManager.GetWord("DamageInfoView_200") + string.Format("[ff0000]{0}[-]", LanguageManager.GetWord("DamageInfoView_300")) + "）";
             }
-            UpdateValue(lList[0], player.DamageNormal, d);
-            UpdateValue(rList[0], pet == null ? 0 : pet.DamageNormal, d);
+            UpdateValue(lList[0], player.DamageNormal, totalDamage);
+            UpdateValue(rList[0], pet == null ? 0 : pet.DamageNormal, totalDamage);
 
-            UpdateValue(lList[1], player.DamageFire, d);
-            UpdateValue(rList[1], pet == null ? 0 : pet.DamageFire, d);
+            UpdateValue(lList[1], player.DamageFire, totalDamage);
+            UpdateValue(rList[1], pet == null ? 0 : pet.DamageFire, totalDamage);
 
-            UpdateValue(lList[2], player.DamageThunder, d);
-            UpdateValue(rList[2], pet == null ? 0 : pet.DamageThunder, d);
+            UpdateValue(lList[2], player.DamageThunder, totalDamage);
+            UpdateValue(rList[2], pet == null ? 0 : pet.DamageThunder, totalDamage);
 
-            UpdateValue(lList[3], player.DamageIce, d);
-            UpdateValue(rList[3], pet == null ? 0 : pet.DamageIce, d);
+            UpdateValue(lList[3], player.DamageIce, totalDamage);
+            UpdateValue(rList[3], pet == null ? 0 : pet.DamageIce, totalDamage);
         }
         private void UpdateValue(GameObject obj, double value, double max) {
             // Each bar shows its share of combined damage, not of its own total. For example, 300
