@@ -211,13 +211,12 @@ namespace Com.Game.Module.Equip
                 if (!reGetData && costGoodsDic.ContainsKey(i)) continue;
                 ItemContainer ic = icList[i];
                 ic.setTipsActive(false);
-                GameObject go1 = ic.gameObject;
-				GameObject go2 = ic.gameObject;
-				Button btnSure = NGUITools.FindInChild<Button>(go1, "yes");
+                GameObject cellObject = ic.gameObject;
+				Button btnSure = NGUITools.FindInChild<Button>(cellObject, "yes");
                 // Each cell's "yes" mark acts as a deselect button.
                 btnSure.onClick = (e) => { SetICSelect(ic, false); };
                 btnSure.SetActive(false);
-				NGUITools.FindChild(go2, "btn_d").SetActive(false);
+				NGUITools.FindChild(cellObject, "btn_d").SetActive(false);
 
 				if(i >= itCount)
 				{
@@ -267,7 +266,7 @@ namespace Com.Game.Module.Equip
 							ic.spriteIcon.color = ColorConst.OtherJobEquipmentMask;
 						}
 
-						NGUITools.FindChild(go2, "btn_d").SetActive(false);
+						NGUITools.FindChild(cellObject, "btn_d").SetActive(false);
 					}
 				}
 			}
