@@ -503,17 +503,17 @@ namespace Com.Game.Module.Friend
                     len = friendList.Count;
                     // Only the first 6 friend rows are made visible at once, and the rest stay
                     // hidden until a drag starts the lazy reveal. With DeleteFriendFlag set, every
-                    // row is shown immediately. For example, 20 friends gives max2 = 6, so
+                    // row is shown immediately. For example, 20 friends gives visibleCount = 6, so
                     // _beginIndex = 6 and rows 6 to 19 wait for Update.
-                    var max2 = Singleton<FriendMode>.Instance.DeleteFriendFlag ? len : Mathf.Min(len, 6);  // 最多显示的个数
+                    var visibleCount = Singleton<FriendMode>.Instance.DeleteFriendFlag ? len : Mathf.Min(len, 6);  // 最多显示的个数
                     // Update continues the reveal from this index, so it must match the count of
                     // rows already shown. If it is left stale, rows could be skipped or shown
                     // twice.
-                    _beginIndex = max2;
+                    _beginIndex = visibleCount;
                     for (index = 0; index < len; index++)
                     {
                         needScrollView ++;
-                        VisibleFriendItem(new TalkVo(friendList[index]), index, index < max2);
+                        VisibleFriendItem(new TalkVo(friendList[index]), index, index < visibleCount);
                     }
                     noneGo.SetActive(friendList.Count <= 0);
                     txtNone.text = LanguageManager.GetWord("PrivateChatView_300");
@@ -521,13 +521,13 @@ namespace Com.Game.Module.Friend
                 else
                 {
                     // 陌生人
-                    int index2 = 0;
+                    int rowIndex = 0;
                     for (index = 0; index < Singleton<FriendMode>.Instance.askList.Count; index++)
                     {
                         // Pending friend requests are listed first, and strangers come after them.
-                        // index2 keeps the rows contiguous across both loops.
+                        // rowIndex keeps the rows contiguous across both loops.
                         needScrollView ++;
-                        VisibleFriendItem(new TalkVo(Singleton<FriendMode>.Instance.askList[index]), index2++);
+                        VisibleFriendItem(new TalkVo(Singleton<FriendMode>.Instance.askList[index]), rowIndex++);
                     }
                     for (index = 0; index < Singleton<PrivateChatMode>.Instance.StrangerList.Count; index++)
                     {
@@ -536,9 +536,9 @@ namespace Com.Game.Module.Friend
                         var isApplying = Singleton<FriendMode>.Instance.findApplyList(Singleton<PrivateChatMode>.Instance.StrangerList[index].roleId) != null;
                         if (isApplying) continue;
                         needScrollView ++;
-                        VisibleFriendItem(new TalkVo(Singleton<PrivateChatMode>.Instance.StrangerList[index]), index2++);
+                        VisibleFriendItem(new TalkVo(Singleton<PrivateChatMode>.Instance.StrangerList[index]), rowIndex++);
                     }
-                    noneGo.SetActive(index2 <= 0);
+                    noneGo.SetActive(rowIndex <= 0);
                     // 最近聊天信息
                     txtNone.text = LanguageManager.GetWord("PrivateChatView_400");// "暂无";
                 }
