@@ -550,10 +550,10 @@ namespace com.game.module.battle
 				}
 				AppMap.Instance.me.Controller.SkillController.InitTotalCdTime();
 				//通用攻击
-				var icon1 = NGUITools.FindInChild<UISprite>(_btnAttackChange.gameObject, "icon");
-				icon1.atlas = _skillAtlas;
-				SysSkillBaseVo skillVo1 = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(skilllist[0]);
-                icon1.spriteName = skillVo1.icon.ToString(CultureInfo.InvariantCulture) + "00";
+				var attackIcon = NGUITools.FindInChild<UISprite>(_btnAttackChange.gameObject, "icon");
+				attackIcon.atlas = _skillAtlas;
+				SysSkillBaseVo attackSkillVo = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(skilllist[0]);
+                attackIcon.spriteName = attackSkillVo.icon.ToString(CultureInfo.InvariantCulture) + "00";
 
 
 				// Only a time-limited transformation shows the slider, which tweens from 1 to 0
@@ -650,10 +650,10 @@ namespace com.game.module.battle
 			}
 			AppMap.Instance.me.Controller.SkillController.InitTotalCdTime();
 			//通用攻击
-			var icon1 = NGUITools.FindInChild<UISprite>(_btnAttackTrump.gameObject, "icon");
-			icon1.atlas = _skillAtlas;
-			SysSkillBaseVo skillVo1 = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(skilllist[0]);
-            icon1.spriteName = skillVo1.icon.ToString(CultureInfo.InvariantCulture) + "00";
+			var attackIcon = NGUITools.FindInChild<UISprite>(_btnAttackTrump.gameObject, "icon");
+			attackIcon.atlas = _skillAtlas;
+			SysSkillBaseVo attackSkillVo = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(skilllist[0]);
+            attackIcon.spriteName = attackSkillVo.icon.ToString(CultureInfo.InvariantCulture) + "00";
 
 		}
 
