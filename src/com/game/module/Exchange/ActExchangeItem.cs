@@ -308,7 +308,7 @@ namespace Com.Game.Module.Exchange
 
 					// Total needed for the chosen quantity, e.g. cost 30 with quantity 4 needs
 					// 120.
-					ulong numTmp = (exchangeInfo.costList[i].val) * (ulong)num;
+					ulong totalNeed = (exchangeInfo.costList[i].val) * (ulong)num;
 					if (exchangeInfo.costList[i].key == 900001u)
 					{
 						bagGoodsNum = com.game.vo.MeVo.instance.GetMoneyByType(StoreShopConst.MoneyType.Diam_Bind_First);
@@ -320,7 +320,7 @@ namespace Com.Game.Module.Exchange
 						labNums[i].text = exchangeInfo.costList[i].val.ToString();
 						// For this currency the shortage does not disable the button; the flag
 						// makes the confirm dialog ask again before sending.
-						isDiambind_Mgr = numTmp > bagGoodsNum
+						isDiambind_Mgr = totalNeed > bagGoodsNum
 							? true
 							: false;
 					}
@@ -341,8 +341,8 @@ namespace Com.Game.Module.Exchange
 					// The remaining count caps the quantity even on offers of type No.
 					maxNum = Mathf.Min(maxNum, (int)exchangeInfo.count);
 
-					labNums[i].color = bagGoodsNum >= numTmp ? Color.white : Color.red;
-					if ((bagGoodsNum < numTmp) ||
+					labNums[i].color = bagGoodsNum >= totalNeed ? Color.white : Color.red;
+					if ((bagGoodsNum < totalNeed) ||
 						(exchangeInfo.type != (byte)ExchangeMode.LimitType.No && exchangeInfo.count == 0))
 					{
 						if (exchangeInfo.costList[i].key != 900030u)
