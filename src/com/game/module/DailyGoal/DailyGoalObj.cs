@@ -72,10 +72,10 @@ namespace com.game.module.DailyGoal
             // strings mean no time window and both ends become -1.
             if(dailyGoal.start_time.Length > 2)
             {
-                int[] temp = utils.StringUtils.GetArrayStringToInt(dailyGoal.start_time);
-                startTime = temp[0] * 100 + temp[1];
-                temp = utils.StringUtils.GetArrayStringToInt(dailyGoal.end_time);
-                endTime = temp[0] * 100 + temp[1];
+                int[] timeParts = utils.StringUtils.GetArrayStringToInt(dailyGoal.start_time);
+                startTime = timeParts[0] * 100 + timeParts[1];
+                timeParts = utils.StringUtils.GetArrayStringToInt(dailyGoal.end_time);
+                endTime = timeParts[0] * 100 + timeParts[1];
             }else
             {
                 startTime = -1;
@@ -112,8 +112,8 @@ namespace com.game.module.DailyGoal
                 // "vipCap,item,count" triples.
                 if (dailyGoal.item_reward.Length < 20)
                 {
-                    int[] temp = utils.StringUtils.GetArrayStringToInt(dailyGoal.item_reward);
-                    uint itemID = (uint)temp[0];
+                    int[] rewardValues = utils.StringUtils.GetArrayStringToInt(dailyGoal.item_reward);
+                    uint itemID = (uint)rewardValues[0];
                     string itemName = null;
                     if (consts.GoodsConst.IsEquip(itemID))
                     {
@@ -123,17 +123,17 @@ namespace com.game.module.DailyGoal
                     {
                         itemName = manager.BaseDataMgr.instance.getGoodsVo(itemID).name;
                     }
-                    labReward.text = LanguageManager.GetWord("DailyGoalObj_100") + itemName + " X " + temp[1];
+                    labReward.text = LanguageManager.GetWord("DailyGoalObj_100") + itemName + " X " + rewardValues[1];
 				}else
 				{
-                    int[] temp = utils.StringUtils.GetArrayStringToInt(dailyGoal.item_reward);
-					for (int i = 0; i < temp.Length; i+=3) {
+                    int[] rewardValues = utils.StringUtils.GetArrayStringToInt(dailyGoal.item_reward);
+					for (int i = 0; i < rewardValues.Length; i+=3) {
 						// The first triple whose cap is at or above the player's VIP level wins,
 						// so triples must be ordered by rising cap; if none match the label keeps
 						// its prefab text.
-						if(vo.MeVo.instance.vip <= temp[i])
+						if(vo.MeVo.instance.vip <= rewardValues[i])
 						{
-							uint itemID = (uint)temp[i+1];
+							uint itemID = (uint)rewardValues[i+1];
 							string itemName = null;
 							if (consts.GoodsConst.IsEquip(itemID))
 							{
@@ -143,7 +143,7 @@ namespace com.game.module.DailyGoal
 							{
 								itemName = manager.BaseDataMgr.instance.getGoodsVo(itemID).name;
 							}
-                            labReward.text = LanguageManager.GetWord("DailyGoalObj_200")+ itemName + " X " + temp[i + 2];
+                            labReward.text = LanguageManager.GetWord("DailyGoalObj_200")+ itemName + " X " + rewardValues[i + 2];
 							break;
 						}
 					}
@@ -159,24 +159,24 @@ namespace com.game.module.DailyGoal
             {
                 if (dailyGoal.item_reward.Length < 20)
                 {
-                    int[] temp = utils.StringUtils.GetArrayStringToInt(dailyGoal.item_reward);
+                    int[] rewardValues = utils.StringUtils.GetArrayStringToInt(dailyGoal.item_reward);
 					ItemContainer itemContainer = NGUITools.AddMissingComponent<ItemContainer>(NGUITools.FindChild(item, "item"));
 					itemContainer.initContainer();
-					itemContainer.setGoods((uint)temp[0],0,true);
-					itemContainer.setItemCount((uint)temp[1],true,false);
+					itemContainer.setGoods((uint)rewardValues[0],0,true);
+					itemContainer.setItemCount((uint)rewardValues[1],true,false);
 					itemContainer.updateGoodsSprite();
                 }
                 else
                 {
-                    int[] temp = utils.StringUtils.GetArrayStringToInt(dailyGoal.item_reward);
-                    for (int i = 0; i < temp.Length; i += 3)
+                    int[] rewardValues = utils.StringUtils.GetArrayStringToInt(dailyGoal.item_reward);
+                    for (int i = 0; i < rewardValues.Length; i += 3)
                     {
-                        if (vo.MeVo.instance.vip <= temp[i])
+                        if (vo.MeVo.instance.vip <= rewardValues[i])
                         {
 							ItemContainer itemContainer = NGUITools.AddMissingComponent<ItemContainer>(NGUITools.FindChild(item, "item"));
 							itemContainer.initContainer();
-							itemContainer.setGoods((uint)temp[i+1],0,true);
-							itemContainer.setItemCount((uint)temp[i+2],true,false);
+							itemContainer.setGoods((uint)rewardValues[i+1],0,true);
+							itemContainer.setItemCount((uint)rewardValues[i+2],true,false);
 							itemContainer.updateGoodsSprite();
 							break;
                         }
@@ -192,21 +192,21 @@ namespace com.game.module.DailyGoal
         public static void getReward(uint id,out uint itemId,out uint itemNum)
         {
             data.SysDailyGoalVo dailyGoal = manager.BaseDataMgr.instance.GetDataById<data.SysDailyGoalVo>(id);
-            int[] temp = utils.StringUtils.GetArrayStringToInt(dailyGoal.item_reward);
+            int[] rewardValues = utils.StringUtils.GetArrayStringToInt(dailyGoal.item_reward);
             if (dailyGoal.item_reward.Length < 20)
             {
-                itemId = (uint)temp[0];
-                itemNum = (uint)temp[1];
+                itemId = (uint)rewardValues[0];
+                itemNum = (uint)rewardValues[1];
             }
             else
             {
-                int[] temp2 = utils.StringUtils.GetArrayStringToInt(dailyGoal.item_reward);
-                for (int i = 0; i < temp2.Length; i += 3)
+                int[] vipRewardValues = utils.StringUtils.GetArrayStringToInt(dailyGoal.item_reward);
+                for (int i = 0; i < vipRewardValues.Length; i += 3)
                 {
-                    if (vo.MeVo.instance.vip <= temp2[i])
+                    if (vo.MeVo.instance.vip <= vipRewardValues[i])
                     {
-                        itemId = (uint)temp2[i + 1];
-                        itemNum = (uint)temp2[i + 2];
+                        itemId = (uint)vipRewardValues[i + 1];
+                        itemNum = (uint)vipRewardValues[i + 2];
                         return;
                     }
                 }
