@@ -493,16 +493,16 @@ namespace Com.Game.Module.Closet
         {
             UInt32 id = fashionId;
             data = Singleton<ClosetMode>.Instance.getMyWardrobe(id);
-            SysWardrobeVo temp = BaseDataMgr.instance.GetDataById<SysWardrobeVo>(id);
+            SysWardrobeVo wardrobeVo = BaseDataMgr.instance.GetDataById<SysWardrobeVo>(id);
             Singleton<ItemManager>.Instance.InitItem(itemGo, id, ItemType.Wardrobe);
-            int attrId = (int)temp.att[0];
+            int attrId = (int)wardrobeVo.att[0];
             uint attrBase = Singleton<ClosetMode>.Instance.GetClosetBaseAttr(id);
 
-            txtName.text = Singleton<ClosetMode>.Instance.GetClosetName(temp.name);
-            txtAttr.text = ColorUtils.SetTextColor(VoUtils.GetRoleAttr((int)temp.att[0]) + ":", attrBase.ToString());
+            txtName.text = Singleton<ClosetMode>.Instance.GetClosetName(wardrobeVo.name);
+            txtAttr.text = ColorUtils.SetTextColor(VoUtils.GetRoleAttr((int)wardrobeVo.att[0]) + ":", attrBase.ToString());
             txtFightPoint.text = ColorUtils.SetTextColor(LanguageManager.GetWord("ClosetFumoView_400"), Singleton<ClosetMode>.Instance.GetFightPoint(data).ToString());
             Singleton<ClosetView>.Instance.SetStar(FindChild("item/stars"), data.strenLvl);
-            materialId = temp.soul_id;
+            materialId = wardrobeVo.soul_id;
 
             lv.text = "lv." + data.recastLvl;
 
