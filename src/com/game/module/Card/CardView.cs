@@ -246,12 +246,12 @@ namespace Com.Game.Module.Card
 
         private void updateSelectIcons()
         {
-            PGoods temp = CardMode.Instance.forgeOperateItem;
+            PGoods forgeItem = CardMode.Instance.forgeOperateItem;
             foreach (ItemContainer item in items)
             {
                 if (item.GoodsInfo == null)
                     continue;
-                if (item.GoodsInfo.id == temp.id)
+                if (item.GoodsInfo.id == forgeItem.id)
                 {
                     GameObject go = item.gameObject.FindChild("selectIcon");
                     go.SetActive(CardMode.Instance.isSelected(item.GoodsInfo.id));
