@@ -96,8 +96,8 @@ namespace Com.Game.Module.Boss
 
             // Sprites left without an atlas in the bundle get ExperienceAtlas, so they can render.
             UIAtlas atlas = Singleton<AtlasManager>.Instance.GetAtlas("ExperienceAtlas");
-            UISprite[] temp = this.gameObject.GetComponentsInChildren<UISprite>(true);
-            foreach (UISprite sp in temp)
+            UISprite[] sprites = this.gameObject.GetComponentsInChildren<UISprite>(true);
+            foreach (UISprite sp in sprites)
             {
                 if (sp.atlas == null)
                 {
