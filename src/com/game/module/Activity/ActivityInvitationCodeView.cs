@@ -143,9 +143,9 @@ namespace Com.Game.Module.Activity
 				// The target's table type picks its child objects, so types must match the names
 				// "tg" and "complete" plus the number.
 				var item  = FindChild("tg"+tag.type.ToString());
-				var item2=FindChild("complete"+tag.type.ToString());
+				var completeItem=FindChild("complete"+tag.type.ToString());
 				item.SetActive (target.state!=2);
-				item2.SetActive (target.state==2);
+				completeItem.SetActive (target.state==2);
 				if (item.activeSelf) {
 					UILabel count=	NGUITools.FindInChild<UILabel>(item,"count");
 					count.text=string.Format("({0}/{1})",target.n,target.sum);
