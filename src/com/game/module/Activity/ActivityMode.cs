@@ -771,23 +771,23 @@ namespace Com.Game.Module.Activity
             var has_users = LocalVarManager.GetString("facebook_has_invite_user_list_" + now.Month, string.Empty);
 
             var user_split = new string[] { "#@$" };            
-            var temp = ActivityMode.Instance.TempInviteUsers.Split(user_split, StringSplitOptions.RemoveEmptyEntries);
+            var tempInviteUsers = ActivityMode.Instance.TempInviteUsers.Split(user_split, StringSplitOptions.RemoveEmptyEntries);
             var arr = users.Split(user_split, StringSplitOptions.RemoveEmptyEntries);
             var has_list = has_users.Split(user_split, StringSplitOptions.RemoveEmptyEntries);
 
             var friends = new List<string>(arr);
             var haslist = new List<string>(has_list);
-            for (int i = 0; i < temp.Length; i++)
+            for (int i = 0; i < tempInviteUsers.Length; i++)
             {
-                if (!friends.Contains(temp[i]))
-                    friends.Add(temp[i]);
-                if (!haslist.Contains(temp[i]))
-                    haslist.Add(temp[i]);
+                if (!friends.Contains(tempInviteUsers[i]))
+                    friends.Add(tempInviteUsers[i]);
+                if (!haslist.Contains(tempInviteUsers[i]))
+                    haslist.Add(tempInviteUsers[i]);
 
                 //删除列表里已经邀请的玩家
                 for (int j = 0; j < InvitableFbfriends.Count; j++)
                 {
-                    if (InvitableFbfriends[j].name == temp[i])
+                    if (InvitableFbfriends[j].name == tempInviteUsers[i])
                     {
                         InvitableFbfriends.RemoveAt(j);
                         break;
