@@ -1146,17 +1146,17 @@ namespace Com.Game.Module.Activity
                     Singleton<GiftReturnView>.Instance.OpenView();
                     NGUITools.SetActive(dicGiftReturn[id], false);
                     scrollView.scrollView = Singleton<GiftReturnView>.Instance.gameObject.GetComponent<UIScrollView>();
-                    bool flag = true;
+                    bool allDotsOff = true;
                     // The global gift-return hint is cleared only after every gift-return red dot
                     // is off.
                     foreach (KeyValuePair<uint, UISprite> data in dicGiftReturn)
                     {
                         if (data.Value.gameObject.activeSelf)
                         {
-                            flag = false;
+                            allDotsOff = false;
                         }
                     }
-                    if (flag)
+                    if (allDotsOff)
                     {
                         ActivityMode.IsShowGiftReturnTips = false;
                     }
