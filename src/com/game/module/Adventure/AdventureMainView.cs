@@ -190,8 +190,8 @@ namespace Com.Game.Module.Adventure
                 {
                     return al.adventureId.CompareTo(ar.adventureId);
                 });
-            // Once a group is hidden, flag stays false, and every later button is hidden as well.
-            var flag = true;
+            // Once a group is hidden, showButtons stays false, so every later button is hidden too.
+            var showButtons = true;
             for (var i = 0; i < activeAdventures.Count; i++)
             {
                 PCustomDataType.PAdventureInfo info = activeAdventures[i];
@@ -225,12 +225,12 @@ namespace Com.Game.Module.Adventure
                         }
                         else
                         {
-                            flag = false;
+                            showButtons = false;
                             y.SetActive(true);
                             h.SetActive(false);
                         }
                     }
-                    btn.SetActive(flag);
+                    btn.SetActive(showButtons);
                     if (isShu)
                     {
                         btn.background.spriteName = "huangqizi";
