@@ -278,9 +278,9 @@ namespace com.game.module.Constellation
                     UILabel nameLabel = NGUITools.FindInChild<UILabel>(container.gameObject, "name");
                     nameLabel.text = Singleton<ConstellationMode>.Instance.GetConstellationName(i);
                     openLabel.text = vo.lvl + LanguageManager.GetWord("ConstellationView_100");
-                    bool flag = (vo == null) || MeVo.instance.Level < vo.lvl;
-                    NGUITools.SetActive(openLabel, flag);
-                    if (flag)
+                    bool isLocked = (vo == null) || MeVo.instance.Level < vo.lvl;
+                    NGUITools.SetActive(openLabel, isLocked);
+                    if (isLocked)
                     {
                         container.spriteIcon.transform.localPosition = new Vector3(0, 8, 0);
                         NGUITools.SetActive(nameLabel, false);//如果没开启，不显示物品名
