@@ -271,11 +271,11 @@ namespace Com.Game.Module.Adventure
 		{
 			List<PAdventurePet> tList = new List<PAdventurePet>();
 
-			foreach(List<TrumpVo> temp in Singleton<LingBaoGroupMode>.Instance.PetGroup)
+			foreach(List<TrumpVo> petGroup in Singleton<LingBaoGroupMode>.Instance.PetGroup)
 			{
-				for (int i = 0; i < temp.Count; i++)
+				for (int i = 0; i < petGroup.Count; i++)
 				{
-					TrumpVo trumpVo = temp[i];
+					TrumpVo trumpVo = petGroup[i];
 
 					// Current health is capped at maximum before the rate is taken, so the rate
 					// never exceeds 10000; this also writes the cap back into the pet's data.
