@@ -134,27 +134,27 @@ namespace com.game.module.Contract
 
                 if (ret.ContainsKey(key))
                 {
-                    var temp = ret[key];
-                    if (temp.ContainsKey(gg.goodsId))
-                        temp[gg.goodsId].val += gg.count;
+                    var goodsById = ret[key];
+                    if (goodsById.ContainsKey(gg.goodsId))
+                        goodsById[gg.goodsId].val += gg.count;
                     else
                     {
                         var kv = new PKeyValue();
                         kv.key = gg.goodsId;
                         kv.val = gg.count;
-                        temp.Add(gg.goodsId, kv);
+                        goodsById.Add(gg.goodsId, kv);
                     }
                 }
                 else
                 {
-                    var temp = new Dictionary<uint, PKeyValue>();
+                    var goodsById = new Dictionary<uint, PKeyValue>();
                     var kv = new PKeyValue();
                     kv.key = gg.goodsId;
                     kv.val = gg.count;
 
-                    temp.Add(gg.goodsId, kv);
+                    goodsById.Add(gg.goodsId, kv);
 
-                    ret.Add(key, temp);
+                    ret.Add(key, goodsById);
                 }
 
             }
