@@ -738,8 +738,7 @@ namespace Com.Game.Module.Closet
             }
             SysItemVo itemVo = BaseDataMgr.instance.GetDataById<SysItemVo>(soulId);
             int needExp = (int)(vo.exp - exp);
-            int result = (int)Math.Ceiling(needExp * 1f / int.Parse(itemVo.value));
-            return result;
+            return (int)Math.Ceiling(needExp * 1f / int.Parse(itemVo.value));
         }
 
         public string GetSuitEffectDesc(SysWardrobeSuit i)
