@@ -60,7 +60,7 @@ namespace Com.Game.Module.Activity
             }
             isInit = true;
 
-            var num = 0;
+            var itemCount = 0;
             for (var i = 0; i < giftList.Count; i++)
             {
                 // Entries already collected get no item, so itemDic holds only the entries still
@@ -74,7 +74,7 @@ namespace Com.Game.Module.Activity
                 info.index = (byte)i;
                 // Only the first three uncollected entries are built at once; the fourth and later
                 // go through the creator's delayed queue.
-                if (++num < 4)
+                if (++itemCount < 4)
                 {
                     itemCreater.Add<ActivityItem>(OnItemCreateComplete, info);
                 }
@@ -150,7 +150,7 @@ namespace Com.Game.Module.Activity
             statusList.Clear();
             itemDic.Clear();
 
-            var num = 0;
+            var itemCount = 0;
             for (var i = 0; i < data.status.Count; i++)
             {
                 var cVO = data.status[i];
@@ -170,7 +170,7 @@ namespace Com.Game.Module.Activity
                 info.index = (byte)i;
                 info.reward = cVO.reward;
                 statusList.Add(i, status);
-                if (++num < 4)
+                if (++itemCount < 4)
                 {
                     itemCreater.Add<ActivityItem>(OnItemCreateComplete, info);
                 }
@@ -193,7 +193,7 @@ namespace Com.Game.Module.Activity
             statusList.Clear();
             itemDic.Clear();
 
-            var num = 0;
+            var itemCount = 0;
             for (var i = 0; i < data.list.Count; i++)
             {
                 var cVO = data.list[i];
@@ -205,14 +205,14 @@ namespace Com.Game.Module.Activity
                 info.restTime = data.leaveTime;
                 info.giftVO.id = (int)data.id;
                 info.giftVO.type = cVO.day;
-                // Slots here follow the running count num, not the day index i, because each day
+                // Slots here follow the running itemCount, not the day index i, because each day
                 // produces two entries.
-                info.index = (byte)num;
+                info.index = (byte)itemCount;
                 info.reward = cVO.landingReward;
-                statusList.Add(num, landStatus);
+                statusList.Add(itemCount, landStatus);
                 if (info != null)
                 {
-                    if (++num < 4)
+                    if (++itemCount < 4)
                     {
                         itemCreater.Add<ActivityItem>(OnItemCreateComplete, info);
                     }
@@ -231,12 +231,12 @@ namespace Com.Game.Module.Activity
                 info.restTime = data.leaveTime;
                 info.giftVO.id = (int)data.id;
                 info.giftVO.type = cVO.day;
-                info.index = (byte)num;
+                info.index = (byte)itemCount;
                 info.reward = cVO.payReward;
-                statusList.Add(num, payStatus);
+                statusList.Add(itemCount, payStatus);
                 if (info != null)
                 {
-                    if (++num < 4)
+                    if (++itemCount < 4)
                     {
                         itemCreater.Add<ActivityItem>(OnItemCreateComplete, info);
                     }
