@@ -682,7 +682,7 @@ namespace Com.Game.Module.Activity
                     }
                     else
                     {
-                        int num = 0;
+                        int reachedCount = 0;
                         // Each gift's type is its required level. Every reached tier becomes Get
                         // first, and the claimed ones are then overwritten with hadGet.
                         for (int i = 0; i < view.giftList.Count; i++)
@@ -690,7 +690,7 @@ namespace Com.Game.Module.Activity
                             if (view.giftList[i].type <= MeVo.instance.Level)
                             {
                                 view.setItemStatus(i, StatusReward.Get);
-                                num++;
+                                reachedCount++;
                             }
                         }
                         foreach (byte i in Singleton<ActivityMode>.Instance.LevelGiftList)
@@ -703,7 +703,7 @@ namespace Com.Game.Module.Activity
                         }
                         // The red dot shows when more tiers have been reached than claimed. For
                         // example, 3 reached and 2 claimed turns it on.
-                        Singleton<ActivityMode>.Instance.LevelTips = num > Singleton<ActivityMode>.Instance.LevelGiftList.Count;
+                        Singleton<ActivityMode>.Instance.LevelTips = reachedCount > Singleton<ActivityMode>.Instance.LevelGiftList.Count;
                         NGUITools.SetActive(hhhd_dj, Singleton<ActivityMode>.Instance.LevelTips);
                         view.InitItemList();
                     }
@@ -740,14 +740,14 @@ namespace Com.Game.Module.Activity
                     }
                     else
                     {
-                        int num = 0;
+                        int reachedCount = 0;
                         for (int i = 0; i < view.giftList.Count; i++)
                         {
                             // Each gift's type here is the combat power needed for that tier.
                             if ((ulong)view.giftList[i].type <= MeVo.instance.FightPoint)
                             {
                                 view.setItemStatus(i, StatusReward.Get);
-                                num++;
+                                reachedCount++;
                             }
                         }
                         foreach (byte i in Singleton<ActivityMode>.Instance.ZhanliGiftList)
@@ -758,7 +758,7 @@ namespace Com.Game.Module.Activity
                             }
                         }
                         // As with levels, the dot shows when reached tiers outnumber claimed ones.
-                        Singleton<ActivityMode>.Instance.ZhanliTips = num > Singleton<ActivityMode>.Instance.ZhanliGiftList.Count;
+                        Singleton<ActivityMode>.Instance.ZhanliTips = reachedCount > Singleton<ActivityMode>.Instance.ZhanliGiftList.Count;
                         NGUITools.SetActive(hhhd_zl, Singleton<ActivityMode>.Instance.ZhanliTips);
                         view.InitItemList();
                     }
