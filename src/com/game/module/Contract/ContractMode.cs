@@ -92,12 +92,12 @@ namespace com.game.module.Contract
                     {
                         continue;
                     }
-                    int num = 0;
+                    int needMatNum = 0;
                     int money = 0;
-                    CalcCompMatNeed(sysVo.goods[0], ref num, ref money);
-                    // num is 0 when the item is held or the merge chain is covered by the bag;
+                    CalcCompMatNeed(sysVo.goods[0], ref needMatNum, ref money);
+                    // needMatNum is 0 when the item is held or the bag covers the merge chain;
                     // money is the gold the merge costs.
-                    if (num == 0 && MeVo.instance.gold >= (ulong)money)
+                    if (needMatNum == 0 && MeVo.instance.gold >= (ulong)money)
                     {
                         redPointDic[type] = sysVo.lvl;
                         b = true;

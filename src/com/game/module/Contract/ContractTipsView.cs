@@ -134,11 +134,11 @@ namespace com.game.module.Contract
                     btn_sign.label.text = LanguageManager.GetWord("ContractTipsView_200");
                     btn_sign.onClick = this.OnComposite;
 
-                    int num = 0;
+                    int needMatNum = 0;
                     // moneyCost is reset before CalcCompMatNeed fills it by ref, so a value from
                     // an earlier open cannot carry over.
                     moneyCost = 0;
-                    compositeList = Singleton<ContractMode>.Instance.CalcCompMatNeed((uint)itemVO.id, ref num, ref moneyCost);
+                    compositeList = Singleton<ContractMode>.Instance.CalcCompMatNeed((uint)itemVO.id, ref needMatNum, ref moneyCost);
                     List<PGoods> contracts = Singleton<GoodsMode>.Instance.GetPGoodsByTypeNew(GoodsMode.GoodsType.Contract, (byte)contractVO.type);
                     int[] formula = StringUtils.GetArrayStringToInt(itemVO.formula);
                     string format = string.Empty;
@@ -152,14 +152,14 @@ namespace com.game.module.Contract
                     {
                         format = string.Format(LanguageManager.GetWord("ContractTipsView_400"), BaseDataMgr.instance.GetDataById<SysItemVo>((uint)formula[0]).name, formula[1]);
                     }
-                    // A positive num means lower-tier contracts are still missing, so the text
+                    // A positive needMatNum means lower-tier contracts are missing, so the text
                     // names the tier-1 item of this type with the missing count and combining is
                     // disabled.
-                    if (num > 0)
+                    if (needMatNum > 0)
                     {
                         SysContractVo lowVO = BaseDataMgr.instance.GetContractVO((int)contractVO.type, 1);
                         string containerName = BaseDataMgr.instance.GetDataById<SysItemVo>(lowVO.goods[0]).name;
-                        format += string.Format(LanguageManager.GetWord("ContractTipsView_500"), containerName, num);
+                        format += string.Format(LanguageManager.GetWord("ContractTipsView_500"), containerName, needMatNum);
                         btn_sign.isEnabled = false;
                     }
                     else
