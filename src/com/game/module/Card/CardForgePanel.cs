@@ -74,15 +74,15 @@ namespace Com.Game.Module.Card
 
         private int getNullNum()
         {
-            int num = 0;
+            int emptyCount = 0;
             foreach (ItemContainer item in items)
             {
                 if (item.GoodsInfo == null)
                 {
-                    num++;
+                    emptyCount++;
                 }
             }
-            return num;
+            return emptyCount;
         }
 
         private void onForge(GameObject go)
