@@ -90,13 +90,13 @@ namespace Com.Game.Module.Copy
                 ) {
                 return;
             }
-            int num = AppMap.Instance.trapList.Count;
-            if (num>= MAX_TRAP_NUM) return;
+            int trapCount = AppMap.Instance.trapList.Count;
+            if (trapCount>= MAX_TRAP_NUM) return;
 
             // Up to _randomMaxNum traps per batch, stopping before the map total passes
             // MAX_TRAP_NUM; e.g. 13 existing and a batch of 5 adds 2.
             for (int i = _randomMaxNum, cnt = 1; i >= 1; i--, cnt++) {
-                if (num + cnt > MAX_TRAP_NUM)
+                if (trapCount + cnt > MAX_TRAP_NUM)
                     break;
                 int rand = MathUtils.RandomByWeights(_TrapWeights);
                 int trapPos = GetRandomPos();
