@@ -91,8 +91,8 @@ namespace com.game.module.DailyGoal
             if(growGoal.reward.Length > 2)
             {
                 uint rewardItemId;
-                uint num;
-                this.getReward((uint)growGoal.id, out rewardItemId, out num);
+                uint rewardCount;
+                this.getReward((uint)growGoal.id, out rewardItemId, out rewardCount);
                 string name = null;
                 if (GoodsConst.IsEquip(rewardItemId))
                 {
@@ -112,7 +112,7 @@ namespace com.game.module.DailyGoal
                     effect_background.spriteName = UIUtils.getItemFrameNameByColor(vo.color) + "1";
 
                 }
-                lab.text = LanguageManager.GetWord("GrowGoalObj_100") + name + " X " + num;
+                lab.text = LanguageManager.GetWord("GrowGoalObj_100") + name + " X " + rewardCount;
 
             }
             icon.spriteName = iconLab;
