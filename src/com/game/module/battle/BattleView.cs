@@ -301,10 +301,10 @@ namespace com.game.module.battle
 
         private void ShowDropNum()
         {
-            uint num;
-            dropNums.TryGetValue(dropItemId, out num);
+            uint dropCount;
+            dropNums.TryGetValue(dropItemId, out dropCount);
             dropItem.SetActive(true);
-            dropNumLabel.text = num.ToString();
+            dropNumLabel.text = dropCount.ToString();
         }
 
         public Vector2 getJoystickPositon()
