@@ -178,9 +178,9 @@ namespace Com.Game.Module.Equip
 			if(curEquip != null)
             {
                 uint needValue = Singleton<EquipZhuanXiMode>.Instance.GetItemCost(curEquip);
-                int num = Singleton<GoodsMode>.Instance.getGoodsCountInBag(costGoodsId);
-                itemCount.text = (num + "/" + needValue);
-				if(num >= needValue)
+                int ownedCount = Singleton<GoodsMode>.Instance.getGoodsCountInBag(costGoodsId);
+                itemCount.text = (ownedCount + "/" + needValue);
+				if(ownedCount >= needValue)
 				{
 					itemCount.color = ColorConst.WHITE_COLOR;
 				}
