@@ -345,7 +345,7 @@ namespace com.game.module.Closet
                     // 0.25, and a base value of 100 then displays as +25 (25.00%). Entries with no
                     // pour value count as 0.
                     float rate = i < data.pourList.Count ? data.pourList[i] / 10000f : 0f;
-                    p.Value.text = ColorUtils.GetColorText("[1094e9]", "+" + (int)Math.Ceiling((float)data.enchantAttr[i].val * rate)) + ColorUtils.GetColorText("[279800]","（" +(rate * 100).ToString("f2") + "%）");
+                    p.Value.text = ColorUtils.GetColorText("[1094e9]", "+" + (int)Math.Ceiling(data.enchantAttr[i].val * rate)) + ColorUtils.GetColorText("[279800]","（" +(rate * 100).ToString("f2") + "%）");
                     // The list from an infuse result is indexed by the same position as
                     // enchantAttr. It must have at least as many entries as the visible
                     // properties.
