@@ -118,8 +118,7 @@ namespace com.game.module.Bag
 
         public void UpdateInfo()
         {
-            bool b = consts.GoodsConst.CompareOnBodyEquipt(pGoods);
-            NGUITools.SetActive(uptips, b);
+            NGUITools.SetActive(uptips, consts.GoodsConst.CompareOnBodyEquipt(pGoods));
         }
 
         public bool isLock
