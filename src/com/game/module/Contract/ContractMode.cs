@@ -75,7 +75,7 @@ namespace com.game.module.Contract
         {
             var dic = BaseDataMgr.instance.GetContractDic();
 
-            bool b = false;
+            bool hasRedPoint = false;
             foreach (var type in dic.Keys)
             {
                 redPointDic[type] = 0;
@@ -100,13 +100,13 @@ namespace com.game.module.Contract
                     if (needMatNum == 0 && MeVo.instance.gold >= (ulong)money)
                     {
                         redPointDic[type] = sysVo.lvl;
-                        b = true;
+                        hasRedPoint = true;
                         // Only the first qualifying level per type is recorded.
                         break;
                     }
                 }
             }
-            return b;
+            return hasRedPoint;
         }
 
         /// <summary>
