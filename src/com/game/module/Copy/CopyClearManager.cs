@@ -135,16 +135,16 @@ namespace com.game.module.copy
                                 list[i].currentValue++;
                             }
                         }
-                        bool f = true;
+                        bool allDone = true;
                         for(int i=0;i<list.Count;i++)
                         {
                             if(list[i].currentValue < list[i].num)
                             {
-                                f = false;
+                                allDone = false;
                                 break;
                             }
                         }
-                        if(f)
+                        if(allDone)
                         {
                             CopyClearedOver();
                         }
@@ -172,16 +172,16 @@ namespace com.game.module.copy
                                 list[i].currentValue++;
                             }
                         }
-                        bool f = true;
+                        bool allDone = true;
                         for(int i=0;i<list.Count;i++)
                         {
                             if(list[i].currentValue < list[i].num)
                             {
-                                f = false;
+                                allDone = false;
                                 break;
                             }
                         }
-                        if(f)
+                        if(allDone)
                         {
                             CopyClearedOver();
                         }
