@@ -497,17 +497,17 @@ namespace Com.Game.Module.Activity
         /// </summary>
         public void checkLevelTips()
         {
-            var n = 0;
+            var reachedCount = 0;
             var levelGift = BaseDataMgr.instance.GetGiftListByID(1000003);
             foreach (var gift in levelGift)
             {
                 if (gift.type <= MeVo.instance.Level)
                 {
-                    n++;
+                    reachedCount++;
                 }
             }
 
-            LevelTips = n > LevelGiftList.Count;
+            LevelTips = reachedCount > LevelGiftList.Count;
             LevelRewardIsEnd = levelGift.Count == LevelGiftList.Count;
         }
 
@@ -518,18 +518,18 @@ namespace Com.Game.Module.Activity
                 return;
             }
 
-            int n = 0;
+            int reachedCount = 0;
             var zhanliGift = BaseDataMgr.instance.GetGiftListByID(1000005);
             foreach (var gift in zhanliGift)
             {
                 // Gift type is widened to ulong to compare with FightPoint.
                 if ((ulong)(long)gift.type <= MeVo.instance.FightPoint)
                 {
-                    n++;
+                    reachedCount++;
                 }
             }
 
-            ZhanliTips = n > ZhanliGiftList.Count;
+            ZhanliTips = reachedCount > ZhanliGiftList.Count;
             ZhanRewardIsEnd = zhanliGift.Count == ZhanliGiftList.Count;
         }
 
