@@ -62,12 +62,12 @@ namespace com.game.module.Contract
                     container.updateGoodsSprite();
                     // Only the first unfilled slot can be filled; the slots after it show as
                     // locked.
-                    bool b = (cur == i);
-                    Singleton<ItemManager>.Instance.InitItem(container, b ? Singleton<ItemManager>.Instance.EMPTY_ICON : Singleton<ItemManager>.Instance.LOCK_ICON, ItemType.BaseGoods);
-                    container.FindChild("lab_sign").SetActive(b);
-                    container.parameter = b;
+                    bool canFill = (cur == i);
+                    Singleton<ItemManager>.Instance.InitItem(container, canFill ? Singleton<ItemManager>.Instance.EMPTY_ICON : Singleton<ItemManager>.Instance.LOCK_ICON, ItemType.BaseGoods);
+                    container.FindChild("lab_sign").SetActive(canFill);
+                    container.parameter = canFill;
                     uint lvl = 0;
-                    if (b)
+                    if (canFill)
                     {
                         Singleton<ContractMode>.Instance.redPointDic.TryGetValue((ContractType)(int)_sysVO.type, out lvl);
                     }
