@@ -171,9 +171,9 @@ namespace com.game.module.Achievement
 				// name.
 				if (lvl != 0)
 				{
-					SysAchievementTitleVo configLvls = dictFameVo[lvl] as SysAchievementTitleVo;
+					SysAchievementTitleVo curConfig = dictFameVo[lvl] as SysAchievementTitleVo;
 					NGUITools.SetActive(curTitleText, true);
-					curTitleText.text = ColorUtils.GetEquipColor(configLvls.color, configLvls.title_name);
+					curTitleText.text = ColorUtils.GetEquipColor(curConfig.color, curConfig.title_name);
 					NGUITools.SetActive(curTitleTxt, false);
 				}
 				else
@@ -190,8 +190,8 @@ namespace com.game.module.Achievement
 					btn_up.SetActive(false);
 					return;
 				}
-				SysAchievementTitleVo config0 = dictFameVo[nowLvl] as SysAchievementTitleVo;
-				nextFameTxt.text = ColorUtils.GetEquipColor(config0.color, config0.title_name);
+				SysAchievementTitleVo nextConfig = dictFameVo[nowLvl] as SysAchievementTitleVo;
+				nextFameTxt.text = ColorUtils.GetEquipColor(nextConfig.color, nextConfig.title_name);
 			}
 		}
 
