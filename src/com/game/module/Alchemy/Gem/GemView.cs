@@ -210,10 +210,10 @@ namespace com.game.module.Alchemy.Gem
 
             // 下阶宝石等级和属性加成
             int nextRunelvl = RuneMode.Instance.GetNextLvl(runeTotalLvl);
-            float rate2 = RuneMode.Instance.getRuneAttrAddRatio(nextRunelvl);
+            float nextRate = RuneMode.Instance.getRuneAttrAddRatio(nextRunelvl);
 
             lab_nextLv.text = nextRunelvl.ToString();
-            lab_nextValue.text = (rate2 * 100) + "%";
+            lab_nextValue.text = (nextRate * 100) + "%";
 
             Dictionary<PropertyConst, int> pDic = RuneMode.Instance.getEquiptGemProperDic(equipPos);
             int value = 0;
