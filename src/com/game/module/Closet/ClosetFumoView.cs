@@ -51,8 +51,8 @@ namespace Com.Game.Module.Closet
         protected override void Init()
         {
             btn_autoFumo = FindInChild<Button>("window/bottom/btn_autoFumo");
-            UIWidgetContainer container2 = btn_autoFumo;
-            container2.onClick = delegate (GameObject o)
+            UIWidgetContainer autoFumoWidget = btn_autoFumo;
+            autoFumoWidget.onClick = delegate (GameObject o)
             {
                 PWardrobe pwardrobe = Singleton<ClosetMode>.Instance.getMyWardrobe(fashionId);
                 if (Singleton<ClosetMode>.Instance.IsOutDate(pwardrobe))
@@ -103,8 +103,8 @@ namespace Com.Game.Module.Closet
             btnFumo = FindInChild<Button>("window/bottom/btn_fumo");
             slider = FindInChild<UISlider>("window/bottom/slider");
             txtSliderCount = FindInChild<UILabel>("window/bottom/slider/label");
-            UIWidgetContainer container3 = btnFumo;
-            container3.onClick = delegate (GameObject e)
+            UIWidgetContainer fumoWidget = btnFumo;
+            fumoWidget.onClick = delegate (GameObject e)
             {
                 // A manual enchant sets isStop so that a colour result does not trigger another
                 // automatic round.
