@@ -626,9 +626,9 @@ namespace Com.Game.Module.Card
                         // count.
                         existCnt += 1;
                     }
-                    int count1 = existCnt / refineCount[vo.color];
-                    int count2 = count / refineMoney[vo.color];
-                    int canCount = System.Math.Min(count1, count2);
+                    int cardLimit = existCnt / refineCount[vo.color];
+                    int moneyLimit = count / refineMoney[vo.color];
+                    int canCount = System.Math.Min(cardLimit, moneyLimit);
                     if (canCount > 0)
                     {
                         count -= canCount * refineMoney[vo.color];
