@@ -315,9 +315,9 @@ namespace Com.Game.Module.Card
 
                 for (int i = index + 1; i < types.Count; i++)
                 {
-                    Vector3 pos2 = types[i].transform.localPosition;
-                    pos2 = new Vector3(pos2.x, pos2.y - subHeight, pos2.z);
-                    types[i].transform.localPosition = pos2;
+                    Vector3 typePos = types[i].transform.localPosition;
+                    typePos = new Vector3(typePos.x, typePos.y - subHeight, typePos.z);
+                    types[i].transform.localPosition = typePos;
 
                     types[i].unSelect();
 
@@ -553,10 +553,10 @@ namespace Com.Game.Module.Card
                 // Code 7 is a bag card upgrade, so the new card is selected with group 0.
                 case 7:
                     
-                    NewCardVo vo2 = param as NewCardVo;
-                    onSelectItem(vo2.newCardId);
+                    NewCardVo upgradeVo = param as NewCardVo;
+                    onSelectItem(upgradeVo.newCardId);
 
-                    Singleton<CardMode>.Instance.refineSelectId =Singleton<CardMode>.Instance.findOIdByGoodsId(vo2.newCardId);
+                    Singleton<CardMode>.Instance.refineSelectId =Singleton<CardMode>.Instance.findOIdByGoodsId(upgradeVo.newCardId);
 
                     checkHHHDs();
                     break;
