@@ -52,8 +52,8 @@ namespace com.game.module.Constellation
             this.holyGrids = new List<HolyGrid>();
             // These objects serve as templates: any slot missing from the prefab is cloned from
             // the first object of its page.
-            GameObject goTmp = FindChild("items/0");
-            GameObject goTmp2 = FindChild("items2/8");
+            GameObject firstPageTemplate = FindChild("items/0");
+            GameObject secondPageTemplate = FindChild("items2/8");
             // Slots 0-7 live under "items" and 8-15 under "items2"; object names equal the slot
             // index, which BagSelectCallBack and OnItemTips parse back into a position.
             this.itemList = new ItemContainer[HOLY_GRID_NUM * 2];
@@ -63,7 +63,7 @@ namespace com.game.module.Constellation
                 GameObject item = FindChild("items/" + i);
                 if (item == null)
                 {
-                    item = NGUITools.AddChild(uiGrid.gameObject, goTmp);
+                    item = NGUITools.AddChild(uiGrid.gameObject, firstPageTemplate);
                     item.name = i.ToString();
                 }
                 itemList[i] = NGUITools.AddMissingComponent<ItemContainer>(item).initContainer();
@@ -76,7 +76,7 @@ namespace com.game.module.Constellation
                 GameObject item = FindChild("items2/" + i);
                 if (item == null)
                 {
-                    item = NGUITools.AddChild(uiGrid2.gameObject, goTmp2);
+                    item = NGUITools.AddChild(uiGrid2.gameObject, secondPageTemplate);
                     item.name = i.ToString();
                 }
                 itemList[i] = NGUITools.AddMissingComponent<ItemContainer>(item).initContainer();
