@@ -281,20 +281,20 @@ namespace Com.Game.Module.Chat
 						PrivChatRecord NewRec = new PrivChatRecord();
 						NewRec.isRead = true;
 						NewRec.isSelf = chatro[0] == '1';
-						int childInt = chatro.IndexOf('|');
-						NewRec.time = int.Parse(chatro.Substring(1, childInt - 1));
+						int barIndex = chatro.IndexOf('|');
+						NewRec.time = int.Parse(chatro.Substring(1, barIndex - 1));
 
-						string childString = chatro.Substring(childInt + 1);
-						int childInt2 = childString.IndexOf("privatesound");
-						if (childInt2 == -1)
+						string childString = chatro.Substring(barIndex + 1);
+						int soundIndex = childString.IndexOf("privatesound");
+						if (soundIndex == -1)
 						{
 							NewRec.soundLen = 0;
 							NewRec.content = childString;
 						}
 						else
 						{
-							NewRec.content = childString.Substring(0, childInt2);
-							string soundLenStr = childString.Substring(childInt2);
+							NewRec.content = childString.Substring(0, soundIndex);
+							string soundLenStr = childString.Substring(soundIndex);
 							NewRec.soundLen = byte.Parse(soundLenStr.Replace("privatesound", string.Empty));
 						}
 						// Keeps lines from the start of the file until the cap counting records
