@@ -748,43 +748,43 @@ namespace Com.Game.Module.Copy {
         void playCardOpenOrCloseAnim(GameObject card, bool isOpen, bool playEffect43 = false, bool playEffect44 = false) {
             GameObject beimian = NGUITools.FindChild(card, "Beimian");
             GameObject kapai = NGUITools.FindChild(card, "kapai");
-            TweenScale ts1 = beimian.GetComponent<TweenScale>();
-            TweenScale ts2 = kapai.GetComponent<TweenScale>();
+            TweenScale backTween = beimian.GetComponent<TweenScale>();
+            TweenScale faceTween = kapai.GetComponent<TweenScale>();
 
-			TweenScale ts3 = NGUITools.FindInChild<TweenScale>(card, "effect");
+			TweenScale effectTween = NGUITools.FindInChild<TweenScale>(card, "effect");
 
             Vector3 small = new Vector3(0, 1.0f, 1.0f);
-            ts1.ResetToBeginning();
-            ts2.ResetToBeginning();
-			ts3.ResetToBeginning();
+            backTween.ResetToBeginning();
+            faceTween.ResetToBeginning();
+			effectTween.ResetToBeginning();
             if (isOpen) {
-                beimian.transform.localScale = ts1.from = Vector3.one;
-                ts1.to = small;
-                kapai.transform.localScale = ts2.from = small;
-                ts2.to = Vector3.one;
+                beimian.transform.localScale = backTween.from = Vector3.one;
+                backTween.to = small;
+                kapai.transform.localScale = faceTween.from = small;
+                faceTween.to = Vector3.one;
 
-                EventDelegate.Add(ts1.onFinished, () => {
-                    ts2.PlayForward();
-					ts3.PlayReverse();
+                EventDelegate.Add(backTween.onFinished, () => {
+                    faceTween.PlayForward();
+					effectTween.PlayReverse();
                     NGUITools.FindChild(card, "effect/30043").SetActive(playEffect43);
                     NGUITools.FindChild(card, "effect/30044").SetActive(playEffect44);
                 }, true);
-                ts1.PlayForward();
-				ts3.PlayForward();
+                backTween.PlayForward();
+				effectTween.PlayForward();
             }
             else {
-                beimian.transform.localScale = ts1.from = small;
-                ts1.to = Vector3.one;
-                kapai.transform.localScale = ts2.from = Vector3.one;
-                ts2.to = small;
-                EventDelegate.Add(ts2.onFinished, () => {
-                    ts1.PlayForward();
-					ts3.PlayReverse();
+                beimian.transform.localScale = backTween.from = small;
+                backTween.to = Vector3.one;
+                kapai.transform.localScale = faceTween.from = Vector3.one;
+                faceTween.to = small;
+                EventDelegate.Add(faceTween.onFinished, () => {
+                    backTween.PlayForward();
+					effectTween.PlayReverse();
                     NGUITools.FindChild(card, "effect/30043").SetActive(false);
                     NGUITools.FindChild(card, "effect/30044").SetActive(false);
                 }, true);
-                ts2.PlayForward();
-				ts3.PlayForward();
+                faceTween.PlayForward();
+				effectTween.PlayForward();
             }
         }
 
