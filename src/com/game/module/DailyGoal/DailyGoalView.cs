@@ -142,9 +142,9 @@ namespace com.game.module.DailyGoal
 			NGUITools.FindInChild<UISprite>(obj,"item/pzk").spriteName = "frame_item_B";
 			NGUITools.FindInChild<UISprite>(obj,"item/effect_background").spriteName = "frame_item_B1";
 
-            Button btn100 = NGUITools.FindInChild<Button>(obj, "btn_haf");
-            btn100.label.text = Singleton<DailyGoalMode>.Instance.GetExp_Coin.ToString();
-            btn100.onClick = delegate(GameObject o)
+            Button coinButton = NGUITools.FindInChild<Button>(obj, "btn_haf");
+            coinButton.label.text = Singleton<DailyGoalMode>.Instance.GetExp_Coin.ToString();
+            coinButton.onClick = delegate(GameObject o)
             {
                 OnGetExp(1);
             };
