@@ -464,7 +464,7 @@ namespace Com.Game.Module.Closet
 
             Button btn = itemObj.GetComponent<Button>();
             // Clicks within 1.2 seconds of the last accepted click show a message and are dropped.
-            btn.onClick = go1 =>
+            btn.onClick = go =>
             {
                 if (Time.time - _btnClickLastTime < 1.2f)
                 {
@@ -472,7 +472,7 @@ namespace Com.Game.Module.Closet
                     return;
                 }
                 _btnClickLastTime = Time.time;
-                SelectEquip(go1);
+                SelectEquip(go);
             };
             // The stored selection is only kept in the styling and dyeing panels; otherwise an
             // item worn by the preview model becomes selected instead.

@@ -168,7 +168,7 @@ namespace Com.Game.Module.Friend
             btnPersonalZone = FindInChild<Button>("right/btn_personalZone");
             btnFriendDelete = FindInChild<Button>("right/btn_friend_delete");
             btnFriendAdd = FindInChild<Button>("right/btn_friend_add");
-            btnIntimate.onClick = go1 => RulesView.instance.ShowWindow( LanguageManager.GetWord("PrivateChatView_200"), 113);
+            btnIntimate.onClick = go => RulesView.instance.ShowWindow( LanguageManager.GetWord("PrivateChatView_200"), 113);
             btnHead = FindInChild<Button>("right/head");
             btnPersonalZone.onClick = this.onBtnPersonalZoneClick;
             btnFriendDelete.onClick = this.onBtnFriendDeleteClick;
