@@ -106,18 +106,18 @@ namespace Com.Game.Module.Adventure
 				{
 					if(_PAdventureInfo.trumps.Count > i)
 					{
-						PTrumpSetSnapshot tempData = _PAdventureInfo.trumps[i];
+						PTrumpSetSnapshot trumpSet = _PAdventureInfo.trumps[i];
 
 						// The slot comes from the group and set, not from the list order, so the
 						// index must fall within the four slots added in Init.
-						int index = LingBaoGroupMode.GetGroupIndex(tempData.group, tempData.set);
+						int index = LingBaoGroupMode.GetGroupIndex(trumpSet.group, trumpSet.set);
 
                         TrumpContainer container = DefTrumpObjs[index];
 
-                        TrumpVo tempVo = Com.Game.Module.Trump.TrumpLogic.CreateTrumpVo(tempData.petSnapshot.trumpId,
-							(ushort)tempData.petSnapshot.level, (byte)tempData.petSnapshot.evolution, (byte)tempData.petSnapshot.quality);
+                        TrumpVo trumpVo = Com.Game.Module.Trump.TrumpLogic.CreateTrumpVo(trumpSet.petSnapshot.trumpId,
+							(ushort)trumpSet.petSnapshot.level, (byte)trumpSet.petSnapshot.evolution, (byte)trumpSet.petSnapshot.quality);
 
-                        container.setTrumpVO(tempVo, true);
+                        container.setTrumpVO(trumpVo, true);
 					}
 				}
 			}
