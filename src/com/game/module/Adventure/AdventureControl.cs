@@ -269,7 +269,7 @@ namespace Com.Game.Module.Adventure
 		/// </summary>
 		private List<PAdventurePet> GetPetHpRate()
 		{
-			List<PAdventurePet> tList = new List<PAdventurePet>();
+			List<PAdventurePet> petHpRates = new List<PAdventurePet>();
 
 			foreach(List<TrumpVo> petGroup in Singleton<LingBaoGroupMode>.Instance.PetGroup)
 			{
@@ -289,11 +289,11 @@ namespace Com.Game.Module.Adventure
 					pAdventurePet.id = (uint)trumpVo.Id;
 					pAdventurePet.hpRate = (uint)rate;
 
-					tList.Add(pAdventurePet);
+					petHpRates.Add(pAdventurePet);
 				}
 			}
 
-			return tList;
+			return petHpRates;
 		}
 
 		private void ReciveChallengeResult(byte result)
