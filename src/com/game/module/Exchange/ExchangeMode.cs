@@ -143,9 +143,9 @@ namespace Com.Game.Module.Exchange
 
 		public void RequestActExchange()
 		{
-			MemoryStream o = new MemoryStream();
-			Module_16.write_16_1(o);
-			AppNet.gameNet.send(o, 16, 1);
+			MemoryStream stream = new MemoryStream();
+			Module_16.write_16_1(stream);
+			AppNet.gameNet.send(stream, 16, 1);
 		}
 
 		/// <summary>
@@ -155,9 +155,9 @@ namespace Com.Game.Module.Exchange
 		/// <param name="num"></param>
 		public void DoExchange(ushort id, ushort num)
 		{
-			MemoryStream o = new MemoryStream();
-			Module_16.write_16_2(o, id,num);
-			AppNet.gameNet.send(o, 16, 2);
+			MemoryStream stream = new MemoryStream();
+			Module_16.write_16_2(stream, id,num);
+			AppNet.gameNet.send(stream, 16, 2);
 		}
 	}
 }
