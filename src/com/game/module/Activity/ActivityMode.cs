@@ -570,10 +570,10 @@ namespace Com.Game.Module.Activity
         {
             // State 2 marks the target as claimed; an unknown targetId changes nothing and raises
             // no update.
-            var t = CodeTargets.Find((o) => { return o.targetId == targetId; });
-            if (t != null)
+            var target = CodeTargets.Find((o) => { return o.targetId == targetId; });
+            if (target != null)
             {
-                t.state = 2;
+                target.state = 2;
                 DataUpdate(UPDATE_INVITATIONCODE);
             }
         }
