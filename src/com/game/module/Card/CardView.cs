@@ -154,31 +154,31 @@ namespace Com.Game.Module.Card
         private void onClickPageButton(GameObject go)
         {
             int maxPage = CardMode.Instance.getMaxPage();
-            int temp = curPage;
+            int newPage = curPage;
 
             if (go == pageLeft.gameObject)
             {
-                temp--;
+                newPage--;
             }
             else
             {
-                temp++;
+                newPage++;
             }
 
             // Paging wraps around: left from page 1 goes to the last page, and right from the last
             // page goes to page 1.
-            if (temp <= 0)
+            if (newPage <= 0)
             {
-                temp = maxPage;
+                newPage = maxPage;
             }
-            else if (temp > maxPage)
+            else if (newPage > maxPage)
             {
-                temp = 1;
+                newPage = 1;
             }
 
-            if (temp != curPage)
+            if (newPage != curPage)
             {
-                curPage = temp;
+                curPage = newPage;
                 updateList();
             }
         }
