@@ -190,12 +190,12 @@ namespace Com.Game.Module.Card
            
             var list = BaseDataMgr.instance.GetDataListByType<SysCardPartVo>();
 
-            int num = list.Count;   //要创建的数目
+            int partCount = list.Count;   //要创建的数目
 
             // Child 0 is not a group row; rows start at index 1, which is also the template cloned
             // for extra rows.
             int childNum = groupTypes.childCount - 1;   
-            int need = childNum - num;
+            int need = childNum - partCount;
             GameObject go = groupTypes.GetChild(1).gameObject;
             while (need < 0)
             {
@@ -203,14 +203,14 @@ namespace Com.Game.Module.Card
                 need++;
             }
             // Surplus rows are only hidden; with need counting down, the trailing rows after the
-            // first num are the ones hidden.
+            // first partCount are the ones hidden.
             while (need > 0)
             {
-                groupTypes.GetChild(num + need).gameObject.SetActive(false);
+                groupTypes.GetChild(partCount + need).gameObject.SetActive(false);
                 need--;
             }
 
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < partCount; i++)
             {
                 GroupTypeItem item = NGUITools.AddMissingComponent<GroupTypeItem>(groupTypes.GetChild(i + 1).gameObject);
                 var pos = item.gameObject.transform.localPosition;
@@ -351,24 +351,24 @@ namespace Com.Game.Module.Card
 
             // Sub list height is rows times SubItemHeight plus 20 padding; 3 cards give 95.
             subHeight = group.list.Count * SubItemHeight+20;
-            int remainder = group.list.Count;
-            int num=subType.transform.childCount;
-            int need = num - remainder;
+            int cardCount = group.list.Count;
+            int rowCount=subType.transform.childCount;
+            int need = rowCount - cardCount;
 
             var sampleItem = subType.transform.GetChild(0).gameObject;
-            int temp = 0;
+            int addedCount = 0;
             while(need<0){
                 var go=NGUITools.AddChild(this.subType, sampleItem);
                 var pos=go.transform.localPosition;
                 // Each new row is stacked one row height below the previous rows, based on the
                 // template's position.
-                go.transform.localPosition = new Vector3(pos.x, pos.y - (SubItemHeight + 0) * (num + temp), pos.z);
-                temp++;
+                go.transform.localPosition = new Vector3(pos.x, pos.y - (SubItemHeight + 0) * (rowCount + addedCount), pos.z);
+                addedCount++;
                 need++;
             }
             while (need > 0)
             {
-                subType.transform.GetChild(num-need).gameObject.SetActive(false);
+                subType.transform.GetChild(rowCount-need).gameObject.SetActive(false);
                 need--;
             }
 
@@ -376,7 +376,7 @@ namespace Com.Game.Module.Card
 
             // Sorting happens before binding so row order follows the sorted group list.
             Singleton<CardMode>.Instance.sortWearList(group);
-            for (int i = 0; i < remainder; i++)
+            for (int i = 0; i < cardCount; i++)
             {
                 var item=NGUITools.AddMissingComponent<GroupSubTypeItem>(subType.transform.GetChild(i).gameObject);
                 item.Init(this);
