@@ -415,10 +415,10 @@ class GroupItem:MonoBehaviour
         if (items == null)
         {
             items = new List<ItemContainer>();
-            int num = vo.part.Length;
+            int partCount = vo.part.Length;
             // Slot objects are named item1 to item5, so i counts from 1 while the part index is
             // i-1.
-            for (int i = 1; i <= num; i++)
+            for (int i = 1; i <= partCount; i++)
             {
                 GameObject slot = NGUITools.FindChild(this.gameObject, "item"+i);
                 slot.SetActive(true);
