@@ -239,8 +239,8 @@ namespace Com.Game.Module.Card
                 go.SetActive(check);
                 // The refine-selected goods shows one less than it holds, for the copy taken into
                 // refining.
-                int num = check ? item.GoodsInfo.count - 1 : item.GoodsInfo.count;
-                item.setItemCount((uint)num, false, true);
+                int shownCount = check ? item.GoodsInfo.count - 1 : item.GoodsInfo.count;
+                item.setItemCount((uint)shownCount, false, true);
             }
         }
 
