@@ -343,13 +343,13 @@ namespace com.game.module.Constellation
                 {
                     SysPriceVo constellation = BaseDataMgr.instance.GetDataById<SysPriceVo>(4776u);
 
-                    byte num = Singleton<ConstellationMode>.Instance.ExtraCount;
+                    byte extraCount = Singleton<ConstellationMode>.Instance.ExtraCount;
                     // The price is 0 once the table is exhausted. One stone is enough until 84
                     // extra slots are open; after that the cost is ceil(diamonds / 800), so 2000
                     // diamonds means 3 stones.
-                    uint Diam = constellation.diam.Length > num ? constellation.diam[num] : 0;
+                    uint Diam = constellation.diam.Length > extraCount ? constellation.diam[extraCount] : 0;
                     int cost = 1; //100509是该道具的ID
-                    if (num >= 84)
+                    if (extraCount >= 84)
                         cost = Mathf.CeilToInt(Diam * 1.0f / 800f);
 
                     string content = string.Empty;
