@@ -450,7 +450,7 @@ class GroupItem:MonoBehaviour
             }
 
             // Hides unused slot objects when the set has fewer than five parts.
-            for (int i = num + 1; i <= 5; i++)
+            for (int i = partCount + 1; i <= 5; i++)
             {
                 NGUITools.FindChild(this.gameObject, "item"+i).SetActive(false);
             }
