@@ -33,12 +33,12 @@ namespace Com.Game.Module.Activity
         {
             itemTemplete = FindChild("grid/1");
             itemTemplete.SetActive(false);
-            var Governor = FindChild("grid");
-            itemCreater = NGUITools.AddMissingComponent<ItemAsynCreater>(Governor);
+            var grid = FindChild("grid");
+            itemCreater = NGUITools.AddMissingComponent<ItemAsynCreater>(grid);
             // The interval spaces out the delayed creations so the list does not build every item
             // in one frame.
             itemCreater.interval = 5;
-            itemCreater.parent = Governor;
+            itemCreater.parent = grid;
             itemCreater.itemTemplete = itemTemplete;
             giftList = BaseDataMgr.instance.GetGiftListByID(type);
 
