@@ -347,17 +347,17 @@ namespace com.game.module.Constellation
                     // The price is 0 once the table is exhausted. One stone is enough until 84
                     // extra slots are open; after that the cost is ceil(diamonds / 800), so 2000
                     // diamonds means 3 stones.
-                    uint Diam = constellation.diam.Length > extraCount ? constellation.diam[extraCount] : 0;
+                    uint diamPrice = constellation.diam.Length > extraCount ? constellation.diam[extraCount] : 0;
                     int cost = 1; //100509是该道具的ID
                     if (extraCount >= 84)
-                        cost = Mathf.CeilToInt(Diam * 1.0f / 800f);
+                        cost = Mathf.CeilToInt(diamPrice * 1.0f / 800f);
 
                     string content = string.Empty;
                     int cnt = Singleton<GoodsMode>.Instance.getGoodsCountInBag(100509u);
                     if (cnt >= cost)
                         content = string.Format(LanguageManager.GetWord("ConstellationView_600"), cnt, cost);
                     else
-                        content = string.Format(LanguageManager.GetWord("ConstellationView_700"), Diam);
+                        content = string.Format(LanguageManager.GetWord("ConstellationView_700"), diamPrice);
 
                     ConfirmMgr.Instance.ShowCommonAlert(content, "OK_CANCEL", () =>
                     {
