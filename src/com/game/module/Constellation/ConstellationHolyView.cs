@@ -411,42 +411,42 @@ namespace com.game.module.Constellation
 
             foreach (var pair in resultList)
             {
-                GameObject SutiItem;
+                GameObject suitItem;
                 if (index < SuitScrollView.transform.childCount)
                 {
-                    SutiItem = SuitScrollView.transform.GetChild(index++).gameObject;
+                    suitItem = SuitScrollView.transform.GetChild(index++).gameObject;
                 }
                 else
                 {
                     index++;
-                    SutiItem = NGUITools.AddChild(SuitScrollView.gameObject, go);
+                    suitItem = NGUITools.AddChild(SuitScrollView.gameObject, go);
                 }
-                SutiItem.SetActive(true);
-                UILabel suitName = NGUITools.FindInChild<UILabel>(SutiItem, "suitname");
-                UILabel suitattr = NGUITools.FindInChild<UILabel>(SutiItem, "suittxt");
+                suitItem.SetActive(true);
+                UILabel suitName = NGUITools.FindInChild<UILabel>(suitItem, "suitname");
+                UILabel suitattr = NGUITools.FindInChild<UILabel>(suitItem, "suittxt");
                 var mDic = BaseDataMgr.instance.getSuitAttrVo(pair.Key);
                 bool isFirst = true;
-                foreach (var pair2 in mDic)
+                foreach (var tierPair in mDic)
                 {
                     if (isFirst)
                     {
                         isFirst = false;
-                        suitName.text = string.Format("[FED600]{0}[-]", pair2.Value.name + LanguageManager.GetWord("RolePropView_400"));
+                        suitName.text = string.Format("[FED600]{0}[-]", tierPair.Value.name + LanguageManager.GetWord("RolePropView_400"));
                     }
                     // A bonus tier is lit once the equipped piece count reaches its required
                     // count; the set name comes from the first tier.
-                    if (pair.Value >= pair2.Key)
+                    if (pair.Value >= tierPair.Key)
                     {
-                        suitTxt += string.Format("[00d124]{0}[-]", Singleton<RolePropView>.Instance.GetSuitString(pair2.Value) + "\n");
+                        suitTxt += string.Format("[00d124]{0}[-]", Singleton<RolePropView>.Instance.GetSuitString(tierPair.Value) + "\n");
                     }
                     else
                     {
-                        suitTxt += string.Format("[7c7c7c]{0}[-]", Singleton<RolePropView>.Instance.GetSuitString(pair2.Value)) + "\n";
+                        suitTxt += string.Format("[7c7c7c]{0}[-]", Singleton<RolePropView>.Instance.GetSuitString(tierPair.Value)) + "\n";
                     }
                 }
                 suitattr.text = suitTxt;
                 suitTxt = string.Empty;
-                SutiItem.transform.localPosition = relativePos;
+                suitItem.transform.localPosition = relativePos;
                 relativePos.y -= suitName.height + suitattr.height;
             }
             SuitScrollView.ResetPosition();
