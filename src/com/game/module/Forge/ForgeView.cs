@@ -170,14 +170,14 @@ namespace com.game.module.Forge
                 return;
             }
             // 回收一个，回收站增加一个
-            foreach (ItemContainer ic1 in listItemsSource)
+            foreach (ItemContainer sourceIc in listItemsSource)
             {
                 // Matched on Id, the second value given to setGoods, so the unit returns to the
                 // very cell it came from.
-                if (ic.Id == ic1.Id)
+                if (ic.Id == sourceIc.Id)
                 {
-                    ulong count = ic1.itemCount();
-                    ic1.setItemCount(++count, false, true);
+                    ulong count = sourceIc.itemCount();
+                    sourceIc.setItemCount(++count, false, true);
                     count = ic.itemCount();
                     ic.setItemCount(--count, false, false);
                     ti.rm.SetActive(count != 0);
