@@ -385,19 +385,19 @@ namespace Com.Game.Module.Adventure
                 Vector3 localTarget = panelTrans.InverseTransformPoint(target.position);
                 Vector3 localCenter = panelTrans.InverseTransformPoint(pickTere);
                 Vector3 viewCenter = localTarget - localCenter;
-                GameObject grid1 = NGUITools.FindChild(scrollViewGrid, "s0");
-                GameObject grid2 = NGUITools.FindChild(scrollViewGrid, "s4");
-                Vector3 height = panelTrans.parent.InverseTransformPoint(panelCenter);
-                Vector3 width = panelTrans.parent.InverseTransformPoint(panelCenter - (grid2.transform.position - grid1.transform.position) + (panelR - panelL));
+                GameObject firstGrid = NGUITools.FindChild(scrollViewGrid, "s0");
+                GameObject lastGrid = NGUITools.FindChild(scrollViewGrid, "s4");
+                Vector3 maxPos = panelTrans.parent.InverseTransformPoint(panelCenter);
+                Vector3 minPos = panelTrans.parent.InverseTransformPoint(panelCenter - (lastGrid.transform.position - firstGrid.transform.position) + (panelR - panelL));
                 Vector3 pos = panelTrans.localPosition - viewCenter;
                 // Clamps at one end, then the other. If both limits apply, the second one wins.
-                if (pos.x < width.x)
+                if (pos.x < minPos.x)
                 {
-                    pos = width;
+                    pos = minPos;
                 }
-                if (pos.x > height.x)
+                if (pos.x > maxPos.x)
                 {
-                    pos = height;
+                    pos = maxPos;
                 }
                 // Scrolling is horizontal only.
                 pos.y = 0;
@@ -415,9 +415,9 @@ namespace Com.Game.Module.Adventure
             if (mScrollView != null && mScrollView.panel != null)
             {
                 Vector3[] fourCorner = mScrollView.panel.worldCorners;
-                Vector3 target1 = target.position;
+                Vector3 targetPos = target.position;
 
-                if (target1.x <= fourCorner[0].x + 0.1f || target1.x >= fourCorner[2].x - 0.1f)
+                if (targetPos.x <= fourCorner[0].x + 0.1f || targetPos.x >= fourCorner[2].x - 0.1f)
                 {
                     CenterOn(target, fourCorner[0], fourCorner[2]);
                 }
