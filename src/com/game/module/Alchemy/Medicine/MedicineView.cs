@@ -34,7 +34,7 @@ namespace com.game.module.Alchemy.Medicine
         private GameObject medicineItemLeft;         // 左侧item prefab
         private UIGrid medicineItemGridLeft;
         private UIScrollView medicineItemScrollView;
-        List<MedicineItemInfo> goodList1;    //出现的物品的list
+        List<MedicineItemInfo> medicineItems;    //出现的物品的list
         private GameObject medicineItem;             // 右侧item prefab
         private List<MedicineRightItem> itemList;
         private UIGrid medicineItemGrid;
@@ -241,7 +241,7 @@ namespace com.game.module.Alchemy.Medicine
             // sending a request.
             if (selectType > 0)
             {
-                if (goodList1.Count == 0)
+                if (medicineItems.Count == 0)
                 {
                     Singleton<GoodsGuideToGetView>.Instance.OpenTheView((uint)GoodsMode.GoodsType.Medicine);
                     return;
@@ -296,9 +296,9 @@ namespace com.game.module.Alchemy.Medicine
             GameObject obj;
             var medicines = Singleton<GoodsMode>.Instance.GetPGoodsByTypeNew(GoodsMode.GoodsType.Medicine, selectType);
             //右下  已经拥有的丹药
-            goodList1 = GetMedicineItems(medicines);
+            medicineItems = GetMedicineItems(medicines);
 
-            if (goodList1.Count > 0)
+            if (medicineItems.Count > 0)
             {
                 NGUITools.SetActive(lab_noneTip, false);
                 lab_absorb.text = LanguageManager.GetWord("MedicineView_700"); //吸收
@@ -308,7 +308,7 @@ namespace com.game.module.Alchemy.Medicine
                 NGUITools.SetActive(lab_noneTip, true);
                 lab_absorb.text = LanguageManager.GetWord("MedicineView_800"); //购买
             }
-            int len = goodList1.Count;
+            int len = medicineItems.Count;
             if (itemList == null) {
                 itemList = new List<MedicineRightItem>();
             }
@@ -325,7 +325,7 @@ namespace com.game.module.Alchemy.Medicine
                     item.Init(obj);
                     itemList.Add(item);
                 }
-                itemList[i].SetItemInfo(goodList1[i]);
+                itemList[i].SetItemInfo(medicineItems[i]);
                 itemList[i].gameObejct.SetActive(true);
             }
             medicineItemGrid.Reposition();
