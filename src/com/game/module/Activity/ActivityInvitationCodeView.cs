@@ -152,12 +152,12 @@ namespace Com.Game.Module.Activity
 					// State 1 is claimable, shown green with the button enabled; 2 is claimed,
 					// anything else is not yet met.
 					count.color=target.state==1?ColorConst.GREEN_COLOR:ColorConst.RED_COLOR;
-					UILabel count2=	NGUITools.FindInChild<UILabel>(item,"count/l2");
+					UILabel conditionLabel=	NGUITools.FindInChild<UILabel>(item,"count/l2");
 					// Type 1 text uses two condition values, other types only the first.
 					if (tag.type==1) {
-						count2.text=string.Format(LanguageManager.GetWord( "ActivityInvitationCodeView_200"),tag.condition[0],tag.condition[1]);
+						conditionLabel.text=string.Format(LanguageManager.GetWord( "ActivityInvitationCodeView_200"),tag.condition[0],tag.condition[1]);
 					}else {
-						count2.text=string.Format(LanguageManager.GetWord( "ActivityInvitationCodeView_300"),tag.condition[0]);
+						conditionLabel.text=string.Format(LanguageManager.GetWord( "ActivityInvitationCodeView_300"),tag.condition[0]);
 					}
 					Button btn=	NGUITools.FindInChild<Button>(item,"btnGet");
 					btn.isEnabled=target.state==1;
