@@ -91,7 +91,7 @@ namespace com.game.module.ChangeName
             if (pet != null && pet.Controller!=null && pet.Controller.GoName != null)
             {
                 TrumpVo vo = pet.GetMeVoByType<TrumpVo>();
-                string str = Com.Game.Module.Trump.TrumpLogic.GetPetName((int)vo.pTrump.quality, pet.GetVo().Name, false) + "\n";
+                string petNameLine = Com.Game.Module.Trump.TrumpLogic.GetPetName((int)vo.pTrump.quality, pet.GetVo().Name, false) + "\n";
                 string masterName = "[sub][" + vo.MasterVo.Name + "][/sub]";
                 if (vo.MasterVo.Id == MeVo.instance.Id)
                 {
@@ -101,7 +101,7 @@ namespace com.game.module.ChangeName
                 {
                     masterName = string.Format("[FFFFFF]{0}[-]", masterName);
                 }
-                NGUITools.FindInChild<UILabel>(pet.Controller.GoName, "label").text = str + masterName;
+                NGUITools.FindInChild<UILabel>(pet.Controller.GoName, "label").text = petNameLine + masterName;
             }
         }
 
