@@ -349,9 +349,9 @@ namespace com.game.module.Convoy
 			iconCost.atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
 			iconCost.spriteName = refreshGoodsId.ToString();
             int curCount = Singleton<GoodsMode>.Instance.getGoodsCountInBag(refreshGoodsId);
-            string str = curCount + "/" + refreshGoodsNum;
+            string countText = curCount + "/" + refreshGoodsNum;
             // Red when the bag holds less than needed, e.g. 1/2; otherwise the normal colour.
-            labelNumCost.text = curCount < refreshGoodsNum ? ColorUtils.GetColorText(ColorUtils.RED, str) : ColorUtils.GetColorText(ColorUtils.BLOWN, str);
+            labelNumCost.text = curCount < refreshGoodsNum ? ColorUtils.GetColorText(ColorUtils.RED, countText) : ColorUtils.GetColorText(ColorUtils.BLOWN, countText);
 		}
 
 		public override void Clear()
