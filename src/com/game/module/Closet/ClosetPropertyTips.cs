@@ -34,14 +34,14 @@ namespace Com.Game.Module.Closet
 
         protected override void HandleAfterOpenView()
         {
-            string str = string.Empty;
+            string attrText = string.Empty;
             // Each attribute is one line in dictionary order. The view is not destroyed, so the
             // text is rebuilt on every open to reflect current ownership and expiry.
             foreach (var att in ClosetMode.Instance.GetTotalAttrDic())
             {
-                str += VoUtils.RoleAttrFormat1((int)att.Key, att.Value.ToString()) + "\n";
+                attrText += VoUtils.RoleAttrFormat1((int)att.Key, att.Value.ToString()) + "\n";
             }
-            txt.text = str;
+            txt.text = attrText;
         }
     }
 }
