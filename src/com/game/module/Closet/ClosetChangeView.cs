@@ -246,8 +246,8 @@ namespace Com.Game.Module.Closet
             else if (label == btnOperateLable[3])
             {
                 SysWardrobeVo vo = BaseDataMgr.instance.GetDataById<SysWardrobeVo>(data.id);
-                string str = string.Format(LanguageManager.GetWord("ClosetChangeView_1400"), vo.name, vo.renew);
-                ConfirmMgr.Instance.ShowOkCancelAlert(str, "OK_CANCEL", delegate
+                string confirmText = string.Format(LanguageManager.GetWord("ClosetChangeView_1400"), vo.name, vo.renew);
+                ConfirmMgr.Instance.ShowOkCancelAlert(confirmText, "OK_CANCEL", delegate
                 {
                     Singleton<ClosetControl>.Instance.request4(data.id);
                 });
