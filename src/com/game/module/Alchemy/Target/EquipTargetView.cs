@@ -101,25 +101,25 @@ namespace com.game.module.Alchemy.Target
             labelAttr.text = attrStr;
             int count = 0;
 
-            string attrStr1 = string.Empty;
-            string attrStr2 = string.Empty;
+            string leftText = string.Empty;
+            string rightText = string.Empty;
             // The totals alternate between two columns: the 1st, 3rd and so on go left, the 2nd,
             // 4th and so on go right. Order follows the dictionary's enumeration.
             foreach (KeyValuePair<Assets.Scripts.com.game.consts.PropertyConst, long> kv in attrDict){
                 // The long value is cast to uint for formatting. Values above uint range or below
                 // zero will wrap.
-                string str = VoUtils.RoleAttrFormat(kv.Key, (uint)kv.Value,false,true) + "\n";
+                string line = VoUtils.RoleAttrFormat(kv.Key, (uint)kv.Value,false,true) + "\n";
                 if (count % 2 == 0)
                 {
-                    attrStr1 += str;
+                    leftText += line;
                 }
                 else { 
-                    attrStr2 += str;
+                    rightText += line;
                 }
                 count++;
             }
-            labelAttrTotal.text = attrStr1;
-            labelAttrTotal2.text = attrStr2;
+            labelAttrTotal.text = leftText;
+            labelAttrTotal2.text = rightText;
         }
 
         private void setPolish()
@@ -139,23 +139,23 @@ namespace com.game.module.Alchemy.Target
             labelAttr.text = attrStr;
             int count = 0;
 
-            string attrStr1 = string.Empty;
-            string attrStr2 = string.Empty;
+            string leftText = string.Empty;
+            string rightText = string.Empty;
             foreach (KeyValuePair<Assets.Scripts.com.game.consts.PropertyConst, int> kv in attrDict)
             {
-                string str = VoUtils.RoleAttrFormat(kv.Key, (uint)kv.Value,false,true) + "\n";
+                string line = VoUtils.RoleAttrFormat(kv.Key, (uint)kv.Value,false,true) + "\n";
                 if (count % 2 == 0)
                 {
-                    attrStr1 += str;
+                    leftText += line;
                 }
                 else
                 {
-                    attrStr2 += str;
+                    rightText += line;
                 }
                 count++;
             }
-            labelAttrTotal.text = attrStr1;
-            labelAttrTotal2.text = attrStr2;
+            labelAttrTotal.text = leftText;
+            labelAttrTotal2.text = rightText;
         }
 
         private void setTrain()
@@ -177,23 +177,23 @@ namespace com.game.module.Alchemy.Target
             labelAttr.text = attrStr;
             int count = 0;
 
-            string attrStr1 = string.Empty;
-            string attrStr2 = string.Empty;
+            string leftText = string.Empty;
+            string rightText = string.Empty;
             foreach (KeyValuePair<Assets.Scripts.com.game.consts.PropertyConst, int> kv in attrDict)
             {
-                string str = VoUtils.RoleAttrFormat(kv.Key, (uint)kv.Value,false,true) + "\n";
+                string line = VoUtils.RoleAttrFormat(kv.Key, (uint)kv.Value,false,true) + "\n";
                 if (count % 2 == 0)
                 {
-                    attrStr1 += str;
+                    leftText += line;
                 }
                 else
                 {
-                    attrStr2 += str;
+                    rightText += line;
                 }
                 count++;
             }
-            labelAttrTotal.text = attrStr1;
-            labelAttrTotal2.text = attrStr2;
+            labelAttrTotal.text = leftText;
+            labelAttrTotal2.text = rightText;
         }
 
         public enum TargetType
