@@ -218,28 +218,28 @@ namespace com.game.module.Alchemy.Gem
             Dictionary<PropertyConst, int> pDic = RuneMode.Instance.getEquiptGemProperDic(equipPos);
             int value = 0;
             string pname = null;
-            string str = null;
+            string attrText = null;
 
             foreach (PropertyConst proper in pDic.Keys)
             {
                 pname = PlayerConst.getPropertyNameById(proper);
                 value = pDic[proper];
 
-                // str starts as null so the first line has no leading newline, and each later line
+                // attrText starts as null: the first line has no leading newline, each later line
                 // is preceded by one; an empty dictionary leaves the label null.
-                if (str == null)
+                if (attrText == null)
                 {
-                    str = string.Empty;
+                    attrText = string.Empty;
                 }
                 else
                 {
-                    str = str + "\n";
+                    attrText = attrText + "\n";
                 }
 
-                str += ColorConst.Color2Text(pname) + "  " + ColorConst.Color1Text(value.ToString());
+                attrText += ColorConst.Color2Text(pname) + "  " + ColorConst.Color1Text(value.ToString());
             }
 
-            lab_attr.text = str;
+            lab_attr.text = attrText;
             lab_GemListDesc.text = LanguageManager.GetWord("GemView_100") + LanguageManager.GetWord("GemView_200");
             for (int i = 0; i < 10; i++)
             {
