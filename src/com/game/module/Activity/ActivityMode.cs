@@ -713,10 +713,10 @@ namespace Com.Game.Module.Activity
             var now = TimeUtil.GetServerDateTime();
             var users = LocalVarManager.GetString("facebook_invite_user_list_" + now.Month, string.Empty);
             var user_split = new string[] { "#@$" };
-            var arr = users.Split(user_split, StringSplitOptions.RemoveEmptyEntries);
-            if (arr.Length > 0)
+            var userIds = users.Split(user_split, StringSplitOptions.RemoveEmptyEntries);
+            if (userIds.Length > 0)
             {
-                var friends = new List<string>(arr);
+                var friends = new List<string>(userIds);
                 SendInviteUsers(friends);
                 
                 Debug.LogWarning("CheckAndSendInviteUsers:" + users);
@@ -734,22 +734,22 @@ namespace Com.Game.Module.Activity
             var now = TimeUtil.GetServerDateTime();
             var users = LocalVarManager.GetString("facebook_invite_user_list_" + now.Month, string.Empty);
             var user_split = new string[] { "#@$" };
-            var arr = users.Split(user_split, StringSplitOptions.RemoveEmptyEntries);
-            string str = string.Empty;
-            if (arr.Length > 0)
+            var userIds = users.Split(user_split, StringSplitOptions.RemoveEmptyEntries);
+            string joinedUsers = string.Empty;
+            if (userIds.Length > 0)
             {
-                var friends = new List<string>(arr);
+                var friends = new List<string>(userIds);
                 for (int i = 0; i < remove_users.Count; i++)
                 {
                     friends.Remove(remove_users[i]);
                 }
                 if (friends.Count > 0)
                 {
-                    str = string.Join("#@$", friends.ToArray());
+                    joinedUsers = string.Join("#@$", friends.ToArray());
                 }
             }
-            Debug.LogWarning("RemoveInviteUsers:" + users + "," + str);
-            LocalVarManager.SetString("facebook_invite_user_list_" + now.Month, str);
+            Debug.LogWarning("RemoveInviteUsers:" + users + "," + joinedUsers);
+            LocalVarManager.SetString("facebook_invite_user_list_" + now.Month, joinedUsers);
         }
 
         /// <summary>
@@ -772,10 +772,10 @@ namespace Com.Game.Module.Activity
 
             var user_split = new string[] { "#@$" };            
             var tempInviteUsers = ActivityMode.Instance.TempInviteUsers.Split(user_split, StringSplitOptions.RemoveEmptyEntries);
-            var arr = users.Split(user_split, StringSplitOptions.RemoveEmptyEntries);
+            var userIds = users.Split(user_split, StringSplitOptions.RemoveEmptyEntries);
             var has_list = has_users.Split(user_split, StringSplitOptions.RemoveEmptyEntries);
 
-            var friends = new List<string>(arr);
+            var friends = new List<string>(userIds);
             var haslist = new List<string>(has_list);
             for (int i = 0; i < tempInviteUsers.Length; i++)
             {
@@ -795,9 +795,9 @@ namespace Com.Game.Module.Activity
                 }
             }
 
-            var str = string.Join("#@$", friends.ToArray());
-            LocalVarManager.SetString("facebook_invite_user_list_" + now.Month, str);
-            Debug.LogWarning("AddInviteUsers:" + users + "," + str);
+            var joinedUsers = string.Join("#@$", friends.ToArray());
+            LocalVarManager.SetString("facebook_invite_user_list_" + now.Month, joinedUsers);
+            Debug.LogWarning("AddInviteUsers:" + users + "," + joinedUsers);
 
             var hasliststr = string.Join("#@$", haslist.ToArray());
             LocalVarManager.SetString("facebook_has_invite_user_list_" + now.Month, hasliststr);
@@ -815,13 +815,13 @@ namespace Com.Game.Module.Activity
         /// </summary>
         public void FacebookInviteFriends()
         {
-            var str = File.ReadAllText(Application.persistentDataPath + "/fb_invitable_friend_list.txt");
+            var friendListJson = File.ReadAllText(Application.persistentDataPath + "/fb_invitable_friend_list.txt");
             var now = TimeUtil.GetServerDateTime();
             var users = LocalVarManager.GetString("facebook_has_invite_user_list_" + now.Month, string.Empty);
             var user_split = new string[] { "#@$" };
-            var arr = users.Split(user_split, StringSplitOptions.RemoveEmptyEntries);
-            var friends = new List<string>(arr);
-            var json = LitJson.JsonMapper.ToObject(str);
+            var userIds = users.Split(user_split, StringSplitOptions.RemoveEmptyEntries);
+            var friends = new List<string>(userIds);
+            var json = LitJson.JsonMapper.ToObject(friendListJson);
             if (json != null && json.IsArray)
             {
                 InvitableFbfriends = new List<InviteFriend>();
