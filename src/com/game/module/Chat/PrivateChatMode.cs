@@ -97,15 +97,15 @@ namespace Com.Game.Module.Chat
 		{
 			foreach (PStranger stanger in data)
 			{
-				PStranger tmp = findStranger(stanger.roleId);
-				if (tmp == null)
+				PStranger knownStranger = findStranger(stanger.roleId);
+				if (knownStranger == null)
 				{
 					this.StrangerList.Add(stanger);
 				}
 				else
 				{
-					tmp.isOnline = stanger.isOnline;
-					tmp.lvl = stanger.lvl;
+					knownStranger.isOnline = stanger.isOnline;
+					knownStranger.lvl = stanger.lvl;
 				}
 			}
 			StrangerList.Sort(StrangerSortFunc);
@@ -373,16 +373,16 @@ namespace Com.Game.Module.Chat
 				fileWriter.Flush();
 				fileWriter.BaseStream.Seek(0, SeekOrigin.Begin);
 
-				string str = string.Empty;
+				string recordLine = string.Empty;
 				for (int i = 0; i < privChat.contentList.Count; i++)
 				{
 					PrivChatRecord rec = privChat.contentList[i];
-					str = (rec.isSelf ? "1" : "0") + rec.time.ToString() + "|" + rec.content;
+					recordLine = (rec.isSelf ? "1" : "0") + rec.time.ToString() + "|" + rec.content;
 					if (rec.soundLen > 0)
 					{
-						str += "privatesound" + rec.soundLen;
+						recordLine += "privatesound" + rec.soundLen;
 					}
-					fileWriter.WriteLine(str);
+					fileWriter.WriteLine(recordLine);
 				}
 				fileWriter.Flush();
 				fileWriter.Close();
