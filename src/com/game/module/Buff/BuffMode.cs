@@ -56,13 +56,13 @@ namespace Com.Game.Module.Buff
         /// </summary>
         public void SaveTrumpBaseAttr(TrumpVo vo)
         {
-            TrumpVo t = new TrumpVo();
-            t.setAttr(vo, false);
+            TrumpVo baseAttr = new TrumpVo();
+            baseAttr.setAttr(vo, false);
 
             if(BaseTrumpAttrs.ContainsKey(vo.Id))
-                BaseTrumpAttrs[vo.Id] = t;
+                BaseTrumpAttrs[vo.Id] = baseAttr;
             else
-                BaseTrumpAttrs.Add(vo.Id, t);
+                BaseTrumpAttrs.Add(vo.Id, baseAttr);
         }
 
         /// <summary>
@@ -73,8 +73,8 @@ namespace Com.Game.Module.Buff
             ulong petId = vo.Id;
             if(BaseTrumpAttrs.ContainsKey(petId))
             {
-                TrumpVo t = BaseTrumpAttrs[petId];
-                vo.setAttr(t, false);
+                TrumpVo baseAttr = BaseTrumpAttrs[petId];
+                vo.setAttr(baseAttr, false);
                 
                 return true;
             }
@@ -545,10 +545,10 @@ namespace Com.Game.Module.Buff
         // 几率判断
         private bool CheckRate(int rate)
         {
-            int r = MathUtils.Random();
+            int roll = MathUtils.Random();
             // Succeeds when the random roll is at most rate, so the chance depends on the range of
             // MathUtils.Random.
-            return r <= rate;
+            return roll <= rate;
         }
 
         private void CheckSpecialBuff(BaseRoleVo roleVo,SysBuffVo buffVo, BuffData buff)
