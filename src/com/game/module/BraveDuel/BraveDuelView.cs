@@ -221,11 +221,11 @@ namespace com.game.module.BraveDuel
 				PCustomDataType.PKeyValue kv = msg.goodsList.Find (kk => {
 					return kk.key == id;
 				});
-				uint v = 0;
+				uint useNum = 0;
 				if (kv != null) {
-					v = kv.val;
+					useNum = kv.val;
 				}
-				bitem.SetUseNum (v);
+				bitem.SetUseNum (useNum);
 			}
 		}
 		
