@@ -297,15 +297,15 @@ namespace Com.Game.Module.CommonNewItemsAlert
 
             for (int i = 0; i < needLoadItemDataList.Count && i < ITEM_MAX; i++)
             {
-                uint k = needLoadItemDataList[i].key;
+                uint goodsId = needLoadItemDataList[i].key;
                 UILabel lbl = null;
                 // Keys below 1000 are souls. Each unit gets its own widget, so one entry can fill
                 // several positions.
-                if (k < 1000) // 表示的一类素灵
+                if (goodsId < 1000) // 表示的一类素灵
                 {
                     for (ulong count = 0; count < needLoadItemDataList[i].val; count++)
                     {
-                        PCustomDataType.PSoul soul = new PCustomDataType.PSoul() {soulId=k,lvl=1 };
+                        PCustomDataType.PSoul soul = new PCustomDataType.PSoul() {soulId=goodsId,lvl=1 };
                         Soul.SoulItemBase itemBae = getSoulItemBase(soul);
 
                         itemBae.gameObject.SetActive(true);
@@ -340,9 +340,9 @@ namespace Com.Game.Module.CommonNewItemsAlert
                         lbl.text = item.ItemVo.name;
                         lbl.color = GoodsConst.ConvertColor(item.ItemVo.color);
                     }
-                    else if (GoodsConst.IsPowerGoods(k))
+                    else if (GoodsConst.IsPowerGoods(goodsId))
                     {
-                        SysPower powerVo = BaseDataMgr.instance.GetDataById<SysPower>(k);
+                        SysPower powerVo = BaseDataMgr.instance.GetDataById<SysPower>(goodsId);
                         lbl.text = powerVo.name;
                         lbl.color = GoodsConst.ConvertColor(powerVo.color);
                     }
