@@ -170,10 +170,10 @@ namespace com.game.module.CrossTeamDuel
 			{
 				if(left[i]!=null&&left[i].Hp==0)
 				{
-					var p=AppMap.Instance.GetPlayer(left[i].Id.ToString());
-					if(p!=null)
+					var mapPlayer=AppMap.Instance.GetPlayer(left[i].Id.ToString());
+					if(mapPlayer!=null)
 					{
-						left[i]=p.GetMeVoByType<PlayerVo>();
+						left[i]=mapPlayer.GetMeVoByType<PlayerVo>();
 					}
 				}
 				SetHeadData(leftHead[i],left[i]);
@@ -182,10 +182,10 @@ namespace com.game.module.CrossTeamDuel
 			{
 				if(right[i]!=null&&right[i].Hp==0)
 				{
-					var p=AppMap.Instance.GetPlayer(right[i].Id.ToString());
-					if(p!=null)
+					var mapPlayer=AppMap.Instance.GetPlayer(right[i].Id.ToString());
+					if(mapPlayer!=null)
 					{
-						right[i]=p.GetMeVoByType<PlayerVo>();
+						right[i]=mapPlayer.GetMeVoByType<PlayerVo>();
 					}
 				}
 				SetHeadData(rightHead[i],right[i]);
