@@ -720,8 +720,8 @@ namespace Com.Game.Module.Closet
             {
                 return string.Empty;
             }
-            int v = (int)(vo.attr_percent * i.val / 10000);
-            string val = i.isPerc ? (v / 100) + "%" : v.ToString();
+            int attrValue = (int)(vo.attr_percent * i.val / 10000);
+            string val = i.isPerc ? (attrValue / 100) + "%" : attrValue.ToString();
             return ColorUtils.GetEquipColor(i.color, "+" + val);
         }
         /// <summary>
