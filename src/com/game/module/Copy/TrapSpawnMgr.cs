@@ -125,8 +125,8 @@ namespace Com.Game.Module.Copy
         private int GetRandomPos() {
             bool hasFree = false;
             for (int i = 0; i < _trapPosX.Length && !hasFree; i++) {
-                string k = _trapPosX[i] + "_" + _trapPosY[i];
-                hasFree = !(_spwanStates.ContainsKey(k) && _spwanStates[k]);
+                string posKey = _trapPosX[i] + "_" + _trapPosY[i];
+                hasFree = !(_spwanStates.ContainsKey(posKey) && _spwanStates[posKey]);
             }
             if (!hasFree) return -1;
             int rand = MathUtils.Random(0, _trapPosX.Length);
