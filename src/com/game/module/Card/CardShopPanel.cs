@@ -234,9 +234,9 @@ namespace Com.Game.Module.Card
             while (source.Count > 0)
             {
                 //随机选出一个卡牌
-                int r = rd.Next(source.Count);
-                CardItem item = source[r];
-                source.RemoveAt(r);
+                int pickIndex = rd.Next(source.Count);
+                CardItem item = source[pickIndex];
+                source.RemoveAt(pickIndex);
 
                 //根据id找出同id的所有卡牌
                 CardItem same = target.Find(o =>
