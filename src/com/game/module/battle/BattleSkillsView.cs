@@ -116,8 +116,8 @@ namespace com.game.module.battle
 			_btnSkill1Trump = FindInChild<Button>("jineng_trump/btn_jineng1");
 			_btnSkill2Trump = FindInChild<Button>("jineng_trump/btn_jineng2");
 			_skillTrumpButtons = new Button[] {_btnSkill1Trump,_btnSkill2Trump};
-			_btnSkill1Trump.onClick += (temp) => CallPetSkill(temp, 1,1);
-			_btnSkill2Trump.onClick += (temp) =>CallPetSkill(temp, 2,2);
+			_btnSkill1Trump.onClick += (go) => CallPetSkill(go, 1,1);
+			_btnSkill2Trump.onClick += (go) =>CallPetSkill(go, 2,2);
 			_btnAttackTrump.onPress += CallPetAttack;
 			_normalAttackIconTrump = FindInChild<UISprite>("jineng_trump/btn_bigjineng/icon");
 			_skill1IconTrump = FindInChild<UISprite>("jineng_trump/btn_jineng1/icon");
@@ -144,8 +144,8 @@ namespace com.game.module.battle
 			sliderChange.value= 1.0f;
 			_skillCdTimeLabelsChange = new UILabel[]{_skill1CdTimeLabelChange, _skill2CdTimeLabelChange};
 			_btnAttackChange.onPress += CallAttack;
-			_btnSkill1Change.onClick += (temp) => CallSkillChange(temp, 1);
-			_btnSkill2Change.onClick += (temp) => CallSkillChange(temp,2);
+			_btnSkill1Change.onClick += (go) => CallSkillChange(go, 1);
+			_btnSkill2Change.onClick += (go) => CallSkillChange(go,2);
 			_skillIconsChange = new UISprite[]{_skill1IconChange, _skill2IconChange};
 		
 			_btnSkill1 = FindInChild<Button>("jineng/btn_jineng1");
@@ -159,10 +159,10 @@ namespace com.game.module.battle
             btnSkillTrump2.buildView(FindChild("jineng/btn_jinent_trump2"));
             btnSkillTrumpArr = new PetSkillItem[] { btnSkillTrump, btnSkillTrump2 };
 			_btnSkill1.NotNotifyClickStatic= _btnAttack.NotNotifyClickStatic= _btnSkill4.NotNotifyClickStatic= _btnSkill3.NotNotifyClickStatic= _btnSkill2.NotNotifyClickStatic=_btnSkill1.NotNotifyClickStatic = true;
-			_btnSkill1.onClick += (temp) => CallSkill(temp, 4,1);
-			_btnSkill2.onClick += (temp) => CallSkill(temp, 5,2);
-			_btnSkill3.onClick += (temp) => CallSkill(temp, 6,3);
-			_btnSkill4.onClick += (temp) => CallSkill(temp, 7,4);
+			_btnSkill1.onClick += (go) => CallSkill(go, 4,1);
+			_btnSkill2.onClick += (go) => CallSkill(go, 5,2);
+			_btnSkill3.onClick += (go) => CallSkill(go, 6,3);
+			_btnSkill4.onClick += (go) => CallSkill(go, 7,4);
 
 
             btnSkillTrump.OnClick = CallTrumpSkill;
