@@ -381,9 +381,8 @@ namespace Com.Game.Module.Adventure
             {
                 Vector3 panelCenter = (panelL + panelR) * 0.5f;
                 Transform panelTrans = mScrollView.panel.cachedTransform;
-                Vector3 pickTere = panelCenter;
                 Vector3 localTarget = panelTrans.InverseTransformPoint(target.position);
-                Vector3 localCenter = panelTrans.InverseTransformPoint(pickTere);
+                Vector3 localCenter = panelTrans.InverseTransformPoint(panelCenter);
                 Vector3 viewCenter = localTarget - localCenter;
                 GameObject firstGrid = NGUITools.FindChild(scrollViewGrid, "s0");
                 GameObject lastGrid = NGUITools.FindChild(scrollViewGrid, "s4");
