@@ -50,12 +50,12 @@ namespace Com.Game.Module.Card
         public byte updateGroup;
         /// <summary>
         /// Full bag as sent by the server. itemsFilter holds the subtype 1 entries of it, and
-        /// itemsFilter2 those same entries with a non-zero smelting_value. Both filters are rebuilt
+        /// smeltableItems those entries with a non-zero smelting_value. Both filters are rebuilt
         /// only in updateItems, so deleteItems leaves them stale until the next bag update.
         /// </summary>
         private List<PGoods> items;
         private List<PGoods> itemsFilter;
-        private List<PGoods> itemsFilter2;
+        private List<PGoods> smeltableItems;
         /// <summary>
         /// Lazily built cache of CardComposeVo per set id, filled by getCardComposeVo.
         /// </summary>
@@ -467,15 +467,15 @@ namespace Com.Game.Module.Card
 
         /// <summary>
         /// Sorted copy of the smeltable list, so batch refining can change it without touching
-        /// itemsFilter2.
+        /// smeltableItems.
         /// </summary>
         private List<PGoods> CloneItems()
         {
-            if (itemsFilter2 == null)
+            if (smeltableItems == null)
             {
                 return null;
             }
-            List<PGoods> list = itemsFilter2.GetRange(0, itemsFilter2.Count);
+            List<PGoods> list = smeltableItems.GetRange(0, smeltableItems.Count);
             list.Sort(sortByPhaseAndId);
             return list;
         }
@@ -746,7 +746,7 @@ namespace Com.Game.Module.Card
             }
             else if (type == CardViewType.forge)
             {
-                items = itemsFilter2;
+                items = smeltableItems;
             }
             else
             {
@@ -1141,7 +1141,7 @@ namespace Com.Game.Module.Card
             //底牌
             itemsFilter = items.FindAll(o => BaseDataMgr.instance.GetDataById<SysItemVo>(o.goodsId).subtype == 1);
             //熔炼物品
-            itemsFilter2 = items.FindAll(o => { SysItemVo vo = BaseDataMgr.instance.GetDataById<SysItemVo>(o.goodsId); return vo.subtype == 1 && vo.smelting_value != 0; });
+            smeltableItems = items.FindAll(o => { SysItemVo vo = BaseDataMgr.instance.GetDataById<SysItemVo>(o.goodsId); return vo.subtype == 1 && vo.smelting_value != 0; });
             DataUpdate(UPDATE_CARD_BAG);
         }
 
@@ -1195,7 +1195,7 @@ namespace Com.Game.Module.Card
         /// <returns></returns>
         public List<PGoods> getForgeMaterials(int num)
         {
-            List<PGoods> goods = itemsFilter2;
+            List<PGoods> goods = smeltableItems;
             List<PGoods> ret = new List<PGoods>();
             if (num < 1)
             {
@@ -1275,7 +1275,7 @@ namespace Com.Game.Module.Card
                 }
             }
             itemsFilter.RemoveAll(gd => ids.Contains(gd.id));
-            itemsFilter2.RemoveAll(gd => ids.Contains(gd.id));
+            smeltableItems.RemoveAll(gd => ids.Contains(gd.id));
             DataUpdate(UPDATE_CARD_BAG);
         }
     }
