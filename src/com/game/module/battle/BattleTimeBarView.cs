@@ -50,9 +50,9 @@ namespace com.game.module.battle
 						SetActive (false);
 				}
 
-				public void setEnble (bool boo)
+				public void setEnble (bool enable)
 				{
-						this.enble = boo;
+						this.enble = enable;
 						if (!this.enble) {
 								this.SetActive (false);
 						}
@@ -103,17 +103,17 @@ namespace com.game.module.battle
 						}
 				}
 				
-				private void setStarLight (GameObject star, bool boo)
+				private void setStarLight (GameObject star, bool isLit)
 				{
 						// The two children are opposite states, so exactly one is visible.
-						NGUITools.FindChild (star, "star1").SetActive (!boo);
-						NGUITools.FindChild (star, "star2").SetActive (boo);
+						NGUITools.FindChild (star, "star1").SetActive (!isLit);
+						NGUITools.FindChild (star, "star2").SetActive (isLit);
 				}
 
-				public void SetActive (bool boo)
+				public void SetActive (bool active)
 				{
-						gameObject.SetActive (boo);
-						secondBarObject.SetActive (boo);
+						gameObject.SetActive (active);
+						secondBarObject.SetActive (active);
 				}
 		}
 }
