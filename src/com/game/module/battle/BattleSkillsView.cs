@@ -1207,7 +1207,7 @@ namespace com.game.module.battle
 		/// flag is the press state: true on press, false on release. Update repeats the attack
 		/// while _isAttack stays true, so every early return that clears it stops a held attack.
 		/// </summary>
-		void CallPetAttack(GameObject go, bool flag)
+		void CallPetAttack(GameObject go, bool isPressed)
 		{
 			if (MapMode.DisableInput)
 			{
@@ -1229,13 +1229,13 @@ namespace com.game.module.battle
 				_isAttack = false;
 				return;
 			}
-			_isAttack = flag;
+			_isAttack = isPressed;
 			if (_isAttack)
 			{
 				EffectMgr.Instance.CreateUIEffect("30071",_btnAttackTrump.transform.position);
 			}
 		}
-		void CallAttack(GameObject go, bool flag)
+		void CallAttack(GameObject go, bool isPressed)
 		{
 			if (MapMode.DisableInput)
 			{
@@ -1251,7 +1251,7 @@ namespace com.game.module.battle
 				_isAttack = false;
 				return;
 			}
-			_isAttack = flag;
+			_isAttack = isPressed;
 			CheckGuideSkill(go);
 			if (_isAttack)
 			{
