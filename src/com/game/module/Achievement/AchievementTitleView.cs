@@ -171,9 +171,9 @@ namespace com.game.module.Achievement
 				// name.
 				if (lvl != 0)
 				{
-					SysAchievementTitleVo configLvls = dictFameVo[lvl] as SysAchievementTitleVo;
+					SysAchievementTitleVo curConfig = dictFameVo[lvl] as SysAchievementTitleVo;
 					NGUITools.SetActive(curTitleText, true);
-					curTitleText.text = ColorUtils.GetEquipColor(configLvls.color, configLvls.title_name);
+					curTitleText.text = ColorUtils.GetEquipColor(curConfig.color, curConfig.title_name);
 					NGUITools.SetActive(curTitleTxt, false);
 				}
 				else
@@ -190,8 +190,8 @@ namespace com.game.module.Achievement
 					btn_up.SetActive(false);
 					return;
 				}
-				SysAchievementTitleVo config0 = dictFameVo[nowLvl] as SysAchievementTitleVo;
-				nextFameTxt.text = ColorUtils.GetEquipColor(config0.color, config0.title_name);
+				SysAchievementTitleVo nextConfig = dictFameVo[nowLvl] as SysAchievementTitleVo;
+				nextFameTxt.text = ColorUtils.GetEquipColor(nextConfig.color, nextConfig.title_name);
 			}
 		}
 
@@ -207,10 +207,10 @@ namespace com.game.module.Achievement
 					exp_planTxt.text = LanguageManager.GetWord("FameView_100");
 					return;
 				}
-				SysAchievementTitleVo config = dictFameVo[(uint)(byte)(MeVo.instance.AchieveLvl + 1)] as SysAchievementTitleVo;
+				SysAchievementTitleVo config = dictFameVo[(byte)(MeVo.instance.AchieveLvl + 1)] as SysAchievementTitleVo;
 				// Zero points gives 0 directly, which also avoids 0/0 when the requirement is 0.
 				// For example, 150 of 200 gives 0.75.
-				exp_slider.value = Singleton<AchievementMode>.Instance.MyPoint == 0 ? 0 : (float)Singleton<AchievementMode>.Instance.MyPoint / (float)config.achievement;
+				exp_slider.value = Singleton<AchievementMode>.Instance.MyPoint == 0 ? 0 : (float)Singleton<AchievementMode>.Instance.MyPoint / config.achievement;
 				// The slider value is read back here. NGUI clamps it to 0..1, so any total at or
 				// above the requirement enables the button.
 				btn_up.isEnabled = exp_slider.value == 1;

@@ -143,21 +143,21 @@ namespace Com.Game.Module.Activity
 				// The target's table type picks its child objects, so types must match the names
 				// "tg" and "complete" plus the number.
 				var item  = FindChild("tg"+tag.type.ToString());
-				var item2=FindChild("complete"+tag.type.ToString());
+				var completeItem=FindChild("complete"+tag.type.ToString());
 				item.SetActive (target.state!=2);
-				item2.SetActive (target.state==2);
+				completeItem.SetActive (target.state==2);
 				if (item.activeSelf) {
 					UILabel count=	NGUITools.FindInChild<UILabel>(item,"count");
 					count.text=string.Format("({0}/{1})",target.n,target.sum);
 					// State 1 is claimable, shown green with the button enabled; 2 is claimed,
 					// anything else is not yet met.
 					count.color=target.state==1?ColorConst.GREEN_COLOR:ColorConst.RED_COLOR;
-					UILabel count2=	NGUITools.FindInChild<UILabel>(item,"count/l2");
+					UILabel conditionLabel=	NGUITools.FindInChild<UILabel>(item,"count/l2");
 					// Type 1 text uses two condition values, other types only the first.
 					if (tag.type==1) {
-						count2.text=string.Format(LanguageManager.GetWord( "ActivityInvitationCodeView_200"),tag.condition[0],tag.condition[1]);
+						conditionLabel.text=string.Format(LanguageManager.GetWord( "ActivityInvitationCodeView_200"),tag.condition[0],tag.condition[1]);
 					}else {
-						count2.text=string.Format(LanguageManager.GetWord( "ActivityInvitationCodeView_300"),tag.condition[0]);
+						conditionLabel.text=string.Format(LanguageManager.GetWord( "ActivityInvitationCodeView_300"),tag.condition[0]);
 					}
 					Button btn=	NGUITools.FindInChild<Button>(item,"btnGet");
 					btn.isEnabled=target.state==1;

@@ -121,7 +121,7 @@ namespace Com.Game.Module.Activity
 
         public bool isTestModeSee = false;
         public bool isWeiXinSee = false;
-        public byte hpflState = (byte)2;
+        public byte hpflState = 2;
         public string hpflUrl = string.Empty;
         public List<PKeyValue> list_hpflReward;
 
@@ -497,17 +497,17 @@ namespace Com.Game.Module.Activity
         /// </summary>
         public void checkLevelTips()
         {
-            var n = 0;
+            var reachedCount = 0;
             var levelGift = BaseDataMgr.instance.GetGiftListByID(1000003);
             foreach (var gift in levelGift)
             {
                 if (gift.type <= MeVo.instance.Level)
                 {
-                    n++;
+                    reachedCount++;
                 }
             }
 
-            LevelTips = n > LevelGiftList.Count;
+            LevelTips = reachedCount > LevelGiftList.Count;
             LevelRewardIsEnd = levelGift.Count == LevelGiftList.Count;
         }
 
@@ -518,18 +518,18 @@ namespace Com.Game.Module.Activity
                 return;
             }
 
-            int n = 0;
+            int reachedCount = 0;
             var zhanliGift = BaseDataMgr.instance.GetGiftListByID(1000005);
             foreach (var gift in zhanliGift)
             {
                 // Gift type is widened to ulong to compare with FightPoint.
                 if ((ulong)(long)gift.type <= MeVo.instance.FightPoint)
                 {
-                    n++;
+                    reachedCount++;
                 }
             }
 
-            ZhanliTips = n > ZhanliGiftList.Count;
+            ZhanliTips = reachedCount > ZhanliGiftList.Count;
             ZhanRewardIsEnd = zhanliGift.Count == ZhanliGiftList.Count;
         }
 
@@ -570,10 +570,10 @@ namespace Com.Game.Module.Activity
         {
             // State 2 marks the target as claimed; an unknown targetId changes nothing and raises
             // no update.
-            var t = CodeTargets.Find((o) => { return o.targetId == targetId; });
-            if (t != null)
+            var target = CodeTargets.Find((o) => { return o.targetId == targetId; });
+            if (target != null)
             {
-                t.state = 2;
+                target.state = 2;
                 DataUpdate(UPDATE_INVITATIONCODE);
             }
         }
@@ -713,10 +713,10 @@ namespace Com.Game.Module.Activity
             var now = TimeUtil.GetServerDateTime();
             var users = LocalVarManager.GetString("facebook_invite_user_list_" + now.Month, string.Empty);
             var user_split = new string[] { "#@$" };
-            var arr = users.Split(user_split, StringSplitOptions.RemoveEmptyEntries);
-            if (arr.Length > 0)
+            var userIds = users.Split(user_split, StringSplitOptions.RemoveEmptyEntries);
+            if (userIds.Length > 0)
             {
-                var friends = new List<string>(arr);
+                var friends = new List<string>(userIds);
                 SendInviteUsers(friends);
                 
                 Debug.LogWarning("CheckAndSendInviteUsers:" + users);
@@ -734,22 +734,22 @@ namespace Com.Game.Module.Activity
             var now = TimeUtil.GetServerDateTime();
             var users = LocalVarManager.GetString("facebook_invite_user_list_" + now.Month, string.Empty);
             var user_split = new string[] { "#@$" };
-            var arr = users.Split(user_split, StringSplitOptions.RemoveEmptyEntries);
-            string str = string.Empty;
-            if (arr.Length > 0)
+            var userIds = users.Split(user_split, StringSplitOptions.RemoveEmptyEntries);
+            string joinedUsers = string.Empty;
+            if (userIds.Length > 0)
             {
-                var friends = new List<string>(arr);
+                var friends = new List<string>(userIds);
                 for (int i = 0; i < remove_users.Count; i++)
                 {
                     friends.Remove(remove_users[i]);
                 }
                 if (friends.Count > 0)
                 {
-                    str = string.Join("#@$", friends.ToArray());
+                    joinedUsers = string.Join("#@$", friends.ToArray());
                 }
             }
-            Debug.LogWarning("RemoveInviteUsers:" + users + "," + str);
-            LocalVarManager.SetString("facebook_invite_user_list_" + now.Month, str);
+            Debug.LogWarning("RemoveInviteUsers:" + users + "," + joinedUsers);
+            LocalVarManager.SetString("facebook_invite_user_list_" + now.Month, joinedUsers);
         }
 
         /// <summary>
@@ -771,23 +771,23 @@ namespace Com.Game.Module.Activity
             var has_users = LocalVarManager.GetString("facebook_has_invite_user_list_" + now.Month, string.Empty);
 
             var user_split = new string[] { "#@$" };            
-            var temp = ActivityMode.Instance.TempInviteUsers.Split(user_split, StringSplitOptions.RemoveEmptyEntries);
-            var arr = users.Split(user_split, StringSplitOptions.RemoveEmptyEntries);
+            var tempInviteUsers = ActivityMode.Instance.TempInviteUsers.Split(user_split, StringSplitOptions.RemoveEmptyEntries);
+            var userIds = users.Split(user_split, StringSplitOptions.RemoveEmptyEntries);
             var has_list = has_users.Split(user_split, StringSplitOptions.RemoveEmptyEntries);
 
-            var friends = new List<string>(arr);
+            var friends = new List<string>(userIds);
             var haslist = new List<string>(has_list);
-            for (int i = 0; i < temp.Length; i++)
+            for (int i = 0; i < tempInviteUsers.Length; i++)
             {
-                if (!friends.Contains(temp[i]))
-                    friends.Add(temp[i]);
-                if (!haslist.Contains(temp[i]))
-                    haslist.Add(temp[i]);
+                if (!friends.Contains(tempInviteUsers[i]))
+                    friends.Add(tempInviteUsers[i]);
+                if (!haslist.Contains(tempInviteUsers[i]))
+                    haslist.Add(tempInviteUsers[i]);
 
                 //删除列表里已经邀请的玩家
                 for (int j = 0; j < InvitableFbfriends.Count; j++)
                 {
-                    if (InvitableFbfriends[j].name == temp[i])
+                    if (InvitableFbfriends[j].name == tempInviteUsers[i])
                     {
                         InvitableFbfriends.RemoveAt(j);
                         break;
@@ -795,9 +795,9 @@ namespace Com.Game.Module.Activity
                 }
             }
 
-            var str = string.Join("#@$", friends.ToArray());
-            LocalVarManager.SetString("facebook_invite_user_list_" + now.Month, str);
-            Debug.LogWarning("AddInviteUsers:" + users + "," + str);
+            var joinedUsers = string.Join("#@$", friends.ToArray());
+            LocalVarManager.SetString("facebook_invite_user_list_" + now.Month, joinedUsers);
+            Debug.LogWarning("AddInviteUsers:" + users + "," + joinedUsers);
 
             var hasliststr = string.Join("#@$", haslist.ToArray());
             LocalVarManager.SetString("facebook_has_invite_user_list_" + now.Month, hasliststr);
@@ -815,13 +815,13 @@ namespace Com.Game.Module.Activity
         /// </summary>
         public void FacebookInviteFriends()
         {
-            var str = File.ReadAllText(Application.persistentDataPath + "/fb_invitable_friend_list.txt");
+            var friendListJson = File.ReadAllText(Application.persistentDataPath + "/fb_invitable_friend_list.txt");
             var now = TimeUtil.GetServerDateTime();
             var users = LocalVarManager.GetString("facebook_has_invite_user_list_" + now.Month, string.Empty);
             var user_split = new string[] { "#@$" };
-            var arr = users.Split(user_split, StringSplitOptions.RemoveEmptyEntries);
-            var friends = new List<string>(arr);
-            var json = LitJson.JsonMapper.ToObject(str);
+            var userIds = users.Split(user_split, StringSplitOptions.RemoveEmptyEntries);
+            var friends = new List<string>(userIds);
+            var json = LitJson.JsonMapper.ToObject(friendListJson);
             if (json != null && json.IsArray)
             {
                 InvitableFbfriends = new List<InviteFriend>();

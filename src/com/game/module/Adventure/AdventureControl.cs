@@ -269,13 +269,13 @@ namespace Com.Game.Module.Adventure
 		/// </summary>
 		private List<PAdventurePet> GetPetHpRate()
 		{
-			List<PAdventurePet> tList = new List<PAdventurePet>();
+			List<PAdventurePet> petHpRates = new List<PAdventurePet>();
 
-			foreach(List<TrumpVo> temp in Singleton<LingBaoGroupMode>.Instance.PetGroup)
+			foreach(List<TrumpVo> petGroup in Singleton<LingBaoGroupMode>.Instance.PetGroup)
 			{
-				for (int i = 0; i < temp.Count; i++)
+				for (int i = 0; i < petGroup.Count; i++)
 				{
-					TrumpVo trumpVo = temp[i];
+					TrumpVo trumpVo = petGroup[i];
 
 					// Current health is capped at maximum before the rate is taken, so the rate
 					// never exceeds 10000; this also writes the cap back into the pet's data.
@@ -289,11 +289,11 @@ namespace Com.Game.Module.Adventure
 					pAdventurePet.id = (uint)trumpVo.Id;
 					pAdventurePet.hpRate = (uint)rate;
 
-					tList.Add(pAdventurePet);
+					petHpRates.Add(pAdventurePet);
 				}
 			}
 
-			return tList;
+			return petHpRates;
 		}
 
 		private void ReciveChallengeResult(byte result)

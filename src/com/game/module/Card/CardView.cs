@@ -154,31 +154,31 @@ namespace Com.Game.Module.Card
         private void onClickPageButton(GameObject go)
         {
             int maxPage = CardMode.Instance.getMaxPage();
-            int temp = curPage;
+            int newPage = curPage;
 
             if (go == pageLeft.gameObject)
             {
-                temp--;
+                newPage--;
             }
             else
             {
-                temp++;
+                newPage++;
             }
 
             // Paging wraps around: left from page 1 goes to the last page, and right from the last
             // page goes to page 1.
-            if (temp <= 0)
+            if (newPage <= 0)
             {
-                temp = maxPage;
+                newPage = maxPage;
             }
-            else if (temp > maxPage)
+            else if (newPage > maxPage)
             {
-                temp = 1;
+                newPage = 1;
             }
 
-            if (temp != curPage)
+            if (newPage != curPage)
             {
-                curPage = temp;
+                curPage = newPage;
                 updateList();
             }
         }
@@ -239,19 +239,19 @@ namespace Com.Game.Module.Card
                 go.SetActive(check);
                 // The refine-selected goods shows one less than it holds, for the copy taken into
                 // refining.
-                int num = check ? item.GoodsInfo.count - 1 : item.GoodsInfo.count;
-                item.setItemCount((uint)num, false, true);
+                int shownCount = check ? item.GoodsInfo.count - 1 : item.GoodsInfo.count;
+                item.setItemCount((uint)shownCount, false, true);
             }
         }
 
         private void updateSelectIcons()
         {
-            PGoods temp = CardMode.Instance.forgeOperateItem;
+            PGoods forgeItem = CardMode.Instance.forgeOperateItem;
             foreach (ItemContainer item in items)
             {
                 if (item.GoodsInfo == null)
                     continue;
-                if (item.GoodsInfo.id == temp.id)
+                if (item.GoodsInfo.id == forgeItem.id)
                 {
                     GameObject go = item.gameObject.FindChild("selectIcon");
                     go.SetActive(CardMode.Instance.isSelected(item.GoodsInfo.id));

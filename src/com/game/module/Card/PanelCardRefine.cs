@@ -190,12 +190,12 @@ namespace Com.Game.Module.Card
            
             var list = BaseDataMgr.instance.GetDataListByType<SysCardPartVo>();
 
-            int num = list.Count;   //要创建的数目
+            int partCount = list.Count;   //要创建的数目
 
             // Child 0 is not a group row; rows start at index 1, which is also the template cloned
             // for extra rows.
             int childNum = groupTypes.childCount - 1;   
-            int need = childNum - num;
+            int need = childNum - partCount;
             GameObject go = groupTypes.GetChild(1).gameObject;
             while (need < 0)
             {
@@ -203,14 +203,14 @@ namespace Com.Game.Module.Card
                 need++;
             }
             // Surplus rows are only hidden; with need counting down, the trailing rows after the
-            // first num are the ones hidden.
+            // first partCount are the ones hidden.
             while (need > 0)
             {
-                groupTypes.GetChild(num + need).gameObject.SetActive(false);
+                groupTypes.GetChild(partCount + need).gameObject.SetActive(false);
                 need--;
             }
 
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < partCount; i++)
             {
                 GroupTypeItem item = NGUITools.AddMissingComponent<GroupTypeItem>(groupTypes.GetChild(i + 1).gameObject);
                 var pos = item.gameObject.transform.localPosition;
@@ -315,9 +315,9 @@ namespace Com.Game.Module.Card
 
                 for (int i = index + 1; i < types.Count; i++)
                 {
-                    Vector3 pos2 = types[i].transform.localPosition;
-                    pos2 = new Vector3(pos2.x, pos2.y - subHeight, pos2.z);
-                    types[i].transform.localPosition = pos2;
+                    Vector3 typePos = types[i].transform.localPosition;
+                    typePos = new Vector3(typePos.x, typePos.y - subHeight, typePos.z);
+                    types[i].transform.localPosition = typePos;
 
                     types[i].unSelect();
 
@@ -351,24 +351,24 @@ namespace Com.Game.Module.Card
 
             // Sub list height is rows times SubItemHeight plus 20 padding; 3 cards give 95.
             subHeight = group.list.Count * SubItemHeight+20;
-            int remainder = group.list.Count;
-            int num=subType.transform.childCount;
-            int need = num - remainder;
+            int cardCount = group.list.Count;
+            int rowCount=subType.transform.childCount;
+            int need = rowCount - cardCount;
 
             var sampleItem = subType.transform.GetChild(0).gameObject;
-            int temp = 0;
+            int addedCount = 0;
             while(need<0){
                 var go=NGUITools.AddChild(this.subType, sampleItem);
                 var pos=go.transform.localPosition;
                 // Each new row is stacked one row height below the previous rows, based on the
                 // template's position.
-                go.transform.localPosition = new Vector3(pos.x, pos.y - (SubItemHeight + 0) * (num + temp), pos.z);
-                temp++;
+                go.transform.localPosition = new Vector3(pos.x, pos.y - (SubItemHeight + 0) * (rowCount + addedCount), pos.z);
+                addedCount++;
                 need++;
             }
             while (need > 0)
             {
-                subType.transform.GetChild(num-need).gameObject.SetActive(false);
+                subType.transform.GetChild(rowCount-need).gameObject.SetActive(false);
                 need--;
             }
 
@@ -376,7 +376,7 @@ namespace Com.Game.Module.Card
 
             // Sorting happens before binding so row order follows the sorted group list.
             Singleton<CardMode>.Instance.sortWearList(group);
-            for (int i = 0; i < remainder; i++)
+            for (int i = 0; i < cardCount; i++)
             {
                 var item=NGUITools.AddMissingComponent<GroupSubTypeItem>(subType.transform.GetChild(i).gameObject);
                 item.Init(this);
@@ -423,8 +423,8 @@ namespace Com.Game.Module.Card
             var vo=BaseDataMgr.instance.GetDataById<SysItemVo>(id);
             // vo.other holds the next card's id as text; 0 means the card cannot be upgraded
             // further, and a non-numeric value throws.
-            uint id2=uint.Parse(vo.other);
-            if (id2 == 0)
+            uint nextCardId=uint.Parse(vo.other);
+            if (nextCardId == 0)
             {
                 resetContent();
                 tips.SetActive(true);
@@ -432,7 +432,7 @@ namespace Com.Game.Module.Card
             }
             else
             {
-                item2.setGoods(id2);
+                item2.setGoods(nextCardId);
                 item2.updateGoodsSprite();
                 item2Name.text = item2.getItemColorName();
 
@@ -443,18 +443,18 @@ namespace Com.Game.Module.Card
                 consume1.updateGoodsSprite();
                 cost=BaseDataMgr.instance.GetDataById<SysCardCostVo>((uint)vo.color);
 
-                int num=Singleton<CardMode>.Instance.getGoodsCountInBag(id);
+                int cardCount=Singleton<CardMode>.Instance.getGoodsCountInBag(id);
                 // For a bag card (group 0) the selected copy is itself in the bag, so it is not
                 // counted as material.
-                if (group == 0 && num > 0)
-                    num--;
+                if (group == 0 && cardCount > 0)
+                    cardCount--;
                 // One copy of the card is the upgrade target, so only cost.num - 1 copies are
                 // consumed.
-                consumeNum1.text = num+"/" + (cost.num - 1);
+                consumeNum1.text = cardCount+"/" + (cost.num - 1);
 
                 // Spare copies beyond one upgrade; every extra 3 allow one more. Example: cost.num
                 // 4 and 9 copies give leftCount 3, refineNum1 2.
-                int leftCount = num - ((int)cost.num - 1);
+                int leftCount = cardCount - ((int)cost.num - 1);
                 if (leftCount >= 0)
                 {
                     refineNum1 = 1 + leftCount / 3;
@@ -486,10 +486,10 @@ namespace Com.Game.Module.Card
         {
             if (cost != null)
             {
-                int num = Singleton<CardMode>.Instance.getGoodsCountInBag(cost.cost[0]);
-                consumeNum2.text = num + "/" + cost.cost[1];
+                int materialCount = Singleton<CardMode>.Instance.getGoodsCountInBag(cost.cost[0]);
+                consumeNum2.text = materialCount + "/" + cost.cost[1];
 
-                if (num < cost.cost[1])
+                if (materialCount < cost.cost[1])
                 {
                     notEnoughId = cost.cost[0];
 
@@ -498,7 +498,7 @@ namespace Com.Game.Module.Card
                 else
                 {
                     notEnoughId = 0;
-                    refineNum2 = num / (int)cost.cost[1];
+                    refineNum2 = materialCount / (int)cost.cost[1];
                 }
 
             }
@@ -553,10 +553,10 @@ namespace Com.Game.Module.Card
                 // Code 7 is a bag card upgrade, so the new card is selected with group 0.
                 case 7:
                     
-                    NewCardVo vo2 = param as NewCardVo;
-                    onSelectItem(vo2.newCardId);
+                    NewCardVo upgradeVo = param as NewCardVo;
+                    onSelectItem(upgradeVo.newCardId);
 
-                    Singleton<CardMode>.Instance.refineSelectId =Singleton<CardMode>.Instance.findOIdByGoodsId(vo2.newCardId);
+                    Singleton<CardMode>.Instance.refineSelectId =Singleton<CardMode>.Instance.findOIdByGoodsId(upgradeVo.newCardId);
 
                     checkHHHDs();
                     break;
@@ -692,16 +692,16 @@ public class GroupTypeItem : MonoBehaviour
             foreach (var item in group.list)
             {
                  var vo=BaseDataMgr.instance.GetDataById<SysItemVo>(item);
-                uint id2=uint.Parse(vo.other);
-                if(id2==0)
+                uint nextCardId=uint.Parse(vo.other);
+                if(nextCardId==0)
                     continue;
                 var cost = BaseDataMgr.instance.GetDataById<SysCardCostVo>((uint)vo.color);
 
-                int num = Singleton<CardMode>.Instance.getGoodsCountInBag(item);
-                int num2 = Singleton<CardMode>.Instance.getGoodsCountInBag(cost.cost[0]);
+                int cardCount = Singleton<CardMode>.Instance.getGoodsCountInBag(item);
+                int materialCount = Singleton<CardMode>.Instance.getGoodsCountInBag(cost.cost[0]);
 
                 
-                if (num >= cost.num - 1 && num2>=cost.cost[1])
+                if (cardCount >= cost.num - 1 && materialCount>=cost.cost[1])
                 {
                     hhhd.SetActive(true);
                     break;

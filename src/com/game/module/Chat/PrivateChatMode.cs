@@ -97,15 +97,15 @@ namespace Com.Game.Module.Chat
 		{
 			foreach (PStranger stanger in data)
 			{
-				PStranger tmp = findStranger(stanger.roleId);
-				if (tmp == null)
+				PStranger knownStranger = findStranger(stanger.roleId);
+				if (knownStranger == null)
 				{
 					this.StrangerList.Add(stanger);
 				}
 				else
 				{
-					tmp.isOnline = stanger.isOnline;
-					tmp.lvl = stanger.lvl;
+					knownStranger.isOnline = stanger.isOnline;
+					knownStranger.lvl = stanger.lvl;
 				}
 			}
 			StrangerList.Sort(StrangerSortFunc);
@@ -281,20 +281,20 @@ namespace Com.Game.Module.Chat
 						PrivChatRecord NewRec = new PrivChatRecord();
 						NewRec.isRead = true;
 						NewRec.isSelf = chatro[0] == '1';
-						int childInt = chatro.IndexOf('|');
-						NewRec.time = int.Parse(chatro.Substring(1, childInt - 1));
+						int barIndex = chatro.IndexOf('|');
+						NewRec.time = int.Parse(chatro.Substring(1, barIndex - 1));
 
-						string childString = chatro.Substring(childInt + 1);
-						int childInt2 = childString.IndexOf("privatesound");
-						if (childInt2 == -1)
+						string childString = chatro.Substring(barIndex + 1);
+						int soundIndex = childString.IndexOf("privatesound");
+						if (soundIndex == -1)
 						{
 							NewRec.soundLen = 0;
 							NewRec.content = childString;
 						}
 						else
 						{
-							NewRec.content = childString.Substring(0, childInt2);
-							string soundLenStr = childString.Substring(childInt2);
+							NewRec.content = childString.Substring(0, soundIndex);
+							string soundLenStr = childString.Substring(soundIndex);
 							NewRec.soundLen = byte.Parse(soundLenStr.Replace("privatesound", string.Empty));
 						}
 						// Keeps lines from the start of the file until the cap counting records
@@ -373,16 +373,16 @@ namespace Com.Game.Module.Chat
 				fileWriter.Flush();
 				fileWriter.BaseStream.Seek(0, SeekOrigin.Begin);
 
-				string str = string.Empty;
+				string recordLine = string.Empty;
 				for (int i = 0; i < privChat.contentList.Count; i++)
 				{
 					PrivChatRecord rec = privChat.contentList[i];
-					str = (rec.isSelf ? "1" : "0") + rec.time.ToString() + "|" + rec.content;
+					recordLine = (rec.isSelf ? "1" : "0") + rec.time.ToString() + "|" + rec.content;
 					if (rec.soundLen > 0)
 					{
-						str += "privatesound" + rec.soundLen;
+						recordLine += "privatesound" + rec.soundLen;
 					}
-					fileWriter.WriteLine(str);
+					fileWriter.WriteLine(recordLine);
 				}
 				fileWriter.Flush();
 				fileWriter.Close();

@@ -720,8 +720,8 @@ namespace Com.Game.Module.Closet
             {
                 return string.Empty;
             }
-            int v = (int)(vo.attr_percent * i.val / 10000);
-            string val = i.isPerc ? (v / 100) + "%" : v.ToString();
+            int attrValue = (int)(vo.attr_percent * i.val / 10000);
+            string val = i.isPerc ? (attrValue / 100) + "%" : attrValue.ToString();
             return ColorUtils.GetEquipColor(i.color, "+" + val);
         }
         /// <summary>
@@ -738,8 +738,7 @@ namespace Com.Game.Module.Closet
             }
             SysItemVo itemVo = BaseDataMgr.instance.GetDataById<SysItemVo>(soulId);
             int needExp = (int)(vo.exp - exp);
-            int result = (int)Math.Ceiling(needExp * 1f / int.Parse(itemVo.value));
-            return result;
+            return (int)Math.Ceiling(needExp * 1f / int.Parse(itemVo.value));
         }
 
         public string GetSuitEffectDesc(SysWardrobeSuit i)

@@ -278,9 +278,9 @@ namespace com.game.module.Constellation
                     UILabel nameLabel = NGUITools.FindInChild<UILabel>(container.gameObject, "name");
                     nameLabel.text = Singleton<ConstellationMode>.Instance.GetConstellationName(i);
                     openLabel.text = vo.lvl + LanguageManager.GetWord("ConstellationView_100");
-                    bool flag = (vo == null) || MeVo.instance.Level < vo.lvl;
-                    NGUITools.SetActive(openLabel, flag);
-                    if (flag)
+                    bool isLocked = (vo == null) || MeVo.instance.Level < vo.lvl;
+                    NGUITools.SetActive(openLabel, isLocked);
+                    if (isLocked)
                     {
                         container.spriteIcon.transform.localPosition = new Vector3(0, 8, 0);
                         NGUITools.SetActive(nameLabel, false);//如果没开启，不显示物品名
@@ -343,21 +343,21 @@ namespace com.game.module.Constellation
                 {
                     SysPriceVo constellation = BaseDataMgr.instance.GetDataById<SysPriceVo>(4776u);
 
-                    byte num = Singleton<ConstellationMode>.Instance.ExtraCount;
+                    byte extraCount = Singleton<ConstellationMode>.Instance.ExtraCount;
                     // The price is 0 once the table is exhausted. One stone is enough until 84
                     // extra slots are open; after that the cost is ceil(diamonds / 800), so 2000
                     // diamonds means 3 stones.
-                    uint Diam = constellation.diam.Length > num ? constellation.diam[num] : 0;
+                    uint diamPrice = constellation.diam.Length > extraCount ? constellation.diam[extraCount] : 0;
                     int cost = 1; //100509是该道具的ID
-                    if (num >= 84)
-                        cost = Mathf.CeilToInt(Diam * 1.0f / 800f);
+                    if (extraCount >= 84)
+                        cost = Mathf.CeilToInt(diamPrice * 1.0f / 800f);
 
                     string content = string.Empty;
                     int cnt = Singleton<GoodsMode>.Instance.getGoodsCountInBag(100509u);
                     if (cnt >= cost)
                         content = string.Format(LanguageManager.GetWord("ConstellationView_600"), cnt, cost);
                     else
-                        content = string.Format(LanguageManager.GetWord("ConstellationView_700"), Diam);
+                        content = string.Format(LanguageManager.GetWord("ConstellationView_700"), diamPrice);
 
                     ConfirmMgr.Instance.ShowCommonAlert(content, "OK_CANCEL", () =>
                     {

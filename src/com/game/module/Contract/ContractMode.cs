@@ -75,7 +75,7 @@ namespace com.game.module.Contract
         {
             var dic = BaseDataMgr.instance.GetContractDic();
 
-            bool b = false;
+            bool hasRedPoint = false;
             foreach (var type in dic.Keys)
             {
                 redPointDic[type] = 0;
@@ -92,21 +92,21 @@ namespace com.game.module.Contract
                     {
                         continue;
                     }
-                    int num = 0;
+                    int needMatNum = 0;
                     int money = 0;
-                    CalcCompMatNeed(sysVo.goods[0], ref num, ref money);
-                    // num is 0 when the item is held or the merge chain is covered by the bag;
+                    CalcCompMatNeed(sysVo.goods[0], ref needMatNum, ref money);
+                    // needMatNum is 0 when the item is held or the bag covers the merge chain;
                     // money is the gold the merge costs.
-                    if (num == 0 && MeVo.instance.gold >= (ulong)money)
+                    if (needMatNum == 0 && MeVo.instance.gold >= (ulong)money)
                     {
                         redPointDic[type] = sysVo.lvl;
-                        b = true;
+                        hasRedPoint = true;
                         // Only the first qualifying level per type is recorded.
                         break;
                     }
                 }
             }
-            return b;
+            return hasRedPoint;
         }
 
         /// <summary>
@@ -134,27 +134,27 @@ namespace com.game.module.Contract
 
                 if (ret.ContainsKey(key))
                 {
-                    var temp = ret[key];
-                    if (temp.ContainsKey(gg.goodsId))
-                        temp[gg.goodsId].val += gg.count;
+                    var goodsById = ret[key];
+                    if (goodsById.ContainsKey(gg.goodsId))
+                        goodsById[gg.goodsId].val += gg.count;
                     else
                     {
                         var kv = new PKeyValue();
                         kv.key = gg.goodsId;
                         kv.val = gg.count;
-                        temp.Add(gg.goodsId, kv);
+                        goodsById.Add(gg.goodsId, kv);
                     }
                 }
                 else
                 {
-                    var temp = new Dictionary<uint, PKeyValue>();
+                    var goodsById = new Dictionary<uint, PKeyValue>();
                     var kv = new PKeyValue();
                     kv.key = gg.goodsId;
                     kv.val = gg.count;
 
-                    temp.Add(gg.goodsId, kv);
+                    goodsById.Add(gg.goodsId, kv);
 
-                    ret.Add(key, temp);
+                    ret.Add(key, goodsById);
                 }
 
             }

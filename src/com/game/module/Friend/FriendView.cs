@@ -168,7 +168,7 @@ namespace Com.Game.Module.Friend
             btnPersonalZone = FindInChild<Button>("right/btn_personalZone");
             btnFriendDelete = FindInChild<Button>("right/btn_friend_delete");
             btnFriendAdd = FindInChild<Button>("right/btn_friend_add");
-            btnIntimate.onClick = go1 => RulesView.instance.ShowWindow( LanguageManager.GetWord("PrivateChatView_200"), 113);
+            btnIntimate.onClick = go => RulesView.instance.ShowWindow( LanguageManager.GetWord("PrivateChatView_200"), 113);
             btnHead = FindInChild<Button>("right/head");
             btnPersonalZone.onClick = this.onBtnPersonalZoneClick;
             btnFriendDelete.onClick = this.onBtnFriendDeleteClick;
@@ -503,17 +503,17 @@ namespace Com.Game.Module.Friend
                     len = friendList.Count;
                     // Only the first 6 friend rows are made visible at once, and the rest stay
                     // hidden until a drag starts the lazy reveal. With DeleteFriendFlag set, every
-                    // row is shown immediately. For example, 20 friends gives max2 = 6, so
+                    // row is shown immediately. For example, 20 friends gives visibleCount = 6, so
                     // _beginIndex = 6 and rows 6 to 19 wait for Update.
-                    var max2 = Singleton<FriendMode>.Instance.DeleteFriendFlag ? len : Mathf.Min(len, 6);  // 最多显示的个数
+                    var visibleCount = Singleton<FriendMode>.Instance.DeleteFriendFlag ? len : Mathf.Min(len, 6);  // 最多显示的个数
                     // Update continues the reveal from this index, so it must match the count of
                     // rows already shown. If it is left stale, rows could be skipped or shown
                     // twice.
-                    _beginIndex = max2;
+                    _beginIndex = visibleCount;
                     for (index = 0; index < len; index++)
                     {
                         needScrollView ++;
-                        VisibleFriendItem(new TalkVo(friendList[index]), index, index < max2);
+                        VisibleFriendItem(new TalkVo(friendList[index]), index, index < visibleCount);
                     }
                     noneGo.SetActive(friendList.Count <= 0);
                     txtNone.text = LanguageManager.GetWord("PrivateChatView_300");
@@ -521,13 +521,13 @@ namespace Com.Game.Module.Friend
                 else
                 {
                     // 陌生人
-                    int index2 = 0;
+                    int rowIndex = 0;
                     for (index = 0; index < Singleton<FriendMode>.Instance.askList.Count; index++)
                     {
                         // Pending friend requests are listed first, and strangers come after them.
-                        // index2 keeps the rows contiguous across both loops.
+                        // rowIndex keeps the rows contiguous across both loops.
                         needScrollView ++;
-                        VisibleFriendItem(new TalkVo(Singleton<FriendMode>.Instance.askList[index]), index2++);
+                        VisibleFriendItem(new TalkVo(Singleton<FriendMode>.Instance.askList[index]), rowIndex++);
                     }
                     for (index = 0; index < Singleton<PrivateChatMode>.Instance.StrangerList.Count; index++)
                     {
@@ -536,9 +536,9 @@ namespace Com.Game.Module.Friend
                         var isApplying = Singleton<FriendMode>.Instance.findApplyList(Singleton<PrivateChatMode>.Instance.StrangerList[index].roleId) != null;
                         if (isApplying) continue;
                         needScrollView ++;
-                        VisibleFriendItem(new TalkVo(Singleton<PrivateChatMode>.Instance.StrangerList[index]), index2++);
+                        VisibleFriendItem(new TalkVo(Singleton<PrivateChatMode>.Instance.StrangerList[index]), rowIndex++);
                     }
-                    noneGo.SetActive(index2 <= 0);
+                    noneGo.SetActive(rowIndex <= 0);
                     // 最近聊天信息
                     txtNone.text = LanguageManager.GetWord("PrivateChatView_400");// "暂无";
                 }
@@ -616,9 +616,9 @@ namespace Com.Game.Module.Friend
 
             UISprite head = NGUITools.FindInChild<UISprite>(item, "head/icon");
             bool isOnline = data.isOnline;
-            UIUtils.SetVipSprite(NGUITools.FindInChild<UISprite>(item, "vip"), (int)data.vip);
+            UIUtils.SetVipSprite(NGUITools.FindInChild<UISprite>(item, "vip"), data.vip);
             txtName.text = string.Format(isOnline ? "[4e321e]{0}[-]" : "[7c7c7c]{0}[-]", data.name);
-            Singleton<RoleRebornControl>.Instance.setLvView((int)data.lvl,
+            Singleton<RoleRebornControl>.Instance.setLvView(data.lvl,
                 NGUITools.FindChild(item, "head/reborn"),
                 NGUITools.FindChild(item, "head/noReborn"),
                 isOnline?"[4e321e]":"[7c7c7c]");
@@ -853,10 +853,10 @@ namespace Com.Game.Module.Friend
         private void showRightViewRoleInfo()
         {
             FriendTipsPanel.gameObject.SetActive(curTalkVo.dataType == 2);
-            UIUtils.SetVipSprite(FindInChild<UISprite>("right/vip"), (int)curTalkVo.vip);
+            UIUtils.SetVipSprite(FindInChild<UISprite>("right/vip"), curTalkVo.vip);
             txtName.text = string.Format("[4e321e]{0}[-]", curTalkVo.name);
             txtIntimate.text = string.Format("[8f602f]{0}[-]",string.Format(LanguageManager.GetWord("PrivateChatView_1100"),  curTalkVo.intimate));
-            Singleton<RoleRebornControl>.Instance.setLvView((int)curTalkVo.lvl, rightReborn, rightNoReborn, "[4e321e]");
+            Singleton<RoleRebornControl>.Instance.setLvView(curTalkVo.lvl, rightReborn, rightNoReborn, "[4e321e]");
             headIcon.atlas = AtlasManager.Instance.GetAtlas("CommonIcon");
             headIcon.spriteName = RoleMode.Instance.GetPlayerHeadSpriteName(curTalkVo.job);
             NGUITools.FindInChild<UISprite>(msgTemplateLeft, "head/icon").spriteName = RoleMode.Instance.GetPlayerHeadSpriteName(curTalkVo.job);

@@ -116,8 +116,8 @@ namespace com.game.module.battle
 			_btnSkill1Trump = FindInChild<Button>("jineng_trump/btn_jineng1");
 			_btnSkill2Trump = FindInChild<Button>("jineng_trump/btn_jineng2");
 			_skillTrumpButtons = new Button[] {_btnSkill1Trump,_btnSkill2Trump};
-			_btnSkill1Trump.onClick += (temp) => CallPetSkill(temp, 1,1);
-			_btnSkill2Trump.onClick += (temp) =>CallPetSkill(temp, 2,2);
+			_btnSkill1Trump.onClick += (go) => CallPetSkill(go, 1,1);
+			_btnSkill2Trump.onClick += (go) =>CallPetSkill(go, 2,2);
 			_btnAttackTrump.onPress += CallPetAttack;
 			_normalAttackIconTrump = FindInChild<UISprite>("jineng_trump/btn_bigjineng/icon");
 			_skill1IconTrump = FindInChild<UISprite>("jineng_trump/btn_jineng1/icon");
@@ -144,8 +144,8 @@ namespace com.game.module.battle
 			sliderChange.value= 1.0f;
 			_skillCdTimeLabelsChange = new UILabel[]{_skill1CdTimeLabelChange, _skill2CdTimeLabelChange};
 			_btnAttackChange.onPress += CallAttack;
-			_btnSkill1Change.onClick += (temp) => CallSkillChange(temp, 1);
-			_btnSkill2Change.onClick += (temp) => CallSkillChange(temp,2);
+			_btnSkill1Change.onClick += (go) => CallSkillChange(go, 1);
+			_btnSkill2Change.onClick += (go) => CallSkillChange(go,2);
 			_skillIconsChange = new UISprite[]{_skill1IconChange, _skill2IconChange};
 		
 			_btnSkill1 = FindInChild<Button>("jineng/btn_jineng1");
@@ -159,10 +159,10 @@ namespace com.game.module.battle
             btnSkillTrump2.buildView(FindChild("jineng/btn_jinent_trump2"));
             btnSkillTrumpArr = new PetSkillItem[] { btnSkillTrump, btnSkillTrump2 };
 			_btnSkill1.NotNotifyClickStatic= _btnAttack.NotNotifyClickStatic= _btnSkill4.NotNotifyClickStatic= _btnSkill3.NotNotifyClickStatic= _btnSkill2.NotNotifyClickStatic=_btnSkill1.NotNotifyClickStatic = true;
-			_btnSkill1.onClick += (temp) => CallSkill(temp, 4,1);
-			_btnSkill2.onClick += (temp) => CallSkill(temp, 5,2);
-			_btnSkill3.onClick += (temp) => CallSkill(temp, 6,3);
-			_btnSkill4.onClick += (temp) => CallSkill(temp, 7,4);
+			_btnSkill1.onClick += (go) => CallSkill(go, 4,1);
+			_btnSkill2.onClick += (go) => CallSkill(go, 5,2);
+			_btnSkill3.onClick += (go) => CallSkill(go, 6,3);
+			_btnSkill4.onClick += (go) => CallSkill(go, 7,4);
 
 
             btnSkillTrump.OnClick = CallTrumpSkill;
@@ -550,10 +550,10 @@ namespace com.game.module.battle
 				}
 				AppMap.Instance.me.Controller.SkillController.InitTotalCdTime();
 				//通用攻击
-				var icon1 = NGUITools.FindInChild<UISprite>(_btnAttackChange.gameObject, "icon");
-				icon1.atlas = _skillAtlas;
-				SysSkillBaseVo skillVo1 = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(skilllist[0]);
-                icon1.spriteName = skillVo1.icon.ToString(CultureInfo.InvariantCulture) + "00";
+				var attackIcon = NGUITools.FindInChild<UISprite>(_btnAttackChange.gameObject, "icon");
+				attackIcon.atlas = _skillAtlas;
+				SysSkillBaseVo attackSkillVo = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(skilllist[0]);
+                attackIcon.spriteName = attackSkillVo.icon.ToString(CultureInfo.InvariantCulture) + "00";
 
 
 				// Only a time-limited transformation shows the slider, which tweens from 1 to 0
@@ -650,10 +650,10 @@ namespace com.game.module.battle
 			}
 			AppMap.Instance.me.Controller.SkillController.InitTotalCdTime();
 			//通用攻击
-			var icon1 = NGUITools.FindInChild<UISprite>(_btnAttackTrump.gameObject, "icon");
-			icon1.atlas = _skillAtlas;
-			SysSkillBaseVo skillVo1 = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(skilllist[0]);
-            icon1.spriteName = skillVo1.icon.ToString(CultureInfo.InvariantCulture) + "00";
+			var attackIcon = NGUITools.FindInChild<UISprite>(_btnAttackTrump.gameObject, "icon");
+			attackIcon.atlas = _skillAtlas;
+			SysSkillBaseVo attackSkillVo = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(skilllist[0]);
+            attackIcon.spriteName = attackSkillVo.icon.ToString(CultureInfo.InvariantCulture) + "00";
 
 		}
 
@@ -1207,7 +1207,7 @@ namespace com.game.module.battle
 		/// flag is the press state: true on press, false on release. Update repeats the attack
 		/// while _isAttack stays true, so every early return that clears it stops a held attack.
 		/// </summary>
-		void CallPetAttack(GameObject go, bool flag)
+		void CallPetAttack(GameObject go, bool isPressed)
 		{
 			if (MapMode.DisableInput)
 			{
@@ -1229,13 +1229,13 @@ namespace com.game.module.battle
 				_isAttack = false;
 				return;
 			}
-			_isAttack = flag;
+			_isAttack = isPressed;
 			if (_isAttack)
 			{
 				EffectMgr.Instance.CreateUIEffect("30071",_btnAttackTrump.transform.position);
 			}
 		}
-		void CallAttack(GameObject go, bool flag)
+		void CallAttack(GameObject go, bool isPressed)
 		{
 			if (MapMode.DisableInput)
 			{
@@ -1251,7 +1251,7 @@ namespace com.game.module.battle
 				_isAttack = false;
 				return;
 			}
-			_isAttack = flag;
+			_isAttack = isPressed;
 			CheckGuideSkill(go);
 			if (_isAttack)
 			{

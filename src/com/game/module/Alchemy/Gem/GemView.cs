@@ -210,36 +210,36 @@ namespace com.game.module.Alchemy.Gem
 
             // 下阶宝石等级和属性加成
             int nextRunelvl = RuneMode.Instance.GetNextLvl(runeTotalLvl);
-            float rate2 = RuneMode.Instance.getRuneAttrAddRatio(nextRunelvl);
+            float nextRate = RuneMode.Instance.getRuneAttrAddRatio(nextRunelvl);
 
             lab_nextLv.text = nextRunelvl.ToString();
-            lab_nextValue.text = (rate2 * 100) + "%";
+            lab_nextValue.text = (nextRate * 100) + "%";
 
             Dictionary<PropertyConst, int> pDic = RuneMode.Instance.getEquiptGemProperDic(equipPos);
             int value = 0;
             string pname = null;
-            string str = null;
+            string attrText = null;
 
             foreach (PropertyConst proper in pDic.Keys)
             {
                 pname = PlayerConst.getPropertyNameById(proper);
                 value = pDic[proper];
 
-                // str starts as null so the first line has no leading newline, and each later line
+                // attrText starts as null: the first line has no leading newline, each later line
                 // is preceded by one; an empty dictionary leaves the label null.
-                if (str == null)
+                if (attrText == null)
                 {
-                    str = string.Empty;
+                    attrText = string.Empty;
                 }
                 else
                 {
-                    str = str + "\n";
+                    attrText = attrText + "\n";
                 }
 
-                str += ColorConst.Color2Text(pname) + "  " + ColorConst.Color1Text(value.ToString());
+                attrText += ColorConst.Color2Text(pname) + "  " + ColorConst.Color1Text(value.ToString());
             }
 
-            lab_attr.text = str;
+            lab_attr.text = attrText;
             lab_GemListDesc.text = LanguageManager.GetWord("GemView_100") + LanguageManager.GetWord("GemView_200");
             for (int i = 0; i < 10; i++)
             {
@@ -341,13 +341,13 @@ namespace com.game.module.Alchemy.Gem
             if (currSelectEquip == null) return;
             // Mode 1 inserts and mode 2 removes every gem in one request; only mode 3, merging,
             // sends a list.
-            RuneControl.Instance.OnOneKey(currSelectEquip.id, (byte)1, new List<POneKeyGemUpgrade>());
+            RuneControl.Instance.OnOneKey(currSelectEquip.id, 1, new List<POneKeyGemUpgrade>());
         }
 
         private void OnOneKeyUnloadClick(GameObject go)
         {
             if (currSelectEquip == null) return;
-            RuneControl.Instance.OnOneKey(currSelectEquip.id, (byte)2, new List<POneKeyGemUpgrade>());
+            RuneControl.Instance.OnOneKey(currSelectEquip.id, 2, new List<POneKeyGemUpgrade>());
         }
 
         private void OnOneKeyCompostionClick(GameObject go)
