@@ -119,23 +119,23 @@ namespace Assets.Scripts.com.game.module.Auction
 		{
 			if (value != null && !(value == string.Empty))
 			{
-				string text = string.Empty;
-				char[] array = value.ToCharArray();
-				int num = array.Length;
-				for (int i = 0; i < num; i++)
+				string encoded = string.Empty;
+				char[] chars = value.ToCharArray();
+				int length = chars.Length;
+				for (int i = 0; i < length; i++)
 				{
-					int num2 = 0;
+					int offset = 0;
 					if (i % 2 == 0)
 					{
-						num2 = -5 * i;
+						offset = -5 * i;
 					}
 					else
 					{
-						num2 = 5 * i;
+						offset = 5 * i;
 					}
-					text = text + (array[i] + num2) + "_";
+					encoded = encoded + (chars[i] + offset) + "_";
 				}
-				return text;
+				return encoded;
 			}
 			return string.Empty;
 		}
