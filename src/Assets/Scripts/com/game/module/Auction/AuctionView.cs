@@ -230,9 +230,9 @@ namespace Assets.Scripts.com.game.module.Auction
             Singleton<WaitingView>.Instance.OpenView();
 
             // Fixes the window's vertical offset at -20 every time it opens.
-            var vector3 = gameObject.transform.localPosition;
-            vector3.y = -20;
-            gameObject.transform.localPosition = vector3;
+            var position = gameObject.transform.localPosition;
+            position.y = -20;
+            gameObject.transform.localPosition = position;
 
             // Requests password state with no callback, only to refresh isSetPsw in the model.
             Singleton<AuctionControl>.Instance.requestPswInfo(null);
