@@ -109,15 +109,15 @@ namespace Assets.Scripts.com.game.module.LuckDraw
             // onExchange and updateItems find rows by this index name.
             go.name = index.ToString();
             go.GetComponent<UIWidgetContainer>().onClick = new UIWidgetContainer.VoidDelegate(this.onExchange);
-            ItemContainer component = go.FindInChild<ItemContainer>("icon");
-            uint num2 = pBetExchangeItem.goodsId;
-            component.setGoods(num2, 0, true);
-            component.setItemCount(pBetExchangeItem.num, true, false);
-            component.updateGoodsSprite();
-            component.Id = pBetExchangeItem.id;
+            ItemContainer icon = go.FindInChild<ItemContainer>("icon");
+            uint goodsId = pBetExchangeItem.goodsId;
+            icon.setGoods(goodsId, 0, true);
+            icon.setItemCount(pBetExchangeItem.num, true, false);
+            icon.updateGoodsSprite();
+            icon.Id = pBetExchangeItem.id;
             string name;
             string nameColor;
-            GoodsConst.GetNameColor(num2, out name, out nameColor);
+            GoodsConst.GetNameColor(goodsId, out name, out nameColor);
             go.FindInChild<UILabel>("name").text = ColorUtils.GetColorText(nameColor, name + " x" + pBetExchangeItem.num);
             Color costColor;
             // A price equal to the score counts as affordable: price 100 with score 100 shows
@@ -130,42 +130,42 @@ namespace Assets.Scripts.com.game.module.LuckDraw
             {
                 costColor = ColorConst.GREEN_COLOR;
             }
-            UILabel item = go.FindInChild<UILabel>("cost");
+            UILabel costLabel = go.FindInChild<UILabel>("cost");
             // Collected in row order so label i pairs with listExchangeInfo[i] in updateScore.
-            this.listLabelCost.Add(item);
-            item.text = pBetExchangeItem.price.ToString();
-            item.color = costColor;
+            this.listLabelCost.Add(costLabel);
+            costLabel.text = pBetExchangeItem.price.ToString();
+            costLabel.color = costColor;
         }
 
         private void updateItems()
         {
             List<PCustomDataType.PBetExchangeItem> listExchangeInfo = Singleton<LuckDrawMode>.Instance.listExchangeInfo;
             this.listLabelCost.Clear();
-            GameObject gameObject = this.grid.gameObject;
+            GameObject gridObject = this.grid.gameObject;
             int childCount = this.grid.transform.childCount;
             int count = listExchangeInfo.Count;
             // Visits every existing row and every entry. With 3 rows and 5 entries, rows 0–2 are
             // set and 3–4 are cloned. With 5 rows and 3 entries, rows 3–4 are hidden.
-            int num3 = (childCount > count) ? childCount : count;
-            GameObject item = this.item;
-            for (int i = 0; i < num3; i++)
+            int rowCount = (childCount > count) ? childCount : count;
+            GameObject row = this.item;
+            for (int i = 0; i < rowCount; i++)
             {
                 if ((i + 1) > childCount)
                 {
                     // Index 0 is the template itself and is never cloned.
                     if (i != 0)
                     {
-                        item = NGUITools.AddChild(gameObject, this.item);
+                        row = NGUITools.AddChild(gridObject, this.item);
                     }
-                    this.setInfo(item, listExchangeInfo[i], i);
+                    this.setInfo(row, listExchangeInfo[i], i);
                 }
                 else if ((i + 1) > count)
                 {
-                    gameObject.FindChild(i.ToString()).SetActive(false);
+                    gridObject.FindChild(i.ToString()).SetActive(false);
                 }
                 else
                 {
-                    this.setInfo(gameObject.FindChild(i.ToString()), listExchangeInfo[i], i);
+                    this.setInfo(gridObject.FindChild(i.ToString()), listExchangeInfo[i], i);
                 }
             }
             this.grid.Reposition();

@@ -101,29 +101,29 @@ namespace Assets.Scripts.com.game.module.LuckDraw
             int childCount = this.grid.transform.childCount;
             // Same reuse as the exchange list: rows beyond the filtered count are hidden and
             // missing ones are cloned.
-            int num3 = (count > childCount) ? count : childCount;
-            GameObject item = this.item;
-            GameObject gameObject = this.grid.gameObject;
-            for (int i = 0; i < num3; i++)
+            int rowCount = (count > childCount) ? count : childCount;
+            GameObject row = this.item;
+            GameObject gridObject = this.grid.gameObject;
+            for (int i = 0; i < rowCount; i++)
             {
                 if ((i + 1) > childCount)
                 {
                     if (i != 0)
                     {
-                        item = NGUITools.AddChild(gameObject, this.item);
+                        row = NGUITools.AddChild(gridObject, this.item);
                     }
                     // Named here because this setInfo does not name rows, and later calls find
                     // rows by this name.
-                    item.name = i.ToString();
-                    this.setInfo(item, datas[i]);
+                    row.name = i.ToString();
+                    this.setInfo(row, datas[i]);
                 }
                 else if ((i + 1) > count)
                 {
-                    gameObject.FindChild(i.ToString()).SetActive(false);
+                    gridObject.FindChild(i.ToString()).SetActive(false);
                 }
                 else
                 {
-                    this.setInfo(gameObject.FindChild(i.ToString()), datas[i]);
+                    this.setInfo(gridObject.FindChild(i.ToString()), datas[i]);
                 }
             }
             this.grid.Reposition();
