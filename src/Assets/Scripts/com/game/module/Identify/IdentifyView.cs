@@ -215,17 +215,17 @@ namespace Assets.Scripts.com.game.module.Identify {
                     Singleton<MultiIdentifyView>.Instance.OpenView(this.curEquip.id, this.identifyViewType == IdentifyViewType.holy);
                 }
                 else {
-                    bool flag2 = Singleton<IdentifyMode>.Instance.isEnoughCost(this.curEquip.id, this.identifyViewType == IdentifyViewType.holy);
-                    if (flag2) {
-                        bool flag = this.identifyViewType == IdentifyViewType.holy;
+                    bool enoughCost = Singleton<IdentifyMode>.Instance.isEnoughCost(this.curEquip.id, this.identifyViewType == IdentifyViewType.holy);
+                    if (enoughCost) {
+                        bool isHoly = this.identifyViewType == IdentifyViewType.holy;
                         // The selection dialog is skipped only when the "no more tip" flag for the
                         // current kind (normal or holy) is set. Both flags are reset on close in
                         // HandleBeforeCloseView.
-                        if ((Singleton<IdentifyMode>.Instance.nomoreTip && !flag) || (Singleton<IdentifyMode>.Instance.nomoreTipHoly && flag)) {
-                            Singleton<MultiIdentifyView>.Instance.OpenViewAndIdentify(this.curEquip.id, flag);
+                        if ((Singleton<IdentifyMode>.Instance.nomoreTip && !isHoly) || (Singleton<IdentifyMode>.Instance.nomoreTipHoly && isHoly)) {
+                            Singleton<MultiIdentifyView>.Instance.OpenViewAndIdentify(this.curEquip.id, isHoly);
                         }
                         else {
-                            Singleton<IdentifySelectView>.Instance.OpenView(this.curEquip.id, flag);
+                            Singleton<IdentifySelectView>.Instance.OpenView(this.curEquip.id, isHoly);
                         }
                     }
                 }
@@ -254,19 +254,19 @@ namespace Assets.Scripts.com.game.module.Identify {
                         }
                     }
                     int goodsCountInBag = Singleton<GoodsMode>.Instance.getGoodsCountInBag(this.costGoodsId);
-                    uint num2 = Singleton<IdentifyMode>.Instance.GetItemCost(this.curEquip);
+                    uint itemCost = Singleton<IdentifyMode>.Instance.GetItemCost(this.curEquip);
                     if (this.identifyViewType == IdentifyViewType.first) {
                         // First mode with auto-buy off and not enough material opens the sourcing
                         // guide and sends no request. With auto-buy on, the request goes out even
                         // when material is short, and the auto-buy flag travels with it.
-                        if (!Singleton<IdentifyMode>.Instance.AutoBuyItem && (num2 > goodsCountInBag)) {
+                        if (!Singleton<IdentifyMode>.Instance.AutoBuyItem && (itemCost > goodsCountInBag)) {
                             Singleton<GoodsGuideToGetView>.Instance.OpenTheView(this.costGoodsId);
                         }
                         else {
                             // The purchase confirmation shows only when auto-buy tips are enabled.
                             // The request is then sent from its confirm callback, not straight
                             // away.
-                            if ((Singleton<IdentifyMode>.Instance.AutoBuyItem && (num2 > goodsCountInBag)) && Singleton<IdentifyMode>.Instance.AutoBuyTips) {
+                            if ((Singleton<IdentifyMode>.Instance.AutoBuyItem && (itemCost > goodsCountInBag)) && Singleton<IdentifyMode>.Instance.AutoBuyTips) {
                                 Singleton<MallMode>.Instance.ShowAutoBuyView(this.costGoodsId, "Identify_Item", true, delegate {
                                     this.request();
                                 }, null);
@@ -279,7 +279,7 @@ namespace Assets.Scripts.com.game.module.Identify {
                     else {
                         // Again/holy modes have no auto-buy, so a shortfall always leads to the
                         // sourcing guide.
-                        if (num2 > goodsCountInBag) {
+                        if (itemCost > goodsCountInBag) {
                             Singleton<GoodsGuideToGetView>.Instance.OpenTheView(this.costGoodsId);
                         }
                         else {
