@@ -120,12 +120,12 @@ namespace Assets.Scripts.com.game.module.StateLevel.Up
         /// </summary>
         private void SetMode(GameObject obj)
         {
-            GameObject gameObject = NGUITools.FindChild(base.gameObject, "window/NPC_bust");
-            GameObject obj3 = UnityEngine.Object.Instantiate<GameObject>(obj);
-            obj3.transform.parent = gameObject.transform;
-            obj3.transform.localPosition = new Vector3(-6f, -254f, 0f);
-            obj3.transform.localScale = new Vector3(125f, 125f, 0f);
-            NGUITools.SetLayer(gameObject.gameObject, LayerMask.NameToLayer("TopUI"));
+            GameObject bustObject = NGUITools.FindChild(base.gameObject, "window/NPC_bust");
+            GameObject model = UnityEngine.Object.Instantiate<GameObject>(obj);
+            model.transform.parent = bustObject.transform;
+            model.transform.localPosition = new Vector3(-6f, -254f, 0f);
+            model.transform.localScale = new Vector3(125f, 125f, 0f);
+            NGUITools.SetLayer(bustObject.gameObject, LayerMask.NameToLayer("TopUI"));
         }
 
         public override string url
