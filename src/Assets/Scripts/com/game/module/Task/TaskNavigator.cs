@@ -124,12 +124,12 @@ namespace Assets.Scripts.com.game.module.Task
         private void loadEffect(GameObject parent)
         {
             string url = global::com.game.utils.UrlUtils.GetUIEffectUrl("30076");
-            global::com.game.manager.AssetManager.Instance.LoadAsset<GameObject>(url, (obj1) =>
+            global::com.game.manager.AssetManager.Instance.LoadAsset<GameObject>(url, (effectPrefab) =>
             {
                 // The load is asynchronous; the parent may have been destroyed by the time the
                 // callback runs.
                 if (parent == null) return;
-                if (null != obj1)
+                if (null != effectPrefab)
                 {
                     // Any copy with the same name is removed first, so a repeated load leaves a
                     // single effect under the parent.
@@ -139,7 +139,7 @@ namespace Assets.Scripts.com.game.module.Task
                         UnityEngine.Object.Destroy(effectGo);
                         effectGo = null;
                     }
-                    GameObject go = GameObject.Instantiate(obj1) as GameObject;
+                    GameObject go = GameObject.Instantiate(effectPrefab) as GameObject;
                     global::com.game.module.effect.CommonEffectControler.DoGameObject(go, url);
                     NGUITools.SetLayer(go, LayerMask.NameToLayer("NGUI"));
                     go.SetActive(false);
