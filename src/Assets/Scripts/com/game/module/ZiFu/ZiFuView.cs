@@ -447,9 +447,9 @@ namespace Assets.Scripts.com.game.module.ZiFu
                     // The load is asynchronous. The callback runs only while the view is open, and
                     // it removes any "effect" added in the meantime so that two quick calls leave
                     // a single effect.
-                    AssetManager.Instance.LoadAsset<GameObject>(effectUrl, (obj1) =>
+                    AssetManager.Instance.LoadAsset<GameObject>(effectUrl, (effectPrefab) =>
                     {
-                        if (this.IsOpened && obj1 != null)
+                        if (this.IsOpened && effectPrefab != null)
                         {
                             effect = NGUITools.FindChild(item.gameObject, "effect");
                             if (effect != null)
@@ -457,30 +457,30 @@ namespace Assets.Scripts.com.game.module.ZiFu
                                 GameObject.Destroy(effect);
                                 effect = null;
                             }
-                            GameObject objEffect1 = GameObject.Instantiate(obj1) as GameObject;
-                            CommonEffectControler.DoGameObject(objEffect1, effectUrl);
+                            GameObject effectCopy = GameObject.Instantiate(effectPrefab) as GameObject;
+                            CommonEffectControler.DoGameObject(effectCopy, effectUrl);
                             // Effects go on the "Viewport" layer when the view is on "NGUI", and
                             // on "TopUI" otherwise.
                             switch (LayerMask.LayerToName(this.gameObject.layer))
                             {
                                 case "NGUI":
-                                    NGUITools.SetLayer(objEffect1, LayerMask.NameToLayer("Viewport"));
+                                    NGUITools.SetLayer(effectCopy, LayerMask.NameToLayer("Viewport"));
                                     break;
                                 default:
-                                    NGUITools.SetLayer(objEffect1, LayerMask.NameToLayer("TopUI"));
+                                    NGUITools.SetLayer(effectCopy, LayerMask.NameToLayer("TopUI"));
                                     break;
                             }
                             // The instance is kept inactive while it is reparented. Its local
                             // scale is saved before parenting and put back after, so the prefab's
                             // own scale is kept under the slot.
-                            objEffect1.SetActive(false);
-                            objEffect1.name = "effect";
-                            Vector3 viewsScale1 = objEffect1.transform.localScale;
-                            objEffect1.transform.parent = item.transform;
-                            objEffect1.transform.localPosition = Vector3.zero;
-                            objEffect1.transform.localScale = viewsScale1;
-                            objEffect1.transform.localEulerAngles = Vector3.zero;
-                            objEffect1.SetActive(true);
+                            effectCopy.SetActive(false);
+                            effectCopy.name = "effect";
+                            Vector3 prefabScale = effectCopy.transform.localScale;
+                            effectCopy.transform.parent = item.transform;
+                            effectCopy.transform.localPosition = Vector3.zero;
+                            effectCopy.transform.localScale = prefabScale;
+                            effectCopy.transform.localEulerAngles = Vector3.zero;
+                            effectCopy.SetActive(true);
                         }
                     });
                 }
@@ -495,13 +495,13 @@ namespace Assets.Scripts.com.game.module.ZiFu
         private void loadEffect(GameObject parent)
         {
             string effectUrl = UrlUtils.GetUIEffectUrl("30053");
-            AssetManager.Instance.LoadAsset<GameObject>(effectUrl, (obj1) =>
+            AssetManager.Instance.LoadAsset<GameObject>(effectUrl, (effectPrefab) =>
             {
                 if (parent == null || !this.IsOpened)
                 {
                     return;
                 }
-                if (obj1 != null)
+                if (effectPrefab != null)
                 {
                     GameObject effect = NGUITools.FindChild(parent, "30053");
                     if (effect != null)
@@ -509,25 +509,25 @@ namespace Assets.Scripts.com.game.module.ZiFu
                         GameObject.Destroy(effect);
                         effect = null;
                     }
-                    GameObject objEffect1 = GameObject.Instantiate(obj1) as GameObject;
-                    CommonEffectControler.DoGameObject(objEffect1, effectUrl);
+                    GameObject effectCopy = GameObject.Instantiate(effectPrefab) as GameObject;
+                    CommonEffectControler.DoGameObject(effectCopy, effectUrl);
                     switch (LayerMask.LayerToName(parent.layer))
                     {
                         case "NGUI":
-                            NGUITools.SetLayer(objEffect1, LayerMask.NameToLayer("Viewport"));
+                            NGUITools.SetLayer(effectCopy, LayerMask.NameToLayer("Viewport"));
                             break;
                         default:
-                            NGUITools.SetLayer(objEffect1, LayerMask.NameToLayer("TopUI"));
+                            NGUITools.SetLayer(effectCopy, LayerMask.NameToLayer("TopUI"));
                             break;
                     }
-                    objEffect1.SetActive(false);
-                    objEffect1.name = "30053";
-                    Vector3 viewsScale1 = objEffect1.transform.localScale;
-                    objEffect1.transform.parent = parent.transform;
-                    objEffect1.transform.localPosition = Vector3.zero;
-                    objEffect1.transform.localScale = viewsScale1;
-                    objEffect1.transform.localEulerAngles = Vector3.zero;
-                    objEffect1.SetActive(true);
+                    effectCopy.SetActive(false);
+                    effectCopy.name = "30053";
+                    Vector3 prefabScale = effectCopy.transform.localScale;
+                    effectCopy.transform.parent = parent.transform;
+                    effectCopy.transform.localPosition = Vector3.zero;
+                    effectCopy.transform.localScale = prefabScale;
+                    effectCopy.transform.localEulerAngles = Vector3.zero;
+                    effectCopy.SetActive(true);
                 }
             });
         }
