@@ -43,9 +43,9 @@ namespace Assets.Scripts.com.game.module.RedTower
             }
             SysPriceVo expVo = BaseDataMgr.instance.GetDataById<SysPriceVo>(4750);
             SysPriceVo silverVo = BaseDataMgr.instance.GetDataById<SysPriceVo>(4751);
-            int num1 = (int)System.Math.Round((float)exp / expVo.diam[0]);
-            int num2 = (int)System.Math.Round((float)gold / silverVo.diam[0]);
-            return num1 + num2;
+            int expPrice = (int)System.Math.Round((float)exp / expVo.diam[0]);
+            int goldPrice = (int)System.Math.Round((float)gold / silverVo.diam[0]);
+            return expPrice + goldPrice;
         }
         #endregion
 
