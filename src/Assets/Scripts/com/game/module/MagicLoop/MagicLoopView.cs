@@ -451,7 +451,7 @@ namespace Assets.Scripts.com.game.module.MagicLoop
 
                 string url = UrlUtils.GetUIEffectUrl(awake ? "30095" : "30083");
 
-                AssetManager.Instance.LoadAsset<GameObject>(url, delegate (GameObject obj1)
+                AssetManager.Instance.LoadAsset<GameObject>(url, delegate (GameObject effectPrefab)
                 {
                     // The asset loads asynchronously; the result is dropped if the view has closed
                     // meanwhile.
@@ -459,9 +459,9 @@ namespace Assets.Scripts.com.game.module.MagicLoop
                     {
                         return;
                     }
-                    if (obj1 != null)
+                    if (effectPrefab != null)
                     {
-                        eff = UnityEngine.Object.Instantiate<GameObject>(obj1);
+                        eff = UnityEngine.Object.Instantiate<GameObject>(effectPrefab);
 
                         CommonEffectControler.DoGameObject(eff, url);
                         eff.SetActive(false);
