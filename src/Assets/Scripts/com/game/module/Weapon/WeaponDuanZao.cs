@@ -383,25 +383,25 @@ namespace Assets.Scripts.com.game.module.Weapon
         /// </summary>
         private void setDisplayState(PCustomDataType.PWeapon p, SysWeaponChangeVo vo)
         {
-            uint num = 0;
+            uint needCount = 0;
             int goodsCountInBag = 0;
             needBreakStone = 0;
-            SysItemVo goodsIconById;
+            SysItemVo materialVo;
             if (this.isNeedBreak(p))
             {
                 btnBreak.SetActive(true);
                 btnOnekey.SetActive(false);
                 btn.SetActive(false);
-                int num3 = (p.grade * 10) + p.forgeLvl;
-                SysWeaponForgeVo byId = BaseDataMgr.instance.GetDataById<SysWeaponForgeVo>((uint)num3);
-                uint num4 = byId.need_goods[0u];
-                goodsCountInBag = GoodsMode.Instance.getGoodsCountInBag(num4);
+                int forgeId = (p.grade * 10) + p.forgeLvl;
+                SysWeaponForgeVo forgeVo = BaseDataMgr.instance.GetDataById<SysWeaponForgeVo>((uint)forgeId);
+                uint breakItemId = forgeVo.need_goods[0u];
+                goodsCountInBag = GoodsMode.Instance.getGoodsCountInBag(breakItemId);
 
-                goodsIconById = BaseDataMgr.instance.GetDataById<SysItemVo>(num4);
-                num = byId.need_goods[1u];
-                if (goodsCountInBag < num)
+                materialVo = BaseDataMgr.instance.GetDataById<SysItemVo>(breakItemId);
+                needCount = forgeVo.need_goods[1u];
+                if (goodsCountInBag < needCount)
                 {
-                    needBreakStone = num4;
+                    needBreakStone = breakItemId;
                 }
             }
             else
@@ -411,27 +411,27 @@ namespace Assets.Scripts.com.game.module.Weapon
                 btn.SetActive(true);
                 if (p == null)
                 {
-                    num = WeaponModel.Instance.getForgeNeedSoul(0, 0);
+                    needCount = WeaponModel.Instance.getForgeNeedSoul(0, 0);
                 }
                 else
                 {
-                    num = WeaponModel.Instance.getForgeNeedSoul(p.grade, p.forgeLvl);
+                    needCount = WeaponModel.Instance.getForgeNeedSoul(p.grade, p.forgeLvl);
                 }
 
-                goodsIconById = BaseDataMgr.instance.GetDataById<SysItemVo>(vo.soul_id);
+                materialVo = BaseDataMgr.instance.GetDataById<SysItemVo>(vo.soul_id);
                 goodsCountInBag = GoodsMode.Instance.getGoodsCountInBag(vo.soul_id);
             }
-            if (num <= goodsCountInBag)
+            if (needCount <= goodsCountInBag)
             {
-                this.itemAmount.text = string.Format("[279800]{0}[-]", goodsCountInBag) + string.Format("[4e321e]{0}[-]", "/" + num);
+                this.itemAmount.text = string.Format("[279800]{0}[-]", goodsCountInBag) + string.Format("[4e321e]{0}[-]", "/" + needCount);
             }
             else
             {
-                this.itemAmount.text = string.Format("[4e321e]{0}[-]", goodsCountInBag + "/" + num);
+                this.itemAmount.text = string.Format("[4e321e]{0}[-]", goodsCountInBag + "/" + needCount);
             }
-            this.item.setGoods((uint)goodsIconById.id, 0, true);
+            this.item.setGoods((uint)materialVo.id, 0, true);
             item.updateGoodsSprite();
-            this.itemName.text = goodsIconById.name;
+            this.itemName.text = materialVo.name;
         }
     }
 }
