@@ -110,18 +110,18 @@ namespace Assets.Scripts.com.game.module.Weapon
                 item.updateGoodsSprite();
 
                 int goodsCountInBag = GoodsMode.Instance.getGoodsCountInBag(vo.soul_id);
-                uint num3 = vo.compound_soul;
+                uint compoundSoul = vo.compound_soul;
                 // Progress is bag count / compound_soul, for example 15 / 30 = 0.5.
-                slider.value = (float)goodsCountInBag * 1f / num3;
-                if (goodsCountInBag >= num3)
+                slider.value = (float)goodsCountInBag * 1f / compoundSoul;
+                if (goodsCountInBag >= compoundSoul)
                 {
-                    this.progressTxt.text = string.Format("[279800]{0}[-]", goodsCountInBag) + "/" + num3;
+                    this.progressTxt.text = string.Format("[279800]{0}[-]", goodsCountInBag) + "/" + compoundSoul;
                 }
                 else
                 {
-                    this.progressTxt.text = goodsCountInBag + "/" + num3;
+                    this.progressTxt.text = goodsCountInBag + "/" + compoundSoul;
                 }
-                if (goodsCountInBag < num3)
+                if (goodsCountInBag < compoundSoul)
                 {
                     this.btnLabel.text = LanguageManager.GetWord("WeaponView_100");
                     this.state = ButtonState.GET;
