@@ -106,27 +106,27 @@ namespace Assets.Scripts.com.game.module.Weapon
                     this.TakeOffClick(this.WeaponID, this.Index);
                 });
             }
-            SysItemVo goodsIconById = BaseDataMgr.instance.GetDataById<SysItemVo>(GoodsID);
-            this.name.text = goodsIconById.name;
+            SysItemVo itemVo = BaseDataMgr.instance.GetDataById<SysItemVo>(GoodsID);
+            this.name.text = itemVo.name;
             // The item's attr string is read as an [attribute id, value] pair.
-            int[] data = StringUtils.GetArrayStringToInt(goodsIconById.attr);
-            string str = string.Format("{0}：+{1}", VoUtils.GetRoleAttr(data[0]), data[1]);
-            this.attrdesc.text = "基础属性：" + str;
-            SysWeaponEat byIdTitleByte = this.GetTitleByte(GoodsID);
+            int[] data = StringUtils.GetArrayStringToInt(itemVo.attr);
+            string baseAttrText = string.Format("{0}：+{1}", VoUtils.GetRoleAttr(data[0]), data[1]);
+            this.attrdesc.text = "基础属性：" + baseAttrText;
+            SysWeaponEat eatVo = this.GetTitleByte(GoodsID);
             // Items with no set entry show only their base attribute.
-            if (byIdTitleByte == null)
+            if (eatVo == null)
             {
                 return;
             }
-            this.title_name.text = "契约：" + byIdTitleByte.name;
-            string str2 = string.Empty;
-            foreach (uint[] numArray2 in byIdTitleByte.attr)
+            this.title_name.text = "契约：" + eatVo.name;
+            string setAttrText = string.Empty;
+            foreach (uint[] attrPair in eatVo.attr)
             {
-                str2 = str2 + string.Format("{0}：+{1}", VoUtils.GetRoleAttr((int)numArray2[0]), this.GetAttr(numArray2));
+                setAttrText = setAttrText + string.Format("{0}：+{1}", VoUtils.GetRoleAttr((int)attrPair[0]), this.GetAttr(attrPair));
             }
-            this.title_attr.text = str2;
-            string str3 = GoodsMode.Instance.GetItemName((uint)byIdTitleByte.goods_list[0]) + "、" + GoodsMode.Instance.GetItemName((uint)byIdTitleByte.goods_list[1]);
-            this.title_goods.text = str3;
+            this.title_attr.text = setAttrText;
+            string setGoodsText = GoodsMode.Instance.GetItemName((uint)eatVo.goods_list[0]) + "、" + GoodsMode.Instance.GetItemName((uint)eatVo.goods_list[1]);
+            this.title_goods.text = setGoodsText;
         }
 
         /// <summary>
