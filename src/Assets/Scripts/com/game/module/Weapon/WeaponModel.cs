@@ -202,7 +202,7 @@ namespace Assets.Scripts.com.game.module.Weapon{
 
 			var p  = Singleton<WeaponModel>.Instance.getPWeaponById(msg.weaponId);
 			if(p != null){
-				p.grade = (byte)msg.grade;
+				p.grade = msg.grade;
 				p.forgeLvl = 0;
 				p.forgeExp = 0;
 
@@ -213,7 +213,7 @@ namespace Assets.Scripts.com.game.module.Weapon{
 		public void updateWeaponForge(WeaponForgeMsg_95_3 msg){
 			var p  = Singleton<WeaponModel>.Instance.getPWeaponById(msg.weaponId);
 			if(p != null){
-				p.forgeLvl = (byte)msg.forgeLvl;
+				p.forgeLvl = msg.forgeLvl;
 				p.forgeExp = msg.forgeExp;
 
 				this.DataUpdate(UPDATE_LIST);
@@ -223,7 +223,7 @@ namespace Assets.Scripts.com.game.module.Weapon{
 		public void updateWeaponForge(WeaponOneKeyForgeMsg_95_8 msg){
 			var p  = Singleton<WeaponModel>.Instance.getPWeaponById(msg.weaponId);
 			if(p != null){
-				p.forgeLvl = (byte)msg.forgeLvl;
+				p.forgeLvl = msg.forgeLvl;
 				p.forgeExp = msg.forgeExp;
 
 				this.DataUpdate(UPDATE_LIST);

@@ -229,7 +229,7 @@ namespace Assets.Scripts.com.game.module.Weapon
                 {
                     // EatList is the weapon's own list, not a copy, so OnClick2 reads the live
                     // server data.
-                    List<uint> FoodsTm = (List<uint>)vo.eatList;
+                    List<uint> FoodsTm = vo.eatList;
                     EatList = vo.eatList;
                     uint BuffByte  = CheckTitleByte(FoodsTm);
                     for (int i = 0; i < showList.Count; i++)
