@@ -258,11 +258,11 @@ namespace Assets.Scripts.com.game.module.Weapon
                     {
                         SysWeaponEat weaponEatVoTm = (SysWeaponEat)BaseDataMgr.instance.GetDataById<SysWeaponEat>(BuffByte);
                         TitleNameStr = "[4e321e]契约：" + weaponEatVoTm.name + "[-]\n\n";
-                        foreach (uint[] num in weaponEatVoTm.attr)
+                        foreach (uint[] attrPair in weaponEatVoTm.attr)
                         {
                             // Pact attributes are written one after another with no separator
                             // between them.
-                            TitleStr += string.Format("{0}：+{1}", VoUtils.GetRoleAttr((int)num[0]) , GetAttr(num));
+                            TitleStr += string.Format("{0}：+{1}", VoUtils.GetRoleAttr((int)attrPair[0]) , GetAttr(attrPair));
                         }
                     }
                     else
