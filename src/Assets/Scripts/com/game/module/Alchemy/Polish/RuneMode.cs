@@ -101,23 +101,23 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
             {
                 return false;
             }
-            SysItemVo vo2 = BaseDataMgr.instance.GetDataById<SysItemVo>(compositeRelations[runeId]);
+            SysItemVo nextVo = BaseDataMgr.instance.GetDataById<SysItemVo>(compositeRelations[runeId]);
             // vo is loaded again here, and neither load is read below.
             vo = BaseDataMgr.instance.GetDataById<SysItemVo>(runeId);
             int goodsCountInBag = Singleton<GoodsMode>.Instance.getGoodsCountInBag(runeId);
             // Index 1 of the target item's formula is the number of this rune needed to compose
             // the next one.
-            int num2 = StringUtils.GetArrayStringToInt(vo2.formula)[1];
-            ulong num3 = MeVo.instance.gold;
+            int needCount = StringUtils.GetArrayStringToInt(nextVo.formula)[1];
+            ulong gold = MeVo.instance.gold;
             // other is parsed as a gold cost, so it must hold an unsigned integer or Parse throws.
-            ulong num4 = ulong.Parse(vo2.other);
+            ulong goldCost = ulong.Parse(nextVo.other);
             // An inlaid rune counts as one of the inputs, so the bag needs one fewer. Example:
             // formula needs 3, so 2 in the bag are enough.
             if (isEquip)
             {
-                num2--;
+                needCount--;
             }
-            return ((goodsCountInBag >= num2) && (num3 >= num4));
+            return ((goodsCountInBag >= needCount) && (gold >= goldCost));
         }
 
         public bool checkEquipCanInlayRune(PCustomDataType.PEquipPos equipPos)
@@ -191,17 +191,17 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
 
         public int getEquipTotalRuneLv(PCustomDataType.PEquipPos equipPos)
         {
-            int num = 0;
-            foreach (uint num2 in equipPos.gemList)
+            int totalLv = 0;
+            foreach (uint gemId in equipPos.gemList)
             {
-                SysItemVo vo = BaseDataMgr.instance.GetDataById<SysItemVo>(num2);
+                SysItemVo vo = BaseDataMgr.instance.GetDataById<SysItemVo>(gemId);
                 if (vo != null)
                 {
                     // value is read as the rune's level and must parse as an int.
-                    num += int.Parse(vo.value);
+                    totalLv += int.Parse(vo.value);
                 }
             }
-            return num;
+            return totalLv;
         }
 
         public Dictionary<Assets.Scripts.com.game.consts.PropertyConst, int> getEquiptGemProperDic(PCustomDataType.PEquipPos equipPos)
@@ -215,26 +215,26 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
             // each rune's attributes alike.
             int totalLv = Singleton<RuneMode>.Instance.getEquipTotalRuneLv(equipPos);
             float runeAttrAddRatio = Singleton<RuneMode>.Instance.getRuneAttrAddRatio(totalLv);
-            foreach (uint num2 in equipPos.gemList)
+            foreach (uint gemId in equipPos.gemList)
             {
                 // Id 0 marks an empty slot and is skipped.
-                if (num2 != 0)
+                if (gemId != 0)
                 {
-                    SysItemVo vo = BaseDataMgr.instance.GetDataById<SysItemVo>(num2);
-                    int[][] arrayStringToInt2 = StringUtils.GetArrayStringToInt2(vo.attr);
-                    for (int i = 0; i < arrayStringToInt2.Length; i++)
+                    SysItemVo vo = BaseDataMgr.instance.GetDataById<SysItemVo>(gemId);
+                    int[][] attrPairs = StringUtils.GetArrayStringToInt2(vo.attr);
+                    for (int i = 0; i < attrPairs.Length; i++)
                     {
-                        Assets.Scripts.com.game.consts.PropertyConst key = (Assets.Scripts.com.game.consts.PropertyConst) arrayStringToInt2[i][0];
+                        Assets.Scripts.com.game.consts.PropertyConst key = (Assets.Scripts.com.game.consts.PropertyConst) attrPairs[i][0];
                         // Example: a base of 100 with total level 45 (ratio 0.2) gives 120. The
                         // cast truncates per rune before summing, so fractions are lost each time.
-                        float num5 = arrayStringToInt2[i][1] * (1f + runeAttrAddRatio);
+                        float attrValue = attrPairs[i][1] * (1f + runeAttrAddRatio);
                         if (dictionary.ContainsKey(key))
                         {
-                            dictionary[key] += (int) num5;
+                            dictionary[key] += (int) attrValue;
                         }
                         else
                         {
-                            dictionary[key] = (int) num5;
+                            dictionary[key] = (int) attrValue;
                         }
                     }
                 }
