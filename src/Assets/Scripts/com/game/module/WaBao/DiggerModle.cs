@@ -68,13 +68,13 @@ namespace Assets.Scripts.com.game.module.WaBao
                 {
                     if (item.goods == 100019)
                     {
-                        UnityEngine.Vector3 vector3 = Singleton<MapControl>.Instance.getWabaoNewPoint(item.mapId, new UnityEngine.Vector3(item.x, 0, item.y));
-                        CurRunPathVo_low = new RunPathVo(item.mapId, vector3.x, vector3.z);
+                        UnityEngine.Vector3 sitePoint = Singleton<MapControl>.Instance.getWabaoNewPoint(item.mapId, new UnityEngine.Vector3(item.x, 0, item.y));
+                        CurRunPathVo_low = new RunPathVo(item.mapId, sitePoint.x, sitePoint.z);
                     }
                     else if (item.goods == 100020)
                     {
-                        UnityEngine.Vector3 vector3 = Singleton<MapControl>.Instance.getWabaoNewPoint(item.mapId, new UnityEngine.Vector3(item.x, 0, item.y));
-                        CurRunPathVo_High = new RunPathVo(item.mapId, vector3.x, vector3.z);
+                        UnityEngine.Vector3 sitePoint = Singleton<MapControl>.Instance.getWabaoNewPoint(item.mapId, new UnityEngine.Vector3(item.x, 0, item.y));
+                        CurRunPathVo_High = new RunPathVo(item.mapId, sitePoint.x, sitePoint.z);
                     }
                 }
             }
