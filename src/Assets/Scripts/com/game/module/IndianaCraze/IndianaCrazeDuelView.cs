@@ -97,10 +97,10 @@ namespace Assets.Scripts.com.game.module.IndianaCraze
       NGUITools.SetButtonEnabled(this.btn_combat2, false);
       this.GoldRush = Singleton<IndianaCrazeMode>.Instance.GetGoldRushVo(Singleton<IndianaCrazeView>.Instance.level);
       this.countDowm = (int) this.GoldRush.time;
-      this.timeLabel.text = LanguageManager.GetWord("IndianaCrazeDuelView_200") + (object) this.countDowm + LanguageManager.GetWord("IndianaCrazeDuelView_300");
+      this.timeLabel.text = LanguageManager.GetWord("IndianaCrazeDuelView_200") + this.countDowm + LanguageManager.GetWord("IndianaCrazeDuelView_300");
       this.dataUpdate();
       this.AddMonster(970301U);
-      PkStartCountdownControl.StartCountdown(3U, (System.Action) (() =>
+      PkStartCountdownControl.StartCountdown(3U, (() =>
       {
                 NGUITools.SetButtonEnabled(this.btn_combat1, true);
         NGUITools.SetButtonEnabled(this.btn_combat2, true);
@@ -129,9 +129,9 @@ namespace Assets.Scripts.com.game.module.IndianaCraze
       this.gradeLabel.text = ColorUtils.GetColorText("[4e321e]", "DPS：") + ColorUtils.GetColorText("[8f602f]", this.dps.ToString()) + "\n" + ColorUtils.GetColorText("[4e321e]", LanguageManager.GetWord("IndianaCrazeDuelView_400")) + ColorUtils.GetColorText("[8f602f]", this.combatNum.ToString());
       // Remaining hp is hp minus taps, for example hp 100 and 30 taps shows 70/100 with the slider
       // at 0.7.
-      float num = (float) ((long) this.GoldRush.hp - (long) this.combatNum);
-      this.expLabel.text = num + "/" + this.GoldRush.hp;
-      this.exp_progress.value = num / this.GoldRush.hp;
+      float remainingHp = (float) ((long) this.GoldRush.hp - this.combatNum);
+      this.expLabel.text = remainingHp + "/" + this.GoldRush.hp;
+      this.exp_progress.value = remainingHp / this.GoldRush.hp;
     }
 
     private void combatBtn(GameObject go)
@@ -146,9 +146,9 @@ namespace Assets.Scripts.com.game.module.IndianaCraze
     private void headInfo()
     {
       GameObject go = NGUITools.AddChild(this.hutrpos, this.hutrView);
-      float num = (float) Random.Range(-50, 50);
-      go.GetComponent<TweenPosition>().from.x = num;
-      go.GetComponent<TweenPosition>().to.x = num;
+      float offsetX = (float) Random.Range(-50, 50);
+      go.GetComponent<TweenPosition>().from.x = offsetX;
+      go.GetComponent<TweenPosition>().to.x = offsetX;
       go.GetComponent<TweenPosition>().to.y = 50f;
       go.GetComponent<TweenPosition>().from.z = -100f;
       go.GetComponent<TweenPosition>().to.z = -100f;
@@ -193,8 +193,8 @@ namespace Assets.Scripts.com.game.module.IndianaCraze
         --this.countDowm;
         // DPS is taps divided by whole seconds elapsed, for example 45 taps after 3 of 30 seconds
         // gives 15; it is 0 until the first second has passed.
-        this.dps = (long) this.GoldRush.time == (long) this.countDowm ? 0 : this.combatNum / ((int) this.GoldRush.time - this.countDowm);
-        this.timeLabel.text = LanguageManager.GetWord("IndianaCrazeDuelView_500") + (object) this.countDowm + LanguageManager.GetWord("IndianaCrazeDuelView_600");
+        this.dps = (long) this.GoldRush.time == this.countDowm ? 0 : this.combatNum / ((int) this.GoldRush.time - this.countDowm);
+        this.timeLabel.text = LanguageManager.GetWord("IndianaCrazeDuelView_500") + this.countDowm + LanguageManager.GetWord("IndianaCrazeDuelView_600");
       }
       // The timeout loss only applies if the view is still open and the duel was not won first.
       if (this.countDowm == 0 && this.IsOpened && !this.isSuccess)
@@ -209,7 +209,7 @@ namespace Assets.Scripts.com.game.module.IndianaCraze
     {
       this.tipsGo.SetActive(true);
       this.mode.SetActive(false);
-      UILabel inChild = NGUITools.FindInChild<UILabel>(this.tipsGo, "failedLabel");
+      UILabel failedLabel = NGUITools.FindInChild<UILabel>(this.tipsGo, "failedLabel");
       if (result == 1)
       {
                 NGUITools.FindInChild<UISprite>(this.tipsGo, "titleImg").spriteName = "tiaozhanchenggong";
@@ -217,8 +217,8 @@ namespace Assets.Scripts.com.game.module.IndianaCraze
         if (isoverflow)
         {
           NGUITools.FindChild(this.tipsGo, "icon").SetActive(false);
-          NGUITools.SetActive((UIRect) inChild, true);
-          inChild.text = LanguageManager.GetWord("IndianaCrazeDuelView_700");
+          NGUITools.SetActive((UIRect) failedLabel, true);
+          failedLabel.text = LanguageManager.GetWord("IndianaCrazeDuelView_700");
         }
         else
         {
@@ -233,10 +233,10 @@ namespace Assets.Scripts.com.game.module.IndianaCraze
       {
                 NGUITools.FindInChild<UISprite>(this.tipsGo, "titleImg").spriteName = "tiaozhanshibai";
                 NGUITools.FindChild(this.tipsGo, "failedLabel").SetActive(true);
-        NGUITools.SetActive((UIRect) inChild, true);
-        inChild.text = LanguageManager.GetWord("IndianaCrazeDuelView_800");
+        NGUITools.SetActive((UIRect) failedLabel, true);
+        failedLabel.text = LanguageManager.GetWord("IndianaCrazeDuelView_800");
       }
-      NGUITools.FindInChild<UILabel>(this.tipsGo, "dpsLabel").text = "DPS:" + (object) this.dps;
+      NGUITools.FindInChild<UILabel>(this.tipsGo, "dpsLabel").text = "DPS:" + this.dps;
       NGUITools.FindInChild<Button>(this.tipsGo, "btn_sure").onClick = (UIWidgetContainer.VoidDelegate) (e => this.CloseView());
     }
 
