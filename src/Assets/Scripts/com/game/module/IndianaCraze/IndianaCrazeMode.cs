@@ -57,7 +57,7 @@ namespace Assets.Scripts.com.game.module.IndianaCraze
         while (enumerator.MoveNext())
         {
           SysGoldRushVo current = enumerator.Current;
-          if ((long) current.lvl == (long) lvl)
+          if ((long) current.lvl == lvl)
             return current;
         }
       }
@@ -114,9 +114,9 @@ namespace Assets.Scripts.com.game.module.IndianaCraze
 
     public void showErrorTips(ushort code)
     {
-      if (code == (ushort) 0)
+      if (code == 0)
         return;
-      ErrorCodeManager.ShowError((int) code);
+      ErrorCodeManager.ShowError(code);
     }
   }
 }
