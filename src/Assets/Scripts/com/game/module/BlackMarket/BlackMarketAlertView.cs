@@ -187,7 +187,7 @@ namespace Assets.Scripts.com.game.module.BlackMarket
                 else
                 {
                     if (_buyNum > shopItemVo.num)
-                        _buyNum =(int)shopItemVo.num;
+                        _buyNum =shopItemVo.num;
                     labInput.text=_buyNum + "/" + shopItemVo.num;
                 }
 
