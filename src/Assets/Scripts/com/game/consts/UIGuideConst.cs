@@ -1082,7 +1082,7 @@ namespace Assets.Scripts.com.game.consts
                         // The view opens only while the sky-drop event is open; otherwise a text
                         // notice is shown and nothing opens. The callback handed to the view
                         // performs the scene change.
-                        Singleton<TreasureRobView>.Instance.OpenView((uint)UI_SKY_DROP_ITEM, () =>
+                        Singleton<TreasureRobView>.Instance.OpenView(UI_SKY_DROP_ITEM, () =>
                         {
                             Singleton<MapMode>.Instance.changeScene(10000u, true, 0f, 0f, 0u, null);
                         });
