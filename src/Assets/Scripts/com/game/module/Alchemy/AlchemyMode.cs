@@ -212,7 +212,7 @@ namespace Assets.Scripts.com.game.module.Alchemy
             ulong playerMoney = MeVo.instance.gold;
             // The item count must strictly exceed the cost; for example, a cost of 5 needs 6 in
             // the bag. A zero item cost never shows a hint.
-            if (playerMoney >= (ulong)costMoney && itemNum > (long)itemCost[1] && itemCost[1] > 0)
+            if (playerMoney >= (ulong)costMoney && itemNum > itemCost[1] && itemCost[1] > 0)
             {
               
                 return true;
