@@ -490,7 +490,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
         private void updateItem()
         {
             spIcon.spriteName = BaseDataMgr.instance.GetDataById<SysItemVo>(itemId).icon.ToString();
-            int count = Singleton<GoodsMode>.Instance.getGoodsCountInBag((uint)itemId);
+            int count = Singleton<GoodsMode>.Instance.getGoodsCountInBag(itemId);
             // Red when the bag holds less than one attempt needs.
             itemCount.text = ColorUtils.GetColorText(count < itemCost ? "[ff0000]" : "[FFFFFF]", count + "/" + itemCost);
         }
@@ -711,19 +711,19 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
                                 attrName = string.Format(attrName, Singleton<SkillMode>.Instance.GetSkillName((byte)_equipVo.job, 1));
                                 // Cooldown values are in thousandths; for example, 1500 is shown
                                 // as 1.5.
-                                attrValue = ((float)refineAttr[2] / 1000.0f).ToString("0.0") + LanguageManager.GetWord("EquiptTipsView_4100");
+                                attrValue = (refineAttr[2] / 1000.0f).ToString("0.0") + LanguageManager.GetWord("EquiptTipsView_4100");
                                 break;
                             case PropertyConst.cd_reduce_2:
                                 attrName = string.Format(attrName, Singleton<SkillMode>.Instance.GetSkillName((byte)_equipVo.job, 2));
-                                attrValue = ((float)refineAttr[2] / 1000.0f).ToString("0.0") + LanguageManager.GetWord("EquiptTipsView_4200");
+                                attrValue = (refineAttr[2] / 1000.0f).ToString("0.0") + LanguageManager.GetWord("EquiptTipsView_4200");
                                 break;
                             case PropertyConst.cd_reduce_3:
                                 attrName = string.Format(attrName, Singleton<SkillMode>.Instance.GetSkillName((byte)_equipVo.job, 3));
-                                attrValue = ((float)refineAttr[2] / 1000.0f).ToString("0.0") + LanguageManager.GetWord("EquiptTipsView_4300");
+                                attrValue = (refineAttr[2] / 1000.0f).ToString("0.0") + LanguageManager.GetWord("EquiptTipsView_4300");
                                 break;
                             case PropertyConst.cd_reduce_4:
                                 attrName = string.Format(attrName, Singleton<SkillMode>.Instance.GetSkillName((byte)_equipVo.job, 4));
-                                attrValue = ((float)refineAttr[2] / 1000.0f).ToString("0.0") + LanguageManager.GetWord("EquiptTipsView_4400");
+                                attrValue = (refineAttr[2] / 1000.0f).ToString("0.0") + LanguageManager.GetWord("EquiptTipsView_4400");
                                 break;
                             case PropertyConst.hit:
                             case PropertyConst.dodge:
