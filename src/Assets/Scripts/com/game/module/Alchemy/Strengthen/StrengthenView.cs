@@ -593,7 +593,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
                     for (var i = 0; i < stren_att.Length; i++)
                     {
                         var curAtt = stren_att[i];
-                        var curAttLevel = (int)curAtt[0];
+                        var curAttLevel = curAtt[0];
                         string curAttStr = PlayerConst.getPropertyNameById((PropertyConst)curAtt[1], false) + "：" + curAtt[2];
                         if (curStren >= curAttLevel)
                         {
