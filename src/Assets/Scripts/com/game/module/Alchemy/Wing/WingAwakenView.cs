@@ -281,7 +281,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
                     string mesg = string.Empty;
                     // vo is used only for the auto-buy price. It must be non-null for that item in
                     // the first mall list, or the format throws.
-                    PLimitGoods vo = Singleton<MallMode>.Instance.GetPLimitgoods((byte)1, (uint)itemVo.id);
+                    PLimitGoods vo = Singleton<MallMode>.Instance.GetPLimitgoods(1, (uint)itemVo.id);
                     if (ckbAutoBuyItem.value)
                     {
                         mesg = string.Format(LanguageManager.GetWord("WingAwakenView_600") + "[ff0000]{0}[-]" + LanguageManager.GetWord("WingAwakenView_700"), itemVo.name, vo.price);
@@ -297,7 +297,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
                         {
                             // Without auto-buy the player is only sent to the mall, and no awaken
                             // request is made.
-                            Singleton<MallShopView>.Instance.OpenView(MallShopView.OpenType.Item, (byte)4, null);////材料不足,请去商城购买
+                            Singleton<MallShopView>.Instance.OpenView(MallShopView.OpenType.Item, 4, null);////材料不足,请去商城购买
                         }, NGUIText.Alignment.Automatic);
                     }
                     return;

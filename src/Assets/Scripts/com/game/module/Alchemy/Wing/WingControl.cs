@@ -152,7 +152,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
         {
             // Must be read before sending, since the reply handler compares it against the level
             // after the update.
-            oldLv = (int)WingMode.Instance.wingInfo.level;
+            oldLv = WingMode.Instance.wingInfo.level;
             WingUpAlert.Instance.setViweData(oldLv);
             MemoryStream stream = new MemoryStream();
             Module_51.write_51_4(stream);
@@ -170,7 +170,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
                 return;
             }
 
-            int newVal = (int)WingMode.Instance.wingInfo.level;
+            int newVal = WingMode.Instance.wingInfo.level;
            
             // The level is read from the model, not from msg, so this relies on the model being
             // updated before this handler runs. A first level of 0 shows nothing.
