@@ -108,8 +108,8 @@ namespace Assets.Scripts.com.game.module.Power
         /// </summary>
         private int PowerSort(PPower a, PPower b)
         {
-            SysPower totalconfig = BaseDataMgr.instance.GetDataById<SysPower>((uint)(a.powerId));
-            SysPower totalconfig2 = BaseDataMgr.instance.GetDataById<SysPower>((uint)(b.powerId));
+            SysPower totalconfig = BaseDataMgr.instance.GetDataById<SysPower>(a.powerId);
+            SysPower totalconfig2 = BaseDataMgr.instance.GetDataById<SysPower>(b.powerId);
             int apower = 0;
             if (isPowerItem(totalconfig))
             {
@@ -173,7 +173,7 @@ namespace Assets.Scripts.com.game.module.Power
 
             foreach (PPower p in dataList)
             {
-                SysPower config = BaseDataMgr.instance.GetDataById<SysPower>((uint)(p.powerId));
+                SysPower config = BaseDataMgr.instance.GetDataById<SysPower>(p.powerId);
                 uint booldId = p.repos;//精灵Id
                 // repos must be a slot id from 1 to 8 and pos a hole from 1 to 5; other values
                 // throw on the dictionary key or the list index.
@@ -231,7 +231,7 @@ namespace Assets.Scripts.com.game.module.Power
                 else
                 {
                     updateEquipBool = true;
-                    SysPower config = BaseDataMgr.instance.GetDataById<SysPower>((uint)(p.powerId));
+                    SysPower config = BaseDataMgr.instance.GetDataById<SysPower>(p.powerId);
                     uint booldId = p.repos;//精灵Id
                     // A zero count clears the hole rather than storing an empty gem.
                     if (p.count == 0)
@@ -273,7 +273,7 @@ namespace Assets.Scripts.com.game.module.Power
                     // every entry that has the id, not just the first.
                     for (int i = bagList.Count - 1; i >= 0; i--)
                     {
-                        if (bagList[i].id == (uint)pid)
+                        if (bagList[i].id == pid)
                         {
                             bagList.RemoveAt(i);
                         }
@@ -322,7 +322,7 @@ namespace Assets.Scripts.com.game.module.Power
         {
             foreach (PPower p in bagList)
             {
-                if (p.powerId == (uint)powerId)
+                if (p.powerId == powerId)
                 {
                     return p;
                 }
@@ -334,7 +334,7 @@ namespace Assets.Scripts.com.game.module.Power
         {
             foreach (PPower p in bagList)
             {
-                if (p.id == (uint)id)
+                if (p.id == id)
                 {
                     return p;
                 }
@@ -360,7 +360,7 @@ namespace Assets.Scripts.com.game.module.Power
             {
                 foreach (PPower p in powerList)
                 {
-                    if (p != null && p.id == (uint)id)
+                    if (p != null && p.id == id)
                     {
                         return p;
                     }
@@ -380,7 +380,7 @@ namespace Assets.Scripts.com.game.module.Power
             {
                 for (int i = 0; i < powerList.Count;i++)
                 {
-                    if (powerList[i] != null && powerList[i].id == (uint)id)
+                    if (powerList[i] != null && powerList[i].id == id)
                     {
                         powerList[i] = null;
                     }
