@@ -666,7 +666,7 @@ namespace Assets.Scripts.com.game.module.Power
                 {
                     PKeyValue kv = new PKeyValue();
                     kv.key = (power.id);
-                    kv.val = ((uint)power.count);
+                    kv.val = (power.count);
                     Materials.Add(kv);
                 }
             }
@@ -679,7 +679,7 @@ namespace Assets.Scripts.com.game.module.Power
 
             // A bag item is sent with position 0. An equipped item is sent with the equip slot
             // currently selected in PowerView.
-            Singleton<PowerControl>.Instance.request6(isEmbed ? Singleton<PowerView>.Instance.selectEquipPos : (byte)0, (uint)pPower.id, Materials);
+            Singleton<PowerControl>.Instance.request6(isEmbed ? Singleton<PowerView>.Instance.selectEquipPos : (byte)0, pPower.id, Materials);
         }
 
         private int GetExpAdd()
