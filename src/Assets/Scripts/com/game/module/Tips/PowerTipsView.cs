@@ -125,7 +125,7 @@ namespace Assets.Scripts.com.game.module.Tips
 		private void setData(PCustomDataType.PPower power)
 		{
 			this.pPower = power;
-			this.sysPower = BaseDataMgr.instance.GetDataById<SysPower>((uint)this.pPower.powerId);
+			this.sysPower = BaseDataMgr.instance.GetDataById<SysPower>(this.pPower.powerId);
 			PCustomDataType.PPower equipPowerById = Singleton<PowerMode>.Instance.GetEquipPowerById(this.pPower.id);
 			this.isEmbed = (equipPowerById != null);
 		}
@@ -252,7 +252,7 @@ namespace Assets.Scripts.com.game.module.Tips
 		{
 			this.txtName.text = ColorUtils.GetEquipColor(this.sysPower.color, this.sysPower.name);
 			this.ic.setTipsActive(false);
-			this.ic.setGoods((uint)this.pPower.powerId, 0u, true);
+			this.ic.setGoods(this.pPower.powerId, 0u, true);
 			this.ic.updateGoodsSprite();
 		}
 
