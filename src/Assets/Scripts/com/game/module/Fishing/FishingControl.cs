@@ -82,13 +82,13 @@ namespace Assets.Scripts.com.game.module.Fishing
             if (msg.code == 0)
             {
                 // The view turns this into the swing and then the fishing state.
-                Singleton<FishingMode>.Instance.DataUpdate((int)FishingMode.START_FISHING);
+                Singleton<FishingMode>.Instance.DataUpdate(FishingMode.START_FISHING);
             }
             else
             {
                 // This is raised before any prompt, so the view is back to FREE whichever branch
                 // follows.
-                Singleton<FishingMode>.Instance.DataUpdate((int)FishingMode.START_FISHING_ERROR);
+                Singleton<FishingMode>.Instance.DataUpdate(FishingMode.START_FISHING_ERROR);
                 // For code 9600, a paid refresh is offered. Its price depends on refreshCount, and
                 // -1 means no price is left, so only a message is shown.
                 if (msg.code == 9600)//钓鱼未完成
@@ -113,7 +113,7 @@ namespace Assets.Scripts.com.game.module.Fishing
                     // POPUP_BUY_BAIT.
                     ConfirmMgr.Instance.ShowCommonAlert(LanguageManager.GetWord("FishingView_700"), "OK_CANCEL", () =>
                     {
-                        Singleton<FishingMode>.Instance.DataUpdate((int)FishingMode.POPUP_BUY_BAIT);
+                        Singleton<FishingMode>.Instance.DataUpdate(FishingMode.POPUP_BUY_BAIT);
                     }, string.Empty, null, string.Empty);
                 }
                 else
@@ -135,7 +135,7 @@ namespace Assets.Scripts.com.game.module.Fishing
                 // The catch is stored before STOP_FISHING is raised, because the view reads
                 // fishInfo when it handles that code.
                 Singleton<FishingMode>.Instance.fishOver(msg);
-                Singleton<FishingMode>.Instance.DataUpdate((int)FishingMode.STOP_FISHING);
+                Singleton<FishingMode>.Instance.DataUpdate(FishingMode.STOP_FISHING);
             }
             else
             {

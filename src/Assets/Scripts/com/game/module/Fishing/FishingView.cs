@@ -306,11 +306,11 @@ namespace Assets.Scripts.com.game.module.Fishing
                 if (scaleValue >= 115f)
                 {
 
-                    to = STANDARD_VALUE + (float)resultValue + 10f;
+                    to = STANDARD_VALUE + resultValue + 10f;
                 }
                 else
                 {
-                    to = 125f + (float)resultValue;
+                    to = 125f + resultValue;
                 }
             }
             tween.to = new Vector3(to, to, to);
@@ -332,7 +332,7 @@ namespace Assets.Scripts.com.game.module.Fishing
             SysPriceVo price = Singleton<FishingMode>.Instance.getBaitPrice();
             // The first diam entry is used as the unit price.
             uint value = price.diam[0];
-            buyView.OpenView(value, price.money, (uint)FishingMode.BAIT_ID);
+            buyView.OpenView(value, price.money, FishingMode.BAIT_ID);
         }
 
         private void disPlayFish()
