@@ -50,7 +50,7 @@ namespace Assets.Scripts.com.game.module.GuildRift
 
 		void DataUpdated(object sender, int code)
 		{
-			if (code == (int)GuildRiftMode.UPDATE_SCORE)
+			if (code == GuildRiftMode.UPDATE_SCORE)
 			{
 				UpdatePoint();
 			}

@@ -113,7 +113,7 @@ namespace Assets.Scripts.com.game.module.GuildRift
 			// are hidden.
 			for (int i = rankList.Count, len = givenNum; i < len; i++)
 			{
-				GameObject tempObject = (GameObject)(GameObject)GameObject.Instantiate(goTemplate);
+				GameObject tempObject = (GameObject)GameObject.Instantiate(goTemplate);
 				tempObject.gameObject.name = goTemplate.gameObject.name;
 				tempObject.transform.parent = goTemplate.transform.parent;
 				tempObject.transform.localPosition = Vector3.zero;

@@ -128,7 +128,7 @@ namespace Assets.Scripts.com.game.module.GuildRift
 			int givenNum = Singleton<GuildRiftMode>.Instance.SelfRanks.Count;
 			for (int i = rankItems.Count, len = givenNum; i < len; i++)
 			{
-				GameObject tempObject = (GameObject)(GameObject)GameObject.Instantiate(itemObj);
+				GameObject tempObject = (GameObject)GameObject.Instantiate(itemObj);
 				tempObject.gameObject.name = itemObj.gameObject.name;
 				tempObject.transform.parent = itemObj.transform.parent;
 				tempObject.transform.localPosition = Vector3.zero;
@@ -251,7 +251,7 @@ namespace Assets.Scripts.com.game.module.GuildRift
 			}
 		    // Bar fill is guild score over the highest milestone; 600 of 1200 gives 0.5. With no
 		    // milestones maxPoint stays 0 and the division gives no usable value.
-		    bar.value = (float)Singleton<GuildRiftMode>.Instance.RiftInfo.guildScore * 1.0f / maxPoint;
+		    bar.value = Singleton<GuildRiftMode>.Instance.RiftInfo.guildScore * 1.0f / maxPoint;
 			Singleton<TipsManager>.Instance.registTextTips(btnPoint, string.Format(LanguageManager.GetWord("GuildRiftView_400"), Singleton<GuildRiftMode>.Instance.RiftInfo.guildScore), PopupRule.A_AutoRule);
 		}
 
