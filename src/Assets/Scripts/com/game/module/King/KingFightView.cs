@@ -332,7 +332,7 @@ namespace Assets.Scripts.com.game.module.King
                     _headSprite.atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
                     _headSprite.spriteName =  Singleton<Com.Game.Module.Role.RoleMode>.Instance.GetPlayerHeadSpriteName(enemy.job);
                    
-                    Singleton<RoleRebornControl>.Instance.setLvView((int)enemy.level, NGUITools.FindChild(enemyObjs[i], "head/reborn"), NGUITools.FindChild(enemyObjs[i], "head/noReborn"), "[4e321e]");
+                    Singleton<RoleRebornControl>.Instance.setLvView(enemy.level, NGUITools.FindChild(enemyObjs[i], "head/reborn"), NGUITools.FindChild(enemyObjs[i], "head/noReborn"), "[4e321e]");
 
                     Button btn = NGUITools.FindInChild<Button>(enemyObjs[i], "btn_fight");
                     btn.onClick = (obj) =>

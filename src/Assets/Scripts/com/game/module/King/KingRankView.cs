@@ -197,7 +197,7 @@ namespace Assets.Scripts.com.game.module.King
             NGUITools.FindInChild<UILabel>(obj, "txt3").text = (rankInfo.repu + rankInfo.voteNum).ToString();
 
             // Reward row lookup by rank; goods[0] is the item id and goods[1] the count.
-            SysKingRankRewardVo rewardVo = Singleton<KingMode>.Instance.GetKingRankVo((uint)rankInfo.pos, KingRank.Culture);
+            SysKingRankRewardVo rewardVo = Singleton<KingMode>.Instance.GetKingRankVo(rankInfo.pos, KingRank.Culture);
 
             GameObject itemObj = NGUITools.FindChild(obj, "item");
             ItemContainer ic = itemObj.GetComponent<ItemContainer>();
