@@ -104,10 +104,10 @@ namespace Assets.Scripts.com.game.module.KingWar
             {
                 GameObject go = NGUITools.AddChild(grid.gameObject, rewardTemp);
                 go.SetActive(true);
-                ItemContainer item2 = NGUITools.AddMissingComponent<ItemContainer>(go).initContainer();
-                item2.setGoods((uint)item.key);
-                item2.setItemCount((uint)item.val);
-                item2.updateGoodsSprite();
+                ItemContainer rewardIcon = NGUITools.AddMissingComponent<ItemContainer>(go).initContainer();
+                rewardIcon.setGoods(item.key);
+                rewardIcon.setItemCount(item.val);
+                rewardIcon.updateGoodsSprite();
             }
             grid.Reposition();
         }
