@@ -177,12 +177,12 @@ namespace Assets.Scripts.com.game.module.KingWar
                 Singleton<KingWarControl>.Instance.request2(); //初赛我的段位
                 // Each stage always starts from ranking page 1. Later pages come from the "more"
                 // link.
-                Singleton<KingWarControl>.Instance.request3((byte)1);//初赛排行榜数据
+                Singleton<KingWarControl>.Instance.request3(1);//初赛排行榜数据
             }
             else
             {
                 Singleton<KingWarControl>.Instance.request12(); //决赛我的信息
-                Singleton<KingWarControl>.Instance.request13((byte)1);//决赛排行榜数据
+                Singleton<KingWarControl>.Instance.request13(1);//决赛排行榜数据
             }
         }
 
