@@ -104,7 +104,7 @@ namespace Assets.Scripts.com.game.module.MagicLoop
                         hashSet = new HashSet<byte>();
                         dicLoopPoints.Add((ushort)vo.id, hashSet);
                         //点亮时默认放第一个点
-                        hashSet.Add((byte)1);
+                        hashSet.Add(1);
                     }
                     for (int i = 0; i < vo.next.Length; i++)
                     {
