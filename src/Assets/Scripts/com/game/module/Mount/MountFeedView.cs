@@ -594,7 +594,7 @@ namespace Assets.Scripts.com.game.module.Mount
             if (vo != null)
             {
                 // Fill is the current exp over the exp needed for this level.
-                exp_slider.value = (float)exp / float.Parse(vo.exp.ToString());
+                exp_slider.value = exp / float.Parse(vo.exp.ToString());
                 lbl_exp.text = exp + "/" + vo.exp;
             }
             else
