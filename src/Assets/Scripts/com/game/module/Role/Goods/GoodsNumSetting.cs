@@ -134,7 +134,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods {
             // Adding 0.8 before dividing puts the thumb inside the step for "use", so
             // onSliderChange reads the same count back after truncating. For example, use 2 and
             // total 5 gives 2.8 / 5 = 0.56, and (int)(0.56 * 5) = 2.
-            float value = ((float)use+0.8f) / total;
+            float value = (use+0.8f) / total;
             // Clamp to 1, because use equal to total would otherwise give a value above the slider
             // range (5.8 / 5 = 1.16).
             if (value > 1)
