@@ -238,7 +238,7 @@ namespace Assets.Scripts.com.game.module.Shop
 						index = (byte)i;
 						PNpcShopGoods info = Singleton<ShopMode>.Instance.Infos[i];
 						Singleton<FastBuyView>.Instance.Open(info.goodsId, 99, info.price, (StoreShopConst.MoneyType)info.priceType 
-						                                     , new FastBuyView.BuyCallBack(onBuy),(byte)BuyCount);
+						                                     , new FastBuyView.BuyCallBack(onBuy),BuyCount);
 					}
 				}
 				BuyItem = 0;
