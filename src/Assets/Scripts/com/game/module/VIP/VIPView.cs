@@ -298,7 +298,7 @@ namespace Assets.Scripts.com.game.module.VIP
             // Limited-goods category 3 holds the gift packs; until its data arrives the buy button
             // and sold-out mark stay hidden. HandleAfterOpenView requests it and updateHandler
             // redraws when it lands.
-            if (!Singleton<MallMode>.Instance.limit.ContainsKey((byte)3))
+            if (!Singleton<MallMode>.Instance.limit.ContainsKey(3))
             {
                 btnGet.SetActive(false);
                 NGUITools.SetActive(spriteBuy, false);
