@@ -320,7 +320,7 @@ namespace Assets.Scripts.com.game.module.SoulStar
             int[] arr = StringUtils.GetArrayStringToInt(vo.attr);
             // The current bonus is the per-level bonus times the level times the carve-colour
             // rate. For example, 10 per level at level 3 with rate 1.5 gives +45.
-            curBaseAttr.text = string.Format("{0}：+{1}", VoUtils.GetRoleAttr((int)arr[0]), Mathf.RoundToInt(arr[1] * lvl * Singleton<SoulStarMode>.Instance.getCarveRate(goods.starSoul[0].carveColor)));
+            curBaseAttr.text = string.Format("{0}：+{1}", VoUtils.GetRoleAttr(arr[0]), Mathf.RoundToInt(arr[1] * lvl * Singleton<SoulStarMode>.Instance.getCarveRate(goods.starSoul[0].carveColor)));
             int nextAttr = 0;
             SysStarSoulRefineVo rvo = Singleton<SoulStarMode>.Instance.getRefineVo(int.Parse(vo.value), lvl);
             // A refine row with gold 0 marks the item as fully refined. Cost, material and rate
