@@ -83,9 +83,9 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
             {
                 return false;
             }
-            foreach (uint num in equipPos.gemList)
+            foreach (uint gemId in equipPos.gemList)
             {
-                if (this.checkRuneCanUp(num, true))
+                if (this.checkRuneCanUp(gemId, true))
                 {
                     return true;
                 }
@@ -138,21 +138,21 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
             }
             // Starts at 10 because slotUnLockLvl holds ten entries; the first two are 0, so at
             // least two slots are open at any level.
-            int num = 10;
+            int openSlotCount = 10;
             // Counts unlocked slots from 10 down: each entry of slotUnLockLvl above the player's
             // level removes one slot, stopping at the first one that is reached. Example: at level
-            // 55 the entries 110 down to 60 are skipped (6 slots), so num is 4.
+            // 55 the entries 110 down to 60 are skipped (6 slots), so openSlotCount is 4.
             for (int i = slotUnLockLvl.Length; --i > -1; )
             {
                 if (slotUnLockLvl[i] > MeVo.instance.Level)
                 {
-                    num--;
+                    openSlotCount--;
                     continue;
                 }
                 break;
             }
             // No tip when every unlocked slot is filled or the bag holds no rune of item type 3.
-            if ((equipPos.gemList.Count >= num) || ((this.allRune == null) || (this.allRune.Count == 0)))
+            if ((equipPos.gemList.Count >= openSlotCount) || ((this.allRune == null) || (this.allRune.Count == 0)))
             {
                 return false;
             }
@@ -244,16 +244,16 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
 
         public ulong GetAllEquipGemFightPoint()
         {
-            ulong num = 0L;
+            ulong fightPoint = 0L;
             foreach (PCustomDataType.PEquipPos pos in Singleton<RoleMode>.Instance.equipPos)
             {
                 // Only common equip positions add to the rune fight point.
                 if (GoodsConst.IsCommonEquip(pos.pos))
                 {
-                    num += GoodsConst.CalcFightPoint(this.getEquiptGemProperDic(pos), false);
+                    fightPoint += GoodsConst.CalcFightPoint(this.getEquiptGemProperDic(pos), false);
                 }
             }
-            return num;
+            return fightPoint;
         }
 
         public string getRuneLimitDesc(int equipPos, int five = 0)
@@ -322,65 +322,65 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
         /// </summary>
         public float getRuneAttrAddRatio(int totalLv)
         {
-            float num = 0f;
+            float ratio = 0f;
             // Only exactly 200 gets 0.7; totals above 200 fall to the 180 tier, 0.65.
             if (totalLv == 200)
             {
-                num = 0.7f;
+                ratio = 0.7f;
             }
             else if (totalLv >= 180)
             {
-                num = 0.65f;
+                ratio = 0.65f;
             }
             else if (totalLv >= 160)
             {
-                num = 0.6f;
+                ratio = 0.6f;
             }
             else if (totalLv >= 140)
             {
-                num = 0.55f;
+                ratio = 0.55f;
             }
             else if (totalLv >= 120)
             {
-                num = 0.5f;
+                ratio = 0.5f;
             }
             else if (totalLv >= 100)
             {
-                num = 0.45f;
+                ratio = 0.45f;
             }
             else if (totalLv >= 80)
             {
-                num = 0.4f;
+                ratio = 0.4f;
             }
             else if (totalLv >= 70)
             {
-                num = 0.35f;
+                ratio = 0.35f;
             }
             else if (totalLv >= 60)
             {
-                num = 0.3f;
+                ratio = 0.3f;
             }
             else if (totalLv >= 50)
             {
-                num = 0.25f;
+                ratio = 0.25f;
             }
             else if (totalLv >= 40)
             {
-                num = 0.2f;
+                ratio = 0.2f;
             }
             else if (totalLv >= 30)
             {
-                num = 0.15f;
+                ratio = 0.15f;
             }
             else if (totalLv >= 20)
             {
-                num = 0.1f;
+                ratio = 0.1f;
             }
             else if (totalLv >= 10)
             {
-                num = 0.05f;
+                ratio = 0.05f;
             }
-            return num;
+            return ratio;
         }
 
         /// <summary>
@@ -389,64 +389,64 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
         /// </summary>
         public int GetNextLvl(int lvl)
         {
-            int num = 0;
+            int nextLvl = 0;
             if (lvl >= 180)
             {
-                num = 200;
+                nextLvl = 200;
             }
             else if (lvl >= 160)
             {
-                num = 180;
+                nextLvl = 180;
             }
             else if (lvl >= 140)
             {
-                num = 160;
+                nextLvl = 160;
             }
             else if (lvl >= 120)
             {
-                num = 140;
+                nextLvl = 140;
             }
             else if (lvl >= 100)
             {
-                num = 120;
+                nextLvl = 120;
             }
             else if (lvl >= 80)
             {
-                num = 100;
+                nextLvl = 100;
             }
             else if (lvl >= 70)
             {
-                num = 80;
+                nextLvl = 80;
             }
             else if (lvl >= 60)
             {
-                num = 70;
+                nextLvl = 70;
             }
             else if (lvl >= 50)
             {
-                num = 60;
+                nextLvl = 60;
             }
             else if (lvl >= 40)
             {
-                num = 50;
+                nextLvl = 50;
             }
             else if (lvl >= 30)
             {
-                num = 40;
+                nextLvl = 40;
             }
             else if (lvl >= 20)
             {
-                num = 30;
+                nextLvl = 30;
             }
             else if (lvl >= 10)
             {
-                num = 20;
+                nextLvl = 20;
             }
             else
             {
-                num = 10;
+                nextLvl = 10;
             }
-            return num;
+            return nextLvl;
         }
 
         public int getRuneHoleIndex(SysItemVo sysRune)
