@@ -143,9 +143,9 @@ namespace Assets.Scripts.com.game.module.Weapon
         /// </summary>
         private bool isSoulEnough(PCustomDataType.PWeapon p)
         {
-            int num = (p.grade * 10) + p.forgeLvl;
-            SysWeaponForgeVo byId = BaseDataMgr.instance.GetDataById<SysWeaponForgeVo>((uint)num);
-            uint need_soul = byId.need_soul;
+            int forgeId = (p.grade * 10) + p.forgeLvl;
+            SysWeaponForgeVo forgeVo = BaseDataMgr.instance.GetDataById<SysWeaponForgeVo>((uint)forgeId);
+            uint need_soul = forgeVo.need_soul;
             SysWeaponChangeVo weaponChangeVo = BaseDataMgr.instance.GetDataById<SysWeaponChangeVo>(p.id);
             int goodsCountInBag = GoodsMode.Instance.getGoodsCountInBag(weaponChangeVo.soul_id);
             return (goodsCountInBag >= need_soul);
@@ -162,9 +162,9 @@ namespace Assets.Scripts.com.game.module.Weapon
             {
                 return false;
             }
-            int num = (p.grade * 10) + p.forgeLvl;
-            SysWeaponForgeVo byId = BaseDataMgr.instance.GetDataById<SysWeaponForgeVo>((uint)num);
-            if (((byId.need_goods != null) && (byId.need_goods.Length > 1)) && (p.forgeExp >= byId.need_exp))
+            int forgeId = (p.grade * 10) + p.forgeLvl;
+            SysWeaponForgeVo forgeVo = BaseDataMgr.instance.GetDataById<SysWeaponForgeVo>((uint)forgeId);
+            if (((forgeVo.need_goods != null) && (forgeVo.need_goods.Length > 1)) && (p.forgeExp >= forgeVo.need_exp))
             {
                 return true;
             }
@@ -253,10 +253,10 @@ namespace Assets.Scripts.com.game.module.Weapon
                 this.WeaponMod.GoCloth.GetComponent<BoxCollider>().enabled = false;
                 for (int i = 0; i < this.WeaponMod.GoCloth.transform.childCount; i++)
                 {
-                    GameObject gameObject = this.WeaponMod.GoCloth.transform.GetChild(i).gameObject;
-                    if (gameObject.name != "Bip001")
+                    GameObject child = this.WeaponMod.GoCloth.transform.GetChild(i).gameObject;
+                    if (child.name != "Bip001")
                     {
-                        gameObject.SetActive(false);
+                        child.SetActive(false);
                     }
                 }
             }
@@ -291,7 +291,7 @@ namespace Assets.Scripts.com.game.module.Weapon
                 this.changeWeaponMode(this.weaponId);
             }
             PCustomDataType.PWeapon pWeapon = WeaponModel.Instance.getPWeaponById(vo.id);
-            string str = string.Empty;
+            string gradeName = string.Empty;
             uint lvlExp;
             uint nowExp = 0;
             if (pWeapon == null)
@@ -300,7 +300,7 @@ namespace Assets.Scripts.com.game.module.Weapon
                 this.attr.text = VoUtils.RoleAttrFormat((PropertyConst)((int)vo.att[0]), 0UL, true, true, false, "：");
                 this.nextAttr.text = VoUtils.RoleAttrFormat((PropertyConst)((int)vo.att[0]), (ulong)WeaponModel.Instance.getDuanZaoNextLvAdd(0, 0, vo.id), true, true, false, "：");
                 this.gradeAttr.text = WeaponModel.Instance.getGradePropDesc(0, vo.id);
-                str = WeaponModel.Instance.getGradeLevelName(0, 0);
+                gradeName = WeaponModel.Instance.getGradeLevelName(0, 0);
                 // An empty PWeapon stands for the unowned state when the needed and current exp
                 // are read.
                 PCustomDataType.PWeapon pweapon = new PCustomDataType.PWeapon();
@@ -315,7 +315,7 @@ namespace Assets.Scripts.com.game.module.Weapon
                 this.attr.text = VoUtils.RoleAttrFormat((PropertyConst)((int)vo.att[0]), (ulong)WeaponModel.Instance.getDuanZaoProp(pWeapon), true, true, false, "：");
                 this.nextAttr.text = VoUtils.RoleAttrFormat((PropertyConst)((int)vo.att[0]), (ulong)WeaponModel.Instance.getDuanZaoNextLvAdd(pWeapon), true, true, false, "：");
                 this.gradeAttr.text = WeaponModel.Instance.getGradePropDesc(pWeapon.grade, pWeapon.id);
-                str = WeaponModel.Instance.getGradeLevelName(pWeapon.grade, pWeapon.forgeLvl);
+                gradeName = WeaponModel.Instance.getGradeLevelName(pWeapon.grade, pWeapon.forgeLvl);
                 lvlExp = WeaponModel.Instance.getCurForgeNeedExp(pWeapon);
                 nowExp = WeaponModel.Instance.getCurForgeExp(pWeapon);
                 if (pWeapon.grade < atlasName.Length)
@@ -340,7 +340,7 @@ namespace Assets.Scripts.com.game.module.Weapon
                 NGUITools.SetActive(fullTip, false);
                 this.bottom.SetActive(true);
             }
-            this.grade.text = string.Format("[279800]{0}[-]", str);
+            this.grade.text = string.Format("[279800]{0}[-]", gradeName);
             // Each refresh during automatic forging schedules the next forge after 0.5 s. This
             // refresh loop is what drives auto-forge. The flag is checked again inside the
             // callback because it can be turned off during the delay. The loop stops when a
