@@ -169,14 +169,14 @@ namespace Assets.Scripts.com.game.module.Identify {
             if (this.curEquip != null) {
                 // The gold cost depends on the mode as well as the item, so the label must be
                 // refreshed whenever the mode or the item changes.
-                uint num = Singleton<IdentifyMode>.Instance.GetGoldCost(this.curEquip, this.identifyViewType);
-                if (num <= MeVo.instance.gold) {
+                uint goldCost = Singleton<IdentifyMode>.Instance.GetGoldCost(this.curEquip, this.identifyViewType);
+                if (goldCost <= MeVo.instance.gold) {
                     this.gold.color = ColorConst.WHITE_COLOR;
                 }
                 else {
                     this.gold.color = ColorConst.RED_COLOR;
                 }
-                this.gold.text = num.ToString();
+                this.gold.text = goldCost.ToString();
             }
             else {
                 this.gold.text = "0";
@@ -186,12 +186,12 @@ namespace Assets.Scripts.com.game.module.Identify {
 
         private void updateItemCount() {
             if (this.curEquip != null) {
-                uint num = Singleton<IdentifyMode>.Instance.GetItemCost(this.curEquip);
+                uint itemCost = Singleton<IdentifyMode>.Instance.GetItemCost(this.curEquip);
                 int goodsCountInBag = Singleton<GoodsMode>.Instance.getGoodsCountInBag(this.costGoodsId);
                 // Shown as "owned/needed", e.g. "3/5" when the bag holds 3 and 5 are needed. It
                 // turns red only when owned < needed.
-                this.itemCount.text = goodsCountInBag + "/" + num;
-                if (goodsCountInBag >= num) {
+                this.itemCount.text = goodsCountInBag + "/" + itemCost;
+                if (goodsCountInBag >= itemCost) {
                     this.itemCount.color = ColorConst.WHITE_COLOR;
                 }
                 else {
@@ -391,9 +391,9 @@ namespace Assets.Scripts.com.game.module.Identify {
             this.btn.transform.localPosition = localPosition;
             // Throws if costGoodsId has no SysItemVo row. All three ids set above need entries in
             // the item table.
-            string str = BaseDataMgr.instance.GetDataById<SysItemVo>(this.costGoodsId).icon.ToString();
-            this.costItemIcon.atlas = Singleton<ItemManager>.Instance.GetAtlasFromeIconId(str);
-            this.costItemIcon.spriteName = str;
+            string iconName = BaseDataMgr.instance.GetDataById<SysItemVo>(this.costGoodsId).icon.ToString();
+            this.costItemIcon.atlas = Singleton<ItemManager>.Instance.GetAtlasFromeIconId(iconName);
+            this.costItemIcon.spriteName = iconName;
         }
 
         private void SetAgainInfo() {
