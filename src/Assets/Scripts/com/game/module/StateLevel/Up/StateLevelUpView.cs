@@ -32,15 +32,15 @@ namespace Assets.Scripts.com.game.module.StateLevel.Up
         {
             if (this.gameObject != null)
             {
-                GameObject gameObject = NGUITools.AddChild(this.gameObject, obj);
-                CommonEffectControler.DoGameObject(gameObject, UrlUtils.GetUIEffectUrl("30017"));
-                gameObject.transform.localPosition = new Vector3(-12.5f, 200f);
-                ParticleSystem[] componentsInChildren = gameObject.GetComponentsInChildren<ParticleSystem>(true);
+                GameObject bgEffect = NGUITools.AddChild(this.gameObject, obj);
+                CommonEffectControler.DoGameObject(bgEffect, UrlUtils.GetUIEffectUrl("30017"));
+                bgEffect.transform.localPosition = new Vector3(-12.5f, 200f);
+                ParticleSystem[] particleSystems = bgEffect.GetComponentsInChildren<ParticleSystem>(true);
                 int index = 0;
-                int length = componentsInChildren.Length;
+                int length = particleSystems.Length;
                 while (index < length)
                 {
-                    ParticleSystem system = componentsInChildren[index];
+                    ParticleSystem system = particleSystems[index];
                     // Enlarges each particle system by 1.2 in both size and speed, so an effect
                     // with size 1 renders at 1.2.
                     system.startSize *= 1.2f;
@@ -49,7 +49,7 @@ namespace Assets.Scripts.com.game.module.StateLevel.Up
                 }
                 // Moves the effect onto the TopUI layer so it draws with this view. AddChild alone
                 // leaves it on the layer of the loaded asset.
-                NGUITools.SetLayer(gameObject, LayerMask.NameToLayer("TopUI"));
+                NGUITools.SetLayer(bgEffect, LayerMask.NameToLayer("TopUI"));
             }
         }
 
