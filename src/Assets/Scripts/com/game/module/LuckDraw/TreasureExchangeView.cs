@@ -83,8 +83,8 @@ namespace Assets.Scripts.com.game.module.LuckDraw
         {
             // Row names are list indices set in setInfo. Convert.ToByte throws for indices above
             // 255.
-            byte num = Convert.ToByte(go.name);
-            PCustomDataType.PBetExchangeItem item = Singleton<LuckDrawMode>.Instance.listExchangeInfo[num];
+            byte rowIndex = Convert.ToByte(go.name);
+            PCustomDataType.PBetExchangeItem item = Singleton<LuckDrawMode>.Instance.listExchangeInfo[rowIndex];
             if (item != null)
             {
                 string name;

@@ -40,11 +40,11 @@ namespace Assets.Scripts.com.game.module.LuckDraw
             List<SysTreasurePreview> list = new List<SysTreasurePreview>();
             // The enum's byte value is compared with the table's type column, and subtype must
             // equal MeVo.instance.job.
-            byte num = (byte) mType;
+            byte typeValue = (byte) mType;
             for (int i = 0; i < this.datas.Count; i++)
             {
                 SysTreasurePreview item = this.datas[i];
-                if ((item.type == num) && (item.subtype == MeVo.instance.job))
+                if ((item.type == typeValue) && (item.subtype == MeVo.instance.job))
                 {
                     list.Add(item);
                 }
