@@ -31,7 +31,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
         public double GetEquipStrenPowerAdd(PCustomDataType.PGoods pGoods, PCustomDataType.PEquipPos equipPos)
         {
             double add = 0;
-            int num = this.GetEquipStrenAdd(pGoods, equipPos);
+            int strenAdd = this.GetEquipStrenAdd(pGoods, equipPos);
 
             var baseVo = BaseDataMgr.instance.getEquipVo(pGoods.goodsId);
 
@@ -41,17 +41,17 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
             {
                 case PropertyConst.hp:
                     //兵力类型
-                    add = Math.Round(num * 0.2);
+                    add = Math.Round(strenAdd * 0.2);
                     break;
                 case PropertyConst.def_p:
                 case PropertyConst.def_m:
                     //战防，策防
-                    add = num;
+                    add = strenAdd;
                     break;
                 case PropertyConst.att_p_max:
                 case PropertyConst.att_m_max:
                     //物攻，策攻
-                    add = (num + (num * 0.1 * MeVo.instance.Luck)) * 0.5;//攻击类型,强化加成+幸运对攻击的影响
+                    add = (strenAdd + (strenAdd * 0.1 * MeVo.instance.Luck)) * 0.5;//攻击类型,强化加成+幸运对攻击的影响
                     break;
             }
             return add;
@@ -60,12 +60,12 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
         //道具强化显示的物攻或者策攻数值
         public int GetStrenProperty(PCustomDataType.PGoods pGoods, PCustomDataType.PEquipPos equipPos)
         {
-            int num = 0;
+            int propertyValue = 0;
 
             PCustomDataType.PEquip pEquip = pGoods.equip[0];
             SysEquipVo baseVo = BaseDataMgr.instance.getEquipVo(pGoods.goodsId);
 
-            num = getStrenValue(baseVo);
+            propertyValue = getStrenValue(baseVo);
             int stren = (byte)equipPos.grade;
             int streSum = 0;
             for (int i = 0; i < stren; i++)
@@ -76,7 +76,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
             }
             streSum += equipPos.stren;
 
-            num *= streSum;
+            propertyValue *= streSum;
 
             //advanced_att升阶加成
             int[] att = StringUtils.GetStringToInt(baseVo.advanced_att);
@@ -86,16 +86,16 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
             int len = stren < att.Length ? stren : att.Length;
             for (int i = 0; i < len; i++)
             {
-                num += att[i];
+                propertyValue += att[i];
             }
-            return num;
+            return propertyValue;
         }
 
         //装备强化属性加成
         public int GetEquipStrenAdd(PCustomDataType.PGoods pGoods, PCustomDataType.PEquipPos equipPos)
         {
             var baseVo = BaseDataMgr.instance.getEquipVo(pGoods.goodsId);
-            int num = 0;
+            int strenAdd = 0;
             // During a breakthrough the bonus comes from advanced_att at the current grade, and is
             // 0 once grade runs past that list.
             if (IsUp(equipPos))
@@ -105,15 +105,15 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
                 int grade = equipPos.grade;
                 if (att.Length > grade)
                 {
-                    num = att[grade];
+                    strenAdd = att[grade];
                 }
             }
             else
             {
                 //强化增加属性
-                num = getStrenValue(baseVo);
+                strenAdd = getStrenValue(baseVo);
             }
-            return num;
+            return strenAdd;
         }
 
         //强化属性加成值
@@ -201,17 +201,17 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
         //升阶消耗材料
         public int GetUpCost(PCustomDataType.PGoods pGoods, PCustomDataType.PEquipPos equipPos)
         {
-            int num = 0;
+            int upCost = 0;
             SysEquipVo vo = BaseDataMgr.instance.getEquipVo(pGoods.goodsId);
             int[] att = StringUtils.GetStringToInt(vo.material);
             int grade = equipPos.grade;
             // Past the end of the material list the cost is 0 rather than an error.
             if (att.Length > grade)
             {
-                num = att[grade];
+                upCost = att[grade];
             }
 
-            return num;
+            return upCost;
         }
         public Dictionary<PropertyConst, long> GetTargetProperty()
         {
@@ -291,7 +291,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
         internal int GetStrengthLvTotal()
         {
             List<PCustomDataType.PEquipPos> eps = Singleton<RoleMode>.Instance.equipPos;
-            int num = 0;
+            int gradeTotal = 0;
             foreach (PCustomDataType.PEquipPos each in eps)
             {
                 // Only common equipment slots count toward the milestone totals, and both totals
@@ -300,23 +300,23 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
                 {
                     continue;
                 }
-                num += each.grade;
+                gradeTotal += each.grade;
             }
-            return num;
+            return gradeTotal;
         }        
         internal int GetTrainLvTotal()
         {
             List<PCustomDataType.PEquipPos> eps = Singleton<RoleMode>.Instance.equipPos;
-            int num = 0;
+            int trainLvTotal = 0;
             foreach (PCustomDataType.PEquipPos each in eps)
             {
                 if (!GoodsConst.IsCommonEquip(each.pos))
                 {
                     continue;
                 }
-                num += each.trainLvl;
+                trainLvTotal += each.trainLvl;
             }
-            return num;
+            return trainLvTotal;
         }        
     }
 }
