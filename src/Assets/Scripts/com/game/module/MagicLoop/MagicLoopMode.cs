@@ -164,13 +164,13 @@ namespace Assets.Scripts.com.game.module.MagicLoop
             PCustomDataType.PMagicLoop info = GetMagicLoopInfo(id);
             if (info == null)
                 return false;
-            int num = 0;
+            int maxLevelCount = 0;
             for (int i = 0; i < info.pointList.Count; i++)
             {
                 if (info.pointList[i].lvl >= MAX_POINT_LEVEL)
-                    num++;
+                    maxLevelCount++;
             }
-            return num >= MAX_POINT_NUM;
+            return maxLevelCount >= MAX_POINT_NUM;
         }
 
         /// <summary>
@@ -222,16 +222,16 @@ namespace Assets.Scripts.com.game.module.MagicLoop
 
         public int GetMaxLevelPointNum(ushort loopId)
         {
-            int num = 0;
+            int maxLevelCount = 0;
             PCustomDataType.PMagicLoop Model = GetMagicLoopInfo(loopId);
             if (Model == null)
-                return num;
+                return maxLevelCount;
             for (int i = 0; i < Model.pointList.Count; i++)
             {
                 if (Model.pointList[i].lvl >= MAX_POINT_LEVEL)
-                    num++;
+                    maxLevelCount++;
             }
-            return num;
+            return maxLevelCount;
         }
 
         /// <summary>
@@ -240,15 +240,15 @@ namespace Assets.Scripts.com.game.module.MagicLoop
         /// </summary>
         public string GetUnlockCondition(uint[] unlock)
         {
-            string str = string.Empty;
+            string condition = string.Empty;
             if (unlock[0] == 1)
-                str = string.Format(LanguageManager.GetWord("MagicLoopMode_100"), Singleton<RoleRebornMode>.Instance.GetRebornAndLv((int)unlock[1]));
+                condition = string.Format(LanguageManager.GetWord("MagicLoopMode_100"), Singleton<RoleRebornMode>.Instance.GetRebornAndLv((int)unlock[1]));
             else if (unlock[0] == 2)
             {
                 SysAchievementVo avo = BaseDataMgr.instance.GetDataById<SysAchievementVo>(unlock[1]);
-                str = string.Format(LanguageManager.GetWord("MagicLoopMode_200"), avo.name, avo.dec);
+                condition = string.Format(LanguageManager.GetWord("MagicLoopMode_200"), avo.name, avo.dec);
             }
-            return str;
+            return condition;
         }
         #endregion
     }
