@@ -151,9 +151,9 @@ namespace Assets.Scripts.com.game.module.Weapon{
 
 		public bool checkSoulIsEnough(SysWeaponChangeVo vo){
 			uint needGoodsId = vo.soul_id;
-	        uint num = vo.compound_soul;
+	        uint compoundSoul = vo.compound_soul;
 	        int count = Singleton<GoodsMode>.Instance.getGoodsCountInBag(needGoodsId);
-            if(count >= num){
+            if(count >= compoundSoul){
 				return true;
 			} return false;
 		}
@@ -304,22 +304,22 @@ namespace Assets.Scripts.com.game.module.Weapon{
 			var vo = BaseDataMgr.instance.GetDataById<SysWeaponChangeVo>(id);
 			var attr = vo.str_add;
 			int length = attr.Length;
-			string str = null;
+			string desc = null;
 			// Bonuses for grades already reached are drawn in the first colour, later ones in the
 			// second, e.g. grade 2 highlights entries 1 and 2.
 			for(int i = 0; i < length; i++)
 			{
-				if( str != null )
-					str += "\n";
+				if( desc != null )
+					desc += "\n";
 				if(grade > i){
-                    str += string.Format("[279800]{0}[-]", string.Format(LanguageManager.GetWord("WeaponDuanZao_300"), i + 1)) + "\n" + VoUtils.convertAttr(attr[i], "+", "[279800]{0}[-]", "[279800]{0}[-]"); 
+                    desc += string.Format("[279800]{0}[-]", string.Format(LanguageManager.GetWord("WeaponDuanZao_300"), i + 1)) + "\n" + VoUtils.convertAttr(attr[i], "+", "[279800]{0}[-]", "[279800]{0}[-]"); 
                 }
 				else{
-                    str += string.Format("[a58567]{0}[-]", string.Format(LanguageManager.GetWord("WeaponDuanZao_300"), i + 1)) + "\n" + VoUtils.convertAttr(attr[i], "+", "[a58567]{0}[-]", "[a58567]{0}[-]");
+                    desc += string.Format("[a58567]{0}[-]", string.Format(LanguageManager.GetWord("WeaponDuanZao_300"), i + 1)) + "\n" + VoUtils.convertAttr(attr[i], "+", "[a58567]{0}[-]", "[a58567]{0}[-]");
 				}
 			}
 			
-			return str;
+			return desc;
 	    }
 
 		/// <summary>
