@@ -990,8 +990,8 @@ namespace Assets.Scripts.com.game.module.Alchemy.Temper
                 return;
             }
 
-            int num = GoodsMode.Instance.getGoodsCountInBag(vo.goods[1][0]);
-            if (num < vo.goods[1][1])
+            int countInBag = GoodsMode.Instance.getGoodsCountInBag(vo.goods[1][0]);
+            if (countInBag < vo.goods[1][1])
             {
                 Singleton<GoodsGuideToGetView>.Instance.OpenTheView((uint)vo.goods[1][0]);
                 return;
