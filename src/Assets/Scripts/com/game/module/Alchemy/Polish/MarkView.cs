@@ -446,7 +446,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
 
         private void setEquipView()
         {
-            int num = Singleton<GoodsMode>.Instance.getGoodsCountInBag(100064);//判断物品是否足够
+            int itemCount = Singleton<GoodsMode>.Instance.getGoodsCountInBag(100064);//判断物品是否足够
             // The free daily summon comes first, then the material item, and diamonds only when
             // neither is available.
             if (Singleton<MarkMode>.Instance.isMarkFree)//表示mark当天可以免费寻找
@@ -456,13 +456,13 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
                 txtDiam.text = "[279800]" + LanguageManager.GetWord("MarkView_800");
                 txtLeftCount.text = string.Format(LanguageManager.GetWord("MarkView_900"),Singleton<MarkMode>.Instance.remainTime);
             }
-            else if(num > 0)
+            else if(itemCount > 0)
             {
                 useItemGo.SetActive(true);
                 useDiamGo.SetActive(false);
                 ic.setGoods(100064, 0, true);
                 ic.updateGoodsSprite();
-                ic.setItemCount((uint)num, true,false);
+                ic.setItemCount((uint)itemCount, true,false);
             }
             else
             {
