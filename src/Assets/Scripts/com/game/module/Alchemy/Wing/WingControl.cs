@@ -337,12 +337,12 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
 
             // Applies the saved deltas locally: a key of 0 adds the value, any other key subtracts
             // it. The delta list must hold at least growAdd.Count entries.
-            int num = WingMode.Instance.wingInfo.growAdd.Count;
+            int growCount = WingMode.Instance.wingInfo.growAdd.Count;
             List<PKeyValue> list_TrainValue = WingMode.Instance.list_TrainValue;
             // With no fed deltas pending, falls back to the deltas in the wing info.
             if (list_TrainValue.Count <= 0)
                 list_TrainValue = WingMode.Instance.wingInfo.growDelta;
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < growCount; i++)
             {
                 if (list_TrainValue[i].key == 0)
                 {
