@@ -353,8 +353,8 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
                 SysWingLines info = BaseDataMgr.instance.GetDataById<SysWingLines>(ChooseWingId);
                 UpdateSliderInfo(info);
                 // The count is 1 only when the sender is btn_train, and 10 for any other button.
-                byte num = go == btn_train.gameObject ? ((byte)1) : ((byte)10);
-                this.Train(num, WingID);
+                byte trainCount = go == btn_train.gameObject ? ((byte)1) : ((byte)10);
+                this.Train(trainCount, WingID);
             }
         }
         /// <summary>
@@ -457,9 +457,9 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
             SysWingLines info = BaseDataMgr.instance.GetDataById<SysWingLines>(ChooseWingId);
 
             UpdateSliderInfo(info);
-            // This handler is bound to btn_up, so go is normally btn_up and num is 10.
-            byte num = go == btn_train.gameObject ? ((byte)1) : ((byte)10);
-            this.Train(num, WingID);
+            // This handler is bound to btn_up, so go is normally btn_up and trainCount is 10.
+            byte trainCount = go == btn_train.gameObject ? ((byte)1) : ((byte)10);
+            this.Train(trainCount, WingID);
         }
     }
 }
