@@ -101,8 +101,8 @@ namespace Assets.Scripts.com.game.module.Mount
                 {
                     // Positive temp values carry an offset of 100, so 103 shows as +3 and 97 as
                     // -3; zero is shown as 0 without the offset.
-                    int num = proAdds[i].val > 0 ? Convert.ToInt32(proAdds[i].val) - 100 : Convert.ToInt32(proAdds[i].val);
-                    lbl_adds[i].text = getAddColor(num) + getPropertyNum(num) + "[-]";
+                    int talentChange = proAdds[i].val > 0 ? Convert.ToInt32(proAdds[i].val) - 100 : Convert.ToInt32(proAdds[i].val);
+                    lbl_adds[i].text = getAddColor(talentChange) + getPropertyNum(talentChange) + "[-]";
                 }
 
             }
@@ -344,8 +344,8 @@ namespace Assets.Scripts.com.game.module.Mount
 
             for(int j = 0 ; j < slideres.Length ; j++ )
             {
-                int num = adds[j].val > 0 ? Convert.ToInt32(adds[j].val) - 100 : Convert.ToInt32(adds[j].val);
-                lbl_adds[j].text = getAddColor(num) + getPropertyNum(num) + "[-]";
+                int trainChange = adds[j].val > 0 ? Convert.ToInt32(adds[j].val) - 100 : Convert.ToInt32(adds[j].val);
+                lbl_adds[j].text = getAddColor(trainChange) + getPropertyNum(trainChange) + "[-]";
             }
 
         }
@@ -393,9 +393,9 @@ namespace Assets.Scripts.com.game.module.Mount
 
         private void showItemIcon()
         {
-            int num = GoodsMode.Instance.getGoodsCountInBag(MountVo.soul_id);
+            int countInBag = GoodsMode.Instance.getGoodsCountInBag(MountVo.soul_id);
             itemObj.setGoods(MountVo.soul_id);
-            itemObj.labelNumber.text = num + "/" + 1;
+            itemObj.labelNumber.text = countInBag + "/" + 1;
             itemObj.updateGoodsSprite();
         }
 
