@@ -90,13 +90,13 @@ namespace Assets.Scripts.com.game.module.Auction
             // the existing count are created and named by index. Rows beyond the record count are
             // hidden. All others are refilled. For example, with 3 rows and 1 record, rows 1 and 2
             // are hidden.
-            int num = grid.transform.childCount;
+            int rowCount = grid.transform.childCount;
             int recordNum = list.Count;
-            int max = num > recordNum ? num : recordNum;
+            int max = rowCount > recordNum ? rowCount : recordNum;
             for (int i = 0; i < max; i++)
             {
                 //需要添加
-                if (i + 1 > num)
+                if (i + 1 > rowCount)
                 {
                     // The name set here is what FindChild looks up later, so rows must keep their
                     // index names.

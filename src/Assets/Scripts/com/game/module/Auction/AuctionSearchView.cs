@@ -106,14 +106,14 @@ namespace Assets.Scripts.com.game.module.Auction
                     }
                 }
             }
-            int num = cache.Count;
+            int resultCount = cache.Count;
             int childCount = grid.transform.childCount;
-            int max = Mathf.Max(num, childCount);
+            int max = Mathf.Max(resultCount, childCount);
             // The grid is reused as in the record view, but children are addressed by position,
             // because setInfo renames each row to its goods ID.
             for (int i = 0; i < max; i++)
             {
-                if (i + 1 > num)
+                if (i + 1 > resultCount)
                 {
                     grid.transform.GetChild(i).gameObject.SetActive(false);
                 }
