@@ -58,17 +58,17 @@ namespace Assets.Scripts.com.game.module.SilkRoad
 
         public byte GetLoadNum(PSilkRoads vo)
         {
-            byte num = 0;
+            byte loadedCount = 0;
             for (int i = 0; i < vo.boxes.Count; i++)
             {
                 PSilkRoadsBox box = vo.boxes[i];
                 // Counts boxes whose loaded amount has reached the required amount.
                 if (box.num <= box.nowNum)
                 {
-                    num++;
+                    loadedCount++;
                 }
             }
-            return num;
+            return loadedCount;
         }
 
         internal void UpdateInfo(PSilkRoads vo,byte isOpenView)
