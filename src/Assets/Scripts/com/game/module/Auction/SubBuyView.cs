@@ -764,13 +764,13 @@ namespace Assets.Scripts.com.game.module.Auction
 
         byte getSubTypeActiveNum()
         {
-            byte num = 0;
+            byte activeCount = 0;
             for (int i = 0; i < tfSubTypes.childCount; i++)
             {
                 if (tfSubTypes.GetChild(i).gameObject.activeSelf)
-                    num++;
+                    activeCount++;
             }
-            return num;
+            return activeCount;
         }
 
         void setTypeInfo(Transform transform, int index)
