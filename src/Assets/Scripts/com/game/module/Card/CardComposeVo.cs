@@ -79,7 +79,7 @@ namespace Assets.Scripts.com.game.module.Card
             int v2 = 0;
 
             PCustomDataType.PCardGroup p = Singleton<Com.Game.Module.Card.CardMode>.Instance.getGroup(this.id);
-            int num = 0;
+            int ownedCount = 0;
             List<int> indexList = new List<int>();
             if (p != null)
             {
@@ -89,12 +89,12 @@ namespace Assets.Scripts.com.game.module.Card
                     {
                         int groupIndex = dic[id];
                         indexList.Add(groupIndex);
-                        num++;
+                        ownedCount++;
                     }
                 }
             }
             // A set counts as full when it holds as many of its cards as it has parts.
-            bool actived = num >= this.vo.part.Length;
+            bool actived = ownedCount >= this.vo.part.Length;
 
 
             v = Singleton<Com.Game.Module.Card.CardMode>.Instance.getWearValue(this.id, indexList);
@@ -105,7 +105,7 @@ namespace Assets.Scripts.com.game.module.Card
             }
             else
             {
-                if (num > 0)
+                if (ownedCount > 0)
                 {
                     v2 = 1;
                 }
