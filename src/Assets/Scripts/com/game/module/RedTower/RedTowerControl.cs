@@ -84,14 +84,14 @@ namespace Assets.Scripts.com.game.module.RedTower
             // OK claims with 2 and closes the reward view.
             System.Action cancelSend = () =>
             {
-                int num = 0;
+                int doublePrice = 0;
                 // A price needs two reward entries, the first taken as exp and the second as
                 // silver; otherwise it is 0.
                 if (msg.reward.Count > 1)
                 {
-                    num = Singleton<RedTowerMode>.Instance.GetDoubleRewardPirce(msg.reward[0].val, msg.reward[1].val);
+                    doublePrice = Singleton<RedTowerMode>.Instance.GetDoubleRewardPirce(msg.reward[0].val, msg.reward[1].val);
                 }
-                ConfirmMgr.Instance.ShowOkCancelAlert(string.Format(LanguageManager.GetWord("MeditationView_300"), num, string.Format("[da08f3]{0}[-]", LanguageManager.GetWord("MeditationView_400"))), "OK", () =>
+                ConfirmMgr.Instance.ShowOkCancelAlert(string.Format(LanguageManager.GetWord("MeditationView_300"), doublePrice, string.Format("[da08f3]{0}[-]", LanguageManager.GetWord("MeditationView_400"))), "OK", () =>
                 {
                     Singleton<RedTowerMode>.Instance.requesGetReward(2);
                     Singleton<FiveRefineRewardView>.Instance.CloseView();
