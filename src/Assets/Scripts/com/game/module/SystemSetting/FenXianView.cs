@@ -87,8 +87,8 @@ namespace Assets.Scripts.com.game.module.SystemSetting
         public void UpdateMyInstance()
         {
             uint m = Singleton<Com.Game.Module.SystemSetting.SystemSettingMode>.Instance.My_instance;
-            int num = Singleton<Com.Game.Module.SystemSetting.SystemSettingMode>.Instance.getListNum(m);
-            lblFenXian.text = num.ToString() + LanguageManager.GetWord("FenXianView_300");
+            int lineNum = Singleton<Com.Game.Module.SystemSetting.SystemSettingMode>.Instance.getListNum(m);
+            lblFenXian.text = lineNum.ToString() + LanguageManager.GetWord("FenXianView_300");
         }
     }
 }
