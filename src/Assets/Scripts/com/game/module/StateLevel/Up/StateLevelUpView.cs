@@ -68,11 +68,11 @@ namespace Assets.Scripts.com.game.module.StateLevel.Up
             // uses.
             NGUITools.SetLayer(this.mask.gameObject, LayerMask.NameToLayer("Viewport"));
             uint id = Singleton<StateLevelModel>.Instance.stateLevelId;
-            SysLevelVo dataById = BaseDataMgr.instance.GetDataById<SysLevelVo>(id);
-            if (dataById != null)
+            SysLevelVo levelVo = BaseDataMgr.instance.GetDataById<SysLevelVo>(id);
+            if (levelVo != null)
             {
-                this.lblTtile.text = string.Format(LanguageManager.GetWord("StateLevelUpView_100"), new object[] { dataById.lvl_name });
-                SysTitleVo titleVo = BaseDataMgr.instance.GetDataById<SysTitleVo>((uint) dataById.reward_title);
+                this.lblTtile.text = string.Format(LanguageManager.GetWord("StateLevelUpView_100"), new object[] { levelVo.lvl_name });
+                SysTitleVo titleVo = BaseDataMgr.instance.GetDataById<SysTitleVo>((uint) levelVo.reward_title);
                 if (titleVo != null)
                 {
                     GameObject parent = HudView.Instance.AddTitleUI(this.FindInChild<Transform>("window/body/info/title").gameObject);
@@ -82,15 +82,15 @@ namespace Assets.Scripts.com.game.module.StateLevel.Up
                 }
                 // reward_item is read as a flat list of id,count pairs: [0]/[1] feed item1 and
                 // [2]/[3] feed item2. It needs at least four entries, and both ids must exist in
-                // the item table, because vo2 and vo3 are used without null checks.
-                int[] arrayStringToInt = StringUtils.GetArrayStringToInt(dataById.reward_item);
-                SysItemVo vo2 = BaseDataMgr.instance.GetDataById<SysItemVo>(Convert.ToUInt32(arrayStringToInt[0]));
-                this.item1.setGoods((uint) vo2.id, 0, true);
-                this.item1.setItemCount((uint) arrayStringToInt[1], true, false);
+                // the item table, because firstItemVo and secondItemVo are used without null checks.
+                int[] rewardItems = StringUtils.GetArrayStringToInt(levelVo.reward_item);
+                SysItemVo firstItemVo = BaseDataMgr.instance.GetDataById<SysItemVo>(Convert.ToUInt32(rewardItems[0]));
+                this.item1.setGoods((uint) firstItemVo.id, 0, true);
+                this.item1.setItemCount((uint) rewardItems[1], true, false);
                 this.item1.updateGoodsSprite();
-                SysItemVo vo3 = BaseDataMgr.instance.GetDataById<SysItemVo>(Convert.ToUInt32(arrayStringToInt[2]));
-                this.item2.setGoods((uint) vo3.id, 0, true);
-                this.item2.setItemCount((uint) arrayStringToInt[3], true, false);
+                SysItemVo secondItemVo = BaseDataMgr.instance.GetDataById<SysItemVo>(Convert.ToUInt32(rewardItems[2]));
+                this.item2.setGoods((uint) secondItemVo.id, 0, true);
+                this.item2.setItemCount((uint) rewardItems[3], true, false);
                 this.item2.updateGoodsSprite();
                 // Turning the object off and on again makes NGUI re-enable its children, so the
                 // newly set labels and sprites get picked up.
