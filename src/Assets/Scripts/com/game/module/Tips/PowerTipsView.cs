@@ -281,19 +281,19 @@ namespace Assets.Scripts.com.game.module.Tips
 			// attr is read in groups of four ints: attribute id, base value, growth per level and
 			// required grade. For example, 5,100,20,3 at level 4 shows 100+20*4=180. It is green
 			// only when embedded and the position grade is at least 3.
-			int[] arrayStringToInt = StringUtils.GetArrayStringToInt(this.sysPower.attr);
+			int[] attrs = StringUtils.GetArrayStringToInt(this.sysPower.attr);
 			string text = string.Empty;
-			for (int i = 0; i < arrayStringToInt.Length; i += 4)
+			for (int i = 0; i < attrs.Length; i += 4)
 			{
-				int attrValue = arrayStringToInt[i + 1] + arrayStringToInt[i + 2] * this.pPower.level;
-				int needGrade = arrayStringToInt[i + 3];
+				int attrValue = attrs[i + 1] + attrs[i + 2] * this.pPower.level;
+				int needGrade = attrs[i + 3];
 				if (this.isEmbed && curGrade >= needGrade)
 				{
-					text += string.Format("[279800]{0}[-]", string.Format("{0}：{1}", VoUtils.GetRoleAttr(arrayStringToInt[i]), attrValue));
+					text += string.Format("[279800]{0}[-]", string.Format("{0}：{1}", VoUtils.GetRoleAttr(attrs[i]), attrValue));
 				}
 				else
 				{
-					text += string.Format("[7c7c7c]{0}[-]", string.Format(LanguageManager.GetWord("PowerTipsView_400"), VoUtils.GetRoleAttr(arrayStringToInt[i]), attrValue, needGrade));
+					text += string.Format("[7c7c7c]{0}[-]", string.Format(LanguageManager.GetWord("PowerTipsView_400"), VoUtils.GetRoleAttr(attrs[i]), attrValue, needGrade));
 				}
 				text += "\n";
 			}
@@ -419,21 +419,21 @@ namespace Assets.Scripts.com.game.module.Tips
 				SysPower targetVo = BaseDataMgr.instance.GetDataById<SysPower>(targetId);
 				// The second int of the target's formula is the number of fragments per combine.
 				needCount = (uint)StringUtils.GetArrayStringToInt(targetVo.formula)[1];
-				PCustomDataType.PPower bagPowerByPowerId = Singleton<PowerMode>.Instance.GetBagPowerByPowerId((uint)this.sysPower.id);
-				ownCount = ((bagPowerByPowerId != null) ? bagPowerByPowerId.count : 0u);
+				PCustomDataType.PPower bagPower = Singleton<PowerMode>.Instance.GetBagPowerByPowerId((uint)this.sysPower.id);
+				ownCount = ((bagPower != null) ? bagPower.count : 0u);
 				descLabel.text = string.Format(LanguageManager.GetWord("PowerTipsView_900"), string.Format((ownCount >= needCount) ? "[279800]{0}[-]" : "[ff0000]{0}[-]", needCount));
 				targetNameLabel.text = ColorUtils.GetEquipColor(targetVo.color, targetVo.name);
-				int[] arrayStringToInt = StringUtils.GetArrayStringToInt(targetVo.attr);
-				string text = string.Empty;
-				for (int i = 0; i < arrayStringToInt.Length; i += 4)
+				int[] attrs = StringUtils.GetArrayStringToInt(targetVo.attr);
+				string attrText = string.Empty;
+				for (int i = 0; i < attrs.Length; i += 4)
 				{
 					// The target's attribute values use this fragment's level, not the target's.
-					int attrValue = arrayStringToInt[i + 1] + arrayStringToInt[i + 2] * this.pPower.level;
-					int needGrade = arrayStringToInt[i + 3];
-					text += string.Format("[7c7c7c]{0}[-]", string.Format(LanguageManager.GetWord("PowerTipsView_1000"), VoUtils.GetRoleAttr(arrayStringToInt[i]), attrValue, needGrade));
-					text += "\n";
+					int attrValue = attrs[i + 1] + attrs[i + 2] * this.pPower.level;
+					int needGrade = attrs[i + 3];
+					attrText += string.Format("[7c7c7c]{0}[-]", string.Format(LanguageManager.GetWord("PowerTipsView_1000"), VoUtils.GetRoleAttr(attrs[i]), attrValue, needGrade));
+					attrText += "\n";
 				}
-				targetAttrLabel.text = text;
+				targetAttrLabel.text = attrText;
 			}
 			else
 			{
