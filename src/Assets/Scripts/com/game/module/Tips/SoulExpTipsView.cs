@@ -103,16 +103,16 @@ namespace Assets.Scripts.com.game.module.Tips
 
 		private string GetAttrStr(Dictionary<PropertyConst, int> dic)
 		{
-			string text = string.Empty;
-			foreach (KeyValuePair<PropertyConst, int> current in dic)
+			string attrText = string.Empty;
+			foreach (KeyValuePair<PropertyConst, int> attr in dic)
 			{
-				if (!string.IsNullOrEmpty(text))
+				if (!string.IsNullOrEmpty(attrText))
 				{
-					text += "\n";
+					attrText += "\n";
 				}
-				text += VoUtils.RoleAttrFormat1((int)current.Key, current.Value.ToString());
+				attrText += VoUtils.RoleAttrFormat1((int)attr.Key, attr.Value.ToString());
 			}
-			return text;
+			return attrText;
 		}
 
 		/// <summary>
