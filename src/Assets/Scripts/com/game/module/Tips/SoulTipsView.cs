@@ -124,11 +124,11 @@ class SoulTipsView : BaseView<SoulTipsView>{
         /// </summary>
         string GetAttrStr(Dictionary<PropertyConst, int> dic, int pre)
         {
-            string str = string.Empty;
+            string attrText = string.Empty;
             foreach (KeyValuePair<PropertyConst, int> kvp in dic)
             {
-                if (!string.IsNullOrEmpty(str))
-                    str += "\n";
+                if (!string.IsNullOrEmpty(attrText))
+                    attrText += "\n";
                 string value = string.Empty;
                 // When pre is 1 or 2 values are stored in hundredths of a percent: 1250 becomes
                 // "12.5%".
@@ -140,9 +140,9 @@ class SoulTipsView : BaseView<SoulTipsView>{
                 {
                     value = kvp.Value.ToString();
                 }
-                str += VoUtils.RoleAttrFormat1((int)kvp.Key, value);
+                attrText += VoUtils.RoleAttrFormat1((int)kvp.Key, value);
             }
-            return str;
+            return attrText;
         }
         public void openView(PCustomDataType.PSoul data, PopupRule rule,float clickX = 0,float clickY = 0)
         {
