@@ -156,16 +156,16 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
             {
                 return false;
             }
-            PCustomDataType.PGoods equipByPos = Singleton<RoleMode>.Instance.getEquipByPos(equipPos.pos, MeVo.instance.EquipSet);
-            if (equipByPos != null)
+            PCustomDataType.PGoods equipGoods = Singleton<RoleMode>.Instance.getEquipByPos(equipPos.pos, MeVo.instance.EquipSet);
+            if (equipGoods != null)
             {
-                SysEquipVo vo2 = BaseDataMgr.instance.GetDataById<SysEquipVo>(equipByPos.goodsId);
+                SysEquipVo equipVo = BaseDataMgr.instance.GetDataById<SysEquipVo>(equipGoods.goodsId);
                 foreach (PCustomDataType.PGoods goods in this.allRune)
                 {
-                    SysItemVo vo3 = BaseDataMgr.instance.getGoodsVo(goods.goodsId);
+                    SysItemVo runeVo = BaseDataMgr.instance.getGoodsVo(goods.goodsId);
                     // A rune fits only if its subtype is listed in the equipped item's gem_type.
                     // An empty position (no equipped item) never shows a tip.
-                    if ((vo3 != null) && vo2.gem_type.Contains(vo3.subtype))
+                    if ((runeVo != null) && equipVo.gem_type.Contains(runeVo.subtype))
                     {
                         return true;
                     }
@@ -485,13 +485,13 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
 
         public static int runeSort(PCustomDataType.PGoods runeA, PCustomDataType.PGoods runeB)
         {
-            SysItemVo vo = BaseDataMgr.instance.GetDataById<SysItemVo>(runeA.goodsId);
-            SysItemVo vo2 = BaseDataMgr.instance.GetDataById<SysItemVo>(runeB.goodsId);
-            if ((vo2.lvl != vo.lvl) || (vo2.subtype != vo.subtype))
+            SysItemVo voA = BaseDataMgr.instance.GetDataById<SysItemVo>(runeA.goodsId);
+            SysItemVo voB = BaseDataMgr.instance.GetDataById<SysItemVo>(runeB.goodsId);
+            if ((voB.lvl != voA.lvl) || (voB.subtype != voA.subtype))
             {
                 // Higher level sorts first; the level gap is scaled by 100 so it outweighs any
                 // subtype gap within 1..15. Then higher subtype sorts first.
-                return (((vo2.lvl - vo.lvl) * 100) + (vo2.subtype - vo.subtype));
+                return (((voB.lvl - voA.lvl) * 100) + (voB.subtype - voA.subtype));
             }
             // For the same level and subtype, the larger stack sorts first.
             return (runeB.count - runeA.count);
