@@ -240,35 +240,35 @@ namespace Assets.Scripts.com.game.module.SoulStar
             money.text = mo.ToString();
             uint lvl = curEquipPos.starSoulLvl;
             lvl1.text = "Lv." + lvl;
-            SysStarSoulExpVo vo2 = BaseDataMgr.instance.GetDataById<SysStarSoulExpVo>(lvl);
+            SysStarSoulExpVo expVo = BaseDataMgr.instance.GetDataById<SysStarSoulExpVo>(lvl);
             float total = curEquipPos.starSoulExp + exp;
-            progressLabel.text = total + "/" + vo2.exp;
+            progressLabel.text = total + "/" + expVo.exp;
 
             // The preview bar is capped at 100% even when the total spans several levels.
-            float percent2 = total / (float)vo2.exp;
+            float percent2 = total / (float)expVo.exp;
             if (percent2 > 1f)
             {
                 percent2 = 1f;
             }
             progress2.value = percent2;
 
-            SysStarSoulExpVo nextVo = vo2;
+            SysStarSoulExpVo nextVo = expVo;
             // Carries leftover experience level by level. For example, 50 current experience plus
             // 120 gained, against thresholds of 100 then 200, ends one level up with 70 left over.
-            while (total >= (int)vo2.exp)
+            while (total >= (int)expVo.exp)
             {
-                total -= (int)vo2.exp;
-                vo2 = BaseDataMgr.instance.GetDataById<SysStarSoulExpVo>(lvl + 1);
-                if (vo2 == null)
+                total -= (int)expVo.exp;
+                expVo = BaseDataMgr.instance.GetDataById<SysStarSoulExpVo>(lvl + 1);
+                if (expVo == null)
                 {
                     isFull = true;
                     break;
                 }
-                nextVo = vo2;
+                nextVo = expVo;
                 lvl += 1;
             }
             lvl2.text = "Lv." + lvl;
-            if (vo2 != null)
+            if (expVo != null)
             {
                 // The grade is skipped when the maximum level is passed, leaving the previous text
                 // in place.
