@@ -331,12 +331,12 @@ namespace Assets.Scripts.com.game.module.Identify {
         /// expensive piece comes first.
         /// </summary>
         private int posSort(PGoods x, PGoods y) {
-            SysEquipVo equipVo = BaseDataMgr.instance.getEquipVo(x.goodsId);
-            SysEquipVo vo2 = BaseDataMgr.instance.getEquipVo(y.goodsId);
-            if (equipVo.pos.CompareTo(vo2.pos) != 0) {
-                return equipVo.pos.CompareTo(vo2.pos);
+            SysEquipVo equipVoX = BaseDataMgr.instance.getEquipVo(x.goodsId);
+            SysEquipVo equipVoY = BaseDataMgr.instance.getEquipVo(y.goodsId);
+            if (equipVoX.pos.CompareTo(equipVoY.pos) != 0) {
+                return equipVoX.pos.CompareTo(equipVoY.pos);
             }
-            return vo2.goods_price.CompareTo(equipVo.goods_price);
+            return equipVoY.goods_price.CompareTo(equipVoX.goods_price);
         }
 
         protected override void HandleAfterOpenView() {
