@@ -936,10 +936,10 @@ namespace Assets.Scripts.com.game.module.Auction
             {
                 for (int i = 0; i < count; i++)
                 {
-                    PCustomDataType.PAuctionHouseFilter vo2 = curListFilter[i];
-                    if (vo2.filter == NO_FILTER)
+                    PCustomDataType.PAuctionHouseFilter filterVo = curListFilter[i];
+                    if (filterVo.filter == NO_FILTER)
                     {
-                        setScreeningData(vo2.filter, vo2.name);
+                        setScreeningData(filterVo.filter, filterVo.name);
                         break;
                     }
                 }
