@@ -364,13 +364,13 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
                 string addRateFrom = string.Empty;
                 if (Singleton<RefineMode>.Instance.ListAddRate != null)
                 {
-                    PCustomDataType.PKeyValue vo2 = Singleton<RefineMode>.Instance.ListAddRate.Find(delegate(PCustomDataType.PKeyValue o)
+                    PCustomDataType.PKeyValue slotRate = Singleton<RefineMode>.Instance.ListAddRate.Find(delegate(PCustomDataType.PKeyValue o)
                     {
                         return o.key == curEquipPos.pos;
                     });
-                    if (vo2 != null)
+                    if (slotRate != null)
                     {
-                        uint addKeyValue = vo2.val;
+                        uint addKeyValue = slotRate.val;
                         if (addKeyValue != 0)
                         {
                             // The per-slot bonus is stored in hundredths of a percent; for
