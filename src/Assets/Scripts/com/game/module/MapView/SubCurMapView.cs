@@ -184,8 +184,8 @@ namespace Assets.Scripts.com.game.module.MapView
             go.SetActive(true);
             var realPos = MapParser.Instance.FarLayer1.transform.InverseTransformPoint(vo.x, 0, vo.z);
             go.transform.localPosition = realPos * curScale;
-            var vo2 = BaseDataMgr.instance.GetDataById<SysTransPosVo>((uint)vo.id);
-            NGUITools.FindInChild<UILabel>(go, "name").text = vo2.name;
+            var transPosVo = BaseDataMgr.instance.GetDataById<SysTransPosVo>((uint)vo.id);
+            NGUITools.FindInChild<UILabel>(go, "name").text = transPosVo.name;
         }
 
         private void setMapInfo()
@@ -292,22 +292,22 @@ namespace Assets.Scripts.com.game.module.MapView
             go.SetActive(true);
             var realPos = MapParser.Instance.FarLayer1.transform.InverseTransformPoint(vo.x, 0, vo.z);
             go.transform.localPosition = realPos * curScale;
-            var vo2 = BaseDataMgr.instance.GetNpcVoById((ulong)vo.id);
+            var npcVo = BaseDataMgr.instance.GetNpcVoById((ulong)vo.id);
             var label = go.GetComponent<UILabel>();
-            label.text = vo2.name;
+            label.text = npcVo.name;
             label.color = colorNpcName;
         }
 
         private void setListInfo(GameObject go, Assets.Scripts.com.game.utils.Tile.MapElementVo vo)
         {
-            var vo2 = BaseDataMgr.instance.GetNpcVoById((ulong)vo.id);
+            var npcVo = BaseDataMgr.instance.GetNpcVoById((ulong)vo.id);
             go.SetActive(true);
             // The NPC id is stored in the object name; onNpcClick parses it back, so the name must
             // stay numeric.
             go.name = vo.id.ToString();
             // NGUI color markup shows the function name in yellow after the NPC's name, and only
             // when one is set.
-            NGUITools.FindInChild<UILabel>(go, "name").text = vo2.name + (string.IsNullOrEmpty(vo2.function_name) ? string.Empty : "[ffeb04](" + vo2.function_name + ")[-]");
+            NGUITools.FindInChild<UILabel>(go, "name").text = npcVo.name + (string.IsNullOrEmpty(npcVo.function_name) ? string.Empty : "[ffeb04](" + npcVo.function_name + ")[-]");
             go.GetComponent<UIWidgetContainer>().onClick = onNpcClick;
         }
 
@@ -395,14 +395,14 @@ namespace Assets.Scripts.com.game.module.MapView
         /// <returns></returns>
         private bool isSamePath(List<PCustomDataType.PPath> lastPath, List<PCustomDataType.PPath> list)
         {
-            bool flag = true;
+            bool isSame = true;
             if (lastPath.Count == list.Count)
             {
                 for (int i = 0; i < list.Count; i++)
                 {
                     if (lastPath[i].x != list[i].x || lastPath[i].y != list[i].y)
                     {
-                        flag = false;
+                        isSame = false;
                         break;
                     }
                 }
@@ -417,16 +417,16 @@ namespace Assets.Scripts.com.game.module.MapView
                     if (list[i].x != lastPath[lastPath.Count - (list.Count - 1 - i) - 1].x ||
                         list[i].y != lastPath[lastPath.Count - (list.Count - 1 - i) - 1].y)
                     {
-                        flag = false;
+                        isSame = false;
                         break;
                     }
                 }
             }
             else
             {
-                flag = false;
+                isSame = false;
             }
-            return flag;
+            return isSame;
         }
 
         private List<Vector2> GetPath(List<PCustomDataType.PPath> list)
