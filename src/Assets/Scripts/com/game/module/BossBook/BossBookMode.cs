@@ -100,7 +100,7 @@ namespace Assets.Scripts.com.game.module.BossBook
         /// </summary>
         public string GetHaveProSum()
         {
-            string str = string.Empty;
+            string attrText = string.Empty;
             Dictionary<uint, uint> dic = new Dictionary<uint, uint>();
             foreach(PKeyValue kv in ListBossBooks ?? new List<PKeyValue>())
             {
@@ -125,10 +125,10 @@ namespace Assets.Scripts.com.game.module.BossBook
             }
             foreach(KeyValuePair<uint,uint> kv in dic)
             {
-                str += VoUtils.RoleAttrFormat((PropertyConst)kv.Key, kv.Value, false, true, false, "：") + "\n";
+                attrText += VoUtils.RoleAttrFormat((PropertyConst)kv.Key, kv.Value, false, true, false, "：") + "\n";
             }
  
-            return str;
+            return attrText;
         }
 
         /// <summary>
@@ -138,7 +138,7 @@ namespace Assets.Scripts.com.game.module.BossBook
         /// </summary>
         public string GetAttrProStr(uint[][][] att,uint lvl)
         {
-            string str = string.Empty;
+            string attrText = string.Empty;
             // The second condition is left false on purpose when lvl+1 passes the top level, so
             // the "next" text shown for a top-level card is empty.
             if(att[0][0].Length > lvl && lvl > 0)
@@ -147,11 +147,11 @@ namespace Assets.Scripts.com.game.module.BossBook
                 {
                     for(int j=0;j<att[i].Length;j++)
                     {
-                        str += VoUtils.RoleAttrFormat((PropertyConst)att[i][j][0], att[i][j][lvl], false, true, false, "：+") + "\n";
+                        attrText += VoUtils.RoleAttrFormat((PropertyConst)att[i][j][0], att[i][j][lvl], false, true, false, "：+") + "\n";
                     }
                 }
             }
-            return str;
+            return attrText;
         }
         public string GetStringByColor(uint color)
         {
