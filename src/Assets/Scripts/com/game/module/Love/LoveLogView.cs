@@ -99,18 +99,18 @@ namespace Assets.Scripts.com.game.module.Love
             DateTime time = TimeUtil.GetTime(data.time);
             string dateStr = string.Format("{0:yyyy-MM-dd}", time);
             SysLoveFirstVo first = BaseDataMgr.instance.GetDataById<SysLoveFirstVo>(data.id); 
-            string str = first.desc;
+            string logText = first.desc;
             // If param2 is set, both params are formatted in. Otherwise param1 alone is used if
             // present, and the plain text if neither is set.
             if (!StringUtils.isEmpty(data.param2))
             {
-                str = string.Format(first.desc, data.param1, data.param2);
+                logText = string.Format(first.desc, data.param1, data.param2);
             }
             else if(!StringUtils.isEmpty(data.param1))
             {
-                str = string.Format(first.desc, data.param1);
+                logText = string.Format(first.desc, data.param1);
             }
-            return ColorConst.Color2Text(dateStr) +"      "+ str;
+            return ColorConst.Color2Text(dateStr) +"      "+ logText;
         }
 
         private void UpdateLogInfo()
