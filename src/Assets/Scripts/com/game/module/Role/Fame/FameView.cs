@@ -209,7 +209,7 @@ namespace Assets.Scripts.com.game.module.Role.Fame
             Icon.atlas = Singleton<AtlasManager>.Instance.GetAtlas("TitleIcon");
             Icon.spriteName = vo.res_id.ToString();
             Icon.MakePixelPerfect();
-            string str = string.Empty;
+            string attrText = string.Empty;
             string key = string.Empty;
             string s = string.Empty;
             // Each att entry is a [property id, value] pair, shown as "name: value" followed by a
@@ -218,9 +218,9 @@ namespace Assets.Scripts.com.game.module.Role.Fame
             {
                 key = PlayerConst.getPropertyNameById((PropertyConst) (int) vo.att[index][0], false);
                 s = vo.att[index][1].ToString();
-                str = str + ColorConst.Color2Text(key + ": ") + ColorConst.Color1Text(s) + "\n\n";
+                attrText = attrText + ColorConst.Color2Text(key + ": ") + ColorConst.Color1Text(s) + "\n\n";
             }
-            NGUITools.FindInChild<UILabel>(item, "desc").text = str;
+            NGUITools.FindInChild<UILabel>(item, "desc").text = attrText;
         }
 
         public override void RegisterUpdateHandler()
