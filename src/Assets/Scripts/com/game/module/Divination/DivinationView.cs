@@ -372,7 +372,7 @@ namespace Assets.Scripts.com.game.module.Divination
 
         private void setDivinationLog()
         {
-            string text = string.Empty;
+            string logText = string.Empty;
             string addText = string.Empty;
 
             // This is the list held by DivinationMode itself, so the trim and the reverse below
@@ -398,10 +398,10 @@ namespace Assets.Scripts.com.game.module.Divination
                     addText = "\n";
                 }
 
-                text += addText + ColorConst.Color1Text(list_log[i].roleName) + ColorConst.Color2Text(LanguageManager.GetWord("DivinationView_1000")) + goodColor + goodName + " X" + list_log[i].num + "[-]";
+                logText += addText + ColorConst.Color1Text(list_log[i].roleName) + ColorConst.Color2Text(LanguageManager.GetWord("DivinationView_1000")) + goodColor + goodName + " X" + list_log[i].num + "[-]";
             }
 
-            lbl_log.text = text;
+            lbl_log.text = logText;
         }
 
         /// <summary>
