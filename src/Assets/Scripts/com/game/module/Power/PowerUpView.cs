@@ -381,7 +381,7 @@ namespace Assets.Scripts.com.game.module.Power
             UpdateTopExpInfo();
 
             int i = 0;
-            string str = string.Empty;
+            string suitText = string.Empty;
             SysPowerSuit suit = BaseDataMgr.instance.GetDataById<SysPowerSuit>((uint)sysPower.suit);
             txtSuitName.text = String.Format(LanguageManager.GetWord("PowerTipsView_500"), suit.name);
             List<int> temp = new List<int>(StringUtils.GetStringToInt(suit.group));
@@ -429,35 +429,35 @@ namespace Assets.Scripts.com.game.module.Power
 
             for (i = 0; i < group.Count; i++)
             {
-                str = string.Empty;
-                str += string.Format(LanguageManager.GetWord("PowerUpView_100"), group[i].key);
+                suitText = string.Empty;
+                suitText += string.Format(LanguageManager.GetWord("PowerUpView_100"), group[i].key);
 
                 for (int kvI = 0; kvI < group[i].kvList.Count; kvI++)
                 {
                     string value = (int.Parse(group[i].kvList[kvI].Value) / 100.0f).ToString("0.##") + "%";
                     // For quality 34, values are in hundredths of a percent, so 1250 is shown as
                     // 12.5%. Other qualities show the raw value.
-                    str += VoUtils.GetRoleAttr(int.Parse(group[i].kvList[kvI].Key)) + " +" + (sysPower.quality == 34 ? value : group[i].kvList[kvI].Value);//特殊处理
+                    suitText += VoUtils.GetRoleAttr(int.Parse(group[i].kvList[kvI].Key)) + " +" + (sysPower.quality == 34 ? value : group[i].kvList[kvI].Value);//特殊处理
                     if (kvI < group[i].kvList.Count - 1)
                     {
-                        str += "，";
+                        suitText += "，";
                     }
                 }
                 if (i < group.Count - 1)
                 {
-                    str += "\n";
+                    suitText += "\n";
                 }
 
                 // 暂时还是拿绿色的组装一下吧...服务器的接口是这样
                 if (isEmbed && int.Parse(group[i].key) <= achieveCount)
                 {
-                    str = "[279800]" + str + "[-]";
+                    suitText = "[279800]" + suitText + "[-]";
                 }
                 else
                 {
-                    str = "[7c7c7c]" + str + "[-]";
+                    suitText = "[7c7c7c]" + suitText + "[-]";
                 }
-                txtSuitDesc.text += str;
+                txtSuitDesc.text += suitText;
             }
         }
 
