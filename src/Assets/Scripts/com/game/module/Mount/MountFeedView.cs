@@ -437,12 +437,12 @@ namespace Assets.Scripts.com.game.module.Mount
                 // updateGoodsList.
                 while (icList.Count < count)
                 {
-                    GameObject obj = NGUITools.AddChild(grid.gameObject, item);
+                    GameObject cell = NGUITools.AddChild(grid.gameObject, item);
                     // The zero-padded name is the cell's index. The handlers read it back with
                     // int.Parse to find the list entry.
-                    obj.name = string.Format("{0:D4}", icList.Count);
-                    obj.transform.localScale = new Vector3(0.82f, 0.82f, 1f);
-                    ItemContainer ic = obj.GetComponent<ItemContainer>();
+                    cell.name = string.Format("{0:D4}", icList.Count);
+                    cell.transform.localScale = new Vector3(0.82f, 0.82f, 1f);
+                    ItemContainer ic = cell.GetComponent<ItemContainer>();
                     ic.setTipsActive(false);
                     icList.Add(ic);
                 }
