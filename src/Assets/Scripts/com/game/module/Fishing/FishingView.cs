@@ -324,9 +324,9 @@ namespace Assets.Scripts.com.game.module.Fishing
         {
             if (buyView == null)
             {
-                GameObject obj = NGUITools.FindChild(this.gameObject, "buyMall");
+                GameObject buyMallObject = NGUITools.FindChild(this.gameObject, "buyMall");
                
-                buyView = new FishingBuyView(obj);
+                buyView = new FishingBuyView(buyMallObject);
             }
            
             SysPriceVo price = Singleton<FishingMode>.Instance.getBaitPrice();
