@@ -153,10 +153,10 @@ namespace Assets.Scripts.com.game.module.main
             foreach (PKeyValue reward in _showData.goodsList)
             {
                 // Each reward becomes an active clone of the hidden template under the grid.
-                GameObject obj = NGUITools.AddChild(grid.gameObject, rewardTemp);
-                obj.SetActive(true);
+                GameObject rewardObject = NGUITools.AddChild(grid.gameObject, rewardTemp);
+                rewardObject.SetActive(true);
 
-                ItemContainer container = NGUITools.AddMissingComponent<ItemContainer>(obj).initContainer();
+                ItemContainer container = NGUITools.AddMissingComponent<ItemContainer>(rewardObject).initContainer();
                 container.setGoods(reward.key, 0);
                 container.setItemCount(reward.val, true);
                 container.updateGoodsSprite();
