@@ -43,8 +43,7 @@ namespace Assets.Scripts.com.game.module.Fishing
         //获得购买的价格和刷新的价格
         public SysPriceVo getBaitPrice()
         {
-            SysPriceVo priceVo = BaseDataMgr.instance.GetSysPriceVos(BAIT_PRICE);
-            return priceVo;
+            return BaseDataMgr.instance.GetSysPriceVos(BAIT_PRICE);
         }
 
         /// <summary>

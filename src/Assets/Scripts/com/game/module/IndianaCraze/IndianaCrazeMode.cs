@@ -66,8 +66,7 @@ namespace Assets.Scripts.com.game.module.IndianaCraze
 
     public SysGoldRushRewardVo GetGoldRushRewardVo(uint id)
     {
-      SysGoldRushRewardVo dataById = BaseDataMgr.instance.GetDataById<SysGoldRushRewardVo>(id);
-      return dataById;
+      return BaseDataMgr.instance.GetDataById<SysGoldRushRewardVo>(id);
     }
 
     public void SetOpenType(List<byte> type)

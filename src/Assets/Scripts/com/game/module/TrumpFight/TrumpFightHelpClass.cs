@@ -201,8 +201,7 @@ namespace Assets.Scripts.com.game.module.TrumpFight
             {
                 if (pet.GetMeVoByType<PlayerVo>().Id == roleId)
                 {
-                    List<TrumpVo> trumps = pet.GetMeVoByType<PlayerVo>().lingBaoList; 
-                    return trumps;
+                    return pet.GetMeVoByType<PlayerVo>().lingBaoList;
                 }
 
             }

@@ -135,8 +135,7 @@ namespace Assets.Scripts.com.game.module.Weapon
             {
                 titleId = 3;
             }
-            SysWeaponEat SWETm = BaseDataMgr.instance.GetDataById<SysWeaponEat>(titleId);
-            return SWETm;
+            return BaseDataMgr.instance.GetDataById<SysWeaponEat>(titleId);
         }
 
         /// <summary>

@@ -59,8 +59,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
         /// </summary>
         public uint getMarkStoneExp()
         {
-            uint exp = uint.Parse(BaseDataMgr.instance.GetDataById<SysItemVo>(100064).value);
-            return exp;
+            return uint.Parse(BaseDataMgr.instance.GetDataById<SysItemVo>(100064).value);
         }
 
         /// <summary>

@@ -163,8 +163,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
             var min = uint.Parse(StringUtils.GetValueListFromString(BaseDataMgr.instance.GetDataById<SysRefineryVo>(lvl).section, ',')[0]);
             var max = uint.Parse(StringUtils.GetValueListFromString(BaseDataMgr.instance.GetDataById<SysRefineryVo>(lvl).section, ',')[1]);
             //计算  value*比例
-            var range = new uint[] { min * Convert.ToUInt32(getPlishAttrArray(pos)[1]), max * Convert.ToUInt32(getPlishAttrArray(pos)[1]) };
-            return range;
+            return new uint[] { min * Convert.ToUInt32(getPlishAttrArray(pos)[1]), max * Convert.ToUInt32(getPlishAttrArray(pos)[1]) };
         }
 
         /// <summary> 获取淬炼区 某个装备某部位 的属性比值. </summary>
