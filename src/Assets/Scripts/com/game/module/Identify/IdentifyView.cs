@@ -500,8 +500,8 @@ namespace Assets.Scripts.com.game.module.Identify {
                     }
                 }
             }
-            SysEquipVo dataById = BaseDataMgr.instance.GetDataById<SysEquipVo>(goods.goodsId);
-            if (dataById.type == 1) {
+            SysEquipVo equipVo = BaseDataMgr.instance.GetDataById<SysEquipVo>(goods.goodsId);
+            if (equipVo.type == 1) {
                 return true;
             }
             return false;
