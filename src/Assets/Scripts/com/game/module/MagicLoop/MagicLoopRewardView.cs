@@ -73,28 +73,28 @@ namespace Assets.Scripts.com.game.module.MagicLoop
 			// both are keyed by the same selected ring id.
 			Dictionary<PropertyConst, int> prop = Singleton<MagicLoopMode>.Instance.GetLoopTotalProperty(selectLoopId);
 			
-			SysMagicLoopListVo dataById = BaseDataMgr.instance.GetDataById<SysMagicLoopListVo>((uint)selectLoopId);
+			SysMagicLoopListVo loopVo = BaseDataMgr.instance.GetDataById<SysMagicLoopListVo>((uint)selectLoopId);
 			int maxLevelPointNum = Singleton<MagicLoopMode>.Instance.GetMaxLevelPointNum(selectLoopId);
 			
-			  for (int i = 0; i < dataById.attr.Length; i++)
+			  for (int i = 0; i < loopVo.attr.Length; i++)
             {
 				 // Each attr row is read as [threshold, attribute id, percent flag, value]; index
 				 // 0 is compared against the maxed point count below.
-				 string attrName = VoUtils.GetRoleAttr((int)dataById.attr[i][1]);
+				 string attrName = VoUtils.GetRoleAttr((int)loopVo.attr[i][1]);
 				
-				string attrValue = dataById.attr[i][3]  + string.Empty;
+				string attrValue = loopVo.attr[i][3]  + string.Empty;
 				// A flag of 1 or an attribute that is inherently a percentage switches the value
 				// to percent text; otherwise the raw number is shown.
-				if (dataById.attr[i][2] == 1 || VoUtils.isPercentAttr((PropertyConst)dataById.attr[i][1]))
+				if (loopVo.attr[i][2] == 1 || VoUtils.isPercentAttr((PropertyConst)loopVo.attr[i][1]))
 				{
-					attrValue = VoUtils.GetAttrPercent(dataById.attr[i][3]);
+					attrValue = VoUtils.GetAttrPercent(loopVo.attr[i][3]);
 				}
 				
-                string propTxt = string.Format(LanguageManager.GetWord("MagicLoopRewardView_100"), dataById.attr[i][0],attrName, attrValue);
+                string propTxt = string.Format(LanguageManager.GetWord("MagicLoopRewardView_100"), loopVo.attr[i][0],attrName, attrValue);
                 
 				// A tier is drawn in the reached colour once the number of maxed points is at
 				// least its threshold, e.g. threshold 5 with 6 maxed points.
-				var state = dataById.attr[i][0] <= maxLevelPointNum ? "[279800]" : "[4e321e]";
+				var state = loopVo.attr[i][0] <= maxLevelPointNum ? "[279800]" : "[4e321e]";
 					strAttr += ColorUtils.GetColorText(state,propTxt) + "\n";
             }
 			 
