@@ -130,7 +130,7 @@ namespace Assets.Scripts.com.game.module.Auction
         {
             if (sender == Singleton<AuctionMode>.Instance)
             {
-                if (code == 2)
+                if (code == AuctionMode.UPDATE_SELL_INFO)
                 {
                     update(param as SellVo);
                 }

@@ -134,15 +134,15 @@ namespace Assets.Scripts.com.game.module.Auction
         {
             if (sender == Singleton<AuctionMode>.Instance)
             {
-                if (code == 6)
+                if (code == AuctionMode.UPDATE_SELL_ID)
                 {
                     isGetSellId = true;
                 }
-                else if (code == 5)
+                else if (code == AuctionMode.UPDATE_SCREENING_INFO)
                 {
                     isGetScreening = true;
                 }
-                else if (code == 3)
+                else if (code == AuctionMode.UPDATE_ATTENTION_INFO)
                 {
                     isGetAttention = true;
                     // With no followed items, the default listing for typeIndex is requested and
@@ -157,11 +157,11 @@ namespace Assets.Scripts.com.game.module.Auction
                         isGetAuctionInfo = true;
                     }
                 }
-                else if (code == 0)
+                else if (code == AuctionMode.UPDATE_AUCTION_INFO)
                 {
                     isGetAuctionInfo = true;
                 }
-                else if (code == 12)
+                else if (code == AuctionMode.UPDATE_BUY_LIMIT)
                 {
                     isGetBuyLimit = true;
                 }
@@ -190,7 +190,7 @@ namespace Assets.Scripts.com.game.module.Auction
         {
             if (sender == Singleton<AuctionMode>.Instance)
             {
-                if (code == 10)
+                if (code == AuctionMode.UPDATE_SEARCH)
                 {
                     var searchVO = param as SearchVo;
                     Singleton<SubBuyView>.Instance.updateSearch(searchVO);

@@ -366,7 +366,7 @@ namespace Assets.Scripts.com.game.module.Auction
         {
             if (sender == Singleton<AuctionMode>.Instance)
             {
-                if (code == 7)
+                if (code == AuctionMode.UPDATE_ATTENTION)
                 {
                     if (isAttentionGoods)
                         Singleton<AuctionControl>.Instance.GetAttentionInfo();
@@ -388,29 +388,29 @@ namespace Assets.Scripts.com.game.module.Auction
                 // Code 3 brings the followed list, which always shows as one page, 1/1. During the
                 // first open, HandleAfterOpenView draws it itself, so it is skipped here until
                 // isFirst is cleared.
-                if (code == 5)
+                if (code == AuctionMode.UPDATE_SCREENING_INFO)
                 {
                     return;
                 }
-                else if (code == 3)
+                else if (code == AuctionMode.UPDATE_ATTENTION_INFO)
                 {
                     setPage(1, 1);
                     if (!isFirst)
                         updateInfo(Singleton<AuctionMode>.Instance.listAttention);
                 }
-                else if (code == 0)
+                else if (code == AuctionMode.UPDATE_AUCTION_INFO)
                 {
                     setPage(Singleton<AuctionMode>.Instance.pageCur, Singleton<AuctionMode>.Instance.pageSum);
                     updateInfo(Singleton<AuctionMode>.Instance.listAuction);
                 }
-                else if (code == 8)
+                else if (code == AuctionMode.UPDATE_BUY_SUCCESS)
                 {
                     if (isAttentionGoods)
                         Singleton<AuctionControl>.Instance.GetAttentionInfo();
                     else
                         getAuctionInfo();
                 }
-                else if (code == 12)
+                else if (code == AuctionMode.UPDATE_BUY_LIMIT)
                 {
                     updateBuyLimit();
                 }

@@ -127,21 +127,21 @@ namespace Assets.Scripts.com.game.module.Auction
         {
             if (sender == Singleton<AuctionMode>.Instance)
             {
-                if (code == 1)
+                if (code == AuctionMode.UPDATE_MY_STALL)
                 {
                     updateMyStall();
                 }
                 //摆摊成功
-                else if (code == 6)
+                else if (code == AuctionMode.UPDATE_SELL_ID)
                 {
                     updateMyGoods();
                 }
-                else if (code == 9)
+                else if (code == AuctionMode.UPDATE_SELL_SUCCESS)
                 {
                     Singleton<AuctionControl>.Instance.GetStallInfo();
                     updateMyGoods();
                 }
-                else if (code == 11)
+                else if (code == AuctionMode.UPDATE_OFF_STALL)
                 {
                     Singleton<AuctionControl>.Instance.GetStallInfo();
                     updateMyGoods();
