@@ -169,7 +169,7 @@ namespace Assets.Scripts.com.game.module.Mount
         {
             // Code 13 refreshes the goods and mount info, then drops the selection, because the
             // owned counts may have changed.
-            if (code == 13)
+            if (code == MountMode.UPDATE_MOUNTFEED)
             {
                 updateListCanFeeds();
                 updateMountInfo();

@@ -131,18 +131,18 @@ namespace Assets.Scripts.com.game.module.Mount
         {
             // Code 11 brings a fresh roll into listTrain, 12 confirms a save into listTrainSave,
             // and 14 clears the pending deltas.
-            if (code == 11)
+            if (code == MountMode.UPDATE_TRAIN)
             {
                 updateProperty();
                 showItemIcon();
                 
                 
             }
-            else if (code == 12)
+            else if (code == MountMode.UPDATE_TRAINSAVE)
             {
                 savePropertryOK();
             }
-            else if (code == 14)
+            else if (code == MountMode.UPDATE_TRAIN_ONEKEY)
             {
                 clearAdds();
             }
