@@ -424,7 +424,7 @@ namespace Assets.Scripts.com.game.module.VIP
             // Both models share this handler, so the sender tells which one raised the code.
             if (sender == Singleton<VIPModel>.Instance)
             {
-                if (code == 1)
+                if (code == VIPModel.UPDATE_VIP_INFO)
                 {
                     updateVipInfo();
                 }
