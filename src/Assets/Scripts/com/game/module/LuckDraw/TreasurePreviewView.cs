@@ -81,12 +81,12 @@ namespace Assets.Scripts.com.game.module.LuckDraw
         private void setInfo(GameObject go, SysTreasurePreview vo)
         {
             go.SetActive(true);
-            ItemContainer component = go.FindInChild<ItemContainer>("icon");
+            ItemContainer icon = go.FindInChild<ItemContainer>("icon");
             uint id = vo.id;
-            component.setGoods(id, 0, true);
+            icon.setGoods(id, 0, true);
             // Previews always show a count of 1.
-            component.setItemCount(1L, true, false);
-            component.updateGoodsSprite();
+            icon.setItemCount(1L, true, false);
+            icon.updateGoodsSprite();
             string name;
             string nameColor;
             GoodsConst.GetNameColor(id, out name, out nameColor);
