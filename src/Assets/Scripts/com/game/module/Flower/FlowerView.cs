@@ -227,13 +227,13 @@ namespace Assets.Scripts.com.game.module.Flower
                 historyGos[i].SetActive(true);
                 UILabel name = NGUITools.FindInChild<UILabel>(historyGos[i], "name");
                 UILabel targetName = NGUITools.FindInChild<UILabel>(historyGos[i], "target");
-                UILabel str = NGUITools.FindInChild<UILabel>(historyGos[i], "desc");
+                UILabel desc = NGUITools.FindInChild<UILabel>(historyGos[i], "desc");
                 UILabel time = NGUITools.FindInChild<UILabel>(historyGos[i], "time");
                 UILabel num = NGUITools.FindInChild<UILabel>(historyGos[i], "num");
                 UISprite headSp = NGUITools.FindInChild<UISprite>(historyGos[i], "headicon");
                 name.text = string.Format("[FED600]{0}[-]", list[i].sender.name);
                 targetName.text = string.Format("[FED600]{0}[-]", list[i].receiver.name);
-                str.text = LanguageManager.GetWord("FlowerView_300");
+                desc.text = LanguageManager.GetWord("FlowerView_300");
                 // The type byte sent by the server must be one of the three keys in FlowerDic.
                 SysItemVo vo = FlowerMode.Instance.getSysFlowerByType((FlowerType)list[i].type);
                 num.text = ColorUtils.GetEquipColor(vo.color, vo.name + (list[i].num > 1 ? " X" + list[i].num.ToString() : string.Empty));
