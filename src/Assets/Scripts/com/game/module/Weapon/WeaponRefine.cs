@@ -186,8 +186,8 @@ namespace Assets.Scripts.com.game.module.Weapon
             var sumAdd = Singleton<WeaponModel>.Instance.getLianhunAttr(weapon, vo.soul_att);
             if (sumAdd[2] > 0)
             {
-                var str = VoUtils.convertAttr(sumAdd, "+");
-                total.text = string.Format("[279800]{0}[-]", str + LanguageManager.GetWord("WeaponRefine_600"));
+                var totalAttr = VoUtils.convertAttr(sumAdd, "+");
+                total.text = string.Format("[279800]{0}[-]", totalAttr + LanguageManager.GetWord("WeaponRefine_600"));
             }
             else
             {
@@ -199,8 +199,8 @@ namespace Assets.Scripts.com.game.module.Weapon
             // the controls are hidden by setDisplayState(true).
             if (i < vo.soul_att.Length)
             {
-                var str = VoUtils.convertAttr(vo.soul_att[i], "+");
-                prop.text = string.Format("[ff0000]{0}[-]", str + LanguageManager.GetWord("WeaponRefine_700"));
+                var nextAttr = VoUtils.convertAttr(vo.soul_att[i], "+");
+                prop.text = string.Format("[ff0000]{0}[-]", nextAttr + LanguageManager.GetWord("WeaponRefine_700"));
                 setDisplayState(false);
                 // Reapplied after setDisplayState has shown the button, so it stays hidden while
                 // auto mode is on.
