@@ -156,7 +156,7 @@ namespace Assets.Scripts.com.game.module.Weapon
                 }
                 else
                 {
-                    string str = VoUtils.RoleAttrFormat((PropertyConst)((int)vo.att[0]), (ulong)WeaponModel.Instance.getDuanZaoProp(pWeapon), true, true, false, "：");
+                    string duanzaoText = VoUtils.RoleAttrFormat((PropertyConst)((int)vo.att[0]), (ulong)WeaponModel.Instance.getDuanZaoProp(pWeapon), true, true, false, "：");
                     // Adds together the per-grade bonuses str_add[0 .. grade-1], merged by
                     // attribute id, so the same attribute from several grades shows as one line.
                     // New arrays are stored so vo's own rows are not changed by the += .
@@ -174,9 +174,9 @@ namespace Assets.Scripts.com.game.module.Weapon
                     }
                     foreach (KeyValuePair<uint, uint[]> pair in dictionary)
                     {
-                        str = str + "\n" + VoUtils.convertAttr(pair.Value, "：", null, null);
+                        duanzaoText = duanzaoText + "\n" + VoUtils.convertAttr(pair.Value, "：", null, null);
                     }
-                    this.duanzaoAttr.text = str;
+                    this.duanzaoAttr.text = duanzaoText;
                 }
                 if (pWeapon.refineLvl == 0)
                 {
