@@ -386,8 +386,7 @@ namespace Assets.Scripts.com.game.module.BossBook
 
         void onbtnSeeClick(GameObject go)
         {
-            string str = Singleton<BossBookMode>.Instance.GetHaveProSum();
-            proTips.text = str;
+            proTips.text = Singleton<BossBookMode>.Instance.GetHaveProSum();
             NGUITools.SetActive(proTips, true);
         }
 
