@@ -594,10 +594,10 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
             int[] attrValue = StringUtils.GetStringToInt(pvo.value);
             if (VoUtils.isPercentAttr((PropertyConst)pvo.attr))
             {
-                UILabel lab1 = NGUITools.FindInChild<UILabel>(alertGo, "full/attr");
-                string str = "Lv." + pMarks.lvl + "\n" + VoUtils.GetRoleAttr(pvo.attr) + "：" + VoUtils.GetAttrPercent((uint)(attrValue[0] + attrValue[1] * (pMarks.lvl - 1)));
-                lab_attr1.text = str;
-                lab1.text = str;
+                UILabel fullAttrLabel = NGUITools.FindInChild<UILabel>(alertGo, "full/attr");
+                string curAttrText = "Lv." + pMarks.lvl + "\n" + VoUtils.GetRoleAttr(pvo.attr) + "：" + VoUtils.GetAttrPercent((uint)(attrValue[0] + attrValue[1] * (pMarks.lvl - 1)));
+                lab_attr1.text = curAttrText;
+                fullAttrLabel.text = curAttrText;
                 // Shows the next level's value, base + gain × L. At the cap this part is hidden by
                 // attrObj.
                 lab_attr2.text = "Lv." + (pMarks.lvl + 1) + "\n" + VoUtils.GetRoleAttr(pvo.attr) + "：" + VoUtils.GetAttrPercent((uint)(attrValue[0] + attrValue[1] * (pMarks.lvl)))
@@ -605,10 +605,10 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
             }
             else
             {
-                UILabel lab1 = NGUITools.FindInChild<UILabel>(alertGo, "full/attr");
-                string str = "Lv." + pMarks.lvl + "\n" + VoUtils.GetRoleAttr(pvo.attr) + "：" + (attrValue[0] + attrValue[1] * (pMarks.lvl - 1));
-                lab_attr1.text = str;
-                lab1.text = str;
+                UILabel fullAttrLabel = NGUITools.FindInChild<UILabel>(alertGo, "full/attr");
+                string curAttrText = "Lv." + pMarks.lvl + "\n" + VoUtils.GetRoleAttr(pvo.attr) + "：" + (attrValue[0] + attrValue[1] * (pMarks.lvl - 1));
+                lab_attr1.text = curAttrText;
+                fullAttrLabel.text = curAttrText;
                 lab_attr2.text = "Lv." + (pMarks.lvl + 1) + "\n" + VoUtils.GetRoleAttr(pvo.attr) + "：" + (attrValue[0] + attrValue[1] * (pMarks.lvl))
                 + string.Format("[279800]{0}[-]", "(+" + attrValue[1] + ")");
             }
