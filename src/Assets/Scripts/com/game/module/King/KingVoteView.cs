@@ -110,10 +110,10 @@ namespace Assets.Scripts.com.game.module.King
                         }
                         else
                         {
-                            string str = string.Format(LanguageManager.GetWord("KingVoteView_200"), price);
+                            string confirmText = string.Format(LanguageManager.GetWord("KingVoteView_200"), price);
                             // The candidate is captured when the button is pressed, so confirming
                             // later votes for that same candidate.
-                            ConfirmMgr.Instance.ShowOkCancelAlert(str, "OK_CANCEL", delegate() {
+                            ConfirmMgr.Instance.ShowOkCancelAlert(confirmText, "OK_CANCEL", delegate() {
                                 Singleton<KingMode>.Instance.requestVote(role.id);
                                 Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.OpenView();
                             });
