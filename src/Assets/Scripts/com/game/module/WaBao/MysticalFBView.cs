@@ -154,8 +154,8 @@ namespace Assets.Scripts.com.game.module.WaBao
         /// </summary> 
         private void updateEnterNum(uint curEnterNum)
         {
-            string str = string.Format(LanguageManager.GetWord("MysticalFBView_300"), curEnterNum, pepole_max);
-            currentLbl.text = string.Format("[8f602f]{0}[-]", str);
+            string enterNumText = string.Format(LanguageManager.GetWord("MysticalFBView_300"), curEnterNum, pepole_max);
+            currentLbl.text = string.Format("[8f602f]{0}[-]", enterNumText);
         }
 
         /// <summary>
