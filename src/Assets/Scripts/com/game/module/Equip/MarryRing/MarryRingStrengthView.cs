@@ -280,8 +280,8 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
 
         private void onReset()
         {
-            string str = inputDel.value.ToUpperInvariant();
-            if (str == "OK")
+            string input = inputDel.value.ToUpperInvariant();
+            if (input == "OK")
             {
                 Singleton<MarryRingControl>.Instance.Reset();
             }
