@@ -279,8 +279,8 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
             var atk = GoodsConst.GetPolishAttrSum(curSelectEquipPos);
             txtAtk.text = atkStr.Color2Text() + atk.ToString().Color1Text();
 
-            var str = LanguageManager.GetWord("PolishView_1800");
-            txtLvl.text = (str).Color2Text() + curSelectEquipPos.polishLvl.ToString().Color1Text();
+            var lvlTitle = LanguageManager.GetWord("PolishView_1800");
+            txtLvl.text = (lvlTitle).Color2Text() + curSelectEquipPos.polishLvl.ToString().Color1Text();
             showEquipAttr(Pos, curSelectEquipPos);
 
             // At the maximum level with every attribute at its cap there is nothing left to buy,
