@@ -237,20 +237,20 @@ namespace Assets.Scripts.com.game.module.Love
             ZoneShowMsg_76_11 msg = new ZoneShowMsg_76_11();
             msg.read(data.GetMemoryStream());
 
-            string str = string.Format(LanguageManager.GetWord("LoveControl_100") + ColorUtils.GetColorText("[279800]", LanguageManager.GetWord("LoveControl_2300")) + LanguageManager.GetWord("LoveControl_2400"), "love_view", msg.roleId);
+            string chatLine = string.Format(LanguageManager.GetWord("LoveControl_100") + ColorUtils.GetColorText("[279800]", LanguageManager.GetWord("LoveControl_2300")) + LanguageManager.GetWord("LoveControl_2400"), "love_view", msg.roleId);
             // Show type 2 replaces the text with a different template where {2} is the colored
             // label. The self-notice only shows for other show types and only when the sender is
             // the local player.
             if (msg.showType == 2)
             {
-                str = string.Format(LanguageManager.GetWord("LoveControl_2500"), "love_view", msg.roleId, ColorUtils.GetColorText("[279800]", LanguageManager.GetWord("LoveControl_2600")));
+                chatLine = string.Format(LanguageManager.GetWord("LoveControl_2500"), "love_view", msg.roleId, ColorUtils.GetColorText("[279800]", LanguageManager.GetWord("LoveControl_2600")));
             }
             else if (MeVo.instance.Id == msg.roleId)
             {
                 MessageManager.Show(LanguageManager.GetWord("LoveControl_200"), MessageManager.ShowType.NORMAL);
             }
             // The chat line is added in every case, including the player's own shares.
-            Singleton<ChatMode>.Instance.AddMsg(msg.roleId, msg.name, msg.sex, msg.job, msg.lvl, msg.vip, str, msg.chatType);
+            Singleton<ChatMode>.Instance.AddMsg(msg.roleId, msg.name, msg.sex, msg.job, msg.lvl, msg.vip, chatLine, msg.chatType);
         }
 
         private void Fun_66_3(INetData data)
