@@ -169,14 +169,14 @@ namespace Assets.Scripts.com.game.module.Identify {
             if (this.curEquip != null) {
                 // The gold cost depends on the mode as well as the item, so the label must be
                 // refreshed whenever the mode or the item changes.
-                uint num = Singleton<IdentifyMode>.Instance.GetGoldCost(this.curEquip, this.identifyViewType);
-                if (num <= MeVo.instance.gold) {
+                uint goldCost = Singleton<IdentifyMode>.Instance.GetGoldCost(this.curEquip, this.identifyViewType);
+                if (goldCost <= MeVo.instance.gold) {
                     this.gold.color = ColorConst.WHITE_COLOR;
                 }
                 else {
                     this.gold.color = ColorConst.RED_COLOR;
                 }
-                this.gold.text = num.ToString();
+                this.gold.text = goldCost.ToString();
             }
             else {
                 this.gold.text = "0";
@@ -186,12 +186,12 @@ namespace Assets.Scripts.com.game.module.Identify {
 
         private void updateItemCount() {
             if (this.curEquip != null) {
-                uint num = Singleton<IdentifyMode>.Instance.GetItemCost(this.curEquip);
+                uint itemCost = Singleton<IdentifyMode>.Instance.GetItemCost(this.curEquip);
                 int goodsCountInBag = Singleton<GoodsMode>.Instance.getGoodsCountInBag(this.costGoodsId);
                 // Shown as "owned/needed", e.g. "3/5" when the bag holds 3 and 5 are needed. It
                 // turns red only when owned < needed.
-                this.itemCount.text = goodsCountInBag + "/" + num;
-                if (goodsCountInBag >= num) {
+                this.itemCount.text = goodsCountInBag + "/" + itemCost;
+                if (goodsCountInBag >= itemCost) {
                     this.itemCount.color = ColorConst.WHITE_COLOR;
                 }
                 else {
@@ -215,17 +215,17 @@ namespace Assets.Scripts.com.game.module.Identify {
                     Singleton<MultiIdentifyView>.Instance.OpenView(this.curEquip.id, this.identifyViewType == IdentifyViewType.holy);
                 }
                 else {
-                    bool flag2 = Singleton<IdentifyMode>.Instance.isEnoughCost(this.curEquip.id, this.identifyViewType == IdentifyViewType.holy);
-                    if (flag2) {
-                        bool flag = this.identifyViewType == IdentifyViewType.holy;
+                    bool enoughCost = Singleton<IdentifyMode>.Instance.isEnoughCost(this.curEquip.id, this.identifyViewType == IdentifyViewType.holy);
+                    if (enoughCost) {
+                        bool isHoly = this.identifyViewType == IdentifyViewType.holy;
                         // The selection dialog is skipped only when the "no more tip" flag for the
                         // current kind (normal or holy) is set. Both flags are reset on close in
                         // HandleBeforeCloseView.
-                        if ((Singleton<IdentifyMode>.Instance.nomoreTip && !flag) || (Singleton<IdentifyMode>.Instance.nomoreTipHoly && flag)) {
-                            Singleton<MultiIdentifyView>.Instance.OpenViewAndIdentify(this.curEquip.id, flag);
+                        if ((Singleton<IdentifyMode>.Instance.nomoreTip && !isHoly) || (Singleton<IdentifyMode>.Instance.nomoreTipHoly && isHoly)) {
+                            Singleton<MultiIdentifyView>.Instance.OpenViewAndIdentify(this.curEquip.id, isHoly);
                         }
                         else {
-                            Singleton<IdentifySelectView>.Instance.OpenView(this.curEquip.id, flag);
+                            Singleton<IdentifySelectView>.Instance.OpenView(this.curEquip.id, isHoly);
                         }
                     }
                 }
@@ -254,19 +254,19 @@ namespace Assets.Scripts.com.game.module.Identify {
                         }
                     }
                     int goodsCountInBag = Singleton<GoodsMode>.Instance.getGoodsCountInBag(this.costGoodsId);
-                    uint num2 = Singleton<IdentifyMode>.Instance.GetItemCost(this.curEquip);
+                    uint itemCost = Singleton<IdentifyMode>.Instance.GetItemCost(this.curEquip);
                     if (this.identifyViewType == IdentifyViewType.first) {
                         // First mode with auto-buy off and not enough material opens the sourcing
                         // guide and sends no request. With auto-buy on, the request goes out even
                         // when material is short, and the auto-buy flag travels with it.
-                        if (!Singleton<IdentifyMode>.Instance.AutoBuyItem && (num2 > goodsCountInBag)) {
+                        if (!Singleton<IdentifyMode>.Instance.AutoBuyItem && (itemCost > goodsCountInBag)) {
                             Singleton<GoodsGuideToGetView>.Instance.OpenTheView(this.costGoodsId);
                         }
                         else {
                             // The purchase confirmation shows only when auto-buy tips are enabled.
                             // The request is then sent from its confirm callback, not straight
                             // away.
-                            if ((Singleton<IdentifyMode>.Instance.AutoBuyItem && (num2 > goodsCountInBag)) && Singleton<IdentifyMode>.Instance.AutoBuyTips) {
+                            if ((Singleton<IdentifyMode>.Instance.AutoBuyItem && (itemCost > goodsCountInBag)) && Singleton<IdentifyMode>.Instance.AutoBuyTips) {
                                 Singleton<MallMode>.Instance.ShowAutoBuyView(this.costGoodsId, "Identify_Item", true, delegate {
                                     this.request();
                                 }, null);
@@ -279,7 +279,7 @@ namespace Assets.Scripts.com.game.module.Identify {
                     else {
                         // Again/holy modes have no auto-buy, so a shortfall always leads to the
                         // sourcing guide.
-                        if (num2 > goodsCountInBag) {
+                        if (itemCost > goodsCountInBag) {
                             Singleton<GoodsGuideToGetView>.Instance.OpenTheView(this.costGoodsId);
                         }
                         else {
@@ -331,12 +331,12 @@ namespace Assets.Scripts.com.game.module.Identify {
         /// expensive piece comes first.
         /// </summary>
         private int posSort(PGoods x, PGoods y) {
-            SysEquipVo equipVo = BaseDataMgr.instance.getEquipVo(x.goodsId);
-            SysEquipVo vo2 = BaseDataMgr.instance.getEquipVo(y.goodsId);
-            if (equipVo.pos.CompareTo(vo2.pos) != 0) {
-                return equipVo.pos.CompareTo(vo2.pos);
+            SysEquipVo equipVoX = BaseDataMgr.instance.getEquipVo(x.goodsId);
+            SysEquipVo equipVoY = BaseDataMgr.instance.getEquipVo(y.goodsId);
+            if (equipVoX.pos.CompareTo(equipVoY.pos) != 0) {
+                return equipVoX.pos.CompareTo(equipVoY.pos);
             }
-            return vo2.goods_price.CompareTo(equipVo.goods_price);
+            return equipVoY.goods_price.CompareTo(equipVoX.goods_price);
         }
 
         protected override void HandleAfterOpenView() {
@@ -391,9 +391,9 @@ namespace Assets.Scripts.com.game.module.Identify {
             this.btn.transform.localPosition = localPosition;
             // Throws if costGoodsId has no SysItemVo row. All three ids set above need entries in
             // the item table.
-            string str = BaseDataMgr.instance.GetDataById<SysItemVo>(this.costGoodsId).icon.ToString();
-            this.costItemIcon.atlas = Singleton<ItemManager>.Instance.GetAtlasFromeIconId(str);
-            this.costItemIcon.spriteName = str;
+            string iconName = BaseDataMgr.instance.GetDataById<SysItemVo>(this.costGoodsId).icon.ToString();
+            this.costItemIcon.atlas = Singleton<ItemManager>.Instance.GetAtlasFromeIconId(iconName);
+            this.costItemIcon.spriteName = iconName;
         }
 
         private void SetAgainInfo() {
@@ -500,8 +500,8 @@ namespace Assets.Scripts.com.game.module.Identify {
                     }
                 }
             }
-            SysEquipVo dataById = BaseDataMgr.instance.GetDataById<SysEquipVo>(goods.goodsId);
-            if (dataById.type == 1) {
+            SysEquipVo equipVo = BaseDataMgr.instance.GetDataById<SysEquipVo>(goods.goodsId);
+            if (equipVo.type == 1) {
                 return true;
             }
             return false;

@@ -57,7 +57,7 @@ namespace Assets.Scripts.com.game.module.IndianaCraze
         while (enumerator.MoveNext())
         {
           SysGoldRushVo current = enumerator.Current;
-          if ((long) current.lvl == (long) lvl)
+          if ((long) current.lvl == lvl)
             return current;
         }
       }
@@ -66,8 +66,7 @@ namespace Assets.Scripts.com.game.module.IndianaCraze
 
     public SysGoldRushRewardVo GetGoldRushRewardVo(uint id)
     {
-      SysGoldRushRewardVo dataById = BaseDataMgr.instance.GetDataById<SysGoldRushRewardVo>(id);
-      return dataById;
+      return BaseDataMgr.instance.GetDataById<SysGoldRushRewardVo>(id);
     }
 
     public void SetOpenType(List<byte> type)
@@ -114,9 +113,9 @@ namespace Assets.Scripts.com.game.module.IndianaCraze
 
     public void showErrorTips(ushort code)
     {
-      if (code == (ushort) 0)
+      if (code == 0)
         return;
-      ErrorCodeManager.ShowError((int) code);
+      ErrorCodeManager.ShowError(code);
     }
   }
 }

@@ -40,11 +40,11 @@ namespace Assets.Scripts.com.game.module.LuckDraw
             List<SysTreasurePreview> list = new List<SysTreasurePreview>();
             // The enum's byte value is compared with the table's type column, and subtype must
             // equal MeVo.instance.job.
-            byte num = (byte) mType;
+            byte typeValue = (byte) mType;
             for (int i = 0; i < this.datas.Count; i++)
             {
                 SysTreasurePreview item = this.datas[i];
-                if ((item.type == num) && (item.subtype == MeVo.instance.job))
+                if ((item.type == typeValue) && (item.subtype == MeVo.instance.job))
                 {
                     list.Add(item);
                 }
@@ -81,12 +81,12 @@ namespace Assets.Scripts.com.game.module.LuckDraw
         private void setInfo(GameObject go, SysTreasurePreview vo)
         {
             go.SetActive(true);
-            ItemContainer component = go.FindInChild<ItemContainer>("icon");
+            ItemContainer icon = go.FindInChild<ItemContainer>("icon");
             uint id = vo.id;
-            component.setGoods(id, 0, true);
+            icon.setGoods(id, 0, true);
             // Previews always show a count of 1.
-            component.setItemCount(1L, true, false);
-            component.updateGoodsSprite();
+            icon.setItemCount(1L, true, false);
+            icon.updateGoodsSprite();
             string name;
             string nameColor;
             GoodsConst.GetNameColor(id, out name, out nameColor);
@@ -101,29 +101,29 @@ namespace Assets.Scripts.com.game.module.LuckDraw
             int childCount = this.grid.transform.childCount;
             // Same reuse as the exchange list: rows beyond the filtered count are hidden and
             // missing ones are cloned.
-            int num3 = (count > childCount) ? count : childCount;
-            GameObject item = this.item;
-            GameObject gameObject = this.grid.gameObject;
-            for (int i = 0; i < num3; i++)
+            int rowCount = (count > childCount) ? count : childCount;
+            GameObject row = this.item;
+            GameObject gridObject = this.grid.gameObject;
+            for (int i = 0; i < rowCount; i++)
             {
                 if ((i + 1) > childCount)
                 {
                     if (i != 0)
                     {
-                        item = NGUITools.AddChild(gameObject, this.item);
+                        row = NGUITools.AddChild(gridObject, this.item);
                     }
                     // Named here because this setInfo does not name rows, and later calls find
                     // rows by this name.
-                    item.name = i.ToString();
-                    this.setInfo(item, datas[i]);
+                    row.name = i.ToString();
+                    this.setInfo(row, datas[i]);
                 }
                 else if ((i + 1) > count)
                 {
-                    gameObject.FindChild(i.ToString()).SetActive(false);
+                    gridObject.FindChild(i.ToString()).SetActive(false);
                 }
                 else
                 {
-                    this.setInfo(gameObject.FindChild(i.ToString()), datas[i]);
+                    this.setInfo(gridObject.FindChild(i.ToString()), datas[i]);
                 }
             }
             this.grid.Reposition();

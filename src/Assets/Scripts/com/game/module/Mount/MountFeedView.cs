@@ -169,7 +169,7 @@ namespace Assets.Scripts.com.game.module.Mount
         {
             // Code 13 refreshes the goods and mount info, then drops the selection, because the
             // owned counts may have changed.
-            if (code == 13)
+            if (code == MountMode.UPDATE_MOUNTFEED)
             {
                 updateListCanFeeds();
                 updateMountInfo();
@@ -437,12 +437,12 @@ namespace Assets.Scripts.com.game.module.Mount
                 // updateGoodsList.
                 while (icList.Count < count)
                 {
-                    GameObject obj = NGUITools.AddChild(grid.gameObject, item);
+                    GameObject cell = NGUITools.AddChild(grid.gameObject, item);
                     // The zero-padded name is the cell's index. The handlers read it back with
                     // int.Parse to find the list entry.
-                    obj.name = string.Format("{0:D4}", icList.Count);
-                    obj.transform.localScale = new Vector3(0.82f, 0.82f, 1f);
-                    ItemContainer ic = obj.GetComponent<ItemContainer>();
+                    cell.name = string.Format("{0:D4}", icList.Count);
+                    cell.transform.localScale = new Vector3(0.82f, 0.82f, 1f);
+                    ItemContainer ic = cell.GetComponent<ItemContainer>();
                     ic.setTipsActive(false);
                     icList.Add(ic);
                 }
@@ -594,7 +594,7 @@ namespace Assets.Scripts.com.game.module.Mount
             if (vo != null)
             {
                 // Fill is the current exp over the exp needed for this level.
-                exp_slider.value = (float)exp / float.Parse(vo.exp.ToString());
+                exp_slider.value = exp / float.Parse(vo.exp.ToString());
                 lbl_exp.text = exp + "/" + vo.exp;
             }
             else

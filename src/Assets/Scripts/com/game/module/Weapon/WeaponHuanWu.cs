@@ -110,18 +110,18 @@ namespace Assets.Scripts.com.game.module.Weapon
                 item.updateGoodsSprite();
 
                 int goodsCountInBag = GoodsMode.Instance.getGoodsCountInBag(vo.soul_id);
-                uint num3 = vo.compound_soul;
+                uint compoundSoul = vo.compound_soul;
                 // Progress is bag count / compound_soul, for example 15 / 30 = 0.5.
-                slider.value = (float)goodsCountInBag * 1f / num3;
-                if (goodsCountInBag >= num3)
+                slider.value = (float)goodsCountInBag * 1f / compoundSoul;
+                if (goodsCountInBag >= compoundSoul)
                 {
-                    this.progressTxt.text = string.Format("[279800]{0}[-]", goodsCountInBag) + "/" + num3;
+                    this.progressTxt.text = string.Format("[279800]{0}[-]", goodsCountInBag) + "/" + compoundSoul;
                 }
                 else
                 {
-                    this.progressTxt.text = goodsCountInBag + "/" + num3;
+                    this.progressTxt.text = goodsCountInBag + "/" + compoundSoul;
                 }
-                if (goodsCountInBag < num3)
+                if (goodsCountInBag < compoundSoul)
                 {
                     this.btnLabel.text = LanguageManager.GetWord("WeaponView_100");
                     this.state = ButtonState.GET;
@@ -156,7 +156,7 @@ namespace Assets.Scripts.com.game.module.Weapon
                 }
                 else
                 {
-                    string str = VoUtils.RoleAttrFormat((PropertyConst)((int)vo.att[0]), (ulong)WeaponModel.Instance.getDuanZaoProp(pWeapon), true, true, false, "：");
+                    string duanzaoText = VoUtils.RoleAttrFormat((PropertyConst)((int)vo.att[0]), (ulong)WeaponModel.Instance.getDuanZaoProp(pWeapon), true, true, false, "：");
                     // Adds together the per-grade bonuses str_add[0 .. grade-1], merged by
                     // attribute id, so the same attribute from several grades shows as one line.
                     // New arrays are stored so vo's own rows are not changed by the += .
@@ -174,9 +174,9 @@ namespace Assets.Scripts.com.game.module.Weapon
                     }
                     foreach (KeyValuePair<uint, uint[]> pair in dictionary)
                     {
-                        str = str + "\n" + VoUtils.convertAttr(pair.Value, "：", null, null);
+                        duanzaoText = duanzaoText + "\n" + VoUtils.convertAttr(pair.Value, "：", null, null);
                     }
-                    this.duanzaoAttr.text = str;
+                    this.duanzaoAttr.text = duanzaoText;
                 }
                 if (pWeapon.refineLvl == 0)
                 {

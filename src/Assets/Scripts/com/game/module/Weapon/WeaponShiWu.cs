@@ -135,8 +135,7 @@ namespace Assets.Scripts.com.game.module.Weapon
             {
                 titleId = 3;
             }
-            SysWeaponEat SWETm = BaseDataMgr.instance.GetDataById<SysWeaponEat>(titleId);
-            return SWETm;
+            return BaseDataMgr.instance.GetDataById<SysWeaponEat>(titleId);
         }
 
         /// <summary>
@@ -229,7 +228,7 @@ namespace Assets.Scripts.com.game.module.Weapon
                 {
                     // EatList is the weapon's own list, not a copy, so OnClick2 reads the live
                     // server data.
-                    List<uint> FoodsTm = (List<uint>)vo.eatList;
+                    List<uint> FoodsTm = vo.eatList;
                     EatList = vo.eatList;
                     uint BuffByte  = CheckTitleByte(FoodsTm);
                     for (int i = 0; i < showList.Count; i++)
@@ -258,11 +257,11 @@ namespace Assets.Scripts.com.game.module.Weapon
                     {
                         SysWeaponEat weaponEatVoTm = (SysWeaponEat)BaseDataMgr.instance.GetDataById<SysWeaponEat>(BuffByte);
                         TitleNameStr = "[4e321e]契约：" + weaponEatVoTm.name + "[-]\n\n";
-                        foreach (uint[] num in weaponEatVoTm.attr)
+                        foreach (uint[] attrPair in weaponEatVoTm.attr)
                         {
                             // Pact attributes are written one after another with no separator
                             // between them.
-                            TitleStr += string.Format("{0}：+{1}", VoUtils.GetRoleAttr((int)num[0]) , GetAttr(num));
+                            TitleStr += string.Format("{0}：+{1}", VoUtils.GetRoleAttr((int)attrPair[0]) , GetAttr(attrPair));
                         }
                     }
                     else

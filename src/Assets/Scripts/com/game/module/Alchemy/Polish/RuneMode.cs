@@ -83,9 +83,9 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
             {
                 return false;
             }
-            foreach (uint num in equipPos.gemList)
+            foreach (uint gemId in equipPos.gemList)
             {
-                if (this.checkRuneCanUp(num, true))
+                if (this.checkRuneCanUp(gemId, true))
                 {
                     return true;
                 }
@@ -101,23 +101,23 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
             {
                 return false;
             }
-            SysItemVo vo2 = BaseDataMgr.instance.GetDataById<SysItemVo>(compositeRelations[runeId]);
+            SysItemVo nextVo = BaseDataMgr.instance.GetDataById<SysItemVo>(compositeRelations[runeId]);
             // vo is loaded again here, and neither load is read below.
             vo = BaseDataMgr.instance.GetDataById<SysItemVo>(runeId);
             int goodsCountInBag = Singleton<GoodsMode>.Instance.getGoodsCountInBag(runeId);
             // Index 1 of the target item's formula is the number of this rune needed to compose
             // the next one.
-            int num2 = StringUtils.GetArrayStringToInt(vo2.formula)[1];
-            ulong num3 = MeVo.instance.gold;
+            int needCount = StringUtils.GetArrayStringToInt(nextVo.formula)[1];
+            ulong gold = MeVo.instance.gold;
             // other is parsed as a gold cost, so it must hold an unsigned integer or Parse throws.
-            ulong num4 = ulong.Parse(vo2.other);
+            ulong goldCost = ulong.Parse(nextVo.other);
             // An inlaid rune counts as one of the inputs, so the bag needs one fewer. Example:
             // formula needs 3, so 2 in the bag are enough.
             if (isEquip)
             {
-                num2--;
+                needCount--;
             }
-            return ((goodsCountInBag >= num2) && (num3 >= num4));
+            return ((goodsCountInBag >= needCount) && (gold >= goldCost));
         }
 
         public bool checkEquipCanInlayRune(PCustomDataType.PEquipPos equipPos)
@@ -138,34 +138,34 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
             }
             // Starts at 10 because slotUnLockLvl holds ten entries; the first two are 0, so at
             // least two slots are open at any level.
-            int num = 10;
+            int openSlotCount = 10;
             // Counts unlocked slots from 10 down: each entry of slotUnLockLvl above the player's
             // level removes one slot, stopping at the first one that is reached. Example: at level
-            // 55 the entries 110 down to 60 are skipped (6 slots), so num is 4.
+            // 55 the entries 110 down to 60 are skipped (6 slots), so openSlotCount is 4.
             for (int i = slotUnLockLvl.Length; --i > -1; )
             {
                 if (slotUnLockLvl[i] > MeVo.instance.Level)
                 {
-                    num--;
+                    openSlotCount--;
                     continue;
                 }
                 break;
             }
             // No tip when every unlocked slot is filled or the bag holds no rune of item type 3.
-            if ((equipPos.gemList.Count >= num) || ((this.allRune == null) || (this.allRune.Count == 0)))
+            if ((equipPos.gemList.Count >= openSlotCount) || ((this.allRune == null) || (this.allRune.Count == 0)))
             {
                 return false;
             }
-            PCustomDataType.PGoods equipByPos = Singleton<RoleMode>.Instance.getEquipByPos(equipPos.pos, MeVo.instance.EquipSet);
-            if (equipByPos != null)
+            PCustomDataType.PGoods equipGoods = Singleton<RoleMode>.Instance.getEquipByPos(equipPos.pos, MeVo.instance.EquipSet);
+            if (equipGoods != null)
             {
-                SysEquipVo vo2 = BaseDataMgr.instance.GetDataById<SysEquipVo>(equipByPos.goodsId);
+                SysEquipVo equipVo = BaseDataMgr.instance.GetDataById<SysEquipVo>(equipGoods.goodsId);
                 foreach (PCustomDataType.PGoods goods in this.allRune)
                 {
-                    SysItemVo vo3 = BaseDataMgr.instance.getGoodsVo(goods.goodsId);
+                    SysItemVo runeVo = BaseDataMgr.instance.getGoodsVo(goods.goodsId);
                     // A rune fits only if its subtype is listed in the equipped item's gem_type.
                     // An empty position (no equipped item) never shows a tip.
-                    if ((vo3 != null) && vo2.gem_type.Contains(vo3.subtype))
+                    if ((runeVo != null) && equipVo.gem_type.Contains(runeVo.subtype))
                     {
                         return true;
                     }
@@ -191,17 +191,17 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
 
         public int getEquipTotalRuneLv(PCustomDataType.PEquipPos equipPos)
         {
-            int num = 0;
-            foreach (uint num2 in equipPos.gemList)
+            int totalLv = 0;
+            foreach (uint gemId in equipPos.gemList)
             {
-                SysItemVo vo = BaseDataMgr.instance.GetDataById<SysItemVo>(num2);
+                SysItemVo vo = BaseDataMgr.instance.GetDataById<SysItemVo>(gemId);
                 if (vo != null)
                 {
                     // value is read as the rune's level and must parse as an int.
-                    num += int.Parse(vo.value);
+                    totalLv += int.Parse(vo.value);
                 }
             }
-            return num;
+            return totalLv;
         }
 
         public Dictionary<Assets.Scripts.com.game.consts.PropertyConst, int> getEquiptGemProperDic(PCustomDataType.PEquipPos equipPos)
@@ -215,26 +215,26 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
             // each rune's attributes alike.
             int totalLv = Singleton<RuneMode>.Instance.getEquipTotalRuneLv(equipPos);
             float runeAttrAddRatio = Singleton<RuneMode>.Instance.getRuneAttrAddRatio(totalLv);
-            foreach (uint num2 in equipPos.gemList)
+            foreach (uint gemId in equipPos.gemList)
             {
                 // Id 0 marks an empty slot and is skipped.
-                if (num2 != 0)
+                if (gemId != 0)
                 {
-                    SysItemVo vo = BaseDataMgr.instance.GetDataById<SysItemVo>(num2);
-                    int[][] arrayStringToInt2 = StringUtils.GetArrayStringToInt2(vo.attr);
-                    for (int i = 0; i < arrayStringToInt2.Length; i++)
+                    SysItemVo vo = BaseDataMgr.instance.GetDataById<SysItemVo>(gemId);
+                    int[][] attrPairs = StringUtils.GetArrayStringToInt2(vo.attr);
+                    for (int i = 0; i < attrPairs.Length; i++)
                     {
-                        Assets.Scripts.com.game.consts.PropertyConst key = (Assets.Scripts.com.game.consts.PropertyConst) arrayStringToInt2[i][0];
+                        Assets.Scripts.com.game.consts.PropertyConst key = (Assets.Scripts.com.game.consts.PropertyConst) attrPairs[i][0];
                         // Example: a base of 100 with total level 45 (ratio 0.2) gives 120. The
                         // cast truncates per rune before summing, so fractions are lost each time.
-                        float num5 = arrayStringToInt2[i][1] * (1f + runeAttrAddRatio);
+                        float attrValue = attrPairs[i][1] * (1f + runeAttrAddRatio);
                         if (dictionary.ContainsKey(key))
                         {
-                            dictionary[key] += (int) num5;
+                            dictionary[key] += (int) attrValue;
                         }
                         else
                         {
-                            dictionary[key] = (int) num5;
+                            dictionary[key] = (int) attrValue;
                         }
                     }
                 }
@@ -244,16 +244,16 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
 
         public ulong GetAllEquipGemFightPoint()
         {
-            ulong num = 0L;
+            ulong fightPoint = 0L;
             foreach (PCustomDataType.PEquipPos pos in Singleton<RoleMode>.Instance.equipPos)
             {
                 // Only common equip positions add to the rune fight point.
                 if (GoodsConst.IsCommonEquip(pos.pos))
                 {
-                    num += GoodsConst.CalcFightPoint(this.getEquiptGemProperDic(pos), false);
+                    fightPoint += GoodsConst.CalcFightPoint(this.getEquiptGemProperDic(pos), false);
                 }
             }
-            return num;
+            return fightPoint;
         }
 
         public string getRuneLimitDesc(int equipPos, int five = 0)
@@ -322,65 +322,65 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
         /// </summary>
         public float getRuneAttrAddRatio(int totalLv)
         {
-            float num = 0f;
+            float ratio = 0f;
             // Only exactly 200 gets 0.7; totals above 200 fall to the 180 tier, 0.65.
             if (totalLv == 200)
             {
-                num = 0.7f;
+                ratio = 0.7f;
             }
             else if (totalLv >= 180)
             {
-                num = 0.65f;
+                ratio = 0.65f;
             }
             else if (totalLv >= 160)
             {
-                num = 0.6f;
+                ratio = 0.6f;
             }
             else if (totalLv >= 140)
             {
-                num = 0.55f;
+                ratio = 0.55f;
             }
             else if (totalLv >= 120)
             {
-                num = 0.5f;
+                ratio = 0.5f;
             }
             else if (totalLv >= 100)
             {
-                num = 0.45f;
+                ratio = 0.45f;
             }
             else if (totalLv >= 80)
             {
-                num = 0.4f;
+                ratio = 0.4f;
             }
             else if (totalLv >= 70)
             {
-                num = 0.35f;
+                ratio = 0.35f;
             }
             else if (totalLv >= 60)
             {
-                num = 0.3f;
+                ratio = 0.3f;
             }
             else if (totalLv >= 50)
             {
-                num = 0.25f;
+                ratio = 0.25f;
             }
             else if (totalLv >= 40)
             {
-                num = 0.2f;
+                ratio = 0.2f;
             }
             else if (totalLv >= 30)
             {
-                num = 0.15f;
+                ratio = 0.15f;
             }
             else if (totalLv >= 20)
             {
-                num = 0.1f;
+                ratio = 0.1f;
             }
             else if (totalLv >= 10)
             {
-                num = 0.05f;
+                ratio = 0.05f;
             }
-            return num;
+            return ratio;
         }
 
         /// <summary>
@@ -389,64 +389,64 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
         /// </summary>
         public int GetNextLvl(int lvl)
         {
-            int num = 0;
+            int nextLvl = 0;
             if (lvl >= 180)
             {
-                num = 200;
+                nextLvl = 200;
             }
             else if (lvl >= 160)
             {
-                num = 180;
+                nextLvl = 180;
             }
             else if (lvl >= 140)
             {
-                num = 160;
+                nextLvl = 160;
             }
             else if (lvl >= 120)
             {
-                num = 140;
+                nextLvl = 140;
             }
             else if (lvl >= 100)
             {
-                num = 120;
+                nextLvl = 120;
             }
             else if (lvl >= 80)
             {
-                num = 100;
+                nextLvl = 100;
             }
             else if (lvl >= 70)
             {
-                num = 80;
+                nextLvl = 80;
             }
             else if (lvl >= 60)
             {
-                num = 70;
+                nextLvl = 70;
             }
             else if (lvl >= 50)
             {
-                num = 60;
+                nextLvl = 60;
             }
             else if (lvl >= 40)
             {
-                num = 50;
+                nextLvl = 50;
             }
             else if (lvl >= 30)
             {
-                num = 40;
+                nextLvl = 40;
             }
             else if (lvl >= 20)
             {
-                num = 30;
+                nextLvl = 30;
             }
             else if (lvl >= 10)
             {
-                num = 20;
+                nextLvl = 20;
             }
             else
             {
-                num = 10;
+                nextLvl = 10;
             }
-            return num;
+            return nextLvl;
         }
 
         public int getRuneHoleIndex(SysItemVo sysRune)
@@ -485,13 +485,13 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
 
         public static int runeSort(PCustomDataType.PGoods runeA, PCustomDataType.PGoods runeB)
         {
-            SysItemVo vo = BaseDataMgr.instance.GetDataById<SysItemVo>(runeA.goodsId);
-            SysItemVo vo2 = BaseDataMgr.instance.GetDataById<SysItemVo>(runeB.goodsId);
-            if ((vo2.lvl != vo.lvl) || (vo2.subtype != vo.subtype))
+            SysItemVo voA = BaseDataMgr.instance.GetDataById<SysItemVo>(runeA.goodsId);
+            SysItemVo voB = BaseDataMgr.instance.GetDataById<SysItemVo>(runeB.goodsId);
+            if ((voB.lvl != voA.lvl) || (voB.subtype != voA.subtype))
             {
                 // Higher level sorts first; the level gap is scaled by 100 so it outweighs any
                 // subtype gap within 1..15. Then higher subtype sorts first.
-                return (((vo2.lvl - vo.lvl) * 100) + (vo2.subtype - vo.subtype));
+                return (((voB.lvl - voA.lvl) * 100) + (voB.subtype - voA.subtype));
             }
             // For the same level and subtype, the larger stack sorts first.
             return (runeB.count - runeA.count);
