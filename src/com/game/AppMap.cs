@@ -14,6 +14,7 @@ using com.game.Public.Message;
 using com.game.vo;
 using com.net;
 using com.net.interfaces;
+using com.u3d.bases.consts;
 using com.u3d.bases.display;
 using com.u3d.bases.display.character;
 using com.u3d.bases.display.effect;
@@ -253,7 +254,7 @@ namespace com.game
         public void AddMonster(MonsterDisplay display)
         {
             //type==8，采集怪
-            if (display.MonsterVo.type == 8)
+            if (display.MonsterVo.type == MonsterType.COLLECTION_MONSTER)
             {
                 _collectionMonsterList.Add(display);
             }
@@ -386,7 +387,7 @@ namespace com.game
             if (display is MonsterDisplay)
             {
                 MonsterDisplay md = (MonsterDisplay)display;
-                if (md.MonsterVo.type == 8)
+                if (md.MonsterVo.type == MonsterType.COLLECTION_MONSTER)
                 {
                     _collectionMonsterList.Remove(md);
                 }
