@@ -204,7 +204,6 @@ namespace Com.Game.Module.Chat
             // - 0 - 5 = 49, capped at MAX_HEIGHT (104).
             nextPosY = startPosY;
             int msgIndex = 0;
-            float bottomPosY = 0;
             var nCount = 0;
             float magTotalHeight = 0;
             chat_scroll_view.DisableSpring();

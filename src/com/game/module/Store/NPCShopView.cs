@@ -148,8 +148,6 @@ namespace com.game.module.Store
         protected override void HandleAfterOpenView()
         {
             base.HandleAfterOpenView();
-            // The local shopType here is never read.
-            StoreShopConst.StoreType shopType = StoreShopConst.StoreType.SHOPTYPE_NPCSHOP;
             this.instanticationAlertView();
             // updateMoneyInfo already calls showRightGoods, so the slots get refreshed twice when
             // the view opens.

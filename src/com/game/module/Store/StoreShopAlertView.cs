@@ -129,7 +129,6 @@ namespace com.game.module.Store
         /// </summary>
         private void setCurrentGoodsInfo()
         {
-            UIAtlas atlas = null;
             string name = string.Empty;
             if (isEquip)
             {

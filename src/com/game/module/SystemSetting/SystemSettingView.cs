@@ -188,7 +188,7 @@ namespace Com.Game.Module.SystemSetting
             {
                 Singleton<SystemSettingMode>.Instance.ReadSystemSettingFromLocal();
             }
-            catch (Exception e) { };
+            catch (Exception) { };
             // The change-role button is always hidden, whatever state was set earlier.
             btnChangeRole.SetActive(false);
             objSet = FindChild("window");

@@ -1845,7 +1845,6 @@ namespace com.u3d.bases.controller
 
                 tryTime--;
                 float randomX = 0;
-                float randomZ = 0;
 
                 // The angle is fixed, so all 20 tries test the same point behind and slightly to
                 // the side of the player, 1.4 units away.
