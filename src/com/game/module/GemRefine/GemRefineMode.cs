@@ -186,24 +186,24 @@ namespace Com.Game.Module.GemRefine
         /// </summary>
         public List<SysGemRewardVo> GemRewardByType(REWARDTYPE t)
         {
-            List<SysGemRewardVo> temp = new List<SysGemRewardVo>();
-            List<SysGemRewardVo> list = BaseDataMgr.instance.GetDataListByType<SysGemRewardVo>() as List<SysGemRewardVo>;
-            foreach (SysGemRewardVo vo in list)
+            List<SysGemRewardVo> rewardList = new List<SysGemRewardVo>();
+            List<SysGemRewardVo> allRewards = BaseDataMgr.instance.GetDataListByType<SysGemRewardVo>() as List<SysGemRewardVo>;
+            foreach (SysGemRewardVo vo in allRewards)
             {
                 if (vo.type == (uint)t)
                 {
-                    temp.Add(vo);
+                    rewardList.Add(vo);
                 }
                 
 
             }
-            temp.Sort((SysGemRewardVo o1, SysGemRewardVo o2) =>
+            rewardList.Sort((SysGemRewardVo o1, SysGemRewardVo o2) =>
             {
                 // The uint difference is cast to int. The order is correct only while values stay
                 // within int range of each other.
                 return (int)(o1.value - o2.value);
             });
-            return temp;
+            return rewardList;
 
         }
 
