@@ -84,18 +84,18 @@ namespace com.game.module.GiftLuckyRoulette
 
 			msg.read(receiveData.GetMemoryStream());
 
-			var list = Singleton<GiftLuckyRouletteMode>.Instance.infoList;
+			var infoList = Singleton<GiftLuckyRouletteMode>.Instance.infoList;
 			// Only count, sum and free are copied onto the matching entries. Ids not already in
 			// infoList are ignored, so a 29_34 reply must come first.
 			foreach (var pvo in msg.info)
 			{
-				for (int i = 0; i < list.Count; i++)
+				for (int i = 0; i < infoList.Count; i++)
 				{
-					if (pvo.id == list[i].id)
+					if (pvo.id == infoList[i].id)
 					{
-						list[i].count = pvo.count;
-						list[i].sum = pvo.sum;
-						list[i].free = pvo.free;
+						infoList[i].count = pvo.count;
+						infoList[i].sum = pvo.sum;
+						infoList[i].free = pvo.free;
 					}
 				}
 			}
