@@ -195,9 +195,9 @@ namespace com.game.module.GiftLuckyRoulette
 		{
 			vp_Timer.CancelAll("UpdateRandomLog");
 		}
-		private void AddRandomLog(int num = 1)
+		private void AddRandomLog(int count = 1)
 		{
-			for (int i = num; --i > -1;)
+			for (int i = count; --i > -1;)
 			{
 				// v1 must be at least one character long, or Substring throws.
 				string v1 = Singleton<RoleRandomNameMode>.Instance.getRandomName(Random.Range(1, 3));
