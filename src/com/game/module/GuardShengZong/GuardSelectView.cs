@@ -213,8 +213,8 @@ namespace Com.Game.Module.GuardShengZong
             // Only rows beyond the existing pool are created. The pool never shrinks, so surplus
             // rows are given null.
             int startIndex = memberItemList.Count;
-            var list = Singleton<GuardMode>.Instance.GetCanFights(index);
-            targetCount = list.Count;
+            var teammates = Singleton<GuardMode>.Instance.GetCanFights(index);
+            targetCount = teammates.Count;
             for (int i = 0; i < (targetCount - startIndex); i++)
             {
                 GameObject itemGo = UnityEngine.Object.Instantiate<GameObject>(playerItemObj);
@@ -232,7 +232,7 @@ namespace Com.Game.Module.GuardShengZong
             {
                 if (i < targetCount)
                 {
-                    memberItemList[i].SetItemInfo(list[i]);
+                    memberItemList[i].SetItemInfo(teammates[i]);
                 }
                 else
                 {
