@@ -121,33 +121,33 @@ namespace com.game.module.GuardSprite
 
         public PGuard GetGuardByIndex(int index)
         {
-            List<PGuard> list = guardInfo.activeList;
+            List<PGuard> activeList = guardInfo.activeList;
             // Sorts activeList in place, so every holder of guardInfo sees the id order
             // afterwards.
-            list.Sort((l, r) =>
+            activeList.Sort((l, r) =>
             {
                 return l.id.CompareTo(r.id);
             });
-            // The index is clamped into range. An empty list still throws at list[0].
-            if (index >= list.Count)
+            // The index is clamped into range. An empty list still throws at activeList[0].
+            if (index >= activeList.Count)
             {
-                index = list.Count - 1;
+                index = activeList.Count - 1;
             }
             if (index < 0)
             {
                 index = 0;
             }
-            return list[index];
+            return activeList[index];
         }
 
         public List<PGuard> GetGuardList()
         {
-            List<PGuard> list = guardInfo.activeList;
-            list.Sort((l, r) =>
+            List<PGuard> activeList = guardInfo.activeList;
+            activeList.Sort((l, r) =>
             {
                 return l.id.CompareTo(r.id);
             });
-            return list;
+            return activeList;
         }
 
         public ulong GetFightPoint()
@@ -198,20 +198,20 @@ namespace com.game.module.GuardSprite
 
         public List<PGuard> GetZhuxinList()
         {
-            List<PGuard> list = new List<PGuard>();
+            List<PGuard> zhuxinList = new List<PGuard>();
             for (int i = 0; i < guardInfo.activeList.Count; i++)
             {
                 if (CheckCanZhuxin(guardInfo.activeList[i]))
                 {
-                    list.Add(guardInfo.activeList[i]);
+                    zhuxinList.Add(guardInfo.activeList[i]);
                 }
             }
-            return list;
+            return zhuxinList;
         }
 
-        internal void UpdateZhuxinCostInfo(List<PGuardCastCost> list)
+        internal void UpdateZhuxinCostInfo(List<PGuardCastCost> costList)
         {
-            ListZhuxinCostInfo = list;
+            ListZhuxinCostInfo = costList;
             DataUpdate(UPDATE_ZHUXIN_COST_INFO);
         }
 
@@ -220,22 +220,22 @@ namespace com.game.module.GuardSprite
             DataUpdate(UPDATE_ZHUXIN_AUTO_STOP);
         }
 
-        public void UpdateZhuxin(byte id, byte pos, List<uint> list)
+        public void UpdateZhuxin(byte id, byte pos, List<uint> castAdds)
         {
             var guard = GetGuardByID(id);
             // pos is 1-based. Position 1 is refineList[0].
             var refine = guard.refineList[pos - 1];
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < castAdds.Count; i++)
             {
                 // Entries beyond the current length are appended, and the rest are added as
                 // increments. For example, 10 plus 5 gives 15.
                 if (i >= refine.castAddList.Count)
                 {
-                    refine.castAddList.Add(list[i]);
+                    refine.castAddList.Add(castAdds[i]);
                 }
                 else
                 {
-                    refine.castAddList[i] += list[i];
+                    refine.castAddList[i] += castAdds[i];
                 }
             }
 
@@ -243,7 +243,7 @@ namespace com.game.module.GuardSprite
             {
                 item1 = id,
                 item2 = pos,
-                item3 = list,
+                item3 = castAdds,
             });
         }
 
