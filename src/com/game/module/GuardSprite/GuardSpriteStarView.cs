@@ -508,13 +508,13 @@ namespace com.game.module.GuardSprite
 
         void UpdateSpriteList()
         {
-            List<PGuard> list = Singleton<GuardSpriteMode>.Instance.GetGuardList();
+            List<PGuard> guards = Singleton<GuardSpriteMode>.Instance.GetGuardList();
             GameObject parentObj = m_SpriteListGrid.gameObject;
             SysGuardVo vo;
             GameObject itemObj;
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < guards.Count; i++)
             {
-                vo = BaseDataMgr.instance.GetDataById<SysGuardVo>(list[i].id);
+                vo = BaseDataMgr.instance.GetDataById<SysGuardVo>(guards[i].id);
                 // List items are reused by child index, and new ones are cloned from template
                 // "items/0" only when the list grows.
                 if (i < parentObj.transform.childCount)
