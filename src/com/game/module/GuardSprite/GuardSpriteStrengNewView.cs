@@ -118,17 +118,17 @@ namespace com.game.module.GuardSprite
 
         private void InitSpirits()
         {
-            List<PGuard> list = Singleton<GuardSpriteMode>.Instance.guardInfo.activeList;
+            List<PGuard> spirits = Singleton<GuardSpriteMode>.Instance.guardInfo.activeList;
             // Sorts the model's list in place, so row i always shows the spirit with the i-th
             // smallest id.
-            list.Sort((PGuard l, PGuard r) => { return l.id.CompareTo(r.id); });
+            spirits.Sort((PGuard l, PGuard r) => { return l.id.CompareTo(r.id); });
             GameObject last = null;
             // Runs over the larger of the row count and the spirit count: extra rows are hidden
             // and missing rows are cloned from the last existing one.
-            for (int i = 0; i < grid.transform.childCount || i < list.Count; i++)
+            for (int i = 0; i < grid.transform.childCount || i < spirits.Count; i++)
             {
                 GameObject go = FindChild("spirits/grid/" + i);
-                if (i < list.Count)
+                if (i < spirits.Count)
                 {
                     if (go == null)
                     {
@@ -141,8 +141,8 @@ namespace com.game.module.GuardSprite
                     }
                     go.SetActive(true);
                     go.name = i.ToString();
-                    uint lvl = list[i].lvl;
-                    var vo = BaseDataMgr.instance.GetDataById<SysGuardVo>(list[i].id);
+                    uint lvl = spirits[i].lvl;
+                    var vo = BaseDataMgr.instance.GetDataById<SysGuardVo>(spirits[i].id);
                     UILabel nameLabel = go.FindInChild<UILabel>("name");
                     nameLabel.text = vo.name;
                     nameLabel.color = ColorConst.Color2_color;

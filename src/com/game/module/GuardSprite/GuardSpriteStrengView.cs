@@ -90,17 +90,17 @@ namespace com.game.module.GuardSprite
 
         private void InitSpirits()
         {
-            List<PGuard> list = Singleton<GuardSpriteMode>.Instance.guardInfo.activeList;
+            List<PGuard> spirits = Singleton<GuardSpriteMode>.Instance.guardInfo.activeList;
             // Sorts the model's list in place by id, so row i keeps the same spirit across
             // rebuilds.
-            list.Sort((PGuard l, PGuard r) => { return l.id.CompareTo(r.id); });
+            spirits.Sort((PGuard l, PGuard r) => { return l.id.CompareTo(r.id); });
             GameObject last = null;
             // Loops over the larger of row count and spirit count; extra rows are hidden and new
             // rows are cloned from the last existing one.
-            for (int i = 0; i < grid.transform.childCount || i < list.Count; i++)
+            for (int i = 0; i < grid.transform.childCount || i < spirits.Count; i++)
             {
                 GameObject go = FindChild("spirits/grid/" + i);
-                if (i < list.Count)
+                if (i < spirits.Count)
                 {
                     if (go == null)
                     {
@@ -112,8 +112,8 @@ namespace com.game.module.GuardSprite
                     }
                     go.SetActive(true);
                     go.name = i.ToString();
-                    uint lvl = list[i].lvl;
-                    var vo = BaseDataMgr.instance.GetDataById<SysGuardVo>(list[i].id);
+                    uint lvl = spirits[i].lvl;
+                    var vo = BaseDataMgr.instance.GetDataById<SysGuardVo>(spirits[i].id);
                     UILabel nameLabel = go.FindInChild<UILabel>("name");
                     nameLabel.text = vo.name;
                     nameLabel.color = ColorConst.Color2_color;
