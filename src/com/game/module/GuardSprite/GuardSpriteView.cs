@@ -486,14 +486,14 @@ namespace com.game.module.GuardSprite
         private List<GuardSpriteItem> guardItems = new List<GuardSpriteItem>();
 
         /// <summary>
-        /// Item objects are pooled. Every existing item is hidden, then the first list.Count items
+        /// Item objects are pooled. Every existing item is hidden, then the first guards.Count items
         /// are reused in order, and new ones are created only when the pool is short. The pool
         /// never shrinks.
         /// </summary>
         private void InitGuardItemList()
         {
-            List<SysGuardVo> list = this.getGuardsByMoneyType();
-            this.curMoneytypeCount = list.Count;
+            List<SysGuardVo> guards = this.getGuardsByMoneyType();
+            this.curMoneytypeCount = guards.Count;
 
             for (int index = 0; index < this.guardItems.Count; index++)
             {
@@ -501,7 +501,7 @@ namespace com.game.module.GuardSprite
             }
 
             int i = 0;
-            foreach (SysGuardVo vo in list)
+            foreach (SysGuardVo vo in guards)
             {
                 GuardSpriteItem item = null;
                 if (i < this.guardItems.Count)
