@@ -238,11 +238,11 @@ namespace com.game.module.GuardSprite
         }
 
         /// <summary>
-        /// list holds the latest gain per attribute in hundredths of a percent, so 150 shows as
-        /// "1.50%". With no list every rate shows a red "0". The list is indexed by attribute
+        /// gains hold the latest gain per attribute in hundredths of a percent, so 150 shows as
+        /// "1.50%". With no gains every rate shows a red "0". The gains are indexed by attribute
         /// position and must be at least as long as the slot's attrIds.
         /// </summary>
-        private void ShowAttrInfo(List<uint> list = null)
+        private void ShowAttrInfo(List<uint> gains = null)
         {
             PGuard pGuard = Singleton<GuardSpriteMode>.Instance.GetGuardByID(_curGuardId);
             pGuard.refineList.Sort(sortRefine);
@@ -266,7 +266,7 @@ namespace com.game.module.GuardSprite
                     // end count as 0.
                     float cast = j >= refine.castAddList.Count ? 0 : refine.castAddList[j] / 10000f;
                     pro.Value.text = ColorUtils.GetColorText("[1094e9]", "+" + (int)Math.Ceiling(star.value * cast)) + ColorUtils.GetColorText("[279800]", "（" + (cast * 100).ToString("f2") + "%）");
-                    string r = list == null ? ColorUtils.GetColorText("[ff0000]", "0") : ColorUtils.GetColorText("[279800]", (list[j] * 0.01f).ToString("f2") + "%");
+                    string r = gains == null ? ColorUtils.GetColorText("[ff0000]", "0") : ColorUtils.GetColorText("[279800]", (gains[j] * 0.01f).ToString("f2") + "%");
                     pro.Rate.text = r;
                 }
                 else
@@ -283,15 +283,15 @@ namespace com.game.module.GuardSprite
         /// </summary>
         private void InitSprits()
         {
-            List<PGuard> list = Singleton<GuardSpriteMode>.Instance.GetZhuxinList();
-            list.Sort((PGuard l, PGuard r) => { return l.id.CompareTo(r.id); });
+            List<PGuard> spirits = Singleton<GuardSpriteMode>.Instance.GetZhuxinList();
+            spirits.Sort((PGuard l, PGuard r) => { return l.id.CompareTo(r.id); });
             GameObject childIcon = null;
 
-            for (int i = 0; i < grid.transform.childCount || i < list.Count; i++)
+            for (int i = 0; i < grid.transform.childCount || i < spirits.Count; i++)
             {
                 GameObject childGO = FindChild("right/spirits/grid/" + i);
 
-                if (i < list.Count)
+                if (i < spirits.Count)
                 {
                     if (childGO == null)
                     {
@@ -305,8 +305,8 @@ namespace com.game.module.GuardSprite
                     childGO.SetActive(true);
                     childGO.name = i.ToString();
 
-                    uint lvl = list[i].lvl;
-                    byte id = list[i].id;
+                    uint lvl = spirits[i].lvl;
+                    byte id = spirits[i].id;
                     SysGuardVo vo = BaseDataMgr.instance.GetDataById<SysGuardVo>(id);
                     UILabel name = NGUITools.FindInChild<UILabel>(childGO, "name");
                     name.text = vo.name;
