@@ -193,11 +193,11 @@ namespace Com.Game.Module.Guild
         private void OnekeyApplyClick(GameObject go)
         {
             // The list goes out empty. It is handed on with no ids added here.
-            List<uint> list = new List<uint>();
+            List<uint> guildIds = new List<uint>();
 
             Singleton<WaitingView>.Instance.DelayOpenView(btnOnekeyApply);
             // The waiting view opens after a delay tied to the button rather than at once.
-            Singleton<GuildMode>.Instance.OnekeyApply(list);
+            Singleton<GuildMode>.Instance.OnekeyApply(guildIds);
         }
         //取消创建家族
         private void CancelCreateClick(GameObject go)
@@ -357,16 +357,16 @@ namespace Com.Game.Module.Guild
             // clones are added; rows are never destroyed, and extra rows are hidden below.
             for (int i = 0; i < guildListCount - listSize; i++)
             {
-                GameObject temp = Object.Instantiate(guildItemObj);
-                temp.name = guildItemObj.name;
-                temp.transform.parent = guildItemObj.transform.parent;
-                temp.transform.localPosition = Vector3.zero;
-                temp.transform.localRotation = Quaternion.identity;
-                temp.transform.localScale = Vector3.one;
+                GameObject rowObj = Object.Instantiate(guildItemObj);
+                rowObj.name = guildItemObj.name;
+                rowObj.transform.parent = guildItemObj.transform.parent;
+                rowObj.transform.localPosition = Vector3.zero;
+                rowObj.transform.localRotation = Quaternion.identity;
+                rowObj.transform.localScale = Vector3.one;
                 // A clone must sit on the NGUI layer, or the UI camera will not draw it.
-                NGUITools.SetLayer(temp, LayerMask.NameToLayer("NGUI"));
+                NGUITools.SetLayer(rowObj, LayerMask.NameToLayer("NGUI"));
                 GuildItem columnItem = new GuildItem();
-                columnItem.Init(temp);
+                columnItem.Init(rowObj);
                 guildItemList.Add(columnItem);
             }
 
