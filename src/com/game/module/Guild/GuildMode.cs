@@ -156,9 +156,9 @@ namespace Com.Game.Module.Guild
 
         public List<SysGuildListVo> GetGuildListByType(uint type)
         {
-            List<SysGuildListVo> list = BaseDataMgr.instance.GetDataListByType<SysGuildListVo>().FindAll(vo => vo.type == type);
-            list.Sort((a, b) => a.reorder.CompareTo(b.reorder));
-            return list;
+            List<SysGuildListVo> entries = BaseDataMgr.instance.GetDataListByType<SysGuildListVo>().FindAll(vo => vo.type == type);
+            entries.Sort((a, b) => a.reorder.CompareTo(b.reorder));
+            return entries;
         }
 
         public ulong GetGuildSkillFightPoint()
