@@ -129,9 +129,9 @@ namespace com.game.module.GuildBattle
             switch (code)
             {
                 case GuildBattleMode.UPDATE_WARRANK:
-                    List<PGuildWarRank> list = (List<PGuildWarRank>)param;
-                    none.SetActive(list.Count <= 0);
-                    foreach (PGuildWarRank data in list)
+                    List<PGuildWarRank> ranks = (List<PGuildWarRank>)param;
+                    none.SetActive(ranks.Count <= 0);
+                    foreach (PGuildWarRank data in ranks)
                     {
                         // Positions are 1-based. A pos of 0 or above MaxCount (8) indexes outside
                         // rankList and throws.
