@@ -104,12 +104,12 @@ namespace com.game.module.GuildTreasures
 
         void UpdateHelpList()
         {
-            var list = Singleton<GuildTreasureMode>.Instance.HelpList;
-            if (list == null) return;
+            var helpList = Singleton<GuildTreasureMode>.Instance.HelpList;
+            if (helpList == null) return;
             // Rebuilding starts at flashIndex, so on an appended page the rows above it are left
             // alone; the loop also runs over spare rows left from a longer earlier list so it can
             // hide them.
-            for (int i = Singleton<GuildTreasureMode>.Instance.flashIndex; i < list.Count || i < items.Count; i++)
+            for (int i = Singleton<GuildTreasureMode>.Instance.flashIndex; i < helpList.Count || i < items.Count; i++)
             {
                 if (i >= items.Count) // 第一次创建
                 {
@@ -119,9 +119,9 @@ namespace com.game.module.GuildTreasures
                     item.gameObject.name = i.ToString();
                     items.Add(item);
                 }
-                if (i < list.Count)
+                if (i < helpList.Count)
                 {
-                    var data = list[i];
+                    var data = helpList[i];
                     items[i].SetData(data);   
                 }else
                 {
