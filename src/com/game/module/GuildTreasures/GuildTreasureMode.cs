@@ -148,10 +148,10 @@ namespace com.game.module.GuildTreasures
                 star = d1.star;
             }
             var vo = BaseDataMgr.instance.GetDataById<SysGuildTreasureVo>(treaId * 100u + type);
-            var vo2 = BaseDataMgr.instance.GetDataById<SysGuildTreasureRefreshVo>(star);
+            var refreshVo = BaseDataMgr.instance.GetDataById<SysGuildTreasureRefreshVo>(star);
             // Each reward entry is {goodsId, a, b}, and the quantity is a*(b+star add), e.g.
             // {id,2,5} with add 1 gives 12.
-            for (int i = 0; i < vo.goods_reward.Length; i++) { uint[] v3 = vo.goods_reward[i]; Singleton<CommonNewItemsAlertView>.Instance.addOneGoods(v3[0], v3[1] * (v3[2] + vo2.add)); }
+            for (int i = 0; i < vo.goods_reward.Length; i++) { uint[] reward = vo.goods_reward[i]; Singleton<CommonNewItemsAlertView>.Instance.addOneGoods(reward[0], reward[1] * (reward[2] + refreshVo.add)); }
             Singleton<CommonNewItemsAlertView>.Instance.addComplete(0);
             DeleteDigging(uniqueId);
         }
