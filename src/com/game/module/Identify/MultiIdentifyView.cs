@@ -232,10 +232,10 @@ namespace com.game.module.Identify
     {
       // Slot 0 always shows the equipment's current stats and is selected by default after each
       // refresh.
-      List<PEquipAppraise> list = (this._isHoly ? GoodsConst.GetEquipPGoodsInfoById(this.equipId).equip[0].holyAppraiseAttr : GoodsConst.GetEquipPGoodsInfoById(this.equipId).equip[0].appraiseAttr);
+      List<PEquipAppraise> currentAttrs = (this._isHoly ? GoodsConst.GetEquipPGoodsInfoById(this.equipId).equip[0].holyAppraiseAttr : GoodsConst.GetEquipPGoodsInfoById(this.equipId).equip[0].appraiseAttr);
       if (this.itemSelect != null)
         this.itemSelect.Choose(false);
-      this.listItem[0].SetInfo(list);
+      this.listItem[0].SetInfo(currentAttrs);
       this.itemSelect = this.listItem[0];
       this.itemSelect.Choose();
       List<PEquipAppraiseArray> peEquipList;
