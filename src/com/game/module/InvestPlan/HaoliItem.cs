@@ -73,8 +73,8 @@ namespace com.game.module.InvestPlan
             }
             labName.text = productName;
             // Remaining purchases clamp at zero, e.g. limit 3 and count 5 show 0 rather than -2.
-            int tmp = System.Math.Max(0, (int)(data.limit - data.count));
-            labNumTip.text = string.Format(LanguageManager.GetWord("HaoliItem_400"), data.vip, tmp, data.limit);
+            int remaining = System.Math.Max(0, (int)(data.limit - data.count));
+            labNumTip.text = string.Format(LanguageManager.GetWord("HaoliItem_400"), data.vip, remaining, data.limit);
 
             //count = limit means: can buy, but not have buy. so there is count>limit
 	   
