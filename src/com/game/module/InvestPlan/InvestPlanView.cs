@@ -156,11 +156,11 @@ namespace com.game.module.InvestPlan
                 {
                     planVo.need = need;
                 }
-                int[] temp = StringUtils.GetArrayStringToInt(vo.goods); ;
-                if (temp.Length >= 2)
+                int[] goods = StringUtils.GetArrayStringToInt(vo.goods); ;
+                if (goods.Length >= 2)
                 {
-                    planVo.rewardId = (uint)temp[0];
-                    planVo.num = (uint)temp[1];
+                    planVo.rewardId = (uint)goods[0];
+                    planVo.num = (uint)goods[1];
                 }
                 _planVos.Add(planVo);
             }
