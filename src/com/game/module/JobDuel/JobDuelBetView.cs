@@ -264,8 +264,8 @@ namespace com.game.module.JobDuel
             {
                 it.Clear();
             }
-            var list = VsTable[vsTableIndex];
-            foreach (var vs in list)
+            var matchups = VsTable[vsTableIndex];
+            foreach (var vs in matchups)
             {
                 // Item keys are type * 10 + index, matching the child names under list, e.g. type
                 // 2 index 3 uses child "23"; a pair without such a child throws.
@@ -280,8 +280,8 @@ namespace com.game.module.JobDuel
             {
                 return;
             }
-            var list = VsBet[vsTableIndex];
-            foreach (var bet in list)
+            var bets = VsBet[vsTableIndex];
+            foreach (var bet in bets)
             {
                 items[bet.type * 10u + bet.index].SetBet(bet);
             }
