@@ -424,14 +424,14 @@ namespace com.game.module.Mall
                 uint vipLeveUpitem = 900166;
                 for (int i = 0; i < pg.items.Count; i++)
                 {
-                    int temp = i;
-                    Singleton<CommonNewItemsAlertView>.Instance.addOneGoods(pg.items[temp].key, pg.items[temp].val * msg.num);
+                    int itemIndex = i;
+                    Singleton<CommonNewItemsAlertView>.Instance.addOneGoods(pg.items[itemIndex].key, pg.items[itemIndex].val * msg.num);
                     //vip道具特效
-                    if (pg.items[temp].key == vipLeveUpitem)
+                    if (pg.items[itemIndex].key == vipLeveUpitem)
                     {
                         Singleton<CommonNewItemsAlertView>.Instance.CallBack = delegate ()
                          {
-                             Singleton<CommonGetTreasureView>.Instance.OpenGetSpecialFromChoujiang(vipLeveUpitem, pg.items[temp].val,null,true);
+                             Singleton<CommonGetTreasureView>.Instance.OpenGetSpecialFromChoujiang(vipLeveUpitem, pg.items[itemIndex].val,null,true);
                          };
                     }
                 }
