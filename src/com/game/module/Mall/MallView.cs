@@ -313,10 +313,10 @@ namespace com.game.module.Mall
                         effectObject.name = "effect";
                         // The prefab's own scale is kept; changing the parent would otherwise
                         // change how it appears.
-                        Vector3 temp = effectObject.transform.localScale;
+                        Vector3 prefabScale = effectObject.transform.localScale;
                         effectObject.transform.parent = ic.transform;
                         effectObject.transform.localPosition = Vector3.zero;
-                        effectObject.transform.localScale = temp;
+                        effectObject.transform.localScale = prefabScale;
                         effectObject.transform.localEulerAngles = Vector3.zero;
                         effectObject.SetActive(true);
                     }
