@@ -107,10 +107,10 @@ namespace com.game.module.Mount
            try
             {
                 SysMount sysMount = BaseDataMgr.instance.GetDataById<SysMount>(mountId);
-                List<PMount> list = Singleton<MountMode>.Instance.MountList;
-                if (sysMount == null || list == null)
+                List<PMount> mounts = Singleton<MountMode>.Instance.MountList;
+                if (sysMount == null || mounts == null)
                     return ;
-                pMount = list.Find(o => o.mountId == mountId);
+                pMount = mounts.Find(o => o.mountId == mountId);
                 // An unowned mount is shown at stage 0.
                 byte proReborn = pMount == null ? (byte)0 : pMount.transLvl;
                 uint[][] atts =Singleton<MountMode>.Instance.GetAtt(mountId, proReborn);
