@@ -116,10 +116,10 @@ namespace com.game.module.login
 
         private void ShowLoginServer()
         {
-            List<ServerInfo> list = Singleton<SelectServerMode>.Instance.loginServerList;
+            List<ServerInfo> loginedServers = Singleton<SelectServerMode>.Instance.loginServerList;
             // A null list means it has not been fetched yet. The request callback calls back in
             // here once the list is stored.
-            if (list == null)
+            if (loginedServers == null)
             {
                 RequestLoginedServerList();
                 return;
@@ -127,10 +127,10 @@ namespace com.game.module.login
             // Rows beyond the list's length are hidden, and entries past the 10th are not shown.
             for (int i = 0; i < loginServerList.Length; ++i)
             {
-                if (i < list.Count)
+                if (i < loginedServers.Count)
                 {
                     loginServerList[i].SetActive(true);
-                    SetServerInfo(loginServerList[i], list[i]);
+                    SetServerInfo(loginServerList[i], loginedServers[i]);
                 }
                 else
                 {
