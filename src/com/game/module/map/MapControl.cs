@@ -607,8 +607,8 @@ namespace com.game.module.map
         /// <summary>The monsters waiting to be born (waitMonList) come onto the map.</summary>
         public void RefreshMonster()
         {
-            List<MonsterVo> list = Singleton<MapMode>.Instance.waitMonList;
-            foreach (MonsterVo vo in list)
+            List<MonsterVo> waitingMonsters = Singleton<MapMode>.Instance.waitMonList;
+            foreach (MonsterVo vo in waitingMonsters)
             {
                 // Its AI starts when its model is in and its born show is over.
                 vo.ModelLoadCallBack += display => (display as MonsterDisplay).ReadyToUseAi(vo.MonsterVO.born_show_time / 1000f);
@@ -625,7 +625,7 @@ namespace com.game.module.map
                     }
                 }
             }
-            list.Clear();
+            waitingMonsters.Clear();
         }
 
         /// <summary>The guild rift's challenger (another player's copy) comes and fights.</summary>
