@@ -408,33 +408,33 @@ namespace com.game.module.marry
 			this.DataUpdate(UPDATE_INVITENUM);
 		}
 
-		public void  OnMarryInviteData(List<PMarryGuest> list)
+		public void  OnMarryInviteData(List<PMarryGuest> guests)
 		{
 			// A duplicate roleId keeps the last entry in the list.
 			this.MarryGuests = new Dictionary<ulong, PMarryGuest>();
-			foreach (PMarryGuest current in list)
+			foreach (PMarryGuest guest in guests)
 			{
-				this.MarryGuests[current.roleId] = current;
+				this.MarryGuests[guest.roleId] = guest;
 			}
 			this.DataUpdate(UPDATE_INVITEDATA);
 		}
 
-		public void  OnApplyList(List<PMarryPray> list)
+		public void  OnApplyList(List<PMarryPray> applyList)
 		{
-			this.MarryApplyList = list;
+			this.MarryApplyList = applyList;
 			this.DataUpdate(UPDATE_INVITEDATA);
 		}
 
-		public void  UpdateInviteData(List<PMarryGuest> list)
+		public void  UpdateInviteData(List<PMarryGuest> guests)
 		{
 			// Incremental updates are dropped until the full guest list has loaded.
 			if (this.MarryGuests == null)
 			{
 				return;
 			}
-			foreach (PMarryGuest current in list)
+			foreach (PMarryGuest guest in guests)
 			{
-				this.MarryGuests[current.roleId] = current;
+				this.MarryGuests[guest.roleId] = guest;
 			}
 			this.DataUpdate(UPDATE_INVITEDATA);
 		}
@@ -449,18 +449,18 @@ namespace com.game.module.marry
 		/// Appends applicants whose roleId is not already present, and keeps existing entries
 		/// unchanged. Nothing happens before the full list has loaded.
 		/// </summary>
-		public void  UpdateApplyList(List<PMarryPray> list)
+		public void  UpdateApplyList(List<PMarryPray> applicants)
 		{
 			if (this.MarryApplyList == null)
 			{
 				return;
 			}
-			foreach (PMarryPray current in list)
+			foreach (PMarryPray applicant in applicants)
 			{
 				bool alreadyListed = false;
 				foreach (PMarryPray applied in this.MarryApplyList)
 				{
-					if (applied.roleId == current.roleId)
+					if (applied.roleId == applicant.roleId)
 					{
 						alreadyListed = true;
 						break;
@@ -468,7 +468,7 @@ namespace com.game.module.marry
 				}
 				if (!alreadyListed)
 				{
-					this.MarryApplyList.Add(current);
+					this.MarryApplyList.Add(applicant);
 					
 				}
 			}
@@ -614,25 +614,25 @@ namespace com.game.module.marry
 		private void  SetAllPlayer(bool bVisible)
 		{
 			int slotIndex = 0;
-            foreach (PlayerDisplay current in AppMap.Instance.playerList)
+            foreach (PlayerDisplay player in AppMap.Instance.playerList)
 			{
                 // The couple are skipped, so they keep their positions and do not use a table
                 // slot.
-                if (current.GetVo().Id == Singleton<MarryMode>.Instance.MarryIdA || current.GetVo().Id == Singleton<MarryMode>.Instance.MarryIdB)
+                if (player.GetVo().Id == Singleton<MarryMode>.Instance.MarryIdA || player.GetVo().Id == Singleton<MarryMode>.Instance.MarryIdB)
 				{
 				}
 				else
 				{
-                    current.GetMeVoByType<PlayerVo>().Controller.StopWalk(true);
+                    player.GetMeVoByType<PlayerVo>().Controller.StopWalk(true);
                     // Grid cells are converted to world units by taking the cell centre (+0.5)
                     // times the cell size. For example, cell (22, 15) becomes (22.5 × 0.62225395,
                     // 15.5 × 0.62225395), about (14.0, 9.6).
-                    current.Pos((this.playerPoint[slotIndex % this.playerPoint.GetLength(0), 0] + 0.5f) * 0.62225395f, (this.playerPoint[slotIndex % this.playerPoint.GetLength(0), 1] + 0.5f) * 0.62225395f);
-                    if (current.Controller != null)
+                    player.Pos((this.playerPoint[slotIndex % this.playerPoint.GetLength(0), 0] + 0.5f) * 0.62225395f, (this.playerPoint[slotIndex % this.playerPoint.GetLength(0), 1] + 0.5f) * 0.62225395f);
+                    if (player.Controller != null)
                     {
                         UnityEngine.Vector3 localEulerAngles = UnityEngine.Vector3.zero;
                         localEulerAngles.y = -45f;
-                        current.Controller.transform.eulerAngles = localEulerAngles;
+                        player.Controller.transform.eulerAngles = localEulerAngles;
                     }
 					slotIndex++;
 				}
@@ -791,22 +791,22 @@ namespace com.game.module.marry
 			none = this.FindChild("none");
 			// Friends are copied before sorting, so the friend module's list order is left as it
 			// was.
-			List<PRelationInfo> list = new List<PRelationInfo>();
-			foreach (PRelationInfo current in Singleton<Com.Game.Module.Friend.FriendMode>.Instance.friendsList)
+			List<PRelationInfo> friends = new List<PRelationInfo>();
+			foreach (PRelationInfo friend in Singleton<Com.Game.Module.Friend.FriendMode>.Instance.friendsList)
 			{
-				list.Add(current);
+				friends.Add(friend);
 			}
-			if (list.Count > 0)
+			if (friends.Count > 0)
 			{
 				none.SetActive(false);
-				list.Sort(delegate (PRelationInfo l, PRelationInfo r)
+				friends.Sort(delegate (PRelationInfo l, PRelationInfo r)
 				{
 					// The friends list is shown with the highest intimacy first.
 					return r.intimate.CompareTo(l.intimate);
 				});
 				UIGrid friendGrid = this.FindInChild<UIGrid>("list/grid");
 				UnityEngine.GameObject row = null;
-				foreach (PRelationInfo current in list)
+				foreach (PRelationInfo friend in friends)
 				{
 					// The first friend reuses template row "0". Each later row is cloned from the
 					// previous one.
@@ -818,7 +818,7 @@ namespace com.game.module.marry
 					{
 						row = NGUITools.AddChild(friendGrid.gameObject, row);
 					}
-					new MarryNameListView.MarryName(row, current);
+					new MarryNameListView.MarryName(row, friend);
 				}
 				friendGrid.Reposition();
 			}
@@ -936,11 +936,11 @@ namespace com.game.module.marry
 		private void OnOrder(UnityEngine.GameObject obj)
 		{
 			PMarryRoom pMarryRoom = null;
-			foreach (PMarryRoom current in Singleton<MarryMode>.Instance.MarryRoomList)
+			foreach (PMarryRoom room in Singleton<MarryMode>.Instance.MarryRoomList)
 			{
-				if (current.roomId == this.selectId)
+				if (room.roomId == this.selectId)
 				{
-					pMarryRoom = current;
+					pMarryRoom = room;
 					break;
 				}
 			}
@@ -988,39 +988,39 @@ namespace com.game.module.marry
 				// "none" hint shows and booking is hidden.
 				bool noRoomOpen = true;
 				UnityEngine.GameObject go = null;
-				foreach (PMarryRoom current in Singleton<MarryMode>.Instance.MarryRoomList)
+				foreach (PMarryRoom room in Singleton<MarryMode>.Instance.MarryRoomList)
 				{
-					if (current.roomId == Singleton<MarryMode>.Instance.MyRoomId)
+					if (room.roomId == Singleton<MarryMode>.Instance.MyRoomId)
 					{
 						// The player's own booked room is marked 8 for display only. The branch
 						// below resets any 8 left from an earlier refresh back to 0, so the mark
 						// follows MyRoomId when it changes.
-						current.state = 8;
+						room.state = 8;
 						noRoomOpen = false;
 					}
-					else if (current.state == 0)
+					else if (room.state == 0)
 					{
 						noRoomOpen = false;
 						// The first free room in sorted order becomes the default selection, but
 						// only when nothing is selected yet.
 						if (this.selectId == 0)
 						{
-							this.selectId = current.roomId;
+							this.selectId = room.roomId;
 						}
 					}
-					else if (current.state == 8)
+					else if (room.state == 8)
 					{
 						noRoomOpen = false;
-						current.state = 0;
+						room.state = 0;
 						if (this.selectId == 0)
 						{
-							this.selectId = current.roomId;
+							this.selectId = room.roomId;
 						}
 					}
 					// Rows are reused by name (the room id). The "0" template is claimed first,
 					// and later missing rooms clone the last row seen, so repeated refreshes do
 					// not add duplicate rows.
-					UnityEngine.GameObject roomRow = NGUITools.FindChild(this.grid.gameObject, current.roomId.ToString());
+					UnityEngine.GameObject roomRow = NGUITools.FindChild(this.grid.gameObject, room.roomId.ToString());
 					if (roomRow == null)
 					{
 						if (go == null)
@@ -1037,7 +1037,7 @@ namespace com.game.module.marry
 					{
 						go = roomRow;
 					}
-					this.SetRoom(roomRow, current);
+					this.SetRoom(roomRow, room);
 				}
 				this.grid.Reposition();
 				// Booking is offered only when at least one room is free or the player's own, the
