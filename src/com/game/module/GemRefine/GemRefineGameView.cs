@@ -494,13 +494,13 @@ using com.game.module.effect;
             }
         }
 
-        private void InitReward(List<SysGemRewardVo> list, List<RefineInfo> RewScroeList, UIGrid RewScoreGrid,string name)
+        private void InitReward(List<SysGemRewardVo> rewardVos, List<RefineInfo> RewScroeList, UIGrid RewScoreGrid,string name)
         {
             // The loop walks the config list backwards and inserts at the front. RewScroeList
             // therefore keeps the config order, while the grid children are created last-first.
-            for (int i = list.Count - 1; i >= 0; i--)
+            for (int i = rewardVos.Count - 1; i >= 0; i--)
             {
-                SysGemRewardVo temVo = list[i];
+                SysGemRewardVo temVo = rewardVos[i];
                 RefineInfo temRefine = new RefineInfo();
                 temRefine.ItemObj = NGUITools.AddChild(RewScoreGrid.gameObject, m_RewScoreGridItem);
                 temRefine.ItemObj.SetActive(true);
