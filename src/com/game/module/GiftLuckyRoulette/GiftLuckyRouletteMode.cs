@@ -64,13 +64,13 @@ namespace com.game.module.GiftLuckyRoulette
 			return null;
 		}
 
-		public int getRewardIndexById(PLuckyRoulette pvo, uint goodsid, uint num)
+		public int getRewardIndexById(PLuckyRoulette pvo, uint goodsid, uint amount)
 		{
 			// Searches from the end, so when the same goods and amount appear twice, the highest
 			// index is returned. It returns -1 when nothing matches.
 			for (int i = pvo.reward.Count; --i > -1;)
 			{
-				if (pvo.reward[i].key == goodsid && pvo.reward[i].val == num)
+				if (pvo.reward[i].key == goodsid && pvo.reward[i].val == amount)
 				{
 					return i;
 				}
@@ -218,7 +218,7 @@ namespace com.game.module.GiftLuckyRoulette
 			DataUpdateWithParam(UPDATE_REWARD_LOG);
 		}
 
-		public void AddLog(string playerName, uint goodsID, uint num)
+		public void AddLog(string playerName, uint goodsID, uint amount)
 		{
 			// Trims the list so that at most 6 entries remain after the Add. For example, with 8
 			// entries, 3 are removed, then 1 is added, giving 6.
@@ -229,13 +229,13 @@ namespace com.game.module.GiftLuckyRoulette
 			RouletteRewardLogVO pvo = new RouletteRewardLogVO();
 			pvo.playerName = playerName;
 			pvo.goodsID = goodsID;
-			pvo.num = num;
+			pvo.num = amount;
 			rewardLogList.Add(pvo);
 		}
 
-		internal void UpdateLog(uint id, List<PLuckyRouletteLog> list)
+		internal void UpdateLog(uint id, List<PLuckyRouletteLog> logs)
 		{
-			dicLog[id] = list;
+			dicLog[id] = logs;
 			// 5 has the same value as UPDATE_LOG.
 			DataUpdateWithParam(5);
 		}
