@@ -176,14 +176,14 @@ namespace com.game.module.GuardSprite {
             return sublimVoList.Find((o) => o.id == guardID);
         }
 
-        private void SetSpriteItem(GuardItem obj, SysGuardSublimateVo guardSubVo) {
+        private void SetSpriteItem(GuardItem item, SysGuardSublimateVo guardSubVo) {
             SysGuardVo guardVo = BaseDataMgr.instance.GetDataById<SysGuardVo>((uint)guardSubVo.id);
-            obj.lab_Desc.text = guardSubVo.name;
-            NGUITools.FindInChild<UISprite>(obj.gameobject, "icon").SetItemIcon(guardVo.icon);
+            item.lab_Desc.text = guardSubVo.name;
+            NGUITools.FindInChild<UISprite>(item.gameobject, "icon").SetItemIcon(guardVo.icon);
             PCustomDataType.PGuard guardInfo = Singleton<GuardSpriteMode>.Instance.GetGuardByID((uint)guardVo.id);
             SysSkillBaseVo spellVo;
             if (guardInfo != null) {
-                NGUITools.FindChild(obj.gameobject, "btn_lock").SetActive(false);
+                NGUITools.FindChild(item.gameobject, "btn_lock").SetActive(false);
                 // A skillId of 0 means the companion has never evolved, so the table's listed
                 // skill is shown with the owned level.
                 if (guardInfo.skillId == 0) {
@@ -193,17 +193,17 @@ namespace com.game.module.GuardSprite {
                 } else {
                     spellVo = BaseDataMgr.instance.GetSysSkillBaseVo(guardInfo.skillId);
                 }
-                obj.lab_Skill.text = string.Format("{0} Lv{1}", spellVo.name, guardInfo.skillLvl);
+                item.lab_Skill.text = string.Format("{0} Lv{1}", spellVo.name, guardInfo.skillLvl);
             } else {
-                NGUITools.FindChild(obj.gameobject, "btn_lock").SetActive(true);
+                NGUITools.FindChild(item.gameobject, "btn_lock").SetActive(true);
                 //没有进化过...使用表中最高技能
                 SysGuardSublimateVo subVo = GetGuardSubliByID((uint)guardVo.id);
                 spellVo = BaseDataMgr.instance.GetSysSkillBaseVo((uint)subVo.skill);
-                obj.lab_Skill.text = spellVo.name;
+                item.lab_Skill.text = spellVo.name;
             }
             // Only the on transition reacts. Switching selection also fires off for the old row,
             // and that is ignored.
-            NGUITools.FindInChild<UIToggle>(obj.gameobject, null).onStateChange = (o) => {
+            NGUITools.FindInChild<UIToggle>(item.gameobject, null).onStateChange = (o) => {
                 if (o) {
                     SetGuardInfo((uint)guardVo.id);
                     LoadModel();
