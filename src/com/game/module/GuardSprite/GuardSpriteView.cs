@@ -300,10 +300,10 @@ namespace com.game.module.GuardSprite
             }
         }
 
-        private string getAttr(List<AttrVo> list)
+        private string getAttr(List<AttrVo> attrs)
         {
             string fpStr = string.Empty;
-            foreach (AttrVo info in list)
+            foreach (AttrVo info in attrs)
             {
                 fpStr += VoUtils.GetRoleAttr((int)info.Property) + "：" + VoUtils.GetAttrValueStr(info.addType, info.Value, MeVo.instance.Level, info.Property);
                 fpStr += "\n";
