@@ -442,10 +442,10 @@ namespace com.game.module.GuardSprite
         /// counts, green when enough is owned and red otherwise. Each toggle is renamed to its cost
         /// type so onSelect can parse it.
         /// </summary>
-        private void setZhuxinCostInfo(List<PGuardCastCost> list)
+        private void setZhuxinCostInfo(List<PGuardCastCost> costs)
         {
-            listCostCur = list;
-            if (list == null || list.Count == 0)
+            listCostCur = costs;
+            if (costs == null || costs.Count == 0)
             {
                 return;
             }
@@ -456,20 +456,20 @@ namespace com.game.module.GuardSprite
             for (int i = 0; i < childTransform.childCount; i++)
             {
                 GameObject toggleChlidGo = childTransform.GetChild(i).gameObject;
-                toggleChlidGo.name = list[i].type.ToString();
+                toggleChlidGo.name = costs[i].type.ToString();
 
                 if (i < childTransform.childCount - 1)
                 {
-                    NGUITools.FindInChild<UILabel>(toggleChlidGo, "value").text = list[i].num.ToString();
+                    NGUITools.FindInChild<UILabel>(toggleChlidGo, "value").text = costs[i].num.ToString();
                 }
                 else
                 {
-                    uint id = list[i].goodsId;
+                    uint id = costs[i].goodsId;
                     SysItemVo vo = BaseDataMgr.instance.GetDataById<SysItemVo>(id);
                     UISprite iconItem = NGUITools.FindInChild<UISprite>(toggleChlidGo, "icon");
                     ItemSpriteExt.SetItemIcon(iconItem, vo.icon);
                     long curHaveCount = Singleton<GoodsMode>.Instance.getGoodsCountInBag(id);
-                    String countText = ColorUtils.GetColorText(curHaveCount >= list[i].num ? "[279800]" : "[ff0000]", curHaveCount.ToString()) + ColorUtils.GetColorText("[4e321e]", "/" + list[i].num);
+                    String countText = ColorUtils.GetColorText(curHaveCount >= costs[i].num ? "[279800]" : "[ff0000]", curHaveCount.ToString()) + ColorUtils.GetColorText("[4e321e]", "/" + costs[i].num);
                     NGUITools.FindInChild<UILabel>(toggleChlidGo, "value").text = countText;
                 }
 
