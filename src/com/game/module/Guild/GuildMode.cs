@@ -190,9 +190,9 @@ namespace Com.Game.Module.Guild
 
         public GuildMemberListMsg_31_7 GetGuildMembersList(uint guildId)
         {
-            GuildMemberListMsg_31_7 list;
-            guildMembers.TryGetValue(guildId, out list);
-            return list;
+            GuildMemberListMsg_31_7 memberListMsg;
+            guildMembers.TryGetValue(guildId, out memberListMsg);
+            return memberListMsg;
         }
 
         public GuildBoxRoleMsg_31_53 GetGuildMembers(byte type = 1)
@@ -245,12 +245,12 @@ namespace Com.Game.Module.Guild
         }
 
         /// <summary>Members who joined the own guild go to the end of its member list.</summary>
-        public void UpdateMemberJoin(List<PGuildMember> list)
+        public void UpdateMemberJoin(List<PGuildMember> joinedMembers)
         {
             GuildMemberListMsg_31_7 members = GetGuildMembersList(MeVo.instance.guildId);
             if (members != null)
             {
-                members.list.AddRange(list);
+                members.list.AddRange(joinedMembers);
             }
             DataUpdate(UPDATE_GUILD_MEMBERS);
         }
@@ -317,9 +317,9 @@ namespace Com.Game.Module.Guild
             DataUpdate(UPDATE_GUILD_ID_CHANGED);
         }
 
-        public void UpdateVerifyList(List<PGuildApplyMember> list)
+        public void UpdateVerifyList(List<PGuildApplyMember> applicants)
         {
-            VerifyList = list;
+            VerifyList = applicants;
             DataUpdate(UPDATE_VERIFY_LIST);
         }
 
@@ -354,9 +354,9 @@ namespace Com.Game.Module.Guild
             DataUpdate(UPDATE_OTHERGUILD_LIST);
         }
 
-        public void UpdateFindGuild(List<PGuildBase> list)
+        public void UpdateFindGuild(List<PGuildBase> guilds)
         {
-            FindGuildList = list;
+            FindGuildList = guilds;
             DataUpdate(UPDATE_FIND_GUILD);
         }
 
@@ -444,9 +444,9 @@ namespace Com.Game.Module.Guild
             DataUpdate(UPDATE_GUILD_LEVEL_UP);
         }
 
-        public void UpdateSkills(List<uint> list)
+        public void UpdateSkills(List<uint> skillIds)
         {
-            GuildSkills = list;
+            GuildSkills = skillIds;
             DataUpdate(UPDATE_GUILD_SKILL_INFO);
         }
 
@@ -481,9 +481,9 @@ namespace Com.Game.Module.Guild
             DataUpdate(UPDATE_CONTRIBUTION);
         }
 
-        public void UpdateDepot(List<PGuildItem> list)
+        public void UpdateDepot(List<PGuildItem> depotItems)
         {
-            DepotItems = list;
+            DepotItems = depotItems;
             DataUpdate(UPDATE_DEPOT_ITEM);
         }
 
