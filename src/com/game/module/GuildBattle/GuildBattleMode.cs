@@ -230,7 +230,7 @@ namespace com.game.module.GuildBattle
             }
         }
 
-        internal void UpdateRecord(List<PGuildWarRecordUpdate> list)
+        internal void UpdateRecord(List<PGuildWarRecordUpdate> updates)
         {
             // Incremental updates need a full record from UpdateRealRecord first. Anything that
             // arrives earlier is dropped.
@@ -238,7 +238,7 @@ namespace com.game.module.GuildBattle
             {
                 return;
             }
-            foreach (var item in list)
+            foreach (var item in updates)
             {
                 var val = item.val;
                 // Type codes map to record fields. Type 5 sets the title, which is stored outside
@@ -312,22 +312,22 @@ namespace com.game.module.GuildBattle
             }
         }
 
-        public void OnGuildBattleChange(bool flag)
+        public void OnGuildBattleChange(bool isOnBattle)
         {
-            IsOnGuildBattle = flag;
+            IsOnGuildBattle = isOnBattle;
             // Refresh the activity button after the flag changes, because ShowTips reads
             // IsOnGuildBattle.
             Singleton<Experience.ExperienceMode>.Instance.UpdateActBtn(75, ShowTips);
         }
 
-        public void OnWarRoleRank(List<PGuildWarRoleRank> list)
+        public void OnWarRoleRank(List<PGuildWarRoleRank> roleRanks)
         {
-            DataUpdateWithParam(UPDATE_WARROLERANK, list);
+            DataUpdateWithParam(UPDATE_WARROLERANK, roleRanks);
         }
 
-        public void OnWarTotemRank(List<PGuildWarTotemRank> list)
+        public void OnWarTotemRank(List<PGuildWarTotemRank> totemRanks)
         {
-            DataUpdateWithParam(UPDATE_WARTOTEMRANK, list);
+            DataUpdateWithParam(UPDATE_WARTOTEMRANK, totemRanks);
         }
 
         public void OnEnterNum(byte num)
@@ -335,9 +335,9 @@ namespace com.game.module.GuildBattle
             DataUpdateWithParam(UPDATE_ENTERNUM, num);
         }
 
-        public void OnWarRank(List<PGuildWarRank> list)
+        public void OnWarRank(List<PGuildWarRank> ranks)
         {
-            DataUpdateWithParam(UPDATE_WARRANK, list);
+            DataUpdateWithParam(UPDATE_WARRANK, ranks);
         }
 
         public void OnShowMessage(string msg)
