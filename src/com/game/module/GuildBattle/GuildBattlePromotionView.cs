@@ -226,13 +226,13 @@ namespace com.game.module.GuildBattle
             }
         }
 
-        private void DataUpdatedWarRoleRank(List<PGuildWarRoleRank> list)
+        private void DataUpdatedWarRoleRank(List<PGuildWarRoleRank> roleRanks)
         {
             myNum.text = "0";
             myJifen.text = "0";
             // Loop over the larger of existing rows and list size. New rows are cloned from row
             // "0", and rows beyond the list are hidden.
-            for (int i = 0; i < leftGrid.transform.childCount || i < list.Count; i++)
+            for (int i = 0; i < leftGrid.transform.childCount || i < roleRanks.Count; i++)
             {
                 GameObject rowObj = NGUITools.FindChild(leftGrid.gameObject, i.ToString());
                 if (rowObj == null)
@@ -261,9 +261,9 @@ namespace com.game.module.GuildBattle
                             break;
                     }
                 }
-                if (i < list.Count)
+                if (i < roleRanks.Count)
                 {
-                    PGuildWarRoleRank data = list[i];
+                    PGuildWarRoleRank data = roleRanks[i];
                     NGUITools.FindInChild<UILabel>(rowObj, "name").text = data.name;
                     NGUITools.FindInChild<UILabel>(rowObj, "zhanli").text = data.score.ToString();
                     rowObj.SetActive(true);
@@ -283,16 +283,16 @@ namespace com.game.module.GuildBattle
             leftGrid.Reposition();
         }
 
-        private void DataUpdatedWarTotemRank(List<PGuildWarTotemRank> list)
+        private void DataUpdatedWarTotemRank(List<PGuildWarTotemRank> totemRanks)
         {
             // Only the rows that already exist in the prefab are filled. List entries beyond
             // childCount are not shown.
             for (int i = 0; i < rightGrid.transform.childCount; i++)
             {
                 GameObject rowObj = NGUITools.FindChild(rightGrid.gameObject, i.ToString());
-                if (i < list.Count)
+                if (i < totemRanks.Count)
                 {
-                    PGuildWarTotemRank data = list[i];
+                    PGuildWarTotemRank data = totemRanks[i];
                     // Guild names get a server-id prefix because guilds from several servers meet
                     // here.
                     NGUITools.FindInChild<UILabel>(rowObj, "name").text = "【S" + data.serverId + "】" + data.guildName;

@@ -96,14 +96,14 @@ namespace com.game.module.GuildBattle
             base.OpenView();
         }
 
-        private void DataUpdatedWarTotemRank(List<PGuildWarTotemRank> list)
+        private void DataUpdatedWarTotemRank(List<PGuildWarTotemRank> totemRanks)
         {
             for (int i = 0; i < topList.transform.childCount; i++)
             {
                 GameObject rowObj = NGUITools.FindChild(topList.gameObject, i.ToString());
-                if (i < list.Count)
+                if (i < totemRanks.Count)
                 {
-                    PGuildWarTotemRank data = list[i];
+                    PGuildWarTotemRank data = totemRanks[i];
                     NGUITools.FindInChild<UILabel>(rowObj, "name").text = "【S" + data.serverId + "】" + data.guildName;
                     NGUITools.FindInChild<UILabel>(rowObj, "hp").text = data.hp.ToString();
                     rowObj.SetActive(true);
@@ -122,18 +122,18 @@ namespace com.game.module.GuildBattle
             }
         }
 
-        private void DataUpdateReward(List<PKeyValue> list)
+        private void DataUpdateReward(List<PKeyValue> rewards)
         {
             for (int i = 0; i < items.transform.childCount; i++)
             {
                 GameObject rewardCell = NGUITools.FindChild(items.gameObject, i.ToString());
-                if (i < list.Count)
+                if (i < rewards.Count)
                 {
                     rewardCell.SetActive(true);
                     // AddMissingComponent reuses the container on reopen instead of adding a
                     // second one.
                     ItemContainer item = NGUITools.AddMissingComponent<ItemContainer>(rewardCell).initContainer();
-                    PKeyValue data = list[i];
+                    PKeyValue data = rewards[i];
                     item.setGoods(data.key);
                     item.setItemCount(data.val);
                     item.updateGoodsSprite();

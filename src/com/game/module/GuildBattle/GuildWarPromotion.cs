@@ -255,7 +255,7 @@ namespace com.game.module.GuildBattle
             }
         }
 
-        private void DataUpdatedWarRoleRank(List<PCustomDataType.PGuildWarRoleRank> list)
+        private void DataUpdatedWarRoleRank(List<PCustomDataType.PGuildWarRoleRank> roleRanks)
         {
             // Only the top three entries are shown; rows without data are hidden. The player's own
             // line appears only if they are in the top three.
@@ -263,14 +263,14 @@ namespace com.game.module.GuildBattle
             for (int i = 0; i < 3; i++)
             {
                 GuildWarPromotionItem item = rItems[i];
-                if (i < list.Count)
+                if (i < roleRanks.Count)
                 {
-                    var vo = list[i];
+                    var vo = roleRanks[i];
                     item.labName.text = vo.name;
                     item.labHp.text = vo.score.ToString();
                     item.gameObject.SetActive(true);
 
-                    if (MeVo.instance.Id == list[i].id)
+                    if (MeVo.instance.Id == roleRanks[i].id)
                     {
                         myTitle.text = string.Format(LanguageManager.GetWord("GuildWarPromotion_100"), vo.score, vo.pos);
                         NGUITools.SetActive(myTitle, true);
@@ -287,15 +287,15 @@ namespace com.game.module.GuildBattle
         /// 图腾榜
         /// </summary>
         /// <param name="list"></param>
-        private void DataUpdatedWarTotemRank(List<PCustomDataType.PGuildWarTotemRank> list)
+        private void DataUpdatedWarTotemRank(List<PCustomDataType.PGuildWarTotemRank> totemRanks)
         {
             for (int i = 0; i < 3; i++)
             {
                 GuildWarPromotionItem item = lItems[i];
-                if (i < list.Count)
+                if (i < totemRanks.Count)
                 {
-                    item.labName.text = "【S" + list[i].serverId + "】" + list[i].guildName;
-                    item.labHp.text = LanguageManager.GetWord("GuildWarPromotion_200") + list[i].hp;
+                    item.labName.text = "【S" + totemRanks[i].serverId + "】" + totemRanks[i].guildName;
+                    item.labHp.text = LanguageManager.GetWord("GuildWarPromotion_200") + totemRanks[i].hp;
                     item.gameObject.SetActive(true);
                 }
                 else
