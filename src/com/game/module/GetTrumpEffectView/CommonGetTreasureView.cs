@@ -126,11 +126,11 @@ namespace com.game.module.GetTrumpEffectView
         /// <summary>
         /// isShowDesc is stored per call, so later openings don't inherit an old setting.
         /// </summary>
-        public void OpenGetSpecialFromChoujiang(uint id, uint num = 1, System.Action _callBack = null, bool isShowDesc = false)
+        public void OpenGetSpecialFromChoujiang(uint id, uint itemNum = 1, System.Action _callBack = null, bool isShowDesc = false)
         {
             openType = OpenType.SpecialFromChoujiang;
             specialItemId = id;
-            this.itemNum = num;
+            this.itemNum = itemNum;
             callBack = _callBack;
             this.showDesc = isShowDesc;
             base.OpenView();
