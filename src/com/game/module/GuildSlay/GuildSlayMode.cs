@@ -124,22 +124,22 @@ namespace com.game.module.GuildSlay
         }
 
         /// <summary>
-        /// Builds three star sprites under obj and styles them by badge level lv. The first call
-        /// adds the three children; later calls reuse them, so obj needs at least three children if
+        /// Builds three star sprites under badge and styles them by badge level lv. The first call
+        /// adds the three children; later calls reuse them, so badge needs at least three children if
         /// it already has any.
         /// </summary>
-        public void SetGuildBadge(GameObject obj, byte lv)
+        public void SetGuildBadge(GameObject badge, byte lv)
         {
             var stars = new UISprite[3];
-            if (obj.transform.childCount == 0)
+            if (badge.transform.childCount == 0)
             {
-                NGUITools.AddChild(obj);
-                NGUITools.AddChild(obj);
-                NGUITools.AddChild(obj);
+                NGUITools.AddChild(badge);
+                NGUITools.AddChild(badge);
+                NGUITools.AddChild(badge);
             }
             for (var i = 0; i < stars.Length; i++)
             {
-                var star = stars[i] = NGUITools.AddMissingComponent<UISprite>(obj.transform.GetChild(i).gameObject);
+                var star = stars[i] = NGUITools.AddMissingComponent<UISprite>(badge.transform.GetChild(i).gameObject);
                 star.atlas = Singleton<AtlasManager>.Instance.GetAtlas("common");
                 star.spriteName = "star03";
                 // Reactivates every star, because the level 1 branch hides two of them and the
