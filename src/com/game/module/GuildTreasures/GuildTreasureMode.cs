@@ -55,9 +55,9 @@ namespace com.game.module.GuildTreasures
             }
         }
 
-        public void UpdateTreasure(List<PTreasure> list)
+        public void UpdateTreasure(List<PTreasure> treasures)
         {
-            TreasureList = list;
+            TreasureList = treasures;
             DataUpdate(UPDATE_TREASURE);
         }
 
@@ -73,17 +73,17 @@ namespace com.game.module.GuildTreasures
             DataUpdate(UPDATE_SHOVEL);
         }
 
-        public void UpdateMyTreasure(List<PDigTreasure> list)
+        public void UpdateMyTreasure(List<PDigTreasure> digs)
         {
-            MyList = list;
+            MyList = digs;
             DataUpdate(UPDATE_MY_TREASURE);
         }
 
-        public void UpdateDigging(byte type, List<PDigTreasure> list)
+        public void UpdateDigging(byte type, List<PDigTreasure> digs)
         {
             if (type == 0) // 我挖的宝
             {
-                foreach (var pd in list)
+                foreach (var pd in digs)
                 {
                     int index = MyList.FindIndex(p => p.id == pd.id);
                     if (index < 0)
@@ -105,7 +105,7 @@ namespace com.game.module.GuildTreasures
             }
             else // 互助的宝
             {
-                foreach (var pd in list)
+                foreach (var pd in digs)
                 {
                     int index = HelpList.FindIndex(p => p.id == pd.id);
                     if (index >= 0)
@@ -204,7 +204,7 @@ namespace com.game.module.GuildTreasures
             }
         }
 
-        public void UpdateHelpList(ushort page, ushort maxPage, List<PHelpTreasure> list)
+        public void UpdateHelpList(ushort page, ushort maxPage, List<PHelpTreasure> helpItems)
         {
             this.page = page;
             this.maxPage = maxPage;
@@ -214,12 +214,12 @@ namespace com.game.module.GuildTreasures
             if (page == 1)
             {
                 flashIndex = 0;
-                HelpList = list;
+                HelpList = helpItems;
             }
             else
             {
                 flashIndex = this.HelpList.Count;
-                HelpList.AddRange(list);
+                HelpList.AddRange(helpItems);
             }
             DataUpdate(UPDATE_HELP_TREASURE);
         }
