@@ -178,27 +178,27 @@ namespace com.game.module.IWantStrong
         /// The icon falls back from the CommonIcon atlas to the SkillIcon atlas when the sprite
         /// name is missing, and icon[1] picks the frame colour.
         /// </summary>
-        private void InitItem(GameObject obj, SysStrongerVo strongVo)
+        private void InitItem(GameObject itemObj, SysStrongerVo strongVo)
         {
-            obj.SetActive(true);
-            UILabel lbl = NGUITools.FindInChild<UILabel>(obj, "name");
+            itemObj.SetActive(true);
+            UILabel lbl = NGUITools.FindInChild<UILabel>(itemObj, "name");
             lbl.text = strongVo.name;
 
-            UISprite icon = NGUITools.FindInChild<UISprite>(obj, "item/icon");
+            UISprite icon = NGUITools.FindInChild<UISprite>(itemObj, "item/icon");
             icon.atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
             icon.spriteName = strongVo.icon[0].ToString();
             if (icon.GetAtlasSprite() == null)
             {
                 icon.atlas = Singleton<AtlasManager>.Instance.GetAtlas("SkillIcon");
             }
-            UISprite colorItem = NGUITools.FindInChild<UISprite>(obj, "item/pzk");
+            UISprite colorItem = NGUITools.FindInChild<UISprite>(itemObj, "item/pzk");
             colorItem.spriteName = UIUtils.getItemFrameNameByColor(strongVo.icon[1]);
 
-            UISprite ui_color = NGUITools.FindInChild<UISprite>(obj, "item/effect_background");
+            UISprite ui_color = NGUITools.FindInChild<UISprite>(itemObj, "item/effect_background");
             // The effect background uses the colour frame's sprite name with "1" appended.
             ui_color.spriteName = UIUtils.getItemFrameNameByColor(strongVo.icon[1])+"1";
 
-            Button btn = NGUITools.FindInChild<Button>(obj, "btn_ok");
+            Button btn = NGUITools.FindInChild<Button>(itemObj, "btn_ok");
 
             int focusID = strongVo.id;
             ((UIWidgetContainer)btn).onClick = delegate
@@ -208,13 +208,13 @@ namespace com.game.module.IWantStrong
             };
             // Stars are drawn full up to star and the rest hidden, so each row shows exactly star
             // filled stars.
-            SetStar(obj, strongVo.star, strongVo.star);            
+            SetStar(itemObj, strongVo.star, strongVo.star);            
 
-            UISlider slider = NGUITools.FindInChild<UISlider>(obj, "slider");
+            UISlider slider = NGUITools.FindInChild<UISlider>(itemObj, "slider");
             // Progress is current fight point over the target, for example 300 of 1200 gives 0.25.
             // A target of 0 gives infinity or NaN rather than an exception.
             slider.value = fightPoint[focusID] / (float)strongVo.number;
-            UILabel lb = NGUITools.FindInChild<UILabel>(obj, "slider/label");
+            UILabel lb = NGUITools.FindInChild<UILabel>(itemObj, "slider/label");
             lb.text = fightPoint[focusID] + "/" + strongVo.number;
         }
 
