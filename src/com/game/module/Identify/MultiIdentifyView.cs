@@ -350,11 +350,11 @@ namespace com.game.module.Identify
         this.gou.SetActive(value);
       }
 
-      public void SetInfo(List<PEquipAppraise> list)
+      public void SetInfo(List<PEquipAppraise> attrs)
       {
-        this.labelAttr.text = list != null ? GoodsConst.getEquipAttrStr(list) : string.Empty;
+        this.labelAttr.text = attrs != null ? GoodsConst.getEquipAttrStr(attrs) : string.Empty;
         // An empty or null list marks the slot empty, and onItem will not select it.
-        this.isNull = list == null || list.Count == 0;
+        this.isNull = attrs == null || attrs.Count == 0;
       }
     }
   }
