@@ -21,11 +21,11 @@ namespace com.game.module.InvestPlan
         UILabel labValue;
         ActivitiesView.ActivitiesType activitiesType;
 
-        public ActivitiesItem(GameObject obj,PPayData data,ActivitiesView.ActivitiesType activitiesType,uint id)
+        public ActivitiesItem(GameObject itemObj,PPayData data,ActivitiesView.ActivitiesType activitiesType,uint id)
         {
             this.data = data;
             this.activitiesType = activitiesType;
-            item = obj;
+            item = itemObj;
             hasget = item.FindChild("hasget");
             // The claimed mark and the claim button are shown for states 2 and 1 respectively.
             hasget.SetActive(data.state == 2);

@@ -123,12 +123,12 @@ namespace com.game.module.InvestPlan
             labRanking.text = myRanking > 0 ? myRanking.ToString() : (data.list.Count + "+");
         }
 
-        private void initItem(GameObject obj, PCustomDataType.PPayRankRole prr)
+        private void initItem(GameObject rowObj, PCustomDataType.PPayRankRole prr)
         {
-            NGUITools.FindInChild<UILabel>(obj, "ranking").text = string.Format(LanguageManager.GetWord("PayTopList_200"), prr.rank);
-            UILabel labServer = NGUITools.FindInChild<UILabel>(obj, "server");
-            UILabel name = NGUITools.FindInChild<UILabel>(obj, "name");
-            UILabel count = NGUITools.FindInChild<UILabel>(obj, "count");
+            NGUITools.FindInChild<UILabel>(rowObj, "ranking").text = string.Format(LanguageManager.GetWord("PayTopList_200"), prr.rank);
+            UILabel labServer = NGUITools.FindInChild<UILabel>(rowObj, "server");
+            UILabel name = NGUITools.FindInChild<UILabel>(rowObj, "name");
+            UILabel count = NGUITools.FindInChild<UILabel>(rowObj, "count");
             // An empty name marks an unfilled rank, so the server and amount are hidden.
             if (string.IsNullOrEmpty(prr.name))
             {
@@ -145,13 +145,13 @@ namespace com.game.module.InvestPlan
                 NGUITools.SetActive(labServer, true);
                 NGUITools.SetActive(count, true);
             }
-            NGUITools.FindInChild<UILabel>(obj,"full").text = string.Format(LanguageManager.GetWord("PayTopList_500"), StringUtils.GetUlongToString(prr.addMin));
+            NGUITools.FindInChild<UILabel>(rowObj,"full").text = string.Format(LanguageManager.GetWord("PayTopList_500"), StringUtils.GetUlongToString(prr.addMin));
 
             // Slots item0 to item2 show the regular rewards, and slots beyond the reward count are
             // hidden. Only the first addReward goes to item3, which is never hidden here.
             for (int i = 0; i < 3; i++)
             {//常规奖励
-                ItemContainer itemObj = NGUITools.AddMissingComponent<ItemContainer>(NGUITools.FindChild(obj,"item"+i)).initContainer();
+                ItemContainer itemObj = NGUITools.AddMissingComponent<ItemContainer>(NGUITools.FindChild(rowObj,"item"+i)).initContainer();
                 if (i < prr.reward.Count)
                 {
                     itemObj.setGoods(prr.reward[i].key);
@@ -162,7 +162,7 @@ namespace com.game.module.InvestPlan
             }
             if (prr.addReward.Count > 0)
             {//进入全服奖励
-                ItemContainer itemObj = NGUITools.AddMissingComponent<ItemContainer>(NGUITools.FindChild(obj, "item3")).initContainer();
+                ItemContainer itemObj = NGUITools.AddMissingComponent<ItemContainer>(NGUITools.FindChild(rowObj, "item3")).initContainer();
                 itemObj.setGoods(prr.addReward[0].key);
                 itemObj.updateGoodsSprite();
                 itemObj.setItemCount(prr.addReward[0].val,true,false);
