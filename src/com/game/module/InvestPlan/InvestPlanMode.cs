@@ -207,9 +207,9 @@ namespace com.game.module.InvestPlan
             CheckHaoliTips();
         }
 
-        public void UpdatePayTopList(List<PCustomDataType.PPayRankActivity> list)
+        public void UpdatePayTopList(List<PCustomDataType.PPayRankActivity> payRanks)
         {
-            ListPayRank = list;
+            ListPayRank = payRanks;
             DataUpdate(UPDATE_PAYTOPLIST);
         }
 
@@ -250,11 +250,11 @@ namespace com.game.module.InvestPlan
         /// <summary>
         /// 豪礼购买前的限购数量和vip等级变化
         /// </summary>
-        public void UpdateHaoliLimit(List<PCustomDataType.PSuperGiftLimit> list)
+        public void UpdateHaoliLimit(List<PCustomDataType.PSuperGiftLimit> limits)
         {
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < limits.Count; i++)
             {
-                UpdateHaoliLimitOne(list[i]);
+                UpdateHaoliLimitOne(limits[i]);
             }
         }
 
