@@ -308,14 +308,14 @@ namespace com.game.module.JobDuel
         UIToggle toggle;
         public PCustomDataType.PJobDuelVs data;
 
-        public JobDuelBetItem(GameObject obj, System.Action<JobDuelBetItem> onClick)
+        public JobDuelBetItem(GameObject itemObj, System.Action<JobDuelBetItem> onClick)
         {
             this.onClick = onClick;
-            labName = NGUITools.FindInChild<UILabel>(obj, "name");
-            labServer = NGUITools.FindInChild<UILabel>(obj, "server");
-            labBet = NGUITools.FindInChild<UILabel>(obj, "bet");
+            labName = NGUITools.FindInChild<UILabel>(itemObj, "name");
+            labServer = NGUITools.FindInChild<UILabel>(itemObj, "server");
+            labBet = NGUITools.FindInChild<UILabel>(itemObj, "bet");
             NGUITools.SetActive(labBet, false);
-            toggle = obj.GetComponent<UIToggle>();
+            toggle = itemObj.GetComponent<UIToggle>();
             // Only the toggle turning on reports a selection; turning off is ignored.
             toggle.onStateChange = delegate(bool s)
             {

@@ -129,9 +129,9 @@ namespace com.game.module.JobDuel
             DataUpdateWithParam(UPDATE_MATCH_OK, msg);
         }
 
-        public void UpdateRobot(List<PRobot> list)
+        public void UpdateRobot(List<PRobot> robots)
         {
-            Singleton<PlayerRobotMgr>.Instance.SetRobot(list, SetRobotAi);
+            Singleton<PlayerRobotMgr>.Instance.SetRobot(robots, SetRobotAi);
         }
 
         public void SetRobotAi(PlayerDisplay enemyDisplay)

@@ -324,18 +324,18 @@ namespace com.game.module.JobDuel
 			grid.Reposition();
 		}
 
-		private void setSingleRankInfo(GameObject obj, PJobDuelRank rank, int index)
+		private void setSingleRankInfo(GameObject rowObj, PJobDuelRank rank, int index)
 		{
-			UILabel nameLabel = NGUITools.FindInChild<UILabel>(obj, "name");
+			UILabel nameLabel = NGUITools.FindInChild<UILabel>(rowObj, "name");
 			nameLabel.text = rank.name;
-			UILabel scoreLabel = NGUITools.FindInChild<UILabel>(obj, "zhanli");
+			UILabel scoreLabel = NGUITools.FindInChild<UILabel>(rowObj, "zhanli");
 			scoreLabel.text = rank.score.ToString();
-			UILabel serverLabel = NGUITools.FindInChild<UILabel>(obj, "server");
+			UILabel serverLabel = NGUITools.FindInChild<UILabel>(rowObj, "server");
 			serverLabel.text = "S" + rank.serverId;
-			UILabel rankLabel = NGUITools.FindInChild<UILabel>(obj, "num");
-			UISprite rowBg = NGUITools.FindInChild<UISprite>(obj, "bg");
-			UISprite rankBadge = NGUITools.FindInChild<UISprite>(obj, "background");
-			UISprite vipSprite = NGUITools.FindInChild<UISprite>(obj, "vip");
+			UILabel rankLabel = NGUITools.FindInChild<UILabel>(rowObj, "num");
+			UISprite rowBg = NGUITools.FindInChild<UISprite>(rowObj, "bg");
+			UISprite rankBadge = NGUITools.FindInChild<UISprite>(rowObj, "background");
+			UISprite vipSprite = NGUITools.FindInChild<UISprite>(rowObj, "vip");
 			vipSprite.spriteName = UIUtils.GetVipSpriteName(rank.vip);
 			NGUITools.SetActive(vipSprite, rank.vip > 0);
 			switch (index)
@@ -358,7 +358,7 @@ namespace com.game.module.JobDuel
 					NGUITools.SetActive(rankBadge, false);
 					break;
 			}
-			obj.SetActive(true);
+			rowObj.SetActive(true);
 			if (rank.roleId == MeVo.instance.Id)
 			{
 				nameLabel.color = ColorConst.Color1_color;
