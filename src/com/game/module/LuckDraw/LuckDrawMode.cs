@@ -147,9 +147,9 @@ namespace Com.Game.Module.LuckDraw
             DataUpdate(UPDATE_CHOUJIANG_SCORE);
         }
 
-        public void UpdateShop(List<PBetExchangeItem> list)
+        public void UpdateShop(List<PBetExchangeItem> exchangeItems)
         {
-            listExchangeInfo = list;
+            listExchangeInfo = exchangeItems;
             DataUpdate(UPDATE_EXCHANGE_SHOP);
         }
 
