@@ -104,12 +104,12 @@ namespace com.game.module.Mail
             return box.MailList.Find(m => m.id == id);
         }
 
-        public void UpdateMailList(byte totalCount, List<PMailBasicInfo> list)
+        public void UpdateMailList(byte totalCount, List<PMailBasicInfo> mails)
         {
             box.TotalCount = totalCount;
-            box.MailList = list;
-            box.ListMail.RemoveAll(m => !list.Contains(m));
-            box.ListGuild.RemoveAll(m => !list.Contains(m));
+            box.MailList = mails;
+            box.ListMail.RemoveAll(m => !mails.Contains(m));
+            box.ListGuild.RemoveAll(m => !mails.Contains(m));
             DataUpdate(UPDATE_MAIL_LIST);
         }
 
@@ -147,9 +147,9 @@ namespace com.game.module.Mail
             DataUpdate(UPDATE_NEW_MAIL);
         }
 
-        public void UpdateNotices(List<PMailNotice> list)
+        public void UpdateNotices(List<PMailNotice> mailNotices)
         {
-            notices = list;
+            notices = mailNotices;
             DataUpdate(UPDATE_NOTICE);
         }
 
