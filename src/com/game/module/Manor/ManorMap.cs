@@ -40,22 +40,22 @@ namespace com.game.module.Manor
         }
 
         /// <summary>
-        /// Child names "name", "pic", "stars", "icon" and "ad" must exist under obj; "ad" may be
+        /// Child names "name", "pic", "stars", "icon" and "ad" must exist under mapObj; "ad" may be
         /// absent, as SetData checks adSprite for null.
         /// </summary>
-        public ManorMap(GameObject obj, Action<PManor> onClick = null)
+        public ManorMap(GameObject mapObj, Action<PManor> onClick = null)
         {
-            this.gameObject = obj;
-            labName = obj.FindInChild<UILabel>("name");
-            pic = obj.FindInChild<UITexture>("pic");
-            starGrid = obj.FindInChild<UIGrid>("stars");
-            icon = obj.FindInChild<UISprite>("icon");
-            adSprite = obj.FindInChild<UISprite>("ad");
+            this.gameObject = mapObj;
+            labName = mapObj.FindInChild<UILabel>("name");
+            pic = mapObj.FindInChild<UITexture>("pic");
+            starGrid = mapObj.FindInChild<UIGrid>("stars");
+            icon = mapObj.FindInChild<UISprite>("icon");
+            adSprite = mapObj.FindInChild<UISprite>("ad");
             if (null != onClick)
             {
                 // The click handler reads pManor when clicked, not when wired, so it always passes
                 // the data from the latest SetData.
-                obj.FindInChild<UIWidgetContainer>("icon").onClick = delegate(GameObject o)
+                mapObj.FindInChild<UIWidgetContainer>("icon").onClick = delegate(GameObject o)
                 {
                     onClick(pManor);
                 };
@@ -139,13 +139,13 @@ namespace com.game.module.Manor
         /// <summary>
         /// The texture loads asynchronously, so the entry may already be destroyed when this runs.
         /// </summary>
-        private void setPic(Texture2D obj)
+        private void setPic(Texture2D texture)
         {
             if (!pic)
             {
                 return;
             }
-            pic.mainTexture = obj;
+            pic.mainTexture = texture;
             pic.MakePixelPerfect();
         }
     }

@@ -45,11 +45,11 @@ namespace com.game.module.Manor
 
         public byte State { get; set; }
 
-        public void OnInfo(List<PCustomDataType.PManor> list)
+        public void OnInfo(List<PCustomDataType.PManor> manors)
         {
-            pManorlist = list;
+            pManorlist = manors;
 
-            DataUpdateWithParam(UPDATE_INFO, list);
+            DataUpdateWithParam(UPDATE_INFO, manors);
         }
 
         public void OnState(byte state)
@@ -102,9 +102,9 @@ namespace com.game.module.Manor
             DataUpdateWithParam(UPDATE_MANOR_WAR_INFO, msg);
         }
 
-        public void OnSelfKill(uint num)
+        public void OnSelfKill(uint killCount)
         {
-            DataUpdateWithParam(UPDATE_SELF_KILL, num);
+            DataUpdateWithParam(UPDATE_SELF_KILL, killCount);
         }
     }
 }
