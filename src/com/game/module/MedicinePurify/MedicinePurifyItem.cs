@@ -35,9 +35,9 @@ namespace com.game.module.MedicinePurify
 
         private SetMedicinePurifyItemSelection onSelection;
 
-        public void Init(GameObject obj, SetMedicinePurifyItemSelection onSelection)
+        public void Init(GameObject itemObj, SetMedicinePurifyItemSelection onSelection)
         {
-            gameObject = obj;
+            gameObject = itemObj;
             this.onSelection = onSelection;
             initView();
         }
