@@ -341,13 +341,13 @@ namespace com.game.module.login
             }
         }
 
-        private void SetServerInfo(GameObject obj, ServerInfo info)
+        private void SetServerInfo(GameObject rowObj, ServerInfo info)
         {
             string stateColor = info.ServerStateStr();
-            NGUITools.FindInChild<UILabel>(obj, "id").text = info.ShowId.ToString();
-            NGUITools.FindInChild<UILabel>(obj, "name").text = info.Name;
-            NGUITools.FindInChild<UILabel>(obj, "state").text = info.ServerStateStr(stateColor);
-            NGUITools.FindInChild<UISprite>(obj, "icon").spriteName = info.GetIconName();
+            NGUITools.FindInChild<UILabel>(rowObj, "id").text = info.ShowId.ToString();
+            NGUITools.FindInChild<UILabel>(rowObj, "name").text = info.Name;
+            NGUITools.FindInChild<UILabel>(rowObj, "state").text = info.ServerStateStr(stateColor);
+            NGUITools.FindInChild<UISprite>(rowObj, "icon").spriteName = info.GetIconName();
         }
     }
     
