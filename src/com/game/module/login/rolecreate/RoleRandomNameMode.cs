@@ -206,14 +206,14 @@ namespace com.game.module.login.rolecreate
 		/// <summary>
 		/// Returns the same characters; null or empty input gives an empty string.
 		/// </summary>
-		public string CheckName(string str)
+		public string CheckName(string name)
 		{
-			if (string.IsNullOrEmpty(str))
+			if (string.IsNullOrEmpty(name))
 			{
 				return string.Empty;
 			}
 			StringBuilder stringBuilder = new StringBuilder();
-			char[] chars = str.ToCharArray();
+			char[] chars = name.ToCharArray();
 			for (int i = 0; i < chars.Length; i++)
 			{
 				stringBuilder.Append(chars[i]);
