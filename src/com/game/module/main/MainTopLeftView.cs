@@ -95,9 +95,9 @@ namespace com.game.module.main
             btn_head.onClick = HeadOnClick;
             // While pressed, the head and its background shrink from 0.8 to 0.6 together and
             // return to 0.8 on release, so they stay aligned.
-            btn_head.onPress = delegate(GameObject o, bool b)
+            btn_head.onPress = delegate(GameObject o, bool isPressed)
             {
-                Vector3 scale = b ? new Vector3(0.6f, 0.6f) : new Vector3(0.8f, 0.8f);
+                Vector3 scale = isPressed ? new Vector3(0.6f, 0.6f) : new Vector3(0.8f, 0.8f);
                 goBtnHead.transform.localScale = scale;
                 goHeadBg.transform.localScale = scale;
             };
