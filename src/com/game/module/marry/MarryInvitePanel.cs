@@ -43,19 +43,19 @@ namespace com.game.module.marry
 		/// to whichever is larger, the existing row count or the list length, so that extra rows
 		/// can be hidden.
 		/// </summary>
-		public void SetData( List<MarryInviteData> list )
+		public void SetData( List<MarryInviteData> invites )
 		{
 			UIGrid grid = FindInChild<UIGrid>( "scroll/grid" );
 
 			GameObject emptyChild = null;
-			for( int i = 0; i < grid.transform.childCount || i < list.Count; i++ )
+			for( int i = 0; i < grid.transform.childCount || i < invites.Count; i++ )
 			{
 				// The lookup is by name under the grid, not by child order, so every row must keep
 				// the name set below.
 				GameObject child = FindChild( "scroll/grid/" + string.Format( "{0:d4}", i ) );
-				if( i < list.Count )
+				if( i < invites.Count )
 				{
-					MarryInviteData data = list[i];
+					MarryInviteData data = invites[i];
 					
 					if( child == null )
 					{

@@ -336,13 +336,13 @@ namespace com.game.module.marry
             invitePanel.SetData(dataList);
 
         }
-        private int MarryInviteSort(MarryInviteData vo, MarryInviteData vo2)
+        private int MarryInviteSort(MarryInviteData left, MarryInviteData right)
         {
-            if (vo.isOnline == vo2.isOnline)
+            if (left.isOnline == right.isOnline)
                 return 0;
-            else if (vo.isOnline)
+            else if (left.isOnline)
                 return -1;
-            else if (vo2.isOnline)
+            else if (right.isOnline)
                 return 1;
             else
                 return 0;
