@@ -289,9 +289,9 @@ namespace com.game.module.marry
 			}
 		}
 
-		public void  UpdateMarryRoomList(List<PMarryRoom> list)
+		public void  UpdateMarryRoomList(List<PMarryRoom> rooms)
 		{
-			this.MarryRoomList = list;
+			this.MarryRoomList = rooms;
 			// The list is sorted in place by roomId, so the caller's list is reordered too.
 			this.MarryRoomList.Sort(delegate (PMarryRoom l, PMarryRoom r)
 			{
@@ -309,12 +309,12 @@ namespace com.game.module.marry
 			this.DataUpdate(UPDATE_ORDERROOM);
 		}
 
-		public void  UpdatePrayInfo(bool isPray, List<PMarryPray> list)
+		public void  UpdatePrayInfo(bool isPray, List<PMarryPray> prays)
 		{
 			this.IsPray = isPray;
-			this.MarryPrayList = list;
+			this.MarryPrayList = prays;
 			// Blessings are sorted newest first. The sort also reorders the caller's list.
-			list.Sort(delegate (PMarryPray l, PMarryPray r)
+			prays.Sort(delegate (PMarryPray l, PMarryPray r)
 			{
 				return r.time.CompareTo(l.time);
 			});
@@ -828,18 +828,18 @@ namespace com.game.module.marry
 		{
 			private PRelationInfo info;
 
-			public MarryName(UnityEngine.GameObject obj, PRelationInfo info)
+			public MarryName(UnityEngine.GameObject row, PRelationInfo info)
 			{
 				this.info = info;
-				obj.GetComponent<UIWidgetContainer>().onClick = new UIWidgetContainer.VoidDelegate(this.OnClick);
-				NGUITools.FindInChild<UILabel>(obj, "Label").text = string.Concat(new object[]
+				row.GetComponent<UIWidgetContainer>().onClick = new UIWidgetContainer.VoidDelegate(this.OnClick);
+				NGUITools.FindInChild<UILabel>(row, "Label").text = string.Concat(new object[]
 				{
 					info.name,
 					"(",
 					info.intimate,
                     LanguageManager.GetWord("MarryNameListView_100")
 				});
-				obj.SetActive(true);
+				row.SetActive(true);
 			}
 
 			private void OnClick(UnityEngine.GameObject obj)
@@ -1059,11 +1059,11 @@ namespace com.game.module.marry
 			}
 		}
 
-		private void SetRoom(UnityEngine.GameObject obj, PMarryRoom mr)
+		private void SetRoom(UnityEngine.GameObject roomRow, PMarryRoom mr)
 		{
-			obj.SetActive(true);
-			obj.name = mr.roomId.ToString();
-			UIToggle roomToggle = obj.GetComponent<UIToggle>();
+			roomRow.SetActive(true);
+			roomRow.name = mr.roomId.ToString();
+			UIToggle roomToggle = roomRow.GetComponent<UIToggle>();
 			roomToggle.onStateChange = new UIToggle.OnStateChange(this.OnRoomSelect);
 			// A room can only be toggled while it is free (state 0) and the player holds no
 			// booking (MyRoomId 0).
@@ -1073,7 +1073,7 @@ namespace com.game.module.marry
 				roomToggle.value = true;
 			}
 			// The tick shows on selectable rooms, and always on the player's own booked room.
-			NGUITools.FindChild(obj, "gou").SetActive((roomToggle.enabled && Singleton<MarryMode>.Instance.MyRoomId <= 0) || mr.roomId == Singleton<MarryMode>.Instance.MyRoomId);
+			NGUITools.FindChild(roomRow, "gou").SetActive((roomToggle.enabled && Singleton<MarryMode>.Instance.MyRoomId <= 0) || mr.roomId == Singleton<MarryMode>.Instance.MyRoomId);
 			string timeText = string.Empty;
 			if (mr.state == 0)
 			{
@@ -1091,9 +1091,9 @@ namespace com.game.module.marry
 			{
 				timeText = "[7c7c7c]" + this.extoTime(mr.time) + LanguageManager.GetWord("MarryOrderRoomView_600");
 				// Rooms in any state other than 0, 8 or 1 are hidden. Their label is still set.
-				obj.SetActive(false);
+				roomRow.SetActive(false);
 			}
-			NGUITools.FindInChild<UILabel>(obj, "time").text = timeText;
+			NGUITools.FindInChild<UILabel>(roomRow, "time").text = timeText;
 		}
 
 		/// <summary>
