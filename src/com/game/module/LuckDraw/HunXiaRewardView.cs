@@ -103,13 +103,13 @@ namespace Com.Game.Module.LuckDraw
                 {
                     tp.AddOnFinished(new EventDelegate(() =>
                     {
-                        EffectMgr.Instance.CreateUIEffect("30011", Vector3.zero, null, true, (obj) =>
+                        EffectMgr.Instance.CreateUIEffect("30011", Vector3.zero, null, true, (effectObj) =>
                         {
                             // The effect loads asynchronously; if the view is gone it is cleared
                             // instead of being left floating.
                             if (tp == null)
                             {
-                                EffectControler ctr = obj.GetComponent<EffectControler>();
+                                EffectControler ctr = effectObj.GetComponent<EffectControler>();
                                 if (ctr != null)
                                 {
                                     ctr.Clear(true);
@@ -117,8 +117,8 @@ namespace Com.Game.Module.LuckDraw
                             }
                             else
                             {
-                                obj.transform.position = tp.transform.position;
-                                NGUITools.SetLayer(obj, LayerMask.NameToLayer("TopUI"));
+                                effectObj.transform.position = tp.transform.position;
+                                NGUITools.SetLayer(effectObj, LayerMask.NameToLayer("TopUI"));
                             }
                         });
 
@@ -243,10 +243,10 @@ namespace Com.Game.Module.LuckDraw
         private void InitItem(List<PGift> reward)
         {
             //增加特效
-            EffectMgr.Instance.CreateUIEffect("30056", Vector3.zero, null, true, (obj) =>
+            EffectMgr.Instance.CreateUIEffect("30056", Vector3.zero, null, true, (effectObj) =>
             {
-                obj.transform.position = Vector3.zero;
-                NGUITools.SetLayer(obj, LayerMask.NameToLayer("TopUI"));
+                effectObj.transform.position = Vector3.zero;
+                NGUITools.SetLayer(effectObj, LayerMask.NameToLayer("TopUI"));
             });
             // Locks closing and hides the icons for 1 s while the opening effect plays.
             canClose = false;
@@ -333,10 +333,10 @@ namespace Com.Game.Module.LuckDraw
                 {
                     if (this.gameObject != null)
                     {
-                        EffectMgr.Instance.CreateUIEffect("30011", Vector3.zero, null, true, (obj) =>
+                        EffectMgr.Instance.CreateUIEffect("30011", Vector3.zero, null, true, (effectObj) =>
                         {
-                            obj.transform.position = tp.transform.position;
-                            NGUITools.SetLayer(obj, LayerMask.NameToLayer("TopUI"));
+                            effectObj.transform.position = tp.transform.position;
+                            NGUITools.SetLayer(effectObj, LayerMask.NameToLayer("TopUI"));
                         });
 
                         CheckItem(numPos + 1, () =>
