@@ -423,7 +423,7 @@ namespace Com.Game.Module.LuckDraw
 				}
 
 				TrumpVo vo = TrumpLogic.CreateTrumpVo(trumpId,1,0,0);
-				vo.ModelLoadCallBack = (obj) => { onTrumpModelLoadBack(obj, parent); };
+				vo.ModelLoadCallBack = (display) => { onTrumpModelLoadBack(display, parent); };
 				
 				
 				
@@ -496,7 +496,7 @@ namespace Com.Game.Module.LuckDraw
 				{
 					return;
 				}
-				AssetManager.Instance.LoadAsset<GameObject>(UrlUtils.GetUIEffectUrl("30073"), (obj) =>
+				AssetManager.Instance.LoadAsset<GameObject>(UrlUtils.GetUIEffectUrl("30073"), (prefab) =>
 				{
 					// The asset may arrive after the view has closed; the instance is then never
 					// created.
@@ -504,14 +504,14 @@ namespace Com.Game.Module.LuckDraw
 					{
 						return;
 					}
-					_effectPart2Go = GameObject.Instantiate(obj) as GameObject;
+					_effectPart2Go = GameObject.Instantiate(prefab) as GameObject;
 					// Parenting waits for both this asset and roleBackground. TryAddEffect is also
 					// called from Init, so whichever of the two finishes last attaches the effect.
 					TryAddEffect();
 				});
-				EffectMgr.Instance.CreateUIEffect("30038", Vector3.zero, null,true, (obj) =>
+				EffectMgr.Instance.CreateUIEffect("30038", Vector3.zero, null,true, (effectObj) =>
 				{
-					_effectBgControler=obj.GetComponent<EffectControler>();
+					_effectBgControler=effectObj.GetComponent<EffectControler>();
 					// The controller is cleared right away if the view closed while the effect was
 					// loading.
 					if(!IsOpened)
@@ -660,13 +660,13 @@ namespace Com.Game.Module.LuckDraw
 				{
 					GameObject.Destroy(monAiCtr);
 				}
-				AssetManager.Instance.LoadAsset<GameObject>(UrlUtils.GetUIEffectUrl("30072"), (obj) =>
+				AssetManager.Instance.LoadAsset<GameObject>(UrlUtils.GetUIEffectUrl("30072"), (prefab) =>
 				{
 					if(!IsOpened)
 					{
 						return ;
 					}
-					_effectPart1Go=GameObject.Instantiate(obj) as GameObject;
+					_effectPart1Go=GameObject.Instantiate(prefab) as GameObject;
 					_effectPart1Go.transform.parent = MonModel.GoBase.transform;
 					_effectPart1Go.transform.localPosition = Vector3.zero;
 					_effectPart1Go.transform.localScale = Vector3.one;
