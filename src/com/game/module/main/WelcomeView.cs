@@ -108,12 +108,12 @@ namespace com.game.module.main
         private void loadEffect(GameObject parent, string effectId)
         {
             String url = com.game.utils.UrlUtils.GetUIEffectUrl(effectId);
-            AssetManager.Instance.LoadAsset<GameObject>(url, delegate(GameObject obj)
+            AssetManager.Instance.LoadAsset<GameObject>(url, delegate(GameObject prefab)
             {
                 // The asset loads asynchronously; Unity's == also treats a destroyed parent as
                 // null, so a closed view gets no effect.
                 if (parent == null) return;
-                if (obj != null)
+                if (prefab != null)
                 {
                     // Removes an earlier instance with the same name, so reopening does not stack
                     // duplicates.
@@ -123,7 +123,7 @@ namespace com.game.module.main
                         GameObject.Destroy(effectGo);
                         effectGo = null;
                     }
-                    GameObject go = GameObject.Instantiate(obj) as GameObject;
+                    GameObject go = GameObject.Instantiate(prefab) as GameObject;
                     com.game.module.effect.CommonEffectControler.DoGameObject(go, url);
                     // Effects under the NGUI layer go to Viewport; every other parent layer maps
                     // to TopUI.
