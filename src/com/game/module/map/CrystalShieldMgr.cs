@@ -47,9 +47,9 @@ namespace com.game.module.map
             this._delay = args[1] / 1000f;
             this._startTime = Time.time;
             this._range = args[2];
-            EffectMgr.Instance.CreateMainEffect(args[3].ToString(), pos, true, null, loadFinishCallback: (obj) =>
+            EffectMgr.Instance.CreateMainEffect(args[3].ToString(), pos, true, null, loadFinishCallback: (effectObj) =>
              {
-                 effectController = obj.GetComponent<EffectControler>();
+                 effectController = effectObj.GetComponent<EffectControler>();
                  // The effect loads asynchronously. If the shield was cleared before loading
                  // finished (PlayerId reset to 0), the new effect is discarded at once.
                  if (this.PlayerId == 0)
