@@ -192,10 +192,10 @@ namespace Com.Game.Module.GoodsSend
                     desc.text = LanguageManager.GetWord("BackMaterialsView.100");
                     progress.text = string.Format("[8f602f]{0}[-]", string.Format(LanguageManager.GetWord("BackMaterialsView_400"), data.n));
 
-                    List<PCustomDataType.PKeyValue> list = Singleton<Assets.Scripts.com.game.module.Alchemy.Wing.WingMode>.Instance.GetWingGrowAttrs(WingLv);
-                    for (int i = 0; i < list.Count; i++)
+                    List<PCustomDataType.PKeyValue> growAttrs = Singleton<Assets.Scripts.com.game.module.Alchemy.Wing.WingMode>.Instance.GetWingGrowAttrs(WingLv);
+                    for (int i = 0; i < growAttrs.Count; i++)
                     {
-                        attr.text += VoUtils.RoleAttrFormat1((int)list[i].key, list[i].val.ToString()) + "\n";
+                        attr.text += VoUtils.RoleAttrFormat1((int)growAttrs[i].key, growAttrs[i].val.ToString()) + "\n";
                     }
                     // Owning any grown wing counts as owning; the state-1 button then opens guide
                     // 65 instead of showing the "not owned" message.
