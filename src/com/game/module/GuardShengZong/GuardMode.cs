@@ -551,7 +551,7 @@ namespace Com.Game.Module.GuardShengZong
             int startZ = (int) (bornPoint.z * 1.6070609f);
             Vector3[] path = this.GetRefreshPoint(bornPoint);
             Vector2 center = new Vector2(8f, 53f);
-            List<PCustomDataType.PPath> list = new List<PCustomDataType.PPath>();
+            List<PCustomDataType.PPath> pathPoints = new List<PCustomDataType.PPath>();
             for (int i = 0; i < path.Length; i++)
             {
                 data = new PCustomDataType.PPath();
@@ -559,7 +559,7 @@ namespace Com.Game.Module.GuardShengZong
                 // A point at x ≈ 30.18 is sent as 3018.
                 data.x = (ushort) (path[i].x * 100f);
                 data.y = (ushort) (path[i].z * 100f);
-                list.Add(data);
+                pathPoints.Add(data);
             }
             // The route's last point is passed to GetRandomDest, which fills destPoint. The grid
             // cell it returns becomes the final waypoint in the same hundredth-unit form.
@@ -569,8 +569,8 @@ namespace Com.Game.Module.GuardShengZong
             // 528.9, truncated to 528.
             data.x = (ushort) ((end.x + 0.5f) * 100f * 0.62225395f);
             data.y = (ushort) ((end.y + 0.5f) * 100f * 0.62225395f);
-            list.Add(data);
-            return list;
+            pathPoints.Add(data);
+            return pathPoints;
         }
     }
 }
