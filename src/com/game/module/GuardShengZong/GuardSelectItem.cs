@@ -119,10 +119,10 @@ namespace Com.Game.Module.GuardShengZong
                     {
                         PCustomDataType.PTrumpSetSnapshot set = sets[i];
                         int index = LingBaoGroupMode.GetGroupIndex(set.group, set.set);
-                        TrumpContainer obj = this.trumpObjs[index];
+                        TrumpContainer trumpContainer = this.trumpObjs[index];
                         PCustomDataType.PTrumpSnapshot petInfo = set.petSnapshot;
-                        obj.setTrumpVO(TrumpLogic.CreateTrumpVo(petInfo), true);
-                        obj.setTipsData(set);
+                        trumpContainer.setTrumpVO(TrumpLogic.CreateTrumpVo(petInfo), true);
+                        trumpContainer.setTipsData(set);
                     }
                 }
             }
