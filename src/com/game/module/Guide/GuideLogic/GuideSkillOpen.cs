@@ -276,9 +276,9 @@ namespace com.game.module.Guide.GuideLogic
             // Distances are compared squared, so this start value sits far above any real squared
             // distance.
             float distance = 1000000f;
-            IList<ActionDisplay> list = AppMap.Instance.me.Controller.SkillController.GetEnemyDisplay(null, false);
+            IList<ActionDisplay> enemies = AppMap.Instance.me.Controller.SkillController.GetEnemyDisplay(null, false);
             int cnt = 0;
-            foreach (ActionDisplay enemy in list)
+            foreach (ActionDisplay enemy in enemies)
             {
                 if (enemy.Controller == null)
                 {
