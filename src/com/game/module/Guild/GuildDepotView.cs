@@ -183,9 +183,9 @@ namespace Com.Game.Module.Guild
             }
             // Each cell reads IsBatchMode when told to show or hide its delete tag, so the flag is
             // set before this loop.
-            foreach (GuildDepotItem current in this.itemDic.Values)
+            foreach (GuildDepotItem depotItem in this.itemDic.Values)
             {
-                current.ShowDelTag();
+                depotItem.ShowDelTag();
             }
         }
 
