@@ -104,16 +104,16 @@ namespace Com.Game.Module.Guild
         void UpdateReward()
         {
             // Reads the whole activity-reward config table each time the panel opens.
-            Dictionary<uint, object>.ValueCollection dic = BaseDataMgr.instance.GetDicByType<SysGuildActivityRewardVo>().Values;
-            List<SysGuildActivityRewardVo> aaa = new List<SysGuildActivityRewardVo>();
-            foreach (SysGuildActivityRewardVo tmp in dic)
+            Dictionary<uint, object>.ValueCollection rewardRows = BaseDataMgr.instance.GetDicByType<SysGuildActivityRewardVo>().Values;
+            List<SysGuildActivityRewardVo> rewardVos = new List<SysGuildActivityRewardVo>();
+            foreach (SysGuildActivityRewardVo rewardVo in rewardRows)
             {
                 // Inserting at the front reverses the dictionary's enumeration order. The row
                 // order therefore depends on that enumeration order, not on any sort by id.
-                aaa.Insert(0, tmp);//排序
+                rewardVos.Insert(0, rewardVo);//排序
             }
 
-            int count = aaa.Count;
+            int count = rewardVos.Count;
             int curCount = itemList.Count;
             // Only the shortfall is cloned. If there are more rows than entries, nothing is
             // destroyed; the extra rows are hidden further down.
@@ -135,13 +135,13 @@ namespace Com.Game.Module.Guild
                 if (i < count)
                 {
                     itemList[i].SetActive(true);
-                    NGUITools.FindInChild<UILabel>(itemList[i], "active").text = string.Format(LanguageManager.GetWord("GuildSalaryView_100"), aaa[i].id);
+                    NGUITools.FindInChild<UILabel>(itemList[i], "active").text = string.Format(LanguageManager.GetWord("GuildSalaryView_100"), rewardVos[i].id);
                     // Each row has five goods slots, item1 to item5. Reward entries beyond the
                     // fifth are not shown.
                     for (int m = 0; m < 5; m++)
                     {
                         GameObject goods = NGUITools.FindChild(itemList[i], "item" + (m + 1));
-                        if (m < aaa[i].goods.Length)
+                        if (m < rewardVos[i].goods.Length)
                         {
                             // The ItemContainer is attached lazily the first time a slot is used
                             // and reused on later refreshes.
@@ -153,8 +153,8 @@ namespace Com.Game.Module.Guild
                             }
                             // Each goods entry is a pair: index 0 is the goods id and index 1 is
                             // the count.
-                            rankItemContainer.setGoods(aaa[i].goods[m][0], 0);
-                            rankItemContainer.setItemCount(aaa[i].goods[m][1], true);
+                            rankItemContainer.setGoods(rewardVos[i].goods[m][0], 0);
+                            rankItemContainer.setItemCount(rewardVos[i].goods[m][1], true);
                             rankItemContainer.updateGoodsSprite();
                         }
                         else
