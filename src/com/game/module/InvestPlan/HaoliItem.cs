@@ -41,8 +41,8 @@ namespace com.game.module.InvestPlan
             // beyond the fourth are not shown.
             for (int i = 0; i < 4; i++)
             {
-                ItemContainer tmp = NGUITools.AddMissingComponent<ItemContainer>(NGUITools.FindChild(item, "item" + i)).initContainer();
-                rewardItems.Add(tmp);
+                ItemContainer rewardItem = NGUITools.AddMissingComponent<ItemContainer>(NGUITools.FindChild(item, "item" + i)).initContainer();
+                rewardItems.Add(rewardItem);
             }
             btnGet.onClick = GetOnClick;
         }

@@ -59,11 +59,11 @@ namespace com.game.module.InvestPlan
         {
             // Finds the activity whose id matches; if none matches, activityInfo keeps any earlier
             // value, or stays null and nothing is filled.
-            foreach (var temp in Singleton<InvestPlanMode>.Instance.HaoliInfo)
+            foreach (var activity in Singleton<InvestPlanMode>.Instance.HaoliInfo)
             {
-                if (temp.id == activitiesId)
+                if (activity.id == activitiesId)
                 {
-                    activityInfo = temp;
+                    activityInfo = activity;
                     // Names come from subdesc split on '|', with empty entries dropped, so a
                     // doubled separator shifts the later names.
                     activityNames = activityInfo.subdesc.Split(spl, System.StringSplitOptions.RemoveEmptyEntries);
@@ -103,8 +103,8 @@ namespace com.game.module.InvestPlan
             if (haoliItems == null)
             {
                 haoliItems = new List<HaoliItem>();
-                HaoliItem tmp = new HaoliItem(itemMode);
-                haoliItems.Add(tmp);
+                HaoliItem templateItem = new HaoliItem(itemMode);
+                haoliItems.Add(templateItem);
             }
             int haveCount = haoliItems.Count;
             int needCount = activityInfo.data.Count;
