@@ -134,17 +134,17 @@ namespace com.game.module.InvestPlan
         /// </summary>
         private void InitPayTopListToggle(bool isEnd)
         {
-            List<PCustomDataType.PPayRankActivity> list = Singleton<InvestPlanMode>.Instance.ListPayRank;
+            List<PCustomDataType.PPayRankActivity> payRanks = Singleton<InvestPlanMode>.Instance.ListPayRank;
 
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < payRanks.Count; i++)
             {
                 // A ranking with both times zero counts as ended; any non-zero time counts as
                 // running.
-                if (isEnd && (list[i].startTime > 0 || list[i].endTime > 0))
+                if (isEnd && (payRanks[i].startTime > 0 || payRanks[i].endTime > 0))
                 {
                     continue;
                 }
-                if (!isEnd && list[i].startTime == 0 && list[i].endTime == 0)
+                if (!isEnd && payRanks[i].startTime == 0 && payRanks[i].endTime == 0)
                 {
                     continue;
                 }
@@ -154,7 +154,7 @@ namespace com.game.module.InvestPlan
                 labPayTopListToggle.Add(tabObject);
 
                 UILabel labName = NGUITools.FindInChild<UILabel>(tabObject, "name");
-                labName.text = list[i].name;
+                labName.text = payRanks[i].name;
 
                 tabObject.SetActive(true);
                 UIToggle toggle = tabObject.GetComponent<UIToggle>();
