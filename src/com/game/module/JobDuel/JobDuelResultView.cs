@@ -74,13 +74,13 @@ using UnityEngine;
                 // shows "-15".
                 this.labJifen.text = "[279800]" + ((this.temp.scoreOperate == 1) ? "+" : "-") + this.temp.score;
                 this.labTimes.text = this.temp.times.ToString();
-                foreach (PCustomDataType.PKeyValue current in this.temp.itemReward)
+                foreach (PCustomDataType.PKeyValue reward in this.temp.itemReward)
                 {
                     GameObject rewardCell = NGUITools.AddChild(this.grid.gameObject, this.rewardTemp);
                     rewardCell.SetActive(true);
                     ItemContainer itemContainer = rewardCell.AddMissingComponent<ItemContainer>().initContainer();
-                    itemContainer.setGoods(current.key, 0u, true);
-                    itemContainer.setItemCount(current.val, true, false);
+                    itemContainer.setGoods(reward.key, 0u, true);
+                    itemContainer.setItemCount(reward.val, true, false);
                     itemContainer.updateGoodsSprite();
                 }
                 // Reposition has to run after all reward cells are added, or the clones stay
