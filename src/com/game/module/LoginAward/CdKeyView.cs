@@ -83,11 +83,11 @@ namespace com.game.module.LoginAward
                 {
                     inputLabel.value = string.Empty;
                     //通知CommonNewItemsAlertView 打开
-                    var tmpList = Singleton<LoginAwardMode>.Instance.MediaGiftGoodsList;
+                    var giftGoods = Singleton<LoginAwardMode>.Instance.MediaGiftGoodsList;
                     // Every granted item is queued first; addComplete(0) is then called once,
                     // after the loop.
-                    foreach(var tmp in tmpList){
-                        Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.addOneGoods(tmp.key, tmp.val);
+                    foreach(var goods in giftGoods){
+                        Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.addOneGoods(goods.key, goods.val);
                     }
                     Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.addComplete(0);
                 }
