@@ -117,12 +117,12 @@ namespace Com.Game.Module.LuckDraw
 				btn_ten2.onClick = delegate (GameObject obj) {
 					Singleton<LuckDrawMode>.Instance.LuckDraw (LuckDrawTypeEnum.DiamTen);
 				};
-				Button temp = FindInChild<Button> ("btn_exchange");
-				temp.onClick = delegate (GameObject obj) {
+				Button btn_exchange = FindInChild<Button> ("btn_exchange");
+				btn_exchange.onClick = delegate (GameObject obj) {
 					gameObject.SetActive (false);
 					Singleton<TreasureExchangeView>.Instance.OpenView ();
 				};
-				temp.SetActive (true);
+				btn_exchange.SetActive (true);
 				Button btn_preview = FindInChild<Button>("btn_preview");
 				btn_preview.onClick = delegate (GameObject o)
                 {
@@ -305,10 +305,10 @@ namespace Com.Game.Module.LuckDraw
 
 			private string getDataFromSysPrice(UInt32 id)
 			{
-				SysPriceVo temp = BaseDataMgr.instance.GetSysPriceVos(id);
+				SysPriceVo priceVo = BaseDataMgr.instance.GetSysPriceVos(id);
 				// Only the first diamond entry of the price row is shown; an id with no row or an
 				// empty diam list fails here rather than showing a blank price.
-				return temp.diam[0].ToString();
+				return priceVo.diam[0].ToString();
 			}
 
 			public override void Update()
@@ -462,10 +462,10 @@ namespace Com.Game.Module.LuckDraw
 					particle.Play();
 				}
 				NGUITools.SetLayer(parent, this.gameObject.layer);
-				BoxCollider temp = go.GoBase.GetComponentInChildren<BoxCollider>();
-				if (temp != null)
+				BoxCollider modelCollider = go.GoBase.GetComponentInChildren<BoxCollider>();
+				if (modelCollider != null)
 				{
-					temp.enabled = false;
+					modelCollider.enabled = false;
 					this.gameObject.SetActive(true);
 				}
 			}
