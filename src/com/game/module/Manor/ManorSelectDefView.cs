@@ -110,8 +110,8 @@ namespace com.game.module.Manor
         {
             if (code == ManorMode.UPDATE_INFO)
             {
-                List<PCustomDataType.PManor> list = (List<PCustomDataType.PManor>)param;
-                PCustomDataType.PManor pManor = list.Find(p => p.mapId == mapId);
+                List<PCustomDataType.PManor> manors = (List<PCustomDataType.PManor>)param;
+                PCustomDataType.PManor pManor = manors.Find(p => p.mapId == mapId);
                 if (pManor != null)
                 {
                     // Closes the picker once this territory leaves the side-choosing status, e.g.

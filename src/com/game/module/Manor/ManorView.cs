@@ -312,10 +312,10 @@ namespace com.game.module.Manor
         {
             if (code == ManorMode.UPDATE_INFO)
             {
-                List<PCustomDataType.PManor> list = (List<PCustomDataType.PManor>)param;
-                for (int i = 0; i < list.Count; ++i)
+                List<PCustomDataType.PManor> manors = (List<PCustomDataType.PManor>)param;
+                for (int i = 0; i < manors.Count; ++i)
                 {
-                    uint mapId = list[i].mapId;
+                    uint mapId = manors[i].mapId;
                     if (!mapDictionary.ContainsKey(mapId))
                     {
                         GameObject mapObj = grid.gameObject.FindChild(mapId.ToString());
@@ -336,17 +336,17 @@ namespace com.game.module.Manor
                         mapIdList.Add(mapId);
                     }
 
-                    mapDictionary[mapId].SetData(list[i]);
+                    mapDictionary[mapId].SetData(manors[i]);
                 }
 
                 grid.Reposition();
 
                 // Centers on the second territory once only, on the first list with more than one
                 // entry; later refreshes keep the player's selection.
-                if (!dataInit && list.Count > 1)
+                if (!dataInit && manors.Count > 1)
                 {
                     dataInit = true;
-                    centerOnChild.CenterOn(mapDictionary[list[1].mapId].gameObject.transform);
+                    centerOnChild.CenterOn(mapDictionary[manors[1].mapId].gameObject.transform);
                 }
 
                 // Reapplies button and text state from the new data even when the centered entry
