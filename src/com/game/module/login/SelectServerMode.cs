@@ -20,10 +20,10 @@ namespace com.game.module.login
             serverIdList.Clear();
             servers.Clear();
             XMLNode root = (XMLNode)((XMLNodeList)XMLParser.Parse(xml)["root"])[0];
-            XMLNodeList list = root["server"] as XMLNodeList;
-            if (list != null)
+            XMLNodeList serverNodes = root["server"] as XMLNodeList;
+            if (serverNodes != null)
             {
-                foreach (XMLNode node in list)
+                foreach (XMLNode node in serverNodes)
                 {
                     ServerInfo info = new ServerInfo(node);
                     servers[info.Id] = info;
