@@ -214,11 +214,11 @@ namespace com.game.module.main
             Vector3 angle = btnHide.transform.localEulerAngles;
             if (isHide)
             {
-                foreach (Button b in _allButtons)
+                foreach (Button button in _allButtons)
                 {
                     // While hidden, only the toggle button stays visible. Its arrow is turned 180
                     // degrees to show the reverse action.
-                    b.SetActive(b == btnHide);
+                    button.SetActive(button == btnHide);
                 }
                 slExp.SetActive(false);
                 angle.z = 180;
@@ -439,9 +439,9 @@ namespace com.game.module.main
             // task without a null check, so this guard has to come first.
             if (Singleton<TaskModel>.Instance.CurrentMainTaskVo == null || gameObject == null)
             {
-                foreach (Button b in _allButtons)
+                foreach (Button button in _allButtons)
                 {
-                    b.SetActive(false);
+                    button.SetActive(false);
                 }
                  return;
             }
@@ -546,19 +546,19 @@ namespace com.game.module.main
                     continue;
                 }
 
-                Button b = _allButtons[i];
-                UIWidget widget = b.background;
-                if (_openedButtons.Contains(b))
+                Button button = _allButtons[i];
+                UIWidget widget = button.background;
+                if (_openedButtons.Contains(button))
                 {
                     // 商城
-                    if (b == btnShangCheng)
+                    if (button == btnShangCheng)
                     {
-                        b.transform.localPosition = posShangCheng;
+                        button.transform.localPosition = posShangCheng;
                     }
-                    Vector3 buttonPos = b.transform.localPosition;
+                    Vector3 buttonPos = button.transform.localPosition;
                     if (flyBtn == null)
                     {
-                        b.SetActive(true);
+                        button.SetActive(true);
                         // The first open button keeps its scene position, which anchors the row.
                         // Each later button is placed half a width to the left of the running
                         // edge.
@@ -566,7 +566,7 @@ namespace com.game.module.main
                         {
                             fx -= widget.width / 2;
                             buttonPos.x = fx;
-                            b.transform.localPosition = buttonPos;
+                            button.transform.localPosition = buttonPos;
                         }
                         
                     }
@@ -575,26 +575,26 @@ namespace com.game.module.main
                         // During a fly-in, the target stays hidden until it lands. Its slot is set
                         // at once, while the other buttons hand their target positions to
                         // GuideView so it can animate them.
-                        b.SetActive(flyBtn != b);
+                        button.SetActive(flyBtn != button);
                         if (count > 0)
                         {
                             fx -= widget.width / 2;
                             if (buttonPos.x != fx)
                             {
                                 buttonPos.x = fx;
-                                if (flyBtn == b)
+                                if (flyBtn == button)
                                 {
-                                    b.transform.localPosition = buttonPos;
+                                    button.transform.localPosition = buttonPos;
                                 }
                                 else
                                 {
-                                    if (Singleton<GuideView>.Instance.moveButtons.ContainsKey(b.gameObject))
+                                    if (Singleton<GuideView>.Instance.moveButtons.ContainsKey(button.gameObject))
                                     {
-                                        Singleton<GuideView>.Instance.moveButtons[b.gameObject] = buttonPos;
+                                        Singleton<GuideView>.Instance.moveButtons[button.gameObject] = buttonPos;
                                     }
                                     else
                                     {
-                                        Singleton<GuideView>.Instance.moveButtons.Add(b.gameObject, buttonPos);
+                                        Singleton<GuideView>.Instance.moveButtons.Add(button.gameObject, buttonPos);
                                     }
                                 }
                                 
@@ -609,13 +609,13 @@ namespace com.game.module.main
                 }
                 else
                 {
-                    b.SetActive(false);
+                    button.SetActive(false);
                     fnext += widget.width + 10;
                 }
 
                 // Layout clears every button's dot. The Update loop turns them back on within a
                 // second.
-                UISprite sprTips = NGUITools.FindInChild<UISprite>(b.gameObject, "hhhd");
+                UISprite sprTips = NGUITools.FindInChild<UISprite>(button.gameObject, "hhhd");
                 if (sprTips != null)
                 {
                     NGUITools.SetActive(sprTips, false);
