@@ -45,21 +45,21 @@ namespace com.game.module.map
 			{
 				return;
 			}
-			IList<DisplayVo> list = null;
+			IList<DisplayVo> mapNpcVos = null;
 			if (_serverNpcVoList.ContainsKey(mapId))
 			{
-				list = _serverNpcVoList[mapId];
+				mapNpcVos = _serverNpcVoList[mapId];
 			}
 			else
 			{
-				list = new List<DisplayVo>();
-				_serverNpcVoList.Add(mapId, list);
+				mapNpcVos = new List<DisplayVo>();
+				_serverNpcVoList.Add(mapId, mapNpcVos);
 			}
 			var npcVo = BaseDataMgr.instance.GetDataById<SysNpcVo>(npcId);
 			vo.NpcId = npcId;
 			vo.currEnterNum=enterNum;
 			vo.enterNumMax=(uint)npcVo.enter_num;
-			list.Add(vo);
+			mapNpcVos.Add(vo);
 		}
 
 		// * 移除额外的npc 
@@ -77,18 +77,18 @@ namespace com.game.module.map
 			}
 			
 			AppMap.Instance.remove(tb,true);
-			IList<DisplayVo> list= _serverNpcVoList.ContainsKey(mapId) ? _serverNpcVoList[mapId]:null;
-			if (list == null)
+			IList<DisplayVo> mapNpcVos= _serverNpcVoList.ContainsKey(mapId) ? _serverNpcVoList[mapId]:null;
+			if (mapNpcVos == null)
 			{				
 				return;
 			}
-			foreach (DisplayVo vo in list)
+			foreach (DisplayVo vo in mapNpcVos)
 			{
 				if (vo.Id.ToString().Equals(id))
 				{
 					// Breaking right after the removal is required, because continuing the foreach
 					// over a changed list would throw.
-					list.Remove(vo);
+					mapNpcVos.Remove(vo);
 					break;
 				}
 			}
