@@ -238,8 +238,8 @@ namespace com.game.module.JobDuel
                 {
                     foreach (var nBet in msg.list)
                     {
-                        VsBet[index].RemoveAll((b) => {
-                            return b.type == nBet.type && b.index == nBet.index;
+                        VsBet[index].RemoveAll((oldBet) => {
+                            return oldBet.type == nBet.type && oldBet.index == nBet.index;
                         });
                         VsBet[index].Add(nBet);
                     }
