@@ -47,8 +47,8 @@ namespace com.game.module.MedicinePurify
             btnObj = gameObject.GetComponent<UIToggle>();
             // Only turning the toggle on reports a selection. Turning it off does nothing, so the
             // entry being switched off never fires the callback.
-            btnObj.onStateChange = (b) => { 
-                if(b && onSelection != null) {
+            btnObj.onStateChange = (isOn) => { 
+                if(isOn && onSelection != null) {
                     onSelection(this);
                 }
             };
