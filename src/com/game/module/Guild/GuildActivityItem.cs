@@ -45,9 +45,9 @@ namespace Com.Game.Module.Guild
 		/// Keeps the row's root object and caches its child widgets once; SetInfo can then be
 		/// called again on the same row with new data.
 		/// </summary>
-		public void Init (GameObject obj)
+		public void Init (GameObject itemObj)
 		{
-            guildMemberGameObejct = obj;
+            guildMemberGameObejct = itemObj;
             initView();
 		}
 

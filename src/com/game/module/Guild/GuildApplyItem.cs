@@ -34,9 +34,9 @@ namespace Com.Game.Module.Guild
 
 		}
 
-		public void Init (GameObject obj)
+		public void Init (GameObject itemObj)
 		{
-            guildMemberGameObejct = obj;
+            guildMemberGameObejct = itemObj;
             initView();
 		}
 

@@ -30,9 +30,9 @@ namespace Com.Game.Module.Guild
 
 		}
 
-		public void Init (UnityEngine.GameObject obj)
+		public void Init (UnityEngine.GameObject itemObj)
 		{
-            guildMemberGameObejct = obj;
+            guildMemberGameObejct = itemObj;
             initView();
 		}
 

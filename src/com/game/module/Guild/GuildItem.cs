@@ -32,9 +32,9 @@ namespace Com.Game.Module.Guild
 
 		}
 
-		public void Init(GameObject obj)
+		public void Init(GameObject itemObj)
 		{
-            guildGameObejct = obj;
+            guildGameObejct = itemObj;
 			// The row starts hidden and is shown only when SetGuildInfo gets a non-null guild.
 			guildGameObejct.SetActive(false);
             initView();

@@ -39,9 +39,9 @@ namespace Com.Game.Module.Guild
         /// Must run before SetMemberInfo; the lookups in initView fill every field that method
         /// writes to.
         /// </summary>
-        public void Init(GameObject obj)
+        public void Init(GameObject itemObj)
         {
-            this.guildMemberGameObejct = obj;
+            this.guildMemberGameObejct = itemObj;
             initView();
         }
 

@@ -42,9 +42,9 @@ namespace Com.Game.Module.Guild
 
         }
 
-        public void Init(GameObject obj)
+        public void Init(GameObject itemObj)
         {
-            this.trumpExpGameObejct = obj;
+            this.trumpExpGameObejct = itemObj;
             initView();
         }
 
