@@ -18,11 +18,11 @@ namespace com.game.module.Guild.GuildFight
 		public GuildFTeam(GameObject parentObj)
         {
             AssetManager.Instance.LoadAsset<GameObject>("UI/Guild/FTeam.assetbundle", LoadFinish, null, true, true, false);
-			void LoadFinish(GameObject obj)
+			void LoadFinish(GameObject prefab)
             {
-                if (parentObj != null && obj != null)
+                if (parentObj != null && prefab != null)
                 {
-                    gameObject = NGUITools.AddChild(parentObj, obj);
+                    gameObject = NGUITools.AddChild(parentObj, prefab);
                     Init(gameObject);
                 }
             }
