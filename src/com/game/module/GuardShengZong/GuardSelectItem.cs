@@ -25,9 +25,9 @@ namespace Com.Game.Module.GuardShengZong
         private UILabel summoningLabel;
         private List<TrumpContainer> trumpObjs;
 
-        public void Init(GameObject obj)
+        public void Init(GameObject itemObj)
         {
-            this.itemObejct = obj;
+            this.itemObejct = itemObj;
             this.initView();
         }
 

@@ -338,11 +338,11 @@ namespace com.game.module.GuildBattle
         public UILabel labName;
         public UILabel labHp;
         public GameObject gameObject;
-        public GuildWarPromotionItem(GameObject obj)
+        public GuildWarPromotionItem(GameObject itemObj)
         {
-            gameObject = obj;
-            labName = NGUITools.FindInChild<UILabel>(obj, "name");
-            labHp = NGUITools.FindInChild<UILabel>(obj, "hp");
+            gameObject = itemObj;
+            labName = NGUITools.FindInChild<UILabel>(itemObj, "name");
+            labHp = NGUITools.FindInChild<UILabel>(itemObj, "hp");
         }
     }
 }

@@ -238,13 +238,13 @@ namespace com.game.module.GuildSlay
         Camera uiCamera;
         static float distance;
 
-        public GuildSlaySkillItem(GameObject obj)
+        public GuildSlaySkillItem(GameObject itemObj)
         {
-            gameObject = obj;
-            var container = obj.GetComponent<UIWidgetContainer>();
-            icon = obj.FindInChild<UISprite>("icon");
+            gameObject = itemObj;
+            var container = itemObj.GetComponent<UIWidgetContainer>();
+            icon = itemObj.FindInChild<UISprite>("icon");
             icon.atlas = Singleton<AtlasManager>.Instance.GetAtlas("SkillIcon");
-            select = obj.FindChild("select");
+            select = itemObj.FindChild("select");
             uiCamera = gameObject.layer.FindCameraForLayer();
             // The hit radius is shared by all tiles and measured once, from the first tile, as the
             // viewport distance of a 25,25 local offset.
