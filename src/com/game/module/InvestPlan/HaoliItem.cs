@@ -27,9 +27,9 @@ namespace com.game.module.InvestPlan
 
         private string productName;
 
-        public HaoliItem(GameObject obj)
+        public HaoliItem(GameObject itemObj)
         {
-            item = obj;
+            item = itemObj;
 
             sellout = NGUITools.FindInChild<UILabel>(item, "sellout");
             labPrice = NGUITools.FindInChild<UILabel>(item, "value");

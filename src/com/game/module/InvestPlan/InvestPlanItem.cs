@@ -26,9 +26,9 @@ namespace com.game.module.InvestPlan
         {
         }
 
-        public void Init(GameObject obj)
+        public void Init(GameObject itemObj)
         {
-            guildGameObejct = obj;
+            guildGameObejct = itemObj;
             guildGameObejct.SetActive(false);
             initView();
         }

@@ -41,9 +41,9 @@ namespace Com.Game.Module.MPAutomaticKill
 
         UIToggle taggle;
 
-        public void Init(GameObject obj)
+        public void Init(GameObject itemObj)
         {
-            itemObejct = obj;
+            itemObejct = itemObj;
             initView();
         }
         void initView()
