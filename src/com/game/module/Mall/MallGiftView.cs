@@ -44,9 +44,9 @@ namespace com.game.module.Mall
 		
 		private byte openType = 1;
 		
-		public MallGiftView (GameObject obj)
+		public MallGiftView (GameObject viewObj)
 		{
-			gameObject = obj;
+			gameObject = viewObj;
 			gameObject.SetActive (false);
 			labPrice = NGUITools.FindInChild<UILabel> (gameObject, "price/value");
 			labNeed = NGUITools.FindInChild<UILabel> (gameObject, "need/value");

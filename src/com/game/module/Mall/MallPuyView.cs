@@ -52,9 +52,9 @@ namespace com.game.module.Mall
         private TweenPosition tweenPosition;
         public EventDelegate.Callback guideCallback;
 
-        public MallPuyView(GameObject obj)
+        public MallPuyView(GameObject viewObj)
         {
-            gameObject = obj;
+            gameObject = viewObj;
             gameObject.SetActive(false);
 
             giftView = new MallGiftView(gameObject.FindChild("window/gift"));
