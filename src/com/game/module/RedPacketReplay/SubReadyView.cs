@@ -113,12 +113,12 @@ namespace com.game.module.RedPacketReplay
             cd();
         }
 
-        internal void UpdatePlayers(List<PChainPlayer> list)
+        internal void UpdatePlayers(List<PChainPlayer> players)
         {
             // A null list is treated as an empty room, so all five slots show the invite button.
-            list = list ?? new List<PChainPlayer>();
+            players = players ?? new List<PChainPlayer>();
 
-            var num = list.Count;
+            var playerCount = players.Count;
             var childCount = grids.transform.childCount;
 
             for (var i = 0; i < PLAYERS_MAX; i++)
@@ -130,12 +130,12 @@ namespace com.game.module.RedPacketReplay
                     var go = NGUITools.AddChild(grids.gameObject, playerTemplate);
                 }
 
-                setInfo(grids.transform.GetChild(i).gameObject, list.Count > i ? list[i] : null);
+                setInfo(grids.transform.GetChild(i).gameObject, players.Count > i ? players[i] : null);
             }
 
             // The local player's own row drives the ready state and button text; if they are not
             // in the list these are left unchanged.
-            var meVo = list.Find(o => o.id == MeVo.instance.Id);
+            var meVo = players.Find(o => o.id == MeVo.instance.Id);
 
             if (meVo != null)
             {
@@ -152,7 +152,7 @@ namespace com.game.module.RedPacketReplay
                 }
             }
 
-            labelNum.text = string.Format(LanguageManager.GetWord("SubReadyView_700"), list.Count, PLAYERS_MAX);
+            labelNum.text = string.Format(LanguageManager.GetWord("SubReadyView_700"), players.Count, PLAYERS_MAX);
         }
 
         private void setInfo(GameObject go, PChainPlayer vo)
