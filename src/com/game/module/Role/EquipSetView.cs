@@ -485,8 +485,8 @@ namespace Com.Game.Module.Role
             var grid = FindInChild<UIGrid>("tab/grid");
 
             var spt = FindInChild<UIToggle>("tab/grid/0");
-            List<UIToggle> tmp = new List<UIToggle>();
-            tmp.Add(spt);
+            List<UIToggle> tabToggles = new List<UIToggle>();
+            tabToggles.Add(spt);
 
             for (int i = 0; i < priceVo.diam.Length; i++)
             {
@@ -499,7 +499,7 @@ namespace Com.Game.Module.Role
                 {
                     cur = grid.transform.GetChild(i + 1).gameObject.GetComponent<UIToggle>();
                 }
-                tmp.Add(cur);
+                tabToggles.Add(cur);
 
                 // Stops after the first tab that is not owned yet.
                 if (i + 1 >= MeVo.instance.EquipSetList.Count)
@@ -511,7 +511,7 @@ namespace Com.Game.Module.Role
             // The grid is hidden while the toggles are set up and shown again before Reposition
             // lays it out.
             grid.SetActive(false);
-            for (int i = 0; i < tmp.Count; i++)
+            for (int i = 0; i < tabToggles.Count; i++)
             {
 
                 int index = i;
@@ -519,7 +519,7 @@ namespace Com.Game.Module.Role
                 // it starts a purchase.
                 var isEnd = (i + 1 > MeVo.instance.EquipSetList.Count);
                 var price = i == 0 ? 0 : priceVo.diam[i - 1];
-                var iTog = tmp[i];
+                var iTog = tabToggles[i];
                 iTog.onStateChange = (s) =>
                 {
                     if (s)

@@ -158,11 +158,11 @@ namespace Com.Game.Module.Role
 				ErrorCodeManager.ShowError(msg.code);
 				return;
 			}
-			List<uint> list = MeVo.instance.refineSkills;
-			int i = list.IndexOf(msg.refineId);
-			if (i >= 0) list[i] = msg.newRefineId;
-			else list.Add(msg.newRefineId);
-			MeVo.instance.refineSkills = list;
+			List<uint> refineSkills = MeVo.instance.refineSkills;
+			int i = refineSkills.IndexOf(msg.refineId);
+			if (i >= 0) refineSkills[i] = msg.newRefineId;
+			else refineSkills.Add(msg.newRefineId);
+			MeVo.instance.refineSkills = refineSkills;
 			SkillMode.Instance.DataUpdateWithParam(SkillMode.LearnRefineSkill);
 		}
 

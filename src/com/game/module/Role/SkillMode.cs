@@ -141,15 +141,15 @@ namespace Com.Game.Module.Role
 		/// <summary>Reports each monster's total lost HP (13.28) while the map is synced by the client.</summary>
 		public void SendMonHurt()
 		{
-			List<PMonHurt> list = new List<PMonHurt>();
+			List<PMonHurt> hurts = new List<PMonHurt>();
 			foreach (var display in AppMap.Instance.monsterList)
 			{
 				MonsterVo vo = display.GetMeVoByType<MonsterVo>();
-				if (vo != null && vo.CurHp < vo.Hp) list.Add(new PMonHurt { id = (uint)vo.Id, hurt = vo.Hp - vo.CurHp });
+				if (vo != null && vo.CurHp < vo.Hp) hurts.Add(new PMonHurt { id = (uint)vo.Id, hurt = vo.Hp - vo.CurHp });
 			}
-			if (list.Count == 0) return;
+			if (hurts.Count == 0) return;
 			MemoryStream ms = new MemoryStream();
-			Module_13.write_13_28(ms, list);
+			Module_13.write_13_28(ms, hurts);
 			AppNet.gameNet.send(ms, 13, 28);
 		}
 
