@@ -34,11 +34,11 @@ namespace com.game.module.SkillViewNew
         /// </summary>
         public override void ResetSkillList()
         {
-            List<SysTrumpVo> list = BaseDataMgr.instance.GetDataListByType<SysTrumpVo>();
+            List<SysTrumpVo> sysTrumps = BaseDataMgr.instance.GetDataListByType<SysTrumpVo>();
             int index = 0;
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < sysTrumps.Count; i++)
             {
-                SysTrumpVo data = list[i];
+                SysTrumpVo data = sysTrumps[i];
                 TrumpVo trumpByTrumpId = Singleton<TrumpMode>.Instance.GetTrumpByTrumpId(data.id);
                 if ((trumpByTrumpId != null) && (data.talent_skill != 0))
                 {
@@ -48,9 +48,9 @@ namespace com.game.module.SkillViewNew
             }
             // Here petVO is always null, so these rows show the table's base talent skill and
             // cannot be upgraded or reset.
-            for (int j = 0; j < list.Count; j++)
+            for (int j = 0; j < sysTrumps.Count; j++)
             {
-                SysTrumpVo sysTrump = list[j];
+                SysTrumpVo sysTrump = sysTrumps[j];
                 TrumpVo trumpVo = Singleton<TrumpMode>.Instance.GetTrumpByTrumpId(sysTrump.id);
                 if ((trumpVo == null) && (sysTrump.talent_skill != 0))
                 {

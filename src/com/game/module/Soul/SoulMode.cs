@@ -93,40 +93,40 @@ namespace Com.Game.Module.Soul
 
         internal void UpdateSoulList(SoulInfoMsg_81_1 msg)
         {
-            List<PSoul> list = DicAllSoul[(SoulRepos) msg.repos];
+            List<PSoul> souls = DicAllSoul[(SoulRepos) msg.repos];
             // A full update replaces the area's list with the message's list; otherwise entries
             // with matching ids are replaced and new ones appended.
             if (!msg.isUpdate)
             {
-                if (list != null)
+                if (souls != null)
                 {
-                    list.Clear();
+                    souls.Clear();
                 }
-                list = msg.list;
-                DicAllSoul[(SoulRepos)msg.repos] = list;
+                souls = msg.list;
+                DicAllSoul[(SoulRepos)msg.repos] = souls;
 
             }
             else
             {
                 foreach (var p in msg.list)
                 {
-                    var match = list.Find((item => p.id == item.id));
+                    var match = souls.Find((item => p.id == item.id));
                     if (match!=null)
                     {
-                        list.Remove(match);
+                        souls.Remove(match);
                     }
                 }
-                list.AddRange(msg.list);
+                souls.AddRange(msg.list);
             }
             // Kept ordered by slot position.
-            list.Sort((a,b) =>
+            souls.Sort((a,b) =>
             {
                 return a.pos-b.pos;
             });
             // Fight power is recalculated only from souls in role slots.
             if (msg.repos == (byte)SoulRepos.role)
             {
-                fightPoint = GoodsConst.CalcFightPoint(GetPSoulListAttrDic(list),
+                fightPoint = GoodsConst.CalcFightPoint(GetPSoulListAttrDic(souls),
                     VoUtils.getAttType((int) MeVo.instance.job), MeVo.instance.Level);
             }
             DataUpdateWithParam(UPDATE_1,(SoulRepos) msg.repos);
@@ -180,10 +180,10 @@ namespace Com.Game.Module.Soul
 
         public List<SysSoulColor> GetSysSoulMonsterList()
         {
-            List<SysSoulColor> list = BaseDataMgr.instance.GetDataListByType<SysSoulColor>();
-            list.Sort((a, b) => { return (int)(a.color - b.color); });
+            List<SysSoulColor> soulColors = BaseDataMgr.instance.GetDataListByType<SysSoulColor>();
+            soulColors.Sort((a, b) => { return (int)(a.color - b.color); });
             // Sorted by colour, the lowest colour entry is dropped and the rest are returned.
-            return list.GetRange(1,list.Count-1);
+            return soulColors.GetRange(1,soulColors.Count-1);
         }
 
         /// <summary>
@@ -254,11 +254,11 @@ namespace Com.Game.Module.Soul
             return totalExp;
         }
 
-        public Dictionary<PropertyConst,int> GetPSoulListAttrDic(List<PSoul> list) {
+        public Dictionary<PropertyConst,int> GetPSoulListAttrDic(List<PSoul> souls) {
 
             Dictionary<PropertyConst,int> dic = new Dictionary<PropertyConst, int>();
             SysSoul sysSoul;
-            foreach (var p in list)
+            foreach (var p in souls)
             {
                 sysSoul = BaseDataMgr.instance.GetDataById<SysSoul>(p.soulId);
                 int pre = 0;
