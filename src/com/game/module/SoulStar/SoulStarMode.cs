@@ -115,12 +115,12 @@ namespace com.game.module.SoulStar
                 // carve table.
                 if(_maxCarveColor == -1)
                 {
-                    List<SysStarCarveVo> list = BaseDataMgr.instance.GetDataListByType<SysStarCarveVo>();
-                    for(int i = 0; i < list.Count; i ++)
+                    List<SysStarCarveVo> carveRows = BaseDataMgr.instance.GetDataListByType<SysStarCarveVo>();
+                    for(int i = 0; i < carveRows.Count; i ++)
                     {
-                        if (_maxCarveColor < list[i].id)
+                        if (_maxCarveColor < carveRows[i].id)
                         {
-                            _maxCarveColor = (int)list[i].id;
+                            _maxCarveColor = (int)carveRows[i].id;
                         }      
                     }
                 }
@@ -294,10 +294,10 @@ namespace com.game.module.SoulStar
         {
             if (maxSoulStarLvl != 0)
                 return maxSoulStarLvl;
-            List<SysStarSoulExpVo> list = BaseDataMgr.instance.GetDataListByType<SysStarSoulExpVo>();
+            List<SysStarSoulExpVo> expRows = BaseDataMgr.instance.GetDataListByType<SysStarSoulExpVo>();
             // The table holds one row per level transition, so the maximum level is the row count
             // plus 1. The value is cached; 0 means it has not been computed yet.
-            maxSoulStarLvl = list.Count + 1;
+            maxSoulStarLvl = expRows.Count + 1;
             return maxSoulStarLvl;
         }
 
@@ -876,10 +876,10 @@ namespace com.game.module.SoulStar
         public string getSmeltPropDesc(PGoods p,string color1 = "[ffffff]",string color2 = "[7c7c7c]",int addIndex = -1,int showNum = 0)
         {
             string result = string.Empty;
-            List<PEquipAppraise> list = p.starSoul[0].smeltAttr;
-            for (int i = 0; i < list.Count; i++)
+            List<PEquipAppraise> smeltAttrs = p.starSoul[0].smeltAttr;
+            for (int i = 0; i < smeltAttrs.Count; i++)
             {
-                PEquipAppraise item = list[i];
+                PEquipAppraise item = smeltAttrs[i];
                 var val = item.isPerc ? item.val / 100f + "%" : item.val.ToString();
                 if (result != string.Empty)
                     result += "\n";
@@ -898,7 +898,7 @@ namespace com.game.module.SoulStar
             }
             // Every core shows 5 lines, and the unused ones are filled with a numbered
             // placeholder.
-            for(int j = list.Count;j < 5;j++)
+            for(int j = smeltAttrs.Count;j < 5;j++)
             {
                 if (result != string.Empty)
                     result += "\n";
@@ -909,8 +909,8 @@ namespace com.game.module.SoulStar
 
         public SysStarSoulRefineVo getRefineVo(int star,int lv)
         {
-            List<SysStarSoulRefineVo> list = BaseDataMgr.instance.GetDataListByType<SysStarSoulRefineVo>();
-            foreach (var v in list)
+            List<SysStarSoulRefineVo> refineRows = BaseDataMgr.instance.GetDataListByType<SysStarSoulRefineVo>();
+            foreach (var v in refineRows)
             {
                 if (v.id == star && v.lvl == lv)
                 {
@@ -1037,9 +1037,9 @@ namespace com.game.module.SoulStar
             if (equipInfos != null)
                 return equipInfos;
 
-            List<PEquipPos> list = Singleton<RoleMode>.Instance.equipPos;
+            List<PEquipPos> roleEquipPos = Singleton<RoleMode>.Instance.equipPos;
             equipInfos = new List<PEquipPos>();
-            foreach (PEquipPos pos in list)
+            foreach (PEquipPos pos in roleEquipPos)
             {
                 if (GoodsConst.IsCommonEquip(pos.pos) && GoodsConst.GetEquipByPos(pos.pos) != null)
                     equipInfos.Add(pos);

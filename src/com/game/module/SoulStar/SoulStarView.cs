@@ -247,13 +247,13 @@ namespace com.game.module.SoulStar
             // i=4 gives column 1 and row 1, so the slot sits at (105, -185).
             for (int i = 1; i < 12; i++)
             {
-                var temp = NGUITools.AddChild(items, item1);
-                temp.name = "item" + (i + 1);
+                var slot = NGUITools.AddChild(items, item1);
+                slot.name = "item" + (i + 1);
                 float _x = (i % 3) * 67f + 38;
                 float _y = 0f - (i / 3) * 65f - 120;
 
-                temp.transform.localPosition = new Vector3(_x, _y, 0f);
-                temp.transform.localScale = item1.transform.localScale;
+                slot.transform.localPosition = new Vector3(_x, _y, 0f);
+                slot.transform.localScale = item1.transform.localScale;
             }
 
             Singleton<SoulStarMode>.Instance.UpdateFilterType(0);
@@ -398,8 +398,8 @@ namespace com.game.module.SoulStar
             this.equipPos = equipPos;
             clearMaterials();
             isStrenFull = false;
-            var list = equipPos.equipStarSoul;
-            foreach (var soul in list)
+            var starSouls = equipPos.equipStarSoul;
+            foreach (var soul in starSouls)
             {
                 int icon = BaseDataMgr.instance.GetDataById<SysItemVo>(soul.goodsId).icon;
                 Soul_Button star = addSoul(soul.pos, icon, soul.smeltLvl, soul.carveColor);
@@ -680,7 +680,7 @@ namespace com.game.module.SoulStar
                 // point.
                 float x = mouseVector.x - dragStarPoint.x;
                 float y = mouseVector.y - dragStarPoint.y;
-                Vector3 temp = soulItem.transform.localPosition;
+                Vector3 itemPosition = soulItem.transform.localPosition;
                 soulItem.transform.localPosition = new Vector3(
                     soulItemPoint.x + x, soulItemPoint.y + y, soulItemPoint.z);
 
