@@ -80,10 +80,10 @@ namespace com.game.module.StarMaze
 
 		private void UpdateRewardList()
 		{
-			List<PKeyValue> list = Singleton<StarMazeMode>.Instance.exchangeGoodsList;
-			for (int i = 0, len = list.Count; i < len; i++)
+			List<PKeyValue> exchangeGoods = Singleton<StarMazeMode>.Instance.exchangeGoodsList;
+			for (int i = 0, len = exchangeGoods.Count; i < len; i++)
 			{
-				PKeyValue info = list[i];
+				PKeyValue info = exchangeGoods[i];
 				ItemContainer item = itemList.GetPoolItem<ItemContainer>(i);
 				item.initContainer();
 				item.setGoods(info.key);

@@ -58,11 +58,11 @@ namespace Com.Game.Module.Story
         /// <summary>Makes and parses the actions of the child nodes named tag, in order; unknown types are skipped.</summary>
         public List<BaseAction> GetActionListByXmlNode(XMLNode node, string tag)
         {
-            List<BaseAction> list = new List<BaseAction>();
+            List<BaseAction> actions = new List<BaseAction>();
             XMLNodeList nodes = node[tag] as XMLNodeList;
             if (nodes == null)
             {
-                return list;
+                return actions;
             }
             foreach (XMLNode child in nodes)
             {
@@ -70,10 +70,10 @@ namespace Com.Game.Module.Story
                 if (action != null)
                 {
                     action.ParseNode(child);
-                    list.Add(action);
+                    actions.Add(action);
                 }
             }
-            return list;
+            return actions;
         }
 
         /// <summary>The first entry of type T, or null.</summary>
