@@ -78,9 +78,9 @@ namespace com.game.module.Task
 
         private List<TaskVo> Sorted(Predicate<TaskVo> match)
         {
-            List<TaskVo> list = new List<TaskVo>(TaskList.Values).FindAll(match);
-            list.Sort(TaskUtil.TaskListSort);
-            return list;
+            List<TaskVo> tasks = new List<TaskVo>(TaskList.Values).FindAll(match);
+            tasks.Sort(TaskUtil.TaskListSort);
+            return tasks;
         }
 
         public bool HasCanTakeTask()

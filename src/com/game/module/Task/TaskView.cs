@@ -231,26 +231,26 @@ namespace com.game.module.Task
             {
                 grid.transform.GetChild(i).gameObject.SetActive(false);
             }
-            List<TaskVo> list = new List<TaskVo>();
+            List<TaskVo> tasks = new List<TaskVo>();
             if (isTakenTog)
             {
-                list = Singleton<TaskModel>.Instance.GetDoingTaskList();
+                tasks = Singleton<TaskModel>.Instance.GetDoingTaskList();
             }
             else
             {
-                list = Singleton<TaskModel>.Instance.GetCanTakeTaskList();
+                tasks = Singleton<TaskModel>.Instance.GetCanTakeTaskList();
             }
 
             // The "none" placeholder is used only on the can-take tab. An empty taken list just
             // shows an empty grid.
-            noneGo.SetActive(!isTakenTog && !(list.Count() > 0));
+            noneGo.SetActive(!isTakenTog && !(tasks.Count() > 0));
             // The flag is static, so it survives this view being destroyed on close. Once the
             // can-take tab has been opened, it stays off.
             hhhdCanAccept.gameObject.SetActive(_canShowHHHDCanAccept && Singleton<TaskModel>.Instance.HasCanTakeTask());
 
-            for (int i = 0; i < list.Count(); i++)
+            for (int i = 0; i < tasks.Count(); i++)
             {
-                TaskVo vo = list[i];
+                TaskVo vo = tasks[i];
                 // A skipped ZhiXian entry still uses up index i, so its row stays hidden and the
                 // other rows keep their list positions.
                 if (vo.type == TaskType.ZhiXian)
