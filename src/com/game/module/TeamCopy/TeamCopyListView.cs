@@ -101,30 +101,30 @@ namespace Com.Game.Module.TeamCopy
             }
         }
 
-        void updateTeamList(List<PTeamListInfo> list)
+        void updateTeamList(List<PTeamListInfo> teams)
         {
             // Reuses rows: new rows past the existing children are cloned, extra rows are hidden,
             // and the rest are rewritten. For example, 2 teams with 5 rows leaves rows 3 to 5
             // hidden.
-            Int32 n1 = list.Count;
-            Int32 n2 = grid.transform.childCount;
-            Int32 n3 = Math.Max(n1, n2);
+            Int32 teamCount = teams.Count;
+            Int32 rowCount = grid.transform.childCount;
+            Int32 slotCount = Math.Max(teamCount, rowCount);
 
-            goNoItem.SetActive(n1 == 0);
-            for (int i = 0; i < n3; ++i)
+            goNoItem.SetActive(teamCount == 0);
+            for (int i = 0; i < slotCount; ++i)
             {
-                if (i >= n2)
+                if (i >= rowCount)
                 {//新增加Item，需要实例化
                     GameObject go = NGUITools.AddChild(grid.gameObject, goTemplate);
-                    setInfo(go, list[i]);
+                    setInfo(go, teams[i]);
                 }
-                else if (i >= n1)
+                else if (i >= teamCount)
                 {//多余的Item直接隐藏
                     grid.transform.GetChild(i).gameObject.SetActive(false);
                 }
                 else
                 {//直接显示Item以及设置值
-                    setInfo(grid.transform.GetChild(i).gameObject, list[i]);
+                    setInfo(grid.transform.GetChild(i).gameObject, teams[i]);
                 }
             }
 
@@ -132,7 +132,7 @@ namespace Com.Game.Module.TeamCopy
 
             // With fewer than 7 rows the scroll view snaps back so a short list isn't left
             // scrolled out of view.
-            if (n1 < 7)
+            if (teamCount < 7)
             {
                 sv.ResetPosition();
             }

@@ -220,9 +220,9 @@ namespace Com.Game.Module.TeamCopy
         /// <summary>
         /// 更新组队副本信息
         /// </summary>
-        public void UpdateTeamCopyInfo(List<PTeamDungeon> list, byte max, byte use)
+        public void UpdateTeamCopyInfo(List<PTeamDungeon> dungeons, byte max, byte use)
         {
-            dungeonList = list;
+            dungeonList = dungeons;
             // This sorts the caller's list in place by ascending id. GetStarNum and preMapFinished
             // later read this same list.
             dungeonList.Sort(SortTeamCopyInfo);
@@ -331,9 +331,9 @@ namespace Com.Game.Module.TeamCopy
             DataUpdate(UPDATE_MATCH_CANCEL);
         }
 
-        public void UpdateMemberDamage(List<PMemberDamage> list)
+        public void UpdateMemberDamage(List<PMemberDamage> damages)
         {
-            damageList = list;
+            damageList = damages;
             // This sorts the received list in place by descending damage, so the top damage dealer
             // comes first.
             damageList.Sort(SortTeamCopyInfo);
@@ -455,15 +455,15 @@ namespace Com.Game.Module.TeamCopy
         public List<PRelationInfo> GetCanInviteFriends()
         {
             List<PRelationInfo> ret = new List<PRelationInfo>();
-            List<PRelationInfo> list = Singleton<Com.Game.Module.Friend.FriendMode>.Instance.friendsList;
-            if (list == null)
+            List<PRelationInfo> friends = Singleton<Com.Game.Module.Friend.FriendMode>.Instance.friendsList;
+            if (friends == null)
                 return ret;
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < friends.Count; i++)
             {
                 // Only friends that appear both in the friend module's list and in the server's
                 // invitable list are returned.
-                if(friendList.Contains(list[i].roleId))
-                    ret.Add(list[i]);
+                if(friendList.Contains(friends[i].roleId))
+                    ret.Add(friends[i]);
             }
             return ret;
         }
@@ -477,13 +477,13 @@ namespace Com.Game.Module.TeamCopy
             List<PGuildMember> ret = new List<PGuildMember>();
             // Member info is checked before the guild member list is read.
             Singleton<GuildMode>.Instance.CheckMemberInfos();
-            List<PGuildMember> list = Singleton<GuildMode>.Instance.GetGuildMembersList(MeVo.instance.guildId).list;
-            if (list == null)
+            List<PGuildMember> guildMembers = Singleton<GuildMode>.Instance.GetGuildMembersList(MeVo.instance.guildId).list;
+            if (guildMembers == null)
                 return ret;
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < guildMembers.Count; i++)
             {
-                if (guildMemberList.Contains(list[i].id))
-                    ret.Add(list[i]);
+                if (guildMemberList.Contains(guildMembers[i].id))
+                    ret.Add(guildMembers[i]);
             }
             return ret;
         }
@@ -758,9 +758,9 @@ namespace Com.Game.Module.TeamCopy
             }
         }
 
-        public void UpdateTeamList(List<PTeamListInfo> list)
+        public void UpdateTeamList(List<PTeamListInfo> teams)
         {
-            ListTeamList = list;
+            ListTeamList = teams;
             DataUpdate(UPDATE_TEAM_LIST);
         }
     }
