@@ -137,16 +137,16 @@ namespace Com.Game.Module.Trump
 
         private void OnClickOneKeyAssist(GameObject go)
         {
-            List<TrumpVo> list = Singleton<TrumpMode>.Instance.AllTrumps;
-            if (list == null || list.Count == 0)
+            List<TrumpVo> trumps = Singleton<TrumpMode>.Instance.AllTrumps;
+            if (trumps == null || trumps.Count == 0)
             {
                 MessageManager.Show(LanguageManager.GetWord("TrumpAssistView_200"), MessageManager.ShowType.NORMAL);
                 return;
             }
             // Sorting works on a copy so the model's AllTrumps order, which paging indexes into,
             // is not changed.
-            list = list.GetRange(0, list.Count);
-            com.game.utils.SortUtils.sortTrumpByFight(list);
+            trumps = trumps.GetRange(0, trumps.Count);
+            com.game.utils.SortUtils.sortTrumpByFight(trumps);
             List<uint> ownAsits = this.currentTrump.getAssits();
             if (ownAsits != null && ownAsits.Count >= max)
             {
@@ -157,7 +157,7 @@ namespace Com.Game.Module.Trump
             // until max is reached.
             List<uint> assits = ownAsits != null ? ownAsits.GetRange(0, ownAsits.Count) : new List<uint>();
             bool changedFlag = false;
-            foreach (TrumpVo vo in list)
+            foreach (TrumpVo vo in trumps)
             {
                 // canAssist already excludes currentTrump by reference. This also excludes it by
                 // id.
@@ -306,8 +306,8 @@ namespace Com.Game.Module.Trump
                 {
                     continue;
                 }
-                string str = VoUtils.RoleAttrFormat(kv.Key, (ulong)kv.Value, true, true, true, "：") + "\n";
-                leftStr = leftStr + str;
+                string attrLine = VoUtils.RoleAttrFormat(kv.Key, (ulong)kv.Value, true, true, true, "：") + "\n";
+                leftStr = leftStr + attrLine;
                 isLeft = !isLeft;
             }
             return new string[] { leftStr, rightStr };
@@ -348,17 +348,17 @@ namespace Com.Game.Module.Trump
         /// once all are found. Ids that are not on any built page are left in the list and are not
         /// redrawn.
         /// </summary>
-        private void updateRightList(List<uint> list)
+        private void updateRightList(List<uint> trumpIds)
         {
             foreach (TrumpContainer tv in this.items)
             {
-                int index = list.IndexOf(tv.trumpVo.trumpId);
+                int index = trumpIds.IndexOf(tv.trumpVo.trumpId);
                 if (index != -1)
                 {
-                    list.RemoveAt(index);
+                    trumpIds.RemoveAt(index);
                     this.updateItemView(tv);
                 }
-                if (list.Count == 0)
+                if (trumpIds.Count == 0)
                 {
                     break;
                 }
@@ -531,8 +531,8 @@ namespace Com.Game.Module.Trump
                 }
                 // Greying here ignores checkIsChuZhan, unlike canAssist. Such items stay clickable
                 // and get a tag.
-                bool flag = itemView.trumpVo.canAssist() && itemView.trumpVo != currentTrump;
-                itemView.setEnabled(flag);
+                bool isEnabled = itemView.trumpVo.canAssist() && itemView.trumpVo != currentTrump;
+                itemView.setEnabled(isEnabled);
             }
         }
 
