@@ -563,7 +563,7 @@ namespace Com.Game.Module.Trump
             UILabel label = NGUITools.FindInChild<UILabel>(parent, null);
             PCustomDataType.PTrump pTrump = trumpVo.pTrump;
             SysTrumpVo sysTrump = trumpVo.SysTrump;
-            string str = string.Empty;
+            string attrText = string.Empty;
             var dic = new Dictionary<PropertyConst, int>();
             // Every learned skill's fixed and percentage values are summed into one entry per
             // property key, so two skills on the same key add together.
@@ -606,9 +606,9 @@ namespace Com.Game.Module.Trump
                 {
                     continue;
                 }
-                str += VoUtils.RoleAttrFormat(v.Key, (ulong)v.Value, false, true, true, "：" ) + "\n";
+                attrText += VoUtils.RoleAttrFormat(v.Key, (ulong)v.Value, false, true, true, "：" ) + "\n";
             }
-            label.text = str;
+            label.text = attrText;
         }
 
         //进化增加属性

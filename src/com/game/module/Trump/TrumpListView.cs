@@ -746,7 +746,7 @@ namespace Com.Game.Module.Trump {
 			
 			ShowTrumpIdList.Clear();
 			
-			List<SysTrumpVo> list = new List<SysTrumpVo>();
+			List<SysTrumpVo> unsummonableTrumps = new List<SysTrumpVo>();
 			if (type == TrumpListViewNav.allpet)
 			{
 				// In the all-pets list, entries that can be summoned come first, then owned ones,
@@ -775,7 +775,7 @@ namespace Com.Game.Module.Trump {
 					}
 					else
 					{
-						list.Add(sysTrump);
+						unsummonableTrumps.Add(sysTrump);
 					}
 				}
 			}
@@ -798,7 +798,7 @@ namespace Com.Game.Module.Trump {
 			
 			if (type == TrumpListViewNav.allpet)
 			{
-				foreach (SysTrumpVo sysTrump in list)
+				foreach (SysTrumpVo sysTrump in unsummonableTrumps)
 				{
 					if (PetFilterShenShouFunc(sysTrump, petShowType))
 					{

@@ -135,9 +135,9 @@ namespace Com.Game.Module.Trump
             toggleLabel.text = magicPercent + "/100";
             slider.value = magicPercent / 100;
 
-            var list = currentTrumpVo.propertyDic.ToList();
+            var properties = currentTrumpVo.propertyDic.ToList();
             string att = string.Empty;
-            foreach (KeyValuePair<PropertyConst, long> item in list)
+            foreach (KeyValuePair<PropertyConst, long> item in properties)
             {
                 if (item.Key == PropertyConst.hp)
                 {
