@@ -1595,9 +1595,9 @@ namespace Com.Game.Module.Trump
 
         public static string GetNormalSkillOpenCondition(int index)
         {
-            string str = LanguageManager.GetWord("TrumpLogic_1400");
+            string conditionFormat = LanguageManager.GetWord("TrumpLogic_1400");
             byte quality = NormalSkillOpenQuality[index - 1];
-            return string.Format(str, quality * 10 + LanguageManager.GetWord("TrumpLogic_1500"));
+            return string.Format(conditionFormat, quality * 10 + LanguageManager.GetWord("TrumpLogic_1500"));
         }
 
         public static string GetTrumpColorBorder(int quality)
@@ -1686,13 +1686,13 @@ namespace Com.Game.Module.Trump
         /// 检测灵宝对应位置是否可以佩装
         /// </summary>
         /// <param name="trump"></param>
-        /// <param name="num">1至4</param>
+        /// <param name="pos">1至4</param>
         /// 1未穿拥有，2已穿不可替换，3未穿可合成，4已穿可替换
         /// <returns></returns>
-        public static int CheckEquip(PTrump pet, int num)
+        public static int CheckEquip(PTrump pet, int pos)
         {
-            int target = GetNeedEquip(pet, num);
-            if (Singleton<TrumpMode>.Instance.GetPetEquipByPos(pet, (uint)num) == target)
+            int target = GetNeedEquip(pet, pos);
+            if (Singleton<TrumpMode>.Instance.GetPetEquipByPos(pet, (uint)pos) == target)
             {
                 return target;
             }
@@ -1719,7 +1719,7 @@ namespace Com.Game.Module.Trump
             return 0;
         }
 
-        public static int GetNeedEquip(PTrump trump, int num)
+        public static int GetNeedEquip(PTrump trump, int pos)
         {
             return 0;
         }
