@@ -16,12 +16,12 @@ namespace Com.Game.Module.Trump
         /// <summary>Every slot, group by group.</summary>
         public List<LingBaoGroupItemVO> GetLingBaoVOList()
         {
-            List<LingBaoGroupItemVO> list = new List<LingBaoGroupItemVO>();
+            List<LingBaoGroupItemVO> slots = new List<LingBaoGroupItemVO>();
             foreach (List<LingBaoGroupItemVO> g in group)
             {
-                list.AddRange(g);
+                slots.AddRange(g);
             }
-            return list;
+            return slots;
         }
 
         public bool CheckContainPetById(uint id)

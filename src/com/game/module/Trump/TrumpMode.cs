@@ -97,15 +97,15 @@ namespace Com.Game.Module.Trump
 
         public List<TrumpVo> GetAllLingBao()
         {
-            List<TrumpVo> list = new List<TrumpVo>();
+            List<TrumpVo> lingBaoList = new List<TrumpVo>();
 
             int trumpCount = AllTrumps.Count;
             for (int i = 0; i < trumpCount; i++)//灵宝个数
             {
                 var pet = AllTrumps[i];
-                list.Add(pet);
+                lingBaoList.Add(pet);
             }
-            return list;
+            return lingBaoList;
         }
 
         /// <summary>
@@ -113,7 +113,7 @@ namespace Com.Game.Module.Trump
         /// </summary>
         public List<TrumpVo> GetAllTrump(bool HaveTiangong = false)
         {
-            List<TrumpVo> list = new List<TrumpVo>();
+            List<TrumpVo> trumpList = new List<TrumpVo>();
 
             int trumpCount = AllTrumps.Count;
             for (int i = 0; i < trumpCount; i++)//灵宝个数
@@ -126,9 +126,9 @@ namespace Com.Game.Module.Trump
                         continue;
                     }
                 }
-                list.Add(pet);
+                trumpList.Add(pet);
             }
-            return list;
+            return trumpList;
         }
 
         private List<TipVo> tipsConfigs = null;
@@ -429,16 +429,16 @@ namespace Com.Game.Module.Trump
                 return String.Empty;
             }
             // A word of "0" means no line, so an empty string is returned below.
-            string str = tipsVo.petWords[0];
+            string petWord = tipsVo.petWords[0];
             if (tipsVo.petWords.Length > 1)
             {
-                str = tipsVo.petWords[UnityEngine.Random.Range(0, tipsVo.petWords.Length)];
+                petWord = tipsVo.petWords[UnityEngine.Random.Range(0, tipsVo.petWords.Length)];
             }
-            if (str == "0")
+            if (petWord == "0")
             {
                 return String.Empty;
             }
-            return str;
+            return petWord;
         }
 
         public int GetPetSayInternal()
@@ -462,12 +462,12 @@ namespace Com.Game.Module.Trump
             }
             // Falls back to the first pet word when the row has no quote strings, so that row
             // still needs at least one pet word.
-            string str = tipsVo.quoteStrings.Length > 0 ? tipsVo.quoteStrings[0] : tipsVo.petWords[0];
+            string quote = tipsVo.quoteStrings.Length > 0 ? tipsVo.quoteStrings[0] : tipsVo.petWords[0];
             if (tipsVo.quoteStrings.Length > 1)
             {
-                str = tipsVo.quoteStrings[UnityEngine.Random.Range(0, tipsVo.quoteStrings.Length)];
+                quote = tipsVo.quoteStrings[UnityEngine.Random.Range(0, tipsVo.quoteStrings.Length)];
             }
-            return str;
+            return quote;
         }
         public float nextSpeak = 0;
 
@@ -520,7 +520,7 @@ namespace Com.Game.Module.Trump
         /// the ids that joined or left. Example: old {1,2}, new {2,3} gives refreshList {1,3}.
         /// Every id in both lists must be an owned treasure.
         /// </summary>
-        public void updateTrumpAssist(uint trumpId, List<uint> list)
+        public void updateTrumpAssist(uint trumpId, List<uint> assistIds)
         {
             TrumpVo tv = GetTrumpByTrumpId(trumpId);
             List<uint> old = tv.pTrump.assistList;
@@ -530,13 +530,13 @@ namespace Com.Game.Module.Trump
             {
                 TrumpVo oldAssist = GetTrumpByTrumpId(i);
                 oldAssist.pTrump.isAssist = 0;
-                if (!list.Contains(i))
+                if (!assistIds.Contains(i))
                 {
                     refreshList.Add(i);
                 }
             }
 
-            foreach (uint i in list)
+            foreach (uint i in assistIds)
             {
                 TrumpVo newAssist = GetTrumpByTrumpId(i);
                 newAssist.pTrump.isAssist = 1;
@@ -548,7 +548,7 @@ namespace Com.Game.Module.Trump
 
             // The list is stored after the loops, because old still has to hold the previous
             // assist list while they run.
-            tv.pTrump.assistList = list;
+            tv.pTrump.assistList = assistIds;
             DataUpdateWithParam(UPDATE_ASSIST_LIST, tv);
 
             if (refreshList.Count > 0)
