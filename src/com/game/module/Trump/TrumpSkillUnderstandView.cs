@@ -238,13 +238,13 @@ namespace com.game.module.Trump
                     child = NGUITools.AddChild(m_screeningTipsGrid.gameObject, m_screeningTipsItem);
                 // The key and label are copied into locals so that each click handler captures its
                 // own entry, not the shared loop variable.
-                var tmp = item.Key;
+                var screenValue = item.Key;
                 child.SetActive(true);
                 string labName = item.Value;
 
                 NGUITools.FindInChild<UIWidgetContainer>(child, null).onClick = delegate(GameObject o)
                 {
-                    m_ScreenValue = tmp;
+                    m_ScreenValue = screenValue;
                     this.UpdateScreen();
                     m_screeningTips.SetActive(false);
                     // Both header labels are set because only one of the two headers is visible in
