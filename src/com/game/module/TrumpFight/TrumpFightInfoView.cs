@@ -277,19 +277,19 @@ namespace Com.Game.Module.TrumpFight
             grid.Reposition();
         }
 
-        void setSingleRankInfo(GameObject obj, PPetBattleRank rank, int index)
+        void setSingleRankInfo(GameObject rankRow, PPetBattleRank rank, int index)
         {
-            UILabel _name = NGUITools.FindInChild<UILabel>(obj, "name");
+            UILabel _name = NGUITools.FindInChild<UILabel>(rankRow, "name");
             _name.text = rank.name;
 
-            UILabel _area = NGUITools.FindInChild<UILabel>(obj, "area");
-            UILabel _score = NGUITools.FindInChild<UILabel>(obj, "score");
+            UILabel _area = NGUITools.FindInChild<UILabel>(rankRow, "area");
+            UILabel _score = NGUITools.FindInChild<UILabel>(rankRow, "score");
             _area.text = "S" + rank.servId;
             _score.text = rank.score.ToString();
 
-            UILabel _num = NGUITools.FindInChild<UILabel>(obj, "num");
-            UISprite _background = NGUITools.FindInChild<UISprite>(obj, "background");
-            UISprite _bg = NGUITools.FindInChild<UISprite>(obj, "bg");
+            UILabel _num = NGUITools.FindInChild<UILabel>(rankRow, "num");
+            UISprite _background = NGUITools.FindInChild<UISprite>(rankRow, "background");
+            UISprite _bg = NGUITools.FindInChild<UISprite>(rankRow, "bg");
             switch (index)
             {
                 case 0:
@@ -315,7 +315,7 @@ namespace Com.Game.Module.TrumpFight
                     break;
             }
 
-            obj.SetActive(true);
+            rankRow.SetActive(true);
 
             // The player's own row gets highlight colours and a distinct background. Other rows
             // alternate between two backgrounds by index.
@@ -429,20 +429,20 @@ namespace Com.Game.Module.TrumpFight
         {
             LingBaoGroupVO vo = Singleton<LingBaoGroupMode>.Instance.getGroupVOByType(TRUMP_GROUP_TYPE.trumpFight);
 
-            List<LingBaoGroupItemVO> list = null;
+            List<LingBaoGroupItemVO> groupSlots = null;
             int count = 0;
             if (vo != null && vo.group != null && vo.group.Count > 0)
             {
                 // Only the first group is shown. Slots beyond its length are emptied and their
                 // colliders turned off so they cannot be clicked.
-                list = vo.group[0];
-                count = list.Count;
+                groupSlots = vo.group[0];
+                count = groupSlots.Count;
             }
             for (int i = 0; i < trumps.Count; i++)
             {
                 if (i < count)
                 {
-                    trumps[i].setTrumpVO(Singleton<TrumpMode>.Instance.GetTrumpById(list[i].lingbaoID), false);
+                    trumps[i].setTrumpVO(Singleton<TrumpMode>.Instance.GetTrumpById(groupSlots[i].lingbaoID), false);
                     trumps[i].GetComponent<BoxCollider>().enabled = true;
                 }
                 else

@@ -96,8 +96,8 @@ namespace Com.Game.Module.TrumpFight
         public PPetBattleInfo getPetsByIndex(int index)
         {
             PPetBattleInfo pbi = new PPetBattleInfo();
-            List<PPetBattlePet> list = new List<PPetBattlePet>();
-            pbi.petList = list;
+            List<PPetBattlePet> sortedPets = new List<PPetBattlePet>();
+            pbi.petList = sortedPets;
 
             PPetBattleInfo info = battleInfo.list[index];
             pbi.roleId = info.roleId;
@@ -105,11 +105,11 @@ namespace Com.Game.Module.TrumpFight
             {
                 if (pet.state == 1)
                 {
-                    list.Insert(0, pet);
+                    sortedPets.Insert(0, pet);
                 }
                 else
                 {
-                    list.Add(pet);
+                    sortedPets.Add(pet);
                 }
             }
 

@@ -123,9 +123,9 @@ namespace Com.Game.Module.TrumpFight
         /// Rows are pooled: existing ones are reactivated, extra ones are cloned from the template,
         /// and any beyond the list length are hidden.
         /// </summary>
-        private void initItems(List<SysPetDuelRankVo> list)
+        private void initItems(List<SysPetDuelRankVo> rankRows)
         {
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < rankRows.Count; i++)
             {
                 GameObject item = null;
                 if (items.Count > i)
@@ -140,7 +140,7 @@ namespace Com.Game.Module.TrumpFight
                     items.Add(item);
                 }
 
-                SysPetDuelRankVo vo = list[i];
+                SysPetDuelRankVo vo = rankRows[i];
                 UISprite ic = NGUITools.FindInChild<UISprite>(item, "rank/Sprite");
                 // The icon index counts down from rank_id; for example, rank_id 1 gives
                 // "pet_lvl8".
@@ -173,9 +173,9 @@ namespace Com.Game.Module.TrumpFight
                 pz.spriteName = vo.rank_id % 2 == 0 ? "liebiaodi2" : "liebiaodi1";
             }
 
-            if (items.Count > list.Count)
+            if (items.Count > rankRows.Count)
             {
-                for (int i = list.Count; i < items.Count; i++)
+                for (int i = rankRows.Count; i < items.Count; i++)
                 {
                     items[i].SetActive(false);
                 }
