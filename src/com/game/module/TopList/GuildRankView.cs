@@ -103,8 +103,8 @@ namespace Com.Game.Module.TopList
         }
         private void SetRankInfo(ushort type, RankInfoMsg_20_1 msg)
         {
-            List<PRank> list = msg.info;
-            for (int i = 0, count = list.Count; i < count; i++)
+            List<PRank> ranks = msg.info;
+            for (int i = 0, count = ranks.Count; i < count; i++)
             {
                 // Rows are created only when the list outgrows them and are reused after that.
                 // Every call redraws rows 0 to info.Count-1 from the start.
@@ -117,7 +117,7 @@ namespace Com.Game.Module.TopList
                     rankInfoList[i].name = string.Format("{0:d4}", i);
                     rankInfoList[i].GetComponent<UIWidgetContainer>().onClick = OnRoleRankInfoClick;
                 }
-                setSingleRankInfo(rankInfoList[i], list[i], i);
+                setSingleRankInfo(rankInfoList[i], ranks[i], i);
             }
             grid.Reposition();
             setSelfRankInfo(msg);
@@ -154,29 +154,29 @@ namespace Com.Game.Module.TopList
             }
         }
 
-        private void setSingleRankInfo(GameObject obj, PRank rank, int index)
+        private void setSingleRankInfo(GameObject rankRow, PRank rank, int index)
         {
-            UILabel name = obj.FindInChild<UILabel>("name");
+            UILabel name = rankRow.FindInChild<UILabel>("name");
             // [u] and [-] are NGUI markup that underlines the name. ResizeCollider fits the click
             // area to the new text.
             name.text = "[u]" + rank.role[0].name + "[-]";
             name.ResizeCollider();
             name.GetComponent<UIWidgetContainer>().onClick = onNameClick;
 
-            UILabel guildName = obj.FindInChild<UILabel>("guildName");
+            UILabel guildName = rankRow.FindInChild<UILabel>("guildName");
             guildName.text = rank.guildName;
 
-            UILabel zhanli = obj.FindInChild<UILabel>("zhanli");
+            UILabel zhanli = rankRow.FindInChild<UILabel>("zhanli");
 
             // For type 4, data[0] is an id in the SysLevelVo table and its lvl_name is shown.
             // Every other type formats data[0] with formatFight.
             if (type == 4) zhanli.text = BaseDataMgr.instance.GetDataById<SysLevelVo>((uint)rank.data[0]).lvl_name;
             else zhanli.text = StringUtils.formatFight(rank.data[0]);
 
-            UILabel num = obj.FindInChild<UILabel>("num");
+            UILabel num = rankRow.FindInChild<UILabel>("num");
 
-            UISprite sp = obj.FindInChild<UISprite>("background");
-            UISprite bg = obj.FindInChild<UISprite>("bg");
+            UISprite sp = rankRow.FindInChild<UISprite>("background");
+            UISprite bg = rankRow.FindInChild<UISprite>("bg");
 
             // Indexes 0-2 show the rank sprite for ranks 1-3 instead of a number. That sprite is
             // set only while it is hidden and has no children. Other rows show index+1, e.g. index
@@ -203,7 +203,7 @@ namespace Com.Game.Module.TopList
                     break;
             }
 
-            obj.SetActive(true);
+            rankRow.SetActive(true);
             // The player's own row uses Color1 and "liebiaodi3". Other rows alternate, with even
             // indexes on "liebiaodi1" and odd indexes on "liebiaodi2".
             if (rank.role[0].userid == MeVo.instance.Id)

@@ -117,8 +117,8 @@ namespace Com.Game.Module.TopList
         }
         private void SetRankInfo(ushort type, RankInfoMsg_20_1 msg)
         {
-            List<PRank> list = msg.info;
-            for (int i = 0, count = list.Count; i < count; i++)
+            List<PRank> ranks = msg.info;
+            for (int i = 0, count = ranks.Count; i < count; i++)
             {
                 // Rows are created only when the list outgrows them and are reused after that.
                 // Each call redraws rows 0 to info.Count-1.
@@ -131,7 +131,7 @@ namespace Com.Game.Module.TopList
                     rankInfoList[i].name = string.Format("{0:d4}", i);
                     rankInfoList[i].GetComponent<UIWidgetContainer>().onClick = OnRoleRankInfoClick;
                 }
-                setSingleRankInfo(rankInfoList[i], list[i], i);
+                setSingleRankInfo(rankInfoList[i], ranks[i], i);
             }
             grid.Reposition();
             setSelfRankInfo(msg);
@@ -158,27 +158,27 @@ namespace Com.Game.Module.TopList
             }
         }
 
-        private void setSingleRankInfo(GameObject obj, PRank rank, int index)
+        private void setSingleRankInfo(GameObject rankRow, PRank rank, int index)
         {
             PTrump pTrump = rank.trump[0];
             SysTrumpVo sysTrump = BaseDataMgr.instance.GetDataById<SysTrumpVo>(pTrump.trumpId);
-            UILabel name = obj.FindInChild<UILabel>("name");
+            UILabel name = rankRow.FindInChild<UILabel>("name");
             name.text = "[u]" + rank.role[0].name + "[-]";
             name.ResizeCollider();
             name.GetComponent<UIWidgetContainer>().onClick = onNameClick;
 
-            UILabel petName = obj.FindInChild<UILabel>("petName");
+            UILabel petName = rankRow.FindInChild<UILabel>("petName");
             // A custom pet name wins, and a null or empty one falls back to the table name. The
             // quality is passed to GetPetName along with it.
             petName.text = TrumpLogic.GetPetName((int)pTrump.quality, string.IsNullOrEmpty(pTrump.name) ? sysTrump.name : pTrump.name);
 
-            UILabel zhanli = obj.FindInChild<UILabel>("zhanli");
+            UILabel zhanli = rankRow.FindInChild<UILabel>("zhanli");
             zhanli.text = pTrump.fightPoint.ToString();
 
-            UILabel num = obj.FindInChild<UILabel>("num");
+            UILabel num = rankRow.FindInChild<UILabel>("num");
 
-            UISprite sp = obj.FindInChild<UISprite>("background");
-            UISprite bg = obj.FindInChild<UISprite>("bg");
+            UISprite sp = rankRow.FindInChild<UISprite>("background");
+            UISprite bg = rankRow.FindInChild<UISprite>("bg");
 
             // Indexes 0-2 show the rank sprite for ranks 1-3 instead of a number. That sprite is
             // set only while it is hidden and has no children. Other rows show index+1.
@@ -204,7 +204,7 @@ namespace Com.Game.Module.TopList
                     break;
             }
 
-            obj.SetActive(true);
+            rankRow.SetActive(true);
             // The player's own row uses Color1 and "liebiaodi3". Other rows alternate by index
             // parity.
             if (rank.role[0].userid == MeVo.instance.Id)
