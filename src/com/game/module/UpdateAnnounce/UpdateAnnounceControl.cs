@@ -37,9 +37,9 @@ namespace Com.Game.Module.UpdateAnnounce
             // On a request error nothing is saved or shown, and there is no retry.
             if (request.error == null)
             {
-                string tmp = request.text;
+                string announceText = request.text;
 
-                Singleton<UpdateAnnounceMode>.Instance.SaveAnnounce(tmp);
+                Singleton<UpdateAnnounceMode>.Instance.SaveAnnounce(announceText);
                 request.Dispose();
                 // 显示公告
                 ShowAnnounce(false);

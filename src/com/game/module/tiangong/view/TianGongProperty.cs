@@ -100,18 +100,18 @@ namespace com.game.module.tiangong.view
                         // lab_prop1, the 2nd and 5th to lab_prop2, and so on.
                         if ((++_num) == 4)
                             _num = 1;
-                        string str = string.Format("{0}: {1}", VoUtils.GetRoleAttr((int)keyValues.Key), actValue);
-                        str += "\n";
+                        string propLine = string.Format("{0}: {1}", VoUtils.GetRoleAttr((int)keyValues.Key), actValue);
+                        propLine += "\n";
                         switch (_num)
                         {
                             case 1:
-                                msg1 += str;
+                                msg1 += propLine;
                                 break;
                             case 2:
-                                msg2 += str;
+                                msg2 += propLine;
                                 break;
                             case 3:
-                                msg3 += str;
+                                msg3 += propLine;
                                 break;
                         }
                     }

@@ -57,17 +57,17 @@ namespace com.game.module.tiangong.view
       {
         TrumpVo trumpVo = trumpList[i];
         //被阵法禁用的法宝放到开启列表上
-        bool flag = false;
+        bool isInConflictGroup = false;
         foreach (var grounType in TianGongMode.ConflictGrounTypeList)
         {
           if (Singleton<TrumpChoiceMode>.Instance.checkGrounpListHaveTrump(grounType, (uint) trumpVo.Id))
           {
             enabledTrumpDic.Add(trumpVo.Id, trumpVo);
-            flag = true;
+            isInConflictGroup = true;
             break;
           }
         }
-        if (flag)
+        if (isInConflictGroup)
         {
           continue;
         }
