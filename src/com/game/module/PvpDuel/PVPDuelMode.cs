@@ -269,9 +269,9 @@ namespace Com.Game.Module.PvpDuel
             AutoMatchNext = true;
         }
 
-        public void UpdateDragoncard(uint num)
+        public void UpdateDragoncard(uint dragonCard)
         {
-            this.DragonCard = num;
+            this.DragonCard = dragonCard;
             this.DataUpdate(UPDATE_DRAGONCARD);
         }
         /// <summary>
@@ -310,14 +310,14 @@ namespace Com.Game.Module.PvpDuel
             this.DataUpdate(UPDATE_MOPUP_STATE);
         }
 
-        internal void UpdateRobot(List<PRobot> list)
+        internal void UpdateRobot(List<PRobot> robots)
         {
             // Only the first robot gets a fallback name. An empty list is passed on unchanged.
-            if (list.Count > 0 && string.IsNullOrEmpty(list[0].name))
+            if (robots.Count > 0 && string.IsNullOrEmpty(robots[0].name))
             {
-                list[0].name = EnemyName == null? Singleton<RoleRandomNameMode>.Instance.getRandomName(1, 0ul) : EnemyName;
+                robots[0].name = EnemyName == null? Singleton<RoleRandomNameMode>.Instance.getRandomName(1, 0ul) : EnemyName;
             }
-            Singleton<PlayerRobotMgr>.Instance.SetRobot(list, SetRobotAi);
+            Singleton<PlayerRobotMgr>.Instance.SetRobot(robots, SetRobotAi);
         }
 
         public void SetRobotAi(PlayerDisplay enemyDisplay)

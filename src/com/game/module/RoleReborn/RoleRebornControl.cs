@@ -28,12 +28,12 @@ namespace com.game.module.RoleReborn
             if (msg.code == 0)
             {
                 EffectMgr.Instance.CreateUIEffect(UrlUtils.GetMainEffectUrl("20068"),Vector3.zero,null,true, 
-                    (obj) => 
+                    (effect) => 
                     {
                         // The effect is placed at z 60 on the TopUI layer so it draws above the
                         // panels.
-                        obj.transform.localPosition = new Vector3(0,0,60);
-                        NGUITools.SetLayer(obj, LayerMask.NameToLayer("TopUI"));
+                        effect.transform.localPosition = new Vector3(0,0,60);
+                        NGUITools.SetLayer(effect, LayerMask.NameToLayer("TopUI"));
                     }
                 , false, true,false,false);
                 Singleton<RoleRebornMode>.Instance.DataUpdate(RoleRebornMode.UPDATE_REBORN);
