@@ -146,12 +146,12 @@ namespace com.game.module.RedPacketReplay
             }
         }
 
-        private void updateRooms(List<PChainRoom> list)
+        private void updateRooms(List<PChainRoom> rooms)
         {
             // A null list is treated as empty, so every existing row gets hidden.
-            list = list ?? new List<PChainRoom>();
-            listRooms = list;
-            int newCount = list.Count;
+            rooms = rooms ?? new List<PChainRoom>();
+            listRooms = rooms;
+            int newCount = rooms.Count;
             int oldCount = grids.transform.childCount;
             int maxCount = Math.Max(newCount, oldCount);
             // Existing rows are reused and extra rows are hidden rather than destroyed. For
@@ -165,11 +165,11 @@ namespace com.game.module.RedPacketReplay
                 else if (i >= oldCount) // 不够的 要加
                 {
                     GameObject room = NGUITools.AddChild(grids.gameObject, roomTemplate);
-                    setRoomInfo(room, list[i]);
+                    setRoomInfo(room, rooms[i]);
                 }
                 else
                 {
-                    setRoomInfo(grids.transform.GetChild(i).gameObject, list[i]);
+                    setRoomInfo(grids.transform.GetChild(i).gameObject, rooms[i]);
                 }
             }
             grids.Reposition();

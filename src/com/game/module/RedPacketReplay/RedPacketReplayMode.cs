@@ -73,9 +73,9 @@ namespace com.game.module.RedPacketReplay
             return roleId == roomLeaderId;
         }
 
-        internal void UpdateRooms(List<PChainRoom> list)
+        internal void UpdateRooms(List<PChainRoom> rooms)
         {
-            ListRoom = list;
+            ListRoom = rooms;
 
             DataUpdate(UPDATE_ROOMS);
         }
@@ -87,13 +87,13 @@ namespace com.game.module.RedPacketReplay
             return roomLeaderId != 0;
         }
 
-        internal void UpdateRoomPlayers(ushort roomId, List<PChainPlayer> list)
+        internal void UpdateRoomPlayers(ushort roomId, List<PChainPlayer> players)
         {
             RoomId = roomId;
-            ListRoomPlayer = list;
+            ListRoomPlayer = players;
             // The first player in the list is taken as the room leader, so the list must not be
             // empty.
-            roomLeaderId = list[0].id;
+            roomLeaderId = players[0].id;
 
             DataUpdate(UPDATE_ROOM_PLAYERS);
         }
