@@ -169,9 +169,9 @@ namespace com.game.module.ResourceDomain
         }
 
 
-        internal void UpdateGetedLvReward(List<ushort> list)
+        internal void UpdateGetedLvReward(List<ushort> getedLvRewards)
         {
-            getedLvRewardList = list;
+            getedLvRewardList = getedLvRewards;
             checkLvRewardTips();
             DataUpdate(UPDATE_GET_LV_REWARD);
         }

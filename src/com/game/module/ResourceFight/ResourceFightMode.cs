@@ -48,9 +48,9 @@ namespace com.game.module.ResourceFight
         /// <summary>
         /// Only the first list entry is used; an empty list throws.
         /// </summary>
-        internal void UpdateInfo(List<PResourceRob> list)
+        internal void UpdateInfo(List<PResourceRob> robInfos)
         {
-            InfoVo = list[0];
+            InfoVo = robInfos[0];
             count = InfoVo.count;
 
             DataUpdate(UPDATE_INFO);
@@ -63,7 +63,7 @@ namespace com.game.module.ResourceFight
         /// A resource draw spends one of every needed resource, stopping at zero so counts never go
         /// negative.
         /// </summary>
-        internal void UpdateDraw(List<PKeyValue> list, byte count)
+        internal void UpdateDraw(List<PKeyValue> drawRewards, byte count)
         {
 
             this.count = count;
@@ -76,7 +76,7 @@ namespace com.game.module.ResourceFight
                 }
             }
 
-            DataUpdateWithParam(UPDATE_DRAW, list);
+            DataUpdateWithParam(UPDATE_DRAW, drawRewards);
         }
 
         public bool HasCount()

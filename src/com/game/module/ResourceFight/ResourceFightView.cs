@@ -389,12 +389,12 @@ namespace com.game.module.ResourceFight
         /// Fills every slot from the reward list, so the list must have at least as many entries as
         /// there are slots.
         /// </summary>
-        private void updateReward(List<PKeyValue> list)
+        private void updateReward(List<PKeyValue> rewards)
         {
             for (int i = listItems.Count - 1; i >= 0; i--)
             {
-                listItems[i].setGoods(list[i].key);
-                listItems[i].setItemCount(list[i].val);
+                listItems[i].setGoods(rewards[i].key);
+                listItems[i].setItemCount(rewards[i].val);
                 listItems[i].updateGoodsSprite();
             }
         }
@@ -424,18 +424,18 @@ namespace com.game.module.ResourceFight
         /// Starts the spin only if a slot matches the first reward on both goods id and count. With
         /// no match, the list is kept and the frame stays hidden.
         /// </summary>
-        private void draw(List<PKeyValue> list)
+        private void draw(List<PKeyValue> drawRewards)
         {
-            this.list = list;
-            if (list.Count <= 0)
+            this.list = drawRewards;
+            if (drawRewards.Count <= 0)
                 return;
             setDrawing(true);
-            PKeyValue temp = list[0];
+            PKeyValue targetReward = drawRewards[0];
             bool result = false;//true：抽到服务器给的这个
             for (int i = 0; i < listItems.Count; i++)
             {
                 ItemContainer item = listItems[i];
-                if (item.GoodsId == temp.key && item.itemCount() == temp.val)
+                if (item.GoodsId == targetReward.key && item.itemCount() == targetReward.val)
                 {
                     indexTarget = (byte) i;
                     times = 0;
