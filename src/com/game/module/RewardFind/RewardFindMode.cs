@@ -54,9 +54,9 @@ namespace Com.Game.Module.RewardFind
             Singleton<WaitingView>.Instance.OpenView();
         }
 
-        public void UpdateRewardInfo(List<PRewardFind> list)
+        public void UpdateRewardInfo(List<PRewardFind> rewardFinds)
         {
-            DataUpdateWithParam(UPDATE_INFO, list);
+            DataUpdateWithParam(UPDATE_INFO, rewardFinds);
         }
 
         public void ApplyRewardFind(byte id, StoreShopConst.MoneyType type)

@@ -120,9 +120,9 @@ namespace Com.Game.Module.Role
             DataUpdate(UPDATE_BAG_COUNT);
         }
 
-        public void UpdateAttrFruit(List<PKeyValue> list)
+        public void UpdateAttrFruit(List<PKeyValue> attrFruits)
         {
-            foreach (PKeyValue kv in list)
+            foreach (PKeyValue kv in attrFruits)
             {
                 AttrFruitList.RemoveAll(o => o.key == kv.key);
                 AttrFruitList.Add(kv);

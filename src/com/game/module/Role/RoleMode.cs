@@ -238,9 +238,9 @@ namespace Com.Game.Module.Role
 
         /// <summary>A position held takes the new values in place, as the open views keep the one
         /// they show (the temper tab reads its tempers), and they redraw.</summary>
-        public void UpdateEquipPos(List<PEquipPos> list)
+        public void UpdateEquipPos(List<PEquipPos> changedEquipPos)
         {
-            foreach (PEquipPos pos in list)
+            foreach (PEquipPos pos in changedEquipPos)
             {
                 PEquipPos held = GetEquipPos(pos.pos);
                 if (held == null) equipPos.Add(pos);

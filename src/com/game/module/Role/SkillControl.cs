@@ -76,17 +76,17 @@ namespace Com.Game.Module.Role
 			Send(ms, 22);
 		}
 
-		public void ReqUseMpBottle(byte num)
+		public void ReqUseMpBottle(byte count)
 		{
 			MemoryStream ms = new MemoryStream();
-			Module_13.write_13_26(ms, num);
+			Module_13.write_13_26(ms, count);
 			Send(ms, 26);
 		}
 
-		public void ReqBuyMpBottle(int num)
+		public void ReqBuyMpBottle(int count)
 		{
 			MemoryStream ms = new MemoryStream();
-			Module_13.write_13_27(ms, (byte)num);
+			Module_13.write_13_27(ms, (byte)count);
 			Send(ms, 27);
 		}
 
