@@ -141,14 +141,14 @@ namespace com.game.module.Ruin
 			public List<GameObject> m_PageBarList = new List<GameObject> ();//所有掩码集合
 			public List<ItemContainer> m_Goods = new List<ItemContainer>();//物品列表
 
-			public void SetPageObj(GameObject obj,GameObject barObj)
+			public void SetPageObj(GameObject pageObj,GameObject barObj)
 			{
-				m_RewardGrid = NGUITools.FindInChild<UIGrid>(obj,null);
+				m_RewardGrid = NGUITools.FindInChild<UIGrid>(pageObj,null);
 				m_RewardItemGrid = NGUITools.FindInChild<UIGrid> (m_RewardGrid.gameObject, "Grid");
 				m_RewardItem = m_RewardItemGrid.gameObject;
 				m_RewardItemGridItem = NGUITools.FindChild (m_RewardItem, "0");
 
-				m_Center = NGUITools.FindInChild<UICenterOnChild>(obj,null);
+				m_Center = NGUITools.FindInChild<UICenterOnChild>(pageObj,null);
 
 				m_RewardPageBarGrid = NGUITools.FindInChild<UIGrid>(barObj,null);
 				m_RewardPageBarGridItem = NGUITools.FindChild (m_RewardPageBarGrid.gameObject, "0");

@@ -146,15 +146,15 @@ namespace Com.Game.Module.Soul
             DataUpdateWithParam(UPDATE_1, (SoulRepos)msg.repos);
         }
 
-        internal void UpdateSoulCrystal(uint num)
+        internal void UpdateSoulCrystal(uint soulCrystal)
         {
-            SoulSoulCrystal = num;
+            SoulSoulCrystal = soulCrystal;
             DataUpdate(UPDATE_8);
         }
 
-        internal void UpdateSoulChip(uint num)
+        internal void UpdateSoulChip(uint soulChip)
         {
-            SoulChip = num;
+            SoulChip = soulChip;
             DataUpdate(UPDATE_9);
         }
 

@@ -54,7 +54,7 @@ namespace Com.Game.Module.Waiting
             _currentRotation = 0;
         }
 
-        private void onMaskClick(GameObject temp)
+        private void onMaskClick(GameObject go)
         {
             // In blocking mode, the first click on the mask shows the tip and the second click
             // runs the callback once.
