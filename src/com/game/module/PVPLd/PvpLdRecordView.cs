@@ -173,23 +173,23 @@ namespace com.game.module.PVPLd
         /// </summary>
         private void UpdateItemList()
         {
-            List<PCustomDataType.PPvpLdLog> list = recordMsg.log;
-            if (list == null)
+            List<PCustomDataType.PPvpLdLog> logs = recordMsg.log;
+            if (logs == null)
                 return;
             // The layout cursor and both pool indices reset so each refresh starts from the top
             // and reuses objects in order.
             curY = 0;
             sepIndex = 0;
             itemIndex = 0;
-            noneObj.SetActive(list.Count == 0);
-            for (int i = 0; i < list.Count; i++)
+            noneObj.SetActive(logs.Count == 0);
+            for (int i = 0; i < logs.Count; i++)
             {
-                SetItemData(GetItemObj(), list[i], 0);
+                SetItemData(GetItemObj(), logs[i], 0);
                 // A kill takes two rows: the kill line itself (index 0) and the title-gained line
                 // (index 1), which follows with no separator between them.
-                if (list[i].type == (int)LogType.Kill)
+                if (logs[i].type == (int)LogType.Kill)
                 {
-                    SetItemData(GetItemObj(), list[i], 1);
+                    SetItemData(GetItemObj(), logs[i], 1);
                 }
             }
             HideRemainObj();

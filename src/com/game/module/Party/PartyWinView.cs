@@ -194,14 +194,14 @@ namespace com.game.module.Party
         /// <summary>
         /// Keys map 1 to wing, 2 to fashion, 3 to mount and 4 to pet. Any other key is ignored.
         /// </summary>
-        public void OpenView(List<PCustomDataType.PKeyValue> list,bool isBest)
+        public void OpenView(List<PCustomDataType.PKeyValue> appearances,bool isBest)
         {
             this.isBest = isBest;
             wingId = 0;
             fashionId = 0;
             mountId = 0;
             petId = 0;
-            foreach (PCustomDataType.PKeyValue keyValue in list)
+            foreach (PCustomDataType.PKeyValue keyValue in appearances)
             {
                 switch (keyValue.key)
                 {
