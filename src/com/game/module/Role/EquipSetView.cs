@@ -245,9 +245,9 @@ namespace Com.Game.Module.Role
                 {
                     // Tuple is written back after the change; the lines handle it as a value that
                     // has to be reassigned.
-                    Tuple<int, uint> tmp = all[key];
-                    tmp.item1 += gp[key];
-                    all[key] = tmp;
+                    Tuple<int, uint> total = all[key];
+                    total.item1 += gp[key];
+                    all[key] = total;
                 }
                 else
                 {
@@ -267,22 +267,22 @@ namespace Com.Game.Module.Role
 
                 if (all.ContainsKey((PropertyConst)attr.type))
                 {
-                    Tuple<int, uint> tmp = all[(PropertyConst)attr.type];
+                    Tuple<int, uint> total = all[(PropertyConst)attr.type];
                     if (attr.isPerc)
-                        tmp.item2 += attr.val;
+                        total.item2 += attr.val;
                     else
-                        tmp.item1 += (int)attr.val;
-                    all[(PropertyConst)attr.type] = tmp;
+                        total.item1 += (int)attr.val;
+                    all[(PropertyConst)attr.type] = total;
                 }
                 else
                 {
-                    Tuple<int, uint> tmp = new Tuple<int, uint>();
+                    Tuple<int, uint> total = new Tuple<int, uint>();
                     if (attr.isPerc)
-                        tmp.item2 = (uint)attr.val;
+                        total.item2 = (uint)attr.val;
                     else
-                        tmp.item1 = (int)attr.val;
+                        total.item1 = (int)attr.val;
 
-                    all.Add((PropertyConst)attr.type, tmp);
+                    all.Add((PropertyConst)attr.type, total);
                 }
             }
 
@@ -457,21 +457,21 @@ namespace Com.Game.Module.Role
 
         private void onEquipClicked(GameObject go)
         {
-            ItemContainer temp = go.GetComponent<ItemContainer>();
+            ItemContainer itemContainer = go.GetComponent<ItemContainer>();
 
             // Set 1 shows a plain tip; other sets add a take-off button for that set.
             if (curEquipSet == 1)
             {
-                Singleton<EquiptTipsView>.Instance.OpenViewByVo(temp.GoodsInfo, EquiptTipsState.EquipListShow, PopupRule.A_AutoRule, go, 0, false);
+                Singleton<EquiptTipsView>.Instance.OpenViewByVo(itemContainer.GoodsInfo, EquiptTipsState.EquipListShow, PopupRule.A_AutoRule, go, 0, false);
             }
             else
             {
                 Singleton<EquiptTipsView>.Instance.AddFuncBtns(LanguageManager.GetWord("EquipSetView_100"), (ojj) =>
                 {
                     Singleton<EquiptTipsView>.Instance.CloseView();
-                    Singleton<Com.Game.Module.Equip.Equip1Control>.Instance.requestTakeOffEquip(temp.Id, curEquipSet);
+                    Singleton<Com.Game.Module.Equip.Equip1Control>.Instance.requestTakeOffEquip(itemContainer.Id, curEquipSet);
                 });
-                Singleton<EquiptTipsView>.Instance.OpenViewByVo(temp.GoodsInfo, EquiptTipsState.FuncBtns, PopupRule.A_AutoRule, go, 0, false);
+                Singleton<EquiptTipsView>.Instance.OpenViewByVo(itemContainer.GoodsInfo, EquiptTipsState.FuncBtns, PopupRule.A_AutoRule, go, 0, false);
             }
 
         }

@@ -527,8 +527,8 @@ namespace Com.Game.Module.Role.Equip
         public double getEquipmentsTotalPower()
         {
             double currentTotalPower = 0;
-            List<PCustomDataType.PGoods> list = Singleton<RoleMode>.Instance.equipList;
-            foreach(PCustomDataType.PGoods pg in list)
+            List<PCustomDataType.PGoods> wornEquips = Singleton<RoleMode>.Instance.equipList;
+            foreach(PCustomDataType.PGoods pg in wornEquips)
             {
                 
                 if (BaseDataMgr.instance.getEquipVo(pg.goodsId).pos < 10)

@@ -153,15 +153,15 @@ namespace com.game.module.Role.Equip
 				return;
 			}
 			//取背包装备列表
-			List<PCustomDataType.PGoods> list = GoodsMode.instance.GetEquipListInBag ();
+			List<PCustomDataType.PGoods> bagEquips = GoodsMode.instance.GetEquipListInBag ();
 			SysEquipVo _voThis;
 			// onBody is not reset between items, so an item with nothing worn in its position is
 			// compared with the previous item's worn gear.
 			SysEquipVo onBody = null;
 			//反向遍历
-			for (int i = list.Count -1; i >= 0; i--) 
+			for (int i = bagEquips.Count -1; i >= 0; i--) 
 			{
-				_voThis = BaseDataMgr.instance.GetDataById<SysEquipVo>(list[i].goodsId); 
+				_voThis = BaseDataMgr.instance.GetDataById<SysEquipVo>(bagEquips[i].goodsId); 
 				if (_voThis != null)
 				{
 					//英雄等级不限制，有差异就进行提示
@@ -175,7 +175,7 @@ namespace com.game.module.Role.Equip
 						continue;
 					}
 				}
-				list.RemoveAt (i);
+				bagEquips.RemoveAt (i);
 			}
 			
 		}
