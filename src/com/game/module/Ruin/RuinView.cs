@@ -625,9 +625,9 @@ namespace com.game.module.Ruin
 				}
 				break;
 			case (int)RuinMode.DATAUPDATA.RuinGrid:
-				List<PCustomDataType.PRuinGrid> list = (param as RuinGridUpdateMsg_109_3).gridList;
+				List<PCustomDataType.PRuinGrid> ruinGrids = (param as RuinGridUpdateMsg_109_3).gridList;
 				Debug.Log("109-3----------------");
-				UpdateRuinGrid(list);
+				UpdateRuinGrid(ruinGrids);
 				break;
 			case (int)RuinMode.DATAUPDATA.RuinAttr:
 				UpdateRuinProperty(param as RuinAttrUpdateMsg_109_4);
@@ -742,9 +742,9 @@ namespace com.game.module.Ruin
 			base.Update ();
 		}
 
-		public void UpdateRuinGrid(List<PCustomDataType.PRuinGrid> list, bool isUpdate=false)
+		public void UpdateRuinGrid(List<PCustomDataType.PRuinGrid> ruinGrids, bool isUpdate=false)
 		{
-			foreach (var it in list) 
+			foreach (var it in ruinGrids) 
 			{
 				// Cells are stored row-major: index = y * 6 + x, so (x=2, y=3) is index 20. The
 				// server coordinates must lie in 0..5 or the lookup throws.

@@ -32,25 +32,25 @@ namespace com.game.module.StarWar
 
         public List<PCustomDataType.PStarWarTask> Tasks { get; private set; }
 
-        public void OnTask(List<PCustomDataType.PStarWarTask> list)
+        public void OnTask(List<PCustomDataType.PStarWarTask> tasks)
         {
             // Keeps the list passed in as is, so later merges change the caller's list too.
-            Tasks = list;
+            Tasks = tasks;
             Tasks.Sort((l, r) => l.taskId.CompareTo(r.taskId));
             DataUpdateWithParam(UPDATE_TASK, Tasks);
         }
 
-        public void UpdateTask(List<PCustomDataType.PStarWarTask> list)
+        public void UpdateTask(List<PCustomDataType.PStarWarTask> tasks)
         {
             if(Tasks == null)
             {
-                Tasks = list;
+                Tasks = tasks;
             }
             else
             {
                 // Replaces by taskId: every older entry with the same id is dropped before the new
                 // one is added, so ids stay unique.
-                foreach (var sw in list)
+                foreach (var sw in tasks)
                 {
                     Tasks.RemoveAll((e) => e.taskId == sw.taskId);
                     Tasks.Add(sw);

@@ -394,8 +394,8 @@ namespace com.game.module.Store
         private void showRightGoods()
         {
             StoreMode storeMode = Singleton<StoreMode>.Instance;
-            List<PCustomDataType.PShopItem> list = storeMode.GetStoreItems(storeMode.shopType);
-            if (null == list)
+            List<PCustomDataType.PShopItem> shopItems = storeMode.GetStoreItems(storeMode.shopType);
+            if (null == shopItems)
             {
                 return;
             }
@@ -408,9 +408,9 @@ namespace com.game.module.Store
                 // Slots past the end of the list are hidden. Example: 7 goods leave slots 8 to 20
                 // inactive.
                 item.gameObject.SetActive(true);
-                if (i < list.Count)
+                if (i < shopItems.Count)
                 {
-                    updateCommonGoods(item, list[i]);
+                    updateCommonGoods(item, shopItems[i]);
                 }
                 else
                 {
@@ -480,15 +480,15 @@ namespace com.game.module.Store
                 }
             }
             StoreMode storeMode = Singleton<StoreMode>.Instance;
-            List<PCustomDataType.PShopItem> list = storeMode.GetStoreItems(storeMode.shopType);
-            if (pos == 100 || null == list)
+            List<PCustomDataType.PShopItem> shopItems = storeMode.GetStoreItems(storeMode.shopType);
+            if (pos == 100 || null == shopItems)
             {
                 return;
             }
 
             // The list is taken fresh at click time. If it now holds fewer entries than the slot
             // number, this index is out of range.
-            PCustomDataType.PShopItem shopItem = list[pos - 1];
+            PCustomDataType.PShopItem shopItem = shopItems[pos - 1];
             if (shopItem.count == 0)
             {
                 return;

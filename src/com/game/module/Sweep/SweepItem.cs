@@ -44,25 +44,25 @@ namespace com.game.module.Sweep
                 this.state = state;
                 this.data = data;
             }
-            GridState flag = (GridState)state;
+            GridState gridState = (GridState)state;
 
-            NGUITools.SetActive(frontBg, flag == GridState.closed);
+            NGUITools.SetActive(frontBg, gridState == GridState.closed);
 
 
-            this.flag.SetActive(flag == GridState.right_flag || flag == GridState.fault_flag);
+            this.flag.SetActive(gridState == GridState.right_flag || gridState == GridState.fault_flag);
             // A data value of 100 marks a bomb cell; any other non-zero value is shown as a number
             // only once the cell is opened.
             bomb.SetActive(data == 100);
             // The mask appears on a wrong flag, or on a bomb that has been opened, and each case
             // uses its own sprite.
-            bool maskVisible = flag == GridState.fault_flag || (flag == GridState.opened && data == 100);
+            bool maskVisible = gridState == GridState.fault_flag || (gridState == GridState.opened && data == 100);
             NGUITools.SetActive(mask, maskVisible);
             if (maskVisible)
             {
-                mask.spriteName = flag == GridState.fault_flag ? "sl_gezi3" : "sl_gezi4";
+                mask.spriteName = gridState == GridState.fault_flag ? "sl_gezi3" : "sl_gezi4";
             }
 
-            if (data != 0 && data != 100 && flag == GridState.opened)
+            if (data != 0 && data != 100 && gridState == GridState.opened)
             {
                 NGUITools.SetActive(number, true);
                 number.text = data.ToString();
