@@ -692,12 +692,12 @@ namespace com.game.module.SoulStar
                 var val = item.val  ;
                 result[1] += "+" + val + "\n";
             }
-            List<KeyValuePair<string, PEquipAppraise>> list = getadditionValue(equipPos);
-            for (int i = 0; i < list.Count; i += 3)
+            List<KeyValuePair<string, PEquipAppraise>> additions = getadditionValue(equipPos);
+            for (int i = 0; i < additions.Count; i += 3)
             {
-                for (int j = 0; j < 3 && i + j < list.Count; j++)
+                for (int j = 0; j < 3 && i + j < additions.Count; j++)
                 {
-                    PEquipAppraise item = list[i + j].Value;
+                    PEquipAppraise item = additions[i + j].Value;
                     var name = VoUtils.GetRoleAttr(item.type);
                     // isPerc values are stored in hundredths of a percent. For example, 250
                     // displays as 2.5%.
@@ -786,10 +786,10 @@ namespace com.game.module.SoulStar
                     }
                 }
             }
-            List<KeyValuePair<string, PEquipAppraise>> list = map.ToList();
+            List<KeyValuePair<string, PEquipAppraise>> properties = map.ToList();
             if(sort)
-                SortUtils.sortProperty(list);
-            return list;
+                SortUtils.sortProperty(properties);
+            return properties;
         }
         /// <summary>
         /// 获取星魂全部属性加到玩家属性中
@@ -841,10 +841,10 @@ namespace com.game.module.SoulStar
                 }
             }
 
-            List<KeyValuePair<string, PEquipAppraise>> list = map.ToList() ;
+            List<KeyValuePair<string, PEquipAppraise>> properties = map.ToList() ;
             if (sort)
-                SortUtils.sortProperty(list);
-            return list;
+                SortUtils.sortProperty(properties);
+            return properties;
         }
 
         /// <summary>

@@ -866,16 +866,16 @@ namespace com.game.module.SoulStar
                 curPage = pageMax;
             }
             pageLabel.text = curPage + "/" + pageMax;
-            List<PCustomDataType.PGoods> list = null;
+            List<PCustomDataType.PGoods> pageSouls = null;
             if (winType == WindowType.soulStarFumo || winType == WindowType.soulStarCarve)
             {
-                list = Singleton<SoulStarMode>.Instance.getFumoSoulListByPage(curPage, winType == WindowType.soulStarFumo);
+                pageSouls = Singleton<SoulStarMode>.Instance.getFumoSoulListByPage(curPage, winType == WindowType.soulStarFumo);
             }
             else
             {
-                list = Singleton<SoulStarMode>.Instance.getSoulListByPage(curPage);
+                pageSouls = Singleton<SoulStarMode>.Instance.getSoulListByPage(curPage);
             }
-            int length = list == null ? 0 : list.Count;
+            int length = pageSouls == null ? 0 : pageSouls.Count;
             int ctnLength = items.Count;
             ItemContainer ctn;
             ItemContainer firstValidItem = null;
@@ -899,8 +899,8 @@ namespace com.game.module.SoulStar
                         firstValidItem = ctn;
                     }
                     ctn.setTipsActive(false);
-                    ctn.setGoods(list[i].goodsId);
-                    ctn.GoodsInfo = list[i];
+                    ctn.setGoods(pageSouls[i].goodsId);
+                    ctn.GoodsInfo = pageSouls[i];
                     ctn.updateGoodsSprite();
                     //添加装备悬浮效果
                     (ctn as UIWidgetContainer).onClick = showItemBagTips;
@@ -909,20 +909,20 @@ namespace com.game.module.SoulStar
                     // A slot refilled many times without being emptied gets onItemPress attached
                     // once per fill.
                     ctn.onPress += onItemPress;
-                    NGUITools.FindChild(ctn.gameObject, "selectIcon").SetActive(checkIsSelected(list[i]));
+                    NGUITools.FindChild(ctn.gameObject, "selectIcon").SetActive(checkIsSelected(pageSouls[i]));
 					GameObject selectFlag = NGUITools.FindChild(ctn.gameObject, "selectIcon");
                     GameObject checkImg = NGUITools.FindChild(ctn.gameObject, "lock");
                     if (winType == WindowType.soulStarStren)
                     {
-						object selectedMaterial = strenMaterials.Find(p => p.id == list[i].id);
+						object selectedMaterial = strenMaterials.Find(p => p.id == pageSouls[i].id);
 						selectFlag.SetActive(selectedMaterial != null);
-                        checkImg.SetActive(list[i].starSoul[0].isLocked);
+                        checkImg.SetActive(pageSouls[i].starSoul[0].isLocked);
                     }
                     else if (winType == WindowType.soulStarRefine
                         || winType == WindowType.soulStarFumo
                         || winType == WindowType.soulStarCarve)
                     {
-                        checkImg.SetActive(list[i].starSoul[0].isLocked);
+                        checkImg.SetActive(pageSouls[i].starSoul[0].isLocked);
                     }
                     else
                     {
@@ -932,8 +932,8 @@ namespace com.game.module.SoulStar
 
                     NGUITools.FindChild(ctn.gameObject, "equiped").
                         SetActive((winType == WindowType.soulStarFumo || winType == WindowType.soulStarCarve)
-                        && Singleton<SoulStarMode>.Instance.IsEquiped(list[i]));
-                    ctn.setSoulEffect(list[i].starSoul[0].carveColor);
+                        && Singleton<SoulStarMode>.Instance.IsEquiped(pageSouls[i]));
+                    ctn.setSoulEffect(pageSouls[i].starSoul[0].carveColor);
                 }
                 else
                 {
