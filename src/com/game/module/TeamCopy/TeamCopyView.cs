@@ -222,16 +222,16 @@ namespace Com.Game.Module.TeamCopy
             }
             for (int i = 1; i <= groupCount; i++)
             {
-                List<PCustomDataType.PTeamDungeon> list;
-                if (Module.TeamCopy.TeamCopyMode.Instance.dungeonDic.TryGetValue(i, out list))
+                List<PCustomDataType.PTeamDungeon> groupDungeons;
+                if (Module.TeamCopy.TeamCopyMode.Instance.dungeonDic.TryGetValue(i, out groupDungeons))
                 {
-                    if (list.Count > 0)
+                    if (groupDungeons.Count > 0)
                     {
                         // Tab i sits at pool index i - 1, and its name is the group key that
                         // OnTabChange parses back.
                         UIToggle tabItem = this.tabList.GetPoolItem<UIToggle>(i - 1);
                         tabItem.name = i.ToString();
-                        PCustomDataType.PTeamDungeon firstData = list[0];
+                        PCustomDataType.PTeamDungeon firstData = groupDungeons[0];
                         SysTeamDungeonVo vo = BaseDataMgr.instance.GetDataById<SysTeamDungeonVo>(firstData.id);
                         // Both the group name and the level requirement come from the first
                         // dungeon of the group.
@@ -275,15 +275,15 @@ namespace Com.Game.Module.TeamCopy
         private void ChangeGroup(int group)
         {
             Module.TeamCopy.TeamCopyMode.Instance.group = group;
-            List<PCustomDataType.PTeamDungeon> list;
+            List<PCustomDataType.PTeamDungeon> groupDungeons;
             // A group missing from the dictionary, or an empty one, leaves the current list and
             // selection as they are.
-            Module.TeamCopy.TeamCopyMode.Instance.dungeonDic.TryGetValue(Module.TeamCopy.TeamCopyMode.Instance.group, out list);
-            if (list == null || list.Count == 0)
+            Module.TeamCopy.TeamCopyMode.Instance.dungeonDic.TryGetValue(Module.TeamCopy.TeamCopyMode.Instance.group, out groupDungeons);
+            if (groupDungeons == null || groupDungeons.Count == 0)
             {
                 return;
             }
-            int dungeonCount = list.Count;
+            int dungeonCount = groupDungeons.Count;
             // Pooled rows beyond this group's dungeon count are hidden, so rows from a larger
             // group don't linger.
             for (int i = dungeonCount; i < this._itemList.itemList.Count; i++)
@@ -293,7 +293,7 @@ namespace Com.Game.Module.TeamCopy
             for (int i = 0; i < dungeonCount; i++)
             {
                 TeamCopyItem poolItem = this._itemList.GetPoolItem<TeamCopyItem>(i);
-                poolItem.Set(list[i]);
+                poolItem.Set(groupDungeons[i]);
             }
             this._itemList.Reposition();
 			// The arrows are updated after Reposition, because they depend on the final content
