@@ -266,20 +266,20 @@ namespace Com.Game.Module.Trump
                 tv.setTrumpVO(tvo, false);
                 index++;
             }
-            Dictionary<PropertyConst, long> list = TrumpLogic.calcOwnAssistTrumpsAllProperty(this.currentTrump);
-            string[] attrstr = formatAttr(list, this.currentTrump.AttType);
+            Dictionary<PropertyConst, long> assistProperties = TrumpLogic.calcOwnAssistTrumpsAllProperty(this.currentTrump);
+            string[] attrstr = formatAttr(assistProperties, this.currentTrump.AttType);
             this.leftProp.text = attrstr[0];
             this.rightProp.text = attrstr[1];
         }
 
         private string[] formatAttr(Dictionary<PropertyConst, long> dic, AttType type)
         {
-            List<KeyValuePair<PropertyConst, long>> lefe = TrumpLogic.sortProperty(dic);
+            List<KeyValuePair<PropertyConst, long>> sortedProperties = TrumpLogic.sortProperty(dic);
 
             string leftStr = string.Empty;
             string rightStr = string.Empty;
             bool isLeft = true;
-            foreach (KeyValuePair<PropertyConst, long> kv in lefe)
+            foreach (KeyValuePair<PropertyConst, long> kv in sortedProperties)
             {
                 // Plain hurt and hurt_add are never listed. Physical or magic variants are hidden
                 // to match the target's AttType.

@@ -80,10 +80,10 @@ namespace Com.Game.Module.Trump
             // The 30 and the false are passed through as given. needGold is filled by reference
             // and shown in the confirm text, green when the player's gold covers it and red when
             // it does not.
-            List<PCustomDataType.POneKeyGemUpgrade> list = ContractMode.GetGemUpgradeList(Singleton<TrumpEquipMode>.Instance.PetEquipList, 30, ref needGold, false);
+            List<PCustomDataType.POneKeyGemUpgrade> gemUpgrades = ContractMode.GetGemUpgradeList(Singleton<TrumpEquipMode>.Instance.PetEquipList, 30, ref needGold, false);
             // An empty upgrade list means there is nothing to compose, so the player sees a
             // message and no confirm dialog opens.
-            if (list.Count == 0)
+            if (gemUpgrades.Count == 0)
             {
                 MessageManager.Show(LanguageManager.GetWord("TrumpEquipView_100"),MessageManager.ShowType.NORMAL);
                 return;
@@ -91,7 +91,7 @@ namespace Com.Game.Module.Trump
             ConfirmMgr.Instance.ShowOkCancelAlert(LanguageManager.GetWord("GemView_600") + ColorUtils.GetColorText(MeVo.instance.gold >= needGold ? "[279800]" : "[ff0000]", needGold.ToString())
                 + LanguageManager.GetWord("GemView_700"), "OK_CANCEL", delegate
                 {
-                    Singleton<ContractControl>.Instance.ReqComposite(list);
+                    Singleton<ContractControl>.Instance.ReqComposite(gemUpgrades);
                 }, NGUIText.Alignment.Automatic);
         }
 
@@ -273,18 +273,18 @@ namespace Com.Game.Module.Trump
                         break;
                     }
                 }
-                SysItemVo temp = null;
+                SysItemVo bestVo = null;
                 uint pGoodsId = 0;
                 foreach(PCustomDataType.PGoods good in Singleton<TrumpEquipMode>.Instance.PetEquipList)
                 {
-                    SysItemVo itemVo2 = BaseDataMgr.instance.GetDataById<SysItemVo>(good.goodsId);
-                    if (itemVo2 != null && subtype == itemVo2.subtype)
+                    SysItemVo equipVo = BaseDataMgr.instance.GetDataById<SysItemVo>(good.goodsId);
+                    if (equipVo != null && subtype == equipVo.subtype)
                     {
-                        if (temp == null || temp.lvl < itemVo2.lvl)
+                        if (bestVo == null || bestVo.lvl < equipVo.lvl)
                         {
-                            if (currentTrump.Level >= itemVo2.lvl*10)
+                            if (currentTrump.Level >= equipVo.lvl*10)
                             {
-                                temp = itemVo2;
+                                bestVo = equipVo;
                                 pGoodsId = good.id;
                             }
                         }

@@ -382,21 +382,21 @@ namespace Com.Game.Module.Trump
             tipsConfigs = new List<TipVo>();
             foreach (SysTipsVo e in speakConfigs)
             {
-                TipVo temp = new TipVo();
-                temp.startLevel = e.lvl;
+                TipVo tipVo = new TipVo();
+                tipVo.startLevel = e.lvl;
                 // RemoveEmptyEntries drops blanks from strings like "a||b"; an empty content field
                 // gives an empty array.
-                temp.petWords = e.content.Split(spl, StringSplitOptions.RemoveEmptyEntries);
-                temp.quoteStrings = e.tips.Split(spl, StringSplitOptions.RemoveEmptyEntries);
+                tipVo.petWords = e.content.Split(spl, StringSplitOptions.RemoveEmptyEntries);
+                tipVo.quoteStrings = e.tips.Split(spl, StringSplitOptions.RemoveEmptyEntries);
                 int[] interval = StringUtils.GetArrayStringToInt(e.interval);
                 // With fewer than two interval values the TipVo keeps its defaults of 20 and 30
                 // seconds.
                 if (interval.Length >= 2)
                 {
-                    temp.minTime = interval[0];
-                    temp.maxTime = interval[1];
+                    tipVo.minTime = interval[0];
+                    tipVo.maxTime = interval[1];
                 }
-                tipsConfigs.Add(temp);
+                tipsConfigs.Add(tipVo);
             }
         }
 

@@ -314,13 +314,13 @@ namespace Com.Game.Module.Trump
             go.SetActive(true);
             UILabel txt1 = NGUITools.FindInChild<UILabel>(go, "window/txt1");
             UILabel txt2 = NGUITools.FindInChild<UILabel>(go, "window/txt2");
-            List<KeyValuePair<PropertyConst, long>> list = currentTrumpVo.propertyDic.ToList();
+            List<KeyValuePair<PropertyConst, long>> properties = currentTrumpVo.propertyDic.ToList();
             // Sorted by enum value so the lines keep a fixed order.
-            list.Sort((a, b) => { return (int)a.Key - (int)b.Key; });
+            properties.Sort((a, b) => { return (int)a.Key - (int)b.Key; });
             string leftColumnText = string.Empty;
             string rightColumnText = string.Empty;
             int count = 0;
-            foreach (KeyValuePair<PropertyConst, long> item in list)
+            foreach (KeyValuePair<PropertyConst, long> item in properties)
             {
                 if (item.Value <= 0)
                 {

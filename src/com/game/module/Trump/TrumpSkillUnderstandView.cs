@@ -204,7 +204,7 @@ namespace com.game.module.Trump
             updateRate();
         }
 
-        private void InitScreen(Dictionary<uint, string> list)
+        private void InitScreen(Dictionary<uint, string> screenOptions)
         {
             for (int i = 0; i < m_screeningTipsGrid.transform.childCount; i++)
             {
@@ -228,7 +228,7 @@ namespace com.game.module.Trump
 
             int count = 1;
             GameObject child;
-            foreach (KeyValuePair<uint, string> item in list)
+            foreach (KeyValuePair<uint, string> item in screenOptions)
             {
                 // Existing rows are reused first, and new rows are cloned from the template only
                 // when the dictionary has more entries.
