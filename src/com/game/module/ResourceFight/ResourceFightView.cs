@@ -348,15 +348,15 @@ namespace com.game.module.ResourceFight
         /// Runs when the model has loaded. It moves the model onto the UI layer, turns off its
         /// collider so it does not take clicks, and records its material and original shader.
         /// </summary>
-        private void trapLoadCallBack(BaseDisplay obj)
+        private void trapLoadCallBack(BaseDisplay trapDisplay)
         {
-            obj.GoBase.transform.localPosition = Vector3.zero;
-            NGUITools.SetLayer(obj.GoBase, LayerMask.NameToLayer("Mode"));
-            obj.GoCloth.GetComponent<BoxCollider>().enabled = false;
-            uint trapId = (obj.GetVo() as TrapVo).TrapId;
+            trapDisplay.GoBase.transform.localPosition = Vector3.zero;
+            NGUITools.SetLayer(trapDisplay.GoBase, LayerMask.NameToLayer("Mode"));
+            trapDisplay.GoCloth.GetComponent<BoxCollider>().enabled = false;
+            uint trapId = (trapDisplay.GetVo() as TrapVo).TrapId;
             // Renderer.material returns a per-renderer copy, so making this one grey leaves other
             // models of the same monster unchanged.
-            dicMaterial[trapId] = obj.GoCloth.transform.GetComponentInChildren<SkinnedMeshRenderer>().material;
+            dicMaterial[trapId] = trapDisplay.GoCloth.transform.GetComponentInChildren<SkinnedMeshRenderer>().material;
             dicShader[trapId] = dicMaterial[trapId].shader;
             PResourceRobItem resourceRobItem =
                 Singleton<ResourceFightMode>.Instance.InfoVo.needResource.Find(e => e.id == trapId);

@@ -55,12 +55,12 @@ namespace Com.Game.Module.Story
             AssetManager.Instance.LoadAsset<TextAsset>("Xml/Story.assetbundle", LoadStoryCallback);
         }
 
-        private void LoadStoryCallback(TextAsset text)
+        private void LoadStoryCallback(TextAsset storyAsset)
         {
             loaded = true;
             StoryMode mode = Singleton<StoryMode>.Instance;
             mode.Entries.Clear();
-            XMLNodeList roots = text == null ? null : XMLParser.Parse(text.ToString())["root"] as XMLNodeList;
+            XMLNodeList roots = storyAsset == null ? null : XMLParser.Parse(storyAsset.ToString())["root"] as XMLNodeList;
             XMLNodeList stories = roots == null ? null : ((XMLNode)roots[0])["story"] as XMLNodeList;
             if (stories != null)
             {
