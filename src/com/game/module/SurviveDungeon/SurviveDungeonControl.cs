@@ -21,20 +21,20 @@ namespace com.game.module.SurviveDungeon
             AppNet.main.addCMD("2105", Fun_8_57);
         }
 
-        private void Fun_8_56(INetData obj)
+        private void Fun_8_56(INetData data)
         {
             DungeonLiveInfoMsg_8_56 msg = new DungeonLiveInfoMsg_8_56();
-            msg.read(obj.GetMemoryStream());
+            msg.read(data.GetMemoryStream());
             Singleton<SurviveDungeonMode>.Instance.UpdateInfo(msg.record, msg.enterCount);
         }
 
-        private void Fun_8_57(INetData obj)
+        private void Fun_8_57(INetData data)
         {
             // Closes the waiting view that GetRank opened, so it must stay paired with that
             // request.
             Singleton<WaitingView>.Instance.CloseView();
             DungeonLiveRankMsg_8_57 msg = new DungeonLiveRankMsg_8_57();
-            msg.read(obj.GetMemoryStream());
+            msg.read(data.GetMemoryStream());
             Singleton<SurviveDungeonMode>.Instance.UpdateRank(msg.list);
         }
 

@@ -107,28 +107,28 @@ namespace com.game.module.SurviveDungeon
             }
         }
 
-        private void updateRank(System.Collections.Generic.List<PCustomDataType.PDungeonLiveRank> list)
+        private void updateRank(System.Collections.Generic.List<PCustomDataType.PDungeonLiveRank> ranks)
         {
-            int i = grids.transform.childCount;
-            int j = list.Count;
+            int rowCount = grids.transform.childCount;
+            int rankCount = ranks.Count;
             // Loops over the larger of the existing row count and the list size. New rows are
             // cloned from the template, extra rows are hidden, and the rest are reused.
-            for (int k=Math.Max(i,j),m=0;m<k;m++ )
+            for (int slotCount=Math.Max(rowCount,rankCount),i=0;i<slotCount;i++ )
             {
-                if (m>=i)
+                if (i>=rowCount)
                 {
                     // Rows hidden by an earlier call are reused here without SetActive(true), so
                     // they stay hidden.
                     GameObject go = NGUITools.AddChild(grids.gameObject, goTemplate);
-                    setInfo(go, list[m],m);
+                    setInfo(go, ranks[i],i);
                 }
-                else if(m>=j)
+                else if(i>=rankCount)
                 {
-                    grids.transform.GetChild(m).gameObject.SetActive(false);
+                    grids.transform.GetChild(i).gameObject.SetActive(false);
                 }
                 else
                 {
-                    setInfo(grids.transform.GetChild(m).gameObject, list[m], m);
+                    setInfo(grids.transform.GetChild(i).gameObject, ranks[i], i);
                 }
             }
             grids.Reposition();

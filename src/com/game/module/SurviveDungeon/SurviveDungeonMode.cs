@@ -52,9 +52,9 @@ namespace com.game.module.SurviveDungeon
             DataUpdate(UPDATE_INFO);
         }
 
-        internal void UpdateRank(List<PCustomDataType.PDungeonLiveRank> list)
+        internal void UpdateRank(List<PCustomDataType.PDungeonLiveRank> ranks)
         {
-            ListRank = list;
+            ListRank = ranks;
             DataUpdate(UPDATE_RANK);
         }
 

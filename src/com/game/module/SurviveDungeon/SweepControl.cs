@@ -41,10 +41,10 @@ namespace com.game.module.SurviveDungeon
             AppNet.gameNet.send(stream, 100, 13);
         }
 
-        private void Fun_100_13(INetData obj)
+        private void Fun_100_13(INetData data)
         {
             MineSweepingResetMsg_100_13 msg = new MineSweepingResetMsg_100_13();
-            msg.read(obj.GetMemoryStream());
+            msg.read(data.GetMemoryStream());
             // A failed reset shows the error and closes the sweep view.
             if (msg.code != 0)
             {
@@ -63,20 +63,20 @@ namespace com.game.module.SurviveDungeon
             AppNet.gameNet.send(stream, 100, 12);
         }
 
-        private void Fun_100_12(INetData obj)
+        private void Fun_100_12(INetData data)
         {
             MineSweepingBuyOpCountMsg_100_12 msg = new MineSweepingBuyOpCountMsg_100_12();
-            msg.read(obj.GetMemoryStream());
+            msg.read(data.GetMemoryStream());
             if(msg.code == 0)
             {
                 MessageManager.Show(LanguageManager.GetWord("SweepControl_100"), MessageManager.ShowType.NORMAL);
             }
         }
 
-        private void Fun_100_5(INetData obj)
+        private void Fun_100_5(INetData data)
         {
             MineSweepingResultMsg_100_5 msg = new MineSweepingResultMsg_100_5();
-            msg.read(obj.GetMemoryStream());
+            msg.read(data.GetMemoryStream());
             // On CONTINUE the next-level state is applied only after the player confirms the
             // popup.
             LevelState state = (LevelState)msg.state;
@@ -147,25 +147,25 @@ namespace com.game.module.SurviveDungeon
         }
 
         /// <summary>The server has taken the player's entering of the sweep screen (noticeEnter); nothing comes with it.</summary>
-        private void Fun_100_10(INetData obj)
+        private void Fun_100_10(INetData data)
         {
-            new MineSweepingEnterMsg_100_10().read(obj.GetMemoryStream());
+            new MineSweepingEnterMsg_100_10().read(data.GetMemoryStream());
         }
 
         /// <summary>The server has taken the player's leaving of the sweep screen (noticeExit).</summary>
-        private void Fun_100_11(INetData obj)
+        private void Fun_100_11(INetData data)
         {
-            new MineSweepingQuitMsg_100_11().read(obj.GetMemoryStream());
+            new MineSweepingQuitMsg_100_11().read(data.GetMemoryStream());
         }
 
         /// <summary>
         /// Sync messages carry a step number. The next step is applied directly, a gap triggers a
         /// full reload, and stale or repeated steps are ignored.
         /// </summary>
-        private void Fun_100_4(INetData obj)
+        private void Fun_100_4(INetData data)
         {
             MineSweepingSyncMsg_100_4 msg = new MineSweepingSyncMsg_100_4();
-            msg.read(obj.GetMemoryStream());
+            msg.read(data.GetMemoryStream());
             MineSweepingInfoMsg_100_2 info = Singleton<SweepMode>.Instance.info;
             // Syncs are dropped until the full info has been loaded once.
             if (info == null)
@@ -195,10 +195,10 @@ namespace com.game.module.SurviveDungeon
             AppNet.gameNet.send(stream, 100, 3);
         }
 
-        private void Fun_100_3(INetData obj)
+        private void Fun_100_3(INetData data)
         {
             MineSweepingOpMsg_100_3 msg = new MineSweepingOpMsg_100_3();
-            msg.read(obj.GetMemoryStream());
+            msg.read(data.GetMemoryStream());
             if (msg.code != 0)
             {
                 ErrorCodeManager.ShowError(msg.code);
@@ -228,10 +228,10 @@ namespace com.game.module.SurviveDungeon
             AppNet.gameNet.send(stream, 100, 1);
         }
 
-        private void Fun_100_1(INetData obj)
+        private void Fun_100_1(INetData data)
         {
             MineSweepingSelfInfoMsg_100_1 msg = new MineSweepingSelfInfoMsg_100_1();
-            msg.read(obj.GetMemoryStream());
+            msg.read(data.GetMemoryStream());
             Singleton<SweepMode>.Instance.updateMineInfo(msg);
         }
 
@@ -247,10 +247,10 @@ namespace com.game.module.SurviveDungeon
             AppNet.gameNet.send(stream, 100, 2);
         }
 
-        private void Fun_100_2(INetData obj)
+        private void Fun_100_2(INetData data)
         {
             MineSweepingInfoMsg_100_2 msg = new MineSweepingInfoMsg_100_2();
-            msg.read(obj.GetMemoryStream());
+            msg.read(data.GetMemoryStream());
             LevelState state = (LevelState)msg.state;
             // The callback runs only on CONTINUE, and is cleared after either outcome.
             if (state == LevelState.NEXT_LEVEL)
