@@ -391,7 +391,7 @@ namespace com.game.module.Sweep
             addLogItem(msg.logList);
         }
 
-        private void updateLogList(List<PCustomDataType.PMineSweepingLog> list)
+        private void updateLogList(List<PCustomDataType.PMineSweepingLog> logs)
         {
 
             // A full rebuild resets the scroll position and lays lines out again from the first
@@ -399,7 +399,7 @@ namespace com.game.module.Sweep
             panel.clipOffset = panelOffset;
             logContent.transform.localPosition = new Vector3(logContent.transform.localPosition.x, originalContentY,
                 logContent.transform.localPosition.z);
-            int size = list.Count;
+            int size = logs.Count;
 
             // 更新已经实例化了的
             // 1.超出日志条数的，则隐藏；
@@ -414,7 +414,7 @@ namespace com.game.module.Sweep
                 {
                     UILabel label = NGUITools.FindInChild<UILabel>(item.gameObject);
                     item.gameObject.SetActive(true);
-                    label.text = Singleton<SweepMode>.Instance.formatLog(list[i]);
+                    label.text = Singleton<SweepMode>.Instance.formatLog(logs[i]);
                     // Each line moves the next one down by its height plus logGap. For example,
                     // heights of 20 and 30 place lines at 0, -25 and -60.
                     startY -= label.height + logGap;
@@ -435,7 +435,7 @@ namespace com.game.module.Sweep
                     itemInstance.transform.localPosition = new Vector3(startX
                         , startY, 0);
                     itemInstance.SetActive(true);
-                    label.text = Singleton<SweepMode>.Instance.formatLog(list[i]);
+                    label.text = Singleton<SweepMode>.Instance.formatLog(logs[i]);
                     startY -= label.height + logGap;
                 }
             }

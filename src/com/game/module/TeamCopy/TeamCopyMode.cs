@@ -683,7 +683,7 @@ namespace Com.Game.Module.TeamCopy
             Module_49.write_49_18(ms, mapId);
             AppNet.gameNet.send(ms, 49, 18);
         }
-        internal void UpdateRobot(List<PCustomDataType.PRobot> list)
+        internal void UpdateRobot(List<PCustomDataType.PRobot> robots)
         {
             // Death states, robot displays and all cached damage, including the player's own
             // entry, are cleared before new robots spawn, so the new run's damage starts at zero.
@@ -691,9 +691,9 @@ namespace Com.Game.Module.TeamCopy
             dicRobotDisplay.Clear();
             ListDamages.Clear();
             com.game.module.DamageInfo.DamageInfoView.DamageVos[0].Clear();
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < robots.Count; i++)
             {
-                var robot = list[i];
+                var robot = robots[i];
                 // Each robot's userid is overwritten with its list index.
                 robot.userid = (ulong)i;
                 robot.name = string.IsNullOrEmpty(robot.name) ? Singleton<com.game.module.login.rolecreate.RoleRandomNameMode>.Instance.getRandomName(1) : robot.name;
@@ -701,14 +701,14 @@ namespace Com.Game.Module.TeamCopy
                 {
                     // Only the first two robots are compared: the second is renamed until its name
                     // differs from the first's.
-                    while (list[1].name == list[0].name)
+                    while (robots[1].name == robots[0].name)
                     {
-                        list[1].name = Singleton<com.game.module.login.rolecreate.RoleRandomNameMode>.Instance.getRandomName(1);
+                        robots[1].name = Singleton<com.game.module.login.rolecreate.RoleRandomNameMode>.Instance.getRandomName(1);
                     }
                 }
             }
             // SetDamageVo is called back once for each robot display created.
-            Singleton<PlayerRobotMgr>.Instance.SetRobot(list, SetDamageVo);
+            Singleton<PlayerRobotMgr>.Instance.SetRobot(robots, SetDamageVo);
         }
         internal void PlayerDeath(BaseDisplay baseDisplay)
         {
