@@ -253,9 +253,9 @@ namespace Com.Game.Module.RewardFind
 				iconGrid.gameObject.transform.GetChild(slotIndex).gameObject.SetActive(false);
 			}
 			slotIndex = 0;
-			foreach (PCustomDataType.PKeyValue current in info.reward)
+			foreach (PCustomDataType.PKeyValue reward in info.reward)
 			{
-				goodsVo = BaseDataMgr.instance.getGoodsVo(current.key);
+				goodsVo = BaseDataMgr.instance.getGoodsVo(reward.key);
 				GameObject iconSlot;
 				if (slotIndex < iconGrid.gameObject.transform.childCount)
 				{
@@ -267,7 +267,7 @@ namespace Com.Game.Module.RewardFind
 				}
 				slotIndex++;
 				iconSlot.SetActive(true);
-				NGUITools.FindInChild<UILabel>(iconSlot, "value").text = current.val.ToString();
+				NGUITools.FindInChild<UILabel>(iconSlot, "value").text = reward.val.ToString();
 				NGUITools.FindInChild<UISprite>(iconSlot, "icon").atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
 				NGUITools.FindInChild<UISprite>(iconSlot, "icon").spriteName = goodsVo.icon.ToString();
 			}
@@ -322,9 +322,9 @@ namespace Com.Game.Module.RewardFind
 			// UpdateInfo, so rows from the previous popup content are cleared.
 			rewardTemplate.SetActive(false);
 			int rewardIndex = 0;
-			foreach (PCustomDataType.PKeyValue current in info.reward)
+			foreach (PCustomDataType.PKeyValue reward in info.reward)
 			{
-				SysItemVo goodsVo = BaseDataMgr.instance.getGoodsVo(current.key);
+				SysItemVo goodsVo = BaseDataMgr.instance.getGoodsVo(reward.key);
 				GameObject rewardItem;
 				if (rewardIndex < rewardTable.transform.childCount)
 				{
@@ -336,7 +336,7 @@ namespace Com.Game.Module.RewardFind
 				}
 				rewardItem.SetActive(true);
 				rewardIndex++;
-				NGUITools.FindInChild<UILabel>(rewardItem, "value").text = current.val.ToString();
+				NGUITools.FindInChild<UILabel>(rewardItem, "value").text = reward.val.ToString();
 				NGUITools.FindInChild<UISprite>(rewardItem, "icon").atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
 				NGUITools.FindInChild<UISprite>(rewardItem, "icon").spriteName = goodsVo.icon.ToString();
 			}
@@ -388,9 +388,9 @@ namespace Com.Game.Module.RewardFind
 			GameObject rewardTemplate = NGUITools.FindChild(this.m_FindView, "scrollview/grid/0");
 			rewardTemplate.SetActive(false);
 			int rewardIndex = 0;
-			foreach (PCustomDataType.PKeyValue current in info.reward)
+			foreach (PCustomDataType.PKeyValue reward in info.reward)
 			{
-				SysItemVo goodsVo = BaseDataMgr.instance.getGoodsVo(current.key);
+				SysItemVo goodsVo = BaseDataMgr.instance.getGoodsVo(reward.key);
 				GameObject rewardItem;
 				if (rewardIndex < rewardTable.transform.childCount)
 				{
@@ -402,7 +402,7 @@ namespace Com.Game.Module.RewardFind
 				}
 				rewardItem.SetActive(true);
 				rewardIndex++;
-				NGUITools.FindInChild<UILabel>(rewardItem, "value").text = current.val.ToString();
+				NGUITools.FindInChild<UILabel>(rewardItem, "value").text = reward.val.ToString();
 				NGUITools.FindInChild<UISprite>(rewardItem, "icon").atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
 				NGUITools.FindInChild<UISprite>(rewardItem, "icon").spriteName = goodsVo.icon.ToString();
 			}

@@ -967,9 +967,9 @@ namespace com.game.module.SoulStar
 
         private bool checkIsSelected(PCustomDataType.PGoods p)
         {
-            foreach (PCustomDataType.PGoods temp in strenMaterials)
+            foreach (PCustomDataType.PGoods material in strenMaterials)
             {
-                if (temp.id == p.id)
+                if (material.id == p.id)
                 {
                     return true;
                 }
@@ -1264,9 +1264,9 @@ namespace com.game.module.SoulStar
         /// </summary>
         private void addMaterial(PCustomDataType.PGoods goods)
         {
-            foreach (PCustomDataType.PGoods temp in strenMaterials)
+            foreach (PCustomDataType.PGoods material in strenMaterials)
             {
-                if (temp.id == goods.id)
+                if (material.id == goods.id)
                 {
                     return;
                 }
