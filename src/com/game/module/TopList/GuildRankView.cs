@@ -173,7 +173,7 @@ namespace Com.Game.Module.TopList
             if (type == 4) zhanli.text = BaseDataMgr.instance.GetDataById<SysLevelVo>((uint)rank.data[0]).lvl_name;
             else zhanli.text = StringUtils.formatFight(rank.data[0]);
 
-            UILabel num = rankRow.FindInChild<UILabel>("num");
+            UILabel numLabel = rankRow.FindInChild<UILabel>("num");
 
             UISprite sp = rankRow.FindInChild<UISprite>("background");
             UISprite bg = rankRow.FindInChild<UISprite>("bg");
@@ -194,11 +194,11 @@ namespace Com.Game.Module.TopList
                             NGUITools.SetActive(sp, true);
                         }
                     }
-                    NGUITools.SetActive(num, false);
+                    NGUITools.SetActive(numLabel, false);
                     break;
                 default:
-                    num.text = (index + 1).ToString();
-                    NGUITools.SetActive(num, true);
+                    numLabel.text = (index + 1).ToString();
+                    NGUITools.SetActive(numLabel, true);
                     NGUITools.SetActive(sp, false);
                     break;
             }
@@ -210,7 +210,7 @@ namespace Com.Game.Module.TopList
             {
                 name.color = ColorConst.Color1_color;
                 guildName.color = ColorConst.Color1_color;
-                num.color = ColorConst.Color1_color;
+                numLabel.color = ColorConst.Color1_color;
                 zhanli.color = ColorConst.Color1_color;
                 bg.spriteName = "liebiaodi3";
             }
@@ -218,7 +218,7 @@ namespace Com.Game.Module.TopList
             {
                 name.color = ColorConst.Color2_color;
                 guildName.color = ColorConst.Color2_color;
-                num.color = ColorConst.Color2_color;
+                numLabel.color = ColorConst.Color2_color;
                 zhanli.color = ColorConst.Color2_color;
                 bg.spriteName = index % 2 == 0 ? "liebiaodi1" : "liebiaodi2";
             }

@@ -175,7 +175,7 @@ namespace Com.Game.Module.TopList
             UILabel zhanli = rankRow.FindInChild<UILabel>("zhanli");
             zhanli.text = pTrump.fightPoint.ToString();
 
-            UILabel num = rankRow.FindInChild<UILabel>("num");
+            UILabel numLabel = rankRow.FindInChild<UILabel>("num");
 
             UISprite sp = rankRow.FindInChild<UISprite>("background");
             UISprite bg = rankRow.FindInChild<UISprite>("bg");
@@ -195,11 +195,11 @@ namespace Com.Game.Module.TopList
                             NGUITools.SetActive(sp, true);
                         }
                     }
-                    NGUITools.SetActive(num, false);
+                    NGUITools.SetActive(numLabel, false);
                     break;
                 default:
-                    num.text = (index + 1).ToString();
-                    NGUITools.SetActive(num, true);
+                    numLabel.text = (index + 1).ToString();
+                    NGUITools.SetActive(numLabel, true);
                     NGUITools.SetActive(sp, false);
                     break;
             }
@@ -210,14 +210,14 @@ namespace Com.Game.Module.TopList
             if (rank.role[0].userid == MeVo.instance.Id)
             {
                 name.color = ColorConst.Color1_color;
-                num.color = ColorConst.Color1_color;
+                numLabel.color = ColorConst.Color1_color;
                 zhanli.color = ColorConst.Color1_color;
                 bg.spriteName = "liebiaodi3";
             }
             else
             {
                 name.color = ColorConst.Color2_color;
-                num.color = ColorConst.Color2_color;
+                numLabel.color = ColorConst.Color2_color;
                 zhanli.color = ColorConst.Color2_color;
 
                 bg.spriteName = index % 2 == 0 ? "liebiaodi1" : "liebiaodi2";
