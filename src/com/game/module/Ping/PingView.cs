@@ -76,9 +76,9 @@ namespace com.game.module.Ping
         }
 
         private GameObject _gameObject;
-        public void OpenViewByGameObject(GameObject obj)
+        public void OpenViewByGameObject(GameObject viewObject)
         {
-            _gameObject = obj;
+            _gameObject = viewObject;
             Init();
             // Starts the 3-second refresh timer now. The clock is already set in Init, but the
             // bars first update 3 seconds later.

@@ -54,9 +54,9 @@ namespace com.game.module.Store
         /// Must run before setCurrentGoods. It looks up the child widgets and wires the buttons.
         /// The popup starts hidden.
         /// </summary>
-        public void Init(GameObject obj)
+        public void Init(GameObject alertObject)
         {
-            this.alertViewGameObject = obj;
+            this.alertViewGameObject = alertObject;
             alertViewGameObject.SetActive(false);
             initView();
             initClick();

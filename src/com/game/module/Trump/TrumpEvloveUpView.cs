@@ -104,13 +104,13 @@ namespace Com.Game.Module.Trump
             Singleton<TrumpMode>.Instance.trumpVoOld = null;
         }
 
-        void BgEffectCreatedCallback(GameObject obj)
+        void BgEffectCreatedCallback(GameObject effectPrefab)
         {
             if (this.gameObject == null)
             {
                 return;
             }
-            GameObject effectgo = NGUITools.AddChild(this.gameObject, obj);
+            GameObject effectgo = NGUITools.AddChild(this.gameObject, effectPrefab);
             CommonEffectControler.DoGameObject(effectgo, UrlUtils.GetUIEffectUrl("30017"));
             effectgo.transform.localPosition = new Vector3(-12.5f, 130);
             ParticleSystem[] cpt = effectgo.GetComponentsInChildren<ParticleSystem>(true);
