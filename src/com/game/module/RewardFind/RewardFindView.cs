@@ -145,13 +145,13 @@ namespace Com.Game.Module.RewardFind
 		{
 		}
 
-		private void UpdateHandlerParam(object sender, int code, object obj)
+		private void UpdateHandlerParam(object sender, int code, object param)
 		{
 			// Code 1 replaces the whole list, code 2 removes one reclaimed entry by id, and code 3
 			// carries the all-at-once cost to show in the popup.
 			if (code == 1)
 			{
-				this.m_ItemList = (obj as List<PCustomDataType.PRewardFind>);
+				this.m_ItemList = (param as List<PCustomDataType.PRewardFind>);
 				this.UpdateInfo();
 				// Scroll position is reset only on a full list load, so removing one row does not
 				// jump the view back to the top.
@@ -161,7 +161,7 @@ namespace Com.Game.Module.RewardFind
 			{
 				// The payload is unboxed straight to byte, so it must be boxed as a byte. Any
 				// other boxed type throws here.
-				byte removedId = (byte)obj;
+				byte removedId = (byte)param;
 				// This assumes code 1 has already set m_ItemList. A code 2 arriving first would
 				// dereference null.
 				for (int i = 0; i < this.m_ItemList.Count; i++)
@@ -178,7 +178,7 @@ namespace Com.Game.Module.RewardFind
 			}
 			else if (code == 3)
 			{
-				RewardFindOneKeyInfoMsg_101_3 findInfo = obj as RewardFindOneKeyInfoMsg_101_3;
+				RewardFindOneKeyInfoMsg_101_3 findInfo = param as RewardFindOneKeyInfoMsg_101_3;
 				this.SetFindAllView(findInfo);
 			}
 		}

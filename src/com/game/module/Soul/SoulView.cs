@@ -289,13 +289,13 @@ namespace Com.Game.Module.Soul
             }
         }
 
-        private void ModeUpdateWithParam(object sender, int code, object obj)
+        private void ModeUpdateWithParam(object sender, int code, object param)
         {
             if (sender == Singleton<SoulMode>.Instance && code == Singleton<SoulMode>.Instance.UPDATE_1)
             {
                 // For UPDATE_1 the parameter must be a SoulRepos value; any other type would make
                 // this cast throw.
-                SoulRepos type = (SoulRepos)obj;
+                SoulRepos type = (SoulRepos)param;
                 switch (type)
                 {
                     case SoulRepos.bag:
