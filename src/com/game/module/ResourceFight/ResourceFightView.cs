@@ -348,15 +348,15 @@ namespace com.game.module.ResourceFight
         /// Runs when the model has loaded. It moves the model onto the UI layer, turns off its
         /// collider so it does not take clicks, and records its material and original shader.
         /// </summary>
-        private void trapLoadCallBack(BaseDisplay obj)
+        private void trapLoadCallBack(BaseDisplay trapDisplay)
         {
-            obj.GoBase.transform.localPosition = Vector3.zero;
-            NGUITools.SetLayer(obj.GoBase, LayerMask.NameToLayer("Mode"));
-            obj.GoCloth.GetComponent<BoxCollider>().enabled = false;
-            uint trapId = (obj.GetVo() as TrapVo).TrapId;
+            trapDisplay.GoBase.transform.localPosition = Vector3.zero;
+            NGUITools.SetLayer(trapDisplay.GoBase, LayerMask.NameToLayer("Mode"));
+            trapDisplay.GoCloth.GetComponent<BoxCollider>().enabled = false;
+            uint trapId = (trapDisplay.GetVo() as TrapVo).TrapId;
             // Renderer.material returns a per-renderer copy, so making this one grey leaves other
             // models of the same monster unchanged.
-            dicMaterial[trapId] = obj.GoCloth.transform.GetComponentInChildren<SkinnedMeshRenderer>().material;
+            dicMaterial[trapId] = trapDisplay.GoCloth.transform.GetComponentInChildren<SkinnedMeshRenderer>().material;
             dicShader[trapId] = dicMaterial[trapId].shader;
             PResourceRobItem resourceRobItem =
                 Singleton<ResourceFightMode>.Instance.InfoVo.needResource.Find(e => e.id == trapId);
@@ -389,12 +389,12 @@ namespace com.game.module.ResourceFight
         /// Fills every slot from the reward list, so the list must have at least as many entries as
         /// there are slots.
         /// </summary>
-        private void updateReward(List<PKeyValue> list)
+        private void updateReward(List<PKeyValue> rewards)
         {
             for (int i = listItems.Count - 1; i >= 0; i--)
             {
-                listItems[i].setGoods(list[i].key);
-                listItems[i].setItemCount(list[i].val);
+                listItems[i].setGoods(rewards[i].key);
+                listItems[i].setItemCount(rewards[i].val);
                 listItems[i].updateGoodsSprite();
             }
         }
@@ -424,18 +424,18 @@ namespace com.game.module.ResourceFight
         /// Starts the spin only if a slot matches the first reward on both goods id and count. With
         /// no match, the list is kept and the frame stays hidden.
         /// </summary>
-        private void draw(List<PKeyValue> list)
+        private void draw(List<PKeyValue> drawRewards)
         {
-            this.list = list;
-            if (list.Count <= 0)
+            this.list = drawRewards;
+            if (drawRewards.Count <= 0)
                 return;
             setDrawing(true);
-            PKeyValue temp = list[0];
+            PKeyValue targetReward = drawRewards[0];
             bool result = false;//true：抽到服务器给的这个
             for (int i = 0; i < listItems.Count; i++)
             {
                 ItemContainer item = listItems[i];
-                if (item.GoodsId == temp.key && item.itemCount() == temp.val)
+                if (item.GoodsId == targetReward.key && item.itemCount() == targetReward.val)
                 {
                     indexTarget = (byte) i;
                     times = 0;

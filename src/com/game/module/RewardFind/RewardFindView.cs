@@ -145,13 +145,13 @@ namespace Com.Game.Module.RewardFind
 		{
 		}
 
-		private void UpdateHandlerParam(object sender, int code, object obj)
+		private void UpdateHandlerParam(object sender, int code, object param)
 		{
 			// Code 1 replaces the whole list, code 2 removes one reclaimed entry by id, and code 3
 			// carries the all-at-once cost to show in the popup.
 			if (code == 1)
 			{
-				this.m_ItemList = (obj as List<PCustomDataType.PRewardFind>);
+				this.m_ItemList = (param as List<PCustomDataType.PRewardFind>);
 				this.UpdateInfo();
 				// Scroll position is reset only on a full list load, so removing one row does not
 				// jump the view back to the top.
@@ -161,7 +161,7 @@ namespace Com.Game.Module.RewardFind
 			{
 				// The payload is unboxed straight to byte, so it must be boxed as a byte. Any
 				// other boxed type throws here.
-				byte removedId = (byte)obj;
+				byte removedId = (byte)param;
 				// This assumes code 1 has already set m_ItemList. A code 2 arriving first would
 				// dereference null.
 				for (int i = 0; i < this.m_ItemList.Count; i++)
@@ -178,7 +178,7 @@ namespace Com.Game.Module.RewardFind
 			}
 			else if (code == 3)
 			{
-				RewardFindOneKeyInfoMsg_101_3 findInfo = obj as RewardFindOneKeyInfoMsg_101_3;
+				RewardFindOneKeyInfoMsg_101_3 findInfo = param as RewardFindOneKeyInfoMsg_101_3;
 				this.SetFindAllView(findInfo);
 			}
 		}
@@ -253,9 +253,9 @@ namespace Com.Game.Module.RewardFind
 				iconGrid.gameObject.transform.GetChild(slotIndex).gameObject.SetActive(false);
 			}
 			slotIndex = 0;
-			foreach (PCustomDataType.PKeyValue current in info.reward)
+			foreach (PCustomDataType.PKeyValue reward in info.reward)
 			{
-				goodsVo = BaseDataMgr.instance.getGoodsVo(current.key);
+				goodsVo = BaseDataMgr.instance.getGoodsVo(reward.key);
 				GameObject iconSlot;
 				if (slotIndex < iconGrid.gameObject.transform.childCount)
 				{
@@ -267,7 +267,7 @@ namespace Com.Game.Module.RewardFind
 				}
 				slotIndex++;
 				iconSlot.SetActive(true);
-				NGUITools.FindInChild<UILabel>(iconSlot, "value").text = current.val.ToString();
+				NGUITools.FindInChild<UILabel>(iconSlot, "value").text = reward.val.ToString();
 				NGUITools.FindInChild<UISprite>(iconSlot, "icon").atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
 				NGUITools.FindInChild<UISprite>(iconSlot, "icon").spriteName = goodsVo.icon.ToString();
 			}
@@ -322,9 +322,9 @@ namespace Com.Game.Module.RewardFind
 			// UpdateInfo, so rows from the previous popup content are cleared.
 			rewardTemplate.SetActive(false);
 			int rewardIndex = 0;
-			foreach (PCustomDataType.PKeyValue current in info.reward)
+			foreach (PCustomDataType.PKeyValue reward in info.reward)
 			{
-				SysItemVo goodsVo = BaseDataMgr.instance.getGoodsVo(current.key);
+				SysItemVo goodsVo = BaseDataMgr.instance.getGoodsVo(reward.key);
 				GameObject rewardItem;
 				if (rewardIndex < rewardTable.transform.childCount)
 				{
@@ -336,7 +336,7 @@ namespace Com.Game.Module.RewardFind
 				}
 				rewardItem.SetActive(true);
 				rewardIndex++;
-				NGUITools.FindInChild<UILabel>(rewardItem, "value").text = current.val.ToString();
+				NGUITools.FindInChild<UILabel>(rewardItem, "value").text = reward.val.ToString();
 				NGUITools.FindInChild<UISprite>(rewardItem, "icon").atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
 				NGUITools.FindInChild<UISprite>(rewardItem, "icon").spriteName = goodsVo.icon.ToString();
 			}
@@ -388,9 +388,9 @@ namespace Com.Game.Module.RewardFind
 			GameObject rewardTemplate = NGUITools.FindChild(this.m_FindView, "scrollview/grid/0");
 			rewardTemplate.SetActive(false);
 			int rewardIndex = 0;
-			foreach (PCustomDataType.PKeyValue current in info.reward)
+			foreach (PCustomDataType.PKeyValue reward in info.reward)
 			{
-				SysItemVo goodsVo = BaseDataMgr.instance.getGoodsVo(current.key);
+				SysItemVo goodsVo = BaseDataMgr.instance.getGoodsVo(reward.key);
 				GameObject rewardItem;
 				if (rewardIndex < rewardTable.transform.childCount)
 				{
@@ -402,7 +402,7 @@ namespace Com.Game.Module.RewardFind
 				}
 				rewardItem.SetActive(true);
 				rewardIndex++;
-				NGUITools.FindInChild<UILabel>(rewardItem, "value").text = current.val.ToString();
+				NGUITools.FindInChild<UILabel>(rewardItem, "value").text = reward.val.ToString();
 				NGUITools.FindInChild<UISprite>(rewardItem, "icon").atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
 				NGUITools.FindInChild<UISprite>(rewardItem, "icon").spriteName = goodsVo.icon.ToString();
 			}

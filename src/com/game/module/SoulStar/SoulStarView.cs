@@ -247,13 +247,13 @@ namespace com.game.module.SoulStar
             // i=4 gives column 1 and row 1, so the slot sits at (105, -185).
             for (int i = 1; i < 12; i++)
             {
-                var temp = NGUITools.AddChild(items, item1);
-                temp.name = "item" + (i + 1);
+                var slot = NGUITools.AddChild(items, item1);
+                slot.name = "item" + (i + 1);
                 float _x = (i % 3) * 67f + 38;
                 float _y = 0f - (i / 3) * 65f - 120;
 
-                temp.transform.localPosition = new Vector3(_x, _y, 0f);
-                temp.transform.localScale = item1.transform.localScale;
+                slot.transform.localPosition = new Vector3(_x, _y, 0f);
+                slot.transform.localScale = item1.transform.localScale;
             }
 
             Singleton<SoulStarMode>.Instance.UpdateFilterType(0);
@@ -398,8 +398,8 @@ namespace com.game.module.SoulStar
             this.equipPos = equipPos;
             clearMaterials();
             isStrenFull = false;
-            var list = equipPos.equipStarSoul;
-            foreach (var soul in list)
+            var starSouls = equipPos.equipStarSoul;
+            foreach (var soul in starSouls)
             {
                 int icon = BaseDataMgr.instance.GetDataById<SysItemVo>(soul.goodsId).icon;
                 Soul_Button star = addSoul(soul.pos, icon, soul.smeltLvl, soul.carveColor);
@@ -680,7 +680,7 @@ namespace com.game.module.SoulStar
                 // point.
                 float x = mouseVector.x - dragStarPoint.x;
                 float y = mouseVector.y - dragStarPoint.y;
-                Vector3 temp = soulItem.transform.localPosition;
+                Vector3 itemPosition = soulItem.transform.localPosition;
                 soulItem.transform.localPosition = new Vector3(
                     soulItemPoint.x + x, soulItemPoint.y + y, soulItemPoint.z);
 
@@ -866,16 +866,16 @@ namespace com.game.module.SoulStar
                 curPage = pageMax;
             }
             pageLabel.text = curPage + "/" + pageMax;
-            List<PCustomDataType.PGoods> list = null;
+            List<PCustomDataType.PGoods> pageSouls = null;
             if (winType == WindowType.soulStarFumo || winType == WindowType.soulStarCarve)
             {
-                list = Singleton<SoulStarMode>.Instance.getFumoSoulListByPage(curPage, winType == WindowType.soulStarFumo);
+                pageSouls = Singleton<SoulStarMode>.Instance.getFumoSoulListByPage(curPage, winType == WindowType.soulStarFumo);
             }
             else
             {
-                list = Singleton<SoulStarMode>.Instance.getSoulListByPage(curPage);
+                pageSouls = Singleton<SoulStarMode>.Instance.getSoulListByPage(curPage);
             }
-            int length = list == null ? 0 : list.Count;
+            int length = pageSouls == null ? 0 : pageSouls.Count;
             int ctnLength = items.Count;
             ItemContainer ctn;
             ItemContainer firstValidItem = null;
@@ -899,8 +899,8 @@ namespace com.game.module.SoulStar
                         firstValidItem = ctn;
                     }
                     ctn.setTipsActive(false);
-                    ctn.setGoods(list[i].goodsId);
-                    ctn.GoodsInfo = list[i];
+                    ctn.setGoods(pageSouls[i].goodsId);
+                    ctn.GoodsInfo = pageSouls[i];
                     ctn.updateGoodsSprite();
                     //添加装备悬浮效果
                     (ctn as UIWidgetContainer).onClick = showItemBagTips;
@@ -909,20 +909,20 @@ namespace com.game.module.SoulStar
                     // A slot refilled many times without being emptied gets onItemPress attached
                     // once per fill.
                     ctn.onPress += onItemPress;
-                    NGUITools.FindChild(ctn.gameObject, "selectIcon").SetActive(checkIsSelected(list[i]));
+                    NGUITools.FindChild(ctn.gameObject, "selectIcon").SetActive(checkIsSelected(pageSouls[i]));
 					GameObject selectFlag = NGUITools.FindChild(ctn.gameObject, "selectIcon");
                     GameObject checkImg = NGUITools.FindChild(ctn.gameObject, "lock");
                     if (winType == WindowType.soulStarStren)
                     {
-						object selectedMaterial = strenMaterials.Find(p => p.id == list[i].id);
+						object selectedMaterial = strenMaterials.Find(p => p.id == pageSouls[i].id);
 						selectFlag.SetActive(selectedMaterial != null);
-                        checkImg.SetActive(list[i].starSoul[0].isLocked);
+                        checkImg.SetActive(pageSouls[i].starSoul[0].isLocked);
                     }
                     else if (winType == WindowType.soulStarRefine
                         || winType == WindowType.soulStarFumo
                         || winType == WindowType.soulStarCarve)
                     {
-                        checkImg.SetActive(list[i].starSoul[0].isLocked);
+                        checkImg.SetActive(pageSouls[i].starSoul[0].isLocked);
                     }
                     else
                     {
@@ -932,8 +932,8 @@ namespace com.game.module.SoulStar
 
                     NGUITools.FindChild(ctn.gameObject, "equiped").
                         SetActive((winType == WindowType.soulStarFumo || winType == WindowType.soulStarCarve)
-                        && Singleton<SoulStarMode>.Instance.IsEquiped(list[i]));
-                    ctn.setSoulEffect(list[i].starSoul[0].carveColor);
+                        && Singleton<SoulStarMode>.Instance.IsEquiped(pageSouls[i]));
+                    ctn.setSoulEffect(pageSouls[i].starSoul[0].carveColor);
                 }
                 else
                 {
@@ -967,9 +967,9 @@ namespace com.game.module.SoulStar
 
         private bool checkIsSelected(PCustomDataType.PGoods p)
         {
-            foreach (PCustomDataType.PGoods temp in strenMaterials)
+            foreach (PCustomDataType.PGoods material in strenMaterials)
             {
-                if (temp.id == p.id)
+                if (material.id == p.id)
                 {
                     return true;
                 }
@@ -1264,9 +1264,9 @@ namespace com.game.module.SoulStar
         /// </summary>
         private void addMaterial(PCustomDataType.PGoods goods)
         {
-            foreach (PCustomDataType.PGoods temp in strenMaterials)
+            foreach (PCustomDataType.PGoods material in strenMaterials)
             {
-                if (temp.id == goods.id)
+                if (material.id == goods.id)
                 {
                     return;
                 }

@@ -204,7 +204,7 @@ namespace com.game.module.Trump
             updateRate();
         }
 
-        private void InitScreen(Dictionary<uint, string> list)
+        private void InitScreen(Dictionary<uint, string> screenOptions)
         {
             for (int i = 0; i < m_screeningTipsGrid.transform.childCount; i++)
             {
@@ -228,7 +228,7 @@ namespace com.game.module.Trump
 
             int count = 1;
             GameObject child;
-            foreach (KeyValuePair<uint, string> item in list)
+            foreach (KeyValuePair<uint, string> item in screenOptions)
             {
                 // Existing rows are reused first, and new rows are cloned from the template only
                 // when the dictionary has more entries.
@@ -238,13 +238,13 @@ namespace com.game.module.Trump
                     child = NGUITools.AddChild(m_screeningTipsGrid.gameObject, m_screeningTipsItem);
                 // The key and label are copied into locals so that each click handler captures its
                 // own entry, not the shared loop variable.
-                var tmp = item.Key;
+                var screenValue = item.Key;
                 child.SetActive(true);
                 string labName = item.Value;
 
                 NGUITools.FindInChild<UIWidgetContainer>(child, null).onClick = delegate(GameObject o)
                 {
-                    m_ScreenValue = tmp;
+                    m_ScreenValue = screenValue;
                     this.UpdateScreen();
                     m_screeningTips.SetActive(false);
                     // Both header labels are set because only one of the two headers is visible in
