@@ -46,24 +46,24 @@ namespace com.game.module.Achievement
 
 		protected override void HandleAfterOpenView()
 		{
-			List<SysAchievementTypeVo> list = BaseDataMgr.instance.GetDataListByType<SysAchievementTypeVo>();
+			List<SysAchievementTypeVo> typeList = BaseDataMgr.instance.GetDataListByType<SysAchievementTypeVo>();
 			GameObject prefab = null;
 
 			// Rows are named by index so FindChild can reach them. Row 0 must already exist under
 			// left/grid, and each missing row is a copy of the last row found.
-			for (int i = 0; i < list.Count; i++)
+			for (int i = 0; i < typeList.Count; i++)
 			{
-				GameObject obj = FindChild("left/grid/" + i);
-				if (obj == null)
+				GameObject row = FindChild("left/grid/" + i);
+				if (row == null)
 				{
-					obj = NGUITools.AddChild(leftGrid.gameObject, prefab);
-					obj.name = i.ToString();
+					row = NGUITools.AddChild(leftGrid.gameObject, prefab);
+					row.name = i.ToString();
 				}
 				else
 				{
-					prefab = obj;
+					prefab = row;
 				}
-				InitAchievementType(obj, list[i]);
+				InitAchievementType(row, typeList[i]);
 			}
 			// Called once after all rows are added, so the layout covers the new rows.
 			leftGrid.Reposition();
@@ -92,15 +92,15 @@ namespace com.game.module.Achievement
 		#endregion
 
 		#region 左边
-		private void InitAchievementType(GameObject obj, SysAchievementTypeVo vo)
+		private void InitAchievementType(GameObject row, SysAchievementTypeVo vo)
 		{
-			UISprite icon = NGUITools.FindInChild<UISprite>(obj, "item/icon");
+			UISprite icon = NGUITools.FindInChild<UISprite>(row, "item/icon");
 			icon.SetItemIcon(vo.icon);
 
-			UILabel name = NGUITools.FindInChild<UILabel>(obj, "name");
+			UILabel name = NGUITools.FindInChild<UILabel>(row, "name");
 			name.text = vo.name;
 
-			UIToggle toggle = obj.GetComponent<UIToggle>();
+			UIToggle toggle = row.GetComponent<UIToggle>();
 			// Copied to a local so each toggle's callback keeps its own category type.
 			int type = vo.type;
 			toggle.onStateChange = (o) =>
@@ -113,7 +113,7 @@ namespace com.game.module.Achievement
 
 			// Turning on row 0 fires onStateChange, which fills the right side with the first
 			// category when the view opens.
-			if (obj.name.Equals("0"))
+			if (row.name.Equals("0"))
 			{
 				toggle.value = true;
 			}
@@ -121,13 +121,13 @@ namespace com.game.module.Achievement
 
 		private void SetLeftTips()
 		{
-            List<SysAchievementTypeVo> list = BaseDataMgr.instance.GetDataListByType<SysAchievementTypeVo>();
-            for (int i = 0; i < list.Count; i++)
+            List<SysAchievementTypeVo> typeList = BaseDataMgr.instance.GetDataListByType<SysAchievementTypeVo>();
+            for (int i = 0; i < typeList.Count; i++)
             {
                 GameObject tips = FindChild("left/grid/" + i + "/tips");
                 // The red dot shows when any entry of this category still has claimable ids.
                 tips.SetActive(Singleton<AchievementMode>.Instance.Info.list.FindIndex(ac => {
-                    return ac.type == list[i].type && ac.doList.Count > 0; 
+                    return ac.type == typeList[i].type && ac.doList.Count > 0; 
                 }) >= 0);
             }
 		}
@@ -162,33 +162,33 @@ namespace com.game.module.Achievement
 			// category after a claim keeps the scroll position.
 			bool isreset = curType != type;
 			curType = type;
-			List<SysAchievementVo> list = BaseDataMgr.instance.GetDataListByType<SysAchievementVo>().FindAll(vo => vo.type == type);
-			list.Sort(ComparisonAchievement);
+			List<SysAchievementVo> achievementList = BaseDataMgr.instance.GetDataListByType<SysAchievementVo>().FindAll(vo => vo.type == type);
+			achievementList.Sort(ComparisonAchievement);
 
 			GameObject prefab = null;
 
 			// Runs to the larger of the entry count and the existing rows, so rows left from a
 			// bigger category get hidden.
-			for (int i = 0; i < list.Count || i < rightGrid.transform.childCount; i++)
+			for (int i = 0; i < achievementList.Count || i < rightGrid.transform.childCount; i++)
 			{
-				GameObject obj = FindChild("right/grid/" + i);
-				if (obj == null)
+				GameObject row = FindChild("right/grid/" + i);
+				if (row == null)
 				{
-					obj = NGUITools.AddChild(rightGrid.gameObject, prefab);
-					obj.name = i.ToString();
+					row = NGUITools.AddChild(rightGrid.gameObject, prefab);
+					row.name = i.ToString();
 				}
 				else
 				{
-					prefab = obj;
+					prefab = row;
 				}
 
-				if (i < list.Count)
+				if (i < achievementList.Count)
 				{
-					InitSysAchievementVo(obj, list[i]);
+					InitSysAchievementVo(row, achievementList[i]);
 				}
 				else
 				{
-					obj.SetActive(false);
+					row.SetActive(false);
 				}
 			}
 			if (isreset)
@@ -197,33 +197,33 @@ namespace com.game.module.Achievement
 			}
 		}
 
-		private void InitSysAchievementVo(GameObject obj, SysAchievementVo vo)
+		private void InitSysAchievementVo(GameObject row, SysAchievementVo vo)
 		{
 			AchieveAchieveMsg_37_1 info = Singleton<AchievementMode>.Instance.Info;
 			uint vid = (uint)vo.id;
 			PCustomDataType.PAchieve achieveVo = info.list.Find(ac => ac.type == vo.type && ac.subtype == vo.subtype);
 
-			obj.SetActive(true);
+			row.SetActive(true);
 
-			UILabel nameLabel = NGUITools.FindInChild<UILabel>(obj, "name");
+			UILabel nameLabel = NGUITools.FindInChild<UILabel>(row, "name");
 			nameLabel.text = vo.name;
 
-			UILabel desc = NGUITools.FindInChild<UILabel>(obj, "desc");
+			UILabel desc = NGUITools.FindInChild<UILabel>(row, "desc");
 			desc.text = vo.dec;
 
 			bool isget = achieveVo.doneList.Contains(vid);
 			bool isdo = achieveVo.doList.Contains(vid);
 
-			GameObject isGetObj = NGUITools.FindChild(obj, "isGet");
+			GameObject isGetObj = NGUITools.FindChild(row, "isGet");
 			isGetObj.SetActive(isget);
 
-			Button btnGet = NGUITools.FindInChild<Button>(obj, "btnGet");
+			Button btnGet = NGUITools.FindInChild<Button>(row, "btnGet");
 			btnGet.SetActive(!isget);
 			btnGet.SetActive(isdo);
 			btnGet.onClick = (o) => { GetReward(vid); };
 
-			UISlider slider = NGUITools.FindInChild<UISlider>(obj, "slider");
-			UILabel label = NGUITools.FindInChild<UILabel>(obj, "slider/label");
+			UISlider slider = NGUITools.FindInChild<UISlider>(row, "slider");
+			UILabel label = NGUITools.FindInChild<UILabel>(row, "slider/label");
 
 			// Type 3 entries show only done or not done, as 0/1 or 1/1.
 			if (vo.type == 3)
@@ -239,13 +239,13 @@ namespace com.game.module.Achievement
                 slider.value = (isget || isdo) ? 1 : (float)achieveVo.n / vo.condition;
 			}
 
-			UILabel reward = NGUITools.FindInChild<UILabel>(obj, "reward");
+			UILabel reward = NGUITools.FindInChild<UILabel>(row, "reward");
 			reward.text = vo.reward.ToString();
 			
-			UILabel attUI = NGUITools.FindInChild<UILabel>(obj, "att");
+			UILabel attUI = NGUITools.FindInChild<UILabel>(row, "att");
 			// attr[0] is the property id and attr[1] its value.
 			attUI.text = VoUtils.RoleAttrFormat((PropertyConst)vo.attr[0], vo.attr[1], false, true, false, "+");
-			NGUITools.FindInChild<UISprite>(obj, "att/icon").atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
+			NGUITools.FindInChild<UISprite>(row, "att/icon").atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
 		}
 
 		private void GetReward(uint id)
