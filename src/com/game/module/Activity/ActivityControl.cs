@@ -88,10 +88,10 @@ namespace Com.Game.Module.Activity
             {
                 // Reads the first entry without a check, so ReturnLandingList must already hold
                 // data from the info message before a claim reply arrives.
-                var list = Singleton<ActivityMode>.Instance.ReturnLandingList[0];
+                var landingInfo = Singleton<ActivityMode>.Instance.ReturnLandingList[0];
                 // Find returns null if no reward matches msg.day, and the status write below then
                 // throws.
-                var data = list.list.Find((PCustomDataType.PReturnLandingActivityReward a) => { return a.day == msg.day; });
+                var data = landingInfo.list.Find((PCustomDataType.PReturnLandingActivityReward a) => { return a.day == msg.day; });
                 // Type 1 marks the login reward claimed, any other type the paid reward; 2 is the
                 // claimed state.
                 if (msg.type == 1)
