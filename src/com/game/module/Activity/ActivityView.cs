@@ -899,11 +899,11 @@ namespace Com.Game.Module.Activity
         /// </summary>
         private void updateGiftReturnTog()
         {
-            List<PCostReturnGift> list = Singleton<ActivityMode>.Instance.ListGiftReturn;
-            if (list == null) return;
+            List<PCostReturnGift> giftList = Singleton<ActivityMode>.Instance.ListGiftReturn;
+            if (giftList == null) return;
             // Existing tab objects are reused by index. New ones are cloned when the list grows,
             // and the extra ones are hidden when it shrinks.
-            int cnt = System.Math.Max(list.Count, listGiftReturnTog.Count);
+            int cnt = System.Math.Max(giftList.Count, listGiftReturnTog.Count);
             for (int i = 0; i < cnt; i++)
             {
                 if (i >= listGiftReturnTog.Count)
@@ -911,15 +911,15 @@ namespace Com.Game.Module.Activity
                     // Gift-return tabs are clones of the notice tab template.
                     GameObject go = NGUITools.AddChild(tabGrid.gameObject, tab_gonggao.gameObject);
                     listGiftReturnTog.Add(go);
-                    setGiftReturnTogInfo(go, list[i]);
+                    setGiftReturnTogInfo(go, giftList[i]);
                 }
-                else if (i >= list.Count)
+                else if (i >= giftList.Count)
                 {
                     listGiftReturnTog[i].SetActive(false);
                 }
                 else
                 {
-                    setGiftReturnTogInfo(listGiftReturnTog[i], list[i]);
+                    setGiftReturnTogInfo(listGiftReturnTog[i], giftList[i]);
                 }
             }
             tabGrid.Reposition();
