@@ -356,9 +356,9 @@ namespace com.game.module.Alchemy.Gem
             ulong cost = 0;
             // The list is built from the gems currently shown for this part, with 20 passed as a
             // limit; cost is filled with the gold total.
-            List<POneKeyGemUpgrade> list = ContractMode.GetGemUpgradeList(this.PGoodsList, 20, ref cost, true);
+            List<POneKeyGemUpgrade> upgradeList = ContractMode.GetGemUpgradeList(this.PGoodsList, 20, ref cost, true);
 
-            if (list.Count == 0 || currSelectEquip.count == 0)
+            if (upgradeList.Count == 0 || currSelectEquip.count == 0)
             {
                 MessageManager.Show(LanguageManager.GetWord("GemView_500"));
                 return;
@@ -368,7 +368,7 @@ namespace com.game.module.Alchemy.Gem
             ConfirmMgr.Instance.ShowOkCancelAlert(
                 LanguageManager.GetWord("GemView_600") + ColorUtils.GetColorText(MeVo.instance.gold >= cost ? "[279800]" : "[ff0000]", cost.ToString()) + LanguageManager.GetWord("GemView_700"),
                 "OK_CANCEL",
-                () => { RuneControl.Instance.OnOneKey(currSelectEquip.id, 3, list); });
+                () => { RuneControl.Instance.OnOneKey(currSelectEquip.id, 3, upgradeList); });
         }
 
         public override void Clear()
