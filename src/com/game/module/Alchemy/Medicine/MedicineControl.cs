@@ -78,9 +78,9 @@ namespace com.game.module.Alchemy.Medicine
             }
             // Wraps the one medicine in a list so single and one-click upgrades share the same
             // MedicineMode path.
-            var list = new System.Collections.Generic.List<PCustomDataType.PMedicine>();
-            list.Add(msg.medicine);
-            Singleton<MedicineMode>.Instance.UpgradeMedicine(msg.fightPoint, list);
+            var medicineList = new System.Collections.Generic.List<PCustomDataType.PMedicine>();
+            medicineList.Add(msg.medicine);
+            Singleton<MedicineMode>.Instance.UpgradeMedicine(msg.fightPoint, medicineList);
         }
 
         /// <summary>
