@@ -135,10 +135,10 @@ namespace com.game.module.Alchemy.Medicine
         private void AddItemLeft() 
         {
             MedicineLeftItem item = new MedicineLeftItem();
-            GameObject obj = NGUITools.AddChild(medicineItemGridLeft.gameObject, medicineItemLeft.gameObject);
-            Button btn = obj.GetComponent<Button>();
+            GameObject itemObject = NGUITools.AddChild(medicineItemGridLeft.gameObject, medicineItemLeft.gameObject);
+            Button btn = itemObject.GetComponent<Button>();
             btn.onClick = LeftItemOnClick;
-            item.Init(obj);
+            item.Init(itemObject);
             medicineList.Add(item);
         }
 
@@ -293,7 +293,7 @@ namespace com.game.module.Alchemy.Medicine
         /// </summary>
         private void SetAbsorbItemInfo()
         {
-            GameObject obj;
+            GameObject itemObject;
             var medicines = Singleton<GoodsMode>.Instance.GetPGoodsByTypeNew(GoodsMode.GoodsType.Medicine, selectType);
             //右下  已经拥有的丹药
             medicineItems = GetMedicineItems(medicines);
@@ -320,9 +320,9 @@ namespace com.game.module.Alchemy.Medicine
             {
                 if (i >= itemList.Count)
                 {
-                    obj = NGUITools.AddChild(medicineItemGrid.gameObject, medicineItem.gameObject);
+                    itemObject = NGUITools.AddChild(medicineItemGrid.gameObject, medicineItem.gameObject);
                     MedicineRightItem item = new MedicineRightItem();
-                    item.Init(obj);
+                    item.Init(itemObject);
                     itemList.Add(item);
                 }
                 itemList[i].SetItemInfo(medicineItems[i]);
@@ -358,16 +358,16 @@ namespace com.game.module.Alchemy.Medicine
             {
                 return medicineList;
             }
-            List<MedicineLeftItem> list = new List<MedicineLeftItem>();
+            List<MedicineLeftItem> sortedList = new List<MedicineLeftItem>();
             for (int i = 0; i < medicineList.Count; i++)
             { 
-                list.Add(medicineList[i]);
+                sortedList.Add(medicineList[i]);
             }
-            list.Sort(CompareByPosYFunc);
+            sortedList.Sort(CompareByPosYFunc);
             int index = 0;
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < sortedList.Count; i++)
             {
-                if (list[i].GetType() == type)
+                if (sortedList[i].GetType() == type)
                 {
                     index = i;
                     break;
@@ -382,7 +382,7 @@ namespace com.game.module.Alchemy.Medicine
             {
                 medicineItemScrollView.MoveAbsolute(new Vector3(0,0,0));
             }
-            return list;
+            return sortedList;
         }
 
         // 排序  丹药
