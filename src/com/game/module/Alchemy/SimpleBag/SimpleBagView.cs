@@ -656,15 +656,15 @@ namespace com.game.module.Alchemy.SimpleBag
 
         private List<PGoods> GetItemListFromBody()
         {
-            List<PGoods> list = new List<PGoods>();
+            List<PGoods> shownGoods = new List<PGoods>();
             foreach (PGoods goods in Singleton<RoleMode>.Instance.equipList)
             {
                 if (showRule(goods))
                 {
-                    list.Add(goods);
+                    shownGoods.Add(goods);
                 }
             }
-            return list;
+            return shownGoods;
         }
 
         /// <summary>
@@ -673,7 +673,7 @@ namespace com.game.module.Alchemy.SimpleBag
         /// </summary>
         private List<PGoods> GetGemListFromBody()
         {
-            List<PGoods> list = new List<PGoods>();
+            List<PGoods> shownGoods = new List<PGoods>();
             foreach (PEquipPos equipPos in Singleton<RoleMode>.Instance.equipPos)
             {
                 foreach (uint gemGoodsID in equipPos.gemList)
@@ -683,31 +683,31 @@ namespace com.game.module.Alchemy.SimpleBag
                     goods.count = 1;
                     if (showRule(goods))
                     {
-                        list.Add(goods);
+                        shownGoods.Add(goods);
                     }
                 }
             }
-            return list;
+            return shownGoods;
         }
 
         private List<PGoods> GetItemListFromConstellation()
         {
-            List<PGoods> list = new List<PGoods>();
+            List<PGoods> shownGoods = new List<PGoods>();
             foreach (PGoods goods in Singleton<ConstellationMode>.Instance.equipList)
             {
                 if (showRule(goods))
                 {
-                    list.Add(goods);
+                    shownGoods.Add(goods);
                 }
             }
             foreach (PGoods goods in Singleton<ConstellationMode>.Instance.equipHolyList)
             {
                 if (showRule(goods))
                 {
-                    list.Add(goods);
+                    shownGoods.Add(goods);
                 }
             }
-            return list;
+            return shownGoods;
         }
 
         public override void Clear()
@@ -783,14 +783,14 @@ namespace com.game.module.Alchemy.SimpleBag
 
             for (byte i = 0, len = (byte)L.Length; i < len; i++)
             {
-                var list = L[i];
+                var goodsList = L[i];
                 // Iterates backwards so that removals don't shift entries still to be checked.
-                for (var j = list.Count - 1; j >= 0; j--)
+                for (var j = goodsList.Count - 1; j >= 0; j--)
                 {
-                    var pg = list[j];
+                    var pg = goodsList[j];
                     if (changeItem(pg, goodsId))
                     {
-                        list.Remove(pg);
+                        goodsList.Remove(pg);
                     }
                 }
             }
@@ -799,15 +799,15 @@ namespace com.game.module.Alchemy.SimpleBag
 
         private List<PGoods> GetItemListFromBag()
         {
-            List<PGoods> list = new List<PGoods>();
+            List<PGoods> shownGoods = new List<PGoods>();
             foreach (PGoods goods in Singleton<GoodsMode>.Instance.AllDic.Values)
             {
                 if (showRule(goods))
                 {
-                    list.Add(goods);
+                    shownGoods.Add(goods);
                 }
             }
-            return list;
+            return shownGoods;
         }
 
         private List<PGoods>[] GetAllList()
