@@ -115,8 +115,8 @@ namespace com.game.module.BraveDuel
         
         private void UpdateItems()
         {
-            var list = Singleton<BraveDuelMode>.Instance.rankList.FindAll(e=>e.section == curIndex + 1);
-            for (int i = 0; i < list.Count; i++)
+            var sectionRanks = Singleton<BraveDuelMode>.Instance.rankList.FindAll(e=>e.section == curIndex + 1);
+            for (int i = 0; i < sectionRanks.Count; i++)
             {
                 GameObject item = null;
                 if(items.Count > i){
@@ -130,7 +130,7 @@ namespace com.game.module.BraveDuel
                     item.name = i.ToString();
                     items.Add(item);
                 }
-                var vo = list[i];
+                var vo = sectionRanks[i];
                 var rankLabel = NGUITools.FindInChild<UILabel>(item, "rank");
                 rankLabel.text = vo.rank.ToString();
                 NGUITools.FindInChild<UILabel>(item, "name").text = vo.name;
@@ -165,8 +165,8 @@ namespace com.game.module.BraveDuel
             }
 
             // Rows beyond the current list are hidden, not destroyed.
-            if(items.Count > list.Count){
-                for (int i = list.Count; i < items.Count; i++)
+            if(items.Count > sectionRanks.Count){
+                for (int i = sectionRanks.Count; i < items.Count; i++)
                 {
                     items[i].SetActive(false);
                 }

@@ -168,10 +168,10 @@ namespace com.game.module.BraveDuel
 
 			// Item views are bound by list position to children "item/0", "item/1"..., so the
 			// prefab needs one child per configured item; a duplicate id makes items.Add throw.
-			List<SysBraveDuelItemVo> list = BaseDataMgr.instance.GetDataListByType<SysBraveDuelItemVo> ();
+			List<SysBraveDuelItemVo> itemVoList = BaseDataMgr.instance.GetDataListByType<SysBraveDuelItemVo> ();
 			items.Clear (); // a window opened again binds its items anew
-			for (int i = 0; i < list.Count; i++) {
-				SysBraveDuelItemVo vo = list [i];
+			for (int i = 0; i < itemVoList.Count; i++) {
+				SysBraveDuelItemVo vo = itemVoList [i];
 				BraveDuelItem item = new BraveDuelItem (FindChild ("item/" + i), vo, tips);
 				items.Add (vo.id, item);
 			}
