@@ -475,9 +475,9 @@ namespace Com.Game.Module.Card
             {
                 return null;
             }
-            List<PGoods> list = smeltableItems.GetRange(0, smeltableItems.Count);
-            list.Sort(sortByPhaseAndId);
-            return list;
+            List<PGoods> sortedItems = smeltableItems.GetRange(0, smeltableItems.Count);
+            sortedItems.Sort(sortByPhaseAndId);
+            return sortedItems;
         }
 
         /// <summary>
@@ -1202,17 +1202,17 @@ namespace Com.Game.Module.Card
                 return ret;
             }
             //排序
-            List<PGoods> list = new List<PGoods>();
+            List<PGoods> sortedItems = new List<PGoods>();
             if (goods != null)
             {
-                list.AddRange(goods);
+                sortedItems.AddRange(goods);
             }
-            sortForgeItem(list);
+            sortForgeItem(sortedItems);
 
             PGoods p = null;
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < sortedItems.Count; i++)
             {
-                p = list[i];
+                p = sortedItems[i];
                 uint count = getItemCount(p);
                 for (int k = 0; k < count; k++)
                 {

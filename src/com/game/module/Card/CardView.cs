@@ -300,8 +300,8 @@ namespace Com.Game.Module.Card
 
             pageLabel.text = curPage + "/" + maxPage;
 
-            List<PGoods> list = CardMode.Instance.getListByPage(curPage);
-            int count = list == null ? 0 : list.Count;
+            List<PGoods> pageGoods = CardMode.Instance.getListByPage(curPage);
+            int count = pageGoods == null ? 0 : pageGoods.Count;
             int itemCount = items.Count;
             for (int i = 0; i < 15; i++)
             {
@@ -320,8 +320,8 @@ namespace Com.Game.Module.Card
                 GameObject selectIcon = item.gameObject.FindChild("selectIcon");
                 if (count > i)
                 {
-                    item.setGoods(list[i].goodsId, 0, false);
-                    item.GoodsInfo = list[i];
+                    item.setGoods(pageGoods[i].goodsId, 0, false);
+                    item.GoodsInfo = pageGoods[i];
                     item.updateGoodsSprite();
                     item.onClick = this.onClickBagItem;
                     // The lambda captures this iteration's item; isShowTipNow is copied so the
@@ -338,15 +338,15 @@ namespace Com.Game.Module.Card
 
                     if (CardMode.Instance.curViewType == CardViewType.refine)
                     {
-                        bool check = (list[i].id == CardMode.Instance.refineSelectId);
+                        bool check = (pageGoods[i].id == CardMode.Instance.refineSelectId);
                         selectIcon.SetActive(check);
-                        uint falseNum = (uint)(check ? list[i].count - 1 : list[i].count);
+                        uint falseNum = (uint)(check ? pageGoods[i].count - 1 : pageGoods[i].count);
                         item.setItemCount(falseNum, false, true);
                     }
                     else
                     {
-                        item.setItemCount(CardMode.Instance.getItemCount(list[i]), false, true);
-                        selectIcon.SetActive(CardMode.Instance.isSelected(list[i].id));
+                        item.setItemCount(CardMode.Instance.getItemCount(pageGoods[i]), false, true);
+                        selectIcon.SetActive(CardMode.Instance.isSelected(pageGoods[i].id));
                     }
                 }
                 else

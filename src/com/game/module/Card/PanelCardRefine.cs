@@ -188,9 +188,9 @@ namespace Com.Game.Module.Card
         {
             types = new List<GroupTypeItem>();
            
-            var list = BaseDataMgr.instance.GetDataListByType<SysCardPartVo>();
+            var partList = BaseDataMgr.instance.GetDataListByType<SysCardPartVo>();
 
-            int partCount = list.Count;   //要创建的数目
+            int partCount = partList.Count;   //要创建的数目
 
             // Child 0 is not a group row; rows start at index 1, which is also the template cloned
             // for extra rows.
@@ -217,7 +217,7 @@ namespace Com.Game.Module.Card
                 pos.y = -i * ItemHeight;
                 item.gameObject.transform.localPosition = pos;
                 item.Init(this);
-                item.setData(list[i]);
+                item.setData(partList[i]);
                 // Renames the row GameObject to its index.
                 item.name = i+"";
                 types.Add(item);
