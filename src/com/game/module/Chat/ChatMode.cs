@@ -94,9 +94,9 @@ namespace Com.Game.Module.Chat
 		/// </summary>
 		public void setChatItem(GameObject item, ChatVo vo)
 		{
-			string text = vo.soundLen > 0 ? vo.soundLen + "\"" : vo.content;
-			if (vo.senderId > 0) text = "[url=" + vo.senderId + "]" + vo.senderName + "[/url]: " + text;
-			item.transform.Find("content").GetComponent<UILabel>().text = text;
+			string rowText = vo.soundLen > 0 ? vo.soundLen + "\"" : vo.content;
+			if (vo.senderId > 0) rowText = "[url=" + vo.senderId + "]" + vo.senderName + "[/url]: " + rowText;
+			item.transform.Find("content").GetComponent<UILabel>().text = rowText;
 		}
 
 		/// <summary>Fills a private-chat row: a voice line shows its length in seconds.</summary>

@@ -37,7 +37,7 @@ namespace Com.Game.Module.Chat
 			input = FindInChild<UIInput>("input");
 			content = FindInChild<UILabel>("content");
 			gnView = FindChild("gn");
-			FindInChild<Button>("btn_send").onClick = go => { string text = input.value.Trim(); input.value = string.Empty; if (text == string.Empty) return; sendMessage.sendChatType = (byte)channel; DoSend(FilterContent(text)); };
+			FindInChild<Button>("btn_send").onClick = go => { string message = input.value.Trim(); input.value = string.Empty; if (message == string.Empty) return; sendMessage.sendChatType = (byte)channel; DoSend(FilterContent(message)); };
 			FindInChild<Button>("btn_close").onClick = go => CloseView();
 		}
 
@@ -132,9 +132,9 @@ namespace Com.Game.Module.Chat
 		/// <summary>A tap on a line whose sender link (see ChatMode.setChatItem) names another player opens a private chat.</summary>
 		public void ContentOnClick(GameObject go)
 		{
-			string text = go.GetComponent<UILabel>().text;
+			string lineText = go.GetComponent<UILabel>().text;
 			ulong roleId;
-			if (text.StartsWith("[url=") && ulong.TryParse(text.Substring(5, text.IndexOf(']') - 5), out roleId) && roleId != MeVo.instance.Id)
+			if (lineText.StartsWith("[url=") && ulong.TryParse(lineText.Substring(5, lineText.IndexOf(']') - 5), out roleId) && roleId != MeVo.instance.Id)
 				ChatMode.Instance.requestChatRoleInfo(roleId);
 		}
 

@@ -39,23 +39,23 @@ namespace com.game.module.Chat
 		public void AddNotice(NoticeType type, string content)
 		{
 			NoticeItemVO vo = new NoticeItemVO(type, content);
-			List<NoticeItemVO> list = null;
+			List<NoticeItemVO> targetList = null;
 			if (vo.type == NoticeType.Notice)
 			{
-				list = this.noticeList;
+				targetList = this.noticeList;
 			}
 			else
 			{
-				list = rumorList;
+				targetList = rumorList;
 			}
 
 			// A full list drops its oldest entry so the newest is always kept.
-			if (list.Count >= MAX_NOTICE_COUNT)
+			if (targetList.Count >= MAX_NOTICE_COUNT)
 			{
-				list.RemoveAt(0);
+				targetList.RemoveAt(0);
 			}
 
-			list.Add(vo);
+			targetList.Add(vo);
 
 			DataUpdate(UPDATE_NOTICE);
 		}
