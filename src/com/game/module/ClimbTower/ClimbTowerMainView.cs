@@ -245,8 +245,8 @@ namespace Com.Game.Module.ClimbTower
         /// </summary>
         private int GetStageMapId(int stage)
         {
-            List<SysThroughVo> list = BaseDataMgr.instance.GetTowerList();
-            foreach (var tv in list)
+            List<SysThroughVo> towerList = BaseDataMgr.instance.GetTowerList();
+            foreach (var tv in towerList)
             {
                 if (tv.stage == stage)
                 {
@@ -263,12 +263,12 @@ namespace Com.Game.Module.ClimbTower
         /// </summary>
         private void CountSpirit(int startMapId, ushort stage)
         {
-            List<SysThroughVo> list = BaseDataMgr.instance.GetTowerList();
+            List<SysThroughVo> towerList = BaseDataMgr.instance.GetTowerList();
             uint spirit_point_cnt = 0;
             uint spirit_soul_cnt = 0;
             if (stage > 1)
             {
-                foreach (var tv in list)
+                foreach (var tv in towerList)
                 {
                     if (tv.stage != stage - 1)
                     {

@@ -131,8 +131,8 @@ namespace Com.Game.Module.ClimbTower
 
         public bool IsTowerMapId(uint mapId)
         {
-            List<SysThroughVo> list = BaseDataMgr.instance.GetTowerList();
-            foreach (var tv in list)
+            List<SysThroughVo> towerList = BaseDataMgr.instance.GetTowerList();
+            foreach (var tv in towerList)
             {
                 if (tv.map_id == mapId)
                 {
