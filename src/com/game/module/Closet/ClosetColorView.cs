@@ -91,18 +91,18 @@ namespace Com.Game.Module.Closet
                 return ;
             }
             
-            var list = com.game.manager.BaseDataMgr.instance.GetDataListByType<SysWardrobeVo>();
+            var dyeChoices = com.game.manager.BaseDataMgr.instance.GetDataListByType<SysWardrobeVo>();
             
             // Only wardrobe entries whose dye_source is the selected dye and which are not hidden
             // by display config are offered; an empty result shows a message instead of opening
             // the picker.
-            list = list.FindAll((o) =>
+            dyeChoices = dyeChoices.FindAll((o) =>
                 {
                     return o.dye_source == Singleton<ClosetView>.Instance.curSelectDyeId && !GameConfig.IsDisplayClose(o.id, DisplayCloseType.Fashion);
                 });
-            if (list.Count > 0)
+            if (dyeChoices.Count > 0)
             {
-                Singleton<ClosetColorSelect>.Instance.openView(list);
+                Singleton<ClosetColorSelect>.Instance.openView(dyeChoices);
                 Singleton<ClosetView>.Instance.setDyeModeVisible(false);
             }
             else

@@ -117,13 +117,13 @@ namespace com.game.module.Closet
 
                 PCustomDataType.PWardrobe vo = Singleton<ClosetMode>.Instance.getMyWardrobe(this.fashionId);
 
-                System.Collections.Generic.List<PCustomDataType.PWardrobe> list = Singleton<ClosetMode>.Instance.closetInfo[(ClosetDataType)vo.type];
+                System.Collections.Generic.List<PCustomDataType.PWardrobe> sameTypeList = Singleton<ClosetMode>.Instance.closetInfo[(ClosetDataType)vo.type];
 
-                foreach (PCustomDataType.PWardrobe vo2 in list)
+                foreach (PCustomDataType.PWardrobe wardrobe in sameTypeList)
                 {
-                    if (!Singleton<ClosetMode>.Instance.IsOutDate(vo2))
+                    if (!Singleton<ClosetMode>.Instance.IsOutDate(wardrobe))
                     {
-                        this.datalist.Add(vo2);
+                        this.datalist.Add(wardrobe);
                     }
 
 

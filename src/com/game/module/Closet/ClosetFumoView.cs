@@ -644,11 +644,11 @@ namespace Com.Game.Module.Closet
         /// </summary>
         private List<byte> GetLockPosList()
         {
-            var list = new List<byte>();
+            var lockPositions = new List<byte>();
             for (byte i = 0; i < fumoAttrGo.Length; ++i)
                 if (NGUITools.FindInChild<UIToggle>(fumoAttrGo[i], "lock").value)
-                    list.Add((byte)(i + 1));
-            return list;
+                    lockPositions.Add((byte)(i + 1));
+            return lockPositions;
         }
 
         public override ViewLayer layerType

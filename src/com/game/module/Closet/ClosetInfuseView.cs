@@ -254,10 +254,10 @@ namespace com.game.module.Closet
             UpdateInfo();
         }
 
-        private void setInfuseCostInfo(List<PCustomDataType.PWardrobePourCost> list)
+        private void setInfuseCostInfo(List<PCustomDataType.PWardrobePourCost> costList)
         {
-            listCostCur = list;
-            if (list == null || list.Count == 0) { return; }
+            listCostCur = costList;
+            if (costList == null || costList.Count == 0) { return; }
             Transform toggles = FindInChild<Transform>("toggles");
             for (int i = 0; i < toggles.childCount; i++)
             {
@@ -265,24 +265,24 @@ namespace com.game.module.Closet
                 // Each toggle is renamed to its cost type so onSelect can read the type back with
                 // byte.Parse on the toggle's name. This assumes the list holds at least as many
                 // entries as there are toggles; a shorter list throws out of range.
-                go.name = list[i].type.ToString();
+                go.name = costList[i].type.ToString();
                 // Every toggle except the last shows a plain amount. The last one is the item
                 // option, which shows the bag count against the required count in green when there
                 // are enough and red when there are not.
                 if(i<toggles.childCount-1)
                 {
-                    go.FindInChild<UILabel>("value").text = list[i].num.ToString();
+                    go.FindInChild<UILabel>("value").text = costList[i].num.ToString();
                 }
                 else 
                 {
-                    uint goodsId = list[i].goodsId;
+                    uint goodsId = costList[i].goodsId;
                     SysItemVo vo = BaseDataMgr.instance.GetDataById<SysItemVo>(goodsId);
                     UISprite sprite = go.FindInChild<UISprite>("icon");
                     sprite.atlas = AtlasManager.Instance.GetAtlas("CommonIcon");
                     sprite.spriteName = goodsId.ToString();
                     int count = GoodsMode.Instance.getGoodsCountInBag(goodsId);
-                    string str = ColorUtils.GetColorText(count >= list[i].num ? "[279800]":"[ff0000]",count.ToString()) + ColorUtils.GetColorText("[4e321e]","/" + list[i].num);
-                    go.FindInChild<UILabel>("value").text = str;
+                    string countText = ColorUtils.GetColorText(count >= costList[i].num ? "[279800]":"[ff0000]",count.ToString()) + ColorUtils.GetColorText("[4e321e]","/" + costList[i].num);
+                    go.FindInChild<UILabel>("value").text = countText;
                 }
                 go.GetComponent<UIToggle>().onStateChange = onSelect;
                 
@@ -331,7 +331,7 @@ namespace com.game.module.Closet
             }
         }
 
-        private void setFashionProperty(List<ushort> list = null)
+        private void setFashionProperty(List<ushort> resultRates = null)
         {
             labelFightPoint.text = ColorUtils.GetColorText("[8f602f]", LanguageManager.GetWord("ClosetInfuseView_100")) + ColorUtils.GetColorText("[4e321e]", ClosetMode.Instance.GetFightPoint(data).ToString());
             for (int i = 0; i < listProperty.Count; i++)
@@ -349,7 +349,7 @@ namespace com.game.module.Closet
                     // The list from an infuse result is indexed by the same position as
                     // enchantAttr. It must have at least as many entries as the visible
                     // properties.
-                    string rateStr = (list != null) ? ColorUtils.GetColorText("[279800]",(list[i] * 0.01f).ToString("f2") + "%") : ColorUtils.GetColorText("[ff0000]","0");
+                    string rateStr = (resultRates != null) ? ColorUtils.GetColorText("[279800]",(resultRates[i] * 0.01f).ToString("f2") + "%") : ColorUtils.GetColorText("[ff0000]","0");
                     p.Rate.text = rateStr;
                 }
                 else

@@ -68,9 +68,9 @@ namespace Com.Game.Module.Closet
             if (dyeSourceIds == null)
             {
                 dyeSourceIds = new List<uint>();
-                var list = BaseDataMgr.instance.GetDataListByType<SysWardrobeVo>();
-                list = list.FindAll(o => { return o.dye_source != 0 && !GameConfig.IsDisplayClose(o.id, DisplayCloseType.Fashion); });
-                foreach (var item in list)
+                var sourceVos = BaseDataMgr.instance.GetDataListByType<SysWardrobeVo>();
+                sourceVos = sourceVos.FindAll(o => { return o.dye_source != 0 && !GameConfig.IsDisplayClose(o.id, DisplayCloseType.Fashion); });
+                foreach (var item in sourceVos)
                 {
                     if (dyeSourceIds.IndexOf(item.dye_source) == -1)
                     {
@@ -753,7 +753,7 @@ namespace Com.Game.Module.Closet
         /// </summary>
         public List<SysWardrobeSuit> GetActiveSuit()
         {
-            List<SysWardrobeSuit> list = new List<SysWardrobeSuit>();
+            List<SysWardrobeSuit> activeSuits = new List<SysWardrobeSuit>();
             foreach (SysWardrobeSuit item in BaseDataMgr.instance.GetDicByType<SysWardrobeSuit>().Values)
             {
                 if (item.job != MeVo.instance.job)
@@ -772,10 +772,10 @@ namespace Com.Game.Module.Closet
                 }
                 if (active)
                 {
-                    list.Add(item);
+                    activeSuits.Add(item);
                 }
             }
-            return list;
+            return activeSuits;
         }
 
         /// <summary>
@@ -786,9 +786,9 @@ namespace Com.Game.Module.Closet
         public Dictionary<PropertyConst, int> GetTotalAttrDic()
         {
             Dictionary<PropertyConst, int> dic = new Dictionary<PropertyConst, int>();
-            foreach (var list in closetInfo.Values)
+            foreach (var typeWardrobes in closetInfo.Values)
             {
-                foreach (var item in list)
+                foreach (var item in typeWardrobes)
                 {
                     if (IsOutDate(item))
                     {
