@@ -97,9 +97,9 @@ namespace com.game.module.Constellation
                 Button pg = FindInChild<Button>("page/" + i);
                 if(pg==null)
                 {
-                    GameObject obj = NGUITools.AddChild(gameObjPg.transform.parent.gameObject, gameObjPg);
-                    obj.name = i.ToString();
-                    pg = NGUITools.FindInChild<Button>(obj);
+                    GameObject pageButtonObject = NGUITools.AddChild(gameObjPg.transform.parent.gameObject, gameObjPg);
+                    pageButtonObject.name = i.ToString();
+                    pg = NGUITools.FindInChild<Button>(pageButtonObject);
                 }
                 pg.SetActive(true);
                 pg.onClick = (GameObject go) => {

@@ -79,12 +79,12 @@ namespace com.game.module.Contract
             foreach (var type in dic.Keys)
             {
                 redPointDic[type] = 0;
-                var list = dic[type];
+                var levelVos = dic[type];
                 Dictionary<int, PContract> lvlDic = null;
                 this.dic.TryGetValue(type, out lvlDic);
-                for (int i = 0; i < list.Count; i++)
+                for (int i = 0; i < levelVos.Count; i++)
                 {
-                    var sysVo = list[i];
+                    var sysVo = levelVos[i];
                     var info = (lvlDic != null && lvlDic.ContainsKey((int)sysVo.lvl)) ? lvlDic[(int)sysVo.lvl] : null;
                     // A level is full once the stored count reaches the table number; a level with
                     // no stored entry counts as empty.
