@@ -632,11 +632,11 @@ namespace Com.Game.Module.Copy {
 			// so the first card flipped always shows cardList[0], the second cardList[1], and so
 			// on. This overwrites whatever showDrawItem placed on that face during the shuffle.
 			uint goodsId = awards.cardList[openCardList.Count].goodsId;
-            uint num = awards.cardList[openCardList.Count].num;
+            uint count = awards.cardList[openCardList.Count].num;
             GameObject wrap = FindChild("cards/" + card.name + "/kapai/item");
             ItemContainer item = wrap.GetComponent<ItemContainer>();
             item.setGoods(goodsId);
-            item.setItemCount(num);
+            item.setItemCount(count);
             item.updateGoodsSprite();
 
             UILabel nameLabel = FindInChild<UILabel>("cards/" + card.name + "/kapai/itemName");
@@ -676,7 +676,7 @@ namespace Com.Game.Module.Copy {
         private void addDropGoods() {
             for (int i = 0; i < awards.dropList.Count; i++) {
 				uint goodsId = awards.dropList[i].goodsId;
-				uint num = awards.dropList[i].num;
+				uint count = awards.dropList[i].num;
                 GameObject go = GameObject.Instantiate(baseItemObj) as GameObject;
                 go.SetActive(true);
                 go.transform.parent = grid.gameObject.transform;
@@ -685,7 +685,7 @@ namespace Com.Game.Module.Copy {
                 go.name = goodsId.ToString();
                 ItemContainer item = NGUITools.AddMissingComponent<ItemContainer>(go).initContainer();
                 item.setGoods(goodsId);
-                item.setItemCount(num);
+                item.setItemCount(count);
                 item.updateGoodsSprite();
             }
         }
@@ -791,7 +791,7 @@ namespace Com.Game.Module.Copy {
         bool[] showDrawItem() {
             GameObject wrap;
             uint goodsId;
-            uint num;
+            uint count;
             // The shuffled order only decides which reward each face shows before the cards are
             // turned back and shuffled. The reward actually revealed on a click is reassigned in
             // openOneCards by click order.
@@ -802,11 +802,11 @@ namespace Com.Game.Module.Copy {
             bool[] showStreatchEffectArr = new bool[this.awards.cardList.Count];
             for (int i = 0; i < this.awards.cardList.Count; i++) {
                 goodsId = this.awards.cardList[openSortArr[i]].goodsId;
-                num = this.awards.cardList[openSortArr[i]].num;
+                count = this.awards.cardList[openSortArr[i]].num;
                 wrap = FindChild("cards/" + (i + 1) + "/kapai/item");
                 ItemContainer item = NGUITools.AddMissingComponent<ItemContainer>(wrap).initContainer();
                 item.setGoods(goodsId);
-                item.setItemCount(num);
+                item.setItemCount(count);
                 item.updateGoodsSprite();
                 UILabel nameLabel = FindInChild<UILabel>("cards/" + (i + 1) + "/kapai/itemName");
                 bool showStrengthEfeect;

@@ -111,7 +111,7 @@ namespace com.game.module.copy
             // Kills are counted for every clear type, not only types 1 and 3.
             if(type == CopyClearDataType.TYPE_KILL_MONSTER)
                 _killedMonsters++;
-            var list = MapParser.Instance.ClearData;
+            var goals = MapParser.Instance.ClearData;
             switch(MapParser.Instance.ClearType)
             {
                 case 1:
@@ -128,17 +128,17 @@ namespace com.game.module.copy
                     // reaches its num. An empty list clears on the first kill.
                     if(type == CopyClearDataType.TYPE_KILL_MONSTER)
                     {
-                        for(int i=0;i<list.Count;i++)
+                        for(int i=0;i<goals.Count;i++)
                         {
-                            if(list[i].id == value)
+                            if(goals[i].id == value)
                             {
-                                list[i].currentValue++;
+                                goals[i].currentValue++;
                             }
                         }
                         bool allDone = true;
-                        for(int i=0;i<list.Count;i++)
+                        for(int i=0;i<goals.Count;i++)
                         {
-                            if(list[i].currentValue < list[i].num)
+                            if(goals[i].currentValue < goals[i].num)
                             {
                                 allDone = false;
                                 break;
@@ -155,7 +155,7 @@ namespace com.game.module.copy
                     {
                         // Type 4 treats value as the current streak. It must equal the first
                         // entry's num exactly.
-                        if(list.Count >= 1 && list[0].num == value)
+                        if(goals.Count >= 1 && goals[0].num == value)
                         {
                             CopyClearedOver();
                         }
@@ -165,17 +165,17 @@ namespace com.game.module.copy
                     // Type 5 works like type 2, but counts collected item ids.
                     if(type == CopyClearDataType.TYPE_COLLECT_ITEM)
                     {
-                        for(int i=0;i<list.Count;i++)
+                        for(int i=0;i<goals.Count;i++)
                         {
-                            if(list[i].id == value)
+                            if(goals[i].id == value)
                             {
-                                list[i].currentValue++;
+                                goals[i].currentValue++;
                             }
                         }
                         bool allDone = true;
-                        for(int i=0;i<list.Count;i++)
+                        for(int i=0;i<goals.Count;i++)
                         {
-                            if(list[i].currentValue < list[i].num)
+                            if(goals[i].currentValue < goals[i].num)
                             {
                                 allDone = false;
                                 break;
@@ -192,7 +192,7 @@ namespace com.game.module.copy
                     {
                         // Type 6 clears when the first entry's id is at least value and its num is
                         // at least value2.
-                        if(list.Count >= 1 && list[0].id >= value && (ulong)list[0].num >= value2)
+                        if(goals.Count >= 1 && goals[0].id >= value && (ulong)goals[0].num >= value2)
                         {
                             CopyClearedOver();
                         }

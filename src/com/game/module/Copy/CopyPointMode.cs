@@ -140,15 +140,15 @@ namespace Com.Game.Module.Copy
         /// <summary>The open copies of the chapter's common or elite group: the copy list's rows.</summary>
         public List<CopyPointVo> GetOpenCopyPoints(uint worldId, bool elite)
         {
-            List<CopyPointVo> list = new List<CopyPointVo>();
+            List<CopyPointVo> openPoints = new List<CopyPointVo>();
             foreach (CopyGroupPointVo point in GetGroupPoints(GetGroupId(worldId, elite)))
             {
                 if (point.unLock)
                 {
-                    list.Add(new CopyPointVo { id = point.MapId, name = BaseDataMgr.instance.GetMapVo(point.MapId).name });
+                    openPoints.Add(new CopyPointVo { id = point.MapId, name = BaseDataMgr.instance.GetMapVo(point.MapId).name });
                 }
             }
-            return list;
+            return openPoints;
         }
 
         /// <summary>The stars reached in all copies of a chapter.</summary>
