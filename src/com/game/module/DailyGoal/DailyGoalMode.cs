@@ -89,8 +89,8 @@ namespace com.game.module.DailyGoal
                 {
                     _DGTimes = new Dictionary<int, DGTime>();
 
-                    List<SysDailyGoalVo> list = BaseDataMgr.instance.GetDailyGoalVoList();
-                    foreach (SysDailyGoalVo vo in list)
+                    List<SysDailyGoalVo> goalList = BaseDataMgr.instance.GetDailyGoalVoList();
+                    foreach (SysDailyGoalVo vo in goalList)
                     {
                         // Goals without a start time longer than two characters get no time window
                         // and keep the state the server sent.

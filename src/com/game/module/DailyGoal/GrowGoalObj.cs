@@ -55,16 +55,16 @@ namespace com.game.module.DailyGoal
             btnGo.onClick = (obj) =>
             {
                 Singleton<DailyGoalView>.Instance.CloseView();
-                object str = null;
+                object jumpParam = null;
                 // For goal types 14, 15 and 16 the second integer of condition is passed to the
                 // jump target as its parameter; other types pass null.
                 if (growGoal.type == 14
                     || growGoal.type == 15
                     || growGoal.type == 16)
                 {
-                    str = StringUtils.GetStringToInt(growGoal.condition)[1];
+                    jumpParam = StringUtils.GetStringToInt(growGoal.condition)[1];
                 }
-                UIGuideConst.openByUIGuideID(growGoal.jump_ui, str);
+                UIGuideConst.openByUIGuideID(growGoal.jump_ui, jumpParam);
             };
             btnGo.SetActive(false);
             numLabel = NGUITools.FindInChild<UILabel>(item, "numlabel");

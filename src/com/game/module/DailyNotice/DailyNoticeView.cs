@@ -83,13 +83,13 @@ namespace com.game.module.DailyNotice
         /// </summary>
         private void SetPanelView()
         {
-            List<SysDailyNoticeVo> list = BaseDataMgr.instance.GetSysDailyNoticeVoList();
-            foreach (SysDailyNoticeVo vo in list)
+            List<SysDailyNoticeVo> noticeVos = BaseDataMgr.instance.GetSysDailyNoticeVoList();
+            foreach (SysDailyNoticeVo vo in noticeVos)
             {
                 // Clones start inactive because the template was deactivated, and only rows with
                 // text for today are shown.
-                GameObject obj  = NGUITools.AddChild(this.itemParent, this.getItemObj);
-                UILabel lab = NGUITools.FindInChild<UILabel>(obj, "notice");
+                GameObject row  = NGUITools.AddChild(this.itemParent, this.getItemObj);
+                UILabel lab = NGUITools.FindInChild<UILabel>(row, "notice");
                 // Matches on the English DayOfWeek enum name, which does not depend on the device
                 // locale; the day follows the device clock.
                 switch (DateTime.Now.DayOfWeek.ToString())
@@ -122,7 +122,7 @@ namespace com.game.module.DailyNotice
                 // nothing to show.
                 if (lab.text != "[8f602f][-]")
                 {
-                    obj.SetActive(true);
+                    row.SetActive(true);
                 }
             }
          }
