@@ -281,10 +281,10 @@ namespace Com.Game.Module.Equip
 		private void onItemClick(GameObject go)
 		{
 			GameObject goSure = NGUITools.FindChild(go, "yes");
-			bool b = goSure.activeSelf;
+			bool isSelected = goSure.activeSelf;
             // Deselecting is always allowed; a new pick is refused once SelectMax slots are
             // picked.
-            if (!b && GetCostCount() >= SelectMax) return;
+            if (!isSelected && GetCostCount() >= SelectMax) return;
 			ItemContainer ic = go.GetComponent<ItemContainer>();
 			SetICSelect(ic,true);
 		}

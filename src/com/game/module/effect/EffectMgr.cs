@@ -149,10 +149,10 @@ namespace com.game.module.effect
                         effect.CreatedCallback(null);
                     return;
                 }
-                GameObject obj = (GameObject)Object.Instantiate(prefab);
-                ModelEffectManager.ReloadShader(obj);
-                EffectControler ctrl = obj.GetComponent<EffectControler>();
-                if (ctrl == null) ctrl = obj.AddComponent<EffectControler>();
+                GameObject effectObject = (GameObject)Object.Instantiate(prefab);
+                ModelEffectManager.ReloadShader(effectObject);
+                EffectControler ctrl = effectObject.GetComponent<EffectControler>();
+                if (ctrl == null) ctrl = effectObject.AddComponent<EffectControler>();
                 Play(ctrl, effect, list, hide);
             });
         }
