@@ -89,11 +89,11 @@ namespace Com.Game.Module.Exchange
 		/// </summary>
 		private void addInpNum(int add)
 		{
-			int num = int.Parse(inpNum.value);
-			num += add;
-			if (num > 0 && num <= maxNum)
+			int exchangeCount = int.Parse(inpNum.value);
+			exchangeCount += add;
+			if (exchangeCount > 0 && exchangeCount <= maxNum)
 			{
-				inpNum.value = num.ToString();
+				inpNum.value = exchangeCount.ToString();
 				ShowNumInfo(false);
 			}
 		}
@@ -190,17 +190,17 @@ namespace Com.Game.Module.Exchange
 		/// </summary>
 		private void OnInpNumChange()
 		{
-			int num;
-			if (!int.TryParse(inpNum.value, out num))
+			int exchangeCount;
+			if (!int.TryParse(inpNum.value, out exchangeCount))
 			{
 				inpNum.value = "1";
 				return;
 			}
-			if (num < 1)
+			if (exchangeCount < 1)
 			{
 				inpNum.value = "1";
 			}
-			else if (num > maxNum)
+			else if (exchangeCount > maxNum)
 			{
 				inpNum.value = maxNum.ToString();
 			}
@@ -282,7 +282,7 @@ namespace Com.Game.Module.Exchange
 		public void ShowNumInfo(bool bSetNum)
 		{
 			isDiambind_Mgr = false;
-			int num = int.Parse(inpNum.value);
+			int exchangeCount = int.Parse(inpNum.value);
 			btnExchange.label.color = Color.white;
 			NGUITools.SetButtonEnabled(btnExchange, true);
 			// Sentinel meaning no limit yet; if it survives the loop it is turned into 1 below.
@@ -308,7 +308,7 @@ namespace Com.Game.Module.Exchange
 
 					// Total needed for the chosen quantity, e.g. cost 30 with quantity 4 needs
 					// 120.
-					ulong totalNeed = (exchangeInfo.costList[i].val) * (ulong)num;
+					ulong totalNeed = (exchangeInfo.costList[i].val) * (ulong)exchangeCount;
 					if (exchangeInfo.costList[i].key == 900001u)
 					{
 						bagGoodsNum = com.game.vo.MeVo.instance.GetMoneyByType(StoreShopConst.MoneyType.Diam_Bind_First);
@@ -360,7 +360,7 @@ namespace Com.Game.Module.Exchange
 			}
 			if (bSetNum)
 			{
-				inpNum.value = Mathf.Min(num, maxNum).ToString();
+				inpNum.value = Mathf.Min(exchangeCount, maxNum).ToString();
 				ShowNumInfo(false);
 			}
 		}
@@ -384,16 +384,16 @@ namespace Com.Game.Module.Exchange
 							{
 								Singleton<WaitingView>.Instance.DelayOpenView(btnExchange);
 								// ushort.Parse throws above 65535, though maxNum can be larger.
-								ushort num = ushort.Parse(inpNum.value);
-								Singleton<ExchangeMode>.Instance.DoExchange(exchangeInfo.id, num);
+								ushort exchangeCount = ushort.Parse(inpNum.value);
+								Singleton<ExchangeMode>.Instance.DoExchange(exchangeInfo.id, exchangeCount);
 							}, LanguageManager.GetWord("ConfirmView.Ok"), null,
 						                                     LanguageManager.GetWord("ConfirmView.Cancel"), null);
 					}
 					else
 					{
 						Singleton<WaitingView>.Instance.DelayOpenView(btnExchange);
-						ushort num = ushort.Parse(inpNum.value);
-						Singleton<ExchangeMode>.Instance.DoExchange(exchangeInfo.id, num);
+						ushort exchangeCount = ushort.Parse(inpNum.value);
+						Singleton<ExchangeMode>.Instance.DoExchange(exchangeInfo.id, exchangeCount);
 					}
 				});
 		}
