@@ -49,8 +49,8 @@ namespace Com.Game.Module.Card
             cardVos = new List<Assets.Scripts.com.game.module.Card.CardComposeVo>();
             items = new List<GroupItem>();
 
-            // Assumes the table has at least one entry; an empty list throws at list[0].
-            List<com.game.data.SysCardPartVo> list = BaseDataMgr.instance.GetDataListByType<com.game.data.SysCardPartVo>();
+            // Assumes the table has at least one entry; an empty list throws at partList[0].
+            List<com.game.data.SysCardPartVo> partList = BaseDataMgr.instance.GetDataListByType<com.game.data.SysCardPartVo>();
 
             // item1 is the template row already in the scene; the other rows are cloned from it
             // under the same parent.
@@ -62,15 +62,15 @@ namespace Com.Game.Module.Card
             GroupItem gitem = NGUITools.AddMissingComponent<GroupItem>(item1);
             gitem.Init();
             items.Add(gitem);
-            gitem.setVo(list[0]);
+            gitem.setVo(partList[0]);
             // Rows stay hidden until server set info arrives and updateView shows them.
             gitem.gameObject.SetActive(false);
 
             posList.Add(new Vector3(pos.x, pos.y, 0));
 
-            cardVos.Add(Singleton<CardMode>.Instance.getCardComposeVo(list[0].id));
+            cardVos.Add(Singleton<CardMode>.Instance.getCardComposeVo(partList[0].id));
 
-            for (int i = 1; i < list.Count; i++)
+            for (int i = 1; i < partList.Count; i++)
             {
                 GameObject item = NGUITools.AddChild(parent, item1);
                 item.name = "item"+(i+1);
@@ -86,12 +86,12 @@ namespace Com.Game.Module.Card
                 gitem = NGUITools.AddMissingComponent<GroupItem>(item);
                 gitem.Init();
                 items.Add(gitem);
-                gitem.setVo(list[i]);
+                gitem.setVo(partList[i]);
                 gitem.gameObject.SetActive(false);
 
                 posList.Add(new Vector3(posx, posy, 0));
 
-                cardVos.Add(Singleton<CardMode>.Instance.getCardComposeVo(list[i].id)); 
+                cardVos.Add(Singleton<CardMode>.Instance.getCardComposeVo(partList[i].id)); 
             }
         }
 

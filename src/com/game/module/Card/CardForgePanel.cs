@@ -87,7 +87,7 @@ namespace Com.Game.Module.Card
 
         private void onForge(GameObject go)
         {
-            List<PCustomDataType.PKeyValue> list = new List<PCustomDataType.PKeyValue>();
+            List<PCustomDataType.PKeyValue> materialList = new List<PCustomDataType.PKeyValue>();
             PKeyValue v = null;
             foreach (ItemContainer item in items)
             {
@@ -97,14 +97,14 @@ namespace Com.Game.Module.Card
                     v.key = item.GoodsInfo.id;
                     // Each slot always sends a count of 1.
                     v.val = 1;
-                    list.Add(v);
+                    materialList.Add(v);
                 }
             }
 
             // With every slot empty, no request is sent.
-            if (list.Count > 0)
+            if (materialList.Count > 0)
             {
-                Singleton<CardControl>.Instance.requestForge(list);
+                Singleton<CardControl>.Instance.requestForge(materialList);
             }
         }
 

@@ -258,7 +258,7 @@ namespace Com.Game.Module.Card
                 }
             }
 
-            List<List<CardItem>> list = new List<List<CardItem>>();
+            List<List<CardItem>> batches = new List<List<CardItem>>();
             while (target.Count > 0)
             {
                 List<CardItem> r = new List<CardItem>();
@@ -276,13 +276,13 @@ namespace Com.Game.Module.Card
                         break;
                     }
                 }
-                list.Add(r);
+                batches.Add(r);
             }
 
             // Set before the coroutine starts so card clicks and the reset and preview buttons are
             // blocked for the whole reveal.
             CardItem.isPreview = true;
-            task = CoroutineManager.StartCoroutine(PreView(list), true);
+            task = CoroutineManager.StartCoroutine(PreView(batches), true);
         }
 
         private IEnumerator PreView(List<List<CardItem>> list)
