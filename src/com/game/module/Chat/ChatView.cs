@@ -60,12 +60,12 @@ namespace Com.Game.Module.Chat
 		public override void DataUpdated(object sender, int code)
 		{
 			if (code != ChatMode.Instance.UPDATE_CHAT_CONTENT) return;
-			StringBuilder text = new StringBuilder();
+			StringBuilder lines = new StringBuilder();
 			foreach (ChatVo vo in ChatMode.Instance.chatList)
 			{
-				if (vo.chatType == (byte)channel) text.AppendLine("[url=" + vo.senderId + "]" + vo.senderName + "[/url]: " + vo.content);
+				if (vo.chatType == (byte)channel) lines.AppendLine("[url=" + vo.senderId + "]" + vo.senderName + "[/url]: " + vo.content);
 			}
-			content.text = text.ToString();
+			content.text = lines.ToString();
 		}
 
 		public void OpenGuildChatView() { OpenChannel(ChatType.Guild); }
