@@ -108,20 +108,20 @@ namespace Com.Game.Module.Closet
         {
             var value = slider.value;
             value *= 8;
-            Int32 num = (int)Math.Round(value);
-            if (num == 5)
+            Int32 newMulti = (int)Math.Round(value);
+            if (newMulti == 5)
             {
-                num = value>5?6:4;
+                newMulti = value>5?6:4;
             }
-            if (num == 7)
+            if (newMulti == 7)
             {
-                num = value > 7 ? 8 : 6;
+                newMulti = value > 7 ? 8 : 6;
             }
-            if (num == 0)
+            if (newMulti == 0)
             {
-                num = 1;
+                newMulti = 1;
             }
-            changeMulti(num);
+            changeMulti(newMulti);
 
         }
 
