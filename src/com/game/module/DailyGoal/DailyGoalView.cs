@@ -253,8 +253,8 @@ namespace com.game.module.DailyGoal
         void TabViewOnClick()
         {
             bool tabSwitch = false;
-            UIToggle current = UIToggle.current;
-            if (current.Equals(chkDaily))
+            UIToggle toggle = UIToggle.current;
+            if (toggle.Equals(chkDaily))
             {
                 if (UIToggle.current.value)
                 {
@@ -262,7 +262,7 @@ namespace com.game.module.DailyGoal
                     tabSwitch = true;
                 }
             }
-            else if (current.Equals(chkGrow))
+            else if (toggle.Equals(chkGrow))
             {
                 if (UIToggle.current.value)
                 {
