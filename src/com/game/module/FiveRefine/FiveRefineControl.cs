@@ -69,9 +69,9 @@ namespace Com.Game.Module.FiveRefine
             // Merges the single entry only once the list has been loaded.
             if(resultMessage.info != null && Singleton<FiveRefineMode>.Instance.refineList != null)
             {
-                System.Collections.Generic.List<PCustomDataType.PTrialInfo> list = new System.Collections.Generic.List<PCustomDataType.PTrialInfo>();
-                list.Add(resultMessage.info);
-                Singleton<FiveRefineMode>.Instance.UpdateRefineInfo(list);          
+                System.Collections.Generic.List<PCustomDataType.PTrialInfo> infoList = new System.Collections.Generic.List<PCustomDataType.PTrialInfo>();
+                infoList.Add(resultMessage.info);
+                Singleton<FiveRefineMode>.Instance.UpdateRefineInfo(infoList);          
             }
 
             // During a scene change, showing the result waits for the map's 40010 signal. The

@@ -291,20 +291,20 @@ namespace com.game.module.Forge
 				if (ic.Id <= 0 || ic.itemCount () <= 0) { return; }
 				Singleton<ForgeControl>.Instance.Forge (ic.Id, (ushort)ic.itemCount ());
 			} else {
-                List<PCustomDataType.PKeyValue> list = new List<PCustomDataType.PKeyValue> ();
+                List<PCustomDataType.PKeyValue> materialList = new List<PCustomDataType.PKeyValue> ();
 				foreach (TargetItem ti in listItemsTarget) {
 					if (ti.item.GoodsInfo != null) {
                         PCustomDataType.PKeyValue pk = new PCustomDataType.PKeyValue();		
 						pk.key = ti.item.Id;
 						// Single mode places one unit per slot, so each filled slot sends one.
 						pk.val = 1;
-						list.Add (pk);
+						materialList.Add (pk);
 					}
 				}
-				if (list.Count == 0) {
+				if (materialList.Count == 0) {
 					return;
 				}
-				Singleton<ForgeControl>.Instance.Forge(list);
+				Singleton<ForgeControl>.Instance.Forge(materialList);
 			}
         }
 
@@ -355,9 +355,9 @@ namespace com.game.module.Forge
 		private void updateList() {
             // Rebuilt on each call because setInfo adds every filled cell again.
             listItemsSource.Clear();
-            List<PCustomDataType.PGoods> list = Singleton<GoodsMode>.Instance.GetCanForgeList();
+            List<PCustomDataType.PGoods> forgeGoods = Singleton<GoodsMode>.Instance.GetCanForgeList();
 			int childCount = grid.transform.childCount;
-			int forgeCount = list.Count;
+			int forgeCount = forgeGoods.Count;
 
 			// Keeps at least 16 cells, grows to fit every meltable good, and never removes cells.
 			// Example: 30 cells with 3 goods fills 0 to 2, clears 3 to 15 and hides 16 to 29.
@@ -371,7 +371,7 @@ namespace com.game.module.Forge
 				if (i >= childCount) { //add new cell
 					GameObject cell = grid.gameObject.AddChild (goCell);
 					cell.transform.localScale = goCell.transform.localScale;
-					setInfo (cell, list[i]);
+					setInfo (cell, forgeGoods[i]);
 				} else if (i >= forgeCount) {
 					if (i >= 16) { //只显示16格.
 						grid.transform.GetChild(i).gameObject.SetActive(false);
@@ -379,7 +379,7 @@ namespace com.game.module.Forge
 						setInfo(grid.transform.GetChild (i).gameObject, null);
 					}
 				} else { //update data
-                    setInfo(grid.transform.GetChild(i).gameObject, list[i]);
+                    setInfo(grid.transform.GetChild(i).gameObject, forgeGoods[i]);
 				}
 			}
 			grid.Reposition ();
