@@ -56,10 +56,10 @@ namespace Com.Game.Module.Adventure
 		/// <summary>
 		///扫荡
 		/// </summary>
-		private void Fun_40_6(com.net.interfaces.INetData obj)
+		private void Fun_40_6(com.net.interfaces.INetData receiveData)
 		{
 			Proto.AdventureMopUpMsg_40_6 data = new Proto.AdventureMopUpMsg_40_6();
-			data.read(obj.GetMemoryStream());
+			data.read(receiveData.GetMemoryStream());
 			
 			if (data.code != 0)
 			{

@@ -263,9 +263,9 @@ namespace Com.Game.Module.Adventure
                         };
 
                         box.isEnabled = true;
-                        box.onPress = (obj, isPress) =>
+                        box.onPress = (chest, isPress) =>
                         {
-                            ShowChest(obj, info, isPress);
+                            ShowChest(chest, info, isPress);
                         };
                         if (isShu)
                         {
@@ -283,9 +283,9 @@ namespace Com.Game.Module.Adventure
                         // still be pressed to preview the reward.
                         btn.isEnabled = false;
                         box.isEnabled = true;
-                        box.onPress = (obj, isPress) =>
+                        box.onPress = (chest, isPress) =>
                         {
-                            ShowChest(obj, info, isPress);
+                            ShowChest(chest, info, isPress);
                         };
                         if (info.status == (byte)PCustomDataType.EPAdventureStatus.Close)
                         {
@@ -447,7 +447,7 @@ namespace Com.Game.Module.Adventure
         /// Shows the reward popup while the chest is held, and hides it on release. The gold shown
         /// is the stage's gold_reward times the server's level.
         /// </summary>
-        void ShowChest(GameObject obj, PCustomDataType.PAdventureInfo info, bool isPress)
+        void ShowChest(GameObject chest, PCustomDataType.PAdventureInfo info, bool isPress)
         {
             if (!isPress)
             {
@@ -456,7 +456,7 @@ namespace Com.Game.Module.Adventure
             }
             this._goldText.text = (com.game.manager.BaseDataMgr.instance.GetAdventure(info.adventureId).gold_reward * com.game.module.test.Singleton<AdventureMode>.Instance.OldLevel).ToString();
             this._showChest.SetActive(true);
-            this._showChest.transform.position = obj.transform.position;
+            this._showChest.transform.position = chest.transform.position;
             Vector3 movePos = Vector3.zero;
             UISprite back = NGUITools.FindInChild<UISprite>(this._showChest, "background");
 
