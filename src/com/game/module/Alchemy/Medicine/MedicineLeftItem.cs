@@ -115,7 +115,7 @@ namespace com.game.module.Alchemy.Medicine
 		/// Floats the "+N" label 40 units up over one second, starting 10 units right of the stat
 		/// label.
 		/// </summary>
-		public void showAttrAdd(string str)
+		public void showAttrAdd(string addText)
 		{
 			TweenPosition tp = labAttrAdd.gameObject.AddMissingComponent<TweenPosition>();
 			// AddMissingComponent reuses the tween, so each call adds another OnEnd delegate to
@@ -136,7 +136,7 @@ namespace com.game.module.Alchemy.Medicine
 			tp.duration = 1;
 			tp.method = UITweener.Method.EaseIn;
 			labAttrAdd.transform.localPosition = tp.from;
-			labAttrAdd.text = str;
+			labAttrAdd.text = addText;
 			tp.PlayForward();
 			NGUITools.SetActive(labAttrAdd, true);
 		}
