@@ -17,23 +17,23 @@ namespace com.game.module.BraveDuel
 		
 		private Button wc;
 		
-		public BItemTips (UnityEngine.GameObject obj)
+		public BItemTips (UnityEngine.GameObject tipsObject)
 		{
-			this.gameObject = obj;
-			obj.SetActive (false);
-			Button btn = obj.FindInChild <Button>("btn_close");
+			this.gameObject = tipsObject;
+			tipsObject.SetActive (false);
+			Button btn = tipsObject.FindInChild <Button>("btn_close");
 			btn.onClick = o => {
-				obj.SetActive (false);
+				tipsObject.SetActive (false);
 			};
 
-			labV0 = obj.FindInChild<UILabel>("need/v0");
-			labV1 = obj.FindInChild<UILabel>("need/v1");
-			labNum = obj.FindInChild<UILabel>("item/num");
-			labDesc = obj.FindInChild<UILabel>("desc");
-			labName = obj.FindInChild<UILabel>("name");
-			spIcon = obj.FindInChild<UISprite>("item/icon");
+			labV0 = tipsObject.FindInChild<UILabel>("need/v0");
+			labV1 = tipsObject.FindInChild<UILabel>("need/v1");
+			labNum = tipsObject.FindInChild<UILabel>("item/num");
+			labDesc = tipsObject.FindInChild<UILabel>("desc");
+			labName = tipsObject.FindInChild<UILabel>("name");
+			spIcon = tipsObject.FindInChild<UISprite>("item/icon");
 
-			wc = obj.FindInChild<Button>("btn_use");
+			wc = tipsObject.FindInChild<Button>("btn_use");
 		}
 
 		public void Show (SysBraveDuelItemVo vo,int num)

@@ -20,37 +20,37 @@ namespace com.game.module.BraveDuel
 		private BItemTips tips;
 		private int itemNum;
 
-		public BraveDuelItem (GameObject obj,SysBraveDuelItemVo vo,BItemTips tips)
+		public BraveDuelItem (GameObject itemObject,SysBraveDuelItemVo vo,BItemTips tips)
 		{
 			this.vo = vo;
 			this.tips = tips;
 
-			labV0 = obj.FindInChild<UILabel>("v0");
-			labV1 = obj.FindInChild<UILabel>("v1");
-			labNum = obj.FindInChild<UILabel>("num");
-			spIcon = obj.FindInChild<UISprite>("icon");
+			labV0 = itemObject.FindInChild<UILabel>("v0");
+			labV1 = itemObject.FindInChild<UILabel>("v1");
+			labNum = itemObject.FindInChild<UILabel>("num");
+			spIcon = itemObject.FindInChild<UISprite>("icon");
 			spIcon.SetItemIcon (vo.icon);
-			wc = obj.GetComponent<Button>();
+			wc = itemObject.GetComponent<Button>();
 			wc.onClick = o => {
 				OnClick((byte)vo.id);
 			};
 
 		}
 
-		public void SetUseNum (uint num)
+		public void SetUseNum (uint usedCount)
 		{
 
 			// Remaining uses are the honor table length minus uses so far; 5 prices and 2 used
 			// gives 3. Uses above the length go negative.
-			itemNum = (int)(this.vo.honor.Length - num);
+			itemNum = (int)(this.vo.honor.Length - usedCount);
 			labNum.text = itemNum + "";
 			// Once every price step is used, the last price stays on show.
-			if (num >= this.vo.honor.Length) {
+			if (usedCount >= this.vo.honor.Length) {
 				labV0.text = this.vo.honor [this.vo.honor.Length - 1] + "";
 				labV1.text = this.vo.diam [this.vo.diam.Length - 1] + "";
 			} else {
-				labV0.text = this.vo.honor [num] + "";
-				labV1.text = this.vo.diam [num] + "";
+				labV0.text = this.vo.honor [usedCount] + "";
+				labV1.text = this.vo.diam [usedCount] + "";
 			}
 		}
 		

@@ -139,15 +139,15 @@ namespace com.game.module.BraveDuel
             Singleton<BraveDuelControl>.Instance.CallUse(id);
         }
 
-        public void UpdateRobot(List<PRobot> list)
+        public void UpdateRobot(List<PRobot> robots)
         {
             // Only the first robot gets a name. The matched opponent's name is used if there is
             // one, otherwise a random one.
-            if(list.Count > 0 && string.IsNullOrEmpty(list[0].name)){
-                list[0].name = EnemyName == null ? Singleton<RoleRandomNameMode>.Instance.getRandomName(1, 0) : EnemyName;
+            if(robots.Count > 0 && string.IsNullOrEmpty(robots[0].name)){
+                robots[0].name = EnemyName == null ? Singleton<RoleRandomNameMode>.Instance.getRandomName(1, 0) : EnemyName;
             }
             // 添加敌人
-            Singleton<PlayerRobotMgr>.Instance.SetRobot(list, SetRobotAi);
+            Singleton<PlayerRobotMgr>.Instance.SetRobot(robots, SetRobotAi);
         }
         private void SetRobotAi(com.u3d.bases.display.character.PlayerDisplay enemyDisplay)
         {

@@ -122,9 +122,9 @@ namespace com.game.module.BraveDuel
             }
         }
 
-        private void initItems(System.Collections.Generic.List<SysBraveDuelRankVo> list)
+        private void initItems(System.Collections.Generic.List<SysBraveDuelRankVo> rankVos)
         {
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < rankVos.Count; i++)
             {
                 GameObject item = null;
                 if(items.Count > i){
@@ -137,7 +137,7 @@ namespace com.game.module.BraveDuel
                     item.name = i.ToString();
                     items.Add(item);
                 }
-                var vo = list[i];
+                var vo = rankVos[i];
                 var rankLabel = NGUITools.FindInChild<UILabel>(item, "rank");
                 rankLabel.text = string.Format(LanguageManager.GetWord("BraveDuelRewardView_300"), vo.rank[1]);
                 var rewards = vo.reward;
@@ -165,8 +165,8 @@ namespace com.game.module.BraveDuel
             }
 
             // Leftover rows from a longer earlier list are hidden.
-            if(items.Count > list.Count){
-                for (int i = list.Count; i < items.Count; i++)
+            if(items.Count > rankVos.Count){
+                for (int i = rankVos.Count; i < items.Count; i++)
                 {
                     items[i].SetActive(false);
                 }
