@@ -1145,14 +1145,14 @@ namespace Com.Game.Module.Card
             DataUpdate(UPDATE_CARD_BAG);
         }
 
-        private void sortBagItems(List<PGoods> list)
+        private void sortBagItems(List<PGoods> bagItems)
         {
-            list.Sort(sortBgFun);
+            bagItems.Sort(sortBgFun);
         }
 
-        private void sortForgeItem(List<PGoods> list)
+        private void sortForgeItem(List<PGoods> forgeItems)
         {
-            list.Sort(sortFogeFun);
+            forgeItems.Sort(sortFogeFun);
         }
 
         /// <summary>

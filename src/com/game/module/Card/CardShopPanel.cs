@@ -147,11 +147,11 @@ namespace Com.Game.Module.Card
             }
         }
 
-        private void updateCards(List<PCustomDataType.PCard> list)
+        private void updateCards(List<PCustomDataType.PCard> cards)
         {
             initCards();
             CardItem item;
-            foreach (PCustomDataType.PCard info in list)
+            foreach (PCustomDataType.PCard info in cards)
             {
                 // pos is 1-based; a pos of 0 or above 12 throws an out-of-range exception.
                 item = items[info.pos - 1];
@@ -163,12 +163,12 @@ namespace Com.Game.Module.Card
         /// Used when one draw changes several cards: every changed card flips at once, and clicks
         /// stay blocked for 0.5 s through the shared isPreview flag.
         /// </summary>
-        private void previewAndUpdate(List<PCustomDataType.PCard> list)
+        private void previewAndUpdate(List<PCustomDataType.PCard> cards)
         {
             initCards();
             CardItem.isPreview = true;
             CardItem item;
-            foreach (PCustomDataType.PCard info in list)
+            foreach (PCustomDataType.PCard info in cards)
             {
                 item = items[info.pos - 1];
                 item.previewAndUpdate(info);
