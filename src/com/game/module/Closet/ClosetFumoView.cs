@@ -151,10 +151,10 @@ namespace Com.Game.Module.Closet
             {
                 fumoAttrGo[i] = FindChild("window/left/fumo/" + (i + 1));
                 var go = fumoAttrGo[i];
-                NGUITools.FindInChild<UIToggle>(go, "lock").onStateChange = delegate (bool b)
+                NGUITools.FindInChild<UIToggle>(go, "lock").onStateChange = delegate (bool isLocked)
                 {
-                    NGUITools.FindChild(go, "lock/lock").SetActive(b);
-                    NGUITools.FindChild(go, "lock/unlock").SetActive(!b);
+                    NGUITools.FindChild(go, "lock/lock").SetActive(isLocked);
+                    NGUITools.FindChild(go, "lock/unlock").SetActive(!isLocked);
                     // In diamond mode the shown price follows the lock count; material mode shows
                     // a fixed label, set in onTogDiam.
                     if (togDiam.value)
@@ -171,7 +171,7 @@ namespace Com.Game.Module.Closet
                     // The toggle has already switched before this check, so counting 4 means this
                     // was the fourth lock, and it is turned back off, which runs this handler
                     // again with b false.
-                    if (b)
+                    if (isLocked)
                     {
                         if (GetLockPosList().Count >= 4)
                         {
