@@ -79,16 +79,16 @@ namespace com.game.module.Convoy
                 }, false);
         }
 
-        private void LoadModelComplete(BaseDisplay obj)
+        private void LoadModelComplete(BaseDisplay display)
         {
             // Loading is asynchronous; if the item was destroyed or hidden by then, the loaded
             // model is disposed and not attached.
             if (Go == null || !Go.activeSelf) 
             {
-                obj.Dispose();
+                display.Dispose();
                 return;
             }
-            elfDisplay = (ElfDisplay)obj;
+            elfDisplay = (ElfDisplay)display;
             elfDisplay.GoBase.transform.parent = container.transform;
             elfDisplay.GoBase.transform.localPosition = new Vector3(0, 0, 0);
             // The model is scaled by 100 because the UI container works in NGUI pixel units, and

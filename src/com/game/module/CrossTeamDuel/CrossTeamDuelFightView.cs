@@ -49,17 +49,17 @@ namespace com.game.module.CrossTeamDuel
 		/// Builds one head slot from its prefab child; an empty team position hides the slot, and
 		/// the icon starts gray until live health is seen.
 		/// </summary>
-		PalyerHead initPalyerHead(GameObject obj,PlayerVo vo)
+		PalyerHead initPalyerHead(GameObject headObject,PlayerVo vo)
 		{
 			PalyerHead head = new PalyerHead ();
-			head.Go = obj;
-			head.sl_hp=NGUITools.FindInChild<UISlider>(obj,"sld_hp");
-			head.hp=NGUITools.FindInChild<UILabel>(obj,"sld_hp/hp");
+			head.Go = headObject;
+			head.sl_hp=NGUITools.FindInChild<UISlider>(headObject,"sld_hp");
+			head.hp=NGUITools.FindInChild<UILabel>(headObject,"sld_hp/hp");
 			head.hp.text=LanguageManager.GetWord("CrossTeamDuelFightView_110");
-			head.head = NGUITools.FindInChild<UISprite> (obj, "icon_touxiang");
+			head.head = NGUITools.FindInChild<UISprite> (headObject, "icon_touxiang");
 			head.head.IsGray = true;
-			head.name = NGUITools.FindInChild<UILabel> (obj, "name");
-			obj.SetActive (vo != null);
+			head.name = NGUITools.FindInChild<UILabel> (headObject, "name");
+			headObject.SetActive (vo != null);
 			if (vo != null) {
 				head.head.atlas = AtlasManager.Instance.GetAtlas ("CommonIcon");
 				head.head.spriteName = RoleMode.Instance.GetPlayerHeadSpriteName(vo.job);

@@ -58,27 +58,27 @@ namespace com.game.module.CrossTeamDuel
                 updatePMdResult(FindChild("loser" + i), (MultiDuelBattleResult.down.Count > i) ? MultiDuelBattleResult.down[i] : null);
             }
         }
-        void updatePMdResult(GameObject obj, PMdResult result)
+        void updatePMdResult(GameObject row, PMdResult result)
         {
             if (result == null)
             {
-                obj.SetActive(false);
+                row.SetActive(false);
                 return;
             }
-            obj.SetActive(true);
-            NGUITools.FindInChild<UILabel>(obj, "name").text = result.name;
-            NGUITools.FindInChild<UILabel>(obj, "lvl").text = Singleton<com.game.module.RoleReborn.RoleRebornMode>.Instance.GetRebornAndLv((int)result.lvl);
-            NGUITools.FindInChild<UILabel>(obj, "kill").text = result.kill.ToString();
-            NGUITools.FindInChild<UILabel>(obj, "die").text = result.die.ToString();
+            row.SetActive(true);
+            NGUITools.FindInChild<UILabel>(row, "name").text = result.name;
+            NGUITools.FindInChild<UILabel>(row, "lvl").text = Singleton<com.game.module.RoleReborn.RoleRebornMode>.Instance.GetRebornAndLv((int)result.lvl);
+            NGUITools.FindInChild<UILabel>(row, "kill").text = result.kill.ToString();
+            NGUITools.FindInChild<UILabel>(row, "die").text = result.die.ToString();
             // With a multiplier above zero, the coins and the multiplier are both put into the
             // localized format.
             if (result.coinTimes > 0)
             {
-				NGUITools.FindInChild<UILabel> (obj, "num").text = string.Format(LanguageManager.GetWord ("CrossTeamDuelResultView_100"), result.crossCoin, result.coinTimes);
+				NGUITools.FindInChild<UILabel> (row, "num").text = string.Format(LanguageManager.GetWord ("CrossTeamDuelResultView_100"), result.crossCoin, result.coinTimes);
             }
             else
             {
-                NGUITools.FindInChild<UILabel>(obj, "num").text = result.crossCoin.ToString();
+                NGUITools.FindInChild<UILabel>(row, "num").text = result.crossCoin.ToString();
             }
         }
         public void OpenView(MultiDuelBattleResultMsg_93_8 msg)

@@ -116,12 +116,12 @@ namespace com.game.module.DamageInfo {
             UpdateValue(lList[3], player.DamageIce, totalDamage);
             UpdateValue(rList[3], pet == null ? 0 : pet.DamageIce, totalDamage);
         }
-        private void UpdateValue(GameObject obj, double value, double max) {
+        private void UpdateValue(GameObject bar, double value, double max) {
             // Each bar shows its share of combined damage, not of its own total. For example, 300
             // fire out of 1200 overall gives 0.25 and "300 (25%)".
             float per = (float)(value / max);
-            ((UIProgressBar)obj.GetComponent<UISlider>()).value = per;
-            NGUITools.FindInChild<UILabel>(obj, "value").text = value == 0 ? "0" : (Math.Round(value) + " (" + Math.Round((per * 100)) + "%)");
+            ((UIProgressBar)bar.GetComponent<UISlider>()).value = per;
+            NGUITools.FindInChild<UILabel>(bar, "value").text = value == 0 ? "0" : (Math.Round(value) + " (" + Math.Round((per * 100)) + "%)");
         }
         private bool isMy;
         private Callback callBack;
