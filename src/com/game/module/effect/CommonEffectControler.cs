@@ -18,11 +18,11 @@ namespace com.game.module.effect
         {
         }
 
-        public static void DoGameObject(GameObject temp, string url)
+        public static void DoGameObject(GameObject effectObject, string url)
         {
-            ModelEffectManager.ReloadShader(temp);
+            ModelEffectManager.ReloadShader(effectObject);
             // Reuses an existing component, so a second call on one object adds a second entry.
-            CommonEffectControler controler = NGUITools.AddMissingComponent<CommonEffectControler>(temp);
+            CommonEffectControler controler = NGUITools.AddMissingComponent<CommonEffectControler>(effectObject);
             controler.url = url;
         }
 
