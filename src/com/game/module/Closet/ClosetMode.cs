@@ -186,9 +186,9 @@ namespace Com.Game.Module.Closet
         {
             if (message.type == 0)
             {
-                foreach (var list in closetInfo.Values)
+                foreach (var typeWardrobes in closetInfo.Values)
                 {
-                    list.Clear();
+                    typeWardrobes.Clear();
                 }
                 foreach (var item in message.list)
                 {
@@ -196,9 +196,9 @@ namespace Com.Game.Module.Closet
                     closetInfo[type].Add(item);
                     timePass[item.id] = 0;
                 }
-                foreach (var list in closetInfo.Values)
+                foreach (var typeWardrobes in closetInfo.Values)
                 {
-                    list.Sort(sort);
+                    typeWardrobes.Sort(sort);
                 }
             }
             else
@@ -295,9 +295,9 @@ namespace Com.Game.Module.Closet
         private void updateNotice()
         {
             expireMin = uint.MaxValue;
-            foreach (var list in closetInfo.Values)
+            foreach (var typeWardrobes in closetInfo.Values)
             {
-                foreach (var item in list)
+                foreach (var item in typeWardrobes)
                 {
                     if (IsOutDate(item) || isForeverCloset(item.id))
                     {
@@ -349,9 +349,9 @@ namespace Com.Game.Module.Closet
                 timePass[i] += expireMin;
             }
             expireMin = uint.MaxValue;
-            foreach (var list in closetInfo.Values)
+            foreach (var typeWardrobes in closetInfo.Values)
             {
-                foreach (var item in list)
+                foreach (var item in typeWardrobes)
                 {
                     if (!timePass.ContainsKey(item.id))
                     {
@@ -576,9 +576,9 @@ namespace Com.Game.Module.Closet
 
         public PCustomDataType.PWardrobe getMyWardrobe(uint id)
         {
-            foreach (var list in closetInfo.Values)
+            foreach (var typeWardrobes in closetInfo.Values)
             {
-                foreach (var item in list)
+                foreach (var item in typeWardrobes)
                 {
                     if (item.id == id)
                     {
@@ -891,24 +891,24 @@ namespace Com.Game.Module.Closet
         /// Applies per-slot increments and extends pourList for slots it did not have before.
         /// Listeners receive the same increment list.
         /// </summary>
-        public void UpdateInfuse(uint id, List<ushort> list)
+        public void UpdateInfuse(uint id, List<ushort> increments)
         {
             PCustomDataType.PWardrobe wardrobe = getMyWardrobe(id);
-            for (int i = 0, max = list.Count; i < max; i++)
+            for (int i = 0, max = increments.Count; i < max; i++)
             {
                 if (i >= wardrobe.pourList.Count)
                 {
-                    wardrobe.pourList.Add(list[i]);
+                    wardrobe.pourList.Add(increments[i]);
                 }
                 else
                 {
-                    wardrobe.pourList[i] += list[i];
+                    wardrobe.pourList[i] += increments[i];
                 }
             }
             DataUpdateWithParam(UPDATE_INFUSE, new com.game.Public.core.Tuple<uint, List<ushort>>()
             {
                 item1 = id,
-                item2 = list,
+                item2 = increments,
             });
         }
 
@@ -917,9 +917,9 @@ namespace Com.Game.Module.Closet
             DataUpdate(AUTO_STOP);
         }
 
-        internal void UpdateInfuseCostInfo(List<PCustomDataType.PWardrobePourCost> list)
+        internal void UpdateInfuseCostInfo(List<PCustomDataType.PWardrobePourCost> costList)
         {
-            ListInfuseCostInfo = list;
+            ListInfuseCostInfo = costList;
             DataUpdate(UPDATE_INFUSE_COST_INFO);
         }
     }
