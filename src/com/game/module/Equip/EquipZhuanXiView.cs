@@ -71,8 +71,8 @@ namespace Com.Game.Module.Equip
 			txtDesc = this.FindInChild<UILabel>("left/Label");
 			autoBuy = this.FindInChild<UIToggle>("left/autoBuy");
 			autoBuy.value = Singleton<EquipZhuanXiMode>.Instance.AutoBuyItem;
-			autoBuy.onStateChange = (bool b) =>{
-                Singleton<EquipZhuanXiMode>.Instance.AutoBuyItem = b;
+			autoBuy.onStateChange = (bool isOn) =>{
+                Singleton<EquipZhuanXiMode>.Instance.AutoBuyItem = isOn;
 			};
 			
 			rm = this.FindInChild<Button>("left/rm");
