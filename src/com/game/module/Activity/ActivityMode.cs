@@ -578,9 +578,9 @@ namespace Com.Game.Module.Activity
             }
         }
 
-        public void UpdateInviteCodeTarget(List<PCustomDataType.PInviteCodeTarget> list)
+        public void UpdateInviteCodeTarget(List<PCustomDataType.PInviteCodeTarget> targets)
         {
-            CodeTargets = list;
+            CodeTargets = targets;
             DataUpdate(UPDATE_CODETARGETS);
         }
 
@@ -965,24 +965,24 @@ namespace Com.Game.Module.Activity
             return canGet;
         }
 
-        internal void UpdateGiftReturn(List<PCustomDataType.PCostReturnGift> list) {
+        internal void UpdateGiftReturn(List<PCustomDataType.PCostReturnGift> gifts) {
 
-            ListGiftReturn = list;
+            ListGiftReturn = gifts;
             // An empty list turns the shared static tip flag off for every instance.
-            if (list.Count == 0) {
+            if (gifts.Count == 0) {
                 IsShowGiftReturnTips = false;
             }
             DataUpdate(UPDATE_GIFT_RETURN);
         }
 
-        internal void UpdateGiftReturnData(List<PCustomDataType.PCostReturnUpdate> list) {
+        internal void UpdateGiftReturnData(List<PCustomDataType.PCostReturnUpdate> updates) {
 
             if (ListGiftReturn == null) {
                 return;
             }
 
             // Updates for unknown gift ids or slots are skipped.
-            foreach (var item in list) {
+            foreach (var item in updates) {
                 var gift = ListGiftReturn.Find(o => item.id == o.id);
                 if (gift == null) {
                     continue;

@@ -676,9 +676,9 @@ namespace Com.Game.Module.Card
         /// 底牌抽牌
         /// </summary>
         /// <param name="list"></param>
-        public void onDraw(List<PCard> list)
+        public void onDraw(List<PCard> drawnCards)
         {
-            foreach (PCard p in list)
+            foreach (PCard p in drawnCards)
             {
                 PCard c = cardInfo.list.Find(o => o.pos == p.pos);
                 if (c != null)
@@ -686,7 +686,7 @@ namespace Com.Game.Module.Card
                     c.state = p.state;
                 }
             }
-            updateList = list;
+            updateList = drawnCards;
             cardInfo.roundState = 2;
             if (cardInfo.drawTimes > 0)
             {
