@@ -135,12 +135,12 @@ namespace com.game.module.Contract
         /// 一键合成
         /// </summary>
         /// <param name="list"></param>
-        public void ReqComposite(List<POneKeyGemUpgrade> list)
+        public void ReqComposite(List<POneKeyGemUpgrade> upgrades)
         {
             // The waiting view opened here is closed only when the 14/31 reply arrives.
             Singleton<global::Com.Game.Module.Waiting.WaitingView>.Instance.OpenView();
             var dataArr = new System.IO.MemoryStream();
-            Module_14.write_14_31(dataArr, list);
+            Module_14.write_14_31(dataArr, upgrades);
             AppNet.gameNet.send(dataArr, 14, 31);
         }
         /// <summary>

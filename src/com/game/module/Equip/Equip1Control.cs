@@ -24,10 +24,10 @@ namespace Com.Game.Module.Equip
             AppNet.main.addCMD("1287", Fun_5_7);
         }
 
-        public void EquipDestroy(List<PCustomDataType.PKeyValue> list)
+        public void EquipDestroy(List<PCustomDataType.PKeyValue> destroyItems)
         {
             var ms = new MemoryStream();
-            Module_14.write_14_5(ms, list);
+            Module_14.write_14_5(ms, destroyItems);
             AppNet.gameNet.send(ms, 14, 5);
         }
 

@@ -87,9 +87,9 @@ namespace Com.Game.Module.Exchange
 		/// The list is kept by reference, not copied. Page count rounds up, e.g. 23 offers give 3
 		/// pages; ActCurPage is not reset.
 		/// </summary>
-		public void SetActExchanges(List<PCustomDataType.PExchange> list)
+		public void SetActExchanges(List<PCustomDataType.PExchange> exchanges)
 		{
-			this.ActExchanges = list;
+			this.ActExchanges = exchanges;
 			ExchangeGoodsIds.Clear();
 			if (this.ActExchanges.Count > 0)
 			{
