@@ -211,9 +211,9 @@ namespace com.game.module.Experience
             return false;
         }
 
-        public void SummonBossNextTime(List<PSummonNextTime> list)
+        public void SummonBossNextTime(List<PSummonNextTime> nextTimes)
         {
-            foreach (var a in list)
+            foreach (var a in nextTimes)
             {
                 if (a.bossType == 1)
                 {
@@ -226,7 +226,7 @@ namespace com.game.module.Experience
             }
         }
 
-        public void BossRandomNextTime(List<PRandomBoss> list)
+        public void BossRandomNextTime(List<PRandomBoss> randomBosses)
         {
             var timestamp = ServerTime.Instance.Timestamp;
             // The offset of 28800 seconds (8 hours) shifts the timestamp to UTC+8 before it is
@@ -235,7 +235,7 @@ namespace com.game.module.Experience
             var sec = ((timestamp + 28800) % 86400);
             var hour = sec / 3600;
             var min = sec % 3600 / 60;
-            foreach (var a in list)
+            foreach (var a in randomBosses)
             {
                 // The list is expected to be sorted by birth time. The first entry later than now
                 // wins. If every entry is earlier, the text is set to tomorrow's first entry.
@@ -244,7 +244,7 @@ namespace com.game.module.Experience
                     NextOpenTime_Random_BOSS = string.Format(LanguageManager.GetWord("ExperienceMode_500"), a.bornHour, a.bornMin);
                     break;
                 }
-                NextOpenTime_Random_BOSS = string.Format(LanguageManager.GetWord("ExperienceMode_600"), list[0].bornHour, list[0].bornMin);
+                NextOpenTime_Random_BOSS = string.Format(LanguageManager.GetWord("ExperienceMode_600"), randomBosses[0].bornHour, randomBosses[0].bornMin);
             }
         }
 

@@ -16,15 +16,15 @@ namespace com.game.module.FightAwake
         /// The first list is taken as-is; later ones replace entries with a matching fsId and
         /// append them, so partial updates merge without duplicates.
         /// </summary>
-        public void UpdateFightSpiritList(List<PCustomDataType.PFightSpirit> list)
+        public void UpdateFightSpiritList(List<PCustomDataType.PFightSpirit> spirits)
         {
             if(fightSpiritlist == null)
             {
-                fightSpiritlist = list;
+                fightSpiritlist = spirits;
             }
             else
             {
-                foreach(PCustomDataType.PFightSpirit fSpirit in list)
+                foreach(PCustomDataType.PFightSpirit fSpirit in spirits)
                 {
                     fightSpiritlist.RemoveAll(fs => fs.fsId == fSpirit.fsId);
                     fightSpiritlist.Add(fSpirit);
@@ -32,7 +32,7 @@ namespace com.game.module.FightAwake
             }
 
             // Listeners get only the list just received, not the merged one.
-            DataUpdateWithParam(UPDATE_FIGHT_SPIRIT_LIST, list);
+            DataUpdateWithParam(UPDATE_FIGHT_SPIRIT_LIST, spirits);
         }
 
         /// <summary>

@@ -39,9 +39,9 @@ namespace Com.Game.Module.Friend
             return searchResultList.Find(r => r.roleId == roleId);
         }
 
-        public void UpdateFriends(List<PRelationInfo> list)
+        public void UpdateFriends(List<PRelationInfo> friends)
         {
-            friendsList = list;
+            friendsList = friends;
             IsFriendListInit = true;
             DataUpdate(UPDATE_LIST);
         }
@@ -101,9 +101,9 @@ namespace Com.Game.Module.Friend
             DataUpdate(UPDATE_DELETE);
         }
 
-        public void UpdateAskList(List<PRelationApply> list)
+        public void UpdateAskList(List<PRelationApply> applies)
         {
-            askList = list;
+            askList = applies;
             DataUpdate(UPDATE_LIST);
         }
 
@@ -120,9 +120,9 @@ namespace Com.Game.Module.Friend
             DataUpdate(UPDATE_LIST);
         }
 
-        public void UpdateSearch(List<PRelationNear> list)
+        public void UpdateSearch(List<PRelationNear> nearRoles)
         {
-            searchResultList = list;
+            searchResultList = nearRoles;
             DataUpdate(UPDATE_SEARCH);
         }
     }
