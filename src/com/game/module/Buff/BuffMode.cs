@@ -184,23 +184,23 @@ namespace Com.Game.Module.Buff
         }
 
         // 更新状态信息，主角状态及状态自动在同步状态中实现
-        public void UpdateStateFlag(byte type, ulong objId, uint flag)
+        public void UpdateStateFlag(byte type, ulong objId, uint stateFlag)
         {
             switch (type)
             {
                 case BuffConst.Target_Type_Monster:
                     MonsterVo monster = Singleton<MonsterMgr>.Instance.GetMonster(objId.ToString());
                     if (monster != null)
-                        monster.StateFlag = flag;
+                        monster.StateFlag = stateFlag;
                     break;
                 case BuffConst.Target_Type_Player:
                     if (MeVo.instance.Id == objId)
-                        MeVo.instance.StateFlag = flag;
+                        MeVo.instance.StateFlag = stateFlag;
                     else
                     {
                         PlayerVo player = PlayerMgr.instance.getPlayer(objId);
                         if (player != null)
-                            player.StateFlag = flag;
+                            player.StateFlag = stateFlag;
                     }
                     break;
             }

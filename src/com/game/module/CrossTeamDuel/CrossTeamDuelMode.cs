@@ -63,9 +63,9 @@ namespace com.game.module.CrossTeamDuel
             }
             DataUpdateWithParam(UPDATE_DUEL_STATE, msg);
         }
-		public void UpdateCTDCoin(uint num)
+		public void UpdateCTDCoin(uint coin)
 		{
-			MeVo.instance.ctdCoin = num;
+			MeVo.instance.ctdCoin = coin;
 			DataUpdate(UPDATE_CTDCOIN);
 		}
         public void UpdateDuelInfo(MultiDuelInfoMsg_93_1 msg)

@@ -288,11 +288,11 @@ namespace com.game.module.battle
         }
 
         /// <summary>Counts a picked-up drop; the counter shows the total of the item it was set to.</summary>
-        public void AddItemNum(uint goodsId, uint num)
+        public void AddItemNum(uint goodsId, uint count)
         {
             uint old;
             dropNums.TryGetValue(goodsId, out old);
-            dropNums[goodsId] = old + num;
+            dropNums[goodsId] = old + count;
             if (goodsId == dropItemId)
             {
                 ShowDropNum();
