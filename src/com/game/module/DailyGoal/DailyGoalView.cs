@@ -133,30 +133,30 @@ namespace com.game.module.DailyGoal
             }
         }
 
-        void InitGetExp(GameObject obj)
+        void InitGetExp(GameObject expPanel)
         {
-			NGUITools.FindInChild<UILabel>(obj,"reward").text = LanguageManager.GetWord("DailyGoalView_300")+Singleton<DailyGoalMode>.Instance.GetExp_Exp;
-            UISprite icon = NGUITools.FindInChild<UISprite>(obj, "item/icon");
+			NGUITools.FindInChild<UILabel>(expPanel,"reward").text = LanguageManager.GetWord("DailyGoalView_300")+Singleton<DailyGoalMode>.Instance.GetExp_Exp;
+            UISprite icon = NGUITools.FindInChild<UISprite>(expPanel, "item/icon");
             icon.atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
             icon.spriteName = "900120";
-			NGUITools.FindInChild<UISprite>(obj,"item/pzk").spriteName = "frame_item_B";
-			NGUITools.FindInChild<UISprite>(obj,"item/effect_background").spriteName = "frame_item_B1";
+			NGUITools.FindInChild<UISprite>(expPanel,"item/pzk").spriteName = "frame_item_B";
+			NGUITools.FindInChild<UISprite>(expPanel,"item/effect_background").spriteName = "frame_item_B1";
 
-            Button coinButton = NGUITools.FindInChild<Button>(obj, "btn_haf");
+            Button coinButton = NGUITools.FindInChild<Button>(expPanel, "btn_haf");
             coinButton.label.text = Singleton<DailyGoalMode>.Instance.GetExp_Coin.ToString();
             coinButton.onClick = delegate(GameObject o)
             {
                 OnGetExp(1);
             };
 
-			Button button = NGUITools.FindInChild<Button>(obj,"btn_all");
+			Button button = NGUITools.FindInChild<Button>(expPanel,"btn_all");
 			button.label.text = Singleton<DailyGoalMode>.Instance.GetExp_Diam.ToString();
             button.onClick = delegate(GameObject o)
             {
 				OnGetExp(2);
             };
 
-			NGUITools.FindInChild<UISprite>(obj,"neikuang3").spriteName = "diban07";
+			NGUITools.FindInChild<UISprite>(expPanel,"neikuang3").spriteName = "diban07";
         }
 
         /// <summary>

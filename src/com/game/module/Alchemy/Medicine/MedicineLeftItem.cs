@@ -29,9 +29,9 @@ namespace com.game.module.Alchemy.Medicine
 
 		private PMedicine medicineInfo;
 
-		public void Init(GameObject obj)
+		public void Init(GameObject itemObject)
 		{
-			leftItemGameObejct = obj;
+			leftItemGameObejct = itemObject;
 			initView();
 		}
 

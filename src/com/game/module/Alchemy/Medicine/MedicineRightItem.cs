@@ -30,9 +30,9 @@ namespace com.game.module.Alchemy.Medicine
 			}
 		}
 
-		public void Init(GameObject obj)
+		public void Init(GameObject itemObject)
 		{
-			medicineItemGameObejct = obj;
+			medicineItemGameObejct = itemObject;
 			initView();
 		}
 
