@@ -475,9 +475,9 @@ namespace Com.Game.Module.Card
             {
                 return null;
             }
-            List<PGoods> list = smeltableItems.GetRange(0, smeltableItems.Count);
-            list.Sort(sortByPhaseAndId);
-            return list;
+            List<PGoods> sortedItems = smeltableItems.GetRange(0, smeltableItems.Count);
+            sortedItems.Sort(sortByPhaseAndId);
+            return sortedItems;
         }
 
         /// <summary>
@@ -676,9 +676,9 @@ namespace Com.Game.Module.Card
         /// 底牌抽牌
         /// </summary>
         /// <param name="list"></param>
-        public void onDraw(List<PCard> list)
+        public void onDraw(List<PCard> drawnCards)
         {
-            foreach (PCard p in list)
+            foreach (PCard p in drawnCards)
             {
                 PCard c = cardInfo.list.Find(o => o.pos == p.pos);
                 if (c != null)
@@ -686,7 +686,7 @@ namespace Com.Game.Module.Card
                     c.state = p.state;
                 }
             }
-            updateList = list;
+            updateList = drawnCards;
             cardInfo.roundState = 2;
             if (cardInfo.drawTimes > 0)
             {
@@ -1145,14 +1145,14 @@ namespace Com.Game.Module.Card
             DataUpdate(UPDATE_CARD_BAG);
         }
 
-        private void sortBagItems(List<PGoods> list)
+        private void sortBagItems(List<PGoods> bagItems)
         {
-            list.Sort(sortBgFun);
+            bagItems.Sort(sortBgFun);
         }
 
-        private void sortForgeItem(List<PGoods> list)
+        private void sortForgeItem(List<PGoods> forgeItems)
         {
-            list.Sort(sortFogeFun);
+            forgeItems.Sort(sortFogeFun);
         }
 
         /// <summary>
@@ -1202,17 +1202,17 @@ namespace Com.Game.Module.Card
                 return ret;
             }
             //排序
-            List<PGoods> list = new List<PGoods>();
+            List<PGoods> sortedItems = new List<PGoods>();
             if (goods != null)
             {
-                list.AddRange(goods);
+                sortedItems.AddRange(goods);
             }
-            sortForgeItem(list);
+            sortForgeItem(sortedItems);
 
             PGoods p = null;
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < sortedItems.Count; i++)
             {
-                p = list[i];
+                p = sortedItems[i];
                 uint count = getItemCount(p);
                 for (int k = 0; k < count; k++)
                 {

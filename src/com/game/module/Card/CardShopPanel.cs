@@ -147,11 +147,11 @@ namespace Com.Game.Module.Card
             }
         }
 
-        private void updateCards(List<PCustomDataType.PCard> list)
+        private void updateCards(List<PCustomDataType.PCard> cards)
         {
             initCards();
             CardItem item;
-            foreach (PCustomDataType.PCard info in list)
+            foreach (PCustomDataType.PCard info in cards)
             {
                 // pos is 1-based; a pos of 0 or above 12 throws an out-of-range exception.
                 item = items[info.pos - 1];
@@ -163,12 +163,12 @@ namespace Com.Game.Module.Card
         /// Used when one draw changes several cards: every changed card flips at once, and clicks
         /// stay blocked for 0.5 s through the shared isPreview flag.
         /// </summary>
-        private void previewAndUpdate(List<PCustomDataType.PCard> list)
+        private void previewAndUpdate(List<PCustomDataType.PCard> cards)
         {
             initCards();
             CardItem.isPreview = true;
             CardItem item;
-            foreach (PCustomDataType.PCard info in list)
+            foreach (PCustomDataType.PCard info in cards)
             {
                 item = items[info.pos - 1];
                 item.previewAndUpdate(info);
@@ -258,7 +258,7 @@ namespace Com.Game.Module.Card
                 }
             }
 
-            List<List<CardItem>> list = new List<List<CardItem>>();
+            List<List<CardItem>> batches = new List<List<CardItem>>();
             while (target.Count > 0)
             {
                 List<CardItem> r = new List<CardItem>();
@@ -276,13 +276,13 @@ namespace Com.Game.Module.Card
                         break;
                     }
                 }
-                list.Add(r);
+                batches.Add(r);
             }
 
             // Set before the coroutine starts so card clicks and the reset and preview buttons are
             // blocked for the whole reveal.
             CardItem.isPreview = true;
-            task = CoroutineManager.StartCoroutine(PreView(list), true);
+            task = CoroutineManager.StartCoroutine(PreView(batches), true);
         }
 
         private IEnumerator PreView(List<List<CardItem>> list)
