@@ -60,13 +60,13 @@ namespace Assets.Scripts.com.game.module.Alchemy
             GameObject goEffect = NGUITools.AddChild(this.gameObject, obj);
             CommonEffectControler.DoGameObject(goEffect, UrlUtils.GetUIEffectUrl("30017"));
             goEffect.transform.localPosition = new Vector3(-12.5f, 200);
-            ParticleSystem[] list = goEffect.GetComponentsInChildren<ParticleSystem>(true);
+            ParticleSystem[] particles = goEffect.GetComponentsInChildren<ParticleSystem>(true);
             // Scale every particle system, including inactive ones, by 1.2 in size and speed. A
             // start size of 10 becomes 12.
-            for (int i = 0; i < list.Length; i++)
+            for (int i = 0; i < particles.Length; i++)
             {
-                list[i].startSize *= 1.2f;
-                list[i].startSpeed *= 1.2f;
+                particles[i].startSize *= 1.2f;
+                particles[i].startSpeed *= 1.2f;
             }
 
             // Move the effect onto the TopUI layer so it draws above the popup instead of behind

@@ -138,7 +138,7 @@ namespace Assets.Scripts.com.game.module.Alchemy
 
         List<PKeyValue> GetSelectList()
         {
-            List<PKeyValue> list = new List<PKeyValue>();
+            List<PKeyValue> selectList = new List<PKeyValue>();
             foreach (var item in items)
             {
                 if (item == null)
@@ -149,10 +149,10 @@ namespace Assets.Scripts.com.game.module.Alchemy
                 var key = item.GetCount();
                 if (key != null)
                 {
-                    list.Add(key);
+                    selectList.Add(key);
                 }
             }
-            return list;
+            return selectList;
         }
 
 
@@ -239,13 +239,13 @@ namespace Assets.Scripts.com.game.module.Alchemy
 
         void OnSelectItem()
         {
-            List<PKeyValue> list = GetSelectList();
+            List<PKeyValue> selectList = GetSelectList();
             uint addExp = 0;
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < selectList.Count; i++)
             {
-                SysItemVo vo = BaseDataMgr.instance.getGoodsVo(list[i].key);
+                SysItemVo vo = BaseDataMgr.instance.getGoodsVo(selectList[i].key);
                 // The preview is the sum of each material's exp value times its selected count.
-                addExp += uint.Parse(vo.value) * list[i].val;
+                addExp += uint.Parse(vo.value) * selectList[i].val;
             }
             uint lvl, exp;
             getLvlAndExp(addExp, out lvl, out exp);

@@ -98,8 +98,8 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
 
             for (var i = 0; i < 3; i++)
             {  
-                var obj = FindChild("left/equipInfo/progress" + i);
-                attrObjs[i] = obj;
+                var progressObj = FindChild("left/equipInfo/progress" + i);
+                attrObjs[i] = progressObj;
             }
             ShowItem = FindChild("left/showItem");
             lblPolishNum = FindInChild<UILabel>("left/showItem/item/num");
@@ -360,12 +360,12 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
             var attrName = (PlayerConst.getPropertyNameById((PropertyConst)Singleton<PolishMode>.Instance.getPlishAttrArray(pos)[0]) + ":");
             for (int i = 0; i < attrObjs.Length; i++)
             {
-                var obj = attrObjs[i];
-                NGUITools.FindInChild<UILabel>(obj, "attrName").text = attrName;
+                var attrObj = attrObjs[i];
+                NGUITools.FindInChild<UILabel>(attrObj, "attrName").text = attrName;
                 // Each of the three bars reads from the group selected by polishIndex, at offset
                 // index times three; an empty list shows 0.
-                NGUITools.FindInChild<UILabel>(obj, "value").text = (equipPos == null || equipPos.attrs.Count<=0 ? "0" : equipPos.attrs[i + Singleton<PolishMode>.Instance.polishIndex*3].ToString() + "/" + max);
-                obj.GetComponent<UIProgressBar>().value = (equipPos == null || equipPos.attrs.Count <= 0 ? 0 : (float)equipPos.attrs[i + Singleton<PolishMode>.Instance.polishIndex * 3] / float.Parse(max + ""));
+                NGUITools.FindInChild<UILabel>(attrObj, "value").text = (equipPos == null || equipPos.attrs.Count<=0 ? "0" : equipPos.attrs[i + Singleton<PolishMode>.Instance.polishIndex*3].ToString() + "/" + max);
+                attrObj.GetComponent<UIProgressBar>().value = (equipPos == null || equipPos.attrs.Count <= 0 ? 0 : (float)equipPos.attrs[i + Singleton<PolishMode>.Instance.polishIndex * 3] / float.Parse(max + ""));
             }
 
             // Showing a different equipment object cancels any auto-polish and the ten-times
