@@ -282,28 +282,28 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
             {
                 return null;
             }
-            List<byte> list = new List<byte>();
+            List<byte> subTypes = new List<byte>();
             if ((equipPos == 1) || (equipPos == 6))
             {
-                list = new List<byte> { 
+                subTypes = new List<byte> { 
                     1, 2, 3, 4, 5
                  };
             }
             else if ((equipPos == 3) || (equipPos == 2))
             {
-                list = new List<byte> { 
+                subTypes = new List<byte> { 
                     6, 7, 8, 9, 10
                  };
             }
             else if ((equipPos == 7) || (equipPos == 5))
             {
-                list = new List<byte> { 
+                subTypes = new List<byte> { 
                     11, 12, 13, 14, 15
                  };
             }
             // five 0 returns the whole group, 1..5 picks one subtype from it. For a position
             // outside the three groups the list is empty, so a non-zero five throws.
-            return ((five != 0) ? new List<byte> { list[five - 1] } : list);
+            return ((five != 0) ? new List<byte> { subTypes[five - 1] } : subTypes);
         }
 
         public Dictionary<Assets.Scripts.com.game.consts.PropertyConst, int> getRuneAttrDic(int equipPos)

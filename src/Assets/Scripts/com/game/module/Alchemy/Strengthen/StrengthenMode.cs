@@ -217,8 +217,8 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
         {
             int lvl = this.GetStrengthLvTotal();
             Dictionary<PropertyConst, long> dic = new Dictionary<PropertyConst, long>();
-            List<SysEquipStrTargetVo> list = BaseDataMgr.instance.GetDataListByType<SysEquipStrTargetVo>();
-            foreach (SysEquipStrTargetVo vo in list)
+            List<SysEquipStrTargetVo> targets = BaseDataMgr.instance.GetDataListByType<SysEquipStrTargetVo>();
+            foreach (SysEquipStrTargetVo vo in targets)
             {
                 // Milestones are cumulative: every target whose id is at or below the summed grade
                 // adds its bonus, and bonuses of the same property stack.
@@ -242,8 +242,8 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
         {
             int lvl = this.GetTrainLvTotal();
             Dictionary<PropertyConst, int> dic = new Dictionary<PropertyConst, int>();
-            List<SysEquipGrowTargetVo> list = BaseDataMgr.instance.GetDataListByType<SysEquipGrowTargetVo>();
-            foreach (SysEquipGrowTargetVo vo in list)
+            List<SysEquipGrowTargetVo> targets = BaseDataMgr.instance.GetDataListByType<SysEquipGrowTargetVo>();
+            foreach (SysEquipGrowTargetVo vo in targets)
             {
                 if ((long)vo.id <= lvl)
                 {

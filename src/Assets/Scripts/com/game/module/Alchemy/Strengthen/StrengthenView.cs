@@ -206,11 +206,11 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
             }
             else if (code == 10001)
             {
-                bool b = (bool)param;
+                bool isSuccess = (bool)param;
                 // On success with auto on, the loop sends the next request. It uses isUp to pick
                 // the action, so the mode set by the last ShowButton decides whether an upgrade or
                 // a tenfold strengthen follows.
-                if (b)
+                if (isSuccess)
                 {
                     updateStrenRate();
                     if (isAuto)

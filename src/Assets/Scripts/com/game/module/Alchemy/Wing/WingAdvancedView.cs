@@ -441,17 +441,17 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
         //培养值大于0 才需要保存
         private bool isSave()
         {
-            List<PKeyValue> list = Singleton<WingMode>.Instance.list_TrainValue;
+            List<PKeyValue> trainValues = Singleton<WingMode>.Instance.list_TrainValue;
             int tempNum = 0;
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < trainValues.Count; i++)
             {
-                if (list[i].key == 0)
+                if (trainValues[i].key == 0)
                 {
-                    tempNum += (int)list[i].val;
+                    tempNum += (int)trainValues[i].val;
                 }
                 else
                 {
-                    tempNum -= (int)list[i].val;
+                    tempNum -= (int)trainValues[i].val;
                 }
             }
             return tempNum >= 0;
@@ -462,10 +462,10 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
         /// </summary>
         private bool IsPositive()
         {
-            List<PKeyValue> list = Singleton<WingMode>.Instance.list_TrainValue;
-            for (int i = 0; i < list.Count; i++)
+            List<PKeyValue> trainValues = Singleton<WingMode>.Instance.list_TrainValue;
+            for (int i = 0; i < trainValues.Count; i++)
             {
-                if (list[i].key > 0)
+                if (trainValues[i].key > 0)
                 {
                     return false;
                 }

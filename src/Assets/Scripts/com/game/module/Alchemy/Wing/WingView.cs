@@ -611,14 +611,14 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
             }
             // Any transformed wing marked as equipped is sent through request3 before request5
             // asks to wear the chosen wing.
-            List<PWardrobe> list = ClosetMode.Instance.closetInfo[ClosetDataType.wing];
-            if (list != null && list.Count > 0)
+            List<PWardrobe> wingWardrobes = ClosetMode.Instance.closetInfo[ClosetDataType.wing];
+            if (wingWardrobes != null && wingWardrobes.Count > 0)
             {
-                for (int i = 0; i < list.Count; i++)
+                for (int i = 0; i < wingWardrobes.Count; i++)
                 {
-                    if (list[i].isEquip)//幻化羽翼已点击
+                    if (wingWardrobes[i].isEquip)//幻化羽翼已点击
                     {
-                        ClosetControl.Instance.request3(list[i].id);
+                        ClosetControl.Instance.request3(wingWardrobes[i].id);
                         break;
                     }
                 }
