@@ -135,18 +135,18 @@ namespace Assets.Scripts.com.game.module.Auction
         /// <returns></returns>
         public List<PGoods> GetEquipsSellFromBag()
         {
-            List<PGoods> list = new List<PGoods>();
+            List<PGoods> sellableEquips = new List<PGoods>();
 
             var allDic = Singleton<GoodsMode>.Instance.AllDic;
             foreach (var item in allDic.Values)
             {
                 if (!listId.Contains(item.goodsId))
                     continue;
-                list.Add(item);
+                sellableEquips.Add(item);
             }
 
 
-            return list;
+            return sellableEquips;
         }
 
         internal void UpdateInfo(byte page, byte pageSum, List<PAuctionHouse> list)

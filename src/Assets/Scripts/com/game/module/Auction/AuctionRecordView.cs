@@ -73,17 +73,17 @@ namespace Assets.Scripts.com.game.module.Auction
         //创建记录
         void update(record r)
         {
-            List<PTradeLog> list;
+            List<PTradeLog> records;
             UIGrid grid;
             if (r == record.buy)
             {
                 grid = gridBuy;
-                list = Singleton<AuctionMode>.Instance.listRecordBuy;
+                records = Singleton<AuctionMode>.Instance.listRecordBuy;
             }
             else
             {
                 grid = gridSell;
-                list = Singleton<AuctionMode>.Instance.listRecordSell;
+                records = Singleton<AuctionMode>.Instance.listRecordSell;
             }
 
             // Walks up to the larger of the existing row count and the record count. Rows beyond
@@ -91,7 +91,7 @@ namespace Assets.Scripts.com.game.module.Auction
             // hidden. All others are refilled. For example, with 3 rows and 1 record, rows 1 and 2
             // are hidden.
             int rowCount = grid.transform.childCount;
-            int recordNum = list.Count;
+            int recordNum = records.Count;
             int max = rowCount > recordNum ? rowCount : recordNum;
             for (int i = 0; i < max; i++)
             {
@@ -102,7 +102,7 @@ namespace Assets.Scripts.com.game.module.Auction
                     // index names.
                     GameObject go = NGUITools.AddChild(grid.gameObject, recordItem);
                     go.name = i.ToString();
-                    setInfo(go, list[i], i);
+                    setInfo(go, records[i], i);
                 }
                 else if (i + 1 > recordNum)
                 {
@@ -110,7 +110,7 @@ namespace Assets.Scripts.com.game.module.Auction
                 }
                 else
                 {
-                    setInfo(NGUITools.FindChild(grid.gameObject, i.ToString()), list[i], i);
+                    setInfo(NGUITools.FindChild(grid.gameObject, i.ToString()), records[i], i);
                 }
             }
             grid.Reposition();

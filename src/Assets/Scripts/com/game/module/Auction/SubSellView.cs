@@ -158,8 +158,8 @@ namespace Assets.Scripts.com.game.module.Auction
         /**更新我的摆摊数据*/
         private void updateMyStall()
         {
-            List<PAuctionHouse> list = Singleton<AuctionMode>.Instance.listMyStall;
-            int count = list.Count;
+            List<PAuctionHouse> myStalls = Singleton<AuctionMode>.Instance.listMyStall;
+            int count = myStalls.Count;
             // 更新摆摊次数
             labelCount.text = string.Format(LanguageManager.GetWord("SubSellView_100"), count);
             // 无摆摊时提示信息
@@ -174,11 +174,11 @@ namespace Assets.Scripts.com.game.module.Auction
             {
                 if (count > i )
                 {
-                    listItemStall[i].Data = list[i];
+                    listItemStall[i].Data = myStalls[i];
                     listItemStall[i].gameObject.SetActive(true);
                     listItemStall[i].NeedAutoGray = true;
                     // Sold listings are grayed; onStall offers them for relisting.
-                    listItemStall[i].setIconGray(list[i].status == (int)AuctionMode.StallState.AuctionSuccess);
+                    listItemStall[i].setIconGray(myStalls[i].status == (int)AuctionMode.StallState.AuctionSuccess);
                 }
                 else
                 {
