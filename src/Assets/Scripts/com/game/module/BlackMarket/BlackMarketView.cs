@@ -158,7 +158,7 @@ namespace Assets.Scripts.com.game.module.BlackMarket
             //当前物品列表并添加
             List<PCustomDataType.PBlackMarket> data = Singleton<BlackMarketMode>.Instance.posInfo;
             PCustomDataType.PBlackMarket shopInfo;
-            GameObject obj;
+            GameObject rowObj;
             ItemContainer commonContainer;
             SysEquipVo sysEquip = null;
             SysItemVo sysItem = null;
@@ -166,23 +166,23 @@ namespace Assets.Scripts.com.game.module.BlackMarket
             {
                 if (i >= grid.transform.childCount)
                 {
-                    obj = NGUITools.AddChild(grid.gameObject, gridItemTemplate);
+                    rowObj = NGUITools.AddChild(grid.gameObject, gridItemTemplate);
                 }
                 else
                 {
-                    obj = grid.transform.GetChild(i).gameObject;
+                    rowObj = grid.transform.GetChild(i).gameObject;
                 }
 
                 // The row name carries the list index. OnShopItemClick parses it back, so it must
                 // stay a plain integer.
-                obj.name = (i.ToString());
-                obj.SetActive(true);
+                rowObj.name = (i.ToString());
+                rowObj.SetActive(true);
 
 
-                obj.GetComponent<Button>().onClick = this.OnShopItemClick;
+                rowObj.GetComponent<Button>().onClick = this.OnShopItemClick;
                 if (i == 0)
                 {
-                    guideButton = obj.GetComponent<Button>();
+                    guideButton = rowObj.GetComponent<Button>();
                 }
                 shopInfo = data[i];
                 bool isEquip = GoodsConst.IsEquip(shopInfo.goodsId);
@@ -196,15 +196,15 @@ namespace Assets.Scripts.com.game.module.BlackMarket
                 }
                 
                 //common的物品
-                commonContainer = NGUITools.AddMissingComponent<ItemContainer>(obj.transform.Find("item").gameObject).initContainer();
+                commonContainer = NGUITools.AddMissingComponent<ItemContainer>(rowObj.transform.Find("item").gameObject).initContainer();
                 commonContainer.equipTipsModeClick = false;
                 commonContainer.setGoods(shopInfo.goodsId);
                 commonContainer.updateGoodsSprite();
 
                 // The sold-out mark shows exactly when canBuy is false.
-                NGUITools.SetActive(NGUITools.FindInChild<UISprite>(obj, "sellout"), !shopInfo.canBuy);
+                NGUITools.SetActive(NGUITools.FindInChild<UISprite>(rowObj, "sellout"), !shopInfo.canBuy);
 
-                UILabel mz = NGUITools.FindInChild<UILabel>(obj, "mz");
+                UILabel mz = NGUITools.FindInChild<UILabel>(rowObj, "mz");
                 if (isEquip)
                 {
                     mz.text = ColorUtils.GetEquipColor(sysEquip.color, sysEquip.name + "X" + shopInfo.num);
@@ -213,7 +213,7 @@ namespace Assets.Scripts.com.game.module.BlackMarket
                     mz.text = ColorUtils.GetEquipColor(sysItem.color, sysItem.name + "X" + shopInfo.num);
                 }
 
-                UILabel jg = NGUITools.FindInChild<UILabel>(obj, "price");
+                UILabel jg = NGUITools.FindInChild<UILabel>(rowObj, "price");
 
                 jg.text = (String.Empty + shopInfo.price);
                 // Green when the held coin covers the price, red otherwise.

@@ -43,11 +43,11 @@ namespace Assets.Scripts.com.game.module.BossBook
                 global::com.game.Public.Message.ErrorCodeManager.ShowError(msg.code);
                 return;
             }
-            var list = Singleton<BossBookMode>.Instance.ListBossBooks;
+            var bossBooks = Singleton<BossBookMode>.Instance.ListBossBooks;
             bool exist = false;
             // Works as an upsert by id: an existing entry takes the new level, otherwise a new
             // pair is appended.
-            foreach (var item in list)
+            foreach (var item in bossBooks)
             {
                 if (item.key == msg.id)
                 {
@@ -61,7 +61,7 @@ namespace Assets.Scripts.com.game.module.BossBook
                 var keyValue = new PCustomDataType.PKeyValue();
                 keyValue.key = msg.id;
                 keyValue.val = msg.lvl;
-                list.Add(keyValue);
+                bossBooks.Add(keyValue);
             }
             Singleton<BossBookMode>.Instance.UpdateHhhd();
             // Listeners get code 2 with the id and new level, in that order.

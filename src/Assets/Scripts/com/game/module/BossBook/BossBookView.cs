@@ -151,8 +151,8 @@ namespace Assets.Scripts.com.game.module.BossBook
         }
         void initBossBooksSysData()
         {
-            List<SysBossCard> list = BaseDataMgr.instance.GetDataListByType<SysBossCard>();
-            foreach(SysBossCard vo in list)
+            List<SysBossCard> bossCards = BaseDataMgr.instance.GetDataListByType<SysBossCard>();
+            foreach(SysBossCard vo in bossCards)
             {
                 if (vo.type == 1)
                 {
