@@ -213,13 +213,13 @@ namespace Assets.Scripts.com.game.module.Flower
 
         private void showGlobalHistory()
         {
-            List<PFlowerGlobal> list = FlowerMode.Instance.GlobalFlowerHistory.list;
+            List<PFlowerGlobal> globalHistory = FlowerMode.Instance.GlobalFlowerHistory.list;
             
             for (var i = 0; i < historyGos.Length; i++)
             {
                 // Only the first slot past the list end is hidden before the loop stops. Slots
                 // were hidden in Init, so with a shorter list any later slots stay as they were.
-                if(i >= list.Count)
+                if(i >= globalHistory.Count)
                 {
                     historyGos[i].SetActive(false);
                     break;
@@ -231,14 +231,14 @@ namespace Assets.Scripts.com.game.module.Flower
                 UILabel time = NGUITools.FindInChild<UILabel>(historyGos[i], "time");
                 UILabel num = NGUITools.FindInChild<UILabel>(historyGos[i], "num");
                 UISprite headSp = NGUITools.FindInChild<UISprite>(historyGos[i], "headicon");
-                name.text = string.Format("[FED600]{0}[-]", list[i].sender.name);
-                targetName.text = string.Format("[FED600]{0}[-]", list[i].receiver.name);
+                name.text = string.Format("[FED600]{0}[-]", globalHistory[i].sender.name);
+                targetName.text = string.Format("[FED600]{0}[-]", globalHistory[i].receiver.name);
                 desc.text = LanguageManager.GetWord("FlowerView_300");
                 // The type byte sent by the server must be one of the three keys in FlowerDic.
-                SysItemVo vo = FlowerMode.Instance.getSysFlowerByType((FlowerType)list[i].type);
-                num.text = ColorUtils.GetEquipColor(vo.color, vo.name + (list[i].num > 1 ? " X" + list[i].num.ToString() : string.Empty));
-                time.text = string.Format("[279800]{0}[-]", TimeUtil.GetElapesdTimeDesc(list[i].presentTime));
-                setHeadIcon(headSp, list[i].sender.job);
+                SysItemVo vo = FlowerMode.Instance.getSysFlowerByType((FlowerType)globalHistory[i].type);
+                num.text = ColorUtils.GetEquipColor(vo.color, vo.name + (globalHistory[i].num > 1 ? " X" + globalHistory[i].num.ToString() : string.Empty));
+                time.text = string.Format("[279800]{0}[-]", TimeUtil.GetElapesdTimeDesc(globalHistory[i].presentTime));
+                setHeadIcon(headSp, globalHistory[i].sender.job);
             }
         }
 

@@ -206,12 +206,12 @@ namespace Assets.Scripts.com.game.module.Identify {
 
         private void onIdentifyMulti(GameObject go) {
             if (this.curEquip != null) {
-                List<PEquipAppraiseArray> list;
+                List<PEquipAppraiseArray> pendingAttrs;
                 // If rolled attributes for this item are still pending, the multi view opens to
                 // show them, and no new roll is started. This path is taken even when the player
                 // can't afford another roll.
-                Singleton<IdentifyMode>.Instance.GetNewAppraiseAttrs(this.identifyViewType == IdentifyViewType.holy).TryGetValue(this.curEquip.id, out list);
-                if ((list != null) && (list.Count > 0)) {
+                Singleton<IdentifyMode>.Instance.GetNewAppraiseAttrs(this.identifyViewType == IdentifyViewType.holy).TryGetValue(this.curEquip.id, out pendingAttrs);
+                if ((pendingAttrs != null) && (pendingAttrs.Count > 0)) {
                     Singleton<MultiIdentifyView>.Instance.OpenView(this.curEquip.id, this.identifyViewType == IdentifyViewType.holy);
                 }
                 else {

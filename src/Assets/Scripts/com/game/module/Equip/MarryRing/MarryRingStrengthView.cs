@@ -219,11 +219,11 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
         private void selectItem(GameObject go)
         {
             byte index = byte.Parse(go.name);
-            StrengthItem obj = this.listStrengthItem[index];
-            if (!obj.Select)
+            StrengthItem strengthItem = this.listStrengthItem[index];
+            if (!strengthItem.Select)
             {
                 // Empty slots cannot be selected.
-                if (obj.b_IsNull)
+                if (strengthItem.b_IsNull)
                 {
                     return;
                 }
@@ -242,11 +242,11 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
                     MessageManager.Show(LanguageManager.GetWord("MarryRingStrengthView_300"));
                     return;
                 }
-                obj.Select = true;
+                strengthItem.Select = true;
             }
             else
             {
-                obj.Select = false;
+                strengthItem.Select = false;
             }
         }
         //保存
@@ -371,7 +371,7 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
         //有新属性后刷新属性列表
         public void updateAutoStrengthList()
         {
-            List<PEquipAppraise> list = Singleton<MarryRingMode>.Instance.StrengthList;
+            List<PEquipAppraise> strengthList = Singleton<MarryRingMode>.Instance.StrengthList;
 
             // While a draw is animating the spin panel stays visible even if the mode already
             // reports a position.
@@ -393,7 +393,7 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
             }
 
             //控制界面切换
-            if ((list == null || list.Count == 0) && !IsAutoStrength)
+            if ((strengthList == null || strengthList.Count == 0) && !IsAutoStrength)
             {
                 panel1.gameObject.SetActive(showPanel1);
                 panel2.gameObject.SetActive(!showPanel1);
@@ -408,18 +408,18 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
             //重铸列表
             for (int i = 0; i < listStrengthItem.Count; i++)
             {
-                StrengthItem obj = listStrengthItem[i];
+                StrengthItem strengthItem = listStrengthItem[i];
                 // Every rebuild clears all selections, so selections never survive a new draw.
-                obj.Select = false;
+                strengthItem.Select = false;
                 // list is read here without a null check, so a null StrengthList throws despite
                 // the check above.
-                if (i < list.Count)
+                if (i < strengthList.Count)
                 {
-                    obj.setInfo(list[i]);
+                    strengthItem.setInfo(strengthList[i]);
                 }
                 else
                 {
-                    obj.setInfo(null);
+                    strengthItem.setInfo(null);
                 }
             }
 
@@ -428,9 +428,9 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
 
         private void updateStrengthList()
         {
-            List<PEquipAppraise> list = Singleton<MarryRingMode>.Instance.StrengthList;
+            List<PEquipAppraise> strengthList = Singleton<MarryRingMode>.Instance.StrengthList;
             bool showPanel1 = Singleton<MarryRingMode>.Instance.getPos() == 0;
-            if (list.Count == 0)
+            if (strengthList.Count == 0)
             {
                 panel1.gameObject.SetActive(showPanel1);
                 panel2.gameObject.SetActive(!showPanel1);
@@ -444,15 +444,15 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
             }
             for (int i = 0; i < listStrengthItem.Count; i++)
             {
-                StrengthItem obj = listStrengthItem[i];
-                obj.Select = false;
-                if (i < list.Count)
+                StrengthItem strengthItem = listStrengthItem[i];
+                strengthItem.Select = false;
+                if (i < strengthList.Count)
                 {
-                    obj.setInfo(list[i]);
+                    strengthItem.setInfo(strengthList[i]);
                 }
                 else
                 {
-                    obj.setInfo(null);
+                    strengthItem.setInfo(null);
                 }
             }
         }

@@ -124,8 +124,8 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
         /// </summary>
         private void showWindow()
         {
-            List<PGoods> list = Singleton<MarryRingMode>.Instance.MarryRingList;
-            int count = list.Count;
+            List<PGoods> rings = Singleton<MarryRingMode>.Instance.MarryRingList;
+            int count = rings.Count;
             int itemCount = listItemObjs.Count;
             // Skips all work when there are no rings and no items created yet.
             if (itemCount > 0 || count > 0)
@@ -136,11 +136,11 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
                     {
                         GameObject item = NGUITools.AddChild(this.grid.gameObject, itemObj);
                         listItemObjs.Add(item);
-                        initItem(item, list[i]);
+                        initItem(item, rings[i]);
                     }
                     else
                     {
-                        initItem(listItemObjs[i], list[i]);
+                        initItem(listItemObjs[i], rings[i]);
                     }
                 }
                 if (itemCount > count)
