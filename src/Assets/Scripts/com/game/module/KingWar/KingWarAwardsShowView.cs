@@ -143,11 +143,11 @@ namespace Assets.Scripts.com.game.module.KingWar
             // one.
             for (int i = 0; i < ranks.Count; ++i)
             {
-                object obj = ranks[i];
+                object rankObj = ranks[i];
                 object beforeObj = null;
                 bool isResultRank = false;
 
-                int rank = isFinal ? (obj as SysKingwarFinals).ranking : (obj as SysKingwarRank).rank;
+                int rank = isFinal ? (rankObj as SysKingwarFinals).ranking : (rankObj as SysKingwarRank).rank;
                 int beforeRank = 0;
 
                 int showRank = rank;
@@ -183,7 +183,7 @@ namespace Assets.Scripts.com.game.module.KingWar
                 GameObject item = NGUITools.AddChild(itemGrid.gameObject, rankItemTemplate) as GameObject;
                 item.SetActive(true);
 
-                setItemInfo(item, obj, isResultRank);
+                setItemInfo(item, rankObj, isResultRank);
                 
             }
         }

@@ -499,32 +499,32 @@ namespace Assets.Scripts.com.game.module.KingWar
 
             if (data != null && data is PCustomDataType.PKwQualifyRank)
             {
-                var tmp = data as PCustomDataType.PKwQualifyRank;
-                if (tmp.rank > 0)
+                var qualifyRank = data as PCustomDataType.PKwQualifyRank;
+                if (qualifyRank.rank > 0)
                 {
-                    top = tmp.rank.ToString();
+                    top = qualifyRank.rank.ToString();
                 }
 
-                fieldName = tmp.name;//姓名
+                fieldName = qualifyRank.name;//姓名
                 // The phase must be a key of PhaseNameDic; a missing key throws
                 // KeyNotFoundException.
-                field1 = Singleton<KingWarMode>.Instance.PhaseNameDic[(byte)tmp.phase]; //段位
-                field2 = tmp.score.ToString(); //积分
-                rankNo = tmp.rank;
+                field1 = Singleton<KingWarMode>.Instance.PhaseNameDic[(byte)qualifyRank.phase]; //段位
+                field2 = qualifyRank.score.ToString(); //积分
+                rankNo = qualifyRank.rank;
             }
             else if (data != null && data is PCustomDataType.PKwFinalRank)
             {
-                var tmp = data as PCustomDataType.PKwFinalRank;
-                if (tmp.rank > 0)
+                var finalRank = data as PCustomDataType.PKwFinalRank;
+                if (finalRank.rank > 0)
                 {
-                    top = tmp.rank.ToString();
+                    top = finalRank.rank.ToString();
                 }
 
                 // In the final, the name gets the server index in brackets, e.g. "name(3)".
-                fieldName = tmp.name + string.Format("({0})", RoleMode.Instance.GetServerIndex(tmp.serverId));//姓名
-                field1 = tmp.score.ToString();//积分
-                field2 = tmp.kill.ToString(); //击杀
-                rankNo = tmp.rank;
+                fieldName = finalRank.name + string.Format("({0})", RoleMode.Instance.GetServerIndex(finalRank.serverId));//姓名
+                field1 = finalRank.score.ToString();//积分
+                field2 = finalRank.kill.ToString(); //击杀
+                rankNo = finalRank.rank;
             }
 
             NGUITools.FindInChild<UILabel>(item, "top").text = top;

@@ -69,14 +69,14 @@ namespace Assets.Scripts.com.game.module.Love
                 gameObject.transform.localEulerAngles = Vector3.zero;
                 gameObject.transform.localPosition = Vector3.zero;
                 gameObject.transform.localScale = Vector3.one;
-                UIPanel[] list = gameObject.GetComponentsInChildren<UIPanel>(true);
-                Array.Sort<UIPanel>(list, delegate(UIPanel a, UIPanel b)
+                UIPanel[] panels = gameObject.GetComponentsInChildren<UIPanel>(true);
+                Array.Sort<UIPanel>(panels, delegate(UIPanel a, UIPanel b)
                 {
                     return a.depth.CompareTo(b.depth);
                 });
-                for (int i = 0; i < list.Length; i++)
+                for (int i = 0; i < panels.Length; i++)
                 {
-                    list[i].depth = parent.depth + i + 1;
+                    panels[i].depth = parent.depth + i + 1;
                 }
                 btn.SetActive(false);
                 FindChild("mask").SetActive(false);
