@@ -542,8 +542,8 @@ namespace Assets.Scripts.com.game.module.Love
 		{
 			if (!string.IsNullOrEmpty(inputMsg.value))
 			{
-				var text = ChatView.Instance.FilterContent(inputMsg.value);
-				LoveControl.Instance.Msg(roleId, text);
+				var filteredMsg = ChatView.Instance.FilterContent(inputMsg.value);
+				LoveControl.Instance.Msg(roleId, filteredMsg);
 				inputMsg.value = string.Empty;
 			}
 		}
@@ -743,12 +743,12 @@ namespace Assets.Scripts.com.game.module.Love
 			{
 				labelBeforeName.text = "[u]" + msg.usedName[0] + "[-]";
 				
-				string temp = string.Empty;
+				string beforeNames = string.Empty;
 				foreach (var beforeName in msg.usedName)
 				{
-					temp += beforeName+"\n";
+					beforeNames += beforeName+"\n";
 				}
-				labelBeforeNames.text = temp;
+				labelBeforeNames.text = beforeNames;
 			}
 			updateSign(msg.note);
 			// resetWho must run before UpdateAvatar, because UpdateAvatar narrows btn_AvatarReturn
@@ -970,7 +970,7 @@ namespace Assets.Scripts.com.game.module.Love
 			updateFrame++;
 			if ((updateFrame % 5) != 0)
 				return;
-			uint temp = 0;
+			uint frame = 0;
 			foreach (var spFace in spFaces)
 			{
 				string faceName = spFace.spriteName;
@@ -978,11 +978,11 @@ namespace Assets.Scripts.com.game.module.Love
 				// faceId "bq123" and reads the single digit at index 7, which is 3. The frame goes
 				// back to 1 after emotionFrameDic[faceId].
 				string faceId = faceName.Substring(0, 5);
-				temp = uint.Parse(faceName[7] + "");
-				temp ++;
-				if (temp > ChatMode.Instance.emotionFrameDic[faceId])
-					temp = 1;
-				spFace.spriteName = faceId + " (" + temp + ")";
+				frame = uint.Parse(faceName[7] + "");
+				frame ++;
+				if (frame > ChatMode.Instance.emotionFrameDic[faceId])
+					frame = 1;
+				spFace.spriteName = faceId + " (" + frame + ")";
 			}
 		}
 
@@ -1068,8 +1068,8 @@ namespace Assets.Scripts.com.game.module.Love
 					parent.GetChild(i).gameObject.SetActive(false);
 				else if (i + 1 > m)
 				{
-					GameObject temp = NGUITools.AddChild(label.gameObject, go);
-					setFace(temp, pos[i], faceIds[i]);
+					GameObject faceObj = NGUITools.AddChild(label.gameObject, go);
+					setFace(faceObj, pos[i], faceIds[i]);
 				}
 				else
 				{
