@@ -37,7 +37,7 @@ namespace Assets.Scripts.com.game.module.LuckDraw
 
         private List<SysTreasurePreview> getDatas(TreasurePreviewView.moneyType mType)
         {
-            List<SysTreasurePreview> list = new List<SysTreasurePreview>();
+            List<SysTreasurePreview> previews = new List<SysTreasurePreview>();
             // The enum's byte value is compared with the table's type column, and subtype must
             // equal MeVo.instance.job.
             byte typeValue = (byte) mType;
@@ -46,10 +46,10 @@ namespace Assets.Scripts.com.game.module.LuckDraw
                 SysTreasurePreview item = this.datas[i];
                 if ((item.type == typeValue) && (item.subtype == MeVo.instance.job))
                 {
-                    list.Add(item);
+                    previews.Add(item);
                 }
             }
-            return list;
+            return previews;
         }
 
         protected override void Init()

@@ -107,16 +107,16 @@ namespace Assets.Scripts.com.game.module.MagicLoop
 			{
 				// The int total is cast through uint to ulong, so a negative total would show as a
 				// large positive number.
-				string str = VoUtils.RoleAttrFormat(_p.Key, (ulong)(uint)_p.Value, false, true, false, "：") + "\n";
+				string attrLine = VoUtils.RoleAttrFormat(_p.Key, (ulong)(uint)_p.Value, false, true, false, "：") + "\n";
 				// Totals alternate between two labels, even entries left and odd entries right,
 				// giving two balanced columns.
 				if (count % 2 == 0)
 				{
-					propStr += str;
+					propStr += attrLine;
 				}
 				else
 				{
-					propStr2 += str;
+					propStr2 += attrLine;
 				}
 				count++;
 			}

@@ -84,11 +84,11 @@ namespace Assets.Scripts.com.game.module.MapView
         {
             if (code == 1)
             {
-                var list = manors = (List<PCustomDataType.PManor>)param;
+                var manorList = manors = (List<PCustomDataType.PManor>)param;
                 if (!IsOpened) return;
                 // Only the entry for the map currently shown is used; no entry or an empty guild
                 // name hides the label.
-                var vo = list.Find(m => m.mapId == mapId);
+                var vo = manorList.Find(m => m.mapId == mapId);
                 if (vo == null || string.IsNullOrEmpty(vo.guildName))
                 {
                     NGUITools.SetActive(guildName, false);
@@ -242,9 +242,9 @@ namespace Assets.Scripts.com.game.module.MapView
 
         private void setNpcInfo()
         {
-            var list = MapParser.Instance.npcs;
+            var npcs = MapParser.Instance.npcs;
             int len1 = grid.transform.childCount;
-            int len2 = list.Count;
+            int len2 = npcs.Count;
             int len = Mathf.Max(len1, len2);
             // Same pooling as the transfer points: child 0 is the template, surplus rows are
             // hidden. The list rows and the on-map names are pooled separately.
@@ -254,7 +254,7 @@ namespace Assets.Scripts.com.game.module.MapView
                 if (i + 1 > len1) // 复制
                 {
                     var copyGo = NGUITools.AddChild(grid.gameObject, go);
-                    setListInfo(copyGo, list[i]);
+                    setListInfo(copyGo, npcs[i]);
                 }
                 else if (i + 1 > len2)
                 {
@@ -262,7 +262,7 @@ namespace Assets.Scripts.com.game.module.MapView
                 }
                 else
                 {
-                    setListInfo(grid.transform.GetChild(i).gameObject, list[i]);
+                    setListInfo(grid.transform.GetChild(i).gameObject, npcs[i]);
                 }
             }
 
@@ -274,7 +274,7 @@ namespace Assets.Scripts.com.game.module.MapView
                 if (i + 1 > len1) // 复制
                 {
                     var copyGo = NGUITools.AddChild(names.gameObject, go);
-                    setNameInfo(copyGo, list[i]);
+                    setNameInfo(copyGo, npcs[i]);
                 }
                 else if (i + 1 > len2)
                 {
@@ -282,7 +282,7 @@ namespace Assets.Scripts.com.game.module.MapView
                 }
                 else
                 {
-                    setNameInfo(names.GetChild(i).gameObject, list[i]);
+                    setNameInfo(names.GetChild(i).gameObject, npcs[i]);
                 }
             }
         }
@@ -573,7 +573,7 @@ namespace Assets.Scripts.com.game.module.MapView
         {
             if (code == 1)
             {
-                var list = (List<PCustomDataType.PManor>)param;
+                var manorList = (List<PCustomDataType.PManor>)param;
                 for (int i = 0; i < mapIds.Length; i++)
                 {
                     // Index i names both the child node and the entry in mapIds, so the node order
@@ -584,8 +584,8 @@ namespace Assets.Scripts.com.game.module.MapView
                         continue;
                     }
                     // The element is copied to a local before the lambda uses it.
-                    var tmp = mapIds[i];
-                    var vo = list.Find(m => m.mapId == tmp);
+                    var labelMapId = mapIds[i];
+                    var vo = manorList.Find(m => m.mapId == labelMapId);
                     if (vo == null || string.IsNullOrEmpty(vo.guildName))
                     {
                         NGUITools.SetActive(label, false);
