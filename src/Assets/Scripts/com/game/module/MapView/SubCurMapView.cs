@@ -584,8 +584,8 @@ namespace Assets.Scripts.com.game.module.MapView
                         continue;
                     }
                     // The element is copied to a local before the lambda uses it.
-                    var labelMapId = mapIds[i];
-                    var vo = manorList.Find(m => m.mapId == labelMapId);
+                    var tmp = mapIds[i];
+                    var vo = manorList.Find(m => m.mapId == tmp);
                     if (vo == null || string.IsNullOrEmpty(vo.guildName))
                     {
                         NGUITools.SetActive(label, false);
