@@ -846,12 +846,12 @@ namespace Assets.Scripts.com.game.module.Mount
         }
         private List<PKeyValue> getListPkeyValue()
         {
-            List<PKeyValue> list = new List<PKeyValue>();
+            List<PKeyValue> feedList = new List<PKeyValue>();
             foreach (FeedSelectedVo vo in listFeeds)
             {
-                list.Add(vo.PKeyValue);
+                feedList.Add(vo.PKeyValue);
             }
-            return list;
+            return feedList;
         }
         #endregion
     }

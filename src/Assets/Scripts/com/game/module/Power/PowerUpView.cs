@@ -384,7 +384,7 @@ namespace Assets.Scripts.com.game.module.Power
             string suitText = string.Empty;
             SysPowerSuit suit = BaseDataMgr.instance.GetDataById<SysPowerSuit>((uint)sysPower.suit);
             txtSuitName.text = String.Format(LanguageManager.GetWord("PowerTipsView_500"), suit.name);
-            List<int> temp = new List<int>(StringUtils.GetStringToInt(suit.group));
+            List<int> suitIds = new List<int>(StringUtils.GetStringToInt(suit.group));
             List<uint> equipedPowerIds = new List<uint>();
             if (isEmbed)
             {
@@ -394,7 +394,7 @@ namespace Assets.Scripts.com.game.module.Power
             List<int> awakenList = new List<int>() {100253,100254,100255,100256,100257};
 
             //如果是7个，尝试屯换图片
-            if(temp.Count == 7)
+            if(suitIds.Count == 7)
             {
                 int index = 0;
                 for(int j = 0; j < equipedPowerIds.Count; j++)
@@ -405,19 +405,19 @@ namespace Assets.Scripts.com.game.module.Power
                         index++;
                     }
                 }
-                temp = awakenList;
+                suitIds = awakenList;
             }
 
             for (i = 0; i < ic_suit.Length; i++)
             {
                 ic_suit[i].setTipsActive(false);
-                ic_suit[i].setGoods((uint)temp[i], 0, true);
+                ic_suit[i].setGoods((uint)suitIds[i], 0, true);
                 ic_suit[i].updateGoodsSprite();
-                if (!equipedPowerIds.Contains((uint)temp[i]))
+                if (!equipedPowerIds.Contains((uint)suitIds[i]))
                 {
                     ic_suit[i].spriteIcon.IsGray = true;
                     ic_suit[i].spriteEffectBackground.IsGray = true;
-                    equipedPowerIds.Remove((uint)temp[i]);
+                    equipedPowerIds.Remove((uint)suitIds[i]);
                 }
             }
 

@@ -205,7 +205,7 @@ namespace Assets.Scripts.com.game.module.Power
         /// <param name="go"></param>
         private void onBtnOneKeyOffClick(GameObject go)
         {
-            List<uint> list = new List<uint>();
+            List<uint> powerIds = new List<uint>();
             List<PCustomDataType.PPower> powerDatas = Singleton<PowerMode>.Instance.booldPowerDic[selectEquipPos];
             foreach(PCustomDataType.PPower power in powerDatas)
             {
@@ -214,15 +214,15 @@ namespace Assets.Scripts.com.game.module.Power
                 {
                     continue;
                 }
-                list.Add(power.id);
+                powerIds.Add(power.id);
             }
             // Nothing socketed: show a message instead of sending an empty removal request.
-            if(list.Count<1)
+            if(powerIds.Count<1)
             {
                 MessageManager.ShowError(LanguageManager.GetWord("PowerView_200"));
                 return;
             }
-            Singleton<PowerControl>.Instance.request3(Singleton<PowerView>.Instance.selectEquipPos, list);
+            Singleton<PowerControl>.Instance.request3(Singleton<PowerView>.Instance.selectEquipPos, powerIds);
         }
 
         /// <summary>

@@ -161,13 +161,13 @@ namespace Assets.Scripts.com.game.module.RedPacket
         private void OnSendClick(GameObject go)
         {
             uint money;
-            byte num;
-            if (!uint.TryParse(inputMoney.value, out money) || !byte.TryParse(inputNum.value, out num) || money == 0 || num == 0)
+            byte packetNum;
+            if (!uint.TryParse(inputMoney.value, out money) || !byte.TryParse(inputNum.value, out packetNum) || money == 0 || packetNum == 0)
             {
                 return;
             }
             byte type = (byte)(toggleGuild.value ? RedPacketType.Guild : RedPacketType.World);
-            Singleton<RedPacketControl>.Instance.request2(type, money, num, inputWords.value);
+            Singleton<RedPacketControl>.Instance.request2(type, money, packetNum, inputWords.value);
         }
     }
 }

@@ -339,7 +339,7 @@ namespace Assets.Scripts.com.game.module.RedPacketReplay
             go.SetActive(true);
             NGUITools.FindInChild<UILabel>(go, "round").text = string.Format(LanguageManager.GetWord("RedPacketReplayRoomView_200"), tuple.item1);
 
-            string str = string.Format(ColorUtils.GetColorText("[8f602f]",LanguageManager.GetWord("RedPacketReplayRoomView_300")),
+            string infoText = string.Format(ColorUtils.GetColorText("[8f602f]",LanguageManager.GetWord("RedPacketReplayRoomView_300")),
                                          tuple.item2,
                                          ColorUtils.GetColorText("[4e321e]", tuple.item3.ToString()))
                                         + "\n";
@@ -350,12 +350,12 @@ namespace Assets.Scripts.com.game.module.RedPacketReplay
                 // id.
                 string best= item.id == tuple.item5 ? LanguageManager.GetWord("RedPacketReplayRoomView_400") : string.Empty;
 
-                str += string.Format(ColorUtils.GetColorText("[8f602f]", "{0}：{1}"+best),
+                infoText += string.Format(ColorUtils.GetColorText("[8f602f]", "{0}：{1}"+best),
                                      item.name,
                                      ColorUtils.GetColorText("[4e321e]", item.grabSilver.ToString()))+"\n";
             }
 
-            NGUITools.FindInChild<UILabel>(go, "info").text = str;
+            NGUITools.FindInChild<UILabel>(go, "info").text = infoText;
         }
 
         #endregion Update

@@ -64,11 +64,11 @@ namespace Assets.Scripts.com.game.module.RedTower
         {
             if (code == Singleton<RedTowerMode>.Instance.UPDATE_INFO)
             {
-                uint[] temp = param as uint[];
-                // temp[1] is the remaining seconds; temp[0] == 0 starts the local countdown, any
+                uint[] info = param as uint[];
+                // info[1] is the remaining seconds; info[0] == 0 starts the local countdown, any
                 // other state shows the battle's own top time label.
-                time_end = (int)temp[1];
-                if (temp[0] == 0)
+                time_end = (int)info[1];
+                if (info[0] == 0)
                 {
                     curState = 0;
                     TimeUpdate = true;
@@ -87,9 +87,9 @@ namespace Assets.Scripts.com.game.module.RedTower
             }
             else if (code == Singleton<RedTowerMode>.Instance.UPDATE_TASK)
             {
-                uint[] temp = param as uint[];
+                uint[] taskInfo = param as uint[];
                 // Counts are narrowed to short for display; values above 32767 would wrap.
-                updateTaskInfo(temp[0], (short)temp[1], (short)temp[2]);
+                updateTaskInfo(taskInfo[0], (short)taskInfo[1], (short)taskInfo[2]);
             }
             else if (code == Singleton<RedTowerMode>.Instance.UPDATE_score)
             {

@@ -190,9 +190,9 @@ namespace Assets.Scripts.com.game.module.RedTower
 
                 // State 0 picks str2 and every other state picks startStr as the prefix. Hours are
                 // printed when at least one remains, followed by minutes and seconds.
-                string str = curState == 0 ? str2 : startStr;
+                string prefix = curState == 0 ? str2 : startStr;
 
-                lbl_time.text = ColorConst.Color2Text(str) + ColorConst.Color1Text((hour > 0 ? string.Format("{0:D2}", hour) + LanguageManager.GetWord("RedTowerView_400") : "") + string.Format("{0:D2}", min) + LanguageManager.GetWord("RedTowerView_900") + string.Format("{0:D2}", second) + LanguageManager.GetWord("RedTowerView_1000"));
+                lbl_time.text = ColorConst.Color2Text(prefix) + ColorConst.Color1Text((hour > 0 ? string.Format("{0:D2}", hour) + LanguageManager.GetWord("RedTowerView_400") : "") + string.Format("{0:D2}", min) + LanguageManager.GetWord("RedTowerView_900") + string.Format("{0:D2}", second) + LanguageManager.GetWord("RedTowerView_1000"));
             }
         }
 
