@@ -77,15 +77,15 @@ namespace Assets.Scripts.com.game.module.SilkRoad
         private void setFreinds()
         {
             List<PRelationInfo> friendsList = Singleton<FriendMode>.Instance.friendsList;
-            List<PRelationInfo> list = new List<PRelationInfo>();
+            List<PRelationInfo> onlineFriends = new List<PRelationInfo>();
             foreach (PRelationInfo info in friendsList)
             {
                 if (info.isOnline != 0)
                 {
-                    list.Add(info);
+                    onlineFriends.Add(info);
                 }
             }
-            int dataCount = list.Count;
+            int dataCount = onlineFriends.Count;
             // Existing rows are reused, extra rows are hidden, and missing rows are cloned from
             // row 0; e.g. 2 online friends with 4 rows hide rows 2 and 3.
             int gridChildeCount=gridFriends.transform.childCount;
@@ -101,11 +101,11 @@ namespace Assets.Scripts.com.game.module.SilkRoad
                 else if(i+1>gridChildeCount)
                 {
                     go=NGUITools.AddChild(gridFriends.gameObject, goFriendsTemplate);
-                    setFriendInfo(go, list[i]);
+                    setFriendInfo(go, onlineFriends[i]);
                 }
                 else
                 {
-                    setFriendInfo(gridFriends.transform.GetChild(i).gameObject, list[i]);
+                    setFriendInfo(gridFriends.transform.GetChild(i).gameObject, onlineFriends[i]);
                 }
             }
         }

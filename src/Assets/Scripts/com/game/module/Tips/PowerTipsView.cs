@@ -282,22 +282,22 @@ namespace Assets.Scripts.com.game.module.Tips
 			// required grade. For example, 5,100,20,3 at level 4 shows 100+20*4=180. It is green
 			// only when embedded and the position grade is at least 3.
 			int[] attrs = StringUtils.GetArrayStringToInt(this.sysPower.attr);
-			string text = string.Empty;
+			string descText = string.Empty;
 			for (int i = 0; i < attrs.Length; i += 4)
 			{
 				int attrValue = attrs[i + 1] + attrs[i + 2] * this.pPower.level;
 				int needGrade = attrs[i + 3];
 				if (this.isEmbed && curGrade >= needGrade)
 				{
-					text += string.Format("[279800]{0}[-]", string.Format("{0}：{1}", VoUtils.GetRoleAttr(attrs[i]), attrValue));
+					descText += string.Format("[279800]{0}[-]", string.Format("{0}：{1}", VoUtils.GetRoleAttr(attrs[i]), attrValue));
 				}
 				else
 				{
-					text += string.Format("[7c7c7c]{0}[-]", string.Format(LanguageManager.GetWord("PowerTipsView_400"), VoUtils.GetRoleAttr(attrs[i]), attrValue, needGrade));
+					descText += string.Format("[7c7c7c]{0}[-]", string.Format(LanguageManager.GetWord("PowerTipsView_400"), VoUtils.GetRoleAttr(attrs[i]), attrValue, needGrade));
 				}
-				text += "\n";
+				descText += "\n";
 			}
-			this.txtBaseAttr.text = text;
+			this.txtBaseAttr.text = descText;
 			SysPowerSuit suitVo = BaseDataMgr.instance.GetDataById<SysPowerSuit>((uint)this.sysPower.suit);
 			this.txtSuitName.text = string.Format(LanguageManager.GetWord("PowerTipsView_500"), suitVo.name);
 			List<int> suitGroup = new List<int>(StringUtils.GetStringToInt(suitVo.group));
@@ -350,8 +350,8 @@ namespace Assets.Scripts.com.game.module.Tips
 			List<StringUtils.SingleKeyAndKeyPairArrayData> suitEffects = StringUtils.GetGetSingleKeyAndKeyPairArrayList(suitVo.effect);
 			for (int i = 0; i < suitEffects.Count; i++)
 			{
-				text = string.Empty;
-				text += string.Format(LanguageManager.GetWord("PowerTipsView_600"), suitEffects[i].key);
+				descText = string.Empty;
+				descText += string.Format(LanguageManager.GetWord("PowerTipsView_600"), suitEffects[i].key);
 				for (int j = 0; j < suitEffects[i].kvList.Count; j++)
 				{
 					// The value is divided by 100 and shown as a percent: 1250 becomes "12.5%".
@@ -360,31 +360,31 @@ namespace Assets.Scripts.com.game.module.Tips
 					string percent = (int.Parse(suitEffects[i].kvList[j].Value) / 100f).ToString("0.##") + "%";
 					if (this.sysPower.quality >= 34)
 					{
-						text += string.Format("{0} +{1}", VoUtils.GetRoleAttr(int.Parse(suitEffects[i].kvList[j].Key)), percent);
+						descText += string.Format("{0} +{1}", VoUtils.GetRoleAttr(int.Parse(suitEffects[i].kvList[j].Key)), percent);
 					}
 					else
 					{
-						text += string.Format("{0} +{1}", VoUtils.GetRoleAttr(int.Parse(suitEffects[i].kvList[j].Key)), suitEffects[i].kvList[j].Value);
+						descText += string.Format("{0} +{1}", VoUtils.GetRoleAttr(int.Parse(suitEffects[i].kvList[j].Key)), suitEffects[i].kvList[j].Value);
 					}
 					if (j < suitEffects[i].kvList.Count - 1)
 					{
-						text += "，";
+						descText += "，";
 					}
 				}
 				if (i < suitEffects.Count - 1)
 				{
-					text += "\n";
+					descText += "\n";
 				}
 				// An effect tier turns green once the achieved piece count reaches its key.
 				if (this.isEmbed && int.Parse(suitEffects[i].key) <= achieveCount)
 				{
-					text = string.Format("[279800]{0}[-]", text);
+					descText = string.Format("[279800]{0}[-]", descText);
 				}
 				else
 				{
-					text = string.Format("[7c7c7c]{0}[-]", text);
+					descText = string.Format("[7c7c7c]{0}[-]", descText);
 				}
-				this.txtSuitDesc.text += text;
+				this.txtSuitDesc.text += descText;
 			}
 		}
 

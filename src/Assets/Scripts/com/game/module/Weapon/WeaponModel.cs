@@ -63,9 +63,9 @@ namespace Assets.Scripts.com.game.module.Weapon{
 		/// made.
 		/// </summary>
 		private bool checkActiveCondition(){
-			List<SysWeaponChangeVo> list = getWeaponListByJob(MeVo.instance.job);
+			List<SysWeaponChangeVo> jobWeapons = getWeaponListByJob(MeVo.instance.job);
 
-			foreach(var v in list){
+			foreach(var v in jobWeapons){
 				var w = getPWeaponById(v.id);
 
 				if(w == null && checkSoulIsEnough(v)){
@@ -328,15 +328,15 @@ namespace Assets.Scripts.com.game.module.Weapon{
 		/// </summary>
 		public uint[] getLianhunAttr(PCustomDataType.PWeapon p, uint[][] attrs){
 
-			var temp = new uint[]{ attrs[0][0], attrs[0][1], 0 };
+			var lianhunAttr = new uint[]{ attrs[0][0], attrs[0][1], 0 };
 
             int refineLvl = p == null ? 0 : p.refineLvl;
 
 			for(int i = 0, length = refineLvl; i < length; i++){
-				temp[2] += attrs[i][2];
+				lianhunAttr[2] += attrs[i][2];
 			}
 
-			return temp;
+			return lianhunAttr;
 		}
 
 	    public uint getDuanZaoNextLvAdd(PCustomDataType.PWeapon p)
@@ -391,9 +391,9 @@ namespace Assets.Scripts.com.game.module.Weapon{
 			List<SysWeaponChangeVo> forgeing = new List<SysWeaponChangeVo>();
 			List<SysWeaponChangeVo> unknow = new List<SysWeaponChangeVo>();
 
-			List<SysWeaponChangeVo> list = BaseDataMgr.instance.GetDataListByType<SysWeaponChangeVo>();
+			List<SysWeaponChangeVo> allWeapons = BaseDataMgr.instance.GetDataListByType<SysWeaponChangeVo>();
 
-			foreach(SysWeaponChangeVo vo in list){
+			foreach(SysWeaponChangeVo vo in allWeapons){
 				if(vo.job == job && !GameConfig.IsDisplayClose(vo.id, DisplayCloseType.Weapon)){
 					if(checkSoulIsEnough(vo)){
 						canActive.Add(vo);
@@ -450,12 +450,12 @@ namespace Assets.Scripts.com.game.module.Weapon{
 	    /// </summary>
 	    private void addProp(Dictionary<PropertyConst,int> dic, uint type, uint value)
 	    {
-	        int temp = 0;
+	        int oldValue = 0;
 	        if(dic.ContainsKey((PropertyConst)type))
 	        {
-	            temp = dic[(PropertyConst) type];
+	            oldValue = dic[(PropertyConst) type];
 	        }
-	        dic[(PropertyConst) type] = (int) (temp +value);
+	        dic[(PropertyConst) type] = (int) (oldValue +value);
 	    }
 
 	    public PCustomDataType.PWeapon getPWeaponById(uint id){

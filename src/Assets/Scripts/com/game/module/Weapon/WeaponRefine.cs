@@ -221,14 +221,14 @@ namespace Assets.Scripts.com.game.module.Weapon
 
         private void setDisplayState(bool isRefine)
         {
-            bool b = !isRefine;
-            NGUITools.SetActive(rate, b);
-            btn.SetActive(b);
-            btn_Auto.SetActive(b);
-            item1.SetActive(b);
-            item2.SetActive(b);
-            item3.SetActive(b);
-            item4.SetActive(b);
+            bool showControls = !isRefine;
+            NGUITools.SetActive(rate, showControls);
+            btn.SetActive(showControls);
+            btn_Auto.SetActive(showControls);
+            item1.SetActive(showControls);
+            item2.SetActive(showControls);
+            item3.SetActive(showControls);
+            item4.SetActive(showControls);
         }
 
 

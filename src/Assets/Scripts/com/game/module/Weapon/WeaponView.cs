@@ -234,9 +234,9 @@ namespace Assets.Scripts.com.game.module.Weapon
             }
             curJob = job;
             //列表数据
-            List<SysWeaponChangeVo> list = Singleton<WeaponModel>.Instance.getWeaponListByJob(job);
+            List<SysWeaponChangeVo> jobWeapons = Singleton<WeaponModel>.Instance.getWeaponListByJob(job);
             items = new Dictionary<uint, WeaponItem>();
-            int len = list.Count;
+            int len = jobWeapons.Count;
             int cacheLen = cacheList.Count;
             WeaponItem tmpItem = null;
             //缓存创建
@@ -266,7 +266,7 @@ namespace Assets.Scripts.com.game.module.Weapon
                 WeaponItem firstItem = null;
             for (int i = 0; i < len; i++)
             {
-                SysWeaponChangeVo vo = list[i];
+                SysWeaponChangeVo vo = jobWeapons[i];
                 tmpItem = cacheList[i];
                 items[vo.id] = tmpItem;
                 tmpItem.setActive(true);

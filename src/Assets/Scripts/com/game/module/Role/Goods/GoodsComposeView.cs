@@ -137,8 +137,8 @@ namespace Assets.Scripts.com.game.module.Role.Goods
                 }
                 else
                 {
-                    bool b = uint.TryParse(combimeVo.other, out combimeOneCost);
-                    if (!b)
+                    bool isParsed = uint.TryParse(combimeVo.other, out combimeOneCost);
+                    if (!isParsed)
                     {
                         combimeOneCost = 0;
                     }
