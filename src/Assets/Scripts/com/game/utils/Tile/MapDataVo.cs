@@ -28,7 +28,7 @@ namespace Assets.Scripts.com.game.utils.Tile
         /// </summary>
         public void Read(string text)
         {
-            List<MapElementVo> list = new List<MapElementVo>();
+            List<MapElementVo> parsedElements = new List<MapElementVo>();
             foreach (string line in text.Replace("\r", "").Split('\n'))
             {
                 string[] w = line.Split('#')[0].Split(new[] { ' ', '\t' }, System.StringSplitOptions.RemoveEmptyEntries);
@@ -46,7 +46,7 @@ namespace Assets.Scripts.com.game.utils.Tile
                 else if (w.Length >= 5 && w[0] == "element")
                 {
                     var inv = System.Globalization.CultureInfo.InvariantCulture;
-                    list.Add(new MapElementVo { itemType = int.Parse(w[1]), id = int.Parse(w[2]), x = float.Parse(w[3], inv), z = float.Parse(w[4], inv), monsterBarrierGroup = w.Length > 5 ? int.Parse(w[5]) : 0 });
+                    parsedElements.Add(new MapElementVo { itemType = int.Parse(w[1]), id = int.Parse(w[2]), x = float.Parse(w[3], inv), z = float.Parse(w[4], inv), monsterBarrierGroup = w.Length > 5 ? int.Parse(w[5]) : 0 });
                 }
                 else if (w.Length >= 4 && w[0] == "transfer")
                 {
@@ -54,7 +54,7 @@ namespace Assets.Scripts.com.game.utils.Tile
                     transfers = new List<MapTransferVo>(transfers) { new MapTransferVo { id = int.Parse(w[1]), x = float.Parse(w[2], inv), z = float.Parse(w[3], inv) } }.ToArray();
                 }
             }
-            elements = list.ToArray();
+            elements = parsedElements.ToArray();
         }
 
         private MapElementVo GetElement(ItemType type)
@@ -124,15 +124,15 @@ namespace Assets.Scripts.com.game.utils.Tile
 
         public List<MapElementVo> getMapBackGroundVos()
         {
-            List<MapElementVo> list = new List<MapElementVo>();
+            List<MapElementVo> backgrounds = new List<MapElementVo>();
             foreach (MapElementVo vo in elements)
             {
                 if (vo.itemType == (int)ItemType.BACKGROUND)
                 {
-                    list.Add(vo);
+                    backgrounds.Add(vo);
                 }
             }
-            return list;
+            return backgrounds;
         }
 
         /// <summary>How many monsters the map places; with bossOnly only the bosses (quality 3).</summary>
