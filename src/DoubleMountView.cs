@@ -358,15 +358,15 @@ internal class DoubleMountView : BaseView<DoubleMountView>
     private void UpdateMenu()
     {
         this.labelPage.text = (curPage + "/" + totalPage);
-        List<SysMount> list = CurPageData;
+        List<SysMount> pageMounts = CurPageData;
         bool noneSelected = true;
         for (int i = 0; i < 5; i++)
         {
             GameObject go = mountToggles[i];
-            if (i < list.Count)
+            if (i < pageMounts.Count)
             {
                 go.SetActive(true);
-                SysMount data = list[i];
+                SysMount data = pageMounts[i];
                 go.name = i.ToString();
                 bool hav = plist.Contains(data.id);
                 UILabel labName = NGUITools.FindInChild<UILabel>(go, "name");
@@ -403,10 +403,10 @@ internal class DoubleMountView : BaseView<DoubleMountView>
             }
         }
         // When nothing on this page matched, the first slot is selected.
-        if (noneSelected && list.Count > 0)
+        if (noneSelected && pageMounts.Count > 0)
         {
             mountToggles[0].GetComponent<UIToggle>().value = true;
-            OnSlectMountChange(list[0], plist.Contains(list[0].id));
+            OnSlectMountChange(pageMounts[0], plist.Contains(pageMounts[0].id));
         }
     }
 }

@@ -1207,19 +1207,19 @@ public class EquiptTipsView : BaseView<EquiptTipsView>
             // remainder lights that many leading stars with the next tier. For example, 14 = 1 *
             // 12 + 2, so stars 0 and 1 show star05 and stars 2 to 11 show star02. From 36 upward
             // every star is star07.
-            int a = starsNum / 12;
-            int b = starsNum % 12;
+            int tier = starsNum / 12;
+            int litCount = starsNum % 12;
             string spriteName = null;
-            switch (a)
+            switch (tier)
             {
                 case 0:
-                    spriteName = (b <= i ? "star01" : "star02");
+                    spriteName = (litCount <= i ? "star01" : "star02");
                     break;
                 case 1:
-                    spriteName = (b <= i ? "star02" : "star05");
+                    spriteName = (litCount <= i ? "star02" : "star05");
                     break;
                 case 2:
-                    spriteName = (b <= i ? "star05" : "star07");
+                    spriteName = (litCount <= i ? "star05" : "star07");
                     break;
                 default:
                     spriteName = "star07";

@@ -128,8 +128,8 @@ public class MountPreviewView : BaseView<MountPreviewView>
     {
         if (code == MountMode.UPDATE_MOUNTLIST)
         {
-            List<PMount> list = param as List<PMount>;
-            PMount mountP = list.Find(delegate(PMount tmd) { return tmd.mountId == mount.id; });
+            List<PMount> mounts = param as List<PMount>;
+            PMount mountP = mounts.Find(delegate(PMount tmd) { return tmd.mountId == mount.id; });
             if (mountP != null)
             {
                 byte oldLevel = onGrade;

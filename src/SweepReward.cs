@@ -91,9 +91,9 @@ public class SweepReward : BaseView<SweepReward>
         if (!guildIsInited)
         {
             guildIsInited = true;
-            List<SysMinesweeperVo> list = BaseDataMgr.instance.GetDataListByType<SysMinesweeperVo>();
+            List<SysMinesweeperVo> sweepRows = BaseDataMgr.instance.GetDataListByType<SysMinesweeperVo>();
             // Guild rewards come from the last config row.
-            SysMinesweeperVo vo = list[list.Count - 1];
+            SysMinesweeperVo vo = sweepRows[sweepRows.Count - 1];
             initGuildItems(vo);
         }
     }
@@ -156,9 +156,9 @@ public class SweepReward : BaseView<SweepReward>
         if (!personalIsInited)
         {
             personalIsInited = true;
-            List<SysMinesweeperVo> list = BaseDataMgr.instance.GetDataListByType<SysMinesweeperVo>();
+            List<SysMinesweeperVo> sweepRows = BaseDataMgr.instance.GetDataListByType<SysMinesweeperVo>();
 
-            initPersonItems(list);
+            initPersonItems(sweepRows);
         }
     }
 

@@ -42,8 +42,8 @@ public static partial class VoUtils
         bool isPercent = false, string gap = "：")
     {
         string name = PlayerConst.getPropertyNameById(type, isMergeAtkName) + gap;
-        string text = isPercent || isPercentAttr(type) ? GetAttrPercent(value) : value.ToString();
-        return withColor ? name.Color2Text() + text.Color1Text() : name + text;
+        string valueText = isPercent || isPercentAttr(type) ? GetAttrPercent(value) : value.ToString();
+        return withColor ? name.Color2Text() + valueText.Color1Text() : name + valueText;
     }
 
     public static string RoleAttrFormat1(int attrId, string value)
