@@ -36,13 +36,13 @@ namespace com.game
 
         public void addCMD(string cmd, NetMsgCallback callback)
         {
-            List<NetMsgCallback> list;
-            if (!cmds.TryGetValue(cmd, out list))
+            List<NetMsgCallback> callbacks;
+            if (!cmds.TryGetValue(cmd, out callbacks))
             {
-                list = new List<NetMsgCallback>();
-                cmds[cmd] = list;
+                callbacks = new List<NetMsgCallback>();
+                cmds[cmd] = callbacks;
             }
-            list.Add(callback);
+            callbacks.Add(callback);
         }
 
         public void RegisterControl(object control)
@@ -84,9 +84,9 @@ namespace com.game
             INetData data;
             while (AppNet.gameNet != null && (data = AppNet.gameNet.receive()) != null)
             {
-                List<NetMsgCallback> list;
-                if (!cmds.TryGetValue(data.GetCMD(), out list)) continue;
-                foreach (NetMsgCallback callback in list.ToArray())
+                List<NetMsgCallback> callbacks;
+                if (!cmds.TryGetValue(data.GetCMD(), out callbacks)) continue;
+                foreach (NetMsgCallback callback in callbacks.ToArray())
                 {
                     callback(data);
                 }

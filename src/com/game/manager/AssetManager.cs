@@ -133,10 +133,10 @@ namespace com.game.manager
                 return;
             PoolManagerUtils.SetActive(obj, false);
             obj.transform.parent = PoolManager.PoolParent;
-            List<GameObject> list;
-            if (!gCache.TryGetValue(url, out list))
-                gCache[url] = list = new List<GameObject>();
-            list.Add(obj);
+            List<GameObject> pool;
+            if (!gCache.TryGetValue(url, out pool))
+                gCache[url] = pool = new List<GameObject>();
+            pool.Add(obj);
         }
 
         /// <summary>
@@ -144,18 +144,18 @@ namespace com.game.manager
         /// </summary>
         public GameObject TryGetCache(string url)
         {
-            List<GameObject> list;
-            if (!gCache.TryGetValue(url, out list))
+            List<GameObject> pool;
+            if (!gCache.TryGetValue(url, out pool))
                 return null;
-            while (list.Count > 0)
+            while (pool.Count > 0)
             {
-                GameObject obj = list[list.Count - 1];
-                list.RemoveAt(list.Count - 1);
-                if (obj != null)
+                GameObject pooledObj = pool[pool.Count - 1];
+                pool.RemoveAt(pool.Count - 1);
+                if (pooledObj != null)
                 {
-                    obj.transform.parent = null;
-                    PoolManagerUtils.SetActive(obj, true);
-                    return obj;
+                    pooledObj.transform.parent = null;
+                    PoolManagerUtils.SetActive(pooledObj, true);
+                    return pooledObj;
                 }
             }
             return null;
@@ -163,10 +163,10 @@ namespace com.game.manager
 
         public void ClearGCache()
         {
-            foreach (List<GameObject> list in gCache.Values)
-                foreach (GameObject obj in list)
-                    if (obj != null)
-                        Destroy(obj);
+            foreach (List<GameObject> pool in gCache.Values)
+                foreach (GameObject pooledObj in pool)
+                    if (pooledObj != null)
+                        Destroy(pooledObj);
             gCache.Clear();
         }
 

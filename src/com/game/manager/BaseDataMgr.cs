@@ -31,9 +31,9 @@ namespace com.game.manager
 
         public List<T> GetDataListByType<T>()
         {
-            List<T> list = new List<T>();
-            foreach (object vo in GetDicByType<T>().Values) list.Add((T)vo);
-            return list;
+            List<T> rows = new List<T>();
+            foreach (object vo in GetDicByType<T>().Values) rows.Add((T)vo);
+            return rows;
         }
 
         public T GetDataById<T>(uint id) where T : class
@@ -64,9 +64,9 @@ namespace com.game.manager
         /// <summary>The numbers of a list cell such as "[1001,2]", in order.</summary>
         private static List<int> Ints(string text)
         {
-            List<int> list = new List<int>();
-            foreach (Match m in Regex.Matches(text, @"-?\d+")) list.Add(int.Parse(m.Value));
-            return list;
+            List<int> numbers = new List<int>();
+            foreach (Match m in Regex.Matches(text, @"-?\d+")) numbers.Add(int.Parse(m.Value));
+            return numbers;
         }
 
         public SysItemVo getGoodsVo(uint id) { return GetDataById<SysItemVo>(id); }
@@ -226,11 +226,11 @@ namespace com.game.manager
         public uint[] GetMapMonList(uint mapId, bool unique)
         {
             SysDungeonMon vo = Find<SysDungeonMon>(mon => mon.map_id == mapId);
-            List<uint> list = new List<uint>();
-            if (vo == null) return list.ToArray();
+            List<uint> monsterIds = new List<uint>();
+            if (vo == null) return monsterIds.ToArray();
             foreach (int id in Ints(vo.list))
-                if (!unique || !list.Contains((uint)id)) list.Add((uint)id);
-            return list.ToArray();
+                if (!unique || !monsterIds.Contains((uint)id)) monsterIds.Add((uint)id);
+            return monsterIds.ToArray();
         }
 
         /// <summary>Material item id to the id of the item it is combined into, from the items'

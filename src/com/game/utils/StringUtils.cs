@@ -54,9 +54,9 @@ namespace com.game.utils
         // "[[[..]],[[..]],[[..]]]". Numbers are read in order, whatever the nesting.
         public static int[] GetStringToInt(this string s)
         {
-            List<int> list = new List<int>();
-            foreach (Match m in Regex.Matches(s ?? "", @"-?\d+")) list.Add(int.Parse(m.Value));
-            return list.ToArray();
+            List<int> numbers = new List<int>();
+            foreach (Match m in Regex.Matches(s ?? "", @"-?\d+")) numbers.Add(int.Parse(m.Value));
+            return numbers.ToArray();
         }
 
         /// <summary>"[[1001,5],[1002,3]]" gives 1001,5,1002,3.</summary>
@@ -93,9 +93,9 @@ namespace com.game.utils
         {
             MatchCollection ms = Regex.Matches(s, @"\[([^\[\]]*)\]");
             if (ms.Count == 0) return new string[] { s };
-            string[] list = new string[ms.Count];
-            for (int i = 0; i < ms.Count; i++) list[i] = ms[i].Groups[1].Value;
-            return list;
+            string[] entries = new string[ms.Count];
+            for (int i = 0; i < ms.Count; i++) entries[i] = ms[i].Groups[1].Value;
+            return entries;
         }
 
         public static string[] GetValueListFromString2(string s)
@@ -106,7 +106,7 @@ namespace com.game.utils
         /// <summary>The entries of the outer list, kept whole: "[[[1,2]],[[3,4]]]" gives "[[1,2]]" and "[[3,4]]".</summary>
         public static string[] GetValueListFromString3(string s)
         {
-            List<string> list = new List<string>();
+            List<string> entries = new List<string>();
             int depth = 0, start = 1;
             for (int i = 0; i < s.Length; i++)
             {
@@ -114,11 +114,11 @@ namespace com.game.utils
                 if (c == '[') depth++;
                 else if (c == ']' && --depth == 0 || c == ',' && depth == 1)
                 {
-                    if (i > start) list.Add(s.Substring(start, i - start));
+                    if (i > start) entries.Add(s.Substring(start, i - start));
                     start = i + 1;
                 }
             }
-            return list.ToArray();
+            return entries.ToArray();
         }
 
         public class SingleKeyAndKeyPairArrayData
@@ -130,7 +130,7 @@ namespace com.game.utils
         /// <summary>"[[2,[[1,1250],[3,500]]],[4,[[5,100]]]]": a key, then its id/value pairs.</summary>
         public static List<SingleKeyAndKeyPairArrayData> GetGetSingleKeyAndKeyPairArrayList(string s)
         {
-            List<SingleKeyAndKeyPairArrayData> list = new List<SingleKeyAndKeyPairArrayData>();
+            List<SingleKeyAndKeyPairArrayData> keyGroups = new List<SingleKeyAndKeyPairArrayData>();
             foreach (string entry in GetValueListFromString3(s))
             {
                 string[] parts = GetValueListFromString3(entry);
@@ -143,17 +143,17 @@ namespace com.game.utils
                         data.kvList.Add(new KeyValuePair<string, string>(kv[0], kv[1]));
                     }
                 }
-                list.Add(data);
+                keyGroups.Add(data);
             }
-            return list;
+            return keyGroups;
         }
 
         /// <summary>Takes out the part from start to end, both included: "A[b]C" gives "AC".</summary>
         public static string removeMiddleString(string s, char start = '[', char end = ']')
         {
-            int a = s.IndexOf(start);
-            int b = a < 0 ? -1 : s.IndexOf(end, a + 1);
-            return b < 0 ? s : s.Remove(a, b - a + 1);
+            int startIndex = s.IndexOf(start);
+            int endIndex = startIndex < 0 ? -1 : s.IndexOf(end, startIndex + 1);
+            return endIndex < 0 ? s : s.Remove(startIndex, endIndex - startIndex + 1);
         }
 
         public static string formatFight(decimal fight)

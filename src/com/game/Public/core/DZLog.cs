@@ -128,17 +128,17 @@ namespace com.game.Public.core
         {
             // Joins the arguments with ", ". Every argument must be non-null, and a call with no
             // arguments adds an empty line.
-            string text = string.Empty;
+            string line = string.Empty;
 
             for (int i = 0; i < objs.Length; ++i)
             {
                 if (i == 0)
                 {
-                    text += objs[i].ToString();
+                    line += objs[i].ToString();
                 }
                 else
                 {
-                    text += ", " + objs[i].ToString();
+                    line += ", " + objs[i].ToString();
                 }
             }
 
@@ -152,7 +152,7 @@ namespace com.game.Public.core
                     mLines.RemoveAt(0);
                 }
 
-                mLines.Add(text);
+                mLines.Add(line);
             }
         }
 
