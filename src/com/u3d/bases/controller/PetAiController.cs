@@ -604,11 +604,11 @@ namespace com.u3d.bases.controller
         bool CheckSkillOpen(uint skillId)
         {
             // Skills missing from normalSkillList count as open.
-            List<TrumpNormalSkillVo> list = MeController.Me.GetMeVoByType<TrumpVo>().normalSkillList;
-            for (int i = 0; i < list.Count; ++i)
+            List<TrumpNormalSkillVo> normalSkills = MeController.Me.GetMeVoByType<TrumpVo>().normalSkillList;
+            for (int i = 0; i < normalSkills.Count; ++i)
             {
-                if (list[i].id == skillId)
-                    return list[i].isOpen;
+                if (normalSkills[i].id == skillId)
+                    return normalSkills[i].isOpen;
             }
             return true;
         }

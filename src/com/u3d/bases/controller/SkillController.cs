@@ -217,7 +217,7 @@ namespace com.u3d.bases.controller
         /// <summary>The enemies of this role standing on the map, alive.</summary>
         public IList<ActionDisplay> GetEnemyDisplay(SysSkillBaseVo skillVo = null, bool includeHidden = false)
         {
-            List<ActionDisplay> list = new List<ActionDisplay>();
+            List<ActionDisplay> enemies = new List<ActionDisplay>();
             BaseDisplay meDisplay = MeController.Me;
             bool mine = meDisplay is com.u3d.bases.display.character.PlayerDisplay || meDisplay is com.u3d.bases.display.character.PetDisplay;
             if (mine)
@@ -227,7 +227,7 @@ namespace com.u3d.bases.controller
                     BaseRoleVo vo = monster.GetVo() as BaseRoleVo;
                     if (vo != null && vo.CurHp > 0 && (includeHidden || !monster.NoBeFind))
                     {
-                        list.Add(monster);
+                        enemies.Add(monster);
                     }
                 }
             }
@@ -238,10 +238,10 @@ namespace com.u3d.bases.controller
                 PlayerVo vo = player.GetVo() as PlayerVo;
                 if (vo != null && vo.CurHp > 0 && (includeHidden || !player.NoBeFind) && (!mine || camp != null && vo.fightCamp != camp.fightCamp))
                 {
-                    list.Add(player);
+                    enemies.Add(player);
                 }
             }
-            return list;
+            return enemies;
         }
 
         /// <summary>The nearest enemy within distance (world units), or null.</summary>

@@ -183,10 +183,10 @@ namespace com.u3d.bases.display.character
 
                 // A pending buff id list is used once and then cleared, so the next call reads
                 // live buffs from vo.Buffer.
-                List<uint> list = vo.BuffList;
-                if (list != null)
+                List<uint> pendingBuffIds = vo.BuffList;
+                if (pendingBuffIds != null)
                 {
-                    CheckChangeCard(vo, list);
+                    CheckChangeCard(vo, pendingBuffIds);
                     vo.BuffList = null;
                 }
                 else

@@ -204,15 +204,15 @@ namespace com.u3d.bases.display.controler
                         }
                     }
 
-                    float a = Input.GetAxis("Horizontal");
-                    float b = Input.GetAxis("Vertical");
+                    float horizontal = Input.GetAxis("Horizontal");
+                    float vertical = Input.GetAxis("Vertical");
 
                     // Any nonzero axis counts as a press. The vector is normalized, so a diagonal
                     // moves at the same speed as a straight line.
-                    if (a > 0 || b > 0 || a < 0 || b < 0)
+                    if (horizontal > 0 || vertical > 0 || horizontal < 0 || vertical < 0)
                     {
                         AiController.SetAi(false);
-                        MoveDirAngle = new Vector2(a, b).normalized;
+                        MoveDirAngle = new Vector2(horizontal, vertical).normalized;
                         IsPressedMoveButton = true;
                     }
                     else

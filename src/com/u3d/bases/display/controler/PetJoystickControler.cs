@@ -81,12 +81,12 @@ namespace com.u3d.bases.display.controler
 
         private void checkMove()
         {
-            float a = Input.GetAxis("Horizontal");
-            float b = Input.GetAxis("Vertical");
+            float horizontal = Input.GetAxis("Horizontal");
+            float vertical = Input.GetAxis("Vertical");
 
-            if (a > 0 || b > 0 || a < 0 || b < 0)
+            if (horizontal > 0 || vertical > 0 || horizontal < 0 || vertical < 0)
             {
-                MoveDirAngle = new Vector2(a, b).normalized;
+                MoveDirAngle = new Vector2(horizontal, vertical).normalized;
                 IsPressedMoveButton = true;
             }
             else
