@@ -152,10 +152,10 @@ public class AliyunHelper
                 try
                 {
                     //2.结束异步方法：获取阿里云对象
-                    OssObject obj = client.EndGetObject(ar);
+                    OssObject ossObject = client.EndGetObject(ar);
                     
                     //4.执行磁盘写入
-                    using (Stream stream = obj.Content)
+                    using (Stream stream = ossObject.Content)
                     {
                         //5.创建文件流
                         using (FileStream fs = File.Open(fileToDownload, FileMode.Create))
@@ -180,7 +180,7 @@ public class AliyunHelper
                         }
                     }
                     //3.访问OSS对象的元数据：ETag
-                    eTag[0] = Path.GetFileName(fileToDownload) + "#" + obj.Metadata.ETag;
+                    eTag[0] = Path.GetFileName(fileToDownload) + "#" + ossObject.Metadata.ETag;
                 }
                 catch (Exception ex)
                 {

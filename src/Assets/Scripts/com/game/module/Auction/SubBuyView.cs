@@ -463,13 +463,13 @@ namespace Assets.Scripts.com.game.module.Auction
                 }
             }
 
-            List<PCustomDataType.PAuctionHouseFilter> list = Singleton<AuctionMode>.Instance.listScreeningInfo;
-            for (int i = 0; i < list.Count; i++)
+            List<PCustomDataType.PAuctionHouseFilter> filters = Singleton<AuctionMode>.Instance.listScreeningInfo;
+            for (int i = 0; i < filters.Count; i++)
             {
-                PCustomDataType.PAuctionHouseFilter vo1 = list[i];
-                if (vo1.filter == vo.filter)
+                PCustomDataType.PAuctionHouseFilter filterVo = filters[i];
+                if (filterVo.filter == vo.filter)
                 {
-                    setScreeningData(vo.filter, vo1.name);
+                    setScreeningData(vo.filter, filterVo.name);
                 }
             }
 
@@ -689,8 +689,8 @@ namespace Assets.Scripts.com.game.module.Auction
 
         void updateType()
         {
-            List<PCustomDataType.PAuctionHouseType> list = Singleton<AuctionMode>.Instance.listTypeInfo;
-            int count = list.Count;
+            List<PCustomDataType.PAuctionHouseType> typeInfos = Singleton<AuctionMode>.Instance.listTypeInfo;
+            int count = typeInfos.Count;
             // The first child is not a type row, so there is one fewer row than children. Missing
             // rows are cloned from child 1, and extra rows are hidden.
             int childCount = tfTypes.childCount - 1;
@@ -828,12 +828,12 @@ namespace Assets.Scripts.com.game.module.Auction
             Singleton<AuctionControl>.Instance.GetAuctionInfo(1, Singleton<AuctionMode>.Instance.listTypeInfo[typeInde - 1].type, (byte)NO_SUBTYPE, NO_FILTER, 1, 1);
         }
 
-        void updateSubType(List<PCustomDataType.PAuctionHouseSubtype> list = null)
+        void updateSubType(List<PCustomDataType.PAuctionHouseSubtype> subtypes = null)
         {
             tfSubTypes.gameObject.SetActive(true);
             // Rows beyond the list are hidden, missing rows are cloned from child 0, and the
             // others are reused. A null list hides every row.
-            int subCount = list == null ? 0 : list.Count;
+            int subCount = subtypes == null ? 0 : subtypes.Count;
             int count = tfSubTypes.childCount;
             int childCount = subCount > count ? subCount : count;
             GameObject goTypeItem = tfSubTypes.GetChild(NO_SUBTYPE).gameObject;
@@ -846,12 +846,12 @@ namespace Assets.Scripts.com.game.module.Auction
                 else if (i + 1 > count)
                 {
                     GameObject go = NGUITools.AddChild(tfSubTypes.gameObject, goTypeItem);
-                    setSubTypeInfo(go, list[i]);
+                    setSubTypeInfo(go, subtypes[i]);
                    
                 }
                 else
                 {
-                    setSubTypeInfo(tfSubTypes.GetChild(i).gameObject, list[i]);
+                    setSubTypeInfo(tfSubTypes.GetChild(i).gameObject, subtypes[i]);
                 }
             }
             gridSubType.Reposition();
@@ -889,9 +889,9 @@ namespace Assets.Scripts.com.game.module.Auction
 
         void updateScreening()
         {
-            List<PCustomDataType.PAuctionHouseFilter> list = Singleton<AuctionMode>.Instance.listScreeningInfo;
+            List<PCustomDataType.PAuctionHouseFilter> filters = Singleton<AuctionMode>.Instance.listScreeningInfo;
             curListFilter.Clear();
-            foreach (PCustomDataType.PAuctionHouseFilter vo in list)
+            foreach (PCustomDataType.PAuctionHouseFilter vo in filters)
             {
                 if (vo.type == curType)
                 {
@@ -901,11 +901,11 @@ namespace Assets.Scripts.com.game.module.Auction
 
             // A "no filter" entry is always placed first, so the drop-down always has at least one
             // entry.
-            PCustomDataType.PAuctionHouseFilter vo1 = new PCustomDataType.PAuctionHouseFilter();
-            vo1.name = LanguageManager.GetWord("SubBuyView_700");
-            vo1.filter = NO_FILTER;
-            vo1.type = curType;
-            curListFilter.Insert(0, vo1);
+            PCustomDataType.PAuctionHouseFilter noFilterVo = new PCustomDataType.PAuctionHouseFilter();
+            noFilterVo.name = LanguageManager.GetWord("SubBuyView_700");
+            noFilterVo.filter = NO_FILTER;
+            noFilterVo.type = curType;
+            curListFilter.Insert(0, noFilterVo);
 
             int count = curListFilter.Count;
             int countGrid = gridScreening.transform.childCount;

@@ -499,18 +499,18 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
 
         public List<PCustomDataType.PGoods> GetGemListByPart(int[] types)
         {
-            List<PCustomDataType.PGoods> list = new List<PCustomDataType.PGoods>();
+            List<PCustomDataType.PGoods> gems = new List<PCustomDataType.PGoods>();
             foreach (PCustomDataType.PGoods goods in Singleton<GoodsMode>.Instance.GemDic.Values)
             {
                 SysItemVo goodsVo = BaseDataMgr.instance.getGoodsVo(goods.goodsId);
                 if ((goodsVo != null) && ((goodsVo.type == 3) && types.Contains(goodsVo.subtype)))
                 {
-                    list.Add(goods);
+                    gems.Add(goods);
                 }
             }
             // Sorted by goodsId so the list order does not depend on dictionary order.
-            list.Sort((PCustomDataType.PGoods r1, PCustomDataType.PGoods r2) => r1.goodsId.CompareTo(r2.goodsId));
-            return list;
+            gems.Sort((PCustomDataType.PGoods r1, PCustomDataType.PGoods r2) => r1.goodsId.CompareTo(r2.goodsId));
+            return gems;
         }
 
         /// <summary>

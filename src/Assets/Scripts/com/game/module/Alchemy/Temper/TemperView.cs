@@ -800,8 +800,8 @@ namespace Assets.Scripts.com.game.module.Alchemy.Temper
             
             // isUpgrade 0 means the slot still has to be broken through before it can be rerolled.
             // In that case the breakthrough cost panel is shown instead of the reroll controls.
-            PCustomDataType.PTemper temp = GetCurSlot();
-            if (temp.isUpgrade == 0)
+            PCustomDataType.PTemper slotTemper = GetCurSlot();
+            if (slotTemper.isUpgrade == 0)
             {
                 SysPolishControlVo vo = BaseDataMgr.instance.GetDataById<SysPolishControlVo>(m_CurSlot);
                 // A slot's control config gives the level required to break it through. When the
