@@ -203,11 +203,11 @@ namespace Assets.Scripts.com.game.module.Identify
                     }
                     else
                     {
-                        List<PCustomDataType.PEquipAppraiseArray> temp = appraiseAttr[list[i].id];
+                        List<PCustomDataType.PEquipAppraiseArray> pendingAttrs = appraiseAttr[list[i].id];
 
                         foreach (PCustomDataType.PEquipAppraiseArray v in list[i].attr)
                         {
-                            temp.Add(v);
+                            pendingAttrs.Add(v);
                         }
                     }
                 }

@@ -56,9 +56,9 @@ namespace Assets.Scripts.com.game.module.IndianaCraze
       {
         while (enumerator.MoveNext())
         {
-          SysGoldRushVo current = enumerator.Current;
-          if ((long) current.lvl == lvl)
-            return current;
+          SysGoldRushVo goldRushVo = enumerator.Current;
+          if ((long) goldRushVo.lvl == lvl)
+            return goldRushVo;
         }
       }
       return (SysGoldRushVo) null;

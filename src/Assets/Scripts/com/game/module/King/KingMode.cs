@@ -307,7 +307,7 @@ namespace Assets.Scripts.com.game.module.King
             if (type == 2)
                 tempDatas = kingRankRewards2;
 
-            SysKingRankRewardVo temp = null;
+            SysKingRankRewardVo matchedReward = null;
             // Walks from the end and keeps the last row whose rank limit is at or above the given
             // rank. It stops at the first smaller limit. This assumes rows ascend by rank. For
             // example, limits {1,3,10} with rank 2 return the row with limit 3.
@@ -315,12 +315,12 @@ namespace Assets.Scripts.com.game.module.King
             {
                 if (rank <= tempDatas[i].rank)
                 {
-                    temp = tempDatas[i];
+                    matchedReward = tempDatas[i];
                 }
                 else
                     break;
             }
-            return temp;
+            return matchedReward;
         }
 
         public void requestKingState()

@@ -413,8 +413,8 @@ namespace Assets.Scripts.com.game.module.KingWar
             Proto.KingWarQualifyRankMsg_65_3 info = Singleton<KingWarMode>.Instance.PrimaryRankInfo;
             // Rows are boxed to object so that one setRank handles both stages. setRankItem tells
             // them apart by type.
-            List<System.Object> list = info.list.ConvertAll(i => (System.Object)i);
-            setRank(list, info.myRank, info.page, info.pageSum);
+            List<System.Object> rankRows = info.list.ConvertAll(i => (System.Object)i);
+            setRank(rankRows, info.myRank, info.page, info.pageSum);
         }
 
         //刷新 决赛排行
@@ -433,8 +433,8 @@ namespace Assets.Scripts.com.game.module.KingWar
             FindInChild<UILabel>("left/rank/title/3").text = LanguageManager.GetWord("KingWarView_1700");
             FindInChild<UILabel>("left/rank/title/4").text = LanguageManager.GetWord("KingWarView_1800");
             Proto.KingWarFinalRankMsg_65_13 info = Singleton<KingWarMode>.Instance.FinalsRankInfo;
-            List<System.Object> list = info.list.ConvertAll(i => (System.Object)i);
-            setRank(list, info.myRank, info.page, info.pageSum);
+            List<System.Object> rankRows = info.list.ConvertAll(i => (System.Object)i);
+            setRank(rankRows, info.myRank, info.page, info.pageSum);
         }
 
         private void setRank(List<System.Object> list, UInt16 myRank, byte page, byte pageSum)

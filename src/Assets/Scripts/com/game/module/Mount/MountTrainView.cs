@@ -407,7 +407,7 @@ namespace Assets.Scripts.com.game.module.Mount
         /// </summary>
         private float getMaxTalent(int i,int index = 2)
         {
-            UInt32 num = 1000;
+            UInt32 attValue = 1000;
 
             if (MountVo != null)
             {
@@ -415,15 +415,15 @@ namespace Assets.Scripts.com.game.module.Mount
 
                 if (mount != null && index == 2)
                 {
-                    num = MountMode.Instance.GetAtt(mount.mountId, mount.transLvl)[i][index];
+                    attValue = MountMode.Instance.GetAtt(mount.mountId, mount.transLvl)[i][index];
                 }
                 else
                 {
-                    num = MountVo.att[i][index];
+                    attValue = MountVo.att[i][index];
                 }
             }
 
-            return num;
+            return attValue;
         }
 
         private bool chaeckTrainIsMax()

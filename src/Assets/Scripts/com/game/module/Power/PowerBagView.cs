@@ -340,7 +340,7 @@ namespace Assets.Scripts.com.game.module.Power
 
         void onBtnCombineAll(GameObject target)
         {
-            List<PCustomDataType.PKeyValue> list = new List<PCustomDataType.PKeyValue>();
+            List<PCustomDataType.PKeyValue> combineList = new List<PCustomDataType.PKeyValue>();
             //计算可以合成所有符文
             SysPower powerData;
             PCustomDataType.PPower power;
@@ -372,23 +372,23 @@ namespace Assets.Scripts.com.game.module.Power
                             PCustomDataType.PKeyValue kv = new PCustomDataType.PKeyValue();
                             kv.key = tagetID;
                             kv.val = (ushort)(count / needNum);
-                            list.Add(kv);
+                            combineList.Add(kv);
                         }
                     }
                 }
             }
             // If nothing can be combined, a message is shown and no request is sent.
-            if (list.Count <= 0)
+            if (combineList.Count <= 0)
             {
                 MessageManager.Show(LanguageManager.GetWord("PowerBagView_100"));
                 return;
             }
 
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < combineList.Count; i++)
             {
                 // One request is sent per target. Only the last one passes 2, and request7 keeps
                 // that value in a single field that Fun_56_7 reads.
-                Singleton<PowerControl>.Instance.request7(list[i].key, (ushort)list[i].val, i == list.Count - 1 ? (byte)(2) : (byte)(0));
+                Singleton<PowerControl>.Instance.request7(combineList[i].key, (ushort)combineList[i].val, i == combineList.Count - 1 ? (byte)(2) : (byte)(0));
             }
         }
 

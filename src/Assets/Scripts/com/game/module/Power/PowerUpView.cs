@@ -190,7 +190,7 @@ namespace Assets.Scripts.com.game.module.Power
         private void prepareData()
         {
             powerList.Clear();
-            PPower temp;
+            PPower splitEntry;
             SysPower tempSysPower;
             foreach (PPower power in Singleton<PowerMode>.Instance.bagList)
             {
@@ -220,16 +220,16 @@ namespace Assets.Scripts.com.game.module.Power
                     }
                     for(int j = 0; j < maxMergeCount; j++)
                     {
-                        temp = power.ShallowCopy();
-                        temp.count = 5;
-                        powerList.Add(temp);
+                        splitEntry = power.ShallowCopy();
+                        splitEntry.count = 5;
+                        powerList.Add(splitEntry);
                     }
                     uint leftCount = power.count % 5;
                     if(leftCount > 0)
                     {
-                        temp = power.ShallowCopy();
-                        temp.count = leftCount;
-                        powerList.Add(temp);
+                        splitEntry = power.ShallowCopy();
+                        splitEntry.count = leftCount;
+                        powerList.Add(splitEntry);
                     }
                 }
                 else

@@ -231,10 +231,10 @@ namespace Assets.Scripts.com.game.module.SoulStar
             FindChild("arrow").SetActive(true);
             NGUITools.SetActive(lvl2, true);
             int mo = 0;
-            foreach (PCustomDataType.PGoods temp in materials)
+            foreach (PCustomDataType.PGoods material in materials)
             {
-                SysItemVo vo = BaseDataMgr.instance.GetDataById<SysItemVo>(temp.goodsId);
-                exp += vo.goods_price * (int)temp.starSoul[0].smeltLvl;
+                SysItemVo vo = BaseDataMgr.instance.GetDataById<SysItemVo>(material.goodsId);
+                exp += vo.goods_price * (int)material.starSoul[0].smeltLvl;
                 mo += int.Parse(vo.value) * 1000;
             }
             money.text = mo.ToString();
@@ -285,9 +285,9 @@ namespace Assets.Scripts.com.game.module.SoulStar
                 return;
             }
             List<uint> ids = new List<uint>();
-            foreach (PCustomDataType.PGoods temp in materials)
+            foreach (PCustomDataType.PGoods material in materials)
             {
-                ids.Add(temp.id);
+                ids.Add(material.id);
             }
             Singleton<SoulStarControl>.Instance.requestStren(curEquipPos.pos, ids);
         }

@@ -173,17 +173,17 @@ namespace Assets.Scripts.com.game.module.WaBao
             else
                 gArray = StringUtils.GetArrayStringToInt2(goodsArray[0]);
 
-            List<PCustomDataType.PKeyValue> list = getList(gArray);
-            list.Sort(sortList);
+            List<PCustomDataType.PKeyValue> goodsKeyValues = getList(gArray);
+            goodsKeyValues.Sort(sortList);
 
             //刷新列表
             for (int i = 0; i < goodsList.Count; i++)
             {
                 ItemContainer container = goodsList[i];
 
-                if (list.Count > i)
+                if (goodsKeyValues.Count > i)
                 {
-                    uint id = list[i].key;
+                    uint id = goodsKeyValues[i].key;
                     bool isEquip = GoodsConst.IsEquip(id);
                     Singleton<ItemManager>.Instance.InitItem(container, id,
                         isEquip ? ItemType.Equip : ItemType.BaseGoods);
@@ -202,7 +202,7 @@ namespace Assets.Scripts.com.game.module.WaBao
                     container.setTipsActive(true);
                     container.setGoods(container.GoodsId, 0);
                     container.updateGoodsSprite();
-                    container.setItemCount(list[i].val);
+                    container.setItemCount(goodsKeyValues[i].val);
                 }
                 else
                 {
@@ -226,15 +226,15 @@ namespace Assets.Scripts.com.game.module.WaBao
         /// </summary>
         private List<PCustomDataType.PKeyValue> getList(int[][] itemArray)
         {
-            List<PCustomDataType.PKeyValue> list = new List<PCustomDataType.PKeyValue>();
+            List<PCustomDataType.PKeyValue> goodsKeyValues = new List<PCustomDataType.PKeyValue>();
             for (int i = 0; i < itemArray.Length; i++)
             {
                 PCustomDataType.PKeyValue tempVo = new PCustomDataType.PKeyValue();
                 tempVo.key = (uint)(itemArray[i][0]);
                 tempVo.val = (uint)(itemArray[i][1]);
-                list.Add(tempVo);
+                goodsKeyValues.Add(tempVo);
             }
-            return list;
+            return goodsKeyValues;
         }
 
         /// <summary>
