@@ -92,7 +92,7 @@ namespace com.game.sound
                 yield return new WaitForSeconds(delay);
             AudioClip clip = null;
             bool loaded = false;
-            AssetManager.Instance.LoadAsset<AudioClip>(url, obj => { clip = obj; loaded = true; }, id);
+            AssetManager.Instance.LoadAsset<AudioClip>(url, loadedClip => { clip = loadedClip; loaded = true; }, id);
             while (!loaded)
                 yield return null;
             if (clip == null)

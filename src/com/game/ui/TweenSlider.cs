@@ -11,8 +11,8 @@ namespace com.game.ui
 
         public float value
         {
-            get { UIProgressBar b = bar; return b != null ? b.value : 0f; }
-            set { UIProgressBar b = bar; if (b != null) b.value = value; }
+            get { UIProgressBar progressBar = bar; return progressBar != null ? progressBar.value : 0f; }
+            set { UIProgressBar progressBar = bar; if (progressBar != null) progressBar.value = value; }
         }
 
         protected override void OnUpdate(float f, bool isFinished) => value = Lerp(from, to, f);

@@ -68,13 +68,13 @@ namespace com.game.utils
         /// <summary>"[[1001,5],[1002,3]]" gives {1001,5},{1002,3}; "[]" gives no group.</summary>
         public static int[][] GetArrayStringToInt2(this string s)
         {
-            List<int[]> list = new List<int[]>();
+            List<int[]> groups = new List<int[]>();
             foreach (string group in GetValueListFromString1(s))
             {
                 int[] values = GetStringToInt(group);
-                if (values.Length > 0) list.Add(values);
+                if (values.Length > 0) groups.Add(values);
             }
-            return list.ToArray();
+            return groups.ToArray();
         }
 
         /// <summary>The text with its brackets taken out: "[1001,2]" gives "1001,2".</summary>

@@ -787,9 +787,9 @@ namespace com.u3d.bases.controller
         {
             float xspan = target.Controller.transform.position.x - base.transform.position.x;
             float zspan = target.Controller.transform.position.z - base.transform.position.z;
-            float current = Mathf.Sqrt(xspan * xspan + zspan * zspan);
+            float curDistance = Mathf.Sqrt(xspan * xspan + zspan * zspan);
             // Already within range counts as success without moving.
-            if (current <= distance)
+            if (curDistance <= distance)
             {
                 return true;
             }

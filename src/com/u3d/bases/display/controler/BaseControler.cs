@@ -352,11 +352,11 @@ namespace com.u3d.bases.display.controler
             {
                 return;
             }
-            List<Com.Game.Module.Buff.BuffData> list = vo.Buffer;
+            List<Com.Game.Module.Buff.BuffData> buffs = vo.Buffer;
 
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < buffs.Count; i++)
             {
-                SetBuffEffect(list[i].id, true);
+                SetBuffEffect(buffs[i].id, true);
             }
         }
 
