@@ -470,7 +470,7 @@ namespace Assets.Scripts.com.game.module.Divination
         /// A goodsId of 0 shows the card back; anything else shows the item face up. The item is
         /// always left at 0.8 scale, the size the open animation ends on.
         /// </summary>
-        private void setCardItem(GameObject cardObj, uint goodsId, uint num)
+        private void setCardItem(GameObject cardObj, uint goodsId, uint count)
         {
             GameObject topCard = NGUITools.FindChild(cardObj, "Beimian");
             topCard.transform.localScale = Vector3.one;
@@ -484,10 +484,10 @@ namespace Assets.Scripts.com.game.module.Divination
                 // This one goods id is shown without a count.
                 if (goodsId == 900160u)
                 {
-                    num = 0;
+                    count = 0;
                 }
                  
-                itemContainer.setItemCount(num, true, false);
+                itemContainer.setItemCount(count, true, false);
                 itemContainer.updateGoodsSprite();
                 UILabel itemName = NGUITools.FindInChild<UILabel>(cardItem, "itemName");
 
@@ -527,10 +527,10 @@ namespace Assets.Scripts.com.game.module.Divination
         /// <summary>
         /// pos is 1-based, matching the card names.
         /// </summary>
-        private void openOneCard(byte pos, uint goodsId, uint num)
+        private void openOneCard(byte pos, uint goodsId, uint count)
         {
             GameObject cardObj = cards[pos - 1];
-            setCardItem(cardObj, goodsId, num);
+            setCardItem(cardObj, goodsId, count);
             playCardOpenOrCloseAnim(cardObj, true);
             SoundMgr.Instance.PlayUIAudio("3014", 0, false);
         }

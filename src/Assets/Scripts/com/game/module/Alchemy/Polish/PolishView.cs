@@ -505,7 +505,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
 		/// This is the auto-polish variant: after it handles the refine it also sends an upgrade
 		/// request whenever the upgrade button is showing.
 		/// </summary>
-		private void confirmPolish2(byte num)
+		private void confirmPolish2(byte times)
         {
             IsGuideClose = false;
 			if(isUping)//已经圣品
@@ -513,14 +513,14 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
                 setAutoPolish(false);
 				return;
 			}
-			if(!GoodsConst.isGoldEnough(polishCostGold*num))
+			if(!GoodsConst.isGoldEnough(polishCostGold*times))
 			{
                 setAutoPolish(false);
 				return;
 			}
 			// While the buff is active the item requirement is treated as 1, whatever the
 			// multiplier.
-			int polishItemCost = Singleton<GlobalBuffMode>.Instance.HavPolishStoneBuff() ? 1 : polishCostItemCount * num;
+			int polishItemCost = Singleton<GlobalBuffMode>.Instance.HavPolishStoneBuff() ? 1 : polishCostItemCount * times;
             int havingItemCost = Singleton<GoodsMode>.Instance.getGoodsCountInBag(polishItemId);
             // The player is only sent to the get-item guide when items are short and auto-buy is
             // unchecked; with auto-buy on, the request goes to the server with the auto-buy flag
@@ -533,7 +533,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
                 setAutoPolish(false);
 			}
             else if(!Singleton<PolishMode>.Instance.autoBuyPolishTips || !isGoToMall){
-                requestPolish(num);
+                requestPolish(times);
             }
 			
 			if(btnUp.gameObject.activeInHierarchy)
@@ -551,7 +551,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
             NGUITools.SetButtonEnabled(btnPolish, !value);
         }
 
-        private void confirmPolish(byte num)
+        private void confirmPolish(byte times)
         {
             IsGuideClose = false;
             if(isUping)//已经圣品
@@ -559,12 +559,12 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
                 setAutoPolish(false);
                 return;
             }
-            if(!GoodsConst.isGoldEnough(polishCostGold*num))
+            if(!GoodsConst.isGoldEnough(polishCostGold*times))
             {
                 setAutoPolish(false);
                 return;
             }
-            int polishItemCost = Singleton<GlobalBuffMode>.Instance.HavPolishStoneBuff() ? 1 : polishCostItemCount * num;
+            int polishItemCost = Singleton<GlobalBuffMode>.Instance.HavPolishStoneBuff() ? 1 : polishCostItemCount * times;
             int havingItemCost = Singleton<GoodsMode>.Instance.getGoodsCountInBag(polishItemId);
             bool isGoToMall = polishItemCost > havingItemCost && !ckbAutoBuyItem.value;
 
@@ -575,7 +575,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
             }
             else if (!Singleton<PolishMode>.Instance.autoBuyPolishTips || !isGoToMall)
             {
-                requestPolish(num);
+                requestPolish(times);
             }
         }
 

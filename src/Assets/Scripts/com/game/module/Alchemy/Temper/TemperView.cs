@@ -751,7 +751,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Temper
         /// if a config exists for m_CurSlot+1, the unlock requirement is shown and nothing changes.
         /// Otherwise it falls back to the highest slot.
         /// </summary>
-        private void SetCurSlot(int num)
+        private void SetCurSlot(int slot)
         {
             i_isSlotNext = false;
             bool bFind = false;
@@ -759,16 +759,16 @@ namespace Assets.Scripts.com.game.module.Alchemy.Temper
             foreach (PCustomDataType.PTemper tp in curSelectEquipPos.temperAttrs)
             {
                 // Tracks the highest slot seen. The loop breaks on a match, so tslot is only the
-                // true maximum when no slot matches, which is always the case for num 0.
+                // true maximum when no slot matches, which is always the case for slot 0.
                 tslot = tp.slot > tslot ? tp.slot : tslot ;
-                if (tp.slot == num)
+                if (tp.slot == slot)
                 {
                     bFind = true;
-                    m_CurSlot = (byte)num;
+                    m_CurSlot = (byte)slot;
                     break;
                 }
             }
-            if(num == 0)
+            if(slot == 0)
             {
                 bFind = true;
                 m_CurSlot = tslot;

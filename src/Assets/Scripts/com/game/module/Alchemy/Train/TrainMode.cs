@@ -91,13 +91,13 @@ namespace Assets.Scripts.com.game.module.Alchemy.Train
 		}
 		
 		/** 炼制属性数据 **/
-		private void UpdateTrainInternal(List<PTrainAttr> list) {
+		private void UpdateTrainInternal(List<PTrainAttr> trainAttrs) {
 			// The first list is kept as it is; later lists replace entries with the same id or
 			// append new ones, so ids stay unique.
 			if (TrainList == null) {
-				TrainList = list;
+				TrainList = trainAttrs;
 			} else {
-				foreach (PTrainAttr pTrainAttr in list) {
+				foreach (PTrainAttr pTrainAttr in trainAttrs) {
 					int i = 0;
 					for (i = 0; i < TrainList.Count; i++) {
 						if (TrainList [i].id == pTrainAttr.id) {
