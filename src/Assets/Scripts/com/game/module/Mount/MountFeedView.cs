@@ -609,17 +609,17 @@ namespace Assets.Scripts.com.game.module.Mount
         /// Recomputes the preview from the whole selection rather than from currentExpSum. It
         /// stores the resulting level in upLvl for the feed check.
         /// </summary>
-        private void mabeGetExpAndLvl(List<PKeyValue> list)
+        private void mabeGetExpAndLvl(List<PKeyValue> feedList)
         {
-            uint a = 0;
-            for (int i = 0; i < list.Count; i++)
+            uint addExp = 0;
+            for (int i = 0; i < feedList.Count; i++)
             {
-                SysItemVo vo = BaseDataMgr.instance.getGoodsVo(list[i].key);
-                a += Convert.ToUInt32(vo.feed_exp) * list[i].val;
+                SysItemVo vo = BaseDataMgr.instance.getGoodsVo(feedList[i].key);
+                addExp += Convert.ToUInt32(vo.feed_exp) * feedList[i].val;
             }
             uint lvl;
             uint exp;
-            getLvlAndExp(a,out lvl,out exp);
+            getLvlAndExp(addExp,out lvl,out exp);
             updateMountInfo(lvl, exp);
             upLvl = lvl;
         }

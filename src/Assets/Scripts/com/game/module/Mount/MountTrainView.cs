@@ -331,11 +331,11 @@ namespace Assets.Scripts.com.game.module.Mount
 
             return "[ff0000]";
         }
-        private String getPropertyNum(int num)
+        private String getPropertyNum(int value)
         {
-            if (num > 0) { return "+" + num; }
+            if (value > 0) { return "+" + value; }
 
-            return num.ToString();
+            return value.ToString();
         }
 
         private void updateProperty()

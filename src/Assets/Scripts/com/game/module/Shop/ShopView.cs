@@ -248,10 +248,10 @@ namespace Assets.Scripts.com.game.module.Shop
 		/// <summary>
 		/// Buys whatever row index was last set by a tap or by the preset dialog.
 		/// </summary>
-		private void onBuy(ushort num)
+		private void onBuy(ushort count)
 		{
 			PNpcShopGoods info = Singleton<ShopMode>.Instance.Infos[index];
-			Singleton<ShopControl>.Instance.Buy(info.id, info.goodsId, num);
+			Singleton<ShopControl>.Instance.Buy(info.id, info.goodsId, count);
 		}
 	}
 }

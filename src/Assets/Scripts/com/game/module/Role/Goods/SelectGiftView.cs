@@ -119,14 +119,14 @@ namespace Assets.Scripts.com.game.module.Role.Goods
             }
         }
 
-        private void updateGoodsInfo(Transform item, uint goodsId, uint num)
+        private void updateGoodsInfo(Transform item, uint goodsId, uint count)
         {
               // Each cell gets an ItemContainer on first use. OpenOnClick reads the goods id back
               // from it through the sibling "item" of the clicked button.
               ItemContainer item_s= NGUITools.AddMissingComponent<ItemContainer>(item.Find("item").gameObject).initContainer();
                 item_s.setGoods(goodsId,0,true);
                 item_s.updateGoodsSprite();
-                item_s.setItemCount(num, true, false);
+                item_s.setItemCount(count, true, false);
                 NGUITools.FindInChild<Button>(item.gameObject, "btn_open").onClick = OpenOnClick;
                 string color=string.Empty;
                 Color colorV;
