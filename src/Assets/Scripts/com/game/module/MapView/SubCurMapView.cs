@@ -391,31 +391,31 @@ namespace Assets.Scripts.com.game.module.MapView
         /// 判断是否都是同样的路线
         /// </summary>
         /// <param name="lastPath"></param>
-        /// <param name="list"></param>
+        /// <param name="curPath"></param>
         /// <returns></returns>
-        private bool isSamePath(List<PCustomDataType.PPath> lastPath, List<PCustomDataType.PPath> list)
+        private bool isSamePath(List<PCustomDataType.PPath> lastPath, List<PCustomDataType.PPath> curPath)
         {
             bool isSame = true;
-            if (lastPath.Count == list.Count)
+            if (lastPath.Count == curPath.Count)
             {
-                for (int i = 0; i < list.Count; i++)
+                for (int i = 0; i < curPath.Count; i++)
                 {
-                    if (lastPath[i].x != list[i].x || lastPath[i].y != list[i].y)
+                    if (lastPath[i].x != curPath[i].x || lastPath[i].y != curPath[i].y)
                     {
                         isSame = false;
                         break;
                     }
                 }
             }
-            else if (lastPath.Count > list.Count && list.Count > 0)
+            else if (lastPath.Count > curPath.Count && curPath.Count > 0)
             {
                 // When the stored path is longer, the current path is treated as the same if it
                 // matches the stored tail, so the player consuming waypoints does not trigger a
                 // redraw.
-                for (int i = list.Count - 1; i >= 0; i--)
+                for (int i = curPath.Count - 1; i >= 0; i--)
                 {
-                    if (list[i].x != lastPath[lastPath.Count - (list.Count - 1 - i) - 1].x ||
-                        list[i].y != lastPath[lastPath.Count - (list.Count - 1 - i) - 1].y)
+                    if (curPath[i].x != lastPath[lastPath.Count - (curPath.Count - 1 - i) - 1].x ||
+                        curPath[i].y != lastPath[lastPath.Count - (curPath.Count - 1 - i) - 1].y)
                     {
                         isSame = false;
                         break;
@@ -429,13 +429,13 @@ namespace Assets.Scripts.com.game.module.MapView
             return isSame;
         }
 
-        private List<Vector2> GetPath(List<PCustomDataType.PPath> list)
+        private List<Vector2> GetPath(List<PCustomDataType.PPath> path)
         {
             List<Vector2> result = new List<Vector2>();
             Vector2 start = Vector2.zero;
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < path.Count; i++)
             {
-                PCustomDataType.PPath cell = list[i];
+                PCustomDataType.PPath cell = path[i];
                 // Only the first leg starts from the player's current position, scaled by 100 to
                 // match the cell units; later legs start from the previous cell.
                 if (i == 0)

@@ -293,9 +293,9 @@ namespace Assets.Scripts.com.game.module.RedPacketReplay
         /// Existing rows are reused, new ones are cloned from the template, and extra rows are
         /// hidden rather than destroyed.
         /// </summary>
-        void updateRecord(List<global::com.game.Public.core.Tuple<ushort, string, uint, List<PChainPlayer>,ulong>> list)
+        void updateRecord(List<global::com.game.Public.core.Tuple<ushort, string, uint, List<PChainPlayer>,ulong>> records)
         {
-            int listCountCache=list.Count;
+            int listCountCache=records.Count;
             int childCountCache =grids.transform.childCount;
             int max = Math.Max(listCountCache, childCountCache);
             for (int i = 0; i < max; i++)
@@ -309,18 +309,18 @@ namespace Assets.Scripts.com.game.module.RedPacketReplay
                 {
                     GameObject go = NGUITools.AddChild(grids.gameObject, recordTemplate);
 
-                    setRecordInfo(go,list[i]);
+                    setRecordInfo(go,records[i]);
                 }
                 else
                 {
-                    setRecordInfo(grids.transform.GetChild(i).gameObject,list[i]);
+                    setRecordInfo(grids.transform.GetChild(i).gameObject,records[i]);
                 }
             }
             
             grids.Reposition();
 
             // Up to two records fit in the view without scrolling.
-            if (list.Count <= 2)
+            if (records.Count <= 2)
             {
                 return;
             }
@@ -328,7 +328,7 @@ namespace Assets.Scripts.com.game.module.RedPacketReplay
             // The move is relative, so the current offset from the cached start is subtracted.
             // Example: with 5 records and a row height of 100, the list ends scrolled 300 past its
             // start.
-            Vector2 offset = new Vector2(0,(list.Count-2)*itemH-svRecords.transform.localPosition.y+svRecordsY);
+            Vector2 offset = new Vector2(0,(records.Count-2)*itemH-svRecords.transform.localPosition.y+svRecordsY);
 
             svRecords.MoveRelative(offset);
         }

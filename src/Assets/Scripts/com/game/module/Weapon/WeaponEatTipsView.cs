@@ -146,13 +146,13 @@ namespace Assets.Scripts.com.game.module.Weapon
         /// Each set attribute entry is [attribute, type, value]. Types 1 and 2 format the value as
         /// a percentage; any other type shows the raw number.
         /// </summary>
-        private string GetAttr(uint[] num)
+        private string GetAttr(uint[] attr)
         {
-            if ((num[1] == 1) || (num[1] == 2))
+            if ((attr[1] == 1) || (attr[1] == 2))
             {
-                return VoUtils.GetAttrPercent(num[2]);
+                return VoUtils.GetAttrPercent(attr[2]);
             }
-            return num[2].ToString();
+            return attr[2].ToString();
         }
 
         public void OnClick(uint id, uint weaponId)

@@ -85,9 +85,9 @@ namespace Assets.Scripts.com.game.module.Weapon
                 item4
             };
             btns = new Button[] { btn1, btn2, btn3, btn4 };
-            foreach (Button b in btns)
+            foreach (Button addButton in btns)
             {
-                b.onClick = OnAddClick;
+                addButton.onClick = OnAddClick;
             }
         }
 

@@ -281,16 +281,16 @@ namespace Assets.Scripts.com.game.module.Weapon
         /// num is [attrType, valueType, value]; value types 1 and 2 are shown as a percentage,
         /// anything else as a raw number.
         /// </summary>
-        private string GetAttr(uint[] num)
+        private string GetAttr(uint[] attr)
         {
             string Attrstr = string.Empty;
-            if (num[1] == 1 || num[1] == 2)
+            if (attr[1] == 1 || attr[1] == 2)
             {
-                Attrstr = VoUtils.GetAttrPercent(num[2]);
+                Attrstr = VoUtils.GetAttrPercent(attr[2]);
             }
             else
             {
-                Attrstr = num[2].ToString();
+                Attrstr = attr[2].ToString();
             }
             return Attrstr;
         }

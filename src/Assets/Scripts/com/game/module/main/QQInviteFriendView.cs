@@ -80,7 +80,7 @@ namespace Assets.Scripts.com.game.module.main
             btnProgress.onClick = progressOnClick;
         }
 
-        private void inviteOnClick(GameObject temp)
+        private void inviteOnClick(GameObject go)
         {
             bool hasInstalled = false;
             List<string> packages = global::com.game.AppNet.main.GetInstalledPackages();
@@ -108,7 +108,7 @@ namespace Assets.Scripts.com.game.module.main
             global::com.game.AppNet.main.GoQQInvite("tmast://webview?url=http%3a%2f%2fgameopt.qq.com%2fGetMyappInviteForApp%3faction%3dgetInviteList%26pkgname%3dcom.tencent.tmgp.dz");
         }
 
-        private void progressOnClick(GameObject temp)
+        private void progressOnClick(GameObject go)
         {
             bool hasInstalled = false;
             List<string> packages = global::com.game.AppNet.main.GetInstalledPackages();
