@@ -162,10 +162,10 @@ public class SweepReward : BaseView<SweepReward>
         }
     }
 
-    private void initPersonItems(List<SysMinesweeperVo> list)
+    private void initPersonItems(List<SysMinesweeperVo> sweepRows)
     {
         GameObject itemTemp = null;
-        foreach (SysMinesweeperVo vo in list)
+        foreach (SysMinesweeperVo vo in sweepRows)
         {
             GameObject item;
             // The first config row fills the existing template row. Each later row is a clone of

@@ -895,9 +895,9 @@ namespace com.u3d.bases.controller
 
         /// <summary>
         /// Of the 8 tiles around the master, the walkable ones are shuffled by random insertion and
-        /// up to num are returned. It can return fewer, or none.
+        /// up to maxCount are returned. It can return fewer, or none.
         /// </summary>
-        private List<Vector3> GetFollowPoses(int num)
+        private List<Vector3> GetFollowPoses(int maxCount)
         {
             List<Vector3> posList = new List<Vector3>();
             List<Vector3> foundPosList = new List<Vector3>();
@@ -932,7 +932,7 @@ namespace com.u3d.bases.controller
             foreach (Vector3 vector in tempList)
             {
                 posList.Add(vector);
-                if (posList.Count >= num)
+                if (posList.Count >= maxCount)
                 {
                     return posList;
                 }

@@ -729,14 +729,14 @@ namespace com.u3d.bases.display.controler
 		//移动路径列表
 		public List<PCustomDataType.PPath> paths = new List<PCustomDataType.PPath>();
 		
-		private void SendRoleMovePaths(List<PCustomDataType.PPath> list)
+		private void SendRoleMovePaths(List<PCustomDataType.PPath> movePath)
 		{
 			// Stores the last sent point so a repeat single-point send to the same spot is
 			// skipped.
-			curPath.x = list[list.Count - 1].x;
-			curPath.y = list[list.Count - 1].y;
+			curPath.x = movePath[movePath.Count - 1].x;
+			curPath.y = movePath[movePath.Count - 1].y;
 			
-			MapMode.Instance.SendRoleMovePath(list);
+			MapMode.Instance.SendRoleMovePath(movePath);
 		}
 		
 		private PCustomDataType.PPath curPath = new PCustomDataType.PPath();
