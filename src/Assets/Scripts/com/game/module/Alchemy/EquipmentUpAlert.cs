@@ -51,13 +51,13 @@ namespace Assets.Scripts.com.game.module.Alchemy
         /// The asset loads asynchronously and may arrive after the view is gone, so a missing
         /// gameObject stops the effect from being attached.
         /// </summary>
-        private void BgEffectCreatedCallback(GameObject obj)
+        private void BgEffectCreatedCallback(GameObject effectPrefab)
         {
             if (this.gameObject == null)
             {
                 return;
             }
-            GameObject goEffect = NGUITools.AddChild(this.gameObject, obj);
+            GameObject goEffect = NGUITools.AddChild(this.gameObject, effectPrefab);
             CommonEffectControler.DoGameObject(goEffect, UrlUtils.GetUIEffectUrl("30017"));
             goEffect.transform.localPosition = new Vector3(-12.5f, 200);
             ParticleSystem[] particles = goEffect.GetComponentsInChildren<ParticleSystem>(true);

@@ -259,10 +259,10 @@ namespace Assets.Scripts.com.game.module.Mount
 
         }
 
-        private void showItemSelectedActive(GameObject obj, bool isActive)
+        private void showItemSelectedActive(GameObject itemObj, bool isActive)
         {
-            NGUITools.FindChild(obj, "yes").SetActive(isActive);
-            NGUITools.FindChild(obj, "jian").SetActive(isActive);
+            NGUITools.FindChild(itemObj, "yes").SetActive(isActive);
+            NGUITools.FindChild(itemObj, "jian").SetActive(isActive);
         }
         private void btn_ItemClick(GameObject go)
         {

@@ -660,13 +660,13 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
             EffectMgr.Instance.CreateUIEffect("30041", Vector3.zero, delegate ()
             {
 
-            }, true, (GameObject obj) =>
+            }, true, (GameObject effectObj) =>
             {
-                obj.transform.parent = equipIcon.transform;
-                obj.transform.localPosition = Vector3.zero;
-                obj.transform.localScale = Vector3.one;
+                effectObj.transform.parent = equipIcon.transform;
+                effectObj.transform.localPosition = Vector3.zero;
+                effectObj.transform.localScale = Vector3.one;
                 // Puts the effect on the TopUI layer, so it is drawn over the equipment icon.
-                NGUITools.SetLayer(obj, LayerMask.NameToLayer("TopUI"));
+                NGUITools.SetLayer(effectObj, LayerMask.NameToLayer("TopUI"));
             }, false, false, false, false);
         }
 

@@ -52,13 +52,13 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing{
 			txtName2 = NGUITools.FindInChild<UILabel> (gameObject, "info/name/label2");
 		}
 
-		void BgEffectCreatedCallback(GameObject obj) {
+		void BgEffectCreatedCallback(GameObject effectPrefab) {
 			// The effect loads asynchronously, so the view may already be destroyed when this
 			// callback runs.
 			if (gameObject == null) {
 				return;
 			}
-			GameObject effct = NGUITools.AddChild(gameObject, obj);
+			GameObject effct = NGUITools.AddChild(gameObject, effectPrefab);
 
 			CommonEffectControler.DoGameObject(effct, UrlUtils.GetUIEffectUrl("30017"));
 			effct.transform.localPosition = new Vector3(-12.5f, 130);

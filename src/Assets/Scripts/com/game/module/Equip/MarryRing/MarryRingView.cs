@@ -155,13 +155,13 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
             }
         }
 
-        private void initItem(GameObject obj, PGoods goods)
+        private void initItem(GameObject ringObj, PGoods goods)
         {
-            obj.SetActive(true);
+            ringObj.SetActive(true);
             // The goods id is stored in the object name so clickItem can parse it back.
-            obj.name = goods.id.ToString();
+            ringObj.name = goods.id.ToString();
             //图标
-            GameObject icobj = obj.FindChild("ic");
+            GameObject icobj = ringObj.FindChild("ic");
 
             // AddMissingComponent keeps reused items from getting a second ItemContainer.
             ItemContainer continer = icobj.AddMissingComponent<ItemContainer>().initContainer();
@@ -169,14 +169,14 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
             continer.setGoods(goods.goodsId, 0U, true);
             continer.updateGoodsSprite();
 
-            UILabel name = obj.FindInChild<UILabel>("name");
+            UILabel name = ringObj.FindInChild<UILabel>("name");
             string nameStr;
             Color nameColor;
             GoodsConst.GetNameColor(goods.goodsId, out nameStr, out nameColor);
             name.text = nameStr;
             name.color = nameColor;
 
-            obj.GetComponent<Button>().onClick = clickItem;
+            ringObj.GetComponent<Button>().onClick = clickItem;
         }
 
         private void clickItem(GameObject go)

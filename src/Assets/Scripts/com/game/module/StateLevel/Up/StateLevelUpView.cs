@@ -28,11 +28,11 @@ namespace Assets.Scripts.com.game.module.StateLevel.Up
         /// Runs when the effect asset finishes loading. The view may already be gone by then, so
         /// the null check stops it adding a child to a dead object.
         /// </summary>
-        private void BgEffectCreatedCallback(GameObject obj)
+        private void BgEffectCreatedCallback(GameObject effectPrefab)
         {
             if (this.gameObject != null)
             {
-                GameObject bgEffect = NGUITools.AddChild(this.gameObject, obj);
+                GameObject bgEffect = NGUITools.AddChild(this.gameObject, effectPrefab);
                 CommonEffectControler.DoGameObject(bgEffect, UrlUtils.GetUIEffectUrl("30017"));
                 bgEffect.transform.localPosition = new Vector3(-12.5f, 200f);
                 ParticleSystem[] particleSystems = bgEffect.GetComponentsInChildren<ParticleSystem>(true);
@@ -118,10 +118,10 @@ namespace Assets.Scripts.com.game.module.StateLevel.Up
         /// Places an instantiated model under window/NPC_bust. It sets only the x and y scale,
         /// leaving z at 0.
         /// </summary>
-        private void SetMode(GameObject obj)
+        private void SetMode(GameObject modelPrefab)
         {
             GameObject bustObject = NGUITools.FindChild(base.gameObject, "window/NPC_bust");
-            GameObject model = UnityEngine.Object.Instantiate<GameObject>(obj);
+            GameObject model = UnityEngine.Object.Instantiate<GameObject>(modelPrefab);
             model.transform.parent = bustObject.transform;
             model.transform.localPosition = new Vector3(-6f, -254f, 0f);
             model.transform.localScale = new Vector3(125f, 125f, 0f);
