@@ -680,18 +680,18 @@ namespace com.game
 		    // the meantime and drop their result.
 		    uint currentMapId = MapId;
 
-		    AssetManager.Instance.LoadAsset<TextAsset>(url, (TextAsset text) =>
+		    AssetManager.Instance.LoadAsset<TextAsset>(url, (TextAsset mesText) =>
 		    {
-			    LoadMesTextCallBack(text, currentMapId);
+			    LoadMesTextCallBack(mesText, currentMapId);
 		    });
 	    }
 
-	    private void LoadMesTextCallBack(TextAsset text, uint mapId)
+	    private void LoadMesTextCallBack(TextAsset mesText, uint mapId)
         {
-            if (text == null) return;
+            if (mesText == null) return;
             if (mapId != MapId) return;
 
-            string textContent = text.text;
+            string textContent = mesText.text;
             // Each non-empty line is "name:x,y,z,rx,ry,rz,sx,sy,sz"; lines shorter than 4
             // characters are skipped, and a line with fewer fields would throw during the parse.
             string[] lines = textContent.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);

@@ -51,21 +51,21 @@ namespace com.game.manager {
                 }
                 else
                 {
-                    AssetManager.Instance.LoadAsset<GameObject>(modelUrl, (GameObject obj) =>
+                    AssetManager.Instance.LoadAsset<GameObject>(modelUrl, (GameObject loadedModel) =>
                     {
                         modelUrlLoaded = true;
-                        model = obj;
+                        model = loadedModel;
 			            if(mapUrlLoaded)
                             callback(ConnectModelAndMap(model, map, needInstantiate));
 		            });
                 }
             }
             if(mapUrl != null)
-                AssetManager.Instance.LoadAsset<UnityEngine.Object>(mapUrl, (UnityEngine.Object obj) => {
+                AssetManager.Instance.LoadAsset<UnityEngine.Object>(mapUrl, (UnityEngine.Object loadedAsset) => {
                     mapUrlLoaded = true;
                     // An asset that is not a Texture becomes null, and the model is then left
                     // untextured.
-                    map = obj as Texture;
+                    map = loadedAsset as Texture;
                     if (modelUrlLoaded)
                         callback(ConnectModelAndMap(model, map, needInstantiate));
                 });
@@ -100,9 +100,9 @@ namespace com.game.manager {
         //动态加载贴图
         static public void loadModelTexture(GameObject model, string texUrl, LoadAssetFinish<UnityEngine.Object> callback = null)
         {
-            AssetManager.Instance.LoadAsset<UnityEngine.Object>(texUrl, (UnityEngine.Object obj) =>
+            AssetManager.Instance.LoadAsset<UnityEngine.Object>(texUrl, (UnityEngine.Object loadedAsset) =>
             {
-                Texture map = obj as Texture;
+                Texture map = loadedAsset as Texture;
                 setModelTexture(model, map);
                 if (callback != null)
                     callback(map);

@@ -164,9 +164,9 @@ namespace com.u3d.bases.display
             {
                 return;
             }
-            AssetManager.Instance.LoadAsset<GameObject>(url, (GameObject obj) =>
+            AssetManager.Instance.LoadAsset<GameObject>(url, (GameObject weaponPrefab) =>
             {
-                if (obj == null || GoCloth == null)
+                if (weaponPrefab == null || GoCloth == null)
                 {
                     return;
                 }
@@ -174,7 +174,7 @@ namespace com.u3d.bases.display
                 {
                     Destroy(GoWeapon);
                 }
-                GoWeapon = Instantiate(obj) as GameObject;
+                GoWeapon = Instantiate(weaponPrefab) as GameObject;
                 GoWeapon.transform.parent = GoCloth.transform;
                 GoWeapon.transform.localPosition = Vector3.zero;
             });

@@ -939,11 +939,11 @@ namespace com.u3d.bases.display.character
             {
 
 
-                EffectMgr.Instance.CreateMainFollowEffect("20031", GoBase, Vector3.zero, true, null, (GameObject obj) =>
+                EffectMgr.Instance.CreateMainFollowEffect("20031", GoBase, Vector3.zero, true, null, (GameObject effectObj) =>
                 {
-                    if (obj != null)
+                    if (effectObj != null)
                     {
-                        _dropThingEffect = obj.GetComponent<EffectControler>();
+                        _dropThingEffect = effectObj.GetComponent<EffectControler>();
                         // The effect loads asynchronously, so the drop may already be disposed
                         // when it arrives; the effect is then cleared so it does not linger.
                         if (GoBase == null)

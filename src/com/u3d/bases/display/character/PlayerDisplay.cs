@@ -929,16 +929,16 @@ namespace com.u3d.bases.display.character
 
         private GameObject colloectMode;
         private string colloectUrl;
-        private void LoadColloectCallBack(GameObject obj)
+        private void LoadColloectCallBack(GameObject loadedModel)
         {
             // If the display is no longer in use when the load finishes, the model is cached
             // instead of being attached.
             if (!IsUsing)
             {
-                AssetManager.Instance.AddGCache(colloectUrl, obj);
+                AssetManager.Instance.AddGCache(colloectUrl, loadedModel);
                 return;
             }
-            colloectMode = obj;
+            colloectMode = loadedModel;
             var nameGO = NGUITools.FindChild(GoBase, "name");
             colloectMode.transform.parent = nameGO.transform;
             colloectMode.transform.localPosition = new Vector3(0, 0.15f, 0);

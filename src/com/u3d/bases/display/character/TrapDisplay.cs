@@ -92,11 +92,11 @@ namespace com.u3d.bases.display.character
 		/// The effect loads asynchronously, so the controller receives its object only when loading
 		/// ends, and only if one exists.
 		/// </summary>
-		private void EffectCreateCallback(GameObject obj)
+		private void EffectCreateCallback(GameObject effectObj)
 		{
 			if (_trapController != null)
             {
-                _trapController.SetEffectGameObject(obj);
+                _trapController.SetEffectGameObject(effectObj);
             }
 		}
 		
