@@ -138,28 +138,28 @@ namespace Assets.Scripts.com.game.module.GuildRift
 			grid.Reposition();
 		}
 
-        private void SetRankItem(GameObject obj, PGuildRiftRank rankInfo)
+        private void SetRankItem(GameObject rankItem, PGuildRiftRank rankInfo)
 		{
-			obj.SetActive(true);
+			rankItem.SetActive(true);
 			// Zero-padded names such as "0007" keep rows in rank order when the grid sorts by
 			// name.
-			obj.name = string.Format("{0:d4}", rankInfo.rank);
-            UILabel num = obj.FindInChild<UILabel>("num");
-            UILabel server = obj.FindInChild<UILabel>("server");
-			num.text = rankInfo.rank.ToString();
+			rankItem.name = string.Format("{0:d4}", rankInfo.rank);
+            UILabel rankLabel = rankItem.FindInChild<UILabel>("num");
+            UILabel server = rankItem.FindInChild<UILabel>("server");
+			rankLabel.text = rankInfo.rank.ToString();
             // The score field is cast to ushort and read as a server id for the name lookup.
             server.text = Singleton<RoleMode>.Instance.GetServerName((ushort)rankInfo.score);
 
-			obj.GetComponent<UISprite>().spriteName = rankInfo.rank % 2 == 0 ? "liebiaodi1" : "liebiaodi2";
+			rankItem.GetComponent<UISprite>().spriteName = rankInfo.rank % 2 == 0 ? "liebiaodi1" : "liebiaodi2";
 
 			
-			obj.FindInChild<UILabel>("name").text = rankInfo.name;
+			rankItem.FindInChild<UILabel>("name").text = rankInfo.name;
 
             SysGuildRiftRank riftData = BaseDataMgr.instance.GetDataById<SysGuildRiftRank>(rankInfo.rank);
             // Each row has four reward slots; slots past the table's reward count are hidden.
             for (int i = 0; i < 4; i++)
             {
-                var item = obj.FindChild("items/" + i);
+                var item = rankItem.FindChild("items/" + i);
                 if (i < riftData.reward.Length)
                 {
                     ItemContainer ic = item.GetComponent<ItemContainer>();

@@ -116,29 +116,29 @@ namespace Assets.Scripts.com.game.module.GuildRift
 		}
 
 
-        private void SetRankItem(GameObject obj, SysGuildRiftRewardVo rankInfo, uint lastRank, int index)
+        private void SetRankItem(GameObject rankItem, SysGuildRiftRewardVo rankInfo, uint lastRank, int index)
 		{
-			obj.SetActive(true);
-			obj.name = string.Format("{0:d4}", rankInfo.rank);
-            UILabel num = obj.FindInChild<UILabel>("num");
+			rankItem.SetActive(true);
+			rankItem.name = string.Format("{0:d4}", rankInfo.rank);
+            UILabel rankLabel = rankItem.FindInChild<UILabel>("num");
             // A rank that does not follow the previous one is shown as a range: after 3, rank 10
             // shows "4-10". The first row always shows its plain rank.
             if (lastRank > 0 && ((lastRank + 1) != rankInfo.rank))
             {
-                num.text = string.Format("{0}-{1}", lastRank + 1, rankInfo.rank);
+                rankLabel.text = string.Format("{0}-{1}", lastRank + 1, rankInfo.rank);
             }
             else
             {
-                num.text = rankInfo.rank.ToString();
+                rankLabel.text = rankInfo.rank.ToString();
             }
             
 
 			// Stripes use the row index, not the rank, so bands alternate evenly.
-			obj.GetComponent<UISprite>().spriteName = index % 2 == 0 ? "liebiaodi1" : "liebiaodi2";
+			rankItem.GetComponent<UISprite>().spriteName = index % 2 == 0 ? "liebiaodi1" : "liebiaodi2";
 
             for (int i = 0; i < 4; i++)
             {
-                var item = obj.FindChild("items/" + i);
+                var item = rankItem.FindChild("items/" + i);
                 if (i < rankInfo.reward.Length)
                 {
                     ItemContainer ic = item.GetComponent<ItemContainer>();

@@ -153,16 +153,16 @@ namespace Assets.Scripts.com.game.module.GuildRift
 		    grid.Reposition();
 		}
 
-		private void SetRankItem(GameObject obj, PGuildRiftRank rankInfo)
+		private void SetRankItem(GameObject rankItem, PGuildRiftRank rankInfo)
 		{
-			obj.SetActive(true);
-			obj.name = string.Format("{0:d4}", rankInfo.rank);
-			var top = obj.FindInChild<UILabel>("top");
+			rankItem.SetActive(true);
+			rankItem.name = string.Format("{0:d4}", rankInfo.rank);
+			var top = rankItem.FindInChild<UILabel>("top");
 			top.text = rankInfo.rank.ToString();
-			var sp = obj.FindInChild<UISprite>("Sprite");
+			var sp = rankItem.FindInChild<UISprite>("Sprite");
 			sp.spriteName = rankInfo.rank % 2 == 0 ? "liebiaodi1" : "liebiaodi2";
-			obj.FindInChild<UILabel>("name").text = rankInfo.name;
-			obj.FindInChild<UILabel>("txt1").text = rankInfo.score.ToString();
+			rankItem.FindInChild<UILabel>("name").text = rankInfo.name;
+			rankItem.FindInChild<UILabel>("txt1").text = rankInfo.score.ToString();
 		}
 
 		protected override void HandleAfterOpenView()

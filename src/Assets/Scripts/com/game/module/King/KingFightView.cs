@@ -172,14 +172,14 @@ namespace Assets.Scripts.com.game.module.King
             grid.Reposition();
         }
 
-        private void SetRankItem(GameObject obj, PKingRepuRankInfo rankInfo)
+        private void SetRankItem(GameObject rankItem, PKingRepuRankInfo rankInfo)
         {
-            obj.SetActive(true);
+            rankItem.SetActive(true);
             // Zero-padded rank position, e.g. 7 becomes "0007" and 12 becomes "0012". This
             // presumably keeps sibling names in numeric order when the grid sorts them by name.
-            obj.name = string.Format("{0:d4}", rankInfo.pos);
-            var posLabel = NGUITools.FindInChild<UILabel>(obj, "top");
-            var icon = NGUITools.FindInChild<UISprite>(obj, "icon");
+            rankItem.name = string.Format("{0:d4}", rankInfo.pos);
+            var posLabel = NGUITools.FindInChild<UILabel>(rankItem, "top");
+            var icon = NGUITools.FindInChild<UISprite>(rankItem, "icon");
             switch (rankInfo.pos)
             {
                 case 1:
@@ -196,14 +196,14 @@ namespace Assets.Scripts.com.game.module.King
                     break;
             }
             // The row background alternates by rank parity rather than by row index.
-            NGUITools.FindInChild<UISprite>(obj, "Sprite").spriteName = rankInfo.pos % 2 == 0 ? "liebiaodi1" : "liebiaodi2";
-            NGUITools.FindInChild<UILabel>(obj, "name").text = rankInfo.name;
-            NGUITools.FindInChild<UILabel>(obj, "txt1").text = rankInfo.repu.ToString();
+            NGUITools.FindInChild<UISprite>(rankItem, "Sprite").spriteName = rankInfo.pos % 2 == 0 ? "liebiaodi1" : "liebiaodi2";
+            NGUITools.FindInChild<UILabel>(rankItem, "name").text = rankInfo.name;
+            NGUITools.FindInChild<UILabel>(rankItem, "txt1").text = rankInfo.repu.ToString();
              // The goods array is read as [0] item id and [1] count. Unlike ShowMyRankInfo, this
              // path has no null check on vo.
              var vo = Singleton<KingMode>.Instance.GetKingRankVo(rankInfo.pos,1);
 
-            GameObject item = NGUITools.FindChild(obj, "item");
+            GameObject item = NGUITools.FindChild(rankItem, "item");
             ItemContainer container = item.GetComponent<ItemContainer>();
             if (container == null)
             {

@@ -160,15 +160,15 @@ namespace Assets.Scripts.com.game.module.King
             grid.Reposition();
         }
 
-        private void SetRankItem(GameObject obj, PKingVoteRank rankInfo)
+        private void SetRankItem(GameObject rankItem, PKingVoteRank rankInfo)
         {
-            obj.SetActive(true);           
+            rankItem.SetActive(true);           
             // Zero-padded names such as "0007" keep name sorting in rank order, so rank 10 comes
             // after rank 9.
-            obj.name = string.Format("{0:d4}", rankInfo.pos);
+            rankItem.name = string.Format("{0:d4}", rankInfo.pos);
             
-            UILabel topLabel = NGUITools.FindInChild<UILabel>(obj, "top");
-            UISprite iconSp = NGUITools.FindInChild<UISprite>(obj, "icon");
+            UILabel topLabel = NGUITools.FindInChild<UILabel>(rankItem, "top");
+            UISprite iconSp = NGUITools.FindInChild<UISprite>(rankItem, "icon");
             // Ranks 1 to 3 show a medal sprite; every other rank shows its number as text.
             switch (rankInfo.pos)
             {
@@ -186,20 +186,20 @@ namespace Assets.Scripts.com.game.module.King
                     break;
             }
 
-            UISprite bkSp = NGUITools.FindInChild<UISprite>(obj, "Sprite");
+            UISprite bkSp = NGUITools.FindInChild<UISprite>(rankItem, "Sprite");
             // Row background alternates by rank parity, so the striping follows rank and not row
             // index.
             bkSp.spriteName = (rankInfo.pos % 2 == 0) ? "liebiaodi1" : "liebiaodi2";
-            NGUITools.FindInChild<UILabel>(obj, "name").text = rankInfo.name;
-            NGUITools.FindInChild<UILabel>(obj, "txt1").text = rankInfo.repu.ToString();
-            NGUITools.FindInChild<UILabel>(obj, "txt2").text = rankInfo.voteNum.ToString();
+            NGUITools.FindInChild<UILabel>(rankItem, "name").text = rankInfo.name;
+            NGUITools.FindInChild<UILabel>(rankItem, "txt1").text = rankInfo.repu.ToString();
+            NGUITools.FindInChild<UILabel>(rankItem, "txt2").text = rankInfo.voteNum.ToString();
             // Total score is reputation plus votes, e.g. 120 reputation and 30 votes shows 150.
-            NGUITools.FindInChild<UILabel>(obj, "txt3").text = (rankInfo.repu + rankInfo.voteNum).ToString();
+            NGUITools.FindInChild<UILabel>(rankItem, "txt3").text = (rankInfo.repu + rankInfo.voteNum).ToString();
 
             // Reward row lookup by rank; goods[0] is the item id and goods[1] the count.
             SysKingRankRewardVo rewardVo = Singleton<KingMode>.Instance.GetKingRankVo(rankInfo.pos, KingRank.Culture);
 
-            GameObject itemObj = NGUITools.FindChild(obj, "item");
+            GameObject itemObj = NGUITools.FindChild(rankItem, "item");
             ItemContainer ic = itemObj.GetComponent<ItemContainer>();
             // The container is added only once per row and reused on later redraws.
             if (ic == null)
