@@ -82,8 +82,8 @@ namespace Assets.Scripts.com.game.module.Identify {
             this.txtDesc = base.FindInChild<UILabel>("left/tip");
             this.autoBuy = base.FindInChild<UIToggle>("left/autoBuy");
             this.autoBuy.value = Singleton<IdentifyMode>.Instance.AutoBuyItem;
-            this.autoBuy.onStateChange = new UIToggle.OnStateChange(delegate (bool b) {
-                Singleton<IdentifyMode>.Instance.AutoBuyItem = b;
+            this.autoBuy.onStateChange = new UIToggle.OnStateChange(delegate (bool isOn) {
+                Singleton<IdentifyMode>.Instance.AutoBuyItem = isOn;
             });
             this.rm = base.FindInChild<Button>("left/rm");
             this.rm.onClick = new UIWidgetContainer.VoidDelegate(this.onRemove);

@@ -212,16 +212,16 @@ namespace Assets.Scripts.com.game.module.Love
 			togMale = FindInChild<UIToggle>("sexTog/male");
 			// Both toggles may be off together, which stands for ZoneSex.Not.
 			togMale.optionCanBeNone = true;
-			togMale.onStateChange = delegate(bool b){
-				if (b)
+			togMale.onStateChange = delegate(bool isOn){
+				if (isOn)
 					setSex(LoveMode.ZoneSex.Male);
 				else
 					setSex(LoveMode.ZoneSex.Not);
 			};
 			togFemale = FindInChild<UIToggle>("sexTog/female");
 			togFemale.optionCanBeNone = true;
-			togFemale.onStateChange = delegate(bool b){
-				if (b)
+			togFemale.onStateChange = delegate(bool isOn){
+				if (isOn)
 					setSex(LoveMode.ZoneSex.Female);
 				else
 					setSex(LoveMode.ZoneSex.Not);
@@ -253,23 +253,23 @@ namespace Assets.Scripts.com.game.module.Love
 
 			goPopularityTips = FindChild("popularityTips");
 			goPopularityTips.SetActive(false);
-			FindInChild<UIWidgetContainer>("popularityIcon").onPress = delegate(GameObject a, bool b){
-				goPopularityTips.SetActive(b);
+			FindInChild<UIWidgetContainer>("popularityIcon").onPress = delegate(GameObject go, bool isPressed){
+				goPopularityTips.SetActive(isPressed);
 			};
 			goPraiseTips = FindChild("praiseTips");
 			goPraiseTips.SetActive(false);
-			FindInChild<UIWidgetContainer>("praiseIcon").onPress = delegate(GameObject a, bool b){
-				goPraiseTips.SetActive(b);
+			FindInChild<UIWidgetContainer>("praiseIcon").onPress = delegate(GameObject go, bool isPressed){
+				goPraiseTips.SetActive(isPressed);
 			};
 			goFlowerTips = FindChild("flowerTips");
 			goFlowerTips.SetActive(false);
-			FindInChild<UIWidgetContainer>("flowerIcon").onPress = delegate(GameObject a, bool b){
-				goFlowerTips.SetActive(b);
+			FindInChild<UIWidgetContainer>("flowerIcon").onPress = delegate(GameObject go, bool isPressed){
+				goFlowerTips.SetActive(isPressed);
 			};
 			goGiftTips = FindChild("giftTips");
 			goGiftTips.SetActive(false);
-			FindInChild<UIWidgetContainer>("giftIcon").onPress = delegate(GameObject a, bool b){
-				goGiftTips.SetActive(b);
+			FindInChild<UIWidgetContainer>("giftIcon").onPress = delegate(GameObject go, bool isPressed){
+				goGiftTips.SetActive(isPressed);
 			};
 			MsgItem mini = new MsgItem();
 			mini.GameObject = FindChild("messages/0");
