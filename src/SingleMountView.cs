@@ -150,8 +150,8 @@ internal class SingleMountView : BaseView<SingleMountView>
 
         //自动进阶
         ckbAutoEvolution = this.FindInChild<UIToggle>("have/autoEvolution");
-        ckbAutoEvolution.onStateChange = (b) => {
-            if (b && !canUseAutoEvolution) {
+        ckbAutoEvolution.onStateChange = (isOn) => {
+            if (isOn && !canUseAutoEvolution) {
                 MessageManager.Show(LanguageManager.GetWord("SingleMountView_2000"));
                 ckbAutoEvolution.value = false;
             }

@@ -94,16 +94,16 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
             // The auto-buy flag lives in RefineMode, so the toggle only mirrors shared state and
             // keeps its value when the view is reopened.
             autoBuy.value = Singleton<RefineMode>.Instance.AutoBuyItem;
-            autoBuy.onStateChange = (b) =>
+            autoBuy.onStateChange = (isOn) =>
             {
-                Singleton<RefineMode>.Instance.AutoBuyItem = b;
+                Singleton<RefineMode>.Instance.AutoBuyItem = isOn;
             };
             ckbAutoRefine = this.FindInChild<UIToggle>("info/showItem/autoRefine");
-            ckbAutoRefine.onStateChange = (b) =>
+            ckbAutoRefine.onStateChange = (isOn) =>
             {
                 // Auto strengthening is refused at the toggle itself when canUseAutoRefine is
                 // false. requestRefine also checks canUseAutoRefine before starting a loop.
-                if (b && !canUseAutoRefine)
+                if (isOn && !canUseAutoRefine)
                 {
                     MessageManager.Show(LanguageManager.GetWord("RefineView_1900"), MessageManager.ShowType.NORMAL);
                     ckbAutoRefine.value = false;

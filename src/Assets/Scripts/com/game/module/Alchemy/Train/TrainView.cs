@@ -76,8 +76,8 @@ namespace Assets.Scripts.com.game.module.Alchemy.Train
 
 			autoBuy = FindInChild<UIToggle>("info/autoBuy");
 			autoBuy.value = Singleton<TrainMode>.Instance.AutoBuyItem;
-			autoBuy.onStateChange = b =>{
-				Singleton<TrainMode>.Instance.AutoBuyItem = b;
+			autoBuy.onStateChange = isOn =>{
+				Singleton<TrainMode>.Instance.AutoBuyItem = isOn;
 			};
 			FindInChild<UIWidgetContainer>("info/target").onClick = o => {
 				Singleton<EquipTargetView>.Instance.OpenView(EquipTargetView.TargetType.Train);
