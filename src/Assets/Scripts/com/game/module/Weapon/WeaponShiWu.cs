@@ -278,7 +278,7 @@ namespace Assets.Scripts.com.game.module.Weapon
         }
 
         /// <summary>
-        /// num is [attrType, valueType, value]; value types 1 and 2 are shown as a percentage,
+        /// attr is [attrType, valueType, value]; value types 1 and 2 are shown as a percentage,
         /// anything else as a raw number.
         /// </summary>
         private string GetAttr(uint[] attr)

@@ -411,7 +411,7 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
                 StrengthItem strengthItem = listStrengthItem[i];
                 // Every rebuild clears all selections, so selections never survive a new draw.
                 strengthItem.Select = false;
-                // list is read here without a null check, so a null StrengthList throws despite
+                // strengthList is read without a null check, so a null StrengthList throws despite
                 // the check above.
                 if (i < strengthList.Count)
                 {
