@@ -82,8 +82,8 @@ namespace Assets.Scripts.com.game.module.Identify {
             this.txtDesc = base.FindInChild<UILabel>("left/tip");
             this.autoBuy = base.FindInChild<UIToggle>("left/autoBuy");
             this.autoBuy.value = Singleton<IdentifyMode>.Instance.AutoBuyItem;
-            this.autoBuy.onStateChange = new UIToggle.OnStateChange(delegate (bool b) {
-                Singleton<IdentifyMode>.Instance.AutoBuyItem = b;
+            this.autoBuy.onStateChange = new UIToggle.OnStateChange(delegate (bool isOn) {
+                Singleton<IdentifyMode>.Instance.AutoBuyItem = isOn;
             });
             this.rm = base.FindInChild<Button>("left/rm");
             this.rm.onClick = new UIWidgetContainer.VoidDelegate(this.onRemove);
@@ -206,12 +206,12 @@ namespace Assets.Scripts.com.game.module.Identify {
 
         private void onIdentifyMulti(GameObject go) {
             if (this.curEquip != null) {
-                List<PEquipAppraiseArray> list;
+                List<PEquipAppraiseArray> pendingAttrs;
                 // If rolled attributes for this item are still pending, the multi view opens to
                 // show them, and no new roll is started. This path is taken even when the player
                 // can't afford another roll.
-                Singleton<IdentifyMode>.Instance.GetNewAppraiseAttrs(this.identifyViewType == IdentifyViewType.holy).TryGetValue(this.curEquip.id, out list);
-                if ((list != null) && (list.Count > 0)) {
+                Singleton<IdentifyMode>.Instance.GetNewAppraiseAttrs(this.identifyViewType == IdentifyViewType.holy).TryGetValue(this.curEquip.id, out pendingAttrs);
+                if ((pendingAttrs != null) && (pendingAttrs.Count > 0)) {
                     Singleton<MultiIdentifyView>.Instance.OpenView(this.curEquip.id, this.identifyViewType == IdentifyViewType.holy);
                 }
                 else {

@@ -212,16 +212,16 @@ namespace Assets.Scripts.com.game.module.Love
 			togMale = FindInChild<UIToggle>("sexTog/male");
 			// Both toggles may be off together, which stands for ZoneSex.Not.
 			togMale.optionCanBeNone = true;
-			togMale.onStateChange = delegate(bool b){
-				if (b)
+			togMale.onStateChange = delegate(bool isOn){
+				if (isOn)
 					setSex(LoveMode.ZoneSex.Male);
 				else
 					setSex(LoveMode.ZoneSex.Not);
 			};
 			togFemale = FindInChild<UIToggle>("sexTog/female");
 			togFemale.optionCanBeNone = true;
-			togFemale.onStateChange = delegate(bool b){
-				if (b)
+			togFemale.onStateChange = delegate(bool isOn){
+				if (isOn)
 					setSex(LoveMode.ZoneSex.Female);
 				else
 					setSex(LoveMode.ZoneSex.Not);
@@ -253,23 +253,23 @@ namespace Assets.Scripts.com.game.module.Love
 
 			goPopularityTips = FindChild("popularityTips");
 			goPopularityTips.SetActive(false);
-			FindInChild<UIWidgetContainer>("popularityIcon").onPress = delegate(GameObject a, bool b){
-				goPopularityTips.SetActive(b);
+			FindInChild<UIWidgetContainer>("popularityIcon").onPress = delegate(GameObject go, bool isPressed){
+				goPopularityTips.SetActive(isPressed);
 			};
 			goPraiseTips = FindChild("praiseTips");
 			goPraiseTips.SetActive(false);
-			FindInChild<UIWidgetContainer>("praiseIcon").onPress = delegate(GameObject a, bool b){
-				goPraiseTips.SetActive(b);
+			FindInChild<UIWidgetContainer>("praiseIcon").onPress = delegate(GameObject go, bool isPressed){
+				goPraiseTips.SetActive(isPressed);
 			};
 			goFlowerTips = FindChild("flowerTips");
 			goFlowerTips.SetActive(false);
-			FindInChild<UIWidgetContainer>("flowerIcon").onPress = delegate(GameObject a, bool b){
-				goFlowerTips.SetActive(b);
+			FindInChild<UIWidgetContainer>("flowerIcon").onPress = delegate(GameObject go, bool isPressed){
+				goFlowerTips.SetActive(isPressed);
 			};
 			goGiftTips = FindChild("giftTips");
 			goGiftTips.SetActive(false);
-			FindInChild<UIWidgetContainer>("giftIcon").onPress = delegate(GameObject a, bool b){
-				goGiftTips.SetActive(b);
+			FindInChild<UIWidgetContainer>("giftIcon").onPress = delegate(GameObject go, bool isPressed){
+				goGiftTips.SetActive(isPressed);
 			};
 			MsgItem mini = new MsgItem();
 			mini.GameObject = FindChild("messages/0");
@@ -542,8 +542,8 @@ namespace Assets.Scripts.com.game.module.Love
 		{
 			if (!string.IsNullOrEmpty(inputMsg.value))
 			{
-				var text = ChatView.Instance.FilterContent(inputMsg.value);
-				LoveControl.Instance.Msg(roleId, text);
+				var filteredMsg = ChatView.Instance.FilterContent(inputMsg.value);
+				LoveControl.Instance.Msg(roleId, filteredMsg);
 				inputMsg.value = string.Empty;
 			}
 		}
@@ -743,12 +743,12 @@ namespace Assets.Scripts.com.game.module.Love
 			{
 				labelBeforeName.text = "[u]" + msg.usedName[0] + "[-]";
 				
-				string temp = string.Empty;
+				string beforeNames = string.Empty;
 				foreach (var beforeName in msg.usedName)
 				{
-					temp += beforeName+"\n";
+					beforeNames += beforeName+"\n";
 				}
-				labelBeforeNames.text = temp;
+				labelBeforeNames.text = beforeNames;
 			}
 			updateSign(msg.note);
 			// resetWho must run before UpdateAvatar, because UpdateAvatar narrows btn_AvatarReturn
@@ -970,7 +970,7 @@ namespace Assets.Scripts.com.game.module.Love
 			updateFrame++;
 			if ((updateFrame % 5) != 0)
 				return;
-			uint temp = 0;
+			uint frame = 0;
 			foreach (var spFace in spFaces)
 			{
 				string faceName = spFace.spriteName;
@@ -978,11 +978,11 @@ namespace Assets.Scripts.com.game.module.Love
 				// faceId "bq123" and reads the single digit at index 7, which is 3. The frame goes
 				// back to 1 after emotionFrameDic[faceId].
 				string faceId = faceName.Substring(0, 5);
-				temp = uint.Parse(faceName[7] + "");
-				temp ++;
-				if (temp > ChatMode.Instance.emotionFrameDic[faceId])
-					temp = 1;
-				spFace.spriteName = faceId + " (" + temp + ")";
+				frame = uint.Parse(faceName[7] + "");
+				frame ++;
+				if (frame > ChatMode.Instance.emotionFrameDic[faceId])
+					frame = 1;
+				spFace.spriteName = faceId + " (" + frame + ")";
 			}
 		}
 
@@ -1068,8 +1068,8 @@ namespace Assets.Scripts.com.game.module.Love
 					parent.GetChild(i).gameObject.SetActive(false);
 				else if (i + 1 > m)
 				{
-					GameObject temp = NGUITools.AddChild(label.gameObject, go);
-					setFace(temp, pos[i], faceIds[i]);
+					GameObject faceObj = NGUITools.AddChild(label.gameObject, go);
+					setFace(faceObj, pos[i], faceIds[i]);
 				}
 				else
 				{

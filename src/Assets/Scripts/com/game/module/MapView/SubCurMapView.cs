@@ -84,11 +84,11 @@ namespace Assets.Scripts.com.game.module.MapView
         {
             if (code == 1)
             {
-                var list = manors = (List<PCustomDataType.PManor>)param;
+                var manorList = manors = (List<PCustomDataType.PManor>)param;
                 if (!IsOpened) return;
                 // Only the entry for the map currently shown is used; no entry or an empty guild
                 // name hides the label.
-                var vo = list.Find(m => m.mapId == mapId);
+                var vo = manorList.Find(m => m.mapId == mapId);
                 if (vo == null || string.IsNullOrEmpty(vo.guildName))
                 {
                     NGUITools.SetActive(guildName, false);
@@ -242,9 +242,9 @@ namespace Assets.Scripts.com.game.module.MapView
 
         private void setNpcInfo()
         {
-            var list = MapParser.Instance.npcs;
+            var npcs = MapParser.Instance.npcs;
             int len1 = grid.transform.childCount;
-            int len2 = list.Count;
+            int len2 = npcs.Count;
             int len = Mathf.Max(len1, len2);
             // Same pooling as the transfer points: child 0 is the template, surplus rows are
             // hidden. The list rows and the on-map names are pooled separately.
@@ -254,7 +254,7 @@ namespace Assets.Scripts.com.game.module.MapView
                 if (i + 1 > len1) // 复制
                 {
                     var copyGo = NGUITools.AddChild(grid.gameObject, go);
-                    setListInfo(copyGo, list[i]);
+                    setListInfo(copyGo, npcs[i]);
                 }
                 else if (i + 1 > len2)
                 {
@@ -262,7 +262,7 @@ namespace Assets.Scripts.com.game.module.MapView
                 }
                 else
                 {
-                    setListInfo(grid.transform.GetChild(i).gameObject, list[i]);
+                    setListInfo(grid.transform.GetChild(i).gameObject, npcs[i]);
                 }
             }
 
@@ -274,7 +274,7 @@ namespace Assets.Scripts.com.game.module.MapView
                 if (i + 1 > len1) // 复制
                 {
                     var copyGo = NGUITools.AddChild(names.gameObject, go);
-                    setNameInfo(copyGo, list[i]);
+                    setNameInfo(copyGo, npcs[i]);
                 }
                 else if (i + 1 > len2)
                 {
@@ -282,7 +282,7 @@ namespace Assets.Scripts.com.game.module.MapView
                 }
                 else
                 {
-                    setNameInfo(names.GetChild(i).gameObject, list[i]);
+                    setNameInfo(names.GetChild(i).gameObject, npcs[i]);
                 }
             }
         }
@@ -391,31 +391,31 @@ namespace Assets.Scripts.com.game.module.MapView
         /// 判断是否都是同样的路线
         /// </summary>
         /// <param name="lastPath"></param>
-        /// <param name="list"></param>
+        /// <param name="curPath"></param>
         /// <returns></returns>
-        private bool isSamePath(List<PCustomDataType.PPath> lastPath, List<PCustomDataType.PPath> list)
+        private bool isSamePath(List<PCustomDataType.PPath> lastPath, List<PCustomDataType.PPath> curPath)
         {
             bool isSame = true;
-            if (lastPath.Count == list.Count)
+            if (lastPath.Count == curPath.Count)
             {
-                for (int i = 0; i < list.Count; i++)
+                for (int i = 0; i < curPath.Count; i++)
                 {
-                    if (lastPath[i].x != list[i].x || lastPath[i].y != list[i].y)
+                    if (lastPath[i].x != curPath[i].x || lastPath[i].y != curPath[i].y)
                     {
                         isSame = false;
                         break;
                     }
                 }
             }
-            else if (lastPath.Count > list.Count && list.Count > 0)
+            else if (lastPath.Count > curPath.Count && curPath.Count > 0)
             {
                 // When the stored path is longer, the current path is treated as the same if it
                 // matches the stored tail, so the player consuming waypoints does not trigger a
                 // redraw.
-                for (int i = list.Count - 1; i >= 0; i--)
+                for (int i = curPath.Count - 1; i >= 0; i--)
                 {
-                    if (list[i].x != lastPath[lastPath.Count - (list.Count - 1 - i) - 1].x ||
-                        list[i].y != lastPath[lastPath.Count - (list.Count - 1 - i) - 1].y)
+                    if (curPath[i].x != lastPath[lastPath.Count - (curPath.Count - 1 - i) - 1].x ||
+                        curPath[i].y != lastPath[lastPath.Count - (curPath.Count - 1 - i) - 1].y)
                     {
                         isSame = false;
                         break;
@@ -429,13 +429,13 @@ namespace Assets.Scripts.com.game.module.MapView
             return isSame;
         }
 
-        private List<Vector2> GetPath(List<PCustomDataType.PPath> list)
+        private List<Vector2> GetPath(List<PCustomDataType.PPath> path)
         {
             List<Vector2> result = new List<Vector2>();
             Vector2 start = Vector2.zero;
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < path.Count; i++)
             {
-                PCustomDataType.PPath cell = list[i];
+                PCustomDataType.PPath cell = path[i];
                 // Only the first leg starts from the player's current position, scaled by 100 to
                 // match the cell units; later legs start from the previous cell.
                 if (i == 0)
@@ -573,7 +573,7 @@ namespace Assets.Scripts.com.game.module.MapView
         {
             if (code == 1)
             {
-                var list = (List<PCustomDataType.PManor>)param;
+                var manorList = (List<PCustomDataType.PManor>)param;
                 for (int i = 0; i < mapIds.Length; i++)
                 {
                     // Index i names both the child node and the entry in mapIds, so the node order
@@ -585,7 +585,7 @@ namespace Assets.Scripts.com.game.module.MapView
                     }
                     // The element is copied to a local before the lambda uses it.
                     var tmp = mapIds[i];
-                    var vo = list.Find(m => m.mapId == tmp);
+                    var vo = manorList.Find(m => m.mapId == tmp);
                     if (vo == null || string.IsNullOrEmpty(vo.guildName))
                     {
                         NGUITools.SetActive(label, false);

@@ -259,10 +259,10 @@ namespace Assets.Scripts.com.game.module.Mount
 
         }
 
-        private void showItemSelectedActive(GameObject obj, bool isActive)
+        private void showItemSelectedActive(GameObject itemObj, bool isActive)
         {
-            NGUITools.FindChild(obj, "yes").SetActive(isActive);
-            NGUITools.FindChild(obj, "jian").SetActive(isActive);
+            NGUITools.FindChild(itemObj, "yes").SetActive(isActive);
+            NGUITools.FindChild(itemObj, "jian").SetActive(isActive);
         }
         private void btn_ItemClick(GameObject go)
         {
@@ -609,17 +609,17 @@ namespace Assets.Scripts.com.game.module.Mount
         /// Recomputes the preview from the whole selection rather than from currentExpSum. It
         /// stores the resulting level in upLvl for the feed check.
         /// </summary>
-        private void mabeGetExpAndLvl(List<PKeyValue> list)
+        private void mabeGetExpAndLvl(List<PKeyValue> feedList)
         {
-            uint a = 0;
-            for (int i = 0; i < list.Count; i++)
+            uint addExp = 0;
+            for (int i = 0; i < feedList.Count; i++)
             {
-                SysItemVo vo = BaseDataMgr.instance.getGoodsVo(list[i].key);
-                a += Convert.ToUInt32(vo.feed_exp) * list[i].val;
+                SysItemVo vo = BaseDataMgr.instance.getGoodsVo(feedList[i].key);
+                addExp += Convert.ToUInt32(vo.feed_exp) * feedList[i].val;
             }
             uint lvl;
             uint exp;
-            getLvlAndExp(a,out lvl,out exp);
+            getLvlAndExp(addExp,out lvl,out exp);
             updateMountInfo(lvl, exp);
             upLvl = lvl;
         }
@@ -846,12 +846,12 @@ namespace Assets.Scripts.com.game.module.Mount
         }
         private List<PKeyValue> getListPkeyValue()
         {
-            List<PKeyValue> list = new List<PKeyValue>();
+            List<PKeyValue> feedList = new List<PKeyValue>();
             foreach (FeedSelectedVo vo in listFeeds)
             {
-                list.Add(vo.PKeyValue);
+                feedList.Add(vo.PKeyValue);
             }
-            return list;
+            return feedList;
         }
         #endregion
     }

@@ -98,8 +98,8 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
 
             for (var i = 0; i < 3; i++)
             {  
-                var obj = FindChild("left/equipInfo/progress" + i);
-                attrObjs[i] = obj;
+                var progressObj = FindChild("left/equipInfo/progress" + i);
+                attrObjs[i] = progressObj;
             }
             ShowItem = FindChild("left/showItem");
             lblPolishNum = FindInChild<UILabel>("left/showItem/item/num");
@@ -360,12 +360,12 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
             var attrName = (PlayerConst.getPropertyNameById((PropertyConst)Singleton<PolishMode>.Instance.getPlishAttrArray(pos)[0]) + ":");
             for (int i = 0; i < attrObjs.Length; i++)
             {
-                var obj = attrObjs[i];
-                NGUITools.FindInChild<UILabel>(obj, "attrName").text = attrName;
+                var attrObj = attrObjs[i];
+                NGUITools.FindInChild<UILabel>(attrObj, "attrName").text = attrName;
                 // Each of the three bars reads from the group selected by polishIndex, at offset
                 // index times three; an empty list shows 0.
-                NGUITools.FindInChild<UILabel>(obj, "value").text = (equipPos == null || equipPos.attrs.Count<=0 ? "0" : equipPos.attrs[i + Singleton<PolishMode>.Instance.polishIndex*3].ToString() + "/" + max);
-                obj.GetComponent<UIProgressBar>().value = (equipPos == null || equipPos.attrs.Count <= 0 ? 0 : (float)equipPos.attrs[i + Singleton<PolishMode>.Instance.polishIndex * 3] / float.Parse(max + ""));
+                NGUITools.FindInChild<UILabel>(attrObj, "value").text = (equipPos == null || equipPos.attrs.Count<=0 ? "0" : equipPos.attrs[i + Singleton<PolishMode>.Instance.polishIndex*3].ToString() + "/" + max);
+                attrObj.GetComponent<UIProgressBar>().value = (equipPos == null || equipPos.attrs.Count <= 0 ? 0 : (float)equipPos.attrs[i + Singleton<PolishMode>.Instance.polishIndex * 3] / float.Parse(max + ""));
             }
 
             // Showing a different equipment object cancels any auto-polish and the ten-times
@@ -505,7 +505,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
 		/// This is the auto-polish variant: after it handles the refine it also sends an upgrade
 		/// request whenever the upgrade button is showing.
 		/// </summary>
-		private void confirmPolish2(byte num)
+		private void confirmPolish2(byte times)
         {
             IsGuideClose = false;
 			if(isUping)//已经圣品
@@ -513,14 +513,14 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
                 setAutoPolish(false);
 				return;
 			}
-			if(!GoodsConst.isGoldEnough(polishCostGold*num))
+			if(!GoodsConst.isGoldEnough(polishCostGold*times))
 			{
                 setAutoPolish(false);
 				return;
 			}
 			// While the buff is active the item requirement is treated as 1, whatever the
 			// multiplier.
-			int polishItemCost = Singleton<GlobalBuffMode>.Instance.HavPolishStoneBuff() ? 1 : polishCostItemCount * num;
+			int polishItemCost = Singleton<GlobalBuffMode>.Instance.HavPolishStoneBuff() ? 1 : polishCostItemCount * times;
             int havingItemCost = Singleton<GoodsMode>.Instance.getGoodsCountInBag(polishItemId);
             // The player is only sent to the get-item guide when items are short and auto-buy is
             // unchecked; with auto-buy on, the request goes to the server with the auto-buy flag
@@ -533,7 +533,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
                 setAutoPolish(false);
 			}
             else if(!Singleton<PolishMode>.Instance.autoBuyPolishTips || !isGoToMall){
-                requestPolish(num);
+                requestPolish(times);
             }
 			
 			if(btnUp.gameObject.activeInHierarchy)
@@ -551,7 +551,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
             NGUITools.SetButtonEnabled(btnPolish, !value);
         }
 
-        private void confirmPolish(byte num)
+        private void confirmPolish(byte times)
         {
             IsGuideClose = false;
             if(isUping)//已经圣品
@@ -559,12 +559,12 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
                 setAutoPolish(false);
                 return;
             }
-            if(!GoodsConst.isGoldEnough(polishCostGold*num))
+            if(!GoodsConst.isGoldEnough(polishCostGold*times))
             {
                 setAutoPolish(false);
                 return;
             }
-            int polishItemCost = Singleton<GlobalBuffMode>.Instance.HavPolishStoneBuff() ? 1 : polishCostItemCount * num;
+            int polishItemCost = Singleton<GlobalBuffMode>.Instance.HavPolishStoneBuff() ? 1 : polishCostItemCount * times;
             int havingItemCost = Singleton<GoodsMode>.Instance.getGoodsCountInBag(polishItemId);
             bool isGoToMall = polishItemCost > havingItemCost && !ckbAutoBuyItem.value;
 
@@ -575,7 +575,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
             }
             else if (!Singleton<PolishMode>.Instance.autoBuyPolishTips || !isGoToMall)
             {
-                requestPolish(num);
+                requestPolish(times);
             }
         }
 

@@ -282,28 +282,28 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
             {
                 return null;
             }
-            List<byte> list = new List<byte>();
+            List<byte> subTypes = new List<byte>();
             if ((equipPos == 1) || (equipPos == 6))
             {
-                list = new List<byte> { 
+                subTypes = new List<byte> { 
                     1, 2, 3, 4, 5
                  };
             }
             else if ((equipPos == 3) || (equipPos == 2))
             {
-                list = new List<byte> { 
+                subTypes = new List<byte> { 
                     6, 7, 8, 9, 10
                  };
             }
             else if ((equipPos == 7) || (equipPos == 5))
             {
-                list = new List<byte> { 
+                subTypes = new List<byte> { 
                     11, 12, 13, 14, 15
                  };
             }
             // five 0 returns the whole group, 1..5 picks one subtype from it. For a position
             // outside the three groups the list is empty, so a non-zero five throws.
-            return ((five != 0) ? new List<byte> { list[five - 1] } : list);
+            return ((five != 0) ? new List<byte> { subTypes[five - 1] } : subTypes);
         }
 
         public Dictionary<Assets.Scripts.com.game.consts.PropertyConst, int> getRuneAttrDic(int equipPos)
@@ -499,18 +499,18 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
 
         public List<PCustomDataType.PGoods> GetGemListByPart(int[] types)
         {
-            List<PCustomDataType.PGoods> list = new List<PCustomDataType.PGoods>();
+            List<PCustomDataType.PGoods> gems = new List<PCustomDataType.PGoods>();
             foreach (PCustomDataType.PGoods goods in Singleton<GoodsMode>.Instance.GemDic.Values)
             {
                 SysItemVo goodsVo = BaseDataMgr.instance.getGoodsVo(goods.goodsId);
                 if ((goodsVo != null) && ((goodsVo.type == 3) && types.Contains(goodsVo.subtype)))
                 {
-                    list.Add(goods);
+                    gems.Add(goods);
                 }
             }
             // Sorted by goodsId so the list order does not depend on dictionary order.
-            list.Sort((PCustomDataType.PGoods r1, PCustomDataType.PGoods r2) => r1.goodsId.CompareTo(r2.goodsId));
-            return list;
+            gems.Sort((PCustomDataType.PGoods r1, PCustomDataType.PGoods r2) => r1.goodsId.CompareTo(r2.goodsId));
+            return gems;
         }
 
         /// <summary>
