@@ -27,6 +27,7 @@ namespace Assets.Scripts.com.game.module.SystemSetting
 
           fenXianItem = FindChild("fenxian/scrollview/grid/item");
           fenXianParent = FindChild("fenxian/scrollview/grid");
+          lblFenXian = FindInChild<UILabel>("fenxian/label");
 
           fenxiangrid = fenXianParent.GetComponent<UIGrid>();
           IsinitItem = false;
