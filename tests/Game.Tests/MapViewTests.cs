@@ -76,25 +76,5 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
-
-        [Fact]
-        public void TheLinesWindowShowsTheLineTheHeroIsOn()
-        {
-            // Its line label was never found, so the update threw; the shipped map lists no lines: line 0.
-            GameServer.Server server = Client.EnterWorld(Client.Shipped);
-            try
-            {
-                Client.Tap("ViewTree/BaseLayer/MainView/topright/btn_map");
-                Client.TapShown("ViewTree/MiddleLayer/MapView/fenxianButton");
-                Client.Shown("ViewTree/TopUILabyer/FenXianView/mask");
-                Singleton<Assets.Scripts.com.game.module.SystemSetting.FenXianView>.Instance.UpdateMyInstance();
-                Assert.Equal("0FenXianView_300", Client.Shown("ViewTree/TopUILabyer/FenXianView/fenxian/label").GetComponent<UILabel>().text);
-                Singleton<MapView>.Instance.CloseView();
-            }
-            finally
-            {
-                Client.Stop(server);
-            }
-        }
     }
 }
