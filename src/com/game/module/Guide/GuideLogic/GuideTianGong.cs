@@ -8,8 +8,7 @@ using com.game.module.tiangong.view;
 namespace com.game.module.Guide.GuideLogic
 {
     /// <summary>
-    /// BeginGuide uses whatever CurrentGuideButton already holds, because this class never sets one
-    /// before it.
+    /// Starts at the main screen's role button, then waits for the practice window to open.
     /// </summary>
     public class GuideTianGong : GuideBase
     {
@@ -18,6 +17,7 @@ namespace com.game.module.Guide.GuideLogic
 		}
         public override void BeginGuide()
         {
+            SetCurrentGuideButton(Singleton<com.game.module.main.MainBottomRightView>.Instance.btnRole, BeforeClickMainViewRoleButton);
             Singleton<GuideView>.Instance.OpenDownGuide(CurrentGuideButton.transform, LanguageManager.GetWord("GuideTianGong_100"));
         }
 
