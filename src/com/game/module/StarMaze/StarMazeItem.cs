@@ -67,16 +67,15 @@ namespace com.game.module.StarMaze
 		private void InitReward()
 		{
 			var reward = mazeVO.reward;
+			// A row filled again takes its reward slots again by index; those past the list stay hidden.
+			gr_items.SetItemListActive(false);
 			for (int i = 0; i < reward.Count; i++)
 			{
 				var goodsID = reward[i];
-				// Adds goods without clearing, so calling setInfo again on a pooled row adds them
-				// again.
-				gr_items.Add<ItemContainer>(e => {
-					e.initContainer();
-					e.setGoods(goodsID);
-					e.updateGoodsSprite();
-				});
+				ItemContainer e = gr_items.GetPoolItem<ItemContainer>(i);
+				e.initContainer();
+				e.setGoods(goodsID);
+				e.updateGoodsSprite();
 			}
 			gr_items.Reposition();
 		}
