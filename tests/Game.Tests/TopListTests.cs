@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using com.game.data;
 using com.game.module.test;
 using Com.Game.Module.TopList;
 using UnityEngine;
@@ -61,6 +63,31 @@ namespace Game.Tests
                 Singleton<PetEquipTipsView>.Instance.CloseView();
                 Singleton<Com.Game.Module.Trump.TrumpOperationView>.Instance.CloseView();
                 Singleton<TopListView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void AnActivityWithFewerRewardsHidesTheRewardsOfTheOneShownBefore()
+        {
+            // Shipped: one activity (pet, 20021), one reward a rank, so an activity of two rewards is
+            // shown first as its toggle would, then the pet's.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string row = "ViewTree/MiddleLayer/TopListActivitiesView/activities/items/grid/0/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_kfhd");
+                Client.Shown(row + "item0");
+                TopListActivitiesView view = Singleton<TopListActivitiesView>.Instance;
+                Reach.Call(view, "UpdateItems", new List<SysListActivityVo> { new SysListActivityVo { type = 20001, rank = 1, name = "listactivity_20001", reward = "[1001,5,1002,3]", activity_end = new uint[] { 7, 22 } } });
+                Assert.True(EngineLoop.Find(row + "item1").activeInHierarchy);
+                Reach.Call(view, "UpdateItems", Singleton<RankMode>.Instance.acitivitysDictionary[20021]);
+                Assert.Equal(1001u, EngineLoop.Find(row + "item0").GetComponent<ItemContainer>().GoodsId);
+                Assert.False(EngineLoop.Find(row + "item1").activeSelf);
+            }
+            finally
+            {
+                Singleton<TopListActivitiesView>.Instance.CloseView();
                 Client.Stop(server);
             }
         }
