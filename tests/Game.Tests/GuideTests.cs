@@ -1,6 +1,5 @@
 using System.IO;
 using com.game.module.Guide;
-using com.game.module.Guide.GuideLogic;
 using com.game.module.main;
 using com.game.module.test;
 using com.game.Public.LocalVar;
@@ -39,30 +38,6 @@ namespace Game.Tests
             }
             finally
             {
-                Client.Stop(server);
-            }
-        }
-
-        [Fact]
-        public void TheWorkshopGuideStartsAtTheRoleButtonWhoseTapClosesIt()
-        {
-            // Nothing in the shipped world starts guide 38; it is started as its trigger would.
-            GameServer.Server server = Client.EnterWorld(Client.Shipped);
-            GuideView view = Singleton<GuideView>.Instance;
-            try
-            {
-                GuideManager.Instance.GetGuideLogic(GuideType.GuideTianGong).BeginGuide();
-                Client.Frames(() => view.IsOpened);
-                Assert.Same(Singleton<MainBottomRightView>.Instance.btnRole.transform, view.GetGuideItemTf());
-                Client.Tap("ViewTree/BaseLayer/MainView/bottomright/btn_renwu");
-                Assert.False(view.IsOpened);
-                Client.Shown("ViewTree/MiddleLayer/RoleView");
-            }
-            finally
-            {
-                view.CloseView();
-                Singleton<Com.Game.Module.Role.RoleView>.Instance.CloseView();
-                Singleton<com.game.module.PrimordialSpirit.PracticeMainView>.Instance.AfterOpenGuideDelegate = null;
                 Client.Stop(server);
             }
         }

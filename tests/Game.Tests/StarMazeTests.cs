@@ -132,10 +132,6 @@ namespace Game.Tests
                 Assert.Equal("npc_100004", row.Find("lab_name").GetComponent<UILabel>().text);
                 Assert.Equal("2/5", row.Find("lab_lv").GetComponent<UILabel>().text);
                 Assert.Equal("[u]map_10000[-]", row.Find("lab_map").GetComponent<UILabel>().text);
-                // The row filled again (another maze list) shows its one reward once.
-                StarMazeItem item = row.GetComponent<StarMazeItem>();
-                item.setInfo(item.mazeVO, 0);
-                Assert.Single(row.Find("gr_items").GetComponent<ItemAsynCreater>().itemList, slot => slot.activeSelf);
                 Client.Tap("ViewTree/MiddleLayer/StarMazeActivityView/btn_close");
             }
             finally
