@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using com.game.data;
 using com.game.module.test;
 using Com.Game.Module.TopList;
 using UnityEngine;
@@ -70,20 +68,18 @@ namespace Game.Tests
         [Fact]
         public void AnActivityWithFewerRewardsHidesTheRewardsOfTheOneShownBefore()
         {
-            // Shipped: one activity (pet, 20021), one reward a rank, so an activity of two rewards is
-            // shown first as its toggle would, then the pet's.
+            // Shipped: the pet's activity (20021, one goods a tier) shown first, then the level's (20001, two).
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
-            const string row = "ViewTree/MiddleLayer/TopListActivitiesView/activities/items/grid/0/";
+            const string view = "ViewTree/MiddleLayer/TopListActivitiesView/";
             try
             {
                 Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_kfhd");
-                Client.Shown(row + "item0");
-                TopListActivitiesView view = Singleton<TopListActivitiesView>.Instance;
-                Reach.Call(view, "UpdateItems", new List<SysListActivityVo> { new SysListActivityVo { type = 20001, rank = 1, name = "listactivity_20001", reward = "[1001,5,1002,3]", activity_end = new uint[] { 7, 22 } } });
-                Assert.True(EngineLoop.Find(row + "item1").activeInHierarchy);
-                Reach.Call(view, "UpdateItems", Singleton<RankMode>.Instance.acitivitysDictionary[20021]);
-                Assert.Equal(1001u, EngineLoop.Find(row + "item0").GetComponent<ItemContainer>().GoodsId);
-                Assert.False(EngineLoop.Find(row + "item1").activeSelf);
+                Client.TapShown(view + "function/grid/20001");
+                Assert.Equal("listactivity_20001", EngineLoop.Find(view + "activities/title").GetComponent<UILabel>().text);
+                Assert.True(EngineLoop.Find(view + "activities/items/grid/0/item1").activeInHierarchy);
+                Client.Tap(view + "function/grid/20021");
+                Assert.Equal("listactivity_20021", EngineLoop.Find(view + "activities/title").GetComponent<UILabel>().text);
+                Assert.False(EngineLoop.Find(view + "activities/items/grid/0/item1").activeSelf);
             }
             finally
             {
