@@ -237,13 +237,15 @@ public class PBaseAttr
 	public PBaseAttr(){}
 
 	/// <summary>
-	/// The checksum check comes first. If it fails, read returns before assigning any field, so a
-	/// new instance stays all zero and a reused one keeps its previous values.
+	/// The checksum check comes first. If it fails, read steps over the block's 301 bytes (19
+	/// ulongs, 37 uints and a byte) without assigning any field, so a new instance stays all zero,
+	/// a reused one keeps its previous values, and the fields after the block are read in place.
 	/// </summary>
 	public void read(MemoryStream msdata)
 	{
 		if (!proto_util.IsChecksumValid(msdata))
 		{
+			msdata.Seek(301, SeekOrigin.Current);
 			return;
 		}
 		// From here to fightPoint, the order must match write line for line.
@@ -306,8 +308,14 @@ public class PBaseAttr
 		fightPoint = proto_util.readULong(msdata);
 	}
 
+	/// <summary>
+	/// Leads the block with the checksum that read checks, of the bytes after it: the block's, as a
+	/// block that ends a message carries it.
+	/// </summary>
 	public void write(MemoryStream msdata)
 	{
+		long checksumAt = msdata.Position;
+		proto_util.writeUInt(msdata, 0);
 		proto_util.writeULong(msdata, hpCur);
 		proto_util.writeULong(msdata, hpFull);
 		proto_util.writeUInt(msdata, mpCur);
@@ -365,6 +373,9 @@ public class PBaseAttr
 		proto_util.writeUInt(msdata, freeze);
 		proto_util.writeUInt(msdata, defFreeze);
 		proto_util.writeULong(msdata, fightPoint);
+		msdata.Position = checksumAt;
+		proto_util.writeUInt(msdata, proto_util.CalcChecksum(msdata.ToArray(), (int)checksumAt + 4, 0));
+		msdata.Seek(0, SeekOrigin.End);
 	}
 
 	///<summary>

@@ -76,6 +76,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AStatBlockCopiesWholeAndTheFieldsAfterItKeepTheirPlace()
+        {
+            PBaseAttr attr = new PBaseAttr { hpCur = 52000, hpFull = 52000, attPMax = 2200, fightPoint = 123456 };
+            PBaseAttr copy = attr.DeepCopy();
+            Assert.Equal(52000ul, copy.hpCur);
+            Assert.Equal(2200ul, copy.attPMax);
+            Assert.Equal(123456ul, copy.fightPoint);
+
+            PBattleInfo info = new PBattleInfo { attr = attr, trumpList = { new PTrumpSetInfo { group = 2, petAttr = attr, set = 1, hp = 3000 } } };
+            PTrumpSetInfo trump = Assert.Single(info.DeepCopy().trumpList);
+            Assert.Equal(2, trump.group);
+            Assert.Equal(3000u, trump.hp);
+        }
+
+        [Fact]
         public void EncodeLaysOutTheFrameAndWrapsUniq()
         {
             int uniq = AppNet.uniq;
