@@ -929,5 +929,17 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void APetSkillsChangeOfBodyIsKeptOverAChangeOfMap()
+        {
+            // The pet skill's change (DoMyChangeBody) takes pet 192's model; a map's load reapplies it by its id.
+            com.game.vo.PlayerVo vo = new com.game.vo.PlayerVo();
+            com.u3d.bases.display.character.DisplayCreater.SetPetChangeVo(vo, 192);
+            string petModel = vo.ClothUrl;
+            com.u3d.bases.display.character.DisplayCreater.SetMeVoChange(vo, vo.ChangeId);
+            Assert.True(vo.ChangedBody);
+            Assert.Equal(petModel, vo.ClothUrl);
+        }
     }
 }

@@ -230,10 +230,10 @@ namespace com.u3d.bases.display.character
 			    vo.MountId = (uint)(npc.change[3]);
 			    vo.MountGrade = (byte)(npc.change[4]);
 		    }
-            else
+            else if (npc != null)
             {
-			    // Here npc is dereferenced without a null check, so changeId must name an existing
-			    // NPC or this branch throws.
+			    // An id with no NPC row (a pet's, which a pet skill's change keeps over a change of
+			    // map) skips this, and the figure keeps its model.
 			    vo.ClothUrl = UrlUtils.npcModeUrl(vo.ModelID, npc.model_url);
 			    vo.Mapping = UrlUtils.npcMappingUrl(vo.ModelID, npc.print, npc.model_url);
 			    vo.MountId = 0;
@@ -242,7 +242,7 @@ namespace com.u3d.bases.display.character
 
 		    // Render mode 2 means the NPC is drawn with a job model, so the target type tells
 		    // later code that weapons may still need to be swapped.
-		    if (npc.model_url == 2)
+		    if (npc != null && npc.model_url == 2)
             {
 			    // npc渲染模式是角色职业的话,可能还是要装换武器
 			    vo.ChangedTargetType = EntityConst.CHANGED_TARGET_TYPE_NPC;
