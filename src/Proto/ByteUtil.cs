@@ -5,8 +5,8 @@ namespace Proto
 	public class ByteUtil : MonoBehaviour
     {
         /// <summary>
-        /// Each byte but the last is weighted by 256 times its distance from the end: {1,2} gives
-        /// 258 and {1,0,0} gives 512. An empty array throws.
+        /// Big-endian decoding, each byte weighted by 256 to the power of its distance from the end:
+        /// {1,2} gives 258 and {1,0,0} gives 65536. An empty array throws.
         /// </summary>
         public static int Byte2Int(byte[] data)
         {
@@ -14,7 +14,7 @@ namespace Proto
             int term = 0;
             for (int i = 0; i < data.Length - 1; i++)
             {
-                term = data[i] * 256 * (data.Length - i - 1);
+                term = data[i] << (8 * (data.Length - i - 1));
                 value += term;
             }
             value += data[data.Length - 1];
