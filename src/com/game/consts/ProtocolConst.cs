@@ -25,8 +25,8 @@ namespace com.game.consts
 
 		public const int MODULE_TEN = 10;
 
-		public const int MODULE_EIGHT_SIX = 6;
+		public const int MODULE_EIGHT_SIX = 86;
 
-		public const int MODULE_EIGHT_SEVEN = 7;
+		public const int MODULE_EIGHT_SEVEN = 87;
 	}
 }
