@@ -210,7 +210,7 @@ namespace com.game.consts
 
 		public const int Equip_SPECEFF_ADD_DAMAGEPER = 36;
 
-		public const int Equip_SPECEFF_ADD_BUFF_TOENEMY = 36;
+		public const int Equip_SPECEFF_ADD_BUFF_TOENEMY = 37;
 
 		public const int SubTypePassive_Att = 3;
 
