@@ -28,13 +28,11 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
             get
             {
                 // The result is cached until something sets NeedReCheckTips back to true.
-                // DataUpdate is sent before the flag is cleared, so a listener that reads ShowTips
-                // inside that update recomputes it again.
                 if (this.NeedReCheckTips)
                 {
                     this._isShowTips = this.checkNeedTips();
-                    base.DataUpdate(this.UPDATE_RED_TIPS);
                     this._needReCheckTips = false;
+                    base.DataUpdate(this.UPDATE_RED_TIPS);
                 }
                 return this._isShowTips;
             }
