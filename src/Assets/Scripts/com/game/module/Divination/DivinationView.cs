@@ -724,8 +724,8 @@ namespace Assets.Scripts.com.game.module.Divination
             tp1.from = tempIcon.transform.localPosition;
             // The backpack button's world position is turned into cloneParent's local space
             // because TweenPosition works in local coordinates.
-            Vector3 targetPos = cloneParent.transform.worldToLocalMatrix *
-                    Singleton<MainBottomRightView>.Instance.btnBeibao.transform.position;
+            Vector3 targetPos = cloneParent.transform.InverseTransformPoint(
+                    Singleton<MainBottomRightView>.Instance.btnBeibao.transform.position);
 
             tp1.to = targetPos;
 
