@@ -51,7 +51,7 @@ namespace Com.Game.Module.Card
         /// <summary>
         /// Full bag as sent by the server. itemsFilter holds the subtype 1 entries of it, and
         /// smeltableItems those entries with a non-zero smelting_value. Both filters are rebuilt
-        /// only in updateItems, so deleteItems leaves them stale until the next bag update.
+        /// in updateItems, and deleteItems drops the deleted ids from them too.
         /// </summary>
         private List<PGoods> items;
         private List<PGoods> itemsFilter;
