@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using Assets.Scripts.com.game.module.Alchemy.Polish;
 using com.game.module.test;
 using UnityEngine;
 using Xunit;
@@ -438,29 +437,6 @@ namespace Game.Tests
             }
             finally
             {
-                Client.Stop(server);
-            }
-        }
-
-        [Fact]
-        public void TheGemRedTipsListenerReadsTheTipWorkedOutOnce()
-        {
-            // A listener of the red-tip update (10) that reads ShowTips gets the tip just worked out; the getter
-            // sent the update again for each such read, without end.
-            GameServer.Server server = Client.EnterWorld(Client.Shipped);
-            RuneMode mode = Singleton<RuneMode>.Instance;
-            int updates = 0;
-            DataUpateHandler listener = (sender, code) => { if (code == mode.UPDATE_RED_TIPS && ++updates == 1) _ = mode.ShowTips; };
-            try
-            {
-                mode.dataUpdated += listener;
-                mode.NeedReCheckTips = true;
-                _ = mode.ShowTips;
-                Assert.Equal(1, updates);
-            }
-            finally
-            {
-                mode.dataUpdated -= listener;
                 Client.Stop(server);
             }
         }

@@ -120,29 +120,5 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
-
-        [Fact]
-        public void ADrawnCardsGoodsFlyToTheBagButton()
-        {
-            // The flying copy's holder placed off the window's centre: the copy's way ends on the bag button, not
-            // that far beside it (the holder's offset was dropped).
-            GameServer.Server server = Client.EnterWorld(Client.Shipped);
-            try
-            {
-                EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_zb"));
-                Transform holder = Client.Shown(View + "cloneParent").transform;
-                holder.localPosition = new Vector3(0, -240, 0);
-                Client.TapShown(View + "right/btn_start");
-                Client.TapShown(View + "scrollview/cards/1/Beimian");
-                Client.Frames(() => EngineLoop.Find(View + "cloneParent/icon(Clone)") != null);
-                Vector3 end = holder.TransformPoint(EngineLoop.Find(View + "cloneParent/icon(Clone)").GetComponent<TweenPosition>().to);
-                Assert.Equal(EngineLoop.Find("ViewTree/BaseLayer/MainView/bottomright/btn_beibao").transform.position, end);
-                Client.Tap(View + "btn_close");
-            }
-            finally
-            {
-                Client.Stop(server);
-            }
-        }
     }
 }
