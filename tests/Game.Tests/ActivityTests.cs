@@ -274,6 +274,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ATimeLimitedLoginTabShowsItsDescriptionBesideTheNotices()
+        {
+            // The shipped world has notices (29.40) and activity 8001 (29.43): its tab shows its own description.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string window = "ViewTree/MiddleLayer/ActivityView/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_denglujiangli");
+                Client.TapShown(window + "left/grid/800#0");
+                Assert.Equal("act_8001_desc", Client.Shown(window + "desc/label").GetComponent<UILabel>().text);
+                Client.Tap(window + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void AnInvitationTargetMetIsClaimed()
         {
             // The shipped targets (89.2): target 1 met (2 of 2), target 2 not (1 of 5); target 1's claim (89.3) brings

@@ -1161,7 +1161,7 @@ namespace Com.Game.Module.Activity
                         ActivityMode.IsShowGiftReturnTips = false;
                     }
                 }
-                else if (tabGongGao != null)
+                else if (tabGongGao != null && System.Array.IndexOf(tabGongGao, curTab) >= 0)
                 {
                     for (int i = 0; i < tabGongGao.Length; i++)
                     {
