@@ -901,6 +901,9 @@ namespace Com.Game.Module.Activity
         {
             List<PCostReturnGift> giftList = Singleton<ActivityMode>.Instance.ListGiftReturn;
             if (giftList == null) return;
+            // The red dots are those of the gifts listed now: a gift no longer listed, or a tab of
+            // a destroyed window, keeps none.
+            dicGiftReturn.Clear();
             // Existing tab objects are reused by index. New ones are cloned when the list grows,
             // and the extra ones are hidden when it shrinks.
             int cnt = System.Math.Max(giftList.Count, listGiftReturnTog.Count);
