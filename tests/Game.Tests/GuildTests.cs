@@ -12,6 +12,7 @@ namespace Game.Tests
     {
         private const string Join = "ViewTree/MiddleLayer/GuildJoinView/";
         public const string Window = "ViewTree/MiddleLayer/GuildNewView/";
+        private const string Depot = "ViewTree/MiddleLayer/GuildDepotView/";
 
         private static string Text(string path) => EngineLoop.Find(path).GetComponent<UILabel>().text;
 
@@ -41,6 +42,15 @@ namespace Game.Tests
             Client.Tap(Window + "function/ckb_activity");
             Client.Frames(() => EngineLoop.Find(Window + "activity/ScrolView/grid/" + row) != null);
             Client.Tap(Window + "activity/ScrolView/grid/" + row + "/btn_open");
+        }
+
+        /// <summary>Opens the depot by the welfare tab's row (guide 132) of a new guild: item 1 (goods 1001, no bids, 31.51) selected.</summary>
+        private static void OpenDepot()
+        {
+            CreateGuild();
+            Client.Tap(Window + "function/ckb_benefit");
+            Client.TapShown(Window + "benefit/ScrolView/grid/0004_5/btn_see");
+            Client.Frames(() => EngineLoop.Find(Depot + "right/name")?.GetComponent<UILabel>().text == "[FFFFFF]item_1001[-]");
         }
 
         public static void Leave()
@@ -317,6 +327,31 @@ namespace Game.Tests
                 Assert.Equal("500", EngineLoop.Find("ViewTree/HighLayer/GuildBossEnter/part_3/ScrolView/grid/1/reward").GetComponent<UILabel>().text);
                 Client.Tap("ViewTree/HighLayer/GuildBossEnter/btn_return");
                 Client.Tap("ViewTree/MiddleLayer/GuildBossView/btn_close");
+            }
+            finally
+            {
+                Leave();
+                Client.Stop(server);
+            }
+        }
+    
+
+        [Fact]
+        public void ABidAfterTheSelectedDepotItemIsDeletedAsksNothing()
+        {
+            // Shipped: the depot's selected item 1 is deleted in batch mode (31.59); the bid then has no item to ask for.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                OpenDepot();
+                Client.Tap(Depot + "right/btn_batch_del");
+                Client.TapShown(Depot + "left/content/grid/item(Clone)#0/deltag");
+                Client.TapShown("ViewTree/ConfirmView2(Clone)/tanchuang1/btn_queding");
+                Client.Frames(() => !EngineLoop.Find(Depot + "left/content/grid/item(Clone)#0/deltag").activeSelf);
+                Button bid = Client.Shown(Depot + "right/btn_bid").GetComponent<Button>();
+                Client.Tap(Depot + "right/btn_bid");
+                Assert.True(bid.isEnabled);
+                Client.Tap(Depot + "btn_close");
             }
             finally
             {

@@ -225,8 +225,9 @@ namespace Com.Game.Module.Guild
                 this.itemDic.TryGetValue(Singleton<GuildMode>.Instance.DelDepotItemId, out deletedItem);
                 if (deletedItem != null)
                 {
-                    // A deleted item's cell is cleared but stays in itemDic under its old id.
+                    // A deleted item's cell is cleared and leaves itemDic, which holds only cells with an item.
                     deletedItem.SetInfo(null);
+                    this.itemDic.Remove(Singleton<GuildMode>.Instance.DelDepotItemId);
                 }
             }
         }
