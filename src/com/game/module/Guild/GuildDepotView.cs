@@ -258,6 +258,13 @@ namespace Com.Game.Module.Guild
                 Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.OpenView();
                 return;
             }
+            // A depot shown again replaces the cells of the last showing and their entries.
+            this.itemDic.Clear();
+            foreach (GameObject cell in this.itemCreater.itemList)
+            {
+                UnityEngine.Object.Destroy(cell);
+            }
+            this.itemCreater.itemList.Clear();
             // Always creates 150 cells, leaving those past the item count empty; the first 15 are
             // built at once so the visible part appears immediately, and the rest are built
             // asynchronously.
