@@ -277,6 +277,7 @@ namespace Com.Game.Module.Guild
                 inpMenxun.text = item.info.notice;
 
                 //入界等级
+                curLevelLimit = item.other.lvlLimit;
                 //家族类型
                 SetText();
             }
