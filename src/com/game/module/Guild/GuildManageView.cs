@@ -268,7 +268,7 @@ namespace Com.Game.Module.Guild
             labMobaiedTime.text = LanguageManager.GetWord("GuildManageView_300") + Singleton<GuildMode>.Instance.worshipedTime;
             labMobaiedReward.text = Convert.ToString(Singleton<GuildMode>.Instance.worshipReward);
             //申请成员红色提标
-            NGUITools.SetActive(hhhd_ApplyGuild, Singleton<GuildMode>.Instance.CheckPermission() && Singleton<GuildMode>.Instance.VerifyList.Count > 0);
+            NGUITools.SetActive(hhhd_ApplyGuild, Singleton<GuildMode>.Instance.ShowApplyTips);
 
             GuildBasicInfoMsg_31_6 item = Singleton<GuildMode>.Instance.GetGuildItem(MeVo.instance.guildId);
             if (item != null && item.info != null)
