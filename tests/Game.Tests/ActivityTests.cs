@@ -274,6 +274,51 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ATimeLimitedLoginTabShowsItsDescriptionBesideTheNotices()
+        {
+            // The shipped world has notices (29.40) and activity 8001 (29.43): its tab shows its own description.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string window = "ViewTree/MiddleLayer/ActivityView/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_denglujiangli");
+                Client.TapShown(window + "left/grid/800#0");
+                Assert.Equal("act_8001_desc", Client.Shown(window + "desc/label").GetComponent<UILabel>().text);
+                Client.Tap(window + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void AGiftReturnTabOfTheWindowOpenedAgainTurnsTheHintOffWhenItsDotIsTheLast()
+        {
+            // The shipped gift 1 (29.56) is a tab of a first opening, its dot on; a later list holds gift 2 alone, whose
+            // tab in the window opened again turns the last dot off, and with it the gifts' hint.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string View = "ViewTree/MiddleLayer/ActivityView/";
+            try
+            {
+                ActivityMode.IsShowGiftReturnTips = true;
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_denglujiangli");
+                Client.Shown(View + "left/grid/giftReturn_1/hhhd");
+                Client.Settle(server);
+                Client.Tap(View + "btn_close");
+                Singleton<ActivityMode>.Instance.UpdateGiftReturn(new System.Collections.Generic.List<PCustomDataType.PCostReturnGift> { new PCustomDataType.PCostReturnGift { id = 2, tag = "giftret_2" } });
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_denglujiangli");
+                Client.TapShown(View + "left/grid/giftReturn_2");
+                Assert.False(ActivityMode.IsShowGiftReturnTips);
+                Client.Tap(View + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void AnInvitationTargetMetIsClaimed()
         {
             // The shipped targets (89.2): target 1 met (2 of 2), target 2 not (1 of 5); target 1's claim (89.3) brings

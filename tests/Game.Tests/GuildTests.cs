@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using com.game.vo;
 using Com.Game.Module.Guild;
 using com.game.module.test;
@@ -12,6 +13,7 @@ namespace Game.Tests
     {
         private const string Join = "ViewTree/MiddleLayer/GuildJoinView/";
         public const string Window = "ViewTree/MiddleLayer/GuildNewView/";
+        private const string Depot = "ViewTree/MiddleLayer/GuildDepotView/";
 
         private static string Text(string path) => EngineLoop.Find(path).GetComponent<UILabel>().text;
 
@@ -41,6 +43,15 @@ namespace Game.Tests
             Client.Tap(Window + "function/ckb_activity");
             Client.Frames(() => EngineLoop.Find(Window + "activity/ScrolView/grid/" + row) != null);
             Client.Tap(Window + "activity/ScrolView/grid/" + row + "/btn_open");
+        }
+
+        /// <summary>Opens the depot by the welfare tab's row (guide 132) of a new guild: item 1 (goods 1001, no bids, 31.51) selected.</summary>
+        private static void OpenDepot()
+        {
+            CreateGuild();
+            Client.Tap(Window + "function/ckb_benefit");
+            Client.TapShown(Window + "benefit/ScrolView/grid/0004_5/btn_see");
+            Client.Frames(() => EngineLoop.Find(Depot + "right/name")?.GetComponent<UILabel>().text == "[FFFFFF]item_1001[-]");
         }
 
         public static void Leave()
@@ -317,6 +328,57 @@ namespace Game.Tests
                 Assert.Equal("500", EngineLoop.Find("ViewTree/HighLayer/GuildBossEnter/part_3/ScrolView/grid/1/reward").GetComponent<UILabel>().text);
                 Client.Tap("ViewTree/HighLayer/GuildBossEnter/btn_return");
                 Client.Tap("ViewTree/MiddleLayer/GuildBossView/btn_close");
+            }
+            finally
+            {
+                Leave();
+                Client.Stop(server);
+            }
+        }
+    
+
+        [Fact]
+        public void ABidAfterTheSelectedDepotItemIsDeletedAsksNothing()
+        {
+            // Shipped: the depot's selected item 1 is deleted in batch mode (31.59); the bid then has no item to ask for.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                OpenDepot();
+                Client.Tap(Depot + "right/btn_batch_del");
+                Client.TapShown(Depot + "left/content/grid/item(Clone)#0/deltag");
+                Client.TapShown("ViewTree/ConfirmView2(Clone)/tanchuang1/btn_queding");
+                Client.Frames(() => !EngineLoop.Find(Depot + "left/content/grid/item(Clone)#0/deltag").activeSelf);
+                Button bid = Client.Shown(Depot + "right/btn_bid").GetComponent<Button>();
+                Client.Tap(Depot + "right/btn_bid");
+                Assert.True(bid.isEnabled);
+                Client.Tap(Depot + "btn_close");
+            }
+            finally
+            {
+                Leave();
+                Client.Stop(server);
+            }
+        }
+    
+
+        [Fact]
+        public void TheDepotUpdatedWhileShownShowsItsSlotsOnce()
+        {
+            // Shipped: the depot's 150 slots, item 1 in the first (31.51); the depot updated while shown, as a 31.51
+            // pushed does, shows its 150 slots anew.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                OpenDepot();
+                GuildDepotView view = Singleton<GuildDepotView>.Instance;
+                Client.Frames(() => view.itemCreater.itemList.Count == 150);
+                Singleton<GuildMode>.Instance.UpdateDepot(Singleton<GuildMode>.Instance.DepotItems);
+                Client.Frames(() => view.itemCreater.itemList.Count == 150);
+                EngineLoop.Frame();
+                Assert.Equal(150, EngineLoop.Find(Depot + "left/content/grid").transform.Cast<Transform>().Count(cell => cell.gameObject.activeSelf));
+                Assert.Equal("[FFFFFF]item_1001[-]", Text(Depot + "right/name"));
+                Client.Tap(Depot + "btn_close");
             }
             finally
             {
