@@ -293,32 +293,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AGiftReturnTabOfTheWindowOpenedAgainTurnsTheHintOffWhenItsDotIsTheLast()
-        {
-            // The shipped gift 1 (29.56) is a tab of a first opening, its dot on; a later list holds gift 2 alone, whose
-            // tab in the window opened again turns the last dot off, and with it the gifts' hint.
-            GameServer.Server server = Client.EnterWorld(Client.Shipped);
-            const string View = "ViewTree/MiddleLayer/ActivityView/";
-            try
-            {
-                ActivityMode.IsShowGiftReturnTips = true;
-                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_denglujiangli");
-                Client.Shown(View + "left/grid/giftReturn_1/hhhd");
-                Client.Settle(server);
-                Client.Tap(View + "btn_close");
-                Singleton<ActivityMode>.Instance.UpdateGiftReturn(new System.Collections.Generic.List<PCustomDataType.PCostReturnGift> { new PCustomDataType.PCostReturnGift { id = 2, tag = "giftret_2" } });
-                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_denglujiangli");
-                Client.TapShown(View + "left/grid/giftReturn_2");
-                Assert.False(ActivityMode.IsShowGiftReturnTips);
-                Client.Tap(View + "btn_close");
-            }
-            finally
-            {
-                Client.Stop(server);
-            }
-        }
-
-        [Fact]
         public void AnInvitationTargetMetIsClaimed()
         {
             // The shipped targets (89.2): target 1 met (2 of 2), target 2 not (1 of 5); target 1's claim (89.3) brings

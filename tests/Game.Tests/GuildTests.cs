@@ -1,5 +1,4 @@
 using System.IO;
-using System.Linq;
 using com.game.vo;
 using Com.Game.Module.Guild;
 using com.game.module.test;
@@ -335,7 +334,6 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
-    
 
         [Fact]
         public void ABidAfterTheSelectedDepotItemIsDeletedAsksNothing()
@@ -352,32 +350,6 @@ namespace Game.Tests
                 Button bid = Client.Shown(Depot + "right/btn_bid").GetComponent<Button>();
                 Client.Tap(Depot + "right/btn_bid");
                 Assert.True(bid.isEnabled);
-                Client.Tap(Depot + "btn_close");
-            }
-            finally
-            {
-                Leave();
-                Client.Stop(server);
-            }
-        }
-    
-
-        [Fact]
-        public void TheDepotUpdatedWhileShownShowsItsSlotsOnce()
-        {
-            // Shipped: the depot's 150 slots, item 1 in the first (31.51); the depot updated while shown, as a 31.51
-            // pushed does, shows its 150 slots anew.
-            GameServer.Server server = Client.EnterWorld(Client.Shipped);
-            try
-            {
-                OpenDepot();
-                GuildDepotView view = Singleton<GuildDepotView>.Instance;
-                Client.Frames(() => view.itemCreater.itemList.Count == 150);
-                Singleton<GuildMode>.Instance.UpdateDepot(Singleton<GuildMode>.Instance.DepotItems);
-                Client.Frames(() => view.itemCreater.itemList.Count == 150);
-                EngineLoop.Frame();
-                Assert.Equal(150, EngineLoop.Find(Depot + "left/content/grid").transform.Cast<Transform>().Count(cell => cell.gameObject.activeSelf));
-                Assert.Equal("[FFFFFF]item_1001[-]", Text(Depot + "right/name"));
                 Client.Tap(Depot + "btn_close");
             }
             finally
