@@ -44,15 +44,6 @@ namespace Game.Tests
             Client.Tap(Window + "activity/ScrolView/grid/" + row + "/btn_open");
         }
 
-        /// <summary>Opens the depot by the welfare tab's row (guide 132) of a new guild: item 1 (goods 1001, no bids, 31.51) selected.</summary>
-        private static void OpenDepot()
-        {
-            CreateGuild();
-            Client.Tap(Window + "function/ckb_benefit");
-            Client.TapShown(Window + "benefit/ScrolView/grid/0004_5/btn_see");
-            Client.Frames(() => EngineLoop.Find(Depot + "right/name")?.GetComponent<UILabel>().text == "[FFFFFF]item_1001[-]");
-        }
-
         public static void Leave()
         {
             Singleton<GuildView>.Instance.CloseView();
@@ -338,11 +329,15 @@ namespace Game.Tests
         [Fact]
         public void ABidAfterTheSelectedDepotItemIsDeletedAsksNothing()
         {
-            // Shipped: the depot's selected item 1 is deleted in batch mode (31.59); the bid then has no item to ask for.
+            // Shipped: the depot (the welfare row of guide 132) selects item 1 (goods 1001, 31.51), which is deleted in batch
+            // mode (31.59); the bid then has no item to ask for.
             GameServer.Server server = Client.EnterWorld(Client.Shipped);
             try
             {
-                OpenDepot();
+                CreateGuild();
+                Client.Tap(Window + "function/ckb_benefit");
+                Client.TapShown(Window + "benefit/ScrolView/grid/0004_5/btn_see");
+                Client.Frames(() => EngineLoop.Find(Depot + "right/name")?.GetComponent<UILabel>().text == "[FFFFFF]item_1001[-]");
                 Client.Tap(Depot + "right/btn_batch_del");
                 Client.TapShown(Depot + "left/content/grid/item(Clone)#0/deltag");
                 Client.TapShown("ViewTree/ConfirmView2(Clone)/tanchuang1/btn_queding");
