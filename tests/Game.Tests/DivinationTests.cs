@@ -90,6 +90,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheOpenedCardsFlyingIconIsGoneOnceItReachesTheBag()
+        {
+            // The first card opened (79.2): its icon's copy flies under cloneParent to the bag, then goes, object and tweens.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            try
+            {
+                EngineLoop.click(Client.Shown("ViewTree/BaseLayer/MainView/topright/horizontal/btn_zb"));
+                Client.TapShown(View + "right/btn_start");
+                Client.TapShown(View + "scrollview/cards/1/Beimian");
+                Transform clones = EngineLoop.Find(View + "cloneParent").transform;
+                Client.Frames(() => clones.childCount == 1);
+                TweenPosition fly = clones.GetChild(0).GetComponent<TweenPosition>();
+                Client.Frames(() => !fly || !fly.enabled);
+                EngineLoop.Frame();
+                Assert.Equal(0, clones.childCount);
+            }
+            finally
+            {
+                Singleton<DivinationView>.Instance.CloseView();
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
         public void TheTwelveCardsDrawnOfferTheResetWhichDealsANewBoard()
         {
             // btn_start, then the cards drawn in their order (79.2, each with the board anew, 79.1): 98 of 100001,

@@ -737,7 +737,7 @@ namespace Assets.Scripts.com.game.module.Divination
             
             EventDelegate.Add(tp1.onFinished, delegate()
             {
-                GameObject.Destroy(tempIcon);
+                GameObject.Destroy(tempIcon.gameObject);
             });
         }
         #endregion
