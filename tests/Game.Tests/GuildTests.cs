@@ -353,5 +353,34 @@ namespace Game.Tests
                 Client.Stop(server);
             }
         }
+
+        [Fact]
+        public void ABidOfLettersAsksNothingAndLeavesTheBidButtonOn()
+        {
+            // Shipped: the depot selects item 1 (31.51, base price 0); letters in the bid box are no price, so the bid
+            // sends no 31.52, leaves the bid button on (no waiting) and the box falls back to the base price.
+            ServerLog log = new ServerLog();
+            GameServer.Server server = Client.Serve(Client.Shipped, log);
+            try
+            {
+                Client.EnterWorld(server);
+                CreateGuild();
+                Client.Tap(Window + "function/ckb_benefit");
+                Client.TapShown(Window + "benefit/ScrolView/grid/0004_5/btn_see");
+                Client.Frames(() => EngineLoop.Find(Depot + "right/name")?.GetComponent<UILabel>().text == "[FFFFFF]item_1001[-]");
+                EngineLoop.type(EngineLoop.Find(Depot + "right/bidprice"), "abc");
+                Client.Tap(Depot + "right/btn_bid");
+                Client.Settle(server);
+                Assert.DoesNotContain("request 31.52", log.ToString());
+                Assert.True(EngineLoop.Find(Depot + "right/btn_bid").GetComponent<Button>().isEnabled);
+                Assert.Equal("0", EngineLoop.Find(Depot + "right/bidprice").GetComponent<UIInput>().value);
+                Client.Tap(Depot + "btn_close");
+            }
+            finally
+            {
+                Leave();
+                Client.Stop(server);
+            }
+        }
     }
 }

@@ -157,13 +157,19 @@ namespace Com.Game.Module.Guild
             if (this.itemDic.ContainsKey(this.selectId))
             {
                 PCustomDataType.PGuildItem pItem = this.itemDic[this.selectId].pItem;
+                // An empty or non-numeric bid is not sent: the input falls back to the base price,
+                // as in BidValueChange, before the waiting view opens.
+                uint bid;
+                if (!uint.TryParse(this.inpBidValue.value, out bid))
+                {
+                    this.inpBidValue.value = this.labBaseValue.text;
+                    return;
+                }
                 Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.DelayOpenView(new Button[]
                 {
                     this.btnBid
                 });
-                // The bid input is parsed as an unsigned integer, so an empty or non-numeric value
-                // throws here.
-                Singleton<GuildMode>.Instance.DepotAuctionItem(pItem.id, uint.Parse(this.inpBidValue.value));
+                Singleton<GuildMode>.Instance.DepotAuctionItem(pItem.id, bid);
             }
         }
 
