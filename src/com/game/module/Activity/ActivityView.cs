@@ -603,13 +603,18 @@ namespace Com.Game.Module.Activity
                                 tab_zx.value = true;
                                 break;
                             case ActivityType.LoginLimitTime:
-                                tab_xsdl.value = true;
+                                // The first login activity's tab (tab_xsdl is their hidden template).
+                                foreach (UIToggle etab in ActivityTabList.Values)
+                                {
+                                    etab.value = true;
+                                    break;
+                                }
                                 break;
                         }
 
                         // If none of the preferred tabs is visible, the combat power tab is used,
                         // and the cdkey tab after that.
-                        if (!tab_dj.gameObject.activeInHierarchy && !tab_dl.gameObject.activeInHierarchy && !tab_zx.gameObject.activeInHierarchy && !tab_xsdl.gameObject.activeInHierarchy)
+                        if (!tab_dj.gameObject.activeInHierarchy && !tab_dl.gameObject.activeInHierarchy && !tab_zx.gameObject.activeInHierarchy && ActivityTabList.Count == 0)
                         {
                             if (tab_zl.gameObject.activeInHierarchy)
                                 tab_zl.value = true;
