@@ -49,7 +49,7 @@ namespace Game.Tests
             try
             {
                 Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_denglujiangli");
-                Client.Shown(window + "right_zx");
+                Client.Shown(window + "right_gonggao");
                 Assert.False(EngineLoop.Find(window + "right_bind").activeInHierarchy || EngineLoop.Find(window + "right_fbinvite").activeInHierarchy);
                 Client.Tap(window + "left/grid/902tab_dj");
                 Client.Shown(window + "right_dj");
@@ -193,7 +193,7 @@ namespace Game.Tests
             try
             {
                 Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_denglujiangli");
-                Client.Frames(() => EngineLoop.Find(view + "left/grid/904tab_zx")?.GetComponent<UIToggle>().value == true);
+                Client.TapShown(view + "left/grid/904tab_zx");
                 Client.TapShown(view + "left/grid/902tab_dj");
                 Assert.True(Client.Shown(view + "right_dj/grid/10030").activeInHierarchy);
                 Assert.False(EngineLoop.Find(view + "right_zx").activeSelf);
@@ -284,6 +284,24 @@ namespace Game.Tests
                 Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_denglujiangli");
                 Client.TapShown(window + "left/grid/800#0");
                 Assert.Equal("act_8001_desc", Client.Shown(window + "desc/label").GetComponent<UILabel>().text);
+                Client.Tap(window + "btn_close");
+            }
+            finally
+            {
+                Client.Stop(server);
+            }
+        }
+
+        [Fact]
+        public void TheWindowOpensOnItsNoticeThoughOnlineGiftsAreLeft()
+        {
+            // The shipped world has notices (29.40) and online gift 2 left to claim (29.5): the window opens on notice 1.
+            GameServer.Server server = Client.EnterWorld(Client.Shipped);
+            const string window = "ViewTree/MiddleLayer/ActivityView/";
+            try
+            {
+                Client.Tap("ViewTree/BaseLayer/MainView/topright/horizontal/btn_denglujiangli");
+                Assert.Equal("notice_1_content", Client.Shown(window + "right_gonggao/panel/gonggao").GetComponent<UILabel>().text);
                 Client.Tap(window + "btn_close");
             }
             finally

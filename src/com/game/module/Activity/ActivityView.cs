@@ -582,9 +582,9 @@ namespace Com.Game.Module.Activity
                 case ActivityMode.GET_ONLINE_GIFT_LIST:
                     view = viewDic[(int)ActivityRewardView.infoType.ONLINE_REWARD];
                     // The online tab and its panel hide once every gift in the list has been
-                    // claimed.
+                    // claimed, and the panel shows only under its own tab.
                     tab_zx.SetActive(Singleton<ActivityMode>.Instance.OnlineGiftList.Count < view.giftList.Count);
-                    view.view.SetActive(Singleton<ActivityMode>.Instance.OnlineGiftList.Count < view.giftList.Count);
+                    view.view.SetActive(tab_zx.value && Singleton<ActivityMode>.Instance.OnlineGiftList.Count < view.giftList.Count);
                     tabGrid.Reposition();
                     // This is the first reply after opening. The view is shown again and the tab
                     // requested through defType is selected.
@@ -649,10 +649,6 @@ namespace Com.Game.Module.Activity
                             {
                                 view.setItemStatus(i, StatusReward.Get);
                             }
-                            tab_zx.value = true;
-                            gongGaoObj.SetActive(false);
-                            descObj.SetActive(true);
-
                         }
                     }
                     view.InitItemList();
