@@ -405,8 +405,8 @@ namespace Com.Game.Module.Activity
 
 
                 // lastTime follows OnlineGiftTime only after it has dropped by at least one
-                // second.
-                if (lastTime - Singleton<ActivityMode>.Instance.OnlineGiftTime >= 1)
+                // second, or once it has run out.
+                if (lastTime - Singleton<ActivityMode>.Instance.OnlineGiftTime >= 1 || Singleton<ActivityMode>.Instance.OnlineGiftTime <= 0)
                 {
                     lastTime = Singleton<ActivityMode>.Instance.OnlineGiftTime;
 
